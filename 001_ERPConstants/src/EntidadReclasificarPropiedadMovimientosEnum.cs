@@ -1,0 +1,12 @@
+namespace ERP.Constants
+{
+    /// <summary>
+    /// Implicit numbering from 0; the trailing comma is allowed.
+    /// </summary>
+    public enum EntidadReclasificarPropiedadMovimientosEnum
+    {
+        Cuentas,
+        CentroCostos,
+        AreaDatos,
+    }
+}

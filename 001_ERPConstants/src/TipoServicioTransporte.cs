@@ -1,0 +1,12 @@
+namespace ERP.Constants
+{
+    /// <summary>
+    /// Mensajeria is 0 and is the default value.
+    /// </summary>
+    public enum TipoServicioTransporte
+    {
+        Mensajeria,
+        Paqueteo,
+        Valores
+    }
+}

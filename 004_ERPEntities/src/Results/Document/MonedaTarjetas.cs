@@ -1,0 +1,10 @@
+namespace ERP.Entities.Results.Document
+{
+    /// <summary>
+    /// A single card amount.
+    /// </summary>
+    public class MonedaTarjetas
+    {
+        public decimal Valor { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ERP.Entities.Results.Payroll.Taxes
+{
+    /// <summary>
+    /// Wraps a conceptoretecod entity for query results.
+    /// </summary>
+    public class ConceptoReteCodResult
+    {
+        public conceptoretecod conceptoretecod { get; set; }
+    }
+}

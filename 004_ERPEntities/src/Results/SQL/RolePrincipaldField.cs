@@ -1,0 +1,11 @@
+namespace ERP.Entities.Results.SQL
+{
+    /// <summary>
+    /// Principal id of a database role.
+    /// </summary>
+    public class RolePrincipaldField
+    {
+        public int role_principal_id { get; set; }
+
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using Newtonsoft.Json;
+
+namespace ERP.Entities.Mobile.Results
+{
+    /// <summary>
+    /// JsonProperty pins each JSON name, so renaming a C# property does not change the names
+    /// written or expected by Newtonsoft.Json. Keep the attributes when renaming.
+    /// </summary>
+    public class RutaVenProgramacionDiaResult
+    {
+        [JsonProperty("id")]
+        public int Id { get; set; }
+        [JsonProperty("rutavenprogramacionID")]
+        public int RutaVenProgramacionID { get; set; }
+        [JsonProperty("rutavendetID")]
+        public int RutavendetID { get; set; }
+        [JsonProperty("rutavenID")]
+        public int RutavenID { get; set; }
+        [JsonProperty("nomRuta")]
+        public string NomRuta { get; set; }
+        [JsonProperty("vendedorID")]
+        public string VendedorID { get; set; }
+        [JsonProperty("nomVendedor")]
+        public string NomVendedor { get; set; }
+        [JsonProperty("clienteID")]
+        public string ClienteID { get; set; }
+        [JsonProperty("nomCliente")]
+        public string NomCliente { get; set; }
+        [JsonProperty("direccion")]
+        public string Direccion { get; set; }
+        [JsonProperty("telefono")]
+        public string Telefono { get; set; }
+        [JsonProperty("ubicacionDireccion")]
+        public string UbicacionDireccion { get; set; }
+        [JsonProperty("fechaInicio")]
+        public DateTime FechaInicio { get; set; }
+        [JsonProperty("fechaFin")]
+        public DateTime FechaFin { get; set; }
+        [JsonProperty("ordenVisita")]
+        public int OrdenVisita { get; set; }
+        /// <summary>
+        /// Geocoordinates travel as one string. Splitting them is left to the caller.
+        /// </summary>
+        [JsonProperty("geocoordenadas")]
+        public string Geocoordenadas { get; set; }
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+
+using SQLite;
+
+namespace ERP.Entities.Mobile {
+    // TABLA gsdiagnostico
+    public class gsdiagnostico {
+
+        private Int64 m_id;
+        private int m_empresaID;
+        private string m_codigo;
+        private string m_nombre;
+        private Int64 m_areadiagnosticoID;
+        
+        /// <summary>
+        /// The key is supplied, not generated, so each row keeps the id it is given.
+        /// </summary>
+        [PrimaryKey]
+        public long id {
+            get {
+                return m_id;
+            }
+            set {
+                m_id = value;
+            }
+        }
+        
+        [NotNull]
+        public int empresaID {
+            get {
+                return m_empresaID;
+            }
+            set {
+                m_empresaID = value;
+            }
+        }
+        
+        [MaxLength(10)]
+        [NotNull]
+        public string codigo {
+            get {
+                return m_codigo;
+            }
+            set {
+                m_codigo = value;
+            }
+        }
+        
+        [MaxLength(60)]
+        [NotNull]
+        public string nombre {
+            get {
+                return m_nombre;
+            }
+            set {
+                m_nombre = value;
+            }
+        }
+        
+        /// <summary>
+        /// A diagnosis links to its area by this id; as a NotNull long it is 0 when unset, and no
+        /// foreign key is declared.
+        /// </summary>
+        [NotNull]
+        public long areadiagnosticoID {
+            get {
+                return m_areadiagnosticoID;
+            }
+            set {
+                m_areadiagnosticoID = value;
+            }
+        }
+        
+        /// <summary>
+        /// This flag is a nullable Int64 ignored by the table, so it may be null and is held only
+        /// in memory.
+        /// </summary>
+        [Ignore]
+        public Int64? sg_cambio { get; set; } // 0=No modificado,1=Creado,2=Modificado,3=Eliminado
+        
+        [Ignore]
+        public string sg_accion { get; set; } // INSERT, UPDATE, DELETE
+    }
+}

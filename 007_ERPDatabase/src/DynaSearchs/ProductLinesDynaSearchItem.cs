@@ -1,0 +1,16 @@
+namespace ERP.Database.DynaSearchs
+{
+    /// <summary>
+    /// Search-result row for a product line.
+    /// </summary>
+    public class ProductLinesDynaSearchItem : BaseDynaSearchItem
+    {
+        public override int Id { get; set; }
+
+        public string Code { get; set; }
+
+        public string ExternalCode { get; set; }
+
+        public string Description { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+namespace ERP.DAL.Core.Migrations
+{
+    /// <summary>
+    /// The initial database migration to create all tables
+    /// </summary>
+    [DbContext(typeof(ERPContext))]
+    [Migration("20220829202726_InitialCreate")]
+    public partial class InitialCreate : Migration
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+#nullable disable
+
+namespace ERP.DAL.Core.Migrations
+{
+    public partial class InitialCreate : Migration
+    {
+    }
+}

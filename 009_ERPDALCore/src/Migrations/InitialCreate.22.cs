@@ -1,0 +1,16 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+#pragma warning disable CA1814 // Prefer jagged arrays over multidimensional
+
+namespace ERP.DAL.Core.Migrations
+{
+    /// <inheritdoc />
+    [DbContext(typeof(ERPContext))]
+    [Migration("20220829202726_InitialCreate")]
+    public partial class InitialCreate : Migration
+    {
+    }
+}

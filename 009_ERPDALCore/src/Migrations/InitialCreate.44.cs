@@ -1,0 +1,15 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using ERP.DAL.Core;
+using ERP.Entities;
+
+#nullable disable
+
+namespace ERP.DAL.Core.Migrations;
+
+[DbContext(typeof(ERPContext))]
+[Migration("20220829202726_InitialCreate")]
+public partial class InitialCreate : Migration
+{
+}

@@ -1,0 +1,12 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace ERP.DAL.Core.Migrations
+{
+    [DbContext(typeof(ERPContext))][Migration("20220829202726_InitialCreate")]
+    public partial class InitialCreate : Migration
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+namespace ERP.DAL.Core.Migrations
+{
+    public partial class InitialCreate : Migration
+    {
+    }
+}

@@ -1,0 +1,16 @@
+#nullable disable
+
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using ERP.DAL.Core;
+
+#nullable disable
+
+namespace ERP.DAL.Core.Migrations
+{
+    [DbContext(typeof(ERPContext))]
+    [Migration("20220829202726_InitialCreate")]
+    public partial class InitialCreate : Migration
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using ERP.DAL.Core;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+
+namespace ERP.DAL.Core.Migrations
+{
+    [DbContext(typeof(ERPContext))]
+    [Migration("20220829202726_InitialCreate")]
+    partial class InitialCreate
+    {
+    }
+}

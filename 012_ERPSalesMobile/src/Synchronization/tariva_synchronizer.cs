@@ -1,0 +1,19 @@
+using ERP.DAL.Mobile.Repositories;
+using ERP.Entities.Mobile;
+using System;
+using System.Linq;
+
+namespace ERP.Sales.Mobile.Synchronization
+{
+    /// <summary>
+    /// Matches by codigo, which must be unique among local rows; null means no local row exists.
+    /// </summary>
+    public class tariva_synchronizer : Synchronizer<tariva, tariva>
+    {
+        protected override tariva GetLocalEntity(tariva entRemota, UnitOfWorkSL dc)
+        {
+            var claveprimaria = entRemota.codigo;
+            return dc.tarivaRep.GetTableQuery().Where(o => o.codigo.Equals(claveprimaria)).FirstOrDefault();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace ERP.Sales.Admin.ViewModels
+{
+    public class MainViewModel
+    {
+    }
+}

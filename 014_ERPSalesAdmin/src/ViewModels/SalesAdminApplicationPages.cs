@@ -1,0 +1,4 @@
+namespace ERP.Sales.Admin.ViewModels
+{
+    public enum SalesAdminApplicationPages { Login, Main, SalesRoute }
+}

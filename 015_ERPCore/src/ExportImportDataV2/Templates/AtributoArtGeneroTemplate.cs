@@ -1,0 +1,19 @@
+using Fennetix.Common.DataIO.Excel.Attributes;
+using System.ComponentModel;
+
+namespace ERP.Core.ExportImportDataV2.Templates
+{
+    /// <summary>
+    /// Supplies the AtributoGeneroRangeName list; names in column 1 feed the drop-down and Id is
+    /// the key written back.
+    /// </summary>
+    public class AtributoArtGeneroTemplate
+    {
+        [Description("Genero")]
+        [ExcelFileIntegrationRangeName("AtributoGeneroRangeName", 1)]
+        public string Nombre { get; set; }
+
+        [Description("ID")]
+        public int Id { get; set; }
+    }
+}

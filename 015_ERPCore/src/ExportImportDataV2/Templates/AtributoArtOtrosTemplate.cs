@@ -1,0 +1,20 @@
+using Fennetix.Common.DataIO.Excel.Attributes;
+using System.ComponentModel;
+
+
+namespace ERP.Core.ExportImportDataV2.Templates
+{
+    /// <summary>
+    /// Supplies the AtributoOtrosRangeName list; names in column 1 feed the drop-down and Id is the
+    /// key written back.
+    /// </summary>
+    public class AtributoArtOtrosTemplate
+    {
+        [Description("Otros")]
+        [ExcelFileIntegrationRangeName("AtributoOtrosRangeName", 1)]
+        public string Nombre { get; set; }
+
+        [Description("ID")]
+        public int Id { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace ERP.Core.Interfaces.ViewModels
+{
+    /// <summary>
+    /// Contract for an edit screen that can send its record; the base edit view model implements it
+    /// with sending off by default.
+    /// </summary>
+    public interface ISendableViewModel
+    {
+        bool IsSendEnabled { get; set; }
+        bool CanSend();
+        void Send();
+    }
+}

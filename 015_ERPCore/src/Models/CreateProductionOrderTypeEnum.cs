@@ -1,0 +1,23 @@
+using ERP.Domain;
+
+namespace ERP.Core.Models
+{
+    /// <summary>
+    /// Defines the <see cref="CreateProductionOrderTypeEnum" />.
+    /// </summary>
+    public enum CreateProductionOrderTypeEnum
+    {
+        /// <summary>
+        /// Defines the BomCustomer.
+        /// </summary>
+        BomCustomer,
+        /// <summary>
+        /// Defines the OrderCustomer.
+        /// </summary>
+        OrderCustomer,
+        /// <summary>
+        /// Defines the GenericCustomer.
+        /// </summary>
+        GenericCustomer
+    }
+}

@@ -1,0 +1,10 @@
+namespace ERP.Core.UserControls.ApplicationFunctionalities.Templates
+{
+    public partial class TreeViewEditableList
+    {
+        public TreeViewEditableList()
+        {
+            InitializeComponent();
+        }
+    }
+}

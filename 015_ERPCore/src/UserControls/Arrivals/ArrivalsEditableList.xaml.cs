@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ERP.Core.UserControls.Arrivals
+{
+    /// <summary>
+    /// Logica di interazione per ArrivalsEditableList.xaml
+    /// </summary>
+    public partial class ArrivalsEditableList : UserControl, DynaUserControl
+    {
+        /// <summary>
+        /// The DataContext is not set here, so it must come from the XAML or the host.
+        /// </summary>
+        public ArrivalsEditableList()
+        {
+            InitializeComponent();
+        }
+    }
+}

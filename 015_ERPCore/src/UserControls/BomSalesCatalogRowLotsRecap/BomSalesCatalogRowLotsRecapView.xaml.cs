@@ -1,0 +1,24 @@
+using System.Windows.Controls;
+using ERP.Core.Exceptions;
+using ERP.Core.UserControls.ApplicationFunctionalities.BomSalesCatalogRowLotsRecap;
+using ERP.Core.UserControls.LotsOrders;
+using ERP.Core.ViewModels.BomSalesCatalogRowLotsRecap;
+using ERP.Core.ViewModels.Extensions;
+
+namespace ERP.Core.UserControls.BomSalesCatalogRowLotsRecap
+{
+    /// <summary>
+    /// Interaction logic for BomSalesCatalogRowLotsRecapView.xaml
+    /// </summary>
+    public partial class BomSalesCatalogRowLotsRecapView : UserControl
+    {
+        /// <summary>
+        /// No DataContext is set here, so bindings in the view resolve against whatever DataContext
+        /// it inherits from its parent element.
+        /// </summary>
+        public BomSalesCatalogRowLotsRecapView()
+        {
+            InitializeComponent();
+        }
+    }
+}

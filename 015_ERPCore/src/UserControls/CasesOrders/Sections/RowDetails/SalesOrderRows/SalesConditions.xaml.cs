@@ -1,0 +1,19 @@
+using ERP.Core.Extensions;
+using System.Windows.Controls;
+
+namespace ERP.Core.UserControls.CasesOrders.Sections.RowDetails.SalesOrderRows
+{
+    /// <summary>
+    /// Interaction logic for SalesConditions.xaml
+    /// </summary>
+    public partial class SalesConditions : UserControl, Components.DynaUserControl
+    {
+        /// <summary>
+        /// Code-behind for the conditions of sale section; the layout lives in XAML.
+        /// </summary>
+        public SalesConditions()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using ERP.Core.Interfaces.ViewModels.Commercial;
+using ERP.Core.Managers;
+using ERP.Core.ViewModels.CommercialsCustomer;
+using ERP.Core.Views;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ERP.Core.UserControls.Commercials
+{
+	/// <summary>
+	/// Logica di interazione per CommercialsCustomerBulkEdit.xaml
+	/// </summary>
+	public partial class CommercialsCustomerBulkEdit : UserControl
+	{
+		public CommercialsCustomerBulkEdit()
+		{
+			// Without a DataContext of its own the control binds to whatever its parent provides.
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using System.Windows.Controls;
+using DocumentFormat.OpenXml.Office2010.ExcelAc;
+using ERP.Core.ViewModels;
+using ERP.Core.Misc;
+using ERP.Core.UserControls.Windows;
+using Application = System.Windows.Application;
+using ERP.Core.UserControls.Skeleton;
+
+namespace ERP.Core.UserControls.Contracts
+{
+    public partial class ContractsSearchList : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    {
+        /// <summary>
+        /// No DataContext is set here, so the search list binds to whatever context it inherits or
+        /// is given.
+        /// </summary>
+        public ContractsSearchList()
+        {
+            InitializeComponent();
+        }
+    }
+}

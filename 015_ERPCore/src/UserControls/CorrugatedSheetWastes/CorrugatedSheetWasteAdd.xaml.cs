@@ -1,0 +1,31 @@
+using System.Windows;
+using System.Windows.Controls;
+using ERP.Core.Models;
+using ERP.Core.ViewModels;
+
+namespace ERP.Core.UserControls.CorrugatedSheetWastes
+{
+    /// <summary>
+    /// Interaction logic for CorrugatedSheetWasteAdd.xaml
+    /// </summary>
+    public partial class CorrugatedSheetWasteAdd : UserControl, System.Windows.Controls.DynaUserControl
+    {
+        /// <summary>
+        /// This parameterless constructor sets no DataContext, so bindings fall back to whatever
+        /// context the control inherits from its parent.
+        /// </summary>
+        public CorrugatedSheetWasteAdd()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The add view model receives the owning list, and the model is passed through unchanged.
+        /// </summary>
+        public CorrugatedSheetWasteAdd(CorrugatedSheetWastesEditableListViewModel editableListViewModel, CorrugatedSheetWasteModel model)
+        {
+            DataContext = new CorrugatedSheetWasteAddViewModel(editableListViewModel, model);
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using ERP.Core.ViewModels.CronJobs;
+using System.Windows.Controls;
+
+namespace ERP.Core.UserControls.CronJobs
+{
+    public partial class RecalculateTransactionsUdc : UserControl
+    {
+        public RecalculateTransactionsUdc()
+        {
+            InitializeComponent();
+            // Here DataContext is set after InitializeComponent, always in insert mode.
+            DataContext = new RecalculateTransactionsUdcViewModel(isInsert: true);
+        }
+    }
+}

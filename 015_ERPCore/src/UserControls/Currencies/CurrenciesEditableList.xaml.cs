@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using ERP.Core.Libraries.Settings;
+using ERP.Core.ViewModels;
+using ERP.Domain.Common;
+
+namespace ERP.Core.UserControls.Currencies
+{
+    /// <summary>
+    /// Lógica de interacción para CurrenciesEditableList.xaml
+    /// </summary>
+    public partial class CurrenciesEditableList : System.Windows.Controls.UserControl, DynaUserControl
+    {
+        public CurrenciesEditableList()
+        {
+            // Each instance owns a new list view model, which the add and edit screens receive as
+            // their owner.
+            DataContext = new CurrenciesEditableListViewModel(true);
+
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Windows.Controls;
+using System;
+using ERP.Core.Misc;
+using ERP.Database;
+
+namespace ERP.Core.UserControls.CustomersDestinations
+{
+    public partial class CustomersDestinationsEditableList : UserControl, System.Windows.Controls.DynaUserControl
+    {
+        public CustomersDestinationsEditableList()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Closes the cities drop-down as it opens, so the list never appears and picking from it
+        /// isn't possible.
+        /// </summary>
+        private void CitiesCombo_DropDownOpened(object sender, EventArgs e)
+        {
+            var comboBox = (ComboBox)sender;
+            comboBox.IsDropDownOpen = false;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using ERP.Core.Misc;
+using ERP.Database;
+using System.Windows.Controls;
+using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.UserControls.Grids;
+
+namespace ERP.Core.UserControls.CustomersDestinations
+{
+    public partial class CustomersDestinationsViewList : UserControl, System.Windows.Controls.DynaUserControl
+    {
+        /// <summary>
+        /// Sets no DataContext; the view list relies on the inherited or assigned context.
+        /// </summary>
+        public CustomersDestinationsViewList()
+        {
+            InitializeComponent();
+        }
+    }
+}

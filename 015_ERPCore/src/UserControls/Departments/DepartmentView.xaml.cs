@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using ERP.Core.Libraries.Settings;
+ 
+using ERP.Core.ViewModels;
+using ERP.Domain.Common;
+
+namespace ERP.Core.UserControls.Departments
+{
+    /// <summary>
+    ///     Lógica de interacción para DepartmentView.xaml
+    /// </summary>
+    public partial class DepartmentView : System.Windows.Controls.UserControl ,DynaUserControl
+    {
+        /// <summary>
+        /// No view model is created here; bindings rely on the inherited DataContext.
+        /// </summary>
+        public DepartmentView()
+        {
+            InitializeComponent();
+        }
+    }
+}

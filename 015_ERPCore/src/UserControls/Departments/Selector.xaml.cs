@@ -1,0 +1,27 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using ERP.Core.Libraries.Settings;
+using ERP.Core.Models;
+using ERP.Core.ViewModels;
+using ERP.Domain.Common;
+using MahApps.Metro.Controls;
+
+namespace ERP.Core.UserControls.Departments
+{
+    /// <summary>
+    /// Lógica de interacción para Selector.xaml
+    /// </summary>
+    public partial class Selector : UserControl, DynaUserControl
+    {
+        /// <summary>
+        /// Sets no DataContext, so the picker binds against the DataContext inherited from its
+        /// host.
+        /// </summary>
+        public Selector()
+        {
+            
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using ERP.Core.ViewModels;
+using System.Windows.Controls;
+
+namespace ERP.Core.UserControls.Drivers
+{
+    /// <summary>
+    /// Logica di interazione per DriversEditableList.xaml
+    /// </summary>
+    public partial class DriversEditableList : UserControl, DynaUserControl
+    {
+        public DriversEditableList()
+        {
+            DataContext = new DriversEditableListViewModel (showTotalRows: true);
+            InitializeComponent();
+        }   
+    }
+}

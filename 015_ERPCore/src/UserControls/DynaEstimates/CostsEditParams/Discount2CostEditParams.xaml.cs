@@ -1,0 +1,22 @@
+using System.Windows.Controls;
+using ERP.Core.ViewModels.DynaEstimates.Costs;
+using ERP.Core.ViewModels.DynaEstimates.CostsEditParams;
+using System;
+using System.Collections.Generic;
+using ERP.Core.Models;
+
+namespace ERP.Core.UserControls.DynaEstimates.CostsEditParams
+{
+    public partial class Discount2CostEditParams : UserControl
+    {
+        /// <summary>
+        /// Builds the second discount view model before InitializeComponent, so bindings resolve on
+        /// load; the callback passes through.
+        /// </summary>
+        public Discount2CostEditParams(Discount2Cost discount1Cost, Action<List<EstimateModel>> saveCallback)
+        {
+            DataContext = new Discount2CostEditParamsViewModel(discount1Cost, saveCallback);
+            InitializeComponent();
+        }
+    }
+}

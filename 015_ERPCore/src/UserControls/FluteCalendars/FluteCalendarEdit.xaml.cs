@@ -1,0 +1,30 @@
+using System.Windows;
+using System.Windows.Controls;
+using ERP.Core.Enums.DynaGrid;
+using ERP.Core.ViewModels;
+
+namespace ERP.Core.UserControls.FluteCalendars
+{
+    /// <summary>
+    /// Interaction logic for FluteCalendarEdit.xaml
+    /// </summary>
+    public partial class FluteCalendarEdit : UserControl, System.Windows.Controls.DynaUserControl
+    {
+        /// <summary>
+        /// This overload leaves DataContext unset and relies on the parent's context.
+        /// </summary>
+        public FluteCalendarEdit()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The edit view model is built from the owning list and the numeric key of the calendar.
+        /// </summary>
+        public FluteCalendarEdit(FluteCalendarsEditableListViewModel editableListViewModel, int FluteCalendarId)
+        {
+            DataContext = new FluteCalendarEditViewModel(editableListViewModel, FluteCalendarId);
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ERP.Core.UserControls.Invoices
+{
+    public partial class InvoiceRows
+    {
+        //Constructors ──────────────────────────────────────────────────────────────
+        public InvoiceRows() => InitializeComponent();
+    }
+}

@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using ERP.Database;
+using ERP.Database.DAO.Notifications.Notes;
+using ERP.Database.DAO.Notifications.Messages;
+
+namespace ERP.Core.UserControls.NotificationAlert
+{
+    /// <summary>
+    /// Logica di interazione per NotificationAlertMessage
+    /// </summary>
+    public partial class NotificationAlertMessage : UserControl
+    {
+        /// <summary>
+        /// The note itself is the binding source, with no view model in between.
+        /// </summary>
+        public NotificationAlertMessage(Note note)
+        {
+            DataContext = note;
+            InitializeComponent();
+        }
+    }
+}

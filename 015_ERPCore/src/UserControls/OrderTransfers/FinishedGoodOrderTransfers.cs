@@ -1,0 +1,24 @@
+using System.Windows;
+using System.Windows.Controls;
+using ERP.Core.Extensions.EntityFramework;
+using ERP.Core.Interfaces;
+using ERP.Core.ViewModels;
+using ERP.Database.Utilities;
+using MaterialDesignThemes.Wpf;
+
+namespace ERP.Core.UserControls.OrderTransfers
+{
+    /// <summary>
+    /// Logica di interazione per FinishedGoodOrderTransfers.xaml
+    /// </summary>
+    public partial class FinishedGoodOrderTransfers : UserControl, DynaUserControl
+    {
+        public FinishedGoodOrderTransfers()
+        {
+            // The view model is assigned before InitializeComponent, so bindings created while
+            // loading the XAML already see it.
+            DataContext = new FinishedGoodOrderTransfersViewModel();
+            InitializeComponent();
+        }
+    }
+}

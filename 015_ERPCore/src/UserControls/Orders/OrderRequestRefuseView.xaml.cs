@@ -1,0 +1,48 @@
+using ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransactions;
+using ERP.Core.ViewModels.Orders;
+using ERP.Database.Databases;
+using ERP.Database.Models;
+using ERP.Database.Views;
+using ERP.Domain.Aggregates.ApplicationSettingEntities;
+using ERP.Domain.Aggregates.ArticleEntities;
+using ERP.Domain.Aggregates.ClientEntities;
+using ERP.Domain.Aggregates.CustomerEntities;
+using ERP.Domain.Aggregates.OrderRequestRefuseOperationEntities;
+using ERP.Domain.Aggregates.OrderRowsViewEntities;
+using ERP.Domain.Aggregates.OrderRowsViewEntities.Services;
+using ERP.Domain.Aggregates.WebRequestOrderRowEntities;
+using ERP.Domain.Globals.Dtos;
+using ERP.Domain.Services.Application;
+using ERP.Domain.Services.Orders;
+using ERP.Domain.Services.Points;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+
+namespace ERP.Core.UserControls.Orders
+{
+    /// <summary>
+    /// Interaction logic for OrderRequestRefuseView.xaml
+    /// </summary>
+    public partial class OrderRequestRefuseView : UserControl
+    {
+        /// <summary>
+        /// This constructor handles refused sheet requests, and the one below handles box requests;
+        /// both share the orders request model.
+        /// </summary>
+        public OrderRequestRefuseView(List<SheetsRequestWrapper> sheetRequests,DynaConnect.DynapackIO.Serialization.ObjectModels.OrdersRequestsObjectModel ordersRequestsObjectModel)
+        {
+            // The view model is created before InitializeComponent so the refuse screen binds to
+            // the given requests on its first load.
+            DataContext = new OrderRequestRefuseViewModel(sheetRequests, ordersRequestsObjectModel);
+            InitializeComponent();
+        }
+
+        public OrderRequestRefuseView(List<BoxesRequestWrapper> boxRequests, DynaConnect.DynapackIO.Serialization.ObjectModels.OrdersRequestsObjectModel ordersRequestsObjectModel)
+        {
+            DataContext = new OrderRequestRefuseViewModel(boxRequests, ordersRequestsObjectModel);
+            InitializeComponent();
+        }
+    }
+}

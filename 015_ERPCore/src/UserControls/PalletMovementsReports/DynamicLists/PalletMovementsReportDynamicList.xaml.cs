@@ -1,0 +1,19 @@
+using ERP.Core.Interfaces;
+using ERP.Domain.Aggregates.PalletMovementsAgregate.Dtos;
+using System.Windows.Automation.Peers;
+using System.Windows.Controls;
+
+namespace ERP.Core.UserControls.PalletMovementsReports.DynamicLists
+{
+    public partial class PalletMovementsReportDynamicList : UserControl, DynaUserControl
+    {
+        /// <summary>
+        /// No DataContext is set here, so the list binds to the DataContext inherited from the
+        /// element that hosts it.
+        /// </summary>
+        public PalletMovementsReportDynamicList()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace ERP.Core.UserControls.ProductCustomerReferences
+{
+    using System.Windows.Controls;
+    using ERP.Core.UserControls.Styles.Helpers;
+
+    public partial class ProductCustomerReferencesViewList : System.Windows.Controls.UserControl, DynaUserControl
+    {
+        /// <summary>
+        /// Read-only list view; the parameterless constructor is used from XAML.
+        /// </summary>
+        public ProductCustomerReferencesViewList()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace ERP.Core.UserControls.ProductTransactionRowPallets
+{
+    public partial class LoadProductTransactionRowPallet : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    {
+        /// <summary>
+        /// Displays a pallet load; the DataContext comes from the parent.
+        /// </summary>
+        public LoadProductTransactionRowPallet()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

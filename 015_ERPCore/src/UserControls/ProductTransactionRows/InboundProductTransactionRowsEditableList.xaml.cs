@@ -1,0 +1,23 @@
+using System.Windows.Controls;
+using ERP.Core.BaseWindows.Styles.Components;
+using ERP.Core.Models;
+using ERP.Database;
+using ERP.Core.Resources.Extensions;
+using ERP.Core.ViewModels.Extensions;
+
+namespace ERP.Core.UserControls.ProductTransactionRows
+{
+    /// <summary>
+    /// Interaction logic for InboundProductTransactionRowsEditableList.xaml
+    /// </summary>
+    public partial class InboundProductTransactionRowsEditableList : UserControl, DynaUserControl
+    {
+        /// <summary>
+        /// Editing state comes from the inherited DataContext.
+        /// </summary>
+        public InboundProductTransactionRowsEditableList()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Windows.Controls;
+using ERP.Core.Models;
+using ERP.Core.BaseWindows.Styles.Components;
+using ERP.Database;
+using ERP.Core.Resources.Extensions;
+using ERP.Core.ViewModels.Extensions;
+using ERP.Core.UserControls.Styles.Components;
+
+namespace ERP.Core.UserControls.ProductTransactionRows
+{
+    /// <summary>
+    /// Interaction logic for SubcontractorProductTransactionRowCollectionItem.xaml
+    /// </summary>
+    public partial class SubcontractorProductTransactionRowCollectionItem : UserControl, DynaUserControl
+    {
+        /// <summary>
+        /// DataContext is inherited, typically the row item this control displays.
+        /// </summary>
+        public SubcontractorProductTransactionRowCollectionItem()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+using ERP.Core.Enums;
+
+namespace ERP.Core.UserControls.ProductTransactionRowsReports.Filters
+{
+	public partial class PaperPerSupplierProductTransactionRowsReportFilter : UserControl, System.Windows.Controls.DynaUserControl
+	{
+		public PaperPerSupplierProductTransactionRowsReportFilter()
+		{
+			// DataContext is set before InitializeComponent, so bindings resolve against the
+			// report view model as soon as they are created.
+			DataContext = new ViewModels.PaperPerSupplierProductTransactionRowsReportViewModel();
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ERP.Core.UserControls.ProductTransactions
+{
+    /// <summary>
+    /// Interaction logic for ProductTransactionEdit.xaml
+    /// </summary>
+    public partial class ProductTransactionEdit : DynaUserControl
+    {
+        /// <summary>
+        /// No DataContext is set here, so it must come from the host.
+        /// </summary>
+        public ProductTransactionEdit()
+        {
+            InitializeComponent();
+        }
+
+    }
+}

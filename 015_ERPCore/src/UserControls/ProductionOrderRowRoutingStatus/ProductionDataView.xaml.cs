@@ -1,0 +1,14 @@
+using ERP.Core.ViewModels;
+using ERP.Database.Models.ProductionOrders;
+using System.Windows.Controls;
+
+namespace ERP.Core.UserControls.ProductionOrderRowRoutingStatus
+{
+    public partial class ProductionDataView : UserControl
+    {
+        public ProductionDataView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,22 @@
+#region
+
+using System.ComponentModel.DataAnnotations;
+using System.Windows.Controls;
+using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Filters;
+using ERP.Core.ViewModels;
+
+#endregion
+
+namespace ERP.Core.UserControls.ProductionOrderRowsReports.Filters
+{
+    public partial class ProductionOrderRowsStocksReportFilter : UserControl, DynaUserControl
+    {
+        public ProductionOrderRowsStocksReportFilter()
+        {
+            // DataContext comes before InitializeComponent so bindings in the XAML resolve against
+            // this view model from the start.
+            DataContext = new ProductionOrderRowsStocksReportViewModel();
+            InitializeComponent();
+        }
+    }
+}

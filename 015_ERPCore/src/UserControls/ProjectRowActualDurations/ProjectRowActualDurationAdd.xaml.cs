@@ -1,0 +1,21 @@
+using ERP.Core.Models;
+using ERP.Core.ViewModels;
+using ERP.Database.Context.DapperContext.Procedures;
+using System.Windows.Controls;
+using Notification.Wpf;
+using ERP.Core.ViewModels.BaseViewModelClasses;
+
+namespace ERP.Core.UserControls.ProjectRowActualDurations
+{
+    public partial class ProjectRowActualDurationAdd : UserControl, DynaUserControl
+    {
+        /// <summary>
+        /// This control has no constructor taking a view model, so its DataContext must be assigned
+        /// externally.
+        /// </summary>
+        public ProjectRowActualDurationAdd()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using ERP.Core.Models;
+using ERP.Core.ViewModels;
+using ERP.Database.Context.DapperContext.Procedures;
+using System.Windows.Controls;
+using ERP.Core.ViewModels.BaseViewModelClasses;
+
+namespace ERP.Core.UserControls.ProjectRowActualDurations
+{
+    public partial class ProjectRowActualDurationView : UserControl, DynaUserControl
+    {
+        /// <summary>
+        /// The view control gets its DataContext from outside, since this constructor assigns none.
+        /// </summary>
+        public ProjectRowActualDurationView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using ERP.Core.Models;
+using ERP.Core.ViewModels;
+using ERP.Database.Context.DapperContext.Procedures;
+using System.Windows.Controls;
+using ERP.Core.Themes;
+using ERP.Core.ViewModels.BaseViewModelClasses;
+
+namespace ERP.Core.UserControls.ProjectStatus
+{
+    public partial class ProjectStatusEditableList : UserControl, DynaUserControl
+    {
+        public ProjectStatusEditableList()
+        {
+            // Each list control constructs its own view model, so two open lists never share state
+            // through this constructor.
+            DataContext = new ProjectStatusEditableListViewModel(true);
+
+            InitializeComponent();
+        }
+    }
+}

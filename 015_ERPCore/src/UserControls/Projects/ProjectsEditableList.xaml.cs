@@ -1,0 +1,21 @@
+using ERP.Core.Models;
+using ERP.Core.ViewModels;
+using ERP.Database.Context.DapperContext.Procedures;
+using System.Windows.Controls;
+using ERP.Core.Themes;
+using ERP.Core.ViewModels.BaseViewModelClasses;
+
+namespace ERP.Core.UserControls.Projects
+{
+    public partial class ProjectsEditableList : UserControl, DynaUserControl
+    {
+        public ProjectsEditableList()
+        {
+            // The list builds its own view model here, so each new instance of this control gets a
+            // fresh, separate list view model.
+            DataContext = new ProjectsEditableListViewModel(true);
+
+            InitializeComponent();
+        }
+    }
+}

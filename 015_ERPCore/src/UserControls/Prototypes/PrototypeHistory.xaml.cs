@@ -1,0 +1,28 @@
+using ERP.Core.Services.Files;
+using ERP.Core.Services.System.Implementations;
+using ERP.Core.ViewModels.FileAttachments;
+using ERP.Core.ViewModels.Prototypes;
+using ERP.Enums.Prototypes;
+using Infralution.Localization.Wpf;
+using MaterialDesignThemes.Wpf;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ERP.Core.UserControls.Prototypes
+{
+    /// <summary>
+    /// Interaction logic for PrototypeHistory.xaml
+    /// </summary>
+    public partial class PrototypeHistory
+    {
+        /// <summary>
+        /// Builds its own view model for the prototype with this id. DataContext is set before
+        /// InitializeComponent so the first binding pass sees it.
+        /// </summary>
+        public PrototypeHistory(int id)
+        {
+            DataContext = new PrototypeHistoryViewModel(id);
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using ERP.Core.Abstractions.ViewComponentFactories;
+using ERP.Core.Data;
+using ERP.Core.Mappings.Purchasing;
+using ERP.Core.Models;
+using ERP.Core.Repositories.Purchasing;
+using ERP.Core.ViewComponentFactories;
+using ERP.Core.ViewModels;
+using ERP.Domain.Entities;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using ERP.Core.Traits.UserControls;
+using ERP.Core.UserControls.Styles.Components.Grids;
+
+namespace ERP.Core.UserControls.PurchaseCatalogs
+{
+    public partial class PurchaseCatalogExporter : UserControl, System.Windows.Controls.DynaUserControl
+    {
+        public PurchaseCatalogExporter()
+        {
+            InitializeComponent();
+        }
+      
+
+        /// <summary>
+        /// The export view model gets the caller's model list and database context; both belong to
+        /// the caller.
+        /// </summary>
+        public PurchaseCatalogExporter(List<PurchaseCatalogModel> models, ERP.Database.ErpDatabaseContainer dbContext)
+        {
+
+            // Set before InitializeComponent so the XAML's bindings see the exporter view model on
+            // first load.
+            DataContext = new PurchaseCatalogExporterViewModel(models, dbContext);
+
+            InitializeComponent();
+        }
+    }
+}

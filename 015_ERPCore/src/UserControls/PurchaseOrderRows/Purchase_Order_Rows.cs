@@ -1,0 +1,66 @@
+using ERP.Core.Abstractions.ViewComponentFactories;
+using ERP.Core.Interfaces.ViewModels.Lists;
+using ERP.Core.Models.Administration;
+using ERP.Core.Repositories.Administration;
+using ERP.Core.Repositories.Purchasing;
+using ERP.Core.UserControls.DynamicFields;
+using ERP.Core.UserControls.FormEntries;
+using ERP.Core.UserControls.Styles.Components;
+using ERP.Core.UserControls.Styles.Components.Grids;
+using ERP.Core.ViewComponentFactories;
+using ERP.Core.ViewModels;
+using ERP.Core.ViewModels.Purchasing;
+using System.Windows;
+using System.Windows.Controls;
+using ERP.Core.Models;
+using ERP.Core.Traits.UserControls;
+using ERP.Core.Data.Models;
+
+namespace ERP.Core.UserControls.PurchaseOrderRows
+{
+    public partial class PurchaseOrderRowsViewList : UserControl, System.Windows.Controls.DynaUserControl
+    {
+        /// <summary>
+        /// Parameterless constructor that only loads the XAML; DataContext is not set here, so it
+        /// must come from the parent or a binding.
+        /// </summary>
+        public PurchaseOrderRowsViewList()
+        {
+            InitializeComponent();
+        }
+
+    }
+}
+
+
+namespace ERP.Core.UserControls.PurchaseOrderRows
+{
+    public partial class PurchaseOrderRowView : UserControl, System.Windows.Controls.DynaUserControl
+    {
+        public PurchaseOrderRowView()
+        {
+          
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// DataContext is assigned before InitializeComponent so bindings in the XAML resolve
+        /// against the row view model as the tree is built.
+        /// </summary>
+        public PurchaseOrderRowView(PurchaseOrderRowsEditableListViewModel editableListViewModel, PurchaseOrderRowModel model)
+        {
+            DataContext = new PurchaseOrderRowViewViewModel(editableListViewModel, model);
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Same row view model, but fed from the read-only list view model instead of the editable
+        /// one.
+        /// </summary>
+        public PurchaseOrderRowView(PurchaseOrderRowsViewListViewModel editableListViewModel, PurchaseOrderRowModel model)
+        {
+            DataContext = new PurchaseOrderRowViewViewModel(editableListViewModel, model);
+            InitializeComponent();
+        }
+    }
+}

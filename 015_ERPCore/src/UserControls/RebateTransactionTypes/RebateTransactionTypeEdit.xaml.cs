@@ -1,0 +1,37 @@
+namespace ERP.Core.UserControls.RebateTransactionTypes
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using ERP.Core.Models;
+    using ERP.Core.UserControls.Styles.Components.Controls;
+    using ERP.Core.ViewModels;
+    using ERP.Database;
+
+    /// <summary>
+    /// Interaction logic for RebateTransactionTypeEdit.xaml
+    /// </summary>
+    public partial class RebateTransactionTypeEdit : UserControl, DynaUserControl
+    {
+        /// <summary>
+        /// WPF needs a public parameterless constructor to create the control from XAML; the
+        /// DataContext then comes from outside.
+        /// </summary>
+        public RebateTransactionTypeEdit()
+        {
+            this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// Used from code. The edit view model receives the owning list view model and the model
+        /// being edited.
+        /// </summary>
+        public RebateTransactionTypeEdit(BaseInnerEditableListViewModel<RebateTransactionTypeModel, RebateTransactionType> innerEditableListViewModel, RebateTransactionTypeModel entityModel)
+        {
+            // Set before InitializeComponent so bindings first resolve against this view model,
+            // not an inherited context.
+            this.DataContext = new RebateTransactionTypeEditViewModel(innerEditableListViewModel, entityModel);
+            this.InitializeComponent();
+        }
+    }
+}

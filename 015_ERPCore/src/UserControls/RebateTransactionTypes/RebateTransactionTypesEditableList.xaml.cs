@@ -1,0 +1,25 @@
+namespace ERP.Core.UserControls.RebateTransactionTypes
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using ERP.Core.Models;
+    using ERP.Core.UserControls.Styles.Components.Controls;
+    using ERP.Core.ViewModels;
+    using ERP.Database;
+    using ERP.Core.UserControls.Styles.Components.Grids;
+
+    /// <summary>
+    /// Interaction logic for RebateTransactionTypesEditableList.xaml.
+    /// </summary>
+    public partial class RebateTransactionTypesEditableList : UserControl, DynaUserControl
+    {
+        /// <summary>
+        /// No DataContext is set here, so the list binds to the context inherited from its parent
+        /// or set in the XAML.
+        /// </summary>
+        public RebateTransactionTypesEditableList()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

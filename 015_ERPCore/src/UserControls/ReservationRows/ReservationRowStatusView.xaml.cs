@@ -1,0 +1,29 @@
+using ERP.Core.ViewModels;
+using System.Windows.Controls;
+using ERP.Core.Models;
+using ERP.Core.Utilities;
+using ERP.Core.Services;
+using ERP.Database.Models.ProductionOrders;
+using ERP.Core.AttachedProperties;
+using ERP.Core.ViewModels.Productions;
+using ERP.Core.Interfaces.ViewModels.Lists;
+using ERP.Core.Utilities.Validations;
+
+namespace ERP.Core.UserControls.ReservationRows
+{
+	public partial class ReservationRowStatusView : UserControl, DynaUserControl
+	{
+		public ReservationRowStatusView()
+		{
+			InitializeComponent();
+		}
+
+		public ReservationRowStatusView(ReservationRowsViewListViewModel viewListViewModel)
+		{
+			// The status view model is tied to the list it was opened from, with its flag set to
+			// false.
+			DataContext = new ReservationRowStatusViewModel(viewListViewModel, false);
+			InitializeComponent();
+		}
+	}
+}

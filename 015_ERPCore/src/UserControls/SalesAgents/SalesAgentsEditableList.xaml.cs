@@ -1,0 +1,30 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using ERP.Core.Models;
+using ERP.Core.Resources;
+using ERP.Core.ViewModels;
+using ERP.Database.Entity;
+using ERP.Core.Pages;
+using ERP.Core.UserControls.Bases;
+using ERP.Core.UserControls.Styles.Components.Grids;
+using Notification.Wpf;
+
+namespace ERP.Core.UserControls.SalesAgents
+{
+    public partial class SalesAgentsEditableList : UserControl, DynaUserControl
+    {
+        #region Lifecycle
+
+        /// <summary>
+        /// Creates its own list view model; add and edit forms receive this instance.
+        /// </summary>
+        public SalesAgentsEditableList()
+        {
+            DataContext = new SalesAgentsEditableListViewModel(true);
+            InitializeComponent();
+        }
+
+        #endregion
+    } // class
+} // namespace

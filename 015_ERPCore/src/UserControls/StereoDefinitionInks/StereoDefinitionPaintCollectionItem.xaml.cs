@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace ERP.Core.UserControls.StereoDefinitionInks
+{
+    /// <summary>
+    /// Interaction logic for StereoDefinitionPaintCollectionItem.xaml
+    /// </summary>
+    public partial class StereoDefinitionPaintCollectionItem : UserControl
+    {
+        /// <summary>
+        /// No DataContext is set, so each collection item binds to the entry it is generated for.
+        /// </summary>
+        public StereoDefinitionPaintCollectionItem()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,30 @@
+namespace ERP.Core.UserControls.StereoDefinitions
+{
+    using ERP.Core.Classes;
+    using ERP.Core.Classes.Settings;
+    using ERP.Core.Classes.StereoDefinitions;
+    using ERP.Core.Enums;
+    using ERP.Core.ViewModels.SheetsCatalogs;
+    using ERP.Core.Windows.MessageWindow;
+    using ERP.Database.Repository.StereoDefinitions;
+    using ERP.Database.Repository.SysConfig;
+    using ERP.Database.Views;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Media.Animation;
+
+    /// <summary>
+    /// Logica de interaccion para StereoDefinitionsDynaSearchList.xaml
+    /// </summary>
+    public partial class StereoDefinitionsDynaSearchList : UserControl
+    {
+        /// <summary>
+        /// Sets no DataContext here, so the view only binds once a context is inherited from its
+        /// parent or assigned by whoever hosts it.
+        /// </summary>
+        public StereoDefinitionsDynaSearchList()
+        {
+            InitializeComponent();
+        }
+    }
+}

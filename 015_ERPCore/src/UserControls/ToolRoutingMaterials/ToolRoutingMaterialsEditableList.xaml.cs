@@ -1,0 +1,24 @@
+using ERP.Core.UserControls.Styles.Components.Grids.DynaGridEvents;
+using ERP.Core.Utility;
+using ERP.Core.ViewModels.Base;
+using ERP.Core.ViewModels.ToolRoutingMaterialsViewModels;
+using ERP.Database;
+using System.Windows.Controls;
+
+namespace ERP.Core.UserControls.ToolRoutingMaterials
+{
+    /// <summary>
+    /// Interaction logic for ToolRoutingMaterialsEditableList.xaml
+    /// </summary>
+    public partial class ToolRoutingMaterialsEditableList : UserControl, DynaUserControl
+    {
+        /// <summary>
+        /// View for editing a tool's routing materials; it sets no DataContext itself, so whoever
+        /// creates it must assign one.
+        /// </summary>
+        public ToolRoutingMaterialsEditableList()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using ERP.Core.ViewModels;
+using System.Windows.Controls;
+
+namespace ERP.Core.UserControls.Trips
+{
+    /// <summary>
+    /// Interaction logic for TripPlanningEdit.xaml
+    /// </summary>
+    public partial class TripPlanningEdit : UserControl, DynaUserControl
+    {
+        public TripPlanningEdit()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The trip plan is identified by entityId and shown in an edit view model tied to the
+        /// given trips list.
+        /// </summary>
+        public TripPlanningEdit(ViewModels.TripViews.TripsViewListViewModel tripsViewListViewModel, int entityId)
+        {
+            DataContext = new TripPlanningEditViewModel(tripsViewListViewModel, entityId);
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using ERP.Core.Models;
+using ERP.Database;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace ERP.Core.ViewModels
+{
+    /// <summary>
+    /// Free-text filter for scheduled jobs. Each mixed field is matched against the same search
+    /// string.
+    /// </summary>
+    class CronJobFilterViewModel : BaseFilterViewModel<CronJobModel, CronJob>
+    {
+        #region Attributes and constructors
+
+        public CronJobFilterViewModel(Action filterAction) : base(filterAction)
+        {
+        }
+
+        #endregion
+
+        #region View model implementation
+
+        public override void InitializeViewModel(bool shouldLoadAdvancedFilters = true)
+        {
+            FilterableFields = new List<FilterableField<CronJob>>
+            {
+                //Mixed
+                new FilterableField<CronJob>(
+                      expression: cronJob => cronJob.LogEventId.ToString().Contains(MixedFilterString)
+                    , label: App.Resources.GetByKey("Entities.CronJob.Properties.LogEventId.Label")
+                    , isMixed: true),
+
+                new FilterableField<CronJob>(
+                      expression: cronJob => cronJob.Name.Contains(MixedFilterString)
+                    , label: App.Resources.GetByKey("Entities.Default.Properties.Name.Label")
+                    , isMixed: true),
+
+                new FilterableField<CronJob>(
+                      expression: cronJob => cronJob.ExecutablePath.Contains(MixedFilterString)
+                    , label: App.Resources.GetByKey("Entities.CronJob.Properties.ExecutablePath.Label")
+                    , isMixed: true),
+            };
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,55 @@
+using System.Threading.Tasks;
+using ERP.Core.Interfaces.ViewModels.Lists;
+using ERP.Core.Models;
+using ERP.Database;
+using System.Windows;
+
+namespace ERP.Core.ViewModels
+{
+    /// <summary>
+    /// Edit screen for a process type working on the shared application context.
+    /// </summary>
+    public class IterTypeEditViewModel : BaseEditViewModel<IterTypeModel, IterType>
+    {
+        #region Constructors
+
+        public IterTypeEditViewModel(IEditableListViewModel<IterTypeModel, IterType> editableListViewModel, IterTypeModel model) : base(editableListViewModel,model)
+        {
+        }
+
+        #endregion
+
+        #region Methods
+        public async override Task<bool> SaveAsync()
+        {
+            Application.Current.Dispatcher.Invoke(() => {CloseDialog(); });
+            // Saves every pending change in the shared context, not only this entity.
+            var result = await App.DatabaseContext.SaveChangesAsync();
+            SourceEditableListViewModel.Filter();
+
+            // Only exactly one changed row counts as success; 0 rows, for example after no edits,
+            // shows the error message.
+            if (result == 1)
+            {
+                Application.Current.Dispatcher.Invoke(() =>{ MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label"));});
+                return true;
+            }
+            Application.Current.Dispatcher.Invoke(() =>{ MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""));});
+            return false;
+        }
+
+        public async override Task CancelAsync()
+        {
+            // Reloads the entity from the database so cancelled edits don't stay in the shared
+            // context.
+            await App.DatabaseContext.Entry(Model.Entity).ReloadAsync();
+        }
+
+        public override void Delete()
+        {
+
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ERP.Core.Models;
+using ERP.Database;
+
+namespace ERP.Core.ViewModels
+{
+    class PaperAdditionalCostsFilterViewModel : BaseFilterViewModel<PaperAdditionalCostModel, PaperAdditionalCost>
+    {
+        public PaperAdditionalCostsFilterViewModel(Action filterAction) : base(filterAction) { }
+
+        /// <summary>
+        /// Only the flute code is checked by default. The cost and percent fields are converted to
+        /// text and matched by substring, so "5" also matches 15 or 0.5, depending on how the
+        /// provider formats the number.
+        /// </summary>
+        public override void InitializeViewModel(bool shouldLoadAdvancedFilters = true)
+        {
+            FilterableFields = new System.Collections.Generic.List<FilterableField<PaperAdditionalCost>>()
+            {
+
+                new FilterableField<PaperAdditionalCost>
+                (
+                    filterExpression:   paperAdditionalCost => paperAdditionalCost.FluteDefinition.Code.Contains(MixedFilterString),
+                    displayName:        App.Resources.GetByKey("Entities.FluteDefinition.Properties.Flute.Label"),
+                    value:              true
+                ),
+                new FilterableField<PaperAdditionalCost>
+                (
+                    filterExpression:   paperAdditionalCost => paperAdditionalCost.TrimCost.ToString().Contains(MixedFilterString),
+                    displayName:        App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.TrimCost.Label")
+                ),
+                new FilterableField<PaperAdditionalCost>
+                (
+                    filterExpression:   paperAdditionalCost => paperAdditionalCost.TrimPercent.ToString().Contains(MixedFilterString),
+                    displayName:        App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.TrimPercent.Label")
+                ),
+                new FilterableField<PaperAdditionalCost>
+                (
+                    filterExpression:   paperAdditionalCost => paperAdditionalCost.StarchCost.ToString().Contains(MixedFilterString),
+                    displayName:        App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.StarchCost.Label")
+                ),
+                new FilterableField<PaperAdditionalCost>
+                (
+                    filterExpression:   paperAdditionalCost => paperAdditionalCost.StarchPercent.ToString().Contains(MixedFilterString),
+                    displayName:        App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.StarchPercent.Label")
+                ),
+                new FilterableField<PaperAdditionalCost>
+                (
+                    filterExpression:   paperAdditionalCost => paperAdditionalCost.TubeCost.ToString().Contains(MixedFilterString),
+                    displayName:        App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.TubeCost.Label")
+                ),
+                new FilterableField<PaperAdditionalCost>
+                (
+                    filterExpression:   paperAdditionalCost => paperAdditionalCost.TubePercent.ToString().Contains(MixedFilterString),
+                    displayName:        App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.TubePercent.Label")
+                )
+
+            };
+        }
+    }
+}

@@ -1,0 +1,146 @@
+using ERP.Core.Exceptions;
+using ERP.Core.IntegrationIO;
+using ERP.DAL;
+using ERP.DAL.Core;
+using ERP.DAL.Repositories;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading.Tasks;
+using Fennetix.Common.MVVM;
+
+namespace ERP.Core.ViewModels
+{
+    /// <summary>
+    /// Same import/export flow as the master data screen, used for payroll transactions.
+    /// </summary>
+    public class PayrollTransactionsManager : ViewModelBase
+    {
+        private readonly UnitOfWorkEF UoW;
+        private readonly Func<UnitOfWorkEF> CreateUoW;
+        private readonly ERPContext DC;
+
+        private string _pathFileName;
+        public List<ImportExportDataLog> Log { get; set; }
+        public string PathFileName
+        {
+            get
+            { return _pathFileName; }
+
+            set
+            {
+                _pathFileName = value;
+                OnPropertyChanged("PathFileName");
+            }
+        }
+
+        public bool ItIsForImport = false;//Indica que se va importara
+        public bool ItIsForTemplate = false;//Indica que se va exportara plantilla
+        public EntityImportExport EntityImportExportSelected;//Seleccion de la opción de importar o exportar
+        public EntityDataIntegration EntityDataIntegration;//manager de importar o exportar correspondiente
+
+        public event EventHandler<string> MessageReport;
+
+        public PayrollTransactionsManager(UnitOfWorkEF UoW, Func<UnitOfWorkEF> createUoW)
+        {
+            this.UoW = UoW;
+            this.CreateUoW = createUoW;
+            DC = UoW.DC;
+
+            Log = new List<ImportExportDataLog>();
+        }
+
+        public void WriteLogExceptionExcel(List<ValidationException> errors)
+        {
+            foreach (ValidationException ex in errors)
+            {
+                ImportExportDataLog _Log = new ImportExportDataLog();
+                _Log.Message = ex.Message;
+                Log.Add(_Log);
+            }
+        }
+        public void WriteLog(string message, string state)
+        {
+            ImportExportDataLog _Log = new ImportExportDataLog();
+            _Log.Message = message;
+            _Log.State = state;
+            Log.Add(_Log);
+        }
+
+        private void MessageReportEventHandler(object sender, string e)
+        {
+
+        }
+
+        private Stream OpenFileAsStream()
+        {
+            Stream excelFileOpen = new FileStream(PathFileName, FileMode.Open);
+            return excelFileOpen;
+        }
+
+        private Stream CreateFileAsStream()
+        {
+            Stream excelFileCreate = new FileStream(PathFileName, FileMode.Create);
+            return excelFileCreate;
+        }
+
+        /// <summary>
+        /// Ejecución de importar
+        /// </summary>
+        public async Task ExecuteImport()
+        {
+            using (Stream excelFileOpen = OpenFileAsStream())
+            {                
+                // Only the PayrollTransactions option assigns a manager on import; any other keeps
+                // the previous one.
+                if (EntityImportExportSelected == EntityImportExport.PayrollTransactions)
+                {
+                    EntityDataIntegration = new ArticleIntegrationManager(UoW, CreateUoW);
+                }
+
+                if (EntityDataIntegration != null)
+                {
+                    EntityDataIntegration.MessageReport += MessageReportEventHandler;
+                    StatusMessage = "Importando datos...";
+
+                    //ejecución y salvado de la información del proceso
+                    await EntityDataIntegration.Import(excelFileOpen);
+                    WriteLogExceptionExcel(EntityDataIntegration.ErrorValidations);
+                    WriteLogExceptionExcel(EntityDataIntegration.MessageValidations);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Ejecución de exportar
+        /// </summary>
+        public async Task ExecuteExport()
+        {
+            using (Stream excelFileCreate = CreateFileAsStream())
+            {
+                //seleccion del manager correspondiente
+                switch (EntityImportExportSelected)
+                {
+                    case EntityImportExport.Article:
+                        EntityDataIntegration = new ArticleIntegrationManager(UoW, CreateUoW);
+                        break;
+                    case EntityImportExport.Employee:
+                        EntityDataIntegration = new EmployeeIntegrationManager(UoW, CreateUoW);
+                        break;
+
+                }
+
+                if (EntityDataIntegration != null)
+                {
+                    EntityDataIntegration.MessageReport += MessageReportEventHandler;
+                    StatusMessage = "Exportando a excel...";
+
+                    //ejecución y salvado de la información del proceso
+                    await EntityDataIntegration.Export(excelFileCreate, ItIsForTemplate);
+                    // Logged only when Export completes without an exception.
+                    WriteLog("Exportacion completada correctamente", "");
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,99 @@
+using ERP.Core.Exceptions;
+using ERP.Core.Interfaces;
+using ERP.Core.Interfaces.ViewModels.Lists;
+using ERP.Core.Models;
+using ERP.Core.Properties;
+using ERP.Core.Repositories.Rebates;
+using ERP.Core.Services.Rebates;
+using ERP.Database;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq.Dynamic.Core;
+using System.Threading.Tasks;
+
+namespace ERP.Core.ViewModels
+{
+    /// <summary>
+    /// Clase RebateRowEditViewModel
+    /// Se usa como capa de lógica de presentación para la UserControl RebateRowEdit que sirve para editar una entidad existente del tipo
+    /// RebateRow.
+    /// </summary>
+    public class RebateRowEditViewModel : BaseEditViewModel<RebateRowModel, Database.RebateRow>
+    {
+        #region Campos
+
+        private bool disposedValue;
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Constructor de la clase RebateRowEditViewModel
+        /// </summary>
+        /// <param name="editableListViewModel">ViewModel Lista Editable</param>
+        /// <param name="model">Entidad Modelo</param>
+        public RebateRowEditViewModel(IEditableListViewModel<RebateRowModel, Database.RebateRow> editableListViewModel, RebateRowModel model)
+            : base(editableListViewModel, model)
+        {
+        }
+        public RebateRowEditViewModel(BaseInnerEditableListViewModel<RebateRowModel, Database.RebateRow> innerEditableListViewModel,
+                               RebateRowModel model)
+            : base(innerEditableListViewModel, model)
+        {
+            // Only the inner-list constructor initialises the view model here.
+            InitializeViewModel();
+        }
+        #endregion
+
+        #region Métodos
+
+        /// <summary>
+        /// Método SaveAsync
+        /// Botón para guardar la edición de la entidad.
+        /// </summary>
+        public async override Task<bool> SaveAsync()
+        {
+            // Field edits already live on the tracked entity, so this only refreshes the parent
+            // list.
+            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(ModelsList));
+            return true;
+        }
+
+        /// <summary>
+        /// Método CancelAsync     
+        /// Botón para cancelar la edición de la entidad.
+        /// </summary>
+        public async override Task CancelAsync()
+        {
+        }
+
+        /// <summary>
+        /// Método Delete
+        /// Botón para eliminar la entidad.
+        /// </summary>
+        public override void Delete()
+        {
+            // Removed from the parent collection first so the grid updates straight away.
+            SourceInnerEditableListViewModel.FatherCollection.Remove(Model.Entity);
+            // A row in Added state was never stored and needs nothing more; a stored row is also
+            // marked for deletion in the shared context, applied when the rebate is saved.
+            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Added)
+            {
+                SourceInnerEditableListViewModel.DbContext.RebateRows.Remove(Model.Entity);
+            }
+            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(ModelsList));
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            if (!disposedValue)
+            {
+                disposedValue = true;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,33 @@
+using ERP.Core.Models;
+using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.UserControls.Serieses;
+using ERP.Database;
+using System.Threading.Tasks;
+using System.Windows;
+using ERP.Core.Interfaces.ViewModels.Lists;
+using ERP.Core.UserControls.ApplicationFunctionalities;
+
+namespace ERP.Core.ViewModels
+{
+    public class SeriesAddViewModel : BaseAddViewModel<SeriesModel, Series>
+    {
+        public SeriesAddViewModel(IEditableListViewModel<SeriesModel, Series> editableListViewModel, SeriesModel entityModel) : base(editableListViewModel, entityModel)
+        {
+        }
+
+        /// <summary>
+        /// Saving counts as successful only when Model.Save returns a Series; no message is shown
+        /// here.
+        /// </summary>
+        public override async Task<bool> SaveAsync()
+        {
+
+            Series p = Model.Save(DbContext);
+            if (p != null)
+            {
+                return true;
+            }
+            return false;
+        }
+    }
+}

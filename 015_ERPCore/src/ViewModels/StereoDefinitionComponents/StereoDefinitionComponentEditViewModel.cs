@@ -1,0 +1,100 @@
+using ERP.Core.Interfaces.ViewModels.Lists;
+using ERP.Core.Models;
+using ERP.Database;
+using ERP.Domain;
+using ERP.Domain.Statics;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace ERP.Core.ViewModels.StereoDefinitionComponents
+{
+    /// <summary>
+    /// Edits a stereo definition part in place; Cancel reloads it from the database so unsaved
+    /// changes are dropped.
+    /// </summary>
+    public class StereoDefinitionComponentEditViewModel : BaseEditViewModel<StereoDefinitionComponentModel, StereoDefinitionComponent>
+    {
+        #region Properties
+        private Dictionary<int, string> _stereoDefinitionComponentTypeItems;
+        public Dictionary<int, string> StereoDefinitionComponentTypeItems
+        {
+            get
+            {
+                if (_stereoDefinitionComponentTypeItems is null)
+                {
+                    using (var comboBoxItemModel = new ComboBoxItemModel())
+                    {
+                        // Resolved once, so option texts keep the language in use when the list
+                        // was first read.
+                        _stereoDefinitionComponentTypeItems = comboBoxItemModel
+                            .GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "StereoDefinitionComponentTypes", new List<string> { "ComboBox" })
+                            .Select(x => new { Key = x.Id, Value = App.Resources.GetByKey(x.NameResourceKey) }).ToDictionary(x => x.Key, x => x.Value);
+                    }
+                }
+
+                return _stereoDefinitionComponentTypeItems;
+            }
+        }
+        #endregion
+
+        #region Constructors
+        public StereoDefinitionComponentEditViewModel(IEditableListViewModel<StereoDefinitionComponentModel, StereoDefinitionComponent> editableListViewModel, StereoDefinitionComponentModel model)
+            : base(editableListViewModel, model)
+        {
+        }
+
+        public StereoDefinitionComponentEditViewModel(BaseInnerEditableListViewModel<StereoDefinitionComponentModel, StereoDefinitionComponent> innerEditableListViewModel, StereoDefinitionComponentModel model, ErpDatabaseContainer dbContext)
+            : base(innerEditableListViewModel, model, dbContext)
+        {
+            InitializeViewModel();
+        }
+        #endregion
+
+        #region Methods
+        public override async Task<bool> SaveAsync()
+        {
+            // The entity is edited in place, so saving only refreshes the parent list.
+            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(SourceInnerEditableListViewModel.ModelsList));
+
+            return true;
+        }
+
+        public override async Task CancelAsync()
+        {
+            // A new entity has no stored row to reload, so its pending changes are kept.
+            if (!Model.Entity.IsNew)
+            {
+                // Reloads through App.DatabaseContext, not the list's DbContext, and then reloads
+                // the parent stereo definition too, so the entity's own values and its parent's
+                // are back to their stored state.
+                await App.DatabaseContext.Entry(Model.Entity).ReloadAsync();
+                await App.DatabaseContext.Entry(Model.Entity.StereoDefinition).ReloadAsync();
+            }
+        }
+
+        public override void Delete()
+        {
+            this.SourceInnerEditableListViewModel.FatherCollection.Remove(this.Model.Entity);
+            // An Added entity only needs to leave the collection; stored ones are also removed
+            // from the context so the parent save deletes them.
+            if (this.SourceInnerEditableListViewModel.DbContext.Entry(this.Model.Entity).State != EntityState.Added)
+                this.SourceInnerEditableListViewModel.DbContext.StereoDefinitionComponents.Remove(this.Model.Entity);
+
+            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(SourceInnerEditableListViewModel.ModelsList));
+        }
+
+        /// <summary>
+        /// Left empty on purpose, so a language change does not re-run the base handling here.
+        /// </summary>
+        protected override void OnCurrentCulturePropertyChangedEventHandler(object target, PropertyChangedEventArgs args)
+        {
+
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using ERP.Core.Models;
+using ERP.Database;
+using ERP.Resources.Strings;
+
+namespace ERP.Core.ViewModels
+{
+    /// <summary>
+    /// Filter for supplier statistical groups with advanced search enabled.
+    /// </summary>
+    public class SuppliersStatisticalGroupsFilterViewModel : BaseFilterViewModel<SuppliersStatisticalGroupModel, SuppliersStatisticalGroup>
+    {
+        public SuppliersStatisticalGroupsFilterViewModel(System.Action filter) : base(filter, isAdvancedSearchEnabled: true)
+        {
+        }
+
+        public override void InitializeViewModel(bool shouldLoadAdvancedFilters = true)
+        {
+            // Code takes part in fast search; Description is matched only in the full filter. Both
+            // use Contains on MixedFilterString, so an empty string matches every row.
+            FilterableFields = new List<FilterableField<SuppliersStatisticalGroup>>
+            {
+                new FilterableField<SuppliersStatisticalGroup>(expresion: suppliersStatisticalGroup => (suppliersStatisticalGroup.Code.Contains(MixedFilterString)),
+                    name: App.Resources.GetByKey("Entities.Default.Properties.Code.Label"),
+                    isUsedOnFastSearch: true),
+                new FilterableField<SuppliersStatisticalGroup>(expresion: suppliersStatisticalGroup => (suppliersStatisticalGroup.Description.Contains(MixedFilterString)),
+                    name: App.Resources.GetByKey("Entities.Default.Properties.Description.Label"))
+            };
+        }
+
+        protected override void OnCurrentCulturePropertyChangedEventHandler(object target, PropertyChangedEventArgs args)
+        {
+        }       
+    }
+}

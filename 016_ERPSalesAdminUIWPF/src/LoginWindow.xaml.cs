@@ -1,0 +1,102 @@
+using Fennetix.Common.Controls.WPF;
+using DevExpress.Xpf.Bars;
+using ERP;
+using ERP.Sales.Admin.ViewModels;
+using System;
+using System.Reflection.Metadata.Ecma335;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace ERP.Sales.Admin.UI.WPF
+{
+    /// <summary>
+    /// Interaction logic for LoginWindow.xaml
+    /// </summary>
+    public partial class LoginWindow : Window
+    {
+        LoginViewModel VM;
+        MessagingService messaging;
+
+        public LoginWindow()
+        {
+            InitializeComponent();
+            // The update link stays hidden until something else makes it visible.
+            this.LnkActualizarVersion.Visibility = Visibility.Hidden;
+            this.messaging = new MessagingService(loadControl, msgControl);
+            this.VM = AppHelper.App.CreateLoginViewModel();
+            this.VM.Messaging = this.messaging;
+            // The version shown comes from the running assembly, not from settings.
+            this.VM.VersionApp = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
+            this.DataContext = this.VM;
+        }
+
+        private async void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void lnkOpciones_Click(object sender, RoutedEventArgs e)
+        {
+            flip.SelectedIndex = 1;            
+        }
+
+        private void lnkVolver_Click(object sender, RoutedEventArgs e)
+        {
+            flip.SelectedIndex = 0;
+        }
+
+        private async void btnLogin_Click(object sender,EventArgs e)
+        {
+            msgControl.Message = "Iniciando sesión...";
+            loadControl.IsRunning = true;
+            // A fixed 1.5 s delay before the password check, so the loading state is always
+            // visible.
+            await Task.Delay(1500);
+            try
+            {
+                this.VM.Password = TxtPassword.Password;
+                // Settings are saved before validation, so they persist even when the login fails.
+                this.VM.Save();
+
+                // On an invalid login the dialog stays open; the finally block still resets the
+                // indicator.
+                if (!this.VM.LoginValid())
+                    return;
+
+                // Setting DialogResult closes the modal window and makes ShowDialog return true.
+                DialogResult = true;
+            }
+            catch (Exception ex)
+            {
+                // Errors are shown and the window stays open; DialogResult is left unset.
+                MessageBox.Show(ex.ToString());
+            }
+            finally
+            {
+                loadControl.IsRunning = false;
+                msgControl.Message = "OK";
+            }
+        }
+
+        private void PasswordBoxEdit_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+
+        }
+
+        private void PasswordBoxEdit_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+
+        }
+
+        private void PasswordBoxEdit_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+
+        }
+
+        private async void LnkActualizarVersion_Click(object sender, RoutedEventArgs e)
+        {
+            await this.VM.ActualizarAplicacionSquirrel();
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using Fennetix.Common.Controls.WPF;
+using ERP.Sales.Mobile.ViewModels;
+using ERP.Sales.Mobile;
+using ERP.DAL.Mobile.Repositories;
+
+namespace ERP.Sales.Admin.UI.WPF
+{
+    /// <summary>
+    /// Interaction logic for uscSynchronizationMobileSales.xaml
+    /// </summary>
+    public partial class uscSynchronizationMobileSales : UserControl
+    {
+        public uscSynchronizationMobileSales()
+        {
+        }
+
+        private SynchronizationViewModel VM;
+        private UnitOfWorkSL UOW;
+
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Loading this control always throws, so the buttons below are never reached in normal
+            // use.
+            throw new Exception("este código no genera errores de compilación pero no funcionará porq no están bien configurados los objetos");
+        }
+
+        /// <summary>
+        /// This is async void. An exception from SyncSequential surfaces on the dispatcher rather
+        /// than being returned to a caller.
+        /// </summary>
+        private async void btnSyncseq_Click(object sender, RoutedEventArgs e)
+        {
+            await VM.SyncSequential();
+        }
+
+        private async void btnSyncSim_Click(object sender, RoutedEventArgs e)
+        {
+            await VM.SyncParalell();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace ERP.Domain.Components
+{
+    /// <summary>
+    /// Whether a capture covers the whole screen or a single window.
+    /// </summary>
+    public enum CaptureMode
+    {
+        Screen,
+        Window
+    }
+}
