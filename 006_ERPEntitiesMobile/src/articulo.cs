@@ -1,5 +1,4 @@
 using System.Data.Common;
-using Fennetix.Common.Core.Utils;
 namespace ERP.Entities.Mobile;
 /// <summary>
 /// Row of the articulo table. Only properties without [SQLite.Ignore] map to columns; sg_cambio,

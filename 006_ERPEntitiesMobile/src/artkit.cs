@@ -1,5 +1,4 @@
 using System.Data.Common;
-using Fennetix.Common.Core.Utils;
 namespace ERP.Entities.Mobile;
 /// <summary>
 /// One component row of a kit. A kit has one row for each component product.

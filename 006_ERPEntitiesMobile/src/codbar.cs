@@ -1,5 +1,4 @@
 using System.Data.Common;
-using Fennetix.Common.Core.Utils;
 namespace ERP.Entities.Mobile;
 /// <summary>
 /// Barcode row. Several barcodes may point to the same product.

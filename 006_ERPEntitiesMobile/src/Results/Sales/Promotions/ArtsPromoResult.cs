@@ -104,7 +104,7 @@ namespace ERP.Entities.Mobile.Results.Sales.Promotions
         /// Returns false at the first filter that fails. The item quantity is compared only when
         /// debeValidarCantidadEnItemVenta is true.
         /// </summary>
-        public bool Validar(Sales.Promotions.articulo art, itart it, bool debeValidarCantidadEnItemVenta = false)
+        public bool Validar(articulo art, itart it, bool debeValidarCantidadEnItemVenta = false)
         {
             if (!EsNull(this.articuloID) && art.codigo != this.articuloID)
             {
