@@ -3,7 +3,6 @@ using ERP.Constants;
 using Fennetix.Common.Core;
 using Newtonsoft.Json;
 using ERP.Entities.Extensions;
-using Extensions = Fennetix.Common.Extensions;
 
 namespace ERP.Entities
 {

@@ -1,5 +1,4 @@
 using Fennetix.Common.Core;
-using ERP.Constants.Old;
 using ERP.Entities.Attributes;
 using ERP.Entities.Extensions;
 using ERP.Entities.Global;

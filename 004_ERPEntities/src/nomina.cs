@@ -1,11 +1,11 @@
 using Fennetix.Common.Core;
-using ERP.Constants.Old;
 using ERP.Entities.Attributes;
 using ERP.Entities.Extensions;
 using ERP.Entities.Global;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Text.Json.Serialization;
@@ -74,7 +74,7 @@ namespace ERP.Entities
         [Column("patronalID", Order = 3, TypeName = "nvarchar(14)")]
         [JsonProperty("patronalID")]
         [DescriptionResource("nomina_patronalID", typeof(Displayers))]
-        [Editor("ERP.Forms.Editors.terceroEditor, ERP", typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor("ERP.Forms.Editors.terceroEditor, ERP", "System.Drawing.Design.UITypeEditor, System.Drawing")]
         public String patronalID
         {
             get { return _patronalID; }
@@ -107,7 +107,7 @@ namespace ERP.Entities
         [Column("estado", Order = 5, TypeName = "nvarchar(15)")]
         [JsonProperty("estado")]
         [DescriptionResource("nomina_estado", typeof(Displayers))]
-        [Editor("ERP.Forms.Editors.arraysEditor, ERP", typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor("ERP.Forms.Editors.arraysEditor, ERP", "System.Drawing.Design.UITypeEditor, System.Drawing")]
         [Attributes.Array("ACTIVO,INACTIVO,RETIRADO,VACACIONES")]
         public String estado
         {
@@ -123,7 +123,7 @@ namespace ERP.Entities
         [Column("areacostoID", Order = 6, TypeName = "nvarchar(12)")]
         [JsonProperty("areacostoID")]
         [DescriptionResource("nomina_areacostoID", typeof(Displayers))]
-        [Editor("ERP.Forms.Editors.areacostoEditor, ERP", typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor("ERP.Forms.Editors.areacostoEditor, ERP", "System.Drawing.Design.UITypeEditor, System.Drawing")]
         public String areacostoID
         {
             get { return _areacostoID; }
@@ -141,7 +141,7 @@ namespace ERP.Entities
         [Column("grupoctasID", Order = 7, TypeName = "nvarchar(5)")]
         [JsonProperty("grupoctasID")]
         [DescriptionResource("nomina_grupoctasID", typeof(Displayers))]
-        [Editor("ERP.Forms.Editors.grupoctasEditor, ERP", typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor("ERP.Forms.Editors.grupoctasEditor, ERP", "System.Drawing.Design.UITypeEditor, System.Drawing")]
         public String grupoctasID
         {
             get { return _grupoctasID; }
@@ -156,7 +156,7 @@ namespace ERP.Entities
         [Column("ccostoID", Order = 8, TypeName = "nvarchar(12)")]
         [JsonProperty("ccostoID")]
         [DescriptionResource("nomina_ccostoID", typeof(Displayers))]
-        [Editor("ERP.Forms.Editors.ccostoEditor, ERP", typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor("ERP.Forms.Editors.ccostoEditor, ERP", "System.Drawing.Design.UITypeEditor, System.Drawing")]
         public String ccostoID
         {
             get { return _ccostoID; }
@@ -171,7 +171,7 @@ namespace ERP.Entities
         [Column("grupo", Order = 9, TypeName = "nvarchar(15)")]
         [JsonProperty("grupo")]
         [DescriptionResource("nomina_grupo", typeof(Displayers))]
-        [Editor("ERP.Forms.Editors.entidadCampoEditor, ERP", typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor("ERP.Forms.Editors.entidadCampoEditor, ERP", "System.Drawing.Design.UITypeEditor, System.Drawing")]
         public String grupo
         {
             get { return _grupo; }

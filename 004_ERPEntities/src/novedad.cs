@@ -1,5 +1,4 @@
 using Fennetix.Common.Core;
-using ERP.Entities.Common;
 using ERP.Entities.Extensions;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

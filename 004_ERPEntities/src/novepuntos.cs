@@ -2,7 +2,6 @@ using Fennetix.Common.Core;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Text.Json.Serialization;
-using ERP.Entities.Common;
 using ERP.Entities.Extensions;
 
 namespace ERP.Entities;

@@ -2,7 +2,6 @@ namespace ERP.Entities
 {
 using System;
 using System.Collections.Generic;
-using Fennetix.Common.Core.Entities.Interfaces;
 using ERP.Entities.Extensions;
     /// <summary>
     /// Price row tying an item, an optional packaging unit and a price list for one company. Every

@@ -2,7 +2,6 @@ namespace ERP.Entities
 {
 using System;
 using System.Collections.Generic;
-using Fennetix.Common.Core.Entities.Interfaces;
 using ERP.Entities.Extensions;
     /// <summary>
     /// Packaging unit of an item, such as a box holding a fixed number of base units, with its own

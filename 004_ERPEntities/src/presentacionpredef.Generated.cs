@@ -1,7 +1,6 @@
 namespace ERP.Entities
 {
 using System;
-using Fennetix.Common.Core.Entities.Interfaces;
 using ERP.Entities.Extensions;
     /// <summary>
     /// Template packaging size defined per item group, carrying a name and a factor to reuse when

@@ -1,7 +1,6 @@
 namespace ERP.Entities
 {
 using System;
-using Fennetix.Common.Core.Entities.Interfaces;
 using ERP.Entities.Extensions;
     /// <summary>
     /// Employee loan issued through a document, with a borrower, up to two co-signers and

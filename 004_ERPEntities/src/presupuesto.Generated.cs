@@ -1,7 +1,6 @@
 namespace ERP.Entities
 {
 using System;
-using Fennetix.Common.Core.Entities.Interfaces;
 using ERP.Entities.Extensions;
     /// <summary>
     /// Budget line giving an amount for an account and cost centre on a date, grouped under a

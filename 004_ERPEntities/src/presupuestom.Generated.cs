@@ -2,7 +2,6 @@ namespace ERP.Entities
 {
 using System;
 using System.Collections.Generic;
-using Fennetix.Common.Core.Entities.Interfaces;
 using ERP.Entities.Extensions;
     /// <summary>
     /// Budget header that owns the budget lines pointing at its codigo.

@@ -2,7 +2,6 @@ namespace ERP.Entities
 {
 using System;
 using System.Collections.Generic;
-using Fennetix.Common.Core.Entities.Interfaces;
 using ERP.Entities.Extensions;
     /// <summary>
     /// Business process owning a set of document classifications, scoped to one company.

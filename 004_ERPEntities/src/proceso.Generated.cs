@@ -2,7 +2,6 @@ namespace ERP.Entities
 {
 using System;
 using System.Collections.Generic;
-using Fennetix.Common.Core.Entities.Interfaces;
 using ERP.Entities.Extensions;
     /// <summary>
     /// Background job record that can spawn child jobs pointing back to it through idpadre.

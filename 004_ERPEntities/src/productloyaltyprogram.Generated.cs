@@ -1,7 +1,6 @@
 namespace ERP.Entities
 {
 using System;
-using Fennetix.Common.Core.Entities.Interfaces;
 using ERP.Entities.Extensions;
     /// <summary>
     /// Links an item to a loyalty programme for one company, with an on/off flag.

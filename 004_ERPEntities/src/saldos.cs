@@ -1,7 +1,6 @@
 using ERP.Entities.Extensions;
 using Newtonsoft.Json;
 using System;
-using ERP.Constants.Properties;
 using Fennetix.Common.Core;
 
 namespace ERP.Entities

@@ -1,8 +1,6 @@
 using ERP.Entities.Extensions;
 using Newtonsoft.Json;
 using System;
-using ERP.Constants.Properties;
-using ERP.Constants.Helper;
 using Fennetix.Common.Core;
 
 namespace ERP.Entities

@@ -1,7 +1,6 @@
 using ERP.Entities.Extensions;
 using Newtonsoft.Json;
 using System;
-using ERP.Constants.Properties;
 using System.Collections.Generic;
 using Fennetix.Common.Core;
 

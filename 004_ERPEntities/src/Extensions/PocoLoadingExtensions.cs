@@ -46,5 +46,28 @@ namespace ERP.Entities.Extensions
             }
             return navigationField;
         }
+
+        /// <summary>
+        /// Runs the loader only when the foreign key is set and differs from the key of the cached
+        /// navigation (null when nothing is cached); otherwise returns the field as it is.
+        /// </summary>
+        public static TRelated Load<TRelated>(this System.Action<object, string> loader, object entity, ref TRelated navigationField, object cachedKey, object foreignKey, [CallerMemberName] string navigationName = null)
+            where TRelated : class
+        {
+            return Load(loader, entity, ref navigationField, foreignKey != null && !foreignKey.Equals(cachedKey), navigationName);
+        }
+
+        /// <summary>
+        /// Runs the loader only when shouldLoad is true; otherwise returns the field as it is.
+        /// </summary>
+        public static TRelated Load<TRelated>(this System.Action<object, string> loader, object entity, ref TRelated navigationField, bool shouldLoad, [CallerMemberName] string navigationName = null)
+            where TRelated : class
+        {
+            if (shouldLoad && loader != null)
+            {
+                loader(entity, navigationName);
+            }
+            return navigationField;
+        }
     }
 }

@@ -1,6 +1,4 @@
-using ERP.Entities.DTO.ColaReplicacion;
 using ERP.Entities.DTO.Sales;
-using ERP.Entities.DTO.Warehouse;
 using System.Collections.Generic;
 
 namespace ERP.Entities.DTO.Article

@@ -1,9 +1,6 @@
 using ERP.Entities.DTO.Accounting;
-using ERP.Entities.DTO.Inventory;
-using ERP.Entities.DTO.ProofOfPayment;
 using ERP.Entities.DTO.Sales;
 using ERP.Entities.DTO.ThirdParty;
-using ERP.Entities.DTO.Warehouse;
 using System.Collections.Generic;
 using Fennetix.Common.Core;
 

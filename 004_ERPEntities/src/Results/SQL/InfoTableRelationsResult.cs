@@ -1,4 +1,3 @@
-using System.Linq.Dynamic.Core;
 
 namespace ERP.Entities.Results.SQL
 {

@@ -1,5 +1,4 @@
 using Fennetix.Common.Core;
-using System.Linq.Dynamic.Core;
 
 namespace ERP.Entities.Results.ThirdParty
 {

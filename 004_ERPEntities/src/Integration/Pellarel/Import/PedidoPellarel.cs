@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ERP.Entities.Integration.Inventario;
 
 namespace ERP.Entities.Integration.Pellarel.Import;
 

@@ -3,7 +3,6 @@ using ERP.Entities.Results.SQL;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Dynamic.Core;
 
 namespace ERP.Entities.Results.Sales.Promotions
 {

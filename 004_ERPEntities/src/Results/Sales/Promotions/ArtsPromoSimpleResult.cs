@@ -1,11 +1,9 @@
 using Fennetix.Common.Core;
 using ERP.Entities.Results.Article;
 using ERP.Entities.Results.Inventory;
-using ERP.Entities.Results.Prices;
 using ERP.Entities.Results.SQL;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Dynamic.Core;
 
 namespace ERP.Entities.Results.Sales.Promotions
 {

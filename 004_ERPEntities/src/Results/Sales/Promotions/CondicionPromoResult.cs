@@ -6,7 +6,6 @@ using ERP.Entities.Results.Locale;
 using ERP.Entities.Results.ThirdParty;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Dynamic.Core;
 
 namespace ERP.Entities.Results.Sales.Promotions
 {

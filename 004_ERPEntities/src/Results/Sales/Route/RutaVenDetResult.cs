@@ -1,5 +1,4 @@
 using System;
-using System.Linq.Dynamic.Core;
 
 namespace ERP.Entities.Results.Sales.Route
 {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using System;
-using System.Linq.Dynamic.Core;
 
 namespace ERP.Entities.Results.Sales.Route
 {
