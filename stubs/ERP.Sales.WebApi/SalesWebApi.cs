@@ -1,0 +1,164 @@
+// Stand-in for the sales and management web API of the mobile sales app (the real service is not
+// part of this repository). It serves the routes the app calls from its own SalesStore: what was
+// put in under /store/{table} comes out of the app's Get routes, and posted documents are kept.
+// Every api/ call must carry the device's licence header (UsuarioID), as the app sends it.
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Http.Features;
+
+namespace ERP.Sales.WebApi;
+
+public static class SalesWebApi
+{
+    public const string UserLicenceIDHeaderName = "UsuarioID";
+
+    /// <summary>Query parameters that steer a download rather than filter its rows.</summary>
+    private static readonly string[] ControlParameters = { "obtenerdatosiniciales", "ultima_version_sincro", "codpda", "fechasaldo", "articulos", "bodegas", "cuentas", "terceros" };
+
+    /// <summary>Builds the server on a loopback address; a port 0 takes a free port.</summary>
+    public static WebApplication Create(string url, SalesStore store = null)
+    {
+        if (!new Uri(url).IsLoopback)
+            throw new ArgumentException("The stand-in only listens on the loopback address.", nameof(url));
+
+        var builder = WebApplication.CreateSlimBuilder();
+        builder.WebHost.UseUrls(url);
+        builder.Logging.ClearProviders();
+        builder.Services.AddSingleton(store ?? new SalesStore());
+        var app = builder.Build();
+        store = app.Services.GetRequiredService<SalesStore>();
+
+        app.Use(async (context, next) =>
+        {
+            if (context.Request.Path.StartsWithSegments("/api")
+                && !int.TryParse(context.Request.Headers[UserLicenceIDHeaderName], out _))
+            {
+                context.Response.StatusCode = StatusCodes.Status401Unauthorized;
+                return;
+            }
+            await next();
+        });
+
+        // The store, for whoever runs the server: rows put here come out of the app's routes.
+        app.MapGet("/store/{table}", (string table) => Results.Json(store.Get(table)));
+        app.MapPut("/store/{table}", async (string table, HttpRequest request) =>
+        {
+            var body = await JsonNode.ParseAsync(request.Body);
+            var rows = body is JsonArray array ? array.OfType<JsonObject>().ToList() : new List<JsonObject> { body.AsObject() };
+            return Results.Json(store.Put(table, rows.Select(r => (JsonObject)r.DeepClone())));
+        });
+
+        app.MapGet("/api/MobileSales/GetVersionSyncActual", () => Results.Json(store.Version));
+        app.MapGet("/api/MobileSales/GetVersionSynMinimaValida", () => Results.Json(true));
+        app.MapGet("/api/MobileSales/GetConfirmar_sync_saldosart", () => Results.Json(true));
+        app.MapGet("/api/MobileSales/GetConfirmar_sync_saldosCXC", () => Results.Json(true));
+
+        // The device sends its table versions; the answer names the tables changed since then,
+        // each with the version the device downloads its changes from.
+        app.MapPost("/api/MobileSales/GetNotificationChangeTables", async (HttpRequest request) =>
+        {
+            var deviceTables = (await JsonNode.ParseAsync(request.Body))?.AsArray() ?? new JsonArray();
+            var changed = new JsonArray();
+            foreach (JsonObject table in deviceTables.OfType<JsonObject>())
+            {
+                string name = SalesStore.Text(table, "nombre");
+                long.TryParse(SalesStore.Text(table, "version"), out long version);
+                if (name != null && store.TableVersion(name) > version)
+                    changed.Add(table.DeepClone());
+            }
+            return Results.Json(changed);
+        });
+
+        app.MapGet("/api/MobileSales/GetEmpresa", (int empresaID) =>
+        {
+            var empresas = store.Get("empresa");
+            return Results.Json(empresas.FirstOrDefault(e => SalesStore.Text(e, "id") == empresaID.ToString()));
+        });
+
+        app.MapGet("/api/MobileSales/GetPda", (string codpda) =>
+            Results.Json(store.Get("pda").Where(p => SalesStore.Text(p, "codigo") == codpda).ToList()));
+
+        app.MapGet("/api/MobileSales/GetSalesOrderDTOById", (int id) =>
+            Results.Json(store.Get("documento").FirstOrDefault(d => SalesStore.Text(d, "idservidor") == id.ToString())));
+
+        app.MapGet("/api/MobileSalesCommon/GetProductBalance", (string articleID, string warehouseID) =>
+            Results.Json(store.Get("saldosart")
+                .Where(s => SalesStore.Text(s, "articuloID") == articleID && SalesStore.Text(s, "bodegaID") == warehouseID)
+                .Sum(s => decimal.TryParse(SalesStore.Text(s, "cantidad"), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var c) ? c : 0)));
+
+        // Documents sent by the device are kept; a repeated type and number is refused the way
+        // the app reads it, by the reason phrase.
+        foreach (var route in new[] { "/api/MobileSales/PostSaveDocument", "/api/MobileSales/SaveDocumentV2", "/api/MobileSales/SaveDocumentV3", "/api/MobileSales/SaveDocumentV4", "/api/Documentos/ImportPedidos" })
+        {
+            app.MapPost(route, async (HttpContext context) =>
+            {
+                var document = (await JsonNode.ParseAsync(context.Request.Body))?.AsObject();
+                if (document == null)
+                    return Results.BadRequest("Sin documento");
+                int? id = store.AddDocument(document);
+                if (id == null)
+                {
+                    context.Features.Get<IHttpResponseFeature>().ReasonPhrase = "ERP.Core.Mobile.Exceptions.ConsecutiveRepeatException";
+                    return Results.Text($"El documento {SalesStore.Text(document, "tipo")}-{SalesStore.Text(document, "numero")} ya existe en el servidor", statusCode: StatusCodes.Status409Conflict);
+                }
+                return Results.Text(id.ToString());
+            });
+        }
+
+        // Cash receipts are confirmed when the server holds them.
+        app.MapPost("/api/MobileSales/GetConfirmedAndPostedCashReceipt", async (HttpRequest request) =>
+        {
+            var docs = (await JsonNode.ParseAsync(request.Body))?.AsArray() ?? new JsonArray();
+            var kept = store.Get("documento");
+            foreach (JsonObject doc in docs.OfType<JsonObject>())
+                doc["revisado"] = kept.Any(d => SalesStore.Text(d, "tipo") == SalesStore.Text(doc, "tipo") && SalesStore.Text(d, "numero") == SalesStore.Text(doc, "numero"));
+            return Results.Json(docs);
+        });
+
+        app.MapPost("/api/MobileSales/PostFollowRoute", async (HttpRequest request) =>
+        {
+            var points = (await JsonNode.ParseAsync(request.Body))?.AsArray() ?? new JsonArray();
+            store.Put("seguimientoruta", points.OfType<JsonObject>().Select(p => { var copy = (JsonObject)p.DeepClone(); copy.Remove("id"); return copy; }));
+            return Results.Ok();
+        });
+
+        app.MapPost("/api/MobileSales/PostCustomerGeocoordinates", (string terceroID, string geocoordenadas) =>
+        {
+            var tercero = store.Get("tercero").FirstOrDefault(t => SalesStore.Text(t, "id") == terceroID);
+            if (tercero == null)
+                return Results.NotFound();
+            tercero["geocoordenadas"] = geocoordenadas;
+            store.Put("tercero", new[] { tercero });
+            return Results.Ok();
+        });
+
+        // Every other download: Get{Table}[V2] from the store, all rows or only those changed
+        // after ultima_version_sincro, narrowed by any query parameter naming a field of the rows.
+        app.MapGet("/api/{controller}/{action}", (string controller, string action, HttpRequest request) =>
+        {
+            if (!action.StartsWith("Get", StringComparison.OrdinalIgnoreCase))
+                return Results.NotFound();
+            string table = TableName(action.Substring(3));
+            bool all = !bool.TryParse(request.Query["obtenerdatosiniciales"], out bool initial) || initial;
+            long? after = !all && long.TryParse(request.Query["ultima_version_sincro"], out long v) ? v : null;
+            var rows = store.Get(table, all ? null : after ?? 0);
+            foreach (var filter in request.Query.Where(q => !ControlParameters.Contains(q.Key, StringComparer.OrdinalIgnoreCase) && !string.IsNullOrEmpty(q.Value)))
+            {
+                rows = rows.Where(r => !r.Any(p => string.Equals(p.Key, filter.Key, StringComparison.OrdinalIgnoreCase))
+                                       || SalesStore.Text(r, filter.Key) == filter.Value.ToString()).ToList();
+            }
+            return Results.Json(rows);
+        });
+
+        return app;
+    }
+
+    /// <summary>GetFpagoV2 reads fpago, GetSaldoscxc2 saldoscxc, GetTercero tercero.</summary>
+    private static string TableName(string name)
+    {
+        name = name.ToLowerInvariant();
+        if (name.EndsWith("v2")) name = name[..^2];
+        if (name == "saldoscxc2") name = "saldoscxc";
+        return name;
+    }
+}
