@@ -72,7 +72,9 @@ namespace ERP.Database
         private static bool _detect()
         {
             // Any missing link in the activation chain yields null, and null counts as not beta.
-            return _containsMarker(_tryRead(() => System.AppDomain.CurrentDomain.ActivationContext?.Identity?.FullName));
+            // On .NET the ClickOnce launcher hands the activation identity's full name to the
+            // program in this variable; it is absent when the program was not started by ClickOnce.
+            return _containsMarker(_tryRead(() => Environment.GetEnvironmentVariable("ClickOnce_UpdatedApplicationFullName")));
         }
 
         /// <summary>

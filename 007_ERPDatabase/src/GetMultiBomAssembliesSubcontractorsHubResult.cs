@@ -1,4 +1,4 @@
-using ERP.Database.Views.DeliveryItem;
+using static ERP.Database.Views.DeliveryItem;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using MongoDB.Bson;
 using MongoDB.Bson.Serialization.Attributes;
 using Newtonsoft.Json;
-using SharedCode.Entity;
 
 #endregion
 

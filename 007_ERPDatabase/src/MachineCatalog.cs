@@ -4,7 +4,6 @@ using System;
 using MongoDB.Bson;
 using MongoDB.Bson.Serialization.Attributes;
 using Newtonsoft.Json;
-using SharedCode.Entity;
 using System.Collections.ObjectModel;
 
 #endregion

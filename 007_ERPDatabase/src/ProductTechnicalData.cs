@@ -1,4 +1,3 @@
-using Helper;
 using System;
 using Newtonsoft.Json.Linq;
 using System.ComponentModel.DataAnnotations;

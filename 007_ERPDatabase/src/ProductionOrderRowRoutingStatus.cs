@@ -1,5 +1,4 @@
 using System;
-using Helper;
 
 namespace ERP.Database
 {

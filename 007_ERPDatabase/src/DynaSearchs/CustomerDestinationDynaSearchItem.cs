@@ -1,4 +1,3 @@
-using ERP.Database.ReportFilters;
 using System;
 
 namespace ERP.Database.DynaSearchs

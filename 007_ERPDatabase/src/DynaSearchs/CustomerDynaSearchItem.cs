@@ -1,10 +1,8 @@
 using System;
 using System.Text;
 
-using Infralution.Localization.Wpf;
 using Infralution.Localization.Wpf.Properties;
 
-using ERP.Database.Enums;
 
 namespace ERP.Database.DynaSearchs
 {

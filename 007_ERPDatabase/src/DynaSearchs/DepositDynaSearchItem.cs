@@ -1,4 +1,3 @@
-using Infralution.Localization.Wpf;
 using Infralution.Localization.Wpf.Properties;
 using System;
 using System.Text;

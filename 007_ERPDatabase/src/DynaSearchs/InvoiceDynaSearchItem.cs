@@ -1,4 +1,3 @@
-using ERP.Database.Enums;
 using System;
 
 namespace ERP.Database.DynaSearchs

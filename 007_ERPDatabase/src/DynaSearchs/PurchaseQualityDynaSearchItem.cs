@@ -1,9 +1,6 @@
-using ERP.Database.DBModels;
-using Infralution.Localization.Wpf;
 using Infralution.Localization.Wpf.Properties;
 using System;
 using System.Text;
-using ZetaLongPaths;
 
 namespace ERP.Database.DynaSearchs
 {
@@ -51,7 +48,7 @@ namespace ERP.Database.DynaSearchs
         {
             get
             {
-                if (!this.Description.IsNullOrEmpty()) return $"{Code} - {Description}";
+                if (!string.IsNullOrEmpty(this.Description)) return $"{Code} - {Description}";
                 return Code;
             }
         }

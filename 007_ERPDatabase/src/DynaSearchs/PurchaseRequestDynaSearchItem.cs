@@ -1,4 +1,4 @@
-using Infralution.Localization.Wpf;
+using Res = Infralution.Localization.Wpf.Properties.Resources;
 using System;
 
 

@@ -1,4 +1,3 @@
-using ERP.Database.Transactions;
 using ERP.Database.Views;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -1,4 +1,3 @@
-using Infralution.Localization.Wpf;
 using System.Text;
 
 namespace ERP.Database.Views

@@ -1,4 +1,3 @@
-using Infralution.Localization.Wpf;
 using System;
 using System.Collections.ObjectModel;
 

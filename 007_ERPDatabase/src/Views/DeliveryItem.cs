@@ -1,4 +1,3 @@
-using ERP.Database.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -4,7 +4,6 @@ namespace ERP.Database.Views
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations.Schema;
     using System.Linq;
-    using Infralution.Localization.Wpf;
 
     /// <summary>
     /// Read-only view row for one pallet. It carries identifiers and display text for stock,

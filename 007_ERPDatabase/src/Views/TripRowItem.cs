@@ -1,4 +1,3 @@
-using ERP.Database.DatabaseObjects;
 using Infralution.Localization.Wpf.Properties;
 using System;
 using System.Collections.ObjectModel;

@@ -1,6 +1,3 @@
-using ERP.Database.PrototypeItems;
-using ERP.Database.Services;
-using ERP.Database.Transactions;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;

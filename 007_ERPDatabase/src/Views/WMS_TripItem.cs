@@ -1,4 +1,3 @@
-using ERP.Database.DatabaseObjects;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations.Schema;

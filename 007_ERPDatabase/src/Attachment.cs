@@ -1,0 +1,84 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Attachment : BaseEntity
+    {
+        private int _attachmentTypeId;
+        private DateTime _creationDate;
+        private int? _entityObjectId;
+        private string _extension;
+        private string _fileName;
+        private bool _isPrintable;
+        private string _name;
+        private string _relativeFolderPath;
+        private string _size;
+        private int? _tableRecordId;
+
+        public int AttachmentTypeId
+        {
+            get { return _attachmentTypeId; }
+            set { SetProperty(ref _attachmentTypeId, value, nameof(AttachmentTypeId)); }
+        }
+
+        public DateTime CreationDate
+        {
+            get { return _creationDate; }
+            set { SetProperty(ref _creationDate, value, nameof(CreationDate)); }
+        }
+
+        public int? EntityObjectId
+        {
+            get { return _entityObjectId; }
+            set { SetProperty(ref _entityObjectId, value, nameof(EntityObjectId)); }
+        }
+
+        public string Extension
+        {
+            get { return _extension; }
+            set { SetProperty(ref _extension, value, nameof(Extension)); }
+        }
+
+        public string FileName
+        {
+            get { return _fileName; }
+            set { SetProperty(ref _fileName, value, nameof(FileName)); }
+        }
+
+        public bool IsPrintable
+        {
+            get { return _isPrintable; }
+            set { SetProperty(ref _isPrintable, value, nameof(IsPrintable)); }
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set { SetProperty(ref _name, value, nameof(Name)); }
+        }
+
+        public string RelativeFolderPath
+        {
+            get { return _relativeFolderPath; }
+            set { SetProperty(ref _relativeFolderPath, value, nameof(RelativeFolderPath)); }
+        }
+
+        public string Size
+        {
+            get { return _size; }
+            set { SetProperty(ref _size, value, nameof(Size)); }
+        }
+
+        public int? TableRecordId
+        {
+            get { return _tableRecordId; }
+            set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
+        }
+
+        public virtual AttachmentType AttachmentType { get; set; }
+        public virtual ProductTransaction EntityObject { get; set; }
+    }
+}

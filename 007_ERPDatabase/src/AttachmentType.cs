@@ -1,0 +1,39 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class AttachmentType : BaseEntity
+    {
+        private string _absoluteBasePath;
+        private bool? _defaultIsPrintable;
+        private string _entityName;
+        private string _name;
+
+        public string AbsoluteBasePath
+        {
+            get { return _absoluteBasePath; }
+            set { SetProperty(ref _absoluteBasePath, value, nameof(AbsoluteBasePath)); }
+        }
+
+        public bool? DefaultIsPrintable
+        {
+            get { return _defaultIsPrintable; }
+            set { SetProperty(ref _defaultIsPrintable, value, nameof(DefaultIsPrintable)); }
+        }
+
+        public string EntityName
+        {
+            get { return _entityName; }
+            set { SetProperty(ref _entityName, value, nameof(EntityName)); }
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set { SetProperty(ref _name, value, nameof(Name)); }
+        }
+    }
+}

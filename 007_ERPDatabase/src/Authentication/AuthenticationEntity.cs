@@ -1,0 +1,49 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database.Authentication
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class AuthenticationEntity : BaseEntity
+    {
+        private int? _databaseId;
+        private int? _tableId;
+        private int? _tableRecordId;
+        private int? _userId;
+
+        public AuthenticationEntity()
+        {
+            CompanyAuthenticationEntities = new ObservableCollection<CompanyAuthenticationEntity>();
+        }
+
+        public int? DatabaseId
+        {
+            get { return _databaseId; }
+            set { SetProperty(ref _databaseId, value, nameof(DatabaseId)); }
+        }
+
+        public int? TableId
+        {
+            get { return _tableId; }
+            set { SetProperty(ref _tableId, value, nameof(TableId)); }
+        }
+
+        public int? TableRecordId
+        {
+            get { return _tableRecordId; }
+            set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
+        }
+
+        public int? UserId
+        {
+            get { return _userId; }
+            set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+
+        public virtual Database Database { get; set; }
+        public virtual User User { get; set; }
+        public virtual ObservableCollection<CompanyAuthenticationEntity> CompanyAuthenticationEntities { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database.Authentication
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Company : BaseEntity
+    {
+        private string _name;
+
+        public Company()
+        {
+            CompanyDatabases = new ObservableCollection<CompanyDatabase>();
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set { SetProperty(ref _name, value, nameof(Name)); }
+        }
+
+        public virtual ObservableCollection<CompanyDatabase> CompanyDatabases { get; set; }
+    }
+}

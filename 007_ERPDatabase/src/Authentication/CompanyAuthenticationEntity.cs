@@ -1,0 +1,42 @@
+using System;
+
+namespace ERP.Database.Authentication
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class CompanyAuthenticationEntity : BaseEntity
+    {
+        private int _authenticationEntityId;
+        private int _companyId;
+        private bool _isDefault;
+        private bool _isDeleted;
+
+        public int AuthenticationEntityId
+        {
+            get { return _authenticationEntityId; }
+            set { SetProperty(ref _authenticationEntityId, value, nameof(AuthenticationEntityId)); }
+        }
+
+        public int CompanyId
+        {
+            get { return _companyId; }
+            set { SetProperty(ref _companyId, value, nameof(CompanyId)); }
+        }
+
+        public bool IsDefault
+        {
+            get { return _isDefault; }
+            set { SetProperty(ref _isDefault, value, nameof(IsDefault)); }
+        }
+
+        public bool isDeleted
+        {
+            get { return _isDeleted; }
+            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
+        }
+
+        public virtual AuthenticationEntity AuthenticationEntity { get; set; }
+        public virtual Company Company { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+
+namespace ERP.Database.Authentication
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class CompanyDatabase : BaseEntity
+    {
+        private int? _companyId;
+        private int? _databaseId;
+
+        public int? CompanyId
+        {
+            get { return _companyId; }
+            set { SetProperty(ref _companyId, value, nameof(CompanyId)); }
+        }
+
+        public int? DatabaseId
+        {
+            get { return _databaseId; }
+            set { SetProperty(ref _databaseId, value, nameof(DatabaseId)); }
+        }
+
+        public virtual Company Company { get; set; }
+        public virtual Database Database { get; set; }
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database.Authentication
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Employee : BaseEntity
+    {
+        private string _email;
+        private int _maxCostId;
+        private int _minCostId;
+        private string _name;
+        private string _phoneNumber;
+        private string _signature;
+        private int _silentCostId;
+        private string _surname;
+
+        public Employee()
+        {
+            EmployeeCostCenters = new ObservableCollection<EmployeeCostCenter>();
+            EmployeeDepartments = new ObservableCollection<EmployeeDepartment>();
+            EmployeeDeposits = new ObservableCollection<EmployeeDeposit>();
+            EmployeeProductGroups = new ObservableCollection<EmployeeProductGroup>();
+        }
+
+        public string Email
+        {
+            get { return _email; }
+            set { SetProperty(ref _email, value, nameof(Email)); }
+        }
+
+        public int MaxCostId
+        {
+            get { return _maxCostId; }
+            set { SetProperty(ref _maxCostId, value, nameof(MaxCostId)); }
+        }
+
+        public int MinCostId
+        {
+            get { return _minCostId; }
+            set { SetProperty(ref _minCostId, value, nameof(MinCostId)); }
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set { SetProperty(ref _name, value, nameof(Name)); }
+        }
+
+        public string PhoneNumber
+        {
+            get { return _phoneNumber; }
+            set { SetProperty(ref _phoneNumber, value, nameof(PhoneNumber)); }
+        }
+
+        public string Signature
+        {
+            get { return _signature; }
+            set { SetProperty(ref _signature, value, nameof(Signature)); }
+        }
+
+        public int SilentCostId
+        {
+            get { return _silentCostId; }
+            set { SetProperty(ref _silentCostId, value, nameof(SilentCostId)); }
+        }
+
+        public string Surname
+        {
+            get { return _surname; }
+            set { SetProperty(ref _surname, value, nameof(Surname)); }
+        }
+
+        public virtual ObservableCollection<EmployeeCostCenter> EmployeeCostCenters { get; set; }
+        public virtual ObservableCollection<EmployeeDepartment> EmployeeDepartments { get; set; }
+        public virtual ObservableCollection<EmployeeDeposit> EmployeeDeposits { get; set; }
+        public virtual ObservableCollection<EmployeeProductGroup> EmployeeProductGroups { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+
+namespace ERP.Database.Authentication
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class EmployeeDepartment : BaseEntity
+    {
+        private int _databaseId;
+        private int? _tableId;
+        private int _tableRecordId;
+
+        public int DatabaseId
+        {
+            get { return _databaseId; }
+            set { SetProperty(ref _databaseId, value, nameof(DatabaseId)); }
+        }
+
+        public int? TableId
+        {
+            get { return _tableId; }
+            set { SetProperty(ref _tableId, value, nameof(TableId)); }
+        }
+
+        public int TableRecordId
+        {
+            get { return _tableRecordId; }
+            set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
+        }
+    }
+}

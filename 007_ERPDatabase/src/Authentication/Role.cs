@@ -1,0 +1,33 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database.Authentication
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Role : BaseEntity
+    {
+        private string _name;
+        private bool _isDeleted;
+
+        public Role()
+        {
+            RoleCostCenters = new ObservableCollection<RoleCostCenter>();
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set { SetProperty(ref _name, value, nameof(Name)); }
+        }
+
+        public bool isDeleted
+        {
+            get { return _isDeleted; }
+            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
+        }
+
+        public virtual ObservableCollection<RoleCostCenter> RoleCostCenters { get; set; }
+    }
+}

@@ -1,0 +1,128 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Bom : BaseEntity
+    {
+        private int? _bomDetailId;
+        private string _code;
+        private int? _customerId;
+        private int _invoiceCustomerId;
+        private bool _isGeneric;
+        private bool _isToAssembly;
+        private int? _originalBomId;
+        private int? _originalVersionId;
+        private int? _productId;
+        private int _purchaseSupplierId;
+        private int _type;
+        private int? _userId;
+        private DateTime _versionDate;
+        private int _versionNumber;
+
+        public Bom()
+        {
+            BomComponents = new ObservableCollection<BomComponent>();
+            BomDetailBctValues = new ObservableCollection<BomDetailBctValue>();
+            BomRawMaterialRestrictions = new ObservableCollection<BomRawMaterialRestriction>();
+            BomScoreTypes = new ObservableCollection<BomScoreType>();
+        }
+
+        public int? BomDetailId
+        {
+            get { return _bomDetailId; }
+            set { SetProperty(ref _bomDetailId, value, nameof(BomDetailId)); }
+        }
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public int? CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public int InvoiceCustomerId
+        {
+            get { return _invoiceCustomerId; }
+            set { SetProperty(ref _invoiceCustomerId, value, nameof(InvoiceCustomerId)); }
+        }
+
+        public bool IsGeneric
+        {
+            get { return _isGeneric; }
+            set { SetProperty(ref _isGeneric, value, nameof(IsGeneric)); }
+        }
+
+        public bool IsToAssembly
+        {
+            get { return _isToAssembly; }
+            set { SetProperty(ref _isToAssembly, value, nameof(IsToAssembly)); }
+        }
+
+        public int? OriginalBomId
+        {
+            get { return _originalBomId; }
+            set { SetProperty(ref _originalBomId, value, nameof(OriginalBomId)); }
+        }
+
+        public int? OriginalVersionId
+        {
+            get { return _originalVersionId; }
+            set { SetProperty(ref _originalVersionId, value, nameof(OriginalVersionId)); }
+        }
+
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public int PurchaseSupplierId
+        {
+            get { return _purchaseSupplierId; }
+            set { SetProperty(ref _purchaseSupplierId, value, nameof(PurchaseSupplierId)); }
+        }
+
+        public int Type
+        {
+            get { return _type; }
+            set { SetProperty(ref _type, value, nameof(Type)); }
+        }
+
+        public int? UserId
+        {
+            get { return _userId; }
+            set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+
+        public DateTime VersionDate
+        {
+            get { return _versionDate; }
+            set { SetProperty(ref _versionDate, value, nameof(VersionDate)); }
+        }
+
+        public int VersionNumber
+        {
+            get { return _versionNumber; }
+            set { SetProperty(ref _versionNumber, value, nameof(VersionNumber)); }
+        }
+
+        public virtual BomDetail BomDetail { get; set; }
+        public virtual Customer Customer { get; set; }
+        public virtual Customer InvoiceCustomer { get; set; }
+        public virtual Bom OriginalVersion { get; set; }
+        public virtual Product Product { get; set; }
+        public virtual ObservableCollection<BomComponent> BomComponents { get; set; }
+        public virtual ObservableCollection<BomDetailBctValue> BomDetailBctValues { get; set; }
+        public virtual ObservableCollection<BomRawMaterialRestriction> BomRawMaterialRestrictions { get; set; }
+        public virtual ObservableCollection<BomScoreType> BomScoreTypes { get; set; }
+    }
+}

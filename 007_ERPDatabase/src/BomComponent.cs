@@ -1,0 +1,44 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class BomComponent : BaseEntity
+    {
+        private int? _bomId;
+        private int? _bomRoutingId;
+        private int? _fatherBomComponentId;
+        private int? _productId;
+
+        public int? BomId
+        {
+            get { return _bomId; }
+            set { SetProperty(ref _bomId, value, nameof(BomId)); }
+        }
+
+        public int? BomRoutingId
+        {
+            get { return _bomRoutingId; }
+            set { SetProperty(ref _bomRoutingId, value, nameof(BomRoutingId)); }
+        }
+
+        public int? FatherBomComponentId
+        {
+            get { return _fatherBomComponentId; }
+            set { SetProperty(ref _fatherBomComponentId, value, nameof(FatherBomComponentId)); }
+        }
+
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public virtual Bom Bom { get; set; }
+        public virtual BomRouting BomRouting { get; set; }
+        public virtual BomComponent FatherBomComponent { get; set; }
+        public virtual Product Product { get; set; }
+    }
+}

@@ -1,0 +1,331 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class BomDetail : BaseEntity
+    {
+        private int? _bomHeadId;
+        private int _bomId;
+        private int _bomStatusId;
+        private int? _bottleQuantityId;
+        private int? _bottlesSchemaId;
+        private decimal _boxHeight;
+        private decimal _boxInternalHeight;
+        private decimal _boxInternalLength;
+        private decimal _boxInternalWidth;
+        private decimal _boxLength;
+        private int? _boxSizePrintingModeId;
+        private int? _boxSizePrintingModeIdComboBoxItemId;
+        private decimal _boxWidth;
+        private int? _certificationId;
+        private int? _conaiCodificationId;
+        private int? _conaiId;
+        private decimal _conaiWeight;
+        private int? _customLabelQuantity;
+        private int? _declarationId;
+        private int? _fefcoBoxId;
+        private string _grossM2Unit;
+        private bool _isCqNeeded;
+        private bool _isFirstProduction;
+        private int? _itemId;
+        private decimal _m2Conai;
+        private string _m2Sheet;
+        private string _m2Tool;
+        private decimal _m2Unit;
+        private string _noTrimRequired;
+        private int? _objectTypeId;
+        private decimal _pieceLength;
+        private decimal _pieceWidth;
+        private int? _productCategoryId;
+        private int _productionQualityId;
+        private int? _productionQualityProductId;
+        private int? _requestQualityId;
+        private string _salesRollSize;
+        private int _sheetAvailabilityId;
+        private decimal? _sheetLength;
+        private decimal? _sheetWidth;
+        private int? _standardLabelQuantity;
+        private decimal _toolLength;
+        private decimal _toolWidth;
+        private int? _vatId;
+
+        public int? BomHeadId
+        {
+            get { return _bomHeadId; }
+            set { SetProperty(ref _bomHeadId, value, nameof(BomHeadId)); }
+        }
+
+        public int BomId
+        {
+            get { return _bomId; }
+            set { SetProperty(ref _bomId, value, nameof(BomId)); }
+        }
+
+        public int BomStatusId
+        {
+            get { return _bomStatusId; }
+            set { SetProperty(ref _bomStatusId, value, nameof(BomStatusId)); }
+        }
+
+        public int? BottleQuantityId
+        {
+            get { return _bottleQuantityId; }
+            set { SetProperty(ref _bottleQuantityId, value, nameof(BottleQuantityId)); }
+        }
+
+        public int? BottlesSchemaId
+        {
+            get { return _bottlesSchemaId; }
+            set { SetProperty(ref _bottlesSchemaId, value, nameof(BottlesSchemaId)); }
+        }
+
+        public decimal BoxHeight
+        {
+            get { return _boxHeight; }
+            set { SetProperty(ref _boxHeight, value, nameof(BoxHeight)); }
+        }
+
+        public decimal BoxInternalHeight
+        {
+            get { return _boxInternalHeight; }
+            set { SetProperty(ref _boxInternalHeight, value, nameof(BoxInternalHeight)); }
+        }
+
+        public decimal BoxInternalLength
+        {
+            get { return _boxInternalLength; }
+            set { SetProperty(ref _boxInternalLength, value, nameof(BoxInternalLength)); }
+        }
+
+        public decimal BoxInternalWidth
+        {
+            get { return _boxInternalWidth; }
+            set { SetProperty(ref _boxInternalWidth, value, nameof(BoxInternalWidth)); }
+        }
+
+        public decimal BoxLength
+        {
+            get { return _boxLength; }
+            set { SetProperty(ref _boxLength, value, nameof(BoxLength)); }
+        }
+
+        public int? BoxSizePrintingModeId
+        {
+            get { return _boxSizePrintingModeId; }
+            set { SetProperty(ref _boxSizePrintingModeId, value, nameof(BoxSizePrintingModeId)); }
+        }
+
+        public int? BoxSizePrintingModeIdComboBoxItemId
+        {
+            get { return _boxSizePrintingModeIdComboBoxItemId; }
+            set { SetProperty(ref _boxSizePrintingModeIdComboBoxItemId, value, nameof(BoxSizePrintingModeIdComboBoxItemId)); }
+        }
+
+        public decimal BoxWidth
+        {
+            get { return _boxWidth; }
+            set { SetProperty(ref _boxWidth, value, nameof(BoxWidth)); }
+        }
+
+        public int? CertificationId
+        {
+            get { return _certificationId; }
+            set { SetProperty(ref _certificationId, value, nameof(CertificationId)); }
+        }
+
+        public int? ConaiCodificationId
+        {
+            get { return _conaiCodificationId; }
+            set { SetProperty(ref _conaiCodificationId, value, nameof(ConaiCodificationId)); }
+        }
+
+        public int? ConaiId
+        {
+            get { return _conaiId; }
+            set { SetProperty(ref _conaiId, value, nameof(ConaiId)); }
+        }
+
+        public decimal ConaiWeight
+        {
+            get { return _conaiWeight; }
+            set { SetProperty(ref _conaiWeight, value, nameof(ConaiWeight)); }
+        }
+
+        public int? CustomLabelQuantity
+        {
+            get { return _customLabelQuantity; }
+            set { SetProperty(ref _customLabelQuantity, value, nameof(CustomLabelQuantity)); }
+        }
+
+        public int? DeclarationId
+        {
+            get { return _declarationId; }
+            set { SetProperty(ref _declarationId, value, nameof(DeclarationId)); }
+        }
+
+        public int? FefcoBoxId
+        {
+            get { return _fefcoBoxId; }
+            set { SetProperty(ref _fefcoBoxId, value, nameof(FefcoBoxId)); }
+        }
+
+        public string GrossM2Unit
+        {
+            get { return _grossM2Unit; }
+            set { SetProperty(ref _grossM2Unit, value, nameof(GrossM2Unit)); }
+        }
+
+        public bool IsCqNeeded
+        {
+            get { return _isCqNeeded; }
+            set { SetProperty(ref _isCqNeeded, value, nameof(IsCqNeeded)); }
+        }
+
+        public bool IsFirstProduction
+        {
+            get { return _isFirstProduction; }
+            set { SetProperty(ref _isFirstProduction, value, nameof(IsFirstProduction)); }
+        }
+
+        public int? ItemId
+        {
+            get { return _itemId; }
+            set { SetProperty(ref _itemId, value, nameof(ItemId)); }
+        }
+
+        public decimal M2Conai
+        {
+            get { return _m2Conai; }
+            set { SetProperty(ref _m2Conai, value, nameof(M2Conai)); }
+        }
+
+        public string M2Sheet
+        {
+            get { return _m2Sheet; }
+            set { SetProperty(ref _m2Sheet, value, nameof(M2Sheet)); }
+        }
+
+        public string M2Tool
+        {
+            get { return _m2Tool; }
+            set { SetProperty(ref _m2Tool, value, nameof(M2Tool)); }
+        }
+
+        public decimal M2Unit
+        {
+            get { return _m2Unit; }
+            set { SetProperty(ref _m2Unit, value, nameof(M2Unit)); }
+        }
+
+        public string NoTrimRequired
+        {
+            get { return _noTrimRequired; }
+            set { SetProperty(ref _noTrimRequired, value, nameof(NoTrimRequired)); }
+        }
+
+        public int? ObjectTypeId
+        {
+            get { return _objectTypeId; }
+            set { SetProperty(ref _objectTypeId, value, nameof(ObjectTypeId)); }
+        }
+
+        public decimal PieceLength
+        {
+            get { return _pieceLength; }
+            set { SetProperty(ref _pieceLength, value, nameof(PieceLength)); }
+        }
+
+        public decimal PieceWidth
+        {
+            get { return _pieceWidth; }
+            set { SetProperty(ref _pieceWidth, value, nameof(PieceWidth)); }
+        }
+
+        public int? ProductCategoryId
+        {
+            get { return _productCategoryId; }
+            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+        }
+
+        public int ProductionQualityId
+        {
+            get { return _productionQualityId; }
+            set { SetProperty(ref _productionQualityId, value, nameof(ProductionQualityId)); }
+        }
+
+        public int? ProductionQualityProductId
+        {
+            get { return _productionQualityProductId; }
+            set { SetProperty(ref _productionQualityProductId, value, nameof(ProductionQualityProductId)); }
+        }
+
+        public int? RequestQualityId
+        {
+            get { return _requestQualityId; }
+            set { SetProperty(ref _requestQualityId, value, nameof(RequestQualityId)); }
+        }
+
+        public string SalesRollSize
+        {
+            get { return _salesRollSize; }
+            set { SetProperty(ref _salesRollSize, value, nameof(SalesRollSize)); }
+        }
+
+        public int SheetAvailabilityId
+        {
+            get { return _sheetAvailabilityId; }
+            set { SetProperty(ref _sheetAvailabilityId, value, nameof(SheetAvailabilityId)); }
+        }
+
+        public decimal? SheetLength
+        {
+            get { return _sheetLength; }
+            set { SetProperty(ref _sheetLength, value, nameof(SheetLength)); }
+        }
+
+        public decimal? SheetWidth
+        {
+            get { return _sheetWidth; }
+            set { SetProperty(ref _sheetWidth, value, nameof(SheetWidth)); }
+        }
+
+        public int? StandardLabelQuantity
+        {
+            get { return _standardLabelQuantity; }
+            set { SetProperty(ref _standardLabelQuantity, value, nameof(StandardLabelQuantity)); }
+        }
+
+        public decimal ToolLength
+        {
+            get { return _toolLength; }
+            set { SetProperty(ref _toolLength, value, nameof(ToolLength)); }
+        }
+
+        public decimal ToolWidth
+        {
+            get { return _toolWidth; }
+            set { SetProperty(ref _toolWidth, value, nameof(ToolWidth)); }
+        }
+
+        public int? VatId
+        {
+            get { return _vatId; }
+            set { SetProperty(ref _vatId, value, nameof(VatId)); }
+        }
+
+        public virtual Bom Bom { get; set; }
+        public virtual BomStatus BomStatus { get; set; }
+        public virtual ComboBoxItem BoxSizePrintingModeIdComboBoxItem { get; set; }
+        public virtual Certification Certification { get; set; }
+        public virtual ConaiCodification ConaiCodification { get; set; }
+        public virtual Declaration Declaration { get; set; }
+        public virtual FefcoBox FefcoBox { get; set; }
+        public virtual ProductCategory ProductCategory { get; set; }
+        public virtual Quality ProductionQuality { get; set; }
+        public virtual Quality RequestQuality { get; set; }
+        public virtual Vat Vat { get; set; }
+    }
+}

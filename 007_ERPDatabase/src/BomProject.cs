@@ -1,0 +1,222 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class BomProject : BaseEntity
+    {
+        private int? _boxHeight;
+        private int? _boxInternalHeight;
+        private int? _boxInternalLength;
+        private int? _boxInternalWidth;
+        private int? _boxLength;
+        private int? _boxWidth;
+        private string _bundlesPerLayer;
+        private string _code;
+        private int? _customerId;
+        private string _description1;
+        private int? _destinationCityId;
+        private bool _isPalletStrapped;
+        private bool _isPalletWrapped;
+        private bool _isSampleNeeded;
+        private string _layersPerPallet;
+        private decimal _palletOverallHeight;
+        private decimal _palletOverallLength;
+        private decimal _palletOverallWidth;
+        private string _palletSchema;
+        private int? _palletTypeId;
+        private int? _productCategoryId;
+        private string _quantityPerBundle;
+        private string _quantityPerPallet;
+        private string _quoteLotsString;
+        private DateTime _requestDate;
+        private int? _strappingTypeId;
+        private int _typeId;
+        private string _verticalBundlesPerPallet;
+        private int? _wrappingTypeId;
+
+        public BomProject()
+        {
+            BomProjectVersions = new ObservableCollection<BomProjectVersion>();
+        }
+
+        public int? BoxHeight
+        {
+            get { return _boxHeight; }
+            set { SetProperty(ref _boxHeight, value, nameof(BoxHeight)); }
+        }
+
+        public int? BoxInternalHeight
+        {
+            get { return _boxInternalHeight; }
+            set { SetProperty(ref _boxInternalHeight, value, nameof(BoxInternalHeight)); }
+        }
+
+        public int? BoxInternalLength
+        {
+            get { return _boxInternalLength; }
+            set { SetProperty(ref _boxInternalLength, value, nameof(BoxInternalLength)); }
+        }
+
+        public int? BoxInternalWidth
+        {
+            get { return _boxInternalWidth; }
+            set { SetProperty(ref _boxInternalWidth, value, nameof(BoxInternalWidth)); }
+        }
+
+        public int? BoxLength
+        {
+            get { return _boxLength; }
+            set { SetProperty(ref _boxLength, value, nameof(BoxLength)); }
+        }
+
+        public int? BoxWidth
+        {
+            get { return _boxWidth; }
+            set { SetProperty(ref _boxWidth, value, nameof(BoxWidth)); }
+        }
+
+        public string BundlesPerLayer
+        {
+            get { return _bundlesPerLayer; }
+            set { SetProperty(ref _bundlesPerLayer, value, nameof(BundlesPerLayer)); }
+        }
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public int? CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public string Description1
+        {
+            get { return _description1; }
+            set { SetProperty(ref _description1, value, nameof(Description1)); }
+        }
+
+        public int? DestinationCityId
+        {
+            get { return _destinationCityId; }
+            set { SetProperty(ref _destinationCityId, value, nameof(DestinationCityId)); }
+        }
+
+        public bool IsPalletStrapped
+        {
+            get { return _isPalletStrapped; }
+            set { SetProperty(ref _isPalletStrapped, value, nameof(IsPalletStrapped)); }
+        }
+
+        public bool IsPalletWrapped
+        {
+            get { return _isPalletWrapped; }
+            set { SetProperty(ref _isPalletWrapped, value, nameof(IsPalletWrapped)); }
+        }
+
+        public bool IsSampleNeeded
+        {
+            get { return _isSampleNeeded; }
+            set { SetProperty(ref _isSampleNeeded, value, nameof(IsSampleNeeded)); }
+        }
+
+        public string LayersPerPallet
+        {
+            get { return _layersPerPallet; }
+            set { SetProperty(ref _layersPerPallet, value, nameof(LayersPerPallet)); }
+        }
+
+        public decimal PalletOverallHeight
+        {
+            get { return _palletOverallHeight; }
+            set { SetProperty(ref _palletOverallHeight, value, nameof(PalletOverallHeight)); }
+        }
+
+        public decimal PalletOverallLength
+        {
+            get { return _palletOverallLength; }
+            set { SetProperty(ref _palletOverallLength, value, nameof(PalletOverallLength)); }
+        }
+
+        public decimal PalletOverallWidth
+        {
+            get { return _palletOverallWidth; }
+            set { SetProperty(ref _palletOverallWidth, value, nameof(PalletOverallWidth)); }
+        }
+
+        public string PalletSchema
+        {
+            get { return _palletSchema; }
+            set { SetProperty(ref _palletSchema, value, nameof(PalletSchema)); }
+        }
+
+        public int? PalletTypeId
+        {
+            get { return _palletTypeId; }
+            set { SetProperty(ref _palletTypeId, value, nameof(PalletTypeId)); }
+        }
+
+        public int? ProductCategoryId
+        {
+            get { return _productCategoryId; }
+            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+        }
+
+        public string QuantityPerBundle
+        {
+            get { return _quantityPerBundle; }
+            set { SetProperty(ref _quantityPerBundle, value, nameof(QuantityPerBundle)); }
+        }
+
+        public string QuantityPerPallet
+        {
+            get { return _quantityPerPallet; }
+            set { SetProperty(ref _quantityPerPallet, value, nameof(QuantityPerPallet)); }
+        }
+
+        public string QuoteLotsString
+        {
+            get { return _quoteLotsString; }
+            set { SetProperty(ref _quoteLotsString, value, nameof(QuoteLotsString)); }
+        }
+
+        public DateTime RequestDate
+        {
+            get { return _requestDate; }
+            set { SetProperty(ref _requestDate, value, nameof(RequestDate)); }
+        }
+
+        public int? StrappingTypeId
+        {
+            get { return _strappingTypeId; }
+            set { SetProperty(ref _strappingTypeId, value, nameof(StrappingTypeId)); }
+        }
+
+        public int TypeId
+        {
+            get { return _typeId; }
+            set { SetProperty(ref _typeId, value, nameof(TypeId)); }
+        }
+
+        public string VerticalBundlesPerPallet
+        {
+            get { return _verticalBundlesPerPallet; }
+            set { SetProperty(ref _verticalBundlesPerPallet, value, nameof(VerticalBundlesPerPallet)); }
+        }
+
+        public int? WrappingTypeId
+        {
+            get { return _wrappingTypeId; }
+            set { SetProperty(ref _wrappingTypeId, value, nameof(WrappingTypeId)); }
+        }
+
+        public virtual ObservableCollection<BomProjectVersion> BomProjectVersions { get; set; }
+    }
+}

@@ -1,0 +1,207 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class BomRouting : BaseEntity
+    {
+        private int? _bundlesPerLayer;
+        private bool _isPalletStrapped;
+        private bool _isPalletWrapped;
+        private int? _layersPerPallet;
+        private int _machineId;
+        private int _numberIn;
+        private int _numberOut;
+        private int? _palletNumBundleLength;
+        private int? _palletOverallHeight;
+        private int? _palletOverallLength;
+        private int? _palletOverallWidth;
+        private string _palletSchema;
+        private int? _palletTypeId;
+        private int? _palletizerCodificationId;
+        private decimal? _productGroupIdIn;
+        private decimal _productGroupIdOut;
+        private int? _productGroupInId;
+        private int? _productGroupOutId;
+        private int? _quantityPerBundle;
+        private int? _quantityPerPallet;
+        private int _routingSequence;
+        private int _sequence;
+        private int? _strappingTypeId;
+        private int? _udcPerPallet;
+        private int? _verticalBundlesPerPallet;
+        private int? _wrappingTypeId;
+
+        public BomRouting()
+        {
+            BomComponents = new ObservableCollection<BomComponent>();
+            BomRoutingMaterials = new ObservableCollection<BomRoutingMaterial>();
+        }
+
+        public int? BundlesPerLayer
+        {
+            get { return _bundlesPerLayer; }
+            set { SetProperty(ref _bundlesPerLayer, value, nameof(BundlesPerLayer)); }
+        }
+
+        public bool IsPalletStrapped
+        {
+            get { return _isPalletStrapped; }
+            set { SetProperty(ref _isPalletStrapped, value, nameof(IsPalletStrapped)); }
+        }
+
+        public bool IsPalletWrapped
+        {
+            get { return _isPalletWrapped; }
+            set { SetProperty(ref _isPalletWrapped, value, nameof(IsPalletWrapped)); }
+        }
+
+        public int? LayersPerPallet
+        {
+            get { return _layersPerPallet; }
+            set { SetProperty(ref _layersPerPallet, value, nameof(LayersPerPallet)); }
+        }
+
+        public int MachineId
+        {
+            get { return _machineId; }
+            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+        }
+
+        public int NumberIn
+        {
+            get { return _numberIn; }
+            set { SetProperty(ref _numberIn, value, nameof(NumberIn)); }
+        }
+
+        public int NumberOut
+        {
+            get { return _numberOut; }
+            set { SetProperty(ref _numberOut, value, nameof(NumberOut)); }
+        }
+
+        public int? PalletNumBundleLength
+        {
+            get { return _palletNumBundleLength; }
+            set { SetProperty(ref _palletNumBundleLength, value, nameof(PalletNumBundleLength)); }
+        }
+
+        public int? PalletOverallHeight
+        {
+            get { return _palletOverallHeight; }
+            set { SetProperty(ref _palletOverallHeight, value, nameof(PalletOverallHeight)); }
+        }
+
+        public int? PalletOverallLength
+        {
+            get { return _palletOverallLength; }
+            set { SetProperty(ref _palletOverallLength, value, nameof(PalletOverallLength)); }
+        }
+
+        public int? PalletOverallWidth
+        {
+            get { return _palletOverallWidth; }
+            set { SetProperty(ref _palletOverallWidth, value, nameof(PalletOverallWidth)); }
+        }
+
+        public string PalletSchema
+        {
+            get { return _palletSchema; }
+            set { SetProperty(ref _palletSchema, value, nameof(PalletSchema)); }
+        }
+
+        public int? PalletTypeId
+        {
+            get { return _palletTypeId; }
+            set { SetProperty(ref _palletTypeId, value, nameof(PalletTypeId)); }
+        }
+
+        public int? PalletizerCodificationId
+        {
+            get { return _palletizerCodificationId; }
+            set { SetProperty(ref _palletizerCodificationId, value, nameof(PalletizerCodificationId)); }
+        }
+
+        public decimal? ProductGroupIdIn
+        {
+            get { return _productGroupIdIn; }
+            set { SetProperty(ref _productGroupIdIn, value, nameof(ProductGroupIdIn)); }
+        }
+
+        public decimal ProductGroupIdOut
+        {
+            get { return _productGroupIdOut; }
+            set { SetProperty(ref _productGroupIdOut, value, nameof(ProductGroupIdOut)); }
+        }
+
+        public int? ProductGroupInId
+        {
+            get { return _productGroupInId; }
+            set { SetProperty(ref _productGroupInId, value, nameof(ProductGroupInId)); }
+        }
+
+        public int? ProductGroupOutId
+        {
+            get { return _productGroupOutId; }
+            set { SetProperty(ref _productGroupOutId, value, nameof(ProductGroupOutId)); }
+        }
+
+        public int? QuantityPerBundle
+        {
+            get { return _quantityPerBundle; }
+            set { SetProperty(ref _quantityPerBundle, value, nameof(QuantityPerBundle)); }
+        }
+
+        public int? QuantityPerPallet
+        {
+            get { return _quantityPerPallet; }
+            set { SetProperty(ref _quantityPerPallet, value, nameof(QuantityPerPallet)); }
+        }
+
+        public int RoutingSequence
+        {
+            get { return _routingSequence; }
+            set { SetProperty(ref _routingSequence, value, nameof(RoutingSequence)); }
+        }
+
+        public int Sequence
+        {
+            get { return _sequence; }
+            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+        }
+
+        public int? StrappingTypeId
+        {
+            get { return _strappingTypeId; }
+            set { SetProperty(ref _strappingTypeId, value, nameof(StrappingTypeId)); }
+        }
+
+        public int? UdcPerPallet
+        {
+            get { return _udcPerPallet; }
+            set { SetProperty(ref _udcPerPallet, value, nameof(UdcPerPallet)); }
+        }
+
+        public int? VerticalBundlesPerPallet
+        {
+            get { return _verticalBundlesPerPallet; }
+            set { SetProperty(ref _verticalBundlesPerPallet, value, nameof(VerticalBundlesPerPallet)); }
+        }
+
+        public int? WrappingTypeId
+        {
+            get { return _wrappingTypeId; }
+            set { SetProperty(ref _wrappingTypeId, value, nameof(WrappingTypeId)); }
+        }
+
+        public virtual Machine Machine { get; set; }
+        public virtual PalletType PalletType { get; set; }
+        public virtual ProductGroup ProductGroupIn { get; set; }
+        public virtual ProductGroup ProductGroupOut { get; set; }
+        public virtual ObservableCollection<BomComponent> BomComponents { get; set; }
+        public virtual ObservableCollection<BomRoutingMaterial> BomRoutingMaterials { get; set; }
+    }
+}

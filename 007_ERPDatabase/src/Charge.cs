@@ -1,0 +1,151 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Charge : BaseEntity
+    {
+        private int? _contractRowId;
+        private string _customerReference;
+        private DateTime? _customerReferenceDate;
+        private int? _customerReferenceRow;
+        private string _description1;
+        private string _description2;
+        private string _description3;
+        private decimal? _discount1;
+        private decimal? _discount2;
+        private bool _isAdvance;
+        private bool _isClosed;
+        private int? _linkedProductId;
+        private decimal? _price;
+        private decimal? _priceDiscount;
+        private int? _productId;
+        private decimal? _quantity;
+        private int? _quoteRowId;
+        private int? _salesOrderRowId;
+        private int _transactionTypeId;
+
+        public int? ContractRowId
+        {
+            get { return _contractRowId; }
+            set { SetProperty(ref _contractRowId, value, nameof(ContractRowId)); }
+        }
+
+        public string CustomerReference
+        {
+            get { return _customerReference; }
+            set { SetProperty(ref _customerReference, value, nameof(CustomerReference)); }
+        }
+
+        public DateTime? CustomerReferenceDate
+        {
+            get { return _customerReferenceDate; }
+            set { SetProperty(ref _customerReferenceDate, value, nameof(CustomerReferenceDate)); }
+        }
+
+        public int? CustomerReferenceRow
+        {
+            get { return _customerReferenceRow; }
+            set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
+        }
+
+        public string Description1
+        {
+            get { return _description1; }
+            set { SetProperty(ref _description1, value, nameof(Description1)); }
+        }
+
+        public string Description2
+        {
+            get { return _description2; }
+            set { SetProperty(ref _description2, value, nameof(Description2)); }
+        }
+
+        public string Description3
+        {
+            get { return _description3; }
+            set { SetProperty(ref _description3, value, nameof(Description3)); }
+        }
+
+        public decimal? Discount1
+        {
+            get { return _discount1; }
+            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+        }
+
+        public decimal? Discount2
+        {
+            get { return _discount2; }
+            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+        }
+
+        public bool IsAdvance
+        {
+            get { return _isAdvance; }
+            set { SetProperty(ref _isAdvance, value, nameof(IsAdvance)); }
+        }
+
+        public bool IsClosed
+        {
+            get { return _isClosed; }
+            set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
+        }
+
+        public int? LinkedProductId
+        {
+            get { return _linkedProductId; }
+            set { SetProperty(ref _linkedProductId, value, nameof(LinkedProductId)); }
+        }
+
+        public decimal? Price
+        {
+            get { return _price; }
+            set { SetProperty(ref _price, value, nameof(Price)); }
+        }
+
+        public decimal? PriceDiscount
+        {
+            get { return _priceDiscount; }
+            set { SetProperty(ref _priceDiscount, value, nameof(PriceDiscount)); }
+        }
+
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public decimal? Quantity
+        {
+            get { return _quantity; }
+            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+        }
+
+        public int? QuoteRowId
+        {
+            get { return _quoteRowId; }
+            set { SetProperty(ref _quoteRowId, value, nameof(QuoteRowId)); }
+        }
+
+        public int? SalesOrderRowId
+        {
+            get { return _salesOrderRowId; }
+            set { SetProperty(ref _salesOrderRowId, value, nameof(SalesOrderRowId)); }
+        }
+
+        public int TransactionTypeId
+        {
+            get { return _transactionTypeId; }
+            set { SetProperty(ref _transactionTypeId, value, nameof(TransactionTypeId)); }
+        }
+
+        public virtual ContractRow ContractRow { get; set; }
+        public virtual Product LinkedProduct { get; set; }
+        public virtual Product Product { get; set; }
+        public virtual QuoteRow QuoteRow { get; set; }
+        public virtual SalesOrderRow SalesOrderRow { get; set; }
+        public virtual TransactionType TransactionType { get; set; }
+    }
+}

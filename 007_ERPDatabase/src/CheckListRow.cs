@@ -1,0 +1,25 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class CheckListRow : BaseEntity
+    {
+        private int _index;
+        private int? _productId;
+
+        public int Index
+        {
+            get { return _index; }
+            set { SetProperty(ref _index, value, nameof(Index)); }
+        }
+
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Contract : BaseEntity
+    {
+        private string _code;
+        private int _currencyId;
+        private int _customerId;
+        private string _customerReference;
+        private DateTime _customerReferenceDate;
+        private DateTime? _date;
+        private int? _destinationId;
+        private int? _exchangeRateValue;
+        private int? _referenceId;
+
+        public Contract()
+        {
+            ContractRows = new ObservableCollection<ContractRow>();
+        }
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public int CurrencyId
+        {
+            get { return _currencyId; }
+            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+        }
+
+        public int CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public string CustomerReference
+        {
+            get { return _customerReference; }
+            set { SetProperty(ref _customerReference, value, nameof(CustomerReference)); }
+        }
+
+        public DateTime CustomerReferenceDate
+        {
+            get { return _customerReferenceDate; }
+            set { SetProperty(ref _customerReferenceDate, value, nameof(CustomerReferenceDate)); }
+        }
+
+        public DateTime? Date
+        {
+            get { return _date; }
+            set { SetProperty(ref _date, value, nameof(Date)); }
+        }
+
+        public int? DestinationId
+        {
+            get { return _destinationId; }
+            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+        }
+
+        public int? ExchangeRateValue
+        {
+            get { return _exchangeRateValue; }
+            set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
+        }
+
+        public int? ReferenceId
+        {
+            get { return _referenceId; }
+            set { SetProperty(ref _referenceId, value, nameof(ReferenceId)); }
+        }
+
+        public virtual Customer Customer { get; set; }
+        public virtual ObservableCollection<ContractRow> ContractRows { get; set; }
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class ContractRow : BaseEntity
+    {
+        private string _charges;
+        private int? _contractId;
+        private string _customerReferenceRow;
+        private DateTime _expirationDate;
+        private decimal _price;
+        private int? _productId;
+        private decimal? _quantity;
+        private int _rowNumber;
+        private bool? _isExpirationDateCheckEnabled;
+        private bool? _isQuantityCheckEnabled;
+
+        public string Charges
+        {
+            get { return _charges; }
+            set { SetProperty(ref _charges, value, nameof(Charges)); }
+        }
+
+        public int? ContractId
+        {
+            get { return _contractId; }
+            set { SetProperty(ref _contractId, value, nameof(ContractId)); }
+        }
+
+        public string CustomerReferenceRow
+        {
+            get { return _customerReferenceRow; }
+            set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
+        }
+
+        public DateTime ExpirationDate
+        {
+            get { return _expirationDate; }
+            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+        }
+
+        public decimal Price
+        {
+            get { return _price; }
+            set { SetProperty(ref _price, value, nameof(Price)); }
+        }
+
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public decimal? Quantity
+        {
+            get { return _quantity; }
+            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+        }
+
+        public int RowNumber
+        {
+            get { return _rowNumber; }
+            set { SetProperty(ref _rowNumber, value, nameof(RowNumber)); }
+        }
+
+        public bool? isExpirationDateCheckEnabled
+        {
+            get { return _isExpirationDateCheckEnabled; }
+            set { SetProperty(ref _isExpirationDateCheckEnabled, value, nameof(isExpirationDateCheckEnabled)); }
+        }
+
+        public bool? isQuantityCheckEnabled
+        {
+            get { return _isQuantityCheckEnabled; }
+            set { SetProperty(ref _isQuantityCheckEnabled, value, nameof(isQuantityCheckEnabled)); }
+        }
+
+        public virtual Contract Contract { get; set; }
+    }
+}

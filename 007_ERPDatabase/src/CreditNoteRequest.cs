@@ -1,0 +1,135 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class CreditNoteRequest : BaseEntity
+    {
+        private int? _conaiCodificationId;
+        private int? _conaiId;
+        private DateTime? _conaiPriceDate;
+        private decimal? _conaiWeight;
+        private int? _currencyId;
+        private int? _customerId;
+        private int? _grantingUserId;
+        private int? _invoiceMeasureUnitId;
+        private decimal? _invoiceQuantity;
+        private decimal? _invoiceValuePerUnit;
+        private int? _linkedProductId;
+        private int _mainMeasureUnitId;
+        private decimal _mainQuantity;
+        private int? _productCategoryId;
+        private int? _productId;
+        private int _returnProductTransactionRowId;
+        private decimal? _valuePerUnit;
+
+        public int? ConaiCodificationId
+        {
+            get { return _conaiCodificationId; }
+            set { SetProperty(ref _conaiCodificationId, value, nameof(ConaiCodificationId)); }
+        }
+
+        public int? ConaiId
+        {
+            get { return _conaiId; }
+            set { SetProperty(ref _conaiId, value, nameof(ConaiId)); }
+        }
+
+        public DateTime? ConaiPriceDate
+        {
+            get { return _conaiPriceDate; }
+            set { SetProperty(ref _conaiPriceDate, value, nameof(ConaiPriceDate)); }
+        }
+
+        public decimal? ConaiWeight
+        {
+            get { return _conaiWeight; }
+            set { SetProperty(ref _conaiWeight, value, nameof(ConaiWeight)); }
+        }
+
+        public int? CurrencyId
+        {
+            get { return _currencyId; }
+            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+        }
+
+        public int? CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public int? GrantingUserId
+        {
+            get { return _grantingUserId; }
+            set { SetProperty(ref _grantingUserId, value, nameof(GrantingUserId)); }
+        }
+
+        public int? InvoiceMeasureUnitId
+        {
+            get { return _invoiceMeasureUnitId; }
+            set { SetProperty(ref _invoiceMeasureUnitId, value, nameof(InvoiceMeasureUnitId)); }
+        }
+
+        public decimal? InvoiceQuantity
+        {
+            get { return _invoiceQuantity; }
+            set { SetProperty(ref _invoiceQuantity, value, nameof(InvoiceQuantity)); }
+        }
+
+        public decimal? InvoiceValuePerUnit
+        {
+            get { return _invoiceValuePerUnit; }
+            set { SetProperty(ref _invoiceValuePerUnit, value, nameof(InvoiceValuePerUnit)); }
+        }
+
+        public int? LinkedProductId
+        {
+            get { return _linkedProductId; }
+            set { SetProperty(ref _linkedProductId, value, nameof(LinkedProductId)); }
+        }
+
+        public int MainMeasureUnitId
+        {
+            get { return _mainMeasureUnitId; }
+            set { SetProperty(ref _mainMeasureUnitId, value, nameof(MainMeasureUnitId)); }
+        }
+
+        public decimal MainQuantity
+        {
+            get { return _mainQuantity; }
+            set { SetProperty(ref _mainQuantity, value, nameof(MainQuantity)); }
+        }
+
+        public int? ProductCategoryId
+        {
+            get { return _productCategoryId; }
+            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+        }
+
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public int ReturnProductTransactionRowId
+        {
+            get { return _returnProductTransactionRowId; }
+            set { SetProperty(ref _returnProductTransactionRowId, value, nameof(ReturnProductTransactionRowId)); }
+        }
+
+        public decimal? ValuePerUnit
+        {
+            get { return _valuePerUnit; }
+            set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
+        }
+
+        public virtual ConaiCodification ConaiCodification { get; set; }
+        public virtual Customer Customer { get; set; }
+        public virtual MeasureUnit InvoiceMeasureUnit { get; set; }
+        public virtual ProductTransactionRow ReturnProductTransactionRow { get; set; }
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class DepositLocation : BaseEntity
+    {
+        private string _code;
+        private int? _depositId;
+        private string _description;
+        private bool _isDriveIn;
+        private int _locationTypeId;
+        private int? _locationTypeIdComboBoxItemId;
+        private int? _machineId;
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public int? DepositId
+        {
+            get { return _depositId; }
+            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public bool IsDriveIn
+        {
+            get { return _isDriveIn; }
+            set { SetProperty(ref _isDriveIn, value, nameof(IsDriveIn)); }
+        }
+
+        public int LocationTypeId
+        {
+            get { return _locationTypeId; }
+            set { SetProperty(ref _locationTypeId, value, nameof(LocationTypeId)); }
+        }
+
+        public int? LocationTypeIdComboBoxItemId
+        {
+            get { return _locationTypeIdComboBoxItemId; }
+            set { SetProperty(ref _locationTypeIdComboBoxItemId, value, nameof(LocationTypeIdComboBoxItemId)); }
+        }
+
+        public int? MachineId
+        {
+            get { return _machineId; }
+            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+        }
+
+        public virtual Deposit Deposit { get; set; }
+        public virtual ComboBoxItem LocationTypeIdComboBoxItem { get; set; }
+        public virtual Machine Machine { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+
+namespace ERP.Database.DynaSearchs
+{
+    /// <summary>
+    /// Row of a search view, with the columns its callers use.
+    /// </summary>
+    public class QualityDynaSearchItem : BaseDynaSearchItem
+    {
+        public override int Id { get; set; }
+        public int? Flute1ColorId { get; set; }
+        public int? Flute1Id { get; set; }
+        public int? Flute2ColorId { get; set; }
+        public int? Flute2Id { get; set; }
+        public int? Flute3ColorId { get; set; }
+        public int? Flute3Id { get; set; }
+        public int? Innerliner1ColorId { get; set; }
+        public int? Innerliner1Id { get; set; }
+        public int? Innerliner2ColorId { get; set; }
+        public int? Innerliner2Id { get; set; }
+        public int? Innerliner3ColorId { get; set; }
+        public int? Innerliner3Id { get; set; }
+        public int? OuterlinerColorId { get; set; }
+        public int? OuterlinerId { get; set; }
+    }
+}

@@ -1,0 +1,90 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Estimate : BaseEntity
+    {
+        private int? _bomId;
+        private int _costId;
+        private int _customerId;
+        private DateTime _date;
+        private int? _destinationId;
+        private bool _isMarketed;
+        private string _params;
+        private int? _productionQualityId;
+        private decimal _quantity;
+        private int? _trayAssemblySupplierId;
+
+        public Estimate()
+        {
+            EstimateDetails = new ObservableCollection<EstimateDetail>();
+        }
+
+        public int? BomId
+        {
+            get { return _bomId; }
+            set { SetProperty(ref _bomId, value, nameof(BomId)); }
+        }
+
+        public int CostId
+        {
+            get { return _costId; }
+            set { SetProperty(ref _costId, value, nameof(CostId)); }
+        }
+
+        public int CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public DateTime Date
+        {
+            get { return _date; }
+            set { SetProperty(ref _date, value, nameof(Date)); }
+        }
+
+        public int? DestinationId
+        {
+            get { return _destinationId; }
+            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+        }
+
+        public bool IsMarketed
+        {
+            get { return _isMarketed; }
+            set { SetProperty(ref _isMarketed, value, nameof(IsMarketed)); }
+        }
+
+        public string Params
+        {
+            get { return _params; }
+            set { SetProperty(ref _params, value, nameof(Params)); }
+        }
+
+        public int? ProductionQualityId
+        {
+            get { return _productionQualityId; }
+            set { SetProperty(ref _productionQualityId, value, nameof(ProductionQualityId)); }
+        }
+
+        public decimal Quantity
+        {
+            get { return _quantity; }
+            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+        }
+
+        public int? TrayAssemblySupplierId
+        {
+            get { return _trayAssemblySupplierId; }
+            set { SetProperty(ref _trayAssemblySupplierId, value, nameof(TrayAssemblySupplierId)); }
+        }
+
+        public virtual Bom Bom { get; set; }
+        public virtual ObservableCollection<EstimateDetail> EstimateDetails { get; set; }
+    }
+}

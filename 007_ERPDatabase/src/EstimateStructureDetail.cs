@@ -1,0 +1,134 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class EstimateStructureDetail : BaseEntity
+    {
+        private string _background;
+        private int? _costId;
+        private string _description;
+        private int? _dynamicCostValue;
+        private int? _dynamicTypeId;
+        private int _estimateStructureId;
+        private int? _fatherEstimateStructureDetailId;
+        private int? _finalManagementId;
+        private string _foreground;
+        private string _freeCostValuePerM2A;
+        private string _freeCostValuePerM2B;
+        private string _freeCostValuePerM2C;
+        private string _freeCostValuePerM2D;
+        private string _linkedCostPercent;
+        private string _linkedCostsString;
+        private int _sequence;
+        private int _typeId;
+
+        public string Background
+        {
+            get { return _background; }
+            set { SetProperty(ref _background, value, nameof(Background)); }
+        }
+
+        public int? CostId
+        {
+            get { return _costId; }
+            set { SetProperty(ref _costId, value, nameof(CostId)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public int? DynamicCostValue
+        {
+            get { return _dynamicCostValue; }
+            set { SetProperty(ref _dynamicCostValue, value, nameof(DynamicCostValue)); }
+        }
+
+        public int? DynamicTypeId
+        {
+            get { return _dynamicTypeId; }
+            set { SetProperty(ref _dynamicTypeId, value, nameof(DynamicTypeId)); }
+        }
+
+        public int EstimateStructureId
+        {
+            get { return _estimateStructureId; }
+            set { SetProperty(ref _estimateStructureId, value, nameof(EstimateStructureId)); }
+        }
+
+        public int? FatherEstimateStructureDetailId
+        {
+            get { return _fatherEstimateStructureDetailId; }
+            set { SetProperty(ref _fatherEstimateStructureDetailId, value, nameof(FatherEstimateStructureDetailId)); }
+        }
+
+        public int? FinalManagementId
+        {
+            get { return _finalManagementId; }
+            set { SetProperty(ref _finalManagementId, value, nameof(FinalManagementId)); }
+        }
+
+        public string Foreground
+        {
+            get { return _foreground; }
+            set { SetProperty(ref _foreground, value, nameof(Foreground)); }
+        }
+
+        public string FreeCostValuePerM2A
+        {
+            get { return _freeCostValuePerM2A; }
+            set { SetProperty(ref _freeCostValuePerM2A, value, nameof(FreeCostValuePerM2A)); }
+        }
+
+        public string FreeCostValuePerM2B
+        {
+            get { return _freeCostValuePerM2B; }
+            set { SetProperty(ref _freeCostValuePerM2B, value, nameof(FreeCostValuePerM2B)); }
+        }
+
+        public string FreeCostValuePerM2C
+        {
+            get { return _freeCostValuePerM2C; }
+            set { SetProperty(ref _freeCostValuePerM2C, value, nameof(FreeCostValuePerM2C)); }
+        }
+
+        public string FreeCostValuePerM2D
+        {
+            get { return _freeCostValuePerM2D; }
+            set { SetProperty(ref _freeCostValuePerM2D, value, nameof(FreeCostValuePerM2D)); }
+        }
+
+        public string LinkedCostPercent
+        {
+            get { return _linkedCostPercent; }
+            set { SetProperty(ref _linkedCostPercent, value, nameof(LinkedCostPercent)); }
+        }
+
+        public string LinkedCostsString
+        {
+            get { return _linkedCostsString; }
+            set { SetProperty(ref _linkedCostsString, value, nameof(LinkedCostsString)); }
+        }
+
+        public int Sequence
+        {
+            get { return _sequence; }
+            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+        }
+
+        public int TypeId
+        {
+            get { return _typeId; }
+            set { SetProperty(ref _typeId, value, nameof(TypeId)); }
+        }
+
+        public virtual Cost Cost { get; set; }
+        public virtual EstimateStructure EstimateStructure { get; set; }
+        public virtual EstimateStructureDetail FatherEstimateStructureDetail { get; set; }
+    }
+}

@@ -1,0 +1,95 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class GarbageCollection : BaseEntity
+    {
+        private int? _carrierId;
+        private int? _customerId;
+        private int _depositId;
+        private int? _destinationId;
+        private DateTime _documentDate;
+        private string _documentNumber;
+        private DateTime? _effectiveDate;
+        private int? _plantId;
+        private int _status;
+        private int? _supplierId;
+        private int? _transportTypeId;
+        private int? _vehicleTypeId;
+
+        public int? CarrierId
+        {
+            get { return _carrierId; }
+            set { SetProperty(ref _carrierId, value, nameof(CarrierId)); }
+        }
+
+        public int? CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public int DepositId
+        {
+            get { return _depositId; }
+            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+        }
+
+        public int? DestinationId
+        {
+            get { return _destinationId; }
+            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+        }
+
+        public DateTime DocumentDate
+        {
+            get { return _documentDate; }
+            set { SetProperty(ref _documentDate, value, nameof(DocumentDate)); }
+        }
+
+        public string DocumentNumber
+        {
+            get { return _documentNumber; }
+            set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
+        }
+
+        public DateTime? EffectiveDate
+        {
+            get { return _effectiveDate; }
+            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+        }
+
+        public int? PlantId
+        {
+            get { return _plantId; }
+            set { SetProperty(ref _plantId, value, nameof(PlantId)); }
+        }
+
+        public int Status
+        {
+            get { return _status; }
+            set { SetProperty(ref _status, value, nameof(Status)); }
+        }
+
+        public int? SupplierId
+        {
+            get { return _supplierId; }
+            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+        }
+
+        public int? TransportTypeId
+        {
+            get { return _transportTypeId; }
+            set { SetProperty(ref _transportTypeId, value, nameof(TransportTypeId)); }
+        }
+
+        public int? VehicleTypeId
+        {
+            get { return _vehicleTypeId; }
+            set { SetProperty(ref _vehicleTypeId, value, nameof(VehicleTypeId)); }
+        }
+    }
+}

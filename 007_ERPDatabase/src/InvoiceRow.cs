@@ -1,0 +1,75 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class InvoiceRow : BaseEntity
+    {
+        private int _invoiceId;
+        private int _measureUnitId;
+        private int _productCategoryId;
+        private int _productId;
+        private int _productTransactionRowId;
+        private decimal _quantity;
+        private int _rowNumber;
+        private decimal _valuePerUnit;
+
+        public InvoiceRow()
+        {
+            OrderExpenses = new ObservableCollection<OrderExpense>();
+        }
+
+        public int InvoiceId
+        {
+            get { return _invoiceId; }
+            set { SetProperty(ref _invoiceId, value, nameof(InvoiceId)); }
+        }
+
+        public int MeasureUnitId
+        {
+            get { return _measureUnitId; }
+            set { SetProperty(ref _measureUnitId, value, nameof(MeasureUnitId)); }
+        }
+
+        public int ProductCategoryId
+        {
+            get { return _productCategoryId; }
+            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+        }
+
+        public int ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public int ProductTransactionRowId
+        {
+            get { return _productTransactionRowId; }
+            set { SetProperty(ref _productTransactionRowId, value, nameof(ProductTransactionRowId)); }
+        }
+
+        public decimal Quantity
+        {
+            get { return _quantity; }
+            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+        }
+
+        public int RowNumber
+        {
+            get { return _rowNumber; }
+            set { SetProperty(ref _rowNumber, value, nameof(RowNumber)); }
+        }
+
+        public decimal ValuePerUnit
+        {
+            get { return _valuePerUnit; }
+            set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
+        }
+
+        public virtual ObservableCollection<OrderExpense> OrderExpenses { get; set; }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class IterType : BaseEntity
+    {
+        private string _code;
+        private string _description;
+        private int? _tableId;
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public int? TableId
+        {
+            get { return _tableId; }
+            set { SetProperty(ref _tableId, value, nameof(TableId)); }
+        }
+
+        public virtual Table Table { get; set; }
+    }
+}

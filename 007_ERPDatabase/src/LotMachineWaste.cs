@@ -1,0 +1,18 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class LotMachineWaste : BaseEntity
+    {
+        private decimal _wastePercent;
+
+        public decimal WastePercent
+        {
+            get { return _wastePercent; }
+            set { SetProperty(ref _wastePercent, value, nameof(WastePercent)); }
+        }
+    }
+}

@@ -1,0 +1,215 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Machine : BaseEntity
+    {
+        private bool _areRibbonsSupported;
+        private int? _businessUnitId;
+        private bool? _canInfeederRotate;
+        private bool _canLaminate;
+        private string _code;
+        private int? _cuttingModeId;
+        private string _description;
+        private decimal _estimatesWastePercent;
+        private DateTime? _firstFreeDate;
+        private decimal? _inkQuantity;
+        private bool _isActive;
+        private string _leadTime;
+        private int? _machineGroupId;
+        private int? _machineGroupIdComboBoxItemId;
+        private decimal? _minimumProductionTime;
+        private decimal? _paintQuantity;
+        private int? _paintingUnits;
+        private int _printingMode;
+        private int? _printingPlateProductId;
+        private int? _printingUnits;
+        private int? _productId;
+        private decimal _requirementsWastePercent;
+        private DateTime? _secondFreeDate;
+        private decimal _setUpTime;
+        private string _speed;
+        private int _speedMeasureUnitId;
+
+        public Machine()
+        {
+            AvailableFlutes = new ObservableCollection<MachineAvailableFlute>();
+            BagsMachineHeights = new ObservableCollection<BagsMachineHeight>();
+            LotMachineWastes = new ObservableCollection<LotMachineWaste>();
+            MachineAdjustments = new ObservableCollection<MachineAdjustment>();
+            MachineMaterials = new ObservableCollection<MachineMaterial>();
+            MachineProcessings = new ObservableCollection<MachineProcessing>();
+            MachineSections = new ObservableCollection<MachineSection>();
+        }
+
+        public bool AreRibbonsSupported
+        {
+            get { return _areRibbonsSupported; }
+            set { SetProperty(ref _areRibbonsSupported, value, nameof(AreRibbonsSupported)); }
+        }
+
+        public int? BusinessUnitId
+        {
+            get { return _businessUnitId; }
+            set { SetProperty(ref _businessUnitId, value, nameof(BusinessUnitId)); }
+        }
+
+        public bool? CanInfeederRotate
+        {
+            get { return _canInfeederRotate; }
+            set { SetProperty(ref _canInfeederRotate, value, nameof(CanInfeederRotate)); }
+        }
+
+        public bool CanLaminate
+        {
+            get { return _canLaminate; }
+            set { SetProperty(ref _canLaminate, value, nameof(CanLaminate)); }
+        }
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public int? CuttingModeId
+        {
+            get { return _cuttingModeId; }
+            set { SetProperty(ref _cuttingModeId, value, nameof(CuttingModeId)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public decimal EstimatesWastePercent
+        {
+            get { return _estimatesWastePercent; }
+            set { SetProperty(ref _estimatesWastePercent, value, nameof(EstimatesWastePercent)); }
+        }
+
+        public DateTime? FirstFreeDate
+        {
+            get { return _firstFreeDate; }
+            set { SetProperty(ref _firstFreeDate, value, nameof(FirstFreeDate)); }
+        }
+
+        public decimal? InkQuantity
+        {
+            get { return _inkQuantity; }
+            set { SetProperty(ref _inkQuantity, value, nameof(InkQuantity)); }
+        }
+
+        public bool IsActive
+        {
+            get { return _isActive; }
+            set { SetProperty(ref _isActive, value, nameof(IsActive)); }
+        }
+
+        public string LeadTime
+        {
+            get { return _leadTime; }
+            set { SetProperty(ref _leadTime, value, nameof(LeadTime)); }
+        }
+
+        public int? MachineGroupId
+        {
+            get { return _machineGroupId; }
+            set { SetProperty(ref _machineGroupId, value, nameof(MachineGroupId)); }
+        }
+
+        public int? MachineGroupIdComboBoxItemId
+        {
+            get { return _machineGroupIdComboBoxItemId; }
+            set { SetProperty(ref _machineGroupIdComboBoxItemId, value, nameof(MachineGroupIdComboBoxItemId)); }
+        }
+
+        public decimal? MinimumProductionTime
+        {
+            get { return _minimumProductionTime; }
+            set { SetProperty(ref _minimumProductionTime, value, nameof(MinimumProductionTime)); }
+        }
+
+        public decimal? PaintQuantity
+        {
+            get { return _paintQuantity; }
+            set { SetProperty(ref _paintQuantity, value, nameof(PaintQuantity)); }
+        }
+
+        public int? PaintingUnits
+        {
+            get { return _paintingUnits; }
+            set { SetProperty(ref _paintingUnits, value, nameof(PaintingUnits)); }
+        }
+
+        public int PrintingMode
+        {
+            get { return _printingMode; }
+            set { SetProperty(ref _printingMode, value, nameof(PrintingMode)); }
+        }
+
+        public int? PrintingPlateProductId
+        {
+            get { return _printingPlateProductId; }
+            set { SetProperty(ref _printingPlateProductId, value, nameof(PrintingPlateProductId)); }
+        }
+
+        public int? PrintingUnits
+        {
+            get { return _printingUnits; }
+            set { SetProperty(ref _printingUnits, value, nameof(PrintingUnits)); }
+        }
+
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public decimal RequirementsWastePercent
+        {
+            get { return _requirementsWastePercent; }
+            set { SetProperty(ref _requirementsWastePercent, value, nameof(RequirementsWastePercent)); }
+        }
+
+        public DateTime? SecondFreeDate
+        {
+            get { return _secondFreeDate; }
+            set { SetProperty(ref _secondFreeDate, value, nameof(SecondFreeDate)); }
+        }
+
+        public decimal SetUpTime
+        {
+            get { return _setUpTime; }
+            set { SetProperty(ref _setUpTime, value, nameof(SetUpTime)); }
+        }
+
+        public string Speed
+        {
+            get { return _speed; }
+            set { SetProperty(ref _speed, value, nameof(Speed)); }
+        }
+
+        public int SpeedMeasureUnitId
+        {
+            get { return _speedMeasureUnitId; }
+            set { SetProperty(ref _speedMeasureUnitId, value, nameof(SpeedMeasureUnitId)); }
+        }
+
+        public virtual BusinessUnit BusinessUnit { get; set; }
+        public virtual ComboBoxItem MachineGroupIdComboBoxItem { get; set; }
+        public virtual ObservableCollection<MachineAvailableFlute> AvailableFlutes { get; set; }
+        public virtual ObservableCollection<BagsMachineHeight> BagsMachineHeights { get; set; }
+        public virtual ObservableCollection<LotMachineWaste> LotMachineWastes { get; set; }
+        public virtual ObservableCollection<MachineAdjustment> MachineAdjustments { get; set; }
+        public virtual ObservableCollection<MachineMaterial> MachineMaterials { get; set; }
+        public virtual ObservableCollection<MachineProcessing> MachineProcessings { get; set; }
+        public virtual ObservableCollection<MachineSection> MachineSections { get; set; }
+    }
+}

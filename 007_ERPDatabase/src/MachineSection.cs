@@ -1,0 +1,41 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class MachineSection : BaseEntity
+    {
+        private int? _fatherMachineSectionId;
+        private int? _machineId;
+        private string _name;
+
+        public MachineSection()
+        {
+            ChildrenMachineSections = new ObservableCollection<MachineSection>();
+        }
+
+        public int? FatherMachineSectionId
+        {
+            get { return _fatherMachineSectionId; }
+            set { SetProperty(ref _fatherMachineSectionId, value, nameof(FatherMachineSectionId)); }
+        }
+
+        public int? MachineId
+        {
+            get { return _machineId; }
+            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set { SetProperty(ref _name, value, nameof(Name)); }
+        }
+
+        public virtual MachineSection FatherMachineSection { get; set; }
+        public virtual ObservableCollection<MachineSection> ChildrenMachineSections { get; set; }
+    }
+}

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class MultiBom : BaseEntity
+    {
+        private string _assemblyType;
+        private int _bomStatusId;
+        private int? _bundlesPerLayer;
+        private string _code;
+        private int? _conaiId;
+        private decimal _conaiWeight;
+        private int _customerId;
+        private bool _isPalletStrapped;
+        private bool _isPalletWrapped;
+        private int? _layersPerPallet;
+        private decimal _palletOverallHeight;
+        private int _palletOverallLength;
+        private int _palletOverallWidth;
+        private string _palletSchema;
+        private int? _palletTypeId;
+        private int _productId;
+        private int? _quantityPerBundle;
+        private int? _quantityPerPallet;
+        private int? _strappingTypeId;
+        private int? _userId;
+        private int? _verticalBundlesPerPallet;
+        private int? _wrappingTypeId;
+
+        public MultiBom()
+        {
+            MultiBomComponents = new ObservableCollection<MultiBomComponent>();
+        }
+
+        public string AssemblyType
+        {
+            get { return _assemblyType; }
+            set { SetProperty(ref _assemblyType, value, nameof(AssemblyType)); }
+        }
+
+        public int BomStatusId
+        {
+            get { return _bomStatusId; }
+            set { SetProperty(ref _bomStatusId, value, nameof(BomStatusId)); }
+        }
+
+        public int? BundlesPerLayer
+        {
+            get { return _bundlesPerLayer; }
+            set { SetProperty(ref _bundlesPerLayer, value, nameof(BundlesPerLayer)); }
+        }
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public int? ConaiId
+        {
+            get { return _conaiId; }
+            set { SetProperty(ref _conaiId, value, nameof(ConaiId)); }
+        }
+
+        public decimal ConaiWeight
+        {
+            get { return _conaiWeight; }
+            set { SetProperty(ref _conaiWeight, value, nameof(ConaiWeight)); }
+        }
+
+        public int CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public bool IsPalletStrapped
+        {
+            get { return _isPalletStrapped; }
+            set { SetProperty(ref _isPalletStrapped, value, nameof(IsPalletStrapped)); }
+        }
+
+        public bool IsPalletWrapped
+        {
+            get { return _isPalletWrapped; }
+            set { SetProperty(ref _isPalletWrapped, value, nameof(IsPalletWrapped)); }
+        }
+
+        public int? LayersPerPallet
+        {
+            get { return _layersPerPallet; }
+            set { SetProperty(ref _layersPerPallet, value, nameof(LayersPerPallet)); }
+        }
+
+        public decimal PalletOverallHeight
+        {
+            get { return _palletOverallHeight; }
+            set { SetProperty(ref _palletOverallHeight, value, nameof(PalletOverallHeight)); }
+        }
+
+        public int PalletOverallLength
+        {
+            get { return _palletOverallLength; }
+            set { SetProperty(ref _palletOverallLength, value, nameof(PalletOverallLength)); }
+        }
+
+        public int PalletOverallWidth
+        {
+            get { return _palletOverallWidth; }
+            set { SetProperty(ref _palletOverallWidth, value, nameof(PalletOverallWidth)); }
+        }
+
+        public string PalletSchema
+        {
+            get { return _palletSchema; }
+            set { SetProperty(ref _palletSchema, value, nameof(PalletSchema)); }
+        }
+
+        public int? PalletTypeId
+        {
+            get { return _palletTypeId; }
+            set { SetProperty(ref _palletTypeId, value, nameof(PalletTypeId)); }
+        }
+
+        public int ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public int? QuantityPerBundle
+        {
+            get { return _quantityPerBundle; }
+            set { SetProperty(ref _quantityPerBundle, value, nameof(QuantityPerBundle)); }
+        }
+
+        public int? QuantityPerPallet
+        {
+            get { return _quantityPerPallet; }
+            set { SetProperty(ref _quantityPerPallet, value, nameof(QuantityPerPallet)); }
+        }
+
+        public int? StrappingTypeId
+        {
+            get { return _strappingTypeId; }
+            set { SetProperty(ref _strappingTypeId, value, nameof(StrappingTypeId)); }
+        }
+
+        public int? UserId
+        {
+            get { return _userId; }
+            set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+
+        public int? VerticalBundlesPerPallet
+        {
+            get { return _verticalBundlesPerPallet; }
+            set { SetProperty(ref _verticalBundlesPerPallet, value, nameof(VerticalBundlesPerPallet)); }
+        }
+
+        public int? WrappingTypeId
+        {
+            get { return _wrappingTypeId; }
+            set { SetProperty(ref _wrappingTypeId, value, nameof(WrappingTypeId)); }
+        }
+
+        public virtual ObservableCollection<MultiBomComponent> MultiBomComponents { get; set; }
+    }
+}

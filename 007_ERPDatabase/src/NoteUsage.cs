@@ -1,0 +1,89 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class NoteUsage : BaseEntity
+    {
+        private string _entityName;
+        private bool _isPrintable;
+        private string _name;
+        private string _showInConversionScheduling;
+        private string _showInConversionTerminal;
+        private string _showInCorrugatorScheduling;
+        private string _showInCorrugatorTerminal;
+        private string _showInMaterialPreparation;
+        private string _showInShippingScheduling;
+        private string _showOnPalletLabel;
+
+        public NoteUsage()
+        {
+            NoteUsageLinkingRules = new ObservableCollection<NoteUsageLinkingRule>();
+        }
+
+        public string EntityName
+        {
+            get { return _entityName; }
+            set { SetProperty(ref _entityName, value, nameof(EntityName)); }
+        }
+
+        public bool IsPrintable
+        {
+            get { return _isPrintable; }
+            set { SetProperty(ref _isPrintable, value, nameof(IsPrintable)); }
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set { SetProperty(ref _name, value, nameof(Name)); }
+        }
+
+        public string ShowInConversionScheduling
+        {
+            get { return _showInConversionScheduling; }
+            set { SetProperty(ref _showInConversionScheduling, value, nameof(ShowInConversionScheduling)); }
+        }
+
+        public string ShowInConversionTerminal
+        {
+            get { return _showInConversionTerminal; }
+            set { SetProperty(ref _showInConversionTerminal, value, nameof(ShowInConversionTerminal)); }
+        }
+
+        public string ShowInCorrugatorScheduling
+        {
+            get { return _showInCorrugatorScheduling; }
+            set { SetProperty(ref _showInCorrugatorScheduling, value, nameof(ShowInCorrugatorScheduling)); }
+        }
+
+        public string ShowInCorrugatorTerminal
+        {
+            get { return _showInCorrugatorTerminal; }
+            set { SetProperty(ref _showInCorrugatorTerminal, value, nameof(ShowInCorrugatorTerminal)); }
+        }
+
+        public string ShowInMaterialPreparation
+        {
+            get { return _showInMaterialPreparation; }
+            set { SetProperty(ref _showInMaterialPreparation, value, nameof(ShowInMaterialPreparation)); }
+        }
+
+        public string ShowInShippingScheduling
+        {
+            get { return _showInShippingScheduling; }
+            set { SetProperty(ref _showInShippingScheduling, value, nameof(ShowInShippingScheduling)); }
+        }
+
+        public string ShowOnPalletLabel
+        {
+            get { return _showOnPalletLabel; }
+            set { SetProperty(ref _showOnPalletLabel, value, nameof(ShowOnPalletLabel)); }
+        }
+
+        public virtual ObservableCollection<NoteUsageLinkingRule> NoteUsageLinkingRules { get; set; }
+    }
+}

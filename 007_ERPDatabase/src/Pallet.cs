@@ -1,0 +1,183 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Pallet : BaseEntity
+    {
+        private string _barcode;
+        private int? _cQControlId;
+        private int? _certificationId;
+        private string _changeLocation;
+        private int _declarationId;
+        private int? _depositLocationId;
+        private int _driveInIndex;
+        private string _externalReference;
+        private int? _fatherPalletId;
+        private int _ghostFatherPalletId;
+        private bool _hasBeenDownloaded;
+        private bool _hasBeenPrinted;
+        private int? _inboundProductTransactionRowId;
+        private bool _isGhostProduced;
+        private int? _originalProductionOrderRowId;
+        private int? _outboundProductTransactionRowId;
+        private int? _productId;
+        private int? _productionOrderRowId;
+        private decimal? _quantity;
+        private int _sequence;
+        private string _sscc;
+        private string _trayAssemlbyUnivocString;
+
+        public Pallet()
+        {
+            ChildrenPallets = new ObservableCollection<Pallet>();
+            GhostChildrenPallets = new ObservableCollection<Pallet>();
+            ProductTransactionRowPallets = new ObservableCollection<ProductTransactionRowPallet>();
+        }
+
+        public string Barcode
+        {
+            get { return _barcode; }
+            set { SetProperty(ref _barcode, value, nameof(Barcode)); }
+        }
+
+        public int? CQControlId
+        {
+            get { return _cQControlId; }
+            set { SetProperty(ref _cQControlId, value, nameof(CQControlId)); }
+        }
+
+        public int? CertificationId
+        {
+            get { return _certificationId; }
+            set { SetProperty(ref _certificationId, value, nameof(CertificationId)); }
+        }
+
+        public string ChangeLocation
+        {
+            get { return _changeLocation; }
+            set { SetProperty(ref _changeLocation, value, nameof(ChangeLocation)); }
+        }
+
+        public int DeclarationId
+        {
+            get { return _declarationId; }
+            set { SetProperty(ref _declarationId, value, nameof(DeclarationId)); }
+        }
+
+        public int? DepositLocationId
+        {
+            get { return _depositLocationId; }
+            set { SetProperty(ref _depositLocationId, value, nameof(DepositLocationId)); }
+        }
+
+        public int DriveInIndex
+        {
+            get { return _driveInIndex; }
+            set { SetProperty(ref _driveInIndex, value, nameof(DriveInIndex)); }
+        }
+
+        public string ExternalReference
+        {
+            get { return _externalReference; }
+            set { SetProperty(ref _externalReference, value, nameof(ExternalReference)); }
+        }
+
+        public int? FatherPalletId
+        {
+            get { return _fatherPalletId; }
+            set { SetProperty(ref _fatherPalletId, value, nameof(FatherPalletId)); }
+        }
+
+        public int GhostFatherPalletId
+        {
+            get { return _ghostFatherPalletId; }
+            set { SetProperty(ref _ghostFatherPalletId, value, nameof(GhostFatherPalletId)); }
+        }
+
+        public bool HasBeenDownloaded
+        {
+            get { return _hasBeenDownloaded; }
+            set { SetProperty(ref _hasBeenDownloaded, value, nameof(HasBeenDownloaded)); }
+        }
+
+        public bool HasBeenPrinted
+        {
+            get { return _hasBeenPrinted; }
+            set { SetProperty(ref _hasBeenPrinted, value, nameof(HasBeenPrinted)); }
+        }
+
+        public int? InboundProductTransactionRowId
+        {
+            get { return _inboundProductTransactionRowId; }
+            set { SetProperty(ref _inboundProductTransactionRowId, value, nameof(InboundProductTransactionRowId)); }
+        }
+
+        public bool IsGhostProduced
+        {
+            get { return _isGhostProduced; }
+            set { SetProperty(ref _isGhostProduced, value, nameof(IsGhostProduced)); }
+        }
+
+        public int? OriginalProductionOrderRowId
+        {
+            get { return _originalProductionOrderRowId; }
+            set { SetProperty(ref _originalProductionOrderRowId, value, nameof(OriginalProductionOrderRowId)); }
+        }
+
+        public int? OutboundProductTransactionRowId
+        {
+            get { return _outboundProductTransactionRowId; }
+            set { SetProperty(ref _outboundProductTransactionRowId, value, nameof(OutboundProductTransactionRowId)); }
+        }
+
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public int? ProductionOrderRowId
+        {
+            get { return _productionOrderRowId; }
+            set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }
+        }
+
+        public decimal? Quantity
+        {
+            get { return _quantity; }
+            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+        }
+
+        public int Sequence
+        {
+            get { return _sequence; }
+            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+        }
+
+        public string Sscc
+        {
+            get { return _sscc; }
+            set { SetProperty(ref _sscc, value, nameof(Sscc)); }
+        }
+
+        public string TrayAssemlbyUnivocString
+        {
+            get { return _trayAssemlbyUnivocString; }
+            set { SetProperty(ref _trayAssemlbyUnivocString, value, nameof(TrayAssemlbyUnivocString)); }
+        }
+
+        public virtual DepositLocation DepositLocation { get; set; }
+        public virtual Pallet FatherPallet { get; set; }
+        public virtual ProductTransactionRow InboundProductTransactionRow { get; set; }
+        public virtual ProductTransactionRow OutboundProductTransactionRow { get; set; }
+        public virtual Product Product { get; set; }
+        public virtual ProductionOrderRow ProductionOrderRow { get; set; }
+        public virtual ObservableCollection<Pallet> ChildrenPallets { get; set; }
+        public virtual ObservableCollection<Pallet> GhostChildrenPallets { get; set; }
+        public virtual ObservableCollection<ProductTransactionRowPallet> ProductTransactionRowPallets { get; set; }
+    }
+}

@@ -1,0 +1,390 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Product : BaseEntity
+    {
+        private decimal? _alarmStock;
+        private int? _alternativeMeasureUnitId;
+        private int? _budgetQuantity;
+        private int? _certificationId;
+        private string _code;
+        private int? _conaiCodificationId;
+        private int? _conaiId;
+        private decimal? _conaiWeight;
+        private int? _conversionRate;
+        private string _customsTariffCode;
+        private int? _date;
+        private int? _declarationId;
+        private int? _defaultAniloxTypeId;
+        private int? _depositLocationId;
+        private string _description;
+        private string _description1;
+        private string _description2;
+        private string _description3;
+        private decimal? _dimension1;
+        private decimal? _dimension2;
+        private decimal? _dimension3;
+        private string _externalCode;
+        private int? _grammage;
+        private int? _invoiceCustomerId;
+        private decimal? _lastPurchaseCost;
+        private string _locationCode;
+        private int? _mainMeasureUnitId;
+        private decimal _minimumProductionOrderQuantity;
+        private decimal? _minimumStock;
+        private int? _multiBomAssemblyRowProductId;
+        private string _multiBoms;
+        private int? _productCategoryId;
+        private int? _productGroupId;
+        private string _productSheetDetails;
+        private int? _productStatusId;
+        private int? _productTechnicalDataId;
+        private int? _purchaseCost;
+        private int? _qualityId;
+        private decimal? _reOrderQuantity;
+        private string _recyclingCode;
+        private int? _requestQualityId;
+        private string _salesRollSize;
+        private decimal? _standardPrice;
+        private int? _standardPriceB;
+        private int? _standardPriceC;
+        private int? _standardPriceD;
+        private int? _statusId;
+        private int? _supplingDays;
+        private int? _vatId;
+
+        public Product()
+        {
+            Boms = new ObservableCollection<Bom>();
+            MachineReadings = new ObservableCollection<MachineReading>();
+            MonthlyValues = new ObservableCollection<MonthlyValue>();
+            PaperTypeProductRanges = new ObservableCollection<PaperTypeProductRange>();
+            ProductCustomerReferences = new ObservableCollection<ProductCustomerReference>();
+            ProductSupplierReferences = new ObservableCollection<ProductSupplierReference>();
+            ProductTransactionRows = new ObservableCollection<ProductTransactionRow>();
+            StereoDefinitions = new ObservableCollection<StereoDefinition>();
+            Tools = new ObservableCollection<Tool>();
+        }
+
+        public decimal? AlarmStock
+        {
+            get { return _alarmStock; }
+            set { SetProperty(ref _alarmStock, value, nameof(AlarmStock)); }
+        }
+
+        public int? AlternativeMeasureUnitId
+        {
+            get { return _alternativeMeasureUnitId; }
+            set { SetProperty(ref _alternativeMeasureUnitId, value, nameof(AlternativeMeasureUnitId)); }
+        }
+
+        public int? BudgetQuantity
+        {
+            get { return _budgetQuantity; }
+            set { SetProperty(ref _budgetQuantity, value, nameof(BudgetQuantity)); }
+        }
+
+        public int? CertificationId
+        {
+            get { return _certificationId; }
+            set { SetProperty(ref _certificationId, value, nameof(CertificationId)); }
+        }
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public int? ConaiCodificationId
+        {
+            get { return _conaiCodificationId; }
+            set { SetProperty(ref _conaiCodificationId, value, nameof(ConaiCodificationId)); }
+        }
+
+        public int? ConaiId
+        {
+            get { return _conaiId; }
+            set { SetProperty(ref _conaiId, value, nameof(ConaiId)); }
+        }
+
+        public decimal? ConaiWeight
+        {
+            get { return _conaiWeight; }
+            set { SetProperty(ref _conaiWeight, value, nameof(ConaiWeight)); }
+        }
+
+        public int? ConversionRate
+        {
+            get { return _conversionRate; }
+            set { SetProperty(ref _conversionRate, value, nameof(ConversionRate)); }
+        }
+
+        public string CustomsTariffCode
+        {
+            get { return _customsTariffCode; }
+            set { SetProperty(ref _customsTariffCode, value, nameof(CustomsTariffCode)); }
+        }
+
+        public int? Date
+        {
+            get { return _date; }
+            set { SetProperty(ref _date, value, nameof(Date)); }
+        }
+
+        public int? DeclarationId
+        {
+            get { return _declarationId; }
+            set { SetProperty(ref _declarationId, value, nameof(DeclarationId)); }
+        }
+
+        public int? DefaultAniloxTypeId
+        {
+            get { return _defaultAniloxTypeId; }
+            set { SetProperty(ref _defaultAniloxTypeId, value, nameof(DefaultAniloxTypeId)); }
+        }
+
+        public int? DepositLocationId
+        {
+            get { return _depositLocationId; }
+            set { SetProperty(ref _depositLocationId, value, nameof(DepositLocationId)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public string Description1
+        {
+            get { return _description1; }
+            set { SetProperty(ref _description1, value, nameof(Description1)); }
+        }
+
+        public string Description2
+        {
+            get { return _description2; }
+            set { SetProperty(ref _description2, value, nameof(Description2)); }
+        }
+
+        public string Description3
+        {
+            get { return _description3; }
+            set { SetProperty(ref _description3, value, nameof(Description3)); }
+        }
+
+        public decimal? Dimension1
+        {
+            get { return _dimension1; }
+            set { SetProperty(ref _dimension1, value, nameof(Dimension1)); }
+        }
+
+        public decimal? Dimension2
+        {
+            get { return _dimension2; }
+            set { SetProperty(ref _dimension2, value, nameof(Dimension2)); }
+        }
+
+        public decimal? Dimension3
+        {
+            get { return _dimension3; }
+            set { SetProperty(ref _dimension3, value, nameof(Dimension3)); }
+        }
+
+        public string ExternalCode
+        {
+            get { return _externalCode; }
+            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+        }
+
+        public int? Grammage
+        {
+            get { return _grammage; }
+            set { SetProperty(ref _grammage, value, nameof(Grammage)); }
+        }
+
+        public int? InvoiceCustomerId
+        {
+            get { return _invoiceCustomerId; }
+            set { SetProperty(ref _invoiceCustomerId, value, nameof(InvoiceCustomerId)); }
+        }
+
+        public decimal? LastPurchaseCost
+        {
+            get { return _lastPurchaseCost; }
+            set { SetProperty(ref _lastPurchaseCost, value, nameof(LastPurchaseCost)); }
+        }
+
+        public string LocationCode
+        {
+            get { return _locationCode; }
+            set { SetProperty(ref _locationCode, value, nameof(LocationCode)); }
+        }
+
+        public int? MainMeasureUnitId
+        {
+            get { return _mainMeasureUnitId; }
+            set { SetProperty(ref _mainMeasureUnitId, value, nameof(MainMeasureUnitId)); }
+        }
+
+        public decimal MinimumProductionOrderQuantity
+        {
+            get { return _minimumProductionOrderQuantity; }
+            set { SetProperty(ref _minimumProductionOrderQuantity, value, nameof(MinimumProductionOrderQuantity)); }
+        }
+
+        public decimal? MinimumStock
+        {
+            get { return _minimumStock; }
+            set { SetProperty(ref _minimumStock, value, nameof(MinimumStock)); }
+        }
+
+        public int? MultiBomAssemblyRowProductId
+        {
+            get { return _multiBomAssemblyRowProductId; }
+            set { SetProperty(ref _multiBomAssemblyRowProductId, value, nameof(MultiBomAssemblyRowProductId)); }
+        }
+
+        public string MultiBoms
+        {
+            get { return _multiBoms; }
+            set { SetProperty(ref _multiBoms, value, nameof(MultiBoms)); }
+        }
+
+        public int? ProductCategoryId
+        {
+            get { return _productCategoryId; }
+            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+        }
+
+        public int? ProductGroupId
+        {
+            get { return _productGroupId; }
+            set { SetProperty(ref _productGroupId, value, nameof(ProductGroupId)); }
+        }
+
+        public string ProductSheetDetails
+        {
+            get { return _productSheetDetails; }
+            set { SetProperty(ref _productSheetDetails, value, nameof(ProductSheetDetails)); }
+        }
+
+        public int? ProductStatusId
+        {
+            get { return _productStatusId; }
+            set { SetProperty(ref _productStatusId, value, nameof(ProductStatusId)); }
+        }
+
+        public int? ProductTechnicalDataId
+        {
+            get { return _productTechnicalDataId; }
+            set { SetProperty(ref _productTechnicalDataId, value, nameof(ProductTechnicalDataId)); }
+        }
+
+        public int? PurchaseCost
+        {
+            get { return _purchaseCost; }
+            set { SetProperty(ref _purchaseCost, value, nameof(PurchaseCost)); }
+        }
+
+        public int? QualityId
+        {
+            get { return _qualityId; }
+            set { SetProperty(ref _qualityId, value, nameof(QualityId)); }
+        }
+
+        public decimal? ReOrderQuantity
+        {
+            get { return _reOrderQuantity; }
+            set { SetProperty(ref _reOrderQuantity, value, nameof(ReOrderQuantity)); }
+        }
+
+        public string RecyclingCode
+        {
+            get { return _recyclingCode; }
+            set { SetProperty(ref _recyclingCode, value, nameof(RecyclingCode)); }
+        }
+
+        public int? RequestQualityId
+        {
+            get { return _requestQualityId; }
+            set { SetProperty(ref _requestQualityId, value, nameof(RequestQualityId)); }
+        }
+
+        public string SalesRollSize
+        {
+            get { return _salesRollSize; }
+            set { SetProperty(ref _salesRollSize, value, nameof(SalesRollSize)); }
+        }
+
+        public decimal? StandardPrice
+        {
+            get { return _standardPrice; }
+            set { SetProperty(ref _standardPrice, value, nameof(StandardPrice)); }
+        }
+
+        public int? StandardPriceB
+        {
+            get { return _standardPriceB; }
+            set { SetProperty(ref _standardPriceB, value, nameof(StandardPriceB)); }
+        }
+
+        public int? StandardPriceC
+        {
+            get { return _standardPriceC; }
+            set { SetProperty(ref _standardPriceC, value, nameof(StandardPriceC)); }
+        }
+
+        public int? StandardPriceD
+        {
+            get { return _standardPriceD; }
+            set { SetProperty(ref _standardPriceD, value, nameof(StandardPriceD)); }
+        }
+
+        public int? StatusId
+        {
+            get { return _statusId; }
+            set { SetProperty(ref _statusId, value, nameof(StatusId)); }
+        }
+
+        public int? SupplingDays
+        {
+            get { return _supplingDays; }
+            set { SetProperty(ref _supplingDays, value, nameof(SupplingDays)); }
+        }
+
+        public int? VatId
+        {
+            get { return _vatId; }
+            set { SetProperty(ref _vatId, value, nameof(VatId)); }
+        }
+
+        public virtual MeasureUnit AlternativeMeasureUnit { get; set; }
+        public virtual Certification Certification { get; set; }
+        public virtual ConaiCodification ConaiCodification { get; set; }
+        public virtual DepositLocation DepositLocation { get; set; }
+        public virtual MeasureUnit MainMeasureUnit { get; set; }
+        public virtual Product MultiBomAssemblyRowProduct { get; set; }
+        public virtual ProductCategory ProductCategory { get; set; }
+        public virtual ProductGroup ProductGroup { get; set; }
+        public virtual ProductStatus ProductStatus { get; set; }
+        public virtual ProductTechnicalData ProductTechnicalData { get; set; }
+        public virtual Quality Quality { get; set; }
+        public virtual Vat Vat { get; set; }
+        public virtual ObservableCollection<Bom> Boms { get; set; }
+        public virtual ObservableCollection<MachineReading> MachineReadings { get; set; }
+        public virtual ObservableCollection<MonthlyValue> MonthlyValues { get; set; }
+        public virtual ObservableCollection<PaperTypeProductRange> PaperTypeProductRanges { get; set; }
+        public virtual ObservableCollection<ProductCustomerReference> ProductCustomerReferences { get; set; }
+        public virtual ObservableCollection<ProductSupplierReference> ProductSupplierReferences { get; set; }
+        public virtual ObservableCollection<ProductTransactionRow> ProductTransactionRows { get; set; }
+        public virtual ObservableCollection<StereoDefinition> StereoDefinitions { get; set; }
+        public virtual ObservableCollection<Tool> Tools { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ERP.Database
+{
+    /// <summary>
+    /// Scheduling state stored in ProductionOrderRowRoutingStatus.ScheduleStatus.
+    /// </summary>
+    public enum ProductionOrderRowRoutingStatusScheduleStatusEnum
+    {
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class PrototypeValidationRule : BaseEntity
+    {
+        private int? _bomStatusId;
+        private int _sequence;
+
+        public int? BomStatusId
+        {
+            get { return _bomStatusId; }
+            set { SetProperty(ref _bomStatusId, value, nameof(BomStatusId)); }
+        }
+
+        public int Sequence
+        {
+            get { return _sequence; }
+            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+        }
+    }
+}

@@ -1,0 +1,205 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class PurchaseOrder : BaseEntity
+    {
+        private int? _carriageTypeId;
+        private int? _counterId;
+        private int? _currencyId;
+        private int? _deadlineId;
+        private int? _depositId;
+        private int? _destinationId;
+        private decimal? _discount1;
+        private decimal? _discount2;
+        private DateTime _documentDate;
+        private string _documentNumber;
+        private int _documentNumberCounterId;
+        private decimal? _exchangeRateValue;
+        private bool _isSorted;
+        private int? _paymentMethodId;
+        private int? _plantId;
+        private decimal _price;
+        private int? _purchaseOrderReasonId;
+        private int _purchaseOrderStatusId;
+        private string _purchaseRequestReference;
+        private DateTime _purchaseRequestReferenceDate;
+        private int? _seriesId;
+        private int _stateId;
+        private int? _supplierId;
+        private int? _transportTypeId;
+        private int _tripId;
+        private int? _userId;
+
+        public PurchaseOrder()
+        {
+            PurchaseOrderRows = new ObservableCollection<PurchaseOrderRow>();
+        }
+
+        public int? CarriageTypeId
+        {
+            get { return _carriageTypeId; }
+            set { SetProperty(ref _carriageTypeId, value, nameof(CarriageTypeId)); }
+        }
+
+        public int? CounterId
+        {
+            get { return _counterId; }
+            set { SetProperty(ref _counterId, value, nameof(CounterId)); }
+        }
+
+        public int? CurrencyId
+        {
+            get { return _currencyId; }
+            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+        }
+
+        public int? DeadlineId
+        {
+            get { return _deadlineId; }
+            set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }
+        }
+
+        public int? DepositId
+        {
+            get { return _depositId; }
+            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+        }
+
+        public int? DestinationId
+        {
+            get { return _destinationId; }
+            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+        }
+
+        public decimal? Discount1
+        {
+            get { return _discount1; }
+            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+        }
+
+        public decimal? Discount2
+        {
+            get { return _discount2; }
+            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+        }
+
+        public DateTime DocumentDate
+        {
+            get { return _documentDate; }
+            set { SetProperty(ref _documentDate, value, nameof(DocumentDate)); }
+        }
+
+        public string DocumentNumber
+        {
+            get { return _documentNumber; }
+            set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
+        }
+
+        public int DocumentNumberCounterId
+        {
+            get { return _documentNumberCounterId; }
+            set { SetProperty(ref _documentNumberCounterId, value, nameof(DocumentNumberCounterId)); }
+        }
+
+        public decimal? ExchangeRateValue
+        {
+            get { return _exchangeRateValue; }
+            set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
+        }
+
+        public bool IsSorted
+        {
+            get { return _isSorted; }
+            set { SetProperty(ref _isSorted, value, nameof(IsSorted)); }
+        }
+
+        public int? PaymentMethodId
+        {
+            get { return _paymentMethodId; }
+            set { SetProperty(ref _paymentMethodId, value, nameof(PaymentMethodId)); }
+        }
+
+        public int? PlantId
+        {
+            get { return _plantId; }
+            set { SetProperty(ref _plantId, value, nameof(PlantId)); }
+        }
+
+        public decimal Price
+        {
+            get { return _price; }
+            set { SetProperty(ref _price, value, nameof(Price)); }
+        }
+
+        public int? PurchaseOrderReasonId
+        {
+            get { return _purchaseOrderReasonId; }
+            set { SetProperty(ref _purchaseOrderReasonId, value, nameof(PurchaseOrderReasonId)); }
+        }
+
+        public int PurchaseOrderStatusId
+        {
+            get { return _purchaseOrderStatusId; }
+            set { SetProperty(ref _purchaseOrderStatusId, value, nameof(PurchaseOrderStatusId)); }
+        }
+
+        public string PurchaseRequestReference
+        {
+            get { return _purchaseRequestReference; }
+            set { SetProperty(ref _purchaseRequestReference, value, nameof(PurchaseRequestReference)); }
+        }
+
+        public DateTime PurchaseRequestReferenceDate
+        {
+            get { return _purchaseRequestReferenceDate; }
+            set { SetProperty(ref _purchaseRequestReferenceDate, value, nameof(PurchaseRequestReferenceDate)); }
+        }
+
+        public int? SeriesId
+        {
+            get { return _seriesId; }
+            set { SetProperty(ref _seriesId, value, nameof(SeriesId)); }
+        }
+
+        public int StateId
+        {
+            get { return _stateId; }
+            set { SetProperty(ref _stateId, value, nameof(StateId)); }
+        }
+
+        public int? SupplierId
+        {
+            get { return _supplierId; }
+            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+        }
+
+        public int? TransportTypeId
+        {
+            get { return _transportTypeId; }
+            set { SetProperty(ref _transportTypeId, value, nameof(TransportTypeId)); }
+        }
+
+        public int TripId
+        {
+            get { return _tripId; }
+            set { SetProperty(ref _tripId, value, nameof(TripId)); }
+        }
+
+        public int? UserId
+        {
+            get { return _userId; }
+            set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+
+        public virtual Counter Counter { get; set; }
+        public virtual Currency Currency { get; set; }
+        public virtual PurchaseOrderReason PurchaseOrderReason { get; set; }
+        public virtual Supplier Supplier { get; set; }
+        public virtual ObservableCollection<PurchaseOrderRow> PurchaseOrderRows { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class PurchaseOrderReasonTransactionType : BaseEntity
+    {
+        private int _purchaseOrderReasonId;
+
+        public int PurchaseOrderReasonId
+        {
+            get { return _purchaseOrderReasonId; }
+            set { SetProperty(ref _purchaseOrderReasonId, value, nameof(PurchaseOrderReasonId)); }
+        }
+    }
+}

@@ -1,0 +1,174 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Quote : BaseEntity
+    {
+        private int? _carriageTypeId;
+        private string _currency;
+        private int? _currencyId;
+        private int? _customerId;
+        private string _customerReference;
+        private DateTime _customerReferenceDate;
+        private string _customerReferenceRow;
+        private DateTime? _date;
+        private int? _deadlineId;
+        private int _discount1;
+        private int _discount2;
+        private string _documentNumber;
+        private int _exchangeRateValue;
+        private int? _expirationDate;
+        private int? _noticeDate;
+        private int _paymentMethodId;
+        private int _quoteStatusId;
+        private int _revisionNumber;
+        private int? _seriesId;
+        private int? _transportTypeId;
+        private int? _userId;
+        private int? _vatId;
+
+        public Quote()
+        {
+            QuoteRows = new ObservableCollection<QuoteRow>();
+        }
+
+        public int? CarriageTypeId
+        {
+            get { return _carriageTypeId; }
+            set { SetProperty(ref _carriageTypeId, value, nameof(CarriageTypeId)); }
+        }
+
+        public string Currency
+        {
+            get { return _currency; }
+            set { SetProperty(ref _currency, value, nameof(Currency)); }
+        }
+
+        public int? CurrencyId
+        {
+            get { return _currencyId; }
+            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+        }
+
+        public int? CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public string CustomerReference
+        {
+            get { return _customerReference; }
+            set { SetProperty(ref _customerReference, value, nameof(CustomerReference)); }
+        }
+
+        public DateTime CustomerReferenceDate
+        {
+            get { return _customerReferenceDate; }
+            set { SetProperty(ref _customerReferenceDate, value, nameof(CustomerReferenceDate)); }
+        }
+
+        public string CustomerReferenceRow
+        {
+            get { return _customerReferenceRow; }
+            set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
+        }
+
+        public DateTime? Date
+        {
+            get { return _date; }
+            set { SetProperty(ref _date, value, nameof(Date)); }
+        }
+
+        public int? DeadlineId
+        {
+            get { return _deadlineId; }
+            set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }
+        }
+
+        public int Discount1
+        {
+            get { return _discount1; }
+            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+        }
+
+        public int Discount2
+        {
+            get { return _discount2; }
+            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+        }
+
+        public string DocumentNumber
+        {
+            get { return _documentNumber; }
+            set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
+        }
+
+        public int ExchangeRateValue
+        {
+            get { return _exchangeRateValue; }
+            set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
+        }
+
+        public int? ExpirationDate
+        {
+            get { return _expirationDate; }
+            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+        }
+
+        public int? NoticeDate
+        {
+            get { return _noticeDate; }
+            set { SetProperty(ref _noticeDate, value, nameof(NoticeDate)); }
+        }
+
+        public int PaymentMethodId
+        {
+            get { return _paymentMethodId; }
+            set { SetProperty(ref _paymentMethodId, value, nameof(PaymentMethodId)); }
+        }
+
+        public int QuoteStatusId
+        {
+            get { return _quoteStatusId; }
+            set { SetProperty(ref _quoteStatusId, value, nameof(QuoteStatusId)); }
+        }
+
+        public int RevisionNumber
+        {
+            get { return _revisionNumber; }
+            set { SetProperty(ref _revisionNumber, value, nameof(RevisionNumber)); }
+        }
+
+        public int? SeriesId
+        {
+            get { return _seriesId; }
+            set { SetProperty(ref _seriesId, value, nameof(SeriesId)); }
+        }
+
+        public int? TransportTypeId
+        {
+            get { return _transportTypeId; }
+            set { SetProperty(ref _transportTypeId, value, nameof(TransportTypeId)); }
+        }
+
+        public int? UserId
+        {
+            get { return _userId; }
+            set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+
+        public int? VatId
+        {
+            get { return _vatId; }
+            set { SetProperty(ref _vatId, value, nameof(VatId)); }
+        }
+
+        public virtual Customer Customer { get; set; }
+        public virtual ObservableCollection<QuoteRow> QuoteRows { get; set; }
+    }
+}

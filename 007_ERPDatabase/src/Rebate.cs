@@ -1,0 +1,53 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Rebate : BaseEntity
+    {
+        private string _customer;
+        private int? _customerId;
+        private DateTime _effectiveDate;
+        private DateTime _expirationDate;
+        private string _rebateRecurringEffectivenessType;
+        private string _type;
+
+        public string Customer
+        {
+            get { return _customer; }
+            set { SetProperty(ref _customer, value, nameof(Customer)); }
+        }
+
+        public int? CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public DateTime EffectiveDate
+        {
+            get { return _effectiveDate; }
+            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+        }
+
+        public DateTime ExpirationDate
+        {
+            get { return _expirationDate; }
+            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+        }
+
+        public string RebateRecurringEffectivenessType
+        {
+            get { return _rebateRecurringEffectivenessType; }
+            set { SetProperty(ref _rebateRecurringEffectivenessType, value, nameof(RebateRecurringEffectivenessType)); }
+        }
+
+        public string Type
+        {
+            get { return _type; }
+            set { SetProperty(ref _type, value, nameof(Type)); }
+        }
+    }
+}

@@ -1,0 +1,141 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class ReservationRow : BaseEntity
+    {
+        private int _alternativeMeasureUnitId;
+        private decimal _alternativeQuantity;
+        private int? _depositId;
+        private string _description1;
+        private string _description2;
+        private string _description3;
+        private string _dimension1;
+        private string _dimension2;
+        private string _dimension3;
+        private string _grammage;
+        private bool _isClosed;
+        private int _mainMeasureUnitId;
+        private decimal _mainQuantity;
+        private int? _productId;
+        private int? _productionOrderRowId;
+        private int _requirementId;
+        private int? _reservationId;
+        private int _rowNumber;
+
+        public int AlternativeMeasureUnitId
+        {
+            get { return _alternativeMeasureUnitId; }
+            set { SetProperty(ref _alternativeMeasureUnitId, value, nameof(AlternativeMeasureUnitId)); }
+        }
+
+        public decimal AlternativeQuantity
+        {
+            get { return _alternativeQuantity; }
+            set { SetProperty(ref _alternativeQuantity, value, nameof(AlternativeQuantity)); }
+        }
+
+        public int? DepositId
+        {
+            get { return _depositId; }
+            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+        }
+
+        public string Description1
+        {
+            get { return _description1; }
+            set { SetProperty(ref _description1, value, nameof(Description1)); }
+        }
+
+        public string Description2
+        {
+            get { return _description2; }
+            set { SetProperty(ref _description2, value, nameof(Description2)); }
+        }
+
+        public string Description3
+        {
+            get { return _description3; }
+            set { SetProperty(ref _description3, value, nameof(Description3)); }
+        }
+
+        public string Dimension1
+        {
+            get { return _dimension1; }
+            set { SetProperty(ref _dimension1, value, nameof(Dimension1)); }
+        }
+
+        public string Dimension2
+        {
+            get { return _dimension2; }
+            set { SetProperty(ref _dimension2, value, nameof(Dimension2)); }
+        }
+
+        public string Dimension3
+        {
+            get { return _dimension3; }
+            set { SetProperty(ref _dimension3, value, nameof(Dimension3)); }
+        }
+
+        public string Grammage
+        {
+            get { return _grammage; }
+            set { SetProperty(ref _grammage, value, nameof(Grammage)); }
+        }
+
+        public bool IsClosed
+        {
+            get { return _isClosed; }
+            set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
+        }
+
+        public int MainMeasureUnitId
+        {
+            get { return _mainMeasureUnitId; }
+            set { SetProperty(ref _mainMeasureUnitId, value, nameof(MainMeasureUnitId)); }
+        }
+
+        public decimal MainQuantity
+        {
+            get { return _mainQuantity; }
+            set { SetProperty(ref _mainQuantity, value, nameof(MainQuantity)); }
+        }
+
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public int? ProductionOrderRowId
+        {
+            get { return _productionOrderRowId; }
+            set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }
+        }
+
+        public int RequirementId
+        {
+            get { return _requirementId; }
+            set { SetProperty(ref _requirementId, value, nameof(RequirementId)); }
+        }
+
+        public int? ReservationId
+        {
+            get { return _reservationId; }
+            set { SetProperty(ref _reservationId, value, nameof(ReservationId)); }
+        }
+
+        public int RowNumber
+        {
+            get { return _rowNumber; }
+            set { SetProperty(ref _rowNumber, value, nameof(RowNumber)); }
+        }
+
+        public virtual Product Product { get; set; }
+        public virtual ProductionOrderRow ProductionOrderRow { get; set; }
+        public virtual Reservation Reservation { get; set; }
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class RoutingDetail : BaseEntity
+    {
+        private int? _insertModeId;
+        private object[] _machineId;
+        private int? _machineProcessingId;
+        private string _numberIn;
+        private string _numberOut;
+        private string _productGroupIdIn;
+        private string _productGroupIdOut;
+        private int _sequence;
+        private int? _subcontractorWorkId;
+
+        public RoutingDetail()
+        {
+            RoutingDetailMaterials = new ObservableCollection<RoutingDetailMaterial>();
+        }
+
+        public int? InsertModeId
+        {
+            get { return _insertModeId; }
+            set { SetProperty(ref _insertModeId, value, nameof(InsertModeId)); }
+        }
+
+        public object[] MachineId
+        {
+            get { return _machineId; }
+            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+        }
+
+        public int? MachineProcessingId
+        {
+            get { return _machineProcessingId; }
+            set { SetProperty(ref _machineProcessingId, value, nameof(MachineProcessingId)); }
+        }
+
+        public string NumberIn
+        {
+            get { return _numberIn; }
+            set { SetProperty(ref _numberIn, value, nameof(NumberIn)); }
+        }
+
+        public string NumberOut
+        {
+            get { return _numberOut; }
+            set { SetProperty(ref _numberOut, value, nameof(NumberOut)); }
+        }
+
+        public string ProductGroupIdIn
+        {
+            get { return _productGroupIdIn; }
+            set { SetProperty(ref _productGroupIdIn, value, nameof(ProductGroupIdIn)); }
+        }
+
+        public string ProductGroupIdOut
+        {
+            get { return _productGroupIdOut; }
+            set { SetProperty(ref _productGroupIdOut, value, nameof(ProductGroupIdOut)); }
+        }
+
+        public int Sequence
+        {
+            get { return _sequence; }
+            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+        }
+
+        public int? SubcontractorWorkId
+        {
+            get { return _subcontractorWorkId; }
+            set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
+        }
+
+        public virtual Machine Machine { get; set; }
+        public virtual ObservableCollection<RoutingDetailMaterial> RoutingDetailMaterials { get; set; }
+    }
+}

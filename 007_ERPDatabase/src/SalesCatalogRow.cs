@@ -1,0 +1,97 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class SalesCatalogRow : BaseEntity
+    {
+        private int? _currencyId;
+        private int? _customerId;
+        private string _description1;
+        private string _description2;
+        private string _description3;
+        private string _destination;
+        private int? _destinationId;
+        private DateTime? _effectiveDate;
+        private decimal _exchangeRateValue;
+        private DateTime? _expirationDate;
+        private int? _productId;
+
+        public SalesCatalogRow()
+        {
+            SalesCatalogRowLots = new ObservableCollection<SalesCatalogRowLot>();
+        }
+
+        public int? CurrencyId
+        {
+            get { return _currencyId; }
+            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+        }
+
+        public int? CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public string Description1
+        {
+            get { return _description1; }
+            set { SetProperty(ref _description1, value, nameof(Description1)); }
+        }
+
+        public string Description2
+        {
+            get { return _description2; }
+            set { SetProperty(ref _description2, value, nameof(Description2)); }
+        }
+
+        public string Description3
+        {
+            get { return _description3; }
+            set { SetProperty(ref _description3, value, nameof(Description3)); }
+        }
+
+        public string Destination
+        {
+            get { return _destination; }
+            set { SetProperty(ref _destination, value, nameof(Destination)); }
+        }
+
+        public int? DestinationId
+        {
+            get { return _destinationId; }
+            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+        }
+
+        public DateTime? EffectiveDate
+        {
+            get { return _effectiveDate; }
+            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+        }
+
+        public decimal ExchangeRateValue
+        {
+            get { return _exchangeRateValue; }
+            set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
+        }
+
+        public DateTime? ExpirationDate
+        {
+            get { return _expirationDate; }
+            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+        }
+
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public virtual Product Product { get; set; }
+        public virtual ObservableCollection<SalesCatalogRowLot> SalesCatalogRowLots { get; set; }
+    }
+}

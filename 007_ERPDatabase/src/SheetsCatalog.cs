@@ -1,0 +1,83 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class SheetsCatalog : BaseEntity
+    {
+        private int _costId;
+        private int _currencyId;
+        private int? _customerId;
+        private string _description;
+        private DateTime _effectiveDate;
+        private DateTime _expirationDate;
+        private int _fatherSheetsCatalogId;
+        private int _priceMeasureUnitId;
+        private int _quantityMeasureUnitId;
+
+        public SheetsCatalog()
+        {
+            SheetsCatalogRows = new ObservableCollection<SheetsCatalogRow>();
+        }
+
+        public int CostId
+        {
+            get { return _costId; }
+            set { SetProperty(ref _costId, value, nameof(CostId)); }
+        }
+
+        public int CurrencyId
+        {
+            get { return _currencyId; }
+            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+        }
+
+        public int? CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public DateTime EffectiveDate
+        {
+            get { return _effectiveDate; }
+            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+        }
+
+        public DateTime ExpirationDate
+        {
+            get { return _expirationDate; }
+            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+        }
+
+        public int FatherSheetsCatalogId
+        {
+            get { return _fatherSheetsCatalogId; }
+            set { SetProperty(ref _fatherSheetsCatalogId, value, nameof(FatherSheetsCatalogId)); }
+        }
+
+        public int PriceMeasureUnitId
+        {
+            get { return _priceMeasureUnitId; }
+            set { SetProperty(ref _priceMeasureUnitId, value, nameof(PriceMeasureUnitId)); }
+        }
+
+        public int QuantityMeasureUnitId
+        {
+            get { return _quantityMeasureUnitId; }
+            set { SetProperty(ref _quantityMeasureUnitId, value, nameof(QuantityMeasureUnitId)); }
+        }
+
+        public virtual Customer Customer { get; set; }
+        public virtual ObservableCollection<SheetsCatalogRow> SheetsCatalogRows { get; set; }
+    }
+}

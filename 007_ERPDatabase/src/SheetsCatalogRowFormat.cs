@@ -1,0 +1,69 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class SheetsCatalogRowFormat : BaseEntity
+    {
+        private decimal _discount;
+        private int _fatherSheetsCatalogRowFormatId;
+        private decimal _netPrice;
+        private decimal _price;
+        private decimal _rebateCost;
+        private decimal _sheetLength;
+        private decimal _sheetWidth;
+        private int? _sheetsCatalogRowId;
+
+        public decimal Discount
+        {
+            get { return _discount; }
+            set { SetProperty(ref _discount, value, nameof(Discount)); }
+        }
+
+        public int FatherSheetsCatalogRowFormatId
+        {
+            get { return _fatherSheetsCatalogRowFormatId; }
+            set { SetProperty(ref _fatherSheetsCatalogRowFormatId, value, nameof(FatherSheetsCatalogRowFormatId)); }
+        }
+
+        public decimal NetPrice
+        {
+            get { return _netPrice; }
+            set { SetProperty(ref _netPrice, value, nameof(NetPrice)); }
+        }
+
+        public decimal Price
+        {
+            get { return _price; }
+            set { SetProperty(ref _price, value, nameof(Price)); }
+        }
+
+        public decimal RebateCost
+        {
+            get { return _rebateCost; }
+            set { SetProperty(ref _rebateCost, value, nameof(RebateCost)); }
+        }
+
+        public decimal SheetLength
+        {
+            get { return _sheetLength; }
+            set { SetProperty(ref _sheetLength, value, nameof(SheetLength)); }
+        }
+
+        public decimal SheetWidth
+        {
+            get { return _sheetWidth; }
+            set { SetProperty(ref _sheetWidth, value, nameof(SheetWidth)); }
+        }
+
+        public int? SheetsCatalogRowId
+        {
+            get { return _sheetsCatalogRowId; }
+            set { SetProperty(ref _sheetsCatalogRowId, value, nameof(SheetsCatalogRowId)); }
+        }
+
+        public virtual SheetsCatalogRow SheetsCatalogRow { get; set; }
+    }
+}

@@ -1,0 +1,153 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class StereoDefinition : BaseEntity
+    {
+        private string _customerReference;
+        private int? _cutterId;
+        private int? _depositLocationId;
+        private string _depositLocationString;
+        private decimal? _inkCoverage;
+        private int _inksNumber;
+        private decimal? _m2Ink;
+        private decimal? _m2Paint;
+        private decimal? _paintCoverage;
+        private int _paintsNumber;
+        private int? _pieceLength;
+        private int? _pieceWidth;
+        private int? _preAssemblyTypeId;
+        private int _printingMode;
+        private int _productId;
+        private int? _qualityId;
+        private string _systemStatus;
+        private int? _systemStatusId;
+
+        public StereoDefinition()
+        {
+            AlternativeStereoDefinitions = new ObservableCollection<StereoDefinition>();
+            StereoDefinitionComponents = new ObservableCollection<StereoDefinitionComponent>();
+            StereoDefinitionInks = new ObservableCollection<StereoDefinitionInk>();
+            StereoDefinitionMachines = new ObservableCollection<StereoDefinitionMachine>();
+        }
+
+        public string CustomerReference
+        {
+            get { return _customerReference; }
+            set { SetProperty(ref _customerReference, value, nameof(CustomerReference)); }
+        }
+
+        public int? CutterId
+        {
+            get { return _cutterId; }
+            set { SetProperty(ref _cutterId, value, nameof(CutterId)); }
+        }
+
+        public int? DepositLocationId
+        {
+            get { return _depositLocationId; }
+            set { SetProperty(ref _depositLocationId, value, nameof(DepositLocationId)); }
+        }
+
+        public string DepositLocationString
+        {
+            get { return _depositLocationString; }
+            set { SetProperty(ref _depositLocationString, value, nameof(DepositLocationString)); }
+        }
+
+        public decimal? InkCoverage
+        {
+            get { return _inkCoverage; }
+            set { SetProperty(ref _inkCoverage, value, nameof(InkCoverage)); }
+        }
+
+        public int InksNumber
+        {
+            get { return _inksNumber; }
+            set { SetProperty(ref _inksNumber, value, nameof(InksNumber)); }
+        }
+
+        public decimal? M2Ink
+        {
+            get { return _m2Ink; }
+            set { SetProperty(ref _m2Ink, value, nameof(M2Ink)); }
+        }
+
+        public decimal? M2Paint
+        {
+            get { return _m2Paint; }
+            set { SetProperty(ref _m2Paint, value, nameof(M2Paint)); }
+        }
+
+        public decimal? PaintCoverage
+        {
+            get { return _paintCoverage; }
+            set { SetProperty(ref _paintCoverage, value, nameof(PaintCoverage)); }
+        }
+
+        public int PaintsNumber
+        {
+            get { return _paintsNumber; }
+            set { SetProperty(ref _paintsNumber, value, nameof(PaintsNumber)); }
+        }
+
+        public int? PieceLength
+        {
+            get { return _pieceLength; }
+            set { SetProperty(ref _pieceLength, value, nameof(PieceLength)); }
+        }
+
+        public int? PieceWidth
+        {
+            get { return _pieceWidth; }
+            set { SetProperty(ref _pieceWidth, value, nameof(PieceWidth)); }
+        }
+
+        public int? PreAssemblyTypeId
+        {
+            get { return _preAssemblyTypeId; }
+            set { SetProperty(ref _preAssemblyTypeId, value, nameof(PreAssemblyTypeId)); }
+        }
+
+        public int PrintingMode
+        {
+            get { return _printingMode; }
+            set { SetProperty(ref _printingMode, value, nameof(PrintingMode)); }
+        }
+
+        public int ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public int? QualityId
+        {
+            get { return _qualityId; }
+            set { SetProperty(ref _qualityId, value, nameof(QualityId)); }
+        }
+
+        public string SystemStatus
+        {
+            get { return _systemStatus; }
+            set { SetProperty(ref _systemStatus, value, nameof(SystemStatus)); }
+        }
+
+        public int? SystemStatusId
+        {
+            get { return _systemStatusId; }
+            set { SetProperty(ref _systemStatusId, value, nameof(SystemStatusId)); }
+        }
+
+        public virtual Product Product { get; set; }
+        public virtual Quality Quality { get; set; }
+        public virtual ObservableCollection<StereoDefinition> AlternativeStereoDefinitions { get; set; }
+        public virtual ObservableCollection<StereoDefinitionComponent> StereoDefinitionComponents { get; set; }
+        public virtual ObservableCollection<StereoDefinitionInk> StereoDefinitionInks { get; set; }
+        public virtual ObservableCollection<StereoDefinitionMachine> StereoDefinitionMachines { get; set; }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class TrayAssemblyDistanceTransportCost : BaseEntity
+    {
+        private decimal _cost;
+        private int? _destinationId;
+        private decimal? _distance;
+        private int _supplierId;
+        private int _toolFamilyId;
+
+        public decimal Cost
+        {
+            get { return _cost; }
+            set { SetProperty(ref _cost, value, nameof(Cost)); }
+        }
+
+        public int? DestinationId
+        {
+            get { return _destinationId; }
+            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+        }
+
+        public decimal? Distance
+        {
+            get { return _distance; }
+            set { SetProperty(ref _distance, value, nameof(Distance)); }
+        }
+
+        public int SupplierId
+        {
+            get { return _supplierId; }
+            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+        }
+
+        public int ToolFamilyId
+        {
+            get { return _toolFamilyId; }
+            set { SetProperty(ref _toolFamilyId, value, nameof(ToolFamilyId)); }
+        }
+
+        public virtual Destination Destination { get; set; }
+        public virtual Supplier Supplier { get; set; }
+        public virtual ToolFamily ToolFamily { get; set; }
+    }
+}

@@ -1,0 +1,146 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Trip : BaseEntity
+    {
+        private int? _carrierId;
+        private string _documentNumber;
+        private int? _driverId;
+        private decimal? _extraCost;
+        private DateTime? _invoiceDate;
+        private string _invoiceNumber;
+        private int? _invoiceProductTransactionRowId;
+        private string _licensePlate;
+        private DateTime _loadDateTime;
+        private DateTime _printedAt;
+        private bool _shouldAutoCreateOutbound;
+        private int _statusId;
+        private int? _statusIdComboBoxItemId;
+        private string _trailerLicensePlate;
+        private decimal? _transportCost;
+        private DateTime? _transportDateTime;
+        private int? _truckloadM3;
+
+        public Trip()
+        {
+            ProductTransactions = new ObservableCollection<ProductTransaction>();
+            TripExtraCostAdjustments = new ObservableCollection<TripExtraCostAdjustment>();
+            TripRows = new ObservableCollection<TripRow>();
+        }
+
+        public int? CarrierId
+        {
+            get { return _carrierId; }
+            set { SetProperty(ref _carrierId, value, nameof(CarrierId)); }
+        }
+
+        public string DocumentNumber
+        {
+            get { return _documentNumber; }
+            set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
+        }
+
+        public int? DriverId
+        {
+            get { return _driverId; }
+            set { SetProperty(ref _driverId, value, nameof(DriverId)); }
+        }
+
+        public decimal? ExtraCost
+        {
+            get { return _extraCost; }
+            set { SetProperty(ref _extraCost, value, nameof(ExtraCost)); }
+        }
+
+        public DateTime? InvoiceDate
+        {
+            get { return _invoiceDate; }
+            set { SetProperty(ref _invoiceDate, value, nameof(InvoiceDate)); }
+        }
+
+        public string InvoiceNumber
+        {
+            get { return _invoiceNumber; }
+            set { SetProperty(ref _invoiceNumber, value, nameof(InvoiceNumber)); }
+        }
+
+        public int? InvoiceProductTransactionRowId
+        {
+            get { return _invoiceProductTransactionRowId; }
+            set { SetProperty(ref _invoiceProductTransactionRowId, value, nameof(InvoiceProductTransactionRowId)); }
+        }
+
+        public string LicensePlate
+        {
+            get { return _licensePlate; }
+            set { SetProperty(ref _licensePlate, value, nameof(LicensePlate)); }
+        }
+
+        public DateTime LoadDateTime
+        {
+            get { return _loadDateTime; }
+            set { SetProperty(ref _loadDateTime, value, nameof(LoadDateTime)); }
+        }
+
+        public DateTime PrintedAt
+        {
+            get { return _printedAt; }
+            set { SetProperty(ref _printedAt, value, nameof(PrintedAt)); }
+        }
+
+        public bool ShouldAutoCreateOutbound
+        {
+            get { return _shouldAutoCreateOutbound; }
+            set { SetProperty(ref _shouldAutoCreateOutbound, value, nameof(ShouldAutoCreateOutbound)); }
+        }
+
+        public int StatusId
+        {
+            get { return _statusId; }
+            set { SetProperty(ref _statusId, value, nameof(StatusId)); }
+        }
+
+        public int? StatusIdComboBoxItemId
+        {
+            get { return _statusIdComboBoxItemId; }
+            set { SetProperty(ref _statusIdComboBoxItemId, value, nameof(StatusIdComboBoxItemId)); }
+        }
+
+        public string TrailerLicensePlate
+        {
+            get { return _trailerLicensePlate; }
+            set { SetProperty(ref _trailerLicensePlate, value, nameof(TrailerLicensePlate)); }
+        }
+
+        public decimal? TransportCost
+        {
+            get { return _transportCost; }
+            set { SetProperty(ref _transportCost, value, nameof(TransportCost)); }
+        }
+
+        public DateTime? TransportDateTime
+        {
+            get { return _transportDateTime; }
+            set { SetProperty(ref _transportDateTime, value, nameof(TransportDateTime)); }
+        }
+
+        public int? TruckloadM3
+        {
+            get { return _truckloadM3; }
+            set { SetProperty(ref _truckloadM3, value, nameof(TruckloadM3)); }
+        }
+
+        public virtual Carrier Carrier { get; set; }
+        public virtual Driver Driver { get; set; }
+        public virtual ProductTransactionRow InvoiceProductTransactionRow { get; set; }
+        public virtual ComboBoxItem StatusIdComboBoxItem { get; set; }
+        public virtual ObservableCollection<ProductTransaction> ProductTransactions { get; set; }
+        public virtual ObservableCollection<TripExtraCostAdjustment> TripExtraCostAdjustments { get; set; }
+        public virtual ObservableCollection<TripRow> TripRows { get; set; }
+    }
+}

@@ -1,0 +1,143 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class TripRow : BaseEntity
+    {
+        private int? _deliveryId;
+        private int _deliveryModeId;
+        private int _depositId;
+        private int? _destinationId;
+        private decimal _distance;
+        private bool _hasBeenEdited;
+        private int? _holderDepositId;
+        private bool _isClosed;
+        private bool _isThirdParty;
+        private int? _plantId;
+        private int? _productId;
+        private int _sequence;
+        private decimal _shippingQuantity;
+        private int? _transportTypeId;
+        private int _tripId;
+        private decimal _truckloadM3;
+        private int? _udcNumber;
+
+        public TripRow()
+        {
+            TripRowPallets = new ObservableCollection<TripRowPallet>();
+        }
+
+        public int? DeliveryId
+        {
+            get { return _deliveryId; }
+            set { SetProperty(ref _deliveryId, value, nameof(DeliveryId)); }
+        }
+
+        public int DeliveryModeId
+        {
+            get { return _deliveryModeId; }
+            set { SetProperty(ref _deliveryModeId, value, nameof(DeliveryModeId)); }
+        }
+
+        public int DepositId
+        {
+            get { return _depositId; }
+            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+        }
+
+        public int? DestinationId
+        {
+            get { return _destinationId; }
+            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+        }
+
+        public decimal Distance
+        {
+            get { return _distance; }
+            set { SetProperty(ref _distance, value, nameof(Distance)); }
+        }
+
+        public bool HasBeenEdited
+        {
+            get { return _hasBeenEdited; }
+            set { SetProperty(ref _hasBeenEdited, value, nameof(HasBeenEdited)); }
+        }
+
+        public int? HolderDepositId
+        {
+            get { return _holderDepositId; }
+            set { SetProperty(ref _holderDepositId, value, nameof(HolderDepositId)); }
+        }
+
+        public bool IsClosed
+        {
+            get { return _isClosed; }
+            set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
+        }
+
+        public bool IsThirdParty
+        {
+            get { return _isThirdParty; }
+            set { SetProperty(ref _isThirdParty, value, nameof(IsThirdParty)); }
+        }
+
+        public int? PlantId
+        {
+            get { return _plantId; }
+            set { SetProperty(ref _plantId, value, nameof(PlantId)); }
+        }
+
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public int Sequence
+        {
+            get { return _sequence; }
+            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+        }
+
+        public decimal ShippingQuantity
+        {
+            get { return _shippingQuantity; }
+            set { SetProperty(ref _shippingQuantity, value, nameof(ShippingQuantity)); }
+        }
+
+        public int? TransportTypeId
+        {
+            get { return _transportTypeId; }
+            set { SetProperty(ref _transportTypeId, value, nameof(TransportTypeId)); }
+        }
+
+        public int TripId
+        {
+            get { return _tripId; }
+            set { SetProperty(ref _tripId, value, nameof(TripId)); }
+        }
+
+        public decimal TruckloadM3
+        {
+            get { return _truckloadM3; }
+            set { SetProperty(ref _truckloadM3, value, nameof(TruckloadM3)); }
+        }
+
+        public int? UdcNumber
+        {
+            get { return _udcNumber; }
+            set { SetProperty(ref _udcNumber, value, nameof(UdcNumber)); }
+        }
+
+        public virtual Delivery Delivery { get; set; }
+        public virtual Destination Destination { get; set; }
+        public virtual Deposit HolderDeposit { get; set; }
+        public virtual Plant Plant { get; set; }
+        public virtual Trip Trip { get; set; }
+        public virtual ObservableCollection<TripRowPallet> TripRowPallets { get; set; }
+    }
+}

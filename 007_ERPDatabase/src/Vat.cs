@@ -1,0 +1,46 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class Vat : BaseEntity
+    {
+        private string _code;
+        private string _description;
+        private string _externalCode;
+        private bool _isDefault;
+        private decimal _percentage;
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public string ExternalCode
+        {
+            get { return _externalCode; }
+            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+        }
+
+        public bool IsDefault
+        {
+            get { return _isDefault; }
+            set { SetProperty(ref _isDefault, value, nameof(IsDefault)); }
+        }
+
+        public decimal Percentage
+        {
+            get { return _percentage; }
+            set { SetProperty(ref _percentage, value, nameof(Percentage)); }
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class VehicleType : BaseEntity
+    {
+        private int _availableM3;
+        private string _code;
+        private string _description;
+
+        public VehicleType()
+        {
+            VehicleTypeFluteCapacities = new ObservableCollection<VehicleTypeFluteCapacity>();
+        }
+
+        public int AvailableM3
+        {
+            get { return _availableM3; }
+            set { SetProperty(ref _availableM3, value, nameof(AvailableM3)); }
+        }
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public virtual ObservableCollection<VehicleTypeFluteCapacity> VehicleTypeFluteCapacities { get; set; }
+    }
+}

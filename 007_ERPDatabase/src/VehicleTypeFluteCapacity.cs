@@ -1,0 +1,18 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class VehicleTypeFluteCapacity : BaseEntity
+    {
+        private string _availableM2;
+
+        public string AvailableM2
+        {
+            get { return _availableM2; }
+            set { SetProperty(ref _availableM2, value, nameof(AvailableM2)); }
+        }
+    }
+}

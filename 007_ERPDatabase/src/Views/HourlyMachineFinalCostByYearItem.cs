@@ -1,0 +1,22 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database.Views
+{
+    /// <summary>
+    /// Row of a database view, with the columns its callers use.
+    /// </summary>
+    public class HourlyMachineFinalCostByYearItem : BaseViewItem
+    {
+        public HourlyMachineFinalCostByYearItem()
+        {
+            HourlyMachineFinalCostByMonthItems = new ObservableCollection<HourlyMachineFinalCostByMonthItem>();
+        }
+
+        public override int Id { get; set; }
+        public virtual ObservableCollection<HourlyMachineFinalCostByMonthItem> HourlyMachineFinalCostByMonthItems { get; set; }
+        public int? MachineId { get; set; }
+        public int Month { get; set; }
+        public int Year { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database.Views
+{
+    /// <summary>
+    /// Row of a database view, with the columns its callers use.
+    /// </summary>
+    public class InboundProductTransactionItem : BaseViewItem
+    {
+        public InboundProductTransactionItem()
+        {
+            InboundProductTransactionRowItems = new ObservableCollection<InboundProductTransactionRowItem>();
+        }
+
+        public override int Id { get; set; }
+        public virtual ObservableCollection<InboundProductTransactionRowItem> InboundProductTransactionRowItems { get; set; }
+        public bool IsLocked { get; set; }
+        public int TransactionTypeId { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace ERP.Database.Views
+{
+    /// <summary>
+    /// Row of a database view, with the columns its callers use.
+    /// </summary>
+    public class LockItem : BaseViewItem
+    {
+        public override int Id { get; set; }
+        public string TableName { get; set; }
+        public int? UserId { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace ERP.Database.Views
+{
+    /// <summary>
+    /// Row of a database view, with the columns its callers use.
+    /// </summary>
+    public class MultiBomItem : BaseViewItem
+    {
+        public override int Id { get; set; }
+        public int? BomStatusId { get; set; }
+        public int? BusinessUnitId { get; set; }
+        public string Code { get; set; }
+        public int? CustomerId { get; set; }
+        public int? ProductId { get; set; }
+    }
+}

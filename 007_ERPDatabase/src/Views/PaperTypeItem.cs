@@ -1,0 +1,14 @@
+using System;
+
+namespace ERP.Database.Views
+{
+    /// <summary>
+    /// Row of a database view, with the columns its callers use.
+    /// </summary>
+    public class PaperTypeItem : BaseViewItem
+    {
+        public override int Id { get; set; }
+        public int? ColorId { get; set; }
+        public string PaperTypeProductRangeItems { get; set; }
+    }
+}

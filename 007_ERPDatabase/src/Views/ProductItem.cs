@@ -1,0 +1,33 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace ERP.Database.Views
+{
+    /// <summary>
+    /// Row of a database view, with the columns its callers use.
+    /// </summary>
+    public class ProductItem : BaseViewItem
+    {
+        public ProductItem()
+        {
+            ProductCustomerReferenceItems = new ObservableCollection<ProductCustomerReferenceItem>();
+            ProductSupplierReferenceItems = new ObservableCollection<ProductSupplierReferenceItem>();
+        }
+
+        public override int Id { get; set; }
+        public decimal? AdministrativeStock { get; set; }
+        public int? BusinessUnitId { get; set; }
+        public int? ProductCategoryId { get; set; }
+        public string ProductCode { get; set; }
+        public virtual ObservableCollection<ProductCustomerReferenceItem> ProductCustomerReferenceItems { get; set; }
+        public string ProductDescription1 { get; set; }
+        public int? ProductDimension1 { get; set; }
+        public int? ProductDimension2 { get; set; }
+        public int? ProductDimension3 { get; set; }
+        public string ProductExternalCode { get; set; }
+        public int? ProductGroupId { get; set; }
+        public int? ProductLineId { get; set; }
+        public virtual ObservableCollection<ProductSupplierReferenceItem> ProductSupplierReferenceItems { get; set; }
+        public int? StatusId { get; set; }
+    }
+}

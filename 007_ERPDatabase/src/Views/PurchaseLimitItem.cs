@@ -1,0 +1,23 @@
+using System;
+
+namespace ERP.Database.Views
+{
+    /// <summary>
+    /// Row of a database view, with the columns its callers use.
+    /// </summary>
+    public class PurchaseLimitItem : BaseViewItem
+    {
+        public override int Id { get; set; }
+        public decimal? AccountedAmount { get; set; }
+        public int? AccountedDocumentsNumber { get; set; }
+        public decimal? AccountedPercentage { get; set; }
+        public decimal? NotAccountedAmount { get; set; }
+        public int? NotAccountedDocumentsNumber { get; set; }
+        public decimal? NotAccountedPercentage { get; set; }
+        public decimal? TotalAmount { get; set; }
+        public int? TotalDocuments { get; set; }
+        public decimal? TotalPercentage { get; set; }
+        public int? UserId { get; set; }
+        public string Username { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace ERP.Database.Views
+{
+    /// <summary>
+    /// Row of a database view, with the columns its callers use.
+    /// </summary>
+    public class RebateItem : BaseViewItem
+    {
+        public override int Id { get; set; }
+        public string CustomerName1 { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace ERP.Database.Views
+{
+    /// <summary>
+    /// Row of a database view, with the columns its callers use.
+    /// </summary>
+    public class SensibleUserMenuItemItem : BaseViewItem
+    {
+        public override int Id { get; set; }
+        public int? UserId { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace ERP.Database.Views
+{
+    /// <summary>
+    /// Row of a database view, with the columns its callers use.
+    /// </summary>
+    public class SheetProductItem : BaseViewItem
+    {
+        public override int Id { get; set; }
+        public string ProductCode { get; set; }
+        public int? SheetLength { get; set; }
+        public int? SheetWidth { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+
+namespace ERP.Database.Views
+{
+    /// <summary>
+    /// Row of a database view, with the columns its callers use.
+    /// </summary>
+    public class SheetsCatalogRowItem : BaseViewItem
+    {
+        public override int Id { get; set; }
+        public string AmountVa { get; set; }
+        public decimal Discount { get; set; }
+        public int? FluteDefinitionId { get; set; }
+        public decimal FutureDiscount { get; set; }
+        public decimal FutureNetPrice { get; set; }
+        public decimal FuturePrice { get; set; }
+        public decimal NetPrice { get; set; }
+        public decimal OldDiscount { get; set; }
+        public decimal OldNetPrice { get; set; }
+        public decimal OldPrice { get; set; }
+        public decimal Price { get; set; }
+        public int? QualityId { get; set; }
+        public decimal RebateCost { get; set; }
+    }
+}

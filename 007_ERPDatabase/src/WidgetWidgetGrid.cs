@@ -1,0 +1,76 @@
+using System;
+
+namespace ERP.Database
+{
+    /// <summary>
+    /// Database-first entity with the columns and navigations its callers use.
+    /// </summary>
+    public class WidgetWidgetGrid : BaseEntity
+    {
+        private int? _newMaxHeight;
+        private int? _newMaxWidth;
+        private int? _newMinHeight;
+        private int? _newMinWidth;
+        private decimal _optimalHeight;
+        private decimal _optimalWidth;
+        private int? _widgetId;
+        private string _widgetX;
+        private string _widgetY;
+
+        public int? NewMaxHeight
+        {
+            get { return _newMaxHeight; }
+            set { SetProperty(ref _newMaxHeight, value, nameof(NewMaxHeight)); }
+        }
+
+        public int? NewMaxWidth
+        {
+            get { return _newMaxWidth; }
+            set { SetProperty(ref _newMaxWidth, value, nameof(NewMaxWidth)); }
+        }
+
+        public int? NewMinHeight
+        {
+            get { return _newMinHeight; }
+            set { SetProperty(ref _newMinHeight, value, nameof(NewMinHeight)); }
+        }
+
+        public int? NewMinWidth
+        {
+            get { return _newMinWidth; }
+            set { SetProperty(ref _newMinWidth, value, nameof(NewMinWidth)); }
+        }
+
+        public decimal OptimalHeight
+        {
+            get { return _optimalHeight; }
+            set { SetProperty(ref _optimalHeight, value, nameof(OptimalHeight)); }
+        }
+
+        public decimal OptimalWidth
+        {
+            get { return _optimalWidth; }
+            set { SetProperty(ref _optimalWidth, value, nameof(OptimalWidth)); }
+        }
+
+        public int? WidgetId
+        {
+            get { return _widgetId; }
+            set { SetProperty(ref _widgetId, value, nameof(WidgetId)); }
+        }
+
+        public string WidgetX
+        {
+            get { return _widgetX; }
+            set { SetProperty(ref _widgetX, value, nameof(WidgetX)); }
+        }
+
+        public string WidgetY
+        {
+            get { return _widgetY; }
+            set { SetProperty(ref _widgetY, value, nameof(WidgetY)); }
+        }
+
+        public virtual Widget Widget { get; set; }
+    }
+}
