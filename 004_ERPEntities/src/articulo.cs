@@ -155,6 +155,21 @@ public class articulo : BindableBase
 		}
 	}
 
+	private string _observa;
+
+	public string observa
+	{
+		get
+		{
+			return _observa;
+		}
+		set
+		{
+			_observa = value;
+			OnPropertyChanged("observa");
+		}
+	}
+
 	private string _lineaID;
 
 	public string lineaID

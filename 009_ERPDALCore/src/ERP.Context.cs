@@ -5,20 +5,11 @@ namespace ERP.DAL.Core
     using System.Collections.Generic;
     using ERP.Entities;
     using ERP.Entities.Results;
-    using Z.EntityFramework.Extensions;
     using System.Linq;
     using System.Linq.Expressions;
  
     using Microsoft.EntityFrameworkCore;
-    using Assert = Fennetix.Common.Core.Assert;
-    using Fennetix.Common.Synchronization.Tools;
-    using ERP.Entities.Synchronize.Sync;
-    using ERP.Entities.Synchronize.Sync.Download;
-    using Fennetix.Common.Synchronization;
-    using ERP.Entities.Mm;
-    using ERP.Entities.Shared;
     using Microsoft.Data.SqlClient;
-    using Fennetix.Common.Core.Helpers;
     using System.Threading.Tasks;
     using System.ComponentModel.DataAnnotations.Schema;
 

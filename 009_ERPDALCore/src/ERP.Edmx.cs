@@ -7,15 +7,9 @@ namespace ERP.DAL.Core
     using System.Transactions;
     using Microsoft.Data.SqlClient;
     using Microsoft.EntityFrameworkCore;
-    using ERP.Constants.Common;
     using ERP.Entities;
-    using ERP.Entities.Audit;
-    using ERP.Entities.Common;
-    using ERP.Entities.Requests;
     using Fennetix.Common.Core;
-    using Fennetix.Common.Synchronization;
     using ERP.Entities.Results;
-    using Z.EntityFramework.Extensions;
     using System.Threading.Tasks;
     
     

@@ -9,7 +9,6 @@ using ERP.Entities.Results;
 using ERP.Constants;
 using ERP.Entities.Mobile;
 using System.Data;
-using Fennetix.Common.Synchronization;
 namespace ERP.DAL.Core
 {
 #pragma warning disable 1573, 1591

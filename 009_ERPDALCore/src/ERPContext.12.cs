@@ -4,9 +4,7 @@ using Microsoft.EntityFrameworkCore;
 using ERP.Constants;
 using Microsoft.Data.SqlClient;
 using System.Data;
-using ERP.Entities.Tables;
 using ERP.Entities.Mobile;
-using Z.EntityFramework.Extensions;
 
 namespace ERP.DAL.Core
 {

@@ -1,14 +1,7 @@
 using ERP.Constants;
 using ERP.Entities;
-using ERP.Entities.Common;
-using ERP.Entities.Dto;
-using ERP.Entities.Filters;
 using ERP.Entities.Mobile;
-using ERP.Entities.Parameters;
-using ERP.Entities.Reports;
 using ERP.Entities.Results;
-using ERP.Entities.Synchronization;
-using ERP.Entities.VM;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
 using System;

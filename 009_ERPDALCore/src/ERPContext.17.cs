@@ -1,4 +1,3 @@
-using Z.EntityFramework.Extensions;
 using ERP.Constants;
 using ERP.DAL.Core;
 using ERP.Entities;

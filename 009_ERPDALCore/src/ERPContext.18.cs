@@ -18,7 +18,6 @@ using ERP.Entities;
 using Microsoft.Data.SqlClient;
 using System.Threading.Tasks;
 using ERP.Entities.Results;
-using Fennetix.Common.Serialization;
 
 namespace ERP.DAL.Core
 {

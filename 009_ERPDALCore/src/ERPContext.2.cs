@@ -1,32 +1,16 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Microsoft.EntityFrameworkCore;
-using Z.EntityFramework.Extensions;
 using ERP.Constants;
 using System.Data.Common;
-using Fennetix.Common.Synchronization;
 using Fennetix.Common.Core;
 using ERP.Entities;
-using ERP.Entities.Mobile;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
-using Fennetix.Common.Serialization;
 
 namespace ERP.DAL.Core
 {
     public partial class ERPContext : DbContext, IERPContext
     {
-        /// <summary>
-        /// EF Core allows only one operation at a time on a DbContext instance, so concurrent
-        /// queries or saves on the same instance throw. Each unit of work or request needs its own
-        /// context.
-        /// </summary>
-        private ConfigAppDataAccess _AppDataAccessInfo;
-        /// <summary>
-        /// An EntityEntry belongs to the change tracker of the context that produced it. The
-        /// entries held here only mean something while this instance is alive, and they cannot be
-        /// passed to another context.
-        /// </summary>
-        private List<EntityEntry> DbEntityEntriesConcurrencyToResolve;
 
         /// <summary>
         /// With no options passed in, EF Core takes its provider and connection only from

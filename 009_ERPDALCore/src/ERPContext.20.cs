@@ -1,18 +1,12 @@
-using Fennetix.Common.Serialization.Json;
 using ERP.Constants;
 using ERP.Entities;
-using ERP.Entities.Attachs;
-using ERP.Entities.Forms;
 using ERP.Entities.Mobile;
 using ERP.Entities.Results;
-using ERP.Entities.Stocks;
-using ERP.Entities.Ventas;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Z.EntityFramework.Extensions;
 using SqlParameter = Microsoft.Data.SqlClient.SqlParameter;
 
 namespace ERP.DAL.Core

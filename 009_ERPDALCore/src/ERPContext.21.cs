@@ -8,7 +8,6 @@ using ERP.Entities.Results;
 
 using Microsoft.EntityFrameworkCore;
 
-using Z.EntityFramework.Extensions.EFCore;
 
 namespace ERP.DAL.Core
 {

@@ -4,7 +4,7 @@ using Microsoft.EntityFrameworkCore;
 
 namespace ERP.DAL.Core;
 
-public partial class ERPContext(DbContextOptions<ERPContext> options) : DbContext(options), IERPContext
+public partial class ERPContext : DbContext, IERPContext
 {
     #region StoreProcedures
 

@@ -1,10 +1,5 @@
 #nullable enable
 using Fennetix.Common.Core;
-using Fennetix.Common.Core.IoC;
-using Fennetix.Common.Synchronization.Interfaces;
-using Fennetix.Common.Synchronization.Serialization.Entity;
-using Fennetix.Common.Synchronization.Serialization.TrackingSnapshot;
-using Fennetix.Common.Synchronization.Serialization.Transaction;
 using ERP.Constants;
 using ERP.Entities;
 using ERP.Entities.Mobile;

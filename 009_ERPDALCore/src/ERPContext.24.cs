@@ -1,5 +1,3 @@
-using Fennetix.Common.Serialization;
-using ERP.DAL.Core.SP;
 using ERP.Entities;
 using ERP.Entities.Mobile;
 using ERP.Entities.Results;

@@ -1,4 +1,3 @@
-using ERP.DAL.Interfaces;
 using ERP.Entities;
 using System;
 using System.Collections.Generic;

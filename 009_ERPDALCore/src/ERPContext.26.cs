@@ -1,8 +1,4 @@
-using ERP.DAL.Core.Core;
 using ERP.Entities;
-using ERP.Entities.Base;
-using ERP.Entities.History.Configuration;
-using ERP.Entities.Mobile;
 using ERP.Entities.Results;
 using Microsoft.EntityFrameworkCore;
 using System;
@@ -11,16 +7,6 @@ using System.Data;
 using Microsoft.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
-using Fennetix.Common.Core.Entities;
-using ERP.Constants.Enums;
-using ERP.DAL.Core.Entities;
-using Z.EntityFramework.Extensions;
-using ModelosAdmin = ERP.Entities.History.Configuration;
-using ModelosStock = ERP.Entities.History.Stocks;
-using Fennetix.Common.Synchronization.Context.Interfaces;
-using ModelosRestaurant = ERP.Entities.History.Restaurant;
-using ERP.Entities.History.AEconomics;
-using Fennetix.Common.Synchronization.Entities;
 
 namespace ERP.DAL.Core
 {

@@ -11,22 +11,14 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.Extensions.Logging;
 using Microsoft.Data.SqlClient;
 using Z.BulkOperations;
-using Z.EntityFramework.Extensions;
 using System.Threading.Tasks;
 using System.Transactions;
 
 using ERP.Entities;
 using ERP.Entities.Mobile;
-using ERP.Entities.Settings;
 using ERP.Constants;
-using ERP.Entities.Utilities;
-using ERP.Entities.SW;
 using ERP.Entities.Results;
 
-using Fennetix.Common.Core.Context;
-using ERP.Entities.Views.Reports;
-using AddPagoDeProveedoresLog = ERP.Entities.Utilities.AddPagoDeProveedoresLog;
-using Fennetix.Common.Interfaces.Synchronization;
 
 
 namespace ERP.DAL.Core

@@ -3,11 +3,8 @@ using ERP.Entities.Results;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Data.SqlClient;
 using System.Data;
-using Fennetix.Common.Serialization;
-using Z.EntityFramework.Extensions;
 using System.Linq.Expressions;
 using Fennetix.Common.Core;
-using Fennetix.Common.Synchronization;
 using System.Data.Common;
 
 namespace ERP.DAL.Core;

@@ -1,11 +1,8 @@
-using ERP.Interfaces;
 using Microsoft.EntityFrameworkCore;
 using ERP.DAL.Core.Mapping;
 using ERP.Entities;
 using Microsoft.Extensions.Logging;
-using Fennetix.Common.Synchronization.Core;
 using ERP.Entities.Results;
-using ERP.Entities.Mobile;
 
 namespace ERP.DAL.Core
 {
@@ -652,6 +649,8 @@ namespace ERP.DAL.Core
             // maps would let those maps overwrite whatever it sets.
             OnModelCreatingPartial(modelBuilder);
         }
+
+        partial void OnModelCreatingPartial(ModelBuilder modelBuilder);
         #endregion
 
     }

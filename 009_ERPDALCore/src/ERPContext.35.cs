@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.EntityFrameworkCore;
-using Z.EntityFramework.Extensions;
 using ERP.Entities.Results;
 using System.Data;
 using Microsoft.Data.SqlClient;
 using ERP.Entities;
 using System.Threading.Tasks;
-using ERP.Entities.APIModels;
 namespace ERP.DAL.Core
 {
     public partial class ERPContext : DbContext

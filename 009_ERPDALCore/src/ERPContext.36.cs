@@ -1,34 +1,5 @@
 using ERP.Constants;
-using ERP.Entities.Catalogs;
-using ERP.Entities.Configuration;
-using ERP.Entities.Logging;
-using ERP.Entities.Report;
 using ERP.Entities.Results;
-using ERP.Entities.Tables.Cartera;
-using ERP.Entities.Tables.CEntrega;
-using ERP.Entities.Tables.CO;
-using ERP.Entities.Tables.Dashboards;
-using ERP.Entities.Tables.Documentos;
-using ERP.Entities.Tables.FE;
-using ERP.Entities.Tables.INV;
-using ERP.Entities.Tables.KardexPrecios;
-using ERP.Entities.Tables.Mobile;
-using ERP.Entities.Tables.Mobile.Common;
-using ERP.Entities.Tables.NE;
-using ERP.Entities.Tables.PE;
-using ERP.Entities.Tables.Registers;
-using ERP.Entities.Tables.Registros;
-using ERP.Entities.Tables.Results;
-using ERP.Entities.Tables.SAT;
-using ERP.Entities.Tables.Sincronizacion;
-using ERP.Entities.Tables.TH;
-using ERP.Entities.Tables.Trial;
-using ERP.Entities.Tables.Workflows;
-using ERP.Entities.Views.Contabilidad;
-using ERP.Entities.Views.FacturacionElectronica;
-using ERP.Entities.Views.SAT.Facturacion;
-using ERP.Entities.Views.SAT.UnidadesMedida;
-using ERP.Entities.Views.TablasBasicas;
 using ERP.Entities;
 using Microsoft.EntityFrameworkCore; //To handle the Db connections and table reference
 using System;
@@ -37,7 +8,6 @@ using System.Data; //To handle Store procedure results and types
 using Microsoft.Data.SqlClient; //To handle sql parameters
 using System.Threading.Tasks;
 using System.Linq;
-using ERP.Entities.Results.Dashboard;
 
 namespace ERP.DAL.Core {
     /// <summary>

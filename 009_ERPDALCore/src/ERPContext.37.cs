@@ -8,7 +8,6 @@ namespace ERP.DAL.Core;
 
 public partial class ERPContext : DbContext, IERPContext
 {
-    public DbSet<presentacion> presentacion { get; set; }
 
     /// <summary>
     /// Runs spDescuentosDetallados with every filter and returns all rows at once. A null argument

@@ -1,6 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using ERP.Entities;
-using ERP.Entities.Mobile;
 using ERP.Entities.Mobile.Results;
 using ERP.Entities.Results;
 using Microsoft.Data.SqlClient;
@@ -10,7 +9,6 @@ namespace ERP.DAL.Core;
 
 public partial class ERPContext : DbContext, IERPContext
 {
-    public DbSet<presentacion> presentacion { get; set; }
 
     #region Otros
 

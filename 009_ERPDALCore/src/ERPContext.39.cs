@@ -8,7 +8,6 @@ namespace ERP.DAL.Core {
     using ERP.DAL;
     using ERP.Entities;
     using ERP.Entities.Results;
-    using ERP.Entities.Views;
     
     public partial class ERPContext : DbContext, IERPContext
     {

@@ -1,6 +1,4 @@
 using ERP.DAL;
-using ERP.DAL.Mappings;
-using ERP.DAL.Mappings.Mobile;
 using ERP.Entities;
 using ERP.Entities.Mobile;
 using ERP.Entities.Results;

@@ -1,14 +1,11 @@
 using ERP.DAL.Core.Mapping;
 using ERP.Entities;
-using ERP.Entities.Configuration;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Data.SqlClient;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Z.EntityFramework.Extensions;
 using System.Threading.Tasks;
-using ERP.DAL.Core.RetryStrategy;
 using ERP.Entities.Results;
 
 #nullable disable

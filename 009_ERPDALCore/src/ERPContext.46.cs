@@ -9,17 +9,12 @@ namespace ERP.DAL.Core
     using Microsoft.Data.SqlClient;
     using System.Threading.Tasks;
     using Microsoft.EntityFrameworkCore;
-    using Z.EntityFramework.Extensions;
     using Fennetix.Common.Core;
-    using Fennetix.Common.Serialization;
-    using Fennetix.Common.Synchronization;
-    using ERP.Entities.Mobile;
     using ERP.Entities;
     using ERP.Entities.Results;
 
     public partial class ERPContext : DbContext, IERPContext
     {
-        public DbSet<tercero> tercero { get; set; }
 
 
         /// <summary>

@@ -1,4 +1,3 @@
-using Fennetix.Common.Core.Utility;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
@@ -13,7 +12,6 @@ namespace ERP.DAL.Core
 {
     public partial class ERPContext : DbContext, IERPContext
     {
-        public DbSet<ERP.Entities.contrato> contrato { get; set; } // contrato
 
         // Stored Procedures
 

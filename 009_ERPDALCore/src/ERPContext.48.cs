@@ -9,8 +9,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
-using Fennetix.Common.Synchronization.Entities;
-using Fennetix.Common.DAL.Core;
 
 namespace ERP.DAL.Core
 {

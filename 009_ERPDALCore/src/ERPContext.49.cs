@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
-using ERP.DAL.Interfaces;
-using ERP.Engine;
 using ERP.Entities;
 using ERP.Entities.Mobile;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
-using Z.EntityFramework.Extensions;
 
 namespace ERP.DAL.Core
 {

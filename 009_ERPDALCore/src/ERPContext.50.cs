@@ -1,4 +1,3 @@
-using ERP.DAL.Core.Tenant;
 using Microsoft.EntityFrameworkCore;
 using ERP.Entities;
 using ERP.Entities.Results;

@@ -11,7 +11,6 @@ using ERP.Entities.Results;
 using System.Data;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Data.SqlClient;
-using Z.EntityFramework.Extensions;	
 
 namespace ERP.DAL.Core
 {

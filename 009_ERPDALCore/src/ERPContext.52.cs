@@ -4,18 +4,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using ERP.DAL;
 using ERP.Entities;
-using ERP.Entities.Audit;
-using ERP.Entities.BI;
-using ERP.Entities.Docs;
-using ERP.Entities.Fiscal;
-using ERP.Entities.IOT;
-using ERP.Entities.Manufacturing;
 using ERP.Entities.Mobile;
-using ERP.Entities.Restaurant;
 using ERP.Entities.Results;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
-using Z.EntityFramework.Extensions;
 
 namespace ERP.DAL.Core
 {

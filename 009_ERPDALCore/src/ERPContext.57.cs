@@ -1,6 +1,3 @@
-using ERP.Entities.Base;
-using ERP.Entities.Concrete;
-using ERP.Entities.Mobile.Concrete;
 using ERP.Entities.Results;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;

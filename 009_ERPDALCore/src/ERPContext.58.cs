@@ -1,5 +1,3 @@
-using ERP.Entities.Configuration;
-using ERP.Entities.Models;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using System;
@@ -10,7 +8,6 @@ using System.Data;
 using Microsoft.Data.SqlClient;
 using ERP.Entities.Results;
 using ERP.Entities;
-using Z.EntityFramework.Extensions;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Metadata;
 

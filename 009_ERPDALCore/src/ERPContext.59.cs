@@ -607,7 +607,7 @@ namespace ERP.DAL.Core
                     et.Entity.fechamodificacion = fecha;
             }
 
-            var dbEntityEntriesToResolve = GetDbEntityEntriesConcurrencyToResolve();
+            GetDbEntityEntriesConcurrencyToResolve();
             #endregion
         }
         /// <summary>

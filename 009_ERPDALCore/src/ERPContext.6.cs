@@ -1,17 +1,12 @@
 using System;
 using Microsoft.EntityFrameworkCore;
 using ERP.Entities;
-using ERP.Entities.Commission.Results;
 using Fennetix.Common.Core;
 using ERP.Constants;
 using ERP.Entities.Results; //Results on DAL
 using ERP.DAL.Core.Mapping; //Mappings on DAL
-using ERP.DAL.Core.Source; //Sources on DAL
-using Z.EntityFramework.Extensions;
 using Microsoft.Data.SqlClient;
-using ERP.Entities.Mobile;
 using ERP.Entities.Results.Commission;
-using ERP.Entities.Results.EvraRex;
 using ERP.Entities.Results.CRM;
 using ERP.Entities.Results.Document;
 using ERP.Entities.Results.DocumentManagament;
@@ -19,7 +14,6 @@ using ERP.Entities.Results.General;
 using ERP.Entities.Results.IFRS;
 using ERP.Entities.Results.Integration;
 using ERP.Entities.Results.Integration.Vision;
-using ERP.Entities.Results.LicenceManagament;
 using ERP.Entities.Results.POS;
 using ERP.Entities.Results.Sales.Goals;
 using ERP.Entities.Results.Sales.Loyalty;

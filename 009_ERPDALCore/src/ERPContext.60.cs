@@ -1,5 +1,4 @@
 using Fennetix.Common.Core.Base;
-using Fennetix.Common.Synchronization;
 using ERP.Entities;
 using ERP.Entities.Results.SQL;
 using Microsoft.CSharp.RuntimeBinder;
@@ -23,10 +22,6 @@ namespace ERP.DAL.Core
     public partial class ERPContext : DbContext, IERPContext
     {
         #region Contables
-        public DbSet<flujodoc> flujodoc { get; set; }
-        public DbSet<itcontab> itcontab { get; set; }
-        public DbSet<itemscambio> itemscambio { get; set; }
-        public DbSet<itestadofe> itestadofe { get; set; }
 
         public void DetachItContabs(IEnumerable<itcontab> itcontabs)
         {

@@ -9,16 +9,11 @@ using Microsoft.EntityFrameworkCore;
 using SqlParameter = Microsoft.Data.SqlClient.SqlParameter;
 using ERP.Entities;
 using Fennetix.Common.Synchronization;
-using Entities.Mobile;
 
 namespace ERP.DAL.Core
 { 
     public partial class ERPContext: DbContext, IERPContext
     {
-        public virtual DbSet<UserAccountResource> UserAccountResource { get; set; }
-        public virtual DbSet<UserAccountResourceCompany> UserAccountResourceCompany { get; set; }
-        public bool ModelForAX { get; set; }
-        public bool ModelForLocalPOS { get; set; }
         /// <summary>
         /// ModelForAX and ModelForLocalPOS are read only here, while the model is built, so they
         /// must be set before that happens. Both adapters may run, AX first. The shared

@@ -8,8 +8,6 @@ namespace ERP.DAL.Core
     using Microsoft.EntityFrameworkCore;
     using System.Threading.Tasks;
     using System.Linq;
-    using Z.EntityFramework.Extensions;
-    using ERP.Constants.Enumerations;
     using ERP.Entities;
     using ERP.Entities.Results;
 	using ERP.Entities.Mobile;

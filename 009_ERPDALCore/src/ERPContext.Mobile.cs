@@ -1,5 +1,3 @@
-using ERP.Entities.Contracts;
-using ERP.Entities.EFExtensions;
 using ERP.Entities.Mobile.DTO;
 using ERP.Entities.Mobile.Results;
 using Microsoft.EntityFrameworkCore;

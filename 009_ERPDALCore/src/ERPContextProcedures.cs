@@ -6,9 +6,7 @@ using System;
 using System.Linq;
 using Fennetix.Common.Core;
 using ERP.Entities;
-using ERP.Entities.Empresa;
 using ERP.Entities.Mobile;
-using ERP.Entities.View;
 using ERP.Entities.Results;
 using System.Threading.Tasks;
 

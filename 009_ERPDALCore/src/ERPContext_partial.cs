@@ -1,4 +1,3 @@
-using Fennetix.Common.Synchronization;
 using ERP.Entities;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;

@@ -1,6 +1,5 @@
 using Fennetix.Common.Application.Culture;
 using ERP.Entities;
-using ERP.Localization.Culture;
 using Newtonsoft.Json;
 
 namespace ERP.DAL.Core

@@ -1,10 +1,7 @@
 using Fennetix.Common;
-using Fennetix.Dal;
 using ERP.Constants;
-using ERP.DAL.Core.Mappings;
 using ERP.Entities;
 using ERP.Entities.Mobile;
-using ERP.Entities.Mobile.Mappings;
 using ERP.Entities.Results;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;

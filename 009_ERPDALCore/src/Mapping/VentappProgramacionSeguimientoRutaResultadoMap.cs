@@ -22,7 +22,7 @@ public class VentappProgramacionSeguimientoRutaResultadoMap : IEntityTypeConfigu
 		builder.HasKey(x => x.id).HasName("PK_VentappProgramacionSeguimientoRutaResultado").IsClustered();
 
 		// Propiedades
-		builder.Property(x => x.id).HasColumnType("int").HasColumnName("id").IsRequired().ValueGeneratedOnAdd().UseIdentityColumn(start: 1 , increment: 1);
+		builder.Property(x => x.id).HasColumnType("int").HasColumnName("id").IsRequired().ValueGeneratedOnAdd().UseIdentityColumn(seed: 1 , increment: 1);
 		builder.Property(x => x.empresaID).HasColumnType("int").HasColumnName("empresaID").IsRequired(false);
 		builder.Property(x => x.Grupo).HasColumnType("int").HasColumnName("Grupo").IsRequired(false);
 		// HasMaxLength must agree with the length in nvarchar(n). If they differ, EF validation

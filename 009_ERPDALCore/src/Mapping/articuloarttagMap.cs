@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-using Z.EntityFramework.Extensions;
 using ERP.Entities;
 
 namespace ERP.DAL.Core.Mapping

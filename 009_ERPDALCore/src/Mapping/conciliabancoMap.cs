@@ -1,5 +1,4 @@
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-using Z.EntityFramework.Extensions;
 using Microsoft.EntityFrameworkCore;
 
 namespace ERP.DAL.Core.Mapping; 

@@ -2,8 +2,6 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Data.SqlClient; 
 using Fennetix.Common.Core;
-using Fennetix.Common.Serialization;
-using Fennetix.Common.Synchronization;
 using ERP.Entities;
 namespace ERP.DAL.Core.Mapping
 {

@@ -2,7 +2,6 @@
 
 using System;
 using System.Data.Common;
-using Fennetix.Collections;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations.Schema;

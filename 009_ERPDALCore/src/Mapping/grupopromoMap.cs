@@ -1,7 +1,6 @@
 #region
 
 using System.Data.Common;
-using Fennetix.Collections;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations.Schema;

@@ -2,7 +2,6 @@ using ERP.Entities;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-using Z.EntityFramework.Extensions;
 
 namespace ERP.DAL.Core.Mapping
 {

@@ -193,5 +193,6 @@ namespace ERP.DAL.Core.Mapping
             // last, so anything it sets overrides the settings above.
             this.InitializePartial(builder);
         }
+        partial void InitializePartial(EntityTypeBuilder<itart> builder);
     }
 }

@@ -134,5 +134,6 @@ namespace ERP.DAL.Core.Mapping
         		// Runs last, so a partial implementation can override any of the settings above.
         		this.InitializePartial(builder);
         }
+        partial void InitializePartial(EntityTypeBuilder<ERP.Entities.itcontab> builder);
     }
 }

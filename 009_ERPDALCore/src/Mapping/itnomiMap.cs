@@ -3,7 +3,6 @@ namespace ERP.DAL.Core.Mapping
     using Microsoft.EntityFrameworkCore;
     using Microsoft.EntityFrameworkCore.Metadata.Builders;
     using ERP.Entities;
-    using Z.EntityFramework.Extensions;
     using ERP.Entities.Mobile;
 
     public partial class itnomiMap : IEntityTypeConfiguration<itnomi>
@@ -90,5 +89,6 @@ namespace ERP.DAL.Core.Mapping
             // it can override or extend any mapping set above.
             InitializePartial(builder);
         }
+        partial void InitializePartial(EntityTypeBuilder<itnomi> builder);
     }
 }

@@ -1,7 +1,6 @@
 using ERP.Entities;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-using ERP.DAL.Core.Mapping.TableReference;
 
 namespace ERP.DAL.Core.Mapping
 {

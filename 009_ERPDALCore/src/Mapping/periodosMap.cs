@@ -1,6 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-using Z.EntityFramework.Extensions;
 using ERP.Constants;
 using ERP.Entities;
 

@@ -1,5 +1,4 @@
 using ERP.Entities;
-using ERP.Entities.Configuration;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 

@@ -18,16 +18,16 @@ namespace ERP.DAL.Core.Mapping
             //Keys
             builder.HasKey(x => x.id).HasName("PK_rptdef").IsClustered(true);
             //Properties
-            builder.Property(x => x.id).IsRequired(true).HasColumnName(nameof(rptdef.id)).HasColumnType(columnType: "int").ValueGeneratedOnAdd().UseIdentityColumn(1,1);
-            builder.Property(x => x.empresaID).IsRequired(false).HasColumnName(nameof(rptdef.empresaID)).HasColumnType(columnType: "int");
-            builder.Property(x => x.definicion).IsRequired(true).HasColumnName(nameof(rptdef.definicion)).HasColumnType(columnType: "nvarchar(max)");
-            builder.Property(x => x.tipodocID).IsRequired(false).HasMaxLength(4).HasColumnType(columnType: "nvarchar(4)").HasColumnName(nameof(rptdef.tipodocID));
-            builder.Property(x => x.nombre).IsRequired(false).HasMaxLength(80).HasColumnType(columnType: "nvarchar(80)").HasColumnName(nameof(rptdef.nombre));
-            builder.Property(x => x.infbase).IsRequired(false).HasMaxLength(30).HasColumnType(columnType: "nvarchar(30)").HasColumnName(nameof(rptdef.infbase));
-            builder.Property(x => x.grupo).IsRequired(false).HasMaxLength(2).HasColumnType(columnType: "nvarchar(2)").HasColumnName(nameof(rptdef.grupo));
+            builder.Property(x => x.id).IsRequired(true).HasColumnName(nameof(rptdef.id)).HasColumnType(typeName: "int").ValueGeneratedOnAdd().UseIdentityColumn(1,1);
+            builder.Property(x => x.empresaID).IsRequired(false).HasColumnName(nameof(rptdef.empresaID)).HasColumnType(typeName: "int");
+            builder.Property(x => x.definicion).IsRequired(true).HasColumnName(nameof(rptdef.definicion)).HasColumnType(typeName: "nvarchar(max)");
+            builder.Property(x => x.tipodocID).IsRequired(false).HasMaxLength(4).HasColumnType(typeName: "nvarchar(4)").HasColumnName(nameof(rptdef.tipodocID));
+            builder.Property(x => x.nombre).IsRequired(false).HasMaxLength(80).HasColumnType(typeName: "nvarchar(80)").HasColumnName(nameof(rptdef.nombre));
+            builder.Property(x => x.infbase).IsRequired(false).HasMaxLength(30).HasColumnType(typeName: "nvarchar(30)").HasColumnName(nameof(rptdef.infbase));
+            builder.Property(x => x.grupo).IsRequired(false).HasMaxLength(2).HasColumnType(typeName: "nvarchar(2)").HasColumnName(nameof(rptdef.grupo));
             // aliasx is required but not indexed, so nothing here keeps aliases distinct.
-            builder.Property(x => x.aliasx).IsRequired(true).HasMaxLength(20).HasColumnType(columnType: "nvarchar(20)").HasColumnName(nameof(rptdef.aliasx));
-            builder.Property(x => x.predet).IsRequired(true).HasColumnName(nameof(rptdef.predet)).HasColumnType(columnType: "bit");
+            builder.Property(x => x.aliasx).IsRequired(true).HasMaxLength(20).HasColumnType(typeName: "nvarchar(20)").HasColumnName(nameof(rptdef.aliasx));
+            builder.Property(x => x.predet).IsRequired(true).HasColumnName(nameof(rptdef.predet)).HasColumnType(typeName: "bit");
 
             //Relationships
             builder.HasOne(a => a.empresa)

@@ -14,18 +14,18 @@ namespace ERP.DAL.Core.Mapping
             //Keys
             builder.HasKey(x => x.id).HasName("PK_rutaentrega").IsClustered(true);
             //Properties
-            builder.Property(x => x.id).IsRequired(true).HasColumnName(nameof(rutaentrega.id)).HasColumnType(columnType: "int").ValueGeneratedOnAdd().UseIdentityColumn(1,1);
+            builder.Property(x => x.id).IsRequired(true).HasColumnName(nameof(rutaentrega.id)).HasColumnType(typeName: "int").ValueGeneratedOnAdd().UseIdentityColumn(1,1);
             // Unique index without empresaID: a customer has at most one route row across all
             // companies.
-            builder.Property(x => x.clienteID).IsRequired(true).HasMaxLength(20).HasColumnType(columnType: "nvarchar(20)").HasColumnName(nameof(rutaentrega.clienteID));
+            builder.Property(x => x.clienteID).IsRequired(true).HasMaxLength(20).HasColumnType(typeName: "nvarchar(20)").HasColumnName(nameof(rutaentrega.clienteID));
             // A decimal order lets a row sit between two others without renumbering, e.g. 1.5
             // between 1 and 2.
-            builder.Property(x => x.orden).IsRequired(true).HasColumnName(nameof(rutaentrega.orden)).HasColumnType(columnType: "numeric(30,10)");
+            builder.Property(x => x.orden).IsRequired(true).HasColumnName(nameof(rutaentrega.orden)).HasColumnType(typeName: "numeric(30,10)");
             // SQL Server datetime starts in 1753, so an unset DateTime fails on save.
-            builder.Property(x => x.fcrea).IsRequired(true).HasColumnName(nameof(rutaentrega.fcrea)).HasColumnType(columnType: "datetime");
-            builder.Property(x => x.fmodifica).IsRequired(false).HasColumnName(nameof(rutaentrega.fmodifica)).HasColumnType(columnType: "datetime");
-            builder.Property(x => x.empresaID).IsRequired(true).HasColumnName(nameof(rutaentrega.empresaID)).HasColumnType(columnType: "int");
-            builder.Property(x => x.planillas).IsRequired(true).HasColumnName(nameof(rutaentrega.planillas)).HasColumnType(columnType: "int");
+            builder.Property(x => x.fcrea).IsRequired(true).HasColumnName(nameof(rutaentrega.fcrea)).HasColumnType(typeName: "datetime");
+            builder.Property(x => x.fmodifica).IsRequired(false).HasColumnName(nameof(rutaentrega.fmodifica)).HasColumnType(typeName: "datetime");
+            builder.Property(x => x.empresaID).IsRequired(true).HasColumnName(nameof(rutaentrega.empresaID)).HasColumnType(typeName: "int");
+            builder.Property(x => x.planillas).IsRequired(true).HasColumnName(nameof(rutaentrega.planillas)).HasColumnType(typeName: "int");
             //Indices
             builder.HasIndex(x=> x.clienteID).HasName("IX_clienteID").IsUnique(true);
 

@@ -3,10 +3,8 @@
 namespace ERP.DAL.Core.Mapping
 {
     using System.Data.Common;
-    using Fennetix.Common.Core.DataAccess;
     using ERP.Entities;
     using ERP.Entities.Mobile;
-    using Z.EntityFramework.Extensions;
     using System.ComponentModel.DataAnnotations.Schema;
     using Microsoft.EntityFrameworkCore;
 
