@@ -10,21 +10,22 @@ namespace Fennetix.Common.Geolocation
     }
 
     /// <summary>
-    /// Coordinates kept as text: "latitude,longitude" in invariant culture.
+    /// Coordinates kept as text: "latitude;longitude" in invariant culture (the comma is left free
+    /// for decimals written the other way, which the callers normalise).
     /// </summary>
     public static class GeolocationHelper
     {
         public static string GeocoordinateToString(double latitude, double longitude)
         {
-            return latitude.ToString(CultureInfo.InvariantCulture) + "," + longitude.ToString(CultureInfo.InvariantCulture);
+            return latitude.ToString(CultureInfo.InvariantCulture) + ";" + longitude.ToString(CultureInfo.InvariantCulture);
         }
 
         public static SimpleCoordinate StringToSimpleCoordinate(string coordinates)
         {
-            var parts = coordinates.Split(',');
+            var parts = coordinates.Split(';');
             if (parts.Length != 2)
             {
-                throw new FormatException($"'{coordinates}' is not a 'latitude,longitude' pair.");
+                throw new FormatException($"'{coordinates}' is not a 'latitude;longitude' pair.");
             }
             return new SimpleCoordinate
             {
