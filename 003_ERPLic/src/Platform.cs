@@ -215,7 +215,7 @@ namespace ERP.Lic
         {
             // Single throws if the application has no menu or has more than one.
             XElement menu = ResourceHelper
-                .GetXMLDocument("ERP.Lic.Platform.xml", typeof(Platform))
+                .GetXMLDocument("ERP.Lic.Platform.Platform.xml", typeof(Platform))
                 .Descendants("Menu")
                 .Where(x => x.Attribute("Id").Value == app.Id.ToString())
                 .Single();
