@@ -7,10 +7,7 @@ using System.Data.Common;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
-using Fennetix.Common.Data.Core.Entities;
-using Fennetix.Common.Data.Core.Extensions;
 using Fennetix.Common.Data.Core.Repositories;
-using Fennetix.Common.Data.Entities;
 using ArticulobaseRepositorySL = ERP.DAL.Mobile.Repositories.ArticulobaseRepositorySL;
 using articulotiporelacion = ERP.Entities.Mobile.articulotiporelacion;
 using articulorelacion = ERP.Entities.Mobile.articulorelacion;
@@ -359,7 +356,7 @@ namespace ERP.DAL.Mobile.Repositories
             where TEntity : class, new()
             where TCustomRepo : IRepository<TEntity>
         {
-            TCustomRepo result = (TCustomRepo)Repositories[typeof(TEntity)];
+            TCustomRepo result = (TCustomRepo)(object)Repositories[typeof(TEntity)];
             return result;
         }
 

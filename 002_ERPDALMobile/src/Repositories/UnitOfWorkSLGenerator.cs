@@ -1,7 +1,6 @@
 using Fennetix.Common.Storage;
 using ERP.DAL.Mobile.LogDatabase;
 using System.IO;
-using Fennetix.Common.Data.Core.Entities;
 using Fennetix.Common.Data.Core.Repositories;
 
 namespace ERP.DAL.Mobile.Repositories

@@ -1,5 +1,4 @@
 using ERP.DAL.Mobile.Extensions;
-using Fennetix.Common.Data.Core.ChangeTracking;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -208,6 +207,23 @@ namespace ERP.DAL.Mobile.Repositories
             }
 
             return pedserv;
+        }
+
+        /// <summary>
+        /// Loads, with their lines, the orders whose external key (idexterno) is in the list (every
+        /// order when the list is null).
+        /// </summary>
+        public async Task<List<gspedidoservicio>> GetAllWithDetailsAsync(List<long> filterExtenalkeys)
+        {
+            var ids = (await GetAsyncTableQuery().ToListAsync())
+                .Where(p => filterExtenalkeys == null || (p.idexterno.HasValue && filterExtenalkeys.Contains(p.idexterno.Value)))
+                .Select(p => p.id).ToList();
+            var pedidos = new List<gspedidoservicio>();
+            foreach (long id in ids)
+            {
+                pedidos.Add(await GetWithDetailsAsync(id));
+            }
+            return pedidos;
         }
 
         /// <summary>

@@ -87,5 +87,27 @@ namespace ERP.DAL.Mobile.Repositories
             }
             return rutasven;
         }
+
+        /// <summary>
+        /// True when the vendor has no tracking point stored (on the given day, when one is given).
+        /// </summary>
+        public bool IsVendorWithoutTrackingRoute(string vendedorID, DateTime? fecha = null)
+        {
+            var query = UOW.DB.Connection.Table<seguimientoruta>().Where(s => s.vendedorID == vendedorID);
+            if (fecha.HasValue)
+            {
+                DateTime desde = fecha.Value.Date, hasta = fecha.Value.Date.AddDays(1);
+                query = query.Where(s => s.fechahora >= desde && s.fechahora < hasta);
+            }
+            return query.Count() == 0;
+        }
+
+        /// <summary>
+        /// Stores the vendor's tracking point, replacing the row with the same id.
+        /// </summary>
+        public int UpdateTrackingRouteForVendor(seguimientoruta seguimientoruta)
+        {
+            return UOW.DB.Connection.InsertOrReplace(seguimientoruta);
+        }
     }
 }
