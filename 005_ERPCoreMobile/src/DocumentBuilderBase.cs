@@ -6,7 +6,6 @@ using Fennetix.Common.Core.Extensions;
 using Fennetix.Common.Data.Core.Repositories;
 using ERP.DAL.Mobile.Repositories;
 using ERP.Entities.Mobile;
-using ERP.Entities.Mobile.Dto;
 using ERP.Constants;
 using ERP.Core.Mobile.Exceptions;
 using System.Threading.Tasks;
@@ -986,13 +985,13 @@ namespace ERP.Core.Mobile
           if (!itfpagosEfectivo.Any())
           {
             itfpagosRedondeoAQuitar = Documento.itfpagos
-              .Where(itf => itf.fpago?.tipopago == (int)TipoPago.RedondeoCasid)
+              .Where(itf => itf.fpago?.tipopago == (int)TipoPago.RedondeoEnEfectivo)
               .ToList();
           }
           else
           {
             itfpagosRedondeoAQuitar = Documento.itfpagos
-              .Where(itf => itf.fpago?.tipopago == (int)TipoPago.RedondeoCasid && itf.vrfpago == 0)
+              .Where(itf => itf.fpago?.tipopago == (int)TipoPago.RedondeoEnEfectivo && itf.vrfpago == 0)
               .ToList();
           }
           foreach (itfpago itf in itfpagosRedondeoAQuitar)
@@ -1011,7 +1010,7 @@ namespace ERP.Core.Mobile
         public void SetFechavenfpago(DateTime? fechavence, itfpago itf)
         {
           itf.fechaven = fechavence;
-          CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.FechaVen, false);
+          CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.Fechaven, false);
         }
 
         public void SetVrfpago(decimal vrfpago, itfpago itf, bool totalizar = true)
@@ -1026,7 +1025,7 @@ namespace ERP.Core.Mobile
           {
             itf.vrfpagoex = null;
           }
-          CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.VrFpago, totalizar);
+          CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.Vrfpago, totalizar);
         }
 
         public void setVrfpagoEx(decimal valor, itfpago itf, bool totalizar = true)
@@ -1034,13 +1033,13 @@ namespace ERP.Core.Mobile
           itf.vrfpagoex = valor;
           // The local value is reset and then derived from the foreign value during recalculation.
           itf.vrfpago = 0;
-          CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.valorex, totalizar);
+          CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.Vrfpagoex, totalizar);
         }
 
         public void setPdtocond(decimal valor, itfpago itf, bool totalizar = true)
         {
           itf.pdtocond = valor;
-          CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.None, totalizar);
+          CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.Ninguno, totalizar);
         }
 
         public void SetVoucherItfpago(string numvoucher, itfpago itf)
@@ -1364,13 +1363,13 @@ namespace ERP.Core.Mobile
           }
         }
 
-        public void CalculoHorizontaItfpago(itfpago itf, DocumentFields.ItfpagoFields campoDeEntrada = DocumentFields.ItfpagoFields.None, bool totalizar = true)
+        public void CalculoHorizontaItfpago(itfpago itf, DocumentFields.ItfpagoFields campoDeEntrada = DocumentFields.ItfpagoFields.Ninguno, bool totalizar = true)
         {
 
           // On POS invoices, quotes and orders a change of payment value triggers the cash
           // rounding adjustment; the flag is cleared afterwards even when it throws so totals are
           // not left blocked.
-          if (campoDeEntrada == DocumentFields.ItfpagoFields.VrFpago
+          if (campoDeEntrada == DocumentFields.ItfpagoFields.Vrfpago
                 && new string[] { ClasesComprobante.FacturaPOS.Codigo, ClasesComprobante.CotizacionPOS.Codigo, ClasesComprobante.PedidoPOS.Codigo }.Contains(TipDoc.clasedoc))
           {
             try
@@ -1390,7 +1389,7 @@ namespace ERP.Core.Mobile
           // Entering a foreign-currency value derives the local value in proportion to the
           // document totals. Example: total 1,000,000 local and 250 foreign, a payment of 50
           // foreign gives 200,000 local; a zero foreign total gives 0.
-          if (campoDeEntrada == DocumentFields.ItfpagoFields.valorex)
+          if (campoDeEntrada == DocumentFields.ItfpagoFields.Vrfpagoex)
             itf.vrfpago = Documento.vrtotalextranjero != 0 ? Documento.vrtotal * itf.vrfpagoex.GetValueOrDefault() / Documento.vrtotalextranjero : 0;
 
           if (campoDeEntrada == DocumentFields.ItfpagoFields.Plazo)
@@ -1400,7 +1399,7 @@ namespace ERP.Core.Mobile
             itf.fechaven = itf.plazo == 0 ? Documento.fecha : CalcularFechaVen(itf.plazo, FechaInicioParaVencimiento);
           }
 
-          if (campoDeEntrada == DocumentFields.ItfpagoFields.FechaVen)
+          if (campoDeEntrada == DocumentFields.ItfpagoFields.Fechaven)
           {
             // Entering a due date recomputes the term in days from the start date, and the term
             // stays 0 if either date is missing.
@@ -1414,16 +1413,16 @@ namespace ERP.Core.Mobile
           // The financial discount value is recomputed on every change except when the discount
           // percentage itself is the input; the base is the total or the subtotal per company
           // setting, and documents with exchange rate get no discount.
-          if (campoDeEntrada != DocumentFields.ItfpagoFields.pdtocond)
+          if (campoDeEntrada != DocumentFields.ItfpagoFields.Pdtocond)
           {
             TipoCalcDtoFin tipocalcdtofin = (TipoCalcDtoFin)Empresa.tipocalcdtofin;
             decimal vrCalcularDtoRecargo = 0;
             switch (tipocalcdtofin)
             {
-              case TipoCalcDtoFin.Total:
+              case TipoCalcDtoFin.DtoFinTotal:
                 vrCalcularDtoRecargo = Documento.vrtotal;
                 break;
-              case TipoCalcDtoFin.Subtotal:
+              case TipoCalcDtoFin.DtoFinBase:
                 vrCalcularDtoRecargo = Documento.vrsubtotal;
                 break;
             }
@@ -1523,7 +1522,7 @@ namespace ERP.Core.Mobile
             // input so the discount value is not computed.
             if (itf.pdtocond == 0)
             {
-              CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.pdtocond, false);
+              CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.Pdtocond, false);
             }
           }
           CalculoVerticalItfpago();
@@ -1653,7 +1652,7 @@ namespace ERP.Core.Mobile
 
           itc.debito = debito;
           itc.credito = credito;
-          CalculoHorzItcontab(itc, DocumentFields.ItcontabFields.None, true);
+          CalculoHorzItcontab(itc, DocumentFields.ItcontabFields.Ninguno, true);
         }
 
         public void SetDebito(decimal valor, itcontab itc, bool totalizar = true)
@@ -1674,7 +1673,7 @@ namespace ERP.Core.Mobile
           itc.debito = 0;
           itc.credito = 0;
 
-          CalculoHorzItcontab(itc, valorext > 0 ? DocumentFields.ItcontabFields.ValorExcredito : DocumentFields.ItcontabFields.ValorExdebito, totalizar);
+          CalculoHorzItcontab(itc, valorext > 0 ? DocumentFields.ItcontabFields.CreditoEx : DocumentFields.ItcontabFields.DebitoEx, totalizar);
         }
 
         public void setValorAlterno(decimal valor)
@@ -1808,10 +1807,10 @@ namespace ERP.Core.Mobile
           return string.Empty;
         }
 
-        public void CalculoHorzItcontab(itcontab itc, DocumentFields.ItcontabFields campoDeEntrada = DocumentFields.ItcontabFields.None, bool totalizar = true)
+        public void CalculoHorzItcontab(itcontab itc, DocumentFields.ItcontabFields campoDeEntrada = DocumentFields.ItcontabFields.Ninguno, bool totalizar = true)
         {
           decimal tasaconvertir = 0;
-          if (campoDeEntrada == DocumentFields.ItcontabFields.ValorExcredito)
+          if (campoDeEntrada == DocumentFields.ItcontabFields.CreditoEx)
           {
             // Foreign values are forced positive for credit input and negative for debit input
             // before the local amount is derived.
@@ -1822,7 +1821,7 @@ namespace ERP.Core.Mobile
             itc.debito = Math.Round(itc.valorex.GetValueOrDefault(0) * tasaconvertir, 2);
             itc.credito = 0;
           }
-          if (campoDeEntrada == DocumentFields.ItcontabFields.ValorExdebito)
+          if (campoDeEntrada == DocumentFields.ItcontabFields.DebitoEx)
           {
             if ((itc.valorex > 0 & itc.valorex != null))
             {
@@ -1914,39 +1913,39 @@ namespace ERP.Core.Mobile
           {
             MensajeEstadoContab = "Sumas iguales";
 
-            if (TotalContab != totalDebito || TipoDiferencia != TipoDiferenciaContable.SinDiferencia)
+            if (TotalContab != totalDebito || TipoDiferencia != TipoDiferenciaContable.SumasIguales)
             {
               CambioTotales = true;
             }
 
             //Negativo ahora el valor negativo se representa con el campo "TipoDiferencia"
             TotalContab = totalDebito;
-            TipoDiferencia = TipoDiferenciaContable.SinDiferencia;
+            TipoDiferencia = TipoDiferenciaContable.SumasIguales;
           }
           else if (DiferenciaContab > 0)
           {
             MensajeEstadoContab = "Total (DB)";
 
-            if (TotalContab != Math.Abs(DiferenciaContab) || TipoDiferencia != TipoDiferenciaContable.Debito)
+            if (TotalContab != Math.Abs(DiferenciaContab) || TipoDiferencia != TipoDiferenciaContable.TotalDebito)
             {
               CambioTotales = true;
             }
 
             TotalContab = Math.Abs(DiferenciaContab);
-            TipoDiferencia = TipoDiferenciaContable.Debito;
+            TipoDiferencia = TipoDiferenciaContable.TotalDebito;
 
           }
           else if (DiferenciaContab < 0)
           {
             MensajeEstadoContab = "Total (CR)";
 
-            if (TotalContab != Math.Abs(DiferenciaContab) || TipoDiferencia != TipoDiferenciaContable.Credito)
+            if (TotalContab != Math.Abs(DiferenciaContab) || TipoDiferencia != TipoDiferenciaContable.TotalCredito)
             {
               CambioTotales = true;
             }
 
             TotalContab = Math.Abs(DiferenciaContab);
-            TipoDiferencia = TipoDiferenciaContable.Credito;
+            TipoDiferencia = TipoDiferenciaContable.TotalCredito;
 
           }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ERP.Entities.Mobile;
-using Fennetix.Common.Core.Enumeration;
 using ERP.Constants;
 using System.Linq;
 using ERP.Core.Mobile.Exceptions;
@@ -279,7 +278,7 @@ namespace ERP.Core.Mobile
             // entirely.
             var articulosSinTarivaID = Itarts.Where(t =>
                 t.tarivaID == null &&
-                t.tipoit == (short)ClasesItarts.UnArticulo &&
+                t.tipoit == (short)TipoItart.Articulo &&
                 t.articulo.tipo != TiposArticulo.ArticuloNoinventariable.Codigo).ToList();
 
             if (articulosSinTarivaID.Any() && !clasesDocumentoConPrecioEnCero.Contains(this.TipDoc.clasedoc))
@@ -305,7 +304,7 @@ namespace ERP.Core.Mobile
             it.articuloID = art.codigo;
             if (art.tipo == TiposArticulo.Kit.Codigo)
             {
-                it.tipoit = (short)ClasesItarts.Kit;
+                it.tipoit = (short)TipoItart.Kit;
             }
             if (art.tariva == null && art.tipo != TiposArticulo.ArticuloNoinventariable.Codigo)
             {
@@ -332,9 +331,9 @@ namespace ERP.Core.Mobile
             articulo art = it.articulo;
             if (art != null && art.tipo == TiposArticulo.Kit.Codigo)
             {
-                if (it.tipoit != (short)ClasesItarts.Kit)
+                if (it.tipoit != (short)TipoItart.Kit)
                 {
-                    it.tipoit = (short)ClasesItarts.Kit;
+                    it.tipoit = (short)TipoItart.Kit;
                 }
             }
             if (art == null)

@@ -1,4 +1,3 @@
-using Fennetix.Common.Data.Core.AbstractModels;
 using Fennetix.Common.Data.Core.Repositories;
 using System.Collections.Generic;
 

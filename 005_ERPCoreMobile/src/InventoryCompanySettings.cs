@@ -1,5 +1,4 @@
 using Fennetix.Common.Core.FormatStrings;
-using Fennetix.Common.Data.Core.AbstractModels;
 using Fennetix.Common.Data.Core.Repositories;
 using System;
 using System.Collections.Generic;

@@ -1,13 +1,9 @@
 using Fennetix.Common.Core;
 using Fennetix.Common.Core.FormatStrings;
 using Fennetix.Common.Data.Core;
-using Fennetix.Common.Data.Core.ContractTypes;
-using Fennetix.Common.Data.Core.Queries;
 using Fennetix.Common.Data.Core.Repositories;
 using ERP.Constants;
 using ERP.Core.Mobile.Exceptions;
-using ERP.Core.Mobile.SQLite;
-using ERP.DAL.Mobile.Queries;
 using ERP.DAL.Mobile.Repositories;
 using ERP.Entities.Mobile;
 using System;
@@ -268,7 +264,7 @@ namespace ERP.Core.Mobile
 
                         // Totalizing is left out here because CalculoVerticalItart runs just
                         // after.
-                        this.CalculoHorzItart(it, campoDeEntrada: DocumentFields.ItartFields.vrcosto, totalizar: false);
+                        this.CalculoHorzItart(it, campoDeEntrada: DocumentFields.ItartFields.Vrcosto, totalizar: false);
                     }
 
                     if (!string.IsNullOrEmpty(art.ccostoID)) it.ccostoID = art.ccostoID;
@@ -281,7 +277,7 @@ namespace ERP.Core.Mobile
         public void SetCantidadPres(decimal cantidadpres, itart it, bool totalizar = true)
         {
             it.cantidadpres = cantidadpres;
-            CalculoHorzItart(it, DocumentFields.ItartFields.cantidadpres, totalizar: totalizar);                        
+            CalculoHorzItart(it, DocumentFields.ItartFields.CantidadPres, totalizar: totalizar);                        
         }
 
         public void SetPresentacion(string nombrepres, itart it)
@@ -292,7 +288,7 @@ namespace ERP.Core.Mobile
         public void SetFactorpres(int factor, itart it, bool totalizar = true)
         {            
             it.factorpres = factor;
-            CalculoHorzItart(it, DocumentFields.ItartFields.factorpres, totalizar: totalizar);            
+            CalculoHorzItart(it, DocumentFields.ItartFields.FactorPres, totalizar: totalizar);            
         }
 
         public void SetInventDim(inventdim inventdimForSearch, itart it)
@@ -471,14 +467,14 @@ namespace ERP.Core.Mobile
         /// </summary>
         /// <param name="campoDeEntrada"></param>
         /// <param name="totalizar"></param>
-        public void CalculoHorzItart(itart it, DocumentFields.ItartFields campoDeEntrada = DocumentFields.ItartFields.None, 
+        public void CalculoHorzItart(itart it, DocumentFields.ItartFields campoDeEntrada = DocumentFields.ItartFields.Ninguno, 
             bool totalizar = true)  
         {
             decimal cantidad = 0;
 
             cantidad = it.cantidad;
 
-            if (campoDeEntrada != DocumentFields.ItartFields.vrcostototal)
+            if (campoDeEntrada != DocumentFields.ItartFields.Vrcostototal)
                 it.vrcostototal = Math.Round((it.vrcosto * cantidad));
 
             if (totalizar)

@@ -1,5 +1,3 @@
-using ERP.Entities.Mobile.Enums;
-using ERP.Entities.Mobile.Classes;
 using Fennetix.Common.Data.Core.Repositories;
 using System.Collections.Generic;
 

@@ -123,10 +123,11 @@ namespace ERP.Core.Mobile
             _RedondeoBaseVentaACero = CreateSetting<bool>("RedondeoBaseVentaACero", true, UOW, serializedCurrentValues);
             _MostrarCostoArticuloBuscadorArt = CreateSetting<bool>("MostrarCostoArticuloBuscadorArt", true, UOW, serializedCurrentValues);
             _NoFacturarConCarteraVencida = CreateSetting<bool>("NoFacturarConCarteraVencida", false, UOW, serializedCurrentValues);
-            // The default is the Nunca member of the enum. The enum member named Nunca is reached
-            // through the full ERP.Constants path because the TipoReparaCostoVentaItems property
-            // of this class has the same name and would hide the type.
-            _TipoReparaCostoVentaItems = CreateSetting<TipoReparaCostoVentaItems>("TipoReparaCostoVentaItems", ERP.Constants.TipoReparaCostoVentaItems.Nunca, UOW, serializedCurrentValues);
+            // ERP.Constants.TipoReparaCostoVentaItems has no "never" member, so the default is the
+            // enum's zero value. The type is reached through the full ERP.Constants path because
+            // the TipoReparaCostoVentaItems property of this class has the same name and would
+            // hide it.
+            _TipoReparaCostoVentaItems = CreateSetting<TipoReparaCostoVentaItems>("TipoReparaCostoVentaItems", default(ERP.Constants.TipoReparaCostoVentaItems), UOW, serializedCurrentValues);
             _ModuloAIU = CreateSetting<bool>("ModuloAIU", false, UOW, serializedCurrentValues);
             // The stored key is "ServicioAIU_A", without the "ID" that the field name has. The
             // default is the single letter "A".
