@@ -1,5 +1,5 @@
 using ERP.Entities.Mobile;
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using System;
 using System.Linq;
 

@@ -1,9 +1,8 @@
 using Fennetix.Common.Core;
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using ERP.Core.Mobile;
 using ERP.Core.Mobile.Exceptions;
 using ERP.DAL.Mobile.Repositories;
-using ERP.DAL.Mobile.ViewModels.CRM;
 using ERP.Entities.Mobile;
 using ERP.Entities.Mobile.LogDatabase.DTO;
 using ERP.Sales.Mobile.ViewModels;
@@ -401,7 +400,7 @@ namespace ERP.Sales.Mobile
             }
         }
 
-        public static List<DocumentoInfo_Result> CargarDocumentos(IUnitOfWork UOW, string[] clasesDoc)
+        public static List<DocumentoInfo_Result> CargarDocumentos(IUnitOfWork UOW, params string[] clasesDoc)
         {
             var documentoRep = (IDocumentoRepository)UOW.GetRepository<documento>();
             var query = documentoRep.GetListResult();

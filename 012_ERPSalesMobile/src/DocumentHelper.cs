@@ -1,4 +1,4 @@
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using Fennetix.Common.Settings;
 using ERP.Constants;
 using ERP.DAL.Mobile.Repositories;
@@ -63,7 +63,7 @@ namespace ERP.Sales.Mobile
             string nombre = deviceInfo.DeviceName;
 
             // Crea el documento para la segunda empresa
-            SalesDocument SalesDoc = new SalesDocument(UOW, tipodocToApply.codigo, nombre);
+            SalesDocument SalesDoc = new SalesDocument(UOW, tipodocToApply.codigo, nombre, () => SalesApplication.Current.UOWGenerator.Create());
 
             var clienteToApply = UOW.GetRepository<tercero>().Get(t => t.id.Equals(clientID));
 

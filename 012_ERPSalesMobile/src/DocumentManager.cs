@@ -1,4 +1,4 @@
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using Fennetix.Common.Settings;
 using ERP.Constants;
 using ERP.Core.Mobile;
@@ -89,6 +89,11 @@ namespace ERP.Sales.Mobile
         /// <summary>
         /// Creates a new DocumentBuilder from the provided database pair (clasedoc,tipodoc) or loads a document with the provided documentID
         /// </summary>
+        /// <summary>
+        /// Handed to each document builder so it can open a unit of work of its own.
+        /// </summary>
+        static IUnitOfWork CreateUoW() => SalesApplication.Current.UOWGenerator.Create();
+
         DocumentBuilderBase GetDocBuilder(IUnitOfWork docUOW, string tipodocID = null, int? documentID = null)
         {
             // Non-short-circuit & is harmless here because both operands are side-effect free.
@@ -115,9 +120,9 @@ namespace ERP.Sales.Mobile
                 SalesDocument salesDocument = null;
                 // Without an id a new document is started, tagged with the device name.
                 if (!documentID.HasValue)
-                    salesDocument = new SalesDocument(docUOW, tipodocID, deviceInfo.DeviceName);
+                    salesDocument = new SalesDocument(docUOW, tipodocID, deviceInfo.DeviceName, CreateUoW);
                 else
-                    salesDocument = new SalesDocument(docUOW, documentID.Value);
+                    salesDocument = new SalesDocument(docUOW, documentID.Value, CreateUoW);
                 return salesDocument;
             }
             else
@@ -125,9 +130,9 @@ namespace ERP.Sales.Mobile
             {
                 ReceiptDocument salesDocument = null;
                 if (!documentID.HasValue)
-                    salesDocument = new ReceiptDocument(docUOW, tipodocID, deviceInfo.DeviceName);
+                    salesDocument = new ReceiptDocument(docUOW, tipodocID, deviceInfo.DeviceName, CreateUoW);
                 else
-                    salesDocument = new ReceiptDocument(docUOW, documentID.Value);
+                    salesDocument = new ReceiptDocument(docUOW, documentID.Value, CreateUoW);
                 return salesDocument;
             }
             else
@@ -135,9 +140,9 @@ namespace ERP.Sales.Mobile
             {
                 InventoryNoteDocument salesDocument = null;
                 if (!documentID.HasValue)
-                    salesDocument = new InventoryNoteDocument(docUOW, tipodocID, deviceInfo.DeviceName);
+                    salesDocument = new InventoryNoteDocument(docUOW, tipodocID, deviceInfo.DeviceName, CreateUoW);
                 else
-                    salesDocument = new InventoryNoteDocument(docUOW, documentID.Value);
+                    salesDocument = new InventoryNoteDocument(docUOW, documentID.Value, CreateUoW);
                 return salesDocument;
             }
             else

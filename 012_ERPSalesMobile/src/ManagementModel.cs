@@ -1,5 +1,5 @@
 using Fennetix.Common.Core.Extensions;
-using Fennetix.Common.Services.Client;
+using Fennetix.Common.WebApi.Client;
 using ERP.DAL.Mobile;
 using System;
 using System.Collections.Generic;

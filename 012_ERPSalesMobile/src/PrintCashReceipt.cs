@@ -1,11 +1,8 @@
 using Fennetix.Common.Core;
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using ERP.Core.Mobile;
 using ERP.DAL.Mobile.Repositories;
 using ERP.Entities.Mobile;
-using QuestPDF.Fluent;
-using QuestPDF.Helpers;
-using QuestPDF.Infrastructure;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -148,20 +145,20 @@ namespace ERP.Sales.Mobile
 			CurrentPOSPrinter.PrintText(" ");
 			CurrentPOSPrinter.CurrentTextAlignment = TextAlignment.Center;
 			CurrentPOSPrinter.SetFontPrintX(GenericFontSize.Font_Large);
-			CurrentPOSPrinter.SetFontWeightBold(booleanvalue: true);
+			CurrentPOSPrinter.SetFontWeightBold(val: true);
 			// The short name prints only when it differs from the full name, so the same name
 			// never appears twice.
 			if (oEmpresa.nombrec != oEmpresa.nombre)
 			{
 				CurrentPOSPrinter.SetFontPrintX(GenericFontSize.Font_Large);
-				CurrentPOSPrinter.SetFontWeightBold(booleanvalue: true);
+				CurrentPOSPrinter.SetFontWeightBold(val: true);
 				CurrentPOSPrinter.PrintText(oEmpresa.nombrec);
 			}
 
 			CurrentPOSPrinter.SetFontPrintX(GenericFontSize.Font_Large);
-			CurrentPOSPrinter.SetFontWeightBold(booleanvalue: true);
+			CurrentPOSPrinter.SetFontWeightBold(val: true);
 			CurrentPOSPrinter.PrintText(oEmpresa.nombre);
-			CurrentPOSPrinter.SetFontWeightBold(booleanvalue: false);
+			CurrentPOSPrinter.SetFontWeightBold(val: false);
 			CurrentPOSPrinter.SetFontPrintX(GenericFontSize.Font_Small);
 			CurrentPOSPrinter.PrintText("Nit: " + oEmpresa.nit + ((!string.IsNullOrEmpty(oEmpresa.digver) && !string.IsNullOrEmpty(oEmpresa.digver)) ? ("-" + oEmpresa.digver) : ""));
 			if (!string.IsNullOrEmpty(oEmpresa.regimen) && !string.IsNullOrEmpty(oEmpresa.regimen))
@@ -201,10 +198,10 @@ namespace ERP.Sales.Mobile
 			}
 
 			CurrentPOSPrinter.CurrentTextAlignment = TextAlignment.Left;
-			CurrentPOSPrinter.SetFontWeightBold(booleanvalue: true);
+			CurrentPOSPrinter.SetFontWeightBold(val: true);
 			CurrentPOSPrinter.SetFontPrintX(GenericFontSize.Font_Large);
 			CurrentPOSPrinter.PrintText(string.Format(Tipodoc.nombre + " No.{0}", Documento.tipo + " " + numeroDoc));
-			CurrentPOSPrinter.SetFontWeightBold(booleanvalue: false);
+			CurrentPOSPrinter.SetFontWeightBold(val: false);
 			CurrentPOSPrinter.SetFontPrintX(GenericFontSize.Font_Small);
 			// The creation timestamp is used when present because it also gives the time.
 			// Otherwise only the document date is printed.
@@ -235,9 +232,9 @@ namespace ERP.Sales.Mobile
 			}
 
 			CurrentPOSPrinter.PrintText("Nit/CC : " + Documento.terceroID1);
-			CurrentPOSPrinter.SetFontWeightBold(booleanvalue: true);
+			CurrentPOSPrinter.SetFontWeightBold(val: true);
 			CurrentPOSPrinter.DibujarCadenaSubrayada(TituloColumnasReciboCaja);
-			CurrentPOSPrinter.SetFontWeightBold(booleanvalue: false);
+			CurrentPOSPrinter.SetFontWeightBold(val: false);
 		}
 
 		private async Task Detalle()
@@ -268,10 +265,10 @@ namespace ERP.Sales.Mobile
 		{
 			await Task.Delay(300);
 			CurrentPOSPrinter.SetFontPrintX(GenericFontSize.Font_Large);
-			CurrentPOSPrinter.SetFontWeightBold(booleanvalue: true);
+			CurrentPOSPrinter.SetFontWeightBold(val: true);
 			string total = "Total: " + Documento.vrtotal.ToString("$#,0.##");
 			CurrentPOSPrinter.PrintText(total, TextAlignment.Right);
-			CurrentPOSPrinter.SetFontWeightBold(booleanvalue: false);
+			CurrentPOSPrinter.SetFontWeightBold(val: false);
 			CurrentPOSPrinter.SetFontPrintX(GenericFontSize.Font_Small);
 			// Each payment gets a blank line before it and a one-second pause after it.
 			foreach (itfpago pago in Itfpagosdoc)
@@ -322,7 +319,7 @@ namespace ERP.Sales.Mobile
 			CurrentPOSPrinter.PrintText(" ");
 			CurrentPOSPrinter.PrintText(" ");
 			CurrentPOSPrinter.SetFontPrintX(GenericFontSize.Font_Large);
-			CurrentPOSPrinter.SetFontWeightBold(booleanvalue: false);
+			CurrentPOSPrinter.SetFontWeightBold(val: false);
 			CurrentPOSPrinter.PrintText("---- Cut Here ----", TextAlignment.Center);
 			CurrentPOSPrinter.PrintText("\r\n");
 		}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Fennetix.Common.Core;
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using ERP.Constants;
 using ERP.Core.Mobile;
 using ERP.DAL.Mobile.Repositories;
@@ -73,7 +73,7 @@ namespace ERP.Sales.Mobile
             SalesCompanySett = new SalesCompanySettings(UoW, null, false);
             DocumentoRep = UoW.GetRepository<documento>() as IDocumentoRepository;
             TerceroRep = UoW.GetRepository<tercero>() as ITerceroRepository;
-            Documento = await DocumentoRep.GetWithDetailsAsync(DocumentoID, getitarts: true, getcomenttario: true, getimpusitart: true, getimpuetic: true, getitfpago: true, getitartlote: false, getitlotrodocs: false, getitemestados: false, getcontactoterceros: false, getfechas: false, getitartitems:true);
+            Documento = await DocumentoRep.GetWithDetailsAsync(DocumentoID, includeItarts: true, includeArts: true, includeItfpagos: true, includeFpagos: true, includeItartimpos: true);
             Tipodoc = UoW.GetRepository<tipodoc>().Get(td => td.codigo.Equals(tipo));
             TerceroCliente = TerceroRep.Get(ter => ter.id.Equals(Documento.terceroID1));
             TerceroCliente.ciudad = UoW.GetRepository<ciudad>().Get(ciu => ciu.codigo.Equals(TerceroCliente.ciudadID));
@@ -296,7 +296,7 @@ namespace ERP.Sales.Mobile
 
             if (Tipodoc.clasedoc == ClasesComprobante.FacturaDeVenta.Codigo)
             {
-                CurrentPOSPrinter.PrintText("FACTURA DE VENTA No. " + (!string.IsNullOrEmpty(Tipodoc.prefijoresol) ? Tipodoc.prefijoresol : "") + "-" + Lsnumero, imprimirTitulo: IsPrincipalTitle.Yes);
+                CurrentPOSPrinter.PrintText("FACTURA DE VENTA No. " + (!string.IsNullOrEmpty(Tipodoc.prefijoresol) ? Tipodoc.prefijoresol : "") + "-" + Lsnumero, isPrincipalTitle: IsPrincipalTitle.Yes);
             }
             else if (Tipodoc.clasedoc == ClasesComprobante.Pedido.Codigo)
             {

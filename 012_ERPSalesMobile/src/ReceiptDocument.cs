@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using ERP.Core.Mobile;
 using ERP.Entities.Mobile;
 using ERP.DAL.Mobile;
@@ -145,7 +145,7 @@ namespace ERP.Sales.Mobile
             decimal ReteFte = default(decimal);
             if (TareteFte != null)
             {
-                ReteFte = TaxesUtilities.GetVrTarete(TareteFte, BASE, Cliente.retetodo, vrBaseDoc: null, IgnorarValorMinimo: !ValidaBaseMinimaImpuestos);
+                ReteFte = TaxesUtilities.GetVrTarete(TareteFte, BASE, Cliente.retetodo, vrBaseDocrela: null, NoValidarbase: !ValidaBaseMinimaImpuestos);
             }
             return ReteFte;
         }
@@ -168,7 +168,7 @@ namespace ERP.Sales.Mobile
             decimal vrICA = default(decimal);
             if (tarica != null)
             {
-                vrICA = TaxesUtilities.GetVrTarete(tarica, BASE, Cliente.retetodo, vrBaseDoc: null, IgnorarValorMinimo: !ValidaBaseMinimaImpuestos);
+                vrICA = TaxesUtilities.GetVrTarete(tarica, BASE, Cliente.retetodo, vrBaseDocrela: null, NoValidarbase: !ValidaBaseMinimaImpuestos);
             }
             return vrICA;
         }
@@ -179,7 +179,7 @@ namespace ERP.Sales.Mobile
             // so it is zero when there is no ICA.
             if (vrRETEICA > 0)
             {
-                vrRETEbomb = TaxesUtilities.GetVrTarete(tarica.tarbomb, vrRETEICA, Cliente.retetodo, vrBaseDoc: null, IgnorarValorMinimo: !ValidaBaseMinimaImpuestos);
+                vrRETEbomb = TaxesUtilities.GetVrTarete(tarica.tarbomb, vrRETEICA, Cliente.retetodo, vrBaseDocrela: null, NoValidarbase: !ValidaBaseMinimaImpuestos);
             }
             return vrRETEbomb;
         }
@@ -189,7 +189,7 @@ namespace ERP.Sales.Mobile
             decimal ReteCREE = default(decimal);
             if (TareteCREE != null)
             {
-                ReteCREE = TaxesUtilities.GetVrTarete(TareteCREE, BASE, Cliente.retetodo, vrBaseDoc: null, IgnorarValorMinimo: !ValidaBaseMinimaImpuestos);
+                ReteCREE = TaxesUtilities.GetVrTarete(TareteCREE, BASE, Cliente.retetodo, vrBaseDocrela: null, NoValidarbase: !ValidaBaseMinimaImpuestos);
             }
             return ReteCREE;
         }

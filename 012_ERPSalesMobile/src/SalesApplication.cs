@@ -1,5 +1,5 @@
 using Fennetix.Common.Applications;
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using Fennetix.Common.Settings;
 using Fennetix.Common.Storage;
 using ERP.Core.Mobile;
@@ -67,7 +67,7 @@ namespace ERP.Sales.Mobile
 
         public LicModel CreateLicModel()
         {
-            return new LicModel("http://licensing.example");
+            return new LicModel(Settings.ServicioLicencias);
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace ERP.Sales.Mobile
             if (!Settings.LicenciaMovilID.HasValue)
                 throw new InvalidOperationException("No hay ID de licencia.");
 
-            return new ManagementModel("http://service.example", Settings.LicenciaMovilID.Value);
+            return new ManagementModel(string.IsNullOrEmpty(Settings.ServicioPersonalizado) ? "http://service.example" : Settings.ServicioPersonalizado, Settings.LicenciaMovilID.Value);
         }
 
         /// <summary>

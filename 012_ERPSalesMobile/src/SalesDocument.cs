@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Fennetix.Common.Core.Extensions;
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 
 using ERP.DAL.Mobile.Repositories;
 using System.Collections.Specialized;
@@ -92,6 +92,8 @@ namespace ERP.Sales.Mobile
         private IRepository<listprecio> listprecioRep;
         private IRepository<cliente> clienteRep;
         private IPromocionRepository promocionRep;
+        private IRepository<presentacion> presentacionRep;
+        private IArticuloRepository articuloRep;
 
         private string _BodegaDispositivo = null;
         public string BodegaDispositivoID
@@ -123,7 +125,7 @@ namespace ERP.Sales.Mobile
         {
             base.InitializeDocumentBuilder();
 
-            // Parameters are read once and passed to both settings objects with AutoLoadSettings
+            // Parameters are read once and passed to both settings objects to load eagerly
             // off, so they do not query again. A duplicate id would make Add throw.
             var loaded_params = UOW.GetRepository<paramconfig>().GetQuery().ToList();
             var loaded_paramsValues = new Dictionary<string, string>();
@@ -132,9 +134,9 @@ namespace ERP.Sales.Mobile
                 loaded_paramsValues.Add(loaded_param.id, loaded_param.valor);
             }
 
-            SalesCompanySett = new SalesCompanySettings(UOW, loaded_paramsValues, AutoLoadSettings: false);
+            SalesCompanySett = new SalesCompanySettings(UOW, loaded_paramsValues, deferredLoad: false);
 
-            InventoryCompanySett = new InventoryCompanySettings(UOW, loaded_paramsValues, AutoLoadSettings: false);
+            InventoryCompanySett = new InventoryCompanySettings(UOW, loaded_paramsValues, deferredLoad: false);
         }
 
         /// <summary>
@@ -900,7 +902,7 @@ namespace ERP.Sales.Mobile
             Documento.vrtotal = vrtotal;
 
             // The accounting difference is added for receivable classes and subtracted otherwise.
-            Documento.vrtotal += DiferenciaContab * ((InfoClaseDoc.Enumeracion == ClaseComprobanteEnum.CXC) ? 1 : -1);
+            Documento.vrtotal += DiferenciaContab * ((InfoClaseDoc.Enumeracion == ClaseComprobanteEnum.NotaDebitoCausacionCxC) ? 1 : -1);
 
             if (Documento.vrtotalextranjero != vrtotalextranjero)
             {
@@ -956,11 +958,80 @@ namespace ERP.Sales.Mobile
             return vriva;
         }
 
+        /// <summary>
+        /// Cálculo horizontal del ítem: from the field just entered, works out the others of the
+        /// line. The unit price is the list price less the discount and then the special discount
+        /// (100 at 10% and 5% gives 85.50); a unit price or discount amount entered instead gives
+        /// back the discount percentage. The line value is the quantity in presentation units
+        /// times the unit price; with prices that include VAT (tipodoc.preconiva) the base is that
+        /// value less the consumption tax, divided by 1 + VAT rate. VAT comes from
+        /// CalcularVrIvaVenta, and the consumption tax is its unit value times the real quantity.
+        /// </summary>
+        public void CalculoHorzItart(itart it, DocumentFields.ItartFields campoDeEntrada = DocumentFields.ItartFields.Ninguno, bool totalizar = true)
+        {
+            decimal cantpres = it.cantidadpres;
+            decimal pdtoe = it.pdtoe.GetValueOrDefault();
+            bool ivaIncluido = TipDoc.preconiva;
+
+            switch (campoDeEntrada)
+            {
+                case DocumentFields.ItartFields.Vrunit:
+                    // The whole difference to the list price becomes the discount.
+                    it.pdto = it.vrprecio != 0 ? Math.Round((1 - it.vrunit / it.vrprecio) * 100, 2) : 0;
+                    it.pdtoe = 0;
+                    pdtoe = 0;
+                    break;
+                case DocumentFields.ItartFields.VrunitDtoEspecial:
+                    // The difference to the price after the discount becomes the special discount.
+                    decimal precioConDto = it.vrprecio * (1 - it.pdto.ToPercent());
+                    pdtoe = precioConDto != 0 ? Math.Round((1 - it.vrunit / precioConDto) * 100, 2) : 0;
+                    it.pdtoe = pdtoe;
+                    break;
+                case DocumentFields.ItartFields.VrDto:
+                    it.pdto = (it.vrprecio * cantpres) != 0 ? Math.Round(it.vrdto / (it.vrprecio * cantpres) * 100, 2) : 0;
+                    it.pdtoe = 0;
+                    pdtoe = 0;
+                    it.vrunit = it.vrprecio * (1 - it.pdto.ToPercent());
+                    break;
+                case DocumentFields.ItartFields.VrTotal:
+                    // The line value entered gives the unit price, and from it the discount.
+                    decimal totalLinea = ivaIncluido ? it.vrtotal * (1 + it.piva.ToPercent()) + it.vricouni * it.cantidad : it.vrtotal;
+                    it.vrunit = cantpres != 0 ? Math.Round(totalLinea / cantpres, 2) : 0;
+                    it.pdto = it.vrprecio != 0 ? Math.Round((1 - it.vrunit / it.vrprecio) * 100, 2) : 0;
+                    it.pdtoe = 0;
+                    pdtoe = 0;
+                    break;
+                default:
+                    it.vrunit = Math.Round(it.vrprecio * (1 - it.pdto.ToPercent()) * (1 - pdtoe.ToPercent()), 2);
+                    break;
+            }
+
+            decimal valorLinea = Math.Round(cantpres * it.vrunit, 2);
+            it.vrdto = Math.Round(cantpres * it.vrprecio, 2) - valorLinea;
+            it.vrico = Math.Round(it.vricouni * it.cantidad, 2);
+
+            if (campoDeEntrada != DocumentFields.ItartFields.VrTotal)
+            {
+                it.vrtotal = ivaIncluido
+                    ? Math.Round((valorLinea - it.vrico) / (1 + it.piva.ToPercent()), 2)
+                    : valorLinea;
+            }
+            it.vriva = CalcularVrIvaVenta(cantpres, it.vrunit, it.vrtotal, it.piva, it.vrico, Empresa.FactorRedondVrTotalFacturacion, ivaIncluido, Empresa.RedondearIva);
+
+            if (campoDeEntrada != DocumentFields.ItartFields.Vrcostototal)
+                it.vrcostototal = Math.Round(it.vrcosto * it.cantidad, 2);
+
+            OnCalculoHorzItartExecuted(it);
+
+            if (totalizar)
+                CalculoVerticalItart();
+        }
+
         public void RecalcularTodoValorExtranjero()
         {
             foreach (itart item in Itarts)
             {
-                CalculoHorzItart(item, DocumentFields.ItartFields.nada, false);
+                CalculoHorzItart(item, DocumentFields.ItartFields.Ninguno, false);
             }
             CalculoVerticalItart();
         }
@@ -1003,7 +1074,7 @@ namespace ERP.Sales.Mobile
         {
             foreach (itart it in Itarts)
             {
-                CalculoHorzItart(it, DocumentFields.ItartFields.nada, false);
+                CalculoHorzItart(it, DocumentFields.ItartFields.Ninguno, false);
             }
             CalculoVerticalItart();
 
@@ -1050,7 +1121,7 @@ namespace ERP.Sales.Mobile
                 SetPresentacion(null, it, false);
                 it.vrico = 0;
                 it.vrcosto = 0;
-                CalculoHorzItart(it, DocumentFields.ItartFields.nada, true);
+                CalculoHorzItart(it, DocumentFields.ItartFields.Ninguno, true);
                 return;
             }
 
@@ -1073,7 +1144,7 @@ namespace ERP.Sales.Mobile
                     decimal tariva = 0;
                     // A normal item without a VAT rate is removed before throwing, so an invalid
                     // line does not stay in the document.
-                    if (string.IsNullOrEmpty(art.tarivaID) & it.tipoit == (int)ItemType.Normal)
+                    if (string.IsNullOrEmpty(art.tarivaID) & it.tipoit == (int)TipoItart.Articulo)
                     {
                         RemoveItart(it, false, totalize: true);
                         throw new ValidationException(string.Format("El articulo {0} no tiene una tarifa de iva asignada.", art.codigo));
@@ -1107,7 +1178,7 @@ namespace ERP.Sales.Mobile
                 if (it.vricouni != art.impoconsumo)
                 {
                     it.vricouni = art.impoconsumo;
-                    CalculoHorzItart(it, DocumentFields.ItartFields.vricouni, false);
+                    CalculoHorzItart(it, DocumentFields.ItartFields.Vrico, false);
                 }
 
                 it.listprecioID = Documento.listprecioID;
@@ -1115,7 +1186,7 @@ namespace ERP.Sales.Mobile
                 itart itkit_padre = null;
                 if (it.ordenpadre != null)
                 {
-                    itkit_padre = Itarts.SingleOrDefault(t => t.orden == it.ordenpadre && t.tipoit == (int)ItemType.Kit);
+                    itkit_padre = Itarts.SingleOrDefault(t => t.orden == it.ordenpadre && t.tipoit == (int)TipoItart.Kit);
                 }
 
 
@@ -1127,7 +1198,7 @@ namespace ERP.Sales.Mobile
                 {
                     RecalcPrecioBase = false;
                 }
-                if (it.tipoit == (int)ItemType.Kit && it.articulo.facturarconpreciokit == false)
+                if (it.tipoit == (int)TipoItart.Kit && it.articulo.facturarconpreciokit == false)
                 {
                     RecalcPrecioBase = false;
                 }
@@ -1136,7 +1207,7 @@ namespace ERP.Sales.Mobile
                     RecalcPrecioBase = false;
                     //Si se está gestionando un servicio, tiene que tomar el vrprecio que el usuario especifica
                     //y no se debe hacer el cálculo del precio de venta del artículo
-                    CalculoHorzItart(it, DocumentFields.ItartFields.vrprecio, false);
+                    CalculoHorzItart(it, DocumentFields.ItartFields.VrPrecio, false);
                 }
 
                 if (RecalcPrecioBase)
@@ -1199,7 +1270,7 @@ namespace ERP.Sales.Mobile
         public override void ProcesarCantidadPres(itart it, bool totalizar = false)
         {
             base.ProcesarCantidadPres(it, totalizar);
-            CalculoHorzItart(it, DocumentFields.ItartFields.cantidadpres, totalizar);
+            CalculoHorzItart(it, DocumentFields.ItartFields.CantidadPres, totalizar);
         }
 
         /// <summary>
@@ -1213,7 +1284,7 @@ namespace ERP.Sales.Mobile
             base.ProcesarFactorpres(it, true);
             //precio para presentacion base
             RecalculePrecioBase(it);
-            CalculoHorzItart(it, DocumentFields.ItartFields.factorpres, totalizar);
+            CalculoHorzItart(it, DocumentFields.ItartFields.FactorPres, totalizar);
         }
 
         public void RecalculePrecioBase(itart it)
@@ -1258,13 +1329,13 @@ namespace ERP.Sales.Mobile
                 if (ConsultarPrecioArticulo)
                 {
                     vrpreciobase = articuloRep.GetSalesPrice(
-                    articulocodigo: it.articuloID,
-                    precioIncluyeIva: TipDoc.preconiva,
-                    idlistaprecio: it.listprecioID,
+                    articuloID: it.articuloID,
+                    listaPos: TipDoc.preconiva,
+                    listaPrecioID: it.listprecioID,
                     presentacion: it.presentacion,
                     vendedorID: Documento.vendedorID,
                     cantidad: it.cantidadpres,
-                    artKitBaseID: artKitBaseID
+                    articulomaestroID: artKitBaseID
                     );
                 }
             }
@@ -1278,7 +1349,7 @@ namespace ERP.Sales.Mobile
         public void SetVrprecio(decimal valor, itart it, bool totalizar = true)
         {
             it.vrprecio = valor;
-            CalculoHorzItart(it, DocumentFields.ItartFields.vrprecio, totalizar);
+            CalculoHorzItart(it, DocumentFields.ItartFields.VrPrecio, totalizar);
         }
 
         public void SetVrUnit(decimal valor, itart it, bool totalizar = true)
@@ -1295,13 +1366,13 @@ namespace ERP.Sales.Mobile
             }
 
             it.vrunit = valor;
-            CalculoHorzItart(it, DocumentFields.ItartFields.vrunit, totalizar);
+            CalculoHorzItart(it, DocumentFields.ItartFields.Vrunit, totalizar);
         }
 
         public void SetVrUnitDtoEspecial(decimal valor, itart it, bool totalizar = true)
         {
             it.vrunit = valor;
-            CalculoHorzItart(it, DocumentFields.ItartFields.vrUnitDtoEspecial, totalizar);
+            CalculoHorzItart(it, DocumentFields.ItartFields.VrunitDtoEspecial, totalizar);
         }
 
         public void SetPdto(decimal pdto, itart it, bool totalizar = true)
@@ -1324,7 +1395,7 @@ namespace ERP.Sales.Mobile
                 it.vrdto = 0;
             }
 
-            CalculoHorzItart(it, DocumentFields.ItartFields.pdto, totalizar);
+            CalculoHorzItart(it, DocumentFields.ItartFields.Pdto, totalizar);
         }
 
         public void SetPdtoEspecial(decimal pdtoespecial, itart it, bool totalizar = true)
@@ -1335,7 +1406,7 @@ namespace ERP.Sales.Mobile
                 it.pdtoe = pdtoespecial;
             }
 
-            CalculoHorzItart(it, DocumentFields.ItartFields.pdtoe, totalizar);
+            CalculoHorzItart(it, DocumentFields.ItartFields.PdtoEspecial, totalizar);
         }
 
         public async Task<decimal> ValidacionTopeDescuentoManual(itart it)
@@ -1347,20 +1418,20 @@ namespace ERP.Sales.Mobile
         public void SetVrdto(decimal vrdto, itart it, bool totalizar = true)
         {
             it.vrdto = vrdto;
-            CalculoHorzItart(it, DocumentFields.ItartFields.vrdto, totalizar);
+            CalculoHorzItart(it, DocumentFields.ItartFields.VrDto, totalizar);
         }
 
         public void SetpIva(decimal pIva, itart it, bool totalizar = true)
         {
             it.piva = pIva;
-            CalculoHorzItart(it, DocumentFields.ItartFields.pIva, totalizar);
+            CalculoHorzItart(it, DocumentFields.ItartFields.Piva, totalizar);
 
         }
 
         public void SetVrTotal(decimal vr, itart it, bool totalizar = true)
         {
             it.vrtotal = vr;
-            CalculoHorzItart(it, DocumentFields.ItartFields.vrtotal, totalizar);
+            CalculoHorzItart(it, DocumentFields.ItartFields.VrTotal, totalizar);
         }
 
         //Para documento
@@ -2012,14 +2083,10 @@ namespace ERP.Sales.Mobile
                 {
                     //La validación del cupo se debe hacer sin tener en cuenta si antes del agregado actual, ya existió cartera vencida.
                     CarteraInfoResult result = TerceroRep.GetCarteraInfo(
-                    clienteID: Documento.terceroID1,
-                    VrTepContFactAIdCartera: TotalApagar,
-                    VrTepContFacYaAsingaIdCartera: TotalVrPagoCreditoAlmacenado,
-                    condipagoID: null,
-                    terid: null,
-                    suc: null,
-                    calificacion: null,
-                    diastolerancia: Cliente.condipago_condipagoID?.diastolerancia
+                    terceroID: Documento.terceroID1,
+                    CreditFactActual: TotalApagar,
+                    ValorCreditoGuardado: TotalVrPagoCreditoAlmacenado,
+                    moraMayorA: Cliente.condipago_condipagoID?.diastolerancia
                     );
 
                     //Validacion del cupo
@@ -2111,10 +2178,10 @@ namespace ERP.Sales.Mobile
                 string estadocheque = null;
                 switch (itf.fpago.tipopago)
                 {
-                    case (int)TiposPago.CHEQUEPF:
+                    case (int)TipoPago.ChequePosfechado:
                         estadocheque = EstadosCheque.RecibidoPosfecha.Codigo;
                         break;
-                    case (int)TiposPago.CHEQUE:
+                    case (int)TipoPago.Cheque:
                         estadocheque = EstadosCheque.Recibido.Codigo;
                         break;
                 }

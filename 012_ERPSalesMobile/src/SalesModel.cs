@@ -1,5 +1,5 @@
 using Fennetix.Common.Core.Extensions;
-using Fennetix.Common.Services.Client;
+using Fennetix.Common.WebApi.Client;
 using ERP.Entities.Mobile;
 using ERP.Entities.Mobile.DTO;
 using ERP.Entities.Mobile.Results;

@@ -56,6 +56,7 @@ namespace ERP.Sales.Mobile
         public const string LastSyncRecordMessage_Str = "sales_lastsyncrecordmessage";
         public const string IsSyncInProgress_Str = "sales_issyncinprogress";
         public const string ServicioPersonalizado_str = "sales_serviciopersonalizado";
+        public const string ServicioLicencias_str = "sales_serviciolicencias";
         public const string ShouldUpdate_Str = "sales_shouldupdate";
         #endregion
 
@@ -63,6 +64,15 @@ namespace ERP.Sales.Mobile
         {
             get { return GetValue(ServicioPersonalizado_str, string.Empty); }
             set { SetValue(ServicioPersonalizado_str, value); }
+        }
+
+        /// <summary>
+        /// Address of the licensing service that activates the device.
+        /// </summary>
+        public string ServicioLicencias
+        {
+            get { return GetValue(ServicioLicencias_str, "http://licensing.example"); }
+            set { SetValue(ServicioLicencias_str, value); }
         }
 
         public string CodDispositivo

@@ -1,4 +1,4 @@
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using Fennetix.Common.Synchronization;
 using ERP.Core.Mobile.Exceptions;
 using ERP.DAL.Mobile.Repositories;

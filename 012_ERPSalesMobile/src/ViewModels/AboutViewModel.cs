@@ -1,16 +1,11 @@
 using System.Runtime.CompilerServices;
-using Fennetix.Common.Core.Runtime;
 using Fennetix.Common.Data;
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using Fennetix.Common.MVVM;
-using Fennetix.Common.Services.Client;
-using ERP.Core.Mobile.Messages;
-using ERP.Core.Mobile.Services;
+using Fennetix.Common.WebApi.Client;
 using ERP.DAL.Mobile.Repositories;
 using ERP.Entities.Mobile;
 using ERP.Lic;
-using ERP.Sales.Mobile.Constants;
-using Fennetix.Common.Data.Extensions;
 
 namespace ERP.Sales.Mobile.ViewModels
 {

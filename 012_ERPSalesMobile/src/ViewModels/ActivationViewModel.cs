@@ -5,7 +5,6 @@ using ERP.DAL.Mobile.Repositories;
 using ERP.Entities.Mobile.Results;
 using Fennetix.Common.Settings;
 using ERP.Lic;
-using Fennetix.Common.MVVM.RelayCommands;
 
 using ERP.Entities.Mobile;
 

@@ -1,12 +1,10 @@
-using Fennetix.Common.Data.Repositories;
-using Fennetix.Common.Extensions;
+using Fennetix.Common.Data.Core.Repositories;
 using Fennetix.Common.MVVM;
 using ERP.Constants;
 using ERP.Core.Mobile;
 using ERP.DAL.Mobile.Repositories;
 using ERP.Entities.Mobile;
 using ERP.Entities.Mobile.Results;
-using ERP.Entities.Mobile.Sales;
 using System;
 using System.Collections.Generic;
 using System.Linq;

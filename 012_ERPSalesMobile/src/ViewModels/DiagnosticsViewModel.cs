@@ -65,8 +65,8 @@ namespace ERP.Sales.Mobile.ViewModels
                     else
                     {
                         Messaging.ShowLoading("Exportando...");
-                        // Source is the sales.db file in the personal documents folder.
-                        var _fileSourceRoute = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "sales.db");
+                        // Source is the sales database the application opens.
+                        var _fileSourceRoute = SalesApplication.Current.UOWGenerator.DefaultDBFullName;
                         var _fileName = "sales_copy.db";
                         var _fileDestinationRoute = Path.Combine(destinationFolderPath, _fileName);
 

@@ -120,7 +120,7 @@ namespace ERP.Sales.Mobile.ViewModels
                 List<SaldosCXCPTer_Result> _SldAuth = null;
                 CreditNoteSource.Clear();
                 IsLoading = true; Messaging.ShowLoading("Cargando Notas crédito...");
-                _SldAuth = UOW.terceroRep.GetCarteraCliente(terceroID, documentType, documentNumber, documentAuthID).ToList();
+                _SldAuth = UOW.terceroRep.GetCarteraCliente(terceroID, documentType, documentNumber, documentAuthID, null).ToList();
                 
                 if (_SldAuth != null && _SldAuth.Any())
                 {

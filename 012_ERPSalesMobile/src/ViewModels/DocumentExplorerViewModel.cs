@@ -128,7 +128,7 @@ namespace ERP.Sales.Mobile.ViewModels
             uowGenerator = uowGen;
             // This unit of work is shared by DocInfoService and every read this view model makes
             // against the local database.
-            UOW = uowGen.Create(storageType: Fennetix.Common.Storage.AppStorageType.LocalDb, autoDetectChanges: true);
+            UOW = uowGen.Create(appStorageType: Fennetix.Common.Storage.AppStorageType.LocalDb);
             SalesService = salesModel;
             DocInfoService = new DocInfo(UOW, salesModel);
             try

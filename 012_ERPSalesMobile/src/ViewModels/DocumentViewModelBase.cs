@@ -1,6 +1,4 @@
-using Fennetix.Common.Data.Repositories;
-using Fennetix.Common.Extensions;
-using Fennetix.Common.Logs;
+using Fennetix.Common.Data.Core.Repositories;
 using Fennetix.Common.MVVM.Messaging;
 using Fennetix.Common.Serialization;
 using ERP;
@@ -10,8 +8,6 @@ using ERP.Core.Mobile.Exceptions;
 using ERP.DAL.Mobile;
 using ERP.DAL.Mobile.LogDatabase;
 using ERP.Entities.Mobile;
-using ERP.Resources;
-using ERP.Sales.Mobile.ViewModels.DocumentHelpers;
 using Newtonsoft.Json;
 using SQLite;
 using System;
@@ -339,7 +335,7 @@ namespace ERP.Sales.Mobile.ViewModels
                             if (ERP.Core.Mobile.ConfigX.PDA_EnviarAuto(UOW))
                             {
                                 Messaging.ShowLoading("enviando...");
-                                var envio = new ERP.Sales.Mobile.ViewModels.DocInfo(UOW, Service);
+                                var envio = new ERP.Sales.Mobile.DocInfo(UOW, Service);
                                 var resin = await envio.EnviarDocumento(Documento.id);
                                 // The first element of the send result is compared as a local
                                 // state code; any other code is looked up in the state collection
@@ -434,7 +430,7 @@ namespace ERP.Sales.Mobile.ViewModels
 
         public async Task SaveTemporarily()
         {
-            await this.DocBuilderBase.SaveAsync(justTemp: true);
+            await this.DocBuilderBase.SaveAsync(SaveTemporarily: true);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using Fennetix.Common.MVVM;
+using Fennetix.Common.MVVM.Messaging;
 using Fennetix.Common.Serialization;
 using ERP.Core.Mobile;
 using ERP.DAL.Mobile.LogDatabase;

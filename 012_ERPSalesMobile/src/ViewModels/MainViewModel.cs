@@ -1,7 +1,7 @@
 using Fennetix.Common.Core;
-using Fennetix.Common.Drawing;
 using Fennetix.Common.MVVM;
-using Fennetix.Common.Services.Client;
+using Fennetix.Common.MVVM.Messaging;
+using Fennetix.Common.WebApi.Client;
 using ERP.Constants;
 using ERP.Core.Mobile;
 using ERP.DAL.Mobile.Repositories;
@@ -525,7 +525,7 @@ namespace ERP.Sales.Mobile.ViewModels
         {
             switch (claseDoc)
             {
-                case ClaseComprobanteEnum.Ninguna:
+                case ClaseComprobanteEnum.ZNinguno:
                     break;
                 case ClaseComprobanteEnum.FacturaDeVenta:
                 case ClaseComprobanteEnum.Remision:

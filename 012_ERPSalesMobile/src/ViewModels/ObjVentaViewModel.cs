@@ -1,6 +1,5 @@
 using Fennetix.Common.Core.Extensions;
 using Fennetix.Common.MVVM;
-using ERP.DAL.Mobile.Repositories.Extensions;
 using ERP.Entities.Mobile.Results;
 using ERP.Sales.Mobile.Services;
 using System;

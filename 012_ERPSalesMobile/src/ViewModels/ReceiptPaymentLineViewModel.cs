@@ -750,8 +750,8 @@ namespace ERP.Sales.Mobile.ViewModels
             {
                 if (_refuentes == null)
                 {
-                    _refuentes = UOW.tareteRep.GetQuery(t => t.claseimpuesto.Equals( ClaseImpuestoEnum.Retefuente) 
-                                                                & t.tiporetencion.Equals( TipoImpuesto.Venta) ).ToList();
+                    _refuentes = UOW.tareteRep.GetQuery(t => t.claseimpuesto.Equals( ClaseImpuestoEnum.ReteFuente) 
+                                                                & t.tiporetencion.Equals( TipoImpuesto.Descontable) ).ToList();
                     _refuentes.Insert(0, retefuenteNull);
                 }
                 return _refuentes;
@@ -811,8 +811,8 @@ namespace ERP.Sales.Mobile.ViewModels
             {
                 if (_Reteivas == null)
                 {
-                    _Reteivas = UOW.tareteRep.GetQuery(t => t.claseimpuesto.Equals(ClaseImpuestoEnum.ReteIVA)
-                                                                 & t.tiporetencion.Equals(TipoImpuesto.Venta)).ToList();
+                    _Reteivas = UOW.tareteRep.GetQuery(t => t.claseimpuesto.Equals(ClaseImpuestoEnum.ReteIva)
+                                                                 & t.tiporetencion.Equals(TipoImpuesto.Descontable)).ToList();
                     _Reteivas.Insert(0, reteivasNull);
                 }
                 return _Reteivas;
@@ -866,7 +866,7 @@ namespace ERP.Sales.Mobile.ViewModels
                 {
                     // Unlike the other withholdings, ICA rates are filtered only by sale type,
                     // because tarica has no tax class. Their account is ctareticaID, not cuentaID.
-                    _Reteicas = UOW.taricaRep.GetQuery(t => t.tiporetencion.Equals(TipoImpuesto.Venta)).ToList();
+                    _Reteicas = UOW.taricaRep.GetQuery(t => t.tiporetencion.Equals(TipoImpuesto.Descontable)).ToList();
                     _Reteicas.Insert(0, reteIcasNull);
                 }
                 return _Reteicas;
@@ -920,7 +920,7 @@ namespace ERP.Sales.Mobile.ViewModels
                 if (_Retecrees == null)
                 {
                     _Retecrees = UOW.tareteRep.GetQuery(t => t.claseimpuesto.Equals(ClaseImpuestoEnum.ReteCREE)
-                                                               & t.tiporetencion.Equals(TipoImpuesto.Venta)).ToList();
+                                                               & t.tiporetencion.Equals(TipoImpuesto.Descontable)).ToList();
                     _Retecrees.Insert(0, reteCreeNull);
                 }
                 return _Retecrees;
@@ -1350,16 +1350,16 @@ namespace ERP.Sales.Mobile.ViewModels
         {
             switch (oEmpresa.tipocalcdtofin)
             {
-                case (int)TipoCalcDtoFin.SubtotalBruto:
+                case (int)TipoCalcDtoFin.DtoFinBase:
                     // Returns are subtracted net of their VAT. For example, a subtotal of 1000
                     // with a return of 119 that includes VAT of 19 gives 1000 − (119 − 19) = 900.
                     BaseDescuento = saldodoc.vrsubtotal - (VrDevol1 + VrDevol2 + VrDevol3 - (VrIvadevol1 + VrIvadevol2 + VrIvadevol3));
                     break;
                 // This option leaves BaseDescuento unchanged, so returns do not affect the
                 // discount base.
-                case (int)TipoCalcDtoFin.SubtotalActual:
+                case (int)TipoCalcDtoFin.NoManejaDtoFin:
                     break;
-                case (int)TipoCalcDtoFin.VrTotal:
+                case (int)TipoCalcDtoFin.DtoFinTotal:
                     // Returns are subtracted with their VAT included. For example, a total of 1190
                     // with a return of 119 gives 1071.
                     BaseDescuento = saldodoc.vrtotal - (VrDevol1 + VrDevol2 + VrDevol3);

@@ -48,7 +48,7 @@ namespace ERP.Sales.Mobile.ViewModels
       // Only itcontab lines are mirrored; other detail types raised by the document are ignored.
       if (e.EntityType.Name == typeof(itcontab).Name)
       {
-        if (e.ChangeType == DetailChangeType.Add)
+        if (e.ChangeType == DetailChangeType.Added)
         {
           itcontab itc = (itcontab)e.Entity;
 
@@ -58,7 +58,7 @@ namespace ERP.Sales.Mobile.ViewModels
             this.ItContabsViewModel.Add(new ItcontabViewModel(this.ReceiptDoc, itc));
         }
 
-        if (e.ChangeType == DetailChangeType.Remove)
+        if (e.ChangeType == DetailChangeType.Removed)
         {
           itcontab itc = (itcontab)e.Entity;
           ItcontabViewModel icvm = this.ObtenerItcontabVM(itc);

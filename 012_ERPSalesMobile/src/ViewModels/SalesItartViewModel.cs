@@ -1,11 +1,11 @@
 using Fennetix.Common.Core;
+using Fennetix.Common.MVVM;
 using Fennetix.Common.MVVM.Messaging;
 using ERP.Constants;
 using ERP.Core.Mobile;
 using ERP.DAL.Mobile.Repositories;
 using ERP.Entities.Mobile;
 using ERP.Entities.Mobile.Results.Sales.Promotions;
-using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

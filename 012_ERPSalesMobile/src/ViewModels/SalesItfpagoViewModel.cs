@@ -1,5 +1,6 @@
 using Fennetix.Common.MVVM;
-using Fennetix.Common.Services.Client;
+using Fennetix.Common.WebApi.Client;
+using ERP.Constants;
 using ERP.Core.Mobile;
 using ERP.Entities.Mobile;
 using ERP.Lic;
@@ -73,7 +74,7 @@ namespace ERP.Sales.Mobile.ViewModels
         public String nomfpago => itfp.fpago == null ? null : itfp.fpago.detalle;
 
         public Boolean escheque => (itfp.fpago != null
-                                    && (itfp.fpago.tipopago == (int)TipoPago.cheque || itfp.fpago.tipopago == (int)TipoPago.chequewhare))
+                                    && (itfp.fpago.tipopago == (int)TipoPago.Cheque || itfp.fpago.tipopago == (int)TipoPago.ChequePosfechado))
                                     ? true : false;
 
         public Boolean haycheque => (itfp.cheque != null) ? true : false;
@@ -85,7 +86,7 @@ namespace ERP.Sales.Mobile.ViewModels
         public Boolean EsCredito => (itfp.fpago != null && (itfp.fpago.escuentaporcobrar || itfp.fpago.tipo == 1)) ? true : false;
 
         public Boolean EsTransacBancaria =>
-            itfp.fpago != null && itfp.fpago.tipopago == (int)TipoPago.transacBancaria
+            itfp.fpago != null && itfp.fpago.tipopago == (int)TipoPago.TransaccionBancaria
                 ? true
                 : false;
 

@@ -1,8 +1,6 @@
 using Fennetix.Common.Core;
-using Fennetix.Common.Core.Exceptions;
 using Fennetix.Common.Data;
-using Fennetix.Common.Data.Repositories;
-using Fennetix.Common.Languages;
+using Fennetix.Common.Data.Core.Repositories;
 using Fennetix.Common.MVVM;
 using Fennetix.Common.MVVM.Messaging;
 using Fennetix.Common.MVVM.Navigation;
@@ -12,10 +10,10 @@ using ERP.Constants;
 using ERP.Core.Mobile;
 using ERP.Core.Mobile.Exceptions;
 using ERP.DAL.Mobile.LogDatabase;
+using ERP.DAL.Mobile.Repositories;
 using ERP.Entities.Mobile;
 using ERP.Entities.Mobile.DTO;
 using ERP.Entities.Mobile.Results.Sales.Promotions;
-using Microsoft.EntityFrameworkCore.ChangeTracking;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -292,7 +290,7 @@ namespace ERP.Sales.Mobile.ViewModels
                     _terces = UOW.GetRepository<tercero>().GetQuery(t => t.escliente == true).ToList();
                     // When the setting is on, only branch third parties (those with a parent) can
                     // be picked as clients.
-                    if (SalesCompanySett.PermitirVenderSoloASucursales.Value)
+                    if (DocBuilderSales.SalesCompanySett.PermitirVenderSoloASucursales.Value)
                     {
                         List<tercero> xx = _terces.Where(t => t.idpadre != null).ToList();
                         _terces = xx;
@@ -388,7 +386,7 @@ namespace ERP.Sales.Mobile.ViewModels
             }
             else
             {
-                var artICulosx = ((UnitOfWork)DocBuilderSales.UOW).GetRepository<articulo>().GetById(e.SelectedArticuloID);
+                var artICulosx = ((UnitOfWorkSL)DocBuilderSales.UOW).GetRepository<articulo>().GetById(e.SelectedArticuloID);
                 // Reads the first four characters of the item description; descriptions of three
                 // characters or fewer yield an empty prefix and never match the "OFTA" check
                 // below.

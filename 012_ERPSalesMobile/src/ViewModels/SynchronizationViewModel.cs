@@ -1,4 +1,3 @@
-using Fennetix.Common.Core.Diagnostics;
 using Fennetix.Common.Core.Extensions;
 using ERP.Constants;
 using ERP.Core.Mobile;
@@ -6,6 +5,7 @@ using ERP.DAL.Mobile;
 using ERP.DAL.Mobile.Repositories;
 using ERP.Lic;
 using ERP.Sales.Mobile.Synchronization;
+using ERP.Sales.Mobile.Services;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

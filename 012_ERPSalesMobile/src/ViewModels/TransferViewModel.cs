@@ -317,8 +317,8 @@ namespace ERP.Sales.Mobile.ViewModels
         /// </summary>
         public void QuitarItemTraslado(TransferArticleLineViewModel itvm)
         {
-            TransferDocBuilder.RemoveItart(itvm.itemPos, silent: true);
-            TransferDocBuilder.RemoveItart(itvm.itemNeg, silent: true);
+            TransferDocBuilder.RemoveItart(itvm.itemPos);
+            TransferDocBuilder.RemoveItart(itvm.itemNeg);
             ItemTrasladoViewModel.Remove(itvm);
         }
 
@@ -338,10 +338,10 @@ namespace ERP.Sales.Mobile.ViewModels
                 foreach (var ivm in ItemTrasladoViewModel)
                 {
                     if (ivm.itemPos != null && ivm.itemPos.cantidadpres == 0)
-                        TransferDocBuilder.RemoveItart(ivm.itemPos, silent: true);
+                        TransferDocBuilder.RemoveItart(ivm.itemPos);
 
                     if (ivm.itemNeg != null && ivm.itemNeg.cantidadpres == 0)
-                        TransferDocBuilder.RemoveItart(ivm.itemNeg, silent: true);
+                        TransferDocBuilder.RemoveItart(ivm.itemNeg);
                 }
             }
             catch (Exception ex)

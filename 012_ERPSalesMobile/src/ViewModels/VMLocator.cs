@@ -1,12 +1,9 @@
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using Fennetix.Common.MVVM;
-using Fennetix.Common.Services.Client;
-using ERP.Core.Mobile.Messages;
-using ERP.Core.Mobile.Services;
+using Fennetix.Common.WebApi.Client;
 using ERP.DAL.Mobile;
 using ERP.Entities.Mobile;
 using ERP.Lic;
-using ERP.Sales.Mobile.Constants;
 
 namespace ERP.Sales.Mobile.ViewModels
 {

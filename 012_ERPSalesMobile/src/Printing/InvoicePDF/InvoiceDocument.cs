@@ -9,7 +9,7 @@ using QuestPDF.Drawing;
 using QuestPDF.Helpers;
 using QuestPDF.Infrastructure;
 using System.Net;
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using Microsoft.EntityFrameworkCore.Internal;
 
 namespace ERP.Sales.Mobile.Printing.InvoicePDF

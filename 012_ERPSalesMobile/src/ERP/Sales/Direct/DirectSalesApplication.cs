@@ -6,7 +6,6 @@ using ERP.Entities.Mobile;
 using ERP.Sales.Direct.Mobile.ViewModels;
 using ERP.Sales.Mobile;
 using ERP.Sales.Mobile.ViewModels;
-using Microsoft.EntityFrameworkCore;
 using Fennetix.Common.MVVM.Messaging;
 
 namespace ERP.Sales.Direct

@@ -1,4 +1,4 @@
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using Fennetix.Common.MVVM;
 using ERP.Constants;
 using ERP.Core.Mobile;
@@ -6,7 +6,6 @@ using ERP.Entities.Mobile;
 using ERP.Sales.Direct.Mobile.ViewModels;
 using ERP.Sales.Mobile;
 using ERP.Sales.Mobile.ViewModels;
-using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-using Fennetix.Common.Data.Repositories;
+using Fennetix.Common.Data.Core.Repositories;
 using Fennetix.Common.MVVM;
 using Fennetix.Common.MVVM.Messaging;
 using ERP.Constants;
