@@ -17,6 +17,62 @@ namespace ERP.Database
         }
 
         /// <summary>
+        /// Sets the callers read besides those of the generated part; like those, each needs its
+        /// entity set in the model.
+        /// </summary>
+        public DbSet<BctCalculationParamValue> BctCalculationParamValues { get; set; }
+        public DbSet<BctCalculationParam> BctCalculationParams { get; set; }
+        public DbSet<BomAlternativeCycle> BomAlternativeCycles { get; set; }
+        public DbSet<BomDetailBctValue> BomDetailBctValues { get; set; }
+        public DbSet<BomProjectVersion> BomProjectVersions { get; set; }
+        public DbSet<BomProject> BomProjects { get; set; }
+        public DbSet<BomStatusHistory> BomStatusesHistory { get; set; }
+        public DbSet<BusinessUnit> BusinessUnits { get; set; }
+        public DbSet<Container> Containers { get; set; }
+        public DbSet<CustomerMarkUp> CustomerMarkUps { get; set; }
+        public DbSet<CustomerMinimumMargin> CustomerMinimumMargins { get; set; }
+        public DbSet<CustomerPalletization> CustomerPalletizations { get; set; }
+        public DbSet<CustomerSeries> CustomerSeries { get; set; }
+        public DbSet<CustomerStatus> CustomerStatuses { get; set; }
+        public DbSet<CustomerStatusHistory> CustomerStatusesHistory { get; set; }
+        public DbSet<CustomerTolerance> CustomerTolerances { get; set; }
+        public DbSet<DepositLoadingZone> DepositLoadingZones { get; set; }
+        public DbSet<DynaConnection> DynaConnections { get; set; }
+        public DbSet<GarbageCollection> GarbageCollections { get; set; }
+        public DbSet<InvoiceRow> InvoiceRows { get; set; }
+        public DbSet<MailHistory> MailHistories { get; set; }
+        public DbSet<OrderExpense> OrderExpenses { get; set; }
+        public DbSet<PalletMovementCustomRule> PalletMovementCustomRules { get; set; }
+        public DbSet<PalletTypeQuality> PalletTypeQualities { get; set; }
+        public DbSet<PaperRollCombination> PaperRollCombinations { get; set; }
+        public DbSet<PassiveCharge> PassiveCharges { get; set; }
+        public DbSet<ProductGroupBudget> ProductGroupBudgets { get; set; }
+        public DbSet<ProductLine> ProductLines { get; set; }
+        public DbSet<ProductTransactionReason> ProductTransactionReasons { get; set; }
+        public DbSet<ProductTransactionRowInventoryMovement> ProductTransactionRowInventoryMovements { get; set; }
+        public DbSet<ProductTransactionRowLink> ProductTransactionRowLinks { get; set; }
+        public DbSet<ProductTransactionRowPackingList> ProductTransactionRowPackingLists { get; set; }
+        public DbSet<ProductTransactionContainer> ProductTransactionsContainers { get; set; }
+        public DbSet<ProductionOrderRowLot> ProductionOrderRowLots { get; set; }
+        public DbSet<PrototypeType> PrototypeTypes { get; set; }
+        public DbSet<PrototypeValidationLog> PrototypeValidationLogs { get; set; }
+        public DbSet<PrototypeValidationRule> PrototypeValidationRules { get; set; }
+        public DbSet<PrototypeValidation> PrototypeValidations { get; set; }
+        public DbSet<PurchaseRequestClosingCode> PurchaseRequestClosingCodes { get; set; }
+        public DbSet<PurchaseValidation> PurchaseValidations { get; set; }
+        public DbSet<QualityCatalogMinimumQuantity> QualityCatalogMinimumQuantities { get; set; }
+        public DbSet<RecyclingCode> RecyclingCodes { get; set; }
+        public DbSet<ReturnReason> ReturnReasons { get; set; }
+        public DbSet<Series> Series { get; set; }
+        public DbSet<StereoDefinitionCatalog> StereoDefinitionCatalogs { get; set; }
+        public DbSet<StereoDefinitionComponentCatalog> StereoDefinitionComponentCatalogs { get; set; }
+        public DbSet<StereoDefinitionPreAssemblyCatalog> StereoDefinitionPreAssemblyCatalogs { get; set; }
+        public DbSet<SubcontractorWorkCatalogAdjustment> SubcontractorWorkCatalogAdjustments { get; set; }
+        public DbSet<SubcontractorWorkCatalog> SubcontractorWorkCatalogs { get; set; }
+        public DbSet<ToolRoutingMaterial> ToolRoutingMaterials { get; set; }
+        public DbSet<TripExtraCostAdjustment> TripExtraCostAdjustments { get; set; }
+
+        /// <summary>
         /// Function import of the GetSettings stored procedure: every setting, with the user's own
         /// value where userId names one.
         /// </summary>
