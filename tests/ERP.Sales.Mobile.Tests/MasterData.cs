@@ -21,7 +21,9 @@ public static class MasterData
     {
         await f.Put("pda", new pda { codigo = Pda, nombre = "Dispositivo 1", vendedorID = Seller, bodegaID = Warehouse, empresaID = 1 });
         await f.Put("empresa", new empresa { id = 1, nombre = "Empresa", nit = "900", regimen = "C", tipocalcdtofin = (int)TipoCalcDtoFin.NoManejaDtoFin });
-        await f.Put("paramconfig", new paramconfig { id = "BodegaPrincipal", valor = "\"" + Warehouse + "\"" });
+        await f.Put("paramconfig",
+            new paramconfig { id = "BodegaPrincipal", valor = "\"" + Warehouse + "\"" },
+            new paramconfig { id = "pDtoMaxCliente", valor = "20" });
         await f.Put("tipodoc",
             new tipodoc { codigo = Invoice, nombre = "Factura", clasedoc = ClasesComprobante.FacturaDeVenta.Codigo, consec = 1, bodegaID = Warehouse, listprecioID = PriceList, fpagoID = Cash },
             new tipodoc { codigo = Receipt, nombre = "Recibo", clasedoc = ClasesComprobante.ReciboDeCaja.Codigo, consec = 1 },
@@ -30,9 +32,13 @@ public static class MasterData
         await f.Put("bodega", new bodega { codigo = Warehouse, nombre = "Principal" }, new bodega { codigo = OtherWarehouse, nombre = "Camión" });
         await f.Put("tariva", new tariva { codigo = "19", nombre = "IVA 19", piva = 19 });
         await f.Put("listprecio", new listprecio { codigo = PriceList, nombre = "General", esprebase = true });
+        await f.Put("articulobase",
+            new articulobase { id = 0, codigo = "0", nombrebusqueda = "Sin variante" },
+            new articulobase { id = 1, codigo = "A1", nombrebusqueda = "Galleta" },
+            new articulobase { id = 2, codigo = "A2", nombrebusqueda = "Gaseosa" });
         await f.Put("articulo",
-            new articulo { codigo = "A1", tipo = "A", detalle = "Galleta", tarivaID = "19" },
-            new articulo { codigo = "A2", tipo = "A", detalle = "Gaseosa", tarivaID = "19" });
+            new articulo { codigo = "A1", tipo = "A", detalle = "Galleta", tarivaID = "19", articulobaseID = 1 },
+            new articulo { codigo = "A2", tipo = "A", detalle = "Gaseosa", tarivaID = "19", articulobaseID = 2 });
         await f.Put("precio",
             new precio { id = 1, articuloid = "A1", listprecioID = PriceList, cantidad = 1, valor = 1000, valormiva = 1190 },
             new precio { id = 2, articuloid = "A2", listprecioID = PriceList, cantidad = 1, valor = 2500, valormiva = 2975 });

@@ -28,8 +28,8 @@ public class SynchronizationTests
         Assert.Equal(MasterData.Seller, uow.pdaRep.GetQuery().Single().vendedorID);
 
         await f.Put("articulo",
-            new articulo { codigo = "A2", tipo = "A", detalle = "Gaseosa 1.5 L", tarivaID = "19" },
-            new articulo { codigo = "A3", tipo = "A", detalle = "Jugo", tarivaID = "19" });
+            new articulo { codigo = "A2", tipo = "A", detalle = "Gaseosa 1.5 L", tarivaID = "19", articulobaseID = 2 },
+            new articulo { codigo = "A3", tipo = "A", detalle = "Jugo", tarivaID = "19", articulobaseID = 0 });
 
         var changes = await f.Synchronize(onlyChanges: true);
         Assert.Equal("Completado", changes.SyncRecordCompletedMessage);

@@ -1,0 +1,73 @@
+using ERP.Entities.Mobile;
+using ERP.Sales.Mobile.ViewModels;
+
+namespace ERP.Sales.Mobile.Tests;
+
+/// <summary>C3: a sales invoice made and saved through the sales screen's view models.</summary>
+[Collection("sales app")]
+public class SalesDocumentTests
+{
+    private readonly SalesAppFixture f;
+    public SalesDocumentTests(SalesAppFixture fixture) => f = fixture;
+
+    /// <summary>Opens a new sales document of the given type as the main menu does.</summary>
+    public static SalesViewModel NewSale(SalesAppFixture f, string tipodoc, RecordingMessaging messages, RecordingNavigation navigation)
+    {
+        f.App.LimpiarDocumento();
+        f.App.DocumentIDEdit = null;
+        var sale = f.App.GetSalesViewModel(tipodoc);
+        sale.Messaging = messages;
+        sale.Navigation = navigation;
+        sale.Cliente = sale.UOW.GetRepository<tercero>().GetById(MasterData.Customer);
+        return sale;
+    }
+
+    public static SalesItartViewModel Line(SalesViewModel sale, string articulo, decimal cantidad, decimal pdto, RecordingMessaging messages)
+    {
+        var line = sale.CrearNuevoItemVM(articulo);
+        line.Messaging = messages;
+        line.Navigation = new RecordingNavigation();
+        line.cantidadpres = cantidad;
+        line.pdto = pdto;
+        line.Confirm();
+        return line;
+    }
+
+    [Fact]
+    public async Task An_invoice_with_two_lines_gets_its_price_discount_vat_and_totals()
+    {
+        var messages = new RecordingMessaging();
+        var sale = NewSale(f, MasterData.Invoice, messages, new RecordingNavigation());
+
+        // A line without quantity is refused and not added.
+        Line(sale, "A2", 0, 0, messages);
+        Assert.Contains("La cantidad no puede ser cero", messages.Messages);
+        Assert.Empty(sale.ItartsViewModel);
+
+        // 3 × 1000 less 10% = 2700, VAT 19% = 513; 2 × 2500 = 5000, VAT 950.
+        var a1 = Line(sale, "A1", 3, 10, messages);
+        var a2 = Line(sale, "A2", 2, 0, messages);
+        Assert.Equal(900m, a1.item.vrunit);
+        Assert.Equal(300m, a1.item.vrdto);
+        Assert.Equal(2700m, a1.item.vrtotal);
+        Assert.Equal(513m, a1.item.vriva);
+        Assert.Equal(5000m, a2.item.vrtotal);
+        Assert.Equal(950m, a2.item.vriva);
+
+        // The document type's payment method starts as the one payment line and follows the total.
+        Assert.Equal(MasterData.Cash, Assert.Single(sale.Documento.itfpagos).fpagoID);
+        Assert.Equal(7700m, sale.Vrsubtotal);
+        Assert.Equal(1463m, sale.Vriva);
+        Assert.Equal(9163m, sale.Vrtotal);
+
+        await sale.SaveAsync();
+        Assert.True(sale.isDocumentSaved, string.Join(" | ", messages.Messages));
+        int id = sale.Documento.id;
+
+        var saved = await f.App.UOWGenerator.Create().documentoRep.GetWithDetailsAsync(id, includeItarts: true, includeItfpago: true);
+        Assert.Equal(9163m, saved.vrtotal);
+        Assert.Equal(1463m, saved.vriva);
+        Assert.Equal(2, saved.itarts.Count);
+        Assert.Equal(9163m, saved.itfpagos.Single().vrfpago);
+    }
+}
