@@ -22,7 +22,7 @@ namespace Fennetix.Common.Core
         /// <summary>
         /// The first characters of the text, or the whole text when it is shorter.
         /// </summary>
-        public static string Left(string text, int length)
+        public static string Left(this string text, int length)
         {
             if (text == null || text.Length <= length)
             {

@@ -15,7 +15,6 @@ namespace Fennetix.Common.WebApi.Client
     public abstract class HttpModelBase
     {
         private readonly string _serviceUri;
-        private HttpClient _httpClient;
 
         protected HttpModelBase(string serviceUri)
         {
@@ -43,9 +42,14 @@ namespace Fennetix.Common.WebApi.Client
             return client;
         }
 
+        /// <summary>
+        /// The client in use; set to null, the next request builds a new one.
+        /// </summary>
+        protected HttpClient HC { get; set; }
+
         public HttpClient GetHttpClient()
         {
-            return _httpClient ??= CreateAndConfigureHttpClient();
+            return HC ??= CreateAndConfigureHttpClient();
         }
 
         /// <summary>
