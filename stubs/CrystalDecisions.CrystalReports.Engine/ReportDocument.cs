@@ -59,6 +59,14 @@ namespace CrystalDecisions.CrystalReports.Engine
             DataDefinition.ParameterFields.GetOrAdd(name).CurrentValue = val;
         }
 
+        /// <summary>The data the report shows instead of running its command.</summary>
+        public void SetDataSource(System.Data.DataSet dataSet)
+        {
+            DataSource = dataSet ?? throw new ArgumentNullException(nameof(dataSet));
+        }
+
+        internal System.Data.DataSet DataSource { get; private set; }
+
         /// <summary>The subreport of that name, added on first use.</summary>
         public ReportDocument OpenSubreport(string subreportName)
         {

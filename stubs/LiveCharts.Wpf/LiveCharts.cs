@@ -34,6 +34,9 @@ namespace LiveCharts
         public object Instance { get; set; }
 
         public Wpf.Series SeriesView { get; set; }
+
+        /// <summary>The chart the point is drawn in.</summary>
+        public object ChartView { get; set; }
     }
 }
 

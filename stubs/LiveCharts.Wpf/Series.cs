@@ -30,11 +30,18 @@ namespace LiveCharts.Wpf
         /// <summary>Turns a point into the text of its label.</summary>
         public Func<ChartPoint, string> LabelPoint { get; set; }
 
+        public int ScalesXAt { get; set; }
+
         public int ScalesYAt { get; set; }
+
+        /// <summary>Brush of the series' labels.</summary>
+        public System.Windows.Media.Brush Foreground { get; set; }
     }
 
     public class PieSeries : Series
     {
+        /// <summary>How far the slice is pulled out of the pie, in pixels.</summary>
+        public double PushOut { get; set; }
     }
 
     public class ColumnSeries : Series

@@ -8,13 +8,13 @@ namespace MahApps.Metro.Controls.Dialogs
     public static class DialogManager
     {
         /// <summary>Shows a message with one or two buttons and returns the one pressed.</summary>
-        public static Task<MessageDialogResult> ShowMessageAsync(this MetroWindow window, string title, string message,
+        public static Task<MessageDialogResult> ShowMessageAsync(this MetroWindow owner, string title, string message,
             MessageDialogStyle style = MessageDialogStyle.Affirmative, MetroDialogSettings settings = null)
         {
             settings ??= new MetroDialogSettings();
-            return OnDispatcher(window, () =>
+            return OnDispatcher(owner, () =>
             {
-                var dialog = new DialogWindow(window, title, message);
+                var dialog = new DialogWindow(owner, title, message);
                 var result = settings.DialogResultOnCancel;
                 dialog.AddButton(settings.AffirmativeButtonText, true, style == MessageDialogStyle.Affirmative, (s, e) =>
                 {
@@ -35,12 +35,12 @@ namespace MahApps.Metro.Controls.Dialogs
         }
 
         /// <summary>Asks for a line of text; null when the dialog is cancelled.</summary>
-        public static Task<string> ShowInputAsync(this MetroWindow window, string title, string message, MetroDialogSettings settings = null)
+        public static Task<string> ShowInputAsync(this MetroWindow owner, string title, string message, MetroDialogSettings settings = null)
         {
             settings ??= new MetroDialogSettings();
-            return OnDispatcher(window, () =>
+            return OnDispatcher(owner, () =>
             {
-                var dialog = new DialogWindow(window, title, message);
+                var dialog = new DialogWindow(owner, title, message);
                 var input = new TextBox { Margin = new Thickness(0, 0, 0, 12) };
                 dialog.AddBody(input);
                 string result = null;
@@ -57,18 +57,18 @@ namespace MahApps.Metro.Controls.Dialogs
         }
 
         /// <summary>Opens a progress window; the returned controller updates and closes it.</summary>
-        public static Task<ProgressDialogController> ShowProgressAsync(this MetroWindow window, string title, string message,
+        public static Task<ProgressDialogController> ShowProgressAsync(this MetroWindow owner, string title, string message,
             bool isCancelable = false, MetroDialogSettings settings = null)
         {
-            return OnDispatcher(window, () => new ProgressDialogController(window, title, message, isCancelable, settings));
+            return OnDispatcher(owner, () => new ProgressDialogController(owner, title, message, isCancelable, settings));
         }
 
-        /// <summary>Shows a dialog in a window of its own, owned by <paramref name="window"/>, and returns once it is shown.</summary>
-        public static Task ShowMetroDialogAsync(this MetroWindow window, BaseMetroDialog dialog, MetroDialogSettings settings = null)
+        /// <summary>Shows a dialog in a window of its own, owned by <paramref name="owner"/>, and returns once it is shown.</summary>
+        public static Task ShowMetroDialogAsync(this MetroWindow owner, BaseMetroDialog dialog, MetroDialogSettings settings = null)
         {
-            return OnDispatcher(window, () =>
+            return OnDispatcher(owner, () =>
             {
-                var host = new DialogWindow(window, dialog.Title, null) { Content = dialog };
+                var host = new DialogWindow(owner, dialog.Title, null) { Content = dialog };
                 dialog.Host = host;
                 host.Closed += (s, e) =>
                 {
@@ -81,9 +81,9 @@ namespace MahApps.Metro.Controls.Dialogs
         }
 
         /// <summary>Closes a dialog opened with <see cref="ShowMetroDialogAsync"/>.</summary>
-        public static Task HideMetroDialogAsync(this MetroWindow window, BaseMetroDialog dialog, MetroDialogSettings settings = null)
+        public static Task HideMetroDialogAsync(this MetroWindow owner, BaseMetroDialog dialog, MetroDialogSettings settings = null)
         {
-            return OnDispatcher(window, () =>
+            return OnDispatcher(owner, () =>
             {
                 dialog.Host?.Close();
                 return true;
