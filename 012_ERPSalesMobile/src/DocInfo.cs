@@ -52,7 +52,10 @@ namespace ERP.Sales.Mobile
 
             try
             {
-                doclocal = await documentoRep.GetWithDetailsAsync(documentoID);
+                // The server receives the document with its lines, payments, cheques, accounting
+                // lines and line taxes.
+                doclocal = await documentoRep.GetWithDetailsAsync(documentoID, includeItarts: true, includeItfpagos: true, includeCheques: true,
+                    includeItcontabs: true, includeItContabsAuto: true, includeItartimpos: true);
             }
             catch (Exception ex)
             {
