@@ -3,5 +3,12 @@ namespace MindFusion.Diagramming
 {
     public class ObservableCollection<T> : System.Collections.ObjectModel.ObservableCollection<T>
     {
+        public ObservableCollection()
+        {
+        }
+
+        public ObservableCollection(System.Collections.Generic.IEnumerable<T> collection) : base(collection)
+        {
+        }
     }
 }
