@@ -2,6 +2,7 @@
 // part of this repository). It serves the routes the app calls from its own SalesStore: what was
 // put in under /store/{table} comes out of the app's Get routes, and posted documents are kept.
 // Every api/ call must carry the device's licence header (UsuarioID), as the app sends it.
+using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Http.Features;
@@ -78,13 +79,24 @@ public static class SalesWebApi
         app.MapGet("/api/MobileSales/GetPda", (string codpda) =>
             Results.Json(store.Get("pda").Where(p => SalesStore.Text(p, "codigo") == codpda).ToList()));
 
+        // The seller's visits scheduled from fechaInicio to the end of fechaFin (dates as yyyy/MM/dd).
+        app.MapGet("/api/MobileSales/GetRutavenProgramacionDia", (string vendedorID, string fechaInicio, string fechaFin) =>
+        {
+            var from = DateTime.Parse(fechaInicio, CultureInfo.InvariantCulture).Date;
+            var to = DateTime.Parse(fechaFin, CultureInfo.InvariantCulture).Date.AddDays(1);
+            return Results.Json(store.Get("rutavenprogramaciondia").Where(r =>
+                SalesStore.Text(r, "vendedorID") == vendedorID
+                && DateTime.TryParse(SalesStore.Text(r, "fechaInicio"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var start)
+                && start >= from && start < to).ToList());
+        });
+
         app.MapGet("/api/MobileSales/GetSalesOrderDTOById", (int id) =>
             Results.Json(store.Get("documento").FirstOrDefault(d => SalesStore.Text(d, "idservidor") == id.ToString())));
 
         app.MapGet("/api/MobileSalesCommon/GetProductBalance", (string articleID, string warehouseID) =>
             Results.Json(store.Get("saldosart")
                 .Where(s => SalesStore.Text(s, "articuloID") == articleID && SalesStore.Text(s, "bodegaID") == warehouseID)
-                .Sum(s => decimal.TryParse(SalesStore.Text(s, "cantidad"), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var c) ? c : 0)));
+                .Sum(s => decimal.TryParse(SalesStore.Text(s, "cantidad"), NumberStyles.Any, CultureInfo.InvariantCulture, out var c) ? c : 0)));
 
         // Documents sent by the device are kept; a repeated type and number is refused the way
         // the app reads it, by the reason phrase.

@@ -1,0 +1,48 @@
+using ERP.Sales.Mobile.ViewModels;
+
+namespace ERP.Sales.Mobile.Tests;
+
+/// <summary>C8: the day's route and a visit report, customer search and article search.</summary>
+[Collection("sales app")]
+public class SearchTests
+{
+    private readonly SalesAppFixture f;
+    public SearchTests(SalesAppFixture fixture) => f = fixture;
+
+    [Fact]
+    public async Task The_days_route_customers_and_articles_are_found_and_a_visit_reaches_the_server()
+    {
+        var messages = new RecordingMessaging();
+
+        var route = f.App.CreateRouteViewModel();
+        route.Messaging = messages;
+        route.SelectedDate = DateTime.Today.AddDays(30);
+        await route.LoadRoutes();
+        Assert.Contains(messages.Messages, m => m.StartsWith("No se encontraron rutas programadas"));
+        route.SelectedDate = DateTime.Today;
+        await route.LoadRoutes();
+        Assert.Equal(MasterData.Customer, Assert.Single(route.RoutesDetail).clienteID);
+
+        var visit = f.App.CreateRouteTrackingViewModel(MasterData.Customer);
+        visit.Messaging = messages;
+        visit.Cargar();
+        visit.Observacion = "Tienda cerrada";
+        visit.SetGeolocation(4.65, -74.05);
+        await visit.Save();
+        Assert.True(visit.isStatusSend);
+        var kept = Assert.Single(await f.Kept("seguimientoruta"), v => (string)v["observacion"] == "Tienda cerrada");
+        Assert.Equal(MasterData.Seller, (string)kept["vendedorID"]);
+        Assert.Equal(MasterData.Customer, (string)kept["terceroID"]);
+
+        var customers = f.App.CreateThirdSearcherViewModel();
+        customers.Messaging = messages;
+        await customers.Search("Esquina");
+        Assert.Equal(MasterData.Customer, Assert.Single(customers.Results).id);
+
+        var articles = f.App.GetArticleSearcherViewModel();
+        articles.Messaging = messages;
+        articles.TextBuscar = "Galle";
+        await articles.Buscar();
+        Assert.Equal("A1", Assert.Single(articles.Articulos).Result.codigo);
+    }
+}
