@@ -1,0 +1,76 @@
+using ERP.DAL.Core;
+using ERP.Entities;
+using Microsoft.EntityFrameworkCore;
+
+namespace ERP.DAL.Core.Tests
+{
+    [Collection("PostgreSql")]
+    public class ERPContextTests
+    {
+        private readonly PostgreSqlDatabase _db;
+
+        public ERPContextTests(PostgreSqlDatabase db)
+        {
+            _db = db;
+        }
+
+        [Fact]
+        public void AddReadUpdateDeleteTerceroAndArticulo()
+        {
+            using (var context = _db.CreateContext())
+            {
+                context.tercero.Add(new tercero { id = "800100200", claseter = "N", nombre = "Cliente Uno", tipoctabanco = "A", escliente = true, empresaID = 99 });
+                context.articulo.Add(new articulo { codigo = "ART-001", tipo = "P", detalle = "Caja de carton", empresaID = 99 });
+                context.SaveChanges();
+            }
+
+            using (var context = _db.CreateContext())
+            {
+                var art = context.articulo.Single(a => a.codigo == "ART-001");
+                Assert.Equal(PostgreSqlDatabase.EmpresaID, art.empresaID);
+                Assert.Equal("Empresa de pruebas", art.empresa.nombre);
+                var ter = context.tercero.Single(t => t.id == "800100200");
+                Assert.True(ter.escliente);
+
+                art.detalle = "Caja de carton doble";
+                ter.nombre = "Cliente Uno S.A.";
+                context.SaveChanges();
+            }
+
+            using (var context = _db.CreateContext())
+            {
+                Assert.Equal("Caja de carton doble", context.articulo.Single(a => a.codigo == "ART-001").detalle);
+                var audit = context.logaudit.Where(l => l.tablename == "articulo").OrderBy(l => l.id).ToList();
+                Assert.Equal(new[] { "insert", "update" }, audit.Select(l => l.operation));
+                Assert.All(audit, l => Assert.Equal("tester", l.username));
+
+                context.articulo.Remove(context.articulo.Single(a => a.codigo == "ART-001"));
+                context.tercero.Remove(context.tercero.Single(t => t.id == "800100200"));
+                context.SaveChanges();
+            }
+
+            using (var context = _db.CreateContext())
+            {
+                Assert.False(context.articulo.Any(a => a.codigo == "ART-001"));
+                Assert.False(context.tercero.Any(t => t.id == "800100200"));
+                Assert.Equal("delete", context.logaudit.Where(l => l.tablename == "tercero").OrderBy(l => l.id).ToList().Last().operation);
+            }
+        }
+
+        [Fact]
+        public void FailedSaveWritesNoAuditRow()
+        {
+            using (var context = _db.CreateContext())
+            {
+                context.articulo.Add(new articulo { codigo = "ART-ERR", tipo = "P", detalle = "Sin linea", lineaID = "NOEXISTE" });
+                Assert.Throws<DbUpdateException>(() => context.SaveChanges());
+            }
+
+            using (var context = _db.CreateContext())
+            {
+                Assert.False(context.articulo.Any(a => a.codigo == "ART-ERR"));
+                Assert.False(context.logaudit.Any(l => l.tablename == "articulo" && l.idsk == "ART-ERR"));
+            }
+        }
+    }
+}
