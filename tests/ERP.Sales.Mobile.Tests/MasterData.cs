@@ -54,7 +54,7 @@ public static class MasterData
         await f.Put("rutaven", new rutaven { id = 1, nombre = "Ruta norte", vendedorID = Seller });
         await f.Put("rutavendet", new rutavendet { id = 1, rutavenID = 1, clienteID = Customer, orden = 1, frecuencia = "S", diasemana = 1, tipoprogramacion = "P" });
         await f.Put("rutavenprogramaciondia", new rutavenprogramaciondia { id = 1, rutavenprogramacionID = 1, rutavendetID = 1, rutavenID = 1, nomRuta = "Ruta norte", vendedorID = Seller, clienteID = Customer, nomCliente = "Tienda La Esquina", fechaInicio = DateTime.Today.AddHours(8), fechaFin = DateTime.Today.AddHours(17), ordenVisita = 1 });
-        await f.Put("saldoscxc", new saldoscxc { id = 1, tipo = Invoice, numero = "90", fechadoc = DateTime.Today.AddDays(-10), fechaven = DateTime.Today.AddDays(20), cuentaid = "1305", terceroID = Customer, cuota = "1", saldo = 50000, vrtotal = 50000, vrsubtotal = 42017, vriva = 7983, vendedorID = Seller });
+        await f.Put("saldoscxc", new saldoscxc { id = 1, tipo = Invoice, numero = "90", docrelaID = 5001, fechadoc = DateTime.Today.AddDays(-10), fechaven = DateTime.Today.AddDays(20), cuentaid = "1305", terceroID = Customer, cuota = "1", saldo = 50000, vrtotal = 50000, vrsubtotal = 42017, vriva = 7983, vendedorID = Seller });
         await f.Put("concepto", new concepto { codigo = "CP", cuentaID = "4175", detalle = "Descuento", tipo = "D" });
     }
 }
