@@ -19,7 +19,7 @@ public static class MasterData
 
     public static async Task PutAll(SalesAppFixture f)
     {
-        await f.Put("pda", new pda { codigo = Pda, nombre = "Dispositivo 1", vendedorID = Seller, bodegaID = Warehouse, empresaID = 1 });
+        await f.Put("pda", new pda { codigo = Pda, nombre = "Dispositivo 1", vendedorID = Seller, bodegaID = OtherWarehouse, empresaID = 1 });
         await f.Put("empresa", new empresa { id = 1, nombre = "Empresa", nombrec = "Empresa", nit = "900", regimen = "C", direccion = "Carrera 1", telefono1 = "555", tipocalcdtofin = (int)TipoCalcDtoFin.NoManejaDtoFin });
         await f.Put("paramconfig",
             new paramconfig { id = "BodegaPrincipal", valor = "\"" + Warehouse + "\"" },
