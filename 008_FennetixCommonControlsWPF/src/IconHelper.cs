@@ -62,7 +62,7 @@ namespace Fennetix.Common.Controls.WPF {
 		public static Path GetPathIcon(string resourceName, string fillColor = null, int size = 16) {
 			// The geometry must be an application-level resource under this key; a missing key
 			// gives a null Data, and a resource of another type makes the cast throw.
-			Geometry geo = (Geometry)Application.Current.Resources[resourceName];
+			Geometry geo = (Geometry)System.Windows.Application.Current.Resources[resourceName];
 			SolidColorBrush brush;
 
 			if (string.IsNullOrEmpty(fillColor)) {
