@@ -13,6 +13,7 @@ public static class MasterData
     public const string OtherWarehouse = "B2";
     public const string PriceList = "L1";
     public const string Invoice = "FV1";
+    public const string InvoiceVatIncluded = "FV2";
     public const string Receipt = "RC1";
     public const string Transfer = "TR1";
     public const string Cash = "EF";
@@ -26,6 +27,7 @@ public static class MasterData
             new paramconfig { id = "pDtoMaxCliente", valor = "20" });
         await f.Put("tipodoc",
             new tipodoc { codigo = Invoice, nombre = "Factura", clasedoc = ClasesComprobante.FacturaDeVenta.Codigo, consec = 1, bodegaID = Warehouse, listprecioID = PriceList, fpagoID = Cash },
+            new tipodoc { codigo = InvoiceVatIncluded, nombre = "Factura IVA incluido", clasedoc = ClasesComprobante.FacturaDeVenta.Codigo, consec = 1, bodegaID = Warehouse, listprecioID = PriceList, fpagoID = Cash, preconiva = true },
             new tipodoc { codigo = Receipt, nombre = "Recibo", clasedoc = ClasesComprobante.ReciboDeCaja.Codigo, consec = 1 },
             new tipodoc { codigo = Transfer, nombre = "Traslado", clasedoc = ClasesComprobante.TrasladoEntreBodegas.Codigo, consec = 1, bodegaID = Warehouse });
         await f.Put("ciudad", new ciudad { codigo = "001", nombre = "Ciudad" });

@@ -70,4 +70,26 @@ public class SalesDocumentTests
         Assert.Equal(2, saved.itarts.Count);
         Assert.Equal(9163m, saved.itfpagos.Single().vrfpago);
     }
+
+    [Fact]
+    public void With_prices_that_include_vat_the_base_is_worked_back_and_an_entered_unit_price_becomes_the_discount()
+    {
+        var messages = new RecordingMessaging();
+        var sale = NewSale(f, MasterData.InvoiceVatIncluded, messages, new RecordingNavigation());
+
+        // The list's price with VAT, 1190: 2 × 1190 = 2380, base 2000, VAT 380.
+        var line = Line(sale, "A1", 2, 0, messages);
+        Assert.Equal(1190m, line.item.vrprecio);
+        Assert.Equal(2000m, line.item.vrtotal);
+        Assert.Equal(380m, line.item.vriva);
+
+        // 952 entered against 1190 is a 20% discount: 2 × 952 = 1904, base 1600, VAT 304.
+        sale.DocBuilderSales.SetVrUnit(952m, line.item);
+        Assert.Equal(20m, line.item.pdto);
+        Assert.Equal(476m, line.item.vrdto);
+        Assert.Equal(1600m, line.item.vrtotal);
+        Assert.Equal(304m, line.item.vriva);
+        Assert.Equal(1904m, sale.Vrtotal);
+        f.App.LimpiarDocumento();
+    }
 }
