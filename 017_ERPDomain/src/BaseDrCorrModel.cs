@@ -1,7 +1,4 @@
 using System;
-using ERP.Database.Models;
-using ERP.Domain.Models;
-using ERP.Domain.Models.Client;
 using ERP.Domain.Services;
 
 namespace ERP.Domain

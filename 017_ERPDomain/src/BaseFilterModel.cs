@@ -1,7 +1,6 @@
 using System;
 
 using ERP.Database;
-using ERP.Domain.Common;
 using ERP.Domain.Interfaces.Models;
 
 namespace ERP.Domain {

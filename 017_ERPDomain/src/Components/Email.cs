@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Net.Mail;
 using ERP.Database;
+using Attachment = System.Net.Mail.Attachment;
 
 namespace ERP.Domain.Components
 {

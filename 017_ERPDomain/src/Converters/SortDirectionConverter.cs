@@ -1,4 +1,3 @@
-using ERP.Domain.Views.UserControls.Pagination;
 
 using MaterialDesignThemes.Wpf;
 

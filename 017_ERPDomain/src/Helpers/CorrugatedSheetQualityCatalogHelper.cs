@@ -1,7 +1,4 @@
 using ERP.Database;
-using ERP.Domain.Models.HR;
-using ERP.Domain.Models.Sales;
-using ERP.Domain.Results;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using LinqKit;

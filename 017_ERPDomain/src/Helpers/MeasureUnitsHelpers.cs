@@ -59,7 +59,7 @@ namespace ERP.Domain.Helpers
                         // The rate is defined as alternative units per one main unit. For example,
                         // a rate of 12 turns 3 main units into 36.
                         alternativeQuantity = mainQuantity * product.ConversionRate.Value;
-                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.UNIT)
+                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Unit)
                         {
                             // Piece counts are rounded up, never down, so 7.2 pieces becomes 8.
                             alternativeQuantity = Math.Ceiling(alternativeQuantity);
@@ -71,7 +71,7 @@ namespace ERP.Domain.Helpers
                         // The reverse direction divides by the same rate. With a rate of 12, 30
                         // becomes 2.5, or 3 when the target is pieces.
                         alternativeQuantity = mainQuantity / product.ConversionRate.Value;
-                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.UNIT)
+                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Unit)
                         {
                             alternativeQuantity = Math.Ceiling(alternativeQuantity);
                         }
@@ -88,15 +88,15 @@ namespace ERP.Domain.Helpers
                 // output at zero, so the method returns false.
                 switch (mainUnit.Type)
                 {
-                    case (int)MeasureUnitTypeEnum.UNIT:
-                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.SQUAREMETERS)
+                    case (int)MeasureUnitTypeEnum.Unit:
+                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter)
                         {
                             if (TryConvertUnitToSquareMeters(mainQuantity, dimension1, dimension2, bom, out decimal squareAmount))
                             {
                                 alternativeQuantity = squareAmount;
                             }
                         }
-                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.KILOGRAMS)
+                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Kilogram)
                         {
                             if (TryConvertUnitToKilogram(mainQuantity, dimension1, dimension2, grammage, bom, out decimal gramAmount))
                             {
@@ -105,15 +105,15 @@ namespace ERP.Domain.Helpers
                         }
 
                         break;
-                    case (int)MeasureUnitTypeEnum.SQUAREMETERS:
-                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.UNIT)
+                    case (int)MeasureUnitTypeEnum.SquareMeter:
+                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Unit)
                         {
                             if (TryConvertSquareMetersToUnit(mainQuantity, dimension1, dimension2, bom, out decimal squareAmount))
                             {
                                 alternativeQuantity = squareAmount;
                             }
                         }
-                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.KILOGRAMS)
+                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Kilogram)
                         {
                             if (TryConvertSquareMetersToKilograms(mainQuantity, grammage, out decimal gramAmount))
                             {
@@ -122,75 +122,75 @@ namespace ERP.Domain.Helpers
                         }
 
                         break;
-                    case (int)MeasureUnitTypeEnum.KILOGRAMS:
-                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.UNIT)
+                    case (int)MeasureUnitTypeEnum.Kilogram:
+                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Unit)
                         {
                             if (TryConvertKilogramToUnit(mainQuantity, dimension1, dimension2, grammage, bom, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.METERS)
+                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Meter)
                         {
                             if (TryConvertKilogramsToMeters(mainQuantity, dimension1, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.KILOMETERS)
+                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Kilometer)
                         {
                             if (TryConvertKilogramsToKilometers(mainQuantity, dimension1, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.SQUAREMETERS)
+                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter)
                         {
                             if (TryConvertKilogramsToSquareMeters(mainQuantity, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.TONS)
+                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Tonne)
                         {
                             alternativeQuantity = ConvertKilogramsToTons(mainQuantity);
                         }
 
                         break;
-                    case (int)MeasureUnitTypeEnum.TONS:
-                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.METERS)
+                    case (int)MeasureUnitTypeEnum.Tonne:
+                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Meter)
                         {
                             if (TryConvertTonsToMeters(mainQuantity, dimension1, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.KILOMETERS)
+                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Kilometer)
                         {
                             if (TryConvertTonsToKilometers(mainQuantity, dimension1, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.KILOGRAMS)
+                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Kilogram)
                         {
                             alternativeQuantity = ConvertTonsToKilograms(mainQuantity);
                         }
 
                         break;
-                    case (int)MeasureUnitTypeEnum.KILOMETERS:
-                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.METERS)
+                    case (int)MeasureUnitTypeEnum.Kilometer:
+                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Meter)
                         {
                             alternativeQuantity = ConvertKilometersToMeters(mainQuantity);
                         }
-                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.KILOGRAMS)
+                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Kilogram)
                         {
                             if (TryConvertKilometersToKilograms(mainQuantity, dimension1, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.TONS)
+                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Tonne)
                         {
                             if (TryConvertKilometersToTons(mainQuantity, dimension1, grammage, out decimal output))
                             {
@@ -199,19 +199,19 @@ namespace ERP.Domain.Helpers
                         }
 
                         break;
-                    case (int)MeasureUnitTypeEnum.METERS:
-                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.KILOMETERS)
+                    case (int)MeasureUnitTypeEnum.Meter:
+                        if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Kilometer)
                         {
                             alternativeQuantity = ConvertMetersToKilometers(mainQuantity);
                         }
-                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.KILOGRAMS)
+                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Kilogram)
                         {
                             if (TryConvertMetersToKilograms(mainQuantity, dimension1, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.TONS)
+                        else if (alternativeUnit.Type == (int)MeasureUnitTypeEnum.Tonne)
                         {
 
                             if (TryConvertMetersToTons(mainQuantity, dimension1, grammage, out decimal output))
@@ -254,15 +254,15 @@ namespace ERP.Domain.Helpers
                 }
                 switch (mainUnit.Type)
                 {
-                    case (int)MeasureUnitTypeEnum.UNIT:
-                        if (alternativeMeasureUnitType == MeasureUnitTypeEnum.SQUAREMETERS)
+                    case (int)MeasureUnitTypeEnum.Unit:
+                        if (alternativeMeasureUnitType == MeasureUnitTypeEnum.SquareMeter)
                         {
                             if (TryConvertUnitToSquareMeters(mainQuantity, dimension1, dimension2, bom, out decimal squareAmount))
                             {
                                 alternativeQuantity = squareAmount;
                             }
                         }
-                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.KILOGRAMS)
+                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Kilogram)
                         {
                             if (TryConvertUnitToKilogram(mainQuantity, dimension1, dimension2, grammage, bom, out decimal gramAmount))
                             {
@@ -271,15 +271,15 @@ namespace ERP.Domain.Helpers
                         }
 
                         break;
-                    case (int)MeasureUnitTypeEnum.SQUAREMETERS:
-                        if (alternativeMeasureUnitType == MeasureUnitTypeEnum.UNIT)
+                    case (int)MeasureUnitTypeEnum.SquareMeter:
+                        if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Unit)
                         {
                             if (TryConvertSquareMetersToUnit(mainQuantity, dimension1, dimension2, bom, out decimal squareAmount))
                             {
                                 alternativeQuantity = squareAmount;
                             }
                         }
-                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.KILOGRAMS)
+                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Kilogram)
                         {
                             if (TryConvertSquareMetersToKilograms(mainQuantity, grammage, out decimal gramAmount))
                             {
@@ -288,75 +288,75 @@ namespace ERP.Domain.Helpers
                         }
 
                         break;
-                    case (int)MeasureUnitTypeEnum.KILOGRAMS:
-                        if (alternativeMeasureUnitType == MeasureUnitTypeEnum.UNIT)
+                    case (int)MeasureUnitTypeEnum.Kilogram:
+                        if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Unit)
                         {
                             if (TryConvertKilogramToUnit(mainQuantity, dimension1, dimension2, grammage, bom, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.METERS)
+                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Meter)
                         {
                             if (TryConvertKilogramsToMeters(mainQuantity, dimension1, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.KILOMETERS)
+                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Kilometer)
                         {
                             if (TryConvertKilogramsToKilometers(mainQuantity, dimension1, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.SQUAREMETERS)
+                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.SquareMeter)
                         {
                             if (TryConvertKilogramsToSquareMeters(mainQuantity, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.TONS)
+                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Tonne)
                         {
                             alternativeQuantity = ConvertKilogramsToTons(mainQuantity);
                         }
 
                         break;
-                    case (int)MeasureUnitTypeEnum.TONS:
-                        if (alternativeMeasureUnitType == MeasureUnitTypeEnum.METERS)
+                    case (int)MeasureUnitTypeEnum.Tonne:
+                        if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Meter)
                         {
                             if (TryConvertTonsToMeters(mainQuantity, dimension1, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.KILOMETERS)
+                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Kilometer)
                         {
                             if (TryConvertTonsToKilometers(mainQuantity, dimension1, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.KILOGRAMS)
+                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Kilogram)
                         {
                             alternativeQuantity = ConvertTonsToKilograms(mainQuantity);
                         }
 
                         break;
-                    case (int)MeasureUnitTypeEnum.KILOMETERS:
-                        if (alternativeMeasureUnitType == MeasureUnitTypeEnum.METERS)
+                    case (int)MeasureUnitTypeEnum.Kilometer:
+                        if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Meter)
                         {
                             alternativeQuantity = ConvertKilometersToMeters(mainQuantity);
                         }
-                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.KILOGRAMS)
+                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Kilogram)
                         {
                             if (TryConvertKilometersToKilograms(mainQuantity, dimension1, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.TONS)
+                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Tonne)
                         {
                             if (TryConvertKilometersToTons(mainQuantity, dimension1, grammage, out decimal output))
                             {
@@ -365,19 +365,19 @@ namespace ERP.Domain.Helpers
                         }
 
                         break;
-                    case (int)MeasureUnitTypeEnum.METERS:
-                        if (alternativeMeasureUnitType == MeasureUnitTypeEnum.KILOMETERS)
+                    case (int)MeasureUnitTypeEnum.Meter:
+                        if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Kilometer)
                         {
                             alternativeQuantity = ConvertMetersToKilometers(mainQuantity);
                         }
-                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.KILOGRAMS)
+                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Kilogram)
                         {
                             if (TryConvertMetersToKilograms(mainQuantity, dimension1, grammage, out decimal output))
                             {
                                 alternativeQuantity = output;
                             }
                         }
-                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.TONS)
+                        else if (alternativeMeasureUnitType == MeasureUnitTypeEnum.Tonne)
                         {
 
                             if (TryConvertMetersToTons(mainQuantity, dimension1, grammage, out decimal output))

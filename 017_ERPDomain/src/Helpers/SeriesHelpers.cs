@@ -1,6 +1,5 @@
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.ObjectNotation;
 using Infralution.Localization.Wpf;
 using System;
 using System.Linq;

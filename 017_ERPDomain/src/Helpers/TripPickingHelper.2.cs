@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace ERP.Domain.Helpers
 {
-    public static class TripPickingHelper
+    public static partial class TripPickingHelper
     {
         /// <summary>
         /// Builds one text block of pallet quantity warnings for the non-deleted trip rows, in trip

@@ -1,6 +1,3 @@
-using ERP.Domain.DTO;
-using ERP.Globals;
-using ERP.Globals.DomainExtensions;
 
 namespace ERP.Domain.Helpers
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.CustomDataTypes;
 using ERP.Domain.Utilities.MathExtensions;
 using static ERP.Domain.Components.AppSettings;
 

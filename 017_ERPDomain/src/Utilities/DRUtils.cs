@@ -20,7 +20,7 @@ namespace ERP.Domain.Utilities
             bool allComplete = true;
             try
             {
-                string main = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+                string main = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None).FilePath;
                 if (string.IsNullOrEmpty(main) || !File.Exists(main))
                     return true;
                 string folder = Path.GetDirectoryName(main);

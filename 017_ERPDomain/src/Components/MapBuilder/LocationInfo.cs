@@ -24,11 +24,11 @@ namespace ERP.Domain.Components.MapBuilder
                 // The unit follows a static mode shared by every location, so changing that mode
                 // changes all quantities, percentages and labels at once; any mode other than M3
                 // falls back to pallet counts.
-                switch (Domain.Helpers.LocationInfoHelper.MapQuantitiesMode)
+                switch (LocationInfoHelper.MapQuantitiesMode)
                 {
                     default:
                         return MaxPalletNumber;
-                    case Domain.Helpers.LocationInfoHelper.MapQuantitiesModeEnum.M3:
+                    case LocationInfoHelper.MapQuantitiesModeEnum.M3:
                         return MaxM3;
                 }
             }
@@ -37,11 +37,11 @@ namespace ERP.Domain.Components.MapBuilder
         {
             get
             {
-                switch (Domain.Helpers.LocationInfoHelper.MapQuantitiesMode)
+                switch (LocationInfoHelper.MapQuantitiesMode)
                 {
                     default:
                         return PalletNumber;
-                    case Domain.Helpers.LocationInfoHelper.MapQuantitiesModeEnum.M3:
+                    case LocationInfoHelper.MapQuantitiesModeEnum.M3:
                         return PalletM3;
                 }
             }

@@ -4,7 +4,6 @@ using System.Data.Entity;
 using System.Linq;
 using ERP.Database;
 using Notification.Wpf;
-using Notification.Wpf.Base.Options;
 
 namespace ERP.Domain.Components.NotificationAlert
 {
@@ -83,7 +82,7 @@ namespace ERP.Domain.Components.NotificationAlert
                 Title = note.NoteUsage.Name,
                 Message = note.Text,
                 Type = NotificationType.Information,
-                MessageTextSettings = new Notification.Wpf.Base.TextContentSettings
+                MessageTextSettings = new global::Notification.Wpf.Base.TextContentSettings
                 {
                     FontSize = 22
                 }
@@ -135,7 +134,7 @@ namespace ERP.Domain.Components.NotificationAlert
                     Title = note.NoteUsage.Name,
                     Message = note.Text,
                     Type = (NotificationType)noteUsageLinkingRule.NotificationType,
-                    MessageTextSettings = new Notification.Wpf.Base.TextContentSettings
+                    MessageTextSettings = new global::Notification.Wpf.Base.TextContentSettings
                     {
                         FontSize = 22
                     }
@@ -157,7 +156,7 @@ namespace ERP.Domain.Components.NotificationAlert
                 Title = title,
                 Message = message,
                 Type = notificationType,
-                MessageTextSettings = new Notification.Wpf.Base.TextContentSettings
+                MessageTextSettings = new global::Notification.Wpf.Base.TextContentSettings
                 {
                     FontSize = 22
                 }
@@ -171,7 +170,7 @@ namespace ERP.Domain.Components.NotificationAlert
                 Title = title,
                 Message = message,
                 Type = notificationType,
-                MessageTextSettings = new Notification.Wpf.Base.TextContentSettings
+                MessageTextSettings = new global::Notification.Wpf.Base.TextContentSettings
                 {
                     FontSize = 22
                 }

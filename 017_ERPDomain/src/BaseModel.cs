@@ -1,0 +1,507 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.Entity;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using ERP.Database;
+using ERP.Domain.Interfaces.Models;
+using FluentValidation;
+
+namespace ERP.Domain
+{
+    /// <summary>
+    /// Base of the models that wrap one entity for a screen: reading and writing it through its
+    /// set, validation with the model's validators, errors for the bound controls, and the
+    /// record lock that keeps two users from editing the same row.
+    /// </summary>
+    /// <typeparam name="EntityClass"> The wrapped entity. </typeparam>
+    /// <typeparam name="TableEntityClass"> The table description of the entity. </typeparam>
+    public class BaseModel<EntityClass, TableEntityClass> : IModel<EntityClass, TableEntityClass>, IDisposable
+        where EntityClass : BaseEntity
+        where TableEntityClass : IGenericTable<ITableField>
+    {
+        private const int ValidationDelayMilliseconds = 500;
+
+        private EntityClass _entity;
+        private IGenericTable<ITableField> _table;
+        private readonly Dictionary<string, List<string>> _errors = new Dictionary<string, List<string>>();
+        private System.Timers.Timer _validationTimer;
+
+        public BaseModel()
+        {
+            PropertyChanged += (sender, e) => OnPropertyChanged(sender, e);
+        }
+
+        public BaseModel(EntityClass entity) : this()
+        {
+            Entity = entity;
+            InitializeModel();
+        }
+
+        public BaseModel(int id, ErpDatabaseContainer dbContext) : this(id, dbContext, null)
+        {
+        }
+
+        public BaseModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : this()
+        {
+            IQueryable<EntityClass> query = dbContext.Set<EntityClass>();
+            foreach (string include in includes ?? Enumerable.Empty<string>())
+                query = query.Include(include);
+            Entity = query.FirstOrDefault(x => x.Id == id);
+            InitializeModel();
+        }
+
+        #region Entity and table
+
+        public EntityClass Entity
+        {
+            get => _entity;
+            set
+            {
+                if (_entity != null)
+                    _entity.PropertyChanged -= EntityPropertyChanged;
+                _entity = value;
+                if (_entity != null)
+                    _entity.PropertyChanged += EntityPropertyChanged;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The table description whose EntityName is the entity's type name, read once.
+        /// </summary>
+        public virtual IGenericTable<ITableField> Table
+        {
+            get
+            {
+                if (_table == null)
+                {
+                    using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    {
+                        dbContext.Configuration.LazyLoadingEnabled = false;
+                        string entityName = typeof(EntityClass).Name;
+                        _table = dbContext.Tables.AsNoTracking().FirstOrDefault(x => x.EntityName == entityName);
+                    }
+                }
+                return _table;
+            }
+        }
+
+        /// <summary>
+        /// The entity's set in the context shared by the process.
+        /// </summary>
+        public static DbSet<EntityClass> DbSet => DatabaseContextManager.Get().Set<EntityClass>();
+
+        /// <summary>
+        /// The navigation paths lists of this entity load with it; none unless a model adds them.
+        /// </summary>
+        public static List<string> DefaultComplexInclude { get; } = new List<string>();
+
+        /// <summary>
+        /// Runs once the entity is set by a constructor.
+        /// </summary>
+        public virtual void InitializeModel()
+        {
+        }
+
+        #endregion
+
+        #region Reading and writing
+
+        public virtual EntityClass GetEntity(int id, IEnumerable<string> defaultIncludes = null)
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                return Include(dbContext.Set<EntityClass>(), defaultIncludes).AsNoTracking().FirstOrDefault(x => x.Id == id);
+            }
+        }
+
+        public virtual IEnumerable<EntityClass> GetEntities(Expression<Func<EntityClass, bool>> predicate, IEnumerable<string> defaultIncludes = null)
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                return Include(dbContext.Set<EntityClass>(), defaultIncludes).Where(predicate).AsNoTracking().ToList();
+            }
+        }
+
+        /// <summary>
+        /// Adds a new entity or writes the changes of a stored one; null when nothing was written.
+        /// </summary>
+        public virtual EntityClass Save(ErpDatabaseContainer dbContext)
+        {
+            var entry = dbContext.Entry(Entity);
+            DateTime now = DateTime.Now;
+            if (entry.State == EntityState.Detached)
+            {
+                if (Entity.IsNew)
+                {
+                    if (Entity.CreatedAt == default)
+                        Entity.CreatedAt = now;
+                    dbContext.Set<EntityClass>().Add(Entity);
+                }
+                else
+                {
+                    dbContext.Set<EntityClass>().Attach(Entity);
+                    entry.State = EntityState.Modified;
+                }
+            }
+            Entity.UpdatedAt = now;
+            SetFatherUpdatedAt(dbContext);
+            return dbContext.SaveChanges() > 0 ? Entity : null;
+        }
+
+        public virtual EntityClass Save(EntityClass entity, ErpDatabaseContainer dbContext = null)
+        {
+            Entity = entity;
+            return WithContext(dbContext, Save);
+        }
+
+        /// <summary>
+        /// Marks the row that owns this one as changed; models of child rows override it.
+        /// </summary>
+        public virtual void SetFatherUpdatedAt(ErpDatabaseContainer dbContext)
+        {
+        }
+
+        public virtual bool Delete(ErpDatabaseContainer dbContext) => Delete(Entity.Id, dbContext);
+
+        public virtual bool Delete(int id, ErpDatabaseContainer dbContext = null) =>
+            WithContext(dbContext, context =>
+            {
+                var entity = context.Set<EntityClass>().FirstOrDefault(x => x.Id == id);
+                if (entity == null)
+                    return false;
+                context.Set<EntityClass>().Remove(entity);
+                return context.SaveChanges() > 0;
+            });
+
+        public virtual bool Delete(EntityClass entity, ErpDatabaseContainer dbContext = null) => Delete(entity.Id, dbContext);
+
+        public virtual EntityClass Duplicate(ErpDatabaseContainer dbContext) => Duplicate(Entity.Id, dbContext);
+
+        /// <summary>
+        /// Stores a copy of the row with the given id as a new row.
+        /// </summary>
+        public virtual EntityClass Duplicate(int id, ErpDatabaseContainer dbContext = null) =>
+            WithContext(dbContext, context =>
+            {
+                var original = context.Set<EntityClass>().AsNoTracking().FirstOrDefault(x => x.Id == id);
+                return original == null ? null : Duplicate(original, context);
+            });
+
+        public virtual EntityClass Duplicate(EntityClass entity, ErpDatabaseContainer dbContext = null) =>
+            WithContext(dbContext, context =>
+            {
+                var copy = (EntityClass)context.Set<EntityClass>().Create();
+                context.Entry(copy).CurrentValues.SetValues(entity);
+                copy.Id = 0;
+                copy.CreatedAt = copy.UpdatedAt = DateTime.Now;
+                context.Set<EntityClass>().Add(copy);
+                context.SaveChanges();
+                return copy;
+            });
+
+        /// <summary>
+        /// Whether the entity differs from its stored row (a new entity always does).
+        /// </summary>
+        public virtual bool IsEdited(ErpDatabaseContainer DbContext)
+        {
+            if (Entity == null)
+                return false;
+            if (Entity.IsNew)
+                return true;
+            var entry = DbContext.Entry(Entity);
+            if (entry.State != EntityState.Detached)
+                return entry.State != EntityState.Unchanged;
+            var stored = DbContext.Set<EntityClass>().AsNoTracking().FirstOrDefault(x => x.Id == Entity.Id);
+            if (stored == null)
+                return true;
+            var storedValues = DbContext.Entry(stored).CurrentValues;
+            return storedValues.PropertyNames.Any(name =>
+                !Equals(storedValues[name], typeof(EntityClass).GetProperty(name)?.GetValue(Entity)));
+        }
+
+        /// <summary>
+        /// The notes a row takes over from the rows it comes from; none unless a model says so.
+        /// </summary>
+        public virtual List<Note> ParseInheritedNotes(List<NoteUsageLinkingRule> noteUsageLinkingRules, ErpDatabaseContainer dbContext) =>
+            new List<Note>();
+
+        private static IQueryable<EntityClass> Include(IQueryable<EntityClass> query, IEnumerable<string> includes)
+        {
+            foreach (string include in includes ?? Enumerable.Empty<string>())
+                query = query.Include(include);
+            return query;
+        }
+
+        private static T WithContext<T>(ErpDatabaseContainer dbContext, Func<ErpDatabaseContainer, T> action)
+        {
+            if (dbContext != null)
+                return action(dbContext);
+            using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                return action(context);
+            }
+        }
+
+        #endregion
+
+        #region Record locks
+
+        public bool IsLocked
+        {
+            get
+            {
+                if (Entity == null || Entity.IsNew || Table == null)
+                    return false;
+                int tableId = Table.Id, recordId = Entity.Id;
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return dbContext.Locks.Any(x => x.TableId == tableId && x.TableRecordId == recordId && !x.IsDeleted);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Takes the lock of the entity's row, unless the row is locked already.
+        /// </summary>
+        public void Lock()
+        {
+            if (Entity == null || Entity.IsNew || Table == null || IsLocked)
+                return;
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                DateTime now = DateTime.Now;
+                var recordLock = new Lock { TableId = Table.Id, TableRecordId = Entity.Id, CreatedAt = now, UpdatedAt = now };
+                dbContext.Locks.Add(recordLock);
+                dbContext.SaveChanges();
+                HeldLocks.Add(recordLock.Id);
+            }
+        }
+
+        /// <summary>
+        /// Releases the lock of the entity's row taken by this process.
+        /// </summary>
+        public void Unlock()
+        {
+            if (Entity == null || Table == null)
+                return;
+            int tableId = Table.Id, recordId = Entity.Id;
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                var held = HeldLocks.Snapshot();
+                var locks = dbContext.Locks.Where(x => x.TableId == tableId && x.TableRecordId == recordId && held.Contains(x.Id)).ToList();
+                dbContext.Locks.RemoveRange(locks);
+                dbContext.SaveChanges();
+                foreach (var recordLock in locks)
+                    HeldLocks.Remove(recordLock.Id);
+            }
+        }
+
+        /// <summary>
+        /// Releases every lock this process still holds (on exit or after a crash).
+        /// </summary>
+        public static void RemoveDeathLocks()
+        {
+            var held = HeldLocks.Snapshot();
+            if (held.Count == 0)
+                return;
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                dbContext.Locks.RemoveRange(dbContext.Locks.Where(x => held.Contains(x.Id)).ToList());
+                dbContext.SaveChanges();
+            }
+            foreach (int id in held)
+                HeldLocks.Remove(id);
+        }
+
+        #endregion
+
+        #region Validation and errors
+
+        /// <summary>
+        /// The rules the entity must meet before it is saved.
+        /// </summary>
+        public IValidator Validator { get; set; }
+
+        /// <summary>
+        /// Rules that only warn; their messages do not stop a save.
+        /// </summary>
+        public IValidator WarningValidator { get; set; }
+
+        public List<string> Warnings { get; private set; } = new List<string>();
+
+        /// <summary>
+        /// Runs the validators: each failure becomes an error of its property; the result is
+        /// whether the rules are met (true when the model has no validator).
+        /// </summary>
+        public virtual bool Validate()
+        {
+            ClearErrors();
+            Warnings = WarningValidator == null
+                ? new List<string>()
+                : WarningValidator.Validate(new ValidationContext<object>(this)).Errors.Select(x => x.ErrorMessage).ToList();
+            if (Validator == null)
+                return true;
+            var result = Validator.Validate(new ValidationContext<object>(this));
+            foreach (var failure in result.Errors)
+                AddError(failure.PropertyName, failure.ErrorMessage);
+            return result.IsValid;
+        }
+
+        /// <summary>
+        /// Called a moment after the entity stops changing: validates it again.
+        /// </summary>
+        public virtual Task OnValidationTickElapsed()
+        {
+            Validate();
+            return Task.CompletedTask;
+        }
+
+        public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
+
+        public bool HasErrors => _errors.Count > 0;
+
+        public IEnumerable Errors
+        {
+            get => _errors.SelectMany(x => x.Value).ToList();
+            set
+            {
+                ClearErrors();
+                foreach (var error in value?.Cast<object>() ?? Enumerable.Empty<object>())
+                    AddError(string.Empty, error?.ToString());
+            }
+        }
+
+        public IEnumerable GetErrors(string propertyName)
+        {
+            if (string.IsNullOrEmpty(propertyName))
+                return Errors;
+            return _errors.TryGetValue(propertyName, out var errors) ? errors : Enumerable.Empty<string>();
+        }
+
+        public void RaiseErrorsChanged(string propertyName)
+        {
+            ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
+            NotifyPropertyChanged(nameof(HasErrors));
+        }
+
+        public void ClearErrors()
+        {
+            var names = _errors.Keys.ToList();
+            _errors.Clear();
+            foreach (string name in names)
+                RaiseErrorsChanged(name);
+        }
+
+        public void ClearErrors(string propertyName)
+        {
+            if (_errors.Remove(propertyName ?? string.Empty))
+                RaiseErrorsChanged(propertyName);
+        }
+
+        public void AddError(string propertyName, string error)
+        {
+            propertyName ??= string.Empty;
+            if (!_errors.TryGetValue(propertyName, out var errors))
+                _errors[propertyName] = errors = new List<string>();
+            if (!errors.Contains(error))
+            {
+                errors.Add(error);
+                RaiseErrorsChanged(propertyName);
+            }
+        }
+
+        /// <summary>
+        /// Tells the bound controls the errors of a property changed; a property of the entity is
+        /// named through it ("Entity.Name").
+        /// </summary>
+        public void RaiseError(string propertyName, bool isEntity) =>
+            RaiseErrorsChanged(isEntity ? nameof(Entity) + "." + propertyName : propertyName);
+
+        #endregion
+
+        #region Notification
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public void NotifyPropertyChanged([CallerMemberName] string propertyName = "") =>
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+
+        public virtual void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+        }
+
+        public virtual void OnEntityPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+        }
+
+        private void EntityPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            OnEntityPropertyChanged(sender, e);
+            if (Validator == null && WarningValidator == null)
+                return;
+            if (_validationTimer == null)
+            {
+                _validationTimer = new System.Timers.Timer(ValidationDelayMilliseconds) { AutoReset = false };
+                _validationTimer.Elapsed += async (s, args) => await OnValidationTickElapsed();
+            }
+            _validationTimer.Stop();
+            _validationTimer.Start();
+        }
+
+        #endregion
+
+        #region Disposal
+
+        public virtual void CleanUp()
+        {
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            if (!disposing)
+                return;
+            CleanUp();
+            _validationTimer?.Dispose();
+            _validationTimer = null;
+            if (_entity != null)
+                _entity.PropertyChanged -= EntityPropertyChanged;
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// The record locks this process took, whatever the model.
+    /// </summary>
+    internal static class HeldLocks
+    {
+        private static readonly HashSet<int> _ids = new HashSet<int>();
+
+        public static void Add(int id)
+        {
+            lock (_ids) _ids.Add(id);
+        }
+
+        public static void Remove(int id)
+        {
+            lock (_ids) _ids.Remove(id);
+        }
+
+        public static List<int> Snapshot()
+        {
+            lock (_ids) return _ids.ToList();
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.ComponentModel;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
+
+namespace ERP.Domain.Components.Sorter
+{
+    /// <summary>
+    /// The sort state of a list column; the values are those the direction converter reads.
+    /// </summary>
+    public enum SortDirection
+    {
+        None = 0,
+        Ascending = 1,
+        Descending = 2
+    }
+
+    /// <summary>
+    /// A column a list can be sorted by: the key selected from the entity, its current direction
+    /// and its priority among the sorted columns (lower first).
+    /// </summary>
+    public class SortableField<Entity> : INotifyPropertyChanged
+        where Entity : class
+    {
+        private SortDirection _direction;
+        private int _priority;
+
+        public SortableField(Expression<Func<Entity, object>> key, int direction = 0, int priority = 0)
+        {
+            Key = key;
+            _direction = (SortDirection)direction;
+            DefaultDirection = _direction;
+            _priority = priority;
+        }
+
+        public Expression<Func<Entity, object>> Key { get; }
+
+        /// <summary>
+        /// A field whose key selects nothing (entity => null) is shown but not sortable.
+        /// </summary>
+        public bool IsSortable => Key != null && !(Key.Body is ConstantExpression constant && constant.Value == null);
+
+        public SortDirection DefaultDirection { get; }
+
+        public SortDirection Direction
+        {
+            get => _direction;
+            set
+            {
+                _direction = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public int Priority
+        {
+            get => _priority;
+            set
+            {
+                _priority = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// None, then ascending, then descending, then none again.
+        /// </summary>
+        public void ToggleDirection() => Direction = (SortDirection)(((int)Direction + 1) % 3);
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public void NotifyPropertyChanged([CallerMemberName] string propertyName = "") =>
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+    }
+}
