@@ -7,7 +7,14 @@ namespace ERP.Database.Authentication
     /// </summary>
     public class AuthenticationTable : BaseEntity, IGenericTable<AuthenticationTableField>
     {
+        private string _entityName;
         private string _name;
+
+        public string EntityName
+        {
+            get { return _entityName; }
+            set { SetProperty(ref _entityName, value, nameof(EntityName)); }
+        }
 
         public string Name
         {

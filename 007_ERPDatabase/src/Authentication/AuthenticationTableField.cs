@@ -7,8 +7,23 @@ namespace ERP.Database.Authentication
     /// </summary>
     public class AuthenticationTableField : BaseEntity, ITableField
     {
+        private int _displayValueIndex;
+        private bool _isDisplayValue;
         private string _name;
         private string _nameResourceKey;
+        private int _tableId;
+
+        public int DisplayValueIndex
+        {
+            get { return _displayValueIndex; }
+            set { SetProperty(ref _displayValueIndex, value, nameof(DisplayValueIndex)); }
+        }
+
+        public bool isDisplayValue
+        {
+            get { return _isDisplayValue; }
+            set { SetProperty(ref _isDisplayValue, value, nameof(isDisplayValue)); }
+        }
 
         public string Name
         {
@@ -20,6 +35,12 @@ namespace ERP.Database.Authentication
         {
             get { return _nameResourceKey; }
             set { SetProperty(ref _nameResourceKey, value, nameof(NameResourceKey)); }
+        }
+
+        public int TableId
+        {
+            get { return _tableId; }
+            set { SetProperty(ref _tableId, value, nameof(TableId)); }
         }
     }
 }
