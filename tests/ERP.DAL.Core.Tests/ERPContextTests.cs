@@ -40,7 +40,7 @@ namespace ERP.DAL.Core.Tests
             using (var context = _db.CreateContext())
             {
                 Assert.Equal("Caja de carton doble", context.articulo.Single(a => a.codigo == "ART-001").detalle);
-                var audit = context.logaudit.Where(l => l.tablename == "articulo").OrderBy(l => l.id).ToList();
+                var audit = context.logaudit.Where(l => l.tablename == "articulo" && l.idsk == "ART-001").OrderBy(l => l.id).ToList();
                 Assert.Equal(new[] { "insert", "update" }, audit.Select(l => l.operation));
                 Assert.All(audit, l => Assert.Equal("tester", l.username));
 
@@ -53,7 +53,7 @@ namespace ERP.DAL.Core.Tests
             {
                 Assert.False(context.articulo.Any(a => a.codigo == "ART-001"));
                 Assert.False(context.tercero.Any(t => t.id == "800100200"));
-                Assert.Equal("delete", context.logaudit.Where(l => l.tablename == "tercero").OrderBy(l => l.id).ToList().Last().operation);
+                Assert.Equal("delete", context.logaudit.Where(l => l.tablename == "tercero" && l.idsk == "800100200").OrderBy(l => l.id).ToList().Last().operation);
             }
         }
 
