@@ -12,6 +12,8 @@ namespace ERP.Domain.Utilities.Sql
     private string _connetionString;
     private SqlConnection _connection;
 
+    public SqlConnection Connection => _connection;
+
     public Database(string connectionString)
     {
       _connetionString = connectionString;

@@ -27,7 +27,7 @@ namespace ERP.Domain.Utilities.Sql
       };
     }
 
-    public static IEnumerable<List<string>> ReadAsList(DbCommand dbCommand)
+    public static IEnumerable<List<string>> ReadAsList(this DbCommand dbCommand)
     {
       // Iterator: the query runs on the first MoveNext, not when this is called. Close runs only
       // after the last row is read.
@@ -47,7 +47,7 @@ namespace ERP.Domain.Utilities.Sql
       results.Close();
     }
 
-    public static IEnumerable<Dictionary<string, object>> ReadAsDictionary(DbCommand dbCommand)
+    public static IEnumerable<Dictionary<string, object>> ReadAsDictionary(this DbCommand dbCommand)
     {
       var results = dbCommand.ExecuteReader();
 

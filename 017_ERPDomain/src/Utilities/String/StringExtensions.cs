@@ -10,7 +10,7 @@ namespace ERP.Domain.Utilities.String
     /// Entries are applied in list order, so a value containing "{other}" is replaced by a later
     /// entry. A null value throws on ToString.
     /// </summary>
-    public static string Format(string format, List<KeyValuePair<string, object>> variables)
+    public static string Format(this string format, List<KeyValuePair<string, object>> variables)
     {
       foreach (var variable in variables)
         format = Format(format, variable.Key, variable.Value.ToString());
@@ -18,7 +18,7 @@ namespace ERP.Domain.Utilities.String
       return format;
     }
 
-    public static string Format(string format, string key, string value)
+    public static string Format(this string format, string key, string value)
     {
       // Replaces every occurrence. Example: "Hi {name}" with name "Bob" gives "Hi Bob".
       return format.Replace("{" + key + "}", value);
@@ -60,7 +60,7 @@ namespace ERP.Domain.Utilities.String
     /// Example: "a[x]b[y]" with "[" and "]" gives ["x","y"]. The body is cut after each end marker,
     /// so matches never overlap.
     /// </summary>
-    public static List<string> ExtractFromBody(string body, string start, string end)
+    public static List<string> ExtractFromBody(this string body, string start, string end)
     {
       List<string> extractions = new List<string>();
       int i = 0, j = 0;
@@ -84,7 +84,7 @@ namespace ERP.Domain.Utilities.String
     /// Spaces are removed first. Runs of invalid characters and trailing dots each become one "_".
     /// Example: "a:b." gives "a_b_".
     /// </summary>
-    public static string MakeValidFileName(string name)
+    public static string MakeValidFileName(this string name)
     {
       name = name.Replace(" ", string.Empty);
       string invalidChars = Regex.Escape(new string(Path.GetInvalidFileNameChars()));
@@ -92,7 +92,7 @@ namespace ERP.Domain.Utilities.String
       return Regex.Replace(name, invalidRegStr, "_");
     }
 
-    public static string Strip(string text)
+    public static string Strip(this string text)
     {
       // Output is never longer than the input, so a buffer of the input length is enough.
       char[] input = new char[text.Length];
