@@ -15,10 +15,10 @@ public sealed class SalesStore
     public long Version { get; private set; }
 
     /// <summary>
-    /// Stores the rows under one new version; a row whose key ("id", else "codigo") matches a
-    /// stored row replaces it.
+    /// Stores the rows under one new version; a row whose key matches a stored row replaces it.
+    /// The key is the given fields, else "id", else "codigo".
     /// </summary>
-    public long Put(string table, IEnumerable<JsonObject> rows)
+    public long Put(string table, IEnumerable<JsonObject> rows, string[] keyFields = null)
     {
         lock (_lock)
         {
@@ -26,8 +26,8 @@ public sealed class SalesStore
             var list = Table(table);
             foreach (var row in rows)
             {
-                string key = KeyOf(row);
-                int index = key == null ? -1 : list.FindIndex(r => KeyOf(r.Row) == key);
+                string key = KeyOf(row, keyFields);
+                int index = key == null ? -1 : list.FindIndex(r => KeyOf(r.Row, keyFields) == key);
                 if (index >= 0)
                     list[index] = (version, row);
                 else
@@ -81,7 +81,8 @@ public sealed class SalesStore
         return pair.Value?.ToString();
     }
 
-    private static string KeyOf(JsonObject row) => Text(row, "id") ?? Text(row, "codigo");
+    private static string KeyOf(JsonObject row, string[] keyFields) =>
+        keyFields is { Length: > 0 } ? string.Join("|", keyFields.Select(k => Text(row, k))) : Text(row, "id") ?? Text(row, "codigo");
 
     private List<(long Version, JsonObject Row)> Table(string table)
     {

@@ -42,11 +42,12 @@ public static class SalesWebApi
 
         // The store, for whoever runs the server: rows put here come out of the app's routes.
         app.MapGet("/store/{table}", (string table) => Results.Json(store.Get(table)));
-        app.MapPut("/store/{table}", async (string table, HttpRequest request) =>
+        // ?key=articuloID,bodegaID names the fields that identify a row (default: id, else codigo).
+        app.MapPut("/store/{table}", async (string table, string key, HttpRequest request) =>
         {
             var body = await JsonNode.ParseAsync(request.Body);
             var rows = body is JsonArray array ? array.OfType<JsonObject>().ToList() : new List<JsonObject> { body.AsObject() };
-            return Results.Json(store.Put(table, rows.Select(r => (JsonObject)r.DeepClone())));
+            return Results.Json(store.Put(table, rows.Select(r => (JsonObject)r.DeepClone()), key?.Split(',')));
         });
 
         app.MapGet("/api/MobileSales/GetVersionSyncActual", () => Results.Json(store.Version));

@@ -44,7 +44,7 @@ public static class MasterData
         await f.Put("precio",
             new precio { id = 1, articuloid = "A1", listprecioID = PriceList, cantidad = 1, valor = 1000, valormiva = 1190 },
             new precio { id = 2, articuloid = "A2", listprecioID = PriceList, cantidad = 1, valor = 2500, valormiva = 2975 });
-        await f.Put("saldosart",
+        await f.PutKeyed("saldosart", "articuloID,bodegaID",
             new saldosart { action = "I", articuloID = "A1", bodegaID = Warehouse, cantidad = 50 },
             new saldosart { action = "I", articuloID = "A2", bodegaID = Warehouse, cantidad = 30 });
         await f.Put("tercero",

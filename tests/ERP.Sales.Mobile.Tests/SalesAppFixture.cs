@@ -59,9 +59,12 @@ public sealed class SalesAppFixture : IAsyncLifetime
         App.Settings.ServicioPersonalizado = ServerUrl;
     }
 
-    public async Task Put<T>(string table, params T[] rows)
+    public Task Put<T>(string table, params T[] rows) => PutKeyed(table, null, rows);
+
+    /// <summary>Puts rows that the given fields identify.</summary>
+    public async Task PutKeyed<T>(string table, string keyFields, params T[] rows)
     {
-        var response = await Admin.PutAsync("/store/" + table, new StringContent(JsonConvert.SerializeObject(rows)));
+        var response = await Admin.PutAsync("/store/" + table + (keyFields == null ? "" : "?key=" + keyFields), new StringContent(JsonConvert.SerializeObject(rows)));
         response.EnsureSuccessStatusCode();
     }
 

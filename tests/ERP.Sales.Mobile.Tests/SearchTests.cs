@@ -45,4 +45,22 @@ public class SearchTests
         await articles.Buscar();
         Assert.Equal("A1", Assert.Single(articles.Articulos).Result.codigo);
     }
+
+    [Fact]
+    public async Task An_article_line_takes_its_stock_from_the_server_into_the_main_warehouse_balance()
+    {
+        var messages = new RecordingMessaging();
+        var sale = SalesDocumentTests.NewSale(f, MasterData.Invoice, messages, new RecordingNavigation());
+        var line = sale.CrearNuevoItemVM("A1");
+        line.Messaging = messages;
+        await f.PutKeyed("saldosart", "articuloID,bodegaID", new ERP.Entities.Mobile.saldosart { action = "U", articuloID = "A1", bodegaID = MasterData.Warehouse, cantidad = 42 });
+
+        await line.GetProductBalance();
+
+        var local = f.App.UOWGenerator.Create().saldosartRep.GetTableQuery().Where(s => s.bodegaID == MasterData.Warehouse).ToList();
+        Assert.Equal(42m, local.Single(s => s.articuloID == "A1").cantidad);
+        Assert.Equal(30m, local.Single(s => s.articuloID == "A2").cantidad);
+        await f.PutKeyed("saldosart", "articuloID,bodegaID", new ERP.Entities.Mobile.saldosart { action = "U", articuloID = "A1", bodegaID = MasterData.Warehouse, cantidad = 50 });
+        f.App.LimpiarDocumento();
+    }
 }

@@ -477,11 +477,9 @@ namespace ERP.DAL.Mobile.Repositories
                             .SingleOrDefault();
                 queryObject.cantidad = newBalance;
 
-                UOW.saldosartRep.Update(queryObject);
-
-                // Here is the correct point in the code to update the balance of the warehouse of an article.
-                // Until then, the enlistment should not be done.
-                UOW.saldosartRep.PerformChangesOnlyRepo();
+                // saldosart is keyed by the pair articuloID and bodegaID, which sqlite-net maps to
+                // one column only, so the row is updated by both.
+                await UOW.DB.AsyncConnection.ExecuteAsync("UPDATE saldosart SET cantidad = ? WHERE articuloID = ? AND bodegaID = ?", newBalance, artID, bodegaID);
 
                 return true;
             }
