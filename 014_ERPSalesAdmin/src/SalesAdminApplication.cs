@@ -85,12 +85,12 @@ namespace ERP.Sales.Admin
         public SalesModel CreateSalesModel()
         {
             if (!this.Settings.LicenciaMovilID.HasValue) { throw new InvalidOperationException("No hay ID de licencia."); }
-            return new SalesModel(@"http://orders-api.example", this.Settings.LicenciaMovilID.Value);
+            return new SalesModel(string.IsNullOrEmpty(this.Settings.ServicioPersonalizado) ? @"http://orders-api.example" : this.Settings.ServicioPersonalizado, this.Settings.LicenciaMovilID.Value);
         }
         public ManagementModel CreateManagementModel()
         {
             if (!this.Settings.LicenciaMovilID.HasValue) { throw new InvalidOperationException("No hay ID de licencia."); }
-            return new ManagementModel(@"https://orders-api-core.example", this.Settings.LicenciaMovilID.Value);
+            return new ManagementModel(string.IsNullOrEmpty(this.Settings.ServicioPersonalizado) ? @"https://orders-api-core.example" : this.Settings.ServicioPersonalizado, this.Settings.LicenciaMovilID.Value);
         }
         private DocumentManager GetDocManager()
         {
@@ -138,6 +138,8 @@ namespace ERP.Sales.Admin
         const string LicenciaID_str = "sales_licenciaid";
         const string UrlImagenes_str = "sales_urlimagenes";
         const string DescripcionLicencia_str = "sales_descripcionlicencia";
+        const string ServicioPersonalizado_str = "sales_serviciopersonalizado";
+        const string ServicioLicencias_str = "sales_serviciolicencias";
 
         public SalesAdminSettings(IAppSettingsService appSettingsService) : base(appSettingsService)
         {
@@ -173,6 +175,24 @@ namespace ERP.Sales.Admin
         {
             get { return GetValue<string>(SalesAdminSettings.DescripcionLicencia_str, string.Empty); }
             set { SetValue<string>(SalesAdminSettings.DescripcionLicencia_str, value); }
+        }
+
+        /// <summary>
+        /// Address of the sales and management web API; empty keeps the default addresses.
+        /// </summary>
+        public string ServicioPersonalizado
+        {
+            get { return GetValue<string>(SalesAdminSettings.ServicioPersonalizado_str, string.Empty); }
+            set { SetValue<string>(SalesAdminSettings.ServicioPersonalizado_str, value); }
+        }
+
+        /// <summary>
+        /// Address of the licensing service; empty keeps the default addresses.
+        /// </summary>
+        public string ServicioLicencias
+        {
+            get { return GetValue<string>(SalesAdminSettings.ServicioLicencias_str, string.Empty); }
+            set { SetValue<string>(SalesAdminSettings.ServicioLicencias_str, value); }
         }
 
         #region Current Session

@@ -54,7 +54,7 @@ namespace ERP.Sales.Admin.ViewModels
             this.Database = settings.CurrentTempDatabase;
             this.LicenseID = settings.CurrentTempLicenceID;
 
-            this.SerialFolderPath = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\LicBNET";
+            this.SerialFolderPath = System.IO.Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LicBNET");
         }
         public void Save()
         {
@@ -90,7 +90,7 @@ namespace ERP.Sales.Admin.ViewModels
         {
             var productSerialLicenseController = new SerialLicenseValidator(this.SerialFolderPath, () => { this.Messaging.ShowLoading("Validando licencia.."); },
                 () => { this.Messaging.ShowLoading("Validando licencia finalizada.."); },
-                () => { this.Messaging.ShowLoading("Ingrese un serial válido"); return null; });
+                () => { this.Messaging.ShowLoading("Ingrese un serial válido"); return null; }, settings.ServicioLicencias);
             var Serial = await productSerialLicenseController.ValidarSerial();
 
             if (String.IsNullOrEmpty(Serial))
@@ -103,14 +103,14 @@ namespace ERP.Sales.Admin.ViewModels
 
         public async Task VerifyUpdateAvailable(string serial)
         {
-            var tipoApp = Applications.VentappAdmin;
+            var tipoApp = Applications.FuerzaDeVentasAdministrador;
             var folderApp = "VentappAdmin";
             UrlReleasesApplication = $"https://downloads.example/ERP/{folderApp}/Releases";
 
             try
             {
                 this.Messaging.ShowLoading("Consultando actualizaciones...");
-                LicModel licModel = new LicModel("http://licensing-api.example");
+                LicModel licModel = new LicModel(string.IsNullOrEmpty(settings.ServicioLicencias) ? "http://licensing-api.example" : settings.ServicioLicencias);
                 VersionAplicacionDisponible = await licModel.GetUltimaVersionAplicacionPorSerialLicencia(serial, tipoApp);
                 if (VersionAplicacionDisponible != null)
                 {

@@ -12,10 +12,12 @@ namespace ERP.Core
         private Action LoadingProgress;
         private Action LoadingProgressFinish;
         private Func<string> LicenseRegistration;
-        public SerialLicenseValidator(string serialFolderPath, Action loadingProgress, Action loadingProgressFinish, Func<string> licenseRegistration)
+        private string LicServerUrl;
+        public SerialLicenseValidator(string serialFolderPath, Action loadingProgress, Action loadingProgressFinish, Func<string> licenseRegistration, string licServerUrl = null)
         {
             SerialFolderPath = serialFolderPath;
-            SerialFilePath = SerialFolderPath + $@"\serial.lic";
+            SerialFilePath = Path.Combine(SerialFolderPath, "serial.lic");
+            LicServerUrl = string.IsNullOrEmpty(licServerUrl) ? "https://license-api.example" : licServerUrl;
 
             LoadingProgress = loadingProgress;
             LoadingProgressFinish = loadingProgressFinish;
@@ -53,7 +55,8 @@ namespace ERP.Core
                     }
                     catch (Exception)
                     {
-                        serialRegistradoValido = true;
+                        // A serial the licence server could not confirm is not valid.
+                        serialRegistradoValido = false;
                     }
                     finally
                     {
@@ -76,8 +79,7 @@ namespace ERP.Core
 
         private async Task<SerialActivationEnterprise> ValidarLicencia(string serialLicencia)
         {
-            var licServerUrl = "https://license-api.example";
-            var licModel = new LicModel(licServerUrl);
+            var licModel = new LicModel(LicServerUrl);
             return await licModel.GetSerialActivationCustomer(serialLicencia);
         }
 
