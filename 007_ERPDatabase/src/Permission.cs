@@ -9,6 +9,8 @@ namespace ERP.Database
     {
         private int? _accessEntityTableId;
         private int _accessEntityTableRecordId;
+        private int? _databaseOperationId;
+        private int _permissionTypeId;
         private string _priority;
         private int? _resourceTableId;
         private int _resourceTableRecordId;
@@ -23,6 +25,21 @@ namespace ERP.Database
         {
             get { return _accessEntityTableRecordId; }
             set { SetProperty(ref _accessEntityTableRecordId, value, nameof(AccessEntityTableRecordId)); }
+        }
+
+        public int? DatabaseOperationId
+        {
+            get { return _databaseOperationId; }
+            set { SetProperty(ref _databaseOperationId, value, nameof(DatabaseOperationId)); }
+        }
+
+        /// <summary>
+        /// Allow or deny: the id of the permission type's combo box item.
+        /// </summary>
+        public int PermissionTypeId
+        {
+            get { return _permissionTypeId; }
+            set { SetProperty(ref _permissionTypeId, value, nameof(PermissionTypeId)); }
         }
 
         public string Priority
@@ -42,5 +59,7 @@ namespace ERP.Database
             get { return _resourceTableRecordId; }
             set { SetProperty(ref _resourceTableRecordId, value, nameof(ResourceTableRecordId)); }
         }
+
+        public virtual DatabaseOperation DatabaseOperation { get; set; }
     }
 }
