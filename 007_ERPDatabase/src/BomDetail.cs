@@ -32,7 +32,7 @@ namespace ERP.Database
         private bool _isFirstProduction;
         private int? _itemId;
         private decimal _m2Conai;
-        private string _m2Sheet;
+        private decimal _m2Sheet;
         private string _m2Tool;
         private decimal _m2Unit;
         private string _noTrimRequired;
@@ -43,7 +43,7 @@ namespace ERP.Database
         private int _productionQualityId;
         private int? _productionQualityProductId;
         private int? _requestQualityId;
-        private string _salesRollSize;
+        private int? _salesRollSize;
         private int _sheetAvailabilityId;
         private decimal? _sheetLength;
         private decimal? _sheetWidth;
@@ -202,7 +202,7 @@ namespace ERP.Database
             set { SetProperty(ref _m2Conai, value, nameof(M2Conai)); }
         }
 
-        public string M2Sheet
+        public decimal M2Sheet
         {
             get { return _m2Sheet; }
             set { SetProperty(ref _m2Sheet, value, nameof(M2Sheet)); }
@@ -268,7 +268,7 @@ namespace ERP.Database
             set { SetProperty(ref _requestQualityId, value, nameof(RequestQualityId)); }
         }
 
-        public string SalesRollSize
+        public int? SalesRollSize
         {
             get { return _salesRollSize; }
             set { SetProperty(ref _salesRollSize, value, nameof(SalesRollSize)); }

@@ -19,6 +19,7 @@ namespace ERP.Database
         private decimal _unitValue;
         private decimal? _value;
         private decimal? _valuePerUnit;
+        private int? _valuationMode;
         private int _year;
 
         public string DepositCode
@@ -91,6 +92,15 @@ namespace ERP.Database
         {
             get { return _valuePerUnit; }
             set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
+        }
+
+        /// <summary>
+        /// The warehouse valuation mode that produced the value.
+        /// </summary>
+        public int? ValuationMode
+        {
+            get { return _valuationMode; }
+            set { SetProperty(ref _valuationMode, value, nameof(ValuationMode)); }
         }
 
         public int Year

@@ -46,7 +46,7 @@ namespace ERP.Domain.Helpers.WarehouseValuationHelpers
         {
             // While loading, the count and percentage are not meaningful yet, so only the elapsed
             // time is shown.
-            if (this.Phase == ValuationPhase.Loading)
+            if (this.Phase == ValuationPhase.LoadingData)
             {
                 // The hh format wraps at 24 hours: a run of 25 hours shows "01:00:00".
                 return "Loading data, elapsed " + this.Elapsed.ToString(@"hh\:mm\:ss");

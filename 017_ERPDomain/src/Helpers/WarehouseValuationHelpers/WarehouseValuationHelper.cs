@@ -333,12 +333,12 @@ namespace ERP.Domain.Helpers.WarehouseValuationHelpers
             switch (mode)
             {
                 case WarehouseValuationMode.WeightedAverageMonthly:
-                case WarehouseValuationMode.WeightedAverageMonthlyByDeposit:
+                case WarehouseValuationMode.DailyLoadAverage:
                 case WarehouseValuationMode.WeightedAverageAnnual:
                     WeightedAverageValuator.Run(ctx, mode);
                     break;
-                case WarehouseValuationMode.LastPrice:
-                case WarehouseValuationMode.StandardPrice:
+                case WarehouseValuationMode.LastPurchase:
+                case WarehouseValuationMode.AveragePurchase:
                     PriceBasedValuator.Run(ctx, mode);
                     break;
                 default:
