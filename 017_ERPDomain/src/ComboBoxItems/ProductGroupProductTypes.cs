@@ -1,21 +1,14 @@
-using System;
-using System.Collections.Concurrent;
 using System.Linq;
-using ERP.Database;
-using ERP.Domain.Components;
 
 namespace ERP.Domain.ComboBoxItems
 {
     /// <summary>
-    /// The product types a product group can have. They are rows of the ComboBoxItems table, in
-    /// the combo box described as "ProductGroupProductTypes", each named as the member here; an id
-    /// is read once per database, 0 where the database has no such row.
+    /// The product types a product group can have: rows of the ComboBoxItems table whose resource
+    /// key is "ComboBoxes.ProductGroupProductTypes.Items." and the member's name.
     /// </summary>
     public static class ProductGroupProductTypes
     {
-        public const string ComboBoxDescription = "ProductGroupProductTypes";
-
-        private static readonly ConcurrentDictionary<string, int> _ids = new ConcurrentDictionary<string, int>();
+        private static int Id(string name) => ComboBoxItemIds.Get(nameof(ProductGroupProductTypes), name);
 
         public static int FinishedGood => Id(nameof(FinishedGood));
         public static int CorrugatedSheet => Id(nameof(CorrugatedSheet));
@@ -72,27 +65,7 @@ namespace ERP.Domain.ComboBoxItems
             IsOneOf(productTypeId, PaperRoll, CorrugatedSheet, CutPaperRoll, PrintedPaperRoll, Roll, Color, SpecialColor, Paint,
                 CorrugatorMaterial, ConversionMaterial, PlantMaterial, MaterialBox, Ribbon, Handle, ProtectionSheet, AngularProtection, Pallet);
 
-        /// <summary>
-        /// Forgets the ids read, e.g. after another database was selected.
-        /// </summary>
-        public static void ClearCache() => _ids.Clear();
-
         private static bool IsOneOf(int? productTypeId, params int[] ids) =>
             productTypeId.HasValue && productTypeId.Value != 0 && ids.Contains(productTypeId.Value);
-
-        private static int Id(string name)
-        {
-            string connectionString = DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString;
-            return _ids.GetOrAdd(connectionString + "|" + name, _ =>
-            {
-                using (var dbContext = new ErpDatabaseContainer(connectionString))
-                {
-                    return dbContext.ComboBoxItems
-                        .Where(x => x.ComboBox.Description == ComboBoxDescription && x.Name == name && !x.IsDeleted)
-                        .Select(x => (int?)x.Id)
-                        .FirstOrDefault() ?? 0;
-                }
-            });
-        }
     }
 }

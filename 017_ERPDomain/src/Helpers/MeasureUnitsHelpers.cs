@@ -3,6 +3,7 @@ using System.Data.Entity;
 using System.Linq;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
+using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
 
 namespace ERP.Domain.Helpers
@@ -659,14 +660,14 @@ namespace ERP.Domain.Helpers
         /// </summary>
         public static decimal GetM2UnitFromBomForConversion(Bom bom)
         {
-            if (bom.Type == (int)BomTypeEnum.ورق)
+            if (bom.Type == BomTypes.Sheet)
             {
                 if (!((int?)bom.BomDetail.PieceLength).IsNullOrZero())
                 {
                     // The app setting switches between an area worked out from the roll size and
                     // the area stored on the bill. For example, a 700 mm roll and a 1000 mm piece
                     // give 0.7 m2.
-                    if (AppSettings.GetValue<bool>(nameof(AppSettingsEnum.ManufacturingInformations) + "." + nameof(AppSettingsEnum.ShouldUseSalesRollSize)))
+                    if (AppSettings.GetValue<bool>("ManufacturingInformations.ShouldUseSalesRollSize"))
                     {
                         // A missing SalesRollSize counts as zero, so the area is zero. The caller
                         // then falls back to the dimensions.
@@ -679,7 +680,7 @@ namespace ERP.Domain.Helpers
                 }
                 else
                 {
-                    if (AppSettings.GetValue<bool>(nameof(AppSettingsEnum.ManufacturingInformations) + "." + nameof(AppSettingsEnum.ShouldUseSalesRollSize)))
+                    if (AppSettings.GetValue<bool>("ManufacturingInformations.ShouldUseSalesRollSize"))
                     {
                         // Same calculation as above, using SheetLength in place of PieceLength.
                         return (Convert.ToDecimal(bom.BomDetail.SalesRollSize ?? 0) / (decimal)1000) * (Convert.ToDecimal(bom.BomDetail.SheetLength) / (decimal)1000);
