@@ -40,6 +40,7 @@ namespace ERP.Database
         public DbSet<DynaConnection> DynaConnections { get; set; }
         public DbSet<GarbageCollection> GarbageCollections { get; set; }
         public DbSet<InvoiceRow> InvoiceRows { get; set; }
+        public DbSet<LeadTimeCalendarDate> LeadTimeCalendarDates { get; set; }
         public DbSet<MailHistory> MailHistories { get; set; }
         public DbSet<OrderExpense> OrderExpenses { get; set; }
         public DbSet<PalletMovementCustomRule> PalletMovementCustomRules { get; set; }
