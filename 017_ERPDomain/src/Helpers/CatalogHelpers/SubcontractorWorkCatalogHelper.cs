@@ -55,7 +55,7 @@ namespace ERP.Domain.Helpers.CatalogHelpers
             IQueryable<SubcontractorWorkCatalog> catalogs = dbContext.SubcontractorWorkCatalogs
                 .Include(nameof(Supplier))
                 .Include(nameof(SubcontractorWork))
-                .Include(nameof(SubcontractorWork.MeasureUnit))
+                .Include(nameof(SubcontractorWorkCatalog.MeasureUnit))
                 .Where(x => x.IsDeleted != true)
                 .Where(x => DbFunctions.TruncateTime(x.EffectiveDate) <= DbFunctions.TruncateTime(effectiveDate))
                 .Where(x => DbFunctions.TruncateTime(x.ExpirationDate) >= DbFunctions.TruncateTime(expirationDate))
@@ -71,7 +71,7 @@ namespace ERP.Domain.Helpers.CatalogHelpers
                 catalogs = dbContext.SubcontractorWorkCatalogs
                     .Include(nameof(Supplier))
                     .Include(nameof(SubcontractorWork))
-                    .Include(nameof(SubcontractorWork.MeasureUnit))
+                    .Include(nameof(SubcontractorWorkCatalog.MeasureUnit))
                     .Where(x => x.IsDeleted != true)
                     .Where(x => DbFunctions.TruncateTime(x.EffectiveDate) <= DbFunctions.TruncateTime(effectiveDate))
                     .Where(x => DbFunctions.TruncateTime(x.ExpirationDate) >= DbFunctions.TruncateTime(expirationDate))
@@ -93,22 +93,22 @@ namespace ERP.Domain.Helpers.CatalogHelpers
             // One quantity is taken as given and the other is converted. If the conversion fails,
             // the converted side stays 0. A catalog priced in that unit then reports a quantity of
             // 0.
-            if (catalogMeasure.Type == MeasureUnitTypes.QuantityUnit)
+            if (catalogMeasure.Type == (int)MeasureUnitTypeEnum.Unit)
             {
                 quantityPIECE = quantity;
 
                 // This takes the first area unit as the square-metre unit. It assumes at least one
                 // area unit exists, otherwise .Id throws.
-                int measureM2Id = dbContext.MeasureUnits.FirstOrDefault(x => x.Type == MeasureUnitTypes.AreaUnit).Id;
+                int measureM2Id = dbContext.MeasureUnits.FirstOrDefault(x => x.Type == (int)MeasureUnitTypeEnum.SquareMeter).Id;
                 bool canConvert = MeasureUnitsHelpers.TryConvert(
-                    productId: productId,
-                    fromUnitId: measureUnitId,
-                    toUnitId: measureM2Id,
+                    productid: productId,
+                    mainMeasureUnitId: measureUnitId,
+                    alternativeMeasureUnitId: measureM2Id,
                     dimension1: dimension1,
                     dimension2: dimension2,
-                    mathMaterialGrammage: grammage,
-                    quantity: quantity,
-                    toReturn: out decimal quantityM2Converted);
+                    grammage: grammage,
+                    mainQuantity: quantity,
+                    alternativeQuantity: out decimal quantityM2Converted);
 
                 if (canConvert)
                 {
@@ -121,16 +121,16 @@ namespace ERP.Domain.Helpers.CatalogHelpers
 
                 // This takes the first quantity unit as the piece unit. It assumes at least one
                 // such unit exists.
-                int measurePIECEId = dbContext.MeasureUnits.FirstOrDefault(x => x.Type == MeasureUnitTypes.QuantityUnit).Id;
+                int measurePIECEId = dbContext.MeasureUnits.FirstOrDefault(x => x.Type == (int)MeasureUnitTypeEnum.Unit).Id;
                 bool canConvert = MeasureUnitsHelpers.TryConvert(
-                    productId: productId,
-                    fromUnitId: measureUnitId,
-                    toUnitId: measurePIECEId,
+                    productid: productId,
+                    mainMeasureUnitId: measureUnitId,
+                    alternativeMeasureUnitId: measurePIECEId,
                     dimension1: dimension1,
                     dimension2: dimension2,
-                    mathMaterialGrammage: grammage,
-                    quantity: quantity,
-                    toReturn: out decimal quantityPIECEConverted);
+                    grammage: grammage,
+                    mainQuantity: quantity,
+                    alternativeQuantity: out decimal quantityPIECEConverted);
 
                 if (canConvert)
                 {
@@ -216,7 +216,7 @@ namespace ERP.Domain.Helpers.CatalogHelpers
                                 ExpirationDate = catalog.ExpirationDate,
                                 PurchaseCatalogMeasureUnitId = catalog.MeasureUnitId,
                                 PurchaseCatalogMeasureUnitCode = catalog.MeasureUnit.Code,
-                                PurchaseCatalogQuantity = (catalog.MeasureUnit.Type == MeasureUnitTypes.AreaUnit
+                                PurchaseCatalogQuantity = (catalog.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter
                                     ? quantityM2
                                     : quantityPIECE),
                                 PurchaseCatalogValuePerUnit = catalogFetchedValue,
