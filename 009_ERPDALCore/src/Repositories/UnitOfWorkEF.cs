@@ -13,6 +13,14 @@ namespace ERP.DAL.Repositories
     {
         private readonly Dictionary<Type, object> _repositories = new Dictionary<Type, object>();
 
+        /// <summary>
+        /// Entity types whose repository has members of its own; the rest get a RepositoryEF.
+        /// </summary>
+        private static readonly Dictionary<Type, Func<ERPContext, object>> CustomRepositories = new Dictionary<Type, Func<ERPContext, object>>
+        {
+            [typeof(tercero)] = dc => new TerceroRepositoryEF(dc),
+        };
+
         public UnitOfWorkEF(ERPContext dc)
         {
             DC = dc;
@@ -24,7 +32,7 @@ namespace ERP.DAL.Repositories
         {
             if (!_repositories.TryGetValue(typeof(TEntity), out var repository))
             {
-                repository = new RepositoryEF<TEntity>(DC);
+                repository = CustomRepositories.TryGetValue(typeof(TEntity), out var create) ? create(DC) : new RepositoryEF<TEntity>(DC);
                 _repositories.Add(typeof(TEntity), repository);
             }
             return (IRepository<TEntity>)repository;
@@ -103,7 +111,7 @@ namespace ERP.DAL.Repositories
         public IRepository<tariva> TarIvaRepo => GetRepository<tariva>();
         public IRepository<tarica> TaricaRepo => GetRepository<tarica>();
         public IRepository<tervend> TerVendRepo => GetRepository<tervend>();
-        public IRepository<tercero> TerceroRepo => GetRepository<tercero>();
+        public TerceroRepositoryEF TerceroRepo => GetRepositoryAs<tercero, TerceroRepositoryEF>();
         public IRepository<tipodoc> TipoDocRepo => GetRepository<tipodoc>();
         public IRepository<usuario> UsuarioRepo => GetRepository<usuario>();
         public IRepository<zona> ZonaRepo => GetRepository<zona>();

@@ -1,0 +1,36 @@
+using ERP.DAL.Core;
+using ERP.Entities;
+using ERP.Entities.DTO;
+using Microsoft.EntityFrameworkCore;
+
+namespace ERP.DAL.Repositories
+{
+    public class TerceroRepositoryEF : RepositoryEF<tercero>, ITerceroRepository
+    {
+        public TerceroRepositoryEF(ERPContext dc)
+            : base(dc)
+        {
+        }
+
+        /// <summary>
+        /// Customers whose coordinates are recorded, each once, with its default salesperson
+        /// (tervend.predet first); a customer without a salesperson comes with a null vendedorID.
+        /// </summary>
+        public Task<List<geoclienteDTO>> GetClientesWithGeolocationAsync()
+        {
+            var query = from t in Set
+                        where t.escliente && t.geocoordenadas != null && t.geocoordenadas != ""
+                        let tv = DC.tervend.Where(v => v.clienteID == t.id).OrderByDescending(v => v.predet).ThenBy(v => v.id).FirstOrDefault()
+                        select new geoclienteDTO
+                        {
+                            clienteID = t.id,
+                            nomcliente = t.nombrecompleto,
+                            direccion = t.direccion,
+                            geocoordenadas = t.geocoordenadas,
+                            vendedorID = tv.vendedorID,
+                            nomvendedor = tv.vendedor.nombrecompleto,
+                        };
+            return query.ToListAsync();
+        }
+    }
+}
