@@ -3,8 +3,8 @@ using System.Linq;
 namespace ERP.Domain.ComboBoxItems
 {
     /// <summary>
-    /// The product types a product group can have: rows of the ComboBoxItems table whose resource
-    /// key is "ComboBoxes.ProductGroupProductTypes.Items." and the member's name.
+    /// The product types a product group can have: ids of ComboBoxItems rows, each configured in
+    /// the setting "Advanced.ComboBoxItemsIds.ProductGroupProductTypes:" and the member's name.
     /// </summary>
     public static class ProductGroupProductTypes
     {

@@ -33,8 +33,8 @@ namespace ERP.Domain.Helpers.WarehouseValuationHelpers {
 				throw new InvalidOperationException($"The setting {InventoryClosurePath} is not set: the warehouse closing date is required to know where the valuation starts from.");
 			}
 
-			int maxIterations = 0;
-			decimal maxTolerance = 0;
+			int.TryParse(AppSettings.GetValue(MaxIterationsPath), out int maxIterations);
+			decimal.TryParse(AppSettings.GetValue(MaxTolerancePath), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out decimal maxTolerance);
 
 			// A non-positive iteration count or tolerance falls back to the defaults, e.g. 10
 			// iterations and 0.5%.
