@@ -1,5 +1,4 @@
 using Fennetix.Common.Controls.WPF;
-using DevExpress.Xpf.Bars;
 using ERP;
 using ERP.Sales.Admin.ViewModels;
 using System;
@@ -34,6 +33,18 @@ namespace ERP.Sales.Admin.UI.WPF
 
         private async void Window_Loaded(object sender, RoutedEventArgs e)
         {
+            // Without a serial licence the licence server confirms, the login closes unanswered,
+            // which closes the program.
+            var serial = await this.VM.ValidateSerial();
+            if (serial == null)
+            {
+                this.Close();
+                return;
+            }
+
+            await this.VM.VerifyUpdateAvailable(serial);
+            if (this.VM.UpdateAvailable)
+                this.LnkActualizarVersion.Visibility = Visibility.Visible;
         }
 
         private void lnkOpciones_Click(object sender, RoutedEventArgs e)

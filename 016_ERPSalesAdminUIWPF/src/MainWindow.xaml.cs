@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
-using DevExpress.Xpf.Accordion;
 using DevExpress.Xpf.Docking;
-using DevExpress.Xpf.Docking.VisualElements;
 using ERP;
 using ERP.Sales.Admin.ViewModels;
 using Squirrel;
@@ -71,18 +69,18 @@ namespace ERP.Sales.Admin.UI.WPF
 
         private void btn1_Click(object sender, RoutedEventArgs e)
         {
-            AddNewTab("View/uscRoutesManagement.xaml");
+            AddNewTab("uscRoutesManagement.xaml");
         }
 
         private void btn2_Click(object sender, RoutedEventArgs e)
         {
             if(!IsEmpacadora_XXXTEMP) 
-                AddNewTab("View/Masters/ThirdParty/uscThirdPartyMap.xaml");
+                AddNewTab("uscThirdPartyMap.xaml");
         }
 
         private void btn3_Click(object sender, RoutedEventArgs e)
         {
-            AddNewTab("View/uscColors.xaml");
+            AddNewTab("uscColors.xaml");
         }
 
         private void btn4_Click(object sender, RoutedEventArgs e)

@@ -1,5 +1,4 @@
 using Fennetix.Common.Desktop.Navigation;
-using Fennetix.Common.Extensions;
 using ERP.Sales.Admin.ViewModels;
 using System;
 using System.Windows.Controls;
@@ -55,8 +54,8 @@ namespace ERP.Sales.Admin.UI.WPF
                     // MainWindow is created once by StartupUri; navigating to it is refused.
                     throw new NotSupportedException("No se puede lanzar el formulario contenedor principal. Ya existe en el contexto");
 
-                case SalesAdminApplicationPages.RoutesManagement:
-                    MainWindow.Current.AddNewTab("View/uscRoutesManagement.xaml");
+                case SalesAdminApplicationPages.SalesRoute:
+                    MainWindow.Current.AddNewTab("uscRoutesManagement.xaml");
 
                     break;
 
