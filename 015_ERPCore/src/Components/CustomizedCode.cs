@@ -828,6 +828,21 @@ namespace ERP.Core.Components
             if (CompanyCode == "ZALDAREN") return true;
             return false;
         }
+        public static bool IsQuameren()
+        {
+            if (CompanyCode == "QUAMEREN") return true;
+            return false;
+        }
+        public static bool IsVeltatec()
+        {
+            if (CompanyCode == "VELTATEC") return true;
+            return false;
+        }
+        public static bool IsDraderel()
+        {
+            if (CompanyCode == "DRADEREL") return true;
+            return false;
+        }
 
         public static bool IsObnora()
         {

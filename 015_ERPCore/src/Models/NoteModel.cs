@@ -1,13 +1,11 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Document;
 using FluentValidation;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.Models
 {

@@ -1,6 +1,5 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Common;
 using ERP.Domain.Components;
 
 namespace ERP.Core.Models

@@ -1,12 +1,10 @@
 using System;
-using ERP.CrossCutting;
 using ERP.Database;
 using ERP.Domain;
 using FluentValidation;
 using System.Data.Entity;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Domain.Views;
 
 namespace ERP.Core.Models
 {
