@@ -12,14 +12,14 @@ namespace ERP.Database
         private int _bomStatusId;
         private int? _bottleQuantityId;
         private int? _bottlesSchemaId;
-        private decimal _boxHeight;
-        private decimal _boxInternalHeight;
-        private decimal _boxInternalLength;
-        private decimal _boxInternalWidth;
-        private decimal _boxLength;
+        private int _boxHeight;
+        private int _boxInternalHeight;
+        private int _boxInternalLength;
+        private int _boxInternalWidth;
+        private int _boxLength;
         private int? _boxSizePrintingModeId;
         private int? _boxSizePrintingModeIdComboBoxItemId;
-        private decimal _boxWidth;
+        private int _boxWidth;
         private int? _certificationId;
         private int? _conaiCodificationId;
         private int? _conaiId;
@@ -27,30 +27,37 @@ namespace ERP.Database
         private int? _customLabelQuantity;
         private int? _declarationId;
         private int? _fefcoBoxId;
-        private string _grossM2Unit;
+        private decimal _grossM2Unit;
         private bool _isCqNeeded;
         private bool _isFirstProduction;
         private int? _itemId;
         private decimal _m2Conai;
         private decimal _m2Sheet;
-        private string _m2Tool;
+        private decimal _m2Tool;
         private decimal _m2Unit;
         private string _noTrimRequired;
         private int? _objectTypeId;
-        private decimal _pieceLength;
-        private decimal _pieceWidth;
+        private int _pieceLength;
+        private int _pieceWidth;
         private int? _productCategoryId;
         private int _productionQualityId;
         private int? _productionQualityProductId;
         private int? _requestQualityId;
         private int? _salesRollSize;
         private int _sheetAvailabilityId;
-        private decimal? _sheetLength;
-        private decimal? _sheetWidth;
+        private int _sheetLength;
+        private int _sheetWidth;
         private int? _standardLabelQuantity;
-        private decimal _toolLength;
-        private decimal _toolWidth;
+        private int _toolLength;
+        private int _toolWidth;
         private int? _vatId;
+        private int? _productStatusId;
+        private decimal _minimumProductionOrderQuantity;
+
+        public BomDetail()
+        {
+            BomStatusesHistory = new System.Collections.ObjectModel.ObservableCollection<BomStatusHistory>();
+        }
 
         public int? BomHeadId
         {
@@ -82,31 +89,31 @@ namespace ERP.Database
             set { SetProperty(ref _bottlesSchemaId, value, nameof(BottlesSchemaId)); }
         }
 
-        public decimal BoxHeight
+        public int BoxHeight
         {
             get { return _boxHeight; }
             set { SetProperty(ref _boxHeight, value, nameof(BoxHeight)); }
         }
 
-        public decimal BoxInternalHeight
+        public int BoxInternalHeight
         {
             get { return _boxInternalHeight; }
             set { SetProperty(ref _boxInternalHeight, value, nameof(BoxInternalHeight)); }
         }
 
-        public decimal BoxInternalLength
+        public int BoxInternalLength
         {
             get { return _boxInternalLength; }
             set { SetProperty(ref _boxInternalLength, value, nameof(BoxInternalLength)); }
         }
 
-        public decimal BoxInternalWidth
+        public int BoxInternalWidth
         {
             get { return _boxInternalWidth; }
             set { SetProperty(ref _boxInternalWidth, value, nameof(BoxInternalWidth)); }
         }
 
-        public decimal BoxLength
+        public int BoxLength
         {
             get { return _boxLength; }
             set { SetProperty(ref _boxLength, value, nameof(BoxLength)); }
@@ -124,7 +131,7 @@ namespace ERP.Database
             set { SetProperty(ref _boxSizePrintingModeIdComboBoxItemId, value, nameof(BoxSizePrintingModeIdComboBoxItemId)); }
         }
 
-        public decimal BoxWidth
+        public int BoxWidth
         {
             get { return _boxWidth; }
             set { SetProperty(ref _boxWidth, value, nameof(BoxWidth)); }
@@ -172,7 +179,7 @@ namespace ERP.Database
             set { SetProperty(ref _fefcoBoxId, value, nameof(FefcoBoxId)); }
         }
 
-        public string GrossM2Unit
+        public decimal GrossM2Unit
         {
             get { return _grossM2Unit; }
             set { SetProperty(ref _grossM2Unit, value, nameof(GrossM2Unit)); }
@@ -208,7 +215,7 @@ namespace ERP.Database
             set { SetProperty(ref _m2Sheet, value, nameof(M2Sheet)); }
         }
 
-        public string M2Tool
+        public decimal M2Tool
         {
             get { return _m2Tool; }
             set { SetProperty(ref _m2Tool, value, nameof(M2Tool)); }
@@ -232,13 +239,13 @@ namespace ERP.Database
             set { SetProperty(ref _objectTypeId, value, nameof(ObjectTypeId)); }
         }
 
-        public decimal PieceLength
+        public int PieceLength
         {
             get { return _pieceLength; }
             set { SetProperty(ref _pieceLength, value, nameof(PieceLength)); }
         }
 
-        public decimal PieceWidth
+        public int PieceWidth
         {
             get { return _pieceWidth; }
             set { SetProperty(ref _pieceWidth, value, nameof(PieceWidth)); }
@@ -280,13 +287,13 @@ namespace ERP.Database
             set { SetProperty(ref _sheetAvailabilityId, value, nameof(SheetAvailabilityId)); }
         }
 
-        public decimal? SheetLength
+        public int SheetLength
         {
             get { return _sheetLength; }
             set { SetProperty(ref _sheetLength, value, nameof(SheetLength)); }
         }
 
-        public decimal? SheetWidth
+        public int SheetWidth
         {
             get { return _sheetWidth; }
             set { SetProperty(ref _sheetWidth, value, nameof(SheetWidth)); }
@@ -298,13 +305,13 @@ namespace ERP.Database
             set { SetProperty(ref _standardLabelQuantity, value, nameof(StandardLabelQuantity)); }
         }
 
-        public decimal ToolLength
+        public int ToolLength
         {
             get { return _toolLength; }
             set { SetProperty(ref _toolLength, value, nameof(ToolLength)); }
         }
 
-        public decimal ToolWidth
+        public int ToolWidth
         {
             get { return _toolWidth; }
             set { SetProperty(ref _toolWidth, value, nameof(ToolWidth)); }
@@ -314,6 +321,18 @@ namespace ERP.Database
         {
             get { return _vatId; }
             set { SetProperty(ref _vatId, value, nameof(VatId)); }
+        }
+
+        public int? ProductStatusId
+        {
+            get { return _productStatusId; }
+            set { SetProperty(ref _productStatusId, value, nameof(ProductStatusId)); }
+        }
+
+        public decimal MinimumProductionOrderQuantity
+        {
+            get { return _minimumProductionOrderQuantity; }
+            set { SetProperty(ref _minimumProductionOrderQuantity, value, nameof(MinimumProductionOrderQuantity)); }
         }
 
         public virtual Bom Bom { get; set; }
@@ -327,5 +346,6 @@ namespace ERP.Database
         public virtual Quality ProductionQuality { get; set; }
         public virtual Quality RequestQuality { get; set; }
         public virtual Vat Vat { get; set; }
+        public virtual System.Collections.ObjectModel.ObservableCollection<BomStatusHistory> BomStatusesHistory { get; set; }
     }
 }

@@ -22,8 +22,8 @@ namespace ERP.Database
         private string _palletSchema;
         private int? _palletTypeId;
         private int? _palletizerCodificationId;
-        private decimal? _productGroupIdIn;
-        private decimal _productGroupIdOut;
+        private int _productGroupIdIn;
+        private int _productGroupIdOut;
         private int? _productGroupInId;
         private int? _productGroupOutId;
         private int? _quantityPerBundle;
@@ -125,13 +125,13 @@ namespace ERP.Database
             set { SetProperty(ref _palletizerCodificationId, value, nameof(PalletizerCodificationId)); }
         }
 
-        public decimal? ProductGroupIdIn
+        public int ProductGroupIdIn
         {
             get { return _productGroupIdIn; }
             set { SetProperty(ref _productGroupIdIn, value, nameof(ProductGroupIdIn)); }
         }
 
-        public decimal ProductGroupIdOut
+        public int ProductGroupIdOut
         {
             get { return _productGroupIdOut; }
             set { SetProperty(ref _productGroupIdOut, value, nameof(ProductGroupIdOut)); }

@@ -15,7 +15,7 @@ namespace ERP.Database
         private DateTime? _customerReferenceDate;
         private int? _customerReferenceRow;
         private int? _databaseDate;
-        private DateTime? _date;
+        private DateTime _date;
         private string _documentNumber;
         private int? _invoiceCustomerId;
         private bool _isConfirmationPrinted;
@@ -77,7 +77,7 @@ namespace ERP.Database
             set { SetProperty(ref _databaseDate, value, nameof(DatabaseDate)); }
         }
 
-        public DateTime? Date
+        public DateTime Date
         {
             get { return _date; }
             set { SetProperty(ref _date, value, nameof(Date)); }

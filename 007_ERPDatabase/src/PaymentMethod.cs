@@ -9,8 +9,8 @@ namespace ERP.Database
     {
         private string _code;
         private string _description;
-        private decimal? _discount1;
-        private decimal? _discount2;
+        private decimal _discount1;
+        private decimal _discount2;
         private string _externalCode;
         private bool _isCustomerDefault;
         private bool _isSupplierDefault;
@@ -31,13 +31,13 @@ namespace ERP.Database
             set { SetProperty(ref _description, value, nameof(Description)); }
         }
 
-        public decimal? Discount1
+        public decimal Discount1
         {
             get { return _discount1; }
             set { SetProperty(ref _discount1, value, nameof(Discount1)); }
         }
 
-        public decimal? Discount2
+        public decimal Discount2
         {
             get { return _discount2; }
             set { SetProperty(ref _discount2, value, nameof(Discount2)); }

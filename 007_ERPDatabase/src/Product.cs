@@ -49,7 +49,7 @@ namespace ERP.Database
         private decimal? _reOrderQuantity;
         private string _recyclingCode;
         private int? _requestQualityId;
-        private string _salesRollSize;
+        private int? _salesRollSize;
         private decimal? _standardPrice;
         private int? _standardPriceB;
         private int? _standardPriceC;
@@ -317,7 +317,7 @@ namespace ERP.Database
             set { SetProperty(ref _requestQualityId, value, nameof(RequestQualityId)); }
         }
 
-        public string SalesRollSize
+        public int? SalesRollSize
         {
             get { return _salesRollSize; }
             set { SetProperty(ref _salesRollSize, value, nameof(SalesRollSize)); }

@@ -35,14 +35,14 @@ namespace ERP.Database
         private int _originalRollProductId;
         private decimal _producedQuantity;
         private int? _productId;
-        private DateTime? _productionDate;
+        private DateTime _productionDate;
         private int? _productionOrderId;
         private int _productionOrderRowRoutingsModeId;
         private int? _productionOrderRowRoutingsModeIdComboBoxItemId;
         private DateTime? _productionPlanningDateTime;
         private decimal _productionQuantity;
         private int? _qualityId;
-        private decimal? _quantity;
+        private decimal _quantity;
         private int? _requirementId;
         private decimal _requirementQuantity;
         private string _requirements;
@@ -235,7 +235,7 @@ namespace ERP.Database
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
         }
 
-        public DateTime? ProductionDate
+        public DateTime ProductionDate
         {
             get { return _productionDate; }
             set { SetProperty(ref _productionDate, value, nameof(ProductionDate)); }
@@ -277,7 +277,7 @@ namespace ERP.Database
             set { SetProperty(ref _qualityId, value, nameof(QualityId)); }
         }
 
-        public decimal? Quantity
+        public decimal Quantity
         {
             get { return _quantity; }
             set { SetProperty(ref _quantity, value, nameof(Quantity)); }

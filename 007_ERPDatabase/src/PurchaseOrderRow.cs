@@ -26,11 +26,11 @@ namespace ERP.Database
         private decimal? _exchangedInvoiceValuePerUnit;
         private string _grammage;
         private int? _invoiceMeasureUnitId;
-        private decimal? _invoiceQuantity;
+        private decimal _invoiceQuantity;
         private decimal? _invoiceValuePerUnit;
         private bool? _isClosed;
         private int _mainMeasureUnitId;
-        private decimal? _mainQuantity;
+        private decimal _mainQuantity;
         private int? _manufacturerSupplierId;
         private string _notes;
         private int? _plantId;
@@ -167,7 +167,7 @@ namespace ERP.Database
             set { SetProperty(ref _invoiceMeasureUnitId, value, nameof(InvoiceMeasureUnitId)); }
         }
 
-        public decimal? InvoiceQuantity
+        public decimal InvoiceQuantity
         {
             get { return _invoiceQuantity; }
             set { SetProperty(ref _invoiceQuantity, value, nameof(InvoiceQuantity)); }
@@ -191,7 +191,7 @@ namespace ERP.Database
             set { SetProperty(ref _mainMeasureUnitId, value, nameof(MainMeasureUnitId)); }
         }
 
-        public decimal? MainQuantity
+        public decimal MainQuantity
         {
             get { return _mainQuantity; }
             set { SetProperty(ref _mainQuantity, value, nameof(MainQuantity)); }

@@ -26,11 +26,11 @@ namespace ERP.Database
         private int? _databaseShippingDate;
         private int? _deadlineId;
         private int? _declarationId;
-        private decimal? _discount1;
-        private decimal? _discount2;
+        private decimal _discount1;
+        private decimal _discount2;
         private int? _division;
         private int? _estimateId;
-        private decimal? _exchangeRateValue;
+        private decimal _exchangeRateValue;
         private decimal _exchangedPrice;
         private int? _invoiceMeasureUnitId;
         private bool _isClosed;
@@ -42,18 +42,18 @@ namespace ERP.Database
         private DateTime _originalDate;
         private decimal _originalQuantity;
         private int? _paymentMethodId;
-        private decimal? _price;
+        private decimal _price;
         private decimal? _priceDiscount;
         private int? _productId;
-        private decimal? _quantity;
+        private decimal _quantity;
         private int? _quoteRowId;
-        private decimal? _rowDiscount1;
-        private decimal? _rowDiscount2;
+        private decimal _rowDiscount1;
+        private decimal _rowDiscount2;
         private int _rowNumber;
         private int? _salesAgent2Id;
         private int? _salesAgentId;
         private int? _salesOrderId;
-        private DateTime? _shippingDate;
+        private DateTime _shippingDate;
         private string _stereoCostPerUnit;
         private int? _transportTypeId;
         private int? _vatId;
@@ -172,13 +172,13 @@ namespace ERP.Database
             set { SetProperty(ref _declarationId, value, nameof(DeclarationId)); }
         }
 
-        public decimal? Discount1
+        public decimal Discount1
         {
             get { return _discount1; }
             set { SetProperty(ref _discount1, value, nameof(Discount1)); }
         }
 
-        public decimal? Discount2
+        public decimal Discount2
         {
             get { return _discount2; }
             set { SetProperty(ref _discount2, value, nameof(Discount2)); }
@@ -196,7 +196,7 @@ namespace ERP.Database
             set { SetProperty(ref _estimateId, value, nameof(EstimateId)); }
         }
 
-        public decimal? ExchangeRateValue
+        public decimal ExchangeRateValue
         {
             get { return _exchangeRateValue; }
             set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
@@ -268,7 +268,7 @@ namespace ERP.Database
             set { SetProperty(ref _paymentMethodId, value, nameof(PaymentMethodId)); }
         }
 
-        public decimal? Price
+        public decimal Price
         {
             get { return _price; }
             set { SetProperty(ref _price, value, nameof(Price)); }
@@ -286,7 +286,7 @@ namespace ERP.Database
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
         }
 
-        public decimal? Quantity
+        public decimal Quantity
         {
             get { return _quantity; }
             set { SetProperty(ref _quantity, value, nameof(Quantity)); }
@@ -298,13 +298,13 @@ namespace ERP.Database
             set { SetProperty(ref _quoteRowId, value, nameof(QuoteRowId)); }
         }
 
-        public decimal? RowDiscount1
+        public decimal RowDiscount1
         {
             get { return _rowDiscount1; }
             set { SetProperty(ref _rowDiscount1, value, nameof(RowDiscount1)); }
         }
 
-        public decimal? RowDiscount2
+        public decimal RowDiscount2
         {
             get { return _rowDiscount2; }
             set { SetProperty(ref _rowDiscount2, value, nameof(RowDiscount2)); }
@@ -334,7 +334,7 @@ namespace ERP.Database
             set { SetProperty(ref _salesOrderId, value, nameof(SalesOrderId)); }
         }
 
-        public DateTime? ShippingDate
+        public DateTime ShippingDate
         {
             get { return _shippingDate; }
             set { SetProperty(ref _shippingDate, value, nameof(ShippingDate)); }

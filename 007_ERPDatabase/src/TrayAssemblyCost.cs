@@ -8,10 +8,10 @@ namespace ERP.Database
     public class TrayAssemblyCost : BaseEntity
     {
         private decimal _assemblyCost;
-        private int _customerId;
+        private int? _customerId;
         private DateTime? _effectiveDate;
         private DateTime? _expirationDate;
-        private int _productId;
+        private int? _productId;
         private int _supplierId;
         private int? _toolFamilyId;
         private decimal _transportCost;
@@ -22,7 +22,7 @@ namespace ERP.Database
             set { SetProperty(ref _assemblyCost, value, nameof(AssemblyCost)); }
         }
 
-        public int CustomerId
+        public int? CustomerId
         {
             get { return _customerId; }
             set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
@@ -40,7 +40,7 @@ namespace ERP.Database
             set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
         }
 
-        public int ProductId
+        public int? ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }

@@ -23,7 +23,7 @@ namespace ERP.Database
         private int? _statusIdComboBoxItemId;
         private string _trailerLicensePlate;
         private decimal? _transportCost;
-        private DateTime? _transportDateTime;
+        private DateTime _transportDateTime;
         private int? _truckloadM3;
 
         public Trip()
@@ -123,7 +123,7 @@ namespace ERP.Database
             set { SetProperty(ref _transportCost, value, nameof(TransportCost)); }
         }
 
-        public DateTime? TransportDateTime
+        public DateTime TransportDateTime
         {
             get { return _transportDateTime; }
             set { SetProperty(ref _transportDateTime, value, nameof(TransportDateTime)); }

@@ -8,7 +8,7 @@ namespace ERP.Database
     /// </summary>
     public class TripRow : BaseEntity
     {
-        private int? _deliveryId;
+        private int _deliveryId;
         private int _deliveryModeId;
         private int _depositId;
         private int? _destinationId;
@@ -31,7 +31,7 @@ namespace ERP.Database
             TripRowPallets = new ObservableCollection<TripRowPallet>();
         }
 
-        public int? DeliveryId
+        public int DeliveryId
         {
             get { return _deliveryId; }
             set { SetProperty(ref _deliveryId, value, nameof(DeliveryId)); }

@@ -22,13 +22,13 @@ namespace ERP.Database.Views
         public int? BottleQuantityId { get; set; }
         public int? BottlesSchemaId { get; set; }
         public string BoxDimensions { get; set; }
-        public int? BoxHeight { get; set; }
+        public int BoxHeight { get; set; }
         public string BoxInternalDimensions { get; set; }
-        public int? BoxInternalHeight { get; set; }
-        public int? BoxInternalLength { get; set; }
-        public int? BoxInternalWidth { get; set; }
-        public int? BoxLength { get; set; }
-        public int? BoxWidth { get; set; }
+        public int BoxInternalHeight { get; set; }
+        public int BoxInternalLength { get; set; }
+        public int BoxInternalWidth { get; set; }
+        public int BoxLength { get; set; }
+        public int BoxWidth { get; set; }
         public int? BundlesPerLayer { get; set; }
         public int? BusinessUnitId { get; set; }
         public string CertificationCode { get; set; }
@@ -87,8 +87,8 @@ namespace ERP.Database.Views
         public string PalletTypeDescription { get; set; }
         public int? PalletTypeId { get; set; }
         public string PieceDimensions { get; set; }
-        public int? PieceLength { get; set; }
-        public int? PieceWidth { get; set; }
+        public int PieceLength { get; set; }
+        public int PieceWidth { get; set; }
         public int? ProductCategoryId { get; set; }
         public virtual ObservableCollection<ProductCustomerReferenceItem> ProductCustomerReferenceItems { get; set; }
         public string ProductDescription1 { get; set; }
@@ -113,17 +113,17 @@ namespace ERP.Database.Views
         public int SalesAgent2Id { get; set; }
         public int SalesAgentId { get; set; }
         public string SheetDimensions { get; set; }
-        public int? SheetLength { get; set; }
+        public int SheetLength { get; set; }
         public decimal? SheetM3 { get; set; }
-        public int? SheetWidth { get; set; }
+        public int SheetWidth { get; set; }
         public string StereoCode { get; set; }
         public string StereoDescription { get; set; }
         public int? StereoId { get; set; }
         public string StereoLocationCode { get; set; }
         public string StereoProductGroupCode { get; set; }
         public string ToolDimensions { get; set; }
-        public int? ToolLength { get; set; }
-        public int? ToolWidth { get; set; }
+        public int ToolLength { get; set; }
+        public int ToolWidth { get; set; }
         public int Type { get; set; }
         public string Username { get; set; }
         public DateTime VersionDate { get; set; }

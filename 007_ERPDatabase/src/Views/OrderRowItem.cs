@@ -45,7 +45,7 @@ namespace ERP.Database.Views
         public string DestinationCode { get; set; }
         public int? DestinationId { get; set; }
         public string DestinationName1 { get; set; }
-        public DateTime? DocumentDate { get; set; }
+        public DateTime DocumentDate { get; set; }
         public string DocumentNumber { get; set; }
         public DateTime? FirstOutboundDate { get; set; }
         public int? FluteDefinitionId { get; set; }

@@ -1,5 +1,4 @@
 using ERP.Domain.Interfaces;
-using ERP.Domain.Entities;
 using System.ComponentModel;
 
 namespace ERP.Serialization.MelsaNex.ObjectModels

@@ -1,6 +1,5 @@
 using ERP.Domain.Interfaces;
 using System.Collections.Generic;
-using ERP.Domain.Entities;
 using System;
 using System.ComponentModel;
 

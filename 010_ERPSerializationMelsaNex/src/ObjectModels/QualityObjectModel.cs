@@ -1,4 +1,3 @@
-using ERP.Domain.Entities;
 using ERP.Domain.Interfaces;
 using System.ComponentModel;
 

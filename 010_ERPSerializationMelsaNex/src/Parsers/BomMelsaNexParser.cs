@@ -1,11 +1,9 @@
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.ERPExceptions;
+using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Extensions;
-using ERP.Domain.Settings;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.ReportUtilities;
 using ERP.Serialization.MelsaNex.ObjectModels;
 using System.Collections.Generic;
 using System.Linq;
@@ -489,7 +487,7 @@ namespace ERP.Serialization.MelsaNex.Parsers
             storedBomDetail.ConaiId = _getConaiCodificationId(receivedBomDetail.ConaiCodification, dbContext);
             // The status goes through ChangeStatus rather than a plain assignment, so any rule
             // that method applies to status changes also applies to imported bills.
-            storedBomDetail.ChangeStatus(BomStatusMelsaNexParser.GetId(receivedBomDetail.BomStatus, dbContext));
+            storedBomDetail.ChangeStatus(BomStatusMelsaNexParser.GetId(receivedBomDetail.BomStatus, dbContext), SessionHandler.CurrentSession?.UserId ?? 0);
         }
 
         private static void _setBomScoreTypes(Bom storedBom, Bom receivedBom, ErpDatabaseContainer dbContext)
@@ -780,7 +778,7 @@ namespace ERP.Serialization.MelsaNex.Parsers
             // An open bill has no box, so its dimensions come from the piece when set, else from
             // the sheet, and the third dimension is 0. Example: piece width 0 and sheet width 1200
             // give d = 1200.
-            if (storedBom.Type == (int)Bom.Types.Open)
+            if (storedBom.Type == BomTypes.Sheet)
             {
                 d = !MathExtensions.IsNullOrZero(storedBom.BomDetail.PieceWidth) ?
                          storedBom.BomDetail.PieceWidth :

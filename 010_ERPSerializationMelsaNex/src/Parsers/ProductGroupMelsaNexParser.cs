@@ -2,7 +2,6 @@ using System.Linq;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Serialization.MelsaNex.ObjectModels;
-using ERP.Serialization.MelsaNex.ObjectModels.Abbreviated;
 
 namespace ERP.Serialization.MelsaNex.Parsers
 {

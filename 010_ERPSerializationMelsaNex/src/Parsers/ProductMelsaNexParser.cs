@@ -3,7 +3,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Serialization.MelsaNex.ObjectModels;
-using ERP.Serialization.MelsaNex.ObjectModels.Abbreviated;
 
 namespace ERP.Serialization.MelsaNex.Parsers
 {

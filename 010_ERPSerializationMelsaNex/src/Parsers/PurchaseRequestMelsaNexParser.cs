@@ -1,7 +1,6 @@
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;
-using ERP.Domain.PayloadRulesModels;
 using ERP.Serialization.MelsaNex.ObjectModels;
 
 namespace ERP.Serialization.MelsaNex.Parsers
