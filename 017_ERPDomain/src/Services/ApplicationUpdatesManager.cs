@@ -22,10 +22,9 @@ namespace ERP.Domain.Services
         /// </summary>
         public static ZlpDirectoryInfo RetriveAssetsDirectory(AssetsDirectory assetsDirectory)
         {
-            var directory = new ZlpDirectoryInfo(Path.Combine(DataDirectory, assetsDirectory.ToString()));
-            if (!directory.Exists)
-                directory.Create();
-            return directory;
+            string path = Path.Combine(DataDirectory, assetsDirectory.ToString());
+            Directory.CreateDirectory(path);
+            return new ZlpDirectoryInfo(path);
         }
     }
 }
