@@ -72,7 +72,7 @@ namespace ERP.Database
         private string _name1;
         private string _name2;
         private string _name3;
-        private string _onlyUseBomQuantityPerPallet;
+        private bool _onlyUseBomQuantityPerPallet;
         private int? _orderAdmissionId;
         private int _orderConfirmationRuleId;
         private int? _orderConfirmationRuleIdComboBoxItemId;
@@ -512,7 +512,7 @@ namespace ERP.Database
             set { SetProperty(ref _name3, value, nameof(Name3)); }
         }
 
-        public string OnlyUseBomQuantityPerPallet
+        public bool OnlyUseBomQuantityPerPallet
         {
             get { return _onlyUseBomQuantityPerPallet; }
             set { SetProperty(ref _onlyUseBomQuantityPerPallet, value, nameof(OnlyUseBomQuantityPerPallet)); }

@@ -1,7 +1,11 @@
 namespace ERP.Database
 {
     using System;
+    using System.Collections.Generic;
     using System.Data.Entity;
+    using System.Data.SqlClient;
+    using System.Linq;
+    using System.Threading.Tasks;
     using System.Data.Entity.Core.Objects;
     using System.Data.Entity.Infrastructure;
 
@@ -84,6 +88,18 @@ namespace ERP.Database
                 new ObjectParameter("userId", typeof(int));
 
             return ((IObjectContextAdapter)this).ObjectContext.ExecuteFunction<GetSettingsResult>("GetSettings", userIdParameter);
+        }
+
+        /// <summary>
+        /// Stored procedure TripRowProcessRequiredPickingCheck: the warnings of the pickings a
+        /// customer requires for the given products (their ids joined by commas).
+        /// </summary>
+        public virtual Task<List<string>> TripRowProcessRequiredPickingCheckAsync(int? customerId, List<int?> productIds)
+        {
+            return Database.SqlQuery<string>("EXEC dbo.TripRowProcessRequiredPickingCheck @CustomerId, @ProductIds",
+                    new SqlParameter("@CustomerId", (object)customerId ?? DBNull.Value),
+                    new SqlParameter("@ProductIds", string.Join(",", productIds.Where(x => x.HasValue))))
+                .ToListAsync();
         }
     }
 }

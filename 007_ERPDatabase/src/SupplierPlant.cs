@@ -9,6 +9,7 @@ namespace ERP.Database
     {
         private int? _plantId;
         private int? _supplierId;
+        private bool _isDefault;
 
         public int? PlantId
         {
@@ -20,6 +21,12 @@ namespace ERP.Database
         {
             get { return _supplierId; }
             set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+        }
+
+        public bool IsDefault
+        {
+            get { return _isDefault; }
+            set { SetProperty(ref _isDefault, value, nameof(IsDefault)); }
         }
 
         public virtual Plant Plant { get; set; }

@@ -7,16 +7,9 @@ namespace ERP.Database
     /// </summary>
     public class TripRowPallet : BaseEntity
     {
-        private string _pallet;
         private int _palletId;
         private decimal _quantity;
         private int _tripRowId;
-
-        public string Pallet
-        {
-            get { return _pallet; }
-            set { SetProperty(ref _pallet, value, nameof(Pallet)); }
-        }
 
         public int PalletId
         {
@@ -36,6 +29,7 @@ namespace ERP.Database
             set { SetProperty(ref _tripRowId, value, nameof(TripRowId)); }
         }
 
+        public virtual Pallet Pallet { get; set; }
         public virtual TripRow TripRow { get; set; }
     }
 }
