@@ -132,11 +132,12 @@ namespace ERP.Core.ViewModels.Base
         }
 
         /// <summary>
-        /// Shows the content as a modal dialog over the current window.
+        /// Shows the content as a modal dialog over the current window (or the dialog host named
+        /// by <paramref name="dialogIdentifier"/>).
         /// </summary>
-        public void ShowDialog(object content)
+        public void ShowDialog(object content, object dialogIdentifier = null)
         {
-            _ = DialogHost.Show(content, null);
+            _ = DialogHost.Show(content, string.IsNullOrEmpty(dialogIdentifier as string) ? null : dialogIdentifier);
         }
 
         /// <summary>

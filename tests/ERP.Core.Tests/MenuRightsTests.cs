@@ -1,0 +1,49 @@
+using ERP.Core.Models;
+using ERP.Database;
+
+namespace ERP.Core.Tests;
+
+/// <summary>
+/// A3/A4: the rights a user has on a menu item, as the menus and the screens read them from the
+/// user's (or role's) rows of SensibleUserMenuItems.
+/// </summary>
+public class MenuRightsTests
+{
+    private static SensibleUserMenuItem Row(int? menuItemId, bool canSeeList, bool canAdd, bool canEdit, bool canDelete = false) =>
+        new SensibleUserMenuItem { MenuItemId = menuItemId, CanSeeList = canSeeList, CanAdd = canAdd, CanEdit = canEdit, CanDelete = canDelete };
+
+    [Fact]
+    public void TheItemsOwnRowRulesIt()
+    {
+        var rows = new[] { Row(null, false, false, false), Row(7, true, false, true, canDelete: true) };
+
+        var row = SensibleMenuItemHelper.Resolve(rows, 7);
+
+        Assert.Same(rows[1], row);
+    }
+
+    [Fact]
+    public void AnItemWithoutARowTakesTheFallbackRow()
+    {
+        var rows = new[] { Row(3, true, true, true), Row(null, false, false, false) };
+
+        Assert.Same(rows[1], SensibleMenuItemHelper.Resolve(rows, 7));
+    }
+
+    [Fact]
+    public void ARowWithoutItemThatGrantsSomethingIsNoFallback()
+    {
+        var rows = new[] { Row(null, true, false, false) };
+
+        Assert.Null(SensibleMenuItemHelper.Resolve(rows, 7));
+    }
+
+    [Fact]
+    public void DeletedRowsCountForNothing()
+    {
+        var deleted = Row(7, false, false, false);
+        deleted.IsDeleted = true;
+
+        Assert.Null(SensibleMenuItemHelper.Resolve(new[] { deleted }, 7));
+    }
+}
