@@ -21,5 +21,7 @@ namespace ERP.Database
             get { return _quantityM2; }
             set { SetProperty(ref _quantityM2, value, nameof(QuantityM2)); }
         }
+
+        public virtual QualityCatalogQualityRow QualityCatalogQualityRow { get; set; }
     }
 }

@@ -10,6 +10,7 @@ namespace ERP.Database
         private DateTime _effectiveDate;
         private int? _qualitySupplierId;
         private int? _userId;
+        private decimal? _ect;
 
         public DateTime EffectiveDate
         {
@@ -27,6 +28,11 @@ namespace ERP.Database
         {
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+        public decimal? Ect
+        {
+            get { return _ect; }
+            set { SetProperty(ref _ect, value, nameof(Ect)); }
         }
     }
 }

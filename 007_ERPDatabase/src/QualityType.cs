@@ -28,6 +28,7 @@ namespace ERP.Database
         Technical,
         Virtual,
         VirtualCardboard,
-        VirtualEmptyCardboard
+        VirtualEmptyCardboard,
+        ByFluteWithoutMinimumQuantity
     }
 }

@@ -180,7 +180,7 @@ namespace ERP.Domain.Helpers
 				.Where(x => x.SupplierId == supplierId)
 				.Where(x => DbFunctions.TruncateTime(x.EffectiveDate) <= DbFunctions.TruncateTime(effectiveDate))
 				.Where(x => DbFunctions.TruncateTime(x.ExpirationDate) >= DbFunctions.TruncateTime(expirationDate))
-				.Where(x => x.Type != QualityCatalogType.ByFluteWithoutMinimumQuantity);
+				.Where(x => x.Type != QualityType.ByFluteWithoutMinimumQuantity);
 
 			if (shouldCheckMinimumQuantity)
 			{
@@ -280,14 +280,14 @@ namespace ERP.Domain.Helpers
 				// threshold strictly above the quantity, so tiers 1000 and 5000 with 1000 ordered
 				// give the 5000 tier. With no tier above the quantity, the row's own Price applies
 				// and the catalog quantity is 0.
-				if (qualityCatalogQualityRows.Any(x => x.QualityCatalogQualityRowQuantities.Any(y => !y.IsDeleted && y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitType.Surface ? quantityM2 : quantityUnit))))
+				if (qualityCatalogQualityRows.Any(x => x.QualityCatalogQualityRowQuantities.Any(y => !y.IsDeleted && y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter ? quantityM2 : quantityUnit))))
 				{
 					if (firstOrDefault)
 					{
 						(decimal, QualitySupplier, decimal)? firstResult = null;
 
 						// Keeps the cheapest supplier tier; on equal prices the earlier row stays.
-						foreach (var supplierResult in qualityCatalogQualityRows.Select(x => x.QualityCatalogQualityRowQuantities.OrderBy(y => y.QuantityM2).Where(y => y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitType.Surface ? quantityM2 : quantityUnit)).First()).Select(x => (x.Price, x.QualityCatalogQualityRow.QualitySupplier, x.QuantityM2)).ToList())
+						foreach (var supplierResult in qualityCatalogQualityRows.Select(x => x.QualityCatalogQualityRowQuantities.OrderBy(y => y.QuantityM2).Where(y => y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter ? quantityM2 : quantityUnit)).First()).Select(x => (x.Price, x.QualityCatalogQualityRow.QualitySupplier, x.QuantityM2)).ToList())
 						{
 							if (firstResult == null) firstResult = supplierResult;
 							else if (firstResult.Value.Item1 > supplierResult.Item1) firstResult = supplierResult;
@@ -299,7 +299,7 @@ namespace ERP.Domain.Helpers
 						};
 					}
 					
-					return qualityCatalogQualityRows.Select(x => x.QualityCatalogQualityRowQuantities.OrderBy(y => y.QuantityM2).Where(y => y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitType.Surface ? quantityM2 : quantityUnit)).First()).Select(x => (x.Price, x.QualityCatalogQualityRow.QualitySupplier, x.QuantityM2)).ToList();
+					return qualityCatalogQualityRows.Select(x => x.QualityCatalogQualityRowQuantities.OrderBy(y => y.QuantityM2).Where(y => y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter ? quantityM2 : quantityUnit)).First()).Select(x => (x.Price, x.QualityCatalogQualityRow.QualitySupplier, x.QuantityM2)).ToList();
 				}
 
 				if (firstOrDefault)
@@ -329,11 +329,11 @@ namespace ERP.Domain.Helpers
 					.Where(x => x.QualityId == qualityId && x.QualitySupplierId == qualitySupplier.Id)
 					.ToList();
 
-				if (qualityCatalogQualityRows.Any(x => x.QualityCatalogQualityRowQuantities.Any(y => !y.IsDeleted && y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitType.Surface ? quantityM2 : quantityUnit))))
+				if (qualityCatalogQualityRows.Any(x => x.QualityCatalogQualityRowQuantities.Any(y => !y.IsDeleted && y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter ? quantityM2 : quantityUnit))))
 				{
 					// With a given supplier only its rows count. The first row's tier is taken, or
 					// the lowest base price when no tier lies above the quantity.
-					var qualityCatalogQualityRow = qualityCatalogQualityRows.Select(x => x.QualityCatalogQualityRowQuantities.OrderBy(y => y.QuantityM2).Where(y => y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitType.Surface ? quantityM2 : quantityUnit)).First()).FirstOrDefault();
+					var qualityCatalogQualityRow = qualityCatalogQualityRows.Select(x => x.QualityCatalogQualityRowQuantities.OrderBy(y => y.QuantityM2).Where(y => y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter ? quantityM2 : quantityUnit)).First()).FirstOrDefault();
 
 					return new List<(decimal, QualitySupplier, decimal)>
 					{
