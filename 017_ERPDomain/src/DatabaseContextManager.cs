@@ -140,14 +140,20 @@ namespace ERP.Domain
         }
 
         /// <summary>
-        /// Waits for the given time, then drops the shared contexts, so that the next Get opens a
-        /// fresh one and nothing tracked before stays cached.
+        /// Waits for the given time, then empties the shared context: every entity it tracks is
+        /// let go, with any change not saved, so that the next queries read the database afresh.
         /// </summary>
         public static void ClearAndBreakEverything(int milliseconds)
         {
             if (milliseconds > 0)
                 Thread.Sleep(milliseconds);
-            Dispose();
+            lock (_sync)
+            {
+                if (_erpContext == null)
+                    return;
+                foreach (var entry in _erpContext.ChangeTracker.Entries().ToList())
+                    entry.State = System.Data.Entity.EntityState.Detached;
+            }
         }
 
         public static void Dispose()
