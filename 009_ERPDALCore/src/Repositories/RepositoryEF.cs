@@ -60,6 +60,35 @@ namespace ERP.DAL.Repositories
 
         public void Detach(TEntity item) => DC.Entry(item).State = EntityState.Detached;
 
+        /// <summary>
+        /// Deletes the rows matching the predicate (all rows when null) in the database at once,
+        /// not on the next save, and stops tracking them. Returns how many rows were deleted.
+        /// </summary>
+        public async Task<int> DeleteAsync(Expression<Func<TEntity, bool>> whereExpr = null)
+        {
+            var query = whereExpr == null ? Set : Set.Where(whereExpr);
+            var deleted = await query.ExecuteDeleteAsync();
+            var matches = whereExpr?.Compile();
+            foreach (var entry in DC.ChangeTracker.Entries<TEntity>().Where(e => e.State != EntityState.Added && (matches == null || matches(e.Entity))).ToList())
+                entry.State = EntityState.Detached;
+            return deleted;
+        }
+
+        /// <summary>
+        /// Stops tracking every entity of this type, so the next query reads current values.
+        /// Pending changes to them are dropped.
+        /// </summary>
+        public void DetachEntries()
+        {
+            foreach (var entry in DC.ChangeTracker.Entries<TEntity>().ToList())
+                entry.State = EntityState.Detached;
+        }
+
+        /// <summary>
+        /// Whether this very instance is tracked by the unit of work.
+        /// </summary>
+        public bool ContainsEntity(TEntity item) => DC.Entry(item).State != EntityState.Detached;
+
         public RepositoryEntityState GetRepositoryEntityState(TEntity item) => ToRepositoryEntityState(DC.Entry(item).State);
 
         public IEnumerable<TEntity> GetEntities(RepositoryEntityState state) =>

@@ -32,5 +32,15 @@ namespace ERP.DAL.Repositories
                         };
             return query.ToListAsync();
         }
+
+        /// <summary>
+        /// Balance of the third party on the account (an advance account) for the current company,
+        /// read with the sp_SaldoCuentaTer procedure; vercarterasuc counts its branches too.
+        /// </summary>
+        public decimal SaldoAnticipoCXP_Cli(string terceroID, string cuentaID, bool vercarterasuc)
+        {
+            return DC.GetSaldoCuentaTer(null, cuentaID, terceroID, null, vercarterasuc, null, DC.CurrentTransactionStrEnterpriseID)
+                .Sum(s => s.VrSaldoCuentaTer.GetValueOrDefault());
+        }
     }
 }

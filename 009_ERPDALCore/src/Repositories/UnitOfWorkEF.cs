@@ -18,7 +18,27 @@ namespace ERP.DAL.Repositories
         /// </summary>
         private static readonly Dictionary<Type, Func<ERPContext, object>> CustomRepositories = new Dictionary<Type, Func<ERPContext, object>>
         {
+            [typeof(areadatos)] = dc => new AreaDatosRepositoryEF(dc),
+            [typeof(articulo)] = dc => new ArticuloRepositoryEF(dc),
+            [typeof(articulobase)] = dc => new ArticulobaseRepositoryEF(dc),
+            [typeof(artopcionesvalortipoatributo)] = dc => new ArtOpcionesValorTipoAtributoRepositoryEF(dc),
+            [typeof(ciudad)] = dc => new CiudadRepositoryEF(dc),
+            [typeof(conceptofijo)] = dc => new ConceptoFijoRepositoryEF(dc),
+            [typeof(conceptonomina)] = dc => new ConceptoNominaRepositoryEF(dc),
+            [typeof(cuenta)] = dc => new CuentaRepositoryEF(dc),
+            [typeof(documento)] = dc => new DocumentoRepositoryEF(dc),
+            [typeof(dpto)] = dc => new DptoRepositoryEF(dc),
+            [typeof(empresa)] = dc => new EmpresaRepositoryEF(dc),
+            [typeof(grupo)] = dc => new GrupoRepositoryEF(dc),
+            [typeof(inventdim)] = dc => new InventdimRepositoryEF(dc),
+            [typeof(itordcomprarelaitpedido)] = dc => new ItOrdCompraRelaItPedidoRepositoryEF(dc),
+            [typeof(itpedreladoccedi)] = dc => new ItPedRelaDocCediRepositoryEF(dc),
+            [typeof(periodos)] = dc => new PeriodoRepositoryEF(dc),
+            [typeof(presentacion)] = dc => new PresentacionRepositoryEF(dc),
+            [typeof(rutavendet)] = dc => new RutaVenDetRepositoryEF(dc),
+            [typeof(rutavenprogramacion)] = dc => new RutaVenProgramacionRepositoryEF(dc),
             [typeof(tercero)] = dc => new TerceroRepositoryEF(dc),
+            [typeof(tervend)] = dc => new TerVendRepositoryEF(dc),
         };
 
         public UnitOfWorkEF(ERPContext dc)
@@ -59,9 +79,51 @@ namespace ERP.DAL.Repositories
             return result;
         }
 
-        public void BulkSaveChanges(bool ignoreCheckConstraint = false) => DC.BulkSaveChanges(ignoreCheckConstraint);
+        /// <summary>
+        /// Saves every pending change at once. The companies are stamped either way; with
+        /// updateAuditory the audited types also write their audit rows, without it the context's
+        /// bulk mode saves them and writes none.
+        /// </summary>
+        public void BulkSaveChanges(bool updateAuditory = true)
+        {
+            if (updateAuditory)
+            {
+                DC.SaveChanges();
+                return;
+            }
+            var bulkActivated = DC.BulkSaveChangesIsActivated;
+            DC.BulkSaveChangesIsActivated = true;
+            try
+            {
+                DC.BulkSaveChanges();
+            }
+            finally
+            {
+                DC.BulkSaveChangesIsActivated = bulkActivated;
+            }
+        }
 
-        public Task BulkSaveChangesAsync(bool ignoreCheckConstraint = false) => DC.BulkSaveChangesAsync(ignoreCheckConstraint);
+        /// <summary>
+        /// Asynchronous BulkSaveChanges.
+        /// </summary>
+        public async Task BulkSaveChangesAsync(bool updateAuditory = true)
+        {
+            if (updateAuditory)
+            {
+                await DC.SaveChangesAsync();
+                return;
+            }
+            var bulkActivated = DC.BulkSaveChangesIsActivated;
+            DC.BulkSaveChangesIsActivated = true;
+            try
+            {
+                await DC.BulkSaveChangesAsync();
+            }
+            finally
+            {
+                DC.BulkSaveChangesIsActivated = bulkActivated;
+            }
+        }
 
         public IDbContextTransaction BeginTransaction() => DC.Database.BeginTransaction();
 
@@ -71,59 +133,59 @@ namespace ERP.DAL.Repositories
 
         public void Dispose() => DC.Dispose();
 
-        public IRepository<areadatos> AreaDatosRepo => GetRepository<areadatos>();
-        public IRepository<artopcionesvalortipoatributo> ArtOpcionesValorTipoAtributoRepo => GetRepository<artopcionesvalortipoatributo>();
-        public IRepository<articulo> ArticuloRepo => GetRepository<articulo>();
-        public IRepository<barrio> BarrioRepo => GetRepository<barrio>();
-        public IRepository<bodega> BodegaRepo => GetRepository<bodega>();
-        public IRepository<ccosto> CCostoRepo => GetRepository<ccosto>();
-        public IRepository<ciudad> CiudadRepo => GetRepository<ciudad>();
-        public IRepository<conceptofijo> ConceptoFijoRepo => GetRepository<conceptofijo>();
-        public IRepository<conceptonomina> ConceptoNominaRepo => GetRepository<conceptonomina>();
-        public IRepository<conceptonov> ConceptoNovRepo => GetRepository<conceptonov>();
-        public IRepository<contrato> ContratoRepo => GetRepository<contrato>();
-        public IRepository<cuenta> CuentaRepo => GetRepository<cuenta>();
-        public IRepository<documento> DocumentoRepo => GetRepository<documento>();
-        public IRepository<dpto> DptoRepo => GetRepository<dpto>();
-        public IRepository<empleado> EmpleadoRepo => GetRepository<empleado>();
-        public IRepository<empresa> EmpresaRepo => GetRepository<empresa>();
-        public IRepository<fpago> FPagoRepo => GetRepository<fpago>();
-        public IRepository<fideprograma> FideProgramaRepo => GetRepository<fideprograma>();
-        public IRepository<grupoctas> GrupoCtasRepo => GetRepository<grupoctas>();
-        public IRepository<grupoimpto> GrupoImptoRepo => GetRepository<grupoimpto>();
-        public IRepository<grupo> GrupoRepo => GetRepository<grupo>();
-        public IRepository<inforiesgo> InfoRiesgoRepo => GetRepository<inforiesgo>();
-        public IRepository<itordcomprarelaitpedido> ItOrdCompraRelaItPedidoRepo => GetRepository<itordcomprarelaitpedido>();
-        public IRepository<itpedreladoccedi> ItPedRelaDocCediRepo => GetRepository<itpedreladoccedi>();
-        public IRepository<ittran> ItTranRepo => GetRepository<ittran>();
-        public IRepository<itart> ItartRepo => GetRepository<itart>();
-        public IRepository<linea> LineaRepo => GetRepository<linea>();
-        public IRepository<listprecio> ListPrecioRepo => GetRepository<listprecio>();
-        public IRepository<marca> MarcaRepo => GetRepository<marca>();
-        public IRepository<pais> PaisRepo => GetRepository<pais>();
-        public IRepository<periodos> PeriodosRepo => GetRepository<periodos>();
-        public IRepository<precio> PrecioRepo => GetRepository<precio>();
-        public IRepository<presentacion> PresentacionRepo => GetRepository<presentacion>();
-        public IRepository<provartdetalle> ProvArtDetalleRepo => GetRepository<provartdetalle>();
-        public IRepository<provart> ProvArtRepo => GetRepository<provart>();
-        public IRepository<rutavendet> RutaVenDetRepo => GetRepository<rutavendet>();
-        public IRepository<rutavenprogramacion> RutaVenProgramacionRepo => GetRepository<rutavenprogramacion>();
-        public IRepository<tariva> TarIvaRepo => GetRepository<tariva>();
-        public IRepository<tarica> TaricaRepo => GetRepository<tarica>();
-        public IRepository<tervend> TerVendRepo => GetRepository<tervend>();
+        public AreaDatosRepositoryEF AreaDatosRepo => GetRepositoryAs<areadatos, AreaDatosRepositoryEF>();
+        public ArtOpcionesValorTipoAtributoRepositoryEF ArtOpcionesValorTipoAtributoRepo => GetRepositoryAs<artopcionesvalortipoatributo, ArtOpcionesValorTipoAtributoRepositoryEF>();
+        public ArticuloRepositoryEF ArticuloRepo => GetRepositoryAs<articulo, ArticuloRepositoryEF>();
+        public RepositoryEF<barrio> BarrioRepo => GetRepositoryAs<barrio, RepositoryEF<barrio>>();
+        public RepositoryEF<bodega> BodegaRepo => GetRepositoryAs<bodega, RepositoryEF<bodega>>();
+        public RepositoryEF<ccosto> CCostoRepo => GetRepositoryAs<ccosto, RepositoryEF<ccosto>>();
+        public CiudadRepositoryEF CiudadRepo => GetRepositoryAs<ciudad, CiudadRepositoryEF>();
+        public ConceptoFijoRepositoryEF ConceptoFijoRepo => GetRepositoryAs<conceptofijo, ConceptoFijoRepositoryEF>();
+        public ConceptoNominaRepositoryEF ConceptoNominaRepo => GetRepositoryAs<conceptonomina, ConceptoNominaRepositoryEF>();
+        public RepositoryEF<conceptonov> ConceptoNovRepo => GetRepositoryAs<conceptonov, RepositoryEF<conceptonov>>();
+        public RepositoryEF<contrato> ContratoRepo => GetRepositoryAs<contrato, RepositoryEF<contrato>>();
+        public CuentaRepositoryEF CuentaRepo => GetRepositoryAs<cuenta, CuentaRepositoryEF>();
+        public DocumentoRepositoryEF DocumentoRepo => GetRepositoryAs<documento, DocumentoRepositoryEF>();
+        public DptoRepositoryEF DptoRepo => GetRepositoryAs<dpto, DptoRepositoryEF>();
+        public RepositoryEF<empleado> EmpleadoRepo => GetRepositoryAs<empleado, RepositoryEF<empleado>>();
+        public EmpresaRepositoryEF EmpresaRepo => GetRepositoryAs<empresa, EmpresaRepositoryEF>();
+        public RepositoryEF<fpago> FPagoRepo => GetRepositoryAs<fpago, RepositoryEF<fpago>>();
+        public RepositoryEF<fideprograma> FideProgramaRepo => GetRepositoryAs<fideprograma, RepositoryEF<fideprograma>>();
+        public RepositoryEF<grupoctas> GrupoCtasRepo => GetRepositoryAs<grupoctas, RepositoryEF<grupoctas>>();
+        public RepositoryEF<grupoimpto> GrupoImptoRepo => GetRepositoryAs<grupoimpto, RepositoryEF<grupoimpto>>();
+        public GrupoRepositoryEF GrupoRepo => GetRepositoryAs<grupo, GrupoRepositoryEF>();
+        public RepositoryEF<inforiesgo> InfoRiesgoRepo => GetRepositoryAs<inforiesgo, RepositoryEF<inforiesgo>>();
+        public ItOrdCompraRelaItPedidoRepositoryEF ItOrdCompraRelaItPedidoRepo => GetRepositoryAs<itordcomprarelaitpedido, ItOrdCompraRelaItPedidoRepositoryEF>();
+        public ItPedRelaDocCediRepositoryEF ItPedRelaDocCediRepo => GetRepositoryAs<itpedreladoccedi, ItPedRelaDocCediRepositoryEF>();
+        public RepositoryEF<ittran> ItTranRepo => GetRepositoryAs<ittran, RepositoryEF<ittran>>();
+        public RepositoryEF<itart> ItartRepo => GetRepositoryAs<itart, RepositoryEF<itart>>();
+        public RepositoryEF<linea> LineaRepo => GetRepositoryAs<linea, RepositoryEF<linea>>();
+        public RepositoryEF<listprecio> ListPrecioRepo => GetRepositoryAs<listprecio, RepositoryEF<listprecio>>();
+        public RepositoryEF<marca> MarcaRepo => GetRepositoryAs<marca, RepositoryEF<marca>>();
+        public RepositoryEF<pais> PaisRepo => GetRepositoryAs<pais, RepositoryEF<pais>>();
+        public PeriodoRepositoryEF PeriodosRepo => GetRepositoryAs<periodos, PeriodoRepositoryEF>();
+        public RepositoryEF<precio> PrecioRepo => GetRepositoryAs<precio, RepositoryEF<precio>>();
+        public PresentacionRepositoryEF PresentacionRepo => GetRepositoryAs<presentacion, PresentacionRepositoryEF>();
+        public RepositoryEF<provartdetalle> ProvArtDetalleRepo => GetRepositoryAs<provartdetalle, RepositoryEF<provartdetalle>>();
+        public RepositoryEF<provart> ProvArtRepo => GetRepositoryAs<provart, RepositoryEF<provart>>();
+        public RutaVenDetRepositoryEF RutaVenDetRepo => GetRepositoryAs<rutavendet, RutaVenDetRepositoryEF>();
+        public RutaVenProgramacionRepositoryEF RutaVenProgramacionRepo => GetRepositoryAs<rutavenprogramacion, RutaVenProgramacionRepositoryEF>();
+        public RepositoryEF<tariva> TarIvaRepo => GetRepositoryAs<tariva, RepositoryEF<tariva>>();
+        public RepositoryEF<tarica> TaricaRepo => GetRepositoryAs<tarica, RepositoryEF<tarica>>();
+        public TerVendRepositoryEF TerVendRepo => GetRepositoryAs<tervend, TerVendRepositoryEF>();
         public TerceroRepositoryEF TerceroRepo => GetRepositoryAs<tercero, TerceroRepositoryEF>();
-        public IRepository<tipodoc> TipoDocRepo => GetRepository<tipodoc>();
-        public IRepository<usuario> UsuarioRepo => GetRepository<usuario>();
-        public IRepository<zona> ZonaRepo => GetRepository<zona>();
-        public IRepository<actiecon> actieconRepoRepo => GetRepository<actiecon>();
-        public IRepository<cliente> clienteRepo => GetRepository<cliente>();
-        public IRepository<direccionpostal> direccionpostalRepo => GetRepository<direccionpostal>();
-        public IRepository<enumeracion> enumeracionRepo => GetRepository<enumeracion>();
-        public IRepository<gstareaservicio> gstareaservicioRepo => GetRepository<gstareaservicio>();
-        public IRepository<infocontacto> infocontactoRepo => GetRepository<infocontacto>();
-        public IRepository<solicitudaprobacionconfiguracion> solicitudaprobacionconfiguracionRepo => GetRepository<solicitudaprobacionconfiguracion>();
-        public IRepository<solicitudaprobacionoperacion> solicitudaprobacionoperacionRepo => GetRepository<solicitudaprobacionoperacion>();
-        public IRepository<terdircontactrela> terdircontactrelaRepo => GetRepository<terdircontactrela>();
+        public RepositoryEF<tipodoc> TipoDocRepo => GetRepositoryAs<tipodoc, RepositoryEF<tipodoc>>();
+        public RepositoryEF<usuario> UsuarioRepo => GetRepositoryAs<usuario, RepositoryEF<usuario>>();
+        public RepositoryEF<zona> ZonaRepo => GetRepositoryAs<zona, RepositoryEF<zona>>();
+        public RepositoryEF<actiecon> actieconRepoRepo => GetRepositoryAs<actiecon, RepositoryEF<actiecon>>();
+        public RepositoryEF<cliente> clienteRepo => GetRepositoryAs<cliente, RepositoryEF<cliente>>();
+        public RepositoryEF<direccionpostal> direccionpostalRepo => GetRepositoryAs<direccionpostal, RepositoryEF<direccionpostal>>();
+        public RepositoryEF<enumeracion> enumeracionRepo => GetRepositoryAs<enumeracion, RepositoryEF<enumeracion>>();
+        public RepositoryEF<gstareaservicio> gstareaservicioRepo => GetRepositoryAs<gstareaservicio, RepositoryEF<gstareaservicio>>();
+        public RepositoryEF<infocontacto> infocontactoRepo => GetRepositoryAs<infocontacto, RepositoryEF<infocontacto>>();
+        public RepositoryEF<solicitudaprobacionconfiguracion> solicitudaprobacionconfiguracionRepo => GetRepositoryAs<solicitudaprobacionconfiguracion, RepositoryEF<solicitudaprobacionconfiguracion>>();
+        public RepositoryEF<solicitudaprobacionoperacion> solicitudaprobacionoperacionRepo => GetRepositoryAs<solicitudaprobacionoperacion, RepositoryEF<solicitudaprobacionoperacion>>();
+        public RepositoryEF<terdircontactrela> terdircontactrelaRepo => GetRepositoryAs<terdircontactrela, RepositoryEF<terdircontactrela>>();
     }
 
     public static class UnitOfWorkEFFactory

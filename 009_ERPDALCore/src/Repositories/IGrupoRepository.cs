@@ -1,0 +1,8 @@
+using ERP.Entities;
+
+namespace ERP.DAL.Repositories
+{
+    public interface IGrupoRepository : IRepository<grupo>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using ERP.Entities;
+
+namespace ERP.DAL.Repositories
+{
+    public interface IInventdimRepository : IRepository<inventdim>
+    {
+        inventdim GetInventdim(inventdim inventdimForSearch);
+    }
+}
