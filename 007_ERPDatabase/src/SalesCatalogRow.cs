@@ -15,9 +15,9 @@ namespace ERP.Database
         private string _description3;
         private string _destination;
         private int? _destinationId;
-        private DateTime? _effectiveDate;
+        private DateTime _effectiveDate;
         private decimal _exchangeRateValue;
-        private DateTime? _expirationDate;
+        private DateTime _expirationDate;
         private int? _productId;
 
         public SalesCatalogRow()
@@ -67,7 +67,7 @@ namespace ERP.Database
             set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
         }
 
-        public DateTime? EffectiveDate
+        public DateTime EffectiveDate
         {
             get { return _effectiveDate; }
             set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
@@ -79,7 +79,7 @@ namespace ERP.Database
             set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
         }
 
-        public DateTime? ExpirationDate
+        public DateTime ExpirationDate
         {
             get { return _expirationDate; }
             set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
