@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Resources;
 
@@ -18,21 +19,21 @@ namespace ERP.Domain.Components.Exporter
         }
 
         /// <summary>
-        /// The text of the key in the current UI culture; the fallback (the key itself when none
-        /// is given) where no resource set holds it.
+        /// The text of the key in the given culture (the current UI culture by default); the
+        /// default value (the key itself when none is given) where no resource set holds it.
         /// </summary>
-        public string GetByKey(string key, string fallback = null)
+        public string GetByKey(string key, string defaultValue = null, CultureInfo culture = null)
         {
             if (!string.IsNullOrEmpty(key))
             {
                 foreach (var resourceManager in _resourceManagers)
                 {
-                    string value = resourceManager.GetString(key);
+                    string value = resourceManager.GetString(key, culture);
                     if (value != null)
                         return value;
                 }
             }
-            return fallback ?? key;
+            return defaultValue ?? key;
         }
 
         /// <summary>
