@@ -1,0 +1,12 @@
+namespace ERP.Domain.ComboBoxItems
+{
+    /// <summary>
+    /// The treatments of a transaction type: items of the combo box "TransactionTypeTreatments".
+    /// </summary>
+    public static class TransactionTypeTreatments
+    {
+        public static int InboundTreatmentId => ComboBoxItemIds.Get(nameof(TransactionTypeTreatments), "Inbound");
+        public static int OutboundTreatmentId => ComboBoxItemIds.Get(nameof(TransactionTypeTreatments), "Outbound");
+        public static int TransformationTreatmentId => ComboBoxItemIds.Get(nameof(TransactionTypeTreatments), "Transformation");
+    }
+}
