@@ -6,6 +6,5 @@ namespace ERP.Domain.ComboBoxItems
     public static class ProductGroupTreatments
     {
         public static int Stock => ComboBoxItemIds.Get(nameof(ProductGroupTreatments), nameof(Stock));
-        public static int ProductionOrder => ComboBoxItemIds.Get(nameof(ProductGroupTreatments), nameof(ProductionOrder));
     }
 }

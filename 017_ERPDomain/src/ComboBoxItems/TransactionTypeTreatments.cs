@@ -6,7 +6,6 @@ namespace ERP.Domain.ComboBoxItems
     public static class TransactionTypeTreatments
     {
         public static int InboundTreatmentId => ComboBoxItemIds.Get(nameof(TransactionTypeTreatments), "Inbound");
-        public static int OutboundTreatmentId => ComboBoxItemIds.Get(nameof(TransactionTypeTreatments), "Outbound");
         public static int TransformationTreatmentId => ComboBoxItemIds.Get(nameof(TransactionTypeTreatments), "Transformation");
     }
 }
