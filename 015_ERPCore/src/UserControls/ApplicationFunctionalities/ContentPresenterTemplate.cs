@@ -142,11 +142,11 @@ namespace ERP.Core.UserControls.ApplicationFunctionalities
                     (contentPresenter as DynaReport).ContentControl.Content = userControl;
                     break;
                 case "UtilityDynaReport":
-                    contentPresenter = new UtilityDynaReport
+                    contentPresenter = new Templates.UtilityDynaReport
                     {
                         DataContext = userControl.DataContext
                     };
-                    (contentPresenter as UtilityDynaReport).ContentControl.Content = userControl;
+                    (contentPresenter as Templates.UtilityDynaReport).ContentControl.Content = userControl;
                     break;
 
                 case "SearchList":

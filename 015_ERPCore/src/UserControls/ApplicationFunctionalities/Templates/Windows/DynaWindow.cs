@@ -4,7 +4,7 @@ using System.Windows;
 using ERP.Core.Interfaces;
 using ERP.Database;
 using MahApps.Metro.Controls;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Components;
 using MahApps.Metro.Controls.Dialogs;
 using System.Windows.Input;

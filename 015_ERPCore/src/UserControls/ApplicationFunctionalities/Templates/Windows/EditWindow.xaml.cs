@@ -30,7 +30,7 @@ namespace ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows
         /// one view model; the view model must derive from BaseViewModel and is given this window
         /// as its owner.
         /// </summary>
-        public EditWindow(UserControl content, bool shouldCenter = false) : base(windowApplyThemeType: null, shouldCenter)
+        public EditWindow(UserControl content, bool shouldCenter = false) : base(null, shouldCenter)
         {
             InitializeComponent();
 
