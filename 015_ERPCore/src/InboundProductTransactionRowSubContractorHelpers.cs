@@ -12,7 +12,7 @@ using System.Linq;
 using ERP.Database;
 using ERP.Core.Models;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Core.ViewModels.SubContractorPurchaseOrderRowWasteViewModel;
 using System.Threading.Tasks;
 using ERP.Domain.Components;

@@ -14,7 +14,6 @@ using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Database.SP_Results;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;

@@ -6,7 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core

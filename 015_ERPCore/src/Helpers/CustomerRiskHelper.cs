@@ -4,7 +4,7 @@ using ERP.Core.Components;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using TomsToolbox.Essentials;
 

@@ -6,7 +6,7 @@ namespace ERP.Core.Helpers
     using System.Threading;
     using System.Threading.Tasks;
     using ERP.Database;
-    using ERP.Domain.DatabaseContextManager;
+    using static ERP.Domain.DatabaseContextManager;
     using ERP.Domain.Estimates;
     using ERP.Domain.Estimates.Classes;
     using ERP.Domain.Utilities.MathExtensions;

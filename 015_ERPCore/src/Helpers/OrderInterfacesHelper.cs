@@ -5,7 +5,7 @@ using DynaConnect.Salesforce;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 
 namespace ERP.Core.Helpers;

@@ -4,7 +4,7 @@ using ERP.Domain;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.ValidationExtensions.FrameworkElementExtensions;
 using System.Linq.Expressions;
 

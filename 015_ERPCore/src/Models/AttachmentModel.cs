@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.ViewModels;

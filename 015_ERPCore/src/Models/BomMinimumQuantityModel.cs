@@ -1,6 +1,6 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.Entity;

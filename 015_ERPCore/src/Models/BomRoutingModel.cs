@@ -9,7 +9,7 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.BomTransformation;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Estimates;
 using ERP.Domain.Estimates.Classes;
 using ERP.Domain.Utilities;

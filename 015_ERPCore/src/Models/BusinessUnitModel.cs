@@ -1,6 +1,6 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using FluentValidation;
 using System.Linq;
 using System;

@@ -2,7 +2,7 @@ using ERP.Core.Components;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.CRUD;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;

@@ -1,7 +1,7 @@
 using ERP.Core.Properties;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using LinqKit;

@@ -1,7 +1,7 @@
 using ERP.Database;
 using ERP.Core.ViewModels.Base;
 using System.Data.Entity;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using System;
 using System.Linq;
 using ERP.Domain.Utilities.MathExtensions;

@@ -6,7 +6,7 @@ using ERP.Core.Properties;
 using ERP.Domain;
 using FluentValidation;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.Models

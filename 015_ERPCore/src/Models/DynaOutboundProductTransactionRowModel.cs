@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using ERP.Core.ViewModels;
 using static ERP.Domain.Components.AppSettings;
-using ERP.Domain.DatabaseContextManager;
 using System.Data.Entity;
 using ERP.Domain;
 

@@ -10,7 +10,7 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.CreateDatabaseManager;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;

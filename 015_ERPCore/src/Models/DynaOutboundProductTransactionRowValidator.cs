@@ -4,7 +4,7 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;

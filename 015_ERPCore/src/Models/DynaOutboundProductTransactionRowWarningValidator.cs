@@ -2,7 +2,6 @@ using System;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using System.Data.Entity;

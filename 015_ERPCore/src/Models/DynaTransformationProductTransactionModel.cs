@@ -39,7 +39,6 @@ using ERP.Domain.Components.SessionHandler;
 using ERP.Domain.Components.UiSearchBox;
 using ERP.Domain.Components.UiSearchBox.Paging;
 using ERP.Domain.Components.Watchers;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions.DateTimeExtensions;
 using ERP.Domain.Extensions.DbContextExtensions;
 using ERP.Domain.Helpers;

@@ -9,7 +9,7 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Models;
 using ERP.Domain.Models.Wrappers;
 using ERP.Domain.Resources;

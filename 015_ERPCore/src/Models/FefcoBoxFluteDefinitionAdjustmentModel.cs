@@ -4,7 +4,7 @@ using System.Data.Entity;
 using System.Linq;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using FluentValidation;
 using ERP.Domain.Utilities.MathExtensions;
 

@@ -1,6 +1,5 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.ViewModels.FileManager;
 using ERP.Domain.ViewModels.SystemConfiguration;
 using ERP.Domain.DbHelper;

@@ -1,6 +1,6 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using ERP.Core.Extensions;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using ERP.Domain.Utilities;

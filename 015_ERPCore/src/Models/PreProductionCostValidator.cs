@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Notification;
 using ERP.Domain.Utilities.DateTimeExtensions;
 using FluentValidation;

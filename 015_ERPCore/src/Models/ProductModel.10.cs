@@ -2,7 +2,7 @@ using DynaConnect;
 using ERP.Core.Components;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.FilterChips;
 using ERP.Domain.Utilities.String;
 using MongoDB.Bson;

@@ -2,7 +2,6 @@ namespace ERP.Core.Models
 {
     using ERP.Database;
     using ERP.Domain;
-    using ERP.Domain.DatabaseContextManager;
     using ERP.Domain.Components;
     using Newtonsoft.Json;
     using System.Collections.Concurrent;

@@ -5,7 +5,6 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components.ProductTransactionRowsMatrix;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using Humanizer;
 using System;

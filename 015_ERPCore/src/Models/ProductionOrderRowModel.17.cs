@@ -3,7 +3,6 @@ using ERP.Core.Helpers;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Domain.Utilities.Loggers.BaseLoggers;
 using FluentValidation;

@@ -4,7 +4,6 @@ using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
 using ERP.Domain.Constants;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using System;

@@ -13,7 +13,6 @@ using System.Linq;
 using System.Windows;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Models;
-using ERP.Domain.DatabaseContextManager;
 using Semantics;
 using ERP.Database.Migrations;
 using System.Data.Entity;

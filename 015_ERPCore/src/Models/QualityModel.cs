@@ -1,7 +1,6 @@
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.ConverterMethods;
 using ERP.Domain.Utilities.MathExtensions;

@@ -6,7 +6,7 @@ using System.Linq.Expressions;
 using ERP.Database;
 using ERP.Domain;
 using FluentValidation;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Utilities.ValidationExtensions.FrameworkElementExtensions;
 

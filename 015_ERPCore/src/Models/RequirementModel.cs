@@ -5,7 +5,6 @@ using System.Linq;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.Components;

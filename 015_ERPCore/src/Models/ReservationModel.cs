@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using Table = ERP.Database.Table;
 
 

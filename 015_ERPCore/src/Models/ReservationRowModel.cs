@@ -4,7 +4,7 @@ using ERP.Database;
 using ERP.Database.Validators;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.EntityHelpers;
 using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;

@@ -8,7 +8,6 @@ namespace ERP.Core.Models
     using ERP.Database;
     using ERP.Domain;
     using ERP.Domain.Components;
-    using ERP.Domain.DatabaseContextManager;
     using ERP.Domain.Utilities.MathExtensions;
     using FluentValidation;
     using System;

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using App = ERP.Domain.App;

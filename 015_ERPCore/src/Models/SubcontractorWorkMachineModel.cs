@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using ERP.Database;
 using ERP.Domain;
 using System.Data.Entity;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using FluentValidation;
 using ERP.Domain.Utilities.MathExtensions;
 

@@ -3,7 +3,6 @@ using FluentValidation;
 using ERP.Database;
 using ERP.Domain;
 using System.Data.Entity;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Utilities.GuardedExecutionUtility;
 using ERP.Domain.Utilities.SessionStateManager;

@@ -7,7 +7,6 @@ using System.Windows;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using System.Data.Entity.Core.Objects;
 using ERP.Domain.Logging;
 using System.Linq;

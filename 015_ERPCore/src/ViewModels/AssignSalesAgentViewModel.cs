@@ -3,7 +3,6 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

@@ -9,7 +9,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.ViewModels.AttachmentTypeLinkingRules;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.Enums;
 using System.Linq;
 using System.Windows;

@@ -21,7 +21,6 @@ using ERP.Database;
 using ERP.Domain.BaseViewModels.Boms;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;

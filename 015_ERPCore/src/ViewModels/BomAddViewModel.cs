@@ -33,7 +33,7 @@ using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Components.ProductCustomerReferenceManagement;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;

@@ -7,7 +7,6 @@ using ERP.Core.UserControls.BomPalletSchemas;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Controls;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Logging;
 using ERP.Domain.Utilities.MathExtensions;

@@ -29,7 +29,6 @@ using ERP.Domain.Application;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.DesignComponents.Conventions;
 using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;

@@ -7,7 +7,6 @@ using ERP.Core.UserControls.Products.SearchControls;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Collections.Generic;
 using System.Linq;

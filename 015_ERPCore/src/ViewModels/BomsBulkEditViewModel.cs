@@ -20,7 +20,7 @@ using ERP.Core.ViewModels.WarehousesView;
 using ERP.Database;
 using ERP.Database.Tables.Enums;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Domain.Models;
 using ERP.Domain.Utilities.MathExtensions;

@@ -1,7 +1,6 @@
 using ERP.Core.ViewModels.AddressBooks;
 using ERP.Core.ViewModels.CarriersDrivers;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,7 @@ using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Components.Statistics;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System;
 using System.Linq;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Database.Queries.ComboBoxItems;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;

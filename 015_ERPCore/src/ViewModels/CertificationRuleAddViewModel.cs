@@ -9,7 +9,7 @@ using ERP.Core.Properties;
 using ERP.Core.UserControls.Purchases;
 using ERP.Core.UserControls.Products;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 
 namespace ERP.Core.ViewModels
 {

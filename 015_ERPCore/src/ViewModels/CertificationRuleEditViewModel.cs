@@ -10,7 +10,7 @@ using ERP.Core.Properties;
 using ERP.Core.UserControls.Purchases;
 using ERP.Core.UserControls.Products;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using Microsoft.Web.WebView2.Core;
 
 namespace ERP.Core.ViewModels

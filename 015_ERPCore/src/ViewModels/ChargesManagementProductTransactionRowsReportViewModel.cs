@@ -9,7 +9,7 @@ using ERP.Core.UserControls.ProductTransactionRowsReports.Filters;
 using ERP.Core.Views.Windows;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Notification.Wpf;

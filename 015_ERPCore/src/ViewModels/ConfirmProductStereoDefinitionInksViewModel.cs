@@ -3,7 +3,7 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

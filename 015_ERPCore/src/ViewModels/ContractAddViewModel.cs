@@ -5,7 +5,7 @@ using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using ERP.Database.EntityFramework;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Components.Sorter.Constants;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.DatabaseContextManager;
 using System.Linq.Expressions;
 

@@ -11,7 +11,7 @@ using ERP.Database.Views;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Components.Sorter.Constants;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.DatabaseContextManager;
 using ERP.Domain.Utilities.Extensions;
 using Notification.Wpf;

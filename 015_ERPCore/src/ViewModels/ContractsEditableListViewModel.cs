@@ -10,7 +10,6 @@ using ERP.Database.EntityFramework;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces.Sorter;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels.QualitySuppliers;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -8,7 +8,7 @@ using ERP.Core.ViewModels.BulkBomConaiWeightUpdate;
 using ERP.Core.ViewModels.QualitySuppliers;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -10,7 +10,7 @@ using ERP.Domain.Components;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces.Queries;
 using System;
 using System.Collections.Generic;

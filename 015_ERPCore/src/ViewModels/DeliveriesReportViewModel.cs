@@ -31,7 +31,7 @@ using ERP.Core.ViewModels.SalesAgents;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;

@@ -11,7 +11,7 @@ using ERP.Core.UserControls.DynaProductTransactions;
 using ERP.Core.UserControls.DynaProductTransactions.DynaInboundProductTransactions;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.ConnectionStrings;
 using ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransactions;

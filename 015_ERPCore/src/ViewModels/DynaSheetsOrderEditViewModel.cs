@@ -31,7 +31,6 @@ using ERP.Database.Utilities;
 using ERP.Domain.BaseComponents.DynaSearch.Models;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Domain.Extensions.LinqKit;
 using ERP.Domain.Helpers;

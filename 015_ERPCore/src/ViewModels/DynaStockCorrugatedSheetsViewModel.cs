@@ -9,7 +9,6 @@ using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
 using System;

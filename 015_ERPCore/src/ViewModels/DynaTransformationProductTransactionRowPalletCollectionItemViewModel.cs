@@ -4,7 +4,6 @@ using ERP.Database;
 using System.Linq;
 using System;
 using ERP.Core.Models;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Data.Entity;
 

@@ -14,7 +14,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.DatabaseContext;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Services;
 using ERP.Domain.Utilities.MathExtensions;
 using System;

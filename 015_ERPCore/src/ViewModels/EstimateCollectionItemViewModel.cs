@@ -5,7 +5,6 @@ using ERP.Core.Models;
 using ERP.Database.Authentication;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;

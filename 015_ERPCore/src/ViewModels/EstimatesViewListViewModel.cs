@@ -14,7 +14,7 @@ using ERP.Core.ViewModels.QuotesView;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
 using ERP.Database.Views;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Estimates;
 using ERP.Domain.Utilities;
 using MaterialDesignThemes.Wpf;

@@ -6,7 +6,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

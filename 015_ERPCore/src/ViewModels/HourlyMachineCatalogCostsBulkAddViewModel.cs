@@ -16,7 +16,6 @@ using System.Transactions;
 using System.Data.Entity;
 using ERP.Core.Helpers;
 using CrystalDecisions.Shared;
-using ERP.Domain.DatabaseContextManager;
 
 namespace ERP.Core.ViewModels
 {

@@ -13,7 +13,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.Logs;
 using ERP.Domain.Utilities.MathExtensions;
 using Microsoft.Win32;

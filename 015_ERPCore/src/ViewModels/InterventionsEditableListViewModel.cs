@@ -5,7 +5,6 @@ using ERP.Core.UserControls.Interventions;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Interfaces.Sorter;
 using System.Collections.Generic;

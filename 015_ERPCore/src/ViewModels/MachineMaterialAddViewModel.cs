@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.Dictionary;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;

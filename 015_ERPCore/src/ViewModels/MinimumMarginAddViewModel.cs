@@ -4,7 +4,7 @@ using ERP.Core.Properties;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Models;
 using ERP.Domain.Utilities.Dictionary;
 using System;

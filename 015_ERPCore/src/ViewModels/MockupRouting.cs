@@ -1,5 +1,5 @@
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using System.Linq;
 
 namespace ERP.Core.ViewModels {

@@ -14,7 +14,7 @@ using ERP.Database.DynaSearchs;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Commands;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Domain.Managers;
 using ERP.Domain.Notifications;

@@ -11,7 +11,6 @@ namespace ERP.Core.ViewModels
     using ERP.Domain.Components;
     using ERP.Domain.Components.Exporter;
     using ERP.Domain.Components.Exporter.FormatExporter;
-    using ERP.Domain.DatabaseContextManager;
     using ERP.Domain.Utilities.MathExtensions;
     using MahApps.Metro.Controls;
     using MahApps.Metro.Controls.Dialogs;

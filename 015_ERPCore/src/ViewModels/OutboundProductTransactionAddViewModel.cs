@@ -10,7 +10,7 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities;

@@ -19,7 +19,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.FilterComponents;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using Component = ERP.Domain.Components.Utility;

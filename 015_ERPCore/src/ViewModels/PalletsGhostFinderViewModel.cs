@@ -8,7 +8,7 @@ using ERP.Core.ViewModels.DynaProductTransactionRows;
 using ERP.Database;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;

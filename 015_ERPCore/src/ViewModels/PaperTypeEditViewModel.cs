@@ -15,7 +15,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System;
 using BulkBomConaiWeightUpdateUserControl = ERP.Core.UserControls.BulkBomConaiWeightUpdate.BulkBomConaiWeightUpdate;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using System.Windows;
 
 namespace ERP.Core.ViewModels

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
 using ERP.Core.ViewModels;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Core.UserControls.LetterOfCreditDocuments;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;

@@ -14,7 +14,7 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Collections.Generic;
 using MaterialDesignThemes.Wpf;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using System.Data.Entity;
 
 namespace ERP.Core.ViewModels

@@ -20,7 +20,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities.DataContexts;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using System.Linq;
 using ERP.Core.UserControls.ProductTransactionRows.ProductTransactionRows;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using System.Linq.Expressions;
 using System.Data.Entity;
 

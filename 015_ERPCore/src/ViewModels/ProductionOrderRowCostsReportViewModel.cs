@@ -7,7 +7,7 @@ using ERP.Core.UserControls.ProductionOrderRowsReports.DynamicLists;
 using ERP.Core.ViewModels.Components;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using MindFusion.Diagramming.Export;
 using MindFusion.Diagramming.Layout;
 using System;

@@ -22,7 +22,6 @@ using ERP.Core.ViewModels.Utilities.ConnectionSelector;
 using ERP.Database;
 using ERP.Database.EdiExport;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Models._06_warehouse;
 using ERP.Domain.Utilities.MathExtensions;
 using MindFusion.Diagramming;

@@ -3,7 +3,6 @@ using ERP.Core.ViewModels.Lists;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components.Paginator;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces.Paginator;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;

@@ -22,7 +22,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Filters;
 using ERP.Database.CustomModels;
 using ERP.Domain;
 using ERP.Domain.Components.Paginator;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces.Components.Paginator;
 using ERP.Domain.Interfaces.Sorter;
 using ERP.Database.CustomModels.QuerySets;

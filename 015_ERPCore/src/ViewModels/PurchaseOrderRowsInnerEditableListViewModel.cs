@@ -7,7 +7,7 @@ using ERP.Core.ViewModels.RequirementsViews;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

@@ -18,7 +18,6 @@ using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;

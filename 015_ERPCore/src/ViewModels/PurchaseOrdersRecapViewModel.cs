@@ -6,7 +6,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.PurchaseOrders;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
 using System.Linq;

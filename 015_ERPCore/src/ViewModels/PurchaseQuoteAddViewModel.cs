@@ -16,7 +16,6 @@ using ERP.Database.Authentication;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.DatabaseContextManager;
 using MahApps.Metro.Controls.Dialogs;
 using SpreadsheetLight;
 

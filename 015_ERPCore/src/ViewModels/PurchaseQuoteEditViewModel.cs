@@ -32,7 +32,7 @@ using ERP.Database.Views;
 using ERP.Domain.Components.ConnectionStringsManager;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Domain.Interfaces;
 using MahApps.Metro.Controls.Dialogs;

@@ -23,7 +23,7 @@ using ERP.Domain.Components.Auxiliaries;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Interfaces.Report;

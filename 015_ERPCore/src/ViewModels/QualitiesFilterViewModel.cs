@@ -4,7 +4,7 @@ using ERP.Core.ViewModels.Qualities;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components.AppSettingsManager;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;

@@ -5,7 +5,6 @@ using ERP.Core.ViewModels.Shifts;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Domain.Interfaces;
 using MahApps.Metro.Controls;

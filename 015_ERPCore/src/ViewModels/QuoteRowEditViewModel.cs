@@ -16,7 +16,7 @@ using ERP.Database.VirtualEntities;
 using ERP.Domain.AppSettings;
 using ERP.Domain.Renmeto.Models;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Estimates;
 using ERP.Domain.Quotes;
 using ERP.Domain.Utilities.MathExtensions;

@@ -2,7 +2,7 @@ using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.Boms;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Entity;

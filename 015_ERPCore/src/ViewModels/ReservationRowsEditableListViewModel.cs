@@ -8,7 +8,7 @@ using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces.Paginator;
 using ERP.Domain.Interfaces.Queries;
 using System.Collections.Generic;

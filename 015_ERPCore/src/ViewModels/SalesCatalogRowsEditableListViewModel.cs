@@ -12,7 +12,7 @@ using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Constants;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Functionalities;
 using ERP.Domain.Interfaces.Models;
 using ERP.Domain.Interfaces.Queries;

@@ -15,7 +15,6 @@ using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.Exporter;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.ViewModels;

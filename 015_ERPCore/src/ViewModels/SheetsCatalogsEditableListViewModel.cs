@@ -17,7 +17,6 @@ using System.Data.Entity;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.UserControls.Templates;
 using ERP.Domain.Components.Comparer;
-using ERP.Domain.DatabaseContextManager;
 using System.Windows.Documents;
 using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;

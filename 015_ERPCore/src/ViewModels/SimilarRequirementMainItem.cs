@@ -4,7 +4,6 @@ using ERP.Database;
 using ERP.Database.Structs;
 using ERP.Database.Views;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces.DatabaseContextManager;
 
 namespace ERP.Core.ViewModels

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.ViewModels.PurchaseOrders;
 using ERP.Core.Interfaces;

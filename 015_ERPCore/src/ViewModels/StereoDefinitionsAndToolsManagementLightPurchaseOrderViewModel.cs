@@ -9,7 +9,7 @@ using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.PurchaseRequestsView;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.ViewModels

@@ -9,7 +9,6 @@ using ERP.Core.UserControls.StockRawMaterials;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Linq;

@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
 
 namespace ERP.Core.ViewModels
 {

@@ -6,7 +6,7 @@ using ERP.Core.ViewModels.PassiveCharges;
 using ERP.Core.ViewModels.ProductCategories;
 using ERP.Core.ViewModels.SubcontractorWorkMachines;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces.Repositories;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Interfaces.Sorter;

@@ -3,7 +3,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.SubcontractorWorks;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Paginator;

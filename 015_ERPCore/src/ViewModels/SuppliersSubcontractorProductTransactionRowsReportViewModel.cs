@@ -5,7 +5,7 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities.MathExtensions;

@@ -3,7 +3,7 @@ namespace ERP.Core.ViewModels
     using ERP.Core.Interfaces.ViewModels.Lists;
     using ERP.Core.Models;
     using ERP.Database;
-    using ERP.Domain.DatabaseContextManager;
+    using static ERP.Domain.DatabaseContextManager;
     using ERP.Domain.Helpers;
     using ERP.Domain.Utilities;
     using System;

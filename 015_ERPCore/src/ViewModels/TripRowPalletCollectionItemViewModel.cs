@@ -8,7 +8,7 @@ namespace ERP.Core.ViewModels
     using ERP.Core.ViewModels.TripRowPallets;
     using ERP.Database;
     using ERP.Domain.Components.NotificationAlert;
-    using ERP.Domain.DatabaseContextManager;
+    using static ERP.Domain.DatabaseContextManager;
     using Notification.Wpf;
 
     /// <summary>

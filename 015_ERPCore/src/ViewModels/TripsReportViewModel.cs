@@ -20,7 +20,7 @@ using ERP.Core.UserControls.Trips;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces;
 using MahApps.Metro.Controls.Dialogs;
 using ZetaLongPaths;

@@ -7,7 +7,6 @@ using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
 using ERP.Domain.Contracts;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Estimates;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;

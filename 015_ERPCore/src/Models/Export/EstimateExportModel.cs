@@ -7,7 +7,7 @@ using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Database.Views;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Estimates.Classes;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;

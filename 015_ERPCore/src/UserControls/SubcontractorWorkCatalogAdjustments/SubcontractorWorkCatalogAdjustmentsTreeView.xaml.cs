@@ -5,7 +5,6 @@ using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.SubcontractorWorkCatalogAdjustments;
 using ERP.Core.ViewModels.SubcontractorWorkCatalog;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.UserControls.SubcontractorWorkCatalogAdjustments

@@ -1,6 +1,6 @@
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Utilities.EnumExtensions;
 using System.Collections.Generic;

@@ -8,7 +8,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
     using ERP.Core.Interfaces;
     using ERP.Core.ViewModels.Base;
     using ERP.Database;
-    using ERP.Domain.DatabaseContextManager;
+    using static ERP.Domain.DatabaseContextManager;
     using ERP.Domain.Utilities.MathExtensions;
     using MindFusion.Diagramming;
 

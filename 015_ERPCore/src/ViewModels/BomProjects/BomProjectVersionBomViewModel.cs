@@ -2,7 +2,6 @@ using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Collections.Generic;
 using System.Linq;

@@ -9,7 +9,6 @@ using ERP.Core.ViewModels.UserControls;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.DtoModels;
 using ERP.Domain.DtoModels.Reports;
 using ERP.Domain.Utilities.IOFileManager;

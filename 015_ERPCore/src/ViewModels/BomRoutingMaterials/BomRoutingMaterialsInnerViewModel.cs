@@ -10,7 +10,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.UserControls.BomRoutingMaterials;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 
 namespace ERP.Core.ViewModels.BomRoutingMaterials
 {

@@ -1,7 +1,7 @@
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using System.ComponentModel;
 using System.Linq;

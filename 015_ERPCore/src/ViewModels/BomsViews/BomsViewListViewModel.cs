@@ -34,7 +34,7 @@ using MaterialDesignThemes.Wpf;
 using ERP.Database.Authentication;
 using ERP.Domain.Helpers;
 using ERP.Domain.Resources;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.DatabaseContextUtil;
 using ERP.Core.UserControls.MultiBoms;
 using ERP.Core.UserControls.Prints;

@@ -4,7 +4,6 @@ using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Commands;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Response.Errors;
 using ERP.Domain.Utilities.MathExtensions;
 using System;

@@ -3,7 +3,6 @@ using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.Documents;
 using ERP.Database;
 using ERP.Database.Views;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Response.Errors;
 using ERP.Domain.Utilities.MathExtensions;
 using System;

@@ -6,7 +6,7 @@ using ERP.Core.UserControls.SalesCatalogRows;
 using ERP.Core.UserControls.SheetsOrders;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using ERP.Core.Interfaces;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Data.Entity;

@@ -14,7 +14,6 @@ using ERP.Core.UserControls.Pallets;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Validators.FluentValidator;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Enumerations;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;

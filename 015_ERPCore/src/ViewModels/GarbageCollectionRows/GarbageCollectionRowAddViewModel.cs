@@ -3,7 +3,7 @@ using ERP.Database;
 using ERP.Database.DynaSearchs;
 using ERP.Database.Views;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Data.Entity;

@@ -2,7 +2,7 @@ using ERP.Core.ViewModels.ProductsView;
 using ERP.Database.DynaSearchs;
 using ERP.Database.Views;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

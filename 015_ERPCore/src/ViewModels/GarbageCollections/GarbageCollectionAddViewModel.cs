@@ -5,7 +5,7 @@ using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.GarbageCollectionRows;
 using ERP.Core.ViewModels.SuppliersPlants;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using System;

@@ -4,7 +4,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.OrderRecap.OrderRecapItems;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Core.Helpers;
 using System;

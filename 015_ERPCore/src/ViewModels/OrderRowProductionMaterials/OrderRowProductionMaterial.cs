@@ -6,7 +6,7 @@ using ERP.Core.ViewModels.ProductStocks;
 using ERP.Core.ViewModels.ProductTransactionsViews;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.ComboBoxItems;
 using ERP.Core.Models;

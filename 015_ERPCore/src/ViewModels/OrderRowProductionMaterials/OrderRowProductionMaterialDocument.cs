@@ -11,7 +11,7 @@ using ERP.Core.UserControls.PurchaseOrders;
 using ERP.Core.UserControls.Reservations;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using System;
 using System.Linq;
 using System.Windows;

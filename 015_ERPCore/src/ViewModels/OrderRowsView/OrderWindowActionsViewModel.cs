@@ -19,7 +19,7 @@ using ERP.Domain.Components.AppSettings;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.ExceptionHandler;

@@ -12,7 +12,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
     using ERP.Core.Models;
     using ERP.Core.ViewModels.Base;
     using ERP.Database;
-    using ERP.Domain.DatabaseContextManager;
+    using static ERP.Domain.DatabaseContextManager;
     using ZetaLongPaths;
 
     /// <summary>

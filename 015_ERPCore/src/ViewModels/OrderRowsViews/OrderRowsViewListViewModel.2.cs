@@ -35,7 +35,6 @@ using ERP.Domain.ConcreteCompositeFilters;
 using ERP.Domain.ConcreteCompositeFilters.Date;
 using ERP.Domain.ConcreteCompositeFilters.Integer;
 using ERP.Domain.Constants.Abstract;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.CommandsCommon;

@@ -15,7 +15,6 @@ using ERP.Database.Views;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Colors;
 using ERP.Domain.Components.Notification;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.ViewModels.OrdersCheck

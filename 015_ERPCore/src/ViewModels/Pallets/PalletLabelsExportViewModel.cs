@@ -30,7 +30,7 @@ using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.Exporter.FormatExportResolver;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Components.Validators.FluentValidator;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Enumerations;
 using ERP.Domain.Extensions;
 using ERP.Domain.Interfaces;

@@ -16,7 +16,6 @@ using ERP.Core.ViewModels.SuppliersView;
 using ERP.Core.ViewModels.TransactionTypesView;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Model;
 using ERP.Domain.Model.OrderRows;
 using ERP.Domain.Model.ProductionOrderRows;

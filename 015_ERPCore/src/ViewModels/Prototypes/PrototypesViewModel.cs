@@ -10,7 +10,6 @@ using ERP.Domain.Components.Notification;
 using ERP.Domain.Components.Permission;
 using ERP.Domain.Components.Search;
 using ERP.Domain.Components.Search.DynaSearch;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.General.Extensions;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Views.ProtoypesView;

@@ -40,7 +40,7 @@ using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Components.Report;
 using ERP.Domain.Components.SqlInternal.Query;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.Converters;
 using ERP.Domain.Utilities.File;

@@ -11,7 +11,7 @@ using ERP.Core.ViewModels.BomsViews;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;

@@ -11,7 +11,7 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using MahApps.Metro.Controls.Dialogs;
 
 namespace ERP.Core.ViewModels.QuotesView

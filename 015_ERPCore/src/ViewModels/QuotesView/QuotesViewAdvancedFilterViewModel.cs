@@ -6,7 +6,7 @@ using ERP.Database;
 using ERP.Database.Views;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 
 namespace ERP.Core.ViewModels.QuotesView
 {

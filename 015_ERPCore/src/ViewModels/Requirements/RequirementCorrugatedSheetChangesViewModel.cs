@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Data.Entity;

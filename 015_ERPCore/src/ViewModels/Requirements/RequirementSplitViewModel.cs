@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
 using System;
 using System.Linq;
 

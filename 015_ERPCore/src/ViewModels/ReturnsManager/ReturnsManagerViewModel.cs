@@ -18,7 +18,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Database.Procedures;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
 
 namespace ERP.Core.ViewModels.ReturnsManager
 {

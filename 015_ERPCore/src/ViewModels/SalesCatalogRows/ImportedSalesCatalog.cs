@@ -4,7 +4,7 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 
 namespace ERP.Core.ViewModels.SalesCatalogRows
 {

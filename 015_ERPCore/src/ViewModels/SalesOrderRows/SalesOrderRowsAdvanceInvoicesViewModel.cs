@@ -7,7 +7,6 @@ using ERP.Core.ViewModels.ProductsView;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Data.Entity;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Core.Models;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Windows;

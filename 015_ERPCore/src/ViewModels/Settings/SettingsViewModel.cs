@@ -4,7 +4,7 @@ using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Exceptions.ArticleItems;
 using ERP.Domain.Exceptions.Shared;
 using Notification.Wpf;

@@ -2,7 +2,7 @@ using ERP.Core.Commands.Base;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -10,7 +10,6 @@ using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.ArticleItems;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Exceptions;
 using ERP.Domain.Exceptions.ArticleItems;
 using Notification.Wpf;

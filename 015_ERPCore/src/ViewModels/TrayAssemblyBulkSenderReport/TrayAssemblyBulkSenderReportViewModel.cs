@@ -22,7 +22,6 @@ using ERP.Core.ViewModels.ProductView;
 using ERP.Core.ViewModels.SuppliersView;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.MongoDBModels;
 using ERP.Domain.Utilities.MathExtensions;

@@ -35,7 +35,7 @@ using ERP.Domain.Managers.ApplicationSettingsManager;
 using ERP.Core.Managers.LocalApplicationSettingsManager;
 using ERP.Core.Managers.ApplicationSettingsManager;
 using ERP.Domain;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Core.Properties;
 using ExportDynaListViewModel = ERP.Core.ViewModels.DynaList.ExportDynaListViewModel;
 using ERP.Core.Views.MainWindow;

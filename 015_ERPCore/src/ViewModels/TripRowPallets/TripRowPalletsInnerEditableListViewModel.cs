@@ -17,7 +17,7 @@ using ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductTrans
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 

@@ -13,7 +13,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 using ERP.Core.Models;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities.MathExtensions;

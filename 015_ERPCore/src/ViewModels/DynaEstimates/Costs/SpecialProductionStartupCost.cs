@@ -4,7 +4,6 @@ using ERP.Core.UserControls.DynaEstimates.CostsEditParams;
 using ERP.Core.UserControls.DynaEstimates.CostsInfos;
 using ERP.Core.ViewModels.DynaEstimates.Builder;
 using ERP.Core.ViewModels.DynaEstimates.Costs.Base;
-using ERP.Domain.DatabaseContextManager;
 using System;
 using System.Collections.Generic;
 using System.Linq;

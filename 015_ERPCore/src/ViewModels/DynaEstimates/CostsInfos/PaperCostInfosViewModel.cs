@@ -4,7 +4,6 @@ using ERP.Core.ViewModels.DynaEstimates.CostsInfos.Base;
 using ERP.Core.ViewModels.DynaEstimates.Costs;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.ViewModels.DynaEstimates.CostsInfos;

@@ -30,7 +30,6 @@ using ERP.Core.ViewModels.ReturnReasons;
 using ERP.Core.ViewModels.Warehouses;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
 using MaterialDesignThemes.Wpf;

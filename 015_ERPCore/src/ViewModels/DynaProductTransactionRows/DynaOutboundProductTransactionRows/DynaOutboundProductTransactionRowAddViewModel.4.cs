@@ -14,7 +14,6 @@ using System.Windows;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using Infralution.Localization.Wpf;
 

@@ -25,7 +25,6 @@ using ERP.Database.DynaSearchs;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Helpers;
 using MahApps.Metro.Controls.Dialogs;

@@ -1,6 +1,5 @@
 using ERP.Core.BaseClasses;
 using ERP.Core.Models;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Database;
 using System;
 using System.Collections.Generic;

@@ -23,7 +23,7 @@ using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Components.Notification;
 using ERP.Domain.Components.Preview;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using MahApps.Metro.Controls.Dialogs;
 using Notification.Wpf;

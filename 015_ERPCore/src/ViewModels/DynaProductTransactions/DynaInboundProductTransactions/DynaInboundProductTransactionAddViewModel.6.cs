@@ -15,7 +15,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Containers;
 using System.Data.Entity.Core;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Database.Constants;

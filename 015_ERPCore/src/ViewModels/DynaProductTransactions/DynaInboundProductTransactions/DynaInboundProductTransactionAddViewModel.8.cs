@@ -8,7 +8,7 @@ using ERP.Domain.Printing;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.Extensions;
 using ERP.Core.ViewModels.Deposits;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using System.Data.Entity.Migrations;
 using ERP.Core.Helpers;
 using ERP.Domain.Typings;

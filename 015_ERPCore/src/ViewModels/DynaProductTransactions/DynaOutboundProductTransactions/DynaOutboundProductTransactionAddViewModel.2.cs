@@ -2,7 +2,7 @@ using ERP.Core.ViewModels.Deadlines;
 using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using System;

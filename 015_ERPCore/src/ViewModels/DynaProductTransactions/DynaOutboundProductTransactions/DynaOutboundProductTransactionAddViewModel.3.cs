@@ -1,7 +1,7 @@
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;

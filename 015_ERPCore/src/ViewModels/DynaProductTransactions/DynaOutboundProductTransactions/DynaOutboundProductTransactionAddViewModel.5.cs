@@ -25,7 +25,7 @@ using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Constants;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.Converters;
 using ERP.Domain.Utilities.MathExtensions;

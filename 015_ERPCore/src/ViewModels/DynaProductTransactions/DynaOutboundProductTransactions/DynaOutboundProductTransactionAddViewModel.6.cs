@@ -12,7 +12,7 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Core.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.DynamicProperties;
 using ERP.Domain.Extensions;
 using ERP.Domain.Filtering;

@@ -5,7 +5,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -7,7 +7,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using System;
 using System.Collections.Generic;

@@ -21,7 +21,7 @@ using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Database;
 using ERP.Domain.Auxiliaries.Serialization.JsonSerializer;
 using ERP.Domain.BarcodeParser;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.ClosedXmlWrapper;
 using ERP.Domain.Utilities.MathExtensions;

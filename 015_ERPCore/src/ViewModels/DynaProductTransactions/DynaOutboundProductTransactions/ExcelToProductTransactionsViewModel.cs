@@ -8,7 +8,7 @@ using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Utilities.String;
 using MahApps.Metro.Controls.Dialogs;

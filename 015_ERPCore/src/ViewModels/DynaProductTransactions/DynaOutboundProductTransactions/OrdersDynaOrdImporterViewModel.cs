@@ -29,7 +29,6 @@ using ERP.Database;
 using ERP.Domain.Common.Extensions;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using MongoDB.Bson;
 using Notification.Wpf;

@@ -11,7 +11,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductT
     using ERP.Domain.ComboBoxItems;
     using ERP.Domain.Components;
     using ERP.Domain.Components.NotificationAlert;
-    using ERP.Domain.DatabaseContextManager;
+    using static ERP.Domain.DatabaseContextManager;
     using ERP.Domain.Extensions;
     using ERP.Domain.Utilities.MathExtensions;
     using System;

@@ -6,7 +6,6 @@ using ERP.Core.ViewModels.TrayAssemblyManager;
 using ERP.Database;
 using ERP.Domain.Components.Loading;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

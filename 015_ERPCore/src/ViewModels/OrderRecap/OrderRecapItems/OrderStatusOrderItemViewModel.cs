@@ -14,7 +14,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Domain.DatabaseContextManager;
 using System.Threading.Tasks;
 using ERP.Core.UserControls.Pallets;
 using ERP.Core.ViewModels.Orders;

@@ -11,7 +11,6 @@ using ERP.Core.UserControls.DynaProductTransactions.DynaInboundProductTransactio
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.DynaProductTransactions.DynaOutboundProductTransactions;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Core.Properties;
 using System.Windows.Controls;
 using System.Data.Entity;

@@ -5,7 +5,7 @@ using ERP.Core.UserControls.DynaProductTransactions.DynaInboundProductTransactio
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using ERP.Core.Properties;
 using Notification.Wpf;

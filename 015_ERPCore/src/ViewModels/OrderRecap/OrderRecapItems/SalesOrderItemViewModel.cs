@@ -13,7 +13,6 @@ using ERP.Core.Models;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 
-using ERP.Domain.DatabaseContextManager;
 using System.Data.Entity;
 using ERP.Domain.Helpers;
 using ERP.Core.Helpers;

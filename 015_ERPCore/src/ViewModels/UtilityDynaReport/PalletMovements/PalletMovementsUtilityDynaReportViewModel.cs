@@ -20,7 +20,7 @@ using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;

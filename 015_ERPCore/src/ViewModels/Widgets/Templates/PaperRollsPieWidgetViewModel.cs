@@ -4,7 +4,7 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels.DynaReports;
 using ERP.Core.ViewModels.Widgets.Templates.Base;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using LiveCharts;
 using LiveCharts.Defaults;
 using LiveCharts.Wpf;

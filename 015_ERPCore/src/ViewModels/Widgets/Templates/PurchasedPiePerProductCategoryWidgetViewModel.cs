@@ -3,7 +3,7 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels.Widgets.Templates.Base;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 using Infralution.Localization.Wpf;
 using LiveCharts;
 using LiveCharts.Defaults;

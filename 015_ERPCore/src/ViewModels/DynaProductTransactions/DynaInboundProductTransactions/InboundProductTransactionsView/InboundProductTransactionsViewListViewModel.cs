@@ -28,7 +28,6 @@ using SpreadsheetLight;
 using System.Data;
 using ERP.Domain.Components;
 using ERP.Core.Components.FileExport.Excel;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Enums;
 using ERP.Domain.Extensions;
 using ERP.Domain.Managers;

@@ -8,7 +8,6 @@ using ERP.Core.Windows;
 using ERP.Core.Windows.Pages.SaleablesEditing;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Repositories.Warehouse;
 using DynaGrid = ERP.Core.UserControls.Styles.Components.Grids.DynaGrid;
 

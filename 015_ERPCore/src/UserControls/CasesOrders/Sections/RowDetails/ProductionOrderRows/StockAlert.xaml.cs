@@ -12,7 +12,7 @@ using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.ProductionOrderRowsStockAlert;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContextManager;
+using static ERP.Domain.DatabaseContextManager;
 
 namespace ERP.Core.UserControls.CasesOrders.Sections.RowDetails.ProductionOrderRows
 {
