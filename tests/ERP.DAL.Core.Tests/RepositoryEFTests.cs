@@ -146,5 +146,72 @@ namespace ERP.DAL.Core.Tests
                 Assert.False(uow.RutaVenDetRepo.GetQuery().Any(d => d.id == rutavendetID));
             }
         }
+            [Fact]
+        public async Task DocumentDetailsAndTheSalesOrderLinesOfAPurchaseLine()
+        {
+            int pedidoID, ordenID, itOrdenID, itPedidoID;
+            using (var uow = new UnitOfWorkEF(_db.CreateContext()))
+            {
+                // Lines without a variant point at base product 0, which every database holds; an
+                // identity key of 0 reads as unset, so it is saved under another id first.
+                uow.DC.articulobase.Add(new articulobase { id = 9300, codigo = "VARIANTE0", nombrebusqueda = "Sin variante" });
+                uow.Save();
+                uow.DC.Database.ExecuteSqlRaw("UPDATE dbo.articulobase SET id = 0 WHERE id = 9300");
+                var area = new areadatos { codigo = "DOC", nombre = "Area documentos" };
+                uow.AreaDatosRepo.Add(area);
+                uow.TerceroRepo.Add(new tercero { id = "DOC-C1", idx = 9301, claseter = "N", nombre = "Cliente pedido", tipoctabanco = "A", escliente = true });
+                uow.TipoDocRepo.Add(new tipodoc { codigo = "DPV", nombre = "Pedido de venta", clasedoc = "PV", tipotraslcuenta = "NA", areadatos = area });
+                uow.TipoDocRepo.Add(new tipodoc { codigo = "DOC", nombre = "Orden de compra", clasedoc = "OC", tipotraslcuenta = "NA", areadatos = area });
+                uow.CuentaRepo.Add(new cuenta { codigo = "130505", nombre = "Clientes", nat = "D" });
+                uow.ArticuloRepo.Add(new articulo { codigo = "DOC-A1", tipo = "P", detalle = "Caja" });
+
+                var pedido = new documento { tipo = "DPV", numero = "0000000001", fecha = new DateTime(2024, 6, 3), areadatos = area, terceroID1 = "DOC-C1" };
+                var itPedido = new itart { documento = pedido, articuloID = "DOC-A1", cantidadpres = 4, orden = 1, areadatos = area };
+                uow.DocumentoRepo.Add(pedido);
+                uow.ItartRepo.Add(itPedido);
+                uow.DC.itcontab.Add(new itcontab { documento = pedido, cuentaID = "130505", orden = 1, detalle = "manual", auto = false, areadatos = area });
+                uow.DC.itcontab.Add(new itcontab { documento = pedido, cuentaID = "130505", orden = 2, detalle = "auto", auto = true, areadatos = area });
+
+                var orden = new documento { tipo = "DOC", numero = "0000000001", fecha = new DateTime(2024, 6, 4), areadatos = area };
+                var itOrden = new itart { documento = orden, articuloID = "DOC-A1", cantidadpres = 4, orden = 1, areadatos = area };
+                uow.DocumentoRepo.Add(orden);
+                uow.ItartRepo.Add(itOrden);
+                uow.Save();
+                (pedidoID, ordenID, itOrdenID, itPedidoID) = (pedido.id, orden.id, itOrden.id, itPedido.id);
+            }
+
+            using (var uow = new UnitOfWorkEF(_db.CreateContext()))
+            {
+                uow.ItOrdCompraRelaItPedidoRepo.Add(new itordcomprarelaitpedido { itordcompraID = itOrdenID, itpedID = itPedidoID });
+                var rela = await uow.ItPedRelaDocCediRepo.GetOrCreateItPedRelaDocCediAsync(itPedidoID);
+                rela.itordcompraID = itOrdenID;
+                Assert.Same(rela, await uow.ItPedRelaDocCediRepo.GetOrCreateItPedRelaDocCediAsync(itPedidoID));
+                uow.Save();
+            }
+
+            using (var uow = new UnitOfWorkEF(_db.CreateContext()))
+            {
+                uow.DC.ChangeTracker.LazyLoadingEnabled = false;
+                var manual = uow.DocumentoRepo.GetWithDetails(pedidoID, includeItarts: true, includeItcontabs: true);
+                Assert.Equal(new[] { "manual" }, manual.itcontabs.Select(c => c.detalle));
+                Assert.Single(manual.itarts);
+                Assert.Equal("PV", manual.tipodoc.clasedoc);
+            }
+
+            using (var uow = new UnitOfWorkEF(_db.CreateContext()))
+            {
+                uow.DC.ChangeTracker.LazyLoadingEnabled = false;
+                var todos = await uow.DocumentoRepo.GetWithDetailsAsync(pedidoID, includeItcontabs: true, includeItContabsAuto: true);
+                Assert.Equal(new[] { "auto", "manual" }, todos.itcontabs.Select(c => c.detalle).OrderBy(d => d));
+                await Assert.ThrowsAsync<ArgumentException>(() => uow.DocumentoRepo.GetWithDetailsAsync(-1));
+
+                Assert.Equal(new[] { itPedidoID }, await uow.ItOrdCompraRelaItPedidoRepo.GetItpedIdsAsync(itOrdenID));
+                var lineas = uow.DocumentoRepo.GetQueryPedidoVentaResultRelaOrdenCompra(itOrdenID).ToList();
+                var linea = Assert.Single(lineas);
+                Assert.Equal((itPedidoID, "DPV-0000000001", "Caja", "PV", itOrdenID), (linea.id, linea.tiponumeropedido, linea.nomarticulo, linea.PedidoVentaResult.clasedoc, linea.ItOrdCompraID));
+                Assert.Null(linea.ItCompraID);
+                Assert.Empty(uow.DocumentoRepo.GetQueryPedidoVentaResultRelaOrdenCompra(ordenID + 1000).ToList());
+            }
+        }
     }
 }

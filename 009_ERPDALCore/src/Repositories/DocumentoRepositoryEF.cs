@@ -1,5 +1,7 @@
 using ERP.DAL.Core;
+using ERP.Constants;
 using ERP.Entities;
+using ERP.Entities.Results.Document;
 using Microsoft.EntityFrameworkCore;
 
 namespace ERP.DAL.Repositories
@@ -87,6 +89,78 @@ namespace ERP.DAL.Repositories
             if (includeItartimptos)
                 query = query.Include(d => d.itartimptos);
             return query;
+        }
+
+        /// <summary>
+        /// The sales-order lines a purchase-order line was raised for, each with its order, customer,
+        /// article, warehouse and price list, and the documents it has gone through since
+        /// (itpedreladoccedi), by order and line.
+        /// </summary>
+        public IQueryable<ItartPedidoVentaResult> GetQueryPedidoVentaResultRelaOrdenCompra(int itordcompraID)
+        {
+            return from rel in DC.itordcomprarelaitpedido
+                   where rel.itordcompraID == itordcompraID
+                   join it in DC.itart on rel.itpedID equals it.id
+                   join cedi in DC.itpedreladoccedi on it.id equals cedi.itpedID into cedis
+                   from cedi in cedis.DefaultIfEmpty()
+                   let doc = it.documento
+                   orderby doc.numero, it.orden
+                   select new ItartPedidoVentaResult
+                   {
+                       id = it.id,
+                       documentID = it.documentID,
+                       Tipo = doc.tipo,
+                       Numero = doc.numero,
+                       NumExterno = doc.numexterno,
+                       fecha = doc.fecha,
+                       clienteID = doc.terceroID1,
+                       nomcliente = doc.tercero.nombrecompleto,
+                       tiponumeropedido = doc.tipo + "-" + doc.numero,
+                       articuloID = it.articuloID,
+                       nomarticulo = it.articulo.detalle,
+                       presentacion = it.presentacion,
+                       bodegaID = it.bodegaID,
+                       nombodega = it.bodega.nombre,
+                       datosextra = it.datosextra,
+                       cantidadpres = it.cantidadpres,
+                       cantidadsugerida = it.cantidadsugerida ?? 0,
+                       vrcosto = it.vrcosto,
+                       vrprecio = it.vrprecio,
+                       vrunit = it.vrunit,
+                       vrtotal = it.vrtotal,
+                       vrcostototal = it.vrcostototal,
+                       piva = it.piva,
+                       vriva = it.vriva,
+                       listprecioID = doc.listprecioID,
+                       nomlistprecio = doc.listprecio.nombre,
+                       orden = it.orden,
+                       OrdenPadre = it.ordenpadre,
+                       Estado = (EstadoDocumento)it.estado,
+                       DespachoDirecto = it.despachodirecto ?? doc.despachodirecto,
+                       ItOrdCompraID = rel.itordcompraID,
+                       ItCompraID = cedi.itcompraID,
+                       ItRemisionCompraID = cedi.itremicompraID,
+                       ItRemiDespachoID = cedi.itremidespID,
+                       ItDevoRemiDespID = cedi.itdevolremidespID,
+                       PedidoVentaResult = new PedidoVentaResult
+                       {
+                           documentID = doc.id,
+                           clasedoc = doc.tipodoc.clasedoc,
+                           tipo = doc.tipo,
+                           numero = doc.numero,
+                           numexterno = doc.numexterno,
+                           fecha = doc.fecha,
+                           despachodirecto = doc.despachodirecto,
+                           logfecreo = doc.logfecreo,
+                           terceroID = doc.terceroID1,
+                           nomcliente = doc.tercero.nombrecompleto,
+                           vrsubtotal = doc.vrsubtotal,
+                           vriva = doc.vriva,
+                           vrtotal = doc.vrtotal,
+                           estadodoc = doc.estado,
+                           datosextra = doc.datosextra,
+                       },
+                   };
         }
 
         /// <summary>

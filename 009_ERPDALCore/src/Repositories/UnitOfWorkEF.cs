@@ -25,6 +25,7 @@ namespace ERP.DAL.Repositories
             [typeof(ciudad)] = dc => new CiudadRepositoryEF(dc),
             [typeof(conceptofijo)] = dc => new ConceptoFijoRepositoryEF(dc),
             [typeof(conceptonomina)] = dc => new ConceptoNominaRepositoryEF(dc),
+            [typeof(contrato)] = dc => new ContratoRepositoryEF(dc),
             [typeof(cuenta)] = dc => new CuentaRepositoryEF(dc),
             [typeof(documento)] = dc => new DocumentoRepositoryEF(dc),
             [typeof(dpto)] = dc => new DptoRepositoryEF(dc),
@@ -143,7 +144,7 @@ namespace ERP.DAL.Repositories
         public ConceptoFijoRepositoryEF ConceptoFijoRepo => GetRepositoryAs<conceptofijo, ConceptoFijoRepositoryEF>();
         public ConceptoNominaRepositoryEF ConceptoNominaRepo => GetRepositoryAs<conceptonomina, ConceptoNominaRepositoryEF>();
         public RepositoryEF<conceptonov> ConceptoNovRepo => GetRepositoryAs<conceptonov, RepositoryEF<conceptonov>>();
-        public RepositoryEF<contrato> ContratoRepo => GetRepositoryAs<contrato, RepositoryEF<contrato>>();
+        public ContratoRepositoryEF ContratoRepo => GetRepositoryAs<contrato, ContratoRepositoryEF>();
         public CuentaRepositoryEF CuentaRepo => GetRepositoryAs<cuenta, CuentaRepositoryEF>();
         public DocumentoRepositoryEF DocumentoRepo => GetRepositoryAs<documento, DocumentoRepositoryEF>();
         public DptoRepositoryEF DptoRepo => GetRepositoryAs<dpto, DptoRepositoryEF>();
