@@ -1,7 +1,5 @@
-using ERP.Domain.Models.Client;
 using ERP.Domain.Services;
 using System;
-using ERP.Domain.Common;
 using System.Diagnostics;
 using System.IO;
 using System.Deployment.Application;
@@ -64,8 +62,8 @@ namespace ERP.Domain
         /// </summary>
         private static bool _detectBetaFromClickOnceIdentity()
         {
-            if (_containsBetaMarker(_tryRead(() => AppDomain.CurrentDomain.ActivationContext?.Identity?.FullName)))
-                return true;
+            // On .NET the activation identity's full name reaches the program only through the
+            // deployment's UpdatedApplicationFullName.
             if (_containsBetaMarker(_tryRead(() => ApplicationDeployment.CurrentDeployment.UpdatedApplicationFullName)))
                 return true;
             if (_containsBetaMarker(_tryRead(() => ApplicationDeployment.CurrentDeployment.UpdateLocation?.OriginalString)))

@@ -12,6 +12,7 @@ namespace ERP.Domain
         ViewsAndFunctions,
         Versions,
         ProductActivation,
-        DynapackGatewayFunctions
+        DynapackGatewayFunctions,
+        ApplicationClient
     }
 }
