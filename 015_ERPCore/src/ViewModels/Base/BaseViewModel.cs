@@ -135,9 +135,9 @@ namespace ERP.Core.ViewModels.Base
         /// Shows the content as a modal dialog over the current window (or the dialog host named
         /// by <paramref name="dialogIdentifier"/>).
         /// </summary>
-        public void ShowDialog(object content, object dialogIdentifier = null)
+        public void ShowDialog(object contentPresenterTemplate, object dialogIdentifier = null)
         {
-            _ = DialogHost.Show(content, string.IsNullOrEmpty(dialogIdentifier as string) ? null : dialogIdentifier);
+            _ = DialogHost.Show(contentPresenterTemplate, string.IsNullOrEmpty(dialogIdentifier as string) ? null : dialogIdentifier);
         }
 
         /// <summary>
