@@ -1,5 +1,3 @@
-using CoreEntities.Enum;
-using ERP.DAL.Core.Context;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Metadata;

@@ -13,8 +13,6 @@ using Microsoft.EntityFrameworkCore.SqlServer.Metadata;
 
 namespace ERP.DAL.Core.Migrations
 {
-    [DbContext(typeof(ERPContext))]
-    [Migration("20220829202726_InitialCreate")]
     public partial class InitialCreate : Migration
     {
         private static void LimitepromoConstraints<TColumns>(CreateTableBuilder<TColumns> table)
@@ -61,13 +59,6 @@ namespace ERP.DAL.Core.Migrations
                 principalColumn: "id",
                 onUpdate: ReferentialAction.NoAction,
                 onDelete: ReferentialAction.Restrict);
-        }
-
-        private static Expression<Func<TColumns, object>> Column<TColumns>(string name)
-        {
-            var x = Expression.Parameter(typeof(TColumns), "x");
-            return Expression.Lambda<Func<TColumns, object>>(
-                Expression.Convert(Expression.Property(x, name), typeof(object)), x);
         }
     }
 }

@@ -6,8 +6,6 @@ namespace ERP.DAL.Core.Migrations
     using Microsoft.EntityFrameworkCore.Migrations;
     using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 
-    [DbContext(typeof(ERPContext))]
-    [Migration("20220829202726_InitialCreate")]
     public partial class InitialCreate : Migration
     {
         /// <summary>
@@ -74,19 +72,6 @@ namespace ERP.DAL.Core.Migrations
                 principalColumn: "id",
                 onDelete: ReferentialAction.Restrict,
                 onUpdate: ReferentialAction.NoAction);
-        }
-
-        /// <summary>
-        /// Builds x =&gt; x.propertyName for the column-selector arguments. The name is checked
-        /// only when the migration runs, so renaming a column in the table's columns object without
-        /// updating these strings fails at that point.
-        /// </summary>
-        private static Expression<Func<TColumns, object>> Column<TColumns>(string propertyName)
-        {
-            var x = Expression.Parameter(typeof(TColumns), "x");
-            // No conversion node is added, so the property must be a reference type for the lambda
-            // to fit Func<TColumns, object>; a value-type property would throw here.
-            return Expression.Lambda<Func<TColumns, object>>(Expression.Property(x, propertyName), x);
         }
     }
 }

@@ -9,8 +9,6 @@ using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 namespace ERP.DAL.Core.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(ERPContext))]
-    [Migration("20220829202726_InitialCreate")]
     public partial class InitialCreate : Migration
     {
         /// <summary>

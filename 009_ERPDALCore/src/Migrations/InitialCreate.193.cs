@@ -122,16 +122,5 @@ namespace ERP.DAL.Core.Migrations
                 ReferentialAction.NoAction,
                 ReferentialAction.Restrict);
         }
-
-        /// <summary>
-        /// Builds x =&gt; x.name for the builder to read the column from. Throws when TColumns has
-        /// no property of that name, or when the property is a value type, since no boxing
-        /// conversion is added.
-        /// </summary>
-        private static Expression<Func<TColumns, object>> Column<TColumns>(string name)
-        {
-            var x = Expression.Parameter(typeof(TColumns), "x");
-            return Expression.Lambda<Func<TColumns, object>>(Expression.Property(x, name), x);
-        }
     }
 }

@@ -8,8 +8,6 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 namespace ERP.DAL.Core.Migrations
 {
-    [DbContext(typeof(ERPContext))]
-    [Migration("20220829202726_InitialCreate")]
     public partial class InitialCreate : Migration
     {
         private static void CreateItemsCambioTable(MigrationBuilder migrationBuilder)

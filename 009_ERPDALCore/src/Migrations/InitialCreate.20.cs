@@ -1,9 +1,0 @@
-using Microsoft.EntityFrameworkCore.Migrations;
-#nullable disable
-
-namespace ERP.DAL.Core.Migrations
-{
-    public partial class InitialCreate : Migration
-    {
-    }
-}
