@@ -8,6 +8,8 @@ namespace ERP.Database
     using System.Threading.Tasks;
     using System.Data.Entity.Core.Objects;
     using System.Data.Entity.Infrastructure;
+    using System.Data.Entity.Validation;
+    using System.Threading;
 
     public partial class ErpDatabaseContainer
     {
@@ -76,6 +78,53 @@ namespace ERP.Database
         public DbSet<SubcontractorWorkCatalog> SubcontractorWorkCatalogs { get; set; }
         public DbSet<ToolRoutingMaterial> ToolRoutingMaterials { get; set; }
         public DbSet<TripExtraCostAdjustment> TripExtraCostAdjustments { get; set; }
+
+        /// <summary>
+        /// While true (the default), removing a row marks it deleted instead of deleting it; the
+        /// screens that must really delete rows (locks, widgets...) turn it off first.
+        /// </summary>
+        public bool ShouldSoftDelete { get; set; } = true;
+
+        public override int SaveChanges()
+        {
+            _softDeleteRemovedRows();
+            return base.SaveChanges();
+        }
+
+        public override Task<int> SaveChangesAsync(CancellationToken cancellationToken)
+        {
+            _softDeleteRemovedRows();
+            return base.SaveChangesAsync(cancellationToken);
+        }
+
+        /// <summary>
+        /// Saves like SaveChanges; when the rows fail validation, the exception thrown names every
+        /// failing entity and property with its message.
+        /// </summary>
+        public int SaveChangesWithException()
+        {
+            try
+            {
+                return SaveChanges();
+            }
+            catch (DbEntityValidationException ex)
+            {
+                var messages = ex.EntityValidationErrors.SelectMany(entry => entry.ValidationErrors.Select(error =>
+                    $"{entry.Entry.Entity.GetType().Name}.{error.PropertyName}: {error.ErrorMessage}"));
+                throw new DbEntityValidationException(string.Join(Environment.NewLine, messages), ex.EntityValidationErrors, ex);
+            }
+        }
+
+        private void _softDeleteRemovedRows()
+        {
+            if (!ShouldSoftDelete)
+                return;
+            foreach (var entry in ChangeTracker.Entries<BaseEntity>().Where(x => x.State == EntityState.Deleted).ToList())
+            {
+                entry.State = EntityState.Modified;
+                entry.Entity.IsDeleted = true;
+            }
+        }
 
         /// <summary>
         /// Function import of the GetSettings stored procedure: every setting, with the user's own

@@ -9,6 +9,8 @@ namespace ERP.Database
     {
         private int _tableId;
         private int _tableRecordId;
+        private int _sessionId;
+        private int _pid;
 
         public int TableId
         {
@@ -21,5 +23,20 @@ namespace ERP.Database
             get { return _tableRecordId; }
             set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
         }
+
+        public int SessionId
+        {
+            get { return _sessionId; }
+            set { SetProperty(ref _sessionId, value, nameof(SessionId)); }
+        }
+
+        public int Pid
+        {
+            get { return _pid; }
+            set { SetProperty(ref _pid, value, nameof(Pid)); }
+        }
+
+        public virtual Session Session { get; set; }
+        public virtual Table Table { get; set; }
     }
 }

@@ -9,6 +9,7 @@ namespace ERP.Database
     {
         private bool _isOnline;
         private int _userId;
+        private string _computerFullName;
 
         public bool IsOnline
         {
@@ -20,6 +21,12 @@ namespace ERP.Database
         {
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+
+        public string ComputerFullName
+        {
+            get { return _computerFullName; }
+            set { SetProperty(ref _computerFullName, value, nameof(ComputerFullName)); }
         }
     }
 }

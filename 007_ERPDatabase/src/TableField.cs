@@ -17,6 +17,11 @@ namespace ERP.Database
         private string _type;
         private bool _isDisplayValue;
         private bool _isNullable;
+        private bool _isPrimaryKey;
+        private bool _isForeignKey;
+        private bool _allowsDefaultValue;
+        private bool _isRelationDeleteCascade;
+        private bool _isVirtualized;
 
         public int DisplayValueIndex
         {
@@ -76,6 +81,36 @@ namespace ERP.Database
         {
             get { return _isNullable; }
             set { SetProperty(ref _isNullable, value, nameof(isNullable)); }
+        }
+
+        public bool IsPrimaryKey
+        {
+            get { return _isPrimaryKey; }
+            set { SetProperty(ref _isPrimaryKey, value, nameof(IsPrimaryKey)); }
+        }
+
+        public bool IsForeignKey
+        {
+            get { return _isForeignKey; }
+            set { SetProperty(ref _isForeignKey, value, nameof(IsForeignKey)); }
+        }
+
+        public bool AllowsDefaultValue
+        {
+            get { return _allowsDefaultValue; }
+            set { SetProperty(ref _allowsDefaultValue, value, nameof(AllowsDefaultValue)); }
+        }
+
+        public bool IsRelationDeleteCascade
+        {
+            get { return _isRelationDeleteCascade; }
+            set { SetProperty(ref _isRelationDeleteCascade, value, nameof(IsRelationDeleteCascade)); }
+        }
+
+        public bool IsVirtualized
+        {
+            get { return _isVirtualized; }
+            set { SetProperty(ref _isVirtualized, value, nameof(IsVirtualized)); }
         }
 
         public virtual Table ForeignKeyTable { get; set; }

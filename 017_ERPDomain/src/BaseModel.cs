@@ -276,7 +276,8 @@ namespace ERP.Domain
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 DateTime now = DateTime.Now;
-                var recordLock = new Lock { TableId = Table.Id, TableRecordId = Entity.Id, CreatedAt = now, UpdatedAt = now };
+                // The lock names the session and process holding it, so others can tell who has the row.
+                var recordLock = new Lock { TableId = Table.Id, TableRecordId = Entity.Id, SessionId = Components.SessionHandler.CurrentSession?.Id ?? 0, Pid = Environment.ProcessId, CreatedAt = now, UpdatedAt = now };
                 dbContext.Locks.Add(recordLock);
                 dbContext.SaveChanges();
                 HeldLocks.Add(recordLock.Id);

@@ -12,6 +12,7 @@ namespace ERP.Database.Authentication
         private int? _tableId;
         private int? _tableRecordId;
         private int? _userId;
+        private bool _isDeleted;
 
         public AuthenticationEntity()
         {
@@ -40,6 +41,12 @@ namespace ERP.Database.Authentication
         {
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+
+        public bool isDeleted
+        {
+            get { return _isDeleted; }
+            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
         }
 
         public virtual Database Database { get; set; }

@@ -9,6 +9,10 @@ namespace ERP.Database.Authentication
     {
         private string _entityName;
         private string _name;
+        private string _description;
+        private string _nameResourceKey;
+        private int? _deletionModeId;
+        private bool _isVirtualized;
 
         public string EntityName
         {
@@ -20,6 +24,30 @@ namespace ERP.Database.Authentication
         {
             get { return _name; }
             set { SetProperty(ref _name, value, nameof(Name)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public string NameResourceKey
+        {
+            get { return _nameResourceKey; }
+            set { SetProperty(ref _nameResourceKey, value, nameof(NameResourceKey)); }
+        }
+
+        public int? DeletionModeId
+        {
+            get { return _deletionModeId; }
+            set { SetProperty(ref _deletionModeId, value, nameof(DeletionModeId)); }
+        }
+
+        public bool IsVirtualized
+        {
+            get { return _isVirtualized; }
+            set { SetProperty(ref _isVirtualized, value, nameof(IsVirtualized)); }
         }
     }
 }

@@ -9,6 +9,7 @@ namespace ERP.Database.Authentication
     public class Company : BaseEntity
     {
         private string _name;
+        private string _code;
 
         public Company()
         {
@@ -19,6 +20,12 @@ namespace ERP.Database.Authentication
         {
             get { return _name; }
             set { SetProperty(ref _name, value, nameof(Name)); }
+        }
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
         }
 
         public virtual ObservableCollection<CompanyDatabase> CompanyDatabases { get; set; }

@@ -9,6 +9,7 @@ namespace ERP.Database.Authentication
     {
         private int? _companyId;
         private int? _databaseId;
+        private bool _isDeleted;
 
         public int? CompanyId
         {
@@ -20,6 +21,12 @@ namespace ERP.Database.Authentication
         {
             get { return _databaseId; }
             set { SetProperty(ref _databaseId, value, nameof(DatabaseId)); }
+        }
+
+        public bool isDeleted
+        {
+            get { return _isDeleted; }
+            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
         }
 
         public virtual Company Company { get; set; }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database.Authentication
 {
@@ -9,6 +10,13 @@ namespace ERP.Database.Authentication
     {
         private string _catalogName;
         private bool _isDemo;
+        private string _key;
+        private bool _isDeleted;
+
+        public Database()
+        {
+            CompanyDatabases = new ObservableCollection<CompanyDatabase>();
+        }
 
         public string CatalogName
         {
@@ -21,5 +29,19 @@ namespace ERP.Database.Authentication
             get { return _isDemo; }
             set { SetProperty(ref _isDemo, value, nameof(IsDemo)); }
         }
+
+        public string Key
+        {
+            get { return _key; }
+            set { SetProperty(ref _key, value, nameof(Key)); }
+        }
+
+        public bool isDeleted
+        {
+            get { return _isDeleted; }
+            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
+        }
+
+        public virtual ObservableCollection<CompanyDatabase> CompanyDatabases { get; set; }
     }
 }

@@ -16,6 +16,7 @@ namespace ERP.Database.Authentication
         private string _signature;
         private int _silentCostId;
         private string _surname;
+        private bool _isDeleted;
 
         public Employee()
         {
@@ -71,6 +72,12 @@ namespace ERP.Database.Authentication
         {
             get { return _surname; }
             set { SetProperty(ref _surname, value, nameof(Surname)); }
+        }
+
+        public bool isDeleted
+        {
+            get { return _isDeleted; }
+            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
         }
 
         public virtual ObservableCollection<EmployeeCostCenter> EmployeeCostCenters { get; set; }

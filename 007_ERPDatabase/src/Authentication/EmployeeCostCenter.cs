@@ -10,6 +10,7 @@ namespace ERP.Database.Authentication
         private int? _databaseId;
         private int? _tableId;
         private int _tableRecordId;
+        private int _employeeId;
 
         public int? DatabaseId
         {
@@ -28,5 +29,13 @@ namespace ERP.Database.Authentication
             get { return _tableRecordId; }
             set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
         }
+
+        public int EmployeeId
+        {
+            get { return _employeeId; }
+            set { SetProperty(ref _employeeId, value, nameof(EmployeeId)); }
+        }
+
+        public virtual Database Database { get; set; }
     }
 }

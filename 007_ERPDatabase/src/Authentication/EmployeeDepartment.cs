@@ -28,5 +28,7 @@ namespace ERP.Database.Authentication
             get { return _tableRecordId; }
             set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
         }
+
+        public virtual Database Database { get; set; }
     }
 }

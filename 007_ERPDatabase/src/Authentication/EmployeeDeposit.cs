@@ -10,6 +10,8 @@ namespace ERP.Database.Authentication
         private int _databaseId;
         private int? _tableId;
         private int _tableRecordId;
+        private int _employeeId;
+        private bool _isDeleted;
 
         public int DatabaseId
         {
@@ -28,5 +30,19 @@ namespace ERP.Database.Authentication
             get { return _tableRecordId; }
             set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
         }
+
+        public int EmployeeId
+        {
+            get { return _employeeId; }
+            set { SetProperty(ref _employeeId, value, nameof(EmployeeId)); }
+        }
+
+        public bool isDeleted
+        {
+            get { return _isDeleted; }
+            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
+        }
+
+        public virtual Database Database { get; set; }
     }
 }

@@ -10,6 +10,7 @@ namespace ERP.Database.Authentication
     {
         private string _name;
         private bool _isDeleted;
+        private int _loginTypeId;
 
         public Role()
         {
@@ -26,6 +27,12 @@ namespace ERP.Database.Authentication
         {
             get { return _isDeleted; }
             set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
+        }
+
+        public int LoginTypeId
+        {
+            get { return _loginTypeId; }
+            set { SetProperty(ref _loginTypeId, value, nameof(LoginTypeId)); }
         }
 
         public virtual ObservableCollection<RoleCostCenter> RoleCostCenters { get; set; }
