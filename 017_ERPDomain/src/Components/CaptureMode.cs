@@ -6,6 +6,10 @@ namespace ERP.Domain.Components
     public enum CaptureMode
     {
         Screen,
-        Window
+        Window,
+
+        // The names the capture callers use.
+        AllScreens = Screen,
+        SelectedWindow = Window
     }
 }

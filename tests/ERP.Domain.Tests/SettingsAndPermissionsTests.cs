@@ -1,0 +1,78 @@
+using System.Reflection;
+using ERP.Database;
+using ERP.Domain.Components;
+
+namespace ERP.Domain.Tests;
+
+/// <summary>
+/// D5: settings read by their path (the GetSettings rows, as AppSettings caches them) and the
+/// allow and deny permission rules evaluated in priority order.
+/// </summary>
+public class SettingsAndPermissionsTests
+{
+    public SettingsAndPermissionsTests()
+    {
+        // The rows GetSettings returns, as AppSettings keeps them after its first read.
+        var rows = new[]
+        {
+            new GetSettingsResult { Path = "Root.Advanced.ComboBoxItemsIds.PermissionTypes:Allow", Key = "Allow", Value = "1" },
+            new GetSettingsResult { Path = "Root.Advanced.ComboBoxItemsIds.PermissionTypes:Deny", Key = "Deny", Value = "2" },
+            new GetSettingsResult { Path = "Root.Trips.DefaultCarrierId", Key = "DefaultCarrierId", Value = "" },
+        };
+        typeof(AppSettings).GetField("_settings", BindingFlags.NonPublic | BindingFlags.Static)
+            .SetValue(null, rows.ToDictionary(x => x.Path, x => x));
+    }
+
+    [Fact]
+    public void SettingsAreReadWithOrWithoutTheRootPrefix()
+    {
+        Assert.Equal(2, AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.PermissionTypes:Deny"));
+        Assert.Equal("1", AppSettings.GetValue("Root.Advanced.ComboBoxItemsIds.PermissionTypes:Allow"));
+        Assert.Null(AppSettings.GetValue("Advanced.Missing"));
+        // An empty value of a nullable setting means no value.
+        Assert.Null(AppSettings.GetValue<int?>("Trips.DefaultCarrierId"));
+        Assert.Equal(new[] { "Allow", "Deny" }, AppSettings.GetValues("Advanced.ComboBoxItemsIds.PermissionTypes").Keys.OrderBy(x => x));
+    }
+
+    [Fact]
+    public void LaterDenyRemovesAnOperationAnEarlierAllowGranted()
+    {
+        var read = new DatabaseOperation { Name = "Read" };
+        var delete = new DatabaseOperation { Name = "Delete" };
+        var permissions = new[]
+        {
+            new Permission { Priority = "1", PermissionTypeId = 1, DatabaseOperation = read },
+            new Permission { Priority = "2", PermissionTypeId = 1, DatabaseOperation = delete },
+            new Permission { Priority = "3", PermissionTypeId = 2, DatabaseOperation = new DatabaseOperation { Name = "Delete" } },
+        }.AsQueryable();
+
+        Assert.True(Permissions.Evaluate(permissions, out var allowed));
+        Assert.Equal(new[] { "Read" }, allowed.Select(x => x.Name));
+    }
+
+    [Fact]
+    public void EverythingDeniedLeavesNoOperation()
+    {
+        var permissions = new[]
+        {
+            new Permission { Priority = "2", PermissionTypeId = 2, DatabaseOperation = new DatabaseOperation { Name = "Read" } },
+            new Permission { Priority = "1", PermissionTypeId = 1, DatabaseOperation = new DatabaseOperation { Name = "Read" } },
+        }.AsQueryable();
+
+        Assert.False(Permissions.Evaluate(permissions, out var allowed));
+        Assert.Empty(allowed);
+    }
+
+    [Fact]
+    public void TheFilterLimitsTheOperationsEvaluated()
+    {
+        var permissions = new[]
+        {
+            new Permission { Priority = "1", PermissionTypeId = 1, DatabaseOperation = new DatabaseOperation { Name = "Read" } },
+            new Permission { Priority = "2", PermissionTypeId = 1, DatabaseOperation = new DatabaseOperation { Name = "Update" } },
+        }.AsQueryable();
+
+        Assert.True(Permissions.Evaluate(permissions, out var allowed, x => x.Name == "Update"));
+        Assert.Equal(new[] { "Update" }, allowed.Select(x => x.Name));
+    }
+}
