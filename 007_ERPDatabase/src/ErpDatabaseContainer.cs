@@ -78,6 +78,39 @@ namespace ERP.Database
         public DbSet<SubcontractorWorkCatalog> SubcontractorWorkCatalogs { get; set; }
         public DbSet<ToolRoutingMaterial> ToolRoutingMaterials { get; set; }
         public DbSet<TripExtraCostAdjustment> TripExtraCostAdjustments { get; set; }
+        public DbSet<ProductCostCenter> ProductCostCenters { get; set; }
+        public DbSet<CarrierLocation> CarrierLocations { get; set; }
+        public DbSet<PurchaseOrderStatus> PurchaseOrderStatuses { get; set; }
+        public DbSet<LinkedProduction> LinkedProductions { get; set; }
+        public DbSet<RebateRow> RebateRows { get; set; }
+        public DbSet<QuoteStatus> QuoteStatuses { get; set; }
+        public DbSet<CashRegisterMovement> CashRegisterMovements { get; set; }
+        public DbSet<BomMinimumQuantity> BomMinimumQuantities { get; set; }
+        public DbSet<SalesCatalogRowUpdate> SalesCatalogRowUpdates { get; set; }
+        public DbSet<MultiBomAssembly> MultiBomAssemblies { get; set; }
+        public DbSet<IncidentProductTransactionRow> IncidentsProductTransactionRows { get; set; }
+        public DbSet<CashRegisterClosure> CashRegisterClosures { get; set; }
+        public DbSet<CarrierMovement> CarrierMovements { get; set; }
+        public DbSet<ToolComponent> ToolComponents { get; set; }
+        public DbSet<RebateTransactionType> RebateTransactionTypes { get; set; }
+        public DbSet<RebateProductGroup> RebateProductGroups { get; set; }
+        public DbSet<MultiBomAssemblyRow> MultiBomAssemblyRows { get; set; }
+        public DbSet<Invoice> Invoices { get; set; }
+        public DbSet<IncidentReason> IncidentReasons { get; set; }
+        public DbSet<IncidentHiddenCost> IncidentHiddenCosts { get; set; }
+        public DbSet<ColorRecipe> ColorRecipes { get; set; }
+        public DbSet<AlternativeStereoDefinition> AlternativeStereoDefinitions { get; set; }
+        public DbSet<RebateProductCategory> RebateProductCategories { get; set; }
+        public DbSet<GarbageCollectionRow> GarbageCollectionRows { get; set; }
+        public DbSet<PreProductionCost> PreProductionCosts { get; set; }
+        public DbSet<Incident> Incidents { get; set; }
+        public DbSet<CashRegisterUser> CashRegisterUsers { get; set; }
+        public DbSet<AttachmentTypeLinkingRule> AttachmentTypeLinkingRules { get; set; }
+        public DbSet<TripActivity> TripActivities { get; set; }
+        public DbSet<ToolDetail> ToolDetails { get; set; }
+        public DbSet<PalletizerCodification> PalletizerCodifications { get; set; }
+        public DbSet<ProductDepositAlarmStock> ProductDepositAlarmStocks { get; set; }
+        public DbSet<InvoicePayment> InvoicePayments { get; set; }
 
         /// <summary>
         /// While true (the default), removing a row marks it deleted instead of deleting it; the
