@@ -1,10 +1,7 @@
-using ERP.Core.Commands;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Extensions;
-using ERP.Domain.Models;
 using ERP.Domain.Services;
-using ERP.Domain.Utils;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System.Collections.Generic;

@@ -42,6 +42,7 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using DialogManager = MahApps.Metro.Controls.Dialogs.DialogManager;
 using Resources = ERP.Core.Properties.Resources;
+using TrayAssemblyHelper = ERP.Domain.Helpers.TrayAssemblyHelper;
 using ZetaLongPaths;
 
 namespace ERP.Core.ViewModels
