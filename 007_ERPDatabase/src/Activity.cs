@@ -16,6 +16,7 @@ namespace ERP.Database
         private int _iterId;
         private int _statusId;
         private string _title;
+        private int? _activityStatusId;
 
         public Activity()
         {
@@ -70,7 +71,15 @@ namespace ERP.Database
             set { SetProperty(ref _title, value, nameof(Title)); }
         }
 
+        public int? ActivityStatusId
+        {
+            get { return _activityStatusId; }
+            set { SetProperty(ref _activityStatusId, value, nameof(ActivityStatusId)); }
+        }
+
         public virtual Iter Iter { get; set; }
         public virtual ObservableCollection<ActivityHierarchy> ActivityHierarchies { get; set; }
+        public virtual ActivityStatus ActivityStatus { get; set; }
+        public virtual Department Department { get; set; }
     }
 }

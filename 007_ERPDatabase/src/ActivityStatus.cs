@@ -9,6 +9,8 @@ namespace ERP.Database
     {
         private bool _isDefault;
         private int? _typeId;
+        private string _code;
+        private string _description;
 
         public bool IsDefault
         {
@@ -21,5 +23,19 @@ namespace ERP.Database
             get { return _typeId; }
             set { SetProperty(ref _typeId, value, nameof(TypeId)); }
         }
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public virtual ComboBoxItem TypeIdComboBoxItem { get; set; }
     }
 }

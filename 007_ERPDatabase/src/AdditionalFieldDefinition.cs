@@ -10,6 +10,15 @@ namespace ERP.Database
         private string _fieldType;
         private int _sequence;
         private int _tableId;
+        private string _defaultValue;
+        private string _description;
+        private string _group;
+        private bool _isRequired;
+        private string _name;
+        private string _prefix;
+        private bool _shouldSync;
+        private string _suffix;
+        private int? _comboBoxId;
 
         public string FieldType
         {
@@ -29,6 +38,61 @@ namespace ERP.Database
             set { SetProperty(ref _tableId, value, nameof(TableId)); }
         }
 
+        public string DefaultValue
+        {
+            get { return _defaultValue; }
+            set { SetProperty(ref _defaultValue, value, nameof(DefaultValue)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public string Group
+        {
+            get { return _group; }
+            set { SetProperty(ref _group, value, nameof(Group)); }
+        }
+
+        public bool IsRequired
+        {
+            get { return _isRequired; }
+            set { SetProperty(ref _isRequired, value, nameof(IsRequired)); }
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set { SetProperty(ref _name, value, nameof(Name)); }
+        }
+
+        public string Prefix
+        {
+            get { return _prefix; }
+            set { SetProperty(ref _prefix, value, nameof(Prefix)); }
+        }
+
+        public bool ShouldSync
+        {
+            get { return _shouldSync; }
+            set { SetProperty(ref _shouldSync, value, nameof(ShouldSync)); }
+        }
+
+        public string Suffix
+        {
+            get { return _suffix; }
+            set { SetProperty(ref _suffix, value, nameof(Suffix)); }
+        }
+
+        public int? ComboBoxId
+        {
+            get { return _comboBoxId; }
+            set { SetProperty(ref _comboBoxId, value, nameof(ComboBoxId)); }
+        }
+
         public virtual Table Table { get; set; }
+        public virtual ComboBox ComboBox { get; set; }
     }
 }

@@ -12,6 +12,9 @@ namespace ERP.Database
         private string _name;
         private int _rowNumber;
         private int? _supplierId;
+        private int? _carrierId;
+        private int? _customerId;
+        private int? _depositId;
 
         public AddressBook()
         {
@@ -40,6 +43,24 @@ namespace ERP.Database
         {
             get { return _supplierId; }
             set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+        }
+
+        public int? CarrierId
+        {
+            get { return _carrierId; }
+            set { SetProperty(ref _carrierId, value, nameof(CarrierId)); }
+        }
+
+        public int? CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public int? DepositId
+        {
+            get { return _depositId; }
+            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
         }
 
         public virtual ObservableCollection<AddressBookDetail> AddressBookDetails { get; set; }

@@ -44,5 +44,6 @@ namespace ERP.Database
         }
 
         public virtual AddressBook AddressBook { get; set; }
+        public virtual ComboBoxItem AddressTypeIdComboBoxItem { get; set; }
     }
 }

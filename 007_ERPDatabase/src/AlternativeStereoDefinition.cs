@@ -7,5 +7,12 @@ namespace ERP.Database
     /// </summary>
     public class AlternativeStereoDefinition : BaseEntity
     {
+        private int? _otherStereoDefinitionId;
+
+        public int? OtherStereoDefinitionId
+        {
+            get { return _otherStereoDefinitionId; }
+            set { SetProperty(ref _otherStereoDefinitionId, value, nameof(OtherStereoDefinitionId)); }
+        }
     }
 }

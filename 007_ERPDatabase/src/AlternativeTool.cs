@@ -7,5 +7,19 @@ namespace ERP.Database
     /// </summary>
     public class AlternativeTool : BaseEntity
     {
+        private int? _otherToolId;
+        private int? _toolId;
+
+        public int? OtherToolId
+        {
+            get { return _otherToolId; }
+            set { SetProperty(ref _otherToolId, value, nameof(OtherToolId)); }
+        }
+
+        public int? ToolId
+        {
+            get { return _toolId; }
+            set { SetProperty(ref _toolId, value, nameof(ToolId)); }
+        }
     }
 }

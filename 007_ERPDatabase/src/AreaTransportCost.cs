@@ -11,6 +11,7 @@ namespace ERP.Database
         private int _supplierId;
         private int _transportAreaId;
         private int? _vehicleTypeId;
+        private decimal? _costPerM3;
 
         public string AreaTransportCostQuantities
         {
@@ -36,7 +37,14 @@ namespace ERP.Database
             set { SetProperty(ref _vehicleTypeId, value, nameof(VehicleTypeId)); }
         }
 
+        public decimal? CostPerM3
+        {
+            get { return _costPerM3; }
+            set { SetProperty(ref _costPerM3, value, nameof(CostPerM3)); }
+        }
+
         public virtual Supplier Supplier { get; set; }
         public virtual TransportArea TransportArea { get; set; }
+        public virtual VehicleType VehicleType { get; set; }
     }
 }

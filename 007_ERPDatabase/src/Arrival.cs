@@ -12,6 +12,7 @@ namespace ERP.Database
         private int _sequence;
         private DateTime _shippingDate;
         private decimal _shippingQuantity;
+        private DateTime _originalDate;
 
         public int DeliveryModeId
         {
@@ -43,6 +44,13 @@ namespace ERP.Database
             set { SetProperty(ref _shippingQuantity, value, nameof(ShippingQuantity)); }
         }
 
+        public DateTime OriginalDate
+        {
+            get { return _originalDate; }
+            set { SetProperty(ref _originalDate, value, nameof(OriginalDate)); }
+        }
+
         public virtual PurchaseOrderRow PurchaseOrderRow { get; set; }
+        public virtual DeliveryMode DeliveryMode { get; set; }
     }
 }

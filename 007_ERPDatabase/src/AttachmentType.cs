@@ -11,6 +11,8 @@ namespace ERP.Database
         private bool? _defaultIsPrintable;
         private string _entityName;
         private string _name;
+        private bool _isReadable;
+        private bool _isWriteable;
 
         public string AbsoluteBasePath
         {
@@ -34,6 +36,18 @@ namespace ERP.Database
         {
             get { return _name; }
             set { SetProperty(ref _name, value, nameof(Name)); }
+        }
+
+        public bool IsReadable
+        {
+            get { return _isReadable; }
+            set { SetProperty(ref _isReadable, value, nameof(IsReadable)); }
+        }
+
+        public bool IsWriteable
+        {
+            get { return _isWriteable; }
+            set { SetProperty(ref _isWriteable, value, nameof(IsWriteable)); }
         }
     }
 }

@@ -11,6 +11,8 @@ namespace ERP.Database
         private int? _outboundProductTransactionRowId;
         private string _pallet;
         private int _palletId;
+        private int _depositId;
+        private int _transactionTypeId;
 
         public bool Managed
         {
@@ -34,6 +36,18 @@ namespace ERP.Database
         {
             get { return _palletId; }
             set { SetProperty(ref _palletId, value, nameof(PalletId)); }
+        }
+
+        public int DepositId
+        {
+            get { return _depositId; }
+            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+        }
+
+        public int TransactionTypeId
+        {
+            get { return _transactionTypeId; }
+            set { SetProperty(ref _transactionTypeId, value, nameof(TransactionTypeId)); }
         }
 
         public virtual ProductTransactionRow OutboundProductTransactionRow { get; set; }

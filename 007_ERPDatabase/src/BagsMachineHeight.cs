@@ -7,5 +7,12 @@ namespace ERP.Database
     /// </summary>
     public class BagsMachineHeight : BaseEntity
     {
+        private int? _machineId;
+
+        public int? MachineId
+        {
+            get { return _machineId; }
+            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+        }
     }
 }

@@ -9,6 +9,7 @@ namespace ERP.Database
     {
         private string _abi;
         private string _cab;
+        private string _description;
 
         public string Abi
         {
@@ -20,6 +21,12 @@ namespace ERP.Database
         {
             get { return _cab; }
             set { SetProperty(ref _cab, value, nameof(Cab)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
         }
     }
 }

@@ -22,6 +22,7 @@ namespace ERP.Database
         private int? _userId;
         private DateTime _versionDate;
         private int _versionNumber;
+        private bool _isReadOnly;
 
         public Bom()
         {
@@ -113,6 +114,12 @@ namespace ERP.Database
         {
             get { return _versionNumber; }
             set { SetProperty(ref _versionNumber, value, nameof(VersionNumber)); }
+        }
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set { SetProperty(ref _isReadOnly, value, nameof(IsReadOnly)); }
         }
 
         public virtual BomDetail BomDetail { get; set; }

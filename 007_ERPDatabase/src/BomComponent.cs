@@ -11,6 +11,7 @@ namespace ERP.Database
         private int? _bomRoutingId;
         private int? _fatherBomComponentId;
         private int? _productId;
+        private int? _bomAlternativeCycleId;
 
         public int? BomId
         {
@@ -36,9 +37,16 @@ namespace ERP.Database
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
         }
 
+        public int? BomAlternativeCycleId
+        {
+            get { return _bomAlternativeCycleId; }
+            set { SetProperty(ref _bomAlternativeCycleId, value, nameof(BomAlternativeCycleId)); }
+        }
+
         public virtual Bom Bom { get; set; }
         public virtual BomRouting BomRouting { get; set; }
         public virtual BomComponent FatherBomComponent { get; set; }
         public virtual Product Product { get; set; }
+        public virtual BomAlternativeCycle BomAlternativeCycle { get; set; }
     }
 }

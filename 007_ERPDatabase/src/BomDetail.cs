@@ -53,6 +53,20 @@ namespace ERP.Database
         private int? _vatId;
         private int? _productStatusId;
         private decimal _minimumProductionOrderQuantity;
+        private int? _businessUnitId;
+        private string _customLabelType;
+        private decimal? _cutterBudgetQuantity;
+        private decimal? _cutterPurchaseCost;
+        private int? _destinationId;
+        private int _finishingId;
+        private int _gluePoints;
+        private decimal _inkCoverage;
+        private decimal? _inksNumber;
+        private bool _isForcedFirstProduction;
+        private decimal? _paintsNumber;
+        private string _qualityCode;
+        private string _standardLabelType;
+        private int? _supplierId;
 
         public BomDetail()
         {
@@ -335,6 +349,90 @@ namespace ERP.Database
             set { SetProperty(ref _minimumProductionOrderQuantity, value, nameof(MinimumProductionOrderQuantity)); }
         }
 
+        public int? BusinessUnitId
+        {
+            get { return _businessUnitId; }
+            set { SetProperty(ref _businessUnitId, value, nameof(BusinessUnitId)); }
+        }
+
+        public string CustomLabelType
+        {
+            get { return _customLabelType; }
+            set { SetProperty(ref _customLabelType, value, nameof(CustomLabelType)); }
+        }
+
+        public decimal? CutterBudgetQuantity
+        {
+            get { return _cutterBudgetQuantity; }
+            set { SetProperty(ref _cutterBudgetQuantity, value, nameof(CutterBudgetQuantity)); }
+        }
+
+        public decimal? CutterPurchaseCost
+        {
+            get { return _cutterPurchaseCost; }
+            set { SetProperty(ref _cutterPurchaseCost, value, nameof(CutterPurchaseCost)); }
+        }
+
+        public int? DestinationId
+        {
+            get { return _destinationId; }
+            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+        }
+
+        public int FinishingId
+        {
+            get { return _finishingId; }
+            set { SetProperty(ref _finishingId, value, nameof(FinishingId)); }
+        }
+
+        public int GluePoints
+        {
+            get { return _gluePoints; }
+            set { SetProperty(ref _gluePoints, value, nameof(GluePoints)); }
+        }
+
+        public decimal InkCoverage
+        {
+            get { return _inkCoverage; }
+            set { SetProperty(ref _inkCoverage, value, nameof(InkCoverage)); }
+        }
+
+        public decimal? InksNumber
+        {
+            get { return _inksNumber; }
+            set { SetProperty(ref _inksNumber, value, nameof(InksNumber)); }
+        }
+
+        public bool IsForcedFirstProduction
+        {
+            get { return _isForcedFirstProduction; }
+            set { SetProperty(ref _isForcedFirstProduction, value, nameof(IsForcedFirstProduction)); }
+        }
+
+        public decimal? PaintsNumber
+        {
+            get { return _paintsNumber; }
+            set { SetProperty(ref _paintsNumber, value, nameof(PaintsNumber)); }
+        }
+
+        public string QualityCode
+        {
+            get { return _qualityCode; }
+            set { SetProperty(ref _qualityCode, value, nameof(QualityCode)); }
+        }
+
+        public string StandardLabelType
+        {
+            get { return _standardLabelType; }
+            set { SetProperty(ref _standardLabelType, value, nameof(StandardLabelType)); }
+        }
+
+        public int? SupplierId
+        {
+            get { return _supplierId; }
+            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+        }
+
         public virtual Bom Bom { get; set; }
         public virtual BomStatus BomStatus { get; set; }
         public virtual ComboBoxItem BoxSizePrintingModeIdComboBoxItem { get; set; }
@@ -347,5 +445,6 @@ namespace ERP.Database
         public virtual Quality RequestQuality { get; set; }
         public virtual Vat Vat { get; set; }
         public virtual System.Collections.ObjectModel.ObservableCollection<BomStatusHistory> BomStatusesHistory { get; set; }
+        public virtual Destination Destination { get; set; }
     }
 }

@@ -34,6 +34,12 @@ namespace ERP.Database
         private int? _udcPerPallet;
         private int? _verticalBundlesPerPallet;
         private int? _wrappingTypeId;
+        private bool _hasAdditionalTools;
+        private int? _insertModeId;
+        private int? _machineProcessingId;
+        private int _oldId;
+        private int? _overwrittenSpeedMeasureUnitId;
+        private int? _subcontractorWorkId;
 
         public BomRouting()
         {
@@ -195,6 +201,42 @@ namespace ERP.Database
         {
             get { return _wrappingTypeId; }
             set { SetProperty(ref _wrappingTypeId, value, nameof(WrappingTypeId)); }
+        }
+
+        public bool HasAdditionalTools
+        {
+            get { return _hasAdditionalTools; }
+            set { SetProperty(ref _hasAdditionalTools, value, nameof(HasAdditionalTools)); }
+        }
+
+        public int? InsertModeId
+        {
+            get { return _insertModeId; }
+            set { SetProperty(ref _insertModeId, value, nameof(InsertModeId)); }
+        }
+
+        public int? MachineProcessingId
+        {
+            get { return _machineProcessingId; }
+            set { SetProperty(ref _machineProcessingId, value, nameof(MachineProcessingId)); }
+        }
+
+        public int OldId
+        {
+            get { return _oldId; }
+            set { SetProperty(ref _oldId, value, nameof(OldId)); }
+        }
+
+        public int? OverwrittenSpeedMeasureUnitId
+        {
+            get { return _overwrittenSpeedMeasureUnitId; }
+            set { SetProperty(ref _overwrittenSpeedMeasureUnitId, value, nameof(OverwrittenSpeedMeasureUnitId)); }
+        }
+
+        public int? SubcontractorWorkId
+        {
+            get { return _subcontractorWorkId; }
+            set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
         }
 
         public virtual Machine Machine { get; set; }

@@ -7,5 +7,33 @@ namespace ERP.Database
     /// </summary>
     public class CarrierLocation : BaseEntity
     {
+        private bool _canLoadTruck;
+        private string _code;
+        private string _description;
+        private bool _mustApplySeal;
+
+        public bool CanLoadTruck
+        {
+            get { return _canLoadTruck; }
+            set { SetProperty(ref _canLoadTruck, value, nameof(CanLoadTruck)); }
+        }
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public bool MustApplySeal
+        {
+            get { return _mustApplySeal; }
+            set { SetProperty(ref _mustApplySeal, value, nameof(MustApplySeal)); }
+        }
     }
 }

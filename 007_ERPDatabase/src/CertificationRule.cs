@@ -12,6 +12,7 @@ namespace ERP.Database
         private int? _holderDepositId;
         private int? _productGroupId;
         private int _transactionTypeId;
+        private bool _shouldReverseSign;
 
         public string CreditGroup
         {
@@ -42,5 +43,15 @@ namespace ERP.Database
             get { return _transactionTypeId; }
             set { SetProperty(ref _transactionTypeId, value, nameof(TransactionTypeId)); }
         }
+
+        public bool ShouldReverseSign
+        {
+            get { return _shouldReverseSign; }
+            set { SetProperty(ref _shouldReverseSign, value, nameof(ShouldReverseSign)); }
+        }
+
+        public virtual Deposit Deposit { get; set; }
+        public virtual ProductGroup ProductGroup { get; set; }
+        public virtual TransactionType TransactionType { get; set; }
     }
 }

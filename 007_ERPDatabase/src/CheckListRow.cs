@@ -9,6 +9,8 @@ namespace ERP.Database
     {
         private int _index;
         private int? _productId;
+        private string _description;
+        private int? _quantity;
 
         public int Index
         {
@@ -20,6 +22,18 @@ namespace ERP.Database
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public int? Quantity
+        {
+            get { return _quantity; }
+            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
         }
     }
 }

@@ -10,6 +10,8 @@ namespace ERP.Database
         private int? _deliveryDelay;
         private string _name;
         private int? _provinceId;
+        private string _code;
+        private int? _vehicleTypeId;
 
         public int? DeliveryDelay
         {
@@ -29,6 +31,19 @@ namespace ERP.Database
             set { SetProperty(ref _provinceId, value, nameof(ProvinceId)); }
         }
 
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public int? VehicleTypeId
+        {
+            get { return _vehicleTypeId; }
+            set { SetProperty(ref _vehicleTypeId, value, nameof(VehicleTypeId)); }
+        }
+
         public virtual Province Province { get; set; }
+        public virtual VehicleType VehicleType { get; set; }
     }
 }

@@ -9,6 +9,7 @@ namespace ERP.Database
     {
         private string _code;
         private string _description;
+        private int _resultId;
 
         public string Code
         {
@@ -20,6 +21,12 @@ namespace ERP.Database
         {
             get { return _description; }
             set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public int ResultId
+        {
+            get { return _resultId; }
+            set { SetProperty(ref _resultId, value, nameof(ResultId)); }
         }
     }
 }

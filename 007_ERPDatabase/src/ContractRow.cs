@@ -17,6 +17,8 @@ namespace ERP.Database
         private int _rowNumber;
         private bool? _isExpirationDateCheckEnabled;
         private bool? _isQuantityCheckEnabled;
+        private int? _carriageTypeId;
+        private int? _transportTypeId;
 
         public string Charges
         {
@@ -76,6 +78,18 @@ namespace ERP.Database
         {
             get { return _isQuantityCheckEnabled; }
             set { SetProperty(ref _isQuantityCheckEnabled, value, nameof(isQuantityCheckEnabled)); }
+        }
+
+        public int? CarriageTypeId
+        {
+            get { return _carriageTypeId; }
+            set { SetProperty(ref _carriageTypeId, value, nameof(CarriageTypeId)); }
+        }
+
+        public int? TransportTypeId
+        {
+            get { return _transportTypeId; }
+            set { SetProperty(ref _transportTypeId, value, nameof(TransportTypeId)); }
         }
 
         public virtual Contract Contract { get; set; }

@@ -9,6 +9,8 @@ namespace ERP.Database
     {
         private string _code;
         private string _description;
+        private string _nameResourceKey;
+        private int? _bomId;
 
         public string Code
         {
@@ -21,5 +23,19 @@ namespace ERP.Database
             get { return _description; }
             set { SetProperty(ref _description, value, nameof(Description)); }
         }
+
+        public string NameResourceKey
+        {
+            get { return _nameResourceKey; }
+            set { SetProperty(ref _nameResourceKey, value, nameof(NameResourceKey)); }
+        }
+
+        public int? BomId
+        {
+            get { return _bomId; }
+            set { SetProperty(ref _bomId, value, nameof(BomId)); }
+        }
+
+        public virtual Bom Bom { get; set; }
     }
 }

@@ -7,5 +7,12 @@ namespace ERP.Database
     /// </summary>
     public class CostCenterBudget : BaseEntity
     {
+        private int? _costCenterId;
+
+        public int? CostCenterId
+        {
+            get { return _costCenterId; }
+            set { SetProperty(ref _costCenterId, value, nameof(CostCenterId)); }
+        }
     }
 }

@@ -7,5 +7,19 @@ namespace ERP.Database
     /// </summary>
     public class CreditNoteReason : BaseEntity
     {
+        private string _code;
+        private string _description;
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
     }
 }

@@ -24,6 +24,8 @@ namespace ERP.Database
         private int? _productId;
         private int _returnProductTransactionRowId;
         private decimal? _valuePerUnit;
+        private int? _applicantUserId;
+        private int? _creditNoteReasonId;
 
         public int? ConaiCodificationId
         {
@@ -127,9 +129,23 @@ namespace ERP.Database
             set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
         }
 
+        public int? ApplicantUserId
+        {
+            get { return _applicantUserId; }
+            set { SetProperty(ref _applicantUserId, value, nameof(ApplicantUserId)); }
+        }
+
+        public int? CreditNoteReasonId
+        {
+            get { return _creditNoteReasonId; }
+            set { SetProperty(ref _creditNoteReasonId, value, nameof(CreditNoteReasonId)); }
+        }
+
         public virtual ConaiCodification ConaiCodification { get; set; }
         public virtual Customer Customer { get; set; }
         public virtual MeasureUnit InvoiceMeasureUnit { get; set; }
         public virtual ProductTransactionRow ReturnProductTransactionRow { get; set; }
+        public virtual CreditNoteReason CreditNoteReason { get; set; }
+        public virtual Product Product { get; set; }
     }
 }

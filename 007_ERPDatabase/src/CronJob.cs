@@ -10,6 +10,9 @@ namespace ERP.Database
         private DateTime? _extraRun;
         private DateTime _lastRun;
         private int? _senderUserId;
+        private int? _internalCronJobId;
+        private int? _logEventId;
+        private string _name;
 
         public DateTime? ExtraRun
         {
@@ -27,6 +30,24 @@ namespace ERP.Database
         {
             get { return _senderUserId; }
             set { SetProperty(ref _senderUserId, value, nameof(SenderUserId)); }
+        }
+
+        public int? InternalCronJobId
+        {
+            get { return _internalCronJobId; }
+            set { SetProperty(ref _internalCronJobId, value, nameof(InternalCronJobId)); }
+        }
+
+        public int? LogEventId
+        {
+            get { return _logEventId; }
+            set { SetProperty(ref _logEventId, value, nameof(LogEventId)); }
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set { SetProperty(ref _name, value, nameof(Name)); }
         }
     }
 }

@@ -112,6 +112,11 @@ namespace ERP.Database
         private string _vatNumber;
         private string _vehicleType;
         private int? _wrappingTypeId;
+        private int? _chargeTransactionTypeId;
+        private int? _counterId;
+        private int? _documentTypeId;
+        private string _swiftCode;
+        private int? _vehicleTypeId;
 
         public Customer()
         {
@@ -750,6 +755,36 @@ namespace ERP.Database
         {
             get { return _wrappingTypeId; }
             set { SetProperty(ref _wrappingTypeId, value, nameof(WrappingTypeId)); }
+        }
+
+        public int? ChargeTransactionTypeId
+        {
+            get { return _chargeTransactionTypeId; }
+            set { SetProperty(ref _chargeTransactionTypeId, value, nameof(ChargeTransactionTypeId)); }
+        }
+
+        public int? CounterId
+        {
+            get { return _counterId; }
+            set { SetProperty(ref _counterId, value, nameof(CounterId)); }
+        }
+
+        public int? DocumentTypeId
+        {
+            get { return _documentTypeId; }
+            set { SetProperty(ref _documentTypeId, value, nameof(DocumentTypeId)); }
+        }
+
+        public string SwiftCode
+        {
+            get { return _swiftCode; }
+            set { SetProperty(ref _swiftCode, value, nameof(SwiftCode)); }
+        }
+
+        public int? VehicleTypeId
+        {
+            get { return _vehicleTypeId; }
+            set { SetProperty(ref _vehicleTypeId, value, nameof(VehicleTypeId)); }
         }
 
         public virtual Bank Bank { get; set; }

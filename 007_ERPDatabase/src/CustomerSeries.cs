@@ -69,6 +69,7 @@ namespace ERP.Database
         /// Free-text accounting code; may be null.
         /// </summary>
         private String _accountingCode;
+        private int? _vatId;
 
         #endregion Attributes
 
@@ -279,6 +280,12 @@ namespace ERP.Database
         {
             get { return _accountingCode; }
             set { SetProperty(ref _accountingCode, value); }
+        }
+
+        public int? VatId
+        {
+            get { return _vatId; }
+            set { SetProperty(ref _vatId, value, nameof(VatId)); }
         }
 
         public virtual Customer Customer { get; set; }

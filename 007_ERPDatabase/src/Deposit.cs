@@ -35,6 +35,8 @@ namespace ERP.Database
         private int? _businessUnitId;
         private bool _isInboundTemporary;
         private int? _wMSTransferTransactionTypeId;
+        private int? _defaultLocationId;
+        private bool _isActive;
 
         /// <summary>
         /// Flags are set through the properties, not the fields, so even construction raises
@@ -214,6 +216,18 @@ namespace ERP.Database
         /// Navigation properties are virtual so Entity Framework can proxy them for lazy loading;
         /// removing virtual stops that loading without any error.
         /// </summary>
+        public int? DefaultLocationId
+        {
+            get { return _defaultLocationId; }
+            set { SetProperty(ref _defaultLocationId, value, nameof(DefaultLocationId)); }
+        }
+
+        public bool IsActive
+        {
+            get { return _isActive; }
+            set { SetProperty(ref _isActive, value, nameof(IsActive)); }
+        }
+
         public virtual ObservableCollection<DepositLocation> DepositLocations { get; set; }
         public virtual ComboBoxItem DepositTypeIdComboBoxItem { get; set; }
         public virtual City City { get; set; }

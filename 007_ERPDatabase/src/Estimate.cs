@@ -18,6 +18,9 @@ namespace ERP.Database
         private int? _productionQualityId;
         private decimal _quantity;
         private int? _trayAssemblySupplierId;
+        private int? _finishedGoodSupplierId;
+        private decimal? _finishedGoodValuePerUnit;
+        private bool _isManuallySaved;
 
         public Estimate()
         {
@@ -84,7 +87,28 @@ namespace ERP.Database
             set { SetProperty(ref _trayAssemblySupplierId, value, nameof(TrayAssemblySupplierId)); }
         }
 
+        public int? FinishedGoodSupplierId
+        {
+            get { return _finishedGoodSupplierId; }
+            set { SetProperty(ref _finishedGoodSupplierId, value, nameof(FinishedGoodSupplierId)); }
+        }
+
+        public decimal? FinishedGoodValuePerUnit
+        {
+            get { return _finishedGoodValuePerUnit; }
+            set { SetProperty(ref _finishedGoodValuePerUnit, value, nameof(FinishedGoodValuePerUnit)); }
+        }
+
+        public bool IsManuallySaved
+        {
+            get { return _isManuallySaved; }
+            set { SetProperty(ref _isManuallySaved, value, nameof(IsManuallySaved)); }
+        }
+
         public virtual Bom Bom { get; set; }
         public virtual ObservableCollection<EstimateDetail> EstimateDetails { get; set; }
+        public virtual ComboBoxItem CostIdComboBoxItem { get; set; }
+        public virtual Customer Customer { get; set; }
+        public virtual Destination Destination { get; set; }
     }
 }

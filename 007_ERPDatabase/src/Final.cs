@@ -11,6 +11,7 @@ namespace ERP.Database
         private int _customerId;
         private int? _productionOrderRowId;
         private decimal? _quantity;
+        private int _productTransactionRowId;
 
         public Final()
         {
@@ -33,6 +34,12 @@ namespace ERP.Database
         {
             get { return _quantity; }
             set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+        }
+
+        public int ProductTransactionRowId
+        {
+            get { return _productTransactionRowId; }
+            set { SetProperty(ref _productTransactionRowId, value, nameof(ProductTransactionRowId)); }
         }
 
         public virtual ObservableCollection<FinalDetail> FinalDetails { get; set; }

@@ -7,5 +7,12 @@ namespace ERP.Database
     /// </summary>
     public class IncidentHiddenCost : BaseEntity
     {
+        private string _description;
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
     }
 }

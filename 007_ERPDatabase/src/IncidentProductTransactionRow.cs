@@ -7,5 +7,12 @@ namespace ERP.Database
     /// </summary>
     public class IncidentProductTransactionRow : BaseEntity
     {
+        private int _productTransactionRowId;
+
+        public int ProductTransactionRowId
+        {
+            get { return _productTransactionRowId; }
+            set { SetProperty(ref _productTransactionRowId, value, nameof(ProductTransactionRowId)); }
+        }
     }
 }

@@ -18,6 +18,9 @@ namespace ERP.Database
         private int? _supplierId;
         private string _title;
         private int? _userId;
+        private string _doneDescription;
+        private int? _stateId;
+        private string _toDoDescription;
 
         public Intervention()
         {
@@ -82,6 +85,24 @@ namespace ERP.Database
         {
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+
+        public string DoneDescription
+        {
+            get { return _doneDescription; }
+            set { SetProperty(ref _doneDescription, value, nameof(DoneDescription)); }
+        }
+
+        public int? StateId
+        {
+            get { return _stateId; }
+            set { SetProperty(ref _stateId, value, nameof(StateId)); }
+        }
+
+        public string ToDoDescription
+        {
+            get { return _toDoDescription; }
+            set { SetProperty(ref _toDoDescription, value, nameof(ToDoDescription)); }
         }
 
         public virtual InterventionCheckList InterventionCheckList { get; set; }

@@ -7,5 +7,19 @@ namespace ERP.Database
     /// </summary>
     public class InterventionCheckList : BaseEntity
     {
+        private string _description;
+        private int? _typeId;
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public int? TypeId
+        {
+            get { return _typeId; }
+            set { SetProperty(ref _typeId, value, nameof(TypeId)); }
+        }
     }
 }

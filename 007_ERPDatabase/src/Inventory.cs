@@ -9,6 +9,8 @@ namespace ERP.Database
     {
         private string _inventoryReads;
         private int _status;
+        private int? _depositLocationId;
+        private bool _isClosed;
 
         public string InventoryReads
         {
@@ -20,6 +22,18 @@ namespace ERP.Database
         {
             get { return _status; }
             set { SetProperty(ref _status, value, nameof(Status)); }
+        }
+
+        public int? DepositLocationId
+        {
+            get { return _depositLocationId; }
+            set { SetProperty(ref _depositLocationId, value, nameof(DepositLocationId)); }
+        }
+
+        public bool IsClosed
+        {
+            get { return _isClosed; }
+            set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
         }
     }
 }

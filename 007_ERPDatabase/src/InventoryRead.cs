@@ -11,6 +11,7 @@ namespace ERP.Database
         private decimal _quantity;
         private string _sscc;
         private int _status;
+        private int _inventoryId;
 
         public int? PalletId
         {
@@ -34,6 +35,12 @@ namespace ERP.Database
         {
             get { return _status; }
             set { SetProperty(ref _status, value, nameof(Status)); }
+        }
+
+        public int InventoryId
+        {
+            get { return _inventoryId; }
+            set { SetProperty(ref _inventoryId, value, nameof(InventoryId)); }
         }
     }
 }

@@ -7,5 +7,75 @@ namespace ERP.Database
     /// </summary>
     public class Invoice : BaseEntity
     {
+        private int? _currencyId;
+        private int _customerId;
+        private int? _deadlineId;
+        private int? _depositId;
+        private DateTime _documentDate;
+        private string _documentNumber;
+        private DateTime _expirationDate;
+        private DateTime _paymentDate;
+        private int? _paymentMethodId;
+        private int _stateId;
+
+        public int? CurrencyId
+        {
+            get { return _currencyId; }
+            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+        }
+
+        public int CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public int? DeadlineId
+        {
+            get { return _deadlineId; }
+            set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }
+        }
+
+        public int? DepositId
+        {
+            get { return _depositId; }
+            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+        }
+
+        public DateTime DocumentDate
+        {
+            get { return _documentDate; }
+            set { SetProperty(ref _documentDate, value, nameof(DocumentDate)); }
+        }
+
+        public string DocumentNumber
+        {
+            get { return _documentNumber; }
+            set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
+        }
+
+        public DateTime ExpirationDate
+        {
+            get { return _expirationDate; }
+            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+        }
+
+        public DateTime PaymentDate
+        {
+            get { return _paymentDate; }
+            set { SetProperty(ref _paymentDate, value, nameof(PaymentDate)); }
+        }
+
+        public int? PaymentMethodId
+        {
+            get { return _paymentMethodId; }
+            set { SetProperty(ref _paymentMethodId, value, nameof(PaymentMethodId)); }
+        }
+
+        public int StateId
+        {
+            get { return _stateId; }
+            set { SetProperty(ref _stateId, value, nameof(StateId)); }
+        }
     }
 }

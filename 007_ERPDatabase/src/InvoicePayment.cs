@@ -7,5 +7,26 @@ namespace ERP.Database
     /// </summary>
     public class InvoicePayment : BaseEntity
     {
+        private bool _hasBeenPayed;
+        private DateTime _invoiceDate;
+        private DateTime _paymentDate;
+
+        public bool HasBeenPayed
+        {
+            get { return _hasBeenPayed; }
+            set { SetProperty(ref _hasBeenPayed, value, nameof(HasBeenPayed)); }
+        }
+
+        public DateTime InvoiceDate
+        {
+            get { return _invoiceDate; }
+            set { SetProperty(ref _invoiceDate, value, nameof(InvoiceDate)); }
+        }
+
+        public DateTime PaymentDate
+        {
+            get { return _paymentDate; }
+            set { SetProperty(ref _paymentDate, value, nameof(PaymentDate)); }
+        }
     }
 }

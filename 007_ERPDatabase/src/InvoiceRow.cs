@@ -71,5 +71,7 @@ namespace ERP.Database
         }
 
         public virtual ObservableCollection<OrderExpense> OrderExpenses { get; set; }
+        public virtual Invoice Invoice { get; set; }
+        public virtual ProductTransactionRow ProductTransactionRow { get; set; }
     }
 }

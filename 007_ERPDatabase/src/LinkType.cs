@@ -7,5 +7,12 @@ namespace ERP.Database
     /// </summary>
     public class LinkType : BaseEntity
     {
+        private string _creditNote;
+
+        public string CreditNote
+        {
+            get { return _creditNote; }
+            set { SetProperty(ref _creditNote, value, nameof(CreditNote)); }
+        }
     }
 }

@@ -7,5 +7,21 @@ namespace ERP.Database
     /// </summary>
     public class LinkedProduction : BaseEntity
     {
+        private int? _bomId;
+        private int _linkedBomId;
+
+        public int? BomId
+        {
+            get { return _bomId; }
+            set { SetProperty(ref _bomId, value, nameof(BomId)); }
+        }
+
+        public int LinkedBomId
+        {
+            get { return _linkedBomId; }
+            set { SetProperty(ref _linkedBomId, value, nameof(LinkedBomId)); }
+        }
+
+        public virtual Bom Bom { get; set; }
     }
 }

@@ -34,6 +34,8 @@ namespace ERP.Database
         private decimal _setUpTime;
         private string _speed;
         private int _speedMeasureUnitId;
+        private bool _isToolMandatory;
+        private int? _supplierId;
 
         public Machine()
         {
@@ -202,6 +204,18 @@ namespace ERP.Database
             set { SetProperty(ref _speedMeasureUnitId, value, nameof(SpeedMeasureUnitId)); }
         }
 
+        public bool IsToolMandatory
+        {
+            get { return _isToolMandatory; }
+            set { SetProperty(ref _isToolMandatory, value, nameof(IsToolMandatory)); }
+        }
+
+        public int? SupplierId
+        {
+            get { return _supplierId; }
+            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+        }
+
         public virtual BusinessUnit BusinessUnit { get; set; }
         public virtual ComboBoxItem MachineGroupIdComboBoxItem { get; set; }
         public virtual ObservableCollection<MachineAvailableFlute> AvailableFlutes { get; set; }
@@ -211,5 +225,6 @@ namespace ERP.Database
         public virtual ObservableCollection<MachineMaterial> MachineMaterials { get; set; }
         public virtual ObservableCollection<MachineProcessing> MachineProcessings { get; set; }
         public virtual ObservableCollection<MachineSection> MachineSections { get; set; }
+        public virtual ComboBoxItem CuttingModeIdComboBoxItem { get; set; }
     }
 }

@@ -13,6 +13,8 @@ namespace ERP.Database
         private bool _isWipMaterial;
         private int _productTypeId;
         private int? _productTypeIdComboBoxItemId;
+        private bool _isComponent;
+        private bool _isService;
 
         public Material()
         {
@@ -47,6 +49,18 @@ namespace ERP.Database
         {
             get { return _productTypeIdComboBoxItemId; }
             set { SetProperty(ref _productTypeIdComboBoxItemId, value, nameof(ProductTypeIdComboBoxItemId)); }
+        }
+
+        public bool IsComponent
+        {
+            get { return _isComponent; }
+            set { SetProperty(ref _isComponent, value, nameof(IsComponent)); }
+        }
+
+        public bool IsService
+        {
+            get { return _isService; }
+            set { SetProperty(ref _isService, value, nameof(IsService)); }
         }
 
         public virtual ComboBoxItem ProductTypeIdComboBoxItem { get; set; }

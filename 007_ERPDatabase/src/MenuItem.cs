@@ -14,6 +14,9 @@ namespace ERP.Database
         private string _options;
         private int _sortIndex;
         private string _userControlFullName;
+        private string _commercialUserControlFullName;
+        private string _customerUserControlFullName;
+        private string _salesAgentUserControlFullName;
 
         public int? MainMenuItemId
         {
@@ -55,6 +58,24 @@ namespace ERP.Database
         {
             get { return _userControlFullName; }
             set { SetProperty(ref _userControlFullName, value, nameof(UserControlFullName)); }
+        }
+
+        public string CommercialUserControlFullName
+        {
+            get { return _commercialUserControlFullName; }
+            set { SetProperty(ref _commercialUserControlFullName, value, nameof(CommercialUserControlFullName)); }
+        }
+
+        public string CustomerUserControlFullName
+        {
+            get { return _customerUserControlFullName; }
+            set { SetProperty(ref _customerUserControlFullName, value, nameof(CustomerUserControlFullName)); }
+        }
+
+        public string SalesAgentUserControlFullName
+        {
+            get { return _salesAgentUserControlFullName; }
+            set { SetProperty(ref _salesAgentUserControlFullName, value, nameof(SalesAgentUserControlFullName)); }
         }
 
         public virtual MenuItem MainMenuItem { get; set; }

@@ -93,5 +93,6 @@ namespace ERP.Database
         }
 
         public virtual EstimateStructureDetail EstimateStructureDetail { get; set; }
+        public virtual BusinessUnit BusinessUnit { get; set; }
     }
 }

@@ -21,6 +21,8 @@ namespace ERP.Database
         private decimal? _valuePerUnit;
         private int? _valuationMode;
         private int _year;
+        private int _mainQuantity;
+        private decimal? _quantityOut;
 
         public string DepositCode
         {
@@ -107,6 +109,18 @@ namespace ERP.Database
         {
             get { return _year; }
             set { SetProperty(ref _year, value, nameof(Year)); }
+        }
+
+        public int MainQuantity
+        {
+            get { return _mainQuantity; }
+            set { SetProperty(ref _mainQuantity, value, nameof(MainQuantity)); }
+        }
+
+        public decimal? QuantityOut
+        {
+            get { return _quantityOut; }
+            set { SetProperty(ref _quantityOut, value, nameof(QuantityOut)); }
         }
 
         public virtual Product Product { get; set; }

@@ -169,5 +169,7 @@ namespace ERP.Database
         }
 
         public virtual ObservableCollection<MultiBomComponent> MultiBomComponents { get; set; }
+        public virtual Customer Customer { get; set; }
+        public virtual Product Product { get; set; }
     }
 }

@@ -7,5 +7,21 @@ namespace ERP.Database
     /// </summary>
     public class MultiBomAssemblyRow : BaseEntity
     {
+        private int _multiBomAssemblyId;
+        private int _productId;
+
+        public int MultiBomAssemblyId
+        {
+            get { return _multiBomAssemblyId; }
+            set { SetProperty(ref _multiBomAssemblyId, value, nameof(MultiBomAssemblyId)); }
+        }
+
+        public int ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public virtual Product Product { get; set; }
     }
 }

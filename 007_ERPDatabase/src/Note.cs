@@ -22,6 +22,7 @@ namespace ERP.Database {
         private DateTime _updatedAt;
         private int? _clonedFromNoteId;
         private int? _userId;
+        private int _length;
 
         #endregion Fields
 
@@ -49,6 +50,12 @@ namespace ERP.Database {
         /// <summary>
         /// Retrieves informations about the note's tableId usage
         /// </summary>
+        public int Length
+        {
+            get { return _length; }
+            set { SetProperty(ref _length, value, nameof(Length)); }
+        }
+
         public virtual NoteUsage NoteUsage { get; set; }
 
         /// <summary>

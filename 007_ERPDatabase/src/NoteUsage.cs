@@ -18,6 +18,8 @@ namespace ERP.Database
         private string _showInMaterialPreparation;
         private string _showInShippingScheduling;
         private string _showOnPalletLabel;
+        private bool _isLog;
+        private bool _shouldShowPopup;
 
         public NoteUsage()
         {
@@ -82,6 +84,18 @@ namespace ERP.Database
         {
             get { return _showOnPalletLabel; }
             set { SetProperty(ref _showOnPalletLabel, value, nameof(ShowOnPalletLabel)); }
+        }
+
+        public bool IsLog
+        {
+            get { return _isLog; }
+            set { SetProperty(ref _isLog, value, nameof(IsLog)); }
+        }
+
+        public bool ShouldShowPopup
+        {
+            get { return _shouldShowPopup; }
+            set { SetProperty(ref _shouldShowPopup, value, nameof(ShouldShowPopup)); }
         }
 
         public virtual ObservableCollection<NoteUsageLinkingRule> NoteUsageLinkingRules { get; set; }

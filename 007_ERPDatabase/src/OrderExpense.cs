@@ -10,6 +10,10 @@ namespace ERP.Database
         private int _expense;
         private int? _originalAdditionalExpenseId;
         private int? _productId;
+        private int? _invoiceRowId;
+        private int? _orderId;
+        private int? _productionOrderRowId;
+        private int? _salesOrderRowId;
 
         public int Expense
         {
@@ -28,5 +32,31 @@ namespace ERP.Database
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
         }
+
+        public int? InvoiceRowId
+        {
+            get { return _invoiceRowId; }
+            set { SetProperty(ref _invoiceRowId, value, nameof(InvoiceRowId)); }
+        }
+
+        public int? OrderId
+        {
+            get { return _orderId; }
+            set { SetProperty(ref _orderId, value, nameof(OrderId)); }
+        }
+
+        public int? ProductionOrderRowId
+        {
+            get { return _productionOrderRowId; }
+            set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }
+        }
+
+        public int? SalesOrderRowId
+        {
+            get { return _salesOrderRowId; }
+            set { SetProperty(ref _salesOrderRowId, value, nameof(SalesOrderRowId)); }
+        }
+
+        public virtual InvoiceRow InvoiceRow { get; set; }
     }
 }

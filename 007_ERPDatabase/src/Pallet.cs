@@ -30,6 +30,8 @@ namespace ERP.Database
         private int _sequence;
         private string _sscc;
         private string _trayAssemlbyUnivocString;
+        private int _fatherHashCode;
+        private int _hashCode;
 
         public Pallet()
         {
@@ -168,6 +170,18 @@ namespace ERP.Database
         {
             get { return _trayAssemlbyUnivocString; }
             set { SetProperty(ref _trayAssemlbyUnivocString, value, nameof(TrayAssemlbyUnivocString)); }
+        }
+
+        public int FatherHashCode
+        {
+            get { return _fatherHashCode; }
+            set { SetProperty(ref _fatherHashCode, value, nameof(FatherHashCode)); }
+        }
+
+        public int HashCode
+        {
+            get { return _hashCode; }
+            set { SetProperty(ref _hashCode, value, nameof(HashCode)); }
         }
 
         public virtual DepositLocation DepositLocation { get; set; }

@@ -7,5 +7,26 @@ namespace ERP.Database
     /// </summary>
     public class PalletizerCodification : BaseEntity
     {
+        private string _code;
+        private string _description;
+        private string _externalCode;
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public string ExternalCode
+        {
+            get { return _externalCode; }
+            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+        }
     }
 }

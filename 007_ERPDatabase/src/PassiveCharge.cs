@@ -77,5 +77,7 @@ namespace ERP.Database
             get { return _subcontractorWorkId; }
             set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
         }
+
+        public virtual SubcontractorWork SubcontractorWork { get; set; }
     }
 }

@@ -19,6 +19,7 @@ namespace ERP.Database
         private string _name3;
         private int? _palletServiceId;
         private int? _palletServiceIdComboBoxItemId;
+        private bool _isActive;
 
         public Plant()
         {
@@ -89,6 +90,12 @@ namespace ERP.Database
         {
             get { return _palletServiceIdComboBoxItemId; }
             set { SetProperty(ref _palletServiceIdComboBoxItemId, value, nameof(PalletServiceIdComboBoxItemId)); }
+        }
+
+        public bool IsActive
+        {
+            get { return _isActive; }
+            set { SetProperty(ref _isActive, value, nameof(IsActive)); }
         }
 
         public virtual City City { get; set; }

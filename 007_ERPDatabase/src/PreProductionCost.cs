@@ -7,5 +7,50 @@ namespace ERP.Database
     /// </summary>
     public class PreProductionCost : BaseEntity
     {
+        private DateTime _date;
+        private decimal _price;
+        private int? _productTransactionRowId;
+        private int? _stereoDefinitionId;
+        private int _systemStatusId;
+        private int? _toolId;
+
+        public DateTime Date
+        {
+            get { return _date; }
+            set { SetProperty(ref _date, value, nameof(Date)); }
+        }
+
+        public decimal Price
+        {
+            get { return _price; }
+            set { SetProperty(ref _price, value, nameof(Price)); }
+        }
+
+        public int? ProductTransactionRowId
+        {
+            get { return _productTransactionRowId; }
+            set { SetProperty(ref _productTransactionRowId, value, nameof(ProductTransactionRowId)); }
+        }
+
+        public int? StereoDefinitionId
+        {
+            get { return _stereoDefinitionId; }
+            set { SetProperty(ref _stereoDefinitionId, value, nameof(StereoDefinitionId)); }
+        }
+
+        public int SystemStatusId
+        {
+            get { return _systemStatusId; }
+            set { SetProperty(ref _systemStatusId, value, nameof(SystemStatusId)); }
+        }
+
+        public int? ToolId
+        {
+            get { return _toolId; }
+            set { SetProperty(ref _toolId, value, nameof(ToolId)); }
+        }
+
+        public virtual StereoDefinition StereoDefinition { get; set; }
+        public virtual Tool Tool { get; set; }
     }
 }

@@ -96,5 +96,6 @@ namespace ERP.Database
         public virtual Machine Machine { get; set; }
         public virtual MachineSection MachineSection { get; set; }
         public virtual Solution Solution { get; set; }
+        public virtual ComboBoxItem StateIdComboBoxItem { get; set; }
     }
 }

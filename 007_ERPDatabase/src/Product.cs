@@ -57,6 +57,9 @@ namespace ERP.Database
         private int? _statusId;
         private int? _supplingDays;
         private int? _vatId;
+        private int? _businessUnitId;
+        private string _name;
+        private int? _productLineId;
 
         public Product()
         {
@@ -363,6 +366,24 @@ namespace ERP.Database
         {
             get { return _vatId; }
             set { SetProperty(ref _vatId, value, nameof(VatId)); }
+        }
+
+        public int? BusinessUnitId
+        {
+            get { return _businessUnitId; }
+            set { SetProperty(ref _businessUnitId, value, nameof(BusinessUnitId)); }
+        }
+
+        public string Name
+        {
+            get { return _name; }
+            set { SetProperty(ref _name, value, nameof(Name)); }
+        }
+
+        public int? ProductLineId
+        {
+            get { return _productLineId; }
+            set { SetProperty(ref _productLineId, value, nameof(ProductLineId)); }
         }
 
         public virtual MeasureUnit AlternativeMeasureUnit { get; set; }

@@ -13,6 +13,7 @@ namespace ERP.Database
         private bool _excludeFromInventory;
         private string _externalCode;
         private bool _isThirdParty;
+        private bool _isValueCalculated;
 
         public string Code
         {
@@ -48,6 +49,12 @@ namespace ERP.Database
         {
             get { return _isThirdParty; }
             set { SetProperty(ref _isThirdParty, value, nameof(IsThirdParty)); }
+        }
+
+        public bool IsValueCalculated
+        {
+            get { return _isValueCalculated; }
+            set { SetProperty(ref _isValueCalculated, value, nameof(IsValueCalculated)); }
         }
     }
 }

@@ -30,5 +30,6 @@ namespace ERP.Database
         }
 
         public virtual Product Product { get; set; }
+        public virtual Customer Customer { get; set; }
     }
 }

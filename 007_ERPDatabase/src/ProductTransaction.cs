@@ -178,6 +178,9 @@ namespace ERP.Database
         /// </summary>
         public DateTime? SealBreakDateTime { get { return _sealBreakDateTime; } set { SetProperty(ref _sealBreakDateTime, value); } }
         private string _prefix;
+        private int? _productId;
+        private string _sapDocumentText;
+        private bool _shouldUpdateOnlyAccounting;
         public string Prefix { get { return _prefix; } set { SetProperty(ref _prefix, value); } }
 
 	    /// <summary>
@@ -199,6 +202,24 @@ namespace ERP.Database
 	    /// </summary>
 	    public virtual Carrier SubCarrier { get; set; }	
 	    public virtual Currency Currency { get; set; }
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public string SapDocumentText
+        {
+            get { return _sapDocumentText; }
+            set { SetProperty(ref _sapDocumentText, value, nameof(SapDocumentText)); }
+        }
+
+        public bool ShouldUpdateOnlyAccounting
+        {
+            get { return _shouldUpdateOnlyAccounting; }
+            set { SetProperty(ref _shouldUpdateOnlyAccounting, value, nameof(ShouldUpdateOnlyAccounting)); }
+        }
+
         public virtual Counter Counter { get; set; }
         public virtual Destination Destination { get; set; }
         public virtual CarriageType CarriageType { get; set; }

@@ -279,11 +279,60 @@ namespace ERP.Database
         public decimal? StandardSalesCostPerUnit { get { return _standardSalesCostPerUnit; } set { SetProperty<decimal?>(ref _standardSalesCostPerUnit, value); } }
 
         private int? _manufacturerSupplierId;
+        private DateTime? _arrivalDate;
+        private DateTime? _batchExpirationDate;
+        private int? _batchId;
+        private int _originalProductionOrderRowId;
+        private decimal _parsedQuantity;
+        private DateTime _productTransactionMaster;
+        private int? _salesOrderRowId;
         public int? ManufacturerSupplierId { get { return _manufacturerSupplierId; } set { SetProperty<int?>(ref _manufacturerSupplierId, value); } }
 
         #endregion Properties
 
         #region Navigation Properties
+        public DateTime? ArrivalDate
+        {
+            get { return _arrivalDate; }
+            set { SetProperty(ref _arrivalDate, value, nameof(ArrivalDate)); }
+        }
+
+        public DateTime? BatchExpirationDate
+        {
+            get { return _batchExpirationDate; }
+            set { SetProperty(ref _batchExpirationDate, value, nameof(BatchExpirationDate)); }
+        }
+
+        public int? BatchId
+        {
+            get { return _batchId; }
+            set { SetProperty(ref _batchId, value, nameof(BatchId)); }
+        }
+
+        public int OriginalProductionOrderRowId
+        {
+            get { return _originalProductionOrderRowId; }
+            set { SetProperty(ref _originalProductionOrderRowId, value, nameof(OriginalProductionOrderRowId)); }
+        }
+
+        public decimal ParsedQuantity
+        {
+            get { return _parsedQuantity; }
+            set { SetProperty(ref _parsedQuantity, value, nameof(ParsedQuantity)); }
+        }
+
+        public DateTime ProductTransactionMaster
+        {
+            get { return _productTransactionMaster; }
+            set { SetProperty(ref _productTransactionMaster, value, nameof(ProductTransactionMaster)); }
+        }
+
+        public int? SalesOrderRowId
+        {
+            get { return _salesOrderRowId; }
+            set { SetProperty(ref _salesOrderRowId, value, nameof(SalesOrderRowId)); }
+        }
+
         public virtual ProductTransaction ProductTransaction { get; set; }
 
         /// <summary>

@@ -38,6 +38,7 @@ namespace ERP.Database
         public override DateTime CreatedAt { get { return _createdAt; } set { SetProperty<DateTime>(ref _createdAt, value); } }
 
         private DateTime _updatedAt;
+        private int? _stereoId;
         public override DateTime UpdatedAt { get { return _updatedAt; } set { SetProperty<DateTime>(ref _updatedAt, value); } }
 
 
@@ -45,6 +46,12 @@ namespace ERP.Database
         /// This navigation sits inside the Properties region, but it behaves like the other
         /// navigations because it is virtual.
         /// </summary>
+        public int? StereoId
+        {
+            get { return _stereoId; }
+            set { SetProperty(ref _stereoId, value, nameof(StereoId)); }
+        }
+
         public virtual ProductTransactionRow ProductTransactionRow { get; set; }        
         #endregion Properties
 

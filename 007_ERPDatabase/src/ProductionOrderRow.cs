@@ -61,6 +61,8 @@ namespace ERP.Database
         private string _thirdPartyCustomerName;
         private string _tool;
         private int? _toolId;
+        private int? _appliedRatio;
+        private int _quoteRowId;
 
         public ProductionOrderRow()
         {
@@ -391,6 +393,18 @@ namespace ERP.Database
             set { SetProperty(ref _toolId, value, nameof(ToolId)); }
         }
 
+        public int? AppliedRatio
+        {
+            get { return _appliedRatio; }
+            set { SetProperty(ref _appliedRatio, value, nameof(AppliedRatio)); }
+        }
+
+        public int QuoteRowId
+        {
+            get { return _quoteRowId; }
+            set { SetProperty(ref _quoteRowId, value, nameof(QuoteRowId)); }
+        }
+
         public virtual Certification Certification { get; set; }
         public virtual ContractRow ContractRow { get; set; }
         public virtual Declaration Declaration { get; set; }
@@ -405,5 +419,6 @@ namespace ERP.Database
         public virtual ObservableCollection<ProductionOrderRowRoutingStatus> ProductionOrderRowRoutingStatus { get; set; }
         public virtual ObservableCollection<ProductionOrderRowRouting> ProductionOrderRowRoutings { get; set; }
         public virtual ObservableCollection<ReservationRow> ReservationRows { get; set; }
+        public virtual Estimate Estimate { get; set; }
     }
 }

@@ -29,6 +29,7 @@ namespace ERP.Database
         private bool _isPalletStrapped;
         private int? _palletNumBundleLength;
         private int _routingSequence;
+        private int? _workPhaseId;
 
         public override int Id { get { return _id; } set { this.SetProperty(ref _id, value); } }
         public int ProductionOrderRowId { get { return _productionOrderRowId; } set { this.SetProperty(ref _productionOrderRowId, value); } }
@@ -82,6 +83,12 @@ namespace ERP.Database
         }
 
         #region Relaciones
+        public int? WorkPhaseId
+        {
+            get { return _workPhaseId; }
+            set { SetProperty(ref _workPhaseId, value, nameof(WorkPhaseId)); }
+        }
+
         public virtual ObservableCollection<ProductionOrderRowRoutingMaterial> ProductionOrderRowRoutingMaterials { get; set; }
         public virtual Machine Machine { get; set; }
         public virtual ProductGroup ProductGroupIn { get; set; }

@@ -555,6 +555,7 @@ namespace ERP.Database
         /// Free text, with no structure imposed here.
         /// </summary>
         private string _palletSchema;
+        private int _verticalBundlesPerPallet;
         public string PalletSchema 
         { 
         	get 
@@ -596,6 +597,12 @@ namespace ERP.Database
     	#endregion
 
         #region Parent Properties
+
+        public int VerticalBundlesPerPallet
+        {
+            get { return _verticalBundlesPerPallet; }
+            set { SetProperty(ref _verticalBundlesPerPallet, value, nameof(VerticalBundlesPerPallet)); }
+        }
 
         public virtual Customer Customer { get; set; }
         public virtual Bom Bom { get; set; }

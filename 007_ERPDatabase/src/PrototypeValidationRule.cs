@@ -9,6 +9,8 @@ namespace ERP.Database
     {
         private int? _bomStatusId;
         private int _sequence;
+        private int? _prototypeValidationId;
+        private int? _userId;
 
         public int? BomStatusId
         {
@@ -20,6 +22,18 @@ namespace ERP.Database
         {
             get { return _sequence; }
             set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+        }
+
+        public int? PrototypeValidationId
+        {
+            get { return _prototypeValidationId; }
+            set { SetProperty(ref _prototypeValidationId, value, nameof(PrototypeValidationId)); }
+        }
+
+        public int? UserId
+        {
+            get { return _userId; }
+            set { SetProperty(ref _userId, value, nameof(UserId)); }
         }
     }
 }

@@ -7,5 +7,12 @@ namespace ERP.Database
     /// </summary>
     public class PurchaseLimit : BaseEntity
     {
+        private int? _userId;
+
+        public int? UserId
+        {
+            get { return _userId; }
+            set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
     }
 }

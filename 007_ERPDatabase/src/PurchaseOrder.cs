@@ -34,6 +34,8 @@ namespace ERP.Database
         private int? _transportTypeId;
         private int _tripId;
         private int? _userId;
+        private DateTime? _purchaseOrderDate;
+        private int? _statusId;
 
         public PurchaseOrder()
         {
@@ -196,10 +198,28 @@ namespace ERP.Database
             set { SetProperty(ref _userId, value, nameof(UserId)); }
         }
 
+        public DateTime? PurchaseOrderDate
+        {
+            get { return _purchaseOrderDate; }
+            set { SetProperty(ref _purchaseOrderDate, value, nameof(PurchaseOrderDate)); }
+        }
+
+        public int? StatusId
+        {
+            get { return _statusId; }
+            set { SetProperty(ref _statusId, value, nameof(StatusId)); }
+        }
+
         public virtual Counter Counter { get; set; }
         public virtual Currency Currency { get; set; }
         public virtual PurchaseOrderReason PurchaseOrderReason { get; set; }
         public virtual Supplier Supplier { get; set; }
         public virtual ObservableCollection<PurchaseOrderRow> PurchaseOrderRows { get; set; }
+        public virtual CarriageType CarriageType { get; set; }
+        public virtual Deadline Deadline { get; set; }
+        public virtual Deposit Deposit { get; set; }
+        public virtual PaymentMethod PaymentMethod { get; set; }
+        public virtual Series Series { get; set; }
+        public virtual TransportType TransportType { get; set; }
     }
 }

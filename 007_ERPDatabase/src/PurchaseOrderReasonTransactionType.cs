@@ -8,11 +8,18 @@ namespace ERP.Database
     public class PurchaseOrderReasonTransactionType : BaseEntity
     {
         private int _purchaseOrderReasonId;
+        private int _transactionTypeId;
 
         public int PurchaseOrderReasonId
         {
             get { return _purchaseOrderReasonId; }
             set { SetProperty(ref _purchaseOrderReasonId, value, nameof(PurchaseOrderReasonId)); }
+        }
+
+        public int TransactionTypeId
+        {
+            get { return _transactionTypeId; }
+            set { SetProperty(ref _transactionTypeId, value, nameof(TransactionTypeId)); }
         }
     }
 }

@@ -50,6 +50,7 @@ namespace ERP.Database
         private int? _subcontractorWorkId;
         private decimal? _valuePerUnit;
         private int? _vatId;
+        private int? _destinationDepositId;
 
         public PurchaseOrderRow()
         {
@@ -309,6 +310,12 @@ namespace ERP.Database
         {
             get { return _vatId; }
             set { SetProperty(ref _vatId, value, nameof(VatId)); }
+        }
+
+        public int? DestinationDepositId
+        {
+            get { return _destinationDepositId; }
+            set { SetProperty(ref _destinationDepositId, value, nameof(DestinationDepositId)); }
         }
 
         public virtual MeasureUnit AlternativeMeasureUnit { get; set; }

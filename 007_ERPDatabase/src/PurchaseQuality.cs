@@ -63,5 +63,9 @@ namespace ERP.Database
             get { return _thickness; }
             set { SetProperty(ref _thickness, value, nameof(Thickness)); }
         }
+
+        public virtual ComboBoxItem InnerlinerColorIdComboBoxItem { get; set; }
+        public virtual ComboBoxItem OuterlinerColorIdComboBoxItem { get; set; }
+        public virtual Supplier Supplier { get; set; }
     }
 }

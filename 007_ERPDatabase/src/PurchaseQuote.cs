@@ -78,5 +78,8 @@ namespace ERP.Database
         }
 
         public virtual ObservableCollection<PurchaseQuoteRow> PurchaseQuoteRows { get; set; }
+        public virtual CarriageType CarriageType { get; set; }
+        public virtual PaymentMethod PaymentMethod { get; set; }
+        public virtual TransportType TransportType { get; set; }
     }
 }

@@ -19,6 +19,7 @@ namespace ERP.Database
         private decimal _quantity;
         private int _requirementId;
         private DateTime? _shippingDate;
+        private int? _purchaseRequestId;
 
         public int? ClosingCodeId
         {
@@ -90,6 +91,12 @@ namespace ERP.Database
         {
             get { return _shippingDate; }
             set { SetProperty(ref _shippingDate, value, nameof(ShippingDate)); }
+        }
+
+        public int? PurchaseRequestId
+        {
+            get { return _purchaseRequestId; }
+            set { SetProperty(ref _purchaseRequestId, value, nameof(PurchaseRequestId)); }
         }
 
         public virtual ClosingCode ClosingCode { get; set; }

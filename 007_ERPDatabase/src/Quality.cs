@@ -32,6 +32,8 @@ namespace ERP.Database
         private string _shortCode;
         private decimal? _thickness;
         private QualityType _type;
+        private decimal _minimumFinishedGoodM2Price;
+        private decimal _minimumSheetsFinishedGoodM2Price;
 
         public Quality()
         {
@@ -180,6 +182,18 @@ namespace ERP.Database
         {
             get { return _type; }
             set { SetProperty(ref _type, value, nameof(Type)); }
+        }
+
+        public decimal MinimumFinishedGoodM2Price
+        {
+            get { return _minimumFinishedGoodM2Price; }
+            set { SetProperty(ref _minimumFinishedGoodM2Price, value, nameof(MinimumFinishedGoodM2Price)); }
+        }
+
+        public decimal MinimumSheetsFinishedGoodM2Price
+        {
+            get { return _minimumSheetsFinishedGoodM2Price; }
+            set { SetProperty(ref _minimumSheetsFinishedGoodM2Price, value, nameof(MinimumSheetsFinishedGoodM2Price)); }
         }
 
         public virtual PaperType Flute1 { get; set; }

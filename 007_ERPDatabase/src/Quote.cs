@@ -170,5 +170,9 @@ namespace ERP.Database
 
         public virtual Customer Customer { get; set; }
         public virtual ObservableCollection<QuoteRow> QuoteRows { get; set; }
+        public virtual CarriageType CarriageType { get; set; }
+        public virtual PaymentMethod PaymentMethod { get; set; }
+        public virtual TransportType TransportType { get; set; }
+        public virtual Vat Vat { get; set; }
     }
 }

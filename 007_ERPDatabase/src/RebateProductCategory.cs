@@ -7,5 +7,12 @@ namespace ERP.Database
     /// </summary>
     public class RebateProductCategory : BaseEntity
     {
+        private int _productCategoryId;
+
+        public int ProductCategoryId
+        {
+            get { return _productCategoryId; }
+            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+        }
     }
 }

@@ -7,5 +7,19 @@ namespace ERP.Database
     /// </summary>
     public class RebateProductGroup : BaseEntity
     {
+        private int _productGroupId;
+        private int _rebateId;
+
+        public int ProductGroupId
+        {
+            get { return _productGroupId; }
+            set { SetProperty(ref _productGroupId, value, nameof(ProductGroupId)); }
+        }
+
+        public int RebateId
+        {
+            get { return _rebateId; }
+            set { SetProperty(ref _rebateId, value, nameof(RebateId)); }
+        }
     }
 }

@@ -7,5 +7,14 @@ namespace ERP.Database
     /// </summary>
     public class RebateRow : BaseEntity
     {
+        private int _rebateId;
+
+        public int RebateId
+        {
+            get { return _rebateId; }
+            set { SetProperty(ref _rebateId, value, nameof(RebateId)); }
+        }
+
+        public virtual Rebate Rebate { get; set; }
     }
 }

@@ -7,5 +7,19 @@ namespace ERP.Database
     /// </summary>
     public class RebateTransactionType : BaseEntity
     {
+        private int _rebateId;
+        private int _transactionTypeId;
+
+        public int RebateId
+        {
+            get { return _rebateId; }
+            set { SetProperty(ref _rebateId, value, nameof(RebateId)); }
+        }
+
+        public int TransactionTypeId
+        {
+            get { return _transactionTypeId; }
+            set { SetProperty(ref _transactionTypeId, value, nameof(TransactionTypeId)); }
+        }
     }
 }

@@ -47,6 +47,7 @@ namespace ERP.Database
         private int? _supplierId;
         private string _type;
         private decimal? _valuePerUnit;
+        private decimal? _numberIn;
 
         public int AlternativeMeasureUnitId
         {
@@ -286,6 +287,12 @@ namespace ERP.Database
         {
             get { return _valuePerUnit; }
             set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
+        }
+
+        public decimal? NumberIn
+        {
+            get { return _numberIn; }
+            set { SetProperty(ref _numberIn, value, nameof(NumberIn)); }
         }
 
         public virtual MeasureUnit InvoiceMeasureUnit { get; set; }

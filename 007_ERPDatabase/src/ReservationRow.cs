@@ -25,6 +25,7 @@ namespace ERP.Database
         private int _requirementId;
         private int? _reservationId;
         private int _rowNumber;
+        private bool _isClosedByOrder;
 
         public int AlternativeMeasureUnitId
         {
@@ -132,6 +133,12 @@ namespace ERP.Database
         {
             get { return _rowNumber; }
             set { SetProperty(ref _rowNumber, value, nameof(RowNumber)); }
+        }
+
+        public bool IsClosedByOrder
+        {
+            get { return _isClosedByOrder; }
+            set { SetProperty(ref _isClosedByOrder, value, nameof(IsClosedByOrder)); }
         }
 
         public virtual Product Product { get; set; }

@@ -9,6 +9,8 @@ namespace ERP.Database
     public class Routing : BaseEntity
     {
         private string _bomsPrefix;
+        private string _code;
+        private string _description;
 
         public Routing()
         {
@@ -19,6 +21,18 @@ namespace ERP.Database
         {
             get { return _bomsPrefix; }
             set { SetProperty(ref _bomsPrefix, value, nameof(BomsPrefix)); }
+        }
+
+        public string Code
+        {
+            get { return _code; }
+            set { SetProperty(ref _code, value, nameof(Code)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
         }
 
         public virtual ObservableCollection<RoutingDetail> RoutingDetails { get; set; }

@@ -14,6 +14,9 @@ namespace ERP.Database
         private int _routingDetailId;
         private int? _sequence;
         private int _typeId;
+        private int? _calculationBasisId;
+        private int _density;
+        private int? _stereoProductId;
 
         public decimal? Coverage
         {
@@ -55,6 +58,24 @@ namespace ERP.Database
         {
             get { return _typeId; }
             set { SetProperty(ref _typeId, value, nameof(TypeId)); }
+        }
+
+        public int? CalculationBasisId
+        {
+            get { return _calculationBasisId; }
+            set { SetProperty(ref _calculationBasisId, value, nameof(CalculationBasisId)); }
+        }
+
+        public int Density
+        {
+            get { return _density; }
+            set { SetProperty(ref _density, value, nameof(Density)); }
+        }
+
+        public int? StereoProductId
+        {
+            get { return _stereoProductId; }
+            set { SetProperty(ref _stereoProductId, value, nameof(StereoProductId)); }
         }
 
         public virtual Product Product { get; set; }

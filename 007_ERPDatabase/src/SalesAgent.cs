@@ -14,6 +14,11 @@ namespace ERP.Database
         private string _email;
         private decimal _rappresentationPercentage;
         private decimal? _transportDeduction;
+        private DateTime? _effectiveDate;
+        private DateTime? _expirationDate;
+        private string _externalCode;
+        private int? _maxCostId;
+        private int? _minCostId;
 
         public SalesAgent()
         {
@@ -54,6 +59,36 @@ namespace ERP.Database
         {
             get { return _transportDeduction; }
             set { SetProperty(ref _transportDeduction, value, nameof(TransportDeduction)); }
+        }
+
+        public DateTime? EffectiveDate
+        {
+            get { return _effectiveDate; }
+            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+        }
+
+        public DateTime? ExpirationDate
+        {
+            get { return _expirationDate; }
+            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+        }
+
+        public string ExternalCode
+        {
+            get { return _externalCode; }
+            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+        }
+
+        public int? MaxCostId
+        {
+            get { return _maxCostId; }
+            set { SetProperty(ref _maxCostId, value, nameof(MaxCostId)); }
+        }
+
+        public int? MinCostId
+        {
+            get { return _minCostId; }
+            set { SetProperty(ref _minCostId, value, nameof(MinCostId)); }
         }
 
         public virtual ObservableCollection<SalesAgentCommissionAdjustment> SalesAgentCommissionAdjustments { get; set; }

@@ -93,5 +93,6 @@ namespace ERP.Database
 
         public virtual Product Product { get; set; }
         public virtual ObservableCollection<SalesCatalogRowLot> SalesCatalogRowLots { get; set; }
+        public virtual Customer Customer { get; set; }
     }
 }

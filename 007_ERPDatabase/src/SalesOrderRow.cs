@@ -57,6 +57,7 @@ namespace ERP.Database
         private string _stereoCostPerUnit;
         private int? _transportTypeId;
         private int? _vatId;
+        private int? _salesOrderRowId;
 
         public SalesOrderRow()
         {
@@ -356,6 +357,12 @@ namespace ERP.Database
         {
             get { return _vatId; }
             set { SetProperty(ref _vatId, value, nameof(VatId)); }
+        }
+
+        public int? SalesOrderRowId
+        {
+            get { return _salesOrderRowId; }
+            set { SetProperty(ref _salesOrderRowId, value, nameof(SalesOrderRowId)); }
         }
 
         public virtual ComboBoxItem AdvanceInvoiceTypeIdComboBoxItem { get; set; }

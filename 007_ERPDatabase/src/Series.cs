@@ -9,6 +9,8 @@ namespace ERP.Database
     {
         private string _code;
         private string _description;
+        private int? _customerId;
+        private string _externalCode;
 
         public string Code
         {
@@ -20,6 +22,18 @@ namespace ERP.Database
         {
             get { return _description; }
             set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public int? CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public string ExternalCode
+        {
+            get { return _externalCode; }
+            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
         }
     }
 }

@@ -49,5 +49,8 @@ namespace ERP.Database
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }
         }
+
+        public virtual Machine Machine { get; set; }
+        public virtual MachineSection MachineSection { get; set; }
     }
 }

@@ -26,6 +26,8 @@ namespace ERP.Database
         private int? _qualityId;
         private string _systemStatus;
         private int? _systemStatusId;
+        private DateTime? _internalOkDate;
+        private int _stereoDefinitionId;
 
         public StereoDefinition()
         {
@@ -141,6 +143,18 @@ namespace ERP.Database
         {
             get { return _systemStatusId; }
             set { SetProperty(ref _systemStatusId, value, nameof(SystemStatusId)); }
+        }
+
+        public DateTime? InternalOkDate
+        {
+            get { return _internalOkDate; }
+            set { SetProperty(ref _internalOkDate, value, nameof(InternalOkDate)); }
+        }
+
+        public int StereoDefinitionId
+        {
+            get { return _stereoDefinitionId; }
+            set { SetProperty(ref _stereoDefinitionId, value, nameof(StereoDefinitionId)); }
         }
 
         public virtual Product Product { get; set; }

@@ -59,6 +59,16 @@ namespace ERP.Database
         private int? _transportTypeId;
         private int? _vatId;
         private string _vatNumber;
+        private bool _createPurchaseOrderFromTrip;
+        private int? _languageId;
+        private decimal? _maxSheetLength;
+        private decimal? _maxSheetWidth;
+        private decimal? _minSheetLength;
+        private decimal? _minSheetWidth;
+        private int? _originIvaId;
+        private bool _shouldGeneratePrePallets;
+        private int? _statisticalGroupId;
+        private int? _supplierTypeId;
 
         public Supplier()
         {
@@ -374,6 +384,66 @@ namespace ERP.Database
             set { SetProperty(ref _vatNumber, value, nameof(VatNumber)); }
         }
 
+        public bool CreatePurchaseOrderFromTrip
+        {
+            get { return _createPurchaseOrderFromTrip; }
+            set { SetProperty(ref _createPurchaseOrderFromTrip, value, nameof(CreatePurchaseOrderFromTrip)); }
+        }
+
+        public int? LanguageId
+        {
+            get { return _languageId; }
+            set { SetProperty(ref _languageId, value, nameof(LanguageId)); }
+        }
+
+        public decimal? MaxSheetLength
+        {
+            get { return _maxSheetLength; }
+            set { SetProperty(ref _maxSheetLength, value, nameof(MaxSheetLength)); }
+        }
+
+        public decimal? MaxSheetWidth
+        {
+            get { return _maxSheetWidth; }
+            set { SetProperty(ref _maxSheetWidth, value, nameof(MaxSheetWidth)); }
+        }
+
+        public decimal? MinSheetLength
+        {
+            get { return _minSheetLength; }
+            set { SetProperty(ref _minSheetLength, value, nameof(MinSheetLength)); }
+        }
+
+        public decimal? MinSheetWidth
+        {
+            get { return _minSheetWidth; }
+            set { SetProperty(ref _minSheetWidth, value, nameof(MinSheetWidth)); }
+        }
+
+        public int? OriginIvaId
+        {
+            get { return _originIvaId; }
+            set { SetProperty(ref _originIvaId, value, nameof(OriginIvaId)); }
+        }
+
+        public bool ShouldGeneratePrePallets
+        {
+            get { return _shouldGeneratePrePallets; }
+            set { SetProperty(ref _shouldGeneratePrePallets, value, nameof(ShouldGeneratePrePallets)); }
+        }
+
+        public int? StatisticalGroupId
+        {
+            get { return _statisticalGroupId; }
+            set { SetProperty(ref _statisticalGroupId, value, nameof(StatisticalGroupId)); }
+        }
+
+        public int? SupplierTypeId
+        {
+            get { return _supplierTypeId; }
+            set { SetProperty(ref _supplierTypeId, value, nameof(SupplierTypeId)); }
+        }
+
         public virtual Bank Bank { get; set; }
         public virtual CarriageType CarriageType { get; set; }
         public virtual City City { get; set; }
@@ -391,5 +461,6 @@ namespace ERP.Database
         public virtual ObservableCollection<ProductCategoryDiscount> ProductCategoryDiscounts { get; set; }
         public virtual ObservableCollection<SupplierExtraCost> SupplierExtraCosts { get; set; }
         public virtual ObservableCollection<SupplierPlant> SupplierPlants { get; set; }
+        public virtual Certification Certification { get; set; }
     }
 }

@@ -11,6 +11,7 @@ namespace ERP.Database
         private int? _statusId;
         private int? _statusIdComboBoxItemId;
         private int _tableRecordId;
+        private int? _error;
 
         public string DrDataTransferClass
         {
@@ -34,6 +35,12 @@ namespace ERP.Database
         {
             get { return _tableRecordId; }
             set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
+        }
+
+        public int? Error
+        {
+            get { return _error; }
+            set { SetProperty(ref _error, value, nameof(Error)); }
         }
 
         public virtual ComboBoxItem StatusIdComboBoxItem { get; set; }

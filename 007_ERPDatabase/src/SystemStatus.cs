@@ -49,5 +49,7 @@ namespace ERP.Database
             get { return _shouldNotify; }
             set { SetProperty(ref _shouldNotify, value, nameof(ShouldNotify)); }
         }
+
+        public virtual BomStatus BomStatus { get; set; }
     }
 }

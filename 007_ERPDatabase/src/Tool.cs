@@ -42,6 +42,12 @@ namespace ERP.Database
         private int? _toolTraceProductId;
         private string _trim1;
         private string _trim2;
+        private int? _boxHeight;
+        private int? _boxLength;
+        private int? _boxWidth;
+        private DateTime? _internalOkDate;
+        private bool? _isToolOrientationStraight;
+        private int? _toolFamilyId;
 
         public Tool()
         {
@@ -252,6 +258,42 @@ namespace ERP.Database
         {
             get { return _trim2; }
             set { SetProperty(ref _trim2, value, nameof(Trim2)); }
+        }
+
+        public int? BoxHeight
+        {
+            get { return _boxHeight; }
+            set { SetProperty(ref _boxHeight, value, nameof(BoxHeight)); }
+        }
+
+        public int? BoxLength
+        {
+            get { return _boxLength; }
+            set { SetProperty(ref _boxLength, value, nameof(BoxLength)); }
+        }
+
+        public int? BoxWidth
+        {
+            get { return _boxWidth; }
+            set { SetProperty(ref _boxWidth, value, nameof(BoxWidth)); }
+        }
+
+        public DateTime? InternalOkDate
+        {
+            get { return _internalOkDate; }
+            set { SetProperty(ref _internalOkDate, value, nameof(InternalOkDate)); }
+        }
+
+        public bool? IsToolOrientationStraight
+        {
+            get { return _isToolOrientationStraight; }
+            set { SetProperty(ref _isToolOrientationStraight, value, nameof(IsToolOrientationStraight)); }
+        }
+
+        public int? ToolFamilyId
+        {
+            get { return _toolFamilyId; }
+            set { SetProperty(ref _toolFamilyId, value, nameof(ToolFamilyId)); }
         }
 
         public virtual Product Product { get; set; }

@@ -7,5 +7,21 @@ namespace ERP.Database
     /// </summary>
     public class ToolComponent : BaseEntity
     {
+        private int _productId;
+        private int? _toolId;
+
+        public int ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public int? ToolId
+        {
+            get { return _toolId; }
+            set { SetProperty(ref _toolId, value, nameof(ToolId)); }
+        }
+
+        public virtual Tool Tool { get; set; }
     }
 }

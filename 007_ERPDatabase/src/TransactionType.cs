@@ -40,6 +40,12 @@ namespace ERP.Database
         private int? _treatmentId;
         private string _treatmentIdComboBoxItem;
         private int _valueModeId;
+        private string _fiscalDescription;
+        private bool _isLinkedProductAvailable;
+        private bool _isLinkedProductTransactionRowMandatory;
+        private bool _isProductionOrderReferenceMandatory;
+        private bool _isReferenceMandatory;
+        private bool _shouldWarnMissingPalletMovements;
 
         public TransactionType()
         {
@@ -239,7 +245,48 @@ namespace ERP.Database
             set { SetProperty(ref _valueModeId, value, nameof(ValueModeId)); }
         }
 
+        public string FiscalDescription
+        {
+            get { return _fiscalDescription; }
+            set { SetProperty(ref _fiscalDescription, value, nameof(FiscalDescription)); }
+        }
+
+        public bool IsLinkedProductAvailable
+        {
+            get { return _isLinkedProductAvailable; }
+            set { SetProperty(ref _isLinkedProductAvailable, value, nameof(IsLinkedProductAvailable)); }
+        }
+
+        public bool IsLinkedProductTransactionRowMandatory
+        {
+            get { return _isLinkedProductTransactionRowMandatory; }
+            set { SetProperty(ref _isLinkedProductTransactionRowMandatory, value, nameof(IsLinkedProductTransactionRowMandatory)); }
+        }
+
+        public bool IsProductionOrderReferenceMandatory
+        {
+            get { return _isProductionOrderReferenceMandatory; }
+            set { SetProperty(ref _isProductionOrderReferenceMandatory, value, nameof(IsProductionOrderReferenceMandatory)); }
+        }
+
+        public bool IsReferenceMandatory
+        {
+            get { return _isReferenceMandatory; }
+            set { SetProperty(ref _isReferenceMandatory, value, nameof(IsReferenceMandatory)); }
+        }
+
+        public bool ShouldWarnMissingPalletMovements
+        {
+            get { return _shouldWarnMissingPalletMovements; }
+            set { SetProperty(ref _shouldWarnMissingPalletMovements, value, nameof(ShouldWarnMissingPalletMovements)); }
+        }
+
         public virtual ObservableCollection<TransactionTypeChildrenRule> TransactionTypeChildrenRules { get; set; }
         public virtual ObservableCollection<TransactionTypePalletRule> TransactionTypePalletRules { get; set; }
+        public virtual ComboBoxItem AccountTypeIdComboBoxItem { get; set; }
+        public virtual ComboBoxItem InvoicingIdComboBoxItem { get; set; }
+        public virtual ComboBoxItem IsFiscalIdComboBoxItem { get; set; }
+        public virtual ComboBoxItem IsManagementIdComboBoxItem { get; set; }
+        public virtual ComboBoxItem ReferenceIdComboBoxItem { get; set; }
     }
 }

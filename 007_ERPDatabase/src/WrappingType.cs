@@ -9,6 +9,7 @@ namespace ERP.Database
     {
         private string _code;
         private string _description;
+        private string _externalCode;
 
         public string Code
         {
@@ -20,6 +21,12 @@ namespace ERP.Database
         {
             get { return _description; }
             set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public string ExternalCode
+        {
+            get { return _externalCode; }
+            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
         }
     }
 }
