@@ -19,7 +19,7 @@ namespace ERP.Core
         /// false as soon as an outgoing row finds no stock to draw from; rows and months handled
         /// before that keep their new values.
         /// </summary>
-        private static async Task<bool> DistributeProductValueBetweenL(ErpEntities dbContext, Product product, bool afterProductCostupdate, DateTime lastDate, double monthsDifference,
+        private static async Task<bool> DistributeProductValueBetweenL(ErpDatabaseContainer dbContext, Product product, bool afterProductCostupdate, DateTime lastDate, double monthsDifference,
                 Func<Product, int, int, decimal, decimal, MonthlyValue, ProductValueReportItem> firstCallBack)
             {
                 var loadValueModeId = DynaTransactionTypeModel.LoadValueModeId;
