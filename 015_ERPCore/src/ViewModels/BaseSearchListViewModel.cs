@@ -29,6 +29,7 @@ using ERP.Domain.Utilities.Reflection;
 using ERP.Core.ViewModels.Base;
 using Humanizer;
 using MahApps.Metro.Controls.Dialogs;
+using Page = ERP.Domain.Components.Paginator.Page;
 
 namespace ERP.Core.ViewModels
 {

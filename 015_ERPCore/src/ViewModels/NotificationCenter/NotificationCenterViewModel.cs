@@ -24,6 +24,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using DynaConnection = ERP.Database.DynaConnection;
+using NotificationManager = ERP.Domain.Components.Notification.NotificationManager;
 
 namespace ERP.Core.ViewModels.NotificationCenter
 {
