@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using ERP.Core.UserControls.DynaUserControl;
 using ERP.Core.ViewModels.UtilityDynaReport.PurchaseOrdersCheckStatus;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels;

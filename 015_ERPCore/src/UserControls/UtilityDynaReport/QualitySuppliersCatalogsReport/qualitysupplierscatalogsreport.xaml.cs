@@ -1,6 +1,5 @@
 using ERP.Core.Properties;
 using ERP.Core.Style;
-using ERP.Core.UserControls.DynaUserControl;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Base;
 using Infralution.Localization.Wpf;

@@ -1,5 +1,4 @@
 using ERP.Core.Style;
-using ERP.Core.UserControls.DynaUserControl;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Base;
 using Infralution.Localization.Wpf;
