@@ -2,7 +2,6 @@ using Fennetix.Common.Data.Core.Repositories;
 using Fennetix.Common.Settings;
 using Fennetix.Common.Serialization;
 using ERP.Entities;
-using ERP.Lic.Constants;
 using System.Collections.Generic;
 
 namespace ERP.Core

@@ -1,4 +1,3 @@
-using ERP.Constants.Helpers;
 using ERP.DAL.Repositories;
 using ERP.Entities;
 using System;
@@ -7,13 +6,10 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using Fennetix.Common.Core;
 using Fennetix.Common.Data.Core.Repositories;
-using ERP.Constants.Enums;
 using Fennetix.Common.Serialization;
 using System.Xml.Serialization;
 using ERP.DAL;
 using ERP.DAL.Core;
-using ERP.DAL.Querys;
-using ERP.Integration.Dtos.Constants.Enums;
 using ERP.Constants;
 
 namespace ERP.Core

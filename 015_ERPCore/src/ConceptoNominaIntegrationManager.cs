@@ -1,9 +1,6 @@
 #region Using
 
-using Fennetix.Common.Core.ProgressReporting;
-using Fennetix.Common.Core.Reporting;
 using Fennetix.Common.DataIO.Excel;
-using Fennetix.Common.DataIO.Excel.Exceptions;
 using ERP.Core.Exceptions;
 using ERP.DAL.Core;
 using ERP.DAL.Repositories;

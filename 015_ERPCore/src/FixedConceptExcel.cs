@@ -1,10 +1,7 @@
 #region Using
 
-using Fennetix.Common.Core.ProgressReporting;
-using Fennetix.Common.Core.Reporting;
 using Fennetix.Common.DataIO.Excel;
 using Fennetix.Common.DataIO.Excel.Attributes;
-using Fennetix.Common.DataIO.Excel.Exceptions;
 using ERP.Core.Exceptions;
 using ERP.DAL.Core;
 using ERP.DAL.Repositories;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using ERP.DAL.Core;
 using Microsoft.EntityFrameworkCore;
-using Fennetix.Common.Dates;
 using ERP.Entities;
 using ERP.DAL.Repositories;
 using ERP.Constants;

@@ -1,11 +1,9 @@
 using Fennetix.Common.Data.Core;
 using Fennetix.Common.Serialization;
-using ERP.Constants.Enums;
 using ERP.DAL;
 using ERP.DAL.Core;
 using ERP.DAL.Repositories;
 using ERP.Entities;
-using ERP.Integration.Dtos.Constants.Enums;
 
 namespace ERP.Core
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Fennetix.Common.Core.Data;
 using Fennetix.Common.Core.FormatStrings;
 using Fennetix.Common.Data.Core.Repositories;
 

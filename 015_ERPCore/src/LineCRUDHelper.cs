@@ -8,17 +8,11 @@ using ERP.DAL.Repositories;
 using ERP.Entities;
 using ERP.Entities.Integration;
 using ERP.Core.Helpers;
-using ERP.Core.Helpers.Commons;
-using ERP.Core.Extensions;
 
-using Fennetix.Common.Core.Helpers;
-using static Fennetix.Common.Data.Core.EFExtensions;
 using Microsoft.EntityFrameworkCore;
-using static ERP.DAL.Repositories.EF.Extensions.CRUDExtentions;
 using System.Linq.Expressions;
 using ERP.Constants;
 using Fennetix.Common.Data.Core;
-using ERP.Entities.Dtos;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Fennetix.Common.Core;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Fennetix.Common.Core.Data;
 using Fennetix.Common.Data.Core.Repositories;
 using Fennetix.Common.Core.Extensions;
-using Fennetix.Common.Core.Logic;
 
 namespace ERP.Core
 {

@@ -1,5 +1,4 @@
 using Fennetix.Common.Data.Core.Repositories;
-using ERP.Constants.Helpers;
 using ERP.Entities;
 
 namespace ERP.Core

@@ -1,7 +1,4 @@
 using Fennetix.Common.Data.Core.Repositories;
-using ERP.Constants.Modules.Principal.CompanySettings;
-using ERP.Core.EnumModuleSystem;
-using ERP.Entities.Modules.Principal.Repositories.CompanySettings;
 using System;
 using System.Collections.Generic;
 

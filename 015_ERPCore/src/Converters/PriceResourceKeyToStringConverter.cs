@@ -1,4 +1,3 @@
-using ERP.Core.Resources;
 using ERP.Domain.Components;
 using System;
 using System.Windows.Data;

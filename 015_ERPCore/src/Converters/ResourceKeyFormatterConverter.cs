@@ -1,4 +1,3 @@
-using ERP.Core.Resources;
 using MaterialDesignThemes.Wpf;
 using Microsoft.Win32;
 using System;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Fennetix.Config;
 using ERP.Constants;
 using ERP.Entities;
 

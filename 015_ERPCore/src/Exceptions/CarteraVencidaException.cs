@@ -1,4 +1,3 @@
-using Fennetix.Common.Core.Constants;
 using System;
 
 namespace ERP.Core.Exceptions

@@ -1,6 +1,4 @@
 using AutoMapper;
-using Fennetix.Common.Core.Exceptions;
-using Fennetix.Common.Core.Other;
 using Fennetix.Common.DataIO.Excel;
 using ERP.Constants;
 using ERP.Core.ExportImportDataV2.Templates;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.Common;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.Helpers

@@ -1,11 +1,9 @@
 using AutoMapper;
 using DocumentFormat.OpenXml.Spreadsheet;
-using ERP.Core.Dtos;
 using ERP.Core.Exceptions;
 using ERP.DAL.Core;
 using ERP.DAL.Repositories;
 using ERP.Entities;
-using ERP.Entities.Entities;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json.Linq;
 using System;

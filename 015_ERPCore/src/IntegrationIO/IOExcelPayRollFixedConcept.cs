@@ -10,7 +10,6 @@ using System.Reflection;
 using ClosedXML.Excel;
 using Fennetix.Common.DataIO.Excel.Attributes;
 using ERP.Core.Exceptions;
-using ERP.Core.Util;
 using ERP.Entities;
 using ERP.DAL;
 

@@ -11,7 +11,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using ERP.Entities;
 using ERP.Entities.DTO.Payroll;
-using ERP.Core.Payroll;
 using System.Data.Common;
 using System.Collections.Concurrent;
 using Microsoft.EntityFrameworkCore;

@@ -4,8 +4,6 @@ using ERP.Core.Exceptions;
 using ERP.DAL.Repositories;
 using ERP.Entities;
 using ERP.Entities.Results;
-using ERP.Entities.Services.DataRequests;
-using ERP.Entities.Services.Documents;
 using ERP.Integration.Dtos;
 using Microsoft.EntityFrameworkCore;
 using System;

@@ -3,19 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Fennetix.Common.DataIO;
-using Fennetix.Common.DataIO.Export;
 using Fennetix.Common.Serialization;
 using ERP.Core.ExportImportData;
 using ERP.Core.ExportImportData.TaxReports;
 using ERP.Core.ExportImportData.TaxReports.Colombia;
 using ERP.Core.ExportImportData.TaxReports.Colombia.ExogenousInformation;
-using ERP.Core.Manager;
 using ERP.DAL.Repositories;
-using ERP.Entities.Extense;
-using ERP.Entities.Utilities;
 using ERP.Entities.Results;
 using Fennetix.Common.DataIO.Excel;
-using ERP.Core.DataManager;
 
 namespace ERP.Core.IntegrationIO
 {

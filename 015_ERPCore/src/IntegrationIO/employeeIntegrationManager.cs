@@ -3,7 +3,6 @@ using Fennetix.Common.DataIO.Excel;
 using Fennetix.Common.Serialization;
 using ERP.Core.Exceptions;
 using ERP.DAL.Repositories;
-using ERP.Dtos;
 using ERP.Entities;
 using ERP.Integration.Dtos;
 using Microsoft.EntityFrameworkCore;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Domain.Utilities.ValidationExtensions.FrameworkElementExtensions;
 using System.Linq.Expressions;
 
 namespace ERP.Core.Models

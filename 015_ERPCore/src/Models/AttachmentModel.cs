@@ -8,18 +8,13 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.ViewModels;
 using FluentValidation;
 using Infralution.Localization.Wpf;
 using System.IO;
 using System.Data.Entity;
-using ERP.Domain.Services.General;
 using Meziantou.Framework.Win32;
-using ERP.Domain.ViewModels.SystemConfiguration;
-using ERP.Domain.ViewModels.GeneralApplication;
 using System.Drawing;
 using System.Drawing.Imaging;
-using ERP.Domain.ViewModels.Customer;
 using ZetaLongPaths;
 
 namespace ERP.Core.Models

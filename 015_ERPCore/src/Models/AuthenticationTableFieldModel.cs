@@ -1,13 +1,11 @@
 using ERP.Database.Authentication;
 using ERP.Domain.Components;
-using ERP.Domain.Utilities.Catalog;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Windows;
 using ERP.Database;
-using ERP.Database.Configuration;
 using ERP.Domain.Utilities;
 namespace ERP.Core.Models
 {

@@ -14,7 +14,6 @@ namespace ERP.Core.Models
 
     #region Enumerations
 
-    using static Resources.Localization;
 
     #endregion
 

@@ -14,13 +14,9 @@ using System.Windows;
 using EntityResources = ERP.Core.Properties.Resources;
 using ERP.Domain.Interfaces;
 using System.Data.Entity;
-using ERP.Domain.ExportImportManager;
 using System.Data.SqlClient;
 using Notification.Wpf;
-using ERP.Core.Views;
-using ERP.Core.Components.NotificationManager;
 using static ERP.Core.Models.MachineModel;
-using ERP.Core.Components.PrintingManager;
 using System.Windows.Controls;
 
 namespace ERP.Core.Models

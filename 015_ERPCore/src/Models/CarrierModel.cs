@@ -1,7 +1,6 @@
 using ERP.Core.Components;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.CRUD;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;

@@ -4,8 +4,6 @@ using System.Data.Entity;
 using System.Linq;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Models;
-using ERP.Domain.Providers;
 
 namespace ERP.Core.Models
 {

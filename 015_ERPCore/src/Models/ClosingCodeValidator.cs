@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Extensions;
 using FluentValidation;
 using Action = System.Action;
 

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
-using ERP.Core.Mappers;
 using ERP.Core.Properties;
 
 namespace ERP.Core.Models

@@ -1,6 +1,5 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Constants;
 using FluentValidation;
 using System;
 using System.Collections.Generic;
@@ -8,7 +7,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 using ERP.Core.ViewModels;
-using ERP.Domain.Components.Pricing;
 
 namespace ERP.Core.Models
 {

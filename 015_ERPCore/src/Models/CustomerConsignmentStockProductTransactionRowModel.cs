@@ -1,12 +1,10 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Constants;
 using FluentValidation;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq.Expressions;
-using ERP.Domain.Components.Pricing;
 
 namespace ERP.Core.Models
 {

@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using ERP.Database;
 using ERP.Domain;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Domain.Utilities.Application;
 
 namespace ERP.Core.Models
 {

@@ -1,5 +1,4 @@
 using ERP.Database;
-using ERP.Database.Localization;
 using ERP.Domain;
 using FluentValidation;
 using System.Linq;

@@ -9,7 +9,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Transactions;
-using static ERP.Domain.Utilities.Constants;
 
 #endregion
 

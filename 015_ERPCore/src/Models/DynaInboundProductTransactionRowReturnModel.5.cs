@@ -1,6 +1,5 @@
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.Models.Database;
 using ERP.Domain.Utilities.MathExtensions;
 
 using FluentValidation;

@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using ERP.Core.Helpers;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Database.Extensions;
 using ERP.Domain.Extensions;
 using System.Data.Entity;
-using ERP.Database.Services;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.Models

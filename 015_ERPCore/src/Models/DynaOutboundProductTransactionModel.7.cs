@@ -5,11 +5,7 @@ using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using ERP.Core.Components.Bom;
-using ERP.Core.Components.DbUtils;
 using ERP.Core.Components.ProductsValues;
-using ERP.Core.Components.Stock;
-using ERP.Core.Components.Trace;
 using ERP.Core.ViewModels;
 using System;
 using System.Collections.Generic;
@@ -22,7 +18,6 @@ using System.Threading.Tasks;
 using System.Windows.Threading;
 using System.Windows;
 using MongoDB.Driver;
-using ERP.Core.Components.MongoUtilities;
 using MongoDB.Bson;
 
 namespace ERP.Core.Models

@@ -15,8 +15,6 @@ using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Localization.Strings;
-using ERP.Services;
 using Newtonsoft.Json;
 
 namespace ERP.Core.Models

@@ -9,7 +9,6 @@ using ERP.Core.Properties;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.CreateDatabaseManager;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;

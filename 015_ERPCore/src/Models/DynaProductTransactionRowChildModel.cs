@@ -2,7 +2,6 @@
 
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Naming.Attributes.DynaName;
 using System;
 using System.Data.Entity;
 using System.Linq;

@@ -1,17 +1,12 @@
 using ERP.Core.ViewModels;
-using ERP.Core.Views;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Printers;
-using ERP.Domain.ReportProperties;
-using ERP.Domain.SettingsModels;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using FluentValidation.Results;
 using Humanizer;
 using MahApps.Metro.Controls.Dialogs;
-using ModalControls.View;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
@@ -19,11 +14,8 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Transactions;
 using ERP.Database.DynaSearchs;
-using ERP.Domain.Collections;
 using System.Windows;
-using ERP.Core.Views.Windows;
 using DiffPlex.Wpf.Controls;
-using Microsoft.Xaml.Behaviors.Layout;
 
 namespace ERP.Core.Models
 {

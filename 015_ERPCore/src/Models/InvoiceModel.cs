@@ -1,6 +1,5 @@
 using ERP.Core.ViewModels;
 using ERP.Database;
-using ERP.Database.Enums;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;

@@ -1,7 +1,5 @@
-using ERP.CrossCutting;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Views;
 using FluentValidation;
 using System;
 using System.Collections.Generic;

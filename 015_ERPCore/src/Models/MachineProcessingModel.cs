@@ -1,7 +1,6 @@
 #nullable disable
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.CommonModels;
 using FluentValidation;
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,6 @@ namespace ERP.Core.Models
 
     #region Enumerations
 
-    using static Resources.Localization;
 
     #endregion
 

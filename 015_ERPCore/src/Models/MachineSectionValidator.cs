@@ -1,9 +1,7 @@
 namespace ERP.Core.Models
 {
 	using ERP.Domain;
-	using ERP.Domain.Globalization;
 	using ERP.Database;
-	using StyleCop;
 	using FluentValidation;
 
 	public class MachineSectionValidator : AbstractValidator<BaseModel<MachineSection, IGenericTable<ITableField>>>

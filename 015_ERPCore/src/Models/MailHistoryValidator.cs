@@ -3,8 +3,6 @@ using System.Data.Entity;
 using System.Linq.Expressions;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Utilities.Application;
-using ERP.Domain.Utilities.Records;
 using FluentValidation;
 
 namespace ERP.Core.Models

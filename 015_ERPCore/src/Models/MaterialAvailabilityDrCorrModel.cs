@@ -3,7 +3,6 @@ using System.Data.Entity;
 using System.Linq;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Managers.SettingsManager;
 using ERP.Domain.Utilities.MathExtensions;
 using ZetaLongPaths;
 

@@ -1,20 +1,15 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.ViewModels.FileManager;
-using ERP.Domain.ViewModels.SystemConfiguration;
-using ERP.Domain.DbHelper;
 using FluentValidation;
 using Infralution.Localization.Wpf;
 using Meziantou.Framework.Win32;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ERP.Domain.ViewModels.GeneralApplication;
 using ERP.Domain.Utilities.MathExtensions;
 using System.ComponentModel.DataAnnotations;
 using ERP.Domain.Utilities;
 using System.Data.Entity;
-using ERP.Database.Properties;
 
 namespace ERP.Core.Models
 {

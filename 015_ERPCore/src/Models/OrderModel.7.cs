@@ -12,7 +12,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Repository.Crm.Estimates;
 
 namespace ERP.Core.Models
 {

@@ -7,13 +7,10 @@ using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Entities.Documents;
-using ERP.Core.UserControls.Helpers;
 using System.Windows.Controls;
 using ERP.Core.UserControls.DynaProductTransactionRows.DynaInboundProductTransactionRows;
 using ERP.Core.UserControls.DynaProductTransactionRows.DynaTransformationProductTransactionRows;
 using ERP.Core.UserControls.ProductTransactionRows.DynaOutboundProductTransactionRows;
-using ERP.Core.UserControls.DynaProductTransactionRows.DynaInboundProductTransactionRows.DynaInboundProductTransactionRowDocument;
 
 namespace ERP.Core.Models
 {

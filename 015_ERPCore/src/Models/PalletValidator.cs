@@ -1,8 +1,6 @@
 using FluentValidation;
 using ERP.Core.Helpers;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Documents;
-using ERP.Core.UserControls.Entities;
 using ERP.Database;
 using ERP.Domain;
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using ERP.Core.Extensions;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;

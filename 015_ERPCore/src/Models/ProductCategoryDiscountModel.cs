@@ -1,6 +1,5 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Managers;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

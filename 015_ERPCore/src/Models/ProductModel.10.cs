@@ -1,9 +1,7 @@
-using DynaConnect;
 using ERP.Core.Components;
 using ERP.Database;
 using ERP.Domain;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Domain.FilterChips;
 using ERP.Domain.Utilities.String;
 using MongoDB.Bson;
 using Newtonsoft.Json;

@@ -1,12 +1,8 @@
-using ERP.Core.Extensions;
 using ERP.Core.Helpers;
-using ERP.Core.Motors;
 using ERP.Core.Properties;
-using ERP.Core.Views.Warehouses.Shipments;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.ViewModels;
 using FluentValidation;
 using LinqKit;
 using MaterialDesignThemes.Wpf;
@@ -22,15 +18,11 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using TomsToolbox.Essentials;
-using static ERP.Core.Motors.EnumMotor;
-using static ERP.Core.Views.Warehouses.Shipments.WarehouseReservationsListView_DataTable;
-using static ERP.Domain.ViewModels.WarehouseRequisitionDocumentModal_DataTable;
 using Control = System.Windows.Controls.Control;
 using MessageBox = System.Windows.MessageBox;
 using Path = System.IO.Path;
 using Point = Microsoft.Maps.MapControl.WPF.Point;
 using Rectangle = System.Drawing.Rectangle;
-using static ERP.Core.Helpers.Helper;
 
 namespace ERP.Core.Models
 {

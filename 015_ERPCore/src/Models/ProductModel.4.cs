@@ -12,7 +12,6 @@ namespace ERP.Core.Models
     using System.Runtime.CompilerServices;
     using System.Windows;
     using System.Xml.Serialization;
-    using TomsToolbox.Wpf;
 
     /// <summary>
     /// This class adds stock figures for a product, computed from its transaction rows.

@@ -6,7 +6,6 @@ namespace ERP.Core.Models
   using Database;
   using Domain;
   using Domain.Utilities.MathExtensions;
-  using Dto;
 
   /// <summary>
   /// ProductModel extends the BaseModel for Product entity management.

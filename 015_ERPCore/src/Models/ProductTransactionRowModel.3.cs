@@ -3,16 +3,11 @@ using ERP.Core.Contracts;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Entities;
-using ERP.Domain.Utilities.DateExtensions;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.StringExtensions;
-using ERP.Domain.Utilities.NotificationsExtensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data.Entity;
-using TomsToolbox.Wpf.Composition.AttributedModel;
 using ERP.Core.ViewModels;
 using System.Windows;
 

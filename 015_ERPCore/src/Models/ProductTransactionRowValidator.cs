@@ -1,4 +1,3 @@
-using ERP.Core.ModelProperties;
 using ERP.Database;
 using ERP.Domain;
 using FluentValidation;

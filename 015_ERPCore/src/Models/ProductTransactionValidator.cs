@@ -5,7 +5,6 @@ namespace ERP.Core.Models {
     using ERP.Domain.Components;
     using System.Data.Entity;
     using System.Linq;
-    using Extensions;
     using Database = ERP.Database;
     using FluentValidation;
 

@@ -4,7 +4,6 @@ using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.NumericExtensions;
 using Notification.Wpf;
 using System;
 using System.Collections.Generic;

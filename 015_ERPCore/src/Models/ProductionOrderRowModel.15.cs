@@ -1,6 +1,5 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Resources;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Extensions;
-using ERP.Domain.Utilities.Loggers.BaseLoggers;
 using FluentValidation;
 using MathExtensions = ERP.Domain.Utilities.MathExtensions.MathExtensions;
 using System;
@@ -12,8 +11,6 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using ERP.Domain.Services;
-using ERP.Core.Components.NotePopup;
-using ERP.Core.ViewModels.ProductionOrderRow;
 using System.Data.Entity.Migrations;
 using Microsoft.Win32;
 

@@ -1,10 +1,8 @@
 namespace ERP.Core.Models
 {
     using ERP.Database;
-    using ERP.Database.Enums;
     using ERP.Domain;
     using ERP.Domain.Components;
-    using ERP.Domain.UtilityClasses;
     using System;
     using System.Collections.Generic;
     using System.Data.Entity;

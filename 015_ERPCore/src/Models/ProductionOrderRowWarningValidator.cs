@@ -13,7 +13,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using ERP.Database.Contracts;
 
 namespace ERP.Core.Models {
     /// <summary>

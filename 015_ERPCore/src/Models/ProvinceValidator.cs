@@ -1,6 +1,5 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Models;
 using FluentValidation;
 
 namespace ERP.Core.Models

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Expressions;
 using FluentValidation;
 
 namespace ERP.Core.Models

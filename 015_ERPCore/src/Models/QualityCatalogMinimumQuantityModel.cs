@@ -1,6 +1,5 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Enums;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using System;

@@ -24,11 +24,9 @@ namespace ERP.Core.Models
 	using System.Linq;
 	using System.Linq.Expressions;
 
-	using ERP.Database.Utilities.ModelExtensions;
 
 	using ERP.Domain;
 
-	using ERP.Domain.Globalization;
 	using ERP.Database;
 	using ERP.Domain.Utilities.MathExtensions;
 

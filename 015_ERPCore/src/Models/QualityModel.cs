@@ -2,7 +2,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
-using ERP.Domain.Utilities.ConverterMethods;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using System;

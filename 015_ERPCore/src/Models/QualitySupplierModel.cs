@@ -8,7 +8,6 @@ using ERP.Domain;
 using FluentValidation;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.ValidationExtensions.FrameworkElementExtensions;
 
 namespace ERP.Core.Models
 {

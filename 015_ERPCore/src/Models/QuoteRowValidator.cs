@@ -10,7 +10,6 @@ using System.Linq;
 using ERP.Domain.Components;
 using ERP.Core.Components;
 using ERP.Domain.Utilities;
-using ERP.Domain.Components.Resources;
 
 #endregion
 

@@ -8,7 +8,6 @@ using ERP.Core.Properties;
 using System;
 using FluentValidation.Results;
 using System.Collections.Generic;
-using ERP.Domain.Exceptions;
 using System.Runtime.ExceptionServices;
 
 namespace ERP.Core.Models

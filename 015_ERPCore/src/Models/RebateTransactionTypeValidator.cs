@@ -14,7 +14,6 @@ namespace ERP.Core.Models
     using System.Data.Entity;
     using System.Windows;
     using System.Windows.Controls;
-    using Domain.Helpers.Validation;
 
     #endregion usings
 

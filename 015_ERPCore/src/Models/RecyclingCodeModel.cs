@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using ERP.Database;
 using ERP.Domain;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Domain.Utilities.Application;
 using ERP.Domain.Utilities.Images;
 
 namespace ERP.Core.Models

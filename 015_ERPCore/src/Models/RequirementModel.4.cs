@@ -10,10 +10,7 @@ namespace ERP.Core.Models
     using ERP.Domain;
     using ERP.Domain.Components;
     using ERP.Domain.Utilities.MathExtensions;
-    using ERP.Domain.Utilities.StringExtensions;
     using ERP.Core.ViewModels;
-    using ERP.Core.Views;
-    using ERP.Domain.Components.Schedulers;
     using System;
 
     public partial class RequirementModel : BaseModel<Requirement, IGenericTable<ITableField>>

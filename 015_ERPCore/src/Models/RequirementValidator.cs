@@ -1,21 +1,12 @@
 using System.Data.Entity;
 using System.Linq;
 using ERP.Core.Components;
-using ERP.Core.Models.DataForm;
-using ERP.Core.Models.Entities.MasterData.Customers;
-using ERP.Core.Models.Entities.MasterData.Suppliers;
-using ERP.Core.Models.Entities.Production.ProductionOrders;
-using ERP.Core.Models.Entities.Production.Works;
-using ERP.Core.Models.Hashtag;
 using ERP.Core.Properties;
 using ERP.Database;
-using ERP.Database.Extensions;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
-using ERP.Domain.Utilities.Extensions;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.Misc;
 using FluentValidation;
 
 namespace ERP.Core.Models

@@ -7,7 +7,6 @@ using ERP.Domain;
 using System.Linq.Expressions;
 using System.Data.Entity;
 using FluentValidation;
-using ERP.Extensions;
 
 namespace ERP.Core.Models
 {

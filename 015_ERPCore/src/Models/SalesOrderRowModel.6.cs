@@ -7,23 +7,15 @@ using System.Linq;
 using ERP.Database;
 using ERP.Core.Exceptions;
 using ERP.Domain;
-using ERP.Database.Enumerators;
 using System.Windows;
 using ERP.Core.Interfaces;
-using ERP.Domain.Enumerators;
-using ERP.Core.Operators;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using ZetaLongPaths;
 using System.ComponentModel.DataAnnotations.Schema;
-using ERP.Domain.Extensions.Connected_Services;
 using System.Data;
 using System.Data.Entity.Infrastructure;
-using System.Linq.Dynamic.Core;
-using ERP.Services.Warehouses;
-using ERP.Core.Providers;
 using ERP.Core.Helpers;
-using ERP.Domain.PropertyExpressions;
 using Humanizer;
 
 

@@ -10,7 +10,6 @@ namespace ERP.Core.Models
     using Domain;
     using Domain.Components;
     using Domain.Helpers;
-    using Domain.Helpers.Validation;
     using ERP.Core.Properties;
     using System.Data.Entity;
 

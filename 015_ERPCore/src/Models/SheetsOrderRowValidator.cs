@@ -4,8 +4,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities;
-using ERP.Domain.Utilities.Extensions;
-using ERP.Domain.Utilities.Lists;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using FluentValidation.Validators;

@@ -8,7 +8,6 @@ using FluentValidation;
 using ERP.Core.Components;
 using FluentValidation.Results;
 using System.Collections.Generic;
-using ERP.Domain.Exceptions;
 using System.Runtime.ExceptionServices;
 using ERP.Domain.Utilities.MathExtensions;
 

@@ -1,7 +1,6 @@
 using ERP.Core.Components;
 using ERP.Core.Properties;
 using ERP.Database;
-using ERP.Database.Validations;
 using ERP.Domain;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;

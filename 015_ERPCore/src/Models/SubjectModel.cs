@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Exceptions;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Utilities.Reflection;
 

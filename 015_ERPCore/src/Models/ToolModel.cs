@@ -11,7 +11,6 @@ using System.Windows;
 using GlobalResources = Infralution.Localization.Wpf.Properties.Resources;
 using Convert = System.Convert;
 using ERP.Core.ViewModels;
-using ERP.Core.Views.UserControls;
 using System.Collections.ObjectModel;
 
 namespace ERP.Core.Models

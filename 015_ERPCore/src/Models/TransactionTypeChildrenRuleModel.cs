@@ -1,6 +1,5 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.ModelHelpers.Validation;
 using FluentValidation;
 using System;
 using System.Collections.Generic;

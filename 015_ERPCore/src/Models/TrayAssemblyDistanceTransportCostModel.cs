@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Data.Entity;
 using System.Windows;
@@ -8,7 +7,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using System.Data.Entity.Core.Objects;
-using ERP.Domain.Logging;
 using System.Linq;
 using FluentValidation;
 using System.Data.Common;

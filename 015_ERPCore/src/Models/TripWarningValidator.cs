@@ -2,7 +2,6 @@ using ERP.Database;
 using ERP.Domain;
 using FluentValidation;
 using System.Linq;
-using ERP.Database.Resources;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.Models

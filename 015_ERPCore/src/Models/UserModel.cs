@@ -1,5 +1,3 @@
-using ERP.Core.Classes;
-using ERP.Core.Commands;
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels;

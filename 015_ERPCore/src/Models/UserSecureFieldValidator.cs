@@ -1,5 +1,4 @@
 using ERP.Database;
-using ERP.Database.Validation;
 using ERP.Domain;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;

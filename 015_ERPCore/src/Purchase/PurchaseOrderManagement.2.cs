@@ -1,13 +1,7 @@
 using ERP.Constants;
-using ERP.Core.BaseProducts;
 using ERP.Core.DocumentProcessor;
-using ERP.Core.Execution;
-using ERP.Core.Inventory;
-using ERP.Core.Sales;
 using ERP.DAL;
-using ERP.DAL.UnitOfWork;
 using ERP.Entities;
-using ERP.Manager.Requisicion;
 using Microsoft.EntityFrameworkCore.Storage;
 
 namespace ERP.Core.Purchase;

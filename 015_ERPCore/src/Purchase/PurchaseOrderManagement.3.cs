@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Fennetix.Common.Core.Interface;
-using Fennetix.Common.Core.Services;
 using Fennetix.Common.Serialization;
-using ERP.Bd;
 using ERP.Constants;
 using ERP.Core.Documents.Clone;
 using ERP.DAL.Core;
 using ERP.Entities;
 using ERP.Entities.Results.Article;
-using ERP.Utilities;
 using Microsoft.EntityFrameworkCore;
 
 namespace ERP.Core.Purchase

@@ -1,4 +1,3 @@
-using ERP.DAL.UnitOfWork;
 using ERP.Entities;
 using System.Linq.Expressions;
 using System;
@@ -17,7 +16,6 @@ using ERP.Core.Helpers;
 using Fennetix.Common.Serialization;
 using ERP.Entities.Results.Purchase;
 using ERP.Entities.Results.Sales;
-using ERP.DAL.UnitOfWork.Interfaces;
 using Microsoft.EntityFrameworkCore;
 using System.Data;
 using ERP.Core.DocumentProcessor;

@@ -1,40 +1,16 @@
 using AutoMapper;
 using ERP.Constants;
-using ERP.Core.Configuration.DocumentConfigurator;
 using ERP.Core.DatosExtra;
-using ERP.Core.DocSaveManager;
-using ERP.Core.DTO.Configuration;
-using ERP.Core.DTO.DTOManagers;
-using ERP.Core.DTO.Paging;
 using ERP.Entities;
-using ERP.Entities.Dtos.Catalog.Currency;
-using ERP.Entities.Dtos.General.GenericDataSource;
-using ERP.Entities.Dtos.Purchase.PurchaseOrders;
 using ERP.Entities.Results.Article;
-using ERP.Entities.ViewModels;
-using ERP.Entities.ViewModels.Documento.ItartCompraCantRetiraViewModel;
 using Microsoft.EntityFrameworkCore;
 using OrganismResult = ERP.Core.Purchase;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ERP.Constants.Inventario;
-using ERP.Entities.Inventario;
 using ERP.Core.DocumentProcessor;
 using ERP.Core.Exceptions;
-using ERP.Entities.Results.DataSource;
-using ERP.Core.Constants;
-using ERP.Constants.Properties;
-using Fennetix.Common.Core.Data;
-using ERP.DAL.Core.Interfaces;
-using static ERP.Core.DTO.DTOManagers.DocumentManager;
-using ERP.Core.Configuration;
-using ERP.Entities.Constants.Configuration;
 using System;
-using ERP.Entities.Inventory.Departments;
-using ERP.Entities.Maintenance.Organigrama;
-using ERP.Entities.Maintenance;
-using ERP.Entities.Monetario;
 
 namespace ERP.Core.Purchase
 {

@@ -8,9 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System;
-using ERP.Core.Integration.SiigoObjects.Commons;
 
-using static ERP.Core.IntegrationService;
 using static ERP.Constants.ConstantsHelper;
 using ERP.Entities.Results.Article;
 

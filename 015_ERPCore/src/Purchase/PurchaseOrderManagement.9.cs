@@ -1,15 +1,9 @@
 using Fennetix.Common.Data.Core;
 using Fennetix.Common.Serialization;
-using ERP.Constants.Enums;
-using ERP.Constants.Enums.Commons;
 using ERP.DAL.Repositories;
 using ERP.Entities;
-using ERP.Entities.Dtos;
-using ERP.Entities.EntitiesLight;
-using ERP.Entities.Parameters.Information;
 using ERP.Entities.Results.Article;
 using ERP.Entities.Results.Purchase;
-using ERP.Entities.Results.Thirds;
 using Microsoft.EntityFrameworkCore;
 
 namespace ERP.Core.Purchase

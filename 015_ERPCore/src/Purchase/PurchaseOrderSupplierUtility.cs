@@ -1,10 +1,8 @@
 using Fennetix.Common.Data.Core;
 using Fennetix.Common.Serialization;
-using ERP.Constants.Enums.Commons;
 using ERP.DAL.Core;
 using ERP.DAL.Repositories;
 using ERP.Entities;
-using ERP.Entities.Parameters.Information;
 using ERP.Entities.Results.Article;
 using ERP.Entities.Results.Purchase;
 using Microsoft.EntityFrameworkCore;

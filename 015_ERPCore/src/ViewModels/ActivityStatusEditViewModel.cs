@@ -3,7 +3,6 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Database;
-using StyleCop;
 using System.Threading.Tasks;
 
 namespace ERP.Core.ViewModels

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Base.ListFilter;
 using ERP.Database;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
-using ERP.Core.Interfaces.ViewModels.EntityPrimitiveUserControls;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Base.AddEntity;
 using ERP.Core.ViewModels.Tables;
 using ERP.Database;
 using System;

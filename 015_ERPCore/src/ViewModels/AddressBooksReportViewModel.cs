@@ -1,7 +1,6 @@
 using ERP.Core.Helpers;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.AddressBooksReport;
-using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.DynaDeposits;
 using ERP.Core.ViewModels.SuppliersView;

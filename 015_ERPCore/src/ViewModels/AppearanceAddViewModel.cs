@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.UserControls.UIComponents.ButtonBars;
 using ERP.Database;
 using MaterialDesignThemes.Wpf;
 using System;

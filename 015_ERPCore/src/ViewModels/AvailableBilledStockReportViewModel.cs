@@ -13,7 +13,6 @@ using ERP.Core.UserControls.ProductTransactionRowsReports.DynamicLists;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
-using static ERP.Core.Utilities.WorkScopes.WorkScopes;
 
 namespace ERP.Core.ViewModels
 {

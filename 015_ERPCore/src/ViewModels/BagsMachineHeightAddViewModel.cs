@@ -3,7 +3,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.RestorePlastickService;
 using ERP.Database;
 using System;
 using System.Linq;

@@ -5,7 +5,6 @@ using ERP.Database;
 using MahApps.Metro.Controls.Dialogs;
 using System.Threading.Tasks;
 using System.Windows;
-using RENMERIX.iE.DynaConnect;
 
 namespace ERP.Core.ViewModels
 {

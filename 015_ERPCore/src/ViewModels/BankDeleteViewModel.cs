@@ -1,8 +1,6 @@
-using ERP.Core.Encryption;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
-using RENMERIX.iE.DynaConnect;
 
 namespace ERP.Core.ViewModels
 {

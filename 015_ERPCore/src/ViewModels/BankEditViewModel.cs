@@ -4,7 +4,6 @@ using ERP.Core.Properties;
 using ERP.Database;
 using System.Threading.Tasks;
 using System.Windows;
-using RENMERIX.iE.DynaConnect;
 
 namespace ERP.Core.ViewModels
 {

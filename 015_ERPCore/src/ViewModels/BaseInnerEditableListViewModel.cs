@@ -3,7 +3,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Database.Extensions;
 using ERP.Domain;
 using System;
 using System.Collections.ObjectModel;

@@ -1,4 +1,3 @@
-using ERP.Core.UserControls.Parameters.ItemsManagement;
 using System.Threading.Tasks;
 using System;
 using ERP.Core.ViewModels.Base;
@@ -6,8 +5,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using System.Windows;
-using static ERP.Core.ViewModels.IntegrityCheckViewModel;
-using static ERP.Core.Constants;
 
 namespace ERP.Core.ViewModels
 {

@@ -8,7 +8,6 @@ using LinqKit;
 using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Database.Resources;
 using ERP.Domain.Components;
 using MongoDB.Bson;
 using MongoDB.Driver;

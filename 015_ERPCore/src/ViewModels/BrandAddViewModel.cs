@@ -1,11 +1,9 @@
-using ERP.Core.Interfaces.ViewModels.Dialogs;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using System.Threading.Tasks;
-using ERP.Core.ViewModels.Resources;
 
 namespace ERP.Core.ViewModels
 {

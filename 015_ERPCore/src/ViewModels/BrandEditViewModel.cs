@@ -2,7 +2,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Resources;
 using ERP.Database;
 using System;
 using System.Threading.Tasks;

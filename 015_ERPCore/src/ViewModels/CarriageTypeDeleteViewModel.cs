@@ -1,4 +1,3 @@
-using ERP.Core.Interfaces.ViewModels.DialogWindows;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;

@@ -1,11 +1,9 @@
-using ERP.Core.Interfaces.ViewModels.DialogWindows;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls;
 using ERP.Database;
 using System.Threading.Tasks;
 using System.Windows;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.ViewModels
 {

@@ -1,6 +1,4 @@
-using ERP.Core.Interfaces.ViewModels.EntityPrimitiveUserControls;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Base.AddEntity;
 using ERP.Database;
 using System.Windows;
 

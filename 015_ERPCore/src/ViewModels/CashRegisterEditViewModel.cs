@@ -1,6 +1,4 @@
-using ERP.Core.Interfaces.ViewModels.EntityPrimitiveUserControls;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Base.EditEntity;
 using ERP.Database;
 using System.Collections.Generic;
 using System.Windows;

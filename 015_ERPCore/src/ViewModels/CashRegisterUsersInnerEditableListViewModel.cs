@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using ERP.Core.UserControls.CashRegisterUsers;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.ViewModels.Base.EditEntity;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 
 namespace ERP.Core.ViewModels

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.Charges;
-using ERP.Core.UserControls.SalesOrders;
 using ERP.Core.ViewModels.Charges;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Database;
@@ -15,11 +14,9 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Products;
 using ERP.Domain.Helpers;
 using System.Linq;
-using ERP.Core.ViewModels.SalesOrders;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.ViewModels.Quotes;
 using ERP.Core.Interfaces;
-using ERP.Database.Extensions;
 
 namespace ERP.Core.ViewModels
 {

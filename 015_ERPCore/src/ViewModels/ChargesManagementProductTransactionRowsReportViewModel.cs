@@ -6,7 +6,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ProductTransactionRowsReports.DynamicLists;
 using ERP.Core.UserControls.ProductTransactionRowsReports.Filters;
-using ERP.Core.Views.Windows;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
 using static ERP.Domain.DatabaseContextManager;

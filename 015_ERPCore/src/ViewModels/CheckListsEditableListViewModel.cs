@@ -1,4 +1,3 @@
-using Core.Application.UserControls.ExcelViews;
 using ERP.Core.Models;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
@@ -9,10 +8,7 @@ using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Paginator;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Interfaces.Sorter;
-using ERP.Resources;
-using ERP.SqlLibrary;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.SqlLibrary.Interfaces;
 using MaterialDesignThemes.Wpf;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -24,7 +20,6 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using ERP.Core.UserControls.CheckLists;
 using System.Data.Entity;
-using ERP.Core.UserControls.Production;
 
 namespace ERP.Core.ViewModels
 {

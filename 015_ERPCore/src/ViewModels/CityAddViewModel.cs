@@ -1,4 +1,3 @@
-using ERP.Core.Interfaces.ViewModels.DialogWindows;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls;
@@ -7,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.ViewModels
 {

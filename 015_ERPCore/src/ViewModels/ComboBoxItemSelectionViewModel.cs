@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using ERP.Database;
 using ERP.Core.ViewModels.ComboBoxItems;
-using ERP.Core.Managers;
 
 namespace ERP.Core.ViewModels
 {

@@ -3,7 +3,6 @@ using System.Windows;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ConaiCodificaitonPrices.Inners;
 using ERP.Database;
 
 namespace ERP.Core.ViewModels

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.UserControls.ConaiCodificaitonPrices.Inners;
 using ERP.Database;
 using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.Services;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;

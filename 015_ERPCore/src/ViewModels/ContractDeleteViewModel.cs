@@ -1,13 +1,9 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Components;
 using ERP.Core.ViewModels.Filters;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
-using ERP.Database.EntityFramework;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Components.Sorter.Constants;
-using ERP.Domain.Utilities.DatabaseContextManager;
 using System.Linq.Expressions;
 
 namespace ERP.Core.ViewModels

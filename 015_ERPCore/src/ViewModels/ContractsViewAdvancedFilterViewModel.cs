@@ -1,11 +1,9 @@
-using ERP.Core.Models.Filters;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Database.Views;
 using System;
 using System.Linq;
-using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 
 namespace ERP.Core.ViewModels

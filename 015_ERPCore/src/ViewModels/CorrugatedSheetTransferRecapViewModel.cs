@@ -1,4 +1,3 @@
-using ERP.Core.Utilities.ApplicationFunctionalities;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;

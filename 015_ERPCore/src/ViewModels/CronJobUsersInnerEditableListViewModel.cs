@@ -2,7 +2,6 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CronJobUsers;
 using ERP.Core.UserControls.Dialogs;
-using ERP.Core.ViewModels.RestorePlastickService;
 using ERP.Database;
 using ERP.Database.Authentication;
 using System.Collections.ObjectModel;

@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
 using ERP.Core.Models;
-using StyleCop;
 using ERP.Domain.Helpers;
-using ERP.Core.ViewModels.Currencies;
 using System.Collections.Generic;
 using ERP.Database;
 

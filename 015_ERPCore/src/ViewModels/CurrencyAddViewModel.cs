@@ -2,12 +2,10 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Layouts;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Database;
-using ERP.Database.Interfaces.Entities;
 
 namespace ERP.Core.ViewModels
 {

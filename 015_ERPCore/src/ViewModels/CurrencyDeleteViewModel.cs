@@ -2,12 +2,10 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Layouts;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using System.ComponentModel.Design;
 using System.Windows.Controls;
-using ERP.Database.Interfaces.Entities;
 
 namespace ERP.Core.ViewModels
 {

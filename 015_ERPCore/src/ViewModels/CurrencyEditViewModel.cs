@@ -2,15 +2,12 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Layouts;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Dialogs;
 using ERP.Database;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.UserControls.Dialogs;
-using ERP.Database.Interfaces.Entities;
 using ERP.Domain.Interfaces.Queries;
 
 namespace ERP.Core.ViewModels

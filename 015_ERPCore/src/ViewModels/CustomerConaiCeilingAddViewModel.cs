@@ -2,7 +2,6 @@ using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Helpers;
-using StyleCop;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

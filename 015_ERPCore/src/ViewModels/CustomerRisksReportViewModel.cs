@@ -17,7 +17,6 @@ using ERP.Core.DynaReports.CustomerRiskReport;
 using ERP.Core.Interfaces;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Items;
 using ZetaLongPaths;
 
 

@@ -2,7 +2,6 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CustomersDestinations;
-using ERP.Core.UserControls.CustomersViews;
 using ERP.Core.ViewModels.CustomersViews;
 using ERP.Database;
 using ERP.Domain;

@@ -7,9 +7,7 @@ using System.Windows.Controls;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Customers;
 using ERP.Database;
-using ERP.Database.EnumeratorModels;
 using ERP.Domain;
-using ERP.Domain.Global;
 
 namespace ERP.Core.ViewModels
 {

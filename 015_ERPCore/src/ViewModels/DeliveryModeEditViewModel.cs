@@ -1,17 +1,10 @@
-using ControlzEx.Theming;
-using IxvoDex.UserControlWizard;
 using ERP.Core.Components;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Dialogs;
-using ERP.Core.ViewModels.Helpers;
-using ERP.Core.ViewModels.Wizards;
 using ERP.Database;
-using MahApps.Metro.IconPacks;
-using Microsoft.Xaml.Behaviors.Core;
 using Notification.Wpf;
-using Notification.Wpf.Classes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +12,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.ViewModels
 {

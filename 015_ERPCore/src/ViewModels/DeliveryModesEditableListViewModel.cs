@@ -1,5 +1,3 @@
-using ControlzEx.Standard;
-using IxvoDex.UserControlWizard;
 using ERP.Core.Components;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
@@ -19,12 +17,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
-using Notification.Wpf.Classes;
 using System.Windows.Controls.Primitives;
 using CrystalDecisions.CrystalReports.Engine;
 using Path = System.IO.Path;
 using MenuItem = System.Windows.Controls.MenuItem;
-using ERP.Core.ViewModels.EndUserPackingListDirectory;
 
 namespace ERP.Core.ViewModels
 {

@@ -2,7 +2,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.Interfaces.StatusManagers;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 

@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.DatabaseContextManager.Extensions;
-using ERP.Domain.Enums;
 using System.Threading.Tasks;
 using System.Windows;
 

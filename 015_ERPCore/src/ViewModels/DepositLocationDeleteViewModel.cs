@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.Enums;
 using System.Windows;
 
 namespace ERP.Core.ViewModels

@@ -1,6 +1,5 @@
 namespace ERP.Core.ViewModels
 {
-    using ERP.Core.DynaReportGo.ViewModels;
     using ERP.Core.ViewModels.ComboBoxItems;
     using ERP.Database;
     using System.Data.Entity;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data.Entity.Infrastructure;
-using ERP.Core.Commands.Drivers;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Drivers;
 using ERP.Core.UserControls.Drivers;

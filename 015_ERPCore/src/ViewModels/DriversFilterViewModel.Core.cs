@@ -7,7 +7,6 @@ using ERP.Core.Properties;
 using System.Windows.Controls;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Components.Master.ViewModel.Filterables;
 
 namespace ERP.Core.ViewModels
 {

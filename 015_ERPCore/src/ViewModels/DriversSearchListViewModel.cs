@@ -2,7 +2,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.Cities;
 using ERP.Core.UserControls.Drivers;
 using ERP.Core.UserControls.Geographics;
 using ERP.Database;
@@ -10,7 +9,6 @@ using System.Collections.Generic;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Components.Paginator;
-using ERP.Core.UserControls.Controls;
 using System.Threading.Tasks;
 
 namespace ERP.Core.ViewModels

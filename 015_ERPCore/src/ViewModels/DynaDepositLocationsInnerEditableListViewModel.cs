@@ -15,7 +15,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.DynaDepositLocations;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.Components.Exporter.XmlTemplate;
 using ERP.Domain.Components.NotificationAlert;
 using MahApps.Metro.Controls.Dialogs;
 using Notification.Wpf;

@@ -3,7 +3,6 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.Enumerations;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,21 +4,15 @@ using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Enums;
 using ERP.Domain.Extensions;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.Models;
 using ERP.Core.Models.Export;
-using ERP.Core.ViewModels.Deposits;
 using ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransactions;
 using ERP.Core.Components;
-using ERP.Core.Components.DropDataManager;
 using ERP.Core.Helpers;
 using ERP.Core.ViewModels.ProductTransactions;
-using ERP.Core.Views;
-using ERP.Core.Views.Production;
-using ERP.Core.Views.Deposits;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using System;
@@ -31,7 +25,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using static ERP.Core.Constants.WpfConstants;
 
 namespace ERP.Core.ViewModels
 {

@@ -11,17 +11,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.Components;
-using ERP.Core.ViewModels.Accounting.Movement;
-using ERP.Core.ViewModels.MovementProductTransaction.MovementInboundProductTransaction;
-using ERP.Core.ViewModels.MovementProductTransaction.MovementOutboundProductTransaction;
-using ERP.Core.ViewModels.TemporaryTransactions.OutboundTemporaryTransactions;
 using ERP.Domain.Components.Exporter;
-using ERP.Domain.Components.Hotkeys;
 using ERP.Domain.Utilities.MathExtensions;
 using MongoDB.Driver;
 using Newtonsoft.Json;
-using ERP.Core.ViewModels.MovementProductTransaction.MovementIO.MovementInboundProductTransaction;
-using ERP.Core.ViewModels.MovementProductTransaction.MovementIO.MovementOutboundProductTransaction;
 using ERP.Core.Helpers;
 using ERP.Domain.Utilities.Pdf;
 

@@ -4,8 +4,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.Events.Arguments.Advanced.Views.Container.Components.AdvancedFilterWindow;
-using ERP.Domain.Events.EventsArgument.Advanced.Views.Container.Templates.Buttons;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

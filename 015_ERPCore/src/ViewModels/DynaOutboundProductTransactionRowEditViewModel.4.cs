@@ -1,25 +1,16 @@
 using System;
 using System.Data.Entity.SqlServer;
 using System.Linq;
-using System.Linq.Dynamic.Core;
 using System.Windows;
 using System.Windows.Input;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Collection;
 using ERP.Domain;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.ViewModels;
 using Humanizer;
 using System.Data.Entity;
-using ERP.Core.Managers;
 using ERP.Database;
-using ERP.Core.Utilities;
-using ERP.Core.Messages;
 using MahApps.Metro.Controls.Dialogs;
-using ERP.Core.Managers.FiscalReceipts;
-using ERP.Domain.ViewModels.NotificationViewModels;
-using ERP.Domain.ViewModels.Managers;
 using System.Reflection;
 
 namespace ERP.Core.ViewModels

@@ -2,14 +2,10 @@ using System.Data.Entity;
 using System.Linq;
 
 using System.Threading.Tasks;
-using ERP.Core.Messages;
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.Utilities;
 using ERP.Database;
-using ERP.Database.Utilities;
-using ERP.Database.Wpf;
 using MahApps.Metro.Controls.Dialogs;
 
 

@@ -27,7 +27,6 @@ using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using MaterialDesignThemes.Wpf;
 using UserControl = System.Windows.Controls.UserControl;
-using ERP.Domain.Processes;
 
 namespace ERP.Core.ViewModels
 {

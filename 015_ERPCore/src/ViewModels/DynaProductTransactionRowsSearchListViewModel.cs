@@ -1,10 +1,7 @@
 namespace ERP.Core.ViewModels
 {
-    using ERP.Core.Extensions;
     using ERP.Core.Interfaces;
     using ERP.Core.Models;
-    using ERP.Core.Services.FormBuilder;
-    using ERP.Core.Services.Windows;
     using ERP.Core.UserControls;
     using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
     using ERP.Database;
@@ -13,8 +10,6 @@ namespace ERP.Core.ViewModels
     using ERP.Domain.Components.Sorter;
     using ERP.Domain.Interfaces.Queries;
     using ERP.Domain.Interfaces.Sorter;
-    using ERP.Domain.Interfaces.Views;
-    using MahApps.Metro.IconPacks;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.SystemDynamicLinqExtensions;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Customers;
 using ERP.Core.UserControls.EmployeesProductGroups;
@@ -16,10 +15,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using TomsToolbox.Wpf;
 using ERP.Database.DynaSearchs;
-using ERP.Core.UserControls.ApplicationFunctionalities.FilterFormManager;
-using ERP.Database.DbContext.Extensions;
 
 namespace ERP.Core.ViewModels
 {

@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.Repositories;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
@@ -17,7 +16,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Media.Imaging;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Choosers.SingleChoosers.BaseSingleChoosers;
 using System.Windows.Controls;
 using MiniExcelLibs;
 

@@ -1,8 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
-using ERP.Database.Exceptions;
-using ERP.Database.Services.SynchronizationsQueue;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;

@@ -1,6 +1,5 @@
 namespace ERP.Core.ViewModels
 {
-    using ERP.Core.DynaReportGo.ViewModels;
     using FluentValidation;
 
     public class FiscalMovementsRegisterReportValidator : AbstractValidator<BaseDynaReportViewModel>

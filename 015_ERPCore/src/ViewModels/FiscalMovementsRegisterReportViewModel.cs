@@ -1,6 +1,5 @@
 namespace ERP.Core.ViewModels
 {
-    using ERP.Core.DynaReportGo.ViewModels;
     using ERP.Domain.Utilities.MathExtensions;
     using System;
     using System.Text;

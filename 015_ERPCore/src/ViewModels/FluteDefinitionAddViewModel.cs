@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels.FluteDefinitionPalletizationRules;
 using ERP.Database;
-using ERP.Domain.Enums;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;

@@ -14,7 +14,6 @@ using ERP.Domain.Components.Queries;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Components.Translation;
 using ERP.Domain.Extensions;
 using Humanizer;
 

@@ -1,5 +1,4 @@
 using ERP.Core.ViewModels.Base;
-using ERP.Database.EntityFramework;
 using ERP.Database;
 using System;
 using System.Data.Entity;

@@ -1,6 +1,4 @@
-using ERP.Core.UserControls.FamiliesTypes;
 using ERP.Core.UserControls.FluteDefinitions;
-using ERP.Core.UserControls.UserDefinedFields;
 using ERP.Core.ViewModels.ComboBoxItems;
 using ERP.Database;
 using System;

@@ -1,11 +1,4 @@
 using ERP.Core.UserControls.FluteDefinitions;
-using ERP.Core.UserControls.ProductSkus;
-using ERP.Core.UserControls.ProductsCompositions;
-using ERP.Core.UserControls.WorkCentersTypes;
-using ERP.Core.UserControls.WorkOrders;
-using ERP.Core.UserControls.WorkOrdersSchedullingEvents;
-using ERP.Core.UserControls.WorkOrdersSchedullingEventsStates;
-using ERP.Core.UserControls.WorkOrdersSchedullingEventsTypes;
 using ERP.Core.ViewModels.ComboBoxItems;
 using System;
 using System.Collections.Generic;

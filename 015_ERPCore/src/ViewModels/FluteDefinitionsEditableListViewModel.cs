@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Interfaces.ViewModels.Lists.Filter;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;

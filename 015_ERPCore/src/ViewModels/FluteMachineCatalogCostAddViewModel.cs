@@ -6,7 +6,6 @@ namespace ERP.Core.ViewModels
 	using System.Windows;
 	using ERP.Core.Interfaces.ViewModels.Lists;
 	using ERP.Core.Models;
-	using ERP.Core.UserControls.Messages;
 	using Newtonsoft.Json;
 	using ERP.Database;
 

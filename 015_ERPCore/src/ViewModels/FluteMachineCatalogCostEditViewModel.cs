@@ -7,7 +7,6 @@ namespace ERP.Core.ViewModels
     using System.Windows;
     using ERP.Core.Interfaces.ViewModels.Lists;
     using ERP.Core.Models;
-    using ERP.Core.Utilities.Resources;
     using ERP.Database;
     using ERP.Domain.Utilities.MathExtensions;
 

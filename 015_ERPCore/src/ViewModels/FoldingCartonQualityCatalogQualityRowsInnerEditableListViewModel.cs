@@ -7,7 +7,6 @@ using ERP.Core.UserControls.QualityCatalogRows.FoldingCarton;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using System.Data.Entity;
 using System.Windows;
-using ERP.Domain.Enums;
 using ERP.Domain.Utilities;
 using System.Windows.Controls;
 

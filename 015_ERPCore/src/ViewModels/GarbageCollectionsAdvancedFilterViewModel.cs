@@ -3,7 +3,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Domain.Components;
-using ERP.Domain.Models;
 using System.Collections.Generic;
 using System.ComponentModel;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;

@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.Repositories;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Geographics;

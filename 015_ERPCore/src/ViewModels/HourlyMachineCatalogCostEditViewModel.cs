@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using ERP.Core.Models;
-using ERP.Core.Utilities.Resources;
 using ERP.Core.ViewModels.ToolsMachines;
 using ERP.Database;
 

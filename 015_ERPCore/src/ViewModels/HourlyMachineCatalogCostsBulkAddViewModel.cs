@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Bulk;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Queries;
@@ -10,8 +9,6 @@ using ERP.Domain.Interfaces.Paginator;
 using System.Linq.Expressions;
 using System.Windows.Controls;
 using System.Windows;
-using ERP.Core.ViewModels.Lists;
-using ERP.Domain.Components.Cache;
 using System.Transactions;
 using System.Data.Entity;
 using ERP.Core.Helpers;

@@ -1,10 +1,8 @@
-using ERP.Core.Interfaces.Models;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
 using MaterialDesignThemes.Wpf;
-using Microsoft.Xaml.Behaviors.Core;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

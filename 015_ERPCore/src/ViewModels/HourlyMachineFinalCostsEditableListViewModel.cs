@@ -10,7 +10,6 @@ using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Enums;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Interfaces.Sorter;
 using System;

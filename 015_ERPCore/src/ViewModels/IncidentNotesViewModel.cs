@@ -8,8 +8,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Entity;
 using System.Linq;
-using ERP.Core.Constants.DbModels;
-using ERP.Core.Includes;
 
 namespace ERP.Core.ViewModels
 {

@@ -12,8 +12,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Interfaces.Services;
-using ERP.Core.Services;
 using ERP.Domain.Components.Sorter;
 using static ERP.Domain.Components.Paginator.Paginator<object>;
 

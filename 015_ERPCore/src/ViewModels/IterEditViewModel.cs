@@ -1,8 +1,6 @@
-using ERP.Core.Interfaces.Iters;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Iters;
-using ERP.Core.ViewModels.ErpApi;
 using ERP.Database;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.Utilities.Resources;
 using ERP.Database;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
-using ERP.Core.Interfaces.Iters;
 using ERP.Core.Models;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Pickers;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;

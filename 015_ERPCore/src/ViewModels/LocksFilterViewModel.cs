@@ -5,7 +5,6 @@ namespace ERP.Core.ViewModels
     using System.ComponentModel;
     using ERP.Core.Models;
     using ERP.Core.UserControls.Locks;
-    using ERP.Core.Utilities.Resources;
     using ERP.Database;
 
     /// <summary>

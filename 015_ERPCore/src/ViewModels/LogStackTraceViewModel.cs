@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Domain.Interfaces.Signatures;
 using MaterialDesignThemes.Wpf;
 
 namespace ERP.Core.ViewModels

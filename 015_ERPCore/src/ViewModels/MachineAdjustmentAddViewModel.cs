@@ -9,7 +9,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.ToolsMachines;
-using ERP.Core.ViewModels.ToolsMachines.AddableMachineAdjustments;
 using ERP.Database;
 
 namespace ERP.Core.ViewModels

@@ -10,8 +10,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.ToolsMachines;
 using ERP.Database;
-using ERP.Domain.Components.ChangeSubject;
-using ERP.Domain.Signatures;
 using LinqKit;
 using MaterialDesignThemes.Wpf;
 

@@ -4,7 +4,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.Dialogs;
-using ERP.Core.ViewModels.ToolsMachines.AddableMachineAdjustments;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;

@@ -1,16 +1,11 @@
-using ERP.Core.Interfaces.ViewModels.Cards;
-using ERP.Core.Interfaces.ViewModels.DynaSearchs;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.Validators.ModelValidators;
 using ERP.Core.ViewModels.MachineAvailableFlutes;
 using ERP.Core.ViewModels.ToolsMachines;
 using ERP.Database;
-using ERP.Database.Procedures.Results;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities;
-using ERP.Domain.Utilities.Enums;
 using FluentValidation;
 using MaterialDesignThemes.Wpf;
 using System;

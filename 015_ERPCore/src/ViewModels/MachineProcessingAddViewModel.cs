@@ -3,7 +3,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Documents;
 using ERP.Database;
 using ERP.Domain;
 using System;

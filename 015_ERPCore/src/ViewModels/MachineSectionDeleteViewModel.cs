@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.UserControls.Problems.Searchers;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
 

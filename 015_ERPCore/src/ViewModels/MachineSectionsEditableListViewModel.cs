@@ -5,7 +5,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.UserControls.Employees;
-using ERP.Core.UserControls.Manufacturing.MachineOperations;
 using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Domain.Components;

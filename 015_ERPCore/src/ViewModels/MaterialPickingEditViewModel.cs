@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Services;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Database;

@@ -14,17 +14,14 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Queries;
-using ERP.Database.Extensions;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Properties;
-using ERP.Domain.Properties.Enums;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components.Exporter;
 using System.Data.Entity.SqlServer;
 using ERP.Domain.Utilities;
-using ERP.Domain.Utilities.PrintUtility;
 using System.Windows;
 
 namespace ERP.Core.ViewModels

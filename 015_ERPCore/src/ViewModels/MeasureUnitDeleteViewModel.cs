@@ -3,7 +3,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Domain.Components.Lists;
 
 namespace ERP.Core.ViewModels
 {

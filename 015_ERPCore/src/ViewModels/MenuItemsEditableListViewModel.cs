@@ -1,9 +1,7 @@
-using ERP.Core.ListFilters;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Components.Messaging;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;

@@ -5,7 +5,6 @@ using ERP.Core.UserControls.Dialogs;
 using ERP.Database;
 using ERP.Domain.Components;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Domain.Models;
 using ERP.Domain.Utilities.Dictionary;
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.UserControls.NoteUsages;
-using ERP.Core.UserControls.NoteUsageLinkingRules;
 using ERP.Core.ViewModels.NoteUsageLinkingRules;
 using ERP.Database;
 using ERP.Domain;
@@ -19,7 +18,6 @@ using ERP.Domain.Components;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Components.Sorter.Wpf.DataGrid;
 using MahApps.Metro.Controls.Dialogs;
 
 namespace ERP.Core.ViewModels

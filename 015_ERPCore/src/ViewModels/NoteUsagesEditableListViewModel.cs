@@ -9,7 +9,6 @@ using ERP.Domain.Components;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Components.Sorter.Wpf.DataGrid;
 
 namespace ERP.Core.ViewModels
 {

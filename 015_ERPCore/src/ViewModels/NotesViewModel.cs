@@ -12,7 +12,6 @@ using System.Linq;
 using System.Data.Entity;
 using ERP.Domain;
 using ERP.Database;
-using ERP.Core.FunctionalServices;
 
 #endregion using directives
 

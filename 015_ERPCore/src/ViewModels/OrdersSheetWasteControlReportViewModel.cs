@@ -1,13 +1,7 @@
-using ERP.Core.Commands.Reports;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
-using ERP.Core.Communicators.Messages.Report;
-using ERP.Core.Services.Factories.Reports;
-using ERP.Core.Services.Factories.Reports.Interfaces;
-using ERP.Domain.ReportViews;
-using ERP.Domain.ViewModels;
 using System;
 using System.Linq.Expressions;
 using System.Text;
@@ -15,8 +9,6 @@ using ERP.Core.ViewModels.ProductionOrderRows;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.ComboBoxItems;
-using ERP.Database.Dapper.Models;
-using ERP.Core.Communicators.Messages;
 using ERP.Core.Properties;
 
 namespace ERP.Core.ViewModels

@@ -2,7 +2,6 @@ using ERP.Core.ViewModels.ProductsView;
 using ERP.Database;
 using ERP.Domain.Utilities;
 using System;
-using System.Linq.Dynamic.Core;
 using System.Text;
 
 namespace ERP.Core.ViewModels

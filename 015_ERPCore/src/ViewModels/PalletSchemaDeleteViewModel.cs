@@ -1,8 +1,6 @@
-using ERP.Core.Interfaces.FilterableListViewModelPresenter;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.Nomenclatures;
 using ERP.Core.UserControls.PalletSchemas;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;

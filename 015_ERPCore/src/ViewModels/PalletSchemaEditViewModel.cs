@@ -1,10 +1,7 @@
-using ERP.Core.Interfaces.FilterableListViewModelPresenter;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.Nomenclatures;
 using ERP.Core.UserControls.PalletSchemas;
-using ERP.Core.Utilities.ApplicationFunctionalities;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using System;

@@ -1,10 +1,6 @@
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Controls;
-using ERP.Core.UserControls.DynaReports.ProductStockPerDeposit;
-using ERP.Core.UserControls.DynaReports.UsedPaperDeposit;
 using ERP.Core.UserControls.UtilityDynaReport.PaperPerSupplierStockReport;
 using ERP.Core.ViewModels.DynaDeposits;
 using ERP.Database;
-using ERP.Core.ViewModels.DynaClients.ClientsDyna;
 using ERP.Database.Views;
 using ERP.Domain;
 using LiveCharts.Wpf;
@@ -19,19 +15,8 @@ using ERP.Core.DynaReports.Base;
 using ERP.Core.DynaReports.PaperPerSupplierReport;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Graphics.StockIndicatorsGrid;
-using ERP.Core.UserControls.UtilityDynaReport.BillsOfLading;
-using ERP.Core.UserControls.UtilityDynaReport.ClientsIntrastatPerCountry;
 using ERP.Core.UserControls.UtilityDynaReport.ProductStockPerDeposit;
-using ERP.Core.ViewModels.DynaPurchaseOrders;
-using ERP.Core.ViewModels.DynaTransportCarriers;
-using ERP.Core.ViewModels.UtilityDynaReport.BillsOfLading;
-using ERP.Core.ViewModels.UtilityDynaReport.CertificationsReport;
-using ERP.Core.ViewModels.UtilityDynaReport.ClientsIntrastatPerCountry;
-using ERP.Core.ViewModels.UtilityDynaReport.Dashboard.DynaPaperPerSupplierStockGrid;
-using ERP.Core.ViewModels.UtilityDynaReport.EdificioDELev;
 using ERP.Core.ViewModels.UtilityDynaReport.ProductStockPerDeposit;
-using static ERP.Core.ViewModels.UtilityDynaReport.Dashboard.DynaClientStockGrid.ClientStockDashboardGridViewModel;
 
 namespace ERP.Core.ViewModels
 {

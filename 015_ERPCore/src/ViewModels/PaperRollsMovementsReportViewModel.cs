@@ -15,8 +15,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.Controls.Templates.PaginatedSearchList;
-using ERP.Domain.Controls.Templates.PaginatedSearchList.Examples.DatabaseEntities;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities.MathExtensions;
 using ZetaLongPaths;

@@ -1,4 +1,3 @@
-using ControlzEx.Theming;
 using DocumentFormat.OpenXml.Wordprocessing;
 using System;
 using ERP.Core.Models;
@@ -9,12 +8,8 @@ using System.Windows.Threading;
 using ERP.Core.Converters;
 using ERP.Core.Interfaces;
 using MaterialDesignThemes.Wpf;
-using Microsoft.Xaml.Behaviors.Core;
 using Notification.Wpf;
-using Notification.Wpf.Classes;
 using ERP.Database;
-using TomsToolbox.Wpf;
-using ERP.Core.ApplicationService;
 using ERP.Core.Components;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Domain.Components.NotificationAlert;
@@ -23,7 +18,6 @@ using ERP.Core.ViewModels.Dialogs;
 using MindFusion.Diagramming;
 using SpreadsheetLight;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.ViewModels.Helpers;
 
 namespace ERP.Core.ViewModels
 {

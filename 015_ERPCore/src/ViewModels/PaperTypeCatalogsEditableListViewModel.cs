@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.Factories;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Entity;
 using System.Linq.Expressions;
-using static ERP.Core.ViewModels.LookUpEditors;
 
 namespace ERP.Core.ViewModels
 {

@@ -2,7 +2,6 @@ using System;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
-using static ERP.Core.ViewModels.LookUpEditors;
 namespace ERP.Core.ViewModels
 {
     /// <summary>

@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using System.Data.Entity;
 using System.Dynamic;
 using System.Linq;
-using static ERP.Core.ViewModels.LookUpEditors;
 
 namespace ERP.Core.ViewModels
 {

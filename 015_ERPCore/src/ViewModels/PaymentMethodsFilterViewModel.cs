@@ -1,11 +1,9 @@
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.AdvancedFiltering;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq.Expressions;
-using static ERP.Core.ViewModels.LookUpEditors;
 
 namespace ERP.Core.ViewModels
 {

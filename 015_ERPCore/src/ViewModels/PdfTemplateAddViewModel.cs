@@ -9,12 +9,9 @@ using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
 using ERP.Core.ViewModels;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Core.UserControls.LetterOfCreditDocuments;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using System.Linq;
-using ERP.Core.UserControls.SalesCatalogs;
-using ERP.Core.ViewModels.Utils;
 
 namespace ERP.Core.ViewModels
 {

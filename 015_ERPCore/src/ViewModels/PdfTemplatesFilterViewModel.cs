@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ERP.Core.Models;
 using ERP.Database;
-using static ERP.Core.ViewModels.LookUpEditors;
 
 namespace ERP.Core.ViewModels
 {

@@ -5,12 +5,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using System.Linq.Dynamic.Core;
-using ERP.Core.UserControls.Problems.Searchers;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Core.Models.Communicator;
-using ERP.Domain.Utilities.StringExtension;
 
 namespace ERP.Core.ViewModels
 {

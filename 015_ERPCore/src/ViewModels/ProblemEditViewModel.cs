@@ -5,14 +5,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using System.Linq.Dynamic.Core;
-using ERP.Core.UserControls.Problems.Searchers;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Domain.Utilities.MathExtensions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ERP.Core.Models.Communicator;
-using ERP.Domain.Utilities.StringExtension;
 
 namespace ERP.Core.ViewModels
 {

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.JobOrders;
 using ERP.Core.UserControls.Problems;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;

@@ -2,10 +2,7 @@ using System.Threading.Tasks;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.ViewModels.ProductCategories;
 using ERP.Core.Models;
-using ERP.Core.Resources;
-using ERP.Core.Resources.Constants;
 using ERP.Database;
-using ERP.Domain.Managers;
 using Infralution.Localization.Wpf;
 using System.Windows.Threading;
 

@@ -6,16 +6,12 @@ using System.Windows.Controls;
 using System.Data.Entity;
 using System;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.FilterFormManager;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using System.Linq;
 using System.Collections.Generic;
 using ERP.Core.Interfaces.ViewModels;
-using ERP.Domain.Models;
 using ERP.Database.DynaSearchs;
 using ERP.Core.ViewModels.Base;
-using static ERP.Core.UserControls.ApplicationFunctionalities.Templates.UserControls.DynaSearchList;
 
 namespace ERP.Core.ViewModels
 {

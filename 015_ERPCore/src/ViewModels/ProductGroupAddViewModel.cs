@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.BaseTemplates;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Collections.Generic;
 using System.Linq;

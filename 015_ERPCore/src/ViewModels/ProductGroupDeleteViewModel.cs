@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.BaseTemplates;
 
 namespace ERP.Core.ViewModels
 {

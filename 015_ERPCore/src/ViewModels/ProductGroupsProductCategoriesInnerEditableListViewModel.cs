@@ -10,10 +10,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using ERP.Core.Context;
 using ERP.Core.Interfaces;
-using ERP.Database.LogicalViews;
-using ERP.Domain.BusinessLayers.FiltersData;
 
 namespace ERP.Core.ViewModels
 {

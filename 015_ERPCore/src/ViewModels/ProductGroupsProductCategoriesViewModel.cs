@@ -6,7 +6,6 @@ using ERP.Core.ViewModels.ProductsView;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
 using ERP.Domain.Utilities.MathExtensions;
-using static ERP.Core.ViewModels.LookUpEditors;
 
 namespace ERP.Core.ViewModels
 {

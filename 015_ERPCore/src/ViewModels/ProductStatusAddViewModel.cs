@@ -2,10 +2,8 @@ using System.Threading.Tasks;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.UserControls.ApplicationFunctionalities.ContentDialog;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Database;
-using ERP.Domain.Utilities.StringExtensions;
 using MahApps.Metro.Controls.Dialogs;
 
 namespace ERP.Core.ViewModels

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.UserControls.ApplicationFunctionalities.ContentDialog;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Database;
 

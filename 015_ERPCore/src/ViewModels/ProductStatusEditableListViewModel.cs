@@ -1,9 +1,7 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Extensions;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.Windows;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.UserControls.ProductStatus;
 using ERP.Core.ViewModels.Base;

@@ -4,8 +4,6 @@ using System.Windows.Controls;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Validators;
-using ERP.Core.ViewModels.Lists;
 using ERP.Database;
 using ERP.Domain.Components;
 using System.Linq;

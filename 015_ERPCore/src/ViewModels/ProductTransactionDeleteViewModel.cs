@@ -3,7 +3,6 @@ using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.StringExtensions;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;

@@ -2,7 +2,6 @@ using ERP.Core.Components;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.ExtensionsMethods.Collections;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

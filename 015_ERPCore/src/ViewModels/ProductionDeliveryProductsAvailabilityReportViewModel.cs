@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Repositories;
 using ERP.Database;
 using ERP.Domain;
 using System;

@@ -18,7 +18,6 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.Components.QueryFilter;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;

@@ -11,7 +11,6 @@ using ERP.Database.Authentication;
 using ERP.Database.DynaSearchs;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Utilities.LinqExtenders;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

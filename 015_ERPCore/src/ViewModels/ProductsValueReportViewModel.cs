@@ -1,10 +1,7 @@
 using System;
 using System.Text;
-using ERP.Core.Commands.Reports;
-using ERP.Domain.ViewModels;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Database.Dapper.Models;
 
 namespace ERP.Core.ViewModels
 {

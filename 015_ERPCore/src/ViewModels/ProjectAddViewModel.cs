@@ -1,11 +1,7 @@
-using ERP.Core.Interfaces.Customers;
-using ERP.Core.Interfaces.Iters;
-using ERP.Core.Interfaces.Projects;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Customers;
 using ERP.Core.UserControls.Iters;
-using ERP.Core.ViewModels.ErpApi;
 using ERP.Database;
 using System;
 using System.Collections.Generic;
@@ -15,9 +11,7 @@ using System.Linq;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Components.Queries;
 using System.Data.Entity;
-using ERP.Domain.Components.Authenticator;
 using System.Threading.Tasks;
-using ERP.Core.Globals;
 using ERP.Core.UserControls.Projects;
 
 namespace ERP.Core.ViewModels

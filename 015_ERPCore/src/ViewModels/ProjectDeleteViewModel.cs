@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Interfaces.Projects;
 using ERP.Core.Models;
 using ERP.Database;
 

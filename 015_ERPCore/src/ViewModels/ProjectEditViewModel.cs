@@ -1,12 +1,8 @@
-using ERP.Core.Interfaces.Customers;
-using ERP.Core.Interfaces.Iters;
-using ERP.Core.Interfaces.Projects;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Customers;
 using ERP.Core.UserControls.Iters;
 using ERP.Core.UserControls.ProjectRows;
-using ERP.Core.ViewModels.ErpApi;
 using ERP.Database;
 using System.Linq;
 using System.Windows;

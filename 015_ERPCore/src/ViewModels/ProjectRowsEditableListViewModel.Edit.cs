@@ -1,19 +1,13 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.UserControls.ClosuresOpenings;
-using ERP.Core.UserControls.EntityHistories;
 using ERP.Core.UserControls.ProjectRows;
-using ERP.Core.UserControls.ProjectRows.Details;
-using ERP.Core.UserControls.TimeInterests;
 using ERP.Database;
-using ERP.Database.EF_Extensions;
 using System.Data.Entity;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
-using ERP.Core.Services;
 
 namespace ERP.Core.ViewModels
 {

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.Utilities.StringExtensions;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

@@ -2,7 +2,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.Components.Queries;
-using ERP.Domain.Utilities.LocalizedResources;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows;

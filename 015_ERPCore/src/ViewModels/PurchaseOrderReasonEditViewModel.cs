@@ -3,7 +3,6 @@ using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Extensions;
-using ERP.Domain.Utilities.LocalizedResources;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
 using System.Linq;

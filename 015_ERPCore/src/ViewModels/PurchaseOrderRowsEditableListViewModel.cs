@@ -18,14 +18,9 @@ using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Interfaces.Models;
 using Window = System.Windows.Window;
 using UserControl = System.Windows.Controls.UserControl;
-using ERP.Core.UserControls.ApplicationFunctionalities.Filters;
-using ERP.Database.CustomModels;
 using ERP.Domain;
 using ERP.Domain.Components.Paginator;
-using ERP.Domain.Interfaces.Components.Paginator;
 using ERP.Domain.Interfaces.Sorter;
-using ERP.Database.CustomModels.QuerySets;
-using ERP.Database.CustomModels.QueryRows;
 
 #endregion
 

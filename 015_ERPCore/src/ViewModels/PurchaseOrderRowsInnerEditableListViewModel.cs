@@ -20,8 +20,6 @@ using System.Threading.Tasks;
 using System.Threading;
 using ERP.Core.Interfaces;
 using ERP.Core.Components;
-using ERP.Core.ViewModels.ProductsViews;
-using ERP.Domain.Managers;
 using ERP.Domain.Components;
 using App = ERP.Domain.Utilities.SettingsProvider.App;
 

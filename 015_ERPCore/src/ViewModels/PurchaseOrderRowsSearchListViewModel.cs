@@ -3,9 +3,7 @@ using System.Linq.Expressions;
 using ERP.Domain;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Sorter;
-using ERP.Domain.Interfaces.UnitsOfWork;
 using ERP.Core.Models;
-using ERP.Core.Resources;
 using ERP.Database;
 
 using ERP.Core.ViewModels.PurchaseOrderRows;

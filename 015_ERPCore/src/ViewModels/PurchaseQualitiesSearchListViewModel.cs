@@ -12,7 +12,6 @@ using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;
 using System.Collections.Generic;
 using System.Linq;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.ViewModels
 {

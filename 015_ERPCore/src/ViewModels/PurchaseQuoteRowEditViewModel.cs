@@ -1,9 +1,6 @@
-using ERP.Core.Collections;
 using ERP.Core.Models;
 using ERP.Core.UserControls.StereoDefinitions;
-using ERP.Core.ViewModels.PurchaseQuotes;
 using ERP.Core.ViewModels.StereoDefinitions;
-using ERP.Core.ViewModels.StereoDefinitions.ItemCollections;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Database;
 using MongoDB.Driver;

@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.ViewModels.Items;
 using ERP.Core.ViewModels.Quotes;
 using ERP.Database;
 using System;

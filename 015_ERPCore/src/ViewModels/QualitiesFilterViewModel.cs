@@ -3,7 +3,6 @@ using ERP.Core.UserControls.Qualities;
 using ERP.Core.ViewModels.Qualities;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Components.AppSettingsManager;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
-using ERP.Domain.BCRouting.Components;
 using ERP.Database;
 
 namespace ERP.Core.ViewModels

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Collections.ObjectModel;
 using ERP.Database;
-using ERP.Core.Interfaces.Models;
 using Infralution.Localization.Wpf;
 using ERP.Core.Interfaces.ViewModels;
 using ERP.Core.Models;

@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Bases;
 using ERP.Database;
 
 namespace ERP.Core.ViewModels

@@ -1,16 +1,12 @@
-using ERP.Core.Interfaces.View;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.Services;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Interfaces.Sorter;
 using System.Linq.Expressions;
-using ERP.Validation;
 using System.Windows;
-using ERP.Core.Views;
 
 namespace ERP.Core.ViewModels
 {

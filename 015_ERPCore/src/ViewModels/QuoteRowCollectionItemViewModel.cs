@@ -1,11 +1,7 @@
-using ERP.Core.Collections;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Models.StereoDefinitions;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.ViewModels.ItemCollections;
 using ERP.Database;
-using ERP.Domain.Enumerators;
 using ERP.Domain.Utilities.MathExtensions;
 using MaterialDesignThemes.Wpf;
 using System;

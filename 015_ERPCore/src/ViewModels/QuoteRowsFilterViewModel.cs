@@ -1,6 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.Utilities;
-using ERP.Core.ViewModels.Validators;
 using ERP.Database;
 using System;
 using System.Collections.Generic;

@@ -1,16 +1,10 @@
-using ERP.Core.CrossCutting.UI.WPF;
-using ERP.Core.Extensions;
-using ERP.Core.ExternalServices;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.DynaEstimates;
 using ERP.Core.UserControls.QuoteRows;
-using ERP.Core.Utilities;
-using ERP.Core.ViewModels.Validators;
 using ERP.Database;
-using ERP.Database.MilalorElectronicInvoice;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using Microsoft.Win32;

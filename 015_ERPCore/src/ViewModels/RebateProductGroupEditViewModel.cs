@@ -1,9 +1,6 @@
-using ERP.Core.Interfaces.ViewModels.Forms;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Translation;
 using ERP.Core.ViewModels.ProductGroups;
-using ERP.Core.ViewModels.ProductGroups.Forms;
 using ERP.Database;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -3,10 +3,7 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.Repositories.Rebates;
-using ERP.Core.Services.Rebates;
 using System.Data.Entity;
-using System.Linq.Dynamic.Core;
 using System.Threading.Tasks;
 
 namespace ERP.Core.ViewModels

@@ -3,12 +3,9 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.Repositories.Rebates;
-using ERP.Core.Services.Rebates;
 using ERP.Database;
 using System.Collections.Generic;
 using System.Data.Entity;
-using System.Linq.Dynamic.Core;
 using System.Threading.Tasks;
 
 namespace ERP.Core.ViewModels

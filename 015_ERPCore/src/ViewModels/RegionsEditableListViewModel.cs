@@ -9,8 +9,6 @@ using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Sorter;
 using ERP.Core.ViewModels.Regions;
 using ERP.Database;
-using ERP.Infrastructure;
-using ERP.Utilities.Extensions;
 using System.Collections.Generic;
 using System.Windows;
 

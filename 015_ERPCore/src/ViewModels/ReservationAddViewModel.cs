@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Resources.Languages;
 using ERP.Database;
 using Notification.Wpf;
 using System;

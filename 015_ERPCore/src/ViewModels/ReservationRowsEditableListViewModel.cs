@@ -16,7 +16,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using System.Windows.Controls;
-using ERP.Core.Resources.Languages;
 using System;
 
 namespace ERP.Core.ViewModels

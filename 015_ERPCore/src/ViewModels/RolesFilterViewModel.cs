@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.ViewModels.Roles;
 using ERP.Database.Authentication;
 
 using Role = ERP.Database.Authentication.Role ;

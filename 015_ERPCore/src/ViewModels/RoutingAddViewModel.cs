@@ -1,4 +1,3 @@
-using ERP.Core.Interfaces.ViewModels.Forms;
 using ERP.Core.Models;
 using ERP.Database;
 using System;

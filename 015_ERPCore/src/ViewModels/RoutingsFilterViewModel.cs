@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using ERP.Core.Configuration;
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls;

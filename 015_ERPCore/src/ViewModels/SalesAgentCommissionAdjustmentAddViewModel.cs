@@ -2,7 +2,6 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
-using ERP.Domain.Enums;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.Dictionary;
 using System;

@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.NotNotifyPropertyChanged;
 using ERP.Database;
 using System.Linq;
 

@@ -2,7 +2,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Database;
 using System.Collections.ObjectModel;
-using ERP.Domain.Enums;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Components.Paginator;
 using System.ComponentModel;

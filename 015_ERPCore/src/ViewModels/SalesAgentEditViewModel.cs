@@ -1,8 +1,5 @@
-using ERP.Core.Extensions;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Infrastructure;
-using ERP.Utilities.Extensions;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using System.Collections.Generic;
 using System.Linq;

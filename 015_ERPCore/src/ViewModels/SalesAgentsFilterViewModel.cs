@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Windows;
 using ERP.Database.DynaSearchs;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.ViewModels
 {

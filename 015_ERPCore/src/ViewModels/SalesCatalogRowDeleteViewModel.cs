@@ -1,6 +1,4 @@
-using ERP.Core.Events;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Messages;
 using ERP.Core.Models;
 
 namespace ERP.Core.ViewModels

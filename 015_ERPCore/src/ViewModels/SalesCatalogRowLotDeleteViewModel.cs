@@ -2,7 +2,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
 using System.Collections.Generic;
-using ERP.Core.Wrappers;
 
 namespace ERP.Core.ViewModels
 {

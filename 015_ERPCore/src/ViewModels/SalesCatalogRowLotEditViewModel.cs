@@ -1,7 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Services.Data;
-using ERP.Core.Wrappers;
 using ERP.Core.ViewModels.SalesCatalogRowLots;
 using ERP.Database;
 using ERP.Domain;

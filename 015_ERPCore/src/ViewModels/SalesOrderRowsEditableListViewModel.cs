@@ -1,11 +1,9 @@
 using ERP.Core.Models;
-using ERP.Core.Services;
 using ERP.Core.UserControls.Orders.Add.Sales.SalesOrderRows.Good;
 using ERP.Core.ViewModels.SalesOrderRows;
 using ERP.Database;
 using ERP.Domain.Commands;
 using ERP.Domain.Components.Queries;
-using ERP.Domain.Entities.Enums;
 using ERP.Domain.Interfaces.Models;
 using System;
 using System.ComponentModel;

@@ -8,7 +8,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.Templates.Search;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;

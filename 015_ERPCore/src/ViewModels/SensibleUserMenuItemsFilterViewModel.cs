@@ -5,18 +5,13 @@ using ERP.Core.Properties;
 using ERP.Core.UserControls.SensibleUserMenuItems;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Interfaces.DatabaseContextManager;
-using ERP.Domain.Structs;
 using System;
 using System.Windows.Controls;
 using ERP.Database.Authentication;
 using ERP.Core.Properties;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Interfaces.DatabaseContextManager;
-using ERP.Domain.Structs;
 using ERP.Database.Views;
-using ERP.Database.Enumerators;
 
 namespace ERP.Core.ViewModels
 {

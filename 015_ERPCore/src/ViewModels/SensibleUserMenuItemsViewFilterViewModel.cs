@@ -1,4 +1,3 @@
-using ERP.Core.ViewModels.Users;
 using ERP.Database;
 using System;
 using System.Collections.Generic;
@@ -6,17 +5,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Language.Files.Resources;
 using System.Linq.Expressions;
 using ERP.Core.Models;
 using ERP.Database.Authentication;
-using ERP.Core.DynaModels;
-using ERP.Core.Enums;
-using ERP.Core.ProjectUtilities;
 using ERP.Core.UserControls.SensibleUserMenuItems;
 using ERP.Core.ViewModels.SensibleUserMenuItems;
 using ERP.Database.Views;
-using ERP.Core.UserControls.DynaModels;
 
 namespace ERP.Core.ViewModels
 {

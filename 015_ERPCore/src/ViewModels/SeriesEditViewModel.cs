@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Sections;
 using ERP.Database;
 using System.Threading.Tasks;
 using ERP.Core.Interfaces.ViewModels.Lists;

@@ -9,14 +9,10 @@ namespace ERP.Core.ViewModels
     using ERP.Core.Models;
     using ERP.Core.ViewModels.Base;
     using ERP.Database;
-    using ERP.Database.Emuns;
     using ERP.Domain.Components.Exporter;
     using ERP.Domain.Components.Exporter.FormatExporter;
-    using ERP.Domain.Configuration;
     using ERP.Domain.Interfaces;
-    using ERP.Domain.Mail;
     using ERP.Domain.Utilities;
-    using ERP.Domain.Views;
     using MahApps.Metro.Controls;
     using MahApps.Metro.Controls.Dialogs;
 

@@ -1,40 +1,19 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.DynaModels;
-using ERP.Core.Language.Files.Resources;
 using ERP.Core.UserControls.SheetsCatalogs;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Models.Email;
-using ERP.Core.Models.SheetsCatalogs;
-using ERP.Core.ProjectUtilities;
-using ERP.Core.Tables;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.DataTransferObjects;
-using ERP.Core.ViewModels.MailClient;
 using ERP.Database;
-using ERP.Domain.FileGenerator.Excel;
-using ERP.Domain.Language.Files.Schemes;
-using ERP.Domain.Statics.Builders.Files.ZipFile;
 using ERP.Domain.Utilities;
-using ERP.EDIMilalor.Entities;
 using Microsoft.Win32;
 
 using ERP.Core.UserControls.Customers;
-using ERP.Core.UserControls.EDI;
-using ERP.Core.Migrations;
 using System.Data.Entity.Infrastructure;
 using Models = ERP.Database.Models;
-using ERP.Core.UserControls.SheetsCatalog;
-using ERP.Core.PopupWindows.MailClient;
-using ERP.Core.StaticResources.CustomersReports.SheetsCatalogs;
 using ERP.Core.ViewModels.Customers;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.ViewModels.Emails;
-using ERP.Core.ProjectUtilities.Exceptions;
 using ERP.Core.Properties;
-using ERP.Domain.Statics.Providers.EmailClientProvider;
-using ERP.Domain.Statics.Providers.EmailClientProvider.Configurations;
 
 namespace ERP.Core.ViewModels
 {

@@ -1,9 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.SheetsCatalogs;
 using ERP.Database;
-using ERP.Domain.Components.Queries.Expressions;
-using ERP.Domain.Utilities.DataTimeUtilities;
-using ERP.Domain.Utilities.EnumUtilities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -18,12 +18,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using ZetaLongPaths;
-using ERP.Core.ViewModels.Material;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.DynaReports.Base;
 using ERP.Core.DynaReports.PalletTypeShippedsReport;
 using ERP.Core.Interfaces.ViewModels;
-using ERP.Core.DynaReports.ShippedsReport;
 
 
 namespace ERP.Core.ViewModels

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using ERP.Database;
-using ERP.Database.Structs;
 using ERP.Database.Views;
 using ERP.Domain;
-using ERP.Domain.Interfaces.DatabaseContextManager;
 
 namespace ERP.Core.ViewModels
 {

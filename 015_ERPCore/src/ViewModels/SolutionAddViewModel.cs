@@ -3,7 +3,6 @@ using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Linq;
-using ERP.Core.Interfaces.ViewModels.AddEditViewModels;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Threading;

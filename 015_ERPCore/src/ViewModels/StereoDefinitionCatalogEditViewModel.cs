@@ -1,9 +1,6 @@
-using ERP.Core.Interfaces.ViewModels.Forms;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Translation;
 using ERP.Core.ViewModels.StereoDefinitionCatalogs;
-using ERP.Core.ViewModels.StereoDefinitionCatalogs.Forms;
 using ERP.Database;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -17,7 +14,6 @@ using System.Globalization;
 using ERP.Core.ViewModels.StereoDefinitionComponentCatalogs;
 using ERP.Core.ViewModels.StereoDefinitionPreAssemblyCatalogs;
 using System.Data.Entity.Infrastructure;
-using ERP.Core.Events;
 using ERP.Core.ViewModels.SuppliersView;
 
 namespace ERP.Core.ViewModels

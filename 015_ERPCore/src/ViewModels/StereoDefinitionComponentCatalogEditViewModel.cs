@@ -1,9 +1,6 @@
-using ERP.Core.Interfaces.ViewModels.Forms;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Translation;
 using ERP.Core.ViewModels.StereoDefinitionComponentCatalogs;
-using ERP.Core.ViewModels.StereoDefinitionComponentCatalogs.Forms;
 using ERP.Database;
 using System.Collections.Generic;
 using System.Threading.Tasks;

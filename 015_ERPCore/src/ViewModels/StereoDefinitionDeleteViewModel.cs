@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.ViewModels.DynaEstimates.Mpi.Navigation;
 
 namespace ERP.Core.ViewModels
 {

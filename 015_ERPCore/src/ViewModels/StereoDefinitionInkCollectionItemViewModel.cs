@@ -10,7 +10,6 @@ using ERP.Database.DynaSearchs;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Components.AppManagers.DataBaseConnectionManager;
 
 namespace ERP.Core.ViewModels
 {

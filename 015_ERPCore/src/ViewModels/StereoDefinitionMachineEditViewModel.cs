@@ -1,5 +1,3 @@
-using ERP.Core.Controls;
-using ERP.Core.Extensions;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;

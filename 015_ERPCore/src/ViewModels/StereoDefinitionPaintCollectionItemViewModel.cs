@@ -3,7 +3,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using System.Linq;
 using ERP.Domain;
-using ERP.Domain.Components.AppManagers.DataBaseConnectionManager;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.ViewModels

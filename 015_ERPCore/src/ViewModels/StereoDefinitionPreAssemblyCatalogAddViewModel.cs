@@ -5,28 +5,14 @@ using System.Threading.Tasks;
 using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.CustomerReturns.Statistics;
-using ERP.Core.UserControls.MarketingCampaigns;
-using ERP.Core.UserControls.Transports;
-using ERP.Core.ViewModels.MarketingCampaigns;
-using ERP.Core.ViewModels.MarketingCampaigns.Forms;
 using ERP.Database;
-using ERP.Domain.Interfaces.Events;
-using static ERP.Core.UserControls.EventsControls.EventDynaControl;
-using ERP.Domain.Components.DomainEvents;
-using ERP.Core.Translation;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Interfaces.Queries;
-using ERP.Core.UserControls.Events.Logistic;
 using System.Linq;
 using System;
-using ERP.Domain.Components.LodingStatus;
-using ERP.Core.Helpers.DynaControl;
 using System.Windows.Threading;
-using ERP.Core.Events;
 using System.Globalization;
-using ERP.Database.Enums;
 
 namespace ERP.Core.ViewModels
 {

@@ -1,9 +1,6 @@
-using ERP.Core.Interfaces.ViewModels.Forms;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Translation;
 using ERP.Core.ViewModels.StereoDefinitionPreAssemblyCatalogs;
-using ERP.Core.ViewModels.StereoDefinitionPreAssemblyCatalogs.Forms;
 using ERP.Database;
 using System.Collections.Generic;
 using System.Threading.Tasks;

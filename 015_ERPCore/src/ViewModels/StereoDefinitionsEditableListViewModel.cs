@@ -11,7 +11,6 @@ using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Paginator;
 using ERP.Domain.Components.Paginator;
 using ERP.Core.Models;
-using ERP.Domain.Components.KeyedNamedItems;
 using ERP.Core.Interfaces.ViewModels.Lists;
 
 namespace ERP.Core.ViewModels

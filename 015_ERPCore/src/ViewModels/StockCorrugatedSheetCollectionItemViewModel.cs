@@ -5,7 +5,6 @@ using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.StockCorrugatedSheets;
-using ERP.Core.UserControls.StockRawMaterials;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;

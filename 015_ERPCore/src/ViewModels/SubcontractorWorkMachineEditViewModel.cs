@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Items;
 using ERP.Database;
 using System;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using TomsToolbox.Wpf.Composition.AttributedModel;
 
 namespace ERP.Core.ViewModels
 {

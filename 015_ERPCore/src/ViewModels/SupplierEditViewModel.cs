@@ -3,16 +3,12 @@ namespace ERP.Core.ViewModels
     using ERP.Core.Components;
     using ERP.Core.Interfaces.ViewModels.Lists;
     using ERP.Core.Models;
-    using ERP.Core.ViewModels.Geographics;
     using ERP.Core.ViewModels.AddressBooks;
     using ERP.Core.ViewModels.AdditionalFields;
     using ERP.Core.ViewModels.Deadlines;
     using ERP.Core.ViewModels.ProductCategoryDiscounts;
     using ERP.Core.ViewModels.SupplierExtraCosts;
-    using ERP.Core.ViewModels.Views;
-    using ERP.Core.ViewModels.Views.Suppliers;
     using ERP.Database;
-    using ERP.Core.ViewModels.Views.SupplierPlants;
     using ERP.Domain.Components;
     using System.Collections.Generic;
     using System.Linq;

@@ -5,11 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Entities.Geographics;
 using ERP.Database;
-using ERP.Domain.DynaSync;
-using ERP.Resources.Strings;
-using static ERP.Core.ApplicationState;
 
 namespace ERP.Core.ViewModels
 {

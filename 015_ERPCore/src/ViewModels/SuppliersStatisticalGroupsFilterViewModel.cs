@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Resources.Strings;
 
 namespace ERP.Core.ViewModels
 {

@@ -2,7 +2,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.Lists;
 using ERP.Database;
 using System;
 using System.Threading.Tasks;

@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.Data.Entity.Core.Metadata.Edm;
 using System.Data.Entity.Core.Objects;
 using ERP.Core.UserControls.Dialogs;
-using ERP.Database.ApplicationFunctionalities.Values.Definitions;
 
 namespace ERP.Core.ViewModels {
 

@@ -2,7 +2,6 @@ namespace ERP.Core.ViewModels
 {
     using ERP.Core.Interfaces.ViewModels.Lists;
     using ERP.Core.Models;
-    using ERP.Domain.Interfaces.Database;
 
     /// <summary>
     /// Uses only the base delete; unlike the other delete view models, the list is not reloaded

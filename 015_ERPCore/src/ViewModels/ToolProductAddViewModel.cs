@@ -2,14 +2,12 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.TextResources;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.Products;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.AdditionalFields;
 using ERP.Core.ViewModels.AlternativeTools;
-using ERP.Core.ViewModels.Calibrations;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Core.ViewModels.ToolRoutingMaterials;
 using ERP.Core.ViewModels.ToolsMachines;
@@ -27,7 +25,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using WinForm = System.Windows.Forms;
 using ERP.Core.UserControls.ToolComponents;
-using ERP.Core.ViewModels.BaseProductCalibrations;
 
 namespace ERP.Core.ViewModels
 {

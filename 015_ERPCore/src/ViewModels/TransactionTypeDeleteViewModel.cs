@@ -1,9 +1,7 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.UserControls.IEditableListViewModelFoldersImplementation;
 using ERP.Database;
-using ERP.Database.Base;
 using System;
 using System.Collections.Generic;
 using System.Linq;

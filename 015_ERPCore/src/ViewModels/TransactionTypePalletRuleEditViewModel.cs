@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Application = System.Windows.Application;
-using ERP.Core.UserControls.ApplicationFunctionalities.Collapsibles.InnerEditableList;
 using System.Linq.Expressions;
 
 namespace ERP.Core.ViewModels

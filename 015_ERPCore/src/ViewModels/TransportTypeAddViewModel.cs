@@ -2,12 +2,9 @@ namespace ERP.Core.ViewModels
 {
     using System.Threading.Tasks;
 
-    using ERP.Core.Extensions;
     using ERP.Core.Interfaces.ViewModels.Lists;
     using ERP.Core.Models;
-    using ERP.Core.UserControls.Transports;
     using ERP.Database;
-    using ERP.Domain.Interfaces.Database;
 
     public class TransportTypeAddViewModel
         : BaseAddViewModel<TransportTypeModel, TransportType>

@@ -9,11 +9,8 @@ namespace ERP.Core.ViewModels
     using System.Threading.Tasks;
     using System.Windows;
 
-    using ERP.Core.Diagnostic;
-    using ERP.Core.Extensions;
     using ERP.Core.Interfaces.ViewModels.Lists;
     using ERP.Core.Models;
-    using ERP.Core.UserControls.Transports;
     using ERP.Database;
 
 

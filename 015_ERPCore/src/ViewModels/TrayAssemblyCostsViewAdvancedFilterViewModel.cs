@@ -3,12 +3,10 @@ using ERP.Database;
 using ERP.Database.Views;
 using System.Collections.Generic;
 using System.Linq;
-using ERP.Core.ViewModels.FilterDynaData;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Core.ViewModels.SuppliersView;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.Models;
-using ERP.Domain.Services.Interfaces;
 
 namespace ERP.Core.ViewModels
 {

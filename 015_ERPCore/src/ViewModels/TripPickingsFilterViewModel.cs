@@ -2,7 +2,6 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.Products;
 using ERP.Core.UserControls.Trips;
 using ERP.Database;
-using ERP.Global;
 using Infralution.Localization.Wpf;
 using System;
 using System.ComponentModel;

@@ -14,8 +14,6 @@ using ERP.Core.Properties;
 using System.Linq.Expressions;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Dialogs;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Dialogs.General.ButtonSet;
 using ERP.Core.UserControls.Trips;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
@@ -29,7 +27,6 @@ using ERP.Core.UserControls.TripsReports.Filters;
 using ERP.Domain.Components.Exporter;
 using System;
 using ERP.Core.UserControls.TripsReports.DynamicLists;
-using ERP.Core.Models.Creators;
 
 namespace ERP.Core.ViewModels
 {

@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using System.Runtime.Remoting.Contexts;
 using System.Windows;
 
 namespace ERP.Core.ViewModels

@@ -1,8 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.UserControls.Users.UsersCounters;
 using ERP.Database;
-using ERP.Domain.Components.Logger;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;

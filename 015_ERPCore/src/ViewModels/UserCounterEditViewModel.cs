@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.Components.Logger;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ERP.Core.Models;
-using ERP.Core.Resources;
 using ERP.Database.Authentication;
 
 namespace ERP.Core.ViewModels

@@ -2,8 +2,6 @@ using System.Threading.Tasks;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Database.Context;
-using ERP.Database.Validation;
 using System.ComponentModel.DataAnnotations;
 using System.Linq.Expressions;
 

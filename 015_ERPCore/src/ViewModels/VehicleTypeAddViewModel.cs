@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Layouts;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Database;

@@ -2,18 +2,15 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Dialogs;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Layouts;
 using ERP.Core.UserControls.VehicleTypes;
 using ERP.Database;
 using ERP.Database.Helpers;
-using ERP.Domain.Components.Helpers;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Sorter;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using MahApps.Metro.IconPacks;
 using Meziantou.Framework.Win32;
 using MahApps.Metro.Controls.Dialogs;
 

@@ -3,8 +3,6 @@ using ERP.Core.ViewModels.Base;
 using System.Linq;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Enums;
-using ERP.Domain.ErpResources;
 
 namespace ERP.Core.ViewSheetsCatalogItems
 {

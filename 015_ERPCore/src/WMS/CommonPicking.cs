@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using ERP.Entities;
-using ERP.Core.Validations;
 using ERP.DAL.Repositories;
 using ERP.DAL;
 using ERP.Constants;
@@ -11,7 +10,6 @@ using ERP.DAL.Core;
 using Microsoft.EntityFrameworkCore;
 using System.Diagnostics;
 using ERP.Core.Helpers;
-using ERP.Core.Documentos.Logistica;
 
 namespace ERP.Core.WMS
 {

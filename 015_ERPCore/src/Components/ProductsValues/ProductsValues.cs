@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using static ERP.Domain.DatabaseContextManager;
-using System.Linq.Dynamic.Core;
 using Notification.Wpf;
 
 namespace ERP.Core.Components.ProductsValues

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ERP.Core.Helper;
 using ERP.Core.ViewModels;
 using ERP.Database;
 using ERP.Domain;

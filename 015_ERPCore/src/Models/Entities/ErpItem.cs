@@ -1,4 +1,3 @@
-using ERP.Core.Abstractions;
 
 namespace ERP.Core.Models.Entities;
 

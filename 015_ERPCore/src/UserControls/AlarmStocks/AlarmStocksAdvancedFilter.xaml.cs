@@ -1,6 +1,4 @@
-using ERP.Core.UserControls.Bralalia;
 using ERP.Core.UserControls.Styles.Components;
-using ERP.Core.ViewModels.Extensions;
 using System;
 using System.Windows.Controls;
 

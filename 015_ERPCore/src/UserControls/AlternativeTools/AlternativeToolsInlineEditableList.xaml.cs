@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using ERP.Core.ViewModels.AlternativeTools;
-using ERP.Core.ViewModels.Extensions;
 
 namespace ERP.Core.UserControls.AlternativeTools
 {

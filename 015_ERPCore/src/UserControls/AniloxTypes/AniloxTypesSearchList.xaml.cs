@@ -1,7 +1,6 @@
 using ERP.Database;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.AniloxTypes;
-using ERP.Core.ViewModels.Extensions;
 using System.Windows.Controls;
 using ERP.Core.Models;
 

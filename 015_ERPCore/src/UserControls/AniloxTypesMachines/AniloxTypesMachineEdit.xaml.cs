@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.AniloxTypesMachines;
-using ERP.Core.ViewModels.Extensions;
 using ERP.Database;
 
 namespace ERP.Core.UserControls.AniloxTypesMachines

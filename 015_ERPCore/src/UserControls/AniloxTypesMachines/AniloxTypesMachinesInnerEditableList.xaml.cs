@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using ERP.Core.ViewModels.AniloxTypesMachines;
-using ERP.Core.ViewModels.Extensions;
 using ERP.Database;
 
 namespace ERP.Core.UserControls.AniloxTypesMachines

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.Extensions;
 
 namespace ERP.Core.UserControls.Appearances
 {

@@ -1,6 +1,5 @@
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.Arrivals;
 using ERP.Database;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using ERP.Core.ViewModels.Arrivals;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.Arrivals

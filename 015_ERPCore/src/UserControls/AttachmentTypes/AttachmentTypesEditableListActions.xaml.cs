@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.ViewModels.AttachmentTypes;
-using ERP.Core.ViewModels.AttachmentTypes.Actions;
 using Infralution.Localization.Wpf;
 
 namespace ERP.Core.UserControls.AttachmentTypes

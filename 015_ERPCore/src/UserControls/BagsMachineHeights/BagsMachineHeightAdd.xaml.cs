@@ -6,7 +6,6 @@ namespace ERP.Core.UserControls.BagsMachineHeights
     using ERP.Core.Models;
     using ERP.Core.ViewModels;
     using ERP.Database;
-    using ERP.Enums;
 
     public partial class BagsMachineHeightAdd : DynaUserControl
     {

@@ -1,4 +1,3 @@
-using Database;
 
 namespace ERP.Core.UserControls.BomProjects {
 	public partial class BomProjectsViewList {

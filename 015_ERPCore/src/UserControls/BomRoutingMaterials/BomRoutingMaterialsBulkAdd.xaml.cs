@@ -3,7 +3,6 @@ namespace ERP.Core.UserControls.BomRoutingMaterials
     using System.Windows;
     using System.Windows.Controls;
     using ERP.Core.ViewModels.BomRoutingMaterials;
-    using ERP.Domain.Services.Boms;
 
     /// <summary>
     /// Interaction logic for BomRoutingMaterialsBulkAdd.xaml

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.BomRoutingViewModels;
 using ERP.Database;
 
 namespace ERP.Core.UserControls.BomRoutings

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.ViewModels.BomRoutingViewModels;
 
 namespace ERP.Core.UserControls.BomRoutings
 {

@@ -1,9 +1,5 @@
 using System.Windows.Controls;
 using ERP.Core.Exceptions;
-using ERP.Core.UserControls.ApplicationFunctionalities.BomSalesCatalogRowLotsRecap;
-using ERP.Core.UserControls.LotsOrders;
-using ERP.Core.ViewModels.BomSalesCatalogRowLotsRecap;
-using ERP.Core.ViewModels.Extensions;
 
 namespace ERP.Core.UserControls.BomSalesCatalogRowLotsRecap
 {

@@ -1,4 +1,3 @@
-using ERP.Core.Commands;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.BusinessUnits;

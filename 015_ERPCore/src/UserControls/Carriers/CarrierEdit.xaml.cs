@@ -1,4 +1,3 @@
-using ERP.Core.UserControls.Styles.CustomWindows.Templates;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using ERP.Core.UserControls.Styles.CustomWindows.Templates;
 using ERP.Core.ViewModels;
 using System.Windows;
 

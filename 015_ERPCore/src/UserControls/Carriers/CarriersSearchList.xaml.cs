@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Styles.CustomWindows.Templates;
 using ERP.Core.ViewModels;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces.ViewModels;
-using ERP.Core.UserControls.Styles.CustomWindows.Templates;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Carriers;
 using ERP.Database.Views;

@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.UserControls.Styles.CustomWindows.Templates;
 using ERP.Core.ViewModels;
 using ERP.Database;
 using System.Windows;

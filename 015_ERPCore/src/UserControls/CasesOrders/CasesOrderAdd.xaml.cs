@@ -1,7 +1,5 @@
-using ERP.Core.Extensions;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.Lists;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.CasesOrders

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.Platform.Mangers;
 using ERP.Core.UserControls.Styles;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.ViewModels;

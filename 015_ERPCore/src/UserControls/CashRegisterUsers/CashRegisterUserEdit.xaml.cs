@@ -1,8 +1,6 @@
 using ERP.Core.Models;
-using ERP.Core.Platform.Mangers;
 using ERP.Core.UserControls.Styles;
 using ERP.Core.UserControls.Styles.Components;
-using ERP.Core.UserControls.Styles.Components.Inputs;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.ContractRows;
 using ERP.Core.ViewModels.Products;

@@ -1,10 +1,8 @@
 using ERP.Core.Models;
-using ERP.Core.Platform.Mangers;
 using ERP.Core.UserControls.Styles;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.UserControls.Styles.Components.Grids;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.AnnualDayOffs;
 using ERP.Core.ViewModels.ContractRows;
 using ERP.Core.ViewModels.Invoices;
 using ERP.Database;

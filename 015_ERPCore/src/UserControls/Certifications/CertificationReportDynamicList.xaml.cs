@@ -1,4 +1,3 @@
-using ERP.Core.Services;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;

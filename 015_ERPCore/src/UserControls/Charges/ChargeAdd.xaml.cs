@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Managers;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Charges;

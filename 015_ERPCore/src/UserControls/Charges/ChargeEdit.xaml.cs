@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.UserControls.Droppers;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.ViewModels;
 using ERP.Database;

@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Managers;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Charges;
 using System.Windows.Controls;

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ERP.Core.Common;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.CheckLists

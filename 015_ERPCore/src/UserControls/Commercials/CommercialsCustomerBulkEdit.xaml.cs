@@ -1,7 +1,3 @@
-using ERP.Core.Interfaces.ViewModels.Commercial;
-using ERP.Core.Managers;
-using ERP.Core.ViewModels.CommercialsCustomer;
-using ERP.Core.Views;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,8 +1,5 @@
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.ViewModels.Commercial;
-using ERP.Core.Managers;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.CommercialsCustomer;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.Commercials

@@ -1,5 +1,3 @@
-using ERP.Core.Interfaces.ViewModels.Commercial;
-using ERP.Core.Managers;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.Commercials

@@ -1,13 +1,10 @@
 using ERP.Core.Models;
-using ERP.Core.Platform.Mangers;
 using ERP.Core.UserControls.Styles;
 using ERP.Core.UserControls.Styles.Components;
-using ERP.Core.UserControls.Styles.Components.Inputs;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Containers;
 using ERP.Core.ViewModels.ContractRows;
 using ERP.Database;
-using ERP.Database.Core.Repositories;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,13 +1,10 @@
-using ERP.Core.Platform.Mangers;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Styles;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.UserControls.Styles.Components.Grids;
-using ERP.Core.UserControls.Styles.Components.Inputs;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Containers;
 using ERP.Database;
-using ERP.Database.Core.Repositories;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,17 +1,12 @@
 using DocumentFormat.OpenXml.Vml;
-using ERP.Core.Platform.Mangers;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Styles;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.UserControls.Styles.Components.Grids;
-using ERP.Core.UserControls.Styles.Components.Inputs;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Containers;
 using ERP.Core.ViewModels.ContractRows;
 using ERP.Database;
-using ERP.Database.Core.Repositories;
-using ERP.Database.Core.Repositories.Queries;
-using ERP.Database.Repositories.Queries;
 using System.Windows;
 using System.Windows.Controls;
 

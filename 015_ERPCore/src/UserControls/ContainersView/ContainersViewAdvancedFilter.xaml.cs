@@ -1,4 +1,3 @@
-using ERP.Core.Managers;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.ContainersView;
 using ERP.Database.Views;

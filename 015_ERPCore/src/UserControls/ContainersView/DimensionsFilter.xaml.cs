@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces;
-using ERP.Core.Managers;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.ContainersView

@@ -1,16 +1,12 @@
 using ERP.Core.Models;
-using ERP.Core.Platform.Mangers;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Styles;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.UserControls.Styles.Components.Grids;
-using ERP.Core.UserControls.Styles.Components.Inputs;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.ContractRows;
 using ERP.Core.ViewModels.InvoiceRows;
 using ERP.Database;
-using ERP.Database.Core;
-using ERP.Database.Core.Repositories;
 using Infralution.Localization.Wpf;
 using MaterialDesignThemes.Wpf;
 using System;

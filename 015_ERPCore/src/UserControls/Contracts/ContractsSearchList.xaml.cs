@@ -1,10 +1,7 @@
 using System.Windows.Controls;
 using DocumentFormat.OpenXml.Office2010.ExcelAc;
 using ERP.Core.ViewModels;
-using ERP.Core.Misc;
-using ERP.Core.UserControls.Windows;
 using Application = System.Windows.Application;
-using ERP.Core.UserControls.Skeleton;
 
 namespace ERP.Core.UserControls.Contracts
 {

@@ -1,12 +1,6 @@
-using ERP.Core.Extentions;
 using ERP.Core.Models;
-using ERP.Core.Services.Interfaces;
-using ERP.Core.Tools;
-using ERP.Core.UserControls.Styles.Dialogs;
-using ERP.Core.UserControls.Styles.Dialogs.ColumnSelect2;
 using ERP.Core.ViewModels.CostCenterBudgets;
 using ERP.Database;
-using System.Linq.Dynamic.Core;
 using System.Windows;
 using System.Windows.Controls;
 

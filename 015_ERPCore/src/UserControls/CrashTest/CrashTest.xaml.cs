@@ -1,5 +1,4 @@
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.ViewModels.ApplicationFunctionalities;
 using ERP.Core.ViewModels.CrashTest;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,11 +1,8 @@
-using ERP.Core.Shared.Logs;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Single;
 using ERP.Core.UserControls.Styles;
 using ERP.Core.ViewModels.CronJobsView;
 using ERP.Core.ViewModels.Invoices;
 using ERP.Database;
-using ERP.Database.Repositories;
 using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Controls;

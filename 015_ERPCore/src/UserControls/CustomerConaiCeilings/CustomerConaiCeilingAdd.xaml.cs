@@ -1,4 +1,3 @@
-using ERP.Core.Interfaces.ViewModels.Lists.Inner;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Base;

@@ -4,12 +4,7 @@ using System.Windows;
 
 using ERP.Core.ViewModels;
 using ERP.Core.Models;
-using ERP.Core.Models.MachineWasteMarkUps;
-using ERP.Core.Models.MachineWasteTolerance;
-using ERP.Core.Models.SheetPriceMarkups;
 
-using DynaConnect;
-using DynaConnect.Views;
 
 namespace ERP.Core.UserControls.CustomerMarkUps
 {

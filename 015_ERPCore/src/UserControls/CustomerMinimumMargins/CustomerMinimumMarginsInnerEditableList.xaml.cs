@@ -2,8 +2,6 @@ using System.Windows.Controls;
 using System.Windows;
 using ERP.Core.ViewModels;
 using ERP.Core.Models;
-using DynaConnect;
-using DynaConnect.Views;
 
 namespace ERP.Core.UserControls.CustomerMinimumMargins
 {

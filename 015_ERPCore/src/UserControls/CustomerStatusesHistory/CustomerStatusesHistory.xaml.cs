@@ -1,6 +1,4 @@
-using ERP.CustomExceptions;
 using ERP.Core.Models;
-using ERP.Core.Settings;
 using ERP.Core.UserControls.Styles.Components.Grids;
 using ERP.Core.ViewModels;
 using System.Windows.Controls;

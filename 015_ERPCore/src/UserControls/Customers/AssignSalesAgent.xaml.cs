@@ -2,14 +2,7 @@ using System.Windows.Controls;
 using ERP.Core.ViewModels;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.Helpers;
-using ERP.Core.UserControls.WindowsUserControls.SearchLists;
-using ERP.Core.UserControls.Statistics;
-using ERP.Core.UserControls.WindowsUserControls.TimeTracking;
 using ERP.Core.Windows;
-using ERP.Core.UserControls.WindowsUserControls;
-using ERP.BusinessLayer.Helpers.Wrappers;
-using ERP.BusinessLayer.Services.Universal.Interfaces;
-using ERP.BusinessLayer.Services.Universal;
 
 namespace ERP.Core.UserControls.Customers
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Globals;
 using ERP.Core.Helpers;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Styles.Components;

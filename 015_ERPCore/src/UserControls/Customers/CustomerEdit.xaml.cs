@@ -4,10 +4,8 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels;
 using ERP.Database;
 using MaterialDesignThemes.Wpf;
-using ModelsExtensionMethods;
 using System.Windows;
 using System.Windows.Controls;
-using ViewModelsExtensionMethods;
 // ReSharper disable UnusedMember.Global
 
 namespace ERP.Core.UserControls.Customers

@@ -1,6 +1,5 @@
 using ERP.Core.ViewModels;
 using System.Windows.Controls;
-using ViewModelsExtensionMethods;
 // ReSharper disable UnusedMember.Global
 
 namespace ERP.Core.UserControls.Customers

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System;
-using ERP.Core.Misc;
 using ERP.Database;
 
 namespace ERP.Core.UserControls.CustomersDestinations

@@ -1,8 +1,6 @@
-using ERP.Core.Misc;
 using ERP.Database;
 using System.Windows.Controls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Grids;
 
 namespace ERP.Core.UserControls.CustomersDestinations
 {

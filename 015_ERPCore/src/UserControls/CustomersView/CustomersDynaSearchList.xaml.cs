@@ -1,6 +1,3 @@
-using DynaConnect;
-using DynaConnect.Filters;
-using DynaConnect.Views;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Database.Views;
 using System.Windows.Controls;

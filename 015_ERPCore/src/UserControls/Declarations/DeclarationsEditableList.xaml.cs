@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Enums.DynaGrid;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Declarations;
 

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Threading;
 using ERP.Database;
 using ERP.Core.UserControls.Styles.Components.Grids;
-using System.Windows.Interactivity;
 using MaterialDesignThemes.Wpf;
 
 namespace ERP.Core.UserControls.Deliveries

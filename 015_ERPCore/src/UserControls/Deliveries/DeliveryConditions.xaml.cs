@@ -3,9 +3,6 @@ using MaterialDesignThemes.Wpf;
 using System.Windows.Controls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
-using ERP.Core.ServicesRepository.SignalR;
-using ERP.Core.enums.SignalR;
-using ERP.Core.Models.SignalR.TemporalModels;
 
 namespace ERP.Core.UserControls.Deliveries
 {

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Libraries.Settings;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 

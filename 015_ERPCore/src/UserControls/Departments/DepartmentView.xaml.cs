@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Libraries.Settings;
  
 using ERP.Core.ViewModels;
-using ERP.Domain.Common;
 
 namespace ERP.Core.UserControls.Departments
 {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.ViewModels;
-using ERP.Core.Libraries.Settings;
 
 
 namespace ERP.Core.UserControls.Departments

@@ -1,10 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using ERP.Core.Libraries.Settings;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Domain.Common;
 using MahApps.Metro.Controls;
 
 namespace ERP.Core.UserControls.Departments

@@ -1,10 +1,7 @@
-using ERP.Core.Libraries.Settings;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Libraries.Settings;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Domain.Common;
 
 namespace ERP.Core.UserControls.DepositLocations
 {

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Libraries.Settings;
 using ERP.Core.ViewModels;
-using ERP.Domain.Common;
 
 namespace ERP.Core.UserControls.DepositLocations
 {

@@ -1,6 +1,4 @@
-using ERP.Core.Classes.DistanceTransportCosts;
 using ERP.Core.ViewModels.DistanceTransportCosts;
-using ERP.Core.ViewModels.Prices;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.DistanceTransportCosts

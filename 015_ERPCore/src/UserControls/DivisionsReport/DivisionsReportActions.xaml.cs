@@ -1,6 +1,3 @@
-using ERP.Core.Controllers;
-using ERP.Core.Utility.Helper;
-using ERP.Core.ViewModels.DivisionsReport;
 using ERP.Domain.Services;
 using System.Windows.Controls;
 

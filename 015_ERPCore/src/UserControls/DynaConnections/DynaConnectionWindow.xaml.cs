@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Styles.Components.Windows;
 using ERP.Core.ViewModels.DynaConnections;
 
 namespace ERP.Core.UserControls.DynaConnections

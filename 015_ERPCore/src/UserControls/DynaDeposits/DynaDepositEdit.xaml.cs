@@ -5,7 +5,6 @@ namespace ERP.Core.UserControls.DynaDeposits
 
     using ERP.Core.Models;
     using ERP.Core.UserControls.Styles.Components;
-    using ERP.Core.Validation;
     using ERP.Core.ViewModels;
     using ERP.Database;
     using ERP.Domain;

@@ -1,6 +1,4 @@
 using System.Windows.Controls;
-using ERP.Core.Services;
-using ERP.Core.UserControls.Helpers;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.DynaProductTransactionRowPallets {

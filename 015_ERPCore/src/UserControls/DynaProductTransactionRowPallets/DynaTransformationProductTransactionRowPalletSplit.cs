@@ -1,6 +1,5 @@
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.DynaProductTransactionRows;
-using ERP.Core.ViewModels.DynaProductTransactionRowPallets.Abstract;
 using ERP.Database;
 using ERP.Core.UserControls;
 using System.Windows.Controls;

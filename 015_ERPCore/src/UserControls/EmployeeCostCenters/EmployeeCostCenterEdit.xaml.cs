@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Landers;
 using ERP.Core.Models;
-using ERP.Core.UserControls.Styles.Modals;
 using ERP.Core.ViewModels;
 using ERP.Database;
 

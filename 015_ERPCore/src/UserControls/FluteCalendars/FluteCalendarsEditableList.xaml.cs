@@ -1,4 +1,3 @@
-using ERP.Core.Enums.DynaGrid;
 using ERP.Core.ViewModels;
 using System.Windows;
 using System.Windows.Controls;

@@ -4,9 +4,6 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using ERP.Core.FunctionalLayer;
-using static ERP.Core.FunctionalLayer.Getters;
-using ERP.Core.ViewModels.Configurations;
 using ERP.Core.ViewModels.FluteDefinitionPalletizationRules;
 
 namespace ERP.Core.UserControls.FluteDefinitionPalletizationRules

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
-using ERP.Core.ApplicationUtilities.Utilities.GeneralUtilities;
 using ERP.Core.ViewModels.GarbageCollectionRows;
 using ERP.Database;
 

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using ERP.Core.ViewModels;
-using ERP.Domain.Entities;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Styles.Components;
 

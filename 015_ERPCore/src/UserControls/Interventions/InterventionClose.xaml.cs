@@ -1,7 +1,6 @@
 using MongoDB.Bson;
 using System.Windows.Controls;
 using ERP.Core.ViewModels;
-using ERP.Domain.Entities;
 
 namespace ERP.Core.UserControls.Interventions
 {

@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.ViewModels;
-using ERP.Domain.Entities;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.Inventories

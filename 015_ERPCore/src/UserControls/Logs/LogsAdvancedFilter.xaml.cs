@@ -1,8 +1,6 @@
 using System.Windows.Controls;
-using ERP.Core.FunctionalLayer;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.UserControls.Styles.Windows;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Logs;
 using ERP.Database;

@@ -1,4 +1,3 @@
-using ERP.Core.Collections;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.ToolsMachines;
 using ERP.Database;

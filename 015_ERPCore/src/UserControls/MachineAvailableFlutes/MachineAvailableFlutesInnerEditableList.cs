@@ -1,8 +1,6 @@
-using ERP.Core.Extensions.EntityFramework;
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.Styles.Components.Grids;
 using ERP.Database;
-using ERP.Database.DAO.MachineProductionAvailableFlutes;
 using MaterialDesignThemes.Wpf;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.Resources;
 using ERP.Database;
 using System.Windows.Controls;
 

@@ -1,5 +1,4 @@
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.Resources;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.MachineCatalogs

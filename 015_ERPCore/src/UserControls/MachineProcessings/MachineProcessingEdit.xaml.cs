@@ -6,14 +6,10 @@ namespace ERP.Core.UserControls.MachineProcessings
     using System.Windows.Controls;
     using ERP.Core.Models;
     using ERP.Core.Helpers;
-    using ERP.Core.UserControls.Styles.Helpers;
     using System.Windows;
     using ERP.Core.Interfaces;
     using ERP.Domain.Interfaces;
     using FluentValidation;
-    using ERP.Core.Extensions;
-    using ERP.Core.ViewModels.Components.Interfaces;
-    using ERP.Core.UserControls.Styles.Helpers.Components.View.Wrappers;
 
     public partial class MachineProcessingEdit : UserControl, DynaUserControl
     {

@@ -1,7 +1,6 @@
 namespace ERP.Core.UserControls.MachineProcessings
 {
     using System.Windows.Controls;
-    using ERP.Core.UserControls.Styles.Helpers;
 
     public partial class MachineProcessingsEditableList : System.Windows.Controls.UserControl, DynaUserControl
     {

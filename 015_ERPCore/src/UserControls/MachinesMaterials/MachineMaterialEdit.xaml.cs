@@ -1,4 +1,3 @@
-using ERP.Core.Extensions;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.ToolsMachines;

@@ -1,7 +1,6 @@
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.MonthlyValues;
 using ERP.Core.ViewModels.ProductCategories;
-using ERP.Core.ViewModels.SubjectProfessions;
 using ERP.Database;
 using ERP.Database.Views;
 using System.Windows;

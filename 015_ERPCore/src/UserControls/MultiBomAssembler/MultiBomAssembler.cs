@@ -1,4 +1,3 @@
-using ERP.Core.Extensions.EntityFramework;
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.UserControls.Styles.Components.Grids;

@@ -1,7 +1,6 @@
 using ERP.Core.Helpers;
 using ERP.Core.ViewModels.Base;
 using ERP.Database.DynaSearchs;
-using ERP.Domain.Statics;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ERP.Database;
-using ERP.Database.DAO.Notifications.Notes;
-using ERP.Database.DAO.Notifications.Messages;
 
 namespace ERP.Core.UserControls.NotificationAlert
 {

@@ -1,4 +1,3 @@
-using ERP.Core.DIOProductTransactions.OutboundTransactions;
 using ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransactions;
 using ERP.Core.ViewModels.Orders;
 using System.Windows.Automation.Peers;

@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces;
-using ERP.Core.UserControls.Styles.Components.Grids.EventHandlers;
 using ERP.Core.ViewModels.Orders;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using ERP.Core.UserControls.Styles.Components.Grids.EventHandlers;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.OrderRowsViews;
 using System.Windows.Automation.Peers;

@@ -1,5 +1,3 @@
-using ERP.Core.Extensions;
-using ERP.Core.UserControls.Generics;
 using ERP.Core.UserControls.Styles;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.WrappingTypes;
@@ -10,7 +8,6 @@ using Notification.Wpf;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.UserControls.PalletSchemas
 {

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using BaseViewModel = ERP.Core.ViewModels.PalletTypeDetailsEditableListViewModel;
 using BaseModel = ERP.Core.Models.PalletTypeDetailModel;
-using ERP.Core.Managers;
 
 namespace ERP.Core.UserControls.PalletTypeDetails
 {

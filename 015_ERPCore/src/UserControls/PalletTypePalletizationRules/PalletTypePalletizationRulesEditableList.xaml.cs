@@ -1,7 +1,6 @@
 namespace ERP.Core.UserControls.PalletTypePalletizationRules
 {
     using System.Windows.Controls;
-    using ERP.Core.UserControls.Styles.Helpers;
 
     public partial class PalletTypePalletizationRulesEditableList : System.Windows.Controls.UserControl, DynaUserControl
     {

@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using ERP.Core.ViewModels;
 using ERP.Core.Models;
-using ERP.Core.Bootstrappers;
 using ERP.Database;
 
 namespace ERP.Core.UserControls.PalletTypeQualities

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Bootstrappers;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.PalletTypes

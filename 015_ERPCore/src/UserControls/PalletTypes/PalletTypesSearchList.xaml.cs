@@ -2,9 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ERP.Database;
 using ERP.Core.Models;
-using ERP.Core.Bootstrappers;
-using ERP.Core.ViewModels.CutProgram;
-using ERP.Core.UserControls.Wrappers.CutProgram;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels;
 

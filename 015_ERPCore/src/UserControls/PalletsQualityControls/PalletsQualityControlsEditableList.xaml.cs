@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Bootstrappers;
 using ERP.Core.ViewModels;
-using ERP.Core.UserControls.Styles.Components.Inputs;
-using ERP.Core.Extensions;
 
 namespace ERP.Core.UserControls.PalletsQualityControls
 {

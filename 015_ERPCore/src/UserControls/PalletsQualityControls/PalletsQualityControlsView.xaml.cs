@@ -1,5 +1,3 @@
-using ERP.Core.Bootstrappers;
-using ERP.Core.Extensions;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.PalletsQualityControls;
 using ERP.Database;

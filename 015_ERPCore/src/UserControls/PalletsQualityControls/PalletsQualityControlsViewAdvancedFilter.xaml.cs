@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using ERP.Database;
 using ERP.Core.Models;
-using ERP.Core.Bootstrappers;
 using ERP.Core.ViewModels;
 using ERP.Database.Views;
 

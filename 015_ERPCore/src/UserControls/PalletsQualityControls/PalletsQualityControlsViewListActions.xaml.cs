@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.SearchList.QualityControlViewSearchList;
 using ERP.Core.ViewModels.PalletsQualityControls;
 
 namespace ERP.Core.UserControls.PalletsQualityControls

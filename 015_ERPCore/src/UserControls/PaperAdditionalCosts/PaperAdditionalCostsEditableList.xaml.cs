@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using BaseViewModel = ERP.Core.ViewModels.PaperAdditionalCostsEditableListViewModel;
 using BaseModel = ERP.Core.Models.PaperAdditionalCostModel;
-using ERP.Core.Managers;
 
 namespace ERP.Core.UserControls.PaperAdditionalCosts
 {

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using BaseViewModel = ERP.Core.ViewModels.PaperTypeProductRangesEditableListViewModel;
 using BaseModel = ERP.Core.Models.PaperTypeProductRangeModel;
-using ERP.Core.Managers;
 
 namespace ERP.Core.UserControls.PaperTypeProductRanges
 {

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using BaseViewModel = ERP.Core.ViewModels.PaperTypesEditableListViewModel;
 using BaseModel = ERP.Core.Models.PaperTypeModel;
-using ERP.Core.Managers;
 
 namespace ERP.Core.UserControls.PaperTypes
 {

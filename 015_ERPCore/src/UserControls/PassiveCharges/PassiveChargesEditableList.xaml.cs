@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.Parameters;
 using System.Windows;
 using System.Windows.Controls;
 

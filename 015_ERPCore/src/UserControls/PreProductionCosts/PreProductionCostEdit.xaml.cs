@@ -1,5 +1,3 @@
-using ERP.Core.Services.Interfaces;
-using ERP.Core.UserControls.Styles.Dialogs;
 using ERP.Core.ViewModels.PreProductionCosts;
 using System.Windows;
 using System.Windows.Controls;

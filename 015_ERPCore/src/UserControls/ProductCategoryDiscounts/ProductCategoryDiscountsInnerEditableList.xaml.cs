@@ -1,7 +1,6 @@
 namespace ERP.Core.UserControls.ProductCategoryDiscounts
 {
     using System.Windows.Controls;
-    using ERP.Core.UserControls.Styles.Helpers;
 
     public partial class ProductCategoryDiscountsInnerEditableList : System.Windows.Controls.UserControl, DynaUserControl
     {

@@ -2,7 +2,6 @@ namespace ERP.Core.UserControls.ProductCustomerReferences
 {
     using System;
     using System.Windows.Controls;
-    using ERP.Core.UserControls.Styles.Helpers;
 
     public partial class ProductCustomerReferencesEditableList : System.Windows.Controls.UserControl, DynaUserControl
     {

@@ -1,7 +1,6 @@
 namespace ERP.Core.UserControls.ProductCustomerReferences
 {
     using System.Windows.Controls;
-    using ERP.Core.UserControls.Styles.Helpers;
 
     public partial class ProductCustomerReferencesViewList : System.Windows.Controls.UserControl, DynaUserControl
     {

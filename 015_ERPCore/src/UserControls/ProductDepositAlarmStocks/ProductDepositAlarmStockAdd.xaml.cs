@@ -1,6 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.UserControls.Styles.Dialogs;
-using ERP.Core.UserControls.Styles.Dialogs.ColumnSelect2;
 using ERP.Core.ViewModels;
 using ERP.Database;
 

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.UserControls.Styles.Dialogs;
 using ERP.Core.ViewModels;
 using ERP.Database;
 

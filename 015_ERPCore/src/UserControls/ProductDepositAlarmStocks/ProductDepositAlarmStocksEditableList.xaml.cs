@@ -1,6 +1,4 @@
-using ERP.Core.Extentions;
 using ERP.Core.Models;
-using ERP.Core.UserControls.Styles.Dialogs;
 using ERP.Core.ViewModels;
 using ERP.Database;
 using System.Windows;

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.UserControls.Styles.Extensions;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.ProductLines;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using ERP.Core.ViewModels.ProductTransactionRowPackingLists;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;

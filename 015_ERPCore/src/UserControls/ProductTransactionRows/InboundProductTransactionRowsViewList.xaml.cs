@@ -1,9 +1,6 @@
 using System.Windows.Controls;
-using ERP.Core.BaseWindows.Styles.Components;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Core.Resources.Extensions;
-using ERP.Core.ViewModels.Extensions;
 
 namespace ERP.Core.UserControls.ProductTransactionRows
 {

@@ -1,9 +1,6 @@
 using System.Windows.Controls;
 using ERP.Core.Models;
-using ERP.Core.BaseWindows.Styles.Components;
 using ERP.Database;
-using ERP.Core.Resources.Extensions;
-using ERP.Core.ViewModels.Extensions;
 using ERP.Core.UserControls.Styles.Components;
 
 namespace ERP.Core.UserControls.ProductTransactionRows

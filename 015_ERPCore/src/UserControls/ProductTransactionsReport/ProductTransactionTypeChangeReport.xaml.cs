@@ -1,4 +1,3 @@
-using ERP.Core.Traits.UserControls;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.ViewModels;
 using System.Windows;

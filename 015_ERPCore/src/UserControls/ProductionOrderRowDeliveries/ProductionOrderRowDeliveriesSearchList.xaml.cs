@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.DynamicLists;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.ProductionOrderRowDeliveries

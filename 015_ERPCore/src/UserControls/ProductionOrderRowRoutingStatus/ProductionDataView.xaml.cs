@@ -1,5 +1,4 @@
 using ERP.Core.ViewModels;
-using ERP.Database.Models.ProductionOrders;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.ProductionOrderRowRoutingStatus

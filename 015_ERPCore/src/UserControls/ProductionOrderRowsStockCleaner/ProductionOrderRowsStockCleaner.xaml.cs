@@ -1,7 +1,5 @@
 using System.Windows.Controls;
 using ERP.Core.ViewModels.ProductionOrderRowsStockCleaner;
-using static ERP.Core.FunctionalLayer.Getters;
-using static ERP.Core.ViewModels.BaseViewModel;
 
 namespace ERP.Core.UserControls.ProductionOrderRowsStockCleaner
 {

@@ -1,14 +1,11 @@
-using ERP.Core.Settings;
 using ERP.Core.UserControls.Styles.Components.Grids;
 using ERP.Core.ViewModels;
-using ERP.Services;
 using System.Windows;
 using System.Windows.Controls;
 using Color = System.Windows.Media.Color;
 using Control = System.Windows.Controls.Control;
 using ERP.Database;
 using ERP.Core.ViewModels.Products;
-using ERP.CustomExceptions;
 using FluentValidation;
 using MongoDB.Driver;
 using MongoDB.Bson;
@@ -16,7 +13,6 @@ using System.Windows.Media.Effects;
 using Humanizer;
 using System.Windows.Media;
 using System.Runtime.CompilerServices;
-using System.Runtime.Remoting.Contexts;
 using ERP.Core.Models;
 
 namespace ERP.Core.UserControls.Products

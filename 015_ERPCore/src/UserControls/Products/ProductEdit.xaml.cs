@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ERP.Core.UserControls.Templates.SearchList;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.Products

@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using System.Windows;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Core.UserControls.Templates.SearchList;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Database;
 

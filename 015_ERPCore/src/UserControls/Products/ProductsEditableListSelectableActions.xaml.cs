@@ -1,13 +1,9 @@
 using Humanizer;
-using ERP.Core.Settings;
 using ERP.Core.ViewModels;
 using ERP.Core.UserControls.Styles.Components.Grids;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.CustomExceptions;
-using ERP.Services;
 using ERP.Database;
-using ERP.CustomExceptions.ShowInGrid;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Core.Models;
 

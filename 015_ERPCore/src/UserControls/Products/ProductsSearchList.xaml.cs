@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using ERP.Core.Models;
 using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Templates.SearchList;
 using ERP.Core.UserControls.Styles.Components.Grids;
 using ERP.Core.ViewModels;
 using ERP.Database;

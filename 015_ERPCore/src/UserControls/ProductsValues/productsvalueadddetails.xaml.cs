@@ -1,5 +1,4 @@
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.ProductsValueAdd;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,7 +1,4 @@
-using ERP.Core.UserControls.Base;
 using ERP.Core.UserControls.Products;
-using ERP.Core.UserControls.Products.Modals;
-using ERP.Core.UserControls.ReferenceViews;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Database;

@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Styles.Extensions;
 using ERP.Core.ViewModels.ProductsView;
 using System.Windows.Controls;
 

@@ -1,9 +1,7 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Database.Context.DapperContext.Procedures;
 using System.Windows.Controls;
 using Notification.Wpf;
-using ERP.Core.ViewModels.BaseViewModelClasses;
 
 namespace ERP.Core.UserControls.Projects
 {

@@ -1,9 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Database.Context.DapperContext.Procedures;
 using System.Windows.Controls;
-using ERP.Core.Themes;
-using ERP.Core.ViewModels.BaseViewModelClasses;
 
 namespace ERP.Core.UserControls.Projects
 {

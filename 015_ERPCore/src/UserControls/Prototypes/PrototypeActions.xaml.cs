@@ -1,23 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Utilities;
 using System.Windows.Media.Effects;
-using ERP.Core.ViewModels.Commissions;
-using ERP.Core.ViewModels.Views.Commons;
 using ERP.Core.UserControls.Styles.Components.Grids;
-using ERP.Database.Models;
-using ERP.Core.ViewModels.Views.Prototypes;
-using ERP.Core.Enums;
 using ERP.Core.ViewModels.Prototypes;
-using ERP.Core.Dialogs.Messages;
-using ERP.Core.Dialogs.Documents;
 using ERP.Database.Views;
-using ERP.Core.Dialogs.PurchaseOrders;
-using ERP.Domain.Models;
-using ERP.Core.Dialogs;
-using ERP.Core.Dialogs.Prototypes;
-using ERP.Core.UserControls.SubViews.PurchaseLimits;
-using ERP.Core.Dialogs.Messages.Prototypes;
 
 namespace ERP.Core.UserControls.Prototypes
 {

@@ -2,9 +2,6 @@ using System;
 using ERP.Core.ViewModels.Prototypes;
 using MaterialDesignThemes.Wpf;
 using System.Threading.Tasks;
-using ERP.Domain.Config.Entities.Query;
-using ERP.Enums.Config;
-using ERP.Enums.Prototypes;
 
 namespace ERP.Core.UserControls.Prototypes
 {

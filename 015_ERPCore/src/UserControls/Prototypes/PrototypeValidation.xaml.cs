@@ -1,10 +1,5 @@
-using ERP.Core.ViewModels.Accounting.AdvancedAccountingConfigurationProcesses;
 using MaterialDesignThemes.Wpf;
 using ERP.Core.ViewModels.Prototypes;
-using ERP.Core.Services.Files;
-using ERP.Core.Services.System.Implementations;
-using ERP.Core.ViewModels.FileAttachments;
-using ERP.Enums.Prototypes;
 using Infralution.Localization.Wpf;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,6 +1,5 @@
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Prototypes;
-using ERP.Core.ViewModels.Views.Prototypes;
 using ERP.Database.Views;
 using System.Windows.Controls;
 

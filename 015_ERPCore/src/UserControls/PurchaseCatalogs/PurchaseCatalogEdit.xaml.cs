@@ -4,8 +4,6 @@ using ERP.Core.ViewModels.PurchaseCatalogs;
 using System;
 using System.Windows.Controls;
 using System.Windows;
-using System.Windows.Interactivity;
-using ERP.Core.Traits.UserControls;
 
 namespace ERP.Core.UserControls.PurchaseCatalogs
 {

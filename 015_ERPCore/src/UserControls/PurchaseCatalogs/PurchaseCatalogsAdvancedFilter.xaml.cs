@@ -2,9 +2,7 @@ using System.Windows.Controls;
 
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Domain.Entities;
 using ERP.Core.Data;
-using ERP.Core.Traits.UserControls;
 
 namespace ERP.Core.UserControls.PurchaseCatalogs
 {

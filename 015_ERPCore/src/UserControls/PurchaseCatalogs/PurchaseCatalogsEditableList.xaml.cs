@@ -1,31 +1,16 @@
-using ERP.Core.Abstractions.ViewComponentFactories;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using ERP.Core.Traits.UserControls;
 using ERP.Core.UserControls.PurchaseCatalogs;
 using MahApps.Metro.Controls;
 using Label = System.Windows.Controls.Label;
 using ERP.Core.UserControls.Styles.Components.Grids;
-using ERP.Core.ViewComponentFactories;
 using ERP.Core.ViewModels;
 using ERP.Core.Models;
-using ERP.Core.ViewComponentFactories.Reports;
-using StyleCop;
-using ERP.Core.Utilities;
 using Notification.Wpf;
 using Domain = ERP.Domain;
-using ERP.Core.Repositories.Reports;
-using ERP.Core.Commands;
-using ERP.Core.Models.Administration;
 using ERP.Core.UserControls.Styles.Components;
-using ERP.Core.Models.Purchasing;
-using ERP.Core.Repositories.Purchasing;
-using ERP.Core.Data.Enums;
-using ERP.Core.Data.Models;
-using ERP.Core.Data.Models.ProductTransactionsReport;
 using System.Collections.Generic;
-using ERP.Core.UserControls.Styles.Documents.PurchaseOrders;
 
 namespace ERP.Core.UserControls.PurchaseCatalogs
 {

@@ -1,13 +1,7 @@
-using ERP.Core.Abstractions.ViewComponentFactories;
 using ERP.Core.Data;
-using ERP.Core.Mappings.Purchasing;
 using ERP.Core.Models;
-using ERP.Core.Repositories.Purchasing;
-using ERP.Core.ViewComponentFactories;
 using ERP.Core.ViewModels.PurchaseCatalogs;
-using ERP.Domain.Entities;
 using System.Windows.Controls;
-using ERP.Core.Traits.UserControls;
 
 namespace ERP.Core.UserControls.PurchaseCatalogs
 {

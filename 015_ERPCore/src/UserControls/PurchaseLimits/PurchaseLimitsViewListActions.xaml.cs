@@ -1,4 +1,3 @@
-using ERP.Core.Utilities;
 using System.Windows;
 using System.Windows.Controls;
 

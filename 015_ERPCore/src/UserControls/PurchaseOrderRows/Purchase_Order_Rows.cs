@@ -1,20 +1,10 @@
-using ERP.Core.Abstractions.ViewComponentFactories;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Models.Administration;
-using ERP.Core.Repositories.Administration;
-using ERP.Core.Repositories.Purchasing;
-using ERP.Core.UserControls.DynamicFields;
-using ERP.Core.UserControls.FormEntries;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.UserControls.Styles.Components.Grids;
-using ERP.Core.ViewComponentFactories;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.Purchasing;
 using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.Models;
-using ERP.Core.Traits.UserControls;
-using ERP.Core.Data.Models;
 
 namespace ERP.Core.UserControls.PurchaseOrderRows
 {

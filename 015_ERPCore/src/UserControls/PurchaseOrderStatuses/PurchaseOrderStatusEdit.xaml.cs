@@ -1,12 +1,9 @@
-using ERP.CustomExceptions;
-using ERP.CustomExceptions.ShowInGrid;
 using ERP.Core.Models;
 using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.ViewModels;
 using ERP.Database;
 using MongoDB.Driver;
-using ERP.Core.Settings;
 using MongoDB.Bson;
 
 namespace ERP.Core.UserControls.PurchaseOrderStatuses

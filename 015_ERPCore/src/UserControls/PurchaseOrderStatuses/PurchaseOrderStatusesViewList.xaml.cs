@@ -1,13 +1,10 @@
 using Humanizer;
-using ERP.Core.Settings;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.PurchaseOrderStatuses;
 using ERP.Core.UserControls.Styles.Components.Grids;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.CustomExceptions;
 using System.Collections.Generic;
-using ERP.Services;
 using ERP.Core.Models;
 
 

@@ -1,5 +1,4 @@
 using ERP.Core.UserControls.Components;
-using ERP.Core.UserControls.Components.Grids;
 using ERP.Core.ViewModels;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ERP.Core.ViewModels.ApplicationFunctionalities;
 
 namespace ERP.Core.UserControls.PurchaseRequests;
 

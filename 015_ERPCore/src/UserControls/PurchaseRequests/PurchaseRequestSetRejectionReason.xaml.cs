@@ -4,10 +4,8 @@ using System.Windows.Controls.Primitives;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Database.Views;
-using ERP.Core.CustomControls;
 using System.Collections.Generic;
 using ERP.Core.ViewModels.PurchaseRequests;
-using ERP.Core.ViewModels.Commands;
 using Notification.Wpf;
 
 namespace ERP.Core.UserControls.PurchaseRequests

@@ -1,4 +1,3 @@
-using ERP.Core.Utilities;
 using ERP.Core.ViewModels.SalesCatalogRows;
 using System.Security.Cryptography;
 using System.Windows;

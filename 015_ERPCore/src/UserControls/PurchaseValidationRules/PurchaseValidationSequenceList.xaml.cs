@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Domain.Models;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

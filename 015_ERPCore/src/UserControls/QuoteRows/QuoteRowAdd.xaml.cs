@@ -3,8 +3,6 @@ using System.Windows.Controls;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using ERP.Database;
-using ERP.Domain.Managers;
-using ERP.Domain.Managers.Interfaces;
 
 namespace ERP.Core.UserControls.QuoteRows
 {

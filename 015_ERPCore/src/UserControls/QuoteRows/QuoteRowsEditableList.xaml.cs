@@ -1,10 +1,6 @@
-using ERP.Core.Extensions;
 using ERP.Core.UserControls.QuoteRows;
 using ERP.Core.UserControls.Styles.Components.Grids;
-using ERP.Core.UserControls.Styles.Components.Grids.Filters.SearchList.Components;
 using ERP.Database;
-using ERP.Domain.Managers.Constants;
-using ERP.Domain.Managers.Utilities;
 using System.Windows;
 using System.Windows.Controls;
 using Button = System.Windows.Controls.Button;

@@ -3,7 +3,6 @@ namespace ERP.Core.UserControls.RebateProductGroups;
 using System.Windows.Controls;
 
 using ERP.Core.Models;
-using ERP.Core.Validation;
 using ERP.Core.ViewModels;
 using ERP.Database;
 

@@ -3,10 +3,8 @@ namespace ERP.Core.UserControls.RebateRows;
 using System.ComponentModel.DataAnnotations;
 using System.Windows.Controls;
 
-using ERP.Core.Common;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Styles.Components;
-using ERP.Core.Validation;
 using ERP.Core.ViewModels;
 using ERP.Database;
 using ERP.Domain;

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 
 using ERP.Core.Models;
 using ERP.Core.UserControls.Styles.Components;
-using ERP.Core.Validation;
 using ERP.Core.ViewModels;
 using ERP.Database;
 using ERP.Domain;

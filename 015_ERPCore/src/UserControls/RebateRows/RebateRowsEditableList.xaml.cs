@@ -4,10 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
 using ERP.Core.UserControls.Styles.Components;
-using ERP.Core.UserControls.Styles.Components.Grids.GridHeaderClicks;
 using ERP.Core.ViewModels;
 
-using TomsToolbox.Wpf;
 
 /// <summary>
 /// Interaction logic for RebateRowsEditableList.xaml

@@ -4,7 +4,6 @@ namespace ERP.Core.UserControls.RebateTransactionTypes
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
     using ERP.Core.Models;
-    using ERP.Core.UserControls.Styles.Components.Controls;
     using ERP.Core.ViewModels;
     using ERP.Database;
 

@@ -3,7 +3,6 @@ namespace ERP.Core.UserControls.RebateTransactionTypes
     using System.Windows;
     using System.Windows.Controls;
     using ERP.Core.Models;
-    using ERP.Core.UserControls.Styles.Components.Controls;
     using ERP.Core.ViewModels;
     using ERP.Database;
     using ERP.Core.UserControls.Styles.Components.Grids;

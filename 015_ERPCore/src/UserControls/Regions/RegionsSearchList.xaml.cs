@@ -1,4 +1,3 @@
-using ERP.Core.Common.Components;
 using ERP.Core.ViewModels;
 using System.Windows.Controls;
 

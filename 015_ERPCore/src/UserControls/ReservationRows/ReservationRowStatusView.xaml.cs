@@ -1,13 +1,7 @@
 using ERP.Core.ViewModels;
 using System.Windows.Controls;
 using ERP.Core.Models;
-using ERP.Core.Utilities;
-using ERP.Core.Services;
-using ERP.Database.Models.ProductionOrders;
-using ERP.Core.AttachedProperties;
-using ERP.Core.ViewModels.Productions;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Utilities.Validations;
 
 namespace ERP.Core.UserControls.ReservationRows
 {

@@ -1,9 +1,7 @@
 using ERP.Core.ViewModels;
 using System.Windows.Controls;
-using ERP.Core.Services;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Utilities;
 using System;
 
 namespace ERP.Core.UserControls.ReservationRows

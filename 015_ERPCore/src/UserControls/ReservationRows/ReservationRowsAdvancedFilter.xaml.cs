@@ -1,6 +1,5 @@
 using ERP.Core.ViewModels;
 using System.Windows.Controls;
-using ERP.Core.Interfaces.ViewModels.Filters;
 using ERP.Database;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.ReservationRows;

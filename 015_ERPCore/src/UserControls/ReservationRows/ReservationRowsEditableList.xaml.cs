@@ -1,8 +1,6 @@
 using ERP.Core.ViewModels;
 using System.Windows.Controls;
 using ERP.Core.Models;
-using ERP.Core.Services;
-using ERP.Core.Utilities;
 
 namespace ERP.Core.UserControls.ReservationRows
 {

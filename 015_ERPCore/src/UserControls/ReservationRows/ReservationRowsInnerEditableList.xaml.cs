@@ -2,9 +2,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using System.Windows.Controls;
-using ERP.Core.Strings;
-using ERP.Core.Utilities;
-using ERP.Core.Services;
 using ERP.Database;
 
 namespace ERP.Core.UserControls.ReservationRows

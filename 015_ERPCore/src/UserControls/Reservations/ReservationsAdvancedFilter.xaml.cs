@@ -3,7 +3,6 @@ namespace ERP.Core.UserControls.Reservations
     using System.Windows.Controls;
     using System;
     using System.Windows;
-    using ERP.Core.Views.Utils;
 
     using Infralution.Localization.Wpf;
     using Newtonsoft.Json;

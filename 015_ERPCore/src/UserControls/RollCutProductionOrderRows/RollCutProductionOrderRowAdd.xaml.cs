@@ -4,7 +4,6 @@ using System;
 using System.Windows.Controls;
 using ERP.Core.ViewModels;
 using ERP.Database;
-using ERP.Core.Helper;
 using ERP.Core.Models;
 
 #endregion using

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ERP.Core.ViewModels.Validation;
 using ERP.Database;
 
 namespace ERP.Core.UserControls.RollCutProductionOrderRows

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using ERP.Core.ViewModels.RollCutProductions;
-using ERP.Core.Enums;
 using ERP.Core.ViewModels;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.UserControls.Styles.Components.Grids;

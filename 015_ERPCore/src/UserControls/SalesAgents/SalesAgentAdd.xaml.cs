@@ -2,10 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using ERP.Core.Models;
-using ERP.Core.Pages;
 using ERP.Core.ViewModels;
-using ERP.Core.Resources;
-using ERP.Database.Entity;
 
 namespace ERP.Core.UserControls.SalesAgents
 {

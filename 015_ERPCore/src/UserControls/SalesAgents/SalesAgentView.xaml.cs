@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Core.Resources;
 
 namespace ERP.Core.UserControls.SalesAgents
 {

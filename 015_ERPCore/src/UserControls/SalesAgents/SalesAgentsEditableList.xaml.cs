@@ -2,11 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using ERP.Core.Models;
-using ERP.Core.Resources;
 using ERP.Core.ViewModels;
-using ERP.Database.Entity;
-using ERP.Core.Pages;
-using ERP.Core.UserControls.Bases;
 using ERP.Core.UserControls.Styles.Components.Grids;
 using Notification.Wpf;
 

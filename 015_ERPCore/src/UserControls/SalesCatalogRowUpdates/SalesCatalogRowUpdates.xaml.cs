@@ -3,7 +3,6 @@ using DocumentFormat.OpenXml.ExtendedProperties;
 using DocumentFormat.OpenXml.VariantTypes;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.UserControls.Styles.Components.Grids;
-using ERP.Core.UserControls.Styles.Components.Grids.Models;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows;

@@ -1,5 +1,4 @@
 using ERP.Core.ViewModels.SalesCatalogRows;
-using ERP.Core.Services;
 using System.Windows.Controls;
 using System.Windows;
 using ERP.Core.Models;

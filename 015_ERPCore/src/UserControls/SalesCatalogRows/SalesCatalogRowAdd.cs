@@ -4,7 +4,6 @@ using ERP.Core.ViewModels.SalesCatalogRows;
 using ERP.Core.ViewModels;
 using ERP.Core.Models;
 
-using ERP.Core.UserControls.SalesCatalogRowsNote;
 using ERP.Database;
 
 namespace ERP.Core.UserControls.SalesCatalogRows

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ERP.Core.ApplicationUtilities.Utilities.GeneralUtilities;
 using ERP.Core.ViewModels.SalesOrderRows;
 
 namespace ERP.Core.UserControls.SalesOrderRows

@@ -1,4 +1,3 @@
-using ERP.Core.ApplicationUtilities.Utilities.GeneralUtilities;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using System.Windows.Controls;

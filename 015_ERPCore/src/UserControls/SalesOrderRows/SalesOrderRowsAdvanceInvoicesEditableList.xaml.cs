@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.ApplicationUtilities.Utilities.GeneralUtilities;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.SalesOrderRows

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using ERP.Core.UserControls.Bases;
-using ERP.Core.Resources;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.SettingCategories

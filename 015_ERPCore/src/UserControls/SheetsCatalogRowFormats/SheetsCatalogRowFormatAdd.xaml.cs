@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using System.Windows.Markup;
 using ERP.Core.Models;
-using ERP.Core.Models.Converters;
 using ERP.Core.ViewModels;
 using ERP.Database;
 

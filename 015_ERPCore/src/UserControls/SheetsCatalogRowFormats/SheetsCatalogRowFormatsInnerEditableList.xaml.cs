@@ -2,12 +2,8 @@ using System.Windows.Controls;
 using System.Windows;
 
 using ERP.Core.Models;
-using ERP.Core.Resources;
 using ERP.Core.ViewModels;
-using ERP.Core.Pages;
-using ERP.Database.Entity;
 
-using ERP.Core.Window;
 using TomsToolbox.Essentials;
 using Notification.Wpf;
 

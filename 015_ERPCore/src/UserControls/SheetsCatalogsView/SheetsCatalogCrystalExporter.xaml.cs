@@ -1,6 +1,5 @@
 namespace ERP.Core.UserControls.SheetsCatalogsView
 {
-    using ERP.Core.Classes;
     using ERP.Core.ViewSheetsCatalogItems;
     using Infralution.Localization.Wpf;
     using System.Windows;

@@ -1,9 +1,5 @@
 namespace ERP.Core.UserControls.SheetsCatalogsView
 {
-    using ERP.Core.Classes;
-    using ERP.Core.ViewQualityDecorations;
-    using ERP.Database.Repository.SalesCatalog;
-    using ERP.Database.Repository.SysConfig;
     using ERP.Database.Views;
     using Infralution.Localization.Wpf;
     using System.Windows;

@@ -1,12 +1,8 @@
 namespace ERP.Core.UserControls.SheetsCatalogsView
 {
-    using ERP.Core.Classes;
-    using ERP.Core.Enums;
     using ERP.Core.UserControls.Styles.Components.Grids;
     using ERP.Core.ViewModels;
     using ERP.Core.ViewModels.SheetsCatalogs;
-    using ERP.Database.Enums;
-    using ERP.Database.Repository.SysConfig;
     using ERP.Database.Views;
     using System.Windows;
     using System.Windows.Controls;

@@ -1,6 +1,5 @@
 namespace ERP.Core.UserControls.SheetsCatalogsView
 {
-    using ERP.Core.Classes;
     using ERP.Core.UserControls.Styles.Components;
     using ERP.Core.ViewModels.SheetsCatalogs;
     using System.Windows.Controls;

@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using ERP.Core.Collections;
-using ERP.Core.Extensions;
-using ERP.Core.UserControls.Styles.Components.Grids.Cells;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.Solutions

@@ -3,7 +3,6 @@ using ERP.Core.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
-    using ERP.Core.UserControls.Styles.Components.Controls;
 
 namespace ERP.Core.UserControls.StereoDefinitionCatalogs
 {

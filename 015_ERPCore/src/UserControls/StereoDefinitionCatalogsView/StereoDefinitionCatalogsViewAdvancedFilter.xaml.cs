@@ -1,10 +1,8 @@
 namespace ERP.Core.UserControls.StereoDefinitionCatalogsView
 {
     using System.Windows.Controls;
-    using ERP.Core.Application;
     using ERP.Core.ViewModels;
     using ERP.Database.Views;
-    using ERP.Core.UserControls.Styles.Components.Controls;
     using ERP.Core.ViewModels.StereoDefinitionCatalogsView;
 
     /// <summary>

@@ -1,13 +1,6 @@
 namespace ERP.Core.UserControls.StereoDefinitions
 {
-    using ERP.Core.Classes;
-    using ERP.Core.Classes.Settings;
-    using ERP.Core.Classes.StereoDefinitions;
-    using ERP.Core.Enums;
     using ERP.Core.ViewModels.SheetsCatalogs;
-    using ERP.Core.Windows.MessageWindow;
-    using ERP.Database.Repository.StereoDefinitions;
-    using ERP.Database.Repository.SysConfig;
     using ERP.Database.Views;
     using System.Windows;
     using System.Windows.Controls;

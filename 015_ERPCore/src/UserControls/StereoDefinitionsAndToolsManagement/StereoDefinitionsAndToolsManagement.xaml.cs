@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using ERP.Core.Utils;
 using ERP.Core.UserControls.Styles.Components.Grids;
-using ERP.Core.UserControls.Styles.Components.Grids.Models;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.StereoDefinitionsAndToolsManagement

@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.ViewModels.StrappingTypes;
-using ERP.Domain.Enums;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.StrappingTypes

@@ -1,4 +1,3 @@
-using ERP.Core.Extensions;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.UserControls.Styles.Components.Grids;
 using System.Windows;

@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.CustomControls;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.SubcontractorWorkCatalogAdjustments;
-using ERP.Core.ViewModels.SubcontractorWorkCatalog;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
 

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.SubcontractorWorkCatalogs;
 using ERP.Core.ViewModels.Suppliers;
-using ERP.Core.ViewModels.Units;
 using ERP.Database;
 
 namespace ERP.Core.UserControls.SubcontractorWorkCatalogs

@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Collections;
-using ERP.Core.Extensions;
 using ERP.Core.UserControls.Styles.Components.Grids;
 using ERP.Core.ViewModels;
 

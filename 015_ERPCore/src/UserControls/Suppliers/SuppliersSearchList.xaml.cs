@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Styles.Components;
-using ERP.Core.UserControls.Styles.Components.Filters;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.Suppliers

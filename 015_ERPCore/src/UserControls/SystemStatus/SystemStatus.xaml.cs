@@ -1,4 +1,3 @@
-using ERP.Core.Notifications;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.ViewModels;
 using System.Windows.Controls;

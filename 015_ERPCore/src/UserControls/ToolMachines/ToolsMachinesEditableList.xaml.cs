@@ -1,8 +1,5 @@
-using ERP.Core.Extensions;
-using ERP.Core.UserControls.Generics;
 using ERP.Core.UserControls.Styles;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.Customers.CustomersCommercials;
 using ERP.Core.ViewModels.ToolsMachines;
 using Infralution.Localization.Wpf;
 using Microsoft.Win32;
@@ -11,7 +8,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.UserControls.ToolMachines
 {

@@ -1,7 +1,4 @@
-using ERP.Core.UserControls.Styles.Components.Grids.DynaGridEvents;
-using ERP.Core.Utility;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.ToolRoutingMaterialsViewModels;
 using ERP.Database;
 using System.Windows.Controls;
 

@@ -1,4 +1,3 @@
-using ERP.Core.Utility;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;

@@ -1,5 +1,4 @@
 using ERP.Domain.Helpers;
-using Highway.Data;
 
 using System.Windows;
 using System.Windows.Controls;

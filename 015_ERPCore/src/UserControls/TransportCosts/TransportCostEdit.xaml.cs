@@ -1,6 +1,5 @@
 using ERP.Core.ViewModels;
 
-using Highway.Data;
 
 using System;
 using System.Windows;

@@ -1,5 +1,4 @@
 using ERP.Core.ViewModels.TrayAssemblyCosts;
-using ERP.Core.ViewModels.WPFRuleModels;
 using System.Windows;
 using System.Windows.Controls;
 

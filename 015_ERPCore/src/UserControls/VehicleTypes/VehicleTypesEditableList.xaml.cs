@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using ERP.Core.Database;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 

@@ -8,7 +8,6 @@ namespace ERP.Core.UserControls.Views
   using ERP.Core.UserControls.Styles.Components.Grids;
    
   //TOMS toolbox
-  using TomsToolbox.Wpf;
 
   /// <summary>
   /// Interaction logic for ViewList

@@ -1,4 +1,3 @@
-using ERP.Core.Extensions;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.WMSInventories;
 using ERP.Database.Views;

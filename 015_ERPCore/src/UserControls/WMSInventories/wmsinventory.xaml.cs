@@ -1,4 +1,3 @@
-using ERP.Core.Models.Widgets.Templates;
 using ERP.Database.Views;
 using System;
 using System.Collections.Generic;

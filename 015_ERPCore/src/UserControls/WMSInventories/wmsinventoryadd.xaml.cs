@@ -1,4 +1,3 @@
-using ERP.Core.Models.Widgets.Templates;
 using System.Windows;
 using System.Windows.Controls;
 

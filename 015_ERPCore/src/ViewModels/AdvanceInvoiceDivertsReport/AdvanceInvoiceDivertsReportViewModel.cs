@@ -16,7 +16,6 @@ using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.ProductTransactionStatusManagement;
 using ERP.Core.ViewModels.SalesOrderRows;
 using ERP.Database;
-using ERP.Database.Utilities.Extensions;
 using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.Utilities.Dictionary;

@@ -3,7 +3,6 @@ using ERP.Core.UserControls.AniloxTypesMachines;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Dialogs;
-using ERP.Core.UserControls.MachinesDesigners;
 using ERP.Database;
 using System.Collections.ObjectModel;
 using System.Windows;

@@ -2,7 +2,6 @@ using ERP.Core.Models;
 using ERP.Database;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Utilities.EnumExtensions;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.Entity;

@@ -11,7 +11,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using Humanizer;
-using System.Linq.Dynamic.Core;
 using System.Data.Entity;
 
 namespace ERP.Core.ViewModels.BackInStockManager;

@@ -4,7 +4,6 @@ using ERP.Core.UserControls.ItemsGrid;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Components.Grid;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;

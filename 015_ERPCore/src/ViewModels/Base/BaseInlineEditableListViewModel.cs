@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces;
 using ERP.Database;
-using ERP.Database.Generic;
 using ERP.Domain;
 using System.Linq;
 

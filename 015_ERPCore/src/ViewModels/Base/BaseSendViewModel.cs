@@ -3,7 +3,6 @@ using ERP.Core.Interfaces.ViewModels.Commands;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Components.Utils;
 using System;
 using System.Windows.Threading;
 

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Interfaces;
 using ERP.Database;
 
 namespace ERP.Core.ViewModels.BomAlternativeSheets

@@ -1,5 +1,4 @@
 using ERP.Domain.Components;
-using ERP.Domain.Models;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Collections.Generic;
 

@@ -10,7 +10,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using ERP.Core.ViewModels.BomProjectsDetails;
 using ERP.Database;
 
 namespace ERP.Core.ViewModels.BomProjects

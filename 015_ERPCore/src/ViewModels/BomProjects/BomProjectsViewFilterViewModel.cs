@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Database.Views;
-using ERP.Domain.Utilities.StringExtensions;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

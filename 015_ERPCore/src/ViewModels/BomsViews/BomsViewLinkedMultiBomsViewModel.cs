@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ERP.Core.Interfaces;
 using System;
 using ERP.Core.Models;
-using ERP.Core.Infrastructure;
 using ERP.Core.UserControls.MultiBoms;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using System.Linq;

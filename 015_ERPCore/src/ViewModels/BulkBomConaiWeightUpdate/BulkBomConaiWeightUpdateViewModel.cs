@@ -2,7 +2,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Other;
 using ERP.Core.UserControls.BulkBomConaiWeightUpdate;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.ViewModels.PaperTypes;

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.DataEntry;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;

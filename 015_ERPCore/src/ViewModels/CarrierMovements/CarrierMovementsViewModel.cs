@@ -1,18 +1,15 @@
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.ProductOrderToolTips;
 using ERP.Core.UserControls.CarrierMovements;
 using ERP.Core.UserControls.Carriers;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.Carriers;
-using ERP.Core.ViewModels.tmpProductionOrderPrintTemplate;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;
 using MaterialDesignThemes.Wpf;
 using MindFusion.Diagramming;
-using Notification.Wpf.Constants;
 using System;
 using System.Collections.ObjectModel;
 using System.Data;
@@ -26,7 +23,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using ERP.Core.Models;
-using ERP.Core.UserControls.Common;
 
 namespace ERP.Core.ViewModels.CarrierMovements
 {

@@ -6,7 +6,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Database.Views;
 using System;
 using ERP.Core.Models;
-using ERP.Core.Messages.Receivers;
 
 namespace ERP.Core.ViewModels.Carriers
 {

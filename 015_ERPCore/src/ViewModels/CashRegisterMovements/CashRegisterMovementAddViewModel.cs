@@ -13,11 +13,9 @@ namespace ERP.Core.ViewModels.CashRegisterMovements
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using System.Runtime.Remoting.Messaging;
     using System.Threading;
     using System.Threading.Tasks;
     using System.Windows;
-    using ERP.Core.UserControls.ApplicationFunctionalities.VisualElements;
     using System.Windows.Controls;
     using System.Windows.Media.TextFormatting;
     using System.Windows.Threading;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using ERP.Core.Messages.Receivers;
 using ERP.Core.Models;
-using ERP.Core.UserControls.MainUIControls.ColorRecipes.InnerEditable;
 using ERP.Database;
 
 namespace ERP.Core.ViewModels.ColorRecipes

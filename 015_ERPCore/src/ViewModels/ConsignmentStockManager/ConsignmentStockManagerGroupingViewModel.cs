@@ -1,8 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Utilities.Validation;
 using ERP.Database;
-using ERP.Database.Enums;
 using ERP.Database.Views;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;

@@ -1,4 +1,3 @@
-using ERP.Core.Enums;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ConsignmentStockManager.Steps;
 using ERP.Core.ViewModels.Base;

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Dialogs;
 using ERP.Core.UserControls.Containers;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;

@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces;
-using ERP.Core.ViewModels.ProductTransactionsView;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;

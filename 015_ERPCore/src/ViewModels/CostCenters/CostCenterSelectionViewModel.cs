@@ -1,4 +1,3 @@
-using ERP.Core.UserControls.CostCenter;
 using ERP.Core.ViewModels.ComboBoxItems;
 using ERP.Database;
 using System;

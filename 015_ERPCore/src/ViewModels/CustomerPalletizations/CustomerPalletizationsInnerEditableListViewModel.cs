@@ -3,7 +3,6 @@ using System.Linq;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.CustomerPalletizations;
 using ERP.Core.UserControls.Products;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.PalletTypes;

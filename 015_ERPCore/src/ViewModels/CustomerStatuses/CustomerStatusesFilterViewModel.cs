@@ -1,6 +1,5 @@
 using ERP.Core.UserControls.CustomerStatuses;
 using ERP.Database;
-using ERP.Database.Enums;
 using ERP.Database.Views;
 using System.Collections.Generic;
 

@@ -9,7 +9,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Customers;
 using ERP.Core.ViewModels.AdditionalFields;
 using ERP.Core.ViewModels.AddressBooks;
-using ERP.Core.ViewModels.CustomerStatisticalGroups;
 using ERP.Core.ViewModels.Deadlines;
 using ERP.Database;
 using ERP.Domain.Components;

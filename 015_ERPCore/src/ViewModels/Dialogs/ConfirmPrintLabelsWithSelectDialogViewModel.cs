@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Services;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Domain.Structures;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

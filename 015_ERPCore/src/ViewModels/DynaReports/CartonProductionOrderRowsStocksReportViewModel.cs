@@ -6,7 +6,6 @@ using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.ValidationRules;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;

@@ -8,8 +8,6 @@ using ERP.Core.DynaReports.DeclarationsReport;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ComboBoxes;
-using ERP.Core.UserControls.TextBoxes;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Utilities.MathExtensions;
 using ZetaLongPaths;

@@ -1,4 +1,3 @@
-using ERP.Core.Controls;
 using FluentValidation;
 
 namespace ERP.Core.ViewModels.DynaReports

@@ -6,15 +6,12 @@ using System.Linq;
 using System.Linq.Expressions;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Models.Filters;
 
 using ERP.Core.Properties;
 
 using ERP.Core.UserControls.Pallets;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.Components.Validators.FluentValidator;
-using ERP.Domain.Enumerations;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
 

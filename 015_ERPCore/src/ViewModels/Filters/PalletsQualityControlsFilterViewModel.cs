@@ -6,7 +6,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Models.Filters;
 
 using ERP.Core.Properties;
 
@@ -14,8 +13,6 @@ using ERP.Core.UserControls.Pallets;
 using ERP.Core.UserControls.PalletsQualityControls;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.Components.Validators.FluentValidator;
-using ERP.Domain.Enumerations;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
 

@@ -1,8 +1,6 @@
-using ERP.Core.Interfaces.Exporter;
 using ERP.Core.Interfaces.ViewModels;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Lists;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.DynaProductTransactions.DynaInboundProductTransactions;
 using ERP.Core.UserControls.GarbageCollections;

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.DynaProductTransactionRows.DynaTransformationProductTransactionRows;
-using ERP.Core.ViewModels.ProductTransactionRows.GhostProductionManager;
 using ERP.Core.ViewModels.Settings;
 using ERP.Database;
 using ERP.Domain;

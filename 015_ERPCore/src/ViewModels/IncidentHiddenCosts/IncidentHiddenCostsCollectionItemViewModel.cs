@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.IncidentHiddenCosts;
-using ERP.Core.UserControls.ApplicationFunctionalities.Lists;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 

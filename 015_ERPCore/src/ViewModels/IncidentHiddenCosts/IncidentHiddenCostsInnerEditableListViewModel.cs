@@ -1,24 +1,10 @@
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Core.UserControls.ApplicationFunctionalities.Lists;
 using System.Linq;
 using System.Collections.ObjectModel;
 using ERP.Core.Interfaces;
-using ERP.Core.UserControls.ApplicationAddButtons;
 using ERP.Core.Helpers;
 
-using ERP.Core.UserControls.ApplicationListBoxes;
-using ERP.Core.UserControls.ApplicationListBoxes.Templates;
-using ERP.Core.UserControls.ApplicationButtons.Templates;
-using ERP.Core.UserControls.ApplicationRows.Templates;
-using ERP.Core.UserControls.ApplicationCheckBoxes.Templates;
-using ERP.Core.UserControls.ApplicationComboBoxes.Templates;
-using ERP.Core.UserControls.ApplicationDatePickers.Templates;
-using ERP.Core.UserControls.ApplicationEditButtons;
-using ERP.Core.UserControls.ApplicationDeleteButtons;
-using ERP.Core.UserControls.ApplicationLabels.Templates;
-using ERP.Core.UserControls.ApplicationOpenWindowButtons;
-using ERP.Core.UserControls.ApplicationTextBoxes.Templates;
 
 namespace ERP.Core.ViewModels.IncidentHiddenCosts
 {

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Database.Exceptions;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows;

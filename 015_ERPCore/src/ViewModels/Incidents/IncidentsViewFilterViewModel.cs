@@ -1,7 +1,6 @@
 using ERP.Core.UserControls.Containers;
 using ERP.Database;
 using ERP.Database.Views;
-using ERP.Domain.SearchIntelliSenseDropdown.Interfaces;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

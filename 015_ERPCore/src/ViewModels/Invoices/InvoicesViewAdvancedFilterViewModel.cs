@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using ERP.Core.Models;
-using ERP.Core.Services;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.Deadlines;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Controls;
-using ERP.Core.UserControls.BomsControls;
 using ERP.Core.UserControls.Invoices;
 using ERP.Database.Views;
 

@@ -3,7 +3,6 @@ using ERP.Core.ViewModels.ProductCategories;
 using ERP.Core.ViewModels.ProductGroups;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Database.Views;
-using ERP.Domain.Utilities.Linq;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using ERP.Core.UserControls.MultiBoms;
 using ERP.Database.Views;
-using ERP.Domain.Utilities.Linq;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

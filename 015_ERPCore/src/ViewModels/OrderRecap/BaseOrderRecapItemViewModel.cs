@@ -4,7 +4,6 @@ using ERP.Core.ViewModels.OrderRecap.OrderRecapItems;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Dtos;
 using ERP.Domain.Extensions;
 using ERP.Core.Helpers;
 using ERP.Core.Models;

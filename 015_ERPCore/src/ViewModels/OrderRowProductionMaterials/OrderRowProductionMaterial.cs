@@ -1,9 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.BomsViews;
-using ERP.Core.ViewModels.PurchaseOrdersViews;
-using ERP.Core.ViewModels.SalesOrdersViews;
 using ERP.Core.ViewModels.ProductStocks;
-using ERP.Core.ViewModels.ProductTransactionsViews;
 using ERP.Database;
 using ERP.Domain.Components;
 using static ERP.Domain.DatabaseContextManager;

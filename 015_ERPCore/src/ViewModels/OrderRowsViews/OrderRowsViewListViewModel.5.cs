@@ -5,7 +5,6 @@ using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Data.Entity;
 using System.Linq;
-using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;

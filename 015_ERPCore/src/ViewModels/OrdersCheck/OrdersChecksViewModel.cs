@@ -12,7 +12,6 @@ using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Interfaces;
-using ERP.Domain.Model;
 using MaterialDesignThemes.Wpf;
 using System;
 using System.Collections.Generic;
@@ -23,7 +22,6 @@ using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using static LinqKit.Extensions;
 
 namespace ERP.Core.ViewModels.OrdersCheck
 {

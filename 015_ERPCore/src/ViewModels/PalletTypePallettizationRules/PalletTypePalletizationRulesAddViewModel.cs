@@ -1,7 +1,5 @@
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Localization.Markup;
-using ERP.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,8 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Localization.Markup;
-using ERP.Resources;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.Entity;

@@ -1,13 +1,10 @@
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.Paginators;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Database;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Localization.Markup;
-using ERP.Resources;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

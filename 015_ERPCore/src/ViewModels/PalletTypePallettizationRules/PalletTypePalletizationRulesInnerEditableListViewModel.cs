@@ -3,8 +3,6 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Localization.Markup;
-using ERP.Resources;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

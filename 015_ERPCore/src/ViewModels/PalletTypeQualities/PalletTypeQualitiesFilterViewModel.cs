@@ -1,4 +1,3 @@
-using ERP.Core.Views;
 using ERP.Database.Views;
 using Infralution.Localization.Wpf;
 using System;
@@ -13,7 +12,6 @@ using ERP.Database;
 using System.Windows.Controls;
 using ERP.Domain;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.UserControls.PalletTypeQuality;
 
 namespace ERP.Core.ViewModels.PalletTypeQualities
 {

@@ -4,7 +4,6 @@ namespace ERP.Core.ViewModels.PalletsQualityControls
     using ERP.Core.Models;
     using ERP.Core.UserControls.ApplicationFunctionalities;
     using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-    using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Templates;
     using ERP.Core.UserControls.PalletsQualityControls;
     using ERP.Core.UserControls.PalletsView;
     using ERP.Core.ViewModels.AdditionalFields;
@@ -27,7 +26,6 @@ namespace ERP.Core.ViewModels.PalletsQualityControls
     using System.Windows.Controls;
 
     using ERP.Domain.Components;
-    using ERP.Core.ViewModels.Product;
     using ERP.Core.Properties;
     using ERP.Domain.ComboBoxItems;
     using System.ComponentModel;

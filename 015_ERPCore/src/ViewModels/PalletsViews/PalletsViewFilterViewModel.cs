@@ -1,7 +1,5 @@
 using ERP.Core.UserControls.PalletsView;
-using ERP.Core.UserControls.ProductionOrderRowsView;
 using ERP.Core.Properties;
-using ERP.Database.Models;
 using ERP.Database.Views;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;

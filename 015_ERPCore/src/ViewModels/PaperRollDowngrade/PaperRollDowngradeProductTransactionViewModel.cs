@@ -1,8 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.ProductsView;
-using ERP.Core.ViewModels.ProductTransactionsView;
-using ERP.Core.ViewModels.Warehouse.CountersView;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;

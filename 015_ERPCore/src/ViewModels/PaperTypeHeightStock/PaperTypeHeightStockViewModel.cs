@@ -1,4 +1,3 @@
-using ERP.Core.Models.PaperTypeHeightStock;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
 using ERP.Core.ViewModels.Base;

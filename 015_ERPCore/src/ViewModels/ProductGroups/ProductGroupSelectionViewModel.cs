@@ -1,5 +1,4 @@
 using ERP.Core.ViewModels.Base;
-using ERP.Database.EntityFramework;
 using ERP.Database;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,12 +1,9 @@
-using ERP.Core.Dialogs;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Statics;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Components.Validators;
 using System.Data.Entity;
 using System.Threading.Tasks;
 using System.Windows;

@@ -1,7 +1,5 @@
-using ERP.Core.Dialogs;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Statics;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ProductLines;
@@ -9,7 +7,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.ProductLines;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Components.Validators;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

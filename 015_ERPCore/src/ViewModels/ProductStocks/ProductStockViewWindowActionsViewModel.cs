@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Controls;
 
 
-using ERP.Core.Enumerables;
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -17,16 +16,13 @@ using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.ViewModels.Products;
 using ERP.Database;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DbContextHelpers;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Core.UserControls.Accessories;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Core.UserControls.ProductsView;
 using ERP.Core.UserControls.Products;
 using ERP.Core.ViewModels.Boms;
-using ERP.Core.UserControls.MolesView;
 
 using NotificationType = Notification.Wpf.NotificationType;
 

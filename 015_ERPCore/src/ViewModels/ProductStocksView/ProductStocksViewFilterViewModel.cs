@@ -5,7 +5,6 @@ using ERP.Core.Models;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Controls;
-using ERP.Core.UserControls.BomsView;
 using ERP.Database.Views;
 
 namespace ERP.Core.ViewModels.ProductStocksView

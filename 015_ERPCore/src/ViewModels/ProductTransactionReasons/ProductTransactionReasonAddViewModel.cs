@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Statics;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;

@@ -1,10 +1,7 @@
 using System.Linq;
 using System.Collections.Generic;
-using ERP.Core.Resources;
-using ERP.Core.UserControls.Forms;
 using ERP.Core.ViewModels.Base;
 using ERP.Database.Views;
-using ERP.Core.Extensions;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.ProductGroups;
 using ERP.Core.ViewModels.SuppliersView;

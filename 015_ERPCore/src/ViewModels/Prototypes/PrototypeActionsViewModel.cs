@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 
-using ERP.Core.Facades.Users;
 using ERP.Core.ViewModels.Base;
 using ERP.Database.Views;
 using ERP.Domain;

@@ -1,19 +1,9 @@
-using ERP.Core.Widgets.Prototypes;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Components.ConfigMenu;
-using ERP.Domain.Components.Export;
-using ERP.Domain.Components.EventDatabaseLog;
 using ERP.Domain.Components.Notification;
-using ERP.Domain.Components.Permission;
-using ERP.Domain.Components.Search;
-using ERP.Domain.Components.Search.DynaSearch;
-using ERP.Domain.Utilities.General.Extensions;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Views.ProtoypesView;
-using MahApps.Metro.IconPacks;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using System;
@@ -22,14 +12,11 @@ using System.Data;
 using System.Data.Entity;
 using System.Data.Entity.SqlServer;
 using System.Linq;
-using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Serialization;
-using static ERP.Core.Widgets.BaseWidgetViewModel;
-using static ERP.Domain.Components.Search.DynaSearch.DynaSearchDetailViewModel;
 
 namespace ERP.Core.ViewModels.Prototypes
 {

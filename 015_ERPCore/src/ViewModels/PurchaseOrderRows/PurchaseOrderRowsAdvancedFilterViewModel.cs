@@ -1,12 +1,9 @@
 using System.ComponentModel;
-using System.Linq.Dynamic.Core;
 using System.Windows.Controls;
 
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.UserControls.Accessories;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Selectables;
 using ERP.Database;
 
 namespace ERP.Core.ViewModels.PurchaseOrderRows

@@ -3,7 +3,6 @@ using System;
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Domain.Components.Paginator;
-using ERP.Domain.Utilities.Filtering;
 using ERP.Database;
 using ERP.Core.ViewModels.Base;
 

@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.PurchaseOrderRows;
 using ERP.Domain.Components.Paginator;
-using ERP.Domain.Utilities.Filtering;
 using ERP.Database;
 
 using System;

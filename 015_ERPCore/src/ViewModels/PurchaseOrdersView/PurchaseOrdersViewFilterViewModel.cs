@@ -3,7 +3,6 @@ using ERP.Core.UserControls.PurchaseOrdersView;
 using ERP.Database.Views;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
-using ERP.Domain.I18n;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

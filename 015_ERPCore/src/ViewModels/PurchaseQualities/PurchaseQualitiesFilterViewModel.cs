@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
-using ERP.Core.Interfaces.ViewModels.Filters;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.Filters;

@@ -7,8 +7,6 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Domain.Components.PrimaryIdentityGenerator;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Tabs;
 
 namespace ERP.Core.ViewModels.PurchaseQualities
 {

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using System.Windows;
 using System.Linq;
-using ERP.Core.ViewModels.Lists;
 using System.Collections.Generic;
 using ERP.Core.Properties;
 

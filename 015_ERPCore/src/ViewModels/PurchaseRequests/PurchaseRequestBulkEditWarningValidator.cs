@@ -1,4 +1,3 @@
-using ERP.Domain.Purchases;
 using FluentValidation;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,15 +1,5 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.UserControls.ApplicationButtons.Templates;
-using ERP.Core.UserControls.ApplicationCheckBoxes.Templates;
-using ERP.Core.UserControls.ApplicationComboBoxes.Templates;
-using ERP.Core.UserControls.ApplicationDeleteButtons;
-using ERP.Core.UserControls.ApplicationEditButtons;
-using ERP.Core.UserControls.ApplicationLabels.Templates;
-using ERP.Core.UserControls.ApplicationListBoxes.Templates;
-using ERP.Core.UserControls.ApplicationOpenWindowButtons;
-using ERP.Core.UserControls.ApplicationTextBoxes.Templates;
-using ERP.Core.UserControls.ApplicationViews.Templates;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using System.Collections.Generic;

@@ -9,11 +9,9 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.ComponentModel;
 using ERP.Core.Models;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Controls;
 using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using System.Windows.Interactivity;
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.QuoteStatuses;
 

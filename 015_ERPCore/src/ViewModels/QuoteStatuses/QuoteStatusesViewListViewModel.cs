@@ -6,9 +6,7 @@ using ERP.Core.UserControls.QuoteStatuses;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.Models;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Controls;
 using System.Windows;
-using System.Windows.Interactivity;
 using System.Linq.Expressions;
 
 namespace ERP.Core.ViewModels.QuoteStatuses

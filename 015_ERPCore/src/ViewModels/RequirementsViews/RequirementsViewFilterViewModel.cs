@@ -11,7 +11,6 @@ using System.Linq.Expressions;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using ERP.Database;
-using ERP.Domain.Rest;
 using System.Threading.Tasks;
 
 namespace ERP.Core.ViewModels.RequirementsViews

@@ -1,13 +1,11 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.UserControls.Charge;
 using ERP.Core.UserControls.ReservationRows;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.Products;
 using ERP.Core.ViewModels.Reservations;
 using ERP.Database;
-using ERP.Domain.Utilities.DateTimeExtensions;
 using ERP.Domain.Utilities.MathExtensions;
 using System.ComponentModel;
 using System.Data.SqlTypes;

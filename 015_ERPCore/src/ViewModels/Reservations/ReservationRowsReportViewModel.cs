@@ -12,8 +12,6 @@ using System.Windows.Input;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Drawers;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Reports;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.PurchaseOrders;
 using ERP.Core.UserControls.ReservationRowsReport;

@@ -1,7 +1,5 @@
 using ERP.Core.Interfaces;
-using ERP.Core.Pagination;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Base.Validation;
 using ERP.Database.Views;
 using System;
 using System.Collections.Generic;

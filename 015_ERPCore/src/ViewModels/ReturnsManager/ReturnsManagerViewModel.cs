@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 
-using ERP.Core.Extensions;
 using ERP.Core.Components.ProductsValues;
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -16,7 +15,6 @@ using ERP.Core.UserControls.ReturnsManager;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Database.Procedures;
 using ERP.Domain;
 
 namespace ERP.Core.ViewModels.ReturnsManager

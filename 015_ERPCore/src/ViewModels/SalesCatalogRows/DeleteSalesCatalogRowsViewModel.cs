@@ -12,9 +12,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ERP.Core.Properties;
 using System.Collections.ObjectModel;
-using ERP.Core.ViewModels.Nullers;
 using System.Windows.Controls;
-using ERP.Core.ViewModels.Settings.ImportSchemas;
 using System.Data.Entity;
 using System.Windows;
 

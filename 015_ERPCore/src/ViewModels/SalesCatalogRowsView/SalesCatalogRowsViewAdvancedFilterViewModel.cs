@@ -6,7 +6,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Database.Views;
 using Infralution.Localization.Wpf;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.ViewModels.SalesCatalogRowsView
 {

@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Base.Validation;
 using ERP.Domain.Commands;
 using System.ComponentModel;
 using System.Windows.Input;

@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.UserControls.AdministratorComboBoxesItems;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Database.Authentication;

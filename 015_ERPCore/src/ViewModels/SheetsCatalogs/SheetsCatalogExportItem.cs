@@ -1,4 +1,3 @@
-using ERP.Database.UnitOfWork;
 using ERP.Database.Views;
 using ERP.Domain.Components;
 

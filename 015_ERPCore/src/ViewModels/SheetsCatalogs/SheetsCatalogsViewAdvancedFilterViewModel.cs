@@ -1,6 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.UserControls.ApplicationFunctionalities.Filters;
-using ERP.Core.UserControls.ApplicationFunctionalities.Filters.CustomFilterWithDynaSearch;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.CustomersView;

@@ -9,8 +9,6 @@ using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Enums;
-using ERP.Domain.Queries;
 using LinqKit;
 using System;
 using System.Collections.Generic;

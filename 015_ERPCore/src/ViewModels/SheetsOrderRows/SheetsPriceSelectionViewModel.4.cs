@@ -1,7 +1,6 @@
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
-using ERP.Database.Hooks.Context;
 using System;
 using System.Windows;
 using MahApps.Metro.Controls.Dialogs;

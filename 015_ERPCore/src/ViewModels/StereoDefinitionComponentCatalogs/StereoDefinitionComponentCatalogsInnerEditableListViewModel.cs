@@ -1,17 +1,11 @@
-using ERP.Core.Assets.ApplicationResources.ItemsSources;
-using ERP.Core.Assets.ApplicationResources.ProgramResources;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.FileExplorer;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.StereoDefinitionComponentCatalogs;
 using ERP.Database;
 using ERP.Database.Views;
-using ERP.Domain.ArticleItems;
 using ERP.Domain.Components;
-using ERP.Domain.Exceptions;
-using ERP.Domain.Exceptions.ArticleItems;
 using Notification.Wpf;
 using System.Windows;
 using System.Windows.Forms;

@@ -2,7 +2,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Statics;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

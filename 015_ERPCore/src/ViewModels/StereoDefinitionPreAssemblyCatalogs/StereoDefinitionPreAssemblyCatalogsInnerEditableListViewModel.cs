@@ -6,11 +6,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.StereoDefinitionPreAssemblyCatalogs;
 using Notification.Wpf;
 using ERP.Core.UserControls.StereoDefinitionCatalogs;
-using ERP.Domain.Exceptions.ArticleItems;
 using ERP.Domain.Components;
-using ERP.Core.Assets.ApplicationResources.ProgramResources;
-using ERP.Domain.ArticleItems;
-using ERP.Core.UserControls.ApplicationFunctionalities.FileExplorer;
 
 namespace ERP.Core.ViewModels.StereoDefinitionPreAssemblyCatalogs
 {

@@ -9,10 +9,8 @@ namespace ERP.Core.ViewModels.StrappingTypes
 
     using ERP.Core.Interfaces.ViewModels.Lists;
     using ERP.Core.Models;
-    using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Entities;
     using ERP.Core.Utils;
     using ERP.Core.ViewModels;
-    using ERP.Core.ViewModels.Additions;
     using ERP.Database;
     using ERP.Domain.Extensions;
 

@@ -5,7 +5,6 @@ namespace ERP.Core.ViewModels.StrappingTypes
 
     using ERP.Core.Models;
     using ERP.Core.UserControls.ApplicationFunctionalities;
-    using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Entities;
     using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
     using ERP.Core.UserControls.StrappingTypes;
     using ERP.Core.Utils;

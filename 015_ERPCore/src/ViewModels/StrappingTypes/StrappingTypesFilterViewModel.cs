@@ -6,7 +6,6 @@ namespace ERP.Core.ViewModels.StrappingTypes
     using System.Linq;
 
     using ERP.Core.Models;
-    using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Entities;
     using ERP.Core.Utils;
     using ERP.Core.ViewModels;
     using ERP.Database;

@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.UserControls.ApplicationFunctionalities.SearchLists.CustomersDestinations;
 using ERP.Database;
 using System;
 using System.Threading.Tasks;

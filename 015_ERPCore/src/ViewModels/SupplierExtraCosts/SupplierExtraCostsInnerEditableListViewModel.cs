@@ -3,7 +3,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.SupplierExtraCosts;
 using ERP.Database;
-using ERP.Domain.Utilities.StringExtensions;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 

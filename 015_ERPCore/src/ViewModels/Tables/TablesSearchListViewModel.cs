@@ -7,7 +7,6 @@ using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Utils;
 using System.Collections.Generic;
 
 namespace ERP.Core.ViewModels.Tables

@@ -1,4 +1,3 @@
-using ERP.Core.Interfaces.ViewModels.Base;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.ProductsView;

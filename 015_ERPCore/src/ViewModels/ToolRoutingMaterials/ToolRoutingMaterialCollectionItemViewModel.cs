@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls;
-using ERP.Core.UserControls.ApplicationFunctionalities.Filters;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.CustomersView;

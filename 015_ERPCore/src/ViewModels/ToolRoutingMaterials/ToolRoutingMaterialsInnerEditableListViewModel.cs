@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.ManufacturingOrderCalcs;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Components;

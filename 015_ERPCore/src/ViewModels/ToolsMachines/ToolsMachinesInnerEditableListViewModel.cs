@@ -5,7 +5,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ToolMachines;
 using ERP.Database;
-using ERP.Domain.Repository.UnitOfWork;
 
 namespace ERP.Core.ViewModels.ToolsMachines
 {

@@ -2,7 +2,6 @@ using ERP.Database;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.OrderPlansViews;
 using ERP.Core.UserControls.TransportAreas;
 using ERP.Domain;
 using ERP.Domain.Components;

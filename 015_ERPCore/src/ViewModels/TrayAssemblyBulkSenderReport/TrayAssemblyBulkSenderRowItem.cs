@@ -1,4 +1,3 @@
-using ERP.Core.Services;
 using ERP.Database.Views;
 
 namespace ERP.Core.ViewModels.TrayAssemblyBulkSenderReport

@@ -1,6 +1,5 @@
 using ERP.Core.UserControls.TrayAssemblyCosts;
 using ERP.Database.Views;
-using ERP.Domain.ResourceDictionaryContext;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

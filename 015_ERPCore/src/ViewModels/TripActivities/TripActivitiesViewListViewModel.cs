@@ -2,14 +2,9 @@ using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
-using ERP.Database.Entities.StyleCop;
-using ERP.Database.Enums;
-using ERP.Database.Extensions.Components;
-using ERP.Database.Utilities;
 using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.Utilities.MathExtensions;
-using System.Linq.Dynamic.Core;
 using System.Windows;
 using System.Windows.Controls;
 

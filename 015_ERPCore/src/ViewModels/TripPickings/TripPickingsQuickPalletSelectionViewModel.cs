@@ -1,9 +1,7 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.Views.Windows.TripPickings;
 using ERP.Database;
-using ERP.Database.Utilities;
 using ERP.Domain;
 using ERP.Domain.Utilities.MathExtensions;
 using System;

@@ -3,8 +3,6 @@ using ERP.Core.Properties;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Biz.Entities;
-using ERP.Domain.Components.MessageBox;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Helpers.WarehouseValuationHelpers;
 using System;

@@ -1,11 +1,9 @@
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.Components.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Windows.Controls;
-using System.Windows.Interactivity;
 
 namespace ERP.Core.ViewModels.WrappingTypes
 {

@@ -3,10 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
-using ERP.Core.Libraries.Settings;
  
 using ERP.Core.ViewModels;
-using ERP.Domain.Common;
 
 namespace ERP.Core.UserControls.DeliveriesReports.DynamicLists
 {

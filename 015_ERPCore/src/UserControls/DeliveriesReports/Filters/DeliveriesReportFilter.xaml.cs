@@ -1,10 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
-using ERP.Core.Libraries.Settings;
-using ERP.Core.Reports;
 using ERP.Core.ViewModels;
-using ERP.Domain.Common;
 using MahApps.Metro.Controls;
 
 namespace ERP.Core.UserControls.DeliveriesReports.Filters

@@ -1,8 +1,5 @@
-using ERP.Core.Handlers;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.DynaEstimates.Estimates;
 using ERP.Database;
-using ERP.Database.DynaEstimates;
 using System.Data.Entity.Validation;
 using System.Windows.Controls;
 

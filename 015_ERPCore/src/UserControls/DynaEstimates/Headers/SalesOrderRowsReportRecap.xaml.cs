@@ -1,8 +1,4 @@
-using ERP.Core.Windows.DynaEstimates.Estimates;
-using ERP.Core.Windows.SalesOrders;
 using ERP.Database;
-using ERP.Database.DynaEstimates;
-using ERP.Database.DynaEstimates.Tootlips;
 using System.Data.Entity;
 using System.Windows;
 using System.Windows.Controls;

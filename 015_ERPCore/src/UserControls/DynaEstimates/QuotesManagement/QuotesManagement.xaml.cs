@@ -1,5 +1,3 @@
-using ERP.Domain.Common.Enums;
-using ERP.Domain.DynaEstimates.Entities;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.DynaEstimates.QuotesManagement

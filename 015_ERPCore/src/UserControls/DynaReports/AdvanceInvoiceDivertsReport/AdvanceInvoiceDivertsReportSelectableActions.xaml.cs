@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using ERP.Core.ViewModels.DynaReports.AdvanceInvoicesDivertsReport;
 
 namespace ERP.Core.UserControls.DynaReports.AdvanceInvoiceDivertsReport
 {

@@ -1,7 +1,4 @@
 using System.Windows.Controls;
-using ERP.Core.UserControls.Production;
-using ERP.Core.UserControls.Styles.Validation;
-using ERP.Core.UserControls.Warnings;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.DynaReports.DailyProductionReport;
 

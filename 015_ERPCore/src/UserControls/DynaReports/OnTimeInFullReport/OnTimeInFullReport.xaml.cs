@@ -1,7 +1,5 @@
 using System.Windows.Controls;
 using ERP.Core.UserControls.Styles.Components;
-using ERP.Core.UserControls.Styles.Validation;
-using ERP.Core.UserControls.Warnings;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.DynaReports.OnTimeInFullReport

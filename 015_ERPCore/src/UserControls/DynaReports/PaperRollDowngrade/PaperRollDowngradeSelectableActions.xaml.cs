@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using ERP.Core.ViewModels.DynaReports.PaperRollDowngrade;
 
 namespace ERP.Core.UserControls.DynaReports.PaperRollDowngrade
 {

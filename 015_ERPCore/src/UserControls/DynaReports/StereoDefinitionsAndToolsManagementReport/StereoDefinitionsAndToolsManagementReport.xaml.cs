@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using ERP.Core.UserControls.Styles.Components;
-using ERP.Core.UserControls.Styles.Validation;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.DynaReports.StereoDefinitionsAndToolsManagementReport;
 

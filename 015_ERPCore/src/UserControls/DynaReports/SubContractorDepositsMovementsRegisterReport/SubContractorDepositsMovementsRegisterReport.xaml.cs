@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ERP.Core.Managers;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.DynaReports.SubContractorDepositsMovementsRegisterReport

@@ -1,5 +1,3 @@
-using ERP.Core.ViewModels.Estimates.Sections;
-using ERP.Core.ViewModels.Generic;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.Estimates.Sections

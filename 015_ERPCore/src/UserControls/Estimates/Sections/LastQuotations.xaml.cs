@@ -1,4 +1,3 @@
-using ERP.Core.ViewModels.Estimates.Sections;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.Estimates.Sections

@@ -1,4 +1,3 @@
-using ERP.Core.ViewModels.ProductSales;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.OrderRecap.OrderRecapItems

@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces;
-using ERP.Domain.Aggregates.PalletMovementsAgregate.Dtos;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 

@@ -1,6 +1,4 @@
 using ERP.Core.Interfaces;
-using ERP.Core.Settings;
-using ERP.Core.UserControls.Styles.Components.Grids.EventHandlers;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.PalletMovements;
 using System;

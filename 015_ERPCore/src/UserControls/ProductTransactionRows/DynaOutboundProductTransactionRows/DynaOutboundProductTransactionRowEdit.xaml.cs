@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Interfaces.ViewModels.Lists.Inner;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Base;

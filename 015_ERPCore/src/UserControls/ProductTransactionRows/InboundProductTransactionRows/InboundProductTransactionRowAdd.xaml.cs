@@ -1,7 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.HelperClassesViewModels;
-using ERP.Core.ViewModels.ProductTransactionRow;
 using ERP.Database;
 using System.Windows.Controls;
 

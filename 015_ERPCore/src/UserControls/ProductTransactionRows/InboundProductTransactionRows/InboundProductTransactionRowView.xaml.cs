@@ -1,7 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.UserControls.Styles.Components.Grids.Cells;
-using ERP.Core.UserControls.Styles.Components.Grids.Cells.ColumnManagementForm;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Base;
 using System.Diagnostics.CodeAnalysis;

@@ -1,7 +1,5 @@
 using ERP.Core.UserControls.Styles;
 using ERP.Core.UserControls.Styles.Components.Grids;
-using ERP.Domain.Enums;
-using ERP.Domain.ReportEntities;
 using System.Windows;
 using System.Windows.Controls;
 

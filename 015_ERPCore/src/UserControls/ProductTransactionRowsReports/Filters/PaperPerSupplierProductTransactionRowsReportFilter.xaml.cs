@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ERP.Core.Enums;
 
 namespace ERP.Core.UserControls.ProductTransactionRowsReports.Filters
 {

@@ -1,7 +1,6 @@
 #region
 
 using System.Windows.Controls;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.DynamicLists;
 using ERP.Core.ViewModels;
 
 #endregion

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.ViewModels;
-using ERP.Database.Enums;
 
 namespace ERP.Core.UserControls.ProductionOrderRowsReports.Filters
 {

@@ -1,5 +1,4 @@
 using ERP.Core.ViewModels;
-using ERP.Database.Enums;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.ProductsReports.Filters

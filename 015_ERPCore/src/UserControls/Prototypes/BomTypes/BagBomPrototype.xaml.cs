@@ -1,21 +1,8 @@
-using ERP.Core.Config;
-using ERP.Core.Services.System;
-using ERP.Core.Services.System.Implementations;
-using ERP.Core.UserControls.Styles.Dialogs;
 using ERP.Core.ViewModels.Prototypes;
-using ERP.Domain.Common.Entities.Query.Query;
-using ERP.Domain.Config.Entities.Query;
-using ERP.Domain.Config.Entities.Query.Queries;
-using ERP.Domain.Prototypes.Entities.Query.Queries;
-using ERP.Domain.Prototypes.Entities.Query.QueryItems;
-using ERP.Enums.Entities;
-using ERP.Utilities;
-using ERP.Utilities.Constants;
 using MongoDB.Bson;
 using MaterialDesignThemes.Wpf;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.ViewModels.Prototypes.BomTypes;
 
 namespace ERP.Core.UserControls.Prototypes.BomTypes
 {

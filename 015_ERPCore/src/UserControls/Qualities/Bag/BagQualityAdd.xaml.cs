@@ -1,7 +1,6 @@
 using DiffPlex.Wpf.Controls;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.UserControls.Components.Dialog;
 using ERP.Core.ViewModels;
 using ERP.Database;
 using System.Windows.Controls;

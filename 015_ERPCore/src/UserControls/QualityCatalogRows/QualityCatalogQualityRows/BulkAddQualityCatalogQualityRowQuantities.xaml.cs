@@ -1,7 +1,6 @@
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.QualityCatalogRows.QualityCatalogQualityRows;
 using ERP.Database;
-using ERP.SharedCore.BackEndInfrastructure;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
 using System.Windows;

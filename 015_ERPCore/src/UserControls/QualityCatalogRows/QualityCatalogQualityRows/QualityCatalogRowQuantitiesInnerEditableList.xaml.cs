@@ -2,14 +2,11 @@ using ERP.Core.ViewModels;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using ERP.Database;
-using ERP.SharedCore.BackEndInfrastructure;
 using ERP.Core.Models;
 using System.Data.Entity;
-using ERP.Core.ViewModels.Commands;
 using Notification.Wpf;
 using TomsToolbox.Essentials;
 using System.Windows;
-using ERP.Core.CustomControls;
 
 namespace ERP.Core.UserControls.QualityCatalogRows.QualityCatalogQualityRows
 {

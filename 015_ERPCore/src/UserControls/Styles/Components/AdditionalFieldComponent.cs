@@ -13,10 +13,8 @@ using ERP.Domain;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using System.Windows.Media;
-using ERP.Core.Interfaces.Events;
 using System.Reflection;
 using ERP.Domain.Helpers;
-using ERP.Core.Commands;
 using MaterialDesignThemes.Wpf;
 
 namespace ERP.Core.UserControls.Styles.Components

@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces;
 using ERP.Domain.Interfaces;
-using ERP.Domain.Messaging;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;

@@ -1,15 +1,9 @@
-using System.Windows.CustomControls;
 using System.Windows;
 using System.Windows.Controls;
 using System.Linq;
-using ERP.Core.Events.FuelUsers;
-using ERP.Core.Events.CostCenters;
 using ERP.Core.ViewModels.Customers;
-using ERP.Core.ViewModels.Employees;
 using ERP.Core.Models;
 using System.Windows.Controls.Primitives;
-using ERP.Domain.ViewModels;
-using ERP.Core.Events.Customers;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;

@@ -1,4 +1,3 @@
-using ERP.Core.Utility.ComponentPermissionControl;
 using System;
 using System.Windows;
 using System.Windows.Controls;

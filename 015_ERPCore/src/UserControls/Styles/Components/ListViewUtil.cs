@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Media3D;
 
-using Microsoft.Xaml.Behaviors;
 
 namespace ERP.Core.UserControls.Styles.Components
 {

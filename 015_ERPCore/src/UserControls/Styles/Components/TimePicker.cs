@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using MaterialDesignThemes.Wpf;
 using System.Windows.Controls.Primitives;
-using System.Windows.CustomControls;
 using ERP.Domain.Components;
 using ERP.Database;
 using ERP.Database.Authentication;

@@ -3,14 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using ERP.Core.ViewModels;
 using ERP.Core.Models;
-using ERP.Core.Extensions;
-using ERP.Core.Models.Extensions;
-using ERP.Core.UserControls.Internals;
-using ERP.Core.UserControls.BookletTypes;
-using ERP.Core.UserControls.BookletTypes.ChooseAddFirstLayerModals;
-using ERP.Core.UserControls.CorrugatedBoxes;
-using ERP.Core.UserControls.CorrugatedBoxes.Filters;
-using ERP.Lib;
 
 namespace ERP.Core.UserControls.TripsReports.DynamicLists
 {

@@ -1,7 +1,4 @@
-using ERP.Core.UserControls.Dashboards;
-using ERP.Core.UserControls.Styles.Controls;
 using ERP.Core.ViewModels;
-using ERP.Lib;
 using System.Windows;
 using System.Windows.Controls;
 

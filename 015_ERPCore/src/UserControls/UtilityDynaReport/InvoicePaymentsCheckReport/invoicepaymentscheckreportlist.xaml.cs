@@ -1,17 +1,8 @@
-using ERP.Core.ViewModels.Customers.Models;
-using ERP.Core.ViewModels.Helpers;
-using ERP.Core.ViewModels.InvoicePaymentsCheckReport;
-using ERP.Core.ViewModels.MeasureUnits.Models;
-using ERP.Core.ViewModels.QualityStuff.Models;
-using ERP.Core.ViewModels.QualityStuff.Views;
-using ERP.Core.ViewModels.QualityStuff.Views.Helpers;
-using ERP.Core.ViewModels.Suppliers.Models;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
-using TomsToolbox.Wpf;
 using System.Diagnostics.Eventing.Reader;
 
 namespace ERP.Core.UserControls.UtilityDynaReport.InvoicePaymentsCheckReport

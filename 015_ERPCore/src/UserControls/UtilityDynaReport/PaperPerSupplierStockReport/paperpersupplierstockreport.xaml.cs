@@ -1,4 +1,3 @@
-using ERP.Core.Style;
 using ERP.Core.ViewModels;
 using Infralution.Localization.Wpf;
 using System.Diagnostics.CodeAnalysis;

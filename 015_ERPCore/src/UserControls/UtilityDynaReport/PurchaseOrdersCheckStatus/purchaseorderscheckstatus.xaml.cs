@@ -1,4 +1,3 @@
-using ERP.Core.Style;
 using ERP.Core.ViewModels.UtilityDynaReport.PurchaseOrdersCheckStatus;
 using ERP.Core.ViewModels.Base;
 using Infralution.Localization.Wpf;
@@ -8,8 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
-using ERP.Core.NotificationApp;
-using ERP.Core.Helpers.ValidationsBinding;
 using System.Security.Policy;
 using ERP.Core.Helpers;
 

@@ -1,4 +1,3 @@
-using ERP.Core.Style;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.UtilityDynaReport.PurchaseOrdersCheckStatus;
 using Infralution.Localization.Wpf;

@@ -8,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq.Expressions;
 using Infralution.Localization.Wpf;
 using ERP.Core.Helpers;
-using ERP.Core.Repository;
 
 namespace ERP.Core.UserControls.UtilityDynaReport.PurchaseOrdersCheckStatus
 {

@@ -1,4 +1,3 @@
-using ERP.Core.Style;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Base;
 using Infralution.Localization.Wpf;

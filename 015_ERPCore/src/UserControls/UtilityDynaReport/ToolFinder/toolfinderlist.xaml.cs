@@ -1,7 +1,4 @@
 using ERP.Core.Helpers;
-using ERP.Core.Repository;
-using ERP.Domain.Db;
-using ERP.Core.Style;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
 using System.Diagnostics.CodeAnalysis;

@@ -1,4 +1,3 @@
-using ERP.Core.Crystal;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,9 +1,7 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Services;
 using ERP.Database;
 using LiveCharts;
-using LiveCharts.Helpers;
 using LiveCharts.Wpf;
 using System;
 using System.Linq;

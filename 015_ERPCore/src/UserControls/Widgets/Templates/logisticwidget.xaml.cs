@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Services;
 using ERP.Database;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Database.Components;
 using ERP.Database.Views;
 using ERP.Domain;
 using System;
@@ -14,11 +13,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using ERP.Core.UserControls.Boms.Helpers;
 using ERP.Domain.Helpers;
 using ERP.Core.Helpers;
-using ERP.Database.InputParams;
-using ERP.Core.ViewModels.Orders.Item.InputParams;
 
 namespace ERP.Core.ViewModels.Boms.Common
 {

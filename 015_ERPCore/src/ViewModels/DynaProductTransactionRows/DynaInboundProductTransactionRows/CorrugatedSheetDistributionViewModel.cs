@@ -22,7 +22,6 @@ using ERP.Domain.Components;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using ERP.Core.Managers;
 
 namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTransactionRows
 {

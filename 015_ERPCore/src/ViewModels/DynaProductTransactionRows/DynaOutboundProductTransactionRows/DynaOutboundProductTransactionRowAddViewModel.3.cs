@@ -1,14 +1,11 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.VatRates;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Components.CommandHistoryManager;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;
 using ERP.Domain.Interfaces;
-using ERP.Domain.ModelProducers;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Data.Entity;
 using System.Diagnostics.CodeAnalysis;

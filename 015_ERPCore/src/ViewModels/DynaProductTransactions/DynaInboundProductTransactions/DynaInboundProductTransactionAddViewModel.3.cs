@@ -1,4 +1,3 @@
-using ERP.Core.BaseClasses;
 using ERP.Core.Models;
 using ERP.Database;
 using System;

@@ -1,7 +1,5 @@
 namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransactions
 {
-    using ERP.Core.Abstract.ViewModels;
-    using ERP.Core.Enums;
     using ERP.Core.Helpers;
     using ERP.Core.Models;
     using ERP.Database;

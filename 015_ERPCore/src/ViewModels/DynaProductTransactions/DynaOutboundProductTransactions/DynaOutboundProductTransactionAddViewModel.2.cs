@@ -1,5 +1,4 @@
 using ERP.Core.ViewModels.Deadlines;
-using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
 using static ERP.Domain.DatabaseContextManager;

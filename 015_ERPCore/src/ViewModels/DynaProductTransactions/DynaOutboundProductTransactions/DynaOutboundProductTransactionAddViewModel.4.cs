@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.EditableLists.ParameterizedRelated;
 using ERP.Database;
 using ERP.Domain.Extensions;
 using ERP.Domain.Utilities.MathExtensions;

@@ -10,10 +10,8 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 	using ERP.Core.Models;
 	using ERP.Core.UserControls.ApplicationFunctionalities;
 	using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-	using ERP.Core.Validators;
 	using ERP.Database;
 	using ERP.Domain;
-	using ERP.Domain.Components.Emailer;
 	using ERP.Domain.Components.Exporter;
 	using ERP.Domain.Components.Exporter.FormatExporter;
 	using ERP.Domain.Components.NotificationAlert;

@@ -2,7 +2,6 @@ using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.TransactionsUtilities;
 using Notification.Wpf;
 using System;
 using System.Collections.Generic;

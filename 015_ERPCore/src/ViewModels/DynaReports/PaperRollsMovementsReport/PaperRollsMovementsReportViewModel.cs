@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 using ERP.Core.DynaReports.PaperRollsMovementsReport;
 using ERP.Core.Interfaces.ViewModels;
-using ERP.Core.Managers;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database.DynaSearchs;

@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces.ViewModels;
-using ERP.Core.Managers;
 using ERP.Database.DynaSearchs;
 using ERP.Domain.ComboBoxItems;
 using System.Linq.Expressions;

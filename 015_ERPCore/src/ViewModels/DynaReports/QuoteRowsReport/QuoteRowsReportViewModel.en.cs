@@ -6,14 +6,11 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
 using System.Windows;
-using ERP.Core.Locale;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Common;
 using ERP.Core.ViewModels.Customers;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Utilities;
 
 namespace ERP.Core.ViewModels.DynaReports.QuoteRowsReport
 {

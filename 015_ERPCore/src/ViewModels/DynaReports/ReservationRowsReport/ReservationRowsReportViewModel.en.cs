@@ -4,7 +4,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using ERP.Core.Locale;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
 

@@ -6,7 +6,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.DynaReports.SubcontractorProductTransactionRowsReport;
 using ERP.Database;
 using ERP.Domain.Components.Exporter;
-using ERP.Domain.Utilities.IO;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using ERP.Core.DynaReports.TurnoverProductTransactionRowsReport;
 using ERP.Core.UserControls.Dialogs;
-using ERP.Core.UserControls.Dialogs.DefaultDialogWindows;
 using ERP.Core.UserControls.DynaReports.TurnoverProductTransactionRowsReport;
 using ERP.Domain.Components.Exporter;
-using ERP.Domain.ViewModels.Windows;
 using FluentValidation;
 using System.Windows;
 using ERP.Core.Properties;

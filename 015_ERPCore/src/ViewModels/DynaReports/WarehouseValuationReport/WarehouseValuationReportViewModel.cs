@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.ViewModels.ComboBoxes;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.ProductionOrderRows;
 using ERP.Database.DynaSearchs;

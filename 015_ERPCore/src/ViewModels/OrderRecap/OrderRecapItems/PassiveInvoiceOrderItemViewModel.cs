@@ -8,13 +8,10 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.DynaProductTransactions.DynaInboundProductTransactions;
 using ERP.Database;
-using ERP.Database.Context;
 using ERP.Domain;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Components.Validation;
 using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;
-using ERP.Domain.Managers;
 
 namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
 {

@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.SalesCatalogRows.SalesCatalogRowLots;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Components.NotificationAlert;

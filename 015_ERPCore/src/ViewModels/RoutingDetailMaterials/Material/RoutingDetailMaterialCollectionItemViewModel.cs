@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.ViewModels.RoutingDetails;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;

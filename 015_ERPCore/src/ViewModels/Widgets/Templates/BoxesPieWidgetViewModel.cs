@@ -7,7 +7,6 @@ using ERP.Core.ViewModels.Widgets.Templates.Base;
 using ERP.Database;
 using ERP.Domain;
 using LiveCharts;
-using LiveCharts.Configurations;
 using LiveCharts.Defaults;
 using LiveCharts.Wpf;
 using ERP.Core.Models;

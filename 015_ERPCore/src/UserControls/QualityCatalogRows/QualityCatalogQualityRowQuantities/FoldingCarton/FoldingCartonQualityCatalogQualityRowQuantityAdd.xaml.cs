@@ -2,9 +2,7 @@ using ERP.Core.ViewModels;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using ERP.Database;
-using ERP.SharedCore.BackEndInfrastructure;
 using ERP.Core.Models;
-using ERP.Core.CustomControls;
 using ERP.Core.ViewModels.QualityCatalogRows.QualityCatalogQualityRowQuantities;
 
 namespace ERP.Core.UserControls.QualityCatalogRows.QualityCatalogQualityRowQuantities.FoldingCarton

@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Core.CustomControls;
 using ERP.Core.ViewModels.QualityCatalogRows.QualityCatalogQualityRowQuantities;
 
 namespace ERP.Core.UserControls.QualityCatalogRows.QualityCatalogQualityRowQuantities.FoldingCarton

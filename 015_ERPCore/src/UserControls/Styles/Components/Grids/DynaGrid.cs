@@ -14,7 +14,6 @@ using ERP.Domain.Components;
 using System.Configuration;
 using ERP.Core.UserControls.StockCorrugatedSheets;
 using MaterialDesignThemes.Wpf;
-using ERP.Core.UserControls.Administration.Users;
 using ERP.Database;
 using System.Collections.Generic;
 using System.Threading.Tasks;

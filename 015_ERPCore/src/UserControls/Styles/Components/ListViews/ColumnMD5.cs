@@ -1,4 +1,3 @@
-using System.Runtime.Remoting.Contexts;
 using System.Security.Cryptography;
 using System.Text;
 

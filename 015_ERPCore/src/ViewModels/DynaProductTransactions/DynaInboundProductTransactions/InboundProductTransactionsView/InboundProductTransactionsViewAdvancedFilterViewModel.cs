@@ -2,12 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using ERP.Database.Views;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.Resources;
 using ERP.Core.Properties;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.Entities;
-using ERP.Domain.Linq;
 using ERP.Domain.Components;
 using ERP.Domain.Extensions;
 

@@ -1,7 +1,5 @@
-using ERP.Core.Interfaces.ViewModels.Views;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.ProductsView;
-using ERP.Database.Functions;
 using ERP.Database.Views;
 using System.Collections.Generic;
 using System.Linq;

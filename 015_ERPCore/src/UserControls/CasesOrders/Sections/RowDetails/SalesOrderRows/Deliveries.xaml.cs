@@ -1,4 +1,3 @@
-using ERP.Core.Extensions;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.CasesOrders.Sections.RowDetails.SalesOrderRows
