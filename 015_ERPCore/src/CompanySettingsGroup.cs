@@ -25,7 +25,7 @@ namespace ERP.Core
 
         public Dictionary<string, string> SerializedCurrentValues { get; set; } = null;
 
-        public CompanySetting<T> CreateSetting<T>(string name, T defaultValue, IUnitOfWork uow, Dictionary<string, string> serializedCurrentValues = null, bool? deferredLoad = null)
+        public CompanySetting<T> CreateSetting<T>(string name, T defaultValue, IUnitOfWork uow = null, Dictionary<string, string> serializedCurrentValues = null, bool? deferredLoad = null)
         {
             serializedCurrentValues = serializedCurrentValues ?? SerializedCurrentValues;
             deferredLoad = deferredLoad ?? DeferredLoadGroup;
@@ -48,7 +48,7 @@ namespace ERP.Core
                 }
             }
 
-            var newCompanySetting = new CompanySetting<T>(name, defaultValue, uow, currentValue, deferredLoad.Value, isLoaded);
+            var newCompanySetting = new CompanySetting<T>(name, defaultValue, uow ?? UOW, currentValue, deferredLoad.Value, isLoaded);
 
             Settings.Add(newCompanySetting);
 

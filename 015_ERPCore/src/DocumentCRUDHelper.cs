@@ -31,7 +31,7 @@ namespace ERP.Core
         /// <summary>
         /// The returned itfpago is only constructed in memory; it is not added to the unit of work.
         /// </summary>
-        public itfpago CreateItfpago(documento documento)
+        public itfpago CreateItfpago(ERP.Entities.documento documento)
         {
             return new itfpago {
                 documento = documento

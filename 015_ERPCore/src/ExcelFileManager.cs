@@ -22,6 +22,7 @@ namespace ERP.Core
         public string Name { get; set; }
         public string NameDescription { get; set; }
         public FieldInfo FieldInfo { get; set; }
+        public PropertyInfo PropInfo { get; set; }
         public int Position { get; set; }
         public string Format { get; set; }
         public string Comment { get; set; }
@@ -29,6 +30,26 @@ namespace ERP.Core
     }
 
     public class ExcelFileIntegrationNotNullAttribute : Attribute { }
+
+    /// <summary>
+    /// A cell's value as the plain object the readers here convert and compare: an empty cell is
+    /// an empty string, numbers are doubles, then dates, times, booleans and text as they are.
+    /// </summary>
+    public static class XLCellValueExtensions
+    {
+        public static object ToObject(this XLCellValue value)
+        {
+            switch (value.Type)
+            {
+                case XLDataType.Blank: return string.Empty;
+                case XLDataType.Number: return value.GetNumber();
+                case XLDataType.DateTime: return value.GetDateTime();
+                case XLDataType.TimeSpan: return value.GetTimeSpan();
+                case XLDataType.Boolean: return value.GetBoolean();
+                default: return value.ToString();
+            }
+        }
+    }
 }
 
 namespace ERP.Core.IntegrationIO
@@ -153,7 +174,7 @@ namespace ERP.Core.IntegrationIO
                     var defCell = ws.Cell(1,f.Position); defCell.Value = f.NameDescription;
                     if (!String.IsNullOrEmpty(f.Comment))
                     {
-                        defCell.Comment.AddText(f.Comment);
+                        defCell.GetComment().AddText(f.Comment);
                     }
 
                     var defColumn = ws.Column(f.Position);
@@ -219,7 +240,7 @@ namespace ERP.Core.IntegrationIO
                         // Null field values leave the cell empty rather than writing text.
                         if (value != null)
                         {
-                            defCell.SetValue<object>(value);
+                            defCell.SetValue(XLCellValue.FromObject(value));
                         }
                     }
                 }
@@ -353,7 +374,7 @@ namespace ERP.Core.IntegrationIO
 
                         // Prefer the cached value so formula cells give their last computed result
                         // rather than the formula.
-                        object value = (cell.CachedValue != null)?cell.CachedValue:cell.Value;
+                        object value = (cell.HasFormula ? cell.CachedValue : cell.Value).ToObject();
 
                         if (value is string)
                         {

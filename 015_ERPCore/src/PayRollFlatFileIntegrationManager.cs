@@ -1,5 +1,4 @@
 using Fennetix.Common.DataIO.Excel;
-using Fennetix.Common.DataIO.Excel.Exceptions;
 using ERP.Core.Exceptions;
 using ERP.DAL.Core;
 using ERP.DAL.Repositories;

@@ -118,7 +118,7 @@ namespace ERP.Core
             {
                 oCellToWrite = oWorksheet.Cell(RowNumber, PositionColumn);
                 if (headerName != null)
-                    oCellToWrite.SetValue<string>(headerName);
+                    oCellToWrite.SetValue(headerName);
                 writeHeader = true;
             }
 
@@ -140,7 +140,7 @@ namespace ERP.Core
 
             oCellToWrite = oWorksheet.Cell(RowNumber, PositionColumn);
             if (fieldData != null)
-                oCellToWrite.SetValue<object>(fieldData);
+                oCellToWrite.SetValue(XLCellValue.FromObject(fieldData));
 
             // devolver la posicion de la fila
             if (writeHeader)

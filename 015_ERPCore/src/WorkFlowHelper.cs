@@ -347,7 +347,7 @@ namespace ERP.Core
 
             // The setting holds a comma-separated list of program ids; spaces around each entry
             // are trimmed. A document whose program is not listed gets no log entry.
-            var companieProgramReplication = specialCompanySettings.ProgramasFidelizaReportarWebHookRaldeRel.Value.Split(',').Select(x => x.Trim()).ToArray();
+            var companieProgramReplication = specialCompanySettings.ProgramasFidelizaReportarWebHookValePro.Value.Split(',').Select(x => x.Trim()).ToArray();
             if (!companieProgramReplication.Contains(doc.fideprogramaID.ToString()))
             {
                 return true;

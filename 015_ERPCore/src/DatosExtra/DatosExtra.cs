@@ -181,6 +181,24 @@ namespace ERP.Core.DatosExtra
         }
 
         /// <summary>
+        /// Reads a stored collection (a JSON array) back with each element as the class its TipoId
+        /// names, so serializing the list again keeps every property; an element whose type has no
+        /// class here stays a plain DatosExtra.
+        /// </summary>
+        private static List<DatosExtra> GetObjectsFromJSON(string datosextra)
+        {
+            var tipos = new Dictionary<TipoDatosExtra, Type>();
+            foreach (var t in typeof(DatosExtra).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(DatosExtra)) && !t.IsAbstract))
+            {
+                try { tipos[GetTypeCode(t)] = t; } catch (Exception) { }
+            }
+
+            return Newtonsoft.Json.Linq.JArray.Parse(datosextra)
+                .Select(e => (DatosExtra)e.ToObject(tipos.TryGetValue(e.ToObject<DatosExtra>().TipoId, out var tipo) ? tipo : typeof(DatosExtra)))
+                .ToList();
+        }
+
+        /// <summary>
         ///  Agrega o al existe un nuevo objeto a la propieada datosextra serializada del tipo JSON
         /// </summary>
         /// <param name="newOrExistObject">Objeto con los nuevos a ser serializados en el datosextra. Debe heredar de <c>DatosExtra</c> y contener la propiedad  <c>TipoId (TipoDatosExtra)</c>.</param>

@@ -99,7 +99,7 @@ namespace ERP.Core.ExportImportDataV2
             var lineasPro = await _erpUnitOfWork.LineaRepo.GetQuery().OrderBy(lin => lin.nombre)
                                                   .Select(lin => new LineaArtTemplate
                                                   {
-                                                      Id = (int)lin.codigo,
+                                                      Id = lin.codigo,
                                                       Nombre = lin.nombre
                                                   }).ToListAsync();
 
@@ -391,7 +391,7 @@ namespace ERP.Core.ExportImportDataV2
             var lineasPro = await _erpUnitOfWork.LineaRepo.GetQuery().OrderBy(lin => lin.nombre)
                                                   .Select(lin => new LineaArtTemplate
                                                   {
-                                                      Id = (int)lin.codigo,
+                                                      Id = lin.codigo,
                                                       Nombre = lin.nombre
                                                   }).ToListAsync();
 
@@ -640,7 +640,7 @@ namespace ERP.Core.ExportImportDataV2
                         // The setting is a comma-separated list of loyalty programme ids. For
                         // example, "3, 5" becomes "3" and "5" after trimming, and each is compared
                         // with loyaltyprogramId as a string.
-                        var fideProgramasValidosWebHook = companySettings.ProgramasFidelizaReportarWebHookRaldeRel.Value.Split(',');
+                        var fideProgramasValidosWebHook = companySettings.ProgramasFidelizaReportarWebHookValePro.Value.Split(',');
                         fideProgramasValidosWebHook = fideProgramasValidosWebHook.Select(x => x.Trim()).ToArray();
                         // Only items linked to at least one listed programme get an event. Both
                         // new and edited items are queued with ChangeOperation "I".

@@ -4,6 +4,7 @@ using ERP.Core.ExportImportDataV2.Templates;
 using ERP.DAL.Repositories;
 using ERP.Entities;
 using Microsoft.EntityFrameworkCore;
+using System.IO;
 
 namespace ERP.Core.ExportImportDataV2
 {

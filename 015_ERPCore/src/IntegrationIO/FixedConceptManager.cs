@@ -15,7 +15,6 @@ namespace ERP.Core.IntegrationIO
 {
     using ERP.Entities.Results.Payroll;
 
-    using global::Dates.Recurring;
 
     /// <summary>
     /// Clase para importar los conceptos fijos de nómina en excel y guardar en la base de datos
@@ -372,36 +371,36 @@ namespace ERP.Core.IntegrationIO
             var IO_PayRollConcepts = new IOExcelPayRollFixedConcept<NovedadCFijoExcel>(excelFileCreate, worksheet1.Name);
 
             // All five sheets are written into the same workbook and the same output stream; the
-            // note sheets are written with asTemplate false.
-            IO_PayRollConcepts.Write(list2, ConceptosNomina_, workbook, worksheet1, asTemplate: true);
+            // note sheets are written without the fixed-value column.
+            IO_PayRollConcepts.Write(list2, ConceptosNomina_, workbook, worksheet1, WithFixedValue: true);
 
             //Novedades por contrato
             var worksheet2 = workbook.Worksheets.Add("PorContrato");
 
             var IO_PayRollConcepts_1 = new IOExcelPayRollFixedConcept<NovedadCFijoExcel>(excelFileCreate, worksheet2.Name);
 
-            IO_PayRollConcepts_1.Write(list1, ConceptosNomina_, workbook, worksheet2, asTemplate: true);
+            IO_PayRollConcepts_1.Write(list1, ConceptosNomina_, workbook, worksheet2, WithFixedValue: true);
 
             //Novedades por prestamos
             var worksheet3 = workbook.Worksheets.Add("PorPrestamos");
 
             var IO_PayRollConcepts_2 = new IOExcelPayRollFixedConcept<NovedadCFijoExcel>(excelFileCreate, worksheet3.Name);
 
-            IO_PayRollConcepts_2.Write(list1, ConceptosNominaPrestamos_, workbook, worksheet3, asTemplate: true, plantillaprestamos:true);
+            IO_PayRollConcepts_2.Write(list1, ConceptosNominaPrestamos_, workbook, worksheet3, WithFixedValue: true, WithLoanValue: true);
 
             //Notas por contrato
             var worksheet4 = workbook.Worksheets.Add("NotasPorContrato");
 
             var IO_PayRollConcepts_3 = new IOExcelPayRollFixedConcept<NovedadCFijoExcel>(excelFileCreate, worksheet4.Name);
 
-            IO_PayRollConcepts_3.Write(list1, ConceptosNota_, workbook, worksheet4, asTemplate: false, plantillanotas: true);
+            IO_PayRollConcepts_3.Write(list1, ConceptosNota_, workbook, worksheet4, WithNote: true);
 
             //Notas por centro de trabajo
             var worksheet5 = workbook.Worksheets.Add("NotasPorCentro");
 
             var IO_PayRollConcepts_4 = new IOExcelPayRollFixedConcept<NovedadCFijoExcel>(excelFileCreate, worksheet5.Name);
 
-            IO_PayRollConcepts_4.Write(list2, ConceptosNota_, workbook, worksheet5, asTemplate: false, plantillanotas: true);
+            IO_PayRollConcepts_4.Write(list2, ConceptosNota_, workbook, worksheet5, WithNote: true);
 
             return Task.CompletedTask;
         }

@@ -440,7 +440,7 @@ namespace ERP.Core.IntegrationIO
 
                     if (!string.IsNullOrEmpty(i.Comment))
                     {
-                        cell.Comment.AddText(i.Comment);
+                        cell.GetComment().AddText(i.Comment);
                     }
                     var _colRange = sheet.Column(i.Position);
                     _colRange.Style.NumberFormat.Format = i.Format;
@@ -526,7 +526,7 @@ namespace ERP.Core.IntegrationIO
                             object _value = field.PropInfo.GetValue(item);
                             if (_value != null)
                             {
-                                cell.SetValue(_value);
+                                cell.SetValue(XLCellValue.FromObject(_value));
                             }
                         }
                     }
@@ -639,10 +639,10 @@ namespace ERP.Core.IntegrationIO
                                 // "SEG-Seguro de vida" gives position 3 and the code "SEG". A
                                 // title with no hyphen is skipped.
                                 int _pos = conceptocell1.Where(t => t.Address.ColumnLetter == concepto.Address.ColumnLetter)
-                                 .Select(t => t.Value).FirstOrDefault().ToString().LastIndexOf("-");
+                                 .Select(t => t.Value.ToObject()).FirstOrDefault().ToString().LastIndexOf("-");
                                 if (_pos >= 0)
                                 {
-                                    _concepto = _row1.Cell(concepto.Address.ColumnLetter).Value.ToString().Substring(0, _pos);
+                                    _concepto = _row1.Cell(concepto.Address.ColumnLetter).Value.ToObject().ToString().Substring(0, _pos);
                                     fixedConcept.conceptonominaID = _concepto;
                                     // These cells are looked up by the names Write registered. A
                                     // name the sheet's layout does not define yields null, so that
@@ -667,25 +667,25 @@ namespace ERP.Core.IntegrationIO
                                             // contract in column 2.
                                             if (_sheet.Name == "PorCentrosDeTrabajo" || _sheet.Name == "NotasPorCentro")
                                             {
-                                                if (row.Cell(5).Value != null)
+                                                if (row.Cell(5).Value.ToObject() != null)
                                                 {
-                                                    if (String.IsNullOrEmpty(Convert.ToString(row.Cell(5).Value)))
+                                                    if (String.IsNullOrEmpty(Convert.ToString(row.Cell(5).Value.ToObject())))
                                                     {
                                                         fixedConcept.nominaID = null;
                                                     }else
                                                     {
-                                                        fixedConcept.nominaID = Convert.ToString(row.Cell(5).Value);
+                                                        fixedConcept.nominaID = Convert.ToString(row.Cell(5).Value.ToObject());
                                                     }
                                                     fixedConcept.tipo = Constants.TipoConceptoFijo.Nomina.Codigo;
                                                 }
                                             }
                                             else
                                             {
-                                                if (row.Cell(2).Value != null)
+                                                if (row.Cell(2).Value.ToObject() != null)
                                                 {
                                                     // Convert.ToInt32 throws on non-numeric text, and
                                                     // that aborts the whole import.
-                                                    fixedConcept.contratoID = Convert.ToInt32(row.Cell(2).Value);
+                                                    fixedConcept.contratoID = Convert.ToInt32(row.Cell(2).Value.ToObject());
                                                     fixedConcept.tipo = Constants.TipoConceptoFijo.Contrato.Codigo;
                                                 }
                                             }
@@ -769,7 +769,7 @@ namespace ERP.Core.IntegrationIO
 
                                     // The company id always comes from column 8, and a non-numeric
                                     // value aborts the import.
-                                    fixedConcept.empresaID = Convert.ToInt32(row.Cell(8).Value);//Siempre la posicion 8
+                                    fixedConcept.empresaID = Convert.ToInt32(row.Cell(8).Value.ToObject());//Siempre la posicion 8
                                     fixedConcept.liquidar = true;
                                     // Rows where the concept was not selected and no note was
                                     // given produce no record, even when they have fixed or loan

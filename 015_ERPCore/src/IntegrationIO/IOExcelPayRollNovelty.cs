@@ -446,7 +446,7 @@ namespace ERP.Core.IntegrationIO
                     // is the row-2 cell.
                     cell.Value = field.NameDescription;
 
-                    if (!string.IsNullOrEmpty(field.Comment)) { cell.Comment.AddText(field.Comment); }
+                    if (!string.IsNullOrEmpty(field.Comment)) { cell.GetComment().AddText(field.Comment); }
 
                     col = CurrentWorksheet.Column(field.Position);
 
@@ -552,7 +552,7 @@ namespace ERP.Core.IntegrationIO
                             // Null values leave the cell blank instead of writing an empty value.
                             if (cellvalue != null)
                             {
-                                cellnew.SetValue(cellvalue);
+                                cellnew.SetValue(XLCellValue.FromObject(cellvalue));
                             }
                         }
                     }
@@ -676,11 +676,11 @@ namespace ERP.Core.IntegrationIO
                                 {
                                     var conceptodto = new conceptonov();
                                     //CONCEPTO NÓMINA ID
-                                    var lastindexconcepto = conceptos.Where(t => t.Address.ColumnLetter == concepto_c.Address.ColumnLetter).Select(t => t.Value).FirstOrDefault().ToString().LastIndexOf("-");
+                                    var lastindexconcepto = conceptos.Where(t => t.Address.ColumnLetter == concepto_c.Address.ColumnLetter).Select(t => t.Value.ToObject()).FirstOrDefault().ToString().LastIndexOf("-");
                                     if (lastindexconcepto < 0) { continue; }
-                                    concepto = headerrow.Cell(concepto_c.Address.ColumnLetter).Value.ToString().Substring(0, lastindexconcepto);
-                                    periodonomiID = row.Cell(2).Value;
-                                    contratoID1 = row.Cell(3).Value;
+                                    concepto = headerrow.Cell(concepto_c.Address.ColumnLetter).Value.ToObject().ToString().Substring(0, lastindexconcepto);
+                                    periodonomiID = row.Cell(2).Value.ToObject();
+                                    contratoID1 = row.Cell(3).Value.ToObject();
                                     //si el periodonominaid ó contratoid son vacios ó null , no tomamos esa fila. 
                                     if (periodonomiID as string == "" || periodonomiID == null) { continue; }
                                     if (contratoID1 as string == "" || contratoID1 == null) { continue; }
@@ -791,12 +791,12 @@ namespace ERP.Core.IntegrationIO
                                         conceptodto.nota = nota.Substring(0, (nota.Length < 120 ? nota.Length : 120)).PadRight(120);
                                     }
 
-                                    conceptodto.periodonomiID = Convert.ToInt32(row.Cell(2).Value);
+                                    conceptodto.periodonomiID = Convert.ToInt32(row.Cell(2).Value.ToObject());
                                     conceptodto.tipo = ERP.Constants.TipoPeriodonomina.Nomina.Codigo;
                                     conceptodto.cada = 0;
                                     // The company ID is read from column 8 of the row.
-                                    conceptodto.empresaID = Convert.ToInt32(row.Cell(8).Value);
-                                    conceptodto.contratoID = Convert.ToInt32(row.Cell(3).Value);
+                                    conceptodto.empresaID = Convert.ToInt32(row.Cell(8).Value.ToObject());
+                                    conceptodto.contratoID = Convert.ToInt32(row.Cell(3).Value.ToObject());
                                     conceptodto.liquidar = true;
                                     conceptodto.conceptonominaID = concepto;
                                     // A concept with no hours, no fiscal hours, no value and no
@@ -862,26 +862,26 @@ namespace ERP.Core.IntegrationIO
                             string concepto = null;
                             int periodonomiID = 0;
                             //Obtenemos el ID del periodo nómina y si esta en nulo o en blanco, no toma la fila
-                            if(row.Cell(1).Value == null)
+                            if(row.Cell(1).Value.ToObject() == null)
                             {
                                 ErrorValidationsStr.Add($"Un periodo de nómina no puede ser nulo. Hoja: {sheet.Name} Fila:{row.RowNumber()}. periodonomiID");
                             }
-                           else if(!int.TryParse(row.Cell(1).Value.ToString(), out periodonomiID))
+                           else if(!int.TryParse(row.Cell(1).Value.ToObject().ToString(), out periodonomiID))
                             {
-                                ErrorValidationsStr.Add($"No se pudo convertir el valor {row.Cell(1).Value} a un número entero. Hoja: {sheet.Name} Fila:{row.RowNumber()}. PeriodonomiID");
+                                ErrorValidationsStr.Add($"No se pudo convertir el valor {row.Cell(1).Value.ToObject()} a un número entero. Hoja: {sheet.Name} Fila:{row.RowNumber()}. PeriodonomiID");
                             }
                             // A zero period, whether blank, unparsable or an actual 0, skips the
                             // row. The error for the first two cases has already been recorded.
                             if (periodonomiID == 0) { continue; }
                             
                             int contratoIDx = 0;
-                            if (row.Cell(2).Value == null)
+                            if (row.Cell(2).Value.ToObject() == null)
                             {
                                 ErrorValidationsStr.Add($"Un contrato no puede ser nulo. Hoja: {sheet.Name} Fila:{row.RowNumber()}. contratoID");
                             }
-                            else if (!int.TryParse(row.Cell(2).Value.ToString(), out contratoIDx))
+                            else if (!int.TryParse(row.Cell(2).Value.ToObject().ToString(), out contratoIDx))
                             {
-                                ErrorValidationsStr.Add($"No se pudo convertir el valor {row.Cell(2).Value} a un número entero. Hoja: {sheet.Name} Fila:{row.RowNumber()}. contratoID");
+                                ErrorValidationsStr.Add($"No se pudo convertir el valor {row.Cell(2).Value.ToObject()} a un número entero. Hoja: {sheet.Name} Fila:{row.RowNumber()}. contratoID");
                             }
                             // Same rule for the contract. A zero contract ID skips the row.
                             if (contratoIDx == 0) { continue; }
@@ -902,11 +902,11 @@ namespace ERP.Core.IntegrationIO
                                 {
                                     var conceptodto = new conceptonov();
                                     //CONCEPTO NÓMINA ID
-                                    var lastindexconcepto = conceptos.Where(t => t.Address.ColumnLetter == concepto_c.Address.ColumnLetter).Select(t => t.Value).FirstOrDefault().ToString().LastIndexOf("-");
+                                    var lastindexconcepto = conceptos.Where(t => t.Address.ColumnLetter == concepto_c.Address.ColumnLetter).Select(t => t.Value.ToObject()).FirstOrDefault().ToString().LastIndexOf("-");
                                     if (lastindexconcepto < 0) { continue; }
                                     // Same rule as ReadOld. The code is the row-1 title up to its
                                     // last dash.
-                                    concepto = headerrow.Cell(concepto_c.Address.ColumnLetter).Value.ToString().Substring(0, lastindexconcepto);
+                                    concepto = headerrow.Cell(concepto_c.Address.ColumnLetter).Value.ToObject().ToString().Substring(0, lastindexconcepto);
                                     
 
 
@@ -1094,7 +1094,7 @@ namespace ERP.Core.IntegrationIO
                                     // The company ID comes from column 8. Convert.ToInt32 throws
                                     // on non-numeric text, and the catch below records that as
                                     // this concept's error.
-                                    conceptodto.empresaID = Convert.ToInt32(row.Cell(8).Value);
+                                    conceptodto.empresaID = Convert.ToInt32(row.Cell(8).Value.ToObject());
                                     conceptodto.contratoID = contratoIDx;
                                     conceptodto.liquidar = true;
                                     conceptodto.conceptonominaID = concepto;

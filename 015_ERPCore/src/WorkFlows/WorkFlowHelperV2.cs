@@ -352,7 +352,7 @@ namespace ERP.Core.WorkFlows
             // and reused for later items, trimmed so "1, 2" matches "2".
             if (fideProgramasValidosWebHook == null)
             {
-                fideProgramasValidosWebHook = new SpecialCompanySettings(new UnitOfWorkEF(OC), null, false).ProgramasFidelizaReportarWebHookRaldeRel.Value.Split(',');
+                fideProgramasValidosWebHook = new SpecialCompanySettings(new UnitOfWorkEF(OC), null, false).ProgramasFidelizaReportarWebHookValePro.Value.Split(',');
                 fideProgramasValidosWebHook = fideProgramasValidosWebHook.Select(x => x.Trim()).ToArray();
             }
 
