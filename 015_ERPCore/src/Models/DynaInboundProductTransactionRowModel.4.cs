@@ -12,17 +12,8 @@ using System.Runtime.CompilerServices;
 
 namespace ERP.Core.Models
 {
-    public class DynaInboundProductTransactionRowModel : BaseModel<ProductTransactionRow, IGenericTable<ITableField>>
+    public partial class DynaInboundProductTransactionRowModel : BaseModel<ProductTransactionRow, IGenericTable<ITableField>>
     {
-        public BomDetail BomDetail { get; }
-
-        public ProductionOrderRow ProductionOrderRow { get; }
-        public Product Product { get; }
-
-        public Currency Currency { get; }
-
-        public int? ProductionOrderRowId { get; set; }
-
         public int ProductId { get; set; }
 
         public decimal MainQuantity { get; set; }
@@ -37,7 +28,6 @@ namespace ERP.Core.Models
 
         public decimal? AlternativeValuePerUnit { get; set; }
 
-        public ProductionOrderRowModel ProductionOrderRowModel { get; }
         /// <summary>
         /// Each read opens a new context and returns the first live paper type range for the
         /// product; PaperTypeCode reads it again, so every code access repeats the query.

@@ -53,10 +53,6 @@ namespace ERP.Core.Models
 
         private decimal _exchangedAmount;
 
-        private int _totalPallets;
-
-        private int _palletIndex;
-
         public bool _shouldUseQuantityFromBomRouting;
 
         /// <summary>

@@ -19,17 +19,8 @@ using Newtonsoft.Json;
 
 namespace ERP.Core.Models
 {
-    public class DynaOutboundProductTransactionRowModel : BaseModel<ProductTransactionRow, IGenericTable<ITableField>>
+    public partial class DynaOutboundProductTransactionRowModel : BaseModel<ProductTransactionRow, IGenericTable<ITableField>>
     {
-        #region Non-db fields
-        public ProductionOrderRow ProductionOrderRow => Entity.ProductionOrderRow;
-        public Delivery Delivery => Entity.Delivery;
-        public Charge Charge => Entity.Charge;
-        public Product Product => Entity.Product;
-        public ProductGroup ProductGroup => Entity.Product?.ProductGroup;
-        public DynaOutboundProductTransactionModel OutboundProductTransactionModel => new DynaOutboundProductTransactionModel(Entity.ProductTransaction);
-        #endregion
-
         #region Database fields
         public int? ProductionOrderRowId
         {
@@ -55,29 +46,6 @@ namespace ERP.Core.Models
             set => Entity.LinkedProductId = value;
         }
 
-        public int ProductId
-        {
-            get => Entity.ProductId;
-            set => Entity.ProductId = value;
-        }
-
-        public decimal MainQuantity
-        {
-            get => Entity.MainQuantity;
-            set => Entity.MainQuantity = value;
-        }
-
-        public int? SalesOrderRowId
-        {
-            get => Entity.SalesOrderRowId;
-            set => Entity.SalesOrderRowId = value;
-        }
-
-        public SalesOrderRowModel SalesOrderRowModel => new SalesOrderRowModel(Entity.SalesOrderRow);
-
-        public List<ProductTransactionRowPallet> ProductTransactionRowPallets => Entity.ProductTransactionRowPallets.Where(x => !x.IsDeleted).ToList();
-
-        public bool IsPalletMovement => Entity.IsPalletMovement;
         #endregion
 
         public override bool Delete(ErpDatabaseContainer dbContext)

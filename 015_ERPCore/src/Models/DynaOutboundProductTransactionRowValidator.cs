@@ -1285,6 +1285,85 @@ namespace ERP.Core.Models
                     }
                 });
 
+            // Unlike the other two rules, this one does not return early for existing rows, so
+            // edits to a saved row are checked against the customer's limit as well.
+            RuleFor(productTransactionRowModel => productTransactionRowModel).Custom((productTransactionRowModel, context) =>
+            {
+
+                if (!productTransactionRowModel.Entity.ProductTransaction.CustomerId.IsNullOrZero())
+                {
+                    using (var context2 = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    {
+                        var maxOutboundAmount = context2.Customers.Where(x => x.Id == productTransactionRowModel.Entity.ProductTransaction.CustomerId).Select(x => x.MaxOutboundAmount ?? 0).DefaultIfEmpty(0).First();
+                        // A missing customer or an empty MaxOutboundAmount both yield 0, and 0
+                        // means no limit.
+                        if (maxOutboundAmount != 0)
+                        {
+                            // Rows are read from the database rather than from the in-memory
+                            // collection, so rows not yet saved are not counted. The includes load
+                            // the transaction type and payment method that GetRowAmount may read.
+                            var rows = context2.ProductTransactionRows.Where(x => x.ProductTransactionId == productTransactionRowModel.Entity.ProductTransaction.Id && x.Id != productTransactionRowModel.Entity.Id && !x.IsDeleted).Include(x => x.ProductTransaction.TransactionType).Include(x => x.ProductTransaction.PaymentMethod).ToList();
+                            var x1 = rows.Select(x => ProductTransactionHelpers.GetRowAmount(x)).ToList();
+                            // The limit covers every stored non-deleted row of the transaction
+                            // except this one, plus this row's amount from the model; for example,
+                            // with a limit of 1000, other rows worth 600 and 300 and this row at
+                            // 150, the total of 1050 fails. The cast assumes the model is always a
+                            // DynaOutboundProductTransactionRowModel.
+                            if ((x1.DefaultIfEmpty(0).Sum() + ((DynaOutboundProductTransactionRowModel)productTransactionRowModel).Amount) > maxOutboundAmount)
+                            {
+                                context.AddFailure(string.Format(App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.MaxOutboundAmountAlert.Label"), Math.Round(maxOutboundAmount,2), ((DynaOutboundProductTransactionRowModel)productTransactionRowModel).Amount, x1.DefaultIfEmpty(0).Sum() + ((DynaOutboundProductTransactionRowModel)productTransactionRowModel).Amount));
+                            }
+                        }
+                    }
+                }
+            });
+
+            RuleFor(productTransactionRowModel => productTransactionRowModel).Custom((productTransactionRowModel, context) =>
+            {
+                if (!productTransactionRowModel.Entity.DeliveryId.IsNullOrZero())
+                {
+                    DynaOutboundProductTransactionRowModel model = productTransactionRowModel as DynaOutboundProductTransactionRowModel;
+                    if (!model.Delivery.DestinationId.IsNullOrZero())
+                    {
+                        // Rows built during tray assembly skip the customer destination check.
+                        if (!TrayAssemblyHelper.IsActive || (TrayAssemblyHelper.IsActive && !TrayAssemblyHelper.IsTrayAssembly))
+                        {
+                            using (ErpDatabaseContainer db = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                            {
+                                if (db.Deliveries.Any(x => x.Id == model.Entity.DeliveryId.Value &&
+                                                      x.Destination.CustomerDestinations.Any(x => x.CustomerId == (model.OutboundProductTransactionModel.Entity.CustomerId ?? 0)
+                                                                  && !x.IsDeleted)) == false)
+                                {
+                                    context.AddFailure(App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.DeletedCustomerDestination.Label"));
+                                }
+                            }
+                        }
+                    }
+                }
+            });
+
+            RuleFor(productTransactionRowModel => productTransactionRowModel).Custom((productTransactionRowModel, context) =>
+            {
+                // Each packing-list row is checked on its own, so several stereos with status 1
+                // add one failure each.
+                foreach (ProductTransactionRowPackingList ptrp in productTransactionRowModel.Entity.ProductTransactionRowPackingLists)
+                {
+                    Stereo stereo = null;
+
+                    using (var db = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    {
+                        stereo = db.Stereos.FirstOrDefault(x => x.Id == ptrp.StereoId);
+
+                        // A stereo with status 1 fails the row. Stereos that are not found are
+                        // ignored.
+                        if (stereo != null && stereo.Status == 1)
+                        {
+                            context.AddFailure(App.Resources.GetByKey("Entities.Tools.AlreadyInProgress.Label"));
+                        }
+                    }
+                }
+            }).When(productTransactionRowModel => !MathExtensions.IsNullOrZero(productTransactionRowModel.Entity.ProductId) ? ProductModel.IsToolOrStereo(productTransactionRowModel.Entity.ProductId) : false);
+
             #endregion
 
         }

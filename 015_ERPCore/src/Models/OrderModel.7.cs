@@ -15,7 +15,7 @@ using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.Models
 {
-    public class OrderModel : BaseModel<Order, IGenericTable<ITableField>>
+    public partial class OrderModel : BaseModel<Order, IGenericTable<ITableField>>
     {
         [SuppressMessage("Style", "IDE0060:Rimuovi il parametro non utilizzato", Justification = "Test")]
         public async Task<string> GetMaterialsMessageAsync(ErpDatabaseContainer dbContext)

@@ -16,7 +16,7 @@ namespace ERP.Core.Models
     /// <summary>
     /// This class adds stock figures for a product, computed from its transaction rows.
     /// </summary>
-    public class ProductModel : BaseModel<Product, IGenericTable<ITableField>>
+    public partial class ProductModel : BaseModel<Product, IGenericTable<ITableField>>
     {
         /// <summary>
         ///     Cached stock of the product on deposits of type Extern

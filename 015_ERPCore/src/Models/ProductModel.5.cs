@@ -135,6 +135,5 @@ namespace ERP.Core.Models
 			}
 		}
 
-		private decimal _externDepositsStock { get; set; }
 	}
 }

@@ -101,10 +101,5 @@ namespace ERP.Core.Models
         }
 
         #endregion
-
-        #region Quality Stock:
-
-        private decimal _qualityDepositsStock { get; set; }
-        #endregion
     }
 }

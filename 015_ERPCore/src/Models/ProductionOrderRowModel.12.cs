@@ -10,15 +10,8 @@ using System.Linq;
 
 namespace ERP.Core.Models
 {
-    public class ProductionOrderRowModel : BaseModel<ProductionOrderRow, IGenericTable<ITableField>>
+    public partial class ProductionOrderRowModel : BaseModel<ProductionOrderRow, IGenericTable<ITableField>>
     {
-        public string Quantity { get; }
-        public Product Product { get; }
-        public BomDetail BomDetail { get; }
-
-        public int? DepositId { get; set; }
-        public int? DepositTypeId { get; set; }
-
         public string RowNumber { get; set; }
 
         /// <summary>
@@ -43,9 +36,6 @@ namespace ERP.Core.Models
         private BomMinimumQuantityCalculationParams _bomMinimumQuantityCalculationParams;
 
         private static List<BomMinimumQuantity> _bomMinimumQuantities;
-        public int ProductId { get; set; }
-        public bool IsManagement { get; set; }
-        public bool IsFiscal { get; set; }
 
 
         #region Transaction Types To Production Stock Quantity Variables

@@ -8,26 +8,14 @@ using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.Models
 {
-    public class ProductionOrderRowModel : BaseModel<ProductionOrderRow, IGenericTable<ITableField>>
+    public partial class ProductionOrderRowModel : BaseModel<ProductionOrderRow, IGenericTable<ITableField>>
     {
-        public DateTime? SituationAtDate;
         private decimal? _stocksReportInternalDepositsStock;
         private decimal? _stocksReportExternalDepositsStock;
         private decimal? _stocksReportQualityDepositsStock;
         private decimal? _stocksReportSubContractorDepositsStock;
 
         private decimal? _stocksReportPrice;
-        public string Quantity { get; }
-        public int? DepositId { get; set; }
-        public int? DepositTypeId { get; set; }
-        public int PriceConversion { get; }
-        public string RowNumber { get; set; }
-        public int ProductId { get; set; }
-        public bool IsManagement { get; set; }
-        public bool IsFiscal { get; set; }
-        public decimal? ValueTypePrice { get; }
-
-
 
         public decimal? StocksReportInternalDepositsStock
         {
@@ -264,16 +252,5 @@ namespace ERP.Core.Models
                 return _stocksReportPrice;
             }
         }
-
-        /// <summary>
-        /// These type ids must be set before any stock property is read. Left at 0, the internal
-        /// check treats every non-zero DepositTypeId as foreign and the type filters match id 0.
-        /// </summary>
-        public int transactionTypeNotManaged;
-        public int transactionTypeNotFiscal;
-        public int depositInternalTypeId;
-        public int depositExternalTypeId;
-        public int depositQualityTypeId;
-        public int depositSubcontractorWorkTypeId;
     }
 }

@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace ERP.Core.Models
 {
-	public class ProductionOrderRowModel : BaseModel<ProductionOrderRow, IGenericTable<ITableField>>
+	public partial class ProductionOrderRowModel : BaseModel<ProductionOrderRow, IGenericTable<ITableField>>
 	{
         /// <summary>
         /// The quantity is formatted with group separators and no decimals, so fractional
@@ -51,14 +51,6 @@ namespace ERP.Core.Models
                 }
             }
         }
-        public decimal OrderedQuantity
-        {
-            get { return Entity.OrderedQuantity; }
-        }
-		public decimal ProducedQuantity
-		{
-			get { return Entity.ProducedQuantity; }
-		}
         /// <summary>
         /// Days from the document date of the oldest pallet still held by this row to the situation
         /// date; 0 when no such pallet exists.
@@ -258,12 +250,6 @@ namespace ERP.Core.Models
             }
         }
 
-        public DateTime? SituationAtDate;
-        public string StocksReportOnStockMatchTooltip { get; set; }
-        public decimal? ShippingQuantity
-        {
-            get { return Entity.ShippingQuantity; }
-        }
         public int ProductId
         {
             get { return Entity.ProductId; }
@@ -363,9 +349,6 @@ namespace ERP.Core.Models
                 NotifyPropertyChanged(nameof(ProductionOrderRowsUntilDate));
             }
         }
-        public decimal? StocksReportProducedQuantity { get { return Entity.StocksReportProducedQuantity; } }
-        public decimal? StocksReportShippingQuantity { get { return Entity.StocksReportShippingQuantity; } }
-        public decimal StocksReportAllDepositsStock { get { return Entity.StocksReportAllDepositsStock; } }
         private decimal? _stocksReportOnStockQuantity;
 
         /// <summary>

@@ -10,22 +10,6 @@ namespace ERP.Core.Models
 {
     public partial class PurchaseOrderRowModel : BaseModel<PurchaseOrderRow, IGenericTable<ITableField>>
     {
-        /// <summary>
-        /// Groups a multi-BOM assembly with its BOM and the per-row BOM links, so callers can carry
-        /// them together.
-        /// </summary>
-        public class MultiBomAssemblyInfo
-        {
-            public MultiBomAssemblyModel MultiBomAssemblyModel { get; set; }
-            public BomModel BomModel { get; set; }
-            public List<MultiBomAssemblyRowInfo> MultiBomAssemblyRows { get; set; }
-        }
-        public class MultiBomAssemblyRowInfo
-        {
-            public BomModel BomModel { get; set; }
-            public MultiBomAssemblyRow MultiBomAssemblyRow { get; set; }
-        }
-
         #region Methods
         /// <summary>
         /// Validators are created lazily on first use, so one set each is reused for the life of

@@ -16,36 +16,8 @@ namespace ERP.Core.Models
     /// Model for one production requirement line. Keeps quantities in the main, alternative and
     /// invoice units consistent, and keeps the three unit prices equal in total value.
     /// </summary>
-    public class RequirementModel : BaseModel<Requirement, IGenericTable<ITableField>>
+    public partial class RequirementModel : BaseModel<Requirement, IGenericTable<ITableField>>
     {
-        public decimal? NumberOut => SalesOrderRow?.NumberOut;
-
-        /// <summary>
-        /// Falls back to a lookup by id when the navigation property is not loaded.
-        /// </summary>
-        public Product Product => Entity.Product ?? GetProduct(Entity.ProductId)!;
-        public int ProductId { get => Entity.ProductId; set => Entity.ProductId = value; }
-        public int? SupplierId { get => Entity.SupplierId; set => Entity.SupplierId = value; }
-        public int MainMeasureUnitId { get => Entity.MainMeasureUnitId; set => Entity.MainMeasureUnitId = value; }
-        /// <summary>
-        /// Setting the main quantity recalculates the alternative and invoice quantities. Prices
-        /// are not refreshed here, unlike the other two quantity setters.
-        /// </summary>
-        public decimal MainQuantity
-        {
-            get => Entity.MainQuantity;
-            set
-            {
-                Entity.MainQuantity = value;
-                _onMainQuantityChanged();
-            }
-        }
-
-        public decimal? ValuePerUnit
-        { get => Entity.ValuePerUnit; set => Entity.ValuePerUnit = value; }
-
-        public int AlternativeMeasureUnitId
-        { get => Entity.AlternativeMeasureUnitId; set => Entity.AlternativeMeasureUnitId = value; }
         /// <summary>
         /// Order matters: the other quantities are converted first, so the catalog lookup in
         /// _refreshPrices sees the updated MainQuantity.

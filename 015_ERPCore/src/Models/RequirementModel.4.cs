@@ -23,38 +23,6 @@ namespace ERP.Core.Models
         /// </summary>
         public static List<int> AvailableStatus => new List<int> { AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:OpenedRequest") };
 
-        public PurchaseOrderRow PurchaseOrderRow => Entity.PurchaseOrderRow;
-
-        public ProductModel ProductModel
-        {
-            get
-            {
-                var productModel = new ProductModel(Entity.Product);
-                return productModel;
-            }
-        }
-
-        public Product Product => Entity.Product;
-
-        public int ProductId { get; set; }
-
-        public int? SupplierId { get; set; }
-
-        public int MainMeasureUnitId { get; set; }
-
-        public decimal MainQuantity { get; set; }
-
-        public decimal? ValuePerUnit { get; set; }
-
-        public int AlternativeMeasureUnitId { get; set; }
-
-        public decimal AlternativeQuantity { get; set; }
-
-        public int InvoiceMeasureUnitId { get; set; }
-
-        public decimal InvoiceQuantity { get; set; }
-
-        public decimal? InvoiceValuePerUnit { get; set; }
         #endregion
 
 

@@ -19,9 +19,6 @@ namespace ERP.Core.Models
         bool _isChecked;
         ProductModel _productModel;
         decimal? _numberOut;
-        public decimal? _alternativeValuePerUnit;
-
-        SalesOrderRow _salesOrderRow;
 
         #endregion
 
@@ -32,11 +29,6 @@ namespace ERP.Core.Models
         #endregion
 
         #region INSTANCE PROPERTIES
-
-        public static List<int> AvailableStatus
-        {
-            get { return RequirementHelper.AvailableStatus; }
-        }
 
         public static List<string> DefaultIncludes
         {
