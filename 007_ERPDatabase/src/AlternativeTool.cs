@@ -21,5 +21,7 @@ namespace ERP.Database
             get { return _toolId; }
             set { SetProperty(ref _toolId, value, nameof(ToolId)); }
         }
+
+        public virtual Tool Tool { get; set; }
     }
 }

@@ -9,6 +9,7 @@ namespace ERP.Database
     {
         private int? _aniloxTypeId;
         private int _machineId;
+        private decimal _startupKg;
 
         public int? AniloxTypeId
         {
@@ -20,6 +21,12 @@ namespace ERP.Database
         {
             get { return _machineId; }
             set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+        }
+
+        public decimal StartupKg
+        {
+            get { return _startupKg; }
+            set { SetProperty(ref _startupKg, value, nameof(StartupKg)); }
         }
 
         public virtual Machine Machine { get; set; }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -13,6 +14,11 @@ namespace ERP.Database
         private string _name;
         private bool _isReadable;
         private bool _isWriteable;
+
+        public AttachmentType()
+        {
+            AttachmentTypeLinkingRules = new ObservableCollection<AttachmentTypeLinkingRule>();
+        }
 
         public string AbsoluteBasePath
         {
@@ -49,5 +55,7 @@ namespace ERP.Database
             get { return _isWriteable; }
             set { SetProperty(ref _isWriteable, value, nameof(IsWriteable)); }
         }
+
+        public virtual ObservableCollection<AttachmentTypeLinkingRule> AttachmentTypeLinkingRules { get; set; }
     }
 }

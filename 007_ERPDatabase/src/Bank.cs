@@ -10,6 +10,8 @@ namespace ERP.Database
         private string _abi;
         private string _cab;
         private string _description;
+        private string _accountNumber;
+        private string _iban;
 
         public string Abi
         {
@@ -27,6 +29,18 @@ namespace ERP.Database
         {
             get { return _description; }
             set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public string AccountNumber
+        {
+            get { return _accountNumber; }
+            set { SetProperty(ref _accountNumber, value, nameof(AccountNumber)); }
+        }
+
+        public string Iban
+        {
+            get { return _iban; }
+            set { SetProperty(ref _iban, value, nameof(Iban)); }
         }
     }
 }

@@ -23,6 +23,10 @@ namespace ERP.Database
         private DateTime _versionDate;
         private int _versionNumber;
         private bool _isReadOnly;
+        private int? _creationCustomerId;
+        private bool _isEnabled;
+        private int? _mainFatherBomId;
+        private int _priority;
 
         public Bom()
         {
@@ -122,6 +126,30 @@ namespace ERP.Database
             set { SetProperty(ref _isReadOnly, value, nameof(IsReadOnly)); }
         }
 
+        public int? CreationCustomerId
+        {
+            get { return _creationCustomerId; }
+            set { SetProperty(ref _creationCustomerId, value, nameof(CreationCustomerId)); }
+        }
+
+        public bool IsEnabled
+        {
+            get { return _isEnabled; }
+            set { SetProperty(ref _isEnabled, value, nameof(IsEnabled)); }
+        }
+
+        public int? MainFatherBomId
+        {
+            get { return _mainFatherBomId; }
+            set { SetProperty(ref _mainFatherBomId, value, nameof(MainFatherBomId)); }
+        }
+
+        public int Priority
+        {
+            get { return _priority; }
+            set { SetProperty(ref _priority, value, nameof(Priority)); }
+        }
+
         public virtual BomDetail BomDetail { get; set; }
         public virtual Customer Customer { get; set; }
         public virtual Customer InvoiceCustomer { get; set; }
@@ -131,5 +159,6 @@ namespace ERP.Database
         public virtual ObservableCollection<BomDetailBctValue> BomDetailBctValues { get; set; }
         public virtual ObservableCollection<BomRawMaterialRestriction> BomRawMaterialRestrictions { get; set; }
         public virtual ObservableCollection<BomScoreType> BomScoreTypes { get; set; }
+        public virtual Bom MainFatherBom { get; set; }
     }
 }

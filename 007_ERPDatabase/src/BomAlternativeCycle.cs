@@ -10,6 +10,7 @@ namespace ERP.Database
         private int _id;
         private string _description;
         private int _bomId;
+        private int? _bomRoutingId;
 
         public BomAlternativeCycle()
         {
@@ -35,7 +36,14 @@ namespace ERP.Database
             set { SetProperty(ref _bomId, value); }
         }
 
+        public int? BomRoutingId
+        {
+            get { return _bomRoutingId; }
+            set { SetProperty(ref _bomRoutingId, value, nameof(BomRoutingId)); }
+        }
+
         public virtual Bom Bom { get; set; }
         public virtual ObservableCollection<BomComponent> BomComponents { get; set; }
+        public virtual BomRouting BomRouting { get; set; }
     }
 }

@@ -12,6 +12,7 @@ namespace ERP.Database
         private int? _fatherBomComponentId;
         private int? _productId;
         private int? _bomAlternativeCycleId;
+        private int? _originalBomComponentId;
 
         public int? BomId
         {
@@ -41,6 +42,12 @@ namespace ERP.Database
         {
             get { return _bomAlternativeCycleId; }
             set { SetProperty(ref _bomAlternativeCycleId, value, nameof(BomAlternativeCycleId)); }
+        }
+
+        public int? OriginalBomComponentId
+        {
+            get { return _originalBomComponentId; }
+            set { SetProperty(ref _originalBomComponentId, value, nameof(OriginalBomComponentId)); }
         }
 
         public virtual Bom Bom { get; set; }

@@ -67,6 +67,19 @@ namespace ERP.Database
         private string _qualityCode;
         private string _standardLabelType;
         private int? _supplierId;
+        private decimal? _bct;
+        private decimal? _bctMultiplier;
+        private decimal? _cobb;
+        private decimal _contentWeightKg;
+        private decimal? _ect;
+        private decimal? _flatCrush;
+        private decimal? _m2Ink;
+        private decimal? _m2Paint;
+        private decimal? _paintCoverage;
+        private decimal? _productionCostPerUnit;
+        private decimal? _recicledPercent;
+        private decimal? _stereoBudgetQuantity;
+        private decimal? _stereoPurchaseCost;
 
         public BomDetail()
         {
@@ -433,6 +446,84 @@ namespace ERP.Database
             set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
         }
 
+        public decimal? Bct
+        {
+            get { return _bct; }
+            set { SetProperty(ref _bct, value, nameof(Bct)); }
+        }
+
+        public decimal? BctMultiplier
+        {
+            get { return _bctMultiplier; }
+            set { SetProperty(ref _bctMultiplier, value, nameof(BctMultiplier)); }
+        }
+
+        public decimal? Cobb
+        {
+            get { return _cobb; }
+            set { SetProperty(ref _cobb, value, nameof(Cobb)); }
+        }
+
+        public decimal ContentWeightKg
+        {
+            get { return _contentWeightKg; }
+            set { SetProperty(ref _contentWeightKg, value, nameof(ContentWeightKg)); }
+        }
+
+        public decimal? Ect
+        {
+            get { return _ect; }
+            set { SetProperty(ref _ect, value, nameof(Ect)); }
+        }
+
+        public decimal? FlatCrush
+        {
+            get { return _flatCrush; }
+            set { SetProperty(ref _flatCrush, value, nameof(FlatCrush)); }
+        }
+
+        public decimal? M2Ink
+        {
+            get { return _m2Ink; }
+            set { SetProperty(ref _m2Ink, value, nameof(M2Ink)); }
+        }
+
+        public decimal? M2Paint
+        {
+            get { return _m2Paint; }
+            set { SetProperty(ref _m2Paint, value, nameof(M2Paint)); }
+        }
+
+        public decimal? PaintCoverage
+        {
+            get { return _paintCoverage; }
+            set { SetProperty(ref _paintCoverage, value, nameof(PaintCoverage)); }
+        }
+
+        public decimal? ProductionCostPerUnit
+        {
+            get { return _productionCostPerUnit; }
+            set { SetProperty(ref _productionCostPerUnit, value, nameof(ProductionCostPerUnit)); }
+        }
+
+        public decimal? RecicledPercent
+        {
+            get { return _recicledPercent; }
+            set { SetProperty(ref _recicledPercent, value, nameof(RecicledPercent)); }
+        }
+
+        public decimal? StereoBudgetQuantity
+        {
+            get { return _stereoBudgetQuantity; }
+            set { SetProperty(ref _stereoBudgetQuantity, value, nameof(StereoBudgetQuantity)); }
+        }
+
+        public decimal? StereoPurchaseCost
+        {
+            get { return _stereoPurchaseCost; }
+            set { SetProperty(ref _stereoPurchaseCost, value, nameof(StereoPurchaseCost)); }
+        }
+
         public virtual Bom Bom { get; set; }
         public virtual BomStatus BomStatus { get; set; }
         public virtual ComboBoxItem BoxSizePrintingModeIdComboBoxItem { get; set; }
@@ -446,5 +537,6 @@ namespace ERP.Database
         public virtual Vat Vat { get; set; }
         public virtual System.Collections.ObjectModel.ObservableCollection<BomStatusHistory> BomStatusesHistory { get; set; }
         public virtual Destination Destination { get; set; }
+        public virtual Product ProductionQualityProduct { get; set; }
     }
 }

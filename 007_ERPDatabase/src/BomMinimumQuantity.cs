@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -13,6 +14,13 @@ namespace ERP.Database
         private int _sequence;
         private decimal? _value;
         private decimal? _valueM2;
+        private string _relationValue;
+        private BomMinimumQuantityTypes _type;
+
+        public BomMinimumQuantity()
+        {
+            ChildrenBomMinimumQuantities = new ObservableCollection<BomMinimumQuantity>();
+        }
 
         public int? FatherBomMinimumQuantityId
         {
@@ -49,5 +57,20 @@ namespace ERP.Database
             get { return _valueM2; }
             set { SetProperty(ref _valueM2, value, nameof(ValueM2)); }
         }
+
+        public string RelationValue
+        {
+            get { return _relationValue; }
+            set { SetProperty(ref _relationValue, value, nameof(RelationValue)); }
+        }
+
+        public BomMinimumQuantityTypes Type
+        {
+            get { return _type; }
+            set { SetProperty(ref _type, value, nameof(Type)); }
+        }
+
+        public virtual ObservableCollection<BomMinimumQuantity> ChildrenBomMinimumQuantities { get; set; }
+        public virtual BomMinimumQuantity FatherBomMinimumQuantity { get; set; }
     }
 }

@@ -40,6 +40,9 @@ namespace ERP.Database
         private int _oldId;
         private int? _overwrittenSpeedMeasureUnitId;
         private int? _subcontractorWorkId;
+        private decimal? _overwrittenMinimumProductionTime;
+        private decimal? _overwrittenSetUpTime;
+        private decimal? _overwrittenSpeed;
 
         public BomRouting()
         {
@@ -239,11 +242,31 @@ namespace ERP.Database
             set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
         }
 
+        public decimal? OverwrittenMinimumProductionTime
+        {
+            get { return _overwrittenMinimumProductionTime; }
+            set { SetProperty(ref _overwrittenMinimumProductionTime, value, nameof(OverwrittenMinimumProductionTime)); }
+        }
+
+        public decimal? OverwrittenSetUpTime
+        {
+            get { return _overwrittenSetUpTime; }
+            set { SetProperty(ref _overwrittenSetUpTime, value, nameof(OverwrittenSetUpTime)); }
+        }
+
+        public decimal? OverwrittenSpeed
+        {
+            get { return _overwrittenSpeed; }
+            set { SetProperty(ref _overwrittenSpeed, value, nameof(OverwrittenSpeed)); }
+        }
+
         public virtual Machine Machine { get; set; }
         public virtual PalletType PalletType { get; set; }
         public virtual ProductGroup ProductGroupIn { get; set; }
         public virtual ProductGroup ProductGroupOut { get; set; }
         public virtual ObservableCollection<BomComponent> BomComponents { get; set; }
         public virtual ObservableCollection<BomRoutingMaterial> BomRoutingMaterials { get; set; }
+        public virtual MachineProcessing MachineProcessing { get; set; }
+        public virtual SubcontractorWork SubContractorWork { get; set; }
     }
 }

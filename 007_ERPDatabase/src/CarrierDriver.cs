@@ -21,5 +21,7 @@ namespace ERP.Database
             get { return _driverId; }
             set { SetProperty(ref _driverId, value, nameof(DriverId)); }
         }
+
+        public virtual Carrier Carrier { get; set; }
     }
 }

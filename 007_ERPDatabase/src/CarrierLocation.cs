@@ -11,6 +11,7 @@ namespace ERP.Database
         private string _code;
         private string _description;
         private bool _mustApplySeal;
+        private int _sequence;
 
         public bool CanLoadTruck
         {
@@ -34,6 +35,12 @@ namespace ERP.Database
         {
             get { return _mustApplySeal; }
             set { SetProperty(ref _mustApplySeal, value, nameof(MustApplySeal)); }
+        }
+
+        public int Sequence
+        {
+            get { return _sequence; }
+            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -9,6 +10,11 @@ namespace ERP.Database
     {
         private string _code;
         private string _description;
+
+        public CashRegister()
+        {
+            CashRegisterUsers = new ObservableCollection<CashRegisterUser>();
+        }
 
         public string Code
         {
@@ -21,5 +27,7 @@ namespace ERP.Database
             get { return _description; }
             set { SetProperty(ref _description, value, nameof(Description)); }
         }
+
+        public virtual ObservableCollection<CashRegisterUser> CashRegisterUsers { get; set; }
     }
 }

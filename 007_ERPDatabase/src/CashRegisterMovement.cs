@@ -77,5 +77,7 @@ namespace ERP.Database
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }
         }
+
+        public virtual CashRegister CashRegister { get; set; }
     }
 }

@@ -8,11 +8,18 @@ namespace ERP.Database
     public class CashRegisterUser : BaseEntity
     {
         private int _userId;
+        private int _cashRegisterId;
 
         public int UserId
         {
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+
+        public int CashRegisterId
+        {
+            get { return _cashRegisterId; }
+            set { SetProperty(ref _cashRegisterId, value, nameof(CashRegisterId)); }
         }
     }
 }

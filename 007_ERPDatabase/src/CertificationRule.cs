@@ -53,5 +53,6 @@ namespace ERP.Database
         public virtual Deposit Deposit { get; set; }
         public virtual ProductGroup ProductGroup { get; set; }
         public virtual TransactionType TransactionType { get; set; }
+        public virtual Deposit HolderDeposit { get; set; }
     }
 }

@@ -26,6 +26,7 @@ namespace ERP.Database
         private int? _quoteRowId;
         private int? _salesOrderRowId;
         private int _transactionTypeId;
+        private int? _fatherChargeId;
 
         public int? ContractRowId
         {
@@ -139,6 +140,12 @@ namespace ERP.Database
         {
             get { return _transactionTypeId; }
             set { SetProperty(ref _transactionTypeId, value, nameof(TransactionTypeId)); }
+        }
+
+        public int? FatherChargeId
+        {
+            get { return _fatherChargeId; }
+            set { SetProperty(ref _fatherChargeId, value, nameof(FatherChargeId)); }
         }
 
         public virtual ContractRow ContractRow { get; set; }

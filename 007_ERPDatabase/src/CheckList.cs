@@ -45,5 +45,6 @@ namespace ERP.Database
         public virtual Machine Machine { get; set; }
         public virtual MachineSection MachineSection { get; set; }
         public virtual ObservableCollection<CheckListRow> CheckListRows { get; set; }
+        public virtual ComboBoxItem TypeIdComboBoxItem { get; set; }
     }
 }

@@ -12,6 +12,7 @@ namespace ERP.Database
         private int? _provinceId;
         private string _code;
         private int? _vehicleTypeId;
+        private decimal? _distance;
 
         public int? DeliveryDelay
         {
@@ -41,6 +42,12 @@ namespace ERP.Database
         {
             get { return _vehicleTypeId; }
             set { SetProperty(ref _vehicleTypeId, value, nameof(VehicleTypeId)); }
+        }
+
+        public decimal? Distance
+        {
+            get { return _distance; }
+            set { SetProperty(ref _distance, value, nameof(Distance)); }
         }
 
         public virtual Province Province { get; set; }

@@ -28,5 +28,7 @@ namespace ERP.Database
             get { return _resultId; }
             set { SetProperty(ref _resultId, value, nameof(ResultId)); }
         }
+
+        public virtual ComboBoxItem ResultIdComboBoxItem { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -9,10 +10,17 @@ namespace ERP.Database
     {
         private string _description;
 
+        public ComboBox()
+        {
+            ComboBoxItems = new ObservableCollection<ComboBoxItem>();
+        }
+
         public string Description
         {
             get { return _description; }
             set { SetProperty(ref _description, value, nameof(Description)); }
         }
+
+        public virtual ObservableCollection<ComboBoxItem> ComboBoxItems { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -19,6 +20,11 @@ namespace ERP.Database
         private string _serialNumber;
         private int? _supplierId;
         private decimal _width;
+
+        public Container()
+        {
+            ProductTransactionContainers = new ObservableCollection<ProductTransactionContainer>();
+        }
 
         public decimal Height
         {
@@ -91,5 +97,7 @@ namespace ERP.Database
             get { return _width; }
             set { SetProperty(ref _width, value, nameof(Width)); }
         }
+
+        public virtual ObservableCollection<ProductTransactionContainer> ProductTransactionContainers { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -19,6 +20,12 @@ namespace ERP.Database
         private bool? _isQuantityCheckEnabled;
         private int? _carriageTypeId;
         private int? _transportTypeId;
+
+        public ContractRow()
+        {
+            SalesOrderRows = new ObservableCollection<SalesOrderRow>();
+            ProductionOrderRows = new ObservableCollection<ProductionOrderRow>();
+        }
 
         public string Charges
         {
@@ -93,5 +100,7 @@ namespace ERP.Database
         }
 
         public virtual Contract Contract { get; set; }
+        public virtual ObservableCollection<ProductionOrderRow> ProductionOrderRows { get; set; }
+        public virtual ObservableCollection<SalesOrderRow> SalesOrderRows { get; set; }
     }
 }

@@ -16,6 +16,7 @@ namespace ERP.Database
 
         public CostCenter()
         {
+            ProductCostCenters = new ObservableCollection<ProductCostCenter>();
             ChildrenCostCenters = new ObservableCollection<CostCenter>();
         }
 
@@ -51,5 +52,6 @@ namespace ERP.Database
 
         public virtual CostCenter FatherCostCenter { get; set; }
         public virtual ObservableCollection<CostCenter> ChildrenCostCenters { get; set; }
+        public virtual ObservableCollection<ProductCostCenter> ProductCostCenters { get; set; }
     }
 }

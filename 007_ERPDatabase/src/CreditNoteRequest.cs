@@ -147,5 +147,6 @@ namespace ERP.Database
         public virtual ProductTransactionRow ReturnProductTransactionRow { get; set; }
         public virtual CreditNoteReason CreditNoteReason { get; set; }
         public virtual Product Product { get; set; }
+        public virtual MeasureUnit MainMeasureUnit { get; set; }
     }
 }

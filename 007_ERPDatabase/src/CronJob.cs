@@ -13,6 +13,9 @@ namespace ERP.Database
         private int? _internalCronJobId;
         private int? _logEventId;
         private string _name;
+        private int? _executedRepetitions;
+        private string _executionTime;
+        private int? _maxRepetitions;
 
         public DateTime? ExtraRun
         {
@@ -48,6 +51,24 @@ namespace ERP.Database
         {
             get { return _name; }
             set { SetProperty(ref _name, value, nameof(Name)); }
+        }
+
+        public int? ExecutedRepetitions
+        {
+            get { return _executedRepetitions; }
+            set { SetProperty(ref _executedRepetitions, value, nameof(ExecutedRepetitions)); }
+        }
+
+        public string ExecutionTime
+        {
+            get { return _executionTime; }
+            set { SetProperty(ref _executionTime, value, nameof(ExecutionTime)); }
+        }
+
+        public int? MaxRepetitions
+        {
+            get { return _maxRepetitions; }
+            set { SetProperty(ref _maxRepetitions, value, nameof(MaxRepetitions)); }
         }
     }
 }

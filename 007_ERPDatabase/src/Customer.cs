@@ -117,9 +117,23 @@ namespace ERP.Database
         private int? _documentTypeId;
         private string _swiftCode;
         private int? _vehicleTypeId;
+        private string _accountingAccount;
+        private string _exonerationLetter;
+        private string _factoringContract;
+        private decimal? _financeCharge;
+        private decimal? _insuranceAmountAwarded;
+        private string _insuranceGroup;
+        private decimal? _latitude;
+        private decimal? _longitude;
+        private string _ourDeclaration;
+        private decimal? _overTolerancePercent;
+        private decimal? _safeCharge;
+        private decimal? _underTolerancePercent;
+        private string _yourDeclaration;
 
         public Customer()
         {
+            CustomerStatusesHistory = new ObservableCollection<CustomerStatusHistory>();
             AddressBooks = new ObservableCollection<AddressBook>();
             CustomerConaiCeilings = new ObservableCollection<CustomerConaiCeiling>();
             CustomerDestinations = new ObservableCollection<CustomerDestination>();
@@ -787,6 +801,84 @@ namespace ERP.Database
             set { SetProperty(ref _vehicleTypeId, value, nameof(VehicleTypeId)); }
         }
 
+        public string AccountingAccount
+        {
+            get { return _accountingAccount; }
+            set { SetProperty(ref _accountingAccount, value, nameof(AccountingAccount)); }
+        }
+
+        public string ExonerationLetter
+        {
+            get { return _exonerationLetter; }
+            set { SetProperty(ref _exonerationLetter, value, nameof(ExonerationLetter)); }
+        }
+
+        public string FactoringContract
+        {
+            get { return _factoringContract; }
+            set { SetProperty(ref _factoringContract, value, nameof(FactoringContract)); }
+        }
+
+        public decimal? FinanceCharge
+        {
+            get { return _financeCharge; }
+            set { SetProperty(ref _financeCharge, value, nameof(FinanceCharge)); }
+        }
+
+        public decimal? InsuranceAmountAwarded
+        {
+            get { return _insuranceAmountAwarded; }
+            set { SetProperty(ref _insuranceAmountAwarded, value, nameof(InsuranceAmountAwarded)); }
+        }
+
+        public string InsuranceGroup
+        {
+            get { return _insuranceGroup; }
+            set { SetProperty(ref _insuranceGroup, value, nameof(InsuranceGroup)); }
+        }
+
+        public decimal? Latitude
+        {
+            get { return _latitude; }
+            set { SetProperty(ref _latitude, value, nameof(Latitude)); }
+        }
+
+        public decimal? Longitude
+        {
+            get { return _longitude; }
+            set { SetProperty(ref _longitude, value, nameof(Longitude)); }
+        }
+
+        public string OurDeclaration
+        {
+            get { return _ourDeclaration; }
+            set { SetProperty(ref _ourDeclaration, value, nameof(OurDeclaration)); }
+        }
+
+        public decimal? OverTolerancePercent
+        {
+            get { return _overTolerancePercent; }
+            set { SetProperty(ref _overTolerancePercent, value, nameof(OverTolerancePercent)); }
+        }
+
+        public decimal? SafeCharge
+        {
+            get { return _safeCharge; }
+            set { SetProperty(ref _safeCharge, value, nameof(SafeCharge)); }
+        }
+
+        public decimal? UnderTolerancePercent
+        {
+            get { return _underTolerancePercent; }
+            set { SetProperty(ref _underTolerancePercent, value, nameof(UnderTolerancePercent)); }
+        }
+
+        public string YourDeclaration
+        {
+            get { return _yourDeclaration; }
+            set { SetProperty(ref _yourDeclaration, value, nameof(YourDeclaration)); }
+        }
+
         public virtual Bank Bank { get; set; }
         public virtual ComboBoxItem BlockIdComboBoxItem { get; set; }
         public virtual CarriageType CarriageType { get; set; }
@@ -819,5 +911,6 @@ namespace ERP.Database
         public virtual ObservableCollection<CustomerTolerance> CustomerTolerances { get; set; }
         public virtual ObservableCollection<Distance> Distances { get; set; }
         public virtual ObservableCollection<PalletMovementCustomRule> PalletMovementCustomRules { get; set; }
+        public virtual ObservableCollection<CustomerStatusHistory> CustomerStatusesHistory { get; set; }
     }
 }

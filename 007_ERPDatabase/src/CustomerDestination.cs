@@ -15,6 +15,7 @@ namespace ERP.Database
         private DateTime _createdAt;
         private DateTime _updatedAt;
         private bool _isDefault;
+        private int? _cityId;
 
         public CustomerDestination()
         {
@@ -69,7 +70,14 @@ namespace ERP.Database
             set { SetProperty(ref _isDefault, value); }
         }
 
+        public int? CityId
+        {
+            get { return _cityId; }
+            set { SetProperty(ref _cityId, value, nameof(CityId)); }
+        }
+
         public virtual Destination Destination { get; set; }
         public virtual Customer Customer { get; set; }
+        public virtual City City { get; set; }
     }
 }

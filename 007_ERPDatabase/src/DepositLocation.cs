@@ -14,6 +14,7 @@ namespace ERP.Database
         private int _locationTypeId;
         private int? _locationTypeIdComboBoxItemId;
         private int? _machineId;
+        private int? _palletCapacity;
 
         public string Code
         {
@@ -55,6 +56,12 @@ namespace ERP.Database
         {
             get { return _machineId; }
             set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+        }
+
+        public int? PalletCapacity
+        {
+            get { return _palletCapacity; }
+            set { SetProperty(ref _palletCapacity, value, nameof(PalletCapacity)); }
         }
 
         public virtual Deposit Deposit { get; set; }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations.Schema;
 using MongoDB.Bson.Serialization.Attributes;
 using Newtonsoft.Json;
@@ -50,6 +51,7 @@ namespace ERP.Database {
         public Driver() {
             IsDeleted = false;
             IsActive = true;
+            CarrierDrivers = new ObservableCollection<CarrierDriver>();
         }
 
         #endregion Constructors
@@ -160,5 +162,7 @@ namespace ERP.Database {
             set { SetProperty(ref _isActive, value, "IsActive"); }
         }
         #endregion Properties
+
+        public virtual ObservableCollection<CarrierDriver> CarrierDrivers { get; set; }
     }
 }

@@ -21,9 +21,13 @@ namespace ERP.Database
         private int? _finishedGoodSupplierId;
         private decimal? _finishedGoodValuePerUnit;
         private bool _isManuallySaved;
+        private decimal? _alternativePricePerUnit;
+        private int? _fatherEstimateId;
+        private string _sessionHash;
 
         public Estimate()
         {
+            ChildrenEstimates = new ObservableCollection<Estimate>();
             EstimateDetails = new ObservableCollection<EstimateDetail>();
         }
 
@@ -105,10 +109,30 @@ namespace ERP.Database
             set { SetProperty(ref _isManuallySaved, value, nameof(IsManuallySaved)); }
         }
 
+        public decimal? AlternativePricePerUnit
+        {
+            get { return _alternativePricePerUnit; }
+            set { SetProperty(ref _alternativePricePerUnit, value, nameof(AlternativePricePerUnit)); }
+        }
+
+        public int? FatherEstimateId
+        {
+            get { return _fatherEstimateId; }
+            set { SetProperty(ref _fatherEstimateId, value, nameof(FatherEstimateId)); }
+        }
+
+        public string SessionHash
+        {
+            get { return _sessionHash; }
+            set { SetProperty(ref _sessionHash, value, nameof(SessionHash)); }
+        }
+
         public virtual Bom Bom { get; set; }
         public virtual ObservableCollection<EstimateDetail> EstimateDetails { get; set; }
         public virtual ComboBoxItem CostIdComboBoxItem { get; set; }
         public virtual Customer Customer { get; set; }
         public virtual Destination Destination { get; set; }
+        public virtual ObservableCollection<Estimate> ChildrenEstimates { get; set; }
+        public virtual Quality ProductionQuality { get; set; }
     }
 }

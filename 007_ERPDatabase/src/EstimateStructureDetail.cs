@@ -130,5 +130,6 @@ namespace ERP.Database
         public virtual Cost Cost { get; set; }
         public virtual EstimateStructure EstimateStructure { get; set; }
         public virtual EstimateStructureDetail FatherEstimateStructureDetail { get; set; }
+        public virtual ComboBoxItem DynamicTypeIdComboBoxItem { get; set; }
     }
 }

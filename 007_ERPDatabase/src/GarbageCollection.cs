@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -19,6 +20,11 @@ namespace ERP.Database
         private int? _supplierId;
         private int? _transportTypeId;
         private int? _vehicleTypeId;
+
+        public GarbageCollection()
+        {
+            GarbageCollectionRows = new ObservableCollection<GarbageCollectionRow>();
+        }
 
         public int? CarrierId
         {
@@ -91,5 +97,13 @@ namespace ERP.Database
             get { return _vehicleTypeId; }
             set { SetProperty(ref _vehicleTypeId, value, nameof(VehicleTypeId)); }
         }
+
+        public virtual Carrier Carrier { get; set; }
+        public virtual Customer Customer { get; set; }
+        public virtual Destination Destination { get; set; }
+        public virtual ObservableCollection<GarbageCollectionRow> GarbageCollectionRows { get; set; }
+        public virtual Plant Plant { get; set; }
+        public virtual Supplier Supplier { get; set; }
+        public virtual TransportType TransportType { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -18,6 +19,13 @@ namespace ERP.Database
         private int _productionOrderRowId;
         private int? _supplierId;
         private int? _userId;
+        private int? _type;
+
+        public Incident()
+        {
+            IncidentProductTransactionRows = new ObservableCollection<IncidentProductTransactionRow>();
+            IncidentHiddenCosts = new ObservableCollection<IncidentHiddenCost>();
+        }
 
         public DateTime? ClosingDate
         {
@@ -84,5 +92,14 @@ namespace ERP.Database
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }
         }
+
+        public int? Type
+        {
+            get { return _type; }
+            set { SetProperty(ref _type, value, nameof(Type)); }
+        }
+
+        public virtual ObservableCollection<IncidentHiddenCost> IncidentHiddenCosts { get; set; }
+        public virtual ObservableCollection<IncidentProductTransactionRow> IncidentProductTransactionRows { get; set; }
     }
 }

@@ -107,5 +107,8 @@ namespace ERP.Database
 
         public virtual InterventionCheckList InterventionCheckList { get; set; }
         public virtual ObservableCollection<InterventionRow> InterventionRows { get; set; }
+        public virtual Machine Machine { get; set; }
+        public virtual MachineSection MachineSection { get; set; }
+        public virtual ComboBoxItem StateIdComboBoxItem { get; set; }
     }
 }

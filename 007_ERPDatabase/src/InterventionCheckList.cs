@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -9,6 +10,11 @@ namespace ERP.Database
     {
         private string _description;
         private int? _typeId;
+
+        public InterventionCheckList()
+        {
+            InterventionCheckListRows = new ObservableCollection<InterventionCheckListRow>();
+        }
 
         public string Description
         {
@@ -21,5 +27,7 @@ namespace ERP.Database
             get { return _typeId; }
             set { SetProperty(ref _typeId, value, nameof(TypeId)); }
         }
+
+        public virtual ObservableCollection<InterventionCheckListRow> InterventionCheckListRows { get; set; }
     }
 }

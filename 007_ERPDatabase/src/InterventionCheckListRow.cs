@@ -13,6 +13,7 @@ namespace ERP.Database
         private bool? _isFailed;
         private int? _productId;
         private int? _quantity;
+        private int? _interventionCheckListId;
 
         public string Description
         {
@@ -48,6 +49,12 @@ namespace ERP.Database
         {
             get { return _quantity; }
             set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+        }
+
+        public int? InterventionCheckListId
+        {
+            get { return _interventionCheckListId; }
+            set { SetProperty(ref _interventionCheckListId, value, nameof(InterventionCheckListId)); }
         }
 
         public virtual Product Product { get; set; }

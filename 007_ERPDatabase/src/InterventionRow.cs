@@ -9,6 +9,9 @@ namespace ERP.Database
     {
         private int? _productId;
         private decimal _quantity;
+        private int? _purchaseContractRowId;
+        private int? _purchaseOrderRowId;
+        private decimal? _valuePerUnit;
 
         public int? ProductId
         {
@@ -22,6 +25,26 @@ namespace ERP.Database
             set { SetProperty(ref _quantity, value, nameof(Quantity)); }
         }
 
+        public int? PurchaseContractRowId
+        {
+            get { return _purchaseContractRowId; }
+            set { SetProperty(ref _purchaseContractRowId, value, nameof(PurchaseContractRowId)); }
+        }
+
+        public int? PurchaseOrderRowId
+        {
+            get { return _purchaseOrderRowId; }
+            set { SetProperty(ref _purchaseOrderRowId, value, nameof(PurchaseOrderRowId)); }
+        }
+
+        public decimal? ValuePerUnit
+        {
+            get { return _valuePerUnit; }
+            set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
+        }
+
         public virtual Product Product { get; set; }
+        public virtual ContractRow PurchaseContractRow { get; set; }
+        public virtual PurchaseOrderRow PurchaseOrderRow { get; set; }
     }
 }

@@ -11,6 +11,13 @@ namespace ERP.Database
         private int _status;
         private int? _depositLocationId;
         private bool _isClosed;
+        private int? _customerId;
+        private DateTime _dateTime;
+        private int? _depositId;
+        private bool _isModeLoad;
+        private int? _productId;
+        private int? _productionOrderRowId;
+        private int _startingUserId;
 
         public string InventoryReads
         {
@@ -34,6 +41,48 @@ namespace ERP.Database
         {
             get { return _isClosed; }
             set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
+        }
+
+        public int? CustomerId
+        {
+            get { return _customerId; }
+            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+        }
+
+        public DateTime DateTime
+        {
+            get { return _dateTime; }
+            set { SetProperty(ref _dateTime, value, nameof(DateTime)); }
+        }
+
+        public int? DepositId
+        {
+            get { return _depositId; }
+            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+        }
+
+        public bool IsModeLoad
+        {
+            get { return _isModeLoad; }
+            set { SetProperty(ref _isModeLoad, value, nameof(IsModeLoad)); }
+        }
+
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public int? ProductionOrderRowId
+        {
+            get { return _productionOrderRowId; }
+            set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }
+        }
+
+        public int StartingUserId
+        {
+            get { return _startingUserId; }
+            set { SetProperty(ref _startingUserId, value, nameof(StartingUserId)); }
         }
     }
 }

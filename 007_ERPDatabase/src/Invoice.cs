@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -17,6 +18,11 @@ namespace ERP.Database
         private DateTime _paymentDate;
         private int? _paymentMethodId;
         private int _stateId;
+
+        public Invoice()
+        {
+            InvoiceRows = new ObservableCollection<InvoiceRow>();
+        }
 
         public int? CurrencyId
         {
@@ -77,5 +83,7 @@ namespace ERP.Database
             get { return _stateId; }
             set { SetProperty(ref _stateId, value, nameof(StateId)); }
         }
+
+        public virtual ObservableCollection<InvoiceRow> InvoiceRows { get; set; }
     }
 }

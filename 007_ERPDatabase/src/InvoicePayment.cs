@@ -10,6 +10,8 @@ namespace ERP.Database
         private bool _hasBeenPayed;
         private DateTime _invoiceDate;
         private DateTime _paymentDate;
+        private decimal _amount;
+        private string _invoiceNumber;
 
         public bool HasBeenPayed
         {
@@ -27,6 +29,18 @@ namespace ERP.Database
         {
             get { return _paymentDate; }
             set { SetProperty(ref _paymentDate, value, nameof(PaymentDate)); }
+        }
+
+        public decimal Amount
+        {
+            get { return _amount; }
+            set { SetProperty(ref _amount, value, nameof(Amount)); }
+        }
+
+        public string InvoiceNumber
+        {
+            get { return _invoiceNumber; }
+            set { SetProperty(ref _invoiceNumber, value, nameof(InvoiceNumber)); }
         }
     }
 }

@@ -73,5 +73,6 @@ namespace ERP.Database
         public virtual ObservableCollection<OrderExpense> OrderExpenses { get; set; }
         public virtual Invoice Invoice { get; set; }
         public virtual ProductTransactionRow ProductTransactionRow { get; set; }
+        public virtual Product Product { get; set; }
     }
 }

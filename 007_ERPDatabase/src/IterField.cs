@@ -23,5 +23,6 @@ namespace ERP.Database
         }
 
         public virtual IterFieldDefinition IterFieldDefinition { get; set; }
+        public virtual Project Project { get; set; }
     }
 }

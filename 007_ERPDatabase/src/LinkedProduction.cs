@@ -9,6 +9,7 @@ namespace ERP.Database
     {
         private int? _bomId;
         private int _linkedBomId;
+        private decimal _ratio;
 
         public int? BomId
         {
@@ -22,6 +23,13 @@ namespace ERP.Database
             set { SetProperty(ref _linkedBomId, value, nameof(LinkedBomId)); }
         }
 
+        public decimal Ratio
+        {
+            get { return _ratio; }
+            set { SetProperty(ref _ratio, value, nameof(Ratio)); }
+        }
+
         public virtual Bom Bom { get; set; }
+        public virtual Bom LinkedBom { get; set; }
     }
 }

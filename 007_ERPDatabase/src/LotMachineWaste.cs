@@ -8,11 +8,18 @@ namespace ERP.Database
     public class LotMachineWaste : BaseEntity
     {
         private decimal _wastePercent;
+        private decimal _quantity;
 
         public decimal WastePercent
         {
             get { return _wastePercent; }
             set { SetProperty(ref _wastePercent, value, nameof(WastePercent)); }
+        }
+
+        public decimal Quantity
+        {
+            get { return _quantity; }
+            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
         }
     }
 }

@@ -36,9 +36,13 @@ namespace ERP.Database
         private int _speedMeasureUnitId;
         private bool _isToolMandatory;
         private int? _supplierId;
+        private decimal? _estimatesWaste;
+        private int? _gluingUnits;
+        private bool _skipFeed;
 
         public Machine()
         {
+            MachineMeasure = new ObservableCollection<MachineMeasure>();
             AvailableFlutes = new ObservableCollection<MachineAvailableFlute>();
             BagsMachineHeights = new ObservableCollection<BagsMachineHeight>();
             LotMachineWastes = new ObservableCollection<LotMachineWaste>();
@@ -216,6 +220,24 @@ namespace ERP.Database
             set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
         }
 
+        public decimal? EstimatesWaste
+        {
+            get { return _estimatesWaste; }
+            set { SetProperty(ref _estimatesWaste, value, nameof(EstimatesWaste)); }
+        }
+
+        public int? GluingUnits
+        {
+            get { return _gluingUnits; }
+            set { SetProperty(ref _gluingUnits, value, nameof(GluingUnits)); }
+        }
+
+        public bool SkipFeed
+        {
+            get { return _skipFeed; }
+            set { SetProperty(ref _skipFeed, value, nameof(SkipFeed)); }
+        }
+
         public virtual BusinessUnit BusinessUnit { get; set; }
         public virtual ComboBoxItem MachineGroupIdComboBoxItem { get; set; }
         public virtual ObservableCollection<MachineAvailableFlute> AvailableFlutes { get; set; }
@@ -226,5 +248,7 @@ namespace ERP.Database
         public virtual ObservableCollection<MachineProcessing> MachineProcessings { get; set; }
         public virtual ObservableCollection<MachineSection> MachineSections { get; set; }
         public virtual ComboBoxItem CuttingModeIdComboBoxItem { get; set; }
+        public virtual ObservableCollection<MachineMeasure> MachineMeasure { get; set; }
+        public virtual Product Product { get; set; }
     }
 }

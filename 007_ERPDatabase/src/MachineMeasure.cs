@@ -16,6 +16,7 @@ namespace ERP.Database
         private decimal _warningMaxSheetWidth;
         private decimal _warningMinSheetLength;
         private decimal _warningMinSheetWidth;
+        private int? _machineProcessingId;
 
         public decimal BlockingMaxSheetLength
         {
@@ -69,6 +70,12 @@ namespace ERP.Database
         {
             get { return _warningMinSheetWidth; }
             set { SetProperty(ref _warningMinSheetWidth, value, nameof(WarningMinSheetWidth)); }
+        }
+
+        public int? MachineProcessingId
+        {
+            get { return _machineProcessingId; }
+            set { SetProperty(ref _machineProcessingId, value, nameof(MachineProcessingId)); }
         }
     }
 }

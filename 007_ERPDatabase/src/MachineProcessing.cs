@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -10,6 +11,11 @@ namespace ERP.Database
         private string _code;
         private string _description;
         private int _machineId;
+
+        public MachineProcessing()
+        {
+            MachineMeasure = new ObservableCollection<MachineMeasure>();
+        }
 
         public string Code
         {
@@ -28,5 +34,7 @@ namespace ERP.Database
             get { return _machineId; }
             set { SetProperty(ref _machineId, value, nameof(MachineId)); }
         }
+
+        public virtual ObservableCollection<MachineMeasure> MachineMeasure { get; set; }
     }
 }

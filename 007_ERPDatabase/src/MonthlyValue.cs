@@ -23,6 +23,8 @@ namespace ERP.Database
         private int _year;
         private int _mainQuantity;
         private decimal? _quantityOut;
+        private ValueCalculationMethod _method;
+        private decimal? _quantityIn;
 
         public string DepositCode
         {
@@ -121,6 +123,18 @@ namespace ERP.Database
         {
             get { return _quantityOut; }
             set { SetProperty(ref _quantityOut, value, nameof(QuantityOut)); }
+        }
+
+        public ValueCalculationMethod Method
+        {
+            get { return _method; }
+            set { SetProperty(ref _method, value, nameof(Method)); }
+        }
+
+        public decimal? QuantityIn
+        {
+            get { return _quantityIn; }
+            set { SetProperty(ref _quantityIn, value, nameof(QuantityIn)); }
         }
 
         public virtual Product Product { get; set; }

@@ -33,6 +33,7 @@ namespace ERP.Database
 
         public MultiBom()
         {
+            MultiBomAssemblies = new ObservableCollection<MultiBomAssembly>();
             MultiBomComponents = new ObservableCollection<MultiBomComponent>();
         }
 
@@ -171,5 +172,9 @@ namespace ERP.Database
         public virtual ObservableCollection<MultiBomComponent> MultiBomComponents { get; set; }
         public virtual Customer Customer { get; set; }
         public virtual Product Product { get; set; }
+        public virtual ObservableCollection<MultiBomAssembly> MultiBomAssemblies { get; set; }
+        public virtual PalletType PalletType { get; set; }
+        public virtual StrappingType StrappingType { get; set; }
+        public virtual WrappingType WrappingType { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -11,6 +12,12 @@ namespace ERP.Database
         private string _description;
         private int _machineId;
         private int _subcontractorWorkId;
+        private int? _multiBomId;
+
+        public MultiBomAssembly()
+        {
+            MultiBomAssemblyRows = new ObservableCollection<MultiBomAssemblyRow>();
+        }
 
         public int? BomId
         {
@@ -36,6 +43,13 @@ namespace ERP.Database
             set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
         }
 
+        public int? MultiBomId
+        {
+            get { return _multiBomId; }
+            set { SetProperty(ref _multiBomId, value, nameof(MultiBomId)); }
+        }
+
         public virtual Bom Bom { get; set; }
+        public virtual ObservableCollection<MultiBomAssemblyRow> MultiBomAssemblyRows { get; set; }
     }
 }

@@ -9,6 +9,7 @@ namespace ERP.Database
     {
         private int _multiBomAssemblyId;
         private int _productId;
+        private decimal _ratio;
 
         public int MultiBomAssemblyId
         {
@@ -20,6 +21,12 @@ namespace ERP.Database
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public decimal Ratio
+        {
+            get { return _ratio; }
+            set { SetProperty(ref _ratio, value, nameof(Ratio)); }
         }
 
         public virtual Product Product { get; set; }

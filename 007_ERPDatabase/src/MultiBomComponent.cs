@@ -12,6 +12,8 @@ namespace ERP.Database
         private int? _productId;
         private decimal _ratio;
         private bool _shouldProduce;
+        private int _jobNumber;
+        private MultiBomComponentType _type;
 
         public int BomId
         {
@@ -41,6 +43,18 @@ namespace ERP.Database
         {
             get { return _shouldProduce; }
             set { SetProperty(ref _shouldProduce, value, nameof(ShouldProduce)); }
+        }
+
+        public int JobNumber
+        {
+            get { return _jobNumber; }
+            set { SetProperty(ref _jobNumber, value, nameof(JobNumber)); }
+        }
+
+        public MultiBomComponentType Type
+        {
+            get { return _type; }
+            set { SetProperty(ref _type, value, nameof(Type)); }
         }
 
         public virtual Bom Bom { get; set; }

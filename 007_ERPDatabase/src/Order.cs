@@ -27,6 +27,7 @@ namespace ERP.Database
         private int _typeId;
         private int? _typeIdComboBoxItemId;
         private int _userId;
+        private MultiBomInvoiceMode? _multiBomInvoiceType;
 
         public Order()
         {
@@ -147,6 +148,12 @@ namespace ERP.Database
         {
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+
+        public MultiBomInvoiceMode? MultiBomInvoiceType
+        {
+            get { return _multiBomInvoiceType; }
+            set { SetProperty(ref _multiBomInvoiceType, value, nameof(MultiBomInvoiceType)); }
         }
 
         public virtual Customer Customer { get; set; }

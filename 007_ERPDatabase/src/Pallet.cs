@@ -32,6 +32,8 @@ namespace ERP.Database
         private string _trayAssemlbyUnivocString;
         private int _fatherHashCode;
         private int _hashCode;
+        private DateTime? _expirationDate;
+        private decimal? _linearMeters;
 
         public Pallet()
         {
@@ -184,6 +186,18 @@ namespace ERP.Database
             set { SetProperty(ref _hashCode, value, nameof(HashCode)); }
         }
 
+        public DateTime? ExpirationDate
+        {
+            get { return _expirationDate; }
+            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+        }
+
+        public decimal? LinearMeters
+        {
+            get { return _linearMeters; }
+            set { SetProperty(ref _linearMeters, value, nameof(LinearMeters)); }
+        }
+
         public virtual DepositLocation DepositLocation { get; set; }
         public virtual Pallet FatherPallet { get; set; }
         public virtual ProductTransactionRow InboundProductTransactionRow { get; set; }
@@ -193,5 +207,6 @@ namespace ERP.Database
         public virtual ObservableCollection<Pallet> ChildrenPallets { get; set; }
         public virtual ObservableCollection<Pallet> GhostChildrenPallets { get; set; }
         public virtual ObservableCollection<ProductTransactionRowPallet> ProductTransactionRowPallets { get; set; }
+        public virtual ProductionOrderRow OriginalProductionOrderRow { get; set; }
     }
 }

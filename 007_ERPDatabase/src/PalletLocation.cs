@@ -11,6 +11,7 @@ namespace ERP.Database
         private int _palletId;
         private int? _tripRowId;
         private int _userId;
+        private DateTime _dateTime;
 
         public int? DepositLocationId
         {
@@ -34,6 +35,12 @@ namespace ERP.Database
         {
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+
+        public DateTime DateTime
+        {
+            get { return _dateTime; }
+            set { SetProperty(ref _dateTime, value, nameof(DateTime)); }
         }
 
         public virtual DepositLocation DepositLocation { get; set; }

@@ -13,6 +13,7 @@ namespace ERP.Database
         private int? _stereoDefinitionId;
         private int _systemStatusId;
         private int? _toolId;
+        private PreProductionWorkType? _preProductionWorkType;
 
         public DateTime Date
         {
@@ -50,7 +51,14 @@ namespace ERP.Database
             set { SetProperty(ref _toolId, value, nameof(ToolId)); }
         }
 
+        public PreProductionWorkType? PreProductionWorkType
+        {
+            get { return _preProductionWorkType; }
+            set { SetProperty(ref _preProductionWorkType, value, nameof(PreProductionWorkType)); }
+        }
+
         public virtual StereoDefinition StereoDefinition { get; set; }
         public virtual Tool Tool { get; set; }
+        public virtual ProductTransactionRow ProductTransactionRow { get; set; }
     }
 }

@@ -60,9 +60,20 @@ namespace ERP.Database
         private int? _businessUnitId;
         private string _name;
         private int? _productLineId;
+        private AverageCalculationPeriods _averagePeriod;
+        private ValueCalculationMethodBases _calculationBase;
+        private ValueCalculationMethod _method;
+        private int? _invoiceMeasureUnitId;
+        private bool _mountAutomatically;
+        private decimal? _optimalProductionQuantity;
+        private decimal? _stereoInkGrams;
+        private decimal? _stereoPrintArea;
 
         public Product()
         {
+            ProductDepositAlarmStocks = new ObservableCollection<ProductDepositAlarmStock>();
+            ProductCostCenters = new ObservableCollection<ProductCostCenter>();
+            ColorRecipes = new ObservableCollection<ColorRecipe>();
             Boms = new ObservableCollection<Bom>();
             MachineReadings = new ObservableCollection<MachineReading>();
             MonthlyValues = new ObservableCollection<MonthlyValue>();
@@ -386,6 +397,54 @@ namespace ERP.Database
             set { SetProperty(ref _productLineId, value, nameof(ProductLineId)); }
         }
 
+        public AverageCalculationPeriods AveragePeriod
+        {
+            get { return _averagePeriod; }
+            set { SetProperty(ref _averagePeriod, value, nameof(AveragePeriod)); }
+        }
+
+        public ValueCalculationMethodBases CalculationBase
+        {
+            get { return _calculationBase; }
+            set { SetProperty(ref _calculationBase, value, nameof(CalculationBase)); }
+        }
+
+        public ValueCalculationMethod Method
+        {
+            get { return _method; }
+            set { SetProperty(ref _method, value, nameof(Method)); }
+        }
+
+        public int? InvoiceMeasureUnitId
+        {
+            get { return _invoiceMeasureUnitId; }
+            set { SetProperty(ref _invoiceMeasureUnitId, value, nameof(InvoiceMeasureUnitId)); }
+        }
+
+        public bool MountAutomatically
+        {
+            get { return _mountAutomatically; }
+            set { SetProperty(ref _mountAutomatically, value, nameof(MountAutomatically)); }
+        }
+
+        public decimal? OptimalProductionQuantity
+        {
+            get { return _optimalProductionQuantity; }
+            set { SetProperty(ref _optimalProductionQuantity, value, nameof(OptimalProductionQuantity)); }
+        }
+
+        public decimal? StereoInkGrams
+        {
+            get { return _stereoInkGrams; }
+            set { SetProperty(ref _stereoInkGrams, value, nameof(StereoInkGrams)); }
+        }
+
+        public decimal? StereoPrintArea
+        {
+            get { return _stereoPrintArea; }
+            set { SetProperty(ref _stereoPrintArea, value, nameof(StereoPrintArea)); }
+        }
+
         public virtual MeasureUnit AlternativeMeasureUnit { get; set; }
         public virtual Certification Certification { get; set; }
         public virtual ConaiCodification ConaiCodification { get; set; }
@@ -407,5 +466,11 @@ namespace ERP.Database
         public virtual ObservableCollection<ProductTransactionRow> ProductTransactionRows { get; set; }
         public virtual ObservableCollection<StereoDefinition> StereoDefinitions { get; set; }
         public virtual ObservableCollection<Tool> Tools { get; set; }
+        public virtual ObservableCollection<ColorRecipe> ColorRecipes { get; set; }
+        public virtual Declaration Declaration { get; set; }
+        public virtual MeasureUnit InvoiceMeasureUnit { get; set; }
+        public virtual ObservableCollection<ProductCostCenter> ProductCostCenters { get; set; }
+        public virtual ObservableCollection<ProductDepositAlarmStock> ProductDepositAlarmStocks { get; set; }
+        public virtual ProductLine ProductLine { get; set; }
     }
 }

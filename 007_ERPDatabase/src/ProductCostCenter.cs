@@ -21,5 +21,7 @@ namespace ERP.Database
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
         }
+
+        public virtual CostCenter CostCenter { get; set; }
     }
 }

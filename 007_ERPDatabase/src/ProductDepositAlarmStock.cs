@@ -9,6 +9,8 @@ namespace ERP.Database
     {
         private int _depositId;
         private int _productId;
+        private decimal? _alarmStock;
+        private decimal? _minimumStock;
 
         public int DepositId
         {
@@ -20,6 +22,18 @@ namespace ERP.Database
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public decimal? AlarmStock
+        {
+            get { return _alarmStock; }
+            set { SetProperty(ref _alarmStock, value, nameof(AlarmStock)); }
+        }
+
+        public decimal? MinimumStock
+        {
+            get { return _minimumStock; }
+            set { SetProperty(ref _minimumStock, value, nameof(MinimumStock)); }
         }
     }
 }

@@ -137,7 +137,28 @@ namespace ERP.Database
         public bool CanEditProductCodeWhenUsed { get { return _canEditProductCodeWhenUsed; } set { SetProperty(ref _canEditProductCodeWhenUsed, value); } }
 
         private bool _enableOrderStatusUnloads;
+        private decimal? _characterizedDryWastePercent;
+        private decimal? _originalDryWastePercent;
+        private decimal? _returnedDryWastePercent;
         public bool EnableOrderStatusUnloads { get { return _enableOrderStatusUnloads; } set { SetProperty(ref _enableOrderStatusUnloads, value); } }
+
+        public decimal? CharacterizedDryWastePercent
+        {
+            get { return _characterizedDryWastePercent; }
+            set { SetProperty(ref _characterizedDryWastePercent, value, nameof(CharacterizedDryWastePercent)); }
+        }
+
+        public decimal? OriginalDryWastePercent
+        {
+            get { return _originalDryWastePercent; }
+            set { SetProperty(ref _originalDryWastePercent, value, nameof(OriginalDryWastePercent)); }
+        }
+
+        public decimal? ReturnedDryWastePercent
+        {
+            get { return _returnedDryWastePercent; }
+            set { SetProperty(ref _returnedDryWastePercent, value, nameof(ReturnedDryWastePercent)); }
+        }
 
         public virtual ComboBoxItem TreatmentIdComboBoxItem { get; set; }
         public virtual MeasureUnit MainMeasureUnit { get; set; }

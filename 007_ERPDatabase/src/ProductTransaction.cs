@@ -181,6 +181,9 @@ namespace ERP.Database
         private int? _productId;
         private string _sapDocumentText;
         private bool _shouldUpdateOnlyAccounting;
+        private string _sapCanceledDocumentNumber;
+        private string _sapDocumentNumber;
+        private string _sapOutboundDocumentNumber;
         public string Prefix { get { return _prefix; } set { SetProperty(ref _prefix, value); } }
 
 	    /// <summary>
@@ -218,6 +221,24 @@ namespace ERP.Database
         {
             get { return _shouldUpdateOnlyAccounting; }
             set { SetProperty(ref _shouldUpdateOnlyAccounting, value, nameof(ShouldUpdateOnlyAccounting)); }
+        }
+
+        public string SapCanceledDocumentNumber
+        {
+            get { return _sapCanceledDocumentNumber; }
+            set { SetProperty(ref _sapCanceledDocumentNumber, value, nameof(SapCanceledDocumentNumber)); }
+        }
+
+        public string SapDocumentNumber
+        {
+            get { return _sapDocumentNumber; }
+            set { SetProperty(ref _sapDocumentNumber, value, nameof(SapDocumentNumber)); }
+        }
+
+        public string SapOutboundDocumentNumber
+        {
+            get { return _sapOutboundDocumentNumber; }
+            set { SetProperty(ref _sapOutboundDocumentNumber, value, nameof(SapOutboundDocumentNumber)); }
         }
 
         public virtual Counter Counter { get; set; }

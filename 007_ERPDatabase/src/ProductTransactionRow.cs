@@ -286,6 +286,11 @@ namespace ERP.Database
         private decimal _parsedQuantity;
         private DateTime _productTransactionMaster;
         private int? _salesOrderRowId;
+        private int? _outboundProductTransactionRowId;
+        private decimal? _quantityIn;
+        private decimal? _quantityOut;
+        private decimal? _unitNetPrice;
+        private decimal? _unitPrice;
         public int? ManufacturerSupplierId { get { return _manufacturerSupplierId; } set { SetProperty<int?>(ref _manufacturerSupplierId, value); } }
 
         #endregion Properties
@@ -331,6 +336,36 @@ namespace ERP.Database
         {
             get { return _salesOrderRowId; }
             set { SetProperty(ref _salesOrderRowId, value, nameof(SalesOrderRowId)); }
+        }
+
+        public int? OutboundProductTransactionRowId
+        {
+            get { return _outboundProductTransactionRowId; }
+            set { SetProperty(ref _outboundProductTransactionRowId, value, nameof(OutboundProductTransactionRowId)); }
+        }
+
+        public decimal? QuantityIn
+        {
+            get { return _quantityIn; }
+            set { SetProperty(ref _quantityIn, value, nameof(QuantityIn)); }
+        }
+
+        public decimal? QuantityOut
+        {
+            get { return _quantityOut; }
+            set { SetProperty(ref _quantityOut, value, nameof(QuantityOut)); }
+        }
+
+        public decimal? UnitNetPrice
+        {
+            get { return _unitNetPrice; }
+            set { SetProperty(ref _unitNetPrice, value, nameof(UnitNetPrice)); }
+        }
+
+        public decimal? UnitPrice
+        {
+            get { return _unitPrice; }
+            set { SetProperty(ref _unitPrice, value, nameof(UnitPrice)); }
         }
 
         public virtual ProductTransaction ProductTransaction { get; set; }
@@ -381,6 +416,11 @@ namespace ERP.Database
         public virtual Supplier ManufacturerSupplier { get; set; }
 
         #endregion Navigation Properties
+
+        public virtual Deposit HolderDeposit { get; set; }
+        public virtual Machine Machine { get; set; }
+        public virtual ProductTransactionRow OutboundProductTransactionRow { get; set; }
+        public virtual SalesOrderRow SalesOrderRow { get; set; }
     }
 
 

@@ -420,5 +420,6 @@ namespace ERP.Database
         public virtual ObservableCollection<ProductionOrderRowRouting> ProductionOrderRowRoutings { get; set; }
         public virtual ObservableCollection<ReservationRow> ReservationRows { get; set; }
         public virtual Estimate Estimate { get; set; }
+        public virtual ProductionOrderRow SuccessorProductionOrderRow { get; set; }
     }
 }

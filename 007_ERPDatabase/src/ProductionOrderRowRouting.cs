@@ -30,6 +30,7 @@ namespace ERP.Database
         private int? _palletNumBundleLength;
         private int _routingSequence;
         private int? _workPhaseId;
+        private int? _verticalBundlesPerPallet;
 
         public override int Id { get { return _id; } set { this.SetProperty(ref _id, value); } }
         public int ProductionOrderRowId { get { return _productionOrderRowId; } set { this.SetProperty(ref _productionOrderRowId, value); } }
@@ -87,6 +88,12 @@ namespace ERP.Database
         {
             get { return _workPhaseId; }
             set { SetProperty(ref _workPhaseId, value, nameof(WorkPhaseId)); }
+        }
+
+        public int? VerticalBundlesPerPallet
+        {
+            get { return _verticalBundlesPerPallet; }
+            set { SetProperty(ref _verticalBundlesPerPallet, value, nameof(VerticalBundlesPerPallet)); }
         }
 
         public virtual ObservableCollection<ProductionOrderRowRoutingMaterial> ProductionOrderRowRoutingMaterials { get; set; }

@@ -88,5 +88,7 @@ namespace ERP.Database
         public virtual SubcontractorWork SubcontractorWork { get; set; }
         public virtual Supplier Supplier { get; set; }
         public virtual ObservableCollection<PurchaseCatalogRow> PurchaseCatalogRows { get; set; }
+        public virtual Currency Currency { get; set; }
+        public virtual MeasureUnit MeasureUnit { get; set; }
     }
 }

@@ -36,6 +36,7 @@ namespace ERP.Database
         private int? _userId;
         private DateTime? _purchaseOrderDate;
         private int? _statusId;
+        private string _customerOrderNumber;
 
         public PurchaseOrder()
         {
@@ -208,6 +209,12 @@ namespace ERP.Database
         {
             get { return _statusId; }
             set { SetProperty(ref _statusId, value, nameof(StatusId)); }
+        }
+
+        public string CustomerOrderNumber
+        {
+            get { return _customerOrderNumber; }
+            set { SetProperty(ref _customerOrderNumber, value, nameof(CustomerOrderNumber)); }
         }
 
         public virtual Counter Counter { get; set; }

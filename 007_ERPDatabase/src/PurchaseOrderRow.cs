@@ -330,5 +330,6 @@ namespace ERP.Database
         public virtual ObservableCollection<PassiveCharge> PassiveCharges { get; set; }
         public virtual ObservableCollection<ProductTransactionRow> ProductTransactionRows { get; set; }
         public virtual ObservableCollection<PurchaseOrderRowReminder> PurchaseOrderRowReminders { get; set; }
+        public virtual SubcontractorWork SubContractorWork { get; set; }
     }
 }

@@ -15,6 +15,7 @@ namespace ERP.Database
         private int? _outerlinerColorId;
         private int? _supplierId;
         private string _thickness;
+        private decimal _price;
 
         public string Code
         {
@@ -62,6 +63,12 @@ namespace ERP.Database
         {
             get { return _thickness; }
             set { SetProperty(ref _thickness, value, nameof(Thickness)); }
+        }
+
+        public decimal Price
+        {
+            get { return _price; }
+            set { SetProperty(ref _price, value, nameof(Price)); }
         }
 
         public virtual ComboBoxItem InnerlinerColorIdComboBoxItem { get; set; }

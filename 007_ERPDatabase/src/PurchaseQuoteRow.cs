@@ -101,5 +101,6 @@ namespace ERP.Database
 
         public virtual ClosingCode ClosingCode { get; set; }
         public virtual PurchaseQuote PurchaseQuote { get; set; }
+        public virtual Product Product { get; set; }
     }
 }

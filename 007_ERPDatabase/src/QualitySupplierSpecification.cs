@@ -11,6 +11,15 @@ namespace ERP.Database
         private int? _qualitySupplierId;
         private int? _userId;
         private decimal? _ect;
+        private decimal? _bct;
+        private decimal? _calibre;
+        private decimal? _cobb1;
+        private decimal? _cobb2;
+        private decimal? _drilling;
+        private decimal? _fct;
+        private decimal? _grammage;
+        private decimal? _mullen;
+        private decimal? _recyclingPercentage;
 
         public DateTime EffectiveDate
         {
@@ -33,6 +42,60 @@ namespace ERP.Database
         {
             get { return _ect; }
             set { SetProperty(ref _ect, value, nameof(Ect)); }
+        }
+
+        public decimal? Bct
+        {
+            get { return _bct; }
+            set { SetProperty(ref _bct, value, nameof(Bct)); }
+        }
+
+        public decimal? Calibre
+        {
+            get { return _calibre; }
+            set { SetProperty(ref _calibre, value, nameof(Calibre)); }
+        }
+
+        public decimal? Cobb1
+        {
+            get { return _cobb1; }
+            set { SetProperty(ref _cobb1, value, nameof(Cobb1)); }
+        }
+
+        public decimal? Cobb2
+        {
+            get { return _cobb2; }
+            set { SetProperty(ref _cobb2, value, nameof(Cobb2)); }
+        }
+
+        public decimal? Drilling
+        {
+            get { return _drilling; }
+            set { SetProperty(ref _drilling, value, nameof(Drilling)); }
+        }
+
+        public decimal? Fct
+        {
+            get { return _fct; }
+            set { SetProperty(ref _fct, value, nameof(Fct)); }
+        }
+
+        public decimal? Grammage
+        {
+            get { return _grammage; }
+            set { SetProperty(ref _grammage, value, nameof(Grammage)); }
+        }
+
+        public decimal? Mullen
+        {
+            get { return _mullen; }
+            set { SetProperty(ref _mullen, value, nameof(Mullen)); }
+        }
+
+        public decimal? RecyclingPercentage
+        {
+            get { return _recyclingPercentage; }
+            set { SetProperty(ref _recyclingPercentage, value, nameof(RecyclingPercentage)); }
         }
     }
 }

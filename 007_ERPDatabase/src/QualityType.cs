@@ -29,6 +29,7 @@ namespace ERP.Database
         Virtual,
         VirtualCardboard,
         VirtualEmptyCardboard,
-        ByFluteWithoutMinimumQuantity
+        ByFluteWithoutMinimumQuantity,
+        Bobbin
     }
 }

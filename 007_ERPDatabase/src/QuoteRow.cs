@@ -132,5 +132,6 @@ namespace ERP.Database
         public virtual Product Product { get; set; }
         public virtual Quote Quote { get; set; }
         public virtual ObservableCollection<Charge> Charges { get; set; }
+        public virtual QuoteRow LinkedQuoteRow { get; set; }
     }
 }

@@ -11,6 +11,7 @@ namespace ERP.Database
         private string _color;
         private string _description;
         private bool _isDefault;
+        private int _sequence;
 
         public string Code
         {
@@ -34,6 +35,12 @@ namespace ERP.Database
         {
             get { return _isDefault; }
             set { SetProperty(ref _isDefault, value, nameof(IsDefault)); }
+        }
+
+        public int Sequence
+        {
+            get { return _sequence; }
+            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
         }
     }
 }

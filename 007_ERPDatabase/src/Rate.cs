@@ -9,6 +9,8 @@ namespace ERP.Database
     {
         private string _code;
         private string _description;
+        private decimal? _riskAmount;
+        private decimal? _riskPercentage;
 
         public string Code
         {
@@ -20,6 +22,18 @@ namespace ERP.Database
         {
             get { return _description; }
             set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public decimal? RiskAmount
+        {
+            get { return _riskAmount; }
+            set { SetProperty(ref _riskAmount, value, nameof(RiskAmount)); }
+        }
+
+        public decimal? RiskPercentage
+        {
+            get { return _riskPercentage; }
+            set { SetProperty(ref _riskPercentage, value, nameof(RiskPercentage)); }
         }
     }
 }

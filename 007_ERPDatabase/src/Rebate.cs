@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -13,6 +14,14 @@ namespace ERP.Database
         private DateTime _expirationDate;
         private string _rebateRecurringEffectivenessType;
         private string _type;
+
+        public Rebate()
+        {
+            RebateTransactionTypes = new ObservableCollection<RebateTransactionType>();
+            RebateRows = new ObservableCollection<RebateRow>();
+            RebateProductGroups = new ObservableCollection<RebateProductGroup>();
+            RebateProductCategories = new ObservableCollection<RebateProductCategory>();
+        }
 
         public string Customer
         {
@@ -49,5 +58,10 @@ namespace ERP.Database
             get { return _type; }
             set { SetProperty(ref _type, value, nameof(Type)); }
         }
+
+        public virtual ObservableCollection<RebateProductCategory> RebateProductCategories { get; set; }
+        public virtual ObservableCollection<RebateProductGroup> RebateProductGroups { get; set; }
+        public virtual ObservableCollection<RebateRow> RebateRows { get; set; }
+        public virtual ObservableCollection<RebateTransactionType> RebateTransactionTypes { get; set; }
     }
 }

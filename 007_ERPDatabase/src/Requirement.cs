@@ -302,5 +302,6 @@ namespace ERP.Database
         public virtual PurchaseOrderRow PurchaseOrderRow { get; set; }
         public virtual ComboBoxItem StatusIdComboBoxItem { get; set; }
         public virtual Supplier Supplier { get; set; }
+        public virtual Requirement FatherRequirement { get; set; }
     }
 }

@@ -26,6 +26,7 @@ namespace ERP.Database
         private int? _reservationId;
         private int _rowNumber;
         private bool _isClosedByOrder;
+        private int _sequence;
 
         public int AlternativeMeasureUnitId
         {
@@ -141,8 +142,16 @@ namespace ERP.Database
             set { SetProperty(ref _isClosedByOrder, value, nameof(IsClosedByOrder)); }
         }
 
+        public int Sequence
+        {
+            get { return _sequence; }
+            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+        }
+
         public virtual Product Product { get; set; }
         public virtual ProductionOrderRow ProductionOrderRow { get; set; }
         public virtual Reservation Reservation { get; set; }
+        public virtual MeasureUnit AlternativeMeasureUnit { get; set; }
+        public virtual MeasureUnit MainMeasureUnit { get; set; }
     }
 }

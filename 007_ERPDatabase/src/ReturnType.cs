@@ -1,32 +1,20 @@
-using System;
-
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// How a returned row came back (ProductTransactionRow.ReturnType): with no label, its old
+    /// label or mixed labels, as a detailed or total return, by a later movement or an import.
     /// </summary>
-    public class ReturnType : BaseEntity
+    public enum ReturnType
     {
-        private bool _hasValue;
-        private string _noLabel;
-        private string _withOldLabel;
-
-        public bool HasValue
-        {
-            get { return _hasValue; }
-            set { SetProperty(ref _hasValue, value, nameof(HasValue)); }
-        }
-
-        public string NoLabel
-        {
-            get { return _noLabel; }
-            set { SetProperty(ref _noLabel, value, nameof(NoLabel)); }
-        }
-
-        public string WithOldLabel
-        {
-            get { return _withOldLabel; }
-            set { SetProperty(ref _withOldLabel, value, nameof(WithOldLabel)); }
-        }
+        NoneReturn,
+        Return,
+        NoLabel,
+        WithOldLabel,
+        WithMixedLabels,
+        DetailedReturn,
+        Total,
+        LaterMovement,
+        Import,
+        IntelligentInventoryCountSn
     }
 }

@@ -17,6 +17,7 @@ namespace ERP.Database
         private string _productGroupIdOut;
         private int _sequence;
         private int? _subcontractorWorkId;
+        private int? _routingId;
 
         public RoutingDetail()
         {
@@ -77,7 +78,14 @@ namespace ERP.Database
             set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
         }
 
+        public int? RoutingId
+        {
+            get { return _routingId; }
+            set { SetProperty(ref _routingId, value, nameof(RoutingId)); }
+        }
+
         public virtual Machine Machine { get; set; }
         public virtual ObservableCollection<RoutingDetailMaterial> RoutingDetailMaterials { get; set; }
+        public virtual Routing Routing { get; set; }
     }
 }

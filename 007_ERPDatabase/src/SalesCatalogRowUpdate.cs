@@ -10,6 +10,11 @@ namespace ERP.Database
         private DateTime? _date;
         private int _originalSalesCatalogRowId;
         private int? _userId;
+        private string _description1;
+        private string _description2;
+        private string _description3;
+        private int? _finalSalesCatalogRowId;
+        private decimal? _incrementPercentage;
 
         public DateTime? Date
         {
@@ -28,5 +33,37 @@ namespace ERP.Database
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }
         }
+
+        public string Description1
+        {
+            get { return _description1; }
+            set { SetProperty(ref _description1, value, nameof(Description1)); }
+        }
+
+        public string Description2
+        {
+            get { return _description2; }
+            set { SetProperty(ref _description2, value, nameof(Description2)); }
+        }
+
+        public string Description3
+        {
+            get { return _description3; }
+            set { SetProperty(ref _description3, value, nameof(Description3)); }
+        }
+
+        public int? FinalSalesCatalogRowId
+        {
+            get { return _finalSalesCatalogRowId; }
+            set { SetProperty(ref _finalSalesCatalogRowId, value, nameof(FinalSalesCatalogRowId)); }
+        }
+
+        public decimal? IncrementPercentage
+        {
+            get { return _incrementPercentage; }
+            set { SetProperty(ref _incrementPercentage, value, nameof(IncrementPercentage)); }
+        }
+
+        public virtual SalesCatalogRow FinalSalesCatalogRow { get; set; }
     }
 }

@@ -58,6 +58,9 @@ namespace ERP.Database
         private int? _transportTypeId;
         private int? _vatId;
         private int? _salesOrderRowId;
+        private decimal? _overTolerancePercent;
+        private int? _toleranceType;
+        private decimal? _underTolerancePercent;
 
         public SalesOrderRow()
         {
@@ -363,6 +366,24 @@ namespace ERP.Database
         {
             get { return _salesOrderRowId; }
             set { SetProperty(ref _salesOrderRowId, value, nameof(SalesOrderRowId)); }
+        }
+
+        public decimal? OverTolerancePercent
+        {
+            get { return _overTolerancePercent; }
+            set { SetProperty(ref _overTolerancePercent, value, nameof(OverTolerancePercent)); }
+        }
+
+        public int? ToleranceType
+        {
+            get { return _toleranceType; }
+            set { SetProperty(ref _toleranceType, value, nameof(ToleranceType)); }
+        }
+
+        public decimal? UnderTolerancePercent
+        {
+            get { return _underTolerancePercent; }
+            set { SetProperty(ref _underTolerancePercent, value, nameof(UnderTolerancePercent)); }
         }
 
         public virtual ComboBoxItem AdvanceInvoiceTypeIdComboBoxItem { get; set; }

@@ -10,6 +10,7 @@ namespace ERP.Database
         private DateTime _effectiveDate;
         private int _salesOrderRowId;
         private int? _userId;
+        private decimal _price;
 
         public DateTime EffectiveDate
         {
@@ -27,6 +28,12 @@ namespace ERP.Database
         {
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+
+        public decimal Price
+        {
+            get { return _price; }
+            set { SetProperty(ref _price, value, nameof(Price)); }
         }
     }
 }

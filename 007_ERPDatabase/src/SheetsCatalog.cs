@@ -17,6 +17,8 @@ namespace ERP.Database
         private int _fatherSheetsCatalogId;
         private int _priceMeasureUnitId;
         private int _quantityMeasureUnitId;
+        private decimal _minimumLinearMeters;
+        private decimal _minimumLot;
 
         public SheetsCatalog()
         {
@@ -77,7 +79,20 @@ namespace ERP.Database
             set { SetProperty(ref _quantityMeasureUnitId, value, nameof(QuantityMeasureUnitId)); }
         }
 
+        public decimal MinimumLinearMeters
+        {
+            get { return _minimumLinearMeters; }
+            set { SetProperty(ref _minimumLinearMeters, value, nameof(MinimumLinearMeters)); }
+        }
+
+        public decimal MinimumLot
+        {
+            get { return _minimumLot; }
+            set { SetProperty(ref _minimumLot, value, nameof(MinimumLot)); }
+        }
+
         public virtual Customer Customer { get; set; }
         public virtual ObservableCollection<SheetsCatalogRow> SheetsCatalogRows { get; set; }
+        public virtual MeasureUnit PriceMeasureUnit { get; set; }
     }
 }

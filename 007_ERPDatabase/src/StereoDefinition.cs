@@ -163,5 +163,6 @@ namespace ERP.Database
         public virtual ObservableCollection<StereoDefinitionComponent> StereoDefinitionComponents { get; set; }
         public virtual ObservableCollection<StereoDefinitionInk> StereoDefinitionInks { get; set; }
         public virtual ObservableCollection<StereoDefinitionMachine> StereoDefinitionMachines { get; set; }
+        public virtual Product Cutter { get; set; }
     }
 }

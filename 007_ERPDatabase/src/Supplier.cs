@@ -69,6 +69,9 @@ namespace ERP.Database
         private bool _shouldGeneratePrePallets;
         private int? _statisticalGroupId;
         private int? _supplierTypeId;
+        private decimal? _irpf;
+        private decimal? _latitude;
+        private decimal? _longitude;
 
         public Supplier()
         {
@@ -442,6 +445,24 @@ namespace ERP.Database
         {
             get { return _supplierTypeId; }
             set { SetProperty(ref _supplierTypeId, value, nameof(SupplierTypeId)); }
+        }
+
+        public decimal? Irpf
+        {
+            get { return _irpf; }
+            set { SetProperty(ref _irpf, value, nameof(Irpf)); }
+        }
+
+        public decimal? Latitude
+        {
+            get { return _latitude; }
+            set { SetProperty(ref _latitude, value, nameof(Latitude)); }
+        }
+
+        public decimal? Longitude
+        {
+            get { return _longitude; }
+            set { SetProperty(ref _longitude, value, nameof(Longitude)); }
         }
 
         public virtual Bank Bank { get; set; }

@@ -10,6 +10,7 @@ namespace ERP.Database
         private int? _customerId;
         private int? _destinationId;
         private int _productId;
+        private decimal? _price;
 
         public int? CustomerId
         {
@@ -27,6 +28,12 @@ namespace ERP.Database
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
+        public decimal? Price
+        {
+            get { return _price; }
+            set { SetProperty(ref _price, value, nameof(Price)); }
         }
     }
 }

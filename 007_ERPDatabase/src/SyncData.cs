@@ -7,11 +7,18 @@ namespace ERP.Database
     /// </summary>
     public class SyncData : BaseEntity
     {
+        /// <summary>
+        /// The status a row takes when the data transfer failed (SyncDataState.Error).
+        /// </summary>
+        public const int Error = (int)SyncDataState.Error;
+
         private string _drDataTransferClass;
         private int? _statusId;
         private int? _statusIdComboBoxItemId;
         private int _tableRecordId;
-        private int? _error;
+        private DateTime _timeStamp;
+        private int? _fatherId;
+        private bool _isCancel;
 
         public string DrDataTransferClass
         {
@@ -37,10 +44,22 @@ namespace ERP.Database
             set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
         }
 
-        public int? Error
+        public DateTime TimeStamp
         {
-            get { return _error; }
-            set { SetProperty(ref _error, value, nameof(Error)); }
+            get { return _timeStamp; }
+            set { SetProperty(ref _timeStamp, value, nameof(TimeStamp)); }
+        }
+
+        public int? FatherId
+        {
+            get { return _fatherId; }
+            set { SetProperty(ref _fatherId, value, nameof(FatherId)); }
+        }
+
+        public bool IsCancel
+        {
+            get { return _isCancel; }
+            set { SetProperty(ref _isCancel, value, nameof(IsCancel)); }
         }
 
         public virtual ComboBoxItem StatusIdComboBoxItem { get; set; }

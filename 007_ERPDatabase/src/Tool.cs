@@ -51,6 +51,7 @@ namespace ERP.Database
 
         public Tool()
         {
+            ToolComponents = new ObservableCollection<ToolComponent>();
             AlternativeTools = new ObservableCollection<AlternativeTool>();
             ToolMachines = new ObservableCollection<ToolMachine>();
             ToolRoutingMaterials = new ObservableCollection<ToolRoutingMaterial>();
@@ -301,5 +302,6 @@ namespace ERP.Database
         public virtual ObservableCollection<AlternativeTool> AlternativeTools { get; set; }
         public virtual ObservableCollection<ToolMachine> ToolMachines { get; set; }
         public virtual ObservableCollection<ToolRoutingMaterial> ToolRoutingMaterials { get; set; }
+        public virtual ObservableCollection<ToolComponent> ToolComponents { get; set; }
     }
 }

@@ -23,5 +23,6 @@ namespace ERP.Database
         }
 
         public virtual Tool Tool { get; set; }
+        public virtual Machine Machine { get; set; }
     }
 }

@@ -46,6 +46,7 @@ namespace ERP.Database
         private bool _isProductionOrderReferenceMandatory;
         private bool _isReferenceMandatory;
         private bool _shouldWarnMissingPalletMovements;
+        private string _counterGroup;
 
         public TransactionType()
         {
@@ -279,6 +280,12 @@ namespace ERP.Database
         {
             get { return _shouldWarnMissingPalletMovements; }
             set { SetProperty(ref _shouldWarnMissingPalletMovements, value, nameof(ShouldWarnMissingPalletMovements)); }
+        }
+
+        public string CounterGroup
+        {
+            get { return _counterGroup; }
+            set { SetProperty(ref _counterGroup, value, nameof(CounterGroup)); }
         }
 
         public virtual ObservableCollection<TransactionTypeChildrenRule> TransactionTypeChildrenRules { get; set; }

@@ -25,6 +25,8 @@ namespace ERP.Database
         private decimal? _transportCost;
         private DateTime _transportDateTime;
         private int? _truckloadM3;
+        private int? _garbageCollectionId;
+        private bool _isGroupage;
 
         public Trip()
         {
@@ -133,6 +135,18 @@ namespace ERP.Database
         {
             get { return _truckloadM3; }
             set { SetProperty(ref _truckloadM3, value, nameof(TruckloadM3)); }
+        }
+
+        public int? GarbageCollectionId
+        {
+            get { return _garbageCollectionId; }
+            set { SetProperty(ref _garbageCollectionId, value, nameof(GarbageCollectionId)); }
+        }
+
+        public bool IsGroupage
+        {
+            get { return _isGroupage; }
+            set { SetProperty(ref _isGroupage, value, nameof(IsGroupage)); }
         }
 
         public virtual Carrier Carrier { get; set; }

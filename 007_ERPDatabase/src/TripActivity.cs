@@ -11,6 +11,7 @@ namespace ERP.Database
         private DateTime? _endedAt;
         private DateTime? _startedAt;
         private int _tripId;
+        private int _userId;
 
         public int? DepositLoadingZoneId
         {
@@ -34,6 +35,12 @@ namespace ERP.Database
         {
             get { return _tripId; }
             set { SetProperty(ref _tripId, value, nameof(TripId)); }
+        }
+
+        public int UserId
+        {
+            get { return _userId; }
+            set { SetProperty(ref _userId, value, nameof(UserId)); }
         }
 
         public virtual DepositLoadingZone DepositLoadingZone { get; set; }

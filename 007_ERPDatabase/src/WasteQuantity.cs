@@ -28,5 +28,7 @@ namespace ERP.Database
             get { return _wasteReasonId; }
             set { SetProperty(ref _wasteReasonId, value, nameof(WasteReasonId)); }
         }
+
+        public virtual ProductTransactionRow ProductTransactionRow { get; set; }
     }
 }

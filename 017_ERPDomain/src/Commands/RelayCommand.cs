@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Input;
 
 namespace ERP.Domain.Commands
@@ -10,6 +11,7 @@ namespace ERP.Domain.Commands
     {
         private readonly Action<object> _execute;
         private readonly Predicate<object> _canExecute;
+        private readonly List<EventHandler> _canExecuteChangedHandlers = new List<EventHandler>();
 
         public RelayCommand(Action<object> execute, Predicate<object> canExecute = null)
         {
@@ -19,8 +21,27 @@ namespace ERP.Domain.Commands
 
         public event EventHandler CanExecuteChanged
         {
-            add => CommandManager.RequerySuggested += value;
-            remove => CommandManager.RequerySuggested -= value;
+            add
+            {
+                _canExecuteChangedHandlers.Add(value);
+                CommandManager.RequerySuggested += value;
+            }
+            remove
+            {
+                _canExecuteChangedHandlers.Remove(value);
+                CommandManager.RequerySuggested -= value;
+            }
+        }
+
+        /// <summary>
+        /// Detaches every handler the bound controls attached, so a disposed screen's command no
+        /// longer holds them.
+        /// </summary>
+        public void RemoveAll()
+        {
+            foreach (var handler in _canExecuteChangedHandlers)
+                CommandManager.RequerySuggested -= handler;
+            _canExecuteChangedHandlers.Clear();
         }
 
         public bool CanExecute(object parameter) => _canExecute == null || _canExecute(parameter);

@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using System.Windows;
 
 namespace ERP.Domain.Helpers
@@ -35,6 +37,28 @@ namespace ERP.Domain.Helpers
                 value = property.GetValue(value);
             }
             return true;
+        }
+
+        /// <summary>
+        /// The property a dotted path ends on, starting from the given type ("Model.Entity.Code"
+        /// gives Code of the entity's type); null when a step names no property. The caller sets or
+        /// reads it on the object the path's last but one step reaches.
+        /// </summary>
+        public static PropertyInfo GetDataContextPropertyFromPath(Type type, string path)
+        {
+            PropertyInfo property = null;
+            if (type == null || string.IsNullOrEmpty(path))
+                return null;
+            foreach (string part in path.Split('.'))
+            {
+                if (type == null)
+                    return null;
+                property = type.GetProperty(part);
+                if (property == null)
+                    return null;
+                type = property.PropertyType;
+            }
+            return property;
         }
 
         public static bool TryGetDataContextPropertyValueFromPath<T>(this object source, string path, out T value)

@@ -18,6 +18,9 @@ namespace ERP.Domain.Helpers
         Pound,
         Liter,
         Gallon,
-        Hour
+        Hour,
+
+        // The square metre under the name the delivery screens use.
+        M2 = SquareMeter
     }
 }

@@ -9,6 +9,11 @@ namespace ERP.Domain.Helpers
 	{
 		None,
 		Close,
-		Perform
+		Perform,
+		Log,
+
+		// Performing the action needs no further step: the callers call it a confirmation.
+		Confirm = Perform,
+		RequiredActionType_2 = Perform
 	}
 }

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using ERP.Database;
 using ERP.Domain.Components;
 
 namespace ERP.Domain.Helpers
@@ -27,6 +30,74 @@ namespace ERP.Domain.Helpers
         public static string TrayAssemblyCode => AppSettings.GetValue(Prefix + nameof(TrayAssemblyCode));
 
         public static string SupplierCode => AppSettings.GetValue(Prefix + nameof(SupplierCode));
+
+        /// <summary>
+        /// Pallets (UDC) are handled in the exchanged documents.
+        /// </summary>
+        public static bool IsUdcHandled => GetBool("IsUdcHandled");
+
+        /// <summary>
+        /// How the assembler picks the order of an outbound row; empty when it does not.
+        /// </summary>
+        public static string OrderSelectionMode => AppSettings.GetValue(Prefix + nameof(OrderSelectionMode));
+
+        /// <summary>
+        /// The action types of the documents the other side sends that can be imported into a
+        /// document of the given action type: the assembler takes in what the main site sends it;
+        /// the main site takes back the assembler's outbounds, purchases and consumptions. Empty
+        /// for a type that takes nothing.
+        /// </summary>
+        public static List<int> GetAvailableImportActionTypes(int? actionType)
+        {
+            var result = new List<int>();
+            if (!actionType.HasValue)
+                return result;
+            var local = (TrayAssemblyActionType)actionType.Value;
+            if (IsTrayAssembly)
+            {
+                if (local == TrayAssemblyActionType.TrayAssemblyInbound)
+                    result.Add((int)TrayAssemblyActionType.TrayAssemblyInbound);
+            }
+            else
+            {
+                switch (local)
+                {
+                    case TrayAssemblyActionType.InFromTrayAssembly:
+                        result.Add((int)TrayAssemblyActionType.TrayAssemblyOutbound);
+                        break;
+                    case TrayAssemblyActionType.Purchase:
+                    case TrayAssemblyActionType.TrayAssemblyPurchase:
+                        result.Add((int)TrayAssemblyActionType.TrayAssemblyPurchase);
+                        break;
+                    case TrayAssemblyActionType.TrayAssemblyConsumption:
+                        result.Add((int)TrayAssemblyActionType.TrayAssemblyConsumption);
+                        break;
+                }
+            }
+            return result;
+        }
+
+        public static bool CanImport(int? actionType) => GetAvailableImportActionTypes(actionType).Any();
+
+        private static readonly TrayAssemblyActionType[] _sentByMainSite =
+        {
+            TrayAssemblyActionType.TrayAssemblyInbound, TrayAssemblyActionType.OffToTrayAssembly,
+            TrayAssemblyActionType.SaleToTrayAssembly, TrayAssemblyActionType.Close, TrayAssemblyActionType.RequestClose
+        };
+
+        private static readonly TrayAssemblyActionType[] _sentByTrayAssembly =
+        {
+            TrayAssemblyActionType.TrayAssemblyOutbound, TrayAssemblyActionType.TrayAssemblyInvoicedOutbound,
+            TrayAssemblyActionType.TrayAssemblyPurchase, TrayAssemblyActionType.TrayAssemblyConsumption
+        };
+
+        /// <summary>
+        /// A document of this action type is sent to the other side: by the main site what goes
+        /// to the assembler (and the closing requests), by the assembler what it ships, buys and
+        /// consumes. A type without an action is never sent.
+        /// </summary>
+        public static bool CanSend(int? actionType) =>
+            actionType.HasValue && (IsTrayAssembly ? _sentByTrayAssembly : _sentByMainSite).Contains((TrayAssemblyActionType)actionType.Value);
 
         private static bool GetBool(string name) =>
             bool.TryParse(AppSettings.GetValue(Prefix + name), out bool value) && value;

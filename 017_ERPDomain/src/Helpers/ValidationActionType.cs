@@ -12,6 +12,14 @@ namespace ERP.Domain.Helpers
 		Rejected,
 		Notified,
 		NotEnabled,
-		None
+		None,
+		Close,
+
+		// The same outcomes under the names the purchase validation uses.
+		Validate = Validated,
+		Reject = Rejected,
+		Notify = Notified,
+		ACTION_TYPE_1 = AlreadyValidated,
+		ACTION_TYPE_4 = NotEnabled
 	}
 }

@@ -379,6 +379,25 @@ namespace ERP.Domain.Utilities
 		public static bool IsDrCorrAvailable =>
 			AppSettings.GetValue<bool>("Advanced.Serialization.DrCorr.IsDrCorrAvailable");
 
+		// The same settings under the names some screens give the planning system.
+		public static bool IsVelbeNorAvailable => IsDrCorrAvailable;
+
+		public static bool IsVelbeNorManagingTrips => IsDrCorrManagingTrips;
+
+		/// <summary>
+		/// Whether production booked into the deposit (or one of its locations) waits suspended
+		/// until the planning system confirms its pallets: so when the pallet status interface books
+		/// production suspended and the place keeps its stock by pallet.
+		/// </summary>
+		public static bool GetProduceIsSuspended(int depositId, int? depositLocationId, ERP.Database.ErpDatabaseContainer dbContext)
+		{
+			if (!IsPalletStatusEnabled || !PalletStatusProduceIsSuspended)
+				return false;
+			if (depositLocationId.HasValue)
+				return dbContext.DepositLocations.Any(x => x.Id == depositLocationId.Value && x.Deposit.IsUdcHandled);
+			return dbContext.Deposits.Any(x => x.Id == depositId && x.IsUdcHandled);
+		}
+
 		public static string ServiceUsername => AppSettings.GetValue("Advanced.Serialization.DrCorr.NetworkDrive.Username");
 		public static string ServicePassword => AppSettings.GetValue("Advanced.Serialization.DrCorr.NetworkDrive.Password");
 

@@ -14,7 +14,13 @@ namespace ERP.Domain.Utilities
         public static void StartAll(this IEnumerable<string> paths)
         {
             foreach (var path in paths)
-                Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+                Start(path);
         }
+
+        /// <summary>
+        /// Opens one file (or runs a program with its arguments) through the shell.
+        /// </summary>
+        public static Process Start(string path, string arguments = null) =>
+            Process.Start(new ProcessStartInfo(path, arguments ?? string.Empty) { UseShellExecute = true });
     }
 }

@@ -12,6 +12,11 @@ namespace ERP.Domain.Components.Notification
         OpenPrototype,
         RetryDynaConnection,
         OpenInboundProductTransaction,
-        OpenOutboundProductTransaction
+        OpenOutboundProductTransaction,
+
+        // The same actions under the names the prototype and tray-assembly notices use.
+        Action = OpenPrototype,
+        TrayAssemblyProductTransactionAssemblyMissingPriceInbound = OpenInboundProductTransaction,
+        TrayAssemblyProductTransactionAssemblyMissingPriceOutbound = OpenOutboundProductTransaction
     }
 }

@@ -12,6 +12,16 @@ namespace ERP.Domain.Helpers.WarehouseValuationHelpers
         WeightedAverageMonthly = 2,
         DailyLoadAverage = 3,
         LastPurchase = 5,
-        AveragePurchase = 6
+        AveragePurchase = 6,
+
+        // The same methods under the names the valuation screens use.
+        MonthlyAverage = WeightedAverageMonthly,
+        YearlyAverage = WeightedAverageAnnual,
+        WeightedPurchaseAverageCost = AveragePurchase,
+        LastPurchaseUnitValue = LastPurchase,
+        MedioPonderatoCaricoMensile = WeightedAverageMonthly,
+        MedioPonderatoCaricoAnnuale = WeightedAverageAnnual,
+        MedioAcquisto = AveragePurchase,
+        UltimoAcquisto = LastPurchase
     }
 }
