@@ -12,7 +12,11 @@ using Fennetix.Common.Core.FormatStrings;
 
 namespace ERP.Core
 {
-    public class ExcelFileIntegrationCommentAttribute : DescriptionAttribute
+    /// <summary>
+    /// The common library's column comment under this namespace's name, so the library's Excel
+    /// manager reads it on the rows declared here.
+    /// </summary>
+    public class ExcelFileIntegrationCommentAttribute : Fennetix.Common.DataIO.Excel.Attributes.ExcelFileIntegrationCommentAttribute
     {
         public ExcelFileIntegrationCommentAttribute(string comment) : base(comment) { }
     }
@@ -29,7 +33,10 @@ namespace ERP.Core
         public bool NotNull { get; set; }
     }
 
-    public class ExcelFileIntegrationNotNullAttribute : Attribute { }
+    /// <summary>
+    /// The common library's required-column mark under this namespace's name.
+    /// </summary>
+    public class ExcelFileIntegrationNotNullAttribute : Fennetix.Common.DataIO.Excel.Attributes.ExcelFileIntegrationNotNullAttribute { }
 
     /// <summary>
     /// A cell's value as the plain object the readers here convert and compare: an empty cell is
@@ -48,6 +55,15 @@ namespace ERP.Core
                 case XLDataType.Boolean: return value.GetBoolean();
                 default: return value.ToString();
             }
+        }
+
+        /// <summary>
+        /// The first cell of a range the workbook names, or null when the workbook has no such
+        /// name.
+        /// </summary>
+        public static IXLCell NamedCell(this IXLWorksheet sheet, string name)
+        {
+            return sheet.Workbook.DefinedNames.Contains(name) ? sheet.Cell(name) : null;
         }
     }
 }

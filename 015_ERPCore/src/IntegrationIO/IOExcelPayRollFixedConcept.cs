@@ -647,12 +647,12 @@ namespace ERP.Core.IntegrationIO
                                     // These cells are looked up by the names Write registered. A
                                     // name the sheet's layout does not define yields null, so that
                                     // field is skipped.
-                                    IXLCell condition = _sheet.Cell("Selec" + _sheet.Name + _concepto);
-                                    IXLCell @fixed = _sheet.Cell("Valof" + _sheet.Name + _concepto);
-                                    IXLCell @loan = _sheet.Cell("Valop" + _sheet.Name + _concepto);
-                                    IXLCell @eachperiod = _sheet.Cell("Cadap" + _sheet.Name + _concepto);
-                                    IXLCell note = _sheet.Cell("Notac" + _sheet.Name + _concepto);
-                                    IXLCell bytypenote = _sheet.Cell("Notat" + _sheet.Name + _concepto);
+                                    IXLCell condition = _sheet.NamedCell("Selec" + _sheet.Name + _concepto);
+                                    IXLCell @fixed = _sheet.NamedCell("Valof" + _sheet.Name + _concepto);
+                                    IXLCell @loan = _sheet.NamedCell("Valop" + _sheet.Name + _concepto);
+                                    IXLCell @eachperiod = _sheet.NamedCell("Cadap" + _sheet.Name + _concepto);
+                                    IXLCell note = _sheet.NamedCell("Notac" + _sheet.Name + _concepto);
+                                    IXLCell bytypenote = _sheet.NamedCell("Notat" + _sheet.Name + _concepto);
                                     string value1;
                                     if (condition != null)
                                     {

@@ -685,14 +685,14 @@ namespace ERP.Core.IntegrationIO
                                     if (periodonomiID as string == "" || periodonomiID == null) { continue; }
                                     if (contratoID1 as string == "" || contratoID1 == null) { continue; }
                                     //NOVEDADES PARA EL CONCEPTO ACTUAL
-                                    celdadnov = ws.Cell("Dias" + ws.Name + concepto);
-                                    celfinov = ws.Cell("Diasf" + ws.Name + concepto);
-                                    celdavnov = ws.Cell("Horas" + ws.Name + concepto);
-                                    celffinov = ws.Cell("Horaf" + ws.Name + concepto);
-                                    celdaVal = ws.Cell("Valor" + ws.Name + concepto);
-                                    celdafnov = ws.Cell("Fechi" + ws.Name + concepto);
-                                    celdafhnov = ws.Cell("Fechf" + ws.Name + concepto);
-                                    celNotas = ws.Cell("Notas" + ws.Name + concepto);
+                                    celdadnov = ws.NamedCell("Dias" + ws.Name + concepto);
+                                    celfinov = ws.NamedCell("Diasf" + ws.Name + concepto);
+                                    celdavnov = ws.NamedCell("Horas" + ws.Name + concepto);
+                                    celffinov = ws.NamedCell("Horaf" + ws.Name + concepto);
+                                    celdaVal = ws.NamedCell("Valor" + ws.Name + concepto);
+                                    celdafnov = ws.NamedCell("Fechi" + ws.Name + concepto);
+                                    celdafhnov = ws.NamedCell("Fechf" + ws.Name + concepto);
+                                    celNotas = ws.NamedCell("Notas" + ws.Name + concepto);
 
                                     // The contract must be in ContratosVigentesDTO, because its
                                     // shift hours turn days into hours.
@@ -912,14 +912,14 @@ namespace ERP.Core.IntegrationIO
 
 
                                     //NOVEDADES PARA EL CONCEPTO ACTUAL
-                                    celdadnov = sheet.Cell("Dias" + sheet.Name + concepto);
-                                    celfinov = sheet.Cell("Diasf" + sheet.Name + concepto);
-                                    celdavnov = sheet.Cell("Horas" + sheet.Name + concepto);
-                                    celffinov = sheet.Cell("Horaf" + sheet.Name + concepto);
-                                    celdaVal = sheet.Cell("Valor" + sheet.Name + concepto);
-                                    celdafnov = sheet.Cell("Fechi" + sheet.Name + concepto);
-                                    celdafhnov = sheet.Cell("Fechf" + sheet.Name + concepto);
-                                    celNotas = sheet.Cell("Notas" + sheet.Name + concepto);
+                                    celdadnov = sheet.NamedCell("Dias" + sheet.Name + concepto);
+                                    celfinov = sheet.NamedCell("Diasf" + sheet.Name + concepto);
+                                    celdavnov = sheet.NamedCell("Horas" + sheet.Name + concepto);
+                                    celffinov = sheet.NamedCell("Horaf" + sheet.Name + concepto);
+                                    celdaVal = sheet.NamedCell("Valor" + sheet.Name + concepto);
+                                    celdafnov = sheet.NamedCell("Fechi" + sheet.Name + concepto);
+                                    celdafhnov = sheet.NamedCell("Fechf" + sheet.Name + concepto);
+                                    celNotas = sheet.NamedCell("Notas" + sheet.Name + concepto);
 
                                     // The contract ID must exist among the active contracts so its
                                     // shift hours can be read.

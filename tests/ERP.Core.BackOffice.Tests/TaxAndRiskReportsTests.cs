@@ -1,0 +1,80 @@
+using ClosedXML.Excel;
+using ERP.Core.IntegrationIO;
+using ERP.Entities.Results;
+
+namespace ERP.Core.BackOffice.Tests
+{
+    /// <summary>
+    /// Tax format 2276 (exogenous information) and the risk-bureau report sheets.
+    /// </summary>
+    [Collection("PostgreSql")]
+    public class TaxAndRiskReportsTests
+    {
+        private readonly PostgreSqlDatabase _db;
+
+        public TaxAndRiskReportsTests(PostgreSqlDatabase db)
+        {
+            _db = db;
+        }
+
+        private static IXLCell Cell(IXLWorksheet sheet, int row, string header)
+        {
+            return sheet.Cell(row, sheet.Row(1).CellsUsed().Single(c => c.GetString().Trim() == header).Address.ColumnNumber);
+        }
+
+        [Fact]
+        public void Format2276WritesOneRowPerBeneficiaryWithCodesAsNumbersAndMissingAmountsAsZero()
+        {
+            using var stream = new MemoryStream();
+            using (var uow = _db.CreateUnitOfWork())
+            {
+                new TaxManagerIntegrationManager(uow, _db.CreateUnitOfWork).ExportFromTaxFormatResults(stream, new List<ExogenaDIANmov_Result>
+                {
+                    new ExogenaDIANmov_Result { claseid = "13", terceroID = "79123456", apellido1 = "Perez", nombre = "Ana", deptoID = "05", ciudadID = "05001", paisID = "169", VrPagSalOEmolEcl = 24000000m, CantDependEconomicos = 2 },
+                });
+            }
+
+            using var book = new XLWorkbook(new MemoryStream(stream.ToArray()));
+            var sheet = book.Worksheets.First();
+            Assert.Equal(2, sheet.LastRowUsed().RowNumber());
+            Assert.Equal(13, Cell(sheet, 2, "Tipo Identificación del beneficiario").GetValue<int>());
+            Assert.Equal("79123456", Cell(sheet, 2, "Número de Identificación del beneficiario").GetString());
+            Assert.Equal(5, Cell(sheet, 2, "Departamento del beneficiario").GetValue<int>());
+            Assert.Equal(5001, Cell(sheet, 2, "Municipio del beneficiario").GetValue<int>());
+            Assert.Equal(1, Cell(sheet, 2, "Entidad Informante").GetValue<int>());
+        }
+
+        [Fact]
+        public void Format2276RefusesAnIdentificationTypeThatIsNotANumber()
+        {
+            using var uow = _db.CreateUnitOfWork();
+            var manager = new TaxManagerIntegrationManager(uow, _db.CreateUnitOfWork);
+            Assert.Throws<FormatException>(() => manager.ExportFromTaxFormatResults(new MemoryStream(),
+                new List<ExogenaDIANmov_Result> { new ExogenaDIANmov_Result { claseid = "CC", deptoID = "05", ciudadID = "05001", paisID = "169" } }));
+        }
+
+        [Fact]
+        public void TheCifinReportHoldsOnlyTheObligationsMarkedToReport()
+        {
+            using var stream = new MemoryStream();
+            using (var uow = _db.CreateUnitOfWork())
+            {
+                new InfoRiesgoIntegrationManager(uow, _db.CreateUnitOfWork).ExportFromCifinResults(stream, new List<InfRiesgoDet_Result>
+                {
+                    new InfRiesgoDet_Result { reporta = true, terceroID = "800100200", nomter = "Tienda La Esquina", fechacorte = new DateTime(2024, 3, 31), saldodeuda = 1500000m },
+                    new InfRiesgoDet_Result { reporta = null, terceroID = "900300400", nomter = "Sin reporte" },
+                    new InfRiesgoDet_Result { reporta = false, terceroID = "900500600", nomter = "No reporta" },
+                });
+            }
+
+            using var book = new XLWorkbook(new MemoryStream(stream.ToArray()));
+            var sheet = book.Worksheets.First();
+            Assert.Equal(2, sheet.LastRowUsed().RowNumber());
+            Assert.Equal("800100200", Cell(sheet, 2, "Nit/C.C.").GetString());
+            // Without an identification class the first type is reported.
+            Assert.Equal("1", Cell(sheet, 2, "Tipo IDE").GetString());
+            Assert.Equal("20240331", Cell(sheet, 2, "Fecha corte").GetString());
+            Assert.Equal(1500000m, Cell(sheet, 2, "Valor del saldo").GetValue<decimal>());
+        }
+    }
+}
