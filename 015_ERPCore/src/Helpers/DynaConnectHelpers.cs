@@ -1,5 +1,4 @@
 using DynaConnect;
-using DynaConnect.ChrBox;
 using DynaConnect.DM7;
 using ERP.Core.Models;
 using ERP.Core.Utilities.DesignPatterns;

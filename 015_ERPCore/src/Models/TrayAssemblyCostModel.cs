@@ -1,5 +1,5 @@
 using DynaConnect.CDM.Requests.TrayAssemblyCosts;
-using DynaConnect.CDM.Serialization.Parsers;
+using ERP.Serialization.MelsaNex.Parsers;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Helpers;

@@ -195,7 +195,7 @@ namespace ERP.Core.ViewModels
             // pushed to it.
             if (TrayAssemblyHelper.IsTrayAssembly)
             {
-                List<DynaConnect.CDM.Serialization.ObjectModels.CarrierObjectModel> objectModels = await Api.TryGetManyCarriers();
+                List<ERP.Serialization.MelsaNex.ObjectModels.CarrierObjectModel> objectModels = await Api.TryGetManyCarriers();
 
                 // An empty result skips the database entirely.
                 if (objectModels.Any())
@@ -210,8 +210,8 @@ namespace ERP.Core.ViewModels
                         {
                             // Each item is decoded and resolved against this context. The returned
                             // id is not used here.
-                            DynaConnect.CDM.Serialization.Parsers.CarrierMelsaNexParser.GetId(
-                                DynaConnect.CDM.Serialization.Parsers.CarrierMelsaNexParser.DecodeForAssembly(item), dbContext
+                            ERP.Serialization.MelsaNex.Parsers.CarrierMelsaNexParser.GetId(
+                                ERP.Serialization.MelsaNex.Parsers.CarrierMelsaNexParser.DecodeForAssembly(item), dbContext
                             );
                         }
                     }
@@ -228,7 +228,7 @@ namespace ERP.Core.ViewModels
                     // while the context is still open, so this step must stay inside the using
                     // block.
                     await Api.TryCreateManyCarriers(
-                        DynaConnect.CDM.Serialization.Parsers.CarrierMelsaNexParser.EncodeMany(
+                        ERP.Serialization.MelsaNex.Parsers.CarrierMelsaNexParser.EncodeMany(
                             dbContext.Carriers.Where(x => !x.IsDeleted)
                         )
                     );

@@ -996,10 +996,10 @@ namespace ERP.Core.ViewModels
                             // FirstAsync throws if the row is missing or marked deleted.
                             var save = await dbContext.Customers.Where(x => x.Id == Model.Entity.Id && !x.IsDeleted).FirstAsync();
 
-                            var tempList = new List<global::DynaConnect.CDM.Serialization.ObjectModels.CustomerObjectModel>();
+                            var tempList = new List<global::ERP.Serialization.MelsaNex.ObjectModels.CustomerObjectModel>();
                             // The hub call takes a list, so the single encoded customer is wrapped
                             // in a one-item list.
-                            tempList.Add(global::DynaConnect.CDM.Serialization.Parsers.CustomerMelsaNexParser.Encode(save));
+                            tempList.Add(global::ERP.Serialization.MelsaNex.Parsers.CustomerMelsaNexParser.Encode(save));
 
                             await global::DynaConnect.CDM.Requests.Customers.Helper.TryCreateMany(tempList);
                         }

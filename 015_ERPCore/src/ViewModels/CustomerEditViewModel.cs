@@ -167,9 +167,9 @@ namespace ERP.Core.ViewModels
 							// FirstAsync throws if the customer row is missing or soft-deleted at
 							// this point.
 							var queriedCustomer = await dbContext.Customers.Where(x => x.Id == Model.Entity.Id && !x.IsDeleted).FirstAsync();
-							var dynaCustomers = new List<global::DynaConnect.CDM.Serialization.ObjectModels.CustomerObjectModel>
+							var dynaCustomers = new List<global::ERP.Serialization.MelsaNex.ObjectModels.CustomerObjectModel>
 							{
-								global::DynaConnect.CDM.Serialization.Parsers.CustomerMelsaNexParser.Encode(queriedCustomer)
+								global::ERP.Serialization.MelsaNex.Parsers.CustomerMelsaNexParser.Encode(queriedCustomer)
 							};
 							await global::DynaConnect.CDM.Requests.Customers.Helper.TryCreateMany(dynaCustomers);
 						}

@@ -147,22 +147,22 @@ namespace ERP.Core.ViewModels
             if (!string.IsNullOrEmpty(Model.TransactionTypeModel.Entity.DynaConnectInterface))
                 return true;
 
-            if (DynaConnect.Pelvinex.PelvinexManager.IsConnected)
+            if (global::DynaConnect.Pelvinex.PelvinexManager.IsConnected)
             {
                 return !Model.Entity.SupplierId.IsNullOrZero() || !Model.Entity.CustomerId.IsNullOrZero();
             }
 
-            if (DynaConnect.Drarotix.DrarotixManager.IsConnected || DynaConnect.Evrarex.EvrarexManager.IsConnected)
+            if (global::DynaConnect.Drarotix.DrarotixManager.IsConnected || global::DynaConnect.Evrarex.EvrarexManager.IsConnected)
             {
                 return Model.Entity.SupplierId.IsNullOrZero() && !Model.Entity.HolderDepositId.IsNullOrZero();
             }
 
-            if (DynaConnect.BRANOLIX.BRANOLIXManager.IsConnected)
+            if (global::DynaConnect.BRANOLIX.BRANOLIXManager.IsConnected)
             {
                 return !Model.Entity.HolderDepositId.IsNullOrZero();
             }
 
-            if (DynaConnect.TELRENEX.TELRENEXManager.IsConnected)
+            if (global::DynaConnect.TELRENEX.TELRENEXManager.IsConnected)
             {
                 return (Model.Entity.CustomerId != null && Model.Entity.DestinationId != null);
             }
@@ -173,7 +173,7 @@ namespace ERP.Core.ViewModels
         public override async Task SyncDynaConnect()
         {
             ProgressDialogController loader;
-            if (DynaConnect.Drarotix.DrarotixManager.IsConnected || DynaConnect.Evrarex.EvrarexManager.IsConnected)
+            if (global::DynaConnect.Drarotix.DrarotixManager.IsConnected || global::DynaConnect.Evrarex.EvrarexManager.IsConnected)
             {
                 if (Model.Entity.SupplierId.IsNullOrZero() && !Model.Entity.HolderDepositId.IsNullOrZero())
                 {
@@ -181,21 +181,21 @@ namespace ERP.Core.ViewModels
                     loader.SetIndeterminate();
 
                     // EVRAREX E DRAROTIX
-                    if (DynaConnect.Drarotix.DrarotixManager.CanConnectToDrarotix())
+                    if (global::DynaConnect.Drarotix.DrarotixManager.CanConnectToDrarotix())
                     {
-                        await DynaConnect.Drarotix.DrarotixManager.TrySendTransferToDrarotix(Model.Entity.Id);
+                        await global::DynaConnect.Drarotix.DrarotixManager.TrySendTransferToDrarotix(Model.Entity.Id);
                     }
 
-                    if (DynaConnect.Evrarex.EvrarexManager.CanConnectToEvrarex())
+                    if (global::DynaConnect.Evrarex.EvrarexManager.CanConnectToEvrarex())
                     {
-                        await DynaConnect.Evrarex.EvrarexManager.TrySendTransferToEvrarex(Model.Entity.Id);
+                        await global::DynaConnect.Evrarex.EvrarexManager.TrySendTransferToEvrarex(Model.Entity.Id);
                     }
 
                     await loader.CloseAsync();
                 }
             }
 
-            if (DynaConnect.Pelvinex.PelvinexManager.IsConnected)
+            if (global::DynaConnect.Pelvinex.PelvinexManager.IsConnected)
             {
                 string customerSupplierCode = string.Empty;
                 if (Model.Entity.CustomerId.HasValue)
@@ -203,29 +203,29 @@ namespace ERP.Core.ViewModels
                 else if (Model.Entity.SupplierId.HasValue)
                     customerSupplierCode = DbContext.Suppliers.Where(x => x.Id == Model.Entity.SupplierId).Select(x => x.Code).FirstOrDefault();
 
-                if (customerSupplierCode == DynaConnect.Pelvinex.PelvinexManager.CustomerCode || customerSupplierCode == DynaConnect.Pelvinex.PelvinexManager.SupplierCode)
+                if (customerSupplierCode == global::DynaConnect.Pelvinex.PelvinexManager.CustomerCode || customerSupplierCode == global::DynaConnect.Pelvinex.PelvinexManager.SupplierCode)
                 {
-                    var response = await DynaConnect.Pelvinex.PelvinexManager.GenerateDocumentAndUpload(Model.Entity.Id);
+                    var response = await global::DynaConnect.Pelvinex.PelvinexManager.GenerateDocumentAndUpload(Model.Entity.Id);
                     if (!string.IsNullOrWhiteSpace(response))
                         NotificationAlertManager.Send(string.Empty, $"Errore generazione file per Pelvinex: {response}", NotificationType.Error);
                 }
             }
 
-            if (DynaConnect.BRANOLIX.BRANOLIXManager.IsConnected)
+            if (global::DynaConnect.BRANOLIX.BRANOLIXManager.IsConnected)
             {
-                if (Model.Entity.HolderDepositId.HasValue && Model.HolderDeposit.Code == DynaConnect.BRANOLIX.BRANOLIXManager.DepositCode)
+                if (Model.Entity.HolderDepositId.HasValue && Model.HolderDeposit.Code == global::DynaConnect.BRANOLIX.BRANOLIXManager.DepositCode)
                 {
-                    var response = await DynaConnect.BRANOLIX.BRANOLIXManager.GenerateDocumentAndUpload(Model.Entity.Id);
+                    var response = await global::DynaConnect.BRANOLIX.BRANOLIXManager.GenerateDocumentAndUpload(Model.Entity.Id);
                     if (!string.IsNullOrWhiteSpace(response))
                         NotificationAlertManager.Send(string.Empty, $"Errore generazione file per BRANOLIX: {response}", NotificationType.Error);
                 }
             }
 
-            if (DynaConnect.TELRENEX.TELRENEXManager.IsConnected)
+            if (global::DynaConnect.TELRENEX.TELRENEXManager.IsConnected)
             {
                 if (Model.Entity.CustomerId != null && Model.Entity.DestinationId != null)
                 {
-                    var response = await DynaConnect.TELRENEX.TELRENEXManager.SendToTELRENEX(Model.Entity.Id);
+                    var response = await global::DynaConnect.TELRENEX.TELRENEXManager.SendToTELRENEX(Model.Entity.Id);
                     if (!string.IsNullOrWhiteSpace(response))
                     {
                         NotificationAlertManager.Send("ERRORE Interfaccia TELRENEX", response, NotificationType.Error);
@@ -235,7 +235,7 @@ namespace ERP.Core.ViewModels
 
             if (!string.IsNullOrEmpty(Model.TransactionTypeModel.Entity.DynaConnectInterface))
             {
-                DynaConnect.DynaConnectivityHelper.Request(DbContext, SessionHandler.CurrentSession?.UserId ?? 0, Model.TransactionTypeModel.Entity.DynaConnectInterface, Model.Entity.Id);
+                global::DynaConnect.DynaConnectivityHelper.Request(DbContext, SessionHandler.CurrentSession?.UserId ?? 0, Model.TransactionTypeModel.Entity.DynaConnectInterface, Model.Entity.Id);
                 NotificationAlertManager.Send(Core.Properties.Resources.Settings_Items_Advanced_ComboBoxItemsIds_RequirementsStatus_RequestMade, string.Empty, NotificationType.Success);
             }
         }

@@ -1,7 +1,7 @@
 using DynaConnect.CDM.Requests.TrayAssemblyCosts;
 using DynaConnect.CDM.Requests.Authentication;
 using DynaConnect.CDM.Objects;
-using DynaConnect.CDM.Serialization.Parsers;
+using ERP.Serialization.MelsaNex.Parsers;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -27,7 +27,7 @@ using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using DynaConnect.CDM.Serialization.ObjectModels;
+using ERP.Serialization.MelsaNex.ObjectModels;
 
 namespace ERP.Core.ViewModels
 {

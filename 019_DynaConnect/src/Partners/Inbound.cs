@@ -182,8 +182,8 @@ namespace DynaConnect.DOLE
         /// <summary>The folder of the error reports ("DynaConnect.DOLE.AttachmentPath").</summary>
         public static string AttachmentPath => PartnerSettings.Get("DOLE", nameof(AttachmentPath));
 
-        /// <summary>The call-offs waiting; null when the service cannot be read.</summary>
-        public static Task<List<DOLEItem>> DownloadAndParseOrders() => PartnerRequests.Client("DOLE").GetAsync<List<DOLEItem>>("orders");
+        /// <summary>The call-off files waiting, each with its lines; null when the service cannot be read.</summary>
+        public static Task<List<List<DOLEItem>>> DownloadAndParseOrders() => PartnerRequests.Client("DOLE").GetAsync<List<List<DOLEItem>>>("orders");
 
         /// <summary>Writes the lines that could not be imported, with their errors, as CSV; gives its path.</summary>
         public static async Task<string> CreateErrorExport(List<DOLEItem> errorItems)

@@ -17,7 +17,7 @@ namespace ERP.Core.UserControls.Orders
         /// This constructor handles refused sheet requests, and the one below handles box requests;
         /// both share the orders request model.
         /// </summary>
-        public OrderRequestRefuseView(List<SheetsRequestWrapper> sheetRequests,DynaConnect.DynapackIO.Serialization.ObjectModels.OrdersRequestsObjectModel ordersRequestsObjectModel)
+        public OrderRequestRefuseView(List<SheetsRequestWrapper> sheetRequests,global::DynaConnect.DynapackIO.Serialization.ObjectModels.OrdersRequestsObjectModel ordersRequestsObjectModel)
         {
             // The view model is created before InitializeComponent so the refuse screen binds to
             // the given requests on its first load.
@@ -25,7 +25,7 @@ namespace ERP.Core.UserControls.Orders
             InitializeComponent();
         }
 
-        public OrderRequestRefuseView(List<BoxesRequestWrapper> boxRequests, DynaConnect.DynapackIO.Serialization.ObjectModels.OrdersRequestsObjectModel ordersRequestsObjectModel)
+        public OrderRequestRefuseView(List<BoxesRequestWrapper> boxRequests, global::DynaConnect.DynapackIO.Serialization.ObjectModels.OrdersRequestsObjectModel ordersRequestsObjectModel)
         {
             DataContext = new OrderRequestRefuseViewModel(boxRequests, ordersRequestsObjectModel);
             InitializeComponent();

@@ -1,7 +1,7 @@
 using DynaConnect.CDM.Objects;
 using DynaConnect.CDM.Requests;
-using DynaConnect.CDM.Serialization.ObjectModels;
-using DynaConnect.CDM.Serialization.Parsers;
+using ERP.Serialization.MelsaNex.ObjectModels;
+using ERP.Serialization.MelsaNex.Parsers;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;

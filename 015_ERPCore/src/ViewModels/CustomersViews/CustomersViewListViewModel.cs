@@ -24,8 +24,8 @@ using DynaConnect.CDM.Objects;
 using DynaConnect.CDM.Requests;
 using ERP.Domain;
 using static ERP.Domain.Helpers.TrayAssemblyHelper;
-using DynaConnect.CDM.Serialization.Parsers;
-using DynaConnect.CDM.Serialization.ObjectModels;
+using ERP.Serialization.MelsaNex.Parsers;
+using ERP.Serialization.MelsaNex.ObjectModels;
 
 namespace ERP.Core.ViewModels.CustomersViews
 {

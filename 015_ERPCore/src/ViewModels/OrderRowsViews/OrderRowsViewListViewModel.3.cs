@@ -63,7 +63,6 @@ using ERP.Core.UserControls.Orders;
 using ERP.Core.Applications;
 using System.Web;
 using DynaConnect.WebOrd;
-using DynaConnect.WebOrd.Models;
 using ERP.Core.UserControls.DynaConnect;
 using ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransactions;
 using ERP.Database;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using DynaConnect.DynapackIO.Objects.Authentication;
 using DynaConnect.DynapackIO.Requests.Authentication;
 using DynaConnect.DynapackIO.Serialization.ObjectModels;
 using ERP.Core.Interfaces;

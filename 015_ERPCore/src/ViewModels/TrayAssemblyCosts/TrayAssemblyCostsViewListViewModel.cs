@@ -1,5 +1,5 @@
 using DynaConnect.CDM.Requests;
-using DynaConnect.CDM.Serialization.Parsers;
+using ERP.Serialization.MelsaNex.Parsers;
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
@@ -149,13 +149,13 @@ namespace ERP.Core.ViewModels.TrayAssemblyCosts
             if (TrayAssemblyHelper.IsTrayAssembly)
             {
                 // Creamos los filtros para obtener los costes de montaje del proveedor
-                var requestFilters = new List<DynaConnect.CDM.Objects.RequestFilter>
+                var requestFilters = new List<global::DynaConnect.CDM.Objects.RequestFilter>
                 {
-                    new DynaConnect.CDM.Objects.RequestFilter("supplierCode", TrayAssemblyHelper.TrayAssemblyCode),
-                    new DynaConnect.CDM.Objects.RequestFilter("isFromTrayAssembly", TrayAssemblyHelper.IsTrayAssembly ? "true" : "false"),
+                    new global::DynaConnect.CDM.Objects.RequestFilter("supplierCode", TrayAssemblyHelper.TrayAssemblyCode),
+                    new global::DynaConnect.CDM.Objects.RequestFilter("isFromTrayAssembly", TrayAssemblyHelper.IsTrayAssembly ? "true" : "false"),
                 };
 
-                List<DynaConnect.CDM.Serialization.ObjectModels.TrayAssemblyCostObjectModel> trayAssemblyCosts = await
+                List<ERP.Serialization.MelsaNex.ObjectModels.TrayAssemblyCostObjectModel> trayAssemblyCosts = await
                     Api.TryGetManyTrayAssemblyCosts(requestFilters);
 
                 // When nothing comes back no context is opened and the database stays untouched.

@@ -26,12 +26,6 @@ using System.Windows;
 
 using DynaConnect.Gazella;
 using DynaConnect.Gazella.Requests;
-using DynaConnect.Gazella.Requests.Customers;
-using DynaConnect.Gazella.Requests.ProductTransactions;
-using DynaConnect.Gazella.Requests.ProductionOrderRows;
-using DynaConnect.Gazella.Requests.Products;
-using DynaConnect.Gazella.Requests.PurchaseOrders;
-using DynaConnect.Gazella.Requests.Suppliers;
 
 using System;
 using System.Net.Security;

@@ -1,6 +1,6 @@
 namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTransactionRows
 {
-    using DynaConnect.EasyRollsInbound;
+    using global::DynaConnect.EasyRollsInbound;
     using Domain.Components;
     using System;
     using Core.Interfaces;

@@ -1,6 +1,6 @@
 using DynaConnect.CDM.Objects;
 using DynaConnect.CDM.Requests;
-using DynaConnect.CDM.Serialization.ObjectModels;
+using ERP.Serialization.MelsaNex.ObjectModels;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.Properties;

@@ -255,9 +255,9 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                             await DrarotixManager.TrySendTransferToDrarotix(Model.Entity.Id);
                         }
 
-                        if (DynaConnect.Evrarex.EvrarexManager.CanConnectToEvrarex())
+                        if (global::DynaConnect.Evrarex.EvrarexManager.CanConnectToEvrarex())
                         {
-                            await DynaConnect.Evrarex.EvrarexManager.TrySendTransferToEvrarex(Model.Entity.Id);
+                            await global::DynaConnect.Evrarex.EvrarexManager.TrySendTransferToEvrarex(Model.Entity.Id);
                         }
                     }
 
@@ -313,7 +313,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                         // destination.
                         if (Model.Entity.CustomerId.HasValue && Model.Entity.DestinationId.HasValue)
                         {
-                            string error = await DynaConnect.TELRENEX.TELRENEXManager.SendToTELRENEX(Model.Entity.Id);
+                            string error = await global::DynaConnect.TELRENEX.TELRENEXManager.SendToTELRENEX(Model.Entity.Id);
 
                             if (!string.IsNullOrWhiteSpace(error))
                             {
@@ -341,7 +341,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                             Model.Entity.DepositId);
                     }
 
-                    if (DynaConnect.TALLARIA.Requests.BaseHelper.IsActive && ExportHelper.CanExportQualityDocument(Model) && Model.Entity.CustomerId.HasValue)
+                    if (global::DynaConnect.TALLARIA.Requests.BaseHelper.IsActive && ExportHelper.CanExportQualityDocument(Model) && Model.Entity.CustomerId.HasValue)
                     {
                         string msg = await ExportQualityDocument(Model, DbContext, false, false);
 
@@ -407,7 +407,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                                 // current movement, then sends the current movement's id.
                                 if (Model.Entity.CustomerId.HasValue && Model.Entity.DestinationId.HasValue)
                                 {
-                                    string error = await DynaConnect.TELRENEX.TELRENEXManager.SendToTELRENEX(productTransaction.Id);
+                                    string error = await global::DynaConnect.TELRENEX.TELRENEXManager.SendToTELRENEX(productTransaction.Id);
 
                                     if (!string.IsNullOrWhiteSpace(error))
                                     {
@@ -436,9 +436,9 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                                     await DrarotixManager.TrySendTransferToDrarotix(productTransaction.Id);
                                 }
 
-                                if (DynaConnect.Evrarex.EvrarexManager.CanConnectToEvrarex())
+                                if (global::DynaConnect.Evrarex.EvrarexManager.CanConnectToEvrarex())
                                 {
-                                    await DynaConnect.Evrarex.EvrarexManager.TrySendTransferToEvrarex(productTransaction.Id);
+                                    await global::DynaConnect.Evrarex.EvrarexManager.TrySendTransferToEvrarex(productTransaction.Id);
                                 }
                             }
 
@@ -463,13 +463,13 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                                     Model.Entity.DepositId);
                             }
 
-                            if (DynaConnect.TALLARIA.Requests.BaseHelper.IsActive && ExportHelper.CanExportQualityDocument(loadedProductTransactionModel) && loadedProductTransactionModel.Entity.CustomerId.HasValue)
+                            if (global::DynaConnect.TALLARIA.Requests.BaseHelper.IsActive && ExportHelper.CanExportQualityDocument(loadedProductTransactionModel) && loadedProductTransactionModel.Entity.CustomerId.HasValue)
                             {
                                 string msg = await ExportQualityDocument(loadedProductTransactionModel, DbContext, false, false);
 
                                 if (!string.IsNullOrWhiteSpace(msg))
                                 {
-                                    DynaConnect.DynaConnectivityHelper.Request(DbContext, AuthenticationHelper.CurrentUser.Id, "TALLARIA#SendQualityDocument", loadedProductTransactionModel.Entity.Id, msg);
+                                    global::DynaConnect.DynaConnectivityHelper.Request(DbContext, AuthenticationHelper.CurrentUser.Id, "TALLARIA#SendQualityDocument", loadedProductTransactionModel.Entity.Id, msg);
                                 }
                             }
 

@@ -18,7 +18,6 @@ using System.Security.RightsManagement;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
-using static DynaConnect.Delma.DelmaEnums;
 namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransactions
 {
     /// <summary>

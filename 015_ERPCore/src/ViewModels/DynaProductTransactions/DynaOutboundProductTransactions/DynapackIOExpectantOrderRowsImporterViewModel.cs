@@ -29,7 +29,6 @@ using ERP.Domain.Utilities.ParseExtensions;
 using MahApps.Metro.Controls;
 using Meziantou.Framework.Win32;
 using SpreadsheetLight;
-using DynaConnect.DynapackIO.Objects;
 using AuthenticationHelper = DynaConnect.DynapackIO.Requests.Authentication.Helper;
 using OrdersRequestsHelper = DynaConnect.DynapackIO.Requests.OrdersRequests.Helper;
 using DynaConnect.DynapackIO.Serialization.ObjectModels;
@@ -308,7 +307,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                     return null;
                 else
                 {
-                    return await DynaConnect.DynapackIO.Requests.OrdersRequests.Helper.TryGetMany();
+                    return await global::DynaConnect.DynapackIO.Requests.OrdersRequests.Helper.TryGetMany();
                 }
 
             }

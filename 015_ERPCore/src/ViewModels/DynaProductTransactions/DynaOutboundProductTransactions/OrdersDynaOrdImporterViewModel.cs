@@ -314,17 +314,17 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 
         private async Task<List<DynaOrdOrder>> LoadOrders()
         {
-            if (DynaConnect.WebOrd.WebordManager.IsDynaOrdEnabled)
-                return await DynaConnect.WebOrd.Requests.Orders.DynaOrdOrders.GetOrders(Days);
+            if (global::DynaConnect.WebOrd.WebordManager.IsDynaOrdEnabled)
+                return await global::DynaConnect.WebOrd.Requests.Orders.DynaOrdOrders.GetOrders(Days);
             return null;
         }
 
         private async Task<List<DynaOrdOrder>> Load_AI_Orders()
         {
-            if (!DynaConnect.WebOrd.WebordManager.IsDyna_AI_OrdEnabled)
+            if (!global::DynaConnect.WebOrd.WebordManager.IsDyna_AI_OrdEnabled)
                 return null;
 
-            var orders = await DynaConnect.WebOrd.Requests.Orders.DynaOrdOrders.Get_AI_Orders(Days);
+            var orders = await global::DynaConnect.WebOrd.Requests.Orders.DynaOrdOrders.Get_AI_Orders(Days);
 
             return orders;
         }
@@ -433,7 +433,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 
                             // Only AI documents have a Mongo id. Marking them updated keeps them
                             // out of later loads.
-                            if (param._id != ObjectId.Empty && DynaConnect.WebOrd.WebordManager.IsDyna_AI_OrdEnabled)
+                            if (param._id != ObjectId.Empty && global::DynaConnect.WebOrd.WebordManager.IsDyna_AI_OrdEnabled)
                             {
                                 string errorMessage = DynaOrdOrders.UpdateMongoDocument(param);
 

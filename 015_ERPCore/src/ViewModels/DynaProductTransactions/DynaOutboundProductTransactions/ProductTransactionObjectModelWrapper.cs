@@ -1,4 +1,4 @@
-using DynaConnect.CDM.Serialization.ObjectModels;
+using ERP.Serialization.MelsaNex.ObjectModels;
 using ERP.Core.Helpers;
 using ERP.Database;
 using System.Collections.Generic;

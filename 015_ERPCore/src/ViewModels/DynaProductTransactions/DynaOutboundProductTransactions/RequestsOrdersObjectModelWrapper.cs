@@ -1,4 +1,3 @@
-using DynaConnect.DynapackIO.Objects.Authentication;
 using DynaConnect.DynapackIO.Serialization.ObjectModels;
 using ERP.Core.Components;
 using ERP.Core.Models;

@@ -387,7 +387,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 
         #endregion
 
-        public SheetsRequestWrapper(String customerCode, DynaConnect.DynapackIO.Serialization.ObjectModels.SheetOrderRow sheetOrderRow, string id) : base(true)
+        public SheetsRequestWrapper(String customerCode, global::DynaConnect.DynapackIO.Serialization.ObjectModels.SheetOrderRow sheetOrderRow, string id) : base(true)
         {
             Id = id;
             CustomerCode = customerCode;

@@ -2,7 +2,7 @@ using Notification.Wpf;
 
 namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductTransactions
 {
-    using DynaConnect.UniversalRollInformations;
+    using global::DynaConnect.UniversalRollInformations;
     using ERP.Core.Interfaces;
     using ERP.Core.Models;
     using ERP.Database;

@@ -305,11 +305,11 @@ namespace ERP.Core.ViewModels.ProductTransactions.OutboundProductTransactions
                 {
                     // The upload runs only when IsActive returns null, empty or whitespace; any
                     // other text skips it, and no notification is shown.
-                    if (string.IsNullOrWhiteSpace(DynaConnect.CartONE.CartONEManager.IsActive()))
+                    if (string.IsNullOrWhiteSpace(global::DynaConnect.CartONE.CartONEManager.IsActive()))
                     {
                         var error = await Task.Run(async () => 
                         {
-                            return await DynaConnect.CartONE.CartONEManager.SendOutbounds(ProductTransactionModels.Where(x => x.IsChecked).Select(x => x.Entity).ToList());
+                            return await global::DynaConnect.CartONE.CartONEManager.SendOutbounds(ProductTransactionModels.Where(x => x.IsChecked).Select(x => x.Entity).ToList());
                         });
                         if (!string.IsNullOrWhiteSpace(error))
                         {

@@ -39,7 +39,6 @@ using System.Windows.Documents;
 using ERP.Core.UserControls.DynaProductTransactions.DynaInboundOrderProductTransactions;
 using ERP.Core.UserControls.DynaProductTransactions.DynaInboundProductTransactions;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.ToolBar;
-using DynaConnect.OnduCart.DynaOrderXmlManager;
 using MindFusion.Diagramming.Serialization;
 using ERP.Core.UserControls.DynaOutboundOrderProductTransactions;
 using DynaConnect.WebOrd;
