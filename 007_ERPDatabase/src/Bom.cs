@@ -6,7 +6,7 @@ namespace ERP.Database
     /// <summary>
     /// Database-first entity with the columns and navigations its callers use.
     /// </summary>
-    public class Bom : BaseEntity
+    public partial class Bom : BaseEntity
     {
         private int? _bomDetailId;
         private string _code;

@@ -13,6 +13,7 @@ namespace ERP.Database
 
         public CashRegister()
         {
+            CashRegisterClosures = new ObservableCollection<CashRegisterClosure>();
             CashRegisterUsers = new ObservableCollection<CashRegisterUser>();
         }
 
@@ -29,5 +30,6 @@ namespace ERP.Database
         }
 
         public virtual ObservableCollection<CashRegisterUser> CashRegisterUsers { get; set; }
+        public virtual ObservableCollection<CashRegisterClosure> CashRegisterClosures { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace ERP.Database
 {
     /// <summary>
@@ -7,5 +9,12 @@ namespace ERP.Database
     {
         int Id { get; set; }
         string Name { get; set; }
+
+        /// <summary>
+        /// The name of the entity type the table holds (notes and attachments name it).
+        /// </summary>
+        string EntityName { get; set; }
+
+        IEnumerable<F> TableFields { get; }
     }
 }

@@ -13,6 +13,8 @@ namespace ERP.Database
         private int _machineId;
         private int _subcontractorWorkId;
         private int? _multiBomId;
+        private decimal _ratio;
+        private int _oldId;
 
         public MultiBomAssembly()
         {
@@ -49,7 +51,25 @@ namespace ERP.Database
             set { SetProperty(ref _multiBomId, value, nameof(MultiBomId)); }
         }
 
+        public decimal Ratio
+        {
+            get { return _ratio; }
+            set { SetProperty(ref _ratio, value, nameof(Ratio)); }
+        }
+
+        public int OldId
+        {
+            get { return _oldId; }
+            set { SetProperty(ref _oldId, value, nameof(OldId)); }
+        }
+
         public virtual Bom Bom { get; set; }
         public virtual ObservableCollection<MultiBomAssemblyRow> MultiBomAssemblyRows { get; set; }
+
+        /// <summary>
+        /// The routing step being edited for this assembly before it is saved on its BOM; held in
+        /// memory only.
+        /// </summary>
+        public BomRouting TmpBomRouting { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace ERP.Database
     /// <summary>
     /// Database-first entity with the columns and navigations its callers use.
     /// </summary>
-    public class Pallet : BaseEntity
+    public partial class Pallet : BaseEntity
     {
         private string _barcode;
         private int? _cQControlId;

@@ -1,11 +1,22 @@
-using System;
-
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Kind of a purchase request (PurchaseRequest.Type, PurchaseRequestClosingCode.Type): goods to
+    /// buy from a supplier, or material to consume in production.
     /// </summary>
-    public class PurchaseRequestType : BaseEntity
+    public enum PurchaseRequestType
     {
+        Request,
+        Consumption,
+
+        // The same kinds under the names the purchasing screens use.
+        PurchaseRequest = Request,
+        Purchase = Request,
+        Product = Request,
+        BuyBasicInput = Request,
+        LogisticCases = Request,
+        ConsumeRequest = Consumption,
+        Consume = Consumption,
+        Production = Consumption
     }
 }

@@ -80,5 +80,6 @@ namespace ERP.Database
         public int MeasureUnitId { get; set; }
         public decimal CurrentPrice { get; set; }
         public decimal CurrentPriceM2 { get; set; }
+        public decimal CatalogQuantity { get; set; }
     }
 }

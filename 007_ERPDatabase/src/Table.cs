@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Collections.ObjectModel;
 
@@ -57,5 +58,7 @@ namespace ERP.Database
         }
 
         public virtual ObservableCollection<TableField> TableFields { get; set; }
+
+        IEnumerable<TableField> IGenericTable<TableField>.TableFields => TableFields;
     }
 }

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database.Authentication
 {
@@ -13,6 +15,11 @@ namespace ERP.Database.Authentication
         private string _nameResourceKey;
         private int? _deletionModeId;
         private bool _isVirtualized;
+
+        public AuthenticationTable()
+        {
+            TableFields = new ObservableCollection<AuthenticationTableField>();
+        }
 
         public string EntityName
         {
@@ -49,5 +56,9 @@ namespace ERP.Database.Authentication
             get { return _isVirtualized; }
             set { SetProperty(ref _isVirtualized, value, nameof(IsVirtualized)); }
         }
+
+        public virtual ObservableCollection<AuthenticationTableField> TableFields { get; set; }
+
+        IEnumerable<AuthenticationTableField> IGenericTable<AuthenticationTableField>.TableFields => TableFields;
     }
 }

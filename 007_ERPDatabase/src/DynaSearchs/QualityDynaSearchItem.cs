@@ -22,5 +22,10 @@ namespace ERP.Database.DynaSearchs
         public int? Innerliner3Id { get; set; }
         public int? OuterlinerColorId { get; set; }
         public int? OuterlinerId { get; set; }
+        public decimal? Ect { get; set; }
+        public int? FluteId { get; set; }
+        public bool IsWaterproof { get; set; }
+        public int QualityType { get; set; }
+        public decimal? TotalGrammage { get; set; }
     }
 }

@@ -8,5 +8,8 @@ namespace ERP.Database.DynaSearchs
     public class QuoteDynaSearchItem : BaseDynaSearchItem
     {
         public override int Id { get; set; }
+        public string CustomerName1 { get; set; }
+        public DateTime QuoteDate { get; set; }
+        public string QuoteFullName { get; set; }
     }
 }

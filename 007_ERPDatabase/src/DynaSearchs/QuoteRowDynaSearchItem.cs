@@ -8,5 +8,9 @@ namespace ERP.Database.DynaSearchs
     public class QuoteRowDynaSearchItem : BaseDynaSearchItem
     {
         public override int Id { get; set; }
+        public DateTime QuoteDate { get; set; }
+        public int QuoteId { get; set; }
+        public int RevisionNumber { get; set; }
+        public int RowNumber { get; set; }
     }
 }

@@ -8,5 +8,7 @@ namespace ERP.Database.DynaSearchs
     public class ReturnReasonDynaSearchItem : BaseDynaSearchItem
     {
         public override int Id { get; set; }
+        public string Code { get; set; }
+        public string Description { get; set; }
     }
 }

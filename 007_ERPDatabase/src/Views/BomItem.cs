@@ -127,5 +127,7 @@ namespace ERP.Database.Views
         public int Type { get; set; }
         public string Username { get; set; }
         public DateTime VersionDate { get; set; }
+        public int BomType { get; set; }
+        public string BusinessUnit { get; set; }
     }
 }

@@ -13,5 +13,6 @@ namespace ERP.Database.Views
         public int? CustomerId { get; set; }
         public bool IsInQuote { get; set; }
         public int? SeriesId { get; set; }
+        public DateTime Date { get; set; }
     }
 }

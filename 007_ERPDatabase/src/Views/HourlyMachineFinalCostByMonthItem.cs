@@ -8,5 +8,6 @@ namespace ERP.Database.Views
     public class HourlyMachineFinalCostByMonthItem : BaseViewItem
     {
         public override int Id { get; set; }
+        public int Month { get; set; }
     }
 }

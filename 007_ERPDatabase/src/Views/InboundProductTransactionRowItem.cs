@@ -10,5 +10,6 @@ namespace ERP.Database.Views
         public override int Id { get; set; }
         public decimal MainQuantity { get; set; }
         public int PurchaseOrderRowId { get; set; }
+        public int? ProductGroupId { get; set; }
     }
 }

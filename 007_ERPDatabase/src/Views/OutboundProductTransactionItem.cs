@@ -33,5 +33,6 @@ namespace ERP.Database.Views
         public int TransactionTypeId { get; set; }
         public int? TransportTypeId { get; set; }
         public int? TripId { get; set; }
+        public DateTime? TransportDateTime { get; set; }
     }
 }

@@ -12,5 +12,6 @@ namespace ERP.Database.Views
         public string Name { get; set; }
         public int PalletId { get; set; }
         public string Value { get; set; }
+        public string Description { get; set; }
     }
 }

@@ -9,5 +9,6 @@ namespace ERP.Database.Views
     {
         public override int Id { get; set; }
         public int PrototypeId { get; set; }
+        public DateTime? WorkStart { get; set; }
     }
 }

@@ -149,5 +149,6 @@ namespace ERP.Database.Views
         {
             PurchaseOrderRowItems = new ObservableCollection<PurchaseOrderRowItem>();
         }
+        public string PurchaseOrderReasonDescription { get; set; }
     }
 }

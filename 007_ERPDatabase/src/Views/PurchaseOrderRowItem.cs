@@ -803,5 +803,7 @@ namespace ERP.Database.Views
 		/// when Entity Framework loads it.
 		/// </summary>
 		public virtual PurchaseOrderItem PurchaseOrderItem { get; set; }
+        public bool ProductGroupIsUdcHandled { get; set; }
+        public string QualitySupplierDescription { get; set; }
     }
 }

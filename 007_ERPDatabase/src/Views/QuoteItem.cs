@@ -18,5 +18,6 @@ namespace ERP.Database.Views
         public DateTime DocumentDate { get; set; }
         public virtual ObservableCollection<QuoteRowItem> QuoteRowItems { get; set; }
         public int SeriesId { get; set; }
+        public string DocumentNumber { get; set; }
     }
 }

@@ -373,5 +373,13 @@ namespace ERP.Database.Views
 		/// it.
 		/// </summary>
 		public virtual QuoteItem QuoteItem { get; set; }
+        public decimal ExchangeRateValue { get; set; }
+
+        /// <summary>
+        /// The row's amount and unit price in the estimate's other currency; filled by the screen
+        /// from the exchange rate, not read from the view.
+        /// </summary>
+        public decimal? EstimateAlternativeAmount { get; set; }
+        public decimal? EstimateAlternativePricePerUnit { get; set; }
     }
 }

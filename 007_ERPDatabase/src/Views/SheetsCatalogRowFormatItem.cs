@@ -37,5 +37,9 @@ namespace ERP.Database.Views
 
         /* Sheets Catalog Row 1..1 */
         public virtual SheetsCatalogRowItem SheetsCatalogRowItem { get; set; }
+        public decimal? FutureDiscount { get; set; }
+        public decimal? FutureNetPrice { get; set; }
+        public decimal? FuturePrice { get; set; }
+        public decimal RebateCost { get; set; }
     }
 }

@@ -17,15 +17,5 @@ namespace ERP.Domain.Utilities.MathExtensions
         public static bool IsNotNullNorZero(this int? value) => !value.IsNullOrZero();
 
         public static bool IsNotNullNorZero(this decimal? value) => !value.IsNullOrZero();
-
-        /// <summary>
-        /// Whether a reference is set; the same check for any object as the numeric ones above.
-        /// </summary>
-        public static bool IsNotNull(this object value) => value != null;
-
-        /// <summary>
-        /// Whether a reference is missing (the opposite of IsNotNull).
-        /// </summary>
-        public static bool NullReference(this object value) => value == null;
     }
 }
