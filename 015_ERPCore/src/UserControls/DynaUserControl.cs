@@ -1,3 +1,5 @@
+global using SolmelioUserControl = ERP.Core.UserControls.DynaUserControl;
+
 namespace ERP.Core.UserControls
 {
     /// <summary>

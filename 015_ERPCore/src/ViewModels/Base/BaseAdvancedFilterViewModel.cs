@@ -1,7 +1,8 @@
+using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;
 
-namespace ERP.Core.ViewModels.Base
+namespace ERP.Core.ViewModels
 {
     /// <summary>
     /// Holds the advanced filter screen and keeps a link to the simple search filter it works with.

@@ -1,3 +1,4 @@
+using ERP.Core.ViewModels.Base;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ItemsGrid;
@@ -8,7 +9,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 
-namespace ERP.Core.ViewModels.Base
+namespace ERP.Core.ViewModels
 {
     public abstract class BaseGridViewModel<EntityModel, Entity>
         : Base.BaseViewModel, Interfaces.ViewModels.IGridViewModel<EntityModel, Entity>

@@ -1,9 +1,10 @@
+using ERP.Core.ViewModels.Base;
 using ERP.Core.Interfaces;
 using ERP.Database;
 using ERP.Domain;
 using System.Linq;
 
-namespace ERP.Core.ViewModels.Base
+namespace ERP.Core.ViewModels
 {
     /// <summary>
     /// ViewModel to handle an <see cref="Domain.Interfaces.Listeable"/> List.

@@ -1,3 +1,4 @@
+using ERP.Core.ViewModels.Base;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Commands;
 using ERP.Database;
@@ -6,7 +7,7 @@ using ERP.Domain.Components;
 using System;
 using System.Windows.Threading;
 
-namespace ERP.Core.ViewModels.Base
+namespace ERP.Core.ViewModels
 {
     public abstract class BaseSendViewModel<EntityModel, Entity>
         : Base.BaseViewModel, ISendViewModel<EntityModel, Entity>

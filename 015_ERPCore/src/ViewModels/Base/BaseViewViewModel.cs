@@ -1,3 +1,4 @@
+using ERP.Core.ViewModels.Base;
 using ERP.Core.AppResources.Languages;
 using ERP.Core.Attributes;
 using ERP.Core.Enums;
@@ -47,7 +48,7 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 
-namespace ERP.Core.ViewModels.Base
+namespace ERP.Core.ViewModels
 {
 	/// <summary>
 	/// Shared base for read-only record screens. Exactly one of the four Source* list properties is

@@ -26,14 +26,43 @@ namespace ERP.Core.ViewModels.Base
 
         /// <summary>
         /// New fields always start visible; visibility and sequence are later changed per user.
+        /// The position is the order given, or the index in the field's group where a screen
+        /// numbers its columns that way.
         /// </summary>
-        public DynaExportableField(string translatedString, Expression<Func<EntityModel, object>> value, int sequence)
+        public DynaExportableField(string header, Expression<Func<EntityModel, object>> value, int order = 0, int? groupIndex = null)
         {
-            Translated = translatedString;
+            Translated = header;
             Value = value;
 
-            Sequence = sequence;
+            Sequence = groupIndex ?? order;
             IsVisible = true;
+        }
+
+        /// <summary>
+        /// The name a user's saved choice is matched by: the selector's text.
+        /// </summary>
+        public string Name => Value?.Body.ToString();
+
+        private Func<EntityModel, object> _compiledValue;
+
+        /// <summary>
+        /// The column's value for one model; a selector that fails on it (a missing related row)
+        /// gives an empty cell.
+        /// </summary>
+        public object GetValue(EntityModel model)
+        {
+            if (model == null || Value == null)
+                return null;
+            if (_compiledValue == null)
+                _compiledValue = Value.Compile();
+            try
+            {
+                return _compiledValue(model);
+            }
+            catch (NullReferenceException)
+            {
+                return null;
+            }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

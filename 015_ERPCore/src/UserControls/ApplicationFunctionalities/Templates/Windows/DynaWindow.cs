@@ -1,3 +1,4 @@
+global using SolmelioWindow = ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.DynaWindow;
 using System;
 using MaterialDesignThemes.Wpf;
 using System.Windows;
