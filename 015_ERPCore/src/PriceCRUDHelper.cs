@@ -111,7 +111,7 @@ namespace ERP.Core
             // Company price settings are read on every call; the computed price also depends on
             // the packaging.
             PriceUtility priceUtility = new PriceUtility(OC, UoW.EmpresaRepo.GetCompanyPriceSettingResult());
-            var valorReal = priceUtility.CalculatePrice(pre.valor, articulo.piva, articulo.impoconsumo, pre.presentacionID);
+            var valorReal = priceUtility.CalculatePrice(pre.valor, articulo.piva, articulo.impoconsumo, pre.presentacionID, null, true, null, false);
             // A null valormiva starts as zero, which the next check always replaces with the
             // computed value.
             var res = new precio() {
@@ -176,7 +176,7 @@ namespace ERP.Core
             }
 
             PriceUtility priceUtility = new PriceUtility(OC, UoW.EmpresaRepo.GetCompanyPriceSettingResult());
-            var valorReal = priceUtility.CalculatePrice(pre.valor, articulo.piva, articulo.impoconsumo, pre.presentacionID);
+            var valorReal = priceUtility.CalculatePrice(pre.valor, articulo.piva, articulo.impoconsumo, pre.presentacionID, null, true, null, false);
             // Unlike Create, a null valormiva fails every comparison here, so it is left as null
             // and copied onto the stored row as is.
             if ((pre.valormiva <= 0 || (pre.valormiva > valorReal + 1) || (pre.valormiva < valorReal - 1)))

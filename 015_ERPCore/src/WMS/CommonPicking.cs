@@ -42,7 +42,7 @@ namespace ERP.Core.WMS
         {
             // Detaches the tracked document first so the query below loads the lines fresh instead
             // of reusing tracked copies.
-            DC.DetachDocumento(documentoID, forceAggres: true);
+            DC.DetachDocumento(documentoID, true, true, true, true, true, true);
 
             var itarts = from d in DC.documento
                          join it in DC.itart on d.id equals it.documentID
