@@ -11,7 +11,6 @@ using System.Text.RegularExpressions;
 using DynaConnect;
 using ERP.Core.Properties;
 using ERP.Database;
-using ERP.Database.Entities;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;

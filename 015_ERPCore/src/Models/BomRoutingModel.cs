@@ -7,7 +7,6 @@ using ERP.Core.ViewModels;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Components.BomTransformation;
 using ERP.Domain.ComboBoxItems;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Estimates;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
-using ERP.Domain.Components.ApplicationContext;
 using System.Configuration;
 using System.Windows;
 using TomsToolbox.Essentials;

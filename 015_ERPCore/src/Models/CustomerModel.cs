@@ -5,7 +5,6 @@ using ERP.Domain.Components;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.EDISaeco;
 using Infralution.Localization.Wpf;
 using LinqKit;
 using System;

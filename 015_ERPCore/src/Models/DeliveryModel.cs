@@ -11,7 +11,6 @@ using System.Data.Entity;
 using System.Linq;
 using static ERP.Database.ErpDatabaseContainer;
 using ERP.Core.Components;
-using ERP.Domain.Bindings.DynaConnect;
 using BaseEntity = ERP.Database.BaseEntity;
 
 namespace ERP.Core.Models

@@ -1,16 +1,10 @@
-using ERP.Core.Components.PalletSelector;
-using ERP.Core.Components.ProducTransactionSplit;
-using ERP.Core.Components.ProductRotationAbc;
 using ERP.Core.Components.ProductsValues;
 using ERP.Core.Helpers;
-using ERP.Core.Management;
 using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Domain;
-using ERP.Domain.Annotations;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
-using ERP.Domain.Components.ComponentLauncher;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Helpers;

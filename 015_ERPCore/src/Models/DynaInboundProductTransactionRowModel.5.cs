@@ -10,19 +10,11 @@ using ERP.Core.Components;
 using ERP.Core.Helpers;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.ClosableWindow;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
-using ERP.Domain.DocumentManagement;
-using ERP.Domain.EdiMilalor;
 using ERP.Domain.Extensions;
-using ERP.Domain.Maps;
-using ERP.Domain.Models;
-using ERP.Domain.Server;
-using ERP.Domain.Specifications;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Mail;
 
 #endregion
 

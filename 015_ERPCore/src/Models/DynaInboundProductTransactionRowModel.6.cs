@@ -9,7 +9,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Windows;
 using ERP.Core.Components;
-using ERP.Domain.MongoDb;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.Models

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Data.Entity;
 using System.Linq;
-using ERP.Core.Models.ProductionProcessProduct;
 using ERP.Core.ViewModels;
 using ERP.Database;
 using ERP.Domain;

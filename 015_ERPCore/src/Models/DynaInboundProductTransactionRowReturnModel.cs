@@ -1,4 +1,5 @@
 using ERP.Database;
+using System.Collections.Generic;
 using ERP.Domain;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
@@ -10,6 +11,18 @@ namespace ERP.Core.Models
     public partial class DynaInboundProductTransactionRowReturnModel :
         BaseModel<ProductTransactionRow, IGenericTable<ITableField>>
     {
+        #region Constructors
+
+        public DynaInboundProductTransactionRowReturnModel() : base() { }
+
+        public DynaInboundProductTransactionRowReturnModel(ProductTransactionRow entity) : base(entity ?? new ProductTransactionRow()) { }
+
+        public DynaInboundProductTransactionRowReturnModel(int id, ErpDatabaseContainer dbContext) : base(id, dbContext) { }
+
+        public DynaInboundProductTransactionRowReturnModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
+
+        #endregion
+
         /// <summary>
         /// Cached once resolved; while nothing is found the getter queries again on every read and
         /// hands back the default currency without caching it.

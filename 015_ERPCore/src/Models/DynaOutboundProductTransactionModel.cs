@@ -16,6 +16,18 @@ namespace ERP.Core.Models
 {
     public partial class DynaOutboundProductTransactionModel : BaseModel<ProductTransaction, IGenericTable<ITableField>>
     {
+        #region Constructors
+
+        public DynaOutboundProductTransactionModel() : base() { }
+
+        public DynaOutboundProductTransactionModel(ProductTransaction entity) : base(entity ?? new ProductTransaction()) { }
+
+        public DynaOutboundProductTransactionModel(int id, ErpDatabaseContainer dbContext) : base(id, dbContext) { }
+
+        public DynaOutboundProductTransactionModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
+
+        #endregion
+
         #region Add properties
 
         public int? SupplierId

@@ -1,4 +1,3 @@
-using ERP.Core.ForeignLib.ViewModel;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;

@@ -1,4 +1,5 @@
 using ERP.Database;
+using System.Collections.Generic;
 using ERP.Database.Views;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
@@ -13,6 +14,18 @@ namespace ERP.Core.Models {
     /// Modello dei righe di DDT in uscita in movimentazione contabile
     /// </summary>
     public partial class DynaOutboundProductTransactionRowModel : BaseModel<ProductTransactionRow, IGenericTable<ITableField>> {
+        #region Constructors
+
+        public DynaOutboundProductTransactionRowModel() : base() { }
+
+        public DynaOutboundProductTransactionRowModel(ProductTransactionRow entity) : base(entity ?? new ProductTransactionRow()) { }
+
+        public DynaOutboundProductTransactionRowModel(int id, ErpDatabaseContainer dbContext) : base(id, dbContext) { }
+
+        public DynaOutboundProductTransactionRowModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
+
+        #endregion
+
         #region Proprietà negate all'entità
         private Quality _productionQuality;
 

@@ -1,4 +1,4 @@
-using App;
+using static ERP.Core.App;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain;

@@ -1,14 +1,10 @@
-using ERP.Core.Authorization;
 using ERP.Core.Components;
 using ERP.Core.Helpers;
-using ERP.Core.Models.Machines;
 using ERP.Core.Properties;
 using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Domain;
-using ERP.Domain.Attributes;
 using ERP.Domain.Components;
-using ERP.Domain.Components.Manager;
 using ERP.Domain.Components.Notification;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;

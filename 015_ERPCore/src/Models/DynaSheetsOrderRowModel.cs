@@ -16,6 +16,18 @@ namespace ERP.Core.Models
 {
     public partial class DynaSheetsOrderRowModel : BaseModel<ProductionOrderRow, IGenericTable<ITableField>>
     {
+        #region Constructors
+
+        public DynaSheetsOrderRowModel() : base() { }
+
+        public DynaSheetsOrderRowModel(ProductionOrderRow entity) : base(entity ?? new ProductionOrderRow()) { }
+
+        public DynaSheetsOrderRowModel(int id, ErpDatabaseContainer dbContext) : base(id, dbContext) { }
+
+        public DynaSheetsOrderRowModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
+
+        #endregion
+
         private void _updatePriceHistory(ErpDatabaseContainer dbContext)
         {
             // A new sales row always gets its first price entry without any lookup. The entry is

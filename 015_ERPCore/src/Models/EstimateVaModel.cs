@@ -5,7 +5,6 @@ using FluentValidation;
 using FluentValidation.Results;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
-using ERP.Database.Types;
 using ERP.Domain.Helpers;
 using ERP.Domain.Interfaces;
 using System.Data.Entity;

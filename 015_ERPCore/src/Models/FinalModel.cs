@@ -1,6 +1,5 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Utilities.EntityExtensions;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
@@ -8,7 +7,6 @@ using System.Linq;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.ViewModels.Finals.FinalCosts.Base;
 using ERP.Core.ViewModels.Finals.FinalCosts;
-using ERP.Core.ViewModels.Financial.SettlementDide;
 using System;
 
 namespace ERP.Core.Models

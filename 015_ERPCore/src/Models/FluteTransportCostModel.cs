@@ -1,4 +1,3 @@
-using ERP.Core.Models.ToolBarItemsCollections;
 using ERP.Core.Properties;
 using ERP.Database;
 using ERP.Domain;

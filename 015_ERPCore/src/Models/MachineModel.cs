@@ -1,6 +1,5 @@
 namespace ERP.Core.Models
 {
-    using Domain.ValidatorComponents;
     using ERP.Core.Components;
     using ERP.Database;
     using ERP.Domain;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Data.Entity;
 using System.Web;
 using FluentValidation;
-using ERP.Core.Bootstrap.Extensions;
 using ERP.Core.Components;
 using ERP.Core.Properties;
 using ERP.Core.UserControls;
@@ -16,7 +15,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Extensions;
-using ERP.Domain.Models;
 using ERP.Domain.Properties;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
@@ -24,6 +22,7 @@ using MahApps.Metro.Controls.Dialogs;
 using System.Threading.Tasks;
 using System.Security.RightsManagement;
 using MahApps.Metro.Controls;
+using ComboBoxItems = ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.Models
 {

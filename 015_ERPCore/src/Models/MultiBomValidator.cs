@@ -1,11 +1,11 @@
 using ERP.Core.Properties;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.ModelsValidator;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using System.Data.Entity;
 using System.Linq;
+using ComboBoxItems = ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.Models
 {

@@ -17,6 +17,18 @@ namespace ERP.Core.Models
 {
     public partial class OrderModel : BaseModel<Order, IGenericTable<ITableField>>
     {
+        #region Constructors
+
+        public OrderModel() : base() { }
+
+        public OrderModel(Order entity) : base(entity ?? new Order()) { }
+
+        public OrderModel(int id, ErpDatabaseContainer dbContext) : base(id, dbContext) { }
+
+        public OrderModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
+
+        #endregion
+
         #region Metodi
 
         #region Fogli

@@ -11,13 +11,11 @@ namespace ERP.Core.Models
     using ERP.Core.ViewModels;
     using ERP.Database;
     using ERP.Domain;
-    using ERP.Domain.Addresses;
     using ERP.Domain.ComboBoxItems;
     using ERP.Domain.Components;
     using ERP.Domain.Estimates;
     using ERP.Domain.Estimates.Classes;
     using ERP.Domain.Interfaces;
-    using ERP.Domain.Utilities.ArrayExtensions;
     using ERP.Domain.Utilities.MathExtensions;
     using LinqKit;
 

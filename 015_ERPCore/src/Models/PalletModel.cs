@@ -1,4 +1,3 @@
-using DynaConnect.DrCorr.In.Classes.XML;
 using ERP.Core.Components;
 using ERP.Database;
 using ERP.Domain;
@@ -12,6 +11,7 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
 using System.Linq;
+using ComboBoxItems = ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.Models
 {

@@ -2,7 +2,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
-using ERP.Domain.Utilities.Extensions;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

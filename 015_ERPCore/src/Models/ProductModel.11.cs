@@ -9,6 +9,7 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
+using ComboBoxItems = ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.Models
 {

@@ -5,6 +5,7 @@ using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Data.Entity;
 using System.Linq;
+using ComboBoxItems = ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.Models
 {

@@ -19,6 +19,8 @@ using ERP.Domain.Utilities.String;
 
 using LinqKit;
 
+using ComboBoxItems = ERP.Domain.ComboBoxItems;
+
 #endregion
 
 namespace ERP.Core.Models

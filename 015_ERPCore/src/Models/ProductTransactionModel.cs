@@ -1,5 +1,4 @@
 using ERP.Core.Components;
-using ERP.Core.Components.Exporter.FormatExporter;
 using ERP.Core.Components.ProductsValues;
 using ERP.Core.ViewModels;
 using ERP.Database;
@@ -7,10 +6,8 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.Exceptions;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.ModelsList;
 using FluentValidation;
 using FluentValidation.Results;
 using LinqKit;

@@ -1,10 +1,8 @@
-using ERP.Core.Models.PalletsAggregation;
 using ERP.Core.ViewModels;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.Components.ProductTransactionRowsMatrix;
 using ERP.Domain.Utilities.MathExtensions;
 using Humanizer;
 using System;

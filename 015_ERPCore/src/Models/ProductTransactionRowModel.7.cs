@@ -1,7 +1,5 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Utilities.Dao;
-using ERP.Domain.Utilities.FolderStructure;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
@@ -10,6 +8,7 @@ using System.Linq;
 using System.Windows;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
+using ComboBoxItems = ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.Models
 {

@@ -4,18 +4,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using ERP.Core.Services.Reports;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.DynaEstimates.CostsInfos;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.Enums;
-using ERP.Domain.Utilities.BarcodeGeneration;
-using ERP.Domain.Utilities.EventArguments.Default;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.ScanDataProcessing;
 using MongoDB.Bson;
 
 #endregion

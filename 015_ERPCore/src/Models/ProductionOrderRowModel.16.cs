@@ -7,7 +7,6 @@ using ERP.Domain;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using MongoDB.Bson;
-using ERP.Database.ViewModel;
 using System.Windows;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.Pdf;

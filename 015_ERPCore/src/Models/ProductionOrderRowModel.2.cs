@@ -1,14 +1,9 @@
 using ERP.Core.Components;
-using ERP.Core.DataAccess;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.DynaEstimates.Costs;
 using ERP.Database;
-using ERP.Database.Converters.Reports;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Controls.CheckBox;
-using ERP.Domain.QueriesFilter;
-using ERP.EDIMilalor;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

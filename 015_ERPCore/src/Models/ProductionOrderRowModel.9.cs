@@ -1,6 +1,5 @@
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.ModelTypes;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.ComboBoxItems;
 using System.Collections.Generic;

@@ -5,6 +5,7 @@ using System.Linq;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Utilities.MathExtensions;
+using ComboBoxItems = ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.Models;
 

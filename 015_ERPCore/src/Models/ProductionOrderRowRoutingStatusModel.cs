@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Text;
-using DynaConnect.ITECH;
-using DynaConnect.ITECH.Requests;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;

@@ -4,21 +4,15 @@ using ERP.Domain;
 using FluentValidation;
 using System.Linq;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Database.Repositories.UnitOfWork;
 using System.Collections.Generic;
 using ERP.Core.Properties;
-using ERP.Database.Repositories;
 using Humanizer;
 using System.ComponentModel;
 using ERP.Core.Helpers;
 using ERP.Domain.Helpers;
 using System.Data.Entity;
 using ERP.Core.Components;
-using ERP.Core.Infrastructure.Models;
-using ERP.Core.Models.Productions;
-using Humanizer.Localisation;
 using ERP.Domain.Components;
-using ERP.Domain.Extensions.ValidationExtensions;
 
 namespace ERP.Core.Models
 {

@@ -10,12 +10,8 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
-using ERP.Database.States;
-using ERP.Domain.Utilities.DateTimeRoundUp;
 using Drawing = System.Drawing;
 using ERP.Database.Views;
-using ERP.Database.Extensions;
-using ERP.Database.Views.Extensions;
 
 namespace ERP.Core.Models
 {

@@ -10,7 +10,6 @@ using FluentValidation;
 using ERP.Core.ViewModels;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Core.ViewModels.SolmelioEstimates.Costs;
 
 
 namespace ERP.Core.Models

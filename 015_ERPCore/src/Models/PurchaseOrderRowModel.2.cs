@@ -3,7 +3,6 @@ using ERP.Database.Authentication;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
-using ERP.Domain.Constants;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using System;

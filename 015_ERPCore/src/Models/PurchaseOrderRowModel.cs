@@ -2,28 +2,16 @@ using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.Helpers;
-using ERP.Domain.Helpers.eDocumentHelper;
-using ERP.Domain.Models.PrintModels;
-using ERP.Domain.Utilities.ObjectUtilities;
-using ERP.Core.Resx;
 using ERP.Core.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Models;
-using Semantics;
-using ERP.Database.Migrations;
 using System.Data.Entity;
 using ERP.Core.Helpers;
 using MongoDB.Driver;
 using Notification.Wpf;
-using ERP.Domain.SharedEnums;
-using ERP.Database.DataProviders;
-using ERP.MongoDatabase.DataProviders;
-using ERP.MongoDatabase.Models;
-using ERP.MongoDatabase.DataManagers;
 
 namespace ERP.Core.Models
 {
@@ -31,6 +19,18 @@ namespace ERP.Core.Models
 
     public partial class PurchaseOrderRowModel : Domain.BaseModel<PurchaseOrderRow, IGenericTable<ITableField>>
     {
+        #region Constructors
+
+        public PurchaseOrderRowModel() : base() { }
+
+        public PurchaseOrderRowModel(PurchaseOrderRow entity) : base(entity ?? new PurchaseOrderRow()) { }
+
+        public PurchaseOrderRowModel(int id, ErpDatabaseContainer dbContext) : base(id, dbContext) { }
+
+        public PurchaseOrderRowModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
+
+        #endregion
+
         #region Properties
 
         private bool? _hasPrePallet;

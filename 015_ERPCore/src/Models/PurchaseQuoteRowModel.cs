@@ -16,7 +16,6 @@ using System.Data.SqlClient;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using System.Runtime.Remoting.Contexts;
 using Microsoft.Web.WebView2.Core;
 using System.Data;
 using System.Windows.Controls;

@@ -7,6 +7,7 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
+using ComboBoxItems = ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.Models
 {

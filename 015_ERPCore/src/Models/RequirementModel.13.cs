@@ -8,11 +8,11 @@ using System.Linq.Expressions;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Enums;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
+using ComboBoxItems = ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.Models
 {

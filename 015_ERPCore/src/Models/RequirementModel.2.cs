@@ -7,7 +7,6 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Helpers;
-using ERP.Domain.Requirements;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.Models

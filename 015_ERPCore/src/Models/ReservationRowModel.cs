@@ -1,14 +1,10 @@
 using ERP.Core.Helpers;
-using ERP.Core.Helpers.MeasureUnitsHelpers;
 using ERP.Database;
-using ERP.Database.Validators;
 using ERP.Domain;
 using ERP.Domain.Components;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Domain.EntityHelpers;
 using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;
-using ERP.Domain.Statics;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;
@@ -17,6 +13,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Documents;
+using ComboBoxItems = ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.Models
 {

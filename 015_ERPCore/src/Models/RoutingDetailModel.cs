@@ -9,6 +9,7 @@ namespace ERP.Core.Models
     using Domain;
     using Domain.Components;
     using FluentValidation;
+    using ComboBoxItems = ERP.Domain.ComboBoxItems;
 
     /// <inheritdoc />
     /// <summary>

@@ -1,5 +1,4 @@
 using ERP.Core.Components;
-using ERP.Core.Managers;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.SalesCatalogRowLots;
 using ERP.Database;

@@ -2,7 +2,6 @@ using ERP.Core.ViewModels.DynaEstimates.Costs.Base;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Utilities.Extensions;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

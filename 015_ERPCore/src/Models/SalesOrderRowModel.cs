@@ -13,6 +13,18 @@ namespace ERP.Core.Models
 {
     public partial class SalesOrderRowModel : BaseModel<SalesOrderRow, IGenericTable<ITableField>>
     {
+        #region Constructors
+
+        public SalesOrderRowModel() : base() { }
+
+        public SalesOrderRowModel(SalesOrderRow entity) : base(entity ?? new SalesOrderRow()) { }
+
+        public SalesOrderRowModel(int id, ErpDatabaseContainer dbContext) : base(id, dbContext) { }
+
+        public SalesOrderRowModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
+
+        #endregion
+
         private BomModel _bomModel;
 
         private BomModel _bomModelAsync;

@@ -1,5 +1,4 @@
 using ERP.Core.Components;
-using ERP.Core.ViewModels.Reports;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;

@@ -1,11 +1,9 @@
-using App;
+using static ERP.Core.App;
 using FluentValidation;
 using ERP.Database;
 using ERP.Domain;
 using System.Data.Entity;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.GuardedExecutionUtility;
-using ERP.Domain.Utilities.SessionStateManager;
 
 namespace ERP.Core.Models
 {

@@ -9,7 +9,6 @@ using ERP.Domain;
 using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Core.Models.Utils;
 using DynaConnect.Delma;
 using ERP.Database.Views;
 

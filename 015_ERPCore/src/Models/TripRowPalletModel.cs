@@ -1,7 +1,6 @@
 using ERP.Core.Components;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Attributes;
 using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
@@ -10,6 +9,7 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
+using ComboBoxItems = ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.Models
 {

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using Infralution.Localization.Wpf;
 using ERP.Domain;
 using ERP.Database;
-using ERP.Database.Types;
 
 namespace ERP.Core.Models
 {

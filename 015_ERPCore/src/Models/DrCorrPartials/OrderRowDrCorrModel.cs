@@ -1,12 +1,8 @@
-using DynaTransactions.Serializators.DynaDrCorrOrder;
 using ERP.Core.Components;
-using ERP.Core.Extensions;
 using ERP.Database;
-using ERP.Database.Entities.DrCorr;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
-using ERP.Domain.Contracts;
 using ERP.Domain.Estimates;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;

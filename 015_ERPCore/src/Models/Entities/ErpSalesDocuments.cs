@@ -1,7 +1,6 @@
 namespace ERP.Core.Models.Entities;
 
 using System.Text.Json.Serialization;
-using ERP.Core.Serialization;
 
 /// <summary>
 /// Satış Siparişi — general-purpose sales order entity wrapping the native

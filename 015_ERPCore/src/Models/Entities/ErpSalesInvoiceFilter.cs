@@ -1,7 +1,6 @@
 namespace ERP.Core.Models.Entities;
 
 using System.Text.Json.Serialization;
-using ERP.Core.Serialization;
 
 /// <summary>
 /// Paging filter for sales invoices; Skip and Take behave as in the sales order filter, so Take
