@@ -7,6 +7,7 @@ namespace ERP.Core.Interfaces.ViewModels
     public interface ISendableViewModel
     {
         bool IsSendEnabled { get; set; }
+        DelegateCommand SendCommand { get; }
         bool CanSend();
         void Send();
     }

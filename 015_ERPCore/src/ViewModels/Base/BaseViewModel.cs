@@ -26,9 +26,12 @@ namespace ERP.Core.ViewModels.Base
 
         /// <summary>
         /// With <paramref name="shouldObserveErrors"/> a timer calls <see cref="OnValidationTickElapsed"/>
-        /// every two seconds, so that commands follow changes that raise no notification.
+        /// every two seconds, so that commands follow changes that raise no notification. Every
+        /// view model hears culture changes (<see cref="OnCurrentCulturePropertyChangedEventHandler"/>);
+        /// <paramref name="dynamicCulturePropertyBinding"/> marks those whose texts are bound to
+        /// the culture.
         /// </summary>
-        protected BaseViewModel(bool shouldObserveErrors = false)
+        protected BaseViewModel(bool shouldObserveErrors = false, bool dynamicCulturePropertyBinding = false)
         {
             ApplicationFunctionalityString = "Custom";
             CultureManager.UICultureChanged += _onUICultureChanged;

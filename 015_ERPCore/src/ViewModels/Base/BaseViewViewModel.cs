@@ -189,7 +189,7 @@ namespace ERP.Core.ViewModels
 		/// <summary>
 		/// View List View Model.
 		/// </summary>
-		public IViewListViewModel<EntityModel, Entity> SourceViewListViewModel { get; set; }
+		public ERP.Core.Interfaces.ViewModels.Lists.IViewListViewModel<EntityModel, Entity> SourceViewListViewModel { get; set; }
 
 		/// <summary>
 		/// List View Model.
@@ -257,7 +257,7 @@ namespace ERP.Core.ViewModels
 		/// </summary>
 		/// <param name="viewListViewModel"></param>
 		/// <param name="model"></param>
-		public BaseViewViewModel(IViewListViewModel<EntityModel, Entity> viewListViewModel, EntityModel model) : base(true)
+		public BaseViewViewModel(ERP.Core.Interfaces.ViewModels.Lists.IViewListViewModel<EntityModel, Entity> viewListViewModel, EntityModel model) : base(true)
 		{
 			ApplicationFunctionalityString = "View";
 

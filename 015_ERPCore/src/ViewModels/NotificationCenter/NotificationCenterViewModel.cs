@@ -14,6 +14,7 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Notification;
 using ERP.Domain.Helpers;
+using ERP.Core.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using Notification.Wpf;
 using System;
@@ -270,6 +271,11 @@ namespace ERP.Core.ViewModels.NotificationCenter
         private Action _close;
         #endregion
 
+        /// <summary>
+        /// The refresh of the unread count under way, while one runs.
+        /// </summary>
+        private Task CurrentTick { get; set; }
+
         #region Methods
 
         /// <summary>
@@ -286,7 +292,8 @@ namespace ERP.Core.ViewModels.NotificationCenter
                 if (CurrentTick == null || CurrentTick.IsCompleted)
                 {
                     ValidatorTimer?.Stop();
-                    await GetUserNotificationsNumber();
+                    CurrentTick = GetUserNotificationsNumber();
+                    await CurrentTick;
                     ValidatorTimer?.Start();
                 }
             };
@@ -439,7 +446,7 @@ namespace ERP.Core.ViewModels.NotificationCenter
         /// </summary>
         private void PerformNotificationAction(NotificationDocumentWrapper notificationDocumentWrapper)
         {
-            if (notificationDocumentWrapper.NotificationDocument.ActionType == (int)ActionTypes.RequirementEdit)
+            if (notificationDocumentWrapper.NotificationDocument.ActionType == (int)NotificationActionType.OpenRequirement)
             {
                 // A requirement that is unavailable opens read-only in the view window. Otherwise
                 // it opens in the edit window.
@@ -461,7 +468,7 @@ namespace ERP.Core.ViewModels.NotificationCenter
                 }
             }
 
-            if (notificationDocumentWrapper.NotificationDocument.ActionType == (int)ActionTypes.PurchaseRequestEdit)
+            if (notificationDocumentWrapper.NotificationDocument.ActionType == (int)NotificationActionType.OpenPurchaseRequest)
             {
                 if (!PurchaseRequestModel.IsUnavailable(notificationDocumentWrapper.NotificationDocument.EntityId.Value))
                 {
@@ -477,7 +484,7 @@ namespace ERP.Core.ViewModels.NotificationCenter
                 }
             }
 
-            if (notificationDocumentWrapper.NotificationDocument.ActionType == (int)ActionTypes.PrototypeView)
+            if (notificationDocumentWrapper.NotificationDocument.ActionType == (int)NotificationActionType.OpenPrototype)
             {
                 if (!notificationDocumentWrapper.NotificationDocument.EntityId.IsNullOrZero())
                 {
@@ -486,7 +493,7 @@ namespace ERP.Core.ViewModels.NotificationCenter
                 }
             }
 
-            if (notificationDocumentWrapper.NotificationDocument.ActionType == (int)ActionTypes.InboundProductTransactionGeneration)
+            if (notificationDocumentWrapper.NotificationDocument.ActionType == (int)NotificationActionType.RetryDynaConnection)
             {
                 if (!notificationDocumentWrapper.NotificationDocument.EntityId.IsNullOrZero())
                 {
@@ -514,7 +521,7 @@ namespace ERP.Core.ViewModels.NotificationCenter
                 }
             }
 
-            if (notificationDocumentWrapper.NotificationDocument.ActionType == (int)ActionTypes.InboundProductTransactionEdit)
+            if (notificationDocumentWrapper.NotificationDocument.ActionType == (int)NotificationActionType.OpenInboundProductTransaction)
             {
                 if (!notificationDocumentWrapper.NotificationDocument.EntityId.IsNullOrZero())
                 {
@@ -524,7 +531,7 @@ namespace ERP.Core.ViewModels.NotificationCenter
                 }
             }
 
-            if (notificationDocumentWrapper.NotificationDocument.ActionType == (int)ActionTypes.OutboundProductTransactionGeneration)
+            if (notificationDocumentWrapper.NotificationDocument.ActionType == (int)NotificationActionType.OpenOutboundProductTransaction)
             {
                 if (!notificationDocumentWrapper.NotificationDocument.EntityId.IsNullOrZero())
                 {
