@@ -41,7 +41,7 @@ namespace ERP.Core
             // against midnight dates.
             DateTime dtStarting = new DateTime(currentRutaVentDet.fechainicio.Year, currentRutaVentDet.fechainicio.Month, currentRutaVentDet.fechainicio.Day);
 
-            if (currentRutaVentDet.tipoprogramacion == UnaVez.Codigo)
+            if (currentRutaVentDet.tipoprogramacion == TipoProgramacionVisita.UnaVez.Codigo)
             {
                 var currentRutaVenProg = new rutavenprogramacion
                 {
