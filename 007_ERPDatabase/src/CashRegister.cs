@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -9,6 +10,12 @@ namespace ERP.Database
     {
         private string _code;
         private string _description;
+
+        public CashRegister()
+        {
+            CashRegisterClosures = new ObservableCollection<CashRegisterClosure>();
+            CashRegisterUsers = new ObservableCollection<CashRegisterUser>();
+        }
 
         public string Code
         {
@@ -21,5 +28,8 @@ namespace ERP.Database
             get { return _description; }
             set { SetProperty(ref _description, value, nameof(Description)); }
         }
+
+        public virtual ObservableCollection<CashRegisterUser> CashRegisterUsers { get; set; }
+        public virtual ObservableCollection<CashRegisterClosure> CashRegisterClosures { get; set; }
     }
 }
