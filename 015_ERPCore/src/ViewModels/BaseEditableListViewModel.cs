@@ -128,6 +128,12 @@ namespace ERP.Core.ViewModels
 			}
 		}
 
+		/// <summary>
+		/// The command a frame may bind to put the focus back on the list; released with the
+		/// other commands.
+		/// </summary>
+		public DelegateCommand SetFocusCommand { get; set; }
+
 		private DelegateCommand _undockCommand;
 		public DelegateCommand UndockCommand
 		{

@@ -324,7 +324,7 @@ namespace ERP.Core.ViewModels
             var collection = database.GetCollection<FilterableFieldsDocument>("DynaFilterableFields");
 
             // Newest first, in case more than one document exists for this user and screen.
-            var filterableFieldsDocument = collection.Find(x => x.UserId == SessionHandler.CurrentSession.UserId && x.DynaFilterableFieldsName == this.GetType().ToString().Split('.').Last()).Sort(Builders<FilterableFieldsDocument>.Sort.Descending(x => x.DateTime)).FirstOrDefault();
+            var filterableFieldsDocument = collection.Find(x => x.UserId == SessionHandler.CurrentSession.UserId && x.DynaFilterableFieldsName == this.GetType().ToString().Split(new[] { '.' }).Last()).Sort(Builders<FilterableFieldsDocument>.Sort.Descending(x => x.DateTime)).FirstOrDefault();
 
             if (filterableFieldsDocument != null)
             {

@@ -286,6 +286,16 @@ namespace ERP.Core.ViewModels {
         /// </summary>
         public virtual async void ExportCrystal() {
         }
+
+        /// <summary>
+        /// Exports the report's rows; a report that can export overrides it together with its
+        /// CanExportPdf or CanExportExcel.
+        /// </summary>
+        public virtual async void ExportPdf() {
+        }
+
+        public virtual async void ExportExcel() {
+        }
         #endregion
 
         #region Criar relatorios e mappers

@@ -27,6 +27,7 @@ using ERP.Domain.Matchers;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Utilities.Reflection;
 using ERP.Core.ViewModels.Base;
+using ERP.Core.Models;
 using Humanizer;
 using MahApps.Metro.Controls.Dialogs;
 using Page = ERP.Domain.Components.Paginator.Page;

@@ -5,7 +5,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.ServicesWrappers;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.EditableList;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.Base.Lists;

@@ -221,7 +221,7 @@ namespace ERP.Core.ViewModels
             var erpMongoDatabase = client.GetDatabase("Jalvovik_Data");
             var collection = erpMongoDatabase.GetCollection<FilterableFieldsDocument>("DynaFilterableFields");
             // If several documents exist, the newest by DateTime is used.
-            var filterableFields = collection.Find(x => x.UserId == SessionHandler.CurrentSession.UserId && x.DynaFilterableFieldsName == GetType().ToString().Split('.').Last()).SortByDescending(x => x.DateTime).FirstOrDefault();
+            var filterableFields = collection.Find(x => x.UserId == SessionHandler.CurrentSession.UserId && x.DynaFilterableFieldsName == GetType().ToString().Split(new[] { '.' }).Last()).SortByDescending(x => x.DateTime).FirstOrDefault();
 
             foreach (var filterableField in FilterableFields) {
                 if (filterableFields != null) {

@@ -176,7 +176,7 @@ namespace ERP.Core.UserControls.ApplicationFunctionalities
         /// The dialog overloads do not disable the owner; ShowDialog already keeps it from taking
         /// input.
         /// </summary>
-        public static void OpenWindowDialog(Window childWindow, Window owner, string nameResourceKey)
+        public static void OpenWindowDialog(Window childWindow, Window owner, string nameResourceKey = null)
         {
             childWindow.Owner = owner;
             childWindow.Title = App.Resources.GetByKey(nameResourceKey);

@@ -144,11 +144,12 @@ namespace ERP.Core.ViewModels.Base
         }
 
         /// <summary>
-        /// Closes the dialog opened with <see cref="ShowDialog"/>.
+        /// Closes the dialog opened with <see cref="ShowDialog"/>; the value given is the dialog's
+        /// result.
         /// </summary>
-        public void CloseDialog()
+        public void CloseDialog(object result = null)
         {
-            DialogHost.CloseDialogCommand.Execute(null, null);
+            DialogHost.CloseDialogCommand.Execute(result, null);
         }
 
         /// <summary>
