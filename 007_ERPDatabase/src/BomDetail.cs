@@ -80,6 +80,7 @@ namespace ERP.Database
         private decimal? _recicledPercent;
         private decimal? _stereoBudgetQuantity;
         private decimal? _stereoPurchaseCost;
+        private int? _bctStacksPerPallet;
 
         public BomDetail()
         {
@@ -522,6 +523,12 @@ namespace ERP.Database
         {
             get { return _stereoPurchaseCost; }
             set { SetProperty(ref _stereoPurchaseCost, value, nameof(StereoPurchaseCost)); }
+        }
+
+        public int? BctStacksPerPallet
+        {
+            get { return _bctStacksPerPallet; }
+            set { SetProperty(ref _bctStacksPerPallet, value, nameof(BctStacksPerPallet)); }
         }
 
         public virtual Bom Bom { get; set; }

@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using ERP.Database;
+
+namespace ERP.Domain.Components
+{
+    /// <summary>
+    /// The SSCC (Serial Shipping Container Code, GS1) of a pallet: extension digit, company prefix
+    /// (settings "Pallets.SsccExtensionDigit" and "Pallets.SsccCompanyPrefix"), the pallet id as
+    /// serial reference, zero-padded to 17 digits in all, and the GS1 check digit.
+    /// </summary>
+    public static class Utility
+    {
+        public static string BuildSscc(int palletId, bool withApplicationIdentifier = false) =>
+            BuildSscc(palletId, AppSettings.GetValue("Pallets.SsccExtensionDigit"), AppSettings.GetValue("Pallets.SsccCompanyPrefix"), withApplicationIdentifier);
+
+        /// <summary>
+        /// The same code for a pallet saved in the caller's context.
+        /// </summary>
+        public static string BuildSscc(int palletId, ErpDatabaseContainer dbContext, bool withApplicationIdentifier = false) =>
+            BuildSscc(palletId, withApplicationIdentifier);
+
+        /// <summary>
+        /// The code from its parts; a missing extension digit is 0. The serial reference is the
+        /// pallet id, so it must fit in the digits the company prefix leaves.
+        /// </summary>
+        public static string BuildSscc(int palletId, string extensionDigit, string companyPrefix, bool withApplicationIdentifier)
+        {
+            extensionDigit = string.IsNullOrWhiteSpace(extensionDigit) ? "0" : extensionDigit.Trim().Substring(0, 1);
+            companyPrefix = (companyPrefix ?? string.Empty).Trim();
+            int serialLength = 17 - extensionDigit.Length - companyPrefix.Length;
+            string serial = palletId.ToString();
+            if (serialLength < serial.Length)
+                throw new ArgumentException($"The pallet id {palletId} does not fit in the SSCC after the company prefix {companyPrefix}.");
+            string body = extensionDigit + companyPrefix + serial.PadLeft(serialLength, '0');
+            string sscc = body + GetCheckDigit(body);
+            return withApplicationIdentifier ? "00" + sscc : sscc;
+        }
+
+        /// <summary>
+        /// The GS1 check digit of a numeric code: from the right, digits are weighted 3, 1, 3, 1...;
+        /// the digit brings the weighted sum up to a multiple of ten.
+        /// </summary>
+        public static int GetCheckDigit(string digits)
+        {
+            if (string.IsNullOrEmpty(digits) || !digits.All(char.IsDigit))
+                throw new ArgumentException("A GS1 code is made of digits only.", nameof(digits));
+            int sum = 0;
+            for (int i = 0; i < digits.Length; i++)
+            {
+                int digit = digits[digits.Length - 1 - i] - '0';
+                sum += i % 2 == 0 ? digit * 3 : digit;
+            }
+            return (10 - sum % 10) % 10;
+        }
+    }
+}
