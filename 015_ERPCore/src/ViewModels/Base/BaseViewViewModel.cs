@@ -1,3 +1,4 @@
+using ERP.Core.ViewModels.Base;
 using ERP.Core.AppResources.Languages;
 using ERP.Core.Attributes;
 using ERP.Core.Enums;
@@ -47,7 +48,7 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 
-namespace ERP.Core.ViewModels.Base
+namespace ERP.Core.ViewModels
 {
 	/// <summary>
 	/// Shared base for read-only record screens. Exactly one of the four Source* list properties is
@@ -188,7 +189,7 @@ namespace ERP.Core.ViewModels.Base
 		/// <summary>
 		/// View List View Model.
 		/// </summary>
-		public IViewListViewModel<EntityModel, Entity> SourceViewListViewModel { get; set; }
+		public ERP.Core.Interfaces.ViewModels.Lists.IViewListViewModel<EntityModel, Entity> SourceViewListViewModel { get; set; }
 
 		/// <summary>
 		/// List View Model.
@@ -256,7 +257,7 @@ namespace ERP.Core.ViewModels.Base
 		/// </summary>
 		/// <param name="viewListViewModel"></param>
 		/// <param name="model"></param>
-		public BaseViewViewModel(IViewListViewModel<EntityModel, Entity> viewListViewModel, EntityModel model) : base(true)
+		public BaseViewViewModel(ERP.Core.Interfaces.ViewModels.Lists.IViewListViewModel<EntityModel, Entity> viewListViewModel, EntityModel model) : base(true)
 		{
 			ApplicationFunctionalityString = "View";
 
