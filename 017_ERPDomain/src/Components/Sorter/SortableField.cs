@@ -12,7 +12,15 @@ namespace ERP.Domain.Components.Sorter
     {
         None = 0,
         Ascending = 1,
-        Descending = 2
+        Descending = 2,
+
+        // The same directions under the other names the lists use.
+        Unsorted = None,
+        ASC = Ascending,
+        Asc = Ascending,
+        AscendingSort = Ascending,
+        DESC = Descending,
+        Desc = Descending
     }
 
     /// <summary>
@@ -32,6 +40,22 @@ namespace ERP.Domain.Components.Sorter
             DefaultDirection = _direction;
             _priority = priority;
         }
+
+        /// <summary>
+        /// A column with its initial direction given as a direction.
+        /// </summary>
+        public SortableField(Expression<Func<Entity, object>> key, SortDirection direction, int priority = 0)
+            : this(key, (int)direction, priority)
+        {
+        }
+
+        /// <summary>
+        /// The directions under the names some lists give them as this class's members.
+        /// </summary>
+        public static SortDirection None => SortDirection.None;
+        public static SortDirection DefaultSortDirection => SortDirection.None;
+        public static SortDirection Ascending => SortDirection.Ascending;
+        public static SortDirection ASC => SortDirection.Ascending;
 
         public Expression<Func<Entity, object>> Key { get; }
 

@@ -7,6 +7,9 @@ namespace ERP.Domain.Helpers.CatalogHelpers
 	{
 		Fix,
 		Variable,
-		Amortization
+		Amortization,
+
+		// The fixed cost under the name the production cost uses.
+		Fixed = Fix
 	}
 }

@@ -4,6 +4,7 @@ using System.Data.Entity;
 using System.Linq;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
+using CatalogHelpers = ERP.Domain.Helpers.CatalogHelpers;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Domain.Estimates.Classes.Cost

@@ -2,6 +2,7 @@ using ERP.Database;
 using System.Collections.Generic;
 using System.Linq;
 using ERP.Domain.Helpers;
+using CatalogHelpers = ERP.Domain.Helpers.CatalogHelpers;
 
 namespace ERP.Domain.Estimates.Classes.Cost
 {
