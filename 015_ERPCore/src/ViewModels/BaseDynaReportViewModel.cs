@@ -20,7 +20,6 @@ using ERP.Core.ViewModels.DynaReports;
 using ERP.Database;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Components.Serializer;
 using ERP.Domain.Interfaces;
 using FluentValidation;
 using MahApps.Metro.Controls.Dialogs;
@@ -33,6 +32,8 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Domain.Entities;
 using ERP.Domain.Utilities.String;
 using DynaReportsManager = ERP.Core.ViewModels.DynaReports.DynaReportsManager;
+using DynaReportViewerWindow = ERP.Core.UserControls.DynaReports.DynaReportViewerWindow;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.ViewModels
 {

@@ -418,7 +418,7 @@ namespace ERP.Core.ViewModels
             // async operation group is cancelled. With no export running, the dialog just closes.
             if (_exporter != default)
             {
-                var viewModel = new ConfirmDialogViewModel(confirmCallback: () =>
+                var viewModel = new ConfirmDialogViewModel(onConfirmCallback: () =>
                 {
                     SafeAsyncOperations.CancelGroup(Exporter.AsyncOpGroupName);
                     CloseDialog();
