@@ -1,5 +1,7 @@
 // Stand-in for the MaterialDesignThemes DialogHost and DrawerHost, which NuGet does not serve here: dialogs open in a modal window and end with the close command's parameter.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -33,6 +35,24 @@ namespace MaterialDesignThemes.Wpf
         /// <summary>Closes the open dialog; its parameter becomes the result of <see cref="Show(object, object)"/>.</summary>
         public static readonly RoutedCommand CloseDialogCommand = new RoutedCommand(nameof(CloseDialogCommand), typeof(DialogHost));
 
+        public static readonly DependencyProperty IdentifierProperty = DependencyProperty.Register(
+            nameof(Identifier), typeof(object), typeof(DialogHost), new PropertyMetadata(null));
+
+        private static readonly List<DialogHost> LoadedHosts = new List<DialogHost>();
+
+        public DialogHost()
+        {
+            Loaded += (s, e) => LoadedHosts.Add(this);
+            Unloaded += (s, e) => LoadedHosts.Remove(this);
+        }
+
+        /// <summary>The name <see cref="Show(object, object)"/> finds this host by.</summary>
+        public object Identifier
+        {
+            get => GetValue(IdentifierProperty);
+            set => SetValue(IdentifierProperty, value);
+        }
+
         /// <summary>
         /// Shows <paramref name="content"/> modally and returns the parameter of the close command
         /// that ended it (null when the window is closed otherwise). The identifier names the host
@@ -42,11 +62,11 @@ namespace MaterialDesignThemes.Wpf
         {
             var dispatcher = Application.Current?.Dispatcher;
             if (dispatcher != null && !dispatcher.CheckAccess())
-                return dispatcher.InvokeAsync(() => ShowModal(content)).Task;
-            return Task.FromResult(ShowModal(content));
+                return dispatcher.InvokeAsync(() => ShowModal(content, dialogIdentifier)).Task;
+            return Task.FromResult(ShowModal(content, dialogIdentifier));
         }
 
-        private static object ShowModal(object content)
+        private static object ShowModal(object content, object dialogIdentifier)
         {
             object result = null;
             var window = new Window
@@ -57,14 +77,10 @@ namespace MaterialDesignThemes.Wpf
                 ShowInTaskbar = false,
                 ResizeMode = ResizeMode.NoResize,
             };
-            foreach (Window candidate in Application.Current?.Windows ?? new WindowCollection())
-            {
-                if (candidate.IsActive)
-                {
-                    window.Owner = candidate;
-                    break;
-                }
-            }
+            var host = LoadedHosts.FirstOrDefault(x => dialogIdentifier != null && Equals(x.Identifier, dialogIdentifier));
+            window.Owner = host != null
+                ? Window.GetWindow(host)
+                : Application.Current?.Windows.OfType<Window>().FirstOrDefault(candidate => candidate.IsActive);
             window.CommandBindings.Add(new CommandBinding(CloseDialogCommand, (s, e) =>
             {
                 result = e.Parameter;

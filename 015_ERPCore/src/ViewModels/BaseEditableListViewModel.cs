@@ -48,6 +48,11 @@ namespace ERP.Core.ViewModels
 			this.ShouldPaginate = shouldPaginate;
 		}
 
+		/// <summary>
+		/// The entity's set on the shared context, which the lists build their queries on.
+		/// </summary>
+		public static System.Data.Entity.DbSet<Entity> DbSet => BaseModel<Entity, IGenericTable<ITableField>>.DbSet;
+
 		public abstract EntityModel ModelBuilder(Entity entity = null);
 		public abstract void Add(object param);
 		public abstract void Edit(EntityModel model);

@@ -176,6 +176,14 @@ namespace ERP.Core.ViewModels
             InitializeViewModel();
         }
 
+        /// <summary>
+        /// A list whose rows are kept in another context than the company database's (the
+        /// authentication database's): it holds no company context.
+        /// </summary>
+        public BaseInnerEditableListViewModel(ObservableCollection<Entity> fatherCollection) : this(fatherCollection, null)
+        {
+        }
+
         public BaseInnerEditableListViewModel(ObservableCollection<Entity> fatherCollection, ErpDatabaseContainer dbContext) : base(true)
         {
             InitializeViewModel();

@@ -45,6 +45,11 @@ namespace ERP.Core.ViewModels
 
         public SearchListWindow SearchListWindow { get; set; }
 
+        /// <summary>
+        /// The entity's set on the shared context, which the lists build their queries on.
+        /// </summary>
+        public static System.Data.Entity.DbSet<Entity> DbSet => BaseModel<Entity, IGenericTable<ITableField>>.DbSet;
+
         public abstract EntityModel ModelBuilder(Entity entity);
 
         private DelegateCommand _filterCommand;

@@ -32,7 +32,7 @@ namespace ERP.Core.ViewModels
         public string Group { get; set; }
 
 
-        public FilterableField(Expression<Func<Entity, bool>> predicate, string fieldDisplayName, bool isActive, bool isAdvanced = false, string group = null)
+        public FilterableField(Expression<Func<Entity, bool>> predicate, string fieldDisplayName, bool isActive = true, bool isAdvanced = false, string group = null)
         {
             this.Predicate = predicate;
             this.FieldDisplayName = fieldDisplayName;

@@ -48,7 +48,7 @@ namespace ERP.Core.ViewModels
             // Loads each lock's Table and Session with it, because the sort fields and list read
             // their names.
             var includeExpressions = new List<string>() { "Table", "Session" };
-            IQueryBuilder<Database.Lock> queryBuilder = new QueryBuilder<Database.Lock>(DbContext.Locks, includeExpressions: includeExpressions);
+            IQueryBuilder<Database.Lock> queryBuilder = new QueryBuilder<Database.Lock>(DbContext.Locks, includes: includeExpressions);
             // Always-true default condition, so every lock is listed unless the filter narrows it.
             queryBuilder.DefaultWhereExpressions.Add((entity) => true);
 

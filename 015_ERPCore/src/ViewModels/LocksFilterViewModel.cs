@@ -28,15 +28,15 @@ namespace ERP.Core.ViewModels
             this.FilterableFields = new List<FilterableField<Database.Lock>>()
             {
                 new FilterableField<Database.Lock>(
-                    filterableExpression: _lock => _lock.Table.Name.Contains(MixedFilterString),
-                    header: App.Resources.GetByKey("Entities.Counter.Properties.Table.Label"),
-                    isOnMixedFilter: true,
-                    isOnAdvancedFilter: false),
+                    predicate: _lock => _lock.Table.Name.Contains(MixedFilterString),
+                    fieldDisplayName: App.Resources.GetByKey("Entities.Counter.Properties.Table.Label"),
+                    isActive: true,
+                    isAdvanced: false),
                 new FilterableField<Database.Lock>(
-                    filterableExpression: _lock => (_lock.Session.UserId == filterModel.UserId) && filterModel.UserId != null || filterModel.UserId == null,
-                    header: App.Resources.GetByKey("Entities.Counter.Properties.Users.Label"),
-                    isOnMixedFilter: true,
-                    isOnAdvancedFilter: true),
+                    predicate: _lock => (_lock.Session.UserId == filterModel.UserId) && filterModel.UserId != null || filterModel.UserId == null,
+                    fieldDisplayName: App.Resources.GetByKey("Entities.Counter.Properties.Users.Label"),
+                    isActive: true,
+                    isAdvanced: true),
             };
 
             this.FilterModel = filterModel;

@@ -55,7 +55,7 @@ namespace ERP.Core.ViewModels
             List<SortableField<Role>> sortableFields = new List<SortableField<Role>>
                 {
                     new SortableField<Role>(
-                            expression: entity => entity.Name,
+                            key: entity => entity.Name,
                             direction: -1)
                 };
             var sorter = new Sorter<Role>(sortableFields);

@@ -1,11 +1,8 @@
-using ERP.Core.Controls.Interfaces;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Language.Files.Resources;
 using ERP.Core.Models;
-using ERP.Core.PopupWindows;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
@@ -15,7 +12,6 @@ using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Linq;
 using System.Windows;
-using ERP.Core.ViewModels.Taxes;
 
 namespace ERP.Core.ViewModels
 {
@@ -98,7 +94,7 @@ namespace ERP.Core.ViewModels
                
                 using (var menuItemModel = new MenuItemModel(UserId ?? 0))
                 {
-                    var menuItems = menuItemModel.GetEntities(x=>!x.IsDeleted, includes: new List<string>() { "MenuItem", "MainMenuItem"}).ToList();
+                    var menuItems = menuItemModel.GetEntities(x=>!x.IsDeleted, defaultIncludes: new List<string>() { "MenuItem", "MainMenuItem"}).ToList();
                     var menuItemstoInsert = new List<MenuItem>();
                     foreach (var menuItem in menuItems)
                     {

@@ -4,7 +4,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.SensibleUserMenuItems;
 using ERP.Database.Authentication;
-using ERP.Database.Enumerators;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
@@ -100,7 +99,7 @@ namespace ERP.Core.ViewModels
 				nameof(ERP.Database.SensibleUserMenuItem.MenuItem),
 				$"{nameof(ERP.Database.SensibleUserMenuItem.MenuItem)}.{nameof(ERP.Database.MenuItem.Menu)}"
 			};
-			IQueryBuilder<ERP.Database.SensibleUserMenuItem> queryBuilder = new QueryBuilder<ERP.Database.SensibleUserMenuItem>(DbContext.SensibleUserMenuItems, include: include);
+			IQueryBuilder<ERP.Database.SensibleUserMenuItem> queryBuilder = new QueryBuilder<ERP.Database.SensibleUserMenuItem>(DbContext.SensibleUserMenuItems, includes: include);
 			// An always-true default condition, so the query has one base where-clause even when
 			// no filter is set.
 			queryBuilder.DefaultWhereExpressions.Add(entity => true);
@@ -108,7 +107,7 @@ namespace ERP.Core.ViewModels
 			// other fields use the sorter's default direction.
 			Sorter<ERP.Database.SensibleUserMenuItem> sorter = new Sorter<ERP.Database.SensibleUserMenuItem>(new List<SortableField<ERP.Database.SensibleUserMenuItem>>
 								{new SortableField<ERP.Database.SensibleUserMenuItem>(entity => entity.MenuItemId),
-								new SortableField<ERP.Database.SensibleUserMenuItem>(entity => entity.MenuItemId, defaultSortType: DefaultSortType.Descending),
+								new SortableField<ERP.Database.SensibleUserMenuItem>(entity => entity.MenuItemId, SortDirection.Descending),
 								new SortableField<ERP.Database.SensibleUserMenuItem>(entity => entity.UserId),
 								new SortableField<ERP.Database.SensibleUserMenuItem>(entity => entity.RoleId),
 								new SortableField<ERP.Database.SensibleUserMenuItem>(entity => entity.CanAdd),
@@ -152,6 +151,16 @@ namespace ERP.Core.ViewModels
 			// Only the id is passed, so the edit form loads its own copy of the entity.
 			WindowsManager.OpenWindow(new EditWindow(new SensibleUserMenuItemEdit(this, model.Entity.Id)), "SensibleUserMenuItems.SensibleUserMenuItemEdit.Title.Label");
 		}
+
+        public override void Delete(SensibleUserMenuItemModel model)
+        {
+            var dialogContent = new UserControls.Dialogs.ConfirmDeletionDialog
+            {
+                DataContext = new SensibleUserMenuItemDeleteViewModel(this, model)
+            };
+
+            ShowDialog(ContentPresenterTemplate.BuildContentPresenterTemplate(dialogContent));
+        }
 
         public override void UndockEditableList(object param)
         {

@@ -17,6 +17,7 @@ using System.Globalization;
 using System.Linq;
 using System.Resources;
 using System.Windows.Data;
+using Resources = ERP.Domain.Components.Exporter.Resources;
 
 namespace ERP.Core.ViewModels
 {

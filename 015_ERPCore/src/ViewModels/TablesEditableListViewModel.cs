@@ -31,7 +31,7 @@ namespace ERP.Core.ViewModels {
 				new(entity => entity.IsVirtualized),
 			});
 
-			Paginator = new(queryBuilder, initialSelectedQuantity: 15, maxButtonLimit: 7, sorter: sorter);
+			Paginator = new Paginator<Table>(queryBuilder, 15, 7, sorter: sorter);
 
 			// The list loads as soon as the view model is built.
 			BuildListAsync(ModelBuilder);

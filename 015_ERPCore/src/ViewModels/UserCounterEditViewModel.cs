@@ -32,7 +32,7 @@ namespace ERP.Core.ViewModels
                 {
                     using (UserModel user = new UserModel())
                     {
-                        _userComboItems = user.GetEntities(x => !x.isDeleted, includePropertiesNames:
+                        _userComboItems = user.GetEntities(x => !x.isDeleted, defaultIncludes:
                             new List<string> { nameof(Database.Authentication.User.Role) })
                             .Select(x => new { Key = x.Id, Value = x.Username ?? "" })
                             .ToDictionary(x => x.Key, x => x.Value);

@@ -13,14 +13,11 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using ERPResources = ERP.Core.Properties.Resources;
 
-using ERP.Core.ViewModels.ComboBox;
 using System;
 using ERP.Database.Authentication;
-using ERP.Core.Controls;
 using System.Windows.Data;
 using Application = System.Windows.Application;
 using CheckBox = System.Windows.Controls.CheckBox;
-using MBox = ERP.Core.Controls.ModalMessage;
 
 namespace ERP.Core.ViewModels
 {

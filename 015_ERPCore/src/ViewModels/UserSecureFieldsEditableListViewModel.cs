@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ERP.Core.Enums;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -43,7 +42,7 @@ namespace ERP.Core.ViewModels
             // Only one sortable column exists, by secure field name, ascending by default.
             List<SortableField<UserSecureField>> sortableFields = new List<SortableField<UserSecureField>>
             {
-                new SortableField<UserSecureField>(entity => entity.SecureField.Name, (int)FieldSortType.Asc, 0)
+                new SortableField<UserSecureField>(entity => entity.SecureField.Name, (int)SortDirection.Asc, 0)
             };
             var sorter = new Sorter<UserSecureField>(sortableFields);
 

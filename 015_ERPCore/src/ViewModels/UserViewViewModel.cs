@@ -2,7 +2,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Database.Authentication;
-using ERP.Database.Context;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;

@@ -6,7 +6,6 @@ using ERP.Core.UserControls.Users;
 using ERP.Core.ViewModels.Users;
 using ERP.Database;
 using ERP.Database.Authentication;
-using ERP.Domain.Components.Helpers;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using System.Collections.Generic;
@@ -32,8 +31,8 @@ public class UsersEditableListViewModel : BaseEditableListViewModel<UserModel, U
         // Criar e adicionar os campos ordenáveis à lista
         var sortableFields = new List<SortableField<User>>
         {
-            new SortableField<User>(entity => entity.Username, SortableField<User>.Direction.Ascending),
-            new SortableField<User>(entity => entity.Role.Name, SortableField<User>.Direction.Descending)
+            new SortableField<User>(entity => entity.Username, SortDirection.Ascending),
+            new SortableField<User>(entity => entity.Role.Name, SortDirection.Descending)
         };
 
         // Criar o sorter

@@ -41,8 +41,8 @@ public class UsersSearchListViewModel : BaseSearchListViewModel<UserModel, User>
         //Create and add the sortable fields to the list
         List<SortableField<User>> sortableFields = new List<SortableField<User>>
         {
-          new SortableField<User>(entity => entity.Username, SortableField<User>.Direction.Ascending),
-          new SortableField<User>(entity => entity.Role.Name, SortableField<User>.Direction.Descending)
+          new SortableField<User>(entity => entity.Username, SortDirection.Ascending),
+          new SortableField<User>(entity => entity.Role.Name, SortDirection.Descending)
         };
 
         //Create the sorter

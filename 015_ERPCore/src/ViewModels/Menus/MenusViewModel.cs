@@ -1,7 +1,5 @@
 using ERP.Core.Interfaces;
-using ERP.Core.UserControls.ApplicationFunctionalities.LeftMenus;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Audit;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components;

@@ -3,7 +3,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.ViewModels.Authentication;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.PurchaseRequestsView;
 using ERP.Core.ViewModels.RequirementsViews;

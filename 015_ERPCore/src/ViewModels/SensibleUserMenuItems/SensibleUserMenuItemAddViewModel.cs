@@ -7,7 +7,6 @@ using ERP.Core.ViewModels.Users;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components.Exporter;
-using MahApps.Metro.IconPacks;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
