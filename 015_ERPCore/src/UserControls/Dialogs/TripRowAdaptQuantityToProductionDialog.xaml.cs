@@ -21,6 +21,18 @@ using ERP.Domain.Helpers;
 namespace ERP.Core.UserControls.Dialogs
 {
     /// <summary>
+    /// Asks how one trip row follows what was produced; the choice ends up in the item's Result.
+    /// </summary>
+    public partial class TripRowAdaptQuantityToProductionDialog : CustomDialog
+    {
+        public TripRowAdaptQuantityToProductionDialog(TripRowAdaptQuantityToProductionItemViewModel item, MetroWindow window)
+        {
+            this.DataContext = new TripRowAdaptQuantityToProductionDialogViewModel(item, window, this);
+            InitializeComponent();
+        }
+    }
+
+    /// <summary>
     /// Backs the dialog in two modes. The single-item constructor is used with
     /// CloseDialogAndSetResult(object), and the collection constructor with per-row choices
     /// confirmed by ConfirmDialogCommand.
