@@ -1,7 +1,7 @@
 namespace ERP.Constants
 {
     /// <summary>
-    /// Explicit numbers run 0 to 44 with no gaps. NotaDeContabilidad is 0, so an unset value reads
+    /// Explicit numbers run 0 to 45 with no gaps. NotaDeContabilidad is 0, so an unset value reads
     /// as that class, not as none.
     /// </summary>
     public enum ClaseComprobanteEnum
@@ -51,6 +51,7 @@ namespace ERP.Constants
         OrdenDeSuministro = 42,
         RegistroDeActivosFijos = 43,
         RemisionRecepcionOrdenCompra = 44,
+        RedondeoDecimales = 45,
 
         /// <summary>
         /// 255 marks no class, kept apart from the real classes. It still fits in a byte.

@@ -6,7 +6,7 @@ namespace ERP.Constants
     public enum ClaseImpuestoEnum
     {
         /// <summary>
-        /// Values 0 to 8 map to ClaseImpuest in movimien; keep the numbers fixed.
+        /// Values 0 to 9 map to ClaseImpuest in movimien; keep the numbers fixed.
         /// </summary>
         [System.ComponentModel.DataAnnotations.Display(Description = "Iva")]
         Iva = 0,
@@ -41,6 +41,8 @@ namespace ERP.Constants
         ImptoUltraprocesadoPorce = 7,
 
         [System.ComponentModel.DataAnnotations.Display(Description = "Impto ultraprocesados Valor UND")]
-        ImptoUltraprocesadoVrunidad = 8
+        ImptoUltraprocesadoVrunidad = 8,
+        [System.ComponentModel.DataAnnotations.Display(Description = "Impuesto nacional al consumo de licores, vinos y cervezas")]
+        ImpuestoNacionalAlcoholVinoCerveza = 9
     }
 }

@@ -33,7 +33,9 @@ public class DocumentFields
         TareteIva = 19,
         VrCostoTotalMasIva = 20,
         GrupoImptoId = 21,
-        VrImptoUltraProcesado = 22
+        VrImptoUltraProcesado = 22,
+        NroItemRetFte = 23,
+        CantidadIndividual = 24
     }
 
     public enum ItTransFields
@@ -45,7 +47,8 @@ public class DocumentFields
         VrImpuesto = 4,
         VrBaseParaDbCrImpuestoIncluido = 5,
         VrImpuestoParaDbCrImpuestoIncluido = 6,
-        Tarete = 7
+        Tarete = 7,
+        TareteID = Tarete
     }
 
     public enum ItfpagoFields
@@ -55,7 +58,8 @@ public class DocumentFields
         Vrfpagoex = 2,
         Plazo = 3,
         Fechaven = 4,
-        Pdtocond = 5
+        Pdtocond = 5,
+        Vrdtocond = 6
     }
 
     public enum ItcontabFields

@@ -54,10 +54,9 @@ public enum EstadoDocumento
 
     /// <summary>
     /// Values in this enum are set explicitly, so the number stored for each state stays the same
-    /// if members are reordered. The unused range between 42 and 59 keeps the purchase and receipt
-    /// states at 60 and above apart from the order and pre-invoice states. A new member should take
-    /// an unused number and never reuse one already stored. Members without a Display attribute
-    /// have no Spanish description to show.
+    /// if members are reordered. The order and pre-invoice states stay below 60, the purchase and
+    /// receipt states at 60 and above. A new member should take an unused number and never reuse
+    /// one already stored. Members without a Display attribute have no Spanish description to show.
     /// </summary>
     [Display(Description = "Division requerida para documento con bodega dual")]
     DivisionRequeridaDocumentoBodegaDual = 8,
@@ -201,6 +200,49 @@ public enum EstadoDocumento
     [Display(Description = "Prefactura Desaprobada")]
     PrefacturaDesaprobada = 41,
 
+    /// <summary>
+    /// States of the sales order approval and delivery flow (per line and per order), in the order
+    /// the flow's priority chain lists them.
+    /// </summary>
+    [Display(Description = "Bloqueado por cartera")]
+    BloqueadoPorCartera = 42,
+
+    [Display(Description = "Pendiente")]
+    Pendiente = 43,
+
+    [Display(Description = "En proceso")]
+    EnProceso = 44,
+
+    [Display(Description = "Confirmado")]
+    Confirmado = 45,
+
+    [Display(Description = "Ejecuta aprobación comercial")]
+    EjecutaAprobComercial = 46,
+
+    [Display(Description = "Ejecuta aprobación de cartera")]
+    EjecutaAprobCartera = 47,
+
+    [Display(Description = "Aprobación comercial pendiente")]
+    AprobacionComercialPendiente = 48,
+
+    [Display(Description = "Aprobación de cartera pendiente")]
+    AprobacionCarteraPendiente = 49,
+
+    [Display(Description = "Aprobación especial")]
+    AprobacionEspecial = 50,
+
+    [Display(Description = "Entrada recibida física")]
+    EntradaRecibidaFisica = 51,
+
+    [Display(Description = "Facturado")]
+    Facturado = 52,
+
+    [Display(Description = "En alistamiento")]
+    EnAlistamiento = 53,
+
+    [Display(Description = "Enrutado")]
+    EnRutado = 54,
+
 
     /// <summary>
     /// Represents a document that requires a purchase order.
@@ -246,6 +288,33 @@ public enum EstadoDocumento
 
     [Display(Description = "Redención aplicada")]
     RedencionAplicada = 71,
+
+    /// <summary>
+    /// States of purchase orders and their lines, and of the sales lines they supply.
+    /// </summary>
+    [Display(Description = "Solicitado")]
+    Solicitado = 72,
+
+    [Display(Description = "Aval requerido")]
+    AvalRequerido = 73,
+
+    [Display(Description = "Autorizado")]
+    Autorizado = 74,
+
+    [Display(Description = "En autorización de compra")]
+    EnAutorizacionDeCompra = 75,
+
+    [Display(Description = "En entrega parcial")]
+    EnEntregaParcial = 76,
+
+    [Display(Description = "Procesado")]
+    Procesado = 77,
+
+    [Display(Description = "Cerrado")]
+    Cerrado = 78,
+
+    [Display(Description = "Retirado")]
+    Retirado = 79,
 
     //Woocommerce
     Woocommerce_cancelled = 400,
@@ -1031,14 +1100,17 @@ public enum TendenciaPrecio
 public enum TipoArchivoPlanoServicioTransportadora
 {
     /// <summary>
-    /// Values are implicit: Saferbo = 0 through AlDia = 4. Adding a carrier anywhere but the end
+    /// Values are implicit: Saferbo = 0 through Interrapidisimo = 7. Adding a carrier anywhere but the end
     /// shifts the later ones.
     /// </summary>
     Saferbo,
     Servientrega,
     TCC,
     Deprisa,
-    AlDia
+    AlDia,
+    Default,
+    Miranda,
+    Interrapidisimo
 }
 
 /// <summary>
@@ -1082,13 +1154,16 @@ public enum TipoCausalDevolucion
 
 /// <summary>
 /// Values are implicit: forcing manual numbering is 0, forcing automatic numbering is 1, and
-/// following the document type is 2.
+/// following the document type is 2. AnulaConsecAnterior (3) takes a new number and voids the one
+/// the document had; Doc_Clone (4) saves a document rebuilt from a copy under its own number.
 /// </summary>
 public enum TipoConsecNuevoDoc
 {
     ForzarCmanual,
     ForzarCauto,
-    DeacuerdoAtipDoc
+    DeacuerdoAtipDoc,
+    AnulaConsecAnterior,
+    Doc_Clone
 }
 
 /// <summary>

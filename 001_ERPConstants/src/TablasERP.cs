@@ -21,6 +21,9 @@ namespace ERP.Constants
             //Articulo Base
             articulobase = 3,
 
+            //Componente
+            componente = 4,
+
             //Articulo Datos dinámicos
             artvalortexto = 4350,
 

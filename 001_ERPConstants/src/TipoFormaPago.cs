@@ -9,6 +9,7 @@ namespace ERP.Constants
         CuentasPorCobrar,
         CuentasPorPagar,
         AnticipoDeCliente,
-        AnticipoAProveedor
+        AnticipoAProveedor,
+        ContraEntrega
     }
 }

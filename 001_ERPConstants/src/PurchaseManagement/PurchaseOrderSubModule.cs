@@ -7,6 +7,7 @@ namespace ERP.Constants.PurchaseManagement
     {
         OrdenesCompra = 0,
         RecepcionOrdenesCompraBodega,
-        RecepcionOrdenesCompraDespachoDirecto
+        RecepcionOrdenesCompraDespachoDirecto,
+        Requisiciones
     }
 }
