@@ -7,25 +7,17 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Security.Cryptography;
 using Fennetix.Common.Core.Extensions;
-using Fennetix.Common.Core.Reflection;
 using Fennetix.Common.Data.Core.Repositories;
 using ERP.Constants;
-using ERP.Core.Accounting;
-using ERP.Core.Common;
-using ERP.Core.Inventory;
 using ERP.Core.Purchase;
 using ERP.Core.Taxes;
 using ERP.DAL.Core;
 using ERP.DAL.Repositories;
 using ERP.Entities;
-using ERP.Entities.ApiResults;
-using ERP.Entities.Exceptions;
 using ERP.Entities.Results;
 using Microsoft.CSharp.RuntimeBinder;
 using Microsoft.EntityFrameworkCore;
-using ERP.DAL.SpResults;
-using ERP.Constants.DocumentFields;
-using ERP.Core.Documents.DocuPorConceptos;
+using static ERP.Constants.DocumentFields;
 
 namespace ERP.Core
 {
@@ -165,7 +157,7 @@ namespace ERP.Core
         public override void ProcesarCantidadPres(itart it, bool editando = false)
         {
             base.ProcesarCantidadPres(it, editando);
-            CalculoHorizontal(it, DocumentFields.ItartFields.cantidadpres, editando);
+            CalculoHorizontal(it, DocumentFields.ItartFields.CantidadPres, editando);
         }
 
         // Aqui irian todos los métodos de Set en Item: Cantidad, Costo, Valor Unitario
@@ -239,29 +231,29 @@ namespace ERP.Core
             else
             {
                 vrcostosugerido = InventoryUtility.GetUltcostcompra(OC, Documento.areadatosID.ToString(),
-                    TipoCostoCompra.SinTransporte, it.articuloID, null, it.factorpres, provID: proveedorID);
+                    TipoCostoCompra.Costo_sin_otroscostos, it.articuloID, null, it.factorpres, proveedorID: proveedorID);
             }
 
             it.vrcosto = vrcostosugerido;
-            CalculoHorizontal(it, ItartFields.vrcosto, totalizar);
+            CalculoHorizontal(it, ItartFields.Vrcosto, totalizar);
         }
 
         public void setVrCosto(decimal valor, itart it, bool totalizar = true)
         {
             it.vrcosto = valor;
-            CalculoHorizontal(it, ItartFields.vrcosto, totalizar);
+            CalculoHorizontal(it, ItartFields.Vrcosto, totalizar);
         }
 
         public void setVrCostoTotal(decimal valor, itart it, bool totalizar = true)
         {
             it.vrcostototal = valor;
-            CalculoHorizontal(it, ItartFields.vrcostototal, totalizar);
+            CalculoHorizontal(it, ItartFields.Vrcostototal, totalizar);
         }
 
         public void SetVrunit(decimal valor, itart it, bool totalizar = true)
         {
             it.vrunit = valor;
-            CalculoHorizontal(it, ItartFields.vrunit, totalizar);
+            CalculoHorizontal(it, ItartFields.Vrunit, totalizar);
         }
 
         public void setVrCostoPromedioSugerido(itart it, bool totalizar = true)
@@ -270,20 +262,20 @@ namespace ERP.Core
                 it.articuloID, Documento.fecha, true);
 
             it.vrcosto = decimal.Round(vrcostopromedio * it.factorpres, 2);
-            CalculoHorizontal(it, ItartFields.vrcosto, totalizar);
+            CalculoHorizontal(it, ItartFields.Vrcosto, totalizar);
         }
 
         public void SetIva(string? tarivaID, decimal piva, itart it, bool totalizar = true)
         {
             it.piva = piva;
             it.tarivaID = tarivaID;
-            CalculoHorizontal(it, ItartFields.piva, totalizar);
+            CalculoHorizontal(it, ItartFields.Piva, totalizar);
         }
 
         public void SetPdto(decimal valor, itart it, bool totalizar = true)
         {
             it.pdto = valor;
-            CalculoHorizontal(it, ItartFields.pdto, totalizar);
+            CalculoHorizontal(it, ItartFields.Pdto, totalizar);
         }
 
         public void SetPdtoTodo(decimal valor)
@@ -299,7 +291,7 @@ namespace ERP.Core
         public void setVrUnitExtranjero(decimal valor, itart it, bool totalizar = true)
         {
             it.vrunitextranjero = valor;
-            CalculoHorizontal(it, ItartFields.vrunitextranjero, totalizar);
+            CalculoHorizontal(it, ItartFields.Vrunitextranjero, totalizar);
         }
 
         public void SetItemBonificado(itart it, bool asumiriva = true)
@@ -333,7 +325,7 @@ namespace ERP.Core
                 it.vricouni = iimpo;
             }
 
-            CalculoHorizontal(it, ItartFields.Nulo, true);
+            CalculoHorizontal(it, ItartFields.Ninguno, true);
         }
         private bool EsAplicableIva(itart it)
         {
@@ -374,7 +366,7 @@ namespace ERP.Core
         /// alone so the caller can total once after a batch.
         /// </summary>
         public void CalculoHorizontal(itart it,
-            DocumentFields.ItartFields campoPriorizado = DocumentFields.ItartFields.Nulo, bool totalizar = true)
+            DocumentFields.ItartFields campoPriorizado = DocumentFields.ItartFields.Ninguno, bool totalizar = true)
         {
             // The stock quantity is always refreshed first because every later branch reads it.
             // For example, 3 boxes with factorpres 12 give cantidad 36.
@@ -386,16 +378,16 @@ namespace ERP.Core
             // When a total is entered (cost total, foreign total or total with VAT), the unit cost
             // is worked back from it. Every discount percentage is then reset to zero, because the
             // typed total already includes any discount.
-            if (campoPriorizado == DocumentFields.ItartFields.vrcostototal ||
-                campoPriorizado == DocumentFields.ItartFields.vrtotalextranjero ||
-                campoPriorizado == DocumentFields.ItartFields.vrcostototalconiva)
+            if (campoPriorizado == DocumentFields.ItartFields.Vrcostototal ||
+                campoPriorizado == DocumentFields.ItartFields.Vrtotalextranjero ||
+                campoPriorizado == DocumentFields.ItartFields.VrCostoTotalMasIva)
             {
                 var cantidadpres = it.cantidadpres;
                 decimal vrcostototal = 0;
                 var vrtotalextranjero = it.vrtotalextranjero;
                 decimal vrcostosinimpuestos = 0;
 
-                if (campoPriorizado == DocumentFields.ItartFields.vrcostototalconiva)
+                if (campoPriorizado == DocumentFields.ItartFields.VrCostoTotalMasIva)
                 {
                     // The per-unit special tax times the stock quantity is taken out before VAT is
                     // removed. For example, a total of 1,190 with no special tax and piva 19 gives
@@ -430,7 +422,7 @@ namespace ERP.Core
                 {
                     var tempVrCosto = decimal.Round(vrcostototal / (cantidadpres != 0 ? cantidadpres : 1), 2);
 
-                    if (campoPriorizado == DocumentFields.ItartFields.vrtotalextranjero)
+                    if (campoPriorizado == DocumentFields.ItartFields.Vrtotalextranjero)
                     {
                         // The foreign unit value is kept to 5 decimals. The local unit cost is
                         // then rebuilt from it using the document exchange rate, and a missing
@@ -457,7 +449,7 @@ namespace ERP.Core
             // vrvalor2 is treated as a cost without VAT. VAT is added to it and the result is
             // spread over cantidadpres. Discounts and special tax are cleared so they cannot be
             // applied twice.
-            if (campoPriorizado == ItartFields.vrvalor2)
+            if (campoPriorizado == ItartFields.Vrvalor2BaseIvaNoDescontable)
             {
                 it.vriva = 0;
                 it.vricouni = 0;
@@ -483,8 +475,8 @@ namespace ERP.Core
                 }
             }
 
-            if (campoPriorizado == ItartFields.vrcosto ||
-                campoPriorizado == ItartFields.pdto)
+            if (campoPriorizado == ItartFields.Vrcosto ||
+                campoPriorizado == ItartFields.Pdto)
             {
                 // The net unit value is the cost less the discount. For example, cost 100 with
                 // pdto 10 gives vrunit 90. The foreign value is rounded to 4 decimals, and a zero
@@ -498,7 +490,7 @@ namespace ERP.Core
                 }
             }
 
-            if (campoPriorizado == ItartFields.vrunitextranjero)
+            if (campoPriorizado == ItartFields.Vrunitextranjero)
             {
                 // Entering a foreign unit value sets the local cost at the document rate and drops
                 // the discount. AplicarTasaCambioTodo relies on this to reprice every line after a
@@ -509,7 +501,7 @@ namespace ERP.Core
             }
 
             // Revisa si se modificó porcentaje total, para calcular los porcentajes parciales.
-            if (campoPriorizado == ItartFields.pdto && it.pdto != (it.pdto1 + it.pdto2 + it.pdto3))
+            if (campoPriorizado == ItartFields.Pdto && it.pdto != (it.pdto1 + it.pdto2 + it.pdto3))
             {
                 it.pdto1 = 0;
                 it.pdto2 = 0;
@@ -517,7 +509,7 @@ namespace ERP.Core
             }
 
             // Cuando se modifica el vr unitario (con costo), debe calcular nuevamente el porcentaje
-            if (campoPriorizado == ItartFields.vrunit && it.vrcosto != 0)
+            if (campoPriorizado == ItartFields.Vrunit && it.vrcosto != 0)
             {
                 // When the unit value is at or above the cost, the discount comes out negative,
                 // which is a surcharge. For example, cost 100 and unit 120 give pdto -20. Any
@@ -550,16 +542,16 @@ namespace ERP.Core
 
             // The cost total is recomputed unless the user typed it, the line is an other-cost
             // line, or this pass only recalculates the VAT withholding.
-            if (campoPriorizado != DocumentFields.ItartFields.vrcostototal
-                && campoPriorizado != DocumentFields.ItartFields.vrcostototalconiva
+            if (campoPriorizado != DocumentFields.ItartFields.Vrcostototal
+                && campoPriorizado != DocumentFields.ItartFields.VrCostoTotalMasIva
                 && it.otroscostos != true
-                && campoPriorizado != DocumentFields.ItartFields.nroitemretfte)
+                && campoPriorizado != DocumentFields.ItartFields.NroItemRetFte)
             {
                 it.vrcostototal = it.CalcularVrCostoTotal(TipDoc.permicantcero);
             }
 
-            if (campoPriorizado != DocumentFields.ItartFields.vrtotalextranjero
-                && campoPriorizado != DocumentFields.ItartFields.nroitemretfte)
+            if (campoPriorizado != DocumentFields.ItartFields.Vrtotalextranjero
+                && campoPriorizado != DocumentFields.ItartFields.NroItemRetFte)
             {
                 if (TipDoc.aplicatasacambio)
                     it.vrtotalextranjero = decimal.Round((it.vrunitextranjero ?? 0) * it.cantidadpres, 4);
@@ -569,12 +561,12 @@ namespace ERP.Core
             // total with VAT was entered (that VAT is set from the back-calculation instead), and
             // when a VAT-withholding-only pass runs while a VAT withholding rate is set. When
             // ivaAjustadoManual is set and VAT applies, the existing VAT is kept.
-            if (campoPriorizado != DocumentFields.ItartFields.vriva)
+            if (campoPriorizado != DocumentFields.ItartFields.Vriva)
             {
-                if (campoPriorizado != DocumentFields.ItartFields.nroitemretfte ||
+                if (campoPriorizado != DocumentFields.ItartFields.NroItemRetFte ||
                     Documento.tareteiva == null)
                 {
-                    if (campoPriorizado != DocumentFields.ItartFields.vrcostototalconiva)
+                    if (campoPriorizado != DocumentFields.ItartFields.VrCostoTotalMasIva)
                     {
                         it.vrreteiva = 0;
 
@@ -596,12 +588,12 @@ namespace ERP.Core
                 }
             }
 
-            if (campoPriorizado == DocumentFields.ItartFields.vrcostototalconiva)
+            if (campoPriorizado == DocumentFields.ItartFields.VrCostoTotalMasIva)
             {
                 it.vriva = vrTotalIvaDif;
             }
 
-            if (campoPriorizado == DocumentFields.ItartFields.vrico)
+            if (campoPriorizado == DocumentFields.ItartFields.Vrico)
             {
                 if (it.cantidad.HasValue && it.cantidad != 0)
                     it.vricouni = it.vrico / it.cantidad.Value;
@@ -617,7 +609,7 @@ namespace ERP.Core
             // quantity makes the net part 0.
             if (ivaNoDescontable)
             {
-                if (campoPriorizado != DocumentFields.ItartFields.vrvalor2)
+                if (campoPriorizado != DocumentFields.ItartFields.Vrvalor2BaseIvaNoDescontable)
                 {
                     it.vrvalor2 = it.cantidad == null || it.cantidad == 0
                         ? 0
@@ -627,15 +619,15 @@ namespace ERP.Core
                 it.vrvalor3 = it.vrcostototal - (it.vrvalor2 ?? 0);
             }
 
-            if (campoPriorizado != DocumentFields.ItartFields.vrico
-                && campoPriorizado != DocumentFields.ItartFields.vrcostototalconiva)
+            if (campoPriorizado != DocumentFields.ItartFields.Vrico
+                && campoPriorizado != DocumentFields.ItartFields.VrCostoTotalMasIva)
             {
                 // cantidad.Value throws when cantidad is null. The earlier assignment from
                 // cantidadpres * factorpres normally fills it.
                 it.vrico = it.vricouni * it.cantidad.Value;
             }
 
-            if (campoPriorizado == DocumentFields.ItartFields.vrcostototalconiva)
+            if (campoPriorizado == DocumentFields.ItartFields.VrCostoTotalMasIva)
             {
                 it.vrico = vricouni;
             }
@@ -643,7 +635,7 @@ namespace ERP.Core
             // For a simplified-regime supplier, the previous withholding is first added back into
             // VAT. The withholding is then worked out on the VAT, and that withholding replaces
             // the item VAT.
-            if (campoPriorizado != DocumentFields.ItartFields.vrreteiva)
+            if (campoPriorizado != DocumentFields.ItartFields.VrReteIva)
             {
                 var fp = Documento.tercero;
                 var id = Documento.tareteiva;
@@ -679,7 +671,7 @@ namespace ERP.Core
                     }
             }
 
-            if (campoPriorizado != ItartFields.vrcostototalconiva)
+            if (campoPriorizado != ItartFields.VrCostoTotalMasIva)
             {
                 CalcularVrCostoTotalMasImpuestos(it);
             }
@@ -813,7 +805,7 @@ namespace ERP.Core
             Documento.vrtotal += ItartImptos.Sum(t => t.vrimpuesto);
             Documento.vrtotal =
                 Documento.vrtotal +
-                (DiferenciaContab * (InfoClaseDoc.Enumeracion == ClaseComprobanteEnum.REDONDEODECIMALES ? -1 : 1));
+                (DiferenciaContab * (InfoClaseDoc.Enumeracion == ClaseComprobanteEnum.RedondeoDecimales ? -1 : 1));
             Documento.vrtotalextranjero = vrsubtotalex;
 
             // With exactly one payment line, that line takes the whole total. Several payment
@@ -854,7 +846,7 @@ namespace ERP.Core
         public void AplicarTasaCambioTodo()
         {
             foreach (var it in Itarts)
-                CalculoHorizontal(it, ItartFields.vrunitextranjero, false);
+                CalculoHorizontal(it, ItartFields.Vrunitextranjero, false);
 
             CalculoVertical();
         }
@@ -1013,7 +1005,7 @@ namespace ERP.Core
         public void CalcularReteIva(bool totalizar = true)
         {
             foreach (var it in Itarts)
-                CalculoHorizontal(it, ItartFields.nroitemretfte, false);
+                CalculoHorizontal(it, ItartFields.NroItemRetFte, false);
 
             if (totalizar)
                 CalculoVertical();
@@ -1326,14 +1318,14 @@ namespace ERP.Core
             {
                 switch (tempimpto.claseimpuesto)
                 {
-                    case (int)ClaseImpuestoEnum.IMPUESTOBOLSAPLASTICA:
-                    case (int)ClaseImpuestoEnum.IMPUESTONACIONALALCOHOLVINOCERVEZA:
+                    case (int)ClaseImpuestoEnum.INCBolsa:
+                    case (int)ClaseImpuestoEnum.ImpuestoNacionalAlcoholVinoCerveza:
                         var itartimpto = new itartimpto();
                         itartimpto.itart = itsel;
                         itartimpto.imptoimpuestoID = tempimpto.imptoimpuestoID;
                         itartimpto.vrbase = itsel.vrcostototal;
 
-                        if (tempimpto.claseimpuesto == (int)ClaseImpuestoEnum.IMPUESTOBOLSAPLASTICA)
+                        if (tempimpto.claseimpuesto == (int)ClaseImpuestoEnum.INCBolsa)
                         {
                             itartimpto.imptoundcantidad = itsel.cantidadpres;
                             itartimpto.imptoundvalor = itsel.articulo.vrunitibua;
@@ -1342,7 +1334,7 @@ namespace ERP.Core
                             itartimpto.vrimpuesto = decimal.Round((itsel.cantidad ?? 0) * itsel.articulo.vrunitibua, 2);
                         }
 
-                        if (tempimpto.claseimpuesto == (int)ClaseImpuestoEnum.IMPUESTONACIONALALCOHOLVINOCERVEZA)
+                        if (tempimpto.claseimpuesto == (int)ClaseImpuestoEnum.ImpuestoNacionalAlcoholVinoCerveza)
                         {
                             itartimpto.tasa = tempimpto.valor;
                             // The alcohol tax is a percentage of the cost total. For example,

@@ -2,26 +2,18 @@ using Fennetix.Common.Core;
 using Fennetix.Common.Core.Extensions;
 using Fennetix.Common.Data.Core;
 using Fennetix.Common.Data.Core.Repositories;
-using Dates;
 using ERP.Constants;
-using ERP.Core.Accounting;
-using ERP.Core.Datacrear;
 using ERP.Core.Exceptions;
-using ERP.Core.Services;
 using ERP.Core.Taxes;
 using ERP.DAL;
 using ERP.DAL.Core;
 using ERP.DAL.Repositories;
 using ERP.Entities;
-using ERP.Entities.Core;
 using ERP.Entities.DTO.Accounting;
-using ERP.Entities.DTO.Inventory;
-using ERP.Entities.DTO.Parameters;
 using ERP.Entities.DTO.Payroll;
 using ERP.Entities.DTO.Sales;
 using ERP.Entities.DTO.Taxes;
 using ERP.Entities.DTO.ThirdParty;
-using ERP.Entities.Queries;
 using ERP.Entities.Results;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
@@ -1064,7 +1056,7 @@ namespace ERP.Core
         }
 
         public virtual async System.Threading.Tasks.Task<bool> SaveDocumentAsync(IDocSaveManager docSaveManager, List<proceso> procesos = null, ERP.Core.DatosExtra.ConfiguracionComandoSQL taskCommandParameter = null,
-            bool crearProcesoDesdeCajaDesconectada = false, Constants.TipoConsecNuevoDoc tipoConsec = TipoConsecNuevoDoc.Automatico)
+            bool crearProcesoDesdeCajaDesconectada = false, Constants.TipoConsecNuevoDoc tipoConsec = TipoConsecNuevoDoc.ForzarCauto)
         {
             //Se validan reglas de negocio
             try
@@ -1544,7 +1536,7 @@ namespace ERP.Core
                     RemoveCheque(itf);
                 }
 
-                if (itf.fpago.tipopago == (int)TipoPago.TransacBancaria)
+                if (itf.fpago.tipopago == (int)TipoPago.TransaccionBancaria)
                 {
                     itf.fechatransacbancaria = DateTime.Now.Date;
                 }
@@ -1560,7 +1552,7 @@ namespace ERP.Core
             {
                 if (!
                     TipDoc.aplicatasacambio &&
-                    UoWEF.CuentaRepo.CuentaPerteneceAlTipoEspecificado(fp.cuentaID, TipoCuentaEnum.CXPFactura) &&
+                    UoWEF.CuentaRepo.CuentaPerteneceAlTipoEspecificado(fp.cuentaID, TipoCuentaEnum.AnticipoDeCliente) &&
                     Documento.tercero != null)
                 {
 
@@ -1585,9 +1577,9 @@ namespace ERP.Core
 
             // Only credit and cash-on-delivery forms keep a term. Every other form is reset to
             // term 0, which expires on the document date.
-            if (fp.tipo == (int)TipoFormaPago.Credito || fp.tipo == (int)TipoFormaPago.ContraEntrega)
+            if (fp.tipo == (int)TipoFormaPago.CuentasPorCobrar || fp.tipo == (int)TipoFormaPago.ContraEntrega)
             {
-                this.CalculoHorizontaItfpago(itf, (DocumentFields.ItfpagoFields.plazo));
+                this.CalculoHorizontaItfpago(itf, (DocumentFields.ItfpagoFields.Plazo));
             }
             else
             {
@@ -1596,7 +1588,7 @@ namespace ERP.Core
 
             this.SetTerceroItfpago(fp.tercero, itf);
 
-            this.CalculoHorizontaItfpago(itf, (DocumentFields.ItfpagoFields.pdtocond));
+            this.CalculoHorizontaItfpago(itf, (DocumentFields.ItfpagoFields.Pdtocond));
         }
 
 
@@ -1714,11 +1706,11 @@ namespace ERP.Core
             //si no hay mas efectivo, puede haber algun canjeo de rete
             if (!itfsEfectivo.Any())
             {
-                ListItf = this.Documento.itfpagos.Where(itf => itf.fpago?.tipopago == (int)TipoPago.CanjeoRetefuente).ToList();
+                ListItf = this.Documento.itfpagos.Where(itf => itf.fpago?.tipopago == (int)TipoPago.RedondeoEnEfectivo).ToList();
             }
             else //eliminar los canjeo de rete
             {
-                ListItf = this.Documento.itfpagos.Where(itf => itf.fpago?.tipopago == (int)TipoPago.CanjeoRetefuente
+                ListItf = this.Documento.itfpagos.Where(itf => itf.fpago?.tipopago == (int)TipoPago.RedondeoEnEfectivo
                 && itf.vrfpago == 0).ToList();
             }
 
@@ -1738,7 +1730,7 @@ namespace ERP.Core
         public void SetPlazofpago(int dias, itfpago itf)
         {
             itf.plazo = dias;
-            this.CalculoHorizontaItfpago(itf, (DocumentFields.ItfpagoFields.plazo), false);
+            this.CalculoHorizontaItfpago(itf, (DocumentFields.ItfpagoFields.Plazo), false);
         }
 
         /// <summary>
@@ -1749,7 +1741,7 @@ namespace ERP.Core
         public void SetFechavenfpago(DateTime? fechavence, itfpago itf)
         {
             itf.fechaven = fechavence;
-            this.CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.fechaven, false);
+            this.CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.Fechaven, false);
         }
 
         /// <summary>
@@ -1786,7 +1778,7 @@ namespace ERP.Core
                 itf.vrfpagoex = null;
             }
 
-            this.CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.vrfpago, totalizar);
+            this.CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.Vrfpago, totalizar);
         }
 
         /// <summary>
@@ -1800,7 +1792,7 @@ namespace ERP.Core
             // The local amount is reset and then recomputed from the foreign amount in
             // CalculoHorizontaItfpago.
             itf.vrfpago = 0;
-            this.CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.vrfpagoex, totalizar);
+            this.CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.Vrfpagoex, totalizar);
         }
 
         /// <summary>
@@ -1811,7 +1803,7 @@ namespace ERP.Core
         public void setPdtocond(decimal valor, itfpago itf, bool totalizar = true)
         {
             itf.pdtocond = valor;
-            this.CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.pdtocond, totalizar);
+            this.CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.Pdtocond, totalizar);
         }
 
         /// <summary>
@@ -2308,7 +2300,7 @@ namespace ERP.Core
                         }
                         break;
 
-                    case TipoPago.TransacBancaria:
+                    case TipoPago.TransaccionBancaria:
                         if (itfpago.bancotransacbancariaID == null)
                         {
                             throw new ValidationException("Debe especificar un banco para la transacción bancaria");
@@ -2329,12 +2321,12 @@ namespace ERP.Core
             }
         }
 
-        public void CalculoHorizontaItfpago(itfpago itf, DocumentFields.ItfpagoFields campoDeEntrada = DocumentFields.ItfpagoFields.pdtocond, bool totalizar = true)
+        public void CalculoHorizontaItfpago(itfpago itf, DocumentFields.ItfpagoFields campoDeEntrada = DocumentFields.ItfpagoFields.Pdtocond, bool totalizar = true)
         {
             // In POS documents (invoice, quote, order), any change to an amount triggers the cash
             // rounding again. The finally block clears the flag even if the rounding throws, so
             // later totals are not suppressed for good.
-            if (campoDeEntrada == DocumentFields.ItfpagoFields.vrfpago &&
+            if (campoDeEntrada == DocumentFields.ItfpagoFields.Vrfpago &&
                 new string[] { ClasesComprobante.FacturaPOS.Codigo, ClasesComprobante.CotizacionPOS.Codigo, ClasesComprobante.PedidoPOS.Codigo }.Contains(this.TipDoc.clasedoc))
             {
                 try
@@ -2352,20 +2344,20 @@ namespace ERP.Core
             }
 
             //Calculo del vrfpago con la tasa de cambio
-            if (campoDeEntrada == DocumentFields.ItfpagoFields.vrfpagoex)
+            if (campoDeEntrada == DocumentFields.ItfpagoFields.Vrfpagoex)
             {
                 //con la division protejida se evita la division entre cero
                 //tasacambiod debe quedar con decimales y no se debe redondear
                 itf.vrfpago = this.Documento.vrtotalextranjero != 0.00m ? (this.Documento.vrtotal * itf.vrfpagoex.GetValueOrDefault()) / this.Documento.vrtotalextranjero : 0.00m;
             }
 
-            if (campoDeEntrada == DocumentFields.ItfpagoFields.plazo)
+            if (campoDeEntrada == DocumentFields.ItfpagoFields.Plazo)
             {
                 //Si el plazo es 0, la fecha de vencimiento es la misma fecha del documento
                 itf.fechaven = itf.plazo == 0 ? this.Documento.fecha : CalcularFechaVen(itf.plazo, this.FechaInicioParaVencimiento);
             }
 
-            if (campoDeEntrada == DocumentFields.ItfpagoFields.fechaven)
+            if (campoDeEntrada == DocumentFields.ItfpagoFields.Fechaven)
             {
                 itf.plazo = 0;
 
@@ -2375,7 +2367,7 @@ namespace ERP.Core
                 }
             }
 
-            if (campoDeEntrada != DocumentFields.ItfpagoFields.vrdtocond)
+            if (campoDeEntrada != DocumentFields.ItfpagoFields.Vrdtocond)
             {
                 TipoCalcDtoFin rTipoCalcdtofin;
                 decimal valorBase = 0.00m;
@@ -2386,12 +2378,12 @@ namespace ERP.Core
 
                 switch (rTipoCalcdtofin)
                 {
-                    case TipoCalcDtoFin.SobreTotal:
+                    case TipoCalcDtoFin.DtoFinTotal:
                         //Empresa.tipocalcdtofin = 1
                         valorBase = this.Documento.vrtotal;
                         break;
 
-                    case TipoCalcDtoFin.SobreSubTotal:
+                    case TipoCalcDtoFin.DtoFinBase:
                         //Empresa.tipocalcdtofin = 2
                         valorBase = this.Documento.vrsubtotal;
                         break;
@@ -2450,7 +2442,7 @@ namespace ERP.Core
         {
             foreach (var itf in this.Itfpagos)
             {
-                this.CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.plazo, false);
+                this.CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.Plazo, false);
             }
 
             this.CalculoVerticalItfpago();
@@ -2523,7 +2515,7 @@ namespace ERP.Core
                 // unchanged.
                 if (itf.pdtocond == 0.00m)
                 {
-                    this.CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.vrdtocond, false);
+                    this.CalculoHorizontaItfpago(itf, DocumentFields.ItfpagoFields.Vrdtocond, false);
                 }
             }
 
@@ -2682,7 +2674,7 @@ namespace ERP.Core
             itc.debito = debito;
             itc.credito = credito;
 
-            this.CalculoHorzItcontab(itc, DocumentFields.ItcontabFields.Nada);
+            this.CalculoHorzItcontab(itc, DocumentFields.ItcontabFields.Ninguno);
         }
 
         /// <summary>
@@ -2693,7 +2685,7 @@ namespace ERP.Core
         public void SetDebito(decimal valor, itcontab itc, bool totalizar = true)
         {
             itc.debito = valor;
-            this.CalculoHorzItcontab(itc, DocumentFields.ItcontabFields.debito, totalizar);
+            this.CalculoHorzItcontab(itc, DocumentFields.ItcontabFields.Debito, totalizar);
         }
 
         /// <summary>
@@ -2704,7 +2696,7 @@ namespace ERP.Core
         public void SetCredito(decimal valor, itcontab itc, bool totalizar = true)
         {
             itc.credito = valor;
-            this.CalculoHorzItcontab(itc, DocumentFields.ItcontabFields.credito, totalizar);
+            this.CalculoHorzItcontab(itc, DocumentFields.ItcontabFields.Credito, totalizar);
         }
 
         /// <summary>
@@ -2720,7 +2712,7 @@ namespace ERP.Core
 
             // The sign of the foreign value selects the path: positive amounts post as debit, and
             // zero or negative ones as credit.
-            this.CalculoHorzItcontab(itc, valorext > 0 ? DocumentFields.ItcontabFields.valorex : DocumentFields.ItcontabFields.tasacambioex, totalizar);
+            this.CalculoHorzItcontab(itc, valorext > 0 ? DocumentFields.ItcontabFields.DebitoEx : DocumentFields.ItcontabFields.CreditoEx, totalizar);
         }
 
         public void setValorAlterno(decimal valor)
@@ -2897,13 +2889,13 @@ namespace ERP.Core
         /// <summary>
         /// Calcula los campos horizontales del item contable a partir del campo modificado
         /// </summary>
-        public void CalculoHorzItcontab(itcontab itc, DocumentFields.ItcontabFields campoDeEntrada = DocumentFields.ItcontabFields.Nada, bool totalizar = true)
+        public void CalculoHorzItcontab(itcontab itc, DocumentFields.ItcontabFields campoDeEntrada = DocumentFields.ItcontabFields.Ninguno, bool totalizar = true)
         {
             //La tasa de cambio 
             decimal tasaex = Documento.tasacambiof ?? 0.00m;
 
             //se ha puesto un valor en el campo vrdolar
-            if (campoDeEntrada == DocumentFields.ItcontabFields.valorex)
+            if (campoDeEntrada == DocumentFields.ItcontabFields.DebitoEx)
             {
                 //si se ha puesto un valor negativo o es negativo el signo igual a positivo
                 if (itc.valorex < 0)
@@ -2919,7 +2911,7 @@ namespace ERP.Core
 
 
             //Si se ha puesto valor en la tasa ex
-            if (campoDeEntrada == DocumentFields.ItcontabFields.tasacambioex)
+            if (campoDeEntrada == DocumentFields.ItcontabFields.CreditoEx)
             {
                 //entonces se cambia el signo del vr dolar a negativo, osea credito
                 if (itc.valorex > 0)
@@ -2935,7 +2927,7 @@ namespace ERP.Core
 
 
             //si se a´puesto un valor en debito
-            if (campoDeEntrada == DocumentFields.ItcontabFields.debito)
+            if (campoDeEntrada == DocumentFields.ItcontabFields.Debito)
             {
                 if (itc.debito < 0)
                 {
@@ -2951,7 +2943,7 @@ namespace ERP.Core
             }
 
             //Si se a´puesto un valor en credit
-            if (campoDeEntrada == DocumentFields.ItcontabFields.credito)
+            if (campoDeEntrada == DocumentFields.ItcontabFields.Credito)
             {
                 if (itc.credito < 0)
                 {
@@ -3023,32 +3015,32 @@ namespace ERP.Core
                 // totalesOldContab is set only when the displayed total or the difference type
                 // really changed. TotalContabChanged therefore fires only on real changes, not on
                 // every recalculation.
-                if (TotalContab != _totalDebito || TipoDiferencia != TipoDiferenciaContable.NoDiferencias)
+                if (TotalContab != _totalDebito || TipoDiferencia != TipoDiferenciaContable.SumasIguales)
                 {
                     totalesOldContab = true;
                 }
                 TotalContab = _totalDebito;
-                TipoDiferencia = TipoDiferenciaContable.NoDiferencias;
+                TipoDiferencia = TipoDiferenciaContable.SumasIguales;
             }
             else if (DiferenciaContab > 0.00m)
             {
                 MensajeEstadoContab = "Total (DB)";
-                if (TotalContab != Math.Abs(DiferenciaContab) || TipoDiferencia != TipoDiferenciaContable.SobranDebitos)
+                if (TotalContab != Math.Abs(DiferenciaContab) || TipoDiferencia != TipoDiferenciaContable.TotalDebito)
                 {
                     totalesOldContab = true;
                 }
                 TotalContab = Math.Abs(DiferenciaContab);
-                TipoDiferencia = TipoDiferenciaContable.SobranDebitos;
+                TipoDiferencia = TipoDiferenciaContable.TotalDebito;
             }
             else if (DiferenciaContab < 0.00m)
             {
                 MensajeEstadoContab = "Total (CR)";
-                if (TotalContab != Math.Abs(DiferenciaContab) || TipoDiferencia != TipoDiferenciaContable.SobranCreditos)
+                if (TotalContab != Math.Abs(DiferenciaContab) || TipoDiferencia != TipoDiferenciaContable.TotalCredito)
                 {
                     totalesOldContab = true;
                 }
                 TotalContab = Math.Abs(DiferenciaContab);
-                TipoDiferencia = TipoDiferenciaContable.SobranCreditos;
+                TipoDiferencia = TipoDiferenciaContable.TotalCredito;
             }
 
             // Net debit minus credit per data area. Only areas other than the header's area are
@@ -3131,7 +3123,7 @@ namespace ERP.Core
                 // "PsituacionCorrecta" requires a difference strictly on that side.
                 switch (this.TipoTotalContab)
                 {
-                    case TipoTotalContable.Iguales:
+                    case TipoTotalContable.SumasIguales:
                         if (this.DiferenciaContab != 0.00m)
                         {
                             throw new TipoTotalContabException($"No hay sumas iguales. La diferencia corresponde a {this.DiferenciaContab.ToString("#,0.##")}");
@@ -3139,7 +3131,7 @@ namespace ERP.Core
 
                         break;
 
-                    case TipoTotalContable.DebePsituacionCorrecta:
+                    case TipoTotalContable.Debito:
                         if (this.DiferenciaContab <= 0.00m) //si la diferencia es menor o igual a cero
                         {
                             throw new TipoTotalContabException("El total debe ser débito.");
@@ -3147,7 +3139,7 @@ namespace ERP.Core
 
                         break;
 
-                    case TipoTotalContable.DebeConDiferenciaCero:
+                    case TipoTotalContable.DebitoOsumasIguales:
                         if (this.DiferenciaContab != 0.00m)
                         {
                             if (this.DiferenciaContab <= 0.00m) //si la diferencia es menor o igual a cero
@@ -3158,7 +3150,7 @@ namespace ERP.Core
 
                         break;
 
-                    case TipoTotalContable.HaberPsituacionCorrecta:
+                    case TipoTotalContable.Credito:
                         if (this.DiferenciaContab >= 0.00m) //si la diferencia es mayor o igual a cero
                         {
                             throw new TipoTotalContabException("El total debe ser crédito.");
@@ -3166,7 +3158,7 @@ namespace ERP.Core
 
                         break;
 
-                    case TipoTotalContable.HaberConDiferenciaCero:
+                    case TipoTotalContable.CreditoOsumasIguales:
                         if (this.DiferenciaContab != 0.00m)
                         {
                             if (this.DiferenciaContab >= 0.00m) //si la diferencia es mayor o igual a cero
@@ -3177,7 +3169,7 @@ namespace ERP.Core
 
                         break;
 
-                    case TipoTotalContable.NoDefinido:
+                    case TipoTotalContable.Cualquiera:
                     default:
                         break;
                 }
@@ -3589,10 +3581,10 @@ namespace ERP.Core
         /// con uno que el usuario modificó
         /// </summary>
         /// <param name="it"></param>
-        public void CalculoHorizontalItTrans(ittran it, DocumentFields.ItTransFields campoPriorizado = DocumentFields.ItTransFields.Nada, bool totalizar = true, List<object> listparamcalc = null)
+        public void CalculoHorizontalItTrans(ittran it, DocumentFields.ItTransFields campoPriorizado = DocumentFields.ItTransFields.Ninguno, bool totalizar = true, List<object> listparamcalc = null)
         {
             //Se ha puesto un valor al debito
-            if (campoPriorizado == DocumentFields.ItTransFields.vrdebito)
+            if (campoPriorizado == DocumentFields.ItTransFields.VrDebito)
             {
                 //un valor negativo se deja en positivo
                 if (it.vrdebito < 0)
@@ -3607,7 +3599,7 @@ namespace ERP.Core
             }
 
             //Se ha puesto un valor al credito
-            if (campoPriorizado == DocumentFields.ItTransFields.vrcredito)
+            if (campoPriorizado == DocumentFields.ItTransFields.VrCredito)
             {
                 //un valor negativo se deja en positivo
                 if (it.vrcredito < 0)
@@ -3622,8 +3614,8 @@ namespace ERP.Core
             }
 
             //Se cambio la tarifa de retencion o la base
-            if ((campoPriorizado == DocumentFields.ItTransFields.tarete ||
-                campoPriorizado == DocumentFields.ItTransFields.tareteID) == true)
+            if ((campoPriorizado == DocumentFields.ItTransFields.Tarete ||
+                campoPriorizado == DocumentFields.ItTransFields.TareteID) == true)
             {
 
                 // Both tarete paths need listparamcalc to be non-null. Each DTO type may appear at
@@ -3657,7 +3649,7 @@ namespace ERP.Core
             }
 
             //Se calcula el impuesto
-            if (campoPriorizado == DocumentFields.ItTransFields.vrimpuesto)
+            if (campoPriorizado == DocumentFields.ItTransFields.VrImpuesto)
             {
                 // Tax is whatever remains after the base. Example: debit 119, credit 0 and base
                 // 100 give vrimpuesto 19.
@@ -3665,7 +3657,7 @@ namespace ERP.Core
             }
 
             //Se cambia la base
-            if (campoPriorizado == DocumentFields.ItTransFields.vrbase)
+            if (campoPriorizado == DocumentFields.ItTransFields.VrBase)
             {
                 // Reverse of the rule above. Example: debit 119 with tax 19 gives a base of 100.
                 it.vrbase = it.vrdebito - it.vrcredito - it.vrimpuesto;
@@ -3688,7 +3680,7 @@ namespace ERP.Core
 
             if (totalizar)
             {
-                this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.vrdebito, totalizar);
+                this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.VrDebito, totalizar);
             }
         }
 
@@ -3697,7 +3689,7 @@ namespace ERP.Core
             itt.vrcredito = valor;
             if (totalizar)
             {
-                this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.vrcredito, totalizar);
+                this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.VrCredito, totalizar);
             }
         }
 
@@ -3705,28 +3697,28 @@ namespace ERP.Core
         {
             itt.cuenta = cuenta;
             UoWEF.DC.Entry(itt);
-            this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.Nada, true);
+            this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.Ninguno, true);
         }
 
         public void ittran_setCuenta(string cuentaID, ittran itt)
         {
             itt.cuentaID = cuentaID;
             UoWEF.DC.Entry(itt);
-            this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.Nada, true);
+            this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.Ninguno, true);
         }
 
         public void ittran_setCuentaContrap(cuenta cuenta, ittran itt)
         {
             itt.cuentacontrap = cuenta;
             UoWEF.DC.Entry(itt);
-            this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.Nada, true);
+            this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.Ninguno, true);
         }
 
         public void ittran_setCuentaContrap(string cuentaID, ittran itt)
         {
             itt.cuentacontrapID = cuentaID;
             UoWEF.DC.Entry(itt);
-            this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.Nada, true);
+            this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.Ninguno, true);
         }
 
         public void ittran_setDetalle(string detalle, ittran itt)
@@ -3742,7 +3734,7 @@ namespace ERP.Core
         public void ittran_setTercero(string terceroID, ittran itt)
         {
             itt.terceroID = terceroID;
-            this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.Nada, true);
+            this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.Ninguno, true);
         }
 
         /// <summary>
@@ -3758,7 +3750,7 @@ namespace ERP.Core
             listaparamcalc.Add(taretesearch);
             listaparamcalc.Add(tercerosearch);
 
-            CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.tareteID, totalizar, listaparamcalc);
+            CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.TareteID, totalizar, listaparamcalc);
         }
 
         /// <summary>
@@ -3772,7 +3764,7 @@ namespace ERP.Core
 
             if (totalizar)
             {
-                this.CalculoHorizontalItTrans(itt, (DocumentFields.ItTransFields.vrimpuesto), totalizar);
+                this.CalculoHorizontalItTrans(itt, (DocumentFields.ItTransFields.VrImpuesto), totalizar);
             }
         }
 
@@ -3787,7 +3779,7 @@ namespace ERP.Core
 
             if (totalizar)
             {
-                this.CalculoHorizontalItTrans(itt, (DocumentFields.ItTransFields.vrbase), totalizar);
+                this.CalculoHorizontalItTrans(itt, (DocumentFields.ItTransFields.VrBase), totalizar);
             }
         }
 
@@ -3806,7 +3798,7 @@ namespace ERP.Core
             listaparamcalc.Add(taretesearch);
             listaparamcalc.Add(tercerosearch);
 
-            this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.tarete, true, listaparamcalc);
+            this.CalculoHorizontalItTrans(itt, DocumentFields.ItTransFields.Tarete, true, listaparamcalc);
         }
 
         #endregion managment of ittran

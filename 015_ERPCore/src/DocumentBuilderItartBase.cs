@@ -21,10 +21,10 @@ namespace ERP.Core
         protected IRepository<grupoimpto> grupoimptoRep;
         protected IRepository<grupoimptodetalle> grupoimptodetalleRep;
         protected IRepository<imptoimpuesto> imptoimpuestoRep;
-        protected IArticuloRepository aoz;
+        protected IArticuloRepository articuloRep;
         protected IArticulobaseRepository articulobaseRep;
         protected IGrupoRepository grupoRep;
-        protected IRepository<presentacion> apa;
+        protected IRepository<presentacion> presentacionRep;
         protected IRepository<itartimpto> ItartImptoRep;
 
         private string _bodegaPredetNuevoItartID;
@@ -113,10 +113,10 @@ namespace ERP.Core
 
             grupoimptoRep = UOW.GetRepository<grupoimpto>();
             grupoimptodetalleRep = UOW.GetRepository<grupoimptodetalle>();
-            apa = UOW.GetRepository<presentacion>();
+            presentacionRep = UOW.GetRepository<presentacion>();
 
             TerceroRep = (ITerceroRepository)UOW.GetRepository<tercero>();
-            aoz = (IArticuloRepository)UOW.GetRepository<articulo>();
+            articuloRep = (IArticuloRepository)UOW.GetRepository<articulo>();
             articulobaseRep = (IArticulobaseRepository)UOW.GetRepository<articulobase>();
             grupoRep = (IGrupoRepository)UOW.GetRepository<grupo>();
 

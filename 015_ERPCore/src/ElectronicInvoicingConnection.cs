@@ -52,11 +52,11 @@ namespace ERP.Core
             SpecialCompanySettings _SpecialSettings = new SpecialCompanySettings(UoW);
 
             //Lógica para determinar que configuración se debe tomar (Facturación electrónica o nómina electrónica)
-            if (electronicModule == ElectronicModule.FacturacionElectronica)
+            if (electronicModule == ElectronicModule.EInvoice)
             {
                 // SingleOrDefault throws if the list holds more than one connection of the same
                 // provider type.
-                ElectronicInvoicingConnection connElectronicaEkomercio = electronicInvoicingConnections.SingleOrDefault(t => t.TypePT == TipoProveedorPT.EKomercio);
+                ElectronicInvoicingConnection connElectronicaEkomercio = electronicInvoicingConnections.SingleOrDefault(t => t.TypePT == TipoProveedorPT.Ekomercio);
                 // A matching connection is used only when its company flag is also on; otherwise
                 // the search continues.
                 if (connElectronicaEkomercio != null && _SpecialSettings.FacturacionElectronicaEkomercio.Value)
@@ -64,7 +64,7 @@ namespace ERP.Core
             }
 
             // Reached for every module, and for invoicing when EKomercio was missing or disabled.
-            ElectronicInvoicingConnection connElectronicaFennetixEdocuments = electronicInvoicingConnections.SingleOrDefault(t => t.TypePT == TipoProveedorPT.FennetixEDocuments);
+            ElectronicInvoicingConnection connElectronicaFennetixEdocuments = electronicInvoicingConnections.SingleOrDefault(t => t.TypePT == TipoProveedorPT.BNetEDocuments);
             if (connElectronicaFennetixEdocuments != null && _SpecialSettings.FacturacionElectronicaFennetixEdocuments.Value)
                 return connElectronicaFennetixEdocuments;
 

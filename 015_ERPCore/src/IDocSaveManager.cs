@@ -13,7 +13,7 @@ public interface IDocSaveManager
     /// Only EsNuevoDoc is required; by default the consecutive number is assigned on save and an
     /// existing lock is validated.
     /// </summary>
-    Task<bool> SaveDocumentAsync(bool EsNuevoDoc, TipoConsecNuevoDoc TipoConsec = TipoConsecNuevoDoc.AlGuardary, bool ValidarExistLock = true,
+    Task<bool> SaveDocumentAsync(bool EsNuevoDoc, TipoConsecNuevoDoc TipoConsec = TipoConsecNuevoDoc.ForzarCauto, bool ValidarExistLock = true,
                                  bool NoVerificarCaja = false, List<proceso> procesos = null,
                                  ConfiguracionComandoSQL TaskCommandParameter = null, bool crearProcesoDesdeCajaDesconectada = false,
                                  logtransac logtranAdded = null, bool eliminarContratosNomina = false);

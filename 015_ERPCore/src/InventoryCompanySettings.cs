@@ -37,6 +37,7 @@ namespace ERP.Core
         private CompanySetting<bool> _NombreCombinacionCompuestaConNombreAtributo { get; set; }
         private CompanySetting<string> _OcultarInformesDeInventarios { get; set; }
         private CompanySetting<bool> _VerNombreComercialEnInformeRecordDeVentas { get; set; }
+        private CompanySetting<bool> _ValidarUsuarioArea { get; set; }
         /// <summary>
         /// Typed as DateTime rather than string. Its default comes from a shared date format
         /// constant instead of a literal.
@@ -87,6 +88,7 @@ namespace ERP.Core
             _NombreCombinacionCompuestaConNombreAtributo = CreateSetting<bool>("NombreCombinacionCompuestaConNombreAtributo", false, uow, serializedCurrentValues);
             _OcultarInformesDeInventarios = CreateSetting<string>("OcultarInformesDeInventarios", null, uow, serializedCurrentValues);
             _VerNombreComercialEnInformeRecordDeVentas = CreateSetting<bool>("VerNombreComercialEnInformeRecordDeVentas", false, uow, serializedCurrentValues);
+            _ValidarUsuarioArea = CreateSetting<bool>("ValidarUsuarioArea", false, uow, serializedCurrentValues);
             // This default comes from DateTimeFormats.DateFromMinimum, so an unconfigured company
             // gets that shared minimum date rather than DateTime.MinValue.
             _RegistrarInventariosConItcontabHasta = CreateSetting<DateTime>("RegistrarInventariosConItcontabHasta", DateTimeFormats.DateFromMinimum, uow, serializedCurrentValues);
@@ -333,6 +335,21 @@ namespace ERP.Core
                     _OcultarInformesDeInventarios.Load();
                 }
                 return _OcultarInformesDeInventarios;
+            }
+        }
+
+        /// <summary>
+        /// When on, users see only the documents of the data areas they are assigned to.
+        /// </summary>
+        public CompanySetting<bool> ValidarUsuarioArea
+        {
+            get
+            {
+                if (!_ValidarUsuarioArea.IsLoaded)
+                {
+                    _ValidarUsuarioArea.Load();
+                }
+                return _ValidarUsuarioArea;
             }
         }
 

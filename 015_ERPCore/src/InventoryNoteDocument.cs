@@ -160,7 +160,7 @@ namespace ERP.Core
                     vrcosto = 0;
 
                     it.vrcosto = vrcosto;
-                    CalculoHorzItart(it, Constants.DocumentFields.Itart.vrcosto, false);
+                    CalculoHorzItart(it, Constants.DocumentFields.ItartFields.Vrcosto, false);
                 }
 
                 if (!string.IsNullOrEmpty(art.ccostoID))
@@ -172,7 +172,7 @@ namespace ERP.Core
         public void SetCantidadPres(decimal cantidadpres, itart it, bool totalizar = true)
         {
             it.cantidadpres = cantidadpres;
-            CalculoHorzItart(it, Constants.DocumentFields.Itart.cantidadpres, totalizar);
+            CalculoHorzItart(it, Constants.DocumentFields.ItartFields.CantidadPres, totalizar);
         }
 
         public void SetPresentacion(string nombrepres, itart it)
@@ -183,7 +183,7 @@ namespace ERP.Core
         public void SetFactorpres(int factor, itart it, bool totalizar = true)
         {
             it.factorpres = factor;
-            CalculoHorzItart(it, Constants.DocumentFields.Itart.factorpres, totalizar);
+            CalculoHorzItart(it, Constants.DocumentFields.ItartFields.FactorPres, totalizar);
         }
 
         public void SetInventDim(inventdim inventdimForSearch, itart it)
@@ -352,19 +352,19 @@ namespace ERP.Core
         /// Recomputes a line's derived values; campoDeEntrada names the field the user edited so
         /// that field is not overwritten.
         /// </summary>
-        public void CalculoHorzItart(itart it, Constants.DocumentFields.ItartFields campoDeEntrada = Constants.DocumentFields.Itart.none, bool totalizar = true)
+        public void CalculoHorzItart(itart it, Constants.DocumentFields.ItartFields campoDeEntrada = Constants.DocumentFields.ItartFields.Ninguno, bool totalizar = true)
         {
             decimal cantidad = 0;
 
             //Cantidad
             it.cantidad = it.cantidadpres * it.factorpres;
             cantidad = it.cantidad.Value;
-            if (campoDeEntrada != Constants.DocumentFields.Itart.cantidadindividual)
+            if (campoDeEntrada != Constants.DocumentFields.ItartFields.CantidadIndividual)
                 it.vrcostototal = Math.Round(it.vrcosto * cantidad);
-            if (campoDeEntrada != Constants.DocumentFields.Itart.vrtotal)
+            if (campoDeEntrada != Constants.DocumentFields.ItartFields.VrTotal)
                 it.vrtotal = Math.Round(it.vrprecio * it.cantidadpres, 2);
 
-            if (campoDeEntrada == Constants.DocumentFields.Itart.cantidadindividual || campoDeEntrada == Constants.DocumentFields.Itart.cantidadpres)
+            if (campoDeEntrada == Constants.DocumentFields.ItartFields.CantidadIndividual || campoDeEntrada == Constants.DocumentFields.ItartFields.CantidadPres)
             {
                 var cantpres = it.cantidadpres;
                 // When the quantity is edited, the cost total takes the sign of the presentation

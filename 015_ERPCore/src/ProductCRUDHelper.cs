@@ -56,7 +56,7 @@ namespace ERP.Core
 
             newArticulo.detalle = nombre;
 
-            TiposArticuloArticuloBase.TipoArticuloArticuloBase tipoartbase = TiposArticuloArticuloBase.TipoArticuloArticuloBase.Producto;
+            TiposArticuloArticuloBase.TipoArticuloArticuloBase tipoartbase = TiposArticuloArticuloBase.TipoArticuloArticuloBase.Articulo;
 
             // Any type other than the service code is treated as a product.
             if (tipo == TiposArticulo.Servicio.Codigo)
@@ -122,7 +122,7 @@ namespace ERP.Core
                 // above.
                 TablasERP.TablaERP tbase = (TablasERP.TablaERP)artt.entidadderivada;
 
-                TiposArticuloArticuloBase.TipoArticuloArticuloBase tipoartbase = TiposArticuloArticuloBase.TipoArticuloArticuloBase.Producto;
+                TiposArticuloArticuloBase.TipoArticuloArticuloBase tipoartbase = TiposArticuloArticuloBase.TipoArticuloArticuloBase.Articulo;
 
                 if (art.tipo == TiposArticulo.Servicio.Codigo)
                 {

@@ -152,19 +152,19 @@ namespace ERP.Core
                     var semanaDelMes = (SemanaDelMes)currentRutaVentDet.semana;
                     switch (semanaDelMes)
                     {
-                        case SemanaDelMes.First:
+                        case SemanaDelMes.Primer:
                             ordinal = Ordinal.First;
                             break;
-                        case SemanaDelMes.Second:
+                        case SemanaDelMes.Segundo:
                             ordinal = Ordinal.Second;
                             break;
-                        case SemanaDelMes.Third:
+                        case SemanaDelMes.Tercero:
                             ordinal = Ordinal.Third;
                             break;
-                        case SemanaDelMes.Fourth:
+                        case SemanaDelMes.Cuarto:
                             ordinal = Ordinal.Fourth;
                             break;
-                        case SemanaDelMes.Fifth:
+                        case SemanaDelMes.Ultimo:
                             ordinal = Ordinal.Fifth;
                             break;
                     }
@@ -180,7 +180,7 @@ namespace ERP.Core
                         monthDays = monthDays.OnOrdinalWeek(ordinal);
 
                         var frecuenciaDiaSemana = (FrecuenciaDiaSemana)(int)currentRutaVentDet.diasemana;
-                        if (frecuenciaDiaSemana != FrecuenciaDiaSemana.TodosDias)
+                        if (frecuenciaDiaSemana != FrecuenciaDiaSemana.NoDefinido)
                         {
                             var dayOfWeek = DayOfWeek.Sunday;
 

@@ -129,13 +129,13 @@ namespace ERP.Core
         planiEntregaDetResult.NomCiudadDestino = item.NomCiudadTerceroDoc;
 
         //Classify the destination is a BONO VALOR or NOT
-        if (servicesToCalculate.Contains(TipoServicioTransporte.BonoValor))
+        if (servicesToCalculate.Contains(TipoServicioTransporte.Valores))
         {
           //Only the items with the quality true
           if (!item.ArticuloPesoVolumen.esbonovalor)
             continue;
           else
-            planiEntregaDetResult.serviciotransporte = TipoServicioTransporte.BonoValor;
+            planiEntregaDetResult.serviciotransporte = TipoServicioTransporte.Valores;
         }
         else if (item.ArticuloPesoVolumen.esbonovalor)
           continue;
@@ -148,7 +148,7 @@ namespace ERP.Core
 
         // BonoValor lines get no weight calculation, so their weights stay at their default
         // values.
-        if (planiEntregaDetResult.serviciotransporte != TipoServicioTransporte.BonoValor)
+        if (planiEntregaDetResult.serviciotransporte != TipoServicioTransporte.Valores)
         {
           //Calcular pesos y predominios según la logica actual.
           planiEntregaDetResult.pesovolumenmensajeriakg = decimal.Round((volumenCubico / this.ThirdServiceTransport.DivisorPesoVolumenMensajeria) * this.ThirdServiceTransport.FactorPesoVolumenMensajeria, 2);
@@ -302,13 +302,13 @@ namespace ERP.Core
 
         // In a BonoValor run every group is marked BonoValor. This matches the earlier filter that
         // kept only BonoValor lines.
-        if (servicesToCalculate.Contains(TipoServicioTransporte.BonoValor))
+        if (servicesToCalculate.Contains(TipoServicioTransporte.Valores))
         {
-            newPlaniEntregaDtResult.serviciotransporte = TipoServicioTransporte.BonoValor;
+            newPlaniEntregaDtResult.serviciotransporte = TipoServicioTransporte.Valores;
         }
 
         //Verify the weigth , if don't understand the criteria of Mensajeria define Paqueteo
-        if (newPlaniEntregaDtResult.serviciotransporte != TipoServicioTransporte.BonoValor && newPlaniEntregaDtResult.pesovolumenmensajeriakg > ThirdServiceTransport.MaximoPesoVolumenMensajeria)
+        if (newPlaniEntregaDtResult.serviciotransporte != TipoServicioTransporte.Valores && newPlaniEntregaDtResult.pesovolumenmensajeriakg > ThirdServiceTransport.MaximoPesoVolumenMensajeria)
         {
           newPlaniEntregaDtResult.serviciotransporte = TipoServicioTransporte.Paqueteo;
           newPlaniEntregaDtResult.pesovolumenkg = newPlaniEntregaDtResult.pesovolumenpaqueteokg;
@@ -322,7 +322,7 @@ namespace ERP.Core
         {
           //Cual de los 3 usar 
           if (it.conteoitems > 1)
-            newPlaniEntregaDtResult.tipoempaque = TipoEmpaqueTransporte.Empaquetado;
+            newPlaniEntregaDtResult.tipoempaque = TipoEmpaqueTransporte.Embalaje;
 
           //Collect the articles of this group
           foreach (var itm in it.Group)
@@ -371,13 +371,13 @@ namespace ERP.Core
             {
               switch (this.ThirdServiceTransport.PlanoServicioTransportadora)
               {
-                case TipoArchivoPlanoServicioTransportadora.DEPRISA:
+                case TipoArchivoPlanoServicioTransportadora.Deprisa:
                   newPlaniEntregaDtResult.observac = $"Contiene {totalArticulosEnPaqueteCount.ToString("#,0.##")} articulos: {itm.Cantidad.GetValueOrDefault().ToString("#,0.##")} {itm.NomArticulo}";
                   break;
-                case TipoArchivoPlanoServicioTransportadora.MIRANDA:
+                case TipoArchivoPlanoServicioTransportadora.Miranda:
                   newPlaniEntregaDtResult.observac = $" {totalArticulosEnPaqueteCount.ToString("#,0.##")} articulos {itm.Cantidad.GetValueOrDefault().ToString("#,0.##")} {itm.NomArticulo}";
                   break;
-                case TipoArchivoPlanoServicioTransportadora.INTERRAPIDISIMO:
+                case TipoArchivoPlanoServicioTransportadora.Interrapidisimo:
                   newPlaniEntregaDtResult.observac = $"CONTIENE: {totalArticulosEnPaqueteCount.ToString("#,0.##")} articulos {itm.Cantidad.GetValueOrDefault().ToString("#,0.##")} {itm.NomArticulo}";
                   break;
                 default:
@@ -455,7 +455,7 @@ namespace ERP.Core
             break;
 
 
-          case TipoArchivoPlanoServicioTransportadora.DEPRISA:
+          case TipoArchivoPlanoServicioTransportadora.Deprisa:
             //Specific Columns for layout
             simpleExcel.WriteField("DESTINATARIO", plDetResult.nombredestinatario);
             simpleExcel.WriteField("DIRECCION", plDetResult.dirdestinatario);
@@ -469,7 +469,7 @@ namespace ERP.Core
             simpleExcel.WriteField("OBSERVACIONES", $"{plDetResult.numerodocint},  {plDetResult.observac}");
 
             break;
-          case TipoArchivoPlanoServicioTransportadora.SERVIENTREGA:
+          case TipoArchivoPlanoServicioTransportadora.Servientrega:
             //Specific Columns for layout
             simpleExcel.WriteField("DESTINATARIO", plDetResult.nombredestinatario);
             simpleExcel.WriteField("DIRECCION", plDetResult.dirdestinatario);
@@ -481,7 +481,7 @@ namespace ERP.Core
             simpleExcel.WriteField("PesoVolumen_K", decimal.Round((plDetResult.pesovolumenkg), 0), SimpleExcelExporter.FormatColumn.Numeric0D);
             simpleExcel.WriteField("OBSERVACIONES", $"{plDetResult.numerodocint} {plDetResult.observac}");
             break;
-          case TipoArchivoPlanoServicioTransportadora.MIRANDA:
+          case TipoArchivoPlanoServicioTransportadora.Miranda:
 
             simpleExcel.WriteField("Nombre", plDetResult.nombredestinatario);
             simpleExcel.WriteField("Contacto", "");
@@ -500,7 +500,7 @@ namespace ERP.Core
             simpleExcel.WriteField("REFERENCIA", $"CYRIVIK-{plDetResult.NomFidePrograma}");
             break;
 
-          case TipoArchivoPlanoServicioTransportadora.INTERRAPIDISIMO:
+          case TipoArchivoPlanoServicioTransportadora.Interrapidisimo:
 
             simpleExcel.WriteField("FECHA DESPACHO", DateTime.Now.Date, SimpleExcelExporter.FormatColumn.DateFormat);
             simpleExcel.WriteField("# DOCUMENTO", plDetResult.numerodocint);

@@ -215,7 +215,7 @@ namespace ERP.Core
             doc.estado = (short)estado;
             doc.estadofludoc = GetEquivalentStateForEstadofludoc(estado);
 
-            if (estado == EstadoDocumento.SeparacionConfirmada)
+            if (estado == EstadoDocumento.SeparacionFisicaConfirmada)
             {
                 doc.separacionconfirmada = true;
             }
@@ -252,7 +252,7 @@ namespace ERP.Core
 
             // Only this status also sets separacionconfirmada. Nothing here clears that flag for
             // other statuses.
-            if (newStatus == (short)EstadoDocumento.SeparacionConfirmada)
+            if (newStatus == (short)EstadoDocumento.SeparacionFisicaConfirmada)
             {
                 sqlCommand.AppendLine($"UPDATE dbo.documento SET estado={newStatus}, estadofludoc='{newStatusFludoc}', fechaestado='{newStatusDateTime:yyyy-MM-ddTHH:mm:ss}', estadohistorico='{historicalState}',  separacionconfirmada=1 WHERE id = {documentoID};");
             }
@@ -471,46 +471,46 @@ namespace ERP.Core
         /// </summary>
         public static EstadoDocumento GetEquivalentStateForTheOldState(string estadofldoc)
         {
-            if (estadofldoc.ToLower() == EstadosFludoc.AprobaCartera.Codigo.ToLower()) return EstadoDocumento.ApruebaCartera;
-            if (estadofldoc.ToLower() == EstadosFludoc.AprobaComercial.Codigo.ToLower()) return EstadoDocumento.AutorizadoComercial;
-            if (estadofldoc.ToLower() == EstadosFludoc.AprobadoCompleto.Codigo.ToLower()) return EstadoDocumento.AprobadoCompleto;
+            if (estadofldoc.ToLower() == EstadosFludoc.AprobaCartera.Codigo.ToLower()) return EstadoDocumento.AprobadoCartera;
+            if (estadofldoc.ToLower() == EstadosFludoc.AprobaComercial.Codigo.ToLower()) return EstadoDocumento.AprobadoComercial;
+            if (estadofldoc.ToLower() == EstadosFludoc.AprobadoCompleto.Codigo.ToLower()) return EstadoDocumento.Aprobado;
             if (estadofldoc.ToLower() == EstadosFludoc.CotizacionAFactura.Codigo.ToLower()) return EstadoDocumento.CotizacionAFactura;
-            if (estadofldoc.ToLower() == EstadosFludoc.DevueltoInconformidad.Codigo.ToLower()) return EstadoDocumento.DevueltoInconformidad;
-            if (estadofldoc.ToLower() == EstadosFludoc.DocBodegaDual.Codigo.ToLower()) return EstadoDocumento.DocBodegaDual;
-            if (estadofldoc.ToLower() == EstadosFludoc.EjecutaAprobacion.Codigo.ToLower()) return EstadoDocumento.EjecucionAproboDescuentos;
-            if (estadofldoc.ToLower() == EstadosFludoc.EnRutado.Codigo.ToLower()) return EstadoDocumento.EnRuta;
+            if (estadofldoc.ToLower() == EstadosFludoc.DevueltoInconformidad.Codigo.ToLower()) return EstadoDocumento.DevuelvoInconformidad;
+            if (estadofldoc.ToLower() == EstadosFludoc.DocBodegaDual.Codigo.ToLower()) return EstadoDocumento.DivisionRequeridaDocumentoBodegaDual;
+            if (estadofldoc.ToLower() == EstadosFludoc.EjecutaAprobacion.Codigo.ToLower()) return EstadoDocumento.FlujoDeAprobacionPedidosEjecutado;
+            if (estadofldoc.ToLower() == EstadosFludoc.EnRutado.Codigo.ToLower()) return EstadoDocumento.EnRutado;
             if (estadofldoc.ToLower() == EstadosFludoc.EntradaRecibidaFisica.Codigo.ToLower()) return EstadoDocumento.EntradaRecibidaFisica;
             if (estadofldoc.ToLower() == EstadosFludoc.Entregado.Codigo.ToLower()) return EstadoDocumento.Entregado;
             if (estadofldoc.ToLower() == EstadosFludoc.NoEntregado.Codigo.ToLower()) return EstadoDocumento.NoEntregado;
             if (estadofldoc.ToLower() == EstadosFludoc.EntregadoParcial.Codigo.ToLower()) return EstadoDocumento.EntregadoParcial;
-            if (estadofldoc.ToLower() == EstadosFludoc.EnviadoAERPExterno.Codigo.ToLower()) return EstadoDocumento.Enviado;
+            if (estadofldoc.ToLower() == EstadosFludoc.EnviadoAERPExterno.Codigo.ToLower()) return EstadoDocumento.EnviadoAERPExterno;
             if (estadofldoc.ToLower() == EstadosFludoc.LegalizacionEnCurso.Codigo.ToLower()) return EstadoDocumento.LegalizacionEnCurso;
             if (estadofldoc.ToLower() == EstadosFludoc.LegalizacionFinalizada.Codigo.ToLower()) return EstadoDocumento.LegalizacionFinalizada;
             // NoAprobado and PedidoRechazado both map to NoAprobado. The reverse mapping sends
             // NoAprobado to PedidoRechazado, so a stored NoAprobado code does not round-trip to
             // itself.
             if (estadofldoc.ToLower() == EstadosFludoc.NoAprobado.Codigo.ToLower()) return EstadoDocumento.NoAprobado;
-            if (estadofldoc.ToLower() == EstadosFludoc.TrasladoDeInventarioDespachado.Codigo.ToLower()) return EstadoDocumento.TrasladoDespachado;
+            if (estadofldoc.ToLower() == EstadosFludoc.TrasladoDeInventarioDespachado.Codigo.ToLower()) return EstadoDocumento.TrasladoDeInventarioDespachado;
             if (estadofldoc.ToLower() == EstadosFludoc.PedidoAFactura.Codigo.ToLower()) return EstadoDocumento.PedidoAFactura;
             if (estadofldoc.ToLower() == EstadosFludoc.PedidoRechazado.Codigo.ToLower()) return EstadoDocumento.NoAprobado;
             if (estadofldoc.ToLower() == EstadosFludoc.PreAprobadoVentapp.Codigo.ToLower()) return EstadoDocumento.PreAprobadoVentapp;
-            if (estadofldoc.ToLower() == EstadosFludoc.RecibidoEnServidor.Codigo.ToLower()) return EstadoDocumento.Temporal;
-            if (estadofldoc.ToLower() == EstadosFludoc.ReciboInvalidado.Codigo.ToLower()) return EstadoDocumento.ReciboInvalidado;
-            if (estadofldoc.ToLower() == EstadosFludoc.ReciboPosfechado.Codigo.ToLower()) return EstadoDocumento.ReciboPosfechado;
+            if (estadofldoc.ToLower() == EstadosFludoc.RecibidoEnServidor.Codigo.ToLower()) return EstadoDocumento.RecibidoDesdeMovil;
+            if (estadofldoc.ToLower() == EstadosFludoc.ReciboInvalidado.Codigo.ToLower()) return EstadoDocumento.ReciboCajaInvalidado;
+            if (estadofldoc.ToLower() == EstadosFludoc.ReciboPosfechado.Codigo.ToLower()) return EstadoDocumento.ReciboCajaPosfechado;
             if (estadofldoc.ToLower() == EstadosFludoc.ReDespacho.Codigo.ToLower()) return EstadoDocumento.ReDespacho;
-            if (estadofldoc.ToLower() == EstadosFludoc.SegmentacionCompleta.Codigo.ToLower()) return EstadoDocumento.SegmentacionCompleta;
-            if (estadofldoc.ToLower() == EstadosFludoc.SeparacionIniciada.Codigo.ToLower()) return EstadoDocumento.SeparacionIniciada;
-            if (estadofldoc.ToLower() == EstadosFludoc.SeparacionChequeo.Codigo.ToLower()) return EstadoDocumento.SeparacionChequeo;
-            if (estadofldoc.ToLower() == EstadosFludoc.SeparacionConfirmada.Codigo.ToLower()) return EstadoDocumento.SeparacionConfirmada;
-            if (estadofldoc.ToLower() == EstadosFludoc.Toxico.Codigo.ToLower()) return EstadoDocumento.Toxico;
-            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_Cancelled.Codigo.ToLower()) return EstadoDocumento.WooCommerceCancelled;
-            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_Completed.Codigo.ToLower()) return EstadoDocumento.WooCommerceCompleted;
-            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_Failed.Codigo.ToLower()) return EstadoDocumento.WooCommerceFailed;
-            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_OnHold.Codigo.ToLower()) return EstadoDocumento.WooCommerceOnHold;
-            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_Pending.Codigo.ToLower()) return EstadoDocumento.WooCommercePending;
-            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_Processing.Codigo.ToLower()) return EstadoDocumento.WooCommerceProcessing;
-            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_Refunded.Codigo.ToLower()) return EstadoDocumento.WooCommerceRefunded;
-            return EstadoDocumento.EnNada;
+            if (estadofldoc.ToLower() == EstadosFludoc.SegmentacionCompleta.Codigo.ToLower()) return EstadoDocumento.SegmentacionArticulosToxicosCompletada;
+            if (estadofldoc.ToLower() == EstadosFludoc.SeparacionIniciada.Codigo.ToLower()) return EstadoDocumento.SeparacionFisicaIniciada;
+            if (estadofldoc.ToLower() == EstadosFludoc.SeparacionChequeo.Codigo.ToLower()) return EstadoDocumento.SeparacionFisicaEnChequeo;
+            if (estadofldoc.ToLower() == EstadosFludoc.SeparacionConfirmada.Codigo.ToLower()) return EstadoDocumento.SeparacionFisicaConfirmada;
+            if (estadofldoc.ToLower() == EstadosFludoc.Toxico.Codigo.ToLower()) return EstadoDocumento.DocumentoConArticulosToxicos;
+            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_Cancelled.Codigo.ToLower()) return EstadoDocumento.Woocommerce_cancelled;
+            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_Completed.Codigo.ToLower()) return EstadoDocumento.Woocommerce_completed;
+            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_Failed.Codigo.ToLower()) return EstadoDocumento.Woocommerce_failed;
+            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_OnHold.Codigo.ToLower()) return EstadoDocumento.Woocommerce_OnHold;
+            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_Pending.Codigo.ToLower()) return EstadoDocumento.Woocommerce_Pending;
+            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_Processing.Codigo.ToLower()) return EstadoDocumento.Woocommerce_processing;
+            if (estadofldoc.ToLower() == EstadosFludoc.Woocommerce_Refunded.Codigo.ToLower()) return EstadoDocumento.Woocommerce_refunded;
+            return EstadoDocumento.SinEstado;
         }
 
         /// <summary>
@@ -522,44 +522,44 @@ namespace ERP.Core
         {
             switch (estado)
             {
-                case EstadoDocumento.ApruebaCartera: return EstadosFludoc.AprobaCartera.Codigo;
-                case EstadoDocumento.AutorizadoComercial: return EstadosFludoc.AprobaComercial.Codigo;
-                case EstadoDocumento.AprobadoCompleto: return EstadosFludoc.AprobadoCompleto.Codigo;
+                case EstadoDocumento.AprobadoCartera: return EstadosFludoc.AprobaCartera.Codigo;
+                case EstadoDocumento.AprobadoComercial: return EstadosFludoc.AprobaComercial.Codigo;
+                case EstadoDocumento.Aprobado: return EstadosFludoc.AprobadoCompleto.Codigo;
                 case EstadoDocumento.CotizacionAFactura: return EstadosFludoc.CotizacionAFactura.Codigo;
                 case EstadoDocumento.PedidoAFactura: return EstadosFludoc.PedidoAFactura.Codigo;
-                case EstadoDocumento.PreFacturado: return EstadosFludoc.PreFacturado.Codigo;
+                case EstadoDocumento.PedidoPreFacturado: return EstadosFludoc.PreFacturado.Codigo;
                 case EstadoDocumento.PrefacturaFacturada: return EstadosFludoc.PrefacturaFacturada.Codigo;
                 case EstadoDocumento.PreFacturaRequerida: return EstadosFludoc.PreFacturaRequerida.Codigo;
-                case EstadoDocumento.TrasladoDespachado: return EstadosFludoc.TrasladoDeInventarioDespachado.Codigo;
-                case EstadoDocumento.DevueltoInconformidad: return EstadosFludoc.DevueltoInconformidad.Codigo;
-                case EstadoDocumento.DocBodegaDual: return EstadosFludoc.DocBodegaDual.Codigo;
-                case EstadoDocumento.EjecucionAproboDescuentos: return EstadosFludoc.EjecutaAprobacion.Codigo;
-                case EstadoDocumento.EnRuta: return EstadosFludoc.EnRutado.Codigo;
+                case EstadoDocumento.TrasladoDeInventarioDespachado: return EstadosFludoc.TrasladoDeInventarioDespachado.Codigo;
+                case EstadoDocumento.DevuelvoInconformidad: return EstadosFludoc.DevueltoInconformidad.Codigo;
+                case EstadoDocumento.DivisionRequeridaDocumentoBodegaDual: return EstadosFludoc.DocBodegaDual.Codigo;
+                case EstadoDocumento.FlujoDeAprobacionPedidosEjecutado: return EstadosFludoc.EjecutaAprobacion.Codigo;
+                case EstadoDocumento.EnRutado: return EstadosFludoc.EnRutado.Codigo;
                 case EstadoDocumento.EntradaRecibidaFisica: return EstadosFludoc.EntradaRecibidaFisica.Codigo;
                 case EstadoDocumento.Entregado: return EstadosFludoc.Entregado.Codigo;
                 case EstadoDocumento.NoEntregado: return EstadosFludoc.NoEntregado.Codigo;
                 case EstadoDocumento.EntregadoParcial: return EstadosFludoc.EntregadoParcial.Codigo;
-                case EstadoDocumento.Enviado: return EstadosFludoc.EnviadoAERPExterno.Codigo;
+                case EstadoDocumento.EnviadoAERPExterno: return EstadosFludoc.EnviadoAERPExterno.Codigo;
                 case EstadoDocumento.LegalizacionEnCurso: return EstadosFludoc.LegalizacionEnCurso.Codigo;
                 case EstadoDocumento.LegalizacionFinalizada: return EstadosFludoc.LegalizacionFinalizada.Codigo;
                 case EstadoDocumento.NoAprobado: return EstadosFludoc.PedidoRechazado.Codigo;
                 case EstadoDocumento.PreAprobadoVentapp: return EstadosFludoc.PreAprobadoVentapp.Codigo;
-                case EstadoDocumento.Temporal: return EstadosFludoc.RecibidoEnServidor.Codigo;
-                case EstadoDocumento.ReciboInvalidado: return EstadosFludoc.ReciboInvalidado.Codigo;
-                case EstadoDocumento.ReciboPosfechado: return EstadosFludoc.ReciboPosfechado.Codigo;
+                case EstadoDocumento.RecibidoDesdeMovil: return EstadosFludoc.RecibidoEnServidor.Codigo;
+                case EstadoDocumento.ReciboCajaInvalidado: return EstadosFludoc.ReciboInvalidado.Codigo;
+                case EstadoDocumento.ReciboCajaPosfechado: return EstadosFludoc.ReciboPosfechado.Codigo;
                 case EstadoDocumento.ReDespacho: return EstadosFludoc.ReDespacho.Codigo;
-                case EstadoDocumento.SegmentacionCompleta: return EstadosFludoc.SegmentacionCompleta.Codigo;
-                case EstadoDocumento.SeparacionIniciada: return EstadosFludoc.SeparacionIniciada.Codigo;
-                case EstadoDocumento.SeparacionChequeo: return EstadosFludoc.SeparacionChequeo.Codigo;
-                case EstadoDocumento.SeparacionConfirmada: return EstadosFludoc.SeparacionConfirmada.Codigo;
-                case EstadoDocumento.Toxico: return EstadosFludoc.Toxico.Codigo;
-                case EstadoDocumento.WooCommerceCancelled: return EstadosFludoc.Woocommerce_Cancelled.Codigo;
-                case EstadoDocumento.WooCommerceCompleted: return EstadosFludoc.Woocommerce_Completed.Codigo;
-                case EstadoDocumento.WooCommerceFailed: return EstadosFludoc.Woocommerce_Failed.Codigo;
-                case EstadoDocumento.WooCommerceOnHold: return EstadosFludoc.Woocommerce_OnHold.Codigo;
-                case EstadoDocumento.WooCommercePending: return EstadosFludoc.Woocommerce_Pending.Codigo;
-                case EstadoDocumento.WooCommerceProcessing: return EstadosFludoc.Woocommerce_Processing.Codigo;
-                case EstadoDocumento.WooCommerceRefunded: return EstadosFludoc.Woocommerce_Refunded.Codigo;
+                case EstadoDocumento.SegmentacionArticulosToxicosCompletada: return EstadosFludoc.SegmentacionCompleta.Codigo;
+                case EstadoDocumento.SeparacionFisicaIniciada: return EstadosFludoc.SeparacionIniciada.Codigo;
+                case EstadoDocumento.SeparacionFisicaEnChequeo: return EstadosFludoc.SeparacionChequeo.Codigo;
+                case EstadoDocumento.SeparacionFisicaConfirmada: return EstadosFludoc.SeparacionConfirmada.Codigo;
+                case EstadoDocumento.DocumentoConArticulosToxicos: return EstadosFludoc.Toxico.Codigo;
+                case EstadoDocumento.Woocommerce_cancelled: return EstadosFludoc.Woocommerce_Cancelled.Codigo;
+                case EstadoDocumento.Woocommerce_completed: return EstadosFludoc.Woocommerce_Completed.Codigo;
+                case EstadoDocumento.Woocommerce_failed: return EstadosFludoc.Woocommerce_Failed.Codigo;
+                case EstadoDocumento.Woocommerce_OnHold: return EstadosFludoc.Woocommerce_OnHold.Codigo;
+                case EstadoDocumento.Woocommerce_Pending: return EstadosFludoc.Woocommerce_Pending.Codigo;
+                case EstadoDocumento.Woocommerce_processing: return EstadosFludoc.Woocommerce_Processing.Codigo;
+                case EstadoDocumento.Woocommerce_refunded: return EstadosFludoc.Woocommerce_Refunded.Codigo;
             }
 
             return EstadosFludoc.SinEstado.Codigo;
@@ -580,29 +580,29 @@ namespace ERP.Core
             {
                 estado = EstadoDocumento.NoAprobado;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.ApruebaCartera))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.AprobadoCartera))
             {
-                estado = EstadoDocumento.ApruebaCartera;
+                estado = EstadoDocumento.AprobadoCartera;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.EjecucionAproboDescuentos))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.FlujoDeAprobacionPedidosEjecutado))
             {
-                estado = EstadoDocumento.EjecucionAproboDescuentos;
+                estado = EstadoDocumento.FlujoDeAprobacionPedidosEjecutado;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.AutorizadoComercial))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.AprobadoComercial))
             {
-                estado = EstadoDocumento.AutorizadoComercial;
+                estado = EstadoDocumento.AprobadoComercial;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.SegmentacionCompleta))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.SegmentacionArticulosToxicosCompletada))
             {
-                estado = EstadoDocumento.SegmentacionCompleta;
+                estado = EstadoDocumento.SegmentacionArticulosToxicosCompletada;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.SeparacionIniciada))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.SeparacionFisicaIniciada))
             {
-                estado = EstadoDocumento.SeparacionIniciada;
+                estado = EstadoDocumento.SeparacionFisicaIniciada;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.SeparacionChequeo))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.SeparacionFisicaEnChequeo))
             {
-                estado = EstadoDocumento.SeparacionChequeo;
+                estado = EstadoDocumento.SeparacionFisicaEnChequeo;
             }
             else if (its.Any(t => t.estado == (short)EstadoDocumento.PedidoAFactura))
             {
@@ -612,9 +612,9 @@ namespace ERP.Core
             {
                 estado = EstadoDocumento.CotizacionAFactura;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.PreFacturado))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.PedidoPreFacturado))
             {
-                estado = EstadoDocumento.PreFacturado;
+                estado = EstadoDocumento.PedidoPreFacturado;
             }
             else if (its.Any(t => t.estado == (short)EstadoDocumento.PrefacturaFacturada))
             {
@@ -628,29 +628,29 @@ namespace ERP.Core
             {
                 estado = EstadoDocumento.EntradaRecibidaFisica;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.AprobadoCompleto))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.Aprobado))
             {
-                estado = EstadoDocumento.AprobadoCompleto;
+                estado = EstadoDocumento.Aprobado;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.DocBodegaDual))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.DivisionRequeridaDocumentoBodegaDual))
             {
-                estado = EstadoDocumento.DocBodegaDual;
+                estado = EstadoDocumento.DivisionRequeridaDocumentoBodegaDual;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.SeparacionConfirmada))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.SeparacionFisicaConfirmada))
             {
-                estado = EstadoDocumento.SeparacionConfirmada;
+                estado = EstadoDocumento.SeparacionFisicaConfirmada;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.EnRuta))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.EnRutado))
             {
-                estado = EstadoDocumento.EnRuta;
+                estado = EstadoDocumento.EnRutado;
             }
             else if (its.Any(t => t.estado == (short)EstadoDocumento.Entregado))
             {
                 estado = EstadoDocumento.Entregado;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.DevueltoInconformidad))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.DevuelvoInconformidad))
             {
-                estado = EstadoDocumento.DevueltoInconformidad;
+                estado = EstadoDocumento.DevuelvoInconformidad;
             }
 
             return estado;

@@ -110,7 +110,7 @@ namespace ERP.Core.AuthorizedOperations
                 // The bool result of Execute is not checked; the request is marked Confirmed
                 // whatever it returns.
                 await Execute();
-                solicitud.estado = (short)ERP.Constants.RequestApprovalOperationStatus.Confirmed;
+                solicitud.estado = (short)ERP.Constants.RequestApprovalOperationStatus.ApprovedAndExecuted;
                 solicitud.usuarioautoriza = UOW.DC.CurrentUser;
                 await UOW.SaveAsync();
 

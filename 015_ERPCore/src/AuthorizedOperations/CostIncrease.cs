@@ -85,7 +85,7 @@ namespace ERP.Core.AuthorizedOperations
         {
             //Tomando los registros que se encuentren pendientes de aprobacion
             var Requests = await UOW.solicitudaprobacionoperacionRepo
-                                        .GetQuery().Where(t => t.estado == (short)RequestApprovalOperationStatus.Pending)
+                                        .GetQuery().Where(t => t.estado == (short)RequestApprovalOperationStatus.Requested)
                                         .Select(t=>new { t.id, t.estado,  t.operacion })
                                         .ToListAsync();
             // Every pending request of every type is loaded and parsed, since this query does not

@@ -95,7 +95,7 @@ namespace ERP.Core.AuthorizedOperations
         {
             //Tomando los registros que se encuentren pendientes de aprobacion
             var Requests = await uow.solicitudaprobacionoperacionRepo
-                                        .GetQuery().Where(t => t.tipooperacion == 2 && t.estado == (short)RequestApprovalOperationStatus.Pending)
+                                        .GetQuery().Where(t => t.tipooperacion == 2 && t.estado == (short)RequestApprovalOperationStatus.Requested)
                                         .Select(t => new { t.id, t.estado, t.operacion })
                                         .ToListAsync();
             foreach (var record in Requests)

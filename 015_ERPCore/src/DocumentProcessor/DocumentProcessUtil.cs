@@ -1,4 +1,5 @@
 using Fennetix.Common.Serialization;
+using ERP.Constants;
 using ERP.DAL.Repositories;
 using ERP.Entities;
 
@@ -7,7 +8,7 @@ namespace ERP.Core.DocumentProcessor
     public class DocumentProcessUtil
     {
         /// <summary>
-        /// Builds an unsaved process in the EnEspera state. The settings are stored as JSON in
+        /// Builds an unsaved process, waiting to be run (Noprocesado). The settings are stored as JSON in
         /// parametros and the host name is recorded in pc.
         /// </summary>
         public static proceso CreateProcessBussines(DatosExtra.DatosExtra configuracion, string usuarioCreador)
@@ -15,7 +16,7 @@ namespace ERP.Core.DocumentProcessor
             // Persisting the process is left to the caller.
             var proceso = new proceso
             {
-                estado = (short)ProcessState.EnEspera,
+                estado = (short)EstadoProcesoSistema.Noprocesado,
                 parametros = JsonSerialization.Serialize(configuracion),
                 usuario = usuarioCreador,
                 pc = OSUtil.GetComputerName()

@@ -1,6 +1,7 @@
 using Fennetix.Common.WebApi.Client;
 using ERP.Constants;
 using IdentityModel.Client;
+using System.Net.Http;
 
 namespace ERP.Core.Proxies;
 
@@ -51,6 +52,15 @@ public class BaseErpSecuredHttpModel : HttpModelBase
 
     #region Methods
 
+    /// <summary>
+    /// A service address set in the configuration (appSettings) under key replaces the built-in one.
+    /// </summary>
+    protected static String ConfiguredUri(String key, String builtInUri)
+    {
+        String configured = System.Configuration.ConfigurationManager.AppSettings[key];
+        return String.IsNullOrEmpty(configured) ? builtInUri : configured;
+    }
+
     public override System.Net.Http.HttpClient CreateAndConfigureHttpClient()
     {
         System.Net.Http.HttpClient hc = base.CreateAndConfigureHttpClient();
@@ -74,17 +84,17 @@ public class BaseErpSecuredHttpModel : HttpModelBase
         String password = null)
     {
         String uriServiceToken = null;
-        if (destinationEnvironment == ApplicationEnvironment.Development)
+        if (destinationEnvironment == ApplicationEnvironment.Dev)
         {
-            uriServiceToken = "https://sso-dev.example/";
+            uriServiceToken = ConfiguredUri("SsoUri.Dev", "https://sso-dev.example/");
         }
-        else if (destinationEnvironment == ApplicationEnvironment.Staging)
+        else if (destinationEnvironment == ApplicationEnvironment.Stage)
         {
-            uriServiceToken = "https://sso-stage.example/";
+            uriServiceToken = ConfiguredUri("SsoUri.Stage", "https://sso-stage.example/");
         }
-        else if (destinationEnvironment == ApplicationEnvironment.Production)
+        else if (destinationEnvironment == ApplicationEnvironment.Produccion)
         {
-            uriServiceToken = "https://sso.example/";
+            uriServiceToken = ConfiguredUri("SsoUri.Produccion", "https://sso.example/");
         }
 
         // Any environment other than the three above has no sign-in server here, so this fails

@@ -33,12 +33,12 @@ public class LicensingProxy : BaseErpSecuredHttpModel
 
         switch (applicationEnvironment)
         {
-            case ApplicationEnvironment.Development:
-                uri = "https://licensing-dev.example/"; break;
-            case ApplicationEnvironment.Staging:
-                uri = "https://licensing-stage.example/"; break;
-            case ApplicationEnvironment.Production:
-                uri = "https://licensing.example/"; break;
+            case ApplicationEnvironment.Dev:
+                uri = ConfiguredUri("LicensingUri.Dev", "https://licensing-dev.example/"); break;
+            case ApplicationEnvironment.Stage:
+                uri = ConfiguredUri("LicensingUri.Stage", "https://licensing-stage.example/"); break;
+            case ApplicationEnvironment.Produccion:
+                uri = ConfiguredUri("LicensingUri.Produccion", "https://licensing.example/"); break;
         }
 
         return uri;

@@ -1,3 +1,4 @@
+using ERP.Constants;
 using ERP.DAL.Repositories;
 using ERP.Entities;
 using Microsoft.EntityFrameworkCore;

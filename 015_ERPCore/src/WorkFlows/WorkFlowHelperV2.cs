@@ -170,9 +170,9 @@ namespace ERP.Core.WorkFlows
             {
                 newStatus = EstadoDocumento.Facturado;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.AprobadoCompleto))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.Aprobado))
             {
-                newStatus = EstadoDocumento.AprobadoCompleto;
+                newStatus = EstadoDocumento.Aprobado;
             }
             else if (its.Any(t => t.estado == (short)EstadoDocumento.Despachado))
             {
@@ -190,9 +190,9 @@ namespace ERP.Core.WorkFlows
             {
                 newStatus = EstadoDocumento.Entregado;
             }
-            else if (its.Any(t => t.estado == (short)EstadoDocumento.DevueltoInconformidad))
+            else if (its.Any(t => t.estado == (short)EstadoDocumento.DevuelvoInconformidad))
             {
-                newStatus = EstadoDocumento.DevueltoInconformidad;
+                newStatus = EstadoDocumento.DevuelvoInconformidad;
             }
             
             return newStatus;
@@ -205,17 +205,17 @@ namespace ERP.Core.WorkFlows
         {
             switch (estado)
             {
-                case EstadoDocumento.AprobaCartera:
+                case EstadoDocumento.AprobadoCartera:
                     return EstadosFludoc.AprobaCartera.Codigo;
-                case EstadoDocumento.AprobaComercial:
+                case EstadoDocumento.AprobadoComercial:
                     return EstadosFludoc.AprobaComercial.Codigo;
-                case EstadoDocumento.AprobadoCompleto:
+                case EstadoDocumento.Aprobado:
                     return EstadosFludoc.AprobadoCompleto.Codigo;
                 case EstadoDocumento.CotizacionAFactura:
                     return EstadosFludoc.CotizacionAFactura.Codigo;
                 case EstadoDocumento.PedidoAFactura:
                     return EstadosFludoc.PedidoAFactura.Codigo;
-                case EstadoDocumento.PreFacturado:
+                case EstadoDocumento.PedidoPreFacturado:
                     return EstadosFludoc.PreFacturado.Codigo;
                 case EstadoDocumento.PrefacturaFacturada:
                     return EstadosFludoc.PrefacturaFacturada.Codigo;
@@ -223,11 +223,11 @@ namespace ERP.Core.WorkFlows
                     return EstadosFludoc.PreFacturaRequerida.Codigo;
                 case EstadoDocumento.TrasladoDeInventarioDespachado:
                     return EstadosFludoc.TrasladoDeInventarioDespachado.Codigo;
-                case EstadoDocumento.DevueltoInconformidad:
+                case EstadoDocumento.DevuelvoInconformidad:
                     return EstadosFludoc.DevueltoInconformidad.Codigo;
-                case EstadoDocumento.DocBodegaDual:
+                case EstadoDocumento.DivisionRequeridaDocumentoBodegaDual:
                     return EstadosFludoc.DocBodegaDual.Codigo;
-                case EstadoDocumento.EjecutaAprobacion:
+                case EstadoDocumento.FlujoDeAprobacionPedidosEjecutado:
                     return EstadosFludoc.EjecutaAprobacion.Codigo;
                 case EstadoDocumento.EnRutado:
                     return EstadosFludoc.EnRutado.Codigo;
@@ -245,41 +245,41 @@ namespace ERP.Core.WorkFlows
                     return EstadosFludoc.LegalizacionEnCurso.Codigo;
                 case EstadoDocumento.LegalizacionFinalizada:
                     return EstadosFludoc.LegalizacionFinalizada.Codigo;
-                case EstadoDocumento.PedidoRechazado:
+                case EstadoDocumento.NoAprobado:
                     return EstadosFludoc.PedidoRechazado.Codigo;
                 case EstadoDocumento.PreAprobadoVentapp:
                     return EstadosFludoc.PreAprobadoVentapp.Codigo;
-                case EstadoDocumento.RecibidoEnServidor:
+                case EstadoDocumento.RecibidoDesdeMovil:
                     return EstadosFludoc.RecibidoEnServidor.Codigo;
-                case EstadoDocumento.ReciboInvalidado:
+                case EstadoDocumento.ReciboCajaInvalidado:
                     return EstadosFludoc.ReciboInvalidado.Codigo;
-                case EstadoDocumento.ReciboPosfechado:
+                case EstadoDocumento.ReciboCajaPosfechado:
                     return EstadosFludoc.ReciboPosfechado.Codigo;
                 case EstadoDocumento.ReDespacho:
                     return EstadosFludoc.ReDespacho.Codigo;
-                case EstadoDocumento.SegmentacionCompleta:
+                case EstadoDocumento.SegmentacionArticulosToxicosCompletada:
                     return EstadosFludoc.SegmentacionCompleta.Codigo;
-                case EstadoDocumento.SeparacionIniciada:
+                case EstadoDocumento.SeparacionFisicaIniciada:
                     return EstadosFludoc.SeparacionIniciada.Codigo;
-                case EstadoDocumento.SeparacionChequeo:
+                case EstadoDocumento.SeparacionFisicaEnChequeo:
                     return EstadosFludoc.SeparacionChequeo.Codigo;
-                case EstadoDocumento.SeparacionConfirmada:
+                case EstadoDocumento.SeparacionFisicaConfirmada:
                     return EstadosFludoc.SeparacionConfirmada.Codigo;
-                case EstadoDocumento.Toxico:
+                case EstadoDocumento.DocumentoConArticulosToxicos:
                     return EstadosFludoc.Toxico.Codigo;
-                case EstadoDocumento.Woocommerce_Cancelled:
+                case EstadoDocumento.Woocommerce_cancelled:
                     return EstadosFludoc.Woocommerce_Cancelled.Codigo;
-                case EstadoDocumento.Woocommerce_Completed:
+                case EstadoDocumento.Woocommerce_completed:
                     return EstadosFludoc.Woocommerce_Completed.Codigo;
-                case EstadoDocumento.Woocommerce_Failed:
+                case EstadoDocumento.Woocommerce_failed:
                     return EstadosFludoc.Woocommerce_Failed.Codigo;
                 case EstadoDocumento.Woocommerce_OnHold:
                     return EstadosFludoc.Woocommerce_OnHold.Codigo;
                 case EstadoDocumento.Woocommerce_Pending:
                     return EstadosFludoc.Woocommerce_Pending.Codigo;
-                case EstadoDocumento.Woocommerce_Processing:
+                case EstadoDocumento.Woocommerce_processing:
                     return EstadosFludoc.Woocommerce_Processing.Codigo;
-                case EstadoDocumento.Woocommerce_Refunded:
+                case EstadoDocumento.Woocommerce_refunded:
                     return EstadosFludoc.Woocommerce_Refunded.Codigo;
                 default:
                     return EstadosFludoc.SinEstado.Codigo;
@@ -362,7 +362,7 @@ namespace ERP.Core.WorkFlows
             {
                 // Attaches the change to the first pending or queued webhook event for the item
                 // table; there is no ordering, so which one is taken depends on the database.
-                var availableOrNewWebhookEvent = OC.WebhookEventStatus.Where(w => w.TableId == (short)TableColumnLabelMapping.ItArt && (w.Status == (int)WebhookEventStatusString.Pending || w.Status == (int)WebhookEventStatusString.InQueue)).FirstOrDefault();
+                var availableOrNewWebhookEvent = OC.WebhookEventStatus.Where(w => w.TableId == (short)TableColumnLabelMapping.ItArt && (w.Status == (int)WebhookEventStatusEnum.Pending || w.Status == (int)WebhookEventStatusEnum.InQueue)).FirstOrDefault();
 
                 // With no open event the change is rejected by an exception, after the item state
                 // and flow row were already set in the context.
@@ -416,7 +416,7 @@ namespace ERP.Core.WorkFlows
             doc.estado = (short)estado;
             doc.estadofludoc = GetEquivalentStateForEstadofludoc(estado);
             // The flag is set here and never reset by this class.
-            if (estado == EstadoDocumento.SeparacionConfirmada)
+            if (estado == EstadoDocumento.SeparacionFisicaConfirmada)
             {
                 // la separación solo se confirma una vez            
                 doc.separacionconfirmada = true;
@@ -446,7 +446,7 @@ namespace ERP.Core.WorkFlows
             var estadoId = (short)estado;
             var estadofludoc = GetEquivalentStateForEstadofludoc(estado);
             var fechaestado = OC.GetDateTime();
-            if (estadoId == (short)EstadoDocumento.SeparacionConfirmada)
+            if (estadoId == (short)EstadoDocumento.SeparacionFisicaConfirmada)
             {
                 command.AppendLine($"UPDATE dbo.documento SET estado={estadoId}, estadofludoc='{estadofludoc}', fechaestado='{fechaestado.ToString("yyyy-MM-ddTHH:mm:ss")}', estadohistorico='{estadohistorico}',  separacionconfirmada=1 WHERE id = {documentoID};");
             }
@@ -472,7 +472,7 @@ namespace ERP.Core.WorkFlows
                 // fechaestado.
                 availableOrNewWebhookEvent.CreatedAt = DateTime.Now;
                 availableOrNewWebhookEvent.TableId = (short)TableColumnLabelMapping.Doc;
-                availableOrNewWebhookEvent.Status = (int)WebhookEventStatusString.Pending;
+                availableOrNewWebhookEvent.Status = (int)WebhookEventStatusEnum.Pending;
                 availableOrNewWebhookEvent.WebhookUrl = "/award-catalogs-api/api/v1/Awards/erp/awards";
                 availableOrNewWebhookEvent.ProcessedAt = null;
                 availableOrNewWebhookEvent.ResponseCode = null;
