@@ -14,19 +14,107 @@ namespace ERP.Core.Models
 {
     public partial class DynaInboundProductTransactionRowModel : BaseModel<ProductTransactionRow, IGenericTable<ITableField>>
     {
-        public int ProductId { get; set; }
+        public int ProductId
+        {
+            get => Entity.ProductId;
+            set
+            {
+                Entity.ProductId = value;
+                NotifyPropertyChanged(nameof(ProductId));
+            }
+        }
 
-        public decimal MainQuantity { get; set; }
+        public decimal MainQuantity
+        {
+            get => Entity.MainQuantity;
+            set
+            {
+                Entity.MainQuantity = value;
+                NotifyPropertyChanged(nameof(MainQuantity));
+            }
+        }
 
-        public decimal AlternativeQuantity { get; set; }
+        public decimal AlternativeQuantity
+        {
+            get => Entity.AlternativeQuantity;
+            set
+            {
+                Entity.AlternativeQuantity = value;
+                NotifyPropertyChanged(nameof(AlternativeQuantity));
+            }
+        }
 
-        public decimal? ValuePerUnit { get; set; }
+        public decimal? ValuePerUnit
+        {
+            get => Entity.ValuePerUnit;
+            set
+            {
+                Entity.ValuePerUnit = value;
+                NotifyPropertyChanged(nameof(ValuePerUnit));
+            }
+        }
 
-        public decimal? InvoiceValuePerUnit { get; set; }
+        public decimal? InvoiceValuePerUnit
+        {
+            get => Entity.InvoiceValuePerUnit;
+            set
+            {
+                Entity.InvoiceValuePerUnit = value;
+                NotifyPropertyChanged(nameof(InvoiceValuePerUnit));
+            }
+        }
 
-        public decimal? ExchangedInvoiceValuePerUnit { get; set; }
+        public decimal? ExchangedInvoiceValuePerUnit
+        {
+            get => Entity.ExchangedInvoiceValuePerUnit;
+            set
+            {
+                Entity.ExchangedInvoiceValuePerUnit = value;
+                NotifyPropertyChanged(nameof(ExchangedInvoiceValuePerUnit));
+            }
+        }
 
         public decimal? AlternativeValuePerUnit { get; set; }
+
+        /// <summary>
+        /// The pallets (UDC) the row's quantity is packed on.
+        /// </summary>
+        public int UdcNumber
+        {
+            get => Entity.UdcNumber;
+            set
+            {
+                Entity.UdcNumber = value;
+                NotifyPropertyChanged(nameof(UdcNumber));
+            }
+        }
+
+        /// <summary>
+        /// The location the pallets made for the row are put in.
+        /// </summary>
+        public int DepositLocationId
+        {
+            get => _depositLocationId;
+            set
+            {
+                _depositLocationId = value;
+                NotifyPropertyChanged(nameof(DepositLocationId));
+            }
+        }
+
+        /// <summary>
+        /// The quantity each pallet of the row holds when entered by hand (null when the BOM's
+        /// figure or a single pallet is used).
+        /// </summary>
+        public decimal? QuantityPerPallet
+        {
+            get => _quantityPerPallet;
+            set
+            {
+                _quantityPerPallet = value;
+                NotifyPropertyChanged(nameof(QuantityPerPallet));
+            }
+        }
 
         /// <summary>
         /// Each read opens a new context and returns the first live paper type range for the

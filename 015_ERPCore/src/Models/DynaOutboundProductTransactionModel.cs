@@ -26,6 +26,25 @@ namespace ERP.Core.Models
 
         public DynaOutboundProductTransactionModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
 
+        /// <summary>
+        /// A new entity, when asked, gets the current user, the Editing state and today's
+        /// document and issue dates, like an inbound document; with
+        /// <paramref name="shouldFillInnerEntities"/> its row models are built at once.
+        /// </summary>
+        public DynaOutboundProductTransactionModel(ProductTransaction entity, bool shouldInitializeEntity, bool shouldFillInnerEntities) : base(entity ?? new ProductTransaction())
+        {
+            if (shouldInitializeEntity && Entity.IsNew)
+            {
+                Entity.UserId = SessionHandler.CurrentSession?.UserId ?? 0;
+                Entity.StateId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductTransactionStates:Editing");
+                Entity.DocumentDate = DateTime.Now.Date;
+                Entity.IssueDate = DateTime.Now.Date;
+                Entity.IssueDateTime = DateTime.Now;
+            }
+            if (shouldFillInnerEntities)
+                _ = DynaOutboundProductTransactionRowModels;
+        }
+
         #endregion
 
         #region Add properties
