@@ -65,6 +65,8 @@ namespace ERP.Sales.Admin.UI.WPF
 
         private void btnSistema_Click(object sender, RoutedEventArgs e)
         {
+            AddNewTab("uscSynchronizationMobileSales.xaml");
+            AddNewTab("uscSynchronizationAX.xaml");
         }
 
         private void btn1_Click(object sender, RoutedEventArgs e)
