@@ -1,5 +1,4 @@
 using ERP.Entities;
-using ERP.Entities.Scopes;
 using ERP.Core;
 using ERP.Core.Exceptions;
 using ERP.DAL.Core;
@@ -14,14 +13,12 @@ using System.Threading.Tasks;
 using ERP.Constants;
 using System.Diagnostics;
 using ERP.Core.DocumentProcessor;
-using ERP.Entities.Data;
 using Microsoft.EntityFrameworkCore;
 using ERP.Core.Documents.Clone;
 using ERP.Constants.PurchaseManagement;
 using static ERP.Core.Purchase.PurchaseOrderManagement;
 using Fennetix.Common.DataIO.Excel;
 using Fennetix.Common.Serialization;
-using ERP.Constants.Headers;
 
 namespace ERP.Core.Purchase
 {
@@ -223,7 +220,7 @@ namespace ERP.Core.Purchase
                 // Only documents whose background processing has finished may be received. The
                 // exception propagates before the transaction commits, so it is rolled back on
                 // dispose and nothing is saved for this order.
-                if (doc.estadoproceso != (short)ProcessState.Procesado)
+                if (doc.estadoproceso != (short)EstadoProcesoSistema.Procesado)
                 {
                     //lanzar excepción para que esta orden de compra no de de baja
                     var msgValidation = $"El documento {doc.tipo}-{doc.numero} no está procesado. Se omitirá la aprobación...";
@@ -244,7 +241,7 @@ namespace ERP.Core.Purchase
                 ClonedDocumentElement clonedDoc = DocumentCloneHelper.GetClonedDocument(doc, UoW, true, true, true, false, false, true, false, true);
 
                 var docClonado = clonedDoc.DocClonado;
-                ClaseDocRecepcionOrdenCompra claseDocRecepcionOrdenCompra = ClaseDocRecepcionOrdenCompra.Compra;
+                ClaseDocRecepcionOrdenCompra claseDocRecepcionOrdenCompra = ClaseDocRecepcionOrdenCompra.FacturaCompra;
 
                 string? codigotipodoc = null;
                 List<itart> itsClonados = itsordenCompraCruzados.Select(t => t.It).ToList();
@@ -267,8 +264,8 @@ namespace ERP.Core.Purchase
                 // which is then passed to GetById.
                 switch (docClonado.clasedocrecepcionordencompra ?? 0)
                 {
-                    case (short)ClaseDocRecepcionOrdenCompra.Compra:
-                        claseDocRecepcionOrdenCompra = ClaseDocRecepcionOrdenCompra.Compra;
+                    case (short)ClaseDocRecepcionOrdenCompra.FacturaCompra:
+                        claseDocRecepcionOrdenCompra = ClaseDocRecepcionOrdenCompra.FacturaCompra;
                         // An explicit document type from the caller takes priority over the
                         // inventory setting, but only for purchases. Delivery notes always use the
                         // setting.
@@ -280,8 +277,8 @@ namespace ERP.Core.Purchase
                         if (string.IsNullOrEmpty(codigotipodoc))
                             throw new ValidationException("No se definió un documento de compra para la recepción de orden de compra");
                         break;
-                    case (short)ClaseDocRecepcionOrdenCompra.RemisionEntrada:
-                        claseDocRecepcionOrdenCompra = ClaseDocRecepcionOrdenCompra.RemisionEntrada;
+                    case (short)ClaseDocRecepcionOrdenCompra.RemisionEntradaABodega:
+                        claseDocRecepcionOrdenCompra = ClaseDocRecepcionOrdenCompra.RemisionEntradaABodega;
                         //por remision de entrada
                         codigotipodoc = ParametrosInventario.TipodocRemisionParaRecepcionOrdenCompra.Value;
 
@@ -373,7 +370,7 @@ namespace ERP.Core.Purchase
                 //el orden de ya asignado, se debe concervar el orden para que un trazador pueda configurar la referencia por orden ya establecido
                 docCompra.ReasignarOrdenIts = false;
 
-                string strTipoDocProcesado = claseDocRecepcionOrdenCompra == ClaseDocRecepcionOrdenCompra.Compra ? "compra" : "remision de entrada";
+                string strTipoDocProcesado = claseDocRecepcionOrdenCompra == ClaseDocRecepcionOrdenCompra.FacturaCompra ? "compra" : "remision de entrada";
                 // The registration date is required. The check runs inside the transaction, and
                 // the throw rolls everything back.
                 if (!ordenResult.FechaRegistro.HasValue)
@@ -384,7 +381,7 @@ namespace ERP.Core.Purchase
 
                 //Trazado con orden de compra
                 docClonado.docrela1ID = idoriginal;
-                if (claseDocRecepcionOrdenCompra == ClaseDocRecepcionOrdenCompra.RemisionEntrada)
+                if (claseDocRecepcionOrdenCompra == ClaseDocRecepcionOrdenCompra.RemisionEntradaABodega)
                 {
                     //cargar condici{on de pago del tercero
                     clonedDoc.ItfpagosClonados.Clear();
@@ -535,7 +532,7 @@ namespace ERP.Core.Purchase
                 ordenResult.estadonom = "Procesando..";
 
                 documento compra = await UoW.DocumentoRepo.GetWithDetailsAsync(ordenResult.documentoID, true, true, true, true, false, false, false, false, false, false, true, false, false, false);
-                if (compra.estadoproceso != (short)ProcessState.Procesado)
+                if (compra.estadoproceso != (short)EstadoProcesoSistema.Procesado)
                 {
                     //lanzar excepción para que esta compra no de de baja
                     var msgValidation = $"El documento {compra.tipo}-{compra.numero} no está procesado. Se omitirá la aprobación...";
