@@ -472,5 +472,12 @@ namespace ERP.Database
         public virtual ObservableCollection<ProductCostCenter> ProductCostCenters { get; set; }
         public virtual ObservableCollection<ProductDepositAlarmStock> ProductDepositAlarmStocks { get; set; }
         public virtual ProductLine ProductLine { get; set; }
+
+        /// <summary>
+        /// The product's fields, for naming them in expressions (DatabaseField.GetName); not mapped.
+        /// </summary>
+        public abstract class Fields : Product
+        {
+        }
     }
 }
