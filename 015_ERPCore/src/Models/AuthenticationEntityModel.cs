@@ -64,7 +64,7 @@ namespace ERP.Core.Models
                         // Any display field whose value is null makes ToString throw, and each
                         // field reads PersonalInformationsEntity again, which queries the database
                         // each time.
-                        IEnumerable<String> stringFields = tableFields.Select(tableField => ERP.Domain.Utilities.Reflection.CachedLoader.LoadPropertyValue(PersonalInformationsEntity, tableField.Name).ToString());
+                        IEnumerable<String> stringFields = tableFields.Select(tableField => ERP.Domain.Utilities.Reflection.CachedLoader.LoadPropertyValue<object>(PersonalInformationsEntity, tableField.Name).ToString());
                         result = String.Join(" ", stringFields);
                     }
                     else
@@ -75,7 +75,7 @@ namespace ERP.Core.Models
                         using (var erpDb = new ErpDatabaseContainer(DatabaseContextManager.BuildConnectionString(database)))
                         {
                             tableFields = erpDb.TableFields.Where(x => x.TableId == Entity.TableId && x.isDisplayValue == true).OrderBy(x => x.DisplayValueIndex);
-                            IEnumerable<String> stringFields = tableFields.Select(tableField => ERP.Domain.Utilities.Reflection.CachedLoader.LoadPropertyValue(PersonalInformationsEntity, tableField.Name).ToString());
+                            IEnumerable<String> stringFields = tableFields.Select(tableField => ERP.Domain.Utilities.Reflection.CachedLoader.LoadPropertyValue<object>(PersonalInformationsEntity, tableField.Name).ToString());
                             // The query is enumerated here, inside the using block, while the
                             // company context is still open.
                             result = String.Join(" ", stringFields);
@@ -101,7 +101,7 @@ namespace ERP.Core.Models
                     if (!Entity.DatabaseId.HasValue)
                     {
                         var authDbContext = new AuthenticationDatabaseContainer();
-                        ERP.Database.ITable table = authDbContext.AuthenticationTables.Find(Entity.TableId);
+                        ERP.Database.IGenericTable<ITableField> table = authDbContext.AuthenticationTables.Find(Entity.TableId);
                         // The CLR type is resolved from the table's EntityName inside the
                         // ERP.Database assembly; for an unknown name Type.GetType returns null.
                         var type = Type.GetType("ERP.Database.Authentication." + table.EntityName + ", ERP.Database");

@@ -24,6 +24,14 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
+        /// A model for the menus of the user whose menu rights are being edited.
+        /// </summary>
+        public MenuItemModel(int userId) : base()
+        {
+            UserId = userId;
+        }
+
+        /// <summary>
         /// The authentication database's id of the company database the menus come from.
         /// </summary>
         public int? DatabaseId { get; set; }
@@ -33,13 +41,13 @@ namespace ERP.Core.Models
         /// </summary>
         public int UserId { get; set; }
 
-        public override IEnumerable<MenuItem> GetEntities(System.Linq.Expressions.Expression<System.Func<MenuItem, bool>> predicate, IEnumerable<string> defaultIncludes = null)
+        public override IEnumerable<MenuItem> GetEntities(System.Linq.Expressions.Expression<System.Func<MenuItem, bool>> predicate, IEnumerable<string> includes = null)
         {
             using (var dbContext = new ErpDatabaseContainer(GetConnectionString()))
             {
                 IQueryable<MenuItem> query = dbContext.MenuItems;
-                if (defaultIncludes != null)
-                    foreach (string include in defaultIncludes)
+                if (includes != null)
+                    foreach (string include in includes)
                         query = query.Include(include);
 
                 return query.Where(predicate).AsNoTracking().ToList();

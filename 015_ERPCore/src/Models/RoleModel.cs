@@ -37,11 +37,9 @@ namespace ERP.Core.Models
 
         public override Role GetEntity(int id, IEnumerable<string> defaultIncludes = null)
         {
-            // Roles and Include are used without an AsQueryable step, so reassigning the result to
-            // roles only compiles if Include returns a type assignable back to it.
             using (var dbContext = new AuthenticationDatabaseContainer())
             {
-                var roles = dbContext.Roles;
+                IQueryable<Role> roles = dbContext.Roles;
 
                 if (defaultIncludes != null)
                 {
@@ -58,7 +56,7 @@ namespace ERP.Core.Models
         {
             using (var dbContext = new AuthenticationDatabaseContainer())
             {
-                var credentials = dbContext.Roles;
+                IQueryable<Role> credentials = dbContext.Roles;
 
                 if (defaultIncludes != null)
                 {

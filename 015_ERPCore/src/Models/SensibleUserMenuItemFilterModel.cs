@@ -1,6 +1,10 @@
+using ERP.Database;
+using ERP.Domain;
+using ERP.Domain.Utilities.MathExtensions;
+
 namespace ERP.Core.Models;
 
-public class SensibleUserMenuItemFilterModel(SensibleUserMenuItem entity = null) : BaseFilterModel<SensibleUserMenuItem>(entity ?? new())
+public class SensibleUserMenuItemFilterModel(SensibleUserMenuItem entity = null) : BaseFilterModel<SensibleUserMenuItem, IGenericTable<ITableField>>(entity ?? new())
 {
     private int? _userId;
     public int? UserId

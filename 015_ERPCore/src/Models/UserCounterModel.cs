@@ -22,7 +22,7 @@ namespace ERP.Core.Models
         /// <summary>
         /// Gets the user.
         /// </summary>
-        public Database.Authentication.User User => SessionHandler.GetUser(this.Entity.UserId);
+        public ERP.Database.Authentication.User User => SessionHandler.GetUser(this.Entity.UserId);
 
         #endregion
 

@@ -38,7 +38,7 @@ namespace ERP.Core.Models
 				// is made.
 				if (Entity.RoleId.IsNullOrZero()) return null;
 
-				return SessionHandler.GetRole(Entity.RoleId);
+				return SessionHandler.GetRole(Entity.RoleId.Value);
 			}
 		}
 

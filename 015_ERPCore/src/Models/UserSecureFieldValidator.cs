@@ -2,6 +2,7 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
+using Humanizer;
 
 namespace ERP.Core.Models
 {
