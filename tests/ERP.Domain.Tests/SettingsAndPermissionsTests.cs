@@ -1,6 +1,7 @@
 using System.Reflection;
 using ERP.Database;
 using ERP.Domain.Components;
+using ERP.Domain.Helpers;
 
 namespace ERP.Domain.Tests;
 
@@ -10,17 +11,45 @@ namespace ERP.Domain.Tests;
 /// </summary>
 public class SettingsAndPermissionsTests
 {
-    public SettingsAndPermissionsTests()
-    {
-        // The rows GetSettings returns, as AppSettings keeps them after its first read.
-        var rows = new[]
-        {
-            new GetSettingsResult { Path = "Root.Advanced.ComboBoxItemsIds.PermissionTypes:Allow", Key = "Allow", Value = "1" },
-            new GetSettingsResult { Path = "Root.Advanced.ComboBoxItemsIds.PermissionTypes:Deny", Key = "Deny", Value = "2" },
-            new GetSettingsResult { Path = "Root.Trips.DefaultCarrierId", Key = "DefaultCarrierId", Value = "" },
-        };
+    public SettingsAndPermissionsTests() => Use(
+        new GetSettingsResult { Path = "Root.Advanced.ComboBoxItemsIds.PermissionTypes:Allow", Key = "Allow", Value = "1" },
+        new GetSettingsResult { Path = "Root.Advanced.ComboBoxItemsIds.PermissionTypes:Deny", Key = "Deny", Value = "2" },
+        new GetSettingsResult { Path = "Root.Trips.DefaultCarrierId", Key = "DefaultCarrierId", Value = "" });
+
+    // The rows GetSettings returns, as AppSettings keeps them after its first read.
+    private static void Use(params GetSettingsResult[] rows) =>
         typeof(AppSettings).GetField("_settings", BindingFlags.NonPublic | BindingFlags.Static)
             .SetValue(null, rows.ToDictionary(x => x.Path, x => x));
+
+    private static void UseTrayAssemblyRole(bool isTrayAssembly) =>
+        Use(new GetSettingsResult { Path = "Root.TrayAssembly.IsTrayAssembly", Key = "IsTrayAssembly", Value = isTrayAssembly.ToString() });
+
+    // Action types as the transaction type screen stores them: 0 off to the assembler, 1 in from
+    // it, 2 its outbound, 4 its consumption, 5 its inbound, 6 its purchase.
+    [Fact]
+    public void MainSiteSendsWhatGoesToTheAssemblerAndTakesBackItsOutboundsAndPurchases()
+    {
+        UseTrayAssemblyRole(false);
+
+        Assert.True(TrayAssemblyHelper.CanSend(0));
+        Assert.False(TrayAssemblyHelper.CanSend(2));
+        Assert.False(TrayAssemblyHelper.CanSend(null));
+        Assert.Equal(new[] { 2, 6 }, TrayAssemblyHelper.GetAvailableImportActionTypes(1));
+        Assert.Equal(new[] { 4 }, TrayAssemblyHelper.GetAvailableImportActionTypes(4));
+        Assert.False(TrayAssemblyHelper.CanImport(0));
+    }
+
+    [Fact]
+    public void AssemblerSendsWhatItShipsAndBuysAndTakesInWhatWasSentOffToIt()
+    {
+        UseTrayAssemblyRole(true);
+
+        Assert.True(TrayAssemblyHelper.CanSend(2));
+        Assert.True(TrayAssemblyHelper.CanSend(6));
+        Assert.False(TrayAssemblyHelper.CanSend(0));
+        Assert.Equal(new[] { 0 }, TrayAssemblyHelper.GetAvailableImportActionTypes(5));
+        Assert.False(TrayAssemblyHelper.CanImport(1));
+        Assert.False(TrayAssemblyHelper.CanImport(null));
     }
 
     [Fact]

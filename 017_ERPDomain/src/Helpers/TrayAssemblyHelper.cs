@@ -42,38 +42,28 @@ namespace ERP.Domain.Helpers
         public static string OrderSelectionMode => AppSettings.GetValue(Prefix + nameof(OrderSelectionMode));
 
         /// <summary>
-        /// The action types of the documents the other side sends that can be imported into a
-        /// document of the given action type: the assembler takes in what the main site sends it;
-        /// the main site takes back the assembler's outbounds, purchases and consumptions. Empty
+        /// The action types of the documents the other side sends (each carries its sender's own
+        /// type) that can be imported into a document of the given action type: the assembler
+        /// takes in what the main site sends off to it; the main site takes back the assembler's
+        /// outbounds and purchases on its inbound from the assembler, and its consumptions. Empty
         /// for a type that takes nothing.
         /// </summary>
         public static List<int> GetAvailableImportActionTypes(int? actionType)
         {
             var result = new List<int>();
-            if (!actionType.HasValue)
-                return result;
-            var local = (TrayAssemblyActionType)actionType.Value;
+            var local = (TrayAssemblyActionType?)actionType;
             if (IsTrayAssembly)
             {
                 if (local == TrayAssemblyActionType.TrayAssemblyInbound)
-                    result.Add((int)TrayAssemblyActionType.TrayAssemblyInbound);
+                    result.Add((int)TrayAssemblyActionType.OffToTrayAssembly);
             }
-            else
+            else if (local == TrayAssemblyActionType.InFromTrayAssembly)
             {
-                switch (local)
-                {
-                    case TrayAssemblyActionType.InFromTrayAssembly:
-                        result.Add((int)TrayAssemblyActionType.TrayAssemblyOutbound);
-                        break;
-                    case TrayAssemblyActionType.Purchase:
-                    case TrayAssemblyActionType.TrayAssemblyPurchase:
-                        result.Add((int)TrayAssemblyActionType.TrayAssemblyPurchase);
-                        break;
-                    case TrayAssemblyActionType.TrayAssemblyConsumption:
-                        result.Add((int)TrayAssemblyActionType.TrayAssemblyConsumption);
-                        break;
-                }
+                result.Add((int)TrayAssemblyActionType.TrayAssemblyOutbound);
+                result.Add((int)TrayAssemblyActionType.TrayAssemblyPurchase);
             }
+            else if (local == TrayAssemblyActionType.TrayAssemblyConsumption)
+                result.Add((int)TrayAssemblyActionType.TrayAssemblyConsumption);
             return result;
         }
 
@@ -81,14 +71,14 @@ namespace ERP.Domain.Helpers
 
         private static readonly TrayAssemblyActionType[] _sentByMainSite =
         {
-            TrayAssemblyActionType.TrayAssemblyInbound, TrayAssemblyActionType.OffToTrayAssembly,
-            TrayAssemblyActionType.SaleToTrayAssembly, TrayAssemblyActionType.Close, TrayAssemblyActionType.RequestClose
+            TrayAssemblyActionType.OffToTrayAssembly, TrayAssemblyActionType.SaleToTrayAssembly,
+            TrayAssemblyActionType.Close, TrayAssemblyActionType.RequestClose
         };
 
         private static readonly TrayAssemblyActionType[] _sentByTrayAssembly =
         {
-            TrayAssemblyActionType.TrayAssemblyOutbound, TrayAssemblyActionType.TrayAssemblyInvoicedOutbound,
-            TrayAssemblyActionType.TrayAssemblyPurchase, TrayAssemblyActionType.TrayAssemblyConsumption
+            TrayAssemblyActionType.TrayAssemblyOutbound, TrayAssemblyActionType.TrayAssemblyPurchase,
+            TrayAssemblyActionType.TrayAssemblyConsumption
         };
 
         /// <summary>
