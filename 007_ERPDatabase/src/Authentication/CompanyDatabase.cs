@@ -7,17 +7,17 @@ namespace ERP.Database.Authentication
     /// </summary>
     public class CompanyDatabase : BaseEntity
     {
-        private int? _companyId;
-        private int? _databaseId;
+        private int _companyId;
+        private int _databaseId;
         private bool _isDeleted;
 
-        public int? CompanyId
+        public int CompanyId
         {
             get { return _companyId; }
             set { SetProperty(ref _companyId, value, nameof(CompanyId)); }
         }
 
-        public int? DatabaseId
+        public int DatabaseId
         {
             get { return _databaseId; }
             set { SetProperty(ref _databaseId, value, nameof(DatabaseId)); }
