@@ -42,7 +42,7 @@ namespace ERP.Core.ViewModels
         #endregion
 
         #region Class constructors
-        public RolesEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
+        public RolesEditableListViewModel(bool isDynamicList = true) : base(isDynamicList)
         {
             // Filter is passed as a method group, so each filter change re-queries the roles.
             FilterViewModel = new RolesFilterViewModel(Filter);

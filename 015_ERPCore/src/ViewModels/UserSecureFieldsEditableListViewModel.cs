@@ -27,7 +27,7 @@ namespace ERP.Core.ViewModels
         ///     true - Paginar a lista;
         ///     false - Carregar a lista toda de uma vez
         /// </param>
-        public UserSecureFieldsEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
+        public UserSecureFieldsEditableListViewModel(bool isEditable = true) : base(isEditable)
         {
             // The filter callback reloads the list through Filter, so every filter change
             // re-queries the paginator built below.

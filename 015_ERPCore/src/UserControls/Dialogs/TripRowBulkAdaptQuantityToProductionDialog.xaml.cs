@@ -18,9 +18,9 @@ namespace ERP.Core.UserControls.Dialogs
         public TripRowBulkAdaptQuantityToProductionDialog(ObservableCollection<TripRowAdaptQuantityToProductionItemViewModel> item, MetroWindow window)
         {
             this.DataContext = new TripRowAdaptQuantityToProductionDialogViewModel(
-                tripItem: item,
+                tripRowAdaptQuantityToProductionItems: item,
                 window: window,
-                dialog: this);
+                customDialog: this);
 
             InitializeComponent();
         }
