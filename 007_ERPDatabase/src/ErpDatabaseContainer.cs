@@ -22,6 +22,8 @@ namespace ERP.Database
         {
         }
 
+        public static ErpDatabaseContainer Create(string connectionString) => new ErpDatabaseContainer(connectionString);
+
         /// <summary>
         /// Sets the callers read besides those of the generated part; like those, each needs its
         /// entity set in the model.
@@ -121,13 +123,31 @@ namespace ERP.Database
         public override int SaveChanges()
         {
             _softDeleteRemovedRows();
-            return base.SaveChanges();
+            var unboundNotes = _unboundNotes();
+            int count = base.SaveChanges();
+            return _bindNotes(unboundNotes) ? count + base.SaveChanges() : count;
         }
 
-        public override Task<int> SaveChangesAsync(CancellationToken cancellationToken)
+        public override async Task<int> SaveChangesAsync(CancellationToken cancellationToken)
         {
             _softDeleteRemovedRows();
-            return base.SaveChangesAsync(cancellationToken);
+            var unboundNotes = _unboundNotes();
+            int count = await base.SaveChangesAsync(cancellationToken);
+            return _bindNotes(unboundNotes) ? count + await base.SaveChangesAsync(cancellationToken) : count;
+        }
+
+        /// <summary>
+        /// New notes of a record not saved yet (no record id, the record as their entity object):
+        /// once the save gives the record its id, they are bound to it.
+        /// </summary>
+        private List<Note> _unboundNotes() =>
+            ChangeTracker.Entries<Note>().Where(x => x.State == EntityState.Added && x.Entity.TableRecordId <= 0 && x.Entity.EntityObject != null)
+                .Select(x => x.Entity).ToList();
+
+        private static bool _bindNotes(List<Note> notes)
+        {
+            notes.ForEach(x => x.TableRecordId = x.EntityObject.Id);
+            return notes.Count > 0;
         }
 
         /// <summary>

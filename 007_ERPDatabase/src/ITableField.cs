@@ -6,5 +6,6 @@ namespace ERP.Database
     public interface ITableField
     {
         string Name { get; set; }
+        bool IsPrimaryKey { get; }
     }
 }

@@ -15,7 +15,7 @@ namespace ERP.Database
         private string _customerReference;
         private DateTime _customerReferenceDate;
         private string _customerReferenceRow;
-        private DateTime? _date;
+        private DateTime _date;
         private int? _deadlineId;
         private int _discount1;
         private int _discount2;
@@ -78,7 +78,7 @@ namespace ERP.Database
             set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
         }
 
-        public DateTime? Date
+        public DateTime Date
         {
             get { return _date; }
             set { SetProperty(ref _date, value, nameof(Date)); }

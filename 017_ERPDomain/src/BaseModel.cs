@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using ERP.Database;
 using ERP.Domain.Interfaces.Models;
 using FluentValidation;
+using FluentValidation.Results;
 
 namespace ERP.Domain
 {
@@ -28,7 +29,7 @@ namespace ERP.Domain
 
         private EntityClass _entity;
         private IGenericTable<ITableField> _table;
-        private readonly Dictionary<string, List<string>> _errors = new Dictionary<string, List<string>>();
+        private readonly Dictionary<string, List<ValidationFailure>> _errors = new Dictionary<string, List<ValidationFailure>>();
         private System.Timers.Timer _validationTimer;
 
         public BaseModel()
@@ -231,6 +232,23 @@ namespace ERP.Domain
         public virtual List<Note> ParseInheritedNotes(List<NoteUsageLinkingRule> noteUsageLinkingRules, ErpDatabaseContainer dbContext) =>
             new List<Note>();
 
+        public virtual bool AreNotesSupported => true;
+
+        public virtual bool AreAttachmentsSupported => true;
+
+        /// <summary>
+        /// Adds a note to the model's record in the given context: by the record's id, or, for a
+        /// record not saved yet, through the record itself, which the context binds it to when it
+        /// saves them.
+        /// </summary>
+        public virtual void AddNote(ErpDatabaseContainer dbContext, Note note)
+        {
+            note.EntityObject = Entity;
+            if (!Entity.IsNew)
+                note.TableRecordId = Entity.Id;
+            dbContext.Notes.Add(note);
+        }
+
         private static IQueryable<EntityClass> Include(IQueryable<EntityClass> query, IEnumerable<string> includes)
         {
             foreach (string include in includes ?? Enumerable.Empty<string>())
@@ -350,7 +368,7 @@ namespace ERP.Domain
                 return true;
             var result = Validator.Validate(new ValidationContext<object>(this));
             foreach (var failure in result.Errors)
-                AddError(failure.PropertyName, failure.ErrorMessage);
+                AddError(failure);
             return result.IsValid;
         }
 
@@ -367,14 +385,18 @@ namespace ERP.Domain
 
         public bool HasErrors => _errors.Count > 0;
 
-        public IEnumerable Errors
+        /// <summary>
+        /// The failures of the last validation and those added since, each with its property and
+        /// message (a failure reads as its message).
+        /// </summary>
+        public IEnumerable<ValidationFailure> Errors
         {
             get => _errors.SelectMany(x => x.Value).ToList();
             set
             {
                 ClearErrors();
-                foreach (var error in value?.Cast<object>() ?? Enumerable.Empty<object>())
-                    AddError(string.Empty, error?.ToString());
+                foreach (var error in value ?? Enumerable.Empty<ValidationFailure>())
+                    AddError(error);
             }
         }
 
@@ -382,7 +404,7 @@ namespace ERP.Domain
         {
             if (string.IsNullOrEmpty(propertyName))
                 return Errors;
-            return _errors.TryGetValue(propertyName, out var errors) ? errors : Enumerable.Empty<string>();
+            return _errors.TryGetValue(propertyName, out var errors) ? errors : Enumerable.Empty<ValidationFailure>();
         }
 
         public void RaiseErrorsChanged(string propertyName)
@@ -405,14 +427,16 @@ namespace ERP.Domain
                 RaiseErrorsChanged(propertyName);
         }
 
-        public void AddError(string propertyName, string error)
+        public void AddError(string propertyName, string error) => AddError(new ValidationFailure(propertyName ?? string.Empty, error));
+
+        private void AddError(ValidationFailure failure)
         {
-            propertyName ??= string.Empty;
+            string propertyName = failure.PropertyName ?? string.Empty;
             if (!_errors.TryGetValue(propertyName, out var errors))
-                _errors[propertyName] = errors = new List<string>();
-            if (!errors.Contains(error))
+                _errors[propertyName] = errors = new List<ValidationFailure>();
+            if (!errors.Any(x => x.ErrorMessage == failure.ErrorMessage))
             {
-                errors.Add(error);
+                errors.Add(failure);
                 RaiseErrorsChanged(propertyName);
             }
         }

@@ -1,5 +1,6 @@
-using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
+using FluentValidation.Results;
 
 namespace ERP.Domain
 {
@@ -19,7 +20,7 @@ namespace ERP.Domain
         /// <summary>
         /// Keep all the property and appropriate error message.
         /// </summary>
-        IEnumerable Errors { get; set; }
+        IEnumerable<ValidationFailure> Errors { get; set; }
 
         /// <summary>
         /// Raises the ErrorsChanged event to indicate that

@@ -12,6 +12,7 @@ namespace ERP.Database.Authentication
         private string _name;
         private string _nameResourceKey;
         private int _tableId;
+        private bool _isPrimaryKey;
 
         public int DisplayValueIndex
         {
@@ -41,6 +42,12 @@ namespace ERP.Database.Authentication
         {
             get { return _tableId; }
             set { SetProperty(ref _tableId, value, nameof(TableId)); }
+        }
+
+        public bool IsPrimaryKey
+        {
+            get { return _isPrimaryKey; }
+            set { SetProperty(ref _isPrimaryKey, value, nameof(IsPrimaryKey)); }
         }
     }
 }

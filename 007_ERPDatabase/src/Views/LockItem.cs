@@ -10,5 +10,11 @@ namespace ERP.Database.Views
         public override int Id { get; set; }
         public string TableName { get; set; }
         public int? UserId { get; set; }
+        public int RecordId { get; set; }
+        public string EntityReference { get; set; }
+        public string MachineName { get; set; }
+        public string EmFullName { get; set; }
+        public int Pid { get; set; }
+        public DateTime CreatedAt { get; set; }
     }
 }

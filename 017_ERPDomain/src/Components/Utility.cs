@@ -1,4 +1,5 @@
 using System;
+using System.Data.Entity;
 using System.Linq;
 using ERP.Database;
 
@@ -11,6 +12,16 @@ namespace ERP.Domain.Components
     /// </summary>
     public static class Utility
     {
+        /// <summary>
+        /// The display theme the shell shows: the first template of the database (null when it
+        /// has none, which leaves the shell on a blank template).
+        /// </summary>
+        public static Template GetTemplate()
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                return dbContext.Templates.AsNoTracking().OrderBy(x => x.Id).FirstOrDefault();
+        }
+
         public static string BuildSscc(int palletId, bool withApplicationIdentifier = false) =>
             BuildSscc(palletId, AppSettings.GetValue("Pallets.SsccExtensionDigit"), AppSettings.GetValue("Pallets.SsccCompanyPrefix"), withApplicationIdentifier);
 

@@ -19,6 +19,11 @@ namespace ERP.Domain.Components.Exporter
         }
 
         /// <summary>
+        /// The resource sets the keys are looked up in, in their order.
+        /// </summary>
+        public IReadOnlyList<ResourceManager> ResourceMangers => _resourceManagers;
+
+        /// <summary>
         /// The text of the key in the given culture (the current UI culture by default); the
         /// default value (the key itself when none is given) where no resource set holds it.
         /// </summary>
