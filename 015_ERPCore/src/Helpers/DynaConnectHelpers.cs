@@ -1,7 +1,6 @@
 using DynaConnect;
 using DynaConnect.DM7;
 using ERP.Core.Models;
-using ERP.Core.Utilities.DesignPatterns;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components.Exporter;

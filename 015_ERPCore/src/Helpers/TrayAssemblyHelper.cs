@@ -6,6 +6,7 @@ using ERP.Serialization.MelsaNex.ObjectModels;
 using ERP.Serialization.MelsaNex.Parsers;
 using ERP.Core.Models;
 using ERP.Database;
+using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Helpers;

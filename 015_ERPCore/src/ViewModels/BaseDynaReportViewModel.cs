@@ -29,7 +29,6 @@ using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using ERP.Core.DynaReports.Base;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Domain.Entities;
 using ERP.Domain.Utilities.String;
 using DynaReportsManager = ERP.Core.ViewModels.DynaReports.DynaReportsManager;
 using DynaReportViewerWindow = ERP.Core.UserControls.DynaReports.DynaReportViewerWindow;

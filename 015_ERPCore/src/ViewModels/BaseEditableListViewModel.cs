@@ -1,13 +1,9 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Components.ComboBoxWithNewExtension;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Modals;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Export;
-using ERP.Core.ViewModels.Notes;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;

@@ -1,15 +1,11 @@
 using ERP.Core.DynaReports.Base;
-using ERP.Core.DynaReports.JALREZA.Templates;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.ServicesWrappers;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Base.Lists;
 using ERP.Database;
-using ERP.Database.Flows;
 using ERP.Database.Views;
 using FluentValidation;
 using FluentValidation.Results;

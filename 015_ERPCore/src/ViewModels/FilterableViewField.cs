@@ -63,7 +63,7 @@ namespace ERP.Core.ViewModels
         public Action<bool> NotifyIsActiveChanged { get; set; }
 
 
-        public FilterableViewField(Expression<Func<ViewItem, bool>> predicate, string fieldDisplayName, bool isActive, bool isAdvanced = false, string group = null, Action<string> onIsActiveChanged = null, Action<bool> notifyIsActiceChanged = null)
+        public FilterableViewField(Expression<Func<ViewItem, bool>> predicate, string fieldDisplayName, bool isActive = true, bool isAdvanced = false, string group = null, Action<string> onIsActiveChanged = null, Action<bool> notifyIsActiceChanged = null)
         {
             // Default ShouldRun reads IsActive on every call, so it follows later toggles rather
             // than capturing the starting value.
@@ -79,7 +79,7 @@ namespace ERP.Core.ViewModels
             OnIsActiveChanged = onIsActiveChanged;
         }
 
-        public FilterableViewField(Func<bool> shouldRun, Expression<Func<ViewItem, bool>> predicate, string fieldDisplayName, bool isActive, bool isAdvanced = false, string group = null, Action<string> onIsActiveChanged = null, Action<bool> notifyIsActiceChanged = null)
+        public FilterableViewField(Func<bool> shouldRun, Expression<Func<ViewItem, bool>> predicate, string fieldDisplayName, bool isActive = true, bool isAdvanced = false, string group = null, Action<string> onIsActiveChanged = null, Action<bool> notifyIsActiceChanged = null)
         {
             // ShouldRun is taken as given and may ignore IsActive entirely; a null argument leaves
             // ShouldRun null.

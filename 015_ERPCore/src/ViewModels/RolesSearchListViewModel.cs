@@ -24,7 +24,7 @@ namespace ERP.Core.ViewModels
         {
             // Build the Generic Query
             var query = new QueryBuilder<Role>(
-                this.DbSet,
+                DbSet,
                 null,
                 null,
                 null);

@@ -94,7 +94,7 @@ namespace ERP.Core.ViewModels
                
                 using (var menuItemModel = new MenuItemModel(UserId ?? 0))
                 {
-                    var menuItems = menuItemModel.GetEntities(x=>!x.IsDeleted, defaultIncludes: new List<string>() { "MenuItem", "MainMenuItem"}).ToList();
+                    var menuItems = menuItemModel.GetEntities(x=>!x.IsDeleted, includes: new List<string>() { "MenuItem", "MainMenuItem"}).ToList();
                     var menuItemstoInsert = new List<MenuItem>();
                     foreach (var menuItem in menuItems)
                     {

@@ -37,7 +37,7 @@ namespace ERP.Core.ViewModels
                                                                                                                MixedFilterString != null &&
                                                                                                                MixedFilterString != "" &&
                                                                                                                sensibleUserMenuItem.Name.Contains(MixedFilterString),
-                                                                                                           App.Resources.GetByKey("SensibleUserMenuItems.Filter.MenuItemName.Label"), show : true, ignoreFilterExpressionForInit : false),
+                                                                                                           App.Resources.GetByKey("SensibleUserMenuItems.Filter.MenuItemName.Label"), isActive : true),
                                                                                                        new FilterableViewField<SensibleUserMenuItemItem>(
                                                                                                            sensibleUserMenuItem =>
                                                                                                                sensibleUserMenuItem.UserId == UserId && UserId != null || UserId == null,

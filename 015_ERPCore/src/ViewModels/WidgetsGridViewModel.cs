@@ -1,4 +1,3 @@
-using ERP.Core.Adapter;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ItemsGrid;

@@ -6,8 +6,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.Base;
 using ERP.Domain;
 using ERP.Domain.Components.Exporter;
-using ERP.Domain.Models;
-using ERP.Domain.Models.DradenorLog;
 
 using ZetaLongPaths;
 

@@ -19,7 +19,7 @@ namespace ERP.Core.ViewModels.LocksView
     public class LocksViewListViewModel : BaseViewListViewModel<LockItem>
     {
         private LocksViewFilterViewModel _locksViewFilterViewModel;
-        public override Base.BaseViewFilterViewModel<LockItem> FilterViewModel
+        public override BaseViewFilterViewModel<LockItem> FilterViewModel
         {
             get
             {

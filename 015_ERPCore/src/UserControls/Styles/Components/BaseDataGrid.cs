@@ -4,7 +4,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Delegates;
-using ERP.Domain.Resources;
 using ERP.Domain.Utilities.Reflection;
 using ERP.Domain.Windows;
 using Infralution.Localization.Wpf;
@@ -1196,7 +1195,7 @@ namespace ERP.Core.UserControls.Styles.Components
             // Two-way binding into an array element of the grid itself. Each keystroke writes to
             // CustomizedTableFieldNames[index], and EditColumns later compares that value with the
             // stored name.
-            textboxFactory.SetBinding(TextBox.TextProperty, new Binding
+            textboxFactory.SetBinding(System.Windows.Controls.TextBox.TextProperty, new Binding
             {
                 Path = new PropertyPath("CustomizedTableFieldNames[" + index.ToString() + "]"),
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,

@@ -11,6 +11,7 @@ using Humanizer;
 using LinqKit;
 using MaterialDesignThemes.Wpf;
 using System;
+using ComboBoxItem = ERP.Database.ComboBoxItem;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -1333,11 +1334,11 @@ namespace ERP.Core.UserControls.Styles.Components
             textBoxBinding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
             textBoxBinding.RelativeSource = new RelativeSource();
             textBoxBinding.RelativeSource.AncestorType = typeof(ListView);
-            textBoxFactory.SetBinding(TextBox.TextProperty, textBoxBinding);
+            textBoxFactory.SetBinding(System.Windows.Controls.TextBox.TextProperty, textBoxBinding);
             textBoxFactory.SetValue(FrameworkElement.WidthProperty, 160.0);
             textBoxFactory.SetValue(HintAssist.HintProperty, gridHeaderGroup.DefaultTableFieldName);
-            textBoxFactory.SetValue(TextBox.HorizontalAlignmentProperty, HorizontalAlignment.Left);
-            textBoxFactory.SetValue(TextBox.ForegroundProperty, Application.Current.FindResource("PrimaryHueMidBrush") as Brush);
+            textBoxFactory.SetValue(System.Windows.Controls.TextBox.HorizontalAlignmentProperty, HorizontalAlignment.Left);
+            textBoxFactory.SetValue(System.Windows.Controls.TextBox.ForegroundProperty, Application.Current.FindResource("PrimaryHueMidBrush") as Brush);
             stackPanelFactory.AppendChild(textBoxFactory);
 
             var buttonFactory = new FrameworkElementFactory(typeof(Button));

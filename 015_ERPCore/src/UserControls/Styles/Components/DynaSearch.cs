@@ -1,11 +1,7 @@
 using ERP.Core.Interfaces;
-using ERP.Core.UserControls.Styles.Components.LanguageInput;
 using ERP.Domain;
 using ERP.Domain.Helpers;
 using ERP.Domain.Interfaces;
-using ERP.Domain.Messaging;
-using ERP.Domain.Models.Tables;
-using ERP.Domain.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,7 +21,7 @@ namespace ERP.Core.UserControls.Styles.Components
     /// SelectedValue pour la valeur de la clé primaire
     /// le but de DynaSearch est de mettre à jour le model, si le SelectedModel change mettre à jour la SelectedValue
     /// </summary>
-    public class DynaSearch : TextBox
+    public class DynaSearch : System.Windows.Controls.TextBox
     {
         /// <summary>
         /// Le modåle sÕlectionnÕ d'une liste
@@ -393,7 +389,7 @@ namespace ERP.Core.UserControls.Styles.Components
                 if (dynaSearch.IsVisible)
                 {
                     dynaSearch.SetValue(SelectedValueProperty, null);
-                    dynaSearch.SetValue(TextBox.TextProperty, null);
+                    dynaSearch.SetValue(System.Windows.Controls.TextBox.TextProperty, null);
                 }
             }
             else

@@ -17,6 +17,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using ComboBoxItem = ERP.Database.ComboBoxItem;
 
 namespace ERP.Core.ViewModels.Widgets.Templates
 {

@@ -16,6 +16,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using ComboBoxItem = ERP.Database.ComboBoxItem;
 
 namespace ERP.Core.ViewModels.Widgets.Templates
 {

@@ -4,7 +4,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using LiveCharts;
 using LiveCharts.Wpf;
-using LiveCharts.Configurations;
 using System;
 using ERP.Database;
 

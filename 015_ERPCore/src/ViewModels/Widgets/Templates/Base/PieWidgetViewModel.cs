@@ -64,7 +64,7 @@ namespace ERP.Core.ViewModels.Widgets.Templates.Base
         public bool AreNotesEmpty => !WidgetModel.Notes.Any();
 
 
-        public PieWidgetViewModel(IEditableListViewModel<UserWidgetWidgetGridModel, Database.UserWidgetWidgetGrid> editableListViewModel, UserWidgetWidgetGridModel model, UserControl userControl) : base(editableListViewModel, model)
+        public PieWidgetViewModel(IEditableListViewModel<UserWidgetWidgetGridModel, Database.UserWidgetWidgetGrid> editableListViewModel, UserWidgetWidgetGridModel model, UserControl userControl = null) : base(editableListViewModel, model)
         {
             UserControl = userControl;
             // Starts before the derived constructor body runs; a subclass's field initialisers
