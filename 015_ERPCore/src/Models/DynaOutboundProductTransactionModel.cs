@@ -11,11 +11,25 @@ using ERP.Domain.Helpers;
 using System.Linq.Expressions;
 using ERP.Core.Components.ProductsValues;
 using ERP.Domain.Components;
+using ERP.Core.ViewModels;
 
 namespace ERP.Core.Models
 {
     public partial class DynaOutboundProductTransactionModel : BaseModel<ProductTransaction, IGenericTable<ITableField>>
     {
+        #region Fields
+
+        private CustomerModel _customerModel;
+        private string _ddtCopy;
+        private List<DynaOutboundProductTransactionRowModel> _dynaOutboundProductTransactionRowModels;
+        private string _invoices;
+        private bool _isHolderIsCustomer;
+        private bool _shouldSeePrice;
+        private decimal? _transportCost;
+        private decimal? _transportExtraCost;
+
+        #endregion
+
         #region Constructors
 
         public DynaOutboundProductTransactionModel() : base() { }
@@ -43,6 +57,48 @@ namespace ERP.Core.Models
             }
             if (shouldFillInnerEntities)
                 _ = DynaOutboundProductTransactionRowModels;
+        }
+
+        #endregion
+
+        #region States
+
+        public static int EditingStateId => AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductTransactionStates:Editing");
+
+        public static int PrintedStateId => AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductTransactionStates:Printed");
+
+        public static int SentForAccountingStateId => AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductTransactionStates:SentForAccounting");
+
+        public static int WaitingForAccountingStateId => AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductTransactionStates:WaitingForAccounting");
+
+        public static int AccountedStateId => AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductTransactionStates:Accounted");
+
+        #endregion
+
+        #region Save
+
+        /// <summary>
+        /// Saves the document alone, without the work on its rows: a number still to be assigned
+        /// ("#######") becomes the counter's next number that no other outbound document of the
+        /// year uses. Null when SaveChanges reports -1.
+        /// </summary>
+        public ProductTransaction LightSave(ErpDatabaseContainer dbContext)
+        {
+            if (Entity.DocumentNumber == "#######")
+            {
+                using (var counterCopy = CountersViewModel.GetCounter(Table.Id, SessionHandler.GetUser(), dbContext))
+                using (var counterModel = GetCounterModel(counterCopy, dbContext))
+                {
+                    _isDocumentNumberAlreadyUsed(counterModel, dbContext);
+                }
+            }
+
+            if (dbContext.Entry(Entity).State == EntityState.Detached)
+            {
+                dbContext.ProductTransactions.Add(Entity);
+            }
+
+            return dbContext.SaveChanges() == -1 ? null : Entity;
         }
 
         #endregion

@@ -16,6 +16,12 @@ namespace ERP.Core.Models
 {
     public partial class DynaSheetsOrderRowModel : BaseModel<ProductionOrderRow, IGenericTable<ITableField>>
     {
+        #region Fields
+
+        private PriceComparison _priceComparison;
+
+        #endregion
+
         #region Constructors
 
         public DynaSheetsOrderRowModel() : base() { }

@@ -1,20 +1,17 @@
-using DynaTransactionTypesHelpers = ERP.Core.Helpers.DynaTransactionTypesHelpers;
-using ERP.Core.Components.CustomizedCode;
+using ERP.Core.Components;
 using ERP.Core.Components.ProductsValues;
 using ERP.Core.Helpers;
 using ERP.Core.Properties;
 using ERP.Core.ViewModels;
 using ERP.Database;
 using ERP.Database.Authentication;
+using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Components.SessionHandler;
-using ERP.Domain.Extensions.DateTimeExtensions;
+using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;
-using ERP.Domain.Helpers.LockHelpers;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Properties;
 using ERP.Domain.Utilities.MathExtensions;
-using Microsoft.Web.WebView2.Core;
 using Newtonsoft.Json;
 using PdfSharp.Pdf;
 using System;
@@ -26,23 +23,10 @@ using System.Linq;
 using System.Net.Http;
 using System.Windows;
 using System.Xml.Serialization;
-using static ERP.Core.Helpers.CountryHelpers;
-using static ERP.Core.Helpers.DividingHelpers;
-using static ERP.Core.Helpers.DocumentTransactionsHelpers;
-using static ERP.Core.Helpers.ZaldarenExportImportHelpers;
-using static ERP.Core.Helpers.ProductsQuantitiesHelpers;
-using static ERP.Core.Helpers.ProductTransactionInterfacesHelper;
-using static ERP.Core.Helpers.ProductTransactionsHelpers;
-using static ERP.Core.Helpers.PurchasePrice_ProductTransactions_ValidationHelpers;
-using static ERP.Core.Helpers.SalesInvoicesHelpers;
-using static ERP.Core.Helpers.SalesOrder_SalesOrderRows_ValidationHelpers;
 using static ERP.Core.Models.PurchaseRequestModel;
-using static ERP.Core.Services.InventoryServices.ProductTransactionsInventoryService;
-using static ERP.Core.Services.InventoryServices.ProductTransactionsRowsLinkInventoryService;
 using static ERP.Core.ViewModels.CountersViewModel;
-using static ERP.Domain.Components.BehaviorManager.BehaviorManager;
-using static ERP.Domain.Components.SessionHandler.SessionHandler;
-using static ERP.Domain.Helpers.LockHelpers.LockHelpers;
+using static ERP.Domain.Components.SessionHandler;
+using static ERP.Domain.Helpers.LockHelpers;
 using static ERP.Domain.Properties.Resources;
 using static ERP.Domain.Utilities.MathExtensions.MathExtensions;
 
@@ -237,7 +221,7 @@ namespace ERP.Core.Models
                             .Include($"{nameof(ProductTransactionRow.Charge)}.{nameof(Charge.SalesOrderRow)}")
                             .Include($"{nameof(ProductTransactionRow.Charge)}.{nameof(Charge.SalesOrderRow)}.{nameof(SalesOrderRow.Order)}")
                             .Include(nameof(ProductTransactionRow.ProductionOrderRow))
-                            .Include($"{nameof(ProductTransactionRow.ProductionOrderRow)}.{nameof(ProductionOrderRow.Order)}.{nameof(ProductionOrder.Customer)}")
+                            .Include($"{nameof(ProductTransactionRow.ProductionOrderRow)}.{nameof(ProductionOrderRow.Order)}.{nameof(Order.Customer)}")
                             .Include($"{nameof(ProductTransactionRow.Product)}.{nameof(Product.ProductGroup)}.{nameof(ProductGroup.Material)}")
                             .Include($"{nameof(ProductTransactionRow.Product)}.{nameof(Product.ProductGroup)}")
                             .Include(nameof(ProductTransactionRow.ProductCategory))
@@ -942,7 +926,7 @@ namespace ERP.Core.Models
                     {
                         this._dynaTransformationProductTransactionRowModels =
                             new List<DynaTransformationProductTransactionRowModel>(dbContext.ProductTransactionRows
-                            .Include($"{nameof(ProductTransactionRow.ProductionOrderRow)}.{nameof(ProductionOrderRow.Order)}.{nameof(ProductionOrder.Customer)}")
+                            .Include($"{nameof(ProductTransactionRow.ProductionOrderRow)}.{nameof(ProductionOrderRow.Order)}.{nameof(Order.Customer)}")
                             .Include($"{nameof(ProductTransactionRow.Product)}.{nameof(Product.ProductGroup)}")
                             .Include(nameof(ProductTransactionRow.ProductCategory))
                             .Include(nameof(ProductTransactionRow.MainMeasureUnit))

@@ -11,9 +11,29 @@ namespace ERP.Core.Models {
     using ERP.Domain;
     using ERP.Domain.Components;
     using ERP.Domain.Helpers;
+    using ERP.Domain.Utilities.String;
     using ZetaLongPaths;
 
     public partial class OrderModel {
+        #region Fields
+
+        private BomAddViewModel _bomAddViewModel;
+        private IEnumerable<PalletModel> _consumedPalletModels;
+        private int? _counterId;
+        private bool? _entityIsNew;
+        private string _firstProductDescription;
+        private bool? _isPackage;
+        private IEnumerable<PalletModel> _palletStatusModels;
+        private ProductionOrderRowModel _productionOrderRowModel;
+        private IEnumerable<ProductionOrderRowRoutingStatusModel> _productionOrderRowRoutingStatusModels;
+        private int? _productionQualityId;
+        private int? _quantityPerPallet;
+        private int? _requestQualityId;
+        private SalesOrderRowModel _salesOrderRowModel;
+        private int? _stacksPerPallet;
+
+        #endregion
+
         #region Properties
 
         /// <summary>

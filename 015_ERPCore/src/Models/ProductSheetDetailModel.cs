@@ -1,6 +1,7 @@
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Utilities.MathExtensions;
+using ERP.Domain.Utilities.String;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -14,6 +14,65 @@ namespace ERP.Core.Models;
 /// </summary>
  public partial class ProductionOrderRowModel : Domain.BaseModel<ProductionOrderRow, Database.IGenericTable<Database.ITableField>>
 {
+    #region Fields
+
+    private List<ProductTransactionRowModel> _allSubcontractorModels;
+    private Dictionary<string, bool> _attachmentBase64s;
+    private List<AttachmentModel> _attachmentModels;
+    private BomDetail _bomDetail;
+    private BomModel _bomModel;
+    private Dictionary<int, int> _consumedPalletsPerQuantity;
+    private List<Note> _currentNotes;
+    private decimal? _currentStockValueDecreased;
+    private string _customerCode;
+    private CustomerModel _customerModel;
+    private string _customerName;
+    private ProductTransactionRowModel _firstSubcontractorLoadModel;
+    private ProductTransactionRowModel _firstSubcontractorUnloadModel;
+    private int _highestAlertPurchaseOrderId;
+    private List<ProductTransactionRow> _inboundProductTransactionRows;
+    private List<DynaInboundProductTransactionRowModel> _inboundProductTransactionRowsByCustomer;
+    private bool _isChecked;
+    private bool _isFiscal;
+    private bool _isManagement;
+    private System.Collections.ObjectModel.ObservableCollection<ProductTransactionRow> _jobProductTransactionRows;
+    private System.Collections.ObjectModel.ObservableCollection<PurchaseOrderRow> _jobPurchaseOrderRows;
+    private System.Collections.ObjectModel.ObservableCollection<Requirement> _jobRequirements;
+    private System.Collections.ObjectModel.ObservableCollection<ReservationRow> _jobReservationRows;
+    private ProductionOrderRowRoutingModel _lastProductionOrderRowRoutingModel;
+    private List<MachineProductionSpeed> _machineProductionSpeeds;
+    private PurchaseOrderRowModel.MultiBomAssemblyInfo _multiBomAssemblyInfos;
+    private List<BomModel> _multiBomComponentBomModels;
+    private OrderModel _orderModel;
+    private int? _output;
+    private Dictionary<int, int> _palletsPerQuantity;
+    private Dictionary<int, object> _parsedPalletsPerQuantity;
+    private ProductModel _productModel;
+    private List<ProductTransactionRowModel> _productTransactionRowModels;
+    private int? _productionOrderStatus;
+    private QualityModel _productionQualityModel;
+    private List<PurchaseOrderRow> _purchaseOrderRows;
+    private QualityModel _requestQualityModel;
+    private List<Database.Views.RequirementItem> _requirementItems;
+    private decimal? _requirementQuantity;
+    private List<ReservationRowModel> _reservationRowModels;
+    private List<Database.Views.ReservationRowItem> _reservationRowItems;
+    private SalesOrderRowModel _salesOrderRowModel;
+    private List<ReservationRowModel> _semiFinishedReservationRowModels;
+    private bool _shouldSeeBalance;
+    private bool _shouldSeeInitialBalance;
+    private List<ProductTransactionRow> _stocksProducedQuantity;
+    private decimal? _stocksReportProducedQuantity;
+    private decimal? _stocksReportShippingQuantity;
+    private decimal? _stocksReportTotalDepositsStockDecreased;
+    private PurchaseOrderRow _subcontractorPurchaseOrderRow;
+    private List<ProductTransactionRowModel> _subcontractorUnloadModelsToLink;
+    private decimal _totalLoadedQuantity;
+    private decimal _totalUnloadedQuantity;
+    private decimal? _valueTypePrice;
+
+    #endregion
+
     public List<ProductionOrderRowRouting> SpecialProductionOrderRowRoutings
     {
         get

@@ -13,6 +13,12 @@ namespace ERP.Core.Models
 {
     public partial class SalesOrderRowModel : BaseModel<SalesOrderRow, IGenericTable<ITableField>>
     {
+        #region Fields
+
+        private bool _shouldPrintPrice;
+
+        #endregion
+
         #region Constructors
 
         public SalesOrderRowModel() : base() { }
