@@ -610,5 +610,17 @@ namespace ERP.Database
                     new SqlParameter("@DatabaseName", (object)databaseName ?? DBNull.Value))
                 .FirstOrDefault();
         }
+
+        /// <summary>
+        /// Stored procedure GetSoldByDayLogisticBoard: what was shipped on each day of the period
+        /// (square and cubic metres of sheets and of boxes, trips).
+        /// </summary>
+        public virtual List<GetSoldByDayLogisticBoardResult> GetSoldByDayLogisticBoard(DateTime startDate, DateTime endDate)
+        {
+            return Database.SqlQuery<GetSoldByDayLogisticBoardResult>("EXEC dbo.GetSoldByDayLogisticBoard @StartDate, @EndDate",
+                new SqlParameter("@StartDate", startDate),
+                new SqlParameter("@EndDate", endDate))
+                .ToList();
+        }
     }
 }

@@ -7,5 +7,6 @@ namespace ERP.Database
     {
         string Name { get; set; }
         bool IsPrimaryKey { get; }
+        bool isDisplayValue { get; }
     }
 }

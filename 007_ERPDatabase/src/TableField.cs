@@ -5,7 +5,7 @@ namespace ERP.Database
     /// <summary>
     /// Database-first entity with the columns and navigations its callers use.
     /// </summary>
-    public class TableField : BaseEntity, ITableField
+    public class TableField : BaseEntity, IGenericTableField<Table>
     {
         private int _displayValueIndex;
         private string _entityType;

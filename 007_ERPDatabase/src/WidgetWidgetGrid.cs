@@ -13,6 +13,7 @@ namespace ERP.Database
         private int? _newMinWidth;
         private decimal _optimalHeight;
         private decimal _optimalWidth;
+        private int _widgetGridId;
         private int? _widgetId;
         private string _widgetX;
         private string _widgetY;
@@ -53,6 +54,12 @@ namespace ERP.Database
             set { SetProperty(ref _optimalWidth, value, nameof(OptimalWidth)); }
         }
 
+        public int WidgetGridId
+        {
+            get { return _widgetGridId; }
+            set { SetProperty(ref _widgetGridId, value, nameof(WidgetGridId)); }
+        }
+
         public int? WidgetId
         {
             get { return _widgetId; }
@@ -72,5 +79,6 @@ namespace ERP.Database
         }
 
         public virtual Widget Widget { get; set; }
+        public virtual WidgetGrid WidgetGrid { get; set; }
     }
 }
