@@ -11,12 +11,12 @@ namespace ERP.Database
         private int? _newMaxWidth;
         private int? _newMinHeight;
         private int? _newMinWidth;
-        private decimal _optimalHeight;
-        private decimal _optimalWidth;
+        private int _optimalHeight;
+        private int _optimalWidth;
         private int _widgetGridId;
         private int? _widgetId;
-        private string _widgetX;
-        private string _widgetY;
+        private int _widgetX;
+        private int _widgetY;
 
         public int? NewMaxHeight
         {
@@ -42,13 +42,13 @@ namespace ERP.Database
             set { SetProperty(ref _newMinWidth, value, nameof(NewMinWidth)); }
         }
 
-        public decimal OptimalHeight
+        public int OptimalHeight
         {
             get { return _optimalHeight; }
             set { SetProperty(ref _optimalHeight, value, nameof(OptimalHeight)); }
         }
 
-        public decimal OptimalWidth
+        public int OptimalWidth
         {
             get { return _optimalWidth; }
             set { SetProperty(ref _optimalWidth, value, nameof(OptimalWidth)); }
@@ -66,13 +66,13 @@ namespace ERP.Database
             set { SetProperty(ref _widgetId, value, nameof(WidgetId)); }
         }
 
-        public string WidgetX
+        public int WidgetX
         {
             get { return _widgetX; }
             set { SetProperty(ref _widgetX, value, nameof(WidgetX)); }
         }
 
-        public string WidgetY
+        public int WidgetY
         {
             get { return _widgetY; }
             set { SetProperty(ref _widgetY, value, nameof(WidgetY)); }

@@ -1,5 +1,7 @@
 using System;
 using System.Data.Entity;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using ERP.Database;
 
@@ -46,6 +48,60 @@ namespace ERP.Domain.Components
             string body = extensionDigit + companyPrefix + serial.PadLeft(serialLength, '0');
             string sscc = body + GetCheckDigit(body);
             return withApplicationIdentifier ? "00" + sscc : sscc;
+        }
+
+        /// <summary>
+        /// The code with the given company prefix in place of the settings' one (the settings'
+        /// code when the prefix is empty).
+        /// </summary>
+        public static string BuildCustomSscc(int palletId, string companyPrefix) =>
+            string.IsNullOrEmpty(companyPrefix)
+                ? BuildSscc(palletId)
+                : BuildSscc(palletId, AppSettings.GetValue("Pallets.SsccExtensionDigit"), companyPrefix, false);
+
+        /// <summary>
+        /// The ISO 8601 week of the date (0 without a date).
+        /// </summary>
+        public static int GetWeekFromDatetime(DateTime? date) => date.HasValue ? ISOWeek.GetWeekOfYear(date.Value) : 0;
+
+        /// <summary>
+        /// The date the given number of working days (Monday to Friday) after the start.
+        /// </summary>
+        public static DateTime GetBusinessDate(DateTime start, int businessDays)
+        {
+            DateTime date = start;
+            while (businessDays > 0)
+            {
+                date = date.AddDays(1);
+                if (date.DayOfWeek != DayOfWeek.Saturday && date.DayOfWeek != DayOfWeek.Sunday)
+                    businessDays--;
+            }
+            return date;
+        }
+
+        /// <summary>
+        /// The working days (Monday to Friday) from the first date to the last, both included.
+        /// </summary>
+        public static int GetBusinessDays(DateTime from, DateTime until)
+        {
+            int days = 0;
+            for (DateTime date = from.Date; date <= until.Date; date = date.AddDays(1))
+                if (date.DayOfWeek != DayOfWeek.Saturday && date.DayOfWeek != DayOfWeek.Sunday)
+                    days++;
+            return days;
+        }
+
+        public static int ClampValue(int value, int min, int max) => Math.Max(min, Math.Min(max, value));
+
+        /// <summary>
+        /// Writes the error of a failed save of the table's record to a file of its own in the
+        /// user's crash log folder, for support to read.
+        /// </summary>
+        public static void SaveCrashLogFile(IGenericTable<ITableField> table, Exception exception)
+        {
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ERP", "CrashLogs");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, $"{table?.Name ?? "Unknown"}_{DateTime.Now:yyyyMMdd_HHmmss_fff}.log"), exception.ToString());
         }
 
         /// <summary>

@@ -38,6 +38,15 @@ namespace ERP.Domain.Components.Queries
         public List<Expression<Func<Entity, object>>> DefaultOrderDescExpressions { get; set; }
         public List<string> DefaultIncludes { get; set; }
 
+        /// <summary>
+        /// The default includes under the name some lists give them.
+        /// </summary>
+        public List<string> IncludedProperties
+        {
+            get => DefaultIncludes;
+            set => DefaultIncludes = value ?? new List<string>();
+        }
+
         public List<Expression<Func<Entity, bool>>> WhereExpressions { get; set; }
         public List<Expression<Func<Entity, object>>> OrderAscExpressions { get; set; }
         public List<Expression<Func<Entity, object>>> OrderDescExpressions { get; set; }

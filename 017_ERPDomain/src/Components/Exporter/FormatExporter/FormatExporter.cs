@@ -121,23 +121,34 @@ namespace ERP.Domain.Components.Exporter.FormatExporter
             Task.Run(() =>
             {
                 CollectDataToExport((done, total) => progress?.Report(total == 0 ? 100 : done * 100 / total));
-                string folder = string.IsNullOrEmpty(basePath) ? Path.GetTempPath() : basePath;
-                if (!Directory.Exists(folder))
-                {
-                    if (!createFolders)
-                        throw new DirectoryNotFoundException(folder);
-                    Directory.CreateDirectory(folder);
-                }
-                string name = customFileName ?? CustomFileName ?? $"{ShortName}_{DateTime.Now:yyyyMMddHHmmss}";
-                if (!name.EndsWith(Extension, StringComparison.OrdinalIgnoreCase))
-                    name += Extension;
-                string filePath = Path.Combine(folder, name);
-                if (File.Exists(filePath) && !overwrite)
-                    throw new IOException($"The file {filePath} exists already.");
+                (string folder, string name) = GetPathAndFileName(basePath, overwrite, createFolders, customFileName);
+                string filePath = Path.Combine(folder, $"{name}.{Extension}");
                 Write(filePath, title ?? ShortName);
                 progress?.Report(100);
                 return filePath;
             });
+
+        /// <summary>
+        /// The folder (the base path, else the temporary one) and the file name without its
+        /// extension an export writes; a missing folder is created when allowed, and an existing
+        /// file is an error unless it may be overwritten.
+        /// </summary>
+        public (string directory, string file) GetPathAndFileName(string basePath, bool overwrite, bool createFolders, string customFileName = null)
+        {
+            string folder = string.IsNullOrEmpty(basePath) ? Path.GetTempPath() : basePath;
+            if (!Directory.Exists(folder))
+            {
+                if (!createFolders)
+                    throw new DirectoryNotFoundException(folder);
+                Directory.CreateDirectory(folder);
+            }
+            string name = customFileName ?? CustomFileName ?? $"{ShortName}_{DateTime.Now:yyyyMMddHHmmss}";
+            if (name.EndsWith("." + Extension, StringComparison.OrdinalIgnoreCase))
+                name = name.Substring(0, name.Length - Extension.Length - 1);
+            if (File.Exists(Path.Combine(folder, $"{name}.{Extension}")) && !overwrite)
+                throw new IOException($"The file {name}.{Extension} exists already in {folder}.");
+            return (folder, name);
+        }
 
         /// <summary>
         /// The template's name, when the model given wraps a PDF template.

@@ -13,7 +13,7 @@ namespace ERP.Domain.Components.Exporter.FormatExporter
         private const double Margin = 30;
         private const double LineHeight = 14;
 
-        public PdfExporter() : base(".pdf")
+        public PdfExporter() : base("pdf")
         {
         }
 

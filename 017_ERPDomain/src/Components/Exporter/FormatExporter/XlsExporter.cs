@@ -8,7 +8,7 @@ namespace ERP.Domain.Components.Exporter.FormatExporter
     public class XlsExporter<Entity> : FormatExporter<Entity>
         where Entity : class
     {
-        public XlsExporter() : base(".xlsx")
+        public XlsExporter() : base("xlsx")
         {
         }
 
