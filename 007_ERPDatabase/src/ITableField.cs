@@ -6,5 +6,7 @@ namespace ERP.Database
     public interface ITableField
     {
         string Name { get; set; }
+        bool IsPrimaryKey { get; }
+        bool isDisplayValue { get; }
     }
 }

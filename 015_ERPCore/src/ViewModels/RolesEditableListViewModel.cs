@@ -42,7 +42,7 @@ namespace ERP.Core.ViewModels
         #endregion
 
         #region Class constructors
-        public RolesEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
+        public RolesEditableListViewModel(bool isDynamicList = true) : base(isDynamicList)
         {
             // Filter is passed as a method group, so each filter change re-queries the roles.
             FilterViewModel = new RolesFilterViewModel(Filter);
@@ -55,7 +55,7 @@ namespace ERP.Core.ViewModels
             List<SortableField<Role>> sortableFields = new List<SortableField<Role>>
                 {
                     new SortableField<Role>(
-                            expression: entity => entity.Name,
+                            key: entity => entity.Name,
                             direction: -1)
                 };
             var sorter = new Sorter<Role>(sortableFields);
