@@ -322,9 +322,9 @@ namespace ERP.Core.Models
         /// The area of one unit of a product (m²): from its live BOM, else its own sizes (width by
         /// length, millimetres); 0 when neither is known.
         /// </summary>
-        public static decimal GetM2UnitFromProduct(int productId, ErpDatabaseContainer dbContext = null)
+        public static decimal GetM2UnitFromProduct(int? productId, ErpDatabaseContainer dbContext = null)
         {
-            if (productId == 0)
+            if (productId.IsNullOrZero())
                 return 0;
             return WithContext(dbContext, context =>
             {

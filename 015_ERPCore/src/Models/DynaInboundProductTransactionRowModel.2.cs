@@ -266,7 +266,7 @@ namespace ERP.Core.Models
                 {
                     // The assembled flag is editable only when tray assembly is active but this is
                     // not a tray assembly document, and the transaction type reads assemblies.
-                    return InboundProductTransactionModel.TransactionTypeModel.Entity.TrayAssemblyActionType == (int)TrayAssemblyHelper.ActionTypeEnum.Read;
+                    return InboundProductTransactionModel.TransactionTypeModel.Entity.TrayAssemblyActionType == (int)TrayAssemblyActionType.InFromTrayAssembly;
                 }
                 return false;
             }

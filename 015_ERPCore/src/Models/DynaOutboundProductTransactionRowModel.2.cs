@@ -293,8 +293,8 @@ namespace ERP.Core.Models
                         {
                             // TrayAssemblyActionType is stored as an int, so it is compared
                             // against the enum cast to int.
-                            if (OutboundProductTransactionModel.TransactionTypeModel.Entity.TrayAssemblyActionType == (int)TrayAssemblyActionTypes.Assembly
-                                || OutboundProductTransactionModel.TransactionTypeModel.Entity.TrayAssemblyActionType == (int)TrayAssemblyActionTypes.Reassembly)
+                            if (OutboundProductTransactionModel.TransactionTypeModel.Entity.TrayAssemblyActionType == (int)TrayAssemblyActionType.Assembly
+                                || OutboundProductTransactionModel.TransactionTypeModel.Entity.TrayAssemblyActionType == (int)TrayAssemblyActionType.Reassembly)
                                 return true;
                             return false;
                         }

@@ -31,6 +31,14 @@ namespace ERP.Core.Models
 
         private decimal _amount;
 
+        /// <summary>
+        /// The row's amount as the rows' rule computes it: an unsaved row from the entity in
+        /// memory, a saved one by its id.
+        /// </summary>
+        public decimal Amount => Entity.Id.IsNullOrZero()
+            ? ProductTransactionHelpers.GetRowAmount(Entity)
+            : ProductTransactionHelpers.GetRowAmount(Entity.Id);
+
         private int _depositLocationId;
 
         private decimal? _alternativaValuePerUnit;

@@ -51,24 +51,32 @@ namespace ERP.Core.Models
         /// </summary>
         public static SensibleUserMenuItem GetSensibleUserMenuItem(List<string> userControlFullNames)
         {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                return GetSensibleUserMenuItem(userControlFullNames, dbContext);
+            }
+        }
+
+        /// <summary>
+        /// Like <see cref="GetSensibleUserMenuItem(List{string})"/>, read in the caller's context.
+        /// </summary>
+        public static SensibleUserMenuItem GetSensibleUserMenuItem(List<string> userControlFullNames, ErpDatabaseContainer dbContext)
+        {
             var user = SessionHandler.GetUser();
             if (user == null)
                 return null;
 
-            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            var menuItemIds = dbContext.MenuItems.AsNoTracking()
+                .Where(x => !x.IsDeleted && userControlFullNames.Contains(x.UserControlFullName))
+                .Select(x => x.Id).ToList();
+            var rows = GetSensibleUserMenuItems(dbContext, user.Id, user.RoleId);
+            foreach (var menuItemId in menuItemIds)
             {
-                var menuItemIds = dbContext.MenuItems.AsNoTracking()
-                    .Where(x => !x.IsDeleted && userControlFullNames.Contains(x.UserControlFullName))
-                    .Select(x => x.Id).ToList();
-                var rows = GetSensibleUserMenuItems(dbContext, user.Id, user.RoleId);
-                foreach (var menuItemId in menuItemIds)
-                {
-                    var row = rows.FirstOrDefault(x => x.MenuItemId == menuItemId);
-                    if (row != null)
-                        return row;
-                }
-                return menuItemIds.Any() ? Resolve(rows, menuItemIds.First()) : null;
+                var row = rows.FirstOrDefault(x => x.MenuItemId == menuItemId);
+                if (row != null)
+                    return row;
             }
+            return menuItemIds.Any() ? Resolve(rows, menuItemIds.First()) : null;
         }
     }
 }
