@@ -28,6 +28,11 @@ namespace ERP.Database
         [BsonIgnore]
         public bool IsNew => Id == 0;
 
+        /// <summary>
+        /// The entity is one of the authentication database's (users, roles, companies...).
+        /// </summary>
+        public static bool IsAuthentication<TEntity>() => typeof(TEntity).Namespace == typeof(Authentication.User).Namespace;
+
         [NotMapped]
         [BsonIgnore]
         public virtual bool IsSelected

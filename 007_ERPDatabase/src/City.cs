@@ -7,14 +7,14 @@ namespace ERP.Database
     /// </summary>
     public class City : BaseEntity
     {
-        private int? _deliveryDelay;
+        private decimal? _deliveryDelay;
         private string _name;
         private int? _provinceId;
         private string _code;
         private int? _vehicleTypeId;
         private decimal? _distance;
 
-        public int? DeliveryDelay
+        public decimal? DeliveryDelay
         {
             get { return _deliveryDelay; }
             set { SetProperty(ref _deliveryDelay, value, nameof(DeliveryDelay)); }

@@ -8,7 +8,7 @@ namespace ERP.Database
     public class Country : BaseEntity
     {
         private string _code;
-        private string _deliveryDelay;
+        private decimal? _deliveryDelay;
         private string _isoCode;
         private string _name;
         private string _phonePrefix;
@@ -19,7 +19,7 @@ namespace ERP.Database
             set { SetProperty(ref _code, value, nameof(Code)); }
         }
 
-        public string DeliveryDelay
+        public decimal? DeliveryDelay
         {
             get { return _deliveryDelay; }
             set { SetProperty(ref _deliveryDelay, value, nameof(DeliveryDelay)); }

@@ -19,7 +19,7 @@ namespace ERP.Database
         private DateTime? _firstFreeDate;
         private decimal? _inkQuantity;
         private bool _isActive;
-        private string _leadTime;
+        private int _leadTime;
         private int? _machineGroupId;
         private int? _machineGroupIdComboBoxItemId;
         private decimal? _minimumProductionTime;
@@ -118,7 +118,7 @@ namespace ERP.Database
             set { SetProperty(ref _isActive, value, nameof(IsActive)); }
         }
 
-        public string LeadTime
+        public int LeadTime
         {
             get { return _leadTime; }
             set { SetProperty(ref _leadTime, value, nameof(LeadTime)); }

@@ -14,7 +14,7 @@ namespace ERP.Database
         private string _customerReference;
         private DateTime? _customerReferenceDate;
         private int? _customerReferenceRow;
-        private int? _databaseDate;
+        private DateTime? _databaseDate;
         private DateTime _date;
         private string _documentNumber;
         private int? _invoiceCustomerId;
@@ -72,7 +72,7 @@ namespace ERP.Database
             set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
         }
 
-        public int? DatabaseDate
+        public DateTime? DatabaseDate
         {
             get { return _databaseDate; }
             set { SetProperty(ref _databaseDate, value, nameof(DatabaseDate)); }

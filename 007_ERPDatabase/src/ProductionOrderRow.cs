@@ -15,7 +15,7 @@ namespace ERP.Database
         private DateTime? _customerReferenceDate;
         private int? _customerReferenceRow;
         private int? _databaseProductionDate;
-        private string _databaseShouldSync;
+        private bool? _databaseShouldSync;
         private int? _declarationId;
         private decimal? _discount1;
         private decimal? _discount2;
@@ -117,7 +117,7 @@ namespace ERP.Database
             set { SetProperty(ref _databaseProductionDate, value, nameof(DatabaseProductionDate)); }
         }
 
-        public string DatabaseShouldSync
+        public bool? DatabaseShouldSync
         {
             get { return _databaseShouldSync; }
             set { SetProperty(ref _databaseShouldSync, value, nameof(DatabaseShouldSync)); }

@@ -8,7 +8,7 @@ namespace ERP.Database
     public class Province : BaseEntity
     {
         private string _code;
-        private string _deliveryDelay;
+        private decimal? _deliveryDelay;
         private string _name;
         private int _regionId;
 
@@ -18,7 +18,7 @@ namespace ERP.Database
             set { SetProperty(ref _code, value, nameof(Code)); }
         }
 
-        public string DeliveryDelay
+        public decimal? DeliveryDelay
         {
             get { return _deliveryDelay; }
             set { SetProperty(ref _deliveryDelay, value, nameof(DeliveryDelay)); }

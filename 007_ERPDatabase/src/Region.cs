@@ -9,7 +9,7 @@ namespace ERP.Database
     {
         private string _code;
         private int _countryId;
-        private string _deliveryDelay;
+        private decimal? _deliveryDelay;
         private string _name;
 
         public string Code
@@ -24,7 +24,7 @@ namespace ERP.Database
             set { SetProperty(ref _countryId, value, nameof(CountryId)); }
         }
 
-        public string DeliveryDelay
+        public decimal? DeliveryDelay
         {
             get { return _deliveryDelay; }
             set { SetProperty(ref _deliveryDelay, value, nameof(DeliveryDelay)); }

@@ -23,7 +23,7 @@ namespace ERP.Database
         private int? _customerReferenceRow;
         private string _cutterCostPerUnit;
         private int _databaseDeliveriesCount;
-        private int? _databaseShippingDate;
+        private DateTime? _databaseShippingDate;
         private int? _deadlineId;
         private int? _declarationId;
         private decimal _discount1;
@@ -34,7 +34,7 @@ namespace ERP.Database
         private decimal _exchangedPrice;
         private int? _invoiceMeasureUnitId;
         private bool _isClosed;
-        private bool? _isVariablePrice;
+        private bool _isVariablePrice;
         private bool _isVisibleInOrderConfirmation;
         private int? _measureUnitId;
         private decimal? _numberOut;
@@ -52,7 +52,7 @@ namespace ERP.Database
         private int _rowNumber;
         private int? _salesAgent2Id;
         private int? _salesAgentId;
-        private int? _salesOrderId;
+        private int _salesOrderId;
         private DateTime _shippingDate;
         private string _stereoCostPerUnit;
         private int? _transportTypeId;
@@ -158,7 +158,7 @@ namespace ERP.Database
             set { SetProperty(ref _databaseDeliveriesCount, value, nameof(DatabaseDeliveriesCount)); }
         }
 
-        public int? DatabaseShippingDate
+        public DateTime? DatabaseShippingDate
         {
             get { return _databaseShippingDate; }
             set { SetProperty(ref _databaseShippingDate, value, nameof(DatabaseShippingDate)); }
@@ -224,7 +224,7 @@ namespace ERP.Database
             set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
         }
 
-        public bool? IsVariablePrice
+        public bool IsVariablePrice
         {
             get { return _isVariablePrice; }
             set { SetProperty(ref _isVariablePrice, value, nameof(IsVariablePrice)); }
@@ -332,7 +332,7 @@ namespace ERP.Database
             set { SetProperty(ref _salesAgentId, value, nameof(SalesAgentId)); }
         }
 
-        public int? SalesOrderId
+        public int SalesOrderId
         {
             get { return _salesOrderId; }
             set { SetProperty(ref _salesOrderId, value, nameof(SalesOrderId)); }

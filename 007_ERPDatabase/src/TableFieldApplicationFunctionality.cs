@@ -8,7 +8,7 @@ namespace ERP.Database
     public class TableFieldApplicationFunctionality : BaseEntity
     {
         private int? _applicationFunctionalityId;
-        private int? _group;
+        private string _group;
         private int _tableFieldId;
 
         public int? ApplicationFunctionalityId
@@ -17,7 +17,7 @@ namespace ERP.Database
             set { SetProperty(ref _applicationFunctionalityId, value, nameof(ApplicationFunctionalityId)); }
         }
 
-        public int? Group
+        public string Group
         {
             get { return _group; }
             set { SetProperty(ref _group, value, nameof(Group)); }

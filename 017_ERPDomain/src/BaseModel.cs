@@ -236,6 +236,53 @@ namespace ERP.Domain
 
         public virtual bool AreAttachmentsSupported => true;
 
+        public virtual bool AreAdditionalFieldsSupported => true;
+
+        /// <summary>
+        /// The entity's name, as the note usages, attachment types and tables name it.
+        /// </summary>
+        public virtual string EntityName => typeof(EntityClass).Name;
+
+        /// <summary>
+        /// The entity's last update time (notified after a save).
+        /// </summary>
+        public DateTime UpdatedAt => Entity?.UpdatedAt ?? default;
+
+        /// <summary>
+        /// The record's notes (its live notes of this entity's usages); none for a record not
+        /// saved yet.
+        /// </summary>
+        public virtual List<Note> Notes
+        {
+            get
+            {
+                if (Entity == null || Entity.IsNew)
+                    return new List<Note>();
+                int id = Entity.Id;
+                string entityName = EntityName;
+                return WithContext(null, dbContext => dbContext.Notes.AsNoTracking()
+                    .Where(x => x.TableRecordId == id && !x.IsDeleted && x.NoteUsage.EntityName == entityName).ToList());
+            }
+        }
+
+        /// <summary>
+        /// The stored record is gone or marked deleted since the model read it (another user
+        /// deleted it); never for a record not saved yet.
+        /// </summary>
+        public bool HasBeenDeleted
+        {
+            get
+            {
+                if (Entity == null || Entity.IsNew)
+                    return false;
+                int id = Entity.Id;
+                using (DbContext dbContext = BaseEntity.IsAuthentication<EntityClass>()
+                    ? DatabaseContextManager.GetAuthentication()
+                    : new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    return !dbContext.Set<EntityClass>().AsNoTracking().Any(x => x.Id == id && !x.IsDeleted);
+            }
+        }
+
         /// <summary>
         /// Adds a note to the model's record in the given context: by the record's id, or, for a
         /// record not saved yet, through the record itself, which the context binds it to when it
@@ -370,6 +417,28 @@ namespace ERP.Domain
             foreach (var failure in result.Errors)
                 AddError(failure);
             return result.IsValid;
+        }
+
+        /// <summary>
+        /// The record's additional fields are valid: each is validated (all of them, so every
+        /// field shows its errors).
+        /// </summary>
+        public virtual bool ValidateAdditionalFields(IEnumerable<BaseModel<AdditionalField, IGenericTable<ITableField>>> additionalFields) =>
+            additionalFields.Select(x => x.Validate()).ToList().All(x => x);
+
+        /// <summary>
+        /// The record's attachments meet the model's rules; a model without attachment rules has
+        /// nothing to check.
+        /// </summary>
+        public virtual bool ValidateAttachments(ErpDatabaseContainer dbContext) => true;
+
+        /// <summary>
+        /// Tells the bound controls again about every property in error.
+        /// </summary>
+        public void NotifyErrors()
+        {
+            foreach (string name in _errors.Keys.ToList())
+                RaiseErrorsChanged(name);
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace ERP.Domain.Components.Exporter
             where Entity : class =>
             exporter.UnsafeExportTask(pdfTemplateModel, basePath, fileName, progress, overwrite, createFolders);
 
-        public static void Export<Entity>(IGenericFormatExporter<Entity> exporter, object pdfTemplateModel, string basePath = null, string fileName = null, Action<string> callback = null)
+        public static void Export<Entity>(IGenericFormatExporter<Entity> exporter, object pdfTemplateModel = null, string basePath = null, string fileName = null, Action<string> callback = null)
             where Entity : class =>
             exporter.Export(pdfTemplateModel, basePath, fileName, callback ?? (_ => { }));
     }

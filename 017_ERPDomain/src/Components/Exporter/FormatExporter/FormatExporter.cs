@@ -4,10 +4,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Interfaces;
+using ERP.Domain.Utilities.Threading;
 
 namespace ERP.Domain.Components.Exporter.FormatExporter
 {
@@ -117,16 +119,27 @@ namespace ERP.Domain.Components.Exporter.FormatExporter
             return Run(TemplateName(pdfTemplateModel), basePath, customFileName, progress, overwrite, createFolders);
         }
 
-        private Task<string> Run(string title, string basePath, string customFileName, IProgress<int> progress, bool overwrite, bool createFolders) =>
-            Task.Run(() =>
+        /// <summary>
+        /// Runs the export in its operation group (one of its own unless named), which a screen
+        /// may cancel while the rows are collected.
+        /// </summary>
+        private Task<string> Run(string title, string basePath, string customFileName, IProgress<int> progress, bool overwrite, bool createFolders)
+        {
+            CancellationToken cancellation = SafeAsyncOperations.GetToken(AsyncOpGroupName ??= Guid.NewGuid().ToString());
+            return Task.Run(() =>
             {
-                CollectDataToExport((done, total) => progress?.Report(total == 0 ? 100 : done * 100 / total));
+                CollectDataToExport((done, total) =>
+                {
+                    cancellation.ThrowIfCancellationRequested();
+                    progress?.Report(total == 0 ? 100 : done * 100 / total);
+                });
                 (string folder, string name) = GetPathAndFileName(basePath, overwrite, createFolders, customFileName);
                 string filePath = Path.Combine(folder, $"{name}.{Extension}");
                 Write(filePath, title ?? ShortName);
                 progress?.Report(100);
                 return filePath;
-            });
+            }, cancellation);
+        }
 
         /// <summary>
         /// The folder (the base path, else the temporary one) and the file name without its
