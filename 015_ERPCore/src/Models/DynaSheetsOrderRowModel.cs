@@ -19,6 +19,7 @@ namespace ERP.Core.Models
         #region Fields
 
         private PriceComparison _priceComparison;
+        private SalesOrderRow _salesOrderRow;
 
         #endregion
 
@@ -33,6 +34,28 @@ namespace ERP.Core.Models
         public DynaSheetsOrderRowModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
 
         #endregion
+
+        /// <summary>
+        /// The sales order row that goes with this production row (same order id and row number).
+        /// </summary>
+        public SalesOrderRow SalesOrderRow
+        {
+            get => _salesOrderRow;
+            set
+            {
+                _salesOrderRow = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The row's sales order row read from <paramref name="dbContext"/> with its deliveries: the
+        /// sales order and the production order share an id. First throws when none matches.
+        /// </summary>
+        public SalesOrderRow GetSalesOrderRow(ErpDatabaseContainer dbContext)
+        {
+            return dbContext.SalesOrderRows.Where(x => x.SalesOrderId == Entity.ProductionOrderId && x.RowNumber == Entity.RowNumber && !x.IsDeleted).Include("Deliveries").First();
+        }
 
         private void _updatePriceHistory(ErpDatabaseContainer dbContext)
         {
