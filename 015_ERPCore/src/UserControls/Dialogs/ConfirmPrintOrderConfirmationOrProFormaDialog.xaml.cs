@@ -17,7 +17,7 @@ namespace ERP.Core.UserControls.Dialogs
         {
             base.DataContext =
                 new ConfirmPrintOrderConfirmationOrProFormaDialogViewModel(
-                    window: metroWindow, dialog: this);
+                    window: metroWindow, customDialog: this);
 
             InitializeComponent();
         }

@@ -16,7 +16,7 @@ namespace ERP.Core.UserControls.Dialogs
         public PrintInternalOrExternalPurchaseOrderSelectorDialog(MetroWindow window)
         {
             DataContext = new PrintInternalOrExternalPurchaseOrderSelectorDialogViewModel(
-                dialog: this, window: window);
+                customDialog: this, window: window);
 
             InitializeComponent();
         }

@@ -16,7 +16,7 @@ namespace ERP.Core.UserControls.Dialogs
         public PromptCreateProductionOrderTypeSelectorDialog(MetroWindow window, bool hasProductionOrderRowId)
         {
             DataContext = new PromptCreateProductionOrderTypeSelectorDialogViewModel(
-                dialog: this, window: window, hasProductionOrderRowId: hasProductionOrderRowId);
+                customDialog: this, window: window, hasProductionOrderRowId: hasProductionOrderRowId);
 
             InitializeComponent();
         }

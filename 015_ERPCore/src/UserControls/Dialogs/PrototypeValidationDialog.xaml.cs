@@ -15,7 +15,7 @@ namespace ERP.Core.UserControls.Dialogs
         /// </summary>
         public PrototypeValidationDialog(MetroWindow window)
         {
-            DataContext = new PrototypeValidationDialogViewModel(window: window, dialog: this);
+            DataContext = new PrototypeValidationDialogViewModel(window: window, customDialog: this);
             InitializeComponent();
         }
     }

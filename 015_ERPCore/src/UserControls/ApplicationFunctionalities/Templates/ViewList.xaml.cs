@@ -7,13 +7,9 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
-using TomsToolbox.Wpf;
-using System.Windows.Interactivity;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Behaviours;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using System.Windows.Threading;
-using Microsoft.Xaml.Behaviors;
 
 namespace ERP.Core.UserControls.ApplicationFunctionalities.Templates
 {
@@ -48,7 +44,7 @@ namespace ERP.Core.UserControls.ApplicationFunctionalities.Templates
             // twice.
             if (InputBindingsLocal.Count == 0)
             {
-                foreach (var b in InputBindings)
+                foreach (InputBinding b in InputBindings)
                 {
                     this.InputBindingsLocal.Add(b);
                 }

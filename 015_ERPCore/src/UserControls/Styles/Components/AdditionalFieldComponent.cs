@@ -644,7 +644,7 @@ namespace ERP.Core.UserControls.Styles.Components
                 Style datePickerStyle = Application.Current.FindResource("GroupBoxDatePicker") as Style;
 
                 expirationDatePicker.SetValue(StyleProperty, datePickerStyle);
-                expirationDatePicker.SetBinding(DatePicker.SelectedDateProperty, new Binding { Path = new PropertyPath(GetBindingPath(this)), Mode = BindingMode.TwoWay });
+                expirationDatePicker.SetBinding(System.Windows.Controls.DatePicker.SelectedDateProperty, new Binding { Path = new PropertyPath(GetBindingPath(this)), Mode = BindingMode.TwoWay });
 
                 expirationDatePicker.SetValue(HintAssist.HintProperty, GetHint(this));
 

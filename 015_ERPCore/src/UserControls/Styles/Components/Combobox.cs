@@ -247,7 +247,7 @@ namespace ERP.Core.UserControls.Styles.Components
                     string newText = (sender as BaseSearchList).Text;
                     (sender as BaseSearchList).SelectedItem = null;
                     (sender as BaseSearchList).Text = newText;
-                    TextBox textBox = (sender as BaseSearchList).Template.FindName("PART_EditableTextBox", this) as TextBox;
+                    System.Windows.Controls.TextBox textBox = (sender as BaseSearchList).Template.FindName("PART_EditableTextBox", this) as System.Windows.Controls.TextBox;
                     // Setting SelectedItem to null moves the caret, so it is placed back at the
                     // end of the kept text.
                     textBox.CaretIndex = newText.Length;

@@ -10,7 +10,7 @@ using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.UserControls.Styles.Components
 {
-    public class CustomDatePicker: DatePicker
+    public class CustomDatePicker: System.Windows.Controls.DatePicker
     {
         public override void OnApplyTemplate()
         {

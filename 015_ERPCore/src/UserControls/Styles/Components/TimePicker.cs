@@ -72,7 +72,7 @@ namespace ERP.Core.UserControls.Styles.Components
         {
             var timePicker = sender as MaterialDesignThemes.Wpf.TimePicker;
 
-            if (timePicker.Template.FindName("PART_TextBox", timePicker) is TextBox textBox)
+            if (timePicker.Template.FindName("PART_TextBox", timePicker) is System.Windows.Controls.TextBox textBox)
             {
                 // Selecting everything on focus lets a new four-digit entry replace the old time
                 // instead of appending to it.
@@ -89,7 +89,7 @@ namespace ERP.Core.UserControls.Styles.Components
                 return;
 
             // Cast the OriginalSource to a TextBox
-            var textBox = e.OriginalSource as TextBox;
+            var textBox = e.OriginalSource as System.Windows.Controls.TextBox;
             if (textBox == null)
                 return;
 

@@ -1,7 +1,5 @@
-using ERP.Core.ViewModels.EntitySpecific.History.WindowsTab.Journal;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.ViewModels;
 using MahApps.Metro.Controls;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,17 +1,11 @@
 using ERP.Core.ViewModels.Base;
-using ERP.Core.Views;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Setup;
-using ERP.Core.Classes;
-using ERP.Database.Entities;
-using ERP.Domain.Statics;
 using ERP.Core.ViewModels;
-using System.Windows.Interactivity;
 
 namespace ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows
 {
