@@ -27,6 +27,7 @@ namespace ERP.Database
         private bool _isEnabled;
         private int? _mainFatherBomId;
         private int _priority;
+        private int _oldId;
 
         public Bom()
         {
@@ -148,6 +149,15 @@ namespace ERP.Database
         {
             get { return _priority; }
             set { SetProperty(ref _priority, value, nameof(Priority)); }
+        }
+
+        /// <summary>
+        /// The row a copy was made from, while it is being copied; not a column.
+        /// </summary>
+        public int OldId
+        {
+            get { return _oldId; }
+            set { SetProperty(ref _oldId, value, nameof(OldId)); }
         }
 
         public virtual BomDetail BomDetail { get; set; }

@@ -13,6 +13,9 @@ namespace ERP.Database
         private int? _productId;
         private int? _bomAlternativeCycleId;
         private int? _originalBomComponentId;
+        private decimal? _productionSpeed;
+        private decimal _productionOrderCount;
+        private int _oldId;
 
         public int? BomId
         {
@@ -48,6 +51,27 @@ namespace ERP.Database
         {
             get { return _originalBomComponentId; }
             set { SetProperty(ref _originalBomComponentId, value, nameof(OriginalBomComponentId)); }
+        }
+
+        public decimal? ProductionSpeed
+        {
+            get { return _productionSpeed; }
+            set { SetProperty(ref _productionSpeed, value, nameof(ProductionSpeed)); }
+        }
+
+        public decimal ProductionOrderCount
+        {
+            get { return _productionOrderCount; }
+            set { SetProperty(ref _productionOrderCount, value, nameof(ProductionOrderCount)); }
+        }
+
+        /// <summary>
+        /// The row a copy was made from, while it is being copied; not a column.
+        /// </summary>
+        public int OldId
+        {
+            get { return _oldId; }
+            set { SetProperty(ref _oldId, value, nameof(OldId)); }
         }
 
         public virtual Bom Bom { get; set; }

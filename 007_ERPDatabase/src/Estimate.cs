@@ -24,6 +24,8 @@ namespace ERP.Database
         private decimal? _alternativePricePerUnit;
         private int? _fatherEstimateId;
         private string _sessionHash;
+        private int? _seriesId;
+        private int? _userId;
 
         public Estimate()
         {
@@ -125,6 +127,18 @@ namespace ERP.Database
         {
             get { return _sessionHash; }
             set { SetProperty(ref _sessionHash, value, nameof(SessionHash)); }
+        }
+
+        public int? SeriesId
+        {
+            get { return _seriesId; }
+            set { SetProperty(ref _seriesId, value, nameof(SeriesId)); }
+        }
+
+        public int? UserId
+        {
+            get { return _userId; }
+            set { SetProperty(ref _userId, value, nameof(UserId)); }
         }
 
         public virtual Bom Bom { get; set; }

@@ -39,6 +39,11 @@ namespace ERP.Database
         private decimal? _estimatesWaste;
         private int? _gluingUnits;
         private bool _skipFeed;
+        private string _alternativeCode;
+        private int? _workers;
+        private double? _hourEfficiency;
+        private int? _plannedBufferTime;
+        private int? _bufer;
 
         public Machine()
         {
@@ -236,6 +241,36 @@ namespace ERP.Database
         {
             get { return _skipFeed; }
             set { SetProperty(ref _skipFeed, value, nameof(SkipFeed)); }
+        }
+
+        public string AlternativeCode
+        {
+            get { return _alternativeCode; }
+            set { SetProperty(ref _alternativeCode, value, nameof(AlternativeCode)); }
+        }
+
+        public int? Workers
+        {
+            get { return _workers; }
+            set { SetProperty(ref _workers, value, nameof(Workers)); }
+        }
+
+        public double? HourEfficiency
+        {
+            get { return _hourEfficiency; }
+            set { SetProperty(ref _hourEfficiency, value, nameof(HourEfficiency)); }
+        }
+
+        public int? PlannedBufferTime
+        {
+            get { return _plannedBufferTime; }
+            set { SetProperty(ref _plannedBufferTime, value, nameof(PlannedBufferTime)); }
+        }
+
+        public int? Bufer
+        {
+            get { return _bufer; }
+            set { SetProperty(ref _bufer, value, nameof(Bufer)); }
         }
 
         public virtual BusinessUnit BusinessUnit { get; set; }

@@ -291,6 +291,9 @@ namespace ERP.Database
         private decimal? _quantityOut;
         private decimal? _unitNetPrice;
         private decimal? _unitPrice;
+        private string _productCode;
+        private string _referenceDescription;
+        private int? _referenceId;
         public int? ManufacturerSupplierId { get { return _manufacturerSupplierId; } set { SetProperty<int?>(ref _manufacturerSupplierId, value); } }
 
         #endregion Properties
@@ -366,6 +369,24 @@ namespace ERP.Database
         {
             get { return _unitPrice; }
             set { SetProperty(ref _unitPrice, value, nameof(UnitPrice)); }
+        }
+
+        public string ProductCode
+        {
+            get { return _productCode; }
+            set { SetProperty(ref _productCode, value, nameof(ProductCode)); }
+        }
+
+        public string ReferenceDescription
+        {
+            get { return _referenceDescription; }
+            set { SetProperty(ref _referenceDescription, value, nameof(ReferenceDescription)); }
+        }
+
+        public int? ReferenceId
+        {
+            get { return _referenceId; }
+            set { SetProperty(ref _referenceId, value, nameof(ReferenceId)); }
         }
 
         public virtual ProductTransaction ProductTransaction { get; set; }

@@ -9,7 +9,7 @@ namespace ERP.Database
     public class RoutingDetail : BaseEntity
     {
         private int? _insertModeId;
-        private object[] _machineId;
+        private int _machineId;
         private int? _machineProcessingId;
         private string _numberIn;
         private string _numberOut;
@@ -30,7 +30,7 @@ namespace ERP.Database
             set { SetProperty(ref _insertModeId, value, nameof(InsertModeId)); }
         }
 
-        public object[] MachineId
+        public int MachineId
         {
             get { return _machineId; }
             set { SetProperty(ref _machineId, value, nameof(MachineId)); }
