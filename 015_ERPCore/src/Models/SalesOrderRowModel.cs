@@ -29,6 +29,34 @@ namespace ERP.Core.Models
 
         public SalesOrderRowModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
 
+        /// <summary>
+        /// Copies the order's customer reference, reference date and reference row onto a sales
+        /// order row, as the production order rows take them.
+        /// </summary>
+        public static void PopulateWithDefaults(SalesOrderRow salesOrderRow, Order order)
+        {
+            salesOrderRow.CustomerReference = order.CustomerReference;
+            salesOrderRow.CustomerReferenceDate = order.CustomerReferenceDate;
+            salesOrderRow.CustomerReferenceRow = order.CustomerReferenceRow;
+        }
+
+        /// <summary>
+        /// The product's sales order rows, newest order first; at most <paramref name="count"/>
+        /// when one is given.
+        /// </summary>
+        public static IEnumerable<SalesOrderRowModel> GetSalesOrderRowModels(int? productId, int? count = null)
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                IQueryable<SalesOrderRow> rows = dbContext.SalesOrderRows.Include(x => x.Order).AsNoTracking()
+                    .Where(x => !x.IsDeleted && x.ProductId == productId)
+                    .OrderByDescending(x => x.Order.Date).ThenByDescending(x => x.Id);
+                if (count.HasValue)
+                    rows = rows.Take(count.Value);
+                return rows.ToList().Select(x => new SalesOrderRowModel(x)).ToList();
+            }
+        }
+
         #endregion
 
         private BomModel _bomModel;
