@@ -857,5 +857,89 @@ namespace ERP.Core.Components
             if (CompanyCode == "EMBALAJES") return true;
             return false;
         }
+
+        public static bool IsBRAVIVIO()
+        {
+            if (CompanyCode == "BRAVIVIO") return true;
+            return false;
+        }
+
+        public static bool IsDORDANIA()
+        {
+            if (CompanyCode == "DORDANIA") return true;
+            return false;
+        }
+
+        public static bool IsFentenia()
+        {
+            if (CompanyCode == "FENTENIA") return true;
+            return false;
+        }
+
+        public static bool IsGardano()
+        {
+            if (CompanyCode == "GARDANO") return true;
+            return false;
+        }
+
+        public static bool IsPapeleraALLALIN()
+        {
+            if (CompanyCode == "ALLALIN") return true;
+            return false;
+        }
+
+        public static bool IsPapeleraTORDALIN()
+        {
+            if (CompanyCode == "TORDALIN") return true;
+            return false;
+        }
+
+        public static bool IsProcarsa()
+        {
+            if (CompanyCode == "PROCARSA") return true;
+            return false;
+        }
+
+        public static bool IsQualeTro()
+        {
+            if (CompanyCode == "QUALETRO") return true;
+            return false;
+        }
+
+        public static bool IsRennebex()
+        {
+            if (CompanyCode == "RENNEBEX") return true;
+            return false;
+        }
+
+        public static bool IsSaeco()
+        {
+            if (CompanyCode == "SAECO") return true;
+            return false;
+        }
+
+        public static bool IsWELVIVIO()
+        {
+            if (CompanyCode == "WELVIVIO") return true;
+            return false;
+        }
+
+        public static bool IsElrorio()
+        {
+            if (CompanyCode == "ELRORIO") return true;
+            return false;
+        }
+
+        public static bool IsZALVIFEN()
+        {
+            if (CompanyCode == "ZALVIFEN") return true;
+            return false;
+        }
+
+        public static bool IsZALVIFENInterface()
+        {
+            if (CompanyCode == "ZALVIFEN") return true;
+            return false;
+        }
     }
 }
