@@ -36,6 +36,21 @@ public class PalletsAndTripsTests
     }
 
     [Fact]
+    public void ASalesRowQuantityOutsideItsToleranceWarnsWithTheSideItFallsOn()
+    {
+        var row = new SalesOrderRow { Quantity = 1000, UnderTolerancePercent = 5, OverTolerancePercent = 10 };
+
+        Assert.False(ToleranceHelper.HasSalesOrderRowToleranceWarning(row, 1080, null));
+        Assert.True(ToleranceHelper.HasSalesOrderRowToleranceWarning(row, 1120, null));
+        var over = ToleranceHelper.GetSalesOrderRowToleranceWarning(row, 1120, null);
+        Assert.Equal((12m, 10m), (over.CurrentPercentage, over.TolerancePercentage));
+        var under = ToleranceHelper.GetSalesOrderRowToleranceWarning(row, 940, null);
+        Assert.Equal((-6m, 5m), (under.CurrentPercentage, under.TolerancePercentage));
+        // A row without tolerances is not checked.
+        Assert.False(ToleranceHelper.HasSalesOrderRowToleranceWarning(new SalesOrderRow { Quantity = 1000 }, 1500, null));
+    }
+
+    [Fact]
     public async Task PartialPalletsAndEmptyRowsAreListed()
     {
         var full = new Pallet { Sscc = "A", Quantity = 100 };
