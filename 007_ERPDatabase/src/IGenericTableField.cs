@@ -11,6 +11,7 @@ namespace ERP.Database
         bool IsForeignKey { get; }
         bool IsVirtualized { get; }
         string NavigationPropertyValue { get; }
+        string NameResourceKey { get; }
         T ForeignKeyTable { get; }
     }
 }
