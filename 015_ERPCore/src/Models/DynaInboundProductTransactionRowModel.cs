@@ -527,7 +527,7 @@ namespace ERP.Core.Models
                 using var db = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
                 return db.ProductionOrderRows
                     .Include(nameof(ProductionOrderRow.Order))
-                    .Include(nameof(ProductionOrderRow.Order) + "." + nameof(ProductionOrder.Customer))
+                    .Include(nameof(ProductionOrderRow.Order) + "." + nameof(Order.Customer))
                     .Where(x => x.Id == Entity.OriginalProductionOrderRowId)
                     .AsNoTracking()
                     .FirstOrDefault();
@@ -547,7 +547,7 @@ namespace ERP.Core.Models
 
                 return db.ProductionOrderRows
                     .Include(nameof(ProductionOrderRow.Order))
-                    .Include(nameof(ProductionOrderRow.Order) + "." + nameof(ProductionOrder.Customer))
+                    .Include(nameof(ProductionOrderRow.Order) + "." + nameof(Order.Customer))
                     .Where(x => x.Id == Entity.ProductionOrderRowId)
                     .AsNoTracking()
                     .FirstOrDefault();
@@ -569,7 +569,7 @@ namespace ERP.Core.Models
                 using var db = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
 
                 var productionOrderRow =
-                    db.ProductionOrderRows.Include(nameof(ProductionOrderRow.Order) + "." + nameof(ProductionOrder.Customer))
+                    db.ProductionOrderRows.Include(nameof(ProductionOrderRow.Order) + "." + nameof(Order.Customer))
                     .Where(x => x.Id == Entity.ProductionOrderRowId).AsNoTracking().First();
 
                 // The sales order row is matched by the production order id and row number, read

@@ -149,7 +149,7 @@ namespace ERP.Core.Models
         /// Both a tool and a stereo for the product get the new status. If both exist, oldStatus
         /// holds the stereo's previous value.
         /// </summary>
-        public static void UpdateSystemStatusAndSendMaterialAvailability(int productId, ErpDatabaseContainer dbContext, int systemStatusId, bool forceBomChange, bool isFromInbound = false, int? bomStatusId = null)
+        public static void UpdateSystemStatusAndSendMaterialAvailability(int productId, ErpDatabaseContainer dbContext, int systemStatusId, bool forceBomChange = false, bool isFromInbound = false, int? bomStatusId = null)
         {
             int? oldStatus = null;
             var tool = dbContext.Tools.Where(x => x.ProductId == productId).FirstOrDefault();
@@ -181,7 +181,7 @@ namespace ERP.Core.Models
             SyncDataLog.Write(dbContext, DrDataTransferClass.SystemStatus, productId);
         }
 
-        public static void _updateBomStatusFromSystemStatus(int bomRoutingMaterialProductId, int systemStatusId, ErpDatabaseContainer dbContext, bool forceBomChange, bool isFromInbound, int? oldStatus = null, int? bomStatusId = null)
+        public static void _updateBomStatusFromSystemStatus(int bomRoutingMaterialProductId, int systemStatusId, ErpDatabaseContainer dbContext, bool forceBomChange = false, bool isFromInbound = false, int? oldStatus = null, int? bomStatusId = null)
         {
             var systemStatus = dbContext.SystemStatus.Where(x => x.Id == systemStatusId).FirstOrDefault();
             var shouldUpdateOnlyInProductionBoms = AppSettings.GetValue<bool>("ManufacturingInformations.ShouldUpdateOnlyInProductionBoms");

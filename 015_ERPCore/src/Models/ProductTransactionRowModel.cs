@@ -31,6 +31,36 @@ namespace ERP.Core.Models
 
         private decimal _amount;
 
+        public int DepositLocationId
+        {
+            get => _depositLocationId;
+            set
+            {
+                _depositLocationId = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public decimal? AlternativeValuePerUnit
+        {
+            get => _alternativaValuePerUnit;
+            set
+            {
+                _alternativaValuePerUnit = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public int TransformationModeId
+        {
+            get => _transformationModeId;
+            set
+            {
+                _transformationModeId = value;
+                NotifyPropertyChanged();
+            }
+        }
+
         /// <summary>
         /// The row's amount as the rows' rule computes it: an unsaved row from the entity in
         /// memory, a saved one by its id.

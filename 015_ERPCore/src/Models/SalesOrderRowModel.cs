@@ -30,6 +30,34 @@ namespace ERP.Core.Models
         public SalesOrderRowModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
 
         /// <summary>
+        /// The row's quantity, on its entity.
+        /// </summary>
+        public decimal Quantity
+        {
+            get => Entity.Quantity;
+            set
+            {
+                Entity.Quantity = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The row's price, on its entity; the prices per unit and per square metre follow it.
+        /// </summary>
+        public decimal Price
+        {
+            get => Entity.Price;
+            set
+            {
+                Entity.Price = value;
+                NotifyPropertyChanged();
+                NotifyPropertyChanged(nameof(PricePerUnit));
+                NotifyPropertyChanged(nameof(PricePerM2));
+            }
+        }
+
+        /// <summary>
         /// Copies the order's customer reference, reference date and reference row onto a sales
         /// order row, as the production order rows take them.
         /// </summary>
