@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
 using System.Net.Mail;
+using Attachment = System.Net.Mail.Attachment;
 using System.Threading.Tasks;
 using ERP.Core.Components;
 using System.Data.Entity;

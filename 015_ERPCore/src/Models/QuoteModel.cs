@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Net.Mail;
+using Attachment = System.Net.Mail.Attachment;
 
 namespace ERP.Core.Models
 {
