@@ -166,7 +166,7 @@ namespace ERP.Core.Models
                     // description still yields a message.
                     if (additionalFieldDefinitionModel.Entity.IsRequired && string.IsNullOrEmpty(additionalFieldModel.Entity.Value))
                     {
-                        context.AddFailure("Entity.Value", string.Format(global::App.Resources.GetByKey("Validator.ValidationRules.Custom.NotEmpty.Text"), additionalFieldDefinitionModel.Entity.Description ?? string.Empty));
+                        context.AddFailure("Entity.Value", string.Format(App.Resources.GetByKey("Validator.ValidationRules.Custom.NotEmpty.Text"), additionalFieldDefinitionModel.Entity.Description ?? string.Empty));
                     }
                 });
 

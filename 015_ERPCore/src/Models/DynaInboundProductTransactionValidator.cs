@@ -2,6 +2,7 @@ using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using System;
 using System.Collections.Generic;
+using System.Data.Entity;
 using System.Linq;
 
 namespace ERP.Core.Models

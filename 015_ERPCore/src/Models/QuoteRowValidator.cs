@@ -5,6 +5,7 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
+using System.Data.Entity;
 using System.Linq;
 
 using ERP.Domain.Components;
