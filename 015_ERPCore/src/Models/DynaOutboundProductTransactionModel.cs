@@ -75,6 +75,85 @@ namespace ERP.Core.Models
 
         #endregion
 
+        #region Lookups
+
+        /// <summary>
+        /// The document's customer with its city and series, read untracked; null without one.
+        /// </summary>
+        public Customer Customer
+        {
+            get
+            {
+                if (Entity.CustomerId.IsNullOrZero())
+                    return null;
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return dbContext.Customers.Include("City.Province").Include("CustomerSeries")
+                        .Where(x => x.Id == Entity.CustomerId && !x.IsDeleted).AsNoTracking().FirstOrDefault();
+                }
+            }
+        }
+
+        public Destination Destination
+        {
+            get
+            {
+                if (Entity.DestinationId.IsNullOrZero())
+                    return null;
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return dbContext.Destinations.Include("City.Province")
+                        .Where(x => x.Id == Entity.DestinationId && !x.IsDeleted).AsNoTracking().FirstOrDefault();
+                }
+            }
+        }
+
+        public Deposit Deposit
+        {
+            get
+            {
+                if (((int?)Entity.DepositId).IsNullOrZero())
+                    return null;
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return dbContext.Deposits.Include("City.Province")
+                        .Where(x => x.Id == Entity.DepositId && !x.IsDeleted).AsNoTracking().FirstOrDefault();
+                }
+            }
+        }
+
+        public Deposit HolderDeposit
+        {
+            get
+            {
+                if (Entity.HolderDepositId.IsNullOrZero())
+                    return null;
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return dbContext.Deposits.Where(x => x.Id == Entity.HolderDepositId && !x.IsDeleted).AsNoTracking().FirstOrDefault();
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// The trip the document travels on, read untracked; null without one.
+        /// </summary>
+        public Trip Trip
+        {
+            get
+            {
+                if (Entity.TripId.IsNullOrZero())
+                    return null;
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return dbContext.Trips.Where(x => x.Id == Entity.TripId && !x.IsDeleted).AsNoTracking().FirstOrDefault();
+                }
+            }
+        }
+
+        #endregion
+
         #region Save
 
         /// <summary>
