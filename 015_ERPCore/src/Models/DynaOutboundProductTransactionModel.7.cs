@@ -172,7 +172,7 @@ namespace ERP.Core.Models
         {
             // Recursion ends only when the counter returns a number no other live outbound
             // document uses in the same year; each call asks the counter for its next code again.
-            string documentNumber = counterModel.GetNextAvailableCodeAndId(out int counterId, entity: Entity);
+            string documentNumber = counterModel.GetNextAvailableCodeAndId(out int counterId, baseEntity: Entity);
 
             bool alreadyUsed = dbContext.ProductTransactions.Any(x => x.Id != Entity.Id && !x.IsDeleted
                                 && x.DocumentNumber == documentNumber
@@ -201,7 +201,7 @@ namespace ERP.Core.Models
                 return false;
             }
 
-            Entity.DocumentNumber = counterModel.GetPreviousCode(entity: Entity);
+            Entity.DocumentNumber = counterModel.GetPreviousCode(baseEntity: Entity);
             if (Validate())
             {
                 // The placeholder "#######" marks a number still to be assigned;

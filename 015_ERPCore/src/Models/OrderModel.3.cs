@@ -44,7 +44,7 @@ namespace ERP.Core.Models
             {
                 // When there is no live sales row the payment method falls back to 0 and is passed
                 // on that way.
-                return BankModel.GetBankInformations(Entity.CustomerId, paymentMethodId: FirstSalesOrderRowModel?.Entity.PaymentMethodId ?? 0);
+                return BankModel.GetBankInformations(Entity.CustomerId, null, paymentMethodId: FirstSalesOrderRowModel?.Entity.PaymentMethodId ?? 0);
             }
         }
 
