@@ -142,8 +142,7 @@ namespace ERP.Core.ViewModels.Widgets.Templates
 				foreach (var supplier in uniqueSuppliers)
 				{
 					var sumResult = productTransactionRowModels.Where(x => x.Entity.ProductTransaction.SupplierId == supplier.Id).Sum(x => x.Amount);
-					// A null amount sum counts as 0.
-					var sum = decimal.ToDouble(sumResult.GetValueOrDefault());
+					var sum = decimal.ToDouble(sumResult);
 					localSeries.Add(supplier, sum);
 
 					await AddToTotal(sum);

@@ -146,8 +146,7 @@ namespace ERP.Core.ViewModels.Widgets.Templates
 				foreach (var customer in uniqueCustomers)
 				{
 					var sumResult = productTransactionRowModels.Where(x => x.Entity.ProductTransaction.CustomerId == customer.Id).Sum(x => x.Amount);
-					// A null amount sum counts as 0.
-					var sum = decimal.ToDouble(sumResult.GetValueOrDefault());
+					var sum = decimal.ToDouble(sumResult);
 					localSeries.Add(customer, sum);
 
 					await AddToTotal(sum);

@@ -146,8 +146,7 @@ namespace ERP.Core.ViewModels.Widgets.Templates
 				foreach (var productCategory in uniqueProductCategories)
 				{
 					var sumResult = productTransactionRowModels.Where(x => x.Entity.ProductCategoryId == productCategory.Id).Sum(x => x.Amount);
-					// A null amount sum counts as 0.
-					var sum = decimal.ToDouble(sumResult.GetValueOrDefault());
+					var sum = decimal.ToDouble(sumResult);
 					localSeries.Add(productCategory, sum);
 
 					await AddToTotal(sum);
