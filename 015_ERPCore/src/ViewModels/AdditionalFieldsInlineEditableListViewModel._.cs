@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels;
-using ERP.Database.AdditionalFields.GetAssociatedAdditionalFieldDefinitionType;
-using ERP.Database.EF_Extensions;
 using System.Data.Entity;
 using System.Collections.ObjectModel;
 using ERP.Core.Interfaces.ViewModels.Lists;

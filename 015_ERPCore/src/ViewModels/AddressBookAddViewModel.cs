@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.Models.Filters;
 using ERP.Core.ViewModels.AddressBookDetails;
 using ERP.Core.ViewModels.AddressBooks;
 using ERP.Database;

@@ -1,8 +1,6 @@
 using ERP.Core.Models;
-using ERP.Core.Models.Filters;
 using ERP.Core.ViewModels.AddressBookDetails;
 using ERP.Core.ViewModels.AddressBooks;
-using ERP.Core.ViewModels.LocalDetailTypes;
 using ERP.Database;
 using System;
 using System.Collections.Generic;

@@ -22,7 +22,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Starts on the row's current OtherToolId; adding new tools from this search
                     // is turned off.
-                    _otherToolsSearchListViewModel = new ToolsDynaSearchListViewModel(Model.Entity.OtherToolId, Window);
+                    _otherToolsSearchListViewModel = new ToolsDynaSearchListViewModel(Model.Entity.OtherToolId.GetValueOrDefault(), Window);
                     _otherToolsSearchListViewModel.CanAddPermission = false;
                 }
                 return _otherToolsSearchListViewModel;

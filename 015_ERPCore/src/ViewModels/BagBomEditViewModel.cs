@@ -18,7 +18,6 @@ using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Database;
-using ERP.Domain.BaseViewModels.Boms;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
 using ERP.Domain.Extensions;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using ERP.Database;
 using ERP.Core.Models;
-using ERP.Core.IO;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Linq.Dynamic.Core;
 using System.ComponentModel.DataAnnotations;

@@ -2,7 +2,6 @@ using ERP.Database;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ERP.Core.IO;
 using ERP.Core.Models;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Domain.Utilities.MathExtensions;

@@ -17,14 +17,12 @@ using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities.String;
 using ERP.Domain.Utilities.Reflection;
 using ERP.Domain.Utilities.Threading;
-using ERP.Core.Utilities.Printing;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Exporter;
 using System.Linq.Expressions;
 using DynamicExpression = System.Linq.Dynamic.Core.DynamicExpression;
 using ERP.Core.ViewModels.Dialogs;
 using ERP.Core.UserControls.Dialogs;
-using ERP.Domain.Utilities.ExtensionMethods;
 
 namespace ERP.Core.ViewModels
 {

@@ -31,7 +31,6 @@ using ERP.Database.DynaSearchs;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Components.ProductCustomerReferenceManagement;
 using ERP.Domain.ComboBoxItems;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
@@ -668,7 +667,7 @@ namespace ERP.Core.ViewModels
                                         x.ProductTypeId == ProductGroupProductTypes.ProcessedFoldingCarton)
                                     .Any())
                                     {
-                                        _qualityProductsDynaSearchListViewModel.SetSelectedModel(bomModel.Entity.ProductId);
+                                        _qualityProductsDynaSearchListViewModel.SetSelectedModel(bomModel.Entity.ProductId.GetValueOrDefault());
                                     }
                                 }
                             }); // new Bom add
@@ -1933,7 +1932,7 @@ namespace ERP.Core.ViewModels
                         return true;
                     }
 
-                    if (customer.IsPalletWrapped)
+                    if (customer.IsPalletWrapped.GetValueOrDefault())
                     {
                         return true;
                     }
@@ -1943,7 +1942,7 @@ namespace ERP.Core.ViewModels
                         return true;
                     }
 
-                    if (customer.IsPalletStrapped)
+                    if (customer.IsPalletStrapped.GetValueOrDefault())
                     {
                         return true;
                     }

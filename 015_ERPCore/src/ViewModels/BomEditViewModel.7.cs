@@ -1,47 +1,25 @@
 using ERP.Core.Components;
-using ERP.Core.Components.Dialogs;
-using ERP.Core.Components.PrintingLabels;
 using ERP.Core.Interfaces;
-using ERP.Core.Localization;
 using ERP.Core.Models;
-using ERP.Core.Models.CuttingPlans.BomPaperRequest;
-using ERP.Core.Models.CuttingPlans.ProductionOrderPaperRequest;
-using ERP.Core.Models.CuttingPlans.ProductionOrderRowPaperRequest;
-using ERP.Core.Models.ProductionOrders;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.WindowsManager;
 using ERP.Core.UserControls.Boms;
 using ERP.Core.UserControls.BomRecap;
 using ERP.Core.UserControls.CasesOrders;
-using ERP.Core.UserControls.FinishingPiecesDefinitions;
 using ERP.Core.UserControls.LinkedProductions;
 using ERP.Core.UserControls.ProductCustomerReferences;
-using ERP.Core.UserControls.ReportsBiEmbedded;
 using ERP.Core.ViewModels.AdditionalFields;
 using ERP.Core.ViewModels.Boms;
 using ERP.Core.ViewModels.Customers;
-using ERP.Core.ViewModels.CuttingPlans.Shared;
-using ERP.Core.ViewModels.CuttingPlans.Wizard;
-using ERP.Core.ViewModels.DynaSearches;
-using ERP.Core.ViewModels.FinishingPiecesDefinitions;
 using ERP.Core.ViewModels.LinkedProductions;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Core.ViewModels.Prototypes;
-using ERP.Core.ViewModels.PurchaseOrderRowsOrders;
-using ERP.Core.ViewModels.Reports;
 using ERP.Core.ViewModels.Suppliers;
 using ERP.Core.ViewModels.Tools;
-using ERP.Core.ViewModels.Tools.ChangeFinProdWhereUsedSearch;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
-using ERP.Database.Enums;
-using ERP.Database.Services;
-using ERP.Database.Utilities;
 using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Components.Files;
-using ERP.Domain.Components.Mongo.Operations;
 using ERP.Domain.Extensions;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
@@ -52,10 +30,8 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Components.EventArgsCommands;
-using ERP.Database.Reports;
 using MahApps.Metro.Controls.Dialogs;
-using TomsToolbox.Wpf;
+using ERP.Core.UserControls.ApplicationFunctionalities;
 
 namespace ERP.Core.ViewModels
 {
@@ -466,7 +442,7 @@ namespace ERP.Core.ViewModels
 
         private void OpenBomNotesSummary()
         {
-            var bomNotesSummary = new BomNotesSummary(Model.Entity, DbContext);
+            var bomNotesSummary = new UserControls.Boms.BomNotesSummary(Model.Entity, DbContext);
             bomNotesSummary.Width = 800;
             bomNotesSummary.Height = 800;
             var view = new Child(bomNotesSummary);

@@ -4,18 +4,14 @@ using System.Collections.ObjectModel;
 using System.Data.Entity;
 using System.Linq;
 using ERP.Core.Models;
-using ERP.Core.Models.Lists;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.BomComponents;
 using ERP.Core.ViewModels.BomRoutingMaterials;
-using ERP.Core.ViewModels.BomRoutingMaterials.PaintColor;
-using ERP.Core.Views.Base;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.ViewModels.Base;
 using FluentValidation;
 
 namespace ERP.Core.ViewModels

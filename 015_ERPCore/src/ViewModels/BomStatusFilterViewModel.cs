@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Commons;
 using ERP.Database;
 using ERP.Domain;
 using System;

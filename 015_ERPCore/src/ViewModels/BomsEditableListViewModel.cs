@@ -29,14 +29,10 @@ namespace ERP.Core.ViewModels
     using ERP.Domain.Components.Queries;
     using System.Data.Entity;
     using ERP.Domain.Interfaces;
-    using Components.Exporter;
     using ERP.Core.UserControls.BomOrdersRecap;
     using ERP.Core.ViewModels.Boms;
     using ERP.Core.ViewModels.BomsViews;
-    using ERP.Core.UserControls.ApplicationFunctionalities.Actions;
     using System.Windows.Controls.Primitives;
-    using ERP.Core.Models.Projects;
-    using ERP.Core.Components.Validations;
     using ERP.Core.ViewModels.BomOrdersRecap;
     using ERP.Core.Properties;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ERP.Core.Properties;
-using ERP.Core.Commands;
-using ERP.Core.Commands.Boms;
 using ERP.Core.Models;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -11,7 +9,6 @@ using ERP.Core.UserControls.Boms;
 using ERP.Core.ViewModels.Boms;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Attributes;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;

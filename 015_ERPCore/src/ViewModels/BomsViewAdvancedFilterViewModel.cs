@@ -1,9 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels.BomsViews;
-using ERP.Core.ViewModels.CharacteristicsView;
-using ERP.Core.ViewModels.ComboBoxItemsView;
 using ERP.Core.ViewModels.CustomersView;
-using ERP.Core.ViewModels.DeclarationsView;
 using ERP.Core.ViewModels.ProductLines;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Core.ViewModels.QualitiesView;

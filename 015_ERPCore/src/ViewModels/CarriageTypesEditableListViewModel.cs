@@ -1,7 +1,5 @@
-using ERP.Core.Interfaces.ViewModels.DialogWindows;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Dialogs;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CarriageTypes;
 using ERP.Core.UserControls.Dialogs;

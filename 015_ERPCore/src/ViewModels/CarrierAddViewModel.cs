@@ -8,7 +8,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ERP.Core.Models;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Domain.Resources;
+using ERP.Domain;
 
 namespace ERP.Core.ViewModels
 {

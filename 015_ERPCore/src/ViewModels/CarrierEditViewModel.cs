@@ -7,7 +7,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ERP.Core.Models;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.ViewModels.Managements;
+using ERP.Domain;
 
 namespace ERP.Core.ViewModels
 {

@@ -21,7 +21,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Takes the driver id as it is on first read; later changes to
                     // Model.Entity.DriverId do not reach an instance already built.
-                    _driversSearchListViewModel = new DriversSearchListViewModel(Model.Entity.DriverId, Window);
+                    _driversSearchListViewModel = new DriversSearchListViewModel(Model.Entity.DriverId.GetValueOrDefault(), Window);
                     // Lets the search on this row add new drivers as well as pick existing ones.
                     _driversSearchListViewModel.isAddEnabled = true;
                 }

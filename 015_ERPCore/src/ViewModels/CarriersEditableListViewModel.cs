@@ -1,7 +1,6 @@
 using DynaConnect.CDM.Objects;
 using DynaConnect.CDM.Requests;
 using ERP.Core.Models;
-using ERP.Core.Translations;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Carriers;
@@ -10,7 +9,6 @@ using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Components.Statistics;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
 using MahApps.Metro.Controls;

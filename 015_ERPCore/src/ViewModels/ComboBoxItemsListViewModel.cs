@@ -11,6 +11,7 @@ using ERP.Domain.Interfaces.Queries;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using ERP.Core.Interfaces.ViewModels.Lists;
+using ERP.Domain.Utilities.Reflection;
 
 namespace ERP.Core.ViewModels
 {

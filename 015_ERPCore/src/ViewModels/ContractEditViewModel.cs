@@ -1,19 +1,14 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.Contracts;
-using ERP.Core.ViewModels.Components;
 using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
-using ERP.Database.EntityFramework;
 using ERP.Database.Views;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Components.Sorter.Constants;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Domain.Utilities.DatabaseContextManager;
-using ERP.Domain.Utilities.Extensions;
 using Notification.Wpf;
 using System;
 using System.Collections.Generic;
@@ -29,7 +24,6 @@ using ERP.Core.ViewModels.Contracts;
 using ERP.Domain.Components;
 using ERP.Core.Interfaces;
 using System.Data.Entity;
-using ERP.Core.UserControls.ApplicationFunctionalities.Windows;
 using System.Windows;
 
 namespace ERP.Core.ViewModels

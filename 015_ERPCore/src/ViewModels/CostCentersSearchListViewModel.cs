@@ -6,7 +6,6 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CostCenters;
-using ERP.Core.Utilities;
 using ERP.Core.ViewModels.CostCenters;
 using ERP.Database;
 using ERP.Database.Authentication;
@@ -17,7 +16,7 @@ using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Helpers;
 using ERP.Domain.Properties;
-using StyleCop;
+using ERP.Core.Helpers;
 
 namespace ERP.Core.ViewModels
 {

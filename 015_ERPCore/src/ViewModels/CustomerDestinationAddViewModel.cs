@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.Infrastructure;
 using ERP.Database;
 using System;
 using System.Linq.Expressions;
@@ -7,7 +6,6 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Linq;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.ViewModels.Lists;
 using ERP.Core.ViewModels.DestinationTimetables;
 using ERP.Core.ViewModels.AddressBooks;
 

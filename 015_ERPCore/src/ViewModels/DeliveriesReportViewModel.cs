@@ -16,7 +16,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.ReportModels;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CasesOrders.Sections.RowDetails.ProductionOrderRows;
@@ -39,6 +38,8 @@ using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
+using Resources = ERP.Core.Properties.Resources;
+using ValidationResult = FluentValidation.Results.ValidationResult;
 
 namespace ERP.Core.ViewModels
 {
@@ -870,7 +871,7 @@ namespace ERP.Core.ViewModels
             }
             else if (orderRowModel.ProductionOrderRowModel != null)
             {
-                OrderRowsViewListViewModel.OpenEditWindow(orderRowModel.ProductionOrderRowModel.Entity.ProductionOrderId);
+                OrderRowsViewListViewModel.OpenEditWindow(orderRowModel.ProductionOrderRowModel.Entity.ProductionOrderId.GetValueOrDefault());
             }
         }
 

@@ -15,20 +15,18 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.BomRecap;
 using ERP.Core.ViewModels.BomAlternativeSheets;
 using ERP.Core.ViewModels.BomOrdersRecap;
-using ERP.Core.ViewModels.BomSalesCatalogRowLotsRecap;
-using ERP.Core.ViewModels.Interfaces;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.ComponentViews;
 using ERP.Domain.Helpers;
 using ERP.Domain.Interfaces;
-using ERP.Domain.Models;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Utilities;
 using ERP.Core.ViewModels.Base;
 using System.Data.Entity;
+using ERP.Core.Components;
+using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
 
 namespace ERP.Core.ViewModels.BomRecap
 {
@@ -352,7 +350,7 @@ namespace ERP.Core.ViewModels.BomRecap
 
             // Captures the currently selected window, so the recap must be in front when the
             // command runs.
-            var capture = ScreenCapturer.Capture(CaptureMode.SelectedWindow);
+            var capture = ScreenCapturer.Capture(ERP.Domain.Components.CaptureMode.SelectedWindow);
             capture.Save(fs, System.Drawing.Imaging.ImageFormat.Jpeg);
             // Closed before opening so the viewer can read the completed file.
             fs.Close();

@@ -1,19 +1,12 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls;
-using ERP.Core.UserControls.ApplicationFunctionalities.Commons.ViewModels;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.BomComponents;
-using ERP.Core.ViewModels.ComboBoxes;
 using ERP.Core.ViewModels.ProductsView;
-using ERP.Core.ViewModels.UserControls;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
-using ERP.Domain.DtoModels;
-using ERP.Domain.DtoModels.Reports;
-using ERP.Domain.Utilities.IOFileManager;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Validations.Formula;
 using MindFusion.Diagramming;
 using Newtonsoft.Json;
 using System.ComponentModel;
@@ -22,8 +15,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Windows.Forms;
-using ERP.Core.ViewModels.SystemStatuses;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.ViewModels;
 
 namespace ERP.Core.ViewModels.BomRoutingMaterials
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.BomRoutingMaterials.PaintColor;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls;

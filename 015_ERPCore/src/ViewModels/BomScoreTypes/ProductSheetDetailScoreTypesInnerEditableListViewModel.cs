@@ -115,7 +115,7 @@ namespace ERP.Core.ViewModels.BomScoreTypes
 
             ProductSheetDetailScoreType tempEntity = new ProductSheetDetailScoreType()
             {
-                ScoreTypeId = ScoreTypeModel.GetDefaultScoreTypeId(),
+                ScoreTypeId = ScoreTypeModel.GetDefaultScoreTypeId().GetValueOrDefault(),
                 Value = pieceSize
             };
 

@@ -196,7 +196,7 @@ namespace ERP.Core.ViewModels.BomScoreTypes
             _onCallBack = callback;
             // Read once here; later lines copy this default unless an existing model is passed to
             // Add.
-            DefaultScoreTypeId = ScoreTypeModel.GetDefaultScoreTypeId();
+            DefaultScoreTypeId = ScoreTypeModel.GetDefaultScoreTypeId().GetValueOrDefault();
         }
 
         /// <summary>

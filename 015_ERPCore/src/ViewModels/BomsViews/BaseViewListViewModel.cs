@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.TemplateClasses;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
@@ -24,7 +23,6 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Web.UI;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;

@@ -1,6 +1,5 @@
 using ERP.Core.Properties;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.Windows.BomsViews;
 using ERP.Database.Views;
 using System.Collections.ObjectModel;
 using System.Windows;

@@ -69,7 +69,7 @@ namespace ERP.Core.ViewModels.BomsViews
         {
             // Distinct is needed because one multi-level BOM may list this BOM as a component more
             // than once.
-            return DbContext.MultiBomComponents.Where(x => x.BomId == BomId).Select(x => x.MultiBomId).Distinct().ToList();
+            return DbContext.MultiBomComponents.Where(x => x.BomId == BomId).Select(x => x.MultiBomId.Value).Distinct().ToList();
         }
         public override Task OnValidationTickElapsed()
         {

@@ -19,7 +19,6 @@ using ERP.Core.ViewModels.BomsViews;
 using ERP.Database.Helpers;
 using Notification.Wpf;
 using ERP.Core.Helpers;
-using ERP.Core.Components.Prints;
 using TomsToolbox.Essentials;
 using Resource = ERP.Core.Properties.Resources;
 using DGrid = ERP.Core.UserControls.ApplicationFunctionalities.Grid;
@@ -33,34 +32,22 @@ using MahApps.Metro.Controls.Dialogs;
 using MaterialDesignThemes.Wpf;
 using ERP.Database.Authentication;
 using ERP.Domain.Helpers;
-using ERP.Domain.Resources;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Domain.DatabaseContextUtil;
 using ERP.Core.UserControls.MultiBoms;
-using ERP.Core.UserControls.Prints;
-using ERP.Core.ViewModels.Prints;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using System.Diagnostics;
 using ERP.Core.UserControls.BagBoms;
-using ERP.Core.UserControls.Boms.Boxes;
-using ERP.Core.ViewModels.BagBoms;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Core.UserControls.Helpers;
 using Resources = ERP.Core.Properties.Resources;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Core.UserControls.DynaEstimates;
 using ERP.Domain.Components;
 using ERP.Domain.Estimates;
-using ERP.Core.Helpers.FormatExporter;
 using Infralution.Localization.Wpf;
-using ERP.Core.Exports;
-using ERP.Core.ViewModels.Calendars;
-using ERP.Core.Components.Wizards;
-using ERP.Core.Extensions;
-using ERP.Core.Components.Printing;
+using ERP.Database;
 
 namespace ERP.Core.ViewModels.BomsViews
 {
@@ -695,7 +682,7 @@ namespace ERP.Core.ViewModels.BomsViews
         {
             if (bomItem == null)
                 return false;
-            return BomStatusModel.CanOpenEstimate(bomItem.BomStatusId);
+            return BomStatusModel.CanOpenEstimate(bomItem.BomStatusId.GetValueOrDefault());
         }
 
         /// <summary>
@@ -958,7 +945,7 @@ namespace ERP.Core.ViewModels.BomsViews
         {
             using (BomModel model = new BomModel(id, DbContext, BomModel.DefaultIncludes))
             {
-                var control = new BomNotesSummary(model.Entity, DbContext)
+                var control = new UserControls.Boms.BomNotesSummary(model.Entity, DbContext)
                 {
                     Width = 800,
                     Height = 800

@@ -4,12 +4,12 @@ using System.Linq;
 using System.Windows;
 using ERP.Core.Models;
 using ERP.Core.Interfaces;
-using ERP.Core.Utilities;
 using ERP.Core.ViewModels.Base;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Database;
 using System.Data.Entity;
 using ERP.Core.Components;
+using ERP.Database.Views;
 
 namespace ERP.Core.ViewModels.Charges
 {

@@ -1,26 +1,14 @@
 using MindFusion.Diagramming;
 using Newtonsoft.Json;
-using ERP.Core.Extensions;
 using ERP.Core.Models;
-using ERP.Core.UserControls.Application;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.DocumentManagers;
-using ERP.Core.UserControls.DocumentManagers.Builders;
-using ERP.Core.UserControls.DocumentManagers.Modifiers.Builders;
-using ERP.Core.UserControls.Dynagrid;
-using ERP.Core.Utilities;
-using ERP.Core.Utilities.Configurations.EventArguments;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Database.DatabaseSettings;
 using ERP.Domain.Components.Queries;
-using ERP.Domain.Enums;
-using ERP.Shared.EventArguments;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.ViewModels.Containers
 {

@@ -1,16 +1,11 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Dynagrid;
-using ERP.Core.UserControls.Map;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Database.DatabaseSettings;
 using ERP.Database.DynaSearchs;
-using ERP.Domain.Components.IO;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Enums;
 using ERP.Domain.Extensions;
 using ERP.Domain.Interfaces.Queries;
 using Microsoft.Maps.MapControl.WPF;

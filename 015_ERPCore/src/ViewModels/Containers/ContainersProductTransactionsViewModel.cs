@@ -15,6 +15,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
+using Container = ERP.Database.Container;
 
 namespace ERP.Core.ViewModels.Containers
 {

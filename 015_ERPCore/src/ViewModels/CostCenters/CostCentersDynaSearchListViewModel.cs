@@ -11,6 +11,7 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
+using ERP.Core.Helpers;
 
 namespace ERP.Core.ViewModels.CostCenters
 {

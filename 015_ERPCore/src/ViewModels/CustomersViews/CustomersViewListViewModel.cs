@@ -17,7 +17,6 @@ using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.UserControls.CustomersView;
 
-using ERP.Domain.Components.AppSettings;
 using ERP.Database;
 using DynaConnect.CDM;
 using DynaConnect.CDM.Objects;

@@ -1,4 +1,3 @@
-using ERP.Core.Commands.Base;
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.ViewModels.Base;
