@@ -69,6 +69,343 @@ namespace ERP.Core.Models
             ? ProductTransactionHelpers.GetRowAmount(Entity)
             : ProductTransactionHelpers.GetRowAmount(Entity.Id);
 
+        /// <summary>
+        /// Set by the row screens while they build the row, so that the handlers below can tell
+        /// that setup apart from the user's edits.
+        /// </summary>
+        public bool IsConstructorRunning { get; set; }
+
+        public bool IsInbound
+        {
+            get => _isInbound;
+            set
+            {
+                _isInbound = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public bool IsOutbound
+        {
+            get => _isOutbound;
+            set
+            {
+                _isOutbound = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public bool IsTransformation
+        {
+            get => _isTransformation;
+            set
+            {
+                _isTransformation = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The pallets lists of the row's screens. A screen clears a list by setting it to null;
+        /// the next read builds it again from the pallets linked to the row.
+        /// </summary>
+        public ProductTransactionRowPalletsEditableListViewModel InboundProductTransactionRowPalletsEditableListViewModel
+        {
+            get => _inboundProductTransactionRowPalletsEditableListViewModel ??= BuildProductTransactionRowPalletsEditableListViewModel(false);
+            set
+            {
+                _inboundProductTransactionRowPalletsEditableListViewModel = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public ProductTransactionRowPalletsEditableListViewModel OutboundProductTransactionRowPalletsEditableListViewModel
+        {
+            get => _outboundProductTransactionRowPalletsEditableListViewModel ??= BuildProductTransactionRowPalletsEditableListViewModel(true);
+            set
+            {
+                _outboundProductTransactionRowPalletsEditableListViewModel = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public ProductTransactionRowPalletsEditableListViewModel TransformationProductTransactionRowPalletsEditableListViewModel
+        {
+            get => _transformationProductTransactionRowPalletsEditableListViewModel ??= BuildProductTransactionRowPalletsEditableListViewModel(true);
+            set
+            {
+                _transformationProductTransactionRowPalletsEditableListViewModel = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The quantity held by the row's pallets (the checked ones where pallets are picked).
+        /// </summary>
+        public decimal TotalPalletQuantity
+        {
+            get => _totalPalletQuantity;
+            set
+            {
+                _totalPalletQuantity = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public Deposit Deposit
+        {
+            get => _deposit;
+            set
+            {
+                _deposit = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public bool IsDepositLocationAvailable
+        {
+            get => _isDepositLocationAvailable;
+            set
+            {
+                _isDepositLocationAvailable = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Containers (UDC) are handled only when the product's group, the transaction's deposit
+        /// and the transaction type all enable it.
+        /// </summary>
+        public bool IsUdcHandled
+        {
+            get
+            {
+                if (MathExtensions.IsNullOrZero(Entity.ProductId) || Entity.ProductTransaction == null)
+                {
+                    return false;
+                }
+
+                using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                bool productIsHandled = erpDatabaseContainer.Products.Where(x => x.Id == Entity.ProductId).Select(x => x.ProductGroup.IsUdcHandled).DefaultIfEmpty(false).First();
+                bool depositIsHandled = erpDatabaseContainer.Deposits.Where(x => x.Id == Entity.ProductTransaction.DepositId).Select(x => x.IsUdcHandled).DefaultIfEmpty(false).First();
+                bool transactionTypeIsHandled = erpDatabaseContainer.TransactionTypes.Where(x => x.Id == Entity.ProductTransaction.TransactionTypeId).Select(x => x.IsUdcHandled).DefaultIfEmpty(false).First();
+
+                return productIsHandled && depositIsHandled && transactionTypeIsHandled;
+            }
+        }
+
+        public bool IsUdcButtonActive => IsUdcHandled;
+
+        private TransactionType RowTransactionType => Entity.ProductTransaction?.TransactionType ?? GetTransactionType(Entity);
+
+        public bool IsTransformationTreated => RowTransactionType?.TreatmentId == _transformationId;
+
+        public bool IsTransfer => RowTransactionType?.AccountTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Deposit");
+
+        public bool IsCustomerRelated => RowTransactionType?.AccountTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Customer");
+
+        public bool IsLoad => TransformationModeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransformationTypes:Load");
+
+        public bool IsUnload => TransformationModeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransformationTypes:Unload");
+
+        /// <summary>
+        /// A third-party product category does not match a transaction type whose fiscal setting
+        /// is load or unload (the rows' category alert); any other category, or none, matches.
+        /// </summary>
+        public bool IsCategoryMatchingTransactionType
+        {
+            get
+            {
+                TransactionType transactionType = RowTransactionType;
+                if (MathExtensions.IsNullOrZero(Entity.ProductCategoryId) || transactionType == null)
+                {
+                    return true;
+                }
+
+                using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                bool isThirdParty = erpDatabaseContainer.ProductCategories.Where(x => x.Id == Entity.ProductCategoryId).Select(x => x.IsThirdParty).DefaultIfEmpty(false).First();
+
+                return !(isThirdParty && (transactionType.IsFiscalId == DynaTransactionTypeModel.LoadIsFiscalId || transactionType.IsFiscalId == DynaTransactionTypeModel.UnloadIsFiscalId));
+            }
+        }
+
+        public string DocumentNumber => Entity.ProductTransaction?.DocumentNumber;
+
+        public string TransactionTypeDescription => RowTransactionType?.Description;
+
+        public string HolderFullName
+        {
+            get
+            {
+                if (Entity.ProductTransaction == null)
+                {
+                    return string.Empty;
+                }
+
+                ProductTransactionModel productTransactionModel = new ProductTransactionModel(Entity.ProductTransaction);
+                return string.Join(" - ", new[] { productTransactionModel.HolderCode?.Trim(), productTransactionModel.HolderName?.Trim() }.Where(x => !string.IsNullOrEmpty(x)));
+            }
+        }
+
+        public string DepositFullName
+        {
+            get
+            {
+                Deposit deposit = Entity.ProductTransaction?.Deposit;
+                if (deposit == null)
+                {
+                    return string.Empty;
+                }
+
+                return string.Join(" - ", new[] { deposit.Code?.Trim(), deposit.Description?.Trim() }.Where(x => !string.IsNullOrEmpty(x)));
+            }
+        }
+
+        /// <summary>
+        /// The quantity the row loads into, or unloads from, the given deposit (type), as
+        /// IsSignPositive tells the direction.
+        /// </summary>
+        public decimal LoadedQuantity => _loadedQuantity.GetValueOrDefault();
+
+        public decimal UnloadedQuantity => _unloadedQuantity.GetValueOrDefault();
+
+        public void LoadLoadedQuantity(bool includeDeleted, bool selectedDatabaseObject, int? transactionRowPalletQuantityId, int? depositId)
+        {
+            _loadedQuantity = IsSignPositive(transactionRowPalletQuantityId.GetValueOrDefault(), depositId) ? Math.Abs(Entity.MainQuantity) : decimal.Zero;
+            NotifyPropertyChanged(nameof(LoadedQuantity));
+        }
+
+        public void LoadUnloadedQuantity(bool includeDeleted, bool selectedDatabaseObject, int? transactionRowPalletQuantityId, int? depositId)
+        {
+            _unloadedQuantity = IsSignPositive(transactionRowPalletQuantityId.GetValueOrDefault(), depositId) ? decimal.Zero : Math.Abs(Entity.MainQuantity);
+            NotifyPropertyChanged(nameof(UnloadedQuantity));
+        }
+
+        /// <summary>
+        /// The row's own handlers: a deposit location set on the row goes to its pallets, unless
+        /// AssignDepositLocationId was turned off for that one assignment.
+        /// </summary>
+        public void SetPropertyChangedEvents()
+        {
+            PropertyChanged -= OnModelPropertyChanged;
+            PropertyChanged += OnModelPropertyChanged;
+        }
+
+        public void UnsetPropertyChangedEvents()
+        {
+            PropertyChanged -= OnModelPropertyChanged;
+        }
+
+        private void OnModelPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(DepositLocationId))
+            {
+                if (!AssignDepositLocationId)
+                {
+                    AssignDepositLocationId = true;
+                    return;
+                }
+
+                foreach (ProductTransactionRowPallet productTransactionRowPallet in Entity.ProductTransactionRowPallets.Where(x => x.Pallet != null))
+                {
+                    productTransactionRowPallet.Pallet.DepositLocationId = DepositLocationId;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A pallet's quantity edited on the pallet goes to its link with the row, whose handler
+        /// then recomputes the totals.
+        /// </summary>
+        public void OnPalletPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(Pallet.Quantity) && sender is Pallet pallet)
+            {
+                foreach (ProductTransactionRowPallet productTransactionRowPallet in Entity.ProductTransactionRowPallets.Where(x => x.Pallet == pallet))
+                {
+                    productTransactionRowPallet.Quantity = (decimal?)pallet.Quantity ?? decimal.Zero;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A change in a pallet's quantity recomputes the pallets' total and, while the main
+        /// quantity follows the pallets, the row's quantity.
+        /// </summary>
+        public void OnProductTransactionRowPalletPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(ProductTransactionRowPallet.Quantity))
+            {
+                UpdateTotalPalletQuantity();
+            }
+        }
+
+        /// <summary>
+        /// Checking or unchecking a pallet recomputes the total of the checked pallets.
+        /// </summary>
+        public void OnCheckedPalletPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(ProductTransactionRowPalletModel.IsChecked))
+            {
+                UpdateTotalPalletQuantity();
+            }
+        }
+
+        /// <summary>
+        /// Empties the external references of the row's pallets.
+        /// </summary>
+        public void ClearExternalCodes()
+        {
+            ProductTransactionRowPalletsEditableListViewModel palletsList = IsTransformation ? TransformationProductTransactionRowPalletsEditableListViewModel : InboundProductTransactionRowPalletsEditableListViewModel;
+            foreach (ProductTransactionRowPalletModel productTransactionRowPalletModel in palletsList.ModelsList.Where(x => x.Entity.Pallet != null))
+            {
+                productTransactionRowPalletModel.Entity.Pallet.ExternalReference = null;
+                productTransactionRowPalletModel.NotifyPropertyChanged(nameof(Pallet.ExternalReference));
+            }
+        }
+
+        private ProductTransactionRowPalletsEditableListViewModel BuildProductTransactionRowPalletsEditableListViewModel(bool arePalletsChecked)
+        {
+            ProductTransactionRowPalletsEditableListViewModel palletsList = new ProductTransactionRowPalletsEditableListViewModel(false);
+            foreach (ProductTransactionRowPallet productTransactionRowPallet in Entity.ProductTransactionRowPallets)
+            {
+                ProductTransactionRowPalletModel productTransactionRowPalletModel = new ProductTransactionRowPalletModel(productTransactionRowPallet);
+                if (arePalletsChecked)
+                {
+                    productTransactionRowPalletModel.PropertyChanged += OnCheckedPalletPropertyChanged;
+                }
+
+                palletsList.ModelsList.Add(productTransactionRowPalletModel);
+            }
+
+            return palletsList;
+        }
+
+        private void UpdateTotalPalletQuantity()
+        {
+            if (IsInbound || (IsTransformation && IsLoad))
+            {
+                TotalPalletQuantity = Entity.ProductTransactionRowPallets.Sum(x => x.Quantity);
+            }
+            else
+            {
+                ProductTransactionRowPalletsEditableListViewModel palletsList = IsTransformation ? TransformationProductTransactionRowPalletsEditableListViewModel : OutboundProductTransactionRowPalletsEditableListViewModel;
+                TotalPalletQuantity = palletsList.ModelsList.Where(x => x.IsChecked).Sum(x => x.Entity.Quantity);
+            }
+
+            if (!IsConstructorRunning && IsMainQuantityAutoUpdated)
+            {
+                if (IsTransformation)
+                {
+                    TransformationMainQuantity = TotalPalletQuantity;
+                }
+                else
+                {
+                    Entity.MainQuantity = TotalPalletQuantity;
+                }
+            }
+        }
+
         private int _depositLocationId;
 
         private decimal? _alternativaValuePerUnit;

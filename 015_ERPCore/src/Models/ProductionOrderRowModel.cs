@@ -223,6 +223,49 @@ namespace ERP.Core.Models;
         }
     }
 
+    /// <summary>
+    /// The row's sales order row read in a context of its own (untracked, with its order);
+    /// matched as SalesOrderRowModel does, on row number and the shared order id.
+    /// </summary>
+    public SalesOrderRowModel SalesOrderRowModelAsync
+    {
+        get
+        {
+            using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+            SalesOrderRow salesOrderRow = dbContext.SalesOrderRows.Include("Order").AsNoTracking()
+                                                   .FirstOrDefault(x => !x.IsDeleted && x.RowNumber == this.Entity.RowNumber && x.SalesOrderId == this.Entity.ProductionOrderId);
+            return salesOrderRow is null ? null : new SalesOrderRowModel(salesOrderRow);
+        }
+    }
+
+    /// <summary>
+    /// The stock of the row's product held for this row in the given deposit (any deposit type).
+    /// </summary>
+    public decimal OrderRecapDepositStock(int depositId)
+    {
+        return GetProductStock(0, depositId);
+    }
+
+    public string OrderNumber
+    {
+        get
+        {
+            if (Entity.Order != null)
+            {
+                return Entity.Order.DocumentNumber;
+            }
+
+            using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+            return dbContext.Orders.Where(x => x.Id == Entity.ProductionOrderId).Select(x => x.DocumentNumber).FirstOrDefault();
+        }
+    }
+
+    public int JobNumber => Entity.JobNumber;
+
+    public Order Order => Entity.Order;
+
+    public Quality Quality => Entity.Quality;
+
     #region [ Static methods ]
     /// <summary>
     /// Includes all the fields that should be included, if none are specified.

@@ -57,6 +57,166 @@ namespace ERP.Core.Models
             }
         }
 
+        public DateTime ShippingDate
+        {
+            get => Entity.ShippingDate;
+            set
+            {
+                Entity.ShippingDate = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public int? ProductId
+        {
+            get => Entity.ProductId;
+            set
+            {
+                Entity.ProductId = value;
+                NotifyPropertyChanged();
+                NotifyPropertyChanged(nameof(Product));
+            }
+        }
+
+        public int? CurrencyId
+        {
+            get => Entity.CurrencyId;
+            set
+            {
+                Entity.CurrencyId = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public int? PaymentMethodId
+        {
+            get => Entity.PaymentMethodId;
+            set
+            {
+                Entity.PaymentMethodId = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The customer of the row's order, unless one was set on the model.
+        /// </summary>
+        public int CustomerId
+        {
+            get => _customerId != 0 ? _customerId : Entity.Order?.CustomerId ?? 0;
+            set
+            {
+                _customerId = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public Customer Customer
+        {
+            get
+            {
+                int customerId = CustomerId;
+                if (customerId == 0 && !MathExtensions.IsNullOrZero(Entity.OrderId))
+                {
+                    using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                    customerId = erpDatabaseContainer.Orders.Where(x => x.Id == Entity.OrderId).Select(x => x.CustomerId).FirstOrDefault() ?? 0;
+                }
+
+                if (customerId == 0)
+                {
+                    return null;
+                }
+
+                using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                return dbContext.Customers.Where(x => x.Id == customerId).AsNoTracking().FirstOrDefault();
+            }
+        }
+
+        public Product Product
+        {
+            get
+            {
+                using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                return erpDatabaseContainer.Products.Where(x => x.Id == Entity.ProductId).AsNoTracking().FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// The row's price in the alternative currency (the price at the row's exchange rate).
+        /// </summary>
+        public decimal GardanoAlternativePrice
+        {
+            get => Entity.ExchangedPrice;
+            set
+            {
+                Entity.ExchangedPrice = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The alternative currency the estimates name in their settings.
+        /// </summary>
+        public Currency GardanoAlternativeCurrency
+        {
+            get
+            {
+                string currencyCode = AppSettings.GetValue("Estimates.AlternativeCurrencyCode");
+                using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                return erpDatabaseContainer.Currencies.Where(x => x.Code == currencyCode && !x.IsDeleted).AsNoTracking().FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// The customer's last other order of the row's product: its document number, date and
+        /// price; nulls when there is none.
+        /// </summary>
+        public Tuple<string, DateTime?, decimal?> LastOrderDateAndPriceByCustomer
+        {
+            get
+            {
+                int customerId = CustomerId;
+                using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                var lastOrder = erpDatabaseContainer.SalesOrderRows
+                    .Where(x => !x.IsDeleted && x.Id != Entity.Id && x.ProductId == Entity.ProductId && x.Order.CustomerId == customerId && !x.Order.IsDeleted)
+                    .OrderByDescending(x => x.Order.Date).ThenByDescending(x => x.Id)
+                    .Select(x => new { x.Order.DocumentNumber, x.Order.Date, x.Price })
+                    .FirstOrDefault();
+
+                return lastOrder == null
+                    ? new Tuple<string, DateTime?, decimal?>(null, null, null)
+                    : new Tuple<string, DateTime?, decimal?>(lastOrder.DocumentNumber, lastOrder.Date, lastOrder.Price);
+            }
+        }
+
+        public SalesOrderRowDeliveryValidator SalesOrderRowDeliveryValidator => _salesOrderRowDeliveryValidator ??= new SalesOrderRowDeliveryValidator();
+
+        public SalesOrderRowDeliveryWarningValidator SalesOrderRowDeliveryWarningValidator => _salesOrderRowDeliveryWarningValidator ??= new SalesOrderRowDeliveryWarningValidator();
+
+        /// <summary>
+        /// Copies carriage, transport, VAT, currency, payment, deadline and agent defaults from the
+        /// customer onto a sales order row, as the order does for its rows. Does nothing when the
+        /// customer id is null or zero.
+        /// </summary>
+        public static void UpdateFromCustomer(int? customerId, int? seriesId, SalesOrderRow salesOrderRow)
+        {
+            if (customerId.IsNullOrZero())
+            {
+                return;
+            }
+
+            using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+            Customer customer = dbContext.Customers.Where(x => x.Id == customerId).AsNoTracking().First();
+            salesOrderRow.CarriageTypeId = customer.CarriageTypeId;
+            salesOrderRow.TransportTypeId = customer.TransportTypeId;
+            salesOrderRow.VatId = customer.VatId;
+            salesOrderRow.CurrencyId = customer.CurrencyId;
+            salesOrderRow.PaymentMethodId = customer.PaymentMethodId;
+            salesOrderRow.DeadlineId = customer.DeadlineId;
+            salesOrderRow.SalesAgentId = customer.SalesAgentId;
+            salesOrderRow.SalesAgent2Id = customer.SalesAgent2Id;
+        }
+
         /// <summary>
         /// Copies the order's customer reference, reference date and reference row onto a sales
         /// order row, as the production order rows take them.
