@@ -9,6 +9,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using ERP.Core.Properties;
+using Resources = ERP.Core.Properties.Resources;
 using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;

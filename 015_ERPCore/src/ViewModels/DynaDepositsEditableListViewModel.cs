@@ -24,7 +24,7 @@ namespace ERP.Core.ViewModels
             // Navigation paths loaded with each row; the City.Name and DepositTypeIdComboBoxItem
             // sort keys below depend on them.
             List<string> relationships = new List<string> { "City", "DepositTypeIdComboBoxItem" };
-            var queryBuilder = new Domain.Components.Queries.QueryBuilder<Deposit>(DbContext.Deposits, navigationPropertyPaths: relationships);
+            var queryBuilder = new Domain.Components.Queries.QueryBuilder<Deposit>(DbContext.Deposits, includes: relationships);
             // The default filter always holds, so every deposit is listed until the user filters.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
 
@@ -48,7 +48,7 @@ namespace ERP.Core.ViewModels
 
             // Pages of 15 rows with at most 7 page links; needs queryBuilder and sorter built
             // above.
-            Paginator = new Domain.Components.Paginator.Paginator<Deposit>(queryBuilder, paginationPageSize: 15, paginationMaximumPages: 7, sorter: sorter);
+            Paginator = new Domain.Components.Paginator.Paginator<Deposit>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 
             // Runs last, after Paginator is set, and is not awaited, so the constructor returns
             // before rows arrive.

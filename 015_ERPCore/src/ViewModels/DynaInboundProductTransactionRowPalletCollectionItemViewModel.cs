@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ERP.Core.Controllers;
-using ERP.Core.Commands;
 using System.Windows;
 using ERP.Core.Models;
 
@@ -10,7 +8,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using ERP.Domain;
 using System.Data.SqlClient;
-using ERP.Core.Enums;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Transactions;
 using ERP.Domain.ComboBoxItems;

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Data;
 using ERP.Core.UserControls.ProductTransactions;
 using ERP.Database;
 using System.Data.Entity;
@@ -21,7 +20,6 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransactions;
 using ERP.Core.Interfaces;
 using ERP.Core.Properties;
-using ERP.Core.ViewModels.AccountingManager;
 using Notification.Wpf;
 
 namespace ERP.Core.ViewModels

@@ -4,8 +4,6 @@ using System.Linq;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using ERP.Database;
-using ERP.Domain.Interfaces.Queries.Conditions;
-using ERP.Domain.Components.Queries.Conditions;
 using ERP.Core.Models;
 using System.Linq.Expressions;
 using ERP.Core.UserControls.DynaProductTransactions.DynaInboundProductTransactions;

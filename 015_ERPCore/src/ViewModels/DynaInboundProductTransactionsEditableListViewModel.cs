@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.Interfaces.Queries.Conditions;
-using ERP.Domain.Components.Queries.Conditions;
 using ERP.Core.Models;
 using System.Linq.Expressions;
 using ERP.Core.UserControls.DynaProductTransactions;
@@ -13,17 +11,14 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.ConnectionStrings;
 using ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransactions;
 using ERP.Domain.Components.Paginator;
 using ERP.Core.Interfaces;
 using System.Windows.Controls;
-using ERP.Domain.Utilities.StringsExtensions;
 using ERP.Domain.Helpers;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Windows;
-using ERP.Domain.MenusManager;
 using MahApps.Metro.Controls;
 using ERP.Domain.Components.NotificationAlert;
 using DynaConnect.WebOrd;
@@ -169,7 +164,7 @@ namespace ERP.Core.ViewModels
 
             // Fifteen rows per page and seven page links. The paginator must exist before the
             // initial Filter() call that follows.
-            Paginator = new Paginator<ProductTransaction>(queryBuilder, defaultPageSize: 15, pageLinksCount: 7, defaultSorter: sorter);
+            Paginator = new Paginator<ProductTransaction>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
             Filter();
         }
 

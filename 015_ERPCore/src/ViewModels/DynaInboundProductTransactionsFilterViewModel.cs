@@ -70,25 +70,23 @@ namespace ERP.Core.ViewModels
             this.FilterableFields = new List<FilterableField<ProductTransaction>>()
             {
             new FilterableField<ProductTransaction>(
-               expression: productTransaction => productTransaction.DocumentNumber.Contains(this.MixedFilterString),
-                placeholder: App.Resources.GetByKey("Entities.ProductTransaction.Properties.DocumentNumber.Label"),
-                isTypeString: true),
+               predicate: productTransaction => productTransaction.DocumentNumber.Contains(this.MixedFilterString),
+                fieldDisplayName: App.Resources.GetByKey("Entities.ProductTransaction.Properties.DocumentNumber.Label")),
                 new FilterableField<ProductTransaction>(
-                    expression: productTransaction => filterModel.StartDate == null || filterModel.StartDate != null && productTransaction.DocumentDate >= filterModel.StartDate,
-                    placeholder: App.Resources.GetByKey("Entities.Default.Properties.From.Label"),
+                    predicate: productTransaction => filterModel.StartDate == null || filterModel.StartDate != null && productTransaction.DocumentDate >= filterModel.StartDate,
+                    fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.From.Label"),
                     false, true),
                 new FilterableField<ProductTransaction>(
-                    expression: productTransaction => filterModel.EndDate == null || filterModel.EndDate != null && productTransaction.DocumentDate <= filterModel.EndDate,
-                    placeholder: App.Resources.GetByKey("Entities.Default.Properties.To.Label"),
+                    predicate: productTransaction => filterModel.EndDate == null || filterModel.EndDate != null && productTransaction.DocumentDate <= filterModel.EndDate,
+                    fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.To.Label"),
                     false, true),
                  new FilterableField<ProductTransaction>(
-                    expression: productTransaction => filterModel.DepositId == null || filterModel.DepositId != null && productTransaction.DepositId == filterModel.DepositId,
-                    placeholder: App.Resources.GetByKey("Entities.Default.Properties.Deposit.Label"),
+                    predicate: productTransaction => filterModel.DepositId == null || filterModel.DepositId != null && productTransaction.DepositId == filterModel.DepositId,
+                    fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Deposit.Label"),
                     false, true),
                  new FilterableField<ProductTransaction>(
-                    expression: productTransaction => productTransaction.Deposit.Description.Contains(this.MixedFilterString),
-                    placeholder: App.Resources.GetByKey("Entities.ProductTransaction.Properties.DepositFilter.Label"),
-                    isTypeString: true),
+                    predicate: productTransaction => productTransaction.Deposit.Description.Contains(this.MixedFilterString),
+                    fieldDisplayName: App.Resources.GetByKey("Entities.ProductTransaction.Properties.DepositFilter.Label")),
             };
 
             // With no transaction type, only the number, date, warehouse and payment fields exist,
@@ -104,14 +102,13 @@ namespace ERP.Core.ViewModels
                     // field that follows matches typed text against the customer name.
                     this.FilterableFields.Add(
                         new FilterableField<ProductTransaction>(
-                        expression: productTransaction => filterModel.CustomerId == null || filterModel.CustomerId != null && productTransaction.CustomerId == filterModel.CustomerId,
-                            placeholder: App.Resources.GetByKey("Entities.ProductTransaction.Properties.Customer.Label"),
+                        predicate: productTransaction => filterModel.CustomerId == null || filterModel.CustomerId != null && productTransaction.CustomerId == filterModel.CustomerId,
+                            fieldDisplayName: App.Resources.GetByKey("Entities.ProductTransaction.Properties.Customer.Label"),
                             false, true));
                     this.FilterableFields.Add(
                            new FilterableField<ProductTransaction>(
-                               expression: productTransaction => productTransaction.Customer.Name1.Contains(this.MixedFilterString),
-                               placeholder: App.Resources.GetByKey("Entities.ProductTransaction.Properties.CustomerFilter.Label"),
-                               isTypeString: true));
+                               predicate: productTransaction => productTransaction.Customer.Name1.Contains(this.MixedFilterString),
+                               fieldDisplayName: App.Resources.GetByKey("Entities.ProductTransaction.Properties.CustomerFilter.Label")));
                 }
                 if (TransactionTypeModel.IsAccountTypeIdSupplier) // Inbound
                 {
@@ -119,14 +116,13 @@ namespace ERP.Core.ViewModels
                     // typed text against the supplier name.
                     this.FilterableFields.Add(
                         new FilterableField<ProductTransaction>(
-                        expression: productTransaction => filterModel.SupplierId == null || filterModel.SupplierId != null && productTransaction.SupplierId == filterModel.SupplierId,
-                            placeholder: App.Resources.GetByKey("Entities.ProductTransaction.Properties.Supplier.Label"),
+                        predicate: productTransaction => filterModel.SupplierId == null || filterModel.SupplierId != null && productTransaction.SupplierId == filterModel.SupplierId,
+                            fieldDisplayName: App.Resources.GetByKey("Entities.ProductTransaction.Properties.Supplier.Label"),
                             false, true));
                     this.FilterableFields.Add(
                            new FilterableField<ProductTransaction>(
-                              expression: productTransaction => productTransaction.Supplier.Name1.Contains(this.MixedFilterString),
-                              placeholder: App.Resources.GetByKey("Entities.PurchaseOrder.SupplierFilter.Label"),
-                              isTypeString: true));
+                              predicate: productTransaction => productTransaction.Supplier.Name1.Contains(this.MixedFilterString),
+                              fieldDisplayName: App.Resources.GetByKey("Entities.PurchaseOrder.SupplierFilter.Label")));
                 }
                 if (TransactionTypeModel.IsAccountTypeIdDeposit)
                 {
@@ -134,14 +130,13 @@ namespace ERP.Core.ViewModels
                     // the document's own warehouse filtered above.
                     this.FilterableFields.Add(
                        new FilterableField<ProductTransaction>(
-                           expression: productTransaction => filterModel.HolderDepositId == null || filterModel.HolderDepositId != null && productTransaction.HolderDepositId == filterModel.HolderDepositId,
-                           placeholder: App.Resources.GetByKey("Entities.Default.Properties.Source.Label"),
+                           predicate: productTransaction => filterModel.HolderDepositId == null || filterModel.HolderDepositId != null && productTransaction.HolderDepositId == filterModel.HolderDepositId,
+                           fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Source.Label"),
                            false, true));
                     this.FilterableFields.Add(
                         new FilterableField<ProductTransaction>(
-                            expression: productTransaction => productTransaction.HolderDeposit.Description.Contains(this.MixedFilterString),
-                            placeholder: App.Resources.GetByKey("Entities.Default.Properties.SourceFilter.Label"),
-                            isTypeString: true));
+                            predicate: productTransaction => productTransaction.HolderDeposit.Description.Contains(this.MixedFilterString),
+                            fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.SourceFilter.Label")));
                 }
                 if (TransactionTypeModel.IsReferenceIdPurchaseOrder) // Inbound
                 {
@@ -149,23 +144,22 @@ namespace ERP.Core.ViewModels
                     // order row. Rows with IsDeleted set are ignored.
                     this.FilterableFields.Add(
                       new FilterableField<ProductTransaction>(
-                         expression: productTransaction => 
+                         predicate: productTransaction => 
                          filterModel.PurchaseOrderRowId == null || 
                          filterModel.PurchaseOrderRowId != null && 
                          productTransaction.ProductTransactionRows.Any(x => x.PurchaseOrderRowId == filterModel.PurchaseOrderRowId && !x.IsDeleted),
-                         placeholder: App.Resources.GetByKey("Entities.PurchaseOrders.Properties.PurchaseOrderRow.Label"),
+                         fieldDisplayName: App.Resources.GetByKey("Entities.PurchaseOrders.Properties.PurchaseOrderRow.Label"),
                          false, true));
                     // The document matches when any non-deleted row belongs to a purchase order
                     // whose number contains the typed text.
                     this.FilterableFields.Add(
                         new FilterableField<ProductTransaction>(
-                           expression: productTransaction =>
+                           predicate: productTransaction =>
                            MixedFilterString.Length == 0 ||
                            productTransaction.ProductTransactionRows.Any(x =>
                                x.PurchaseOrderRow.PurchaseOrder.DocumentNumber.Contains(this.MixedFilterString) &&
                                !x.IsDeleted),
-                           placeholder: App.Resources.GetByKey("Entities.ProductTransaction.Properties.PurchaseOrderFilter.Label"),
-                           isTypeString: true));
+                           fieldDisplayName: App.Resources.GetByKey("Entities.ProductTransaction.Properties.PurchaseOrderFilter.Label")));
                 }
 
                 // This is published only when a transaction type is present, after all captured
@@ -176,9 +170,8 @@ namespace ERP.Core.ViewModels
             // This is added last and for every transaction type.
             this.FilterableFields.Add(
                new FilterableField<ProductTransaction>(
-                   expression: productTransaction => productTransaction.PaymentMethod.Description.Contains(this.MixedFilterString),
-                   placeholder: App.Resources.GetByKey("Entities.Customer.Properties.PaymentMethod.Label"),
-                   isTypeString: true));
+                   predicate: productTransaction => productTransaction.PaymentMethod.Description.Contains(this.MixedFilterString),
+                   fieldDisplayName: App.Resources.GetByKey("Entities.Customer.Properties.PaymentMethod.Label")));
 
             // The list was replaced and then added to in place, so the view is told once that the
             // whole list changed.

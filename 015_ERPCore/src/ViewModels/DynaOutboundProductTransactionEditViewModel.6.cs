@@ -294,7 +294,7 @@ namespace ERP.Core.ViewModels
             }
             if (!CustomizedCode.IsRalvatia())
             {
-                var qualityCertificateFile = await _exportQuality(model, sourceDbContext, shouldShowLoader: true);
+                var qualityCertificateFile = await _exportQuality(model, sourceDbContext);
                 if (!string.IsNullOrEmpty(qualityCertificateFile))
                 {
                     generatedFilesPath.Add(qualityCertificateFile);
@@ -413,7 +413,7 @@ namespace ERP.Core.ViewModels
                     .Select(x => x.SalesOrderRow.SalesOrderId)
                     .ToListAsync();
 
-                List<Attachment> attachments = await sourceDbContext.Attachments
+                List<Database.Attachment> attachments = await sourceDbContext.Attachments
                     .Where(x => !x.IsDeleted && orderIds.Contains(x.TableRecordId) && x.AttachmentType.EntityName == "Order" && x.AttachmentType.Name == attachmentType)
                     .AsNoTracking()
                     .ToListAsync();

@@ -5,17 +5,12 @@ using System.Data.Entity;
 using System.Linq;
 using System.Windows;
 
-using ERP.Core.Cache;
 using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.Utils;
-using ERP.Core.ViewModels.PrintConfigs;
 using ERP.Database;
-using ERP.Domain.Components.CrystalReports;
-using ERP.Domain.Components.Messages.EditMessageBoxes;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Enums;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.ViewModels

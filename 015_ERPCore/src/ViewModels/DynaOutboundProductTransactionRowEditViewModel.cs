@@ -140,30 +140,23 @@ namespace ERP.Core.ViewModels
                 if (_linkedProductGroupsProductCategoriesViewModel == null)
                 {
                     _linkedProductGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(
-                    selectedValueChanged: value =>//callback sulla modifica del valore selezionato
-                    {
-
-                    },
-                    selectedValueFunc: () =>//funzione per recuperare il valore da selezionare
+                    value => { },
+                    () =>
                     {
                         // The group shown follows the linked product. With no linked product (null
                         // or 0) the group is 0.
                         return Model.LinkedProductId.IsNullOrZero() ? 0 : Model.LinkedProduct.ProductGroupId;
                     },
-                    callbackSelectedDepositSource: null,
-                    getDepositSource: null,
-                    callbackProductChanged: (value) =>
+                    null,
+                    null,
+                    (value) =>
                     {
                         // Choosing a product in the group/category selector writes it straight to
                         // the row's linked product.
                         Model.LinkedProductId = value;
                     },
-                    selectedProductFunc: () => { return Model.LinkedProductId ?? 0; },
-                    showContainers: true,
-                    showDepositSelector: false,
-                    showProductCategorySelector: false,
-                    readOnly: false
-                    );
+                    () => { return Model.LinkedProductId ?? 0; },
+                    productCategoryEnabled: false);
                 }
                 return _linkedProductGroupsProductCategoriesViewModel;
             }

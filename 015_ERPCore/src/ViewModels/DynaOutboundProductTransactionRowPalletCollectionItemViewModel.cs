@@ -1,10 +1,6 @@
 namespace ERP.Core.ViewModels
 {
-    using ERP.Core.Commands;
     using ERP.Core.Models;
-    using ERP.Core.Notifications;
-    using ERP.Core.Services.ParameterizedNavigation.ServiceParameters;
-    using ERP.Core.Services.Windows;
     using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
     using ERP.Database;
     using ERP.Domain.Helpers;
@@ -13,7 +9,6 @@ namespace ERP.Core.ViewModels
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
-    using ERP.Core.Services.FormBuilder;
 
     /// <summary>
     /// Item view model for one pallet in the outbound row's pallet list. Ticking it loads the

@@ -261,7 +261,7 @@ namespace ERP.Core.ViewModels
             // continues.
             if (res == -1 && CustomizedCode.IsVellalor())
             {
-                NotificationAlertManager.Send(title: "Errore in aggiunta riga", message: "Riprovare. Se il problema persiste reinserire la testata.", type: Notification.Wpf.NotificationType.Error);
+                NotificationAlertManager.Send(title: "Errore in aggiunta riga", message: "Riprovare. Se il problema persiste reinserire la testata.", notificationType: Notification.Wpf.NotificationType.Error);
                 return;
             }
 
@@ -382,7 +382,7 @@ namespace ERP.Core.ViewModels
                 var outboundProductTransactionRowAdd = new DynaOutboundProductTransactionRowAdd(this, outboundProductTransactionRowModel);
 
                 var w = new AddWindow(outboundProductTransactionRowAdd, true) { SizeToContent = SizeToContent.WidthAndHeight };
-                WindowsManager.OpenWindowDialog(w, window: Window, title: "OutboundProductTransactionRows.OutboundProductTransactionRowAdd.Title.Label", action: () =>
+                WindowsManager.OpenWindowDialog(w, Window, "OutboundProductTransactionRows.OutboundProductTransactionRowAdd.Title.Label", onClosed: () =>
                 {
                     var model = (outboundProductTransactionRowAdd.DataContext as DynaOutboundProductTransactionRowAddViewModel).Model;
                     // If the window closes while the row is still new, it was never saved, so any
@@ -411,23 +411,23 @@ namespace ERP.Core.ViewModels
                 if (!CustomizedCode.IsGardano())
                 {
                     var w = new ViewWindow(outboundProductTransactionRowEdit, true) { SizeToContent = SizeToContent.WidthAndHeight };
-                    WindowsManager.OpenWindowDialog(w, Window, title: "OutboundProductTransactionRows.OutboundProductTransactionRowView.Title.Label");
+                    WindowsManager.OpenWindowDialog(w, Window, "OutboundProductTransactionRows.OutboundProductTransactionRowView.Title.Label");
                 }
                 else
                 {
                     if (GetIsEditMode())
                     {
                         var w = new EditWindow(outboundProductTransactionRowEdit, true) { SizeToContent = SizeToContent.WidthAndHeight };
-                        WindowsManager.OpenWindowDialog(w, Window, title: "OutboundProductTransactionRows.OutboundProductTransactionRowEdit.Title.Label",
-                            action: () => {
+                        WindowsManager.OpenWindowDialog(w, Window, "OutboundProductTransactionRows.OutboundProductTransactionRowEdit.Title.Label",
+                            onClosed: () => {
                                 EditCallback(outboundProductTransactionRowEdit.DataContext as DynaOutboundProductTransactionRowEditViewModel, model.Entity);
                             });
                     }
                     else
                     {
                         var w = new ViewWindow(outboundProductTransactionRowEdit, true) { SizeToContent = SizeToContent.WidthAndHeight };
-                        WindowsManager.OpenWindowDialog(w, Window, title: "OutboundProductTransactionRows.OutboundProductTransactionRowView.Title.Label",
-                            action: () => {
+                        WindowsManager.OpenWindowDialog(w, Window, "OutboundProductTransactionRows.OutboundProductTransactionRowView.Title.Label",
+                            onClosed: () => {
                                 EditCallback(outboundProductTransactionRowEdit.DataContext as DynaOutboundProductTransactionRowEditViewModel, model.Entity);
                             });
                     }
@@ -440,14 +440,14 @@ namespace ERP.Core.ViewModels
                 if (!CustomizedCode.IsGardano() || (CustomizedCode.IsGardano() && GetIsEditMode()))
                 {
                     var w = new EditWindow(outboundProductTransactionRowEdit, true) { SizeToContent = SizeToContent.WidthAndHeight };
-                    WindowsManager.OpenWindowDialog(w, Window, title: "OutboundProductTransactionRows.OutboundProductTransactionRowEdit.Title.Label", action: () => {
+                    WindowsManager.OpenWindowDialog(w, Window, "OutboundProductTransactionRows.OutboundProductTransactionRowEdit.Title.Label", onClosed: () => {
                         EditCallback(outboundProductTransactionRowEdit.DataContext as DynaOutboundProductTransactionRowEditViewModel, model.Entity);
                     });
                 }
                 else
                 {
                     var w = new ViewWindow(outboundProductTransactionRowEdit, true) { SizeToContent = SizeToContent.WidthAndHeight };
-                    WindowsManager.OpenWindowDialog(w, Window, title: "OutboundProductTransactionRows.OutboundProductTransactionRowView.Title.Label", action: () => {
+                    WindowsManager.OpenWindowDialog(w, Window, "OutboundProductTransactionRows.OutboundProductTransactionRowView.Title.Label", onClosed: () => {
                         EditCallback(outboundProductTransactionRowEdit.DataContext as DynaOutboundProductTransactionRowEditViewModel, model.Entity);
                     });
                 }
@@ -459,7 +459,7 @@ namespace ERP.Core.ViewModels
         {
             var outboundProductTransactionRowEdit = new DynaOutboundProductTransactionRowEdit(this, model.Entity.Id);
             var w = new ViewWindow(outboundProductTransactionRowEdit, true) { SizeToContent = SizeToContent.WidthAndHeight };
-            WindowsManager.OpenWindowDialog(w, Window, title: "OutboundProductTransactionRows.OutboundProductTransactionRowView.Title.Label");
+            WindowsManager.OpenWindowDialog(w, Window, "OutboundProductTransactionRows.OutboundProductTransactionRowView.Title.Label");
         }
         public void EditCallback(DynaOutboundProductTransactionRowEditViewModel editViewModel, ProductTransactionRow productTransactionRow)
         {
@@ -719,7 +719,7 @@ namespace ERP.Core.ViewModels
 
             var w = new Child(dynaOutboundTrayAssemblyBulkAdd) { ShowMaxRestoreButton = false, WindowStartupLocation = WindowStartupLocation.CenterScreen, WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
             (w.DataContext as BaseViewModel).Window = w;
-            WindowsManager.OpenWindowDialog(window: w, parentWindow: Window, title: App.Resources.GetByKey("Entities.TrayAssembly.Label"), action: () =>
+            WindowsManager.OpenWindowDialog(w, Window, App.Resources.GetByKey("Entities.TrayAssembly.Label"), onClosed: () =>
             {
                 var model = (w.DataContext as DynaOutboundTrayAssemblyBulkAddViewModel).Model;
                 // The list is refreshed only when the bulk add saved something.

@@ -5,7 +5,6 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.DynaOutboundProductTransactions;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.Prism;
 
 namespace ERP.Core.ViewModels
 {

@@ -1,6 +1,5 @@
 #nullable disable
 using ERP.Core.Components;
-using ERP.Core.Components.CustomizedExtensions;
 using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels;
@@ -17,7 +16,6 @@ using ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransaction
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Components.AsyncLoaders;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.NotificationAlert;
@@ -27,7 +25,6 @@ using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Paginator;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Utilities;
-using ERP.Domain.Utilities.ExcelManager;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Utilities.Pdf;
 using MahApps.Metro.Controls;
@@ -258,7 +255,7 @@ namespace ERP.Core.ViewModels
 
             IQueryBuilder<ProductTransaction> queryBuilder = new QueryBuilder<ProductTransaction>(
                 DbContext.ProductTransactions,
-            relatedNavigationProperties: relatedProperties);
+            includes: relatedProperties);
 
             // Every query is restricted to the current transaction type. The id is read each time
             // the expression is evaluated.
@@ -304,8 +301,8 @@ namespace ERP.Core.ViewModels
             /// Build default Paginator
             Paginator = new Paginator<ProductTransaction>(
                 queryBuilder,
-                defaultPageSize: 15,
-                defaultItemsPerPage: 7,
+                pageSize: 15,
+                pagesDisplayLimit: 7,
                 sorter);
 
             //// Apply default filter
@@ -345,7 +342,7 @@ namespace ERP.Core.ViewModels
             };
             var modelView = new AddWindow(new DynaOutboundProductTransactionAdd(
                 this,
-                new DynaOutboundProductTransactionModel(entity)), closeWhenClickingOutside: false)
+                new DynaOutboundProductTransactionModel(entity)))
             {
                 WindowState = WindowState.Maximized,
                 SizeToContent = SizeToContent.Manual
@@ -456,7 +453,7 @@ namespace ERP.Core.ViewModels
             if (mustBeOpenedAsViewOnly == true)
             {
                 /// View only
-                window = new ViewWindow(dynaOutboundProductTransactionEdit, closeWhenClickingOutside: false);
+                window = new ViewWindow(dynaOutboundProductTransactionEdit);
                 viewTitlePrefix = $"{App.Resources.GetByKey("ProductTransactions.View.Title.Label")} ";
 
                 foreach (string message in messages)
@@ -470,12 +467,12 @@ namespace ERP.Core.ViewModels
                 if (CustomizedCode.IsPapelera() == true && (model.Entity.StateId != DynaOutboundProductTransactionModel.EditingStateId))
                 {
                     (dynaOutboundProductTransactionEdit.DataContext as DynaOutboundProductTransactionEditViewModel).CanViewSwitchMode = true;
-                    window = new ViewWindow(dynaOutboundProductTransactionEdit, closeWhenClickingOutside: false);
+                    window = new ViewWindow(dynaOutboundProductTransactionEdit);
                     viewTitlePrefix = $"{App.Resources.GetByKey("ProductTransactions.View.Title.Label")} ";
                 }
                 else
                 {
-                    window = new EditWindow(dynaOutboundProductTransactionEdit, closeWhenClickingOutside: false);
+                    window = new EditWindow(dynaOutboundProductTransactionEdit);
                     viewTitlePrefix = $"{App.Resources.GetByKey("ProductTransactions.Edit.Title.Label")} ";
                 }
             }
@@ -514,7 +511,7 @@ namespace ERP.Core.ViewModels
             if (mustBeOpenedAsViewOnly == true || canEdit == false)
             {
                 /// View only
-                window = new ViewWindow(dynaOutboundProductTransactionEdit, closeWhenClickingOutside: false);
+                window = new ViewWindow(dynaOutboundProductTransactionEdit);
                 viewTitlePrefix = $"{App.Resources.GetByKey("ProductTransactions.View.Title.Label")} ";
 
                 if (mustBeOpenedAsViewOnly == true)
@@ -531,12 +528,12 @@ namespace ERP.Core.ViewModels
                 if (CustomizedCode.IsPapelera() == true && (model.Entity.StateId == DynaOutboundProductTransactionModel.EditingStateId))
                 {
                     (dynaOutboundProductTransactionEdit.DataContext as DynaOutboundProductTransactionEditViewModel).CanViewSwitchMode = true;
-                    window = new ViewWindow(dynaOutboundProductTransactionEdit, closeWhenClickingOutside: false);
+                    window = new ViewWindow(dynaOutboundProductTransactionEdit);
                     viewTitlePrefix = $"{App.Resources.GetByKey("ProductTransactions.View.Title.Label")} ";
                 }
                 else
                 {
-                    window = new EditWindow(dynaOutboundProductTransactionEdit, closeWhenClickingOutside: false);
+                    window = new EditWindow(dynaOutboundProductTransactionEdit);
                     viewTitlePrefix = $"{App.Resources.GetByKey("ProductTransactions.Edit.Title.Label")} ";
                 }
             }
@@ -854,7 +851,7 @@ namespace ERP.Core.ViewModels
             // A document without a trip opens nothing.
             if (!selectedModel.Entity.TripId.IsNullOrZero())
             {
-                WindowsManager.OpenWindow(new EditWindow(new TripEdit(selectedModel.Entity.TripId.Value), closeWhenClickingOutside: false), "Trips.TripEdit.Title.Label");
+                WindowsManager.OpenWindow(new EditWindow(new TripEdit(selectedModel.Entity.TripId.Value)), "Trips.TripEdit.Title.Label");
             }
         }
 

@@ -7,7 +7,6 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.DynaOutboundProductTransactions;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.Entities;
 
 namespace ERP.Core.ViewModels
 {
@@ -64,14 +63,14 @@ namespace ERP.Core.ViewModels
                 new FilterableField<ProductTransaction>(
                     productTransaction => filterModel.StartDate == null || filterModel.StartDate != null &&
                     productTransaction.DocumentDate >= filterModel.StartDate,
-                    ERP.Core.App.Resources.GetByKey("Entities.Default.Properties.From.Label"), reloadData: true){},
+                    ERP.Core.App.Resources.GetByKey("Entities.Default.Properties.From.Label")){},
                 new FilterableField<ProductTransaction>(
                     productTransaction => filterModel.EndDate == null || filterModel.EndDate != null &&
                     productTransaction.DocumentDate <= filterModel.EndDate,
-                    ERP.Core.App.Resources.GetByKey("Entities.Default.Properties.To.Label"), reloadData: true){},
+                    ERP.Core.App.Resources.GetByKey("Entities.Default.Properties.To.Label")){},
                 new FilterableField<ProductTransaction>( productTransaction => filterModel.DepositId == null ||
                     (filterModel.DepositId != null && productTransaction.DepositId == filterModel.DepositId),
-                    ERP.Core.App.Resources.GetByKey("Entities.Default.Properties.Deposit.Label"), reloadData: true){},
+                    ERP.Core.App.Resources.GetByKey("Entities.Default.Properties.Deposit.Label")){},
                  new FilterableField<ProductTransaction>(
                     productTransaction => productTransaction.Deposit.Description.Contains(this.MixedFilterString),
                     ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.DepositFilter.Label"), true){},
@@ -87,7 +86,7 @@ namespace ERP.Core.ViewModels
                 {
                     FilterableFields.Add(new FilterableField<ProductTransaction>(productTransaction => filterModel.CustomerId == null ||
                     (filterModel.CustomerId != null && productTransaction.CustomerId == filterModel.CustomerId),
-                    ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Customer.Label"), reloadData: true){});
+                    ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Customer.Label")){});
 
                     FilterableFields.Add(new FilterableField<ProductTransaction>(
                     productTransaction => productTransaction.Customer.Name1.Contains(this.MixedFilterString),
@@ -98,7 +97,7 @@ namespace ERP.Core.ViewModels
                 {
                     FilterableFields.Add(new FilterableField<ProductTransaction>(productTransaction => filterModel.SupplierId == null ||
                     (filterModel.SupplierId != null && productTransaction.SupplierId == filterModel.SupplierId),
-                    ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Supplier.Label"), reloadData: true){});
+                    ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Supplier.Label")){});
 
                     FilterableFields.Add(new FilterableField<ProductTransaction>(
                     productTransaction => productTransaction.Supplier.Name1.Contains(this.MixedFilterString),
@@ -109,7 +108,7 @@ namespace ERP.Core.ViewModels
                 {
                     FilterableFields.Add(new FilterableField<ProductTransaction>(productTransaction => filterModel.MachineId == null ||
                         (filterModel.MachineId != null && productTransaction.MachineId == filterModel.MachineId),
-                        ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Machine.Label"), reloadData: true){});
+                        ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Machine.Label")){});
 
                     FilterableFields.Add(new FilterableField<ProductTransaction>(
                     productTransaction => productTransaction.Machine.Description.Contains(this.MixedFilterString),
@@ -122,7 +121,7 @@ namespace ERP.Core.ViewModels
                     FilterableFields.Add(new FilterableField<ProductTransaction>(
                         productTransaction => filterModel.HolderDepositId == null || (filterModel.HolderDepositId != null &&
                         productTransaction.HolderDepositId == filterModel.HolderDepositId),
-                        ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.DestinationDeposit.Label"), reloadData: true
+                        ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.DestinationDeposit.Label")
                         ){});
 
                     FilterableFields.Add(new FilterableField<ProductTransaction>(
@@ -136,7 +135,7 @@ namespace ERP.Core.ViewModels
             // Carrier and the fields after it apply whatever the delivery note type is.
             FilterableFields.Add(new FilterableField<ProductTransaction>(productTransaction => filterModel.CarrierId == null ||
                     (filterModel.CarrierId != null && productTransaction.CarrierId == filterModel.CarrierId),
-                    ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Carrier.Label"), reloadData: true){});
+                    ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Carrier.Label")){});
 
 
             FilterableFields.Add(new FilterableField<ProductTransaction>(
@@ -170,7 +169,7 @@ namespace ERP.Core.ViewModels
             // ignored.
             FilterableFields.Add(new FilterableField<ProductTransaction>(productTransaction => filterModel.ProductId == null ||
             (filterModel.ProductId != null && productTransaction.ProductTransactionRows.Any(x => !x.IsDeleted && x.ProductId == filterModel.ProductId)),
-                    ERP.Core.App.Resources.GetByKey("ComboBoxes.PaperPrevisionsProductsReportFilter.Product.Box")){ ReloadData = true });
+                    ERP.Core.App.Resources.GetByKey("ComboBoxes.PaperPrevisionsProductsReportFilter.Product.Box")));
 
             // Raised once after all fields are added, rather than on each Add.
             NotifyPropertyChanged("FilterableFields");

@@ -1,18 +1,9 @@
 namespace ERP.Core.ViewModels
 {
-    using ERP.Core.Extensions;
     using ERP.Core.Models;
     using ERP.Core.UserControls.DynaProductTransactionRows;
-    using ERP.Core.UserControls.FormFieldTypes;
     using ERP.Database;
-    using ERP.Domain.Builders.FormFilter;
-    using ERP.Domain.Components.FilterBuilder;
     using ERP.Domain.Extensions;
-    using ERP.Domain.Interfaces.Builders;
-    using ERP.Domain.Interfaces.Components;
-    using ERP.Domain.Interfaces.FilterBuilder;
-    using ERP.Domain.Interfaces.Views;
-    using MahApps.Metro.IconPacks;
     using System;
     using System.Collections.Generic;
     using System.Data.Entity;

@@ -81,7 +81,7 @@ namespace ERP.Core.ViewModels
             ISorter<ProductTransactionRow> sorter = new Sorter<ProductTransactionRow>(sortableFields);
 
             // Seven rows are shown per page.
-            Paginator = new Paginator<ProductTransactionRow>(queryBuilder, actionsPerBatch: 5, listItemsPerPage: 7, sorter);
+            Paginator = new Paginator<ProductTransactionRow>(queryBuilder, pageSize: 5, pagesDisplayLimit: 7, sorter: sorter);
         }
 
         public override ProductTransactionRowModel ModelBuilder(ProductTransactionRow entity)

@@ -8,7 +8,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CasesOrders;
 using ERP.Core.UserControls.OrderExpenses;
 using ERP.Core.UserControls.SheetsOrders;
-using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.OrderExpenses;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
@@ -24,9 +23,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Linq.Dynamic.Core;
 using ERP.Database.Authentication;
-using ERP.Core.UserControls.UserInterface.Dynamic.Lists;
-using ERP.Database.Interfaces;
-using ERP.Core.UserControls.Customer.Frequent.Item;
 using SpreadsheetLight;
 
 namespace ERP.Core.ViewModels

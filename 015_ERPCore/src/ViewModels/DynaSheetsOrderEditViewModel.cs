@@ -1,43 +1,26 @@
-using Domain.Extensions;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.Repositories;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.BomsUserControl.Resources;
-using ERP.Core.UserControls.BomsUserControl.TabControls;
 using ERP.Core.UserControls.CasesOrders;
 using ERP.Core.UserControls.DynaSheetsOrders;
-using ERP.Core.UserControls.ErpConfigs.ConfigWindows;
-using ERP.Core.UserControls.ErpConfigs.MailMergeData.Selector;
 using ERP.Core.UserControls.OrderExpenses;
 using ERP.Core.UserControls.SheetsOrders;
-using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.OrderExpenses;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Core.ViewModels.SheetsOrderRows;
 using ERP.Database;
 using ERP.Database.Authentication;
-using ERP.Database.Domain.CustomerTax;
 using ERP.Database.DynaSearchs;
-using ERP.Database.Enums.ComboBoxes;
-using ERP.Database.Repositories.Cases;
-using ERP.Database.Repositories.Colors;
-using ERP.Database.Repositories.Thicknesses;
-using ERP.Database.Utilities;
-using ERP.Domain.BaseComponents.DynaSearch.Models;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Extensions;
-using ERP.Domain.Extensions.LinqKit;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.EDIMilalor.Messages.Orders;
-using ERP.EDIMilalor.TradeManager;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Notification.Wpf;
@@ -84,7 +67,7 @@ namespace ERP.Core.ViewModels
                     return null;
                 }
 
-                using var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                using var dbContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
 
                 if (CustomerId != 0)
                 {
@@ -105,7 +88,7 @@ namespace ERP.Core.ViewModels
             {
                 if (!value.IsNullOrZero())
                 {
-                    using var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                    using var dbContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
 
                     var customerDestinations = dbContext.CustomersDestinations.AsNoTracking()
                         .Where(x => x.Id == value)
@@ -594,7 +577,7 @@ namespace ERP.Core.ViewModels
             {
                 // A separate context is used so that export reads what is stored in the database,
                 // not this screen's unsaved changes.
-                using var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                using var dbContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
                 var generationResult = await OrderConfirmationHelper.ExportOrderConfirmationPDF(Model.Entity.Id, Window, dbContext);
                 ValidatorTimer.Start();
                 // A pair of two empty strings means no file was produced, and nothing more

@@ -9,7 +9,6 @@ using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.ComboBoxItems;
 using System.Windows;
-using ERP.Domain.Models;
 using System.Data.Entity;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.Models;

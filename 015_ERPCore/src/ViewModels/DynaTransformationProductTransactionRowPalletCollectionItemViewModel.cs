@@ -1,4 +1,3 @@
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Lists;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using System.Linq;
@@ -23,7 +22,7 @@ namespace ERP.Core.ViewModels
                 Model.Entity.Quantity = value;
                 // The pallet quantity always mirrors the row quantity.
                 Model.Entity.Pallet.Quantity = Model.Entity.Quantity;
-                using (ErpDatabaseContainer dbContextVariant = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                using (ErpDatabaseContainer dbContextVariant = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     var transactionRow = ((DynaTransformationProductTransactionRowPalletsInnerEditableListViewModel)this.SourceInnerEditableListViewModel).ProductTransactionRow;
                     // Decimals come from the product group, or 2 when the product is missing or
@@ -114,7 +113,7 @@ namespace ERP.Core.ViewModels
             set 
             {
                 _alternativeQuantity = value;
-                using (ErpDatabaseContainer dbContextVariant = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                using (ErpDatabaseContainer dbContextVariant = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     var transactionRow = ((DynaTransformationProductTransactionRowPalletsInnerEditableListViewModel)this.SourceInnerEditableListViewModel).ProductTransactionRow;
                     var decimalsNumber = !((int?)Model.Pallet.ProductId).IsNullOrZero() ? dbContextVariant.Products.Include(nameof(Product.ProductGroup)).Where(x => x.Id == this.Model.Pallet.ProductId).AsNoTracking().First().ProductGroup.DecimalsNumber : 2;

@@ -364,7 +364,7 @@ namespace ERP.Core.ViewModels
 
 		public void OpenPallet()
 		{
-			WindowsManager.OpenWindow(new ViewWindow(new PalletView(palletModel: new PalletModel(SelectedCollectionItem.Model.Pallet))), "Pallets.PalletView.Title.Label");
+			WindowsManager.OpenWindow(new ViewWindow(new PalletView(new PalletModel(SelectedCollectionItem.Model.Pallet))), "Pallets.PalletView.Title.Label");
 		}
 
 		public bool CanSelectAllPallets()

@@ -1,19 +1,15 @@
-using ERP.Core.Commands;
 using ERP.Core.Components;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.DynaProductTransactionRows.DynaProductTransactionRows;
 using ERP.Core.UserControls.DynaProductTransactionRows.DynaTransformationProductTransactionRows;
 using ERP.Core.UserControls.DynaProductTransactions.DynaTransformationProductTransactions;
-using ERP.Core.UserControls.Messages;
 using ERP.Core.UserControls.Products;
 using ERP.Core.UserControls.PurchaseRequests;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.DatabaseContext;
 using ERP.Domain.Services;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
@@ -378,7 +374,7 @@ namespace ERP.Core.ViewModels
             // The new row is given only the parent Id here; the add window receives this view
             // model and the model to fill.
             var DynaTransformationProductTransactionRowAdd = new DynaTransformationProductTransactionRowAdd(this, model);
-            var window = new AddWindow(DynaTransformationProductTransactionRowAdd, resetWidth: true);
+            var window = new AddWindow(DynaTransformationProductTransactionRowAdd);
             WindowsManager.OpenWindowDialog(window, Window, $"TransformationProductTransactionRows.TransformationProductTransactionRowAdd.Title.Label", () =>
             {
                 (DynaTransformationProductTransactionRowAdd.DataContext as DynaProductTransactionRows.DynaTransformationProductTransactionRows.DynaTransformationProductTransactionRowAddViewModel).Dispose();
@@ -406,7 +402,7 @@ namespace ERP.Core.ViewModels
                 // list on close; otherwise nothing is refreshed after closing.
                 if (CustomizedCode.IsPapelera())
                 {
-                    WindowsManager.OpenWindowDialog(new ViewWindow(productTransactionRow, resetWidth: true)
+                    WindowsManager.OpenWindowDialog(new ViewWindow(productTransactionRow)
                     {
                         SizeToContent = SizeToContent.WidthAndHeight,
                     }, Window, $"TransformationProductTransactionRows.TransformationProductTransactionRowView.Title.Label", () =>
@@ -424,7 +420,7 @@ namespace ERP.Core.ViewModels
                 }
                 else
                 {
-                    WindowsManager.OpenWindowDialog(new ViewWindow(productTransactionRow, resetWidth: true)
+                    WindowsManager.OpenWindowDialog(new ViewWindow(productTransactionRow)
                     {
                         SizeToContent = SizeToContent.WidthAndHeight,
                     }, Window, $"TransformationProductTransactionRows.TransformationProductTransactionRowView.Title.Label");
@@ -436,7 +432,7 @@ namespace ERP.Core.ViewModels
             if (CustomizedCode.IsPapelera())
             {
                 (productTransactionRow.DataContext as DynaProductTransactionRows.DynaTransformationProductTransactionRows.DynaTransformationProductTransactionRowEditViewModel).CanViewSwitchMode = true;
-                WindowsManager.OpenWindowDialog(new ViewWindow(productTransactionRow, resetWidth: true)
+                WindowsManager.OpenWindowDialog(new ViewWindow(productTransactionRow)
                 {
                     SizeToContent = SizeToContent.WidthAndHeight,
                 }, Window, $"TransformationProductTransactionRows.TransformationProductTransactionRowView.Title.Label", () =>
@@ -452,7 +448,7 @@ namespace ERP.Core.ViewModels
             }
             else
             {
-                WindowsManager.OpenWindowDialog(new EditWindow(productTransactionRow, resetWidth: true)
+                WindowsManager.OpenWindowDialog(new EditWindow(productTransactionRow)
                 {
                     SizeToContent = SizeToContent.WidthAndHeight,
                 }, Window, "TransformationProductTransactionRows.TransformationProductTransactionRowEdit.Title.Label", () =>
@@ -473,7 +469,7 @@ namespace ERP.Core.ViewModels
         public override void View(DynaTransformationProductTransactionRowModel model)
         {
             var productTransactionRow = new DynaTransformationProductTransactionRowEdit(this, model.Entity.Id);
-            var window = new ViewWindow(productTransactionRow, resetWidth: true)
+            var window = new ViewWindow(productTransactionRow)
             {
                 SizeToContent = SizeToContent.WidthAndHeight,
             };
@@ -495,7 +491,7 @@ namespace ERP.Core.ViewModels
             if (!dynaTransformationProductTransactionRowModel.Entity.PurchaseRequestId.IsNullOrZero())
             {
                 // Opened as a non-modal window, unlike the row windows.
-                ViewWindow window = new(new PurchaseRequestEdit(null, dynaTransformationProductTransactionRowModel.Entity.PurchaseRequestId.Value), resetWidth: false);
+                ViewWindow window = new(new PurchaseRequestEdit(null, dynaTransformationProductTransactionRowModel.Entity.PurchaseRequestId.Value));
                 WindowsManager.OpenWindow(window, "PurchaseRequests.PurchaseRequestEdit.Title.Label");
             }
         }

@@ -158,7 +158,7 @@ namespace ERP.Core.ViewModels
             // Reading TransactionTypeModel here forces the menu-based lookup during construction,
             // before the query and filter are built.
             FilterViewModel = new DynaTransformationProductTransactionsFilterViewModel(
-                filterCallback: () => { Filter(); },
+                filter: () => { Filter(); },
                 transactionTypeModel: TransactionTypeModel);
 
             // Navigation properties eagerly loaded with each document, needed by the list columns
@@ -170,36 +170,31 @@ namespace ERP.Core.ViewModels
             };
 
             IQueryBuilder<ProductTransaction> qb = new QueryBuilder<ProductTransaction>(
-                databaseQuery: DbContext.ProductTransactions,
+                dbSet: DbContext.ProductTransactions,
                 includes: expressions);
 
             // Every query on this list is limited to documents of this screen's transaction type,
             // whatever the user filters.
             qb.DefaultWhereExpressions.Add(entity => entity.TransactionTypeId == TransactionTypeModel.Entity.Id);
 
-            // The orderByAsc and orderByDesc numbers are passed to the sorter with no shown
-            // meaning; only DocumentNumber and DocumentDate set them.
             List<SortableField<ProductTransaction>> sortableFields = new List<SortableField<ProductTransaction>>
             {
                 new SortableField<ProductTransaction>(
-                    expression: entity => entity.DocumentNumber,
-                    orderByAsc: 2,
-                    orderByDesc: 1),
+                    key: entity => entity.DocumentNumber),
                 new SortableField<ProductTransaction>(
-                    expression: entity => entity.DocumentDate,
-                    orderByAsc: 2),
+                    key: entity => entity.DocumentDate),
                 new SortableField<ProductTransaction>(
-                    expression: entity => entity.IssueDate),
+                    key: entity => entity.IssueDate),
                 new SortableField<ProductTransaction>(
-                    expression: entity => entity.Customer.Name1),
+                    key: entity => entity.Customer.Name1),
                 new SortableField<ProductTransaction>(
-                    expression: entity => entity.Supplier.Name1),
+                    key: entity => entity.Supplier.Name1),
                 new SortableField<ProductTransaction>(
-                    expression: entity => entity.Machine.Description),
+                    key: entity => entity.Machine.Description),
                 new SortableField<ProductTransaction>(
-                    expression: entity => entity.Deposit.Description),
+                    key: entity => entity.Deposit.Description),
                 new SortableField<ProductTransaction>(
-                    expression: entity => entity.HolderDeposit.Description),
+                    key: entity => entity.HolderDeposit.Description),
             };
 
             ISorter<ProductTransaction> sorter = new Sorter<ProductTransaction>(sortableFields);
@@ -207,8 +202,8 @@ namespace ERP.Core.ViewModels
             // 15 documents per page, with at most 7 page buttons in the pager.
             Paginator = new Paginator<ProductTransaction>(
                 queryBuilder: qb,
-                itemsPerPage: 15,
-                maxNumberOfPageButtonsPerList: 7,
+                pageSize: 15,
+                pagesDisplayLimit: 7,
                 sorter: sorter);
 
             // Loads the first page as soon as the list is built.
@@ -251,10 +246,9 @@ namespace ERP.Core.ViewModels
             };
 
             AddWindow addWindow = new AddWindow(
-                    addContent: new DynaTransformationProductTransactionAdd(
+                    new DynaTransformationProductTransactionAdd(
                         editableListViewModel: this,
-                        model: new DynaTransformationProductTransactionModel(entity)),
-                    throwErrorWhenNoRows: false)
+                        model: new DynaTransformationProductTransactionModel(entity)))
             {
                 WindowState = System.Windows.WindowState.Maximized,
                 SizeToContent = System.Windows.SizeToContent.Manual
@@ -364,7 +358,7 @@ namespace ERP.Core.ViewModels
                 Domain.Components.NotificationAlert.NotificationAlertManager.Send(
                     title: Core.Properties.Resources.Default_Messages_Warning_Label,
                     message: warnings.First(),
-                    type: Notification.Wpf.NotificationType.Warning);
+                    notificationType: Notification.Wpf.NotificationType.Warning);
             }
             else
             {
@@ -383,7 +377,7 @@ namespace ERP.Core.ViewModels
                             Domain.Components.NotificationAlert.NotificationAlertManager.Send(
                                 title: Core.Properties.Resources.Default_Messages_Warning_Label,
                                 message: warning,
-                                type: Notification.Wpf.NotificationType.Warning);
+                                notificationType: Notification.Wpf.NotificationType.Warning);
                         }
                     }
                 }

@@ -9,6 +9,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Mail;
+using Attachment = System.Net.Mail.Attachment;
 using System.Threading.Tasks;
 using System.Windows;
 

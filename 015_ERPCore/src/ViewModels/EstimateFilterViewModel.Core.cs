@@ -6,7 +6,6 @@ using ERP.Core.UserControls.DynaEstimates.Estimates;
 using ERP.Core.Properties;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Components.Master.ViewModel.Filterables;
 using System.Windows.Controls;
 using System.Linq.Expressions;
 using System.Linq;
@@ -45,9 +44,9 @@ namespace ERP.Core.ViewModels
                         new FilterableField<Estimate>(estimate => estimate.Customer.Name1.Contains(MixedFilterString), Resources.Entities_Customer_Properties_Name1_Label),
                         new FilterableField<Estimate>(estimate => estimate.Destination.Name1.Contains(MixedFilterString), Resources.ComboBoxes_SubjectTypes_Items_Destination),
                         new FilterableField<Estimate>(estimate => estimate.Quantity.ToString().Contains(MixedFilterString), Resources.Entities_Default_Properties_Quantity_Label),
-                        new FilterableField<Estimate>(_getQuoteWhereExpression((EstimateFilterModel)FilterModel), Resources.Entities_ProductTransaction_Properties_State_Label, isVisible: true, isConstant: true),
-                        new FilterableField<Estimate>(estimate => (((EstimateFilterModel)FilterModel).BomId == null || (((EstimateFilterModel)FilterModel).BomId != null && estimate.BomId == ((EstimateFilterModel)FilterModel).BomId)), Resources.Boms_BomNotesSummary_Bom, isVisible: false, isConstant: true),
-                        new FilterableField<Estimate>(estimate => (((EstimateFilterModel)FilterModel).CustomerId == null || (((EstimateFilterModel)FilterModel).CustomerId != null && estimate.CustomerId == ((EstimateFilterModel)FilterModel).CustomerId)), Resources.ComboBoxes_TransactionTypeAccountTypes_Items_Customer, isVisible: false, isConstant: true)
+                        new FilterableField<Estimate>(_getQuoteWhereExpression((EstimateFilterModel)FilterModel), Resources.Entities_ProductTransaction_Properties_State_Label),
+                        new FilterableField<Estimate>(estimate => (((EstimateFilterModel)FilterModel).BomId == null || (((EstimateFilterModel)FilterModel).BomId != null && estimate.BomId == ((EstimateFilterModel)FilterModel).BomId)), Resources.Boms_BomNotesSummary_Bom),
+                        new FilterableField<Estimate>(estimate => (((EstimateFilterModel)FilterModel).CustomerId == null || (((EstimateFilterModel)FilterModel).CustomerId != null && estimate.CustomerId == ((EstimateFilterModel)FilterModel).CustomerId)), Resources.ComboBoxes_TransactionTypeAccountTypes_Items_Customer)
                     };
 
                 return _filterableFields;

@@ -20,7 +20,6 @@ using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.ViewModels.DynaEstimates;
 using ERP.Core.ViewModels.DynaEstimates.Costs;
 using ERP.Core.ViewModels.DynaEstimates.Costs.Base;
-using ERP.Core.ViewModels.DynaEstimates.Costs.EstimateProduction;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Database;
 using ERP.Database.Views;
@@ -28,9 +27,7 @@ using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
-using ERP.Domain.Components.Exporter.Base;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.Components.Exporter.FormatExporter.Base;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
@@ -671,8 +668,8 @@ namespace ERP.Core.ViewModels
             {
                 var models = new List<Quality> { m.Entity };
 
-                var downWindow = new DownWindow(new QualitiesCompareView(models, quantityPc: 1, quantityFirstPlasticMat: 1000,
-                    quantitySecondPlasticMat: 1000));
+                var downWindow = new DownWindow(new QualitiesCompareView(models, quantity: 1, sheetWidth: 1000,
+                    sheetLength: 1000));
 
                 downWindow.SizeToContent = SizeToContent.Manual;
                 downWindow.Width = Screen.PrimaryScreen.WorkingArea.Width * 0.6;
@@ -685,7 +682,7 @@ namespace ERP.Core.ViewModels
 
         public override void OpenNotes(object param)
         {
-            var notesWindow = new EstimateNotesSummary(Model.Entity, DbContext);
+            var notesWindow = new UserControls.DynaEstimates.EstimateNotesSummary(Model.Entity, DbContext);
             notesWindow.Width = 800;
             notesWindow.Height = 800;
             var downWindow = new DownWindow(notesWindow);

@@ -7,8 +7,6 @@ using ERP.Core.UserControls.DynaEstimates;
 using ERP.Core.UserControls.DynaEstimates.SheetsLightEstimates;
 using ERP.Core.UserControls.DynaEstimates.CasesLightEstimates;
 using ERP.Core.UserControls.DynaEstimates.QuotesManagement;
-using ERP.Core.ViewModels.DynaEstimates.QuotesManagement;
-using ERP.Core.ViewModels.DynaEstimates.YardsPlanner;
 using ERP.Core.ViewModels.Estimates;
 using ERP.Database;
 using ERP.Domain.Components;
@@ -17,7 +15,6 @@ using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.ReportsHelper;
 using Humanizer;
 using Infralution.Localization.Wpf;
 using MaterialDesignThemes.Wpf;
@@ -112,7 +109,7 @@ namespace ERP.Core.ViewModels
             // Applying the filter calls back into Filter, which reloads the list.
             FilterViewModel = new EstimatesFilterViewModel(() => Filter());
 
-            var queryBuilder = new QueryBuilder<Estimate>(DbContext.Estimates, includeProperties: EstimateModel.DefaultIncludes);
+            var queryBuilder = new QueryBuilder<Estimate>(DbContext.Estimates, includes: EstimateModel.DefaultIncludes);
             // The always-true expression adds no restriction. IsManuallySaved limits the list to
             // estimates the user saved explicitly.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);

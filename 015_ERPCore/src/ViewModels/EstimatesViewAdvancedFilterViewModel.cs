@@ -1,8 +1,5 @@
-using ERP.Core.Interfaces.Models;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.ViewModels.ApplicationFunctionalities;
-using ERP.Core.ViewModels.ApplicationFunctionalities.Templates;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.ViewModels.Users;
 using ERP.Database;
@@ -11,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using ERP.Core.ViewModels.EstimatesViews;
-using ERP.Domain.Components.Filter;
 using ERP.Database.Views;
 
 namespace ERP.Core.ViewModels

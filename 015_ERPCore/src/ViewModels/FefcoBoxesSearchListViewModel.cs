@@ -27,7 +27,7 @@ namespace ERP.Core.ViewModels
             // description is the other sortable column.
             Paginator = new Paginator<FefcoBox>(queryBuilder,
                 5, 7, new Sorter<FefcoBox>(new List<SortableField<FefcoBox>> {
-                    new SortableField<FefcoBox>(entity => entity.Code, isDefaultSortableField:true),
+                    new SortableField<FefcoBox>(entity => entity.Code),
                     new SortableField<FefcoBox>(entity => entity.Description)
                 }));
 

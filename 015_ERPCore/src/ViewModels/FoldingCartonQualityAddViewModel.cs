@@ -66,7 +66,7 @@ namespace ERP.Core.ViewModels
                         // Read once and cached. Holds only non-deleted items of the combo box
                         // described as FoldingCartonQualityTypes. The dictionary is built before
                         // the model is disposed.
-                        _foldingCartonQualityTypesComboItems = comboBoxItemModel.GetEntities(expression: (x => !x.IsDeleted && x.ComboBox.Description == "FoldingCartonQualityTypes"))
+                        _foldingCartonQualityTypesComboItems = comboBoxItemModel.GetEntities(predicate: (x => !x.IsDeleted && x.ComboBox.Description == "FoldingCartonQualityTypes"))
                                                                    .Select(x => new { Key = x.Id, Value = x.Name })
                                                                    .ToDictionary(x => x.Key, x => x.Value);
                     }

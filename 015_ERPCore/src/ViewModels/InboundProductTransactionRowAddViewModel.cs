@@ -174,7 +174,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_certificationsEditableListViewModel == null)
                 {
-                    _certificationsEditableListViewModel = new CertificationsEditableListViewModel(isCollapseable: false);
+                    _certificationsEditableListViewModel = new CertificationsEditableListViewModel(false);
                 }
                 return _certificationsEditableListViewModel;
             }
@@ -187,7 +187,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_depositsEditableListViewModel == null)
                 {
-                    _depositsEditableListViewModel = new DynaDepositsEditableListViewModel(isCollapseable: false);
+                    _depositsEditableListViewModel = new DynaDepositsEditableListViewModel(false);
                 }
                 return _depositsEditableListViewModel;
             }
@@ -219,7 +219,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_productCategoriesEditableListViewModel == null)
                 {
-                    _productCategoriesEditableListViewModel = new ProductCategoriesEditableListViewModel(isCollapseable: false);
+                    _productCategoriesEditableListViewModel = new ProductCategoriesEditableListViewModel(false);
                 }
                 return _productCategoriesEditableListViewModel;
             }
@@ -237,7 +237,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_measureUnitsEditableListViewModel == null)
                 {
-                    _measureUnitsEditableListViewModel = new MeasureUnitsEditableListViewModel(isCollapseable: false);
+                    _measureUnitsEditableListViewModel = new MeasureUnitsEditableListViewModel(false);
                 }
                 return _measureUnitsEditableListViewModel;
             }
@@ -255,7 +255,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_vatsEditableListViewModel == null)
                 {
-                    _vatsEditableListViewModel = new VatsEditableListViewModel(isCollapseable: false);
+                    _vatsEditableListViewModel = new VatsEditableListViewModel(false);
                 }
                 return _vatsEditableListViewModel;
             }
@@ -273,7 +273,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_conaiCodificationsEditableListViewModel == null)
                 {
-                    _conaiCodificationsEditableListViewModel = new ConaiCodificationsEditableListViewModel(isCollapseable: false);
+                    _conaiCodificationsEditableListViewModel = new ConaiCodificationsEditableListViewModel(false);
                 }
                 return _conaiCodificationsEditableListViewModel;
             }
@@ -516,7 +516,7 @@ namespace ERP.Core.ViewModels
                 if (_costCentersSearchListViewModel == null)
                 {
                     // The list opens preset to the row's cost center, or 0 when it has none.
-                    _costCentersSearchListViewModel = new CostCentersSearchListViewModel(costCenterId: Model.Entity.CostCenterId.GetValueOrDefault(), window: Window);
+                    _costCentersSearchListViewModel = new CostCentersSearchListViewModel(Model.Entity.CostCenterId.GetValueOrDefault(), Window);
                 }
                 return _costCentersSearchListViewModel;
             }
@@ -673,7 +673,7 @@ namespace ERP.Core.ViewModels
                 // A new list is created on each product change, restricted to the product's main
                 // and alternative units. The query captures Model.Entity.Product, so the
                 // expression reads whichever product is current when it is evaluated.
-                MeasureUnitsEditableListViewModel = new MeasureUnitsEditableListViewModel(isCollapseable: false);
+                MeasureUnitsEditableListViewModel = new MeasureUnitsEditableListViewModel(false);
                 MeasureUnitsEditableListViewModel.Paginator.QueryBuilder.WhereExpressions.Add(x => x.Id == Model.Entity.Product.MainMeasureUnitId || x.Id == Model.Entity.Product.AlternativeMeasureUnitId);
                 // The list load is started without awaiting it.
                 MeasureUnitsEditableListViewModel.BuildListAsync(MeasureUnitsEditableListViewModel.ModelBuilder);
@@ -1163,7 +1163,7 @@ namespace ERP.Core.ViewModels
 
         public override void OpenNotes()
         {
-            NotesViewModel<ProductTransactionRow, ProductTransactionRowModel> notesViewModel = new NotesViewModel<ProductTransactionRow, ProductTransactionRowModel>(noteUsageRepository: App.DatabaseContext.NoteUsages, noteRepository: App.DatabaseContext.Notes, entityModel: Model, withBaseFields: false);
+            NotesViewModel<ProductTransactionRow, ProductTransactionRowModel> notesViewModel = new NotesViewModel<ProductTransactionRow, ProductTransactionRowModel>(App.DatabaseContext.NoteUsages, App.DatabaseContext.Notes, Model);
             NotesWindow notesWindow = new NotesWindow(notesViewModel);
             WindowsManager.OpenWindowDialog(notesWindow, Window, App.Resources.GetByKey("Default.Tooltips.Notes.Text"));
         }

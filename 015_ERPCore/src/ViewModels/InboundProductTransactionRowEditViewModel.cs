@@ -409,7 +409,7 @@ namespace ERP.Core.ViewModels
                     return true;
                 }
 
-                using (ErpDatabaseContainer databaseContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                using (ErpDatabaseContainer databaseContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     PurchaseOrderRow purchaseOrderRow = databaseContext.PurchaseOrderRows.Include(x => x.PurchaseOrder).Where(x => x.Id == Model.Entity.PurchaseOrderRowId).AsNoTracking().FirstOrDefault();
 
@@ -533,7 +533,7 @@ namespace ERP.Core.ViewModels
                 {
                     _productionOrderRowsSearchListViewModel = new ProductionOrderRowsSearchListViewModel(Model.Entity.ProductionOrderRowId.GetValueOrDefault(), Window);
 
-                    using (ErpDatabaseContainer databaseContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    using (ErpDatabaseContainer databaseContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
                         ProductTransaction productTransaction = databaseContext.ProductTransactions.Where(x => x.Id == Model.Entity.ProductTransactionId).AsNoTracking().FirstOrDefault();
 
@@ -803,7 +803,7 @@ namespace ERP.Core.ViewModels
             {
                 Product product;
 
-                using (ErpDatabaseContainer databaseContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                using (ErpDatabaseContainer databaseContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     product = databaseContext.Products.AsNoTracking().FirstOrDefault(x => x.Id == Model.Entity.LinkedProductId);
                     Model.Entity.ConaiId = product.ConaiId;

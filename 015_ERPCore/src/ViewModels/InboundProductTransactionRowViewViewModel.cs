@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Excel;
 using ERP.Database;
 using ERP.Domain;
 using System;

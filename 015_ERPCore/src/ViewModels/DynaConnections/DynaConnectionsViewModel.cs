@@ -16,7 +16,7 @@ namespace ERP.Core.ViewModels.DynaConnections
         private string RequestName { get; set; }
         public ObservableCollection<DynaConnection> DynaConnections { get; set; }
 
-        public DynaConnectionsViewModel(int id, List<string> dynaConnectClasses) : base(instantiateInitializeData: true)
+        public DynaConnectionsViewModel(int id, List<string> dynaConnectClasses) : base()
         {
             // Only links that are not deleted, whose class is in dynaConnectClasses and whose
             // TableRecordId equals id are kept; an empty class list yields no rows.

@@ -28,7 +28,7 @@ namespace ERP.Core.ViewModels.DynaDeposits
                         new FilterableDynaSearchField<PurchaseRequestDynaSearchItem>(
                             item => item.DocumentNumber.Contains(MixedFilterString),
                             App.Resources.GetByKey("Entities.Order.Properties.DocumentNumber.Label"),
-                            shouldBeFilterableByDefault : true),
+                            isShownByDefault: true),
                         new FilterableDynaSearchField<PurchaseRequestDynaSearchItem>(
                             item => item.ProductCode.Contains(MixedFilterString),
                             App.Resources.GetByKey("Entities.Product.Properties.Code.Label")),

@@ -164,7 +164,7 @@ namespace ERP.Core.ViewModels.DynaReports
         /// SavedSelectedExportableFields is first read, because both load from it.
         /// </summary>
         public DynaReportTemplateExportableFieldsManagerViewModel(DynaReportMapDynaReportTemplate template)
-            : base(trackModel: true)
+            : base()
         {
             Template = template;
         }
@@ -308,7 +308,7 @@ namespace ERP.Core.ViewModels.DynaReports
             (
                 template: Template,
                 selectedDynaReportMapDynaReportTemplateExportableFields: SelectedExportableFields.ToList(),
-                savedSelectedExportableFields: SavedSelectedExportableFields.ToList()
+                dynaReportTemplateExportableFieldDocuments: SavedSelectedExportableFields.ToList()
             );
 
             _savedSelectedExportableFields = null;

@@ -22,22 +22,15 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
-using ERP.Domain.Components.Exporter.ClipBoardExporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.Entities;
-using ERP.Domain.Entities.DataTable;
-using ERP.Domain.Enums;
 using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;
-using ERP.Domain.Helpers.UI;
 using ERP.Domain.Interfaces;
-using ERP.Domain.Models.Documents;
 using ERP.Domain.Utilities.String;
 using LiveCharts.Wpf;
 using MahApps.Metro.Controls.Dialogs;
 using MongoDB.Bson;
 using MongoDB.Driver;
-using SAPBusinessObjects.WPF.Viewer.Constants;
 using TomsToolbox.Essentials;
 using ZetaLongPaths;
 using Application = System.Windows.Application;
@@ -853,7 +846,7 @@ namespace ERP.Core.ViewModels.DynaReports
             var progress = new Progress<int>();
             var generator = new PdfExporter<BaseEntity> { DataSource = tables };
             string filePath = await Exporter.ExportTask(generator, "GenericReport",
-                progress: progress, openResult: false);
+                progress: progress);
             Process.Start(filePath);
             await loader.CloseAsync();
         }

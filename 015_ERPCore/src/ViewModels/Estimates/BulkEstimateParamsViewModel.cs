@@ -5,7 +5,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
 using ERP.Core.Interfaces;
-using ERP.Core.SharedViewModels;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Estimates;

@@ -9,18 +9,16 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
-using ERP.Core.Enums;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.Models.Export;
 using ERP.Core.Properties;
+using Resources = ERP.Core.Properties.Resources;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Estimates;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.CustomersView;
-using ERP.Core.ViewModels.Files.FilesManager;
 using ERP.Core.ViewModels.Quotes;
 using ERP.Core.ViewModels.QuotesView;
 using ERP.Database;
@@ -31,11 +29,9 @@ using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Entities.Enums;
 using ERP.Domain.Estimates;
 using ERP.Domain.Estimates.Classes;
 using ERP.Domain.Helpers;
-using ERP.Domain.Options;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Utilities.Pdf;
@@ -542,7 +538,7 @@ public class EstimateHubViewModel : BaseViewModel
             if (estimateResultItem.Params == null)
             {
                 estimateResultItem.Params = EstimateParamsWrapper.EstimateParams;
-                NotificationAlertManager.Send("Default Params Loaded!", NotificationType: NotificationType.Warning);
+                NotificationAlertManager.Send("", "Default Params Loaded!", NotificationType.Warning);
             }
 
             EstimateResultItemWrappers.Add(new EstimateResultItemWrapper { EstimateResultItem = estimateResultItem });
@@ -819,16 +815,16 @@ public class EstimateHubViewModel : BaseViewModel
             var estimate = await EstimateManagementHelper.SaveAsync(dbContext, estimateResultItemWrapper.EstimateResultItem);
             if (estimate == null)
             {
-                NotificationAlertManager.Send(Resources.Default_Notifications_ErrorSaving_Text, NotificationType: NotificationType.Error);
+                NotificationAlertManager.Send("", Resources.Default_Notifications_ErrorSaving_Text, NotificationType.Error);
                 return null;
             }
 
-            NotificationAlertManager.Send(Resources.Default_Messages_SaveSuccess_Snackbar, NotificationType: NotificationType.Success);
+            NotificationAlertManager.Send("", Resources.Default_Messages_SaveSuccess_Snackbar, NotificationType.Success);
             return estimate;
         }
         catch (Exception)
         {
-            NotificationAlertManager.Send(Resources.Default_Notifications_ErrorSaving_Text, NotificationType: NotificationType.Error);
+            NotificationAlertManager.Send("", Resources.Default_Notifications_ErrorSaving_Text, NotificationType.Error);
             return null;
         }
     }
@@ -845,7 +841,7 @@ public class EstimateHubViewModel : BaseViewModel
         }
         catch (Exception)
         {
-            NotificationAlertManager.Send("Error", NotificationType: NotificationType.Error);
+            NotificationAlertManager.Send("", "Error", NotificationType.Error);
             return false;
         }
     }

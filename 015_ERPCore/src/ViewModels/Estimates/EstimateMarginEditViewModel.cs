@@ -223,7 +223,7 @@ namespace ERP.Core.ViewModels.Estimates
             foreach (var availableCost in possibleCosts)
             {
                 // Works on a clone, so the edited estimate's params keep their own CostId.
-                EstimateParams newParams = await EstimateResultItem.Params.Clone();
+                ERP.Domain.Estimates.Classes.EstimateParams newParams = await EstimateResultItem.Params.Clone();
                 newParams.CostId = availableCost.Key; //sovrascrive il costo in base al costo disponibile
 
                 // ConfigureAwait(true) resumes on the UI thread, which the ObservableCollection

@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using ERP.Core.Interfaces;
-using ERP.Core.Utilities;
 
 namespace ERP.Core.ViewModels.Estimates
 {

@@ -1,5 +1,4 @@
 using ERP.Core.ViewModels.Base;
-using ERP.Database.Functions;
 using ERP.Database.Views;
 using System.Collections.ObjectModel;
 

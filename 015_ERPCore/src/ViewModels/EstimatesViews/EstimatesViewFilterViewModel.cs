@@ -1,7 +1,6 @@
 using ERP.Core.UserControls.DynaEstimates.Estimates;
 using ERP.Core.ViewModels.Base;
 using ERP.Domain.Helpers;
-using ERP.Database.Functions;
 using ERP.Database;
 using ERP.Database.Views;
 using System;
@@ -38,46 +37,36 @@ namespace ERP.Core.ViewModels.EstimatesViews
           _filterableFields = new List<FilterableViewField<EstimateItem>>() {
             new FilterableViewField<EstimateItem>(
               predicate: estimate => estimate.CustomerName1.Contains(MixedFilterString),
-              placeholder: ERP.Core.Properties.Resources.Entities_Customer_Properties_Name1_Label,
-            isBuiltInFilter: true),
+              fieldDisplayName: ERP.Core.Properties.Resources.Entities_Customer_Properties_Name1_Label),
                         new FilterableViewField<EstimateItem>(
               predicate: estimate => estimate.DestinationName1.Contains(MixedFilterString),
-              placeholder: ERP.Core.Properties.Resources.ComboBoxes_SubjectTypes_Items_Destination,
-            isBuiltInFilter: true),
+              fieldDisplayName: ERP.Core.Properties.Resources.ComboBoxes_SubjectTypes_Items_Destination),
                         new FilterableViewField<EstimateItem>(
               predicate: estimate => estimate.Quantity.ToString().Contains(MixedFilterString),
-              placeholder: ERP.Core.Properties.Resources.Entities_Default_Properties_Quantity_Label,
-            isBuiltInFilter: true),
+              fieldDisplayName: ERP.Core.Properties.Resources.Entities_Default_Properties_Quantity_Label),
               new FilterableViewField<EstimateItem>(
                predicate: _getQuoteWhereExpression(),
-               placeholder: ERP.Core.Properties.Resources.Entities_ProductTransaction_Properties_State_Label,
-               isBuiltInFilter: true,
-               isNotNullable: true),
+               fieldDisplayName: ERP.Core.Properties.Resources.Entities_ProductTransaction_Properties_State_Label),
             new FilterableViewField<EstimateItem>(
               predicate: estimate => SalesAgentId == null ||
               (SalesAgentId == null || (estimate.SalesAgentId == SalesAgentId || estimate.SalesAgent2Id == SalesAgentId)),
-            placeholder: ERP.Core.Properties.Resources.Entities_Customer_Properties_SalesAgent_Label,
-            isComboBox: true),
+            fieldDisplayName: ERP.Core.Properties.Resources.Entities_Customer_Properties_SalesAgent_Label),
               new FilterableViewField<EstimateItem>(
                 predicate: estimate => CommercialId == null ||
                  (CommercialId == null || (estimate.CommercialId == CommercialId || estimate.Commercial2Id == CommercialId || estimate.Commercial3Id == CommercialId)),
-                placeholder: ERP.Core.Properties.Resources.Entities_Customer_Properties_Commercial_Label,
-                isComboBox: true),
+                fieldDisplayName: ERP.Core.Properties.Resources.Entities_Customer_Properties_Commercial_Label),
                   new FilterableViewField<EstimateItem>(
                 predicate: estimate => BomId == null ||
                     (BomId != null && estimate.BomId == BomId),
-                placeholder: ERP.Core.Properties.Resources.Boms_BomNotesSummary_Bom,
-                isComboBox: true),
+                fieldDisplayName: ERP.Core.Properties.Resources.Boms_BomNotesSummary_Bom),
                     new FilterableViewField<EstimateItem>(
                 predicate: estimate => CustomerId == null ||
                     (CustomerId != null && estimate.CustomerId == CustomerId),
-                placeholder: ERP.Core.Properties.Resources.ComboBoxes_TransactionTypeAccountTypes_Items_Customer,
-                isComboBox: true),
+                fieldDisplayName: ERP.Core.Properties.Resources.ComboBoxes_TransactionTypeAccountTypes_Items_Customer),
               new FilterableViewField<EstimateItem>(
                 predicate: estimate => UserId == null ||
                     (UserId != null && estimate.UserId == UserId),
-                placeholder: ERP.Core.Properties.Resources.Entities_Estimates_Properties_CreatorUser_Label,
-                isComboBox: true)
+                fieldDisplayName: ERP.Core.Properties.Resources.Entities_Estimates_Properties_CreatorUser_Label)
           };
           // Añadimos los campos de entrada del filtro para las series
           if (SeriesHelpers.HasSeries)
@@ -86,7 +75,7 @@ namespace ERP.Core.ViewModels.EstimatesViews
             {
               _filterableFields.Add(new FilterableViewField<EstimateItem>(
                 predicate: item => item.SeriesId != null && item.SeriesId == series.Id,
-                placeholder: series.Description,
+                fieldDisplayName: series.Description,
                 isAdvanced: true,
                 group: "Series"
                 ));

@@ -21,7 +21,6 @@ using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using static ERP.Core.Properties.Resources;
 using static ERP.Domain.ComboBoxItems;
-using static ERP.Domain.EntityCollections.EntityCollections;
 
 namespace ERP.Core.ViewModels.DynaEstimates.CasesLightEstimates
 {

@@ -16,7 +16,6 @@ using ERP.Domain.Helpers;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities.MathExtensions;
 using Infralution.Localization.Wpf;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.ViewModels.DynaEstimates.Costs
 {

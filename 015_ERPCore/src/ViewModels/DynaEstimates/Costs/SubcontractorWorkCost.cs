@@ -50,7 +50,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs
                     decimal unitCost = catalogResult?.CurrentValuePerUnit ?? decimal.Zero;
                     cost += unitCost * productQuantity;
                 }
-            }, ignoreQualityProduced: true);
+            });
             return cost;
         }
 

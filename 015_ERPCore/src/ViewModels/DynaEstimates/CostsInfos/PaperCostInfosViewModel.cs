@@ -73,7 +73,7 @@ public class EstimatePaperCostDetail
             if (EstimateModel is not { Entity: not null, BomModel: not null })
                 return 0;
             
-            using var databaseContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+            using var databaseContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
             
             // Iterate backwards
             var bomComponents = EstimateModel.BomModel.Entity.BomComponents
@@ -121,7 +121,7 @@ public class EstimatePaperCostDetail
     {
         get
         {
-            using var databaseContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+            using var databaseContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
             
             if (EstimateModel is not { Entity: not null, BomModel: not null })
                 return 0;
@@ -134,7 +134,7 @@ public class EstimatePaperCostDetail
     {
         get
         {
-            using var databaseContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+            using var databaseContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
             
             if (EstimateModel is not { Entity: not null, BomModel: not null })
                 return 0;

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.Models.DynaEstimates;
 using ERP.Core.ViewModels.DynaEstimates.Costs;
 using ERP.Core.ViewModels.DynaEstimates.CostsInfos.Base;
 using ERP.Database;

@@ -1,12 +1,7 @@
 using ERP.Core.Interfaces;
-using ERP.Core.Loggers;
 using ERP.Core.Models;
-using ERP.Core.Models.CallObjects;
-using ERP.Core.ModelsWPF.Bindings;
-using ERP.Core.ModelsWPF.CallObjects;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.DynaSheetsOrderRows.Sections;
 using ERP.Core.ViewModels.BomScoreTypes;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.PalletTypes;

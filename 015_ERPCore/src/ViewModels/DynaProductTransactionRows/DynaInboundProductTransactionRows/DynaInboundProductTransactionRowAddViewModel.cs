@@ -31,7 +31,6 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
     using ViewModels.CostCenters;
     using ViewModels.ProductTransactionReasons;
     using Components;
-    using DataBaseHelpers;
     using ViewModels.SuppliersView;
 
     /// <summary>

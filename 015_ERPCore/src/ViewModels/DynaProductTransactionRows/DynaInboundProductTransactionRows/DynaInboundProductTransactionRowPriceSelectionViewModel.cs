@@ -15,7 +15,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
         /// The base class provides DbContext. Each list below is queried once, on first read, and
         /// then cached for the dialog's lifetime.
         /// </summary>
-        public DynaInboundProductTransactionRowPriceSelectionViewModel(ProductTransactionRow productTransactionRow, int parsedPriceDecimalsNumber) : base(viewModelRequiresDbContext: true)
+        public DynaInboundProductTransactionRowPriceSelectionViewModel(ProductTransactionRow productTransactionRow, int parsedPriceDecimalsNumber) : base()
         {
             ProductTransactionRow = productTransactionRow;
             ParsedPriceDecimalsNumber = parsedPriceDecimalsNumber;

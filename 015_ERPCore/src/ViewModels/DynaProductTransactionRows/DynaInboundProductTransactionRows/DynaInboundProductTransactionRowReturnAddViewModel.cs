@@ -14,7 +14,6 @@ using ERP.Core.Properties;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Page;
 using ERP.Core.UserControls.DynaProductTransactionRows;
 using ERP.Core.UserControls.DynaProductTransactionRows.DynaInboundProductTransactionRows;
 using ERP.Core.UserControls.ProductBomsRecap;
@@ -27,7 +26,6 @@ using ERP.Core.ViewModels.Products;
 using ERP.Core.ViewModels.ProductionOrderRows;
 using ERP.Core.ViewModels.PurchaseOrderRows;
 using ERP.Core.ViewModels.ReturnReasons;
-using ERP.Core.ViewModels.Warehouses;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
 using ERP.Domain.Utilities.MathExtensions;
@@ -274,11 +272,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
                         value => Model.ProductCategoryId = value,
                         () => Model.ProductCategoryId ?? 0,
                         value => ProductId = value ?? 0,
-                        () => ProductId,
-                        canSelectProductUndefined: false,
-                        canSelectGroupUndefined: true,
-                        canEditProductGroup: true,
-                        canEditProductCategory: true);
+                        () => ProductId);
                 }
                 return _productGroupsProductCategoriesViewModel;
             }
@@ -333,11 +327,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
                         null,
                         null,
                         value => LinkedProductId = value,
-                        () => LinkedProductId ?? 0,
-                        canSelectProductUndefined: true,
-                        canSelectGroupUndefined: true,
-                        canEditProductGroup: true,
-                        canEditProductCategory: true);
+                        () => LinkedProductId ?? 0);
                 }
                 return _linkedProductGroupsProductCategoriesViewModel;
             }
@@ -698,7 +688,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
                 {
                     // This uses a separate short-lived context instead of DbContext for the
                     // product lookup.
-                    using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    using (var context = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
                         ProductGroupId = context.Products.First(x => x.Id == Model.Entity.ProductId).ProductGroupId;
                     }     

@@ -45,7 +45,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
                     signal.Release();
                 };
 
-                WindowsManager.OpenWindowDialog(child, parentWindow: window);
+                WindowsManager.OpenWindowDialog(child, window);
             });
 
             await signal.WaitAsync();

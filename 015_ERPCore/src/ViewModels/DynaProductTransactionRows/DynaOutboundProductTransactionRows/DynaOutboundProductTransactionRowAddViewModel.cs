@@ -1,23 +1,11 @@
 using ERP.Core.Interfaces;
-using ERP.Core.Extensions;
-using ERP.Core.Reports.GhostPalletReport;
-using ERP.Core.Reports.PackingListReports;
-using ERP.Core.Services.DeliveryManagers;
 using ERP.Core.ViewModels.Deliveries;
 using ERP.Core.ViewModels.DynaProductTransactionRows.DynaTransformationProductTransactionRows;
-using ERP.Core.ViewModels.PackingListProductTransactionRows;
 using ERP.Core.ViewModels.ProductionOrderRows;
-using ERP.Core.ViewModels.ProductTransactionDefinitions;
 using ERP.Core.ViewModels.ProductTransactionReasons;
 using ERP.Core.ViewModels.QuoteRows;
 using ERP.Core.ViewModels.SalesOrderRows;
-using ERP.Core.ViewModels.Selectors;
-using ERP.Core.ViewModels.TransactionNotes;
-using ERP.Core.ViewModels.TransactionPhotos;
-using ERP.Core.Views;
-using ERP.Core.Views.DynaProductTransactionRows.DynaOutboundProductTransactionRows;
 using ERP.Database;
-using ERP.Database.Contexts;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
 using System;
@@ -27,13 +15,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.Models;
-using ERP.Database.DynaStores;
 using ERP.Core.ViewModels.Products;
 using ERP.Core.ViewModels.ProductTransactions;
 using System.Windows.Media.Imaging;
-using ERP.Core.ViewModels.ProductionOrders;
 using Notification.Wpf;
-using ERP.Core.ViewModels.ListableEnums;
 
 namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTransactionRows
 {

@@ -98,7 +98,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTran
             // list is replaced.
             base.LoadExportableFields();
             // ExportableFields is replaced here after base.LoadExportableFields() runs, so this
-            // list, not whatever the base builds, is what the user chooses from. Each orderByOrder
+            // list, not whatever the base builds, is what the user chooses from. Each order
             // value fixes the column's position; the values run from 0 to 56 with no gaps or
             // repeats, so a new column must take a free number and any later ones shift to keep
             // the order continuous.
@@ -107,231 +107,231 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTran
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.DocumentNumber.Label"),
                     x => x.Entity.ProductTransaction.DocumentNumber,
-                    orderByOrder: 0),
+                    order: 0),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.EmissionDate.Label"),
                     x => x.Entity.ProductTransaction.DocumentDate,
-                    orderByOrder: 1),
+                    order: 1),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.TransportDate.Label"),
                     x => x.Entity.ProductTransaction.TransportDateTime,
-                    orderByOrder: 2),
+                    order: 2),
                 new(
                     App.Resources.GetByKey("Entities.DepositLocation.Properties.Deposit.Label"),
                     x => x.Entity.ProductTransaction.Deposit.Description,
-                    orderByOrder: 3),
+                    order: 3),
                 new(
                     App.Resources.GetByKey("Entities.ProductStock.Properties.HolderCode.Label"),
                     x => x.OutboundProductTransactionModel.HolderCodeAsync,
-                    orderByOrder: 4),
+                    order: 4),
                 new(
                     App.Resources.GetByKey("Entities.ProductStock.Properties.HolderName.Label"),
                     x => x.OutboundProductTransactionModel.HolderNameAsync,
-                    orderByOrder: 5),
+                    order: 5),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.Plant.Label"),
                     x => x.Entity.ProductTransaction.Plant.Name1,
-                    orderByOrder: 6),
+                    order: 6),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.Destination.Label"),
                     x => x.Entity.ProductTransaction.Destination.Name1,
-                    orderByOrder: 7),
+                    order: 7),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.InvoiceCustomer.Label"),
                     x => x.Entity.ProductTransaction.InvoiceCustomer.Name1,
-                    orderByOrder: 8),
+                    order: 8),
                 new(
                     App.Resources.GetByKey("Entities.Customer.Properties.PaymentMethod.Label"),
                     x => x.Entity.ProductTransaction.PaymentMethod.Description,
-                    orderByOrder: 9),
+                    order: 9),
                 new(
                     App.Resources.GetByKey("Entities.Default.Properties.Deadline.Label"),
                     x => x.Entity.ProductTransaction.Deadline.Description,
-                    orderByOrder: 10),
+                    order: 10),
                 new(
                     App.Resources.GetByKey("Entities.Customer.Properties.CarriageType.Label"),
                     x => x.Entity.ProductTransaction.CarriageType.Description,
-                    orderByOrder: 11),
+                    order: 11),
                 new(
                     App.Resources.GetByKey("Entities.Customer.Properties.TransportType.Label"),
                     x => x.Entity.ProductTransaction.TransportType.Description,
-                    orderByOrder: 12),
+                    order: 12),
                 new(
                     App.Resources.GetByKey("Entities.Header.Properties.Discount.Label"),
                     x => x.Entity.ProductTransaction.Discount1,
-                    orderByOrder: 13),
+                    order: 13),
                 new(
                     App.Resources.GetByKey("Entities.Header.Properties.Discount2.Label"),
                     x => x.Entity.ProductTransaction.Discount2,
-                    orderByOrder: 14),
+                    order: 14),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.Carrier.Label"),
                     x => x.Entity.ProductTransaction.Carrier.Description,
-                    orderByOrder: 15),
+                    order: 15),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.SubCarrier.Label"),
                     x => x.Entity.ProductTransaction.SubCarrier.Description,
-                    orderByOrder: 16),
+                    order: 16),
                 new(
                     App.Resources.GetByKey("Entities.Customer.Properties.SalesAgent.Label"),
                     x => x.Entity.ProductTransaction.SalesAgent.Description,
-                    orderByOrder: 17),
+                    order: 17),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.State.Label"),
                     x => x.OutboundProductTransactionModel.StateTranslated,
-                    orderByOrder: 18),
+                    order: 18),
                 new(
                     App.Resources.GetByKey("Entities.Default.Properties.Currency.Label"),
                     x => x.Entity.ProductTransaction.Currency.Code,
-                    orderByOrder: 19),
+                    order: 19),
                 new(
                     App.Resources.GetByKey("Entities.Default.Properties.ExchangeRate.Label"),
                     x => x.Entity.ProductTransaction.ExchangeRateValue,
-                    orderByOrder: 20),
+                    order: 20),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.ExternalDocumentNumber.Label"),
                     x => x.Entity.ProductTransaction.ExternalDocumentNumber,
-                    orderByOrder: 21),
+                    order: 21),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.TripDocumentNumber.Label"),
                     x => x.Entity.ProductTransaction.Trip.DocumentNumber,
-                    orderByOrder: 22),
+                    order: 22),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.InvoiceNumber.Label"),
                     x => x.Entity.ProductTransaction.InvoiceNumber,
-                    orderByOrder: 23),
+                    order: 23),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.InvoiceDate.Label"),
                     x => x.Entity.ProductTransaction.InvoiceDate,
-                    orderByOrder: 24),
+                    order: 24),
                 new(
                     App.Resources.GetByKey("Entities.CarriersDrivers.Driver.Label"),
                     x => x.Entity.ProductTransaction.Driver.Name1,
-                    orderByOrder: 25),
+                    order: 25),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.AmountValue.Label"),
                     x => x.OutboundProductTransactionModel.RowsTotal,
-                    orderByOrder: 26),
+                    order: 26),
                 new(
                     App.Resources.GetByKey("Entities.Default.Properties.RowNumber.Label"),
                     x => x.Entity.RowNumber,
-                    orderByOrder: 27),
+                    order: 27),
                 new(
                     App.Resources.GetByKey("Entities.PurchaseOrders.Properties.PurchaseOrder.Label"),
                     x => x.PurchaseOrderRowString,
-                    orderByOrder: 28),
+                    order: 28),
                 new(
                     App.Resources.GetByKey("ComboBoxes.TransactionTypeReferences.Items.SalesOrder"),
                     x => x.DeliveryString,
-                    orderByOrder: 29),
+                    order: 29),
                 new(
                     App.Resources.GetByKey("Entities.SalesOrder.Properties.ProductionOrder.Label"),
                     x => x.ProductionOrderRowString,
-                    orderByOrder: 30),
+                    order: 30),
                 new(
                     App.Resources.GetByKey("Entities.ProductValues.Properties.ProductGroup.Label"),
                     x => x.Entity.Product.ProductGroup.Description,
-                    orderByOrder: 31),
+                    order: 31),
                 new(
                     App.Resources.GetByKey("ComboBoxes.PaperPrevisionsProductsReportFilter.Product.Box"),
                     x => x.Entity.Product.Code,
-                    orderByOrder: 32),
+                    order: 32),
                 new(
                     App.Resources.GetByKey("Entities.ProductionOrderRow.Properties.CustomerReference.Label"),
                     x => x.ProductCustomerReference,
-                    orderByOrder: 33),
+                    order: 33),
                 new(
                     App.Resources.GetByKey("Entities.Product.Properties.CommodityCategory.Label"),
                     x => x.Entity.ProductCategory.Description,
-                    orderByOrder: 34),
+                    order: 34),
                 new(
                     App.Resources.GetByKey("Entities.Product.Properties.Description.Label"),
                     x => x.Entity.Description1,
-                    orderByOrder: 35),
+                    order: 35),
                 new(
                     App.Resources.GetByKey("Entities.Product.Properties.Description2.Label"),
                     x => x.Entity.Description2,
-                    orderByOrder: 36),
+                    order: 36),
                 new(
                     App.Resources.GetByKey("Entities.Product.Properties.Description3.Label"),
                     x => x.Entity.Description3,
-                    orderByOrder: 37),
+                    order: 37),
                 new(
                     App.Resources.GetByKey("Entities.Default.Properties.BaseDimension1.Label"),
                     x => x.Entity.Dimension1,
-                    orderByOrder: 38),
+                    order: 38),
                 new(
                     App.Resources.GetByKey("Entities.Default.Properties.BaseDimension2.Label"),
                     x => x.Entity.Dimension2,
-                    orderByOrder: 39),
+                    order: 39),
                 new(
                     App.Resources.GetByKey("Entities.Default.Properties.BaseDimension3.Label"),
                     x => x.Entity.Dimension3,
-                    orderByOrder: 40),
+                    order: 40),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.MainQuantity.Label"),
                     x => x.Entity.MainQuantity,
-                    orderByOrder: 41),
+                    order: 41),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.AlternativeQuantity.Label"),
                     x => x.Entity.AlternativeQuantity,
-                    orderByOrder: 42),
+                    order: 42),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.InvoiceQuantity.Label"),
                     x => x.Entity.InvoiceQuantity,
-                    orderByOrder: 43),
+                    order: 43),
                 new(
                     App.Resources.GetByKey("Entities.Product.Properties.ShortMainMeasureUnit.Label"),
                     x => x.Entity.MainMeasureUnit.Description,
-                    orderByOrder: 44),
+                    order: 44),
                 new(
                     App.Resources.GetByKey("Entities.Default.Properties.ShortAlternativeMeasureUnit.Label"),
                     x => x.Entity.AlternativeMeasureUnit.Description,
-                    orderByOrder: 45),
+                    order: 45),
                 new(
                     App.Resources.GetByKey("Entities.Product.Properties.ShortInvoiceMeasureUnit.Label"),
                     x => x.Entity.InvoiceMeasureUnit.Description,
-                    orderByOrder: 46),
+                    order: 46),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.ShortMainValuePerUnit.Label"),
                     x => x.Entity.ValuePerUnit,
-                    orderByOrder: 47),
+                    order: 47),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.ShortAlternativeValuePerUnit.Label"),
                     x => x.AlternativeValuePerUnit,
-                    orderByOrder: 48),
+                    order: 48),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.ShortInvoiceValuePerUnit.Label"),
                     x => x.Entity.InvoiceValuePerUnit,
-                    orderByOrder: 49),
+                    order: 49),
                 new(
                     App.Resources.GetByKey("Entities.DiscountProductCategory.RowDiscount1.Label"),
                     x => x.Entity.Discount1,
-                    orderByOrder: 50),
+                    order: 50),
                 new(
                     App.Resources.GetByKey("Entities.DiscountProductCategory.RowDiscount2.Label"),
                     x => x.Entity.Discount2,
-                    orderByOrder: 51),
+                    order: 51),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.DiscountAmount.Label"),
                     x => x.Entity.DiscountAmount,
-                    orderByOrder: 52),
+                    order: 52),
                 new(
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.UdcNumber.Label"),
                     x => x.Entity.UdcNumber,
-                    orderByOrder: 53),
+                    order: 53),
                 new(
                     App.Resources.GetByKey("Entities.Product.Properties.Certification.Label"),
                     x => x.Certification.Description,
-                    orderByOrder: 54),
+                    order: 54),
                 new(
                     App.Resources.GetByKey("Entities.Product.Properties.Declaration.Label"),
                     x => x.Declaration.Description,
-                    orderByOrder: 55),
+                    order: 55),
                 new(
                     App.Resources.GetByKey("Entities.Default.Properties.IsClosed.Label"),
                     x => x.Entity.IsClosed,
-                    orderByOrder: 56),
+                    order: 56),
             };
         }
     }

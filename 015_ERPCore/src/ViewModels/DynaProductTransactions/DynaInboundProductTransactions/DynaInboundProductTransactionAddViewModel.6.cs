@@ -17,7 +17,6 @@ using ERP.Core.ViewModels.Containers;
 using System.Data.Entity.Core;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Database.Constants;
 
 namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransactions
 {
@@ -32,7 +31,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
 		/// <returns></returns>
 		public static async Task<List<string>> _exportQuality(List<DynaInboundProductTransactionRowModel> productTransactionRowModels, int index)
 		{
-			using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+			using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 			{
 				dbContext.Configuration.LazyLoadingEnabled = true;
 				List<string> files = new List<string>();

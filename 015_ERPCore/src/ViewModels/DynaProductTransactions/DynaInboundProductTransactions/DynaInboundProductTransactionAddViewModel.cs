@@ -1,5 +1,4 @@
 using ERP.Database;
-using ERP.Core.Views.Download;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
@@ -10,13 +9,10 @@ using ERP.Core.Interfaces;
 using ERP.Domain.Components;
 using ERP.Core.Models;
 using ERP.Domain.Helpers;
-using ERP.Core.Views.Warning;
 using ZetaLongPaths;
 using TomsToolbox.Essentials;
 using Infralution.Localization.Wpf;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.StringsExtensions;
-using ERP.Database.Exceptions;
 
 namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransactions
 {
@@ -434,7 +430,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                     {
                         // Deposits of the subcontractor work type, and deleted ones, are excluded
                         // from the holder list.
-                        _holderDepositsComboItems = deposit.GetEntities(x => x.DepositTypeId != DepositModel.SubcontractorWorkDepositTypesId && !x.IsDeleted, includeProperties: null)
+                        _holderDepositsComboItems = deposit.GetEntities(x => x.DepositTypeId != DepositModel.SubcontractorWorkDepositTypesId && !x.IsDeleted)
                         .Select(x => new { Key = x.Id, Value = x.Code + " - " + x.Description }).ToDictionary(x => x.Key, x => x.Value);
                     }
                 }

@@ -35,7 +35,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                     _importCommand = new Interfaces.DelegateCommand(param =>
                     {
                         this.Import(param as Models.DynaInboundProductTransactionModel);
-                    }, canExecuteCommand: param =>
+                    }, canExecute: param =>
                     {
                         return this.CanImport(param as Models.DynaInboundProductTransactionModel);
                     });
@@ -147,7 +147,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                 foreach (var productTransaction in productTransactions)
                 {
                     // Documents that fail validation are left out without any message.
-                    var parsedProductTransactionModel = new Models.DynaInboundProductTransactionModel(productTransaction, savingCircularDependencies: false);
+                    var parsedProductTransactionModel = new Models.DynaInboundProductTransactionModel(productTransaction);
 
                     if (!parsedProductTransactionModel.Validate())
                     {

@@ -475,7 +475,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                     int treatmentId = await dbContext.ProductTransactions.Where(x => x.Id == productTransactionId).Select(x => x.TransactionType.TreatmentId).FirstAsync();
                     if (treatmentId == DynaTransactionTypeModel.InboundTreatmentId)
                     {
-                        DynaInboundProductTransactionsEditableListViewModel.OpenDynaInboundProductTransactionEditWindow(productTransactionId, isDisplayingErrors: true);
+                        DynaInboundProductTransactionsEditableListViewModel.OpenDynaInboundProductTransactionEditWindow(productTransactionId, canEdit: true);
                     }
                     else if (treatmentId == DynaTransactionTypeModel.OutboundTreatmentId)
                     {

@@ -90,9 +90,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 					else {
 						var generatedFileAttachment = AttachmentModel.Build(
 							generatedFilePath,
-							attachmentType.Id,
-							recordId: null,
-							descriptionNeededForTracciabilita: true);
+							attachmentType.Id);
 
 						this.Model.AddAttachment(this.DbContext, generatedFileAttachment);
 						// Saves the whole screen context, not only the attachment.

@@ -13,19 +13,14 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CasesOrders;
-using ERP.Core.UserControls.DynaOrders;
 using ERP.Core.UserControls.Orders;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.Orders;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Database;
-using ERP.Domain.Auxiliaries.Serialization.JsonSerializer;
-using ERP.Domain.BarcodeParser;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
-using ERP.Domain.Utilities.ClosedXmlWrapper;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.ParseExtensions;
 using MahApps.Metro.Controls;
 using Meziantou.Framework.Win32;
 using SpreadsheetLight;
@@ -33,7 +28,6 @@ using AuthenticationHelper = DynaConnect.DynapackIO.Requests.Authentication.Help
 using OrdersRequestsHelper = DynaConnect.DynapackIO.Requests.OrdersRequests.Helper;
 using DynaConnect.DynapackIO.Serialization.ObjectModels;
 using ProductTransaction = ERP.Database.ProductTransaction;
-using ERP.Database.ProductTransactions;
 using MahApps.Metro.Controls.Dialogs;
 
 namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransactions

@@ -15,18 +15,15 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
-using ERP.Core.Command;
 using ERP.Core.Components;
 using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.Validators;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Database;
-using ERP.Domain.Common.Extensions;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Utilities.MathExtensions;
@@ -240,7 +237,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                     var orders = await LoadOrders();
                     if (orders != null && orders.Any())
                     {
-                        using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                        using (var dbContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                         {
                             foreach (var order in orders)
                             {
@@ -402,7 +399,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 
                 param.OrderId = await Task.Run(() =>
                 {
-                    using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    using (var dbContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
                         return _buildOrder(dbContext, param);
                     }
@@ -416,7 +413,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                 {
                     OrderRowsViewListViewModel.OpenEditWindow(param.OrderId, () =>
                     {
-                        using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                        using (var dbContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                         {
                             var salesOrder = dbContext.Orders.FirstOrDefault(x => x.Id == param.OrderId);
                             // When the user discarded the new order from the edit window, OrderId
@@ -582,7 +579,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
             var dialogResult = await DialogManager.ShowMessageAsync(window, App.Resources.GetByKey("Default.Messages.CancelAdd.Label"), "", MessageDialogStyle.AffirmativeAndNegative, dialogSettings);
             if (dialogResult == MessageDialogResult.Affirmative)
             {
-                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                using (var dbContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     dynaSheetsOrderAddViewModel.Model.Delete(dbContext);
                 }
@@ -606,7 +603,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
             // after them.
             var errors = CustomerRiskHelper.GetBlockedCustomerErrors(param.CustomerId, rows.Any());
 
-            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            using (var dbContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             using (var customerModel = new CustomerModel(param.CustomerId, dbContext))
             {
                 // This is the newest non-deleted rate for the customer's currency. It falls back

@@ -4,8 +4,6 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.CasesOrders;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.CasesOrders;
-using ERP.Core.ViewModels.CasesOrders.Instance;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Helpers;

@@ -4,7 +4,6 @@ using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Models.Base;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.DynaTransformationProductTransactions;
@@ -78,7 +77,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductT
         {
             get
             {
-                if (Model.TransactionTypeModel.Entity.TrayAssemblyActionType != null && !TrayAssemblyHelper.IsTrayAssembly)
+                if (Model.TransactionTypeModel.Entity.TrayAssemblyActionType != null && !ERP.Domain.Helpers.TrayAssemblyHelper.IsTrayAssembly)
                 {
                     return Model.TransactionTypeModel.Entity.TrayAssemblyActionType == (int)TrayAssemblyActionType.ExternalTreatment;
                 }
@@ -370,7 +369,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductT
 
                 // Outside tray-assembly mode the document is always sent; in that mode it is sent
                 // only when the setting enables it.
-                if (!TrayAssemblyHelper.IsTrayAssembly || (TrayAssemblyHelper.IsTrayAssembly && AppSettings.GetValue<bool>("TrayAssembly.ShouldSendTrayAssemblyDocumentsOnSave")))
+                if (!ERP.Domain.Helpers.TrayAssemblyHelper.IsTrayAssembly || (ERP.Domain.Helpers.TrayAssemblyHelper.IsTrayAssembly && AppSettings.GetValue<bool>("TrayAssembly.ShouldSendTrayAssemblyDocumentsOnSave")))
                 {
                     await ERP.Core.Helpers.TrayAssemblyHelper.SendAndNotifyError(Model.Entity.Id);
                 }

@@ -4,7 +4,6 @@ using ERP.Core.Properties;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.TrayAssemblyManager;
 using ERP.Database;
-using ERP.Domain.Components.Loading;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
@@ -331,7 +330,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductT
         /// <returns>A list of BulkStockUnloadItem objects representing the product production order row stocks.</returns>
         public async Task<List<BulkStockUnloadItem>> _getProductProductionOrderRowStocks(CancellationToken _currentCancellationToken, int productId, ProductTransaction productTransaction)
         {
-            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            using (var dbContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 List<GetAdvancedStockPerDepositResult> _results = await DbContext.GetAdvancedStockPerDepositAsync(null, productId, null, null, null, productTransaction.DocumentDate, new List<int> { productTransaction.DepositId }, null, true, false, false, false, false, null);
                 // Only stock tied to a production order row can be unloaded here. Other stock
@@ -416,7 +415,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductT
         /// </summary>
         public void CreateProductTransactions()
         {
-            using (var DbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            using (var DbContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
  
 

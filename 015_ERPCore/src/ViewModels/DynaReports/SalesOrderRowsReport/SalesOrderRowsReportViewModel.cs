@@ -12,8 +12,8 @@ using ERP.Core.DynaReports.SalesOrderRowsReport;
 using ERP.Core.Interfaces.ViewModels;
 using ERP.Core.Models;
 using ERP.Core.Properties;
+using Resources = ERP.Core.Properties.Resources;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.WindowsFactory;
 using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Domain;
@@ -23,7 +23,6 @@ using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
-using Microsoft.Xaml.Behaviors.Input;
 using ZetaLongPaths;
 
 namespace ERP.Core.ViewModels.DynaReports.SalesOrderRowsReport
@@ -113,7 +112,7 @@ namespace ERP.Core.ViewModels.DynaReports.SalesOrderRowsReport
                     using (var model = new ComboBoxItemModel())
                     {
                         // Only non-deleted items of the combo box described as "UsersCosts".
-                        var query = model.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "UsersCosts", includes: new List<string>
+                        var query = model.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "UsersCosts", defaultIncludes: new List<string>
                         {
                             "ComboBox"
                         });
@@ -195,7 +194,7 @@ namespace ERP.Core.ViewModels.DynaReports.SalesOrderRowsReport
                 {
                     using (var model = new ComboBoxItemModel())
                     {
-                        var query = model.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "OrdersEditableListFilters", includes: new List<string>
+                        var query = model.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "OrdersEditableListFilters", defaultIncludes: new List<string>
                         {
                             "ComboBox"
                         });
@@ -221,7 +220,7 @@ namespace ERP.Core.ViewModels.DynaReports.SalesOrderRowsReport
                         var FoldingCartonBoxes = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.OrderTypes:FoldingCartonBoxes");
                         // Excludes the folding carton boxes order type, whose id comes from the
                         // settings.
-                        var query = model.GetEntities(x => !x.IsDeleted  && x.ComboBox.Description == "OrderTypes" && x.Id != FoldingCartonBoxes, includes: new List<string>
+                        var query = model.GetEntities(x => !x.IsDeleted  && x.ComboBox.Description == "OrderTypes" && x.Id != FoldingCartonBoxes, defaultIncludes: new List<string>
                         {
                             "ComboBox"
                         });
@@ -278,7 +277,7 @@ namespace ERP.Core.ViewModels.DynaReports.SalesOrderRowsReport
                 {
                     using (var model = new ComboBoxItemModel())
                     {
-                        var query = model.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "DepositTypes", includes: new List<string>
+                        var query = model.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "DepositTypes", defaultIncludes: new List<string>
                         {
                             "ComboBox"
                         });
@@ -334,7 +333,7 @@ namespace ERP.Core.ViewModels.DynaReports.SalesOrderRowsReport
                 {
                     using (var model = new UserModel())
                     {
-                        var query = model.GetEntities(x => !x.isDeleted, includes: new List<string>
+                        var query = model.GetEntities(x => !x.isDeleted, defaultIncludes: new List<string>
                         {
                             "Role"
                         });
@@ -1159,7 +1158,7 @@ namespace ERP.Core.ViewModels.DynaReports.SalesOrderRowsReport
                 var pdfTemplateModel = new PdfTemplateModel(pdfTemplates);
                 // The file is written to a temporary location and then opened with the associated
                 // program through Process.Start.
-                var filePath = await Exporter.ExportTask(pdfExporter, pdfTemplateModel, fileName: null, progress: new Progress<int>(), fileIsLock: false, exportToTmp: true);
+                var filePath = await Exporter.ExportTask(pdfExporter, pdfTemplateModel, fileName: null, progress: new Progress<int>());
                 System.Diagnostics.Process.Start(filePath);
 
                 await loader.CloseAsync();

@@ -1,6 +1,5 @@
 using ERP.Core.ViewModels.Finals.FinalCosts.Base;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Estimates.FinalCosts.Base;
 
 namespace ERP.Core.ViewModels.Finals.FinalCosts
 {

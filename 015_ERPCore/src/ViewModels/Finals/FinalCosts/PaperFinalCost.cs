@@ -1,4 +1,3 @@
-using ERP.Core.ViewModels.Estimates.FinalCosts.Base;
 using ERP.Core.ViewModels.Finals.FinalCosts.Base;
 using ERP.Core.Models;
 

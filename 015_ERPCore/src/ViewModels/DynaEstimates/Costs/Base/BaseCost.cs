@@ -87,7 +87,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs.Base
         /// Costruttore
         /// </summary>
         /// <param name="estimatesBuilder"></param>
-        public BaseCost(EstimatesBuilder estimatesBuilder) : base(isSynchedViewModel: true)
+        public BaseCost(EstimatesBuilder estimatesBuilder) : base()
         {
             // EstimatesBuilder must be assigned before InitializeCost runs, because overrides and
             // the Bom property read it; InitializeCost is a virtual call from the base

@@ -14,7 +14,6 @@ using ERP.Core.Components;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.BomsViews;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Controls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.DynaProductTransactions.DynaInboundProductTransactions;
@@ -447,8 +446,8 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductT
         /// </summary>
         public bool CanTrayAssemblyImport()
         {
-            return TrayAssemblyHelper.IsActive
-                   && TrayAssemblyHelper.CanImport(TransactionTypeModel.Entity.TrayAssemblyActionType);
+            return ERP.Domain.Helpers.TrayAssemblyHelper.IsActive
+                   && ERP.Domain.Helpers.TrayAssemblyHelper.CanImport(TransactionTypeModel.Entity.TrayAssemblyActionType);
         }
 
         public void TrayAssemblyImport()
