@@ -2053,7 +2053,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_shouldSetOldBomOutOfProduction && AppSettings.GetValue<bool>("Boms.CanCreateVersion"))
                 {
-                    string outOfProductionStatusCode = AppSettings.GetValue(key: "ManufacturingInformations.BomOutOfProductionStatusCode");
+                    string outOfProductionStatusCode = AppSettings.GetValue(path: "ManufacturingInformations.BomOutOfProductionStatusCode");
                     // If the setting is not provided, skip the old BOM...
                     if (!string.IsNullOrEmpty(outOfProductionStatusCode))
                     {

@@ -222,7 +222,7 @@ namespace ERP.Core.ViewModels
 
         public void OpenBomRecap()
         {
-            var view = new Child(new BomRecap(Model.Entity.Id));
+            var view = new Child(new UserControls.BomRecap.BomRecap(Model.Entity.Id));
 
             view.WindowState = WindowState.Maximized;
             view.WindowStartupLocation = WindowStartupLocation.CenterScreen;

@@ -130,6 +130,13 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
+        /// Rows are edited inline in the list; no edit form is opened.
+        /// </summary>
+        public override void Edit(BomRoutingMaterialModel model)
+        {
+        }
+
+        /// <summary>
         /// The entity leaves the parent collection first, then the context, then the UI list; a
         /// model with no matching item throws at First().
         /// </summary>

@@ -114,6 +114,13 @@ namespace ERP.Core.ViewModels
         {
         }
 
+        /// <summary>
+        /// Rows are edited inline in the list; no edit form is opened.
+        /// </summary>
+        public override void Edit(BomRoutingMaterialModel model)
+        {
+        }
+
         public override void Delete(BomRoutingMaterialModel model)
         {
             FatherCollection.Remove(model.Entity);

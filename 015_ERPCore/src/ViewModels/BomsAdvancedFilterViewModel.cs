@@ -107,7 +107,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Copying the value into a local means the expression compares against that
                     // one captured value.
-                    var productTypeMaterialId = ComboBoxItems.ProductGroupProductTypes.FinishedGood;
+                    var productTypeMaterialId = Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood;
                     _productsSearchListViewModel = new ProductsSearchListViewModel(this.Window);
                     _productsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroup.Material.ProductTypeId == productTypeMaterialId);
                 }

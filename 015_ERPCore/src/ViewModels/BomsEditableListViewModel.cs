@@ -249,7 +249,7 @@ namespace ERP.Core.ViewModels
                     })
                 );
 
-            DynaExportViewModel = new Boms.BomsExportViewModel(Paginator);
+            DynaExportViewModel = new Boms.BomsExportViewModel((Domain.Components.Paginator.Paginator<Bom>)Paginator);
 
             // Runs the first query as soon as the paginator and export model exist.
             Filter();

@@ -27,7 +27,7 @@ namespace ERP.Core.ViewModels
                 "TypeIdComboBoxItem"
             };
 
-            IQueryBuilder<Certification> queryBuilder = new QueryBuilder<Certification>(DbContext.Certifications, includedProperties: includedProperties);
+            IQueryBuilder<Certification> queryBuilder = new QueryBuilder<Certification>(DbContext.Certifications, includes: includedProperties);
 
             // An always-true condition, so with no filter set every certification is listed.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);

@@ -180,7 +180,7 @@ namespace ERP.Core.ViewModels
                     originalQuality.FluteId == this.Model.Entity.FluteId)
                    )
                 {
-                    var userControl = new BulkBomConaiWeightUpdate();
+                    var userControl = new UserControls.BulkBomConaiWeightUpdate.BulkBomConaiWeightUpdate();
                     (userControl.DataContext as BulkBomConaiWeightUpdateViewModel).ProductionQualityId = this.Model.Entity.Id;
                     (userControl.DataContext as BulkBomConaiWeightUpdateViewModel).QualititesSearchListViewModel.SetSelectedModel(this.Model.Entity.Id);
 

@@ -105,8 +105,8 @@ namespace ERP.Core.ViewModels
             // Results show 5 per page with up to 7 page indexes, sorted by Code by default.
             Paginator = new Paginator<CostCenter>(
                   queryBuilder
-                , resultsPerPage: 5
-                , maxPagesIndexesShowed: 7
+                , pageSize: 5
+                , pagesDisplayLimit: 7
                 , sorter: new Sorter<CostCenter>
                       (new List<SortableField<CostCenter>>
                   {

@@ -114,7 +114,7 @@ namespace ERP.Core.ViewModels
             GuestCommercial3Path = "Commercial3Id";
             GuestCustomerPath = "Id";
 
-            var queryBuilder = new QueryBuilder<Customer>(DbContext.Customers, trackedIncludes: trackedIncludes);
+            var queryBuilder = new QueryBuilder<Customer>(DbContext.Customers, includes: trackedIncludes);
             // An always-true default condition, so the query starts unrestricted and filters add
             // to it.
             queryBuilder.DefaultWhereExpressions.Add((entity) => true);

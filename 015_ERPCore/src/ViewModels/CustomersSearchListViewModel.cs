@@ -64,7 +64,7 @@ namespace ERP.Core.ViewModels
             GuestCommercial3Path = "Commercial3Id";
             GuestCustomerPath = "Id";
 
-            var queryBuilder = new QueryBuilder<Customer>(DbContext.Customers, trackedIncludes: trackedIncludes);
+            var queryBuilder = new QueryBuilder<Customer>(DbContext.Customers, includes: trackedIncludes);
 
             // An always-true default condition, so the query starts with no restriction before
             // filters are applied.

@@ -101,7 +101,7 @@ namespace ERP.Core.ViewModels
 
             var deadlinesEditableListChild = new Child(deadlinesEditableListContentPresenter) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
 
-            WindowsManager.OpenWindow(deadlinesEditableListChild, setting: "Views.MainWindow.Menu.Items.Deadlines.Text");
+            WindowsManager.OpenWindow(deadlinesEditableListChild, nameResourceKey: "Views.MainWindow.Menu.Items.Deadlines.Text");
         }
         #endregion
     }

@@ -86,11 +86,11 @@ namespace ERP.Core.ViewModels
             };
             var sorter = new Sorter<Delivery>(sorterFields);
             // Pages hold 15 rows, with at most 7 page buttons shown.
-            Paginator = new Domain.Components.Paginator.Paginator<Delivery>(queryBuilder, defaultPageSize: 15, defaultNumberOfPageButtons: 7, sorter);
+            Paginator = new Domain.Components.Paginator.Paginator<Delivery>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter);
 
             // The first load starts without being awaited, so the constructor returns before the
             // list is filled.
-            _ = BuildListAsync(ModelBuilder);
+            BuildListAsync(ModelBuilder);
         }
 
         public override DeliveryModel ModelBuilder(Delivery entity)
@@ -219,13 +219,13 @@ namespace ERP.Core.ViewModels
                 IsFiltering = true;
                 page = Domain.Components.Paginator.Page.FirstPage;
             }
-            _ = BuildListAsync(Delivery => new DeliveryModel(Delivery), page, filters);
+            BuildListAsync(Delivery => new DeliveryModel(Delivery), page, filters);
         }
 
         public override void ChangePage(Domain.Components.Paginator.Page page)
         {
             // Only the page changes here; no filter list is passed.
-            _ = BuildListAsync(ModelBuilder, page);
+            BuildListAsync(ModelBuilder, page);
         }
 
         public override void Sort(SortableField<Delivery> sortableField)
@@ -233,7 +233,7 @@ namespace ERP.Core.ViewModels
             // Sets the direction of the clicked column, then reloads the list without a page or
             // filters.
             Paginator.Sorter.SetSortableFieldsDirection(sortableField, true);
-            _ = BuildListAsync(ModelBuilder);
+            BuildListAsync(ModelBuilder);
         }
     }
 }

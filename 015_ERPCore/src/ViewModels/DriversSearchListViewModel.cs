@@ -34,7 +34,7 @@ namespace ERP.Core.ViewModels
 
             string[] includeProperties = new string[1] { "City" };
 
-            var queryBuilder = new QueryBuilder<Driver>(DbContext.Drivers, includeProperties: new System.Collections.Generic.List<string>(includeProperties));
+            var queryBuilder = new QueryBuilder<Driver>(DbContext.Drivers, includes: new System.Collections.Generic.List<string>(includeProperties));
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
 
             var sortableFields = new List<SortableField<Driver>>()

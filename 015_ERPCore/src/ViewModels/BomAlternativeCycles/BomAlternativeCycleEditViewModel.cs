@@ -51,7 +51,7 @@ namespace ERP.Core.ViewModels.BomAlternativeCycles
 			}
 
 			SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(SourceInnerEditableListViewModel.ModelsList));
-			SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(SourceInnerEditableListViewModel.ItemCount));
+			SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(BomAlternativeCycleInnerEditableListViewModel.ItemCount));
 		}
 
 		/// <summary>

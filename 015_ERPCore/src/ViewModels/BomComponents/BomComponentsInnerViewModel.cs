@@ -419,6 +419,30 @@ namespace ERP.Core.ViewModels.BomComponents
         public Action<BomRoutingEditViewModel> RefreshLastBomRoutingSelected { get; set; }
         public BomViewModelFieldsManagement BomViewModelFieldsManagement { get; set; }
 
+        /// <summary>
+        /// The steps of a bill (fatherBomModel) or, when that is null, of one of its alternative
+        /// cycles (fatherBomAlternativeCycleModel), edited in the caller's context.
+        /// </summary>
+        public BomComponentsInnerViewModel(BomModel fatherBomModel, BomAlternativeCycleModel fatherBomAlternativeCycleModel, ErpDatabaseContainer dbContext,
+            BomViewModelFieldsManagement bomViewModelFieldsManagement = null, Action<BomRoutingEditViewModel> refreshLastBomRoutingSelected = null)
+            : base(fatherBomModel != null ? fatherBomModel.Entity.BomComponents : fatherBomAlternativeCycleModel.Entity.BomComponents, dbContext)
+        {
+            FatherBomModel = fatherBomModel;
+            FatherBomAlternativeCycleModel = fatherBomAlternativeCycleModel;
+            BomViewModelFieldsManagement = bomViewModelFieldsManagement;
+            RefreshLastBomRoutingSelected = refreshLastBomRoutingSelected;
+        }
+
+        /// <summary>
+        /// As above, offering only the machines that customMachinesWhereExpression keeps.
+        /// </summary>
+        public BomComponentsInnerViewModel(BomModel fatherBomModel, BomAlternativeCycleModel fatherBomAlternativeCycleModel, ErpDatabaseContainer dbContext,
+            BomViewModelFieldsManagement bomViewModelFieldsManagement, Expression<Func<Machine, bool>> customMachinesWhereExpression, Action<BomRoutingEditViewModel> refreshLastBomRoutingSelected)
+            : this(fatherBomModel, fatherBomAlternativeCycleModel, dbContext, bomViewModelFieldsManagement, refreshLastBomRoutingSelected)
+        {
+            CustomMachinesWhereExpression = customMachinesWhereExpression;
+        }
+
         public void _updateBomWeight()
         {
             FatherBomModel?.UpdateBomConai();

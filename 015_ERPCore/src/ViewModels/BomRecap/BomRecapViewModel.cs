@@ -26,7 +26,6 @@ using ERP.Domain.Utilities;
 using ERP.Core.ViewModels.Base;
 using System.Data.Entity;
 using ERP.Core.Components;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
 
 namespace ERP.Core.ViewModels.BomRecap
 {
@@ -36,6 +35,11 @@ namespace ERP.Core.ViewModels.BomRecap
     /// </summary>
     public class BomRecapViewModel : BaseViewModel
     {
+        /// <summary>
+        /// The recap window's action bar, bound to this view model.
+        /// </summary>
+        public System.Windows.Controls.UserControl WindowActions { get; set; }
+
         private BomModel _sourceBomModel;
         public BomModel SourceBomModel { get => _sourceBomModel; set { _sourceBomModel = value; NotifyPropertyChanged(); } }
 

@@ -17,6 +17,7 @@ using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Maps.MapControl.WPF;
+using System.Data.Entity;
 
 namespace ERP.Core.ViewModels.BomRoutingMaterials
 {
@@ -62,7 +63,7 @@ namespace ERP.Core.ViewModels.BomRoutingMaterials
 						{
 							using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 							{
-								int cutterProductTypeId = ComboBoxItems.ProductGroupProductTypes.Cutter;
+								int cutterProductTypeId = Domain.ComboBoxItems.ProductGroupProductTypes.Cutter;
 								var productGroup = dbContext.ProductGroups.Include("Material").Where(x => x.Id == ProductGroupId).AsNoTracking().FirstOrDefault();
 								if (productGroup != null)
 								{
@@ -78,7 +79,7 @@ namespace ERP.Core.ViewModels.BomRoutingMaterials
 							// If no such group exists, ProductGroupId becomes 0.
 							using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 							{
-								int cutterProductTypeId = ComboBoxItems.ProductGroupProductTypes.Cutter;
+								int cutterProductTypeId = Domain.ComboBoxItems.ProductGroupProductTypes.Cutter;
 								var productGroup = dbContext.ProductGroups.Include("Material").Where(x => x.Material.ProductTypeId == cutterProductTypeId && !x.IsDeleted).AsNoTracking().FirstOrDefault();
 								productModel.ProductGroupId = productGroup != null ? productGroup.Id : 0;
 								ProductGroup_Cutter = true;

@@ -199,6 +199,13 @@ namespace ERP.Core.ViewModels.BomScoreTypes
         }
 
         /// <summary>
+        /// Rows are edited inline in the list; no edit form is opened.
+        /// </summary>
+        public override void Edit(BomScoreTypeModel model)
+        {
+        }
+
+        /// <summary>
         /// Delete
         /// </summary>
         /// <param name="model"></param>

@@ -138,6 +138,13 @@ namespace ERP.Core.ViewModels.BomScoreTypes
         }
 
         /// <summary>
+        /// Rows are edited inline in the list; no edit form is opened.
+        /// </summary>
+        public override void Edit(ProductSheetDetailScoreTypeModel model)
+        {
+        }
+
+        /// <summary>
         /// Delete
         /// </summary>
         /// <param name="model"></param>

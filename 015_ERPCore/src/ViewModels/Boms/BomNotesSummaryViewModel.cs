@@ -33,7 +33,7 @@ namespace ERP.Core.ViewModels.Boms
 		public BomNotesSummary(Bom bom, ErpDatabaseContainer dbContext)
 		{
 			// Bill-level notes as exposed by BomModel.
-			BomNotes = new BomModel(bom).Notes;
+			BomNotes = new ObservableCollection<Note>(new BomModel(bom).Notes);
 			BomRoutingsNotesSummary = new ObservableCollection<BomRoutingsNotesSummary>();
 
 			// The heading shows the localised code label followed by the bill code.
@@ -55,7 +55,7 @@ namespace ERP.Core.ViewModels.Boms
 		public ObservableCollection<BomRoutingMaterialsNotesSummary> BomRoutingMaterialsNotesSummary { get; set; }
 		public BomRoutingsNotesSummary(BomRouting bomRouting, ErpDatabaseContainer dbContext)
 		{
-			BomRoutingsNotes = new BomRoutingModel(bomRouting).Notes;
+			BomRoutingsNotes = new ObservableCollection<Note>(new BomRoutingModel(bomRouting).Notes);
 
 			foreach (var bomComponent in bomRouting.BomComponents.Where(x => !x.IsDeleted))
 			{
@@ -95,7 +95,7 @@ namespace ERP.Core.ViewModels.Boms
 			if (!((int?)bomRoutingMaterial.ProductId).IsNullOrZero())
 			{
 				var product = new ProductModel(bomRoutingMaterial.ProductId, dbContext);
-				BomRoutingMaterialsNotes = product.Notes;
+				BomRoutingMaterialsNotes = new ObservableCollection<Note>(product.Notes);
 				Description = product.DescriptionFullName;
 			}
 

@@ -996,7 +996,7 @@ namespace ERP.Core.ViewModels.BomsViews
 
         private void OpenBomShippedRecap(int id)
         {
-            Child window = new Child(new BomShippedRecap(id, true));
+            Child window = new Child(new UserControls.BomShippedRecap.BomShippedRecap(id, true));
             WindowsManager.OpenWindow(window, "Views.MainWindow.Menu.Items.Shippeds.Text");
         }
 

@@ -9,6 +9,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using ERP.Core.Interfaces.ViewModels.Lists;
 
 namespace ERP.Core.ViewModels.Containers
 {

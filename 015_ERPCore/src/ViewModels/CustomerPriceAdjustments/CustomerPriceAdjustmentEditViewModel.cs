@@ -27,7 +27,7 @@ namespace ERP.Core.ViewModels.CustomerPriceAdjustments
                 {
                     // Built once on first access, preselected with the adjustment's current
                     // category.
-                    _productCategoriesSearchListViewModel = new ProductCategoriesSearchListViewModel(Model.Entity.ProductCategoryId, window: Window);
+                    _productCategoriesSearchListViewModel = new ProductCategoriesSearchListViewModel(Model.Entity.ProductCategoryId, dynaWindow: Window);
                 }
 
                 return _productCategoriesSearchListViewModel;

@@ -30,32 +30,32 @@ namespace ERP.Core.ViewModels.Deadlines
                         new FilterableDynaSearchField<DeadlineDynaSearchItem>
                         (
                             deadline => deadline.Code.Contains(MixedFilterString),
-                            label: App.Resources.GetByKey("Entities.Default.Properties.Code.Label"),
-                            initialValue: true
+                            fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Code.Label"),
+                            isShownByDefault: true
                         ),
                         new FilterableDynaSearchField<DeadlineDynaSearchItem>
                         (
                             deadline => deadline.Description.Contains(MixedFilterString),
-                            label: App.Resources.GetByKey("Entities.Product.Properties.Description.Label"),
-                            initialValue: true
+                            fieldDisplayName: App.Resources.GetByKey("Entities.Product.Properties.Description.Label"),
+                            isShownByDefault: true
                         ),
                         new FilterableDynaSearchField<DeadlineDynaSearchItem>
                         (
                             deadline => deadline.ExternalCode.Contains(MixedFilterString),
-                            label: App.Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label"),
-                            initialValue: true
+                            fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label"),
+                            isShownByDefault: true
                         ),
                         new FilterableDynaSearchField<DeadlineDynaSearchItem>
                         (
                             deadline => deadline.IsCustomerDefault,
-                            label: App.Resources.GetByKey("PaymentMethods.PaymentMethods.IsCustomerDefault.Label"),
-                            initialValue: true
+                            fieldDisplayName: App.Resources.GetByKey("PaymentMethods.PaymentMethods.IsCustomerDefault.Label"),
+                            isShownByDefault: true
                         ),
                         new FilterableDynaSearchField<DeadlineDynaSearchItem>
                         (
                             deadline => deadline.IsSupplierDefault,
-                            label: App.Resources.GetByKey("PaymentMethods.PaymentMethods.IsSupplierDefault.Label"),
-                            initialValue: true
+                            fieldDisplayName: App.Resources.GetByKey("PaymentMethods.PaymentMethods.IsSupplierDefault.Label"),
+                            isShownByDefault: true
                         ),
                     };
                 }

@@ -22,6 +22,8 @@ namespace ERP.Core.ViewModels.Boms.BomAlternativeCycles
         private BomModel Bommodel;
         private bool _isPanelVisible;
         private DelegateCommand _togglePanelCommand;
+        // The window of the cycle being added, kept while its dialog is open.
+        private DynaWindow EditDatabaseWindow;
 
         #endregion
         #region Commands
@@ -218,6 +220,17 @@ namespace ERP.Core.ViewModels.Boms.BomAlternativeCycles
             };
 
             WindowsManager.OpenWindowDialog(editWindow, Window, "BomAlternativeCycle.BomAlternativeCycleEdit.Title.Label");
+        }
+
+        public override void Delete(BomAlternativeCycleModel model)
+        {
+            // A cycle never saved is only taken out of the bill's collection; a stored one is removed
+            // from the context too, and goes with the bill's next save.
+            FatherCollection.Remove(model.Entity);
+            if (!model.Entity.IsNew)
+                DbContext.BomAlternativeCycles.Remove(model.Entity);
+            NotifyPropertyChanged("ItemCount");
+            NotifyPropertyChanged("ModelsList");
         }
 
         public override BomAlternativeCycleModel ModelBuilder(BomAlternativeCycle entity)
