@@ -4,16 +4,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
 using ERP.Domain;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.Models;
-using ERP.Core.Utilities.DynaSearch;
 using System.Data.Entity;
-using ERP.Database.Dyna;
 
 namespace ERP.Core.ViewModels
 {

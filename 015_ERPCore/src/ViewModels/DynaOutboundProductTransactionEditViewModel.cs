@@ -60,37 +60,6 @@ namespace ERP.Core.ViewModels
 
 		#region Properties
 
-		public int? SupplierId 
-		{ 
-			get ;
-			set;
-		}
-		public int? CustomerId 
-		{ 
-			get ;
-			set;
-		}
-		public int? HolderDepositId 
-		{ 
-			get ;
-			set;
-		}
-		public int? CustomerDestinationId 
-		{ 
-			get ;
-			set;
-		}
-		public int? CarrierId
-		{
-			get;
-			set;
-		}
-		public int? TripId
-		{
-			get;
-			set;
-		}
-
 		/// <summary>
 		/// Commands are created on first access and cached, so the view always binds to one
 		/// instance. CanBuildTrip drives the enabled state.

@@ -1,22 +1,15 @@
 using ERP.Core.Components;
-using ERP.Core.Helpers.TabControls;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.BoomReaderInput;
 using ERP.Core.UserControls.DynaOutboundProductTransactionRows;
 using ERP.Core.UserControls.DynaProductTransactionRows;
 using ERP.Core.UserControls.DynaProductTransactionRows.DynaOutboundProductTransactionRows;
-using ERP.Core.UserControls.PalletSmartPacking;
 using ERP.Core.UserControls.ProductBomsRecap;
 using ERP.Core.UserControls.ProductTransactionRowPackingLists;
 using ERP.Core.UserControls.Pallets;
-using ERP.Core.UserControls.SalesOrderGrossMargins;
-using ERP.Core.UserControls.Stereo;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Boms.TabControls.FinishedGood;
 using ERP.Core.ViewModels.ProductBomsRecap;
-using ERP.Core.ViewModels.DynaOutboundProductTransactionRows;
 using ERP.Core.ViewModels.DynaProductTransactionRows;
 using ERP.Database;
 using ERP.Domain.Components;
@@ -32,7 +25,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Interactivity;
 using Action = System.Action;
 
 namespace ERP.Core.ViewModels

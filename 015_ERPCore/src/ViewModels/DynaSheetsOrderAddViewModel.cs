@@ -532,9 +532,9 @@ namespace ERP.Core.ViewModels
                     // When both returned values are empty, no e-mail step is offered.
                     if (values != (string.Empty, string.Empty))
                     {
-                        if (!string.IsNullOrWhiteSpace(values.filePath))
+                        if (!string.IsNullOrWhiteSpace(values.GeneratedFile))
                         {
-                            await _sendEmail(values.filePath, values.type);
+                            await _sendEmail(values.GeneratedFile, values.Name);
                         }
                     }
 

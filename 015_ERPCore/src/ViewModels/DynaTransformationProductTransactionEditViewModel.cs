@@ -653,7 +653,7 @@ namespace ERP.Core.ViewModels
                 generatedFilesPath.AddRange(palletFiles);
             }
             
-            if (CustomizedCode.IsVELTATEC())
+            if (CustomizedCode.IsVeltatec())
             {
                 var traspasoLabelFiles = await _exportTraspasoLabel(model, sourceDbContext);
                 if (traspasoLabelFiles.Any())

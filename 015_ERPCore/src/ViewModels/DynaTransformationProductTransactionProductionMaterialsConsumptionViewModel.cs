@@ -100,7 +100,7 @@ namespace ERP.Core.ViewModels
                                                        && !x.IsQuantityBiggerThanStock
                                                        && x.AreWasteResonsCompiled
                                                        && x.AreWasteQuantitesValid
-                                                       && x.Model.Entity.ProductTransaction.DocumentNumber.HasValue());
+                                                       && !string.IsNullOrEmpty(x.Model.Entity.ProductTransaction.DocumentNumber));
             }
 
             return false;

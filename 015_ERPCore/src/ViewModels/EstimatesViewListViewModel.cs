@@ -15,6 +15,7 @@ using ERP.Database.Views;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Estimates;
 using ERP.Domain.Utilities;
+using ERP.Domain.Utilities.MathExtensions;
 using MaterialDesignThemes.Wpf;
 using System;
 using System.Collections.Generic;

@@ -500,7 +500,7 @@ namespace ERP.Core.ViewModels.DynaReports
         public string SelectedDeliveryModeDescriptions
         {
             // For selected modes "A" and "B", this gives "A - B".
-            get => DeliveryModeItems.Where(x => x.IsSelected).Select(x => x.Description).JoinWith(" - ");
+            get => string.Join(" - ", DeliveryModeItems.Where(x => x.IsSelected).Select(x => x.Description));
         }
 
         public bool ShowPlanned

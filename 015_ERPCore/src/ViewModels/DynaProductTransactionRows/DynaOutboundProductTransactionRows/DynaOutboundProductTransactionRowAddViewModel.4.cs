@@ -8,7 +8,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
 using ERP.Core.ViewModels.AdditionalFields;
-using ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTransactionRowPallets;
 using System.Windows.Media.Imaging;
 using System.Windows;
 using ERP.Domain;

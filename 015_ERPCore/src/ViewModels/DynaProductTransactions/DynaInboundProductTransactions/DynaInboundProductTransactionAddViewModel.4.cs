@@ -3,15 +3,12 @@ using DynaConnect.InkMaker;
 using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Managers;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.PalletMovements;
 using ERP.Core.UserControls.ProductTransactionChildren;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.CustomersDestinations;
-using ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransactions.DynaInboundProductTransactionRows;
 using ERP.Core.ViewModels.PalletMovements;
 using ERP.Core.ViewModels.ProductTransactions;
 using ERP.Core.ViewModels.PurchaseOrders;
@@ -21,7 +18,6 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Components.Notification;
-using ERP.Domain.Components.Preview;
 using ERP.Domain.ComboBoxItems;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
@@ -35,7 +31,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Core.Validatables;
 
 namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransactions
 {

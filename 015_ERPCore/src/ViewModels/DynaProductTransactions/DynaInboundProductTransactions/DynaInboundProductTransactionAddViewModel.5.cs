@@ -1,7 +1,6 @@
 using DynaConnect;
 using DynaConnect.ZEBRA;
 using ERP.Core.Components;
-using ERP.Core.Components.Exporter;
 using ERP.Core.Helpers;
 using ERP.Core.Models;
 using ERP.Core.Properties;
@@ -11,7 +10,6 @@ using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Helpers;
-using ERP.Domain.Models;
 using ERP.Domain.Utilities;
 using Humanizer;
 using MahApps.Metro.Controls.Dialogs;

@@ -141,7 +141,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                 // Only the alert is raised here; the loop below is simply empty.
                 if (!productTransactions.Any())
                 {
-                    Domain.Components.NotificationAlert.NotificationAlertManager.Send(ERP.Core.Properties.Resources.Default_Messages_Warning_Title, "NO VALID DOCUMENTS FOUND", 10, NotificationType.Error);
+                    Domain.Components.NotificationAlert.NotificationAlertManager.Send(ERP.Core.Properties.Resources.Default_Messages_Warning_Label, "NO VALID DOCUMENTS FOUND", 10, NotificationType.Error);
                 }
 
                 foreach (var productTransaction in productTransactions)
