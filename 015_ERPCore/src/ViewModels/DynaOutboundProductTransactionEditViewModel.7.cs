@@ -65,7 +65,7 @@ namespace ERP.Core.ViewModels
 
                     using (var pdfTemplateQualityModel = new PdfTemplateModel(pdfTemplateQuality))
                     {
-                        filename = await Exporter.ExportTask<ProductTransaction>(exporter, pdfTemplateQualityModel, progress: new Progress<int>(), saveDialog: true);
+                        filename = await Exporter.ExportTask<ProductTransaction>(exporter, pdfTemplateQualityModel, progress: new Progress<int>());
                     }
 
                     // The row models are disposed only after the export has read them; disposing
@@ -119,7 +119,7 @@ namespace ERP.Core.ViewModels
 
                                 using (var pdfTemplateModel = new PdfTemplateModel(sourceDbContext.PdfTemplates.FirstOrDefault(x => x.Name == "CMR")))
                                 {
-                                    filename = await Exporter.ExportTask<ProductTransaction>(exporter, pdfTemplateModel, progress: new Progress<int>(), saveDialog: true);
+                                    filename = await Exporter.ExportTask<ProductTransaction>(exporter, pdfTemplateModel, progress: new Progress<int>());
                                 }
 
                                 return filename;
@@ -142,7 +142,7 @@ namespace ERP.Core.ViewModels
 
                                 using (var pdfTemplateModel = new PdfTemplateModel(sourceDbContext.PdfTemplates.FirstOrDefault(x => x.Name == "CMR")))
                                 {
-                                    filename = await Exporter.ExportTask<ProductTransaction>(exporter, pdfTemplateModel, progress: new Progress<int>(), saveDialog: true);
+                                    filename = await Exporter.ExportTask<ProductTransaction>(exporter, pdfTemplateModel, progress: new Progress<int>());
                                 }
 
                                 return filename;
@@ -189,7 +189,7 @@ namespace ERP.Core.ViewModels
 
                 using (var pdfTemplateModel = new PdfTemplateModel(dbContext.PdfTemplates.FirstOrDefault(x => x.TypeIdComboBoxItem.Name == "TripDocument")))
                 {
-                    string filename = await Exporter.ExportTask<Trip>(exporter, pdfTemplateModel, progress: null, saveDialog: true);
+                    string filename = await Exporter.ExportTask<Trip>(exporter, pdfTemplateModel, progress: null);
 
                     return filename;
                 }
@@ -254,7 +254,7 @@ namespace ERP.Core.ViewModels
             {
                 // A missing attachment type passes a null base path, so the save location falls
                 // back to whatever the exporter does by default.
-                filename = await Exporter.ExportTask<ProductTransaction>(exporter, pdfTemplateModel, attachmentType?.AbsoluteBasePath, progress: new Progress<int>(), saveDialog: true);
+                filename = await Exporter.ExportTask<ProductTransaction>(exporter, pdfTemplateModel, attachmentType?.AbsoluteBasePath, progress: new Progress<int>());
             }
 
             return filename;
@@ -335,7 +335,7 @@ namespace ERP.Core.ViewModels
                 string filename = "";
                 using (var pdfTemplateModel = new PdfTemplateModel(templatePdf))
                 {
-                    filename = await Exporter.ExportTask<ProductTransaction>(exporter, pdfTemplateModel, attachmentType?.AbsoluteBasePath, progress: new Progress<int>(), saveDialog: true);
+                    filename = await Exporter.ExportTask<ProductTransaction>(exporter, pdfTemplateModel, attachmentType?.AbsoluteBasePath, progress: new Progress<int>());
                 }
 
                 // Page numbers are written after the file exists and take the number of copies, so
@@ -415,7 +415,7 @@ namespace ERP.Core.ViewModels
                 using (var pdfTemplateQualityModel = new PdfTemplateModel(pdfTemplateQuality))
                 {
                     var attachmentType = sourceDbContext.AttachmentTypes.FirstOrDefault(x => x.Name == "OutboundProductTransaction");
-                    filename = await Exporter.ExportTask<Pallet>(exporter, pdfTemplateQualityModel, attachmentType?.AbsoluteBasePath, progress: new Progress<int>(), saveDialog: true);
+                    filename = await Exporter.ExportTask<Pallet>(exporter, pdfTemplateQualityModel, attachmentType?.AbsoluteBasePath, progress: new Progress<int>());
                 }
 
                 PdfUtils.SetPageNumbers(filename, copies.Count(), App.Resources);

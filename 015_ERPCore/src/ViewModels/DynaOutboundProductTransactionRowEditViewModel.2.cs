@@ -470,7 +470,7 @@ namespace ERP.Core.ViewModels
                         (value) => { },
                         () => Model.ProductId,
                         false,
-                        isEnabled: false);
+                        false, false, false);
                 }
 
                 return _productGroupsProductCategoriesViewModel;

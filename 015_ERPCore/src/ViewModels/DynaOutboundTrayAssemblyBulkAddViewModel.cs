@@ -344,7 +344,7 @@ namespace ERP.Core.ViewModels
                     {
                         using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                         {
-                            if (dbContext.Products.Where(x => x.Id == Model.Entity.ProductId).Select(x => x.ProductGroup.Material.ProductTypeId).First() == ComboBoxItems.ProductGroupProductTypes.PaperRoll)
+                            if (dbContext.Products.Where(x => x.Id == Model.Entity.ProductId).Select(x => x.ProductGroup.Material.ProductTypeId).First() == Domain.ComboBoxItems.ProductGroupProductTypes.PaperRoll)
                                 resourceUri = new Uri("pack://application:,,,/Resources/Images/roll.png");
                             else
                                 resourceUri = new Uri("pack://application:,,,/Resources/Images/pallet.png");
@@ -369,7 +369,7 @@ namespace ERP.Core.ViewModels
                     {
                         using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                         {
-                            if (dbContext.Products.Where(x => x.Id == Model.Entity.ProductId).Select(x => x.ProductGroup.Material.ProductTypeId).First() == ComboBoxItems.ProductGroupProductTypes.PaperRoll)
+                            if (dbContext.Products.Where(x => x.Id == Model.Entity.ProductId).Select(x => x.ProductGroup.Material.ProductTypeId).First() == Domain.ComboBoxItems.ProductGroupProductTypes.PaperRoll)
                                 resourceUri = new Uri("pack://application:,,,/Resources/Images/unloadedRoll.png");
                             else
                                 resourceUri = new Uri("pack://application:,,,/Resources/Images/unloadedPallet.png");
@@ -819,7 +819,7 @@ namespace ERP.Core.ViewModels
             // Production order, invoice customer and product line are loaded eagerly for the list
             // display; ordering is by shipping code.
             pallets = pallets.Include($"{nameof(Pallet.ProductionOrderRow)}.{nameof(ProductionOrderRow.Order)}")
-                .Include($"{nameof(Pallet.OriginalProductionOrderRow)}.{nameof(ProductionOrderRow.Order)}.{nameof(ProductionOrder.InvoiceCustomer)}")
+                .Include($"{nameof(Pallet.OriginalProductionOrderRow)}.{nameof(ProductionOrderRow.Order)}.{nameof(Order.InvoiceCustomer)}")
                 .Include($"{nameof(Pallet.Product)}.{nameof(Product.ProductLine)}")
                 .OrderBy(x => x.Sscc);
             return await pallets.ToListAsync();

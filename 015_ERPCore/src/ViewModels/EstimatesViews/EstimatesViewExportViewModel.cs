@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 
 namespace ERP.Core.ViewModels.EstimatesViews
 {
-  public class EstimatesViewExportViewModel : Base.BaseViewExportViewModel<EstimateItem>
+  public class EstimatesViewExportViewModel : BaseViewExportViewModel<EstimateItem>
     {
     #region Constructors
     /// <summary>

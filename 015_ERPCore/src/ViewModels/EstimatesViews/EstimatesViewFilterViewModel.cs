@@ -12,7 +12,7 @@ using System.Windows.Controls;
 
 namespace ERP.Core.ViewModels.EstimatesViews
 {
-  public class EstimatesViewFilterViewModel : Base.BaseViewFilterViewModel<EstimateItem>
+  public class EstimatesViewFilterViewModel : BaseViewFilterViewModel<EstimateItem>
   {
     #region Declarations
     private List<FilterableViewField<EstimateItem>> _filterableFields;

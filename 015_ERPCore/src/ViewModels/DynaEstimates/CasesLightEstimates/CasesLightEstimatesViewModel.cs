@@ -20,7 +20,7 @@ using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using static ERP.Core.Properties.Resources;
-using static ERP.Domain.ComboBoxItems;
+using ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.ViewModels.DynaEstimates.CasesLightEstimates
 {

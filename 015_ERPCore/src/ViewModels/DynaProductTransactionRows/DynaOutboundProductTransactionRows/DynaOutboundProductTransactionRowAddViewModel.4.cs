@@ -162,8 +162,8 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTran
 
             // Decimal places depend on the product and currency that may have just changed, so the
             // bound views are refreshed only after every assignment is done.
-            NotifyPropertyChanged(nameof(PriceDecimalsNumber));
-            NotifyPropertyChanged(nameof(ParsedPriceDecimalsNumber));
+            NotifyPropertyChanged(nameof(Model.PriceDecimalsNumber));
+            NotifyPropertyChanged(nameof(Model.ParsedPriceDecimalsNumber));
             RefreshProductGroupsProductCategoriesViewModel();
             RefreshLinkedProductGroupsProductCategoriesViewModel();
         }

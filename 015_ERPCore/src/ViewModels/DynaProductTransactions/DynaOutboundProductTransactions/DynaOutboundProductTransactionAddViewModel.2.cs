@@ -52,7 +52,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                     using (var userModel = new UserModel())
                     {
                         // Deleted users are left out; a null username shows as an empty string.
-                        _userComboItems = userModel.GetEntities(x => !x.isDeleted, inclusions: new List<string> { "Role" }).Select(x => new KeyValuePair<int, string>(x.Id, x.Username ?? "")).ToDictionary(x => x.Key, x => x.Value);
+                        _userComboItems = userModel.GetEntities(x => !x.isDeleted, defaultIncludes: new List<string> { "Role" }).Select(x => new KeyValuePair<int, string>(x.Id, x.Username ?? "")).ToDictionary(x => x.Key, x => x.Value);
                     }
                 }
                 return _userComboItems;
@@ -72,7 +72,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                         if (!Model.Entity.SupplierId.IsNullOrZero())
                         {
                             var inclusions = new List<string> { "SupplierPlants" };
-                            _plantsComboItems = plantModel.GetEntities(x => !x.IsDeleted && x.SupplierPlants.Any(supplierPlant => !supplierPlant.IsDeleted && supplierPlant.SupplierId == Model.Entity.SupplierId), inclusions: inclusions)
+                            _plantsComboItems = plantModel.GetEntities(x => !x.IsDeleted && x.SupplierPlants.Any(supplierPlant => !supplierPlant.IsDeleted && supplierPlant.SupplierId == Model.Entity.SupplierId), defaultIncludes: inclusions)
                                 .Select(x => new KeyValuePair<int, string>(x.Id, $"{x.Code} - {x.Name1}")).ToDictionary(x => x.Key, x => x.Value);
                         }
                         else

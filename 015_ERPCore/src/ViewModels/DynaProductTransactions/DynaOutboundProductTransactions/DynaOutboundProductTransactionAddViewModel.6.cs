@@ -164,7 +164,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                 {
                     if (CanSendWebord(Model.Entity.CustomerId))
                     {
-                        SendWebord(DbContext, customerId: Model.Entity.CustomerId, singleProductTransactionId: Model.Entity.Id, ignoreExisting: false);
+                        SendWebord(DbContext, customerId: Model.Entity.CustomerId, productTransactionId: Model.Entity.Id);
                     }
 
                     if (PelvinexManager.IsConnected)
@@ -339,7 +339,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                     if (CanSendWebord(Model.Entity.CustomerId))
                     {
                         // All movements go to Webord in one call instead of one call per movement.
-                        SendWebord(DbContext, productTransactions: productTransactions, ignoreExisting: false);
+                        SendWebord(DbContext, productTransactions: productTransactions);
                     }
 
                     foreach (var productTransaction in productTransactions)
@@ -480,7 +480,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
         {
             List<string> generatedFilePaths = new List<string>();
 
-            generatedFilePaths.Add(await _export(isQualityDocument: true));
+            generatedFilePaths.Add(await _export());
 
             List<string> orderAttachmentsFilePaths = await _exportOrderAttachments();
 
@@ -497,14 +497,14 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 
                 if (Model.DynaOutboundProductTransactionRowModels.Any(x => x.ProductTransactionRowPallets.Any(y => y.Pallet.CQControlId == suitableProductTransactionRowPalletQualityStatusControlId)))
                 {
-                    generatedFilePaths.Add(await _exportQualityDocument(isQualityDocument: false));
+                    generatedFilePaths.Add(await _exportQualityDocument());
                 }
             }
             // This check does not follow an else after the block above, so a customer can get a
             // quality document from both branches.
             if (CustomizedCode.IsRalvatia())
             {
-                generatedFilePaths.Add(await _exportQualityDocument(isQualityDocument: false));
+                generatedFilePaths.Add(await _exportQualityDocument());
             }
             else
             {

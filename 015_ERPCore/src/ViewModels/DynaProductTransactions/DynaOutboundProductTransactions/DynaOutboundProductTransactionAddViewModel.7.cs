@@ -286,7 +286,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                     x.TypeIdComboBoxItem.Name == "QualityDocument"));
                 var report = "";
 
-                report = await Domain.Components.Exporter.Exporter.ExportTask<ProductTransaction>(exporter, template, callback: new Progress<int>());
+                report = await Domain.Components.Exporter.Exporter.ExportTask<ProductTransaction>(exporter, template, progress: new Progress<int>());
 
                 return report;
             }
@@ -348,7 +348,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                     var templateModel = new PdfTemplateModel(template);
 
 
-                    var report = await Domain.Components.Exporter.Exporter.ExportTask<ProductTransactionRowPallet>(exporter, templateModel, callback: new Progress<int>());
+                    var report = await Domain.Components.Exporter.Exporter.ExportTask<ProductTransactionRowPallet>(exporter, templateModel, progress: new Progress<int>());
                     files.Add(report);
 
                     // The pallets are queried again with tracking, since the list above was read
@@ -393,7 +393,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                             };
 
                             var template = new PdfTemplateModel(DbContext.PdfTemplates.FirstOrDefault(x => x.Name == "CMR"));
-                            var report = await Domain.Components.Exporter.Exporter.ExportTask<ProductTransaction>(exporter, template, callback: new Progress<int>());
+                            var report = await Domain.Components.Exporter.Exporter.ExportTask<ProductTransaction>(exporter, template, progress: new Progress<int>());
 
                             return report;
                         }
@@ -410,7 +410,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                             };
 
                             var template = new PdfTemplateModel(DbContext.PdfTemplates.FirstOrDefault(x => x.Name == "CMR"));
-                            var report = await Domain.Components.Exporter.Exporter.ExportTask<ProductTransaction>(exporter, template, callback: new Progress<int>());
+                            var report = await Domain.Components.Exporter.Exporter.ExportTask<ProductTransaction>(exporter, template, progress: new Progress<int>());
 
                             return report;
                         }
@@ -463,7 +463,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                     var attachmentType = DbContext.AttachmentTypes.FirstOrDefault(x => x.Name == "OutboundProductTransaction");
                     {
                         report = await Domain.Components.Exporter.Exporter.ExportTask<Pallet>(exporter,
-                            templateModel, attachmentType?.AbsoluteBasePath, callback: new Progress<int>());
+                            templateModel, attachmentType?.AbsoluteBasePath, progress: new Progress<int>());
                     }
                     
                 }

@@ -475,6 +475,17 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductT
 
         #region NesterClass
         /// <summary>
+        /// The order the stock is taken in: oldest production first (FIFO) or newest first (LIFO);
+        /// None is never a choice.
+        /// </summary>
+        public enum SelectionMode
+        {
+            None,
+            FIFO,
+            LIFO
+        }
+
+        /// <summary>
         /// Represents an item in the bulk stock unload process.
         /// </summary>
         public class BulkStockUnloadItem : BaseViewModel

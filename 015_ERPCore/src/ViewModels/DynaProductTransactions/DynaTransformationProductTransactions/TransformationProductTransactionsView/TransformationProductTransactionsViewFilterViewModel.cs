@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Database.Views;
-using static ERP.Core.ViewModels.Base.FilterableViewField<ERP.Database.Views.TransformationProductTransactionItem>;
+using static ERP.Core.ViewModels.FilterableViewField<ERP.Database.Views.TransformationProductTransactionItem>;
 
 namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductTransactions.TransformationProductTransactionsView
 {
