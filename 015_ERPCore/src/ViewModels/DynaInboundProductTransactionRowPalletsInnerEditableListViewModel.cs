@@ -103,6 +103,24 @@ namespace ERP.Core.ViewModels
             }
         }
 
+        /// <summary>
+        /// The pallets are picked, not added, deleted or edited from this list.
+        /// </summary>
+        public override void Add(object param)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override void Delete(DynaInboundProductTransactionRowPalletModel model)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override void Edit(DynaInboundProductTransactionRowPalletModel model)
+        {
+            throw new NotSupportedException();
+        }
+
         public override DynaInboundProductTransactionRowPalletModel ModelBuilder(ProductTransactionRowPallet entity)
         {
             return new DynaInboundProductTransactionRowPalletModel(entity);

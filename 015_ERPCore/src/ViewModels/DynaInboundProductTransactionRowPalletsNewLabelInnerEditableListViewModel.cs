@@ -272,6 +272,24 @@ namespace ERP.Core.ViewModels
             return palletsRecap;
         }
 
+        /// <summary>
+        /// The pallets are picked, not added, deleted or edited from this list.
+        /// </summary>
+        public override void Add(object param)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override void Delete(DynaInboundProductTransactionRowPalletReturnModel model)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override void Edit(DynaInboundProductTransactionRowPalletReturnModel model)
+        {
+            throw new NotSupportedException();
+        }
+
         public override DynaInboundProductTransactionRowPalletReturnModel ModelBuilder(ProductTransactionRowPallet entity)
         {
             return new DynaInboundProductTransactionRowPalletReturnModel(entity);

@@ -507,6 +507,24 @@ namespace ERP.Core.ViewModels
 
 
 		#region Inherited methods
+		/// <summary>
+		/// The pallets are picked, not added, deleted or edited from this list.
+		/// </summary>
+		public override void Add(object param)
+		{
+			throw new NotSupportedException();
+		}
+
+		public override void Delete(DynaTransformationProductTransactionRowPalletModel model)
+		{
+			throw new NotSupportedException();
+		}
+
+		public override void Edit(DynaTransformationProductTransactionRowPalletModel model)
+		{
+			throw new NotSupportedException();
+		}
+
 		public override DynaTransformationProductTransactionRowPalletModel ModelBuilder(ProductTransactionRowPallet entity)
 		{
 			return new DynaTransformationProductTransactionRowPalletModel(entity);
