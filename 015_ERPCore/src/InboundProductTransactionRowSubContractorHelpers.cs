@@ -17,7 +17,6 @@ using ERP.Core.ViewModels.SubContractorPurchaseOrderRowWasteViewModel;
 using System.Threading.Tasks;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
-using ERP.Core.UserControls.DynaTransactionTypes.DynaByProductPurchaseOrders;
 
 namespace ERP.Core
 {

@@ -109,10 +109,10 @@ namespace ERP.Core
                 .Include(nameof(SalesOrderRow.CarriageType))
                 .Include(nameof(SalesOrderRow.MeasureUnit))
                 .Include(nameof(SalesOrderRow.Vat))
-                .Include(nameof(BaseDocumentRow.Charges))
-                .Include(nameof(BaseDocumentRow.Deadline))
+                .Include(nameof(SalesOrderRow.Charges))
+                .Include(nameof(SalesOrderRow.Deadline))
                 .Include("Deliveries.Destination.City.Province")
-                .Include(nameof(BaseDocumentRow.Deadline))
+                .Include(nameof(SalesOrderRow.Deadline))
                 .Where(x => !x.IsDeleted && x.SalesOrderId == orderModel.Entity.Id && x.IsVisibleInOrderConfirmation)
                 .OrderBy(x => x.RowNumber)
                 .ToList()
@@ -141,7 +141,7 @@ namespace ERP.Core
                 // Enqueue touches the window, so it is marshalled onto the UI dispatcher.
                 await Application.Current.Dispatcher.BeginInvoke(new Action(()=>
                 {
-                window.Enqueue(string.Format(Resources.Attachments_MissingAttachmentTypeCreateAttachmentType_Text, pdfTemplateModel.Entity.TypeIdComboBoxItem.Name));
+                window.Enqueue(string.Format(Properties.Resources.Attachments_MissingAttachmentTypeCreateAttachmentType_Text, pdfTemplateModel.Entity.TypeIdComboBoxItem.Name));
                 }));
                 return (generatedFilePath, pdfTemplateModel.Entity.TypeIdComboBoxItem.Name);
             }

@@ -6,29 +6,20 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.Components;
-using ERP.Core.DataServices;
 using ERP.Core.Models;
-using ERP.Core.Models.AutomaticOrders;
-using ERP.Core.Models.Reporting;
 using ERP.Database;
 using ERP.Database.Authentication;
-using ERP.Database.SP_Results;
+using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using Notification.Wpf;
-using ERP.Database.Reporting;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Components.TransactionEmailsSendingManager;
 using Infralution.Localization.Wpf;
-using ERP.Core.Services.Barcodes;
 using Meziantou.Framework.Win32;
 using MongoDB.Bson;
 using MongoDB.Driver;
-using TomsToolbox.Wpf.Converters;
-using ERP.Domain.Helpers.MongoDBHelper;
-using ERP.Domain.BaseComponents.Authentication;
 using System.Net.Mail;
 
 namespace ERP.Core
@@ -40,7 +31,7 @@ namespace ERP.Core
         private static int? _rawMaterialUsagesThirdPartyTransactionTypeId;
         private static int? _rawMaterialUsagesSuspendedThirdPartyTransactionTypeId;
 
-        public static LockHelpers.LockStates IsLocked(int id, ErpDatabaseContainer dbContext, out string username)
+        public static Domain.Helpers.LockHelpers.LockStates IsLocked(int id, ErpDatabaseContainer dbContext, out string username)
         {
             // Obter o ID da tabela associada à entidade ProductTransaction
             var tableId = dbContext.Tables.First(x => x.EntityName == typeof(ProductTransaction).Name).Id;
@@ -54,7 +45,7 @@ namespace ERP.Core
             // Se não existir registo de bloqueio na base de dados, devolver o estado DESBLOQUEADO
             if (lockEntity == null)
             {
-                return LockHelpers.LockStates.Unlocked;
+                return Domain.Helpers.LockHelpers.LockStates.NotLocked;
             }
 
             // Obter o utilizador que possui o bloqueio
@@ -64,7 +55,7 @@ namespace ERP.Core
             // Se o utilizador que possui o bloqueio é o utilizador actual, devolver o estado BLOQUEADO POR MIM
             if (lockSessionUserId == (SessionHandler.CurrentSession?.UserId ?? 0))
             {
-                return LockHelpers.LockStates.LockedByMe;
+                return Domain.Helpers.LockHelpers.LockStates.LockedByCurrentUser;
             }
 
             // Obter o username do utilizador que possui o bloqueio
@@ -75,7 +66,7 @@ namespace ERP.Core
             }
 
             // Caso contrário devolver o estado BLOQUEADO
-            return LockHelpers.LockStates.LockedBySomeone;
+            return Domain.Helpers.LockHelpers.LockStates.LockedByOtherUser;
         }
 
         /// <summary>
@@ -612,7 +603,7 @@ namespace ERP.Core
                     }
                 }
 
-                total = total + chargeAmountWithDiscounts;
+                total = total + chargeAmountWithDiscounts.GetValueOrDefault();
             }
 
             return Math.Round(total, 2);

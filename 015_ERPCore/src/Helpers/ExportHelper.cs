@@ -5,7 +5,7 @@ namespace ERP.Core.Helpers
     using System.Linq;
     using System.Threading.Tasks;
     using Database;
-    using Domain.DatabaseContextManager;
+    using static Domain.DatabaseContextManager;
     using Domain.Utilities;
     using Domain.Components;
     using Domain.Components.Exporter;

@@ -1,4 +1,3 @@
-using Humanizer.Localisation;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -1,4 +1,3 @@
-using ERP.Core.Dialogs;
 using ERP.Domain.Components.Exporter;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;

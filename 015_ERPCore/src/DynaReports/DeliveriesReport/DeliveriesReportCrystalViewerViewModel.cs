@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using ERP.Core.ViewModels.Base;
 using System.Collections.ObjectModel;
-using ERP.Domain.Components.Logging;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.ReportAppServer.DataDefModel;
 using System.Data;
 using System.Windows;
-using ERP.Core.Views;
 using ERP.Core.Models;
-using ERP.Domain.Components.Crystal;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Utilities.MathExtensions;
 

@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using ERP.Database;
-using ERP.Lib;
 using MahApps.Metro.Controls;
 using System.Windows;
 using System.Windows.Controls;

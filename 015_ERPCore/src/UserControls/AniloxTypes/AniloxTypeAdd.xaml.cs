@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels.AniloxTypes;
-using ERP.Core.ViewModels.Extensions;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.AniloxTypes

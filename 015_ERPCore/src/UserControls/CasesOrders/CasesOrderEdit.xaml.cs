@@ -1,4 +1,3 @@
-using ERP.Core.Extensions;
 using ERP.Core.ViewModels;
 using System.Windows.Controls;
 

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows.Input;
-using ERP.Core.Translation;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.SheetsOrderRows;
 

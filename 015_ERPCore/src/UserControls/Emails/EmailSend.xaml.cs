@@ -1,4 +1,3 @@
-using ERP.Core.Constants;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using System.Windows;

@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Extensions.EntityFramework;
 using ERP.Core.Interfaces;
 using ERP.Core.ViewModels;
-using ERP.Database.Utilities;
 using MaterialDesignThemes.Wpf;
 
 namespace ERP.Core.UserControls.OrderTransfers

@@ -2,11 +2,7 @@ using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransactions;
-using ERP.Database.Models;
-using ERP.Core.UserControls.Styles.Components.Grids.EventHandlers;
 using DynaConnect.WebOrd.Requests.Orders;
-using ERP.Core.Interfaces.Snapshots;
-using ERP.Core.DIOProductTransactions.OutboundTransactions;
 using System.Windows.Input;
 
 namespace ERP.Core.UserControls.Orders

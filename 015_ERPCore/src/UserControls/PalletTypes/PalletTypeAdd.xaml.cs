@@ -2,9 +2,6 @@ using System;
 using System.Windows.Controls;
 using ERP.Core.ViewModels;
 using ERP.Core.Models;
-using ERP.Core.Bootstrappers;
-using ERP.Core.UserControls.Styles.Components.Inputs;
-using ERP.Core.Helpers.UIElementHelpers;
 
 namespace ERP.Core.UserControls.PalletTypes
 {

@@ -2,8 +2,6 @@ namespace ERP.Core.UserControls.ProductCustomerReferences
 {
     using ERP.Core.Interfaces;
     using ERP.Core.Models;
-    using ERP.Core.UserControls.Styles.Helpers;
-    using ERP.Core.UserControls.Styles.Helpers.Components.View.Wrappers;
     using ERP.Core.ViewModels;
     using ERP.Database;
     using ERP.Domain.Interfaces;

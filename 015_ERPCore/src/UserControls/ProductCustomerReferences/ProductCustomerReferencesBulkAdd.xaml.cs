@@ -1,11 +1,9 @@
 namespace ERP.Core.UserControls.ProductCustomerReferences
 {
     using System.Windows.Controls;
-    using ERP.Core.UserControls.Styles.Helpers;
     using ERP.Core.ViewModels;
     using ERP.Database;
     using ERP.Core.Models;
-    using ERP.Core.UserControls.Styles.Helpers.Components.View.Wrappers;
 
     public partial class ProductCustomerReferencesBulkAdd : System.Windows.Controls.UserControl, DynaUserControl
     {

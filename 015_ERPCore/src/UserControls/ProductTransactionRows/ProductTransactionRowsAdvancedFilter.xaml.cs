@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ERP.Core.BaseWindows.Styles.Components;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.ProductTransactionRows;
 using ERP.Database;

@@ -1,4 +1,3 @@
-using ERP.Core.UserControls.Styles.Extensions;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Database.DynaSearchs;

@@ -1,8 +1,4 @@
-using ERP.Core.Services.Files;
-using ERP.Core.Services.System.Implementations;
-using ERP.Core.ViewModels.FileAttachments;
 using ERP.Core.ViewModels.Prototypes;
-using ERP.Enums.Prototypes;
 using Infralution.Localization.Wpf;
 using MaterialDesignThemes.Wpf;
 using System.Windows;

@@ -3,7 +3,6 @@ using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.PurchaseCatalogs;
 using System;
 using System.Windows.Controls;
-using ERP.Core.Traits.UserControls;
 using ERP.Core.Models;
 
 namespace ERP.Core.UserControls.PurchaseCatalogs

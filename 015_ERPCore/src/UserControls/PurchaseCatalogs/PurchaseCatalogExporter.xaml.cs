@@ -1,16 +1,10 @@
-using ERP.Core.Abstractions.ViewComponentFactories;
 using ERP.Core.Data;
-using ERP.Core.Mappings.Purchasing;
 using ERP.Core.Models;
-using ERP.Core.Repositories.Purchasing;
-using ERP.Core.ViewComponentFactories;
 using ERP.Core.ViewModels;
-using ERP.Domain.Entities;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using ERP.Core.Traits.UserControls;
 using ERP.Core.UserControls.Styles.Components.Grids;
 
 namespace ERP.Core.UserControls.PurchaseCatalogs

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Language;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.ViewModels;

@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Language;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.ViewModels;

@@ -1,7 +1,6 @@
 using ERP.Core.Components;
 using ERP.Core.UserControls.TripPlannings.Sections;
 using ERP.Core.ViewModels.TripPlannings;
-using ERP.Core.ViewModels.WPFRuleModels;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Services;

@@ -4,10 +4,8 @@ namespace ERP.Core.UserControls.TripRows
     using System.ComponentModel.DataAnnotations;
     using System.Windows.Controls;
 
-    using ERP.Core.Infrastructure.Contracts;
     using ERP.Core.Models;
     using ERP.Core.UserControls.Styles.Components;
-    using ERP.Core.Validation;
     using ERP.Core.ViewModels;
     using ERP.Core.ViewModels.TripPlannings;
     using ERP.Database;

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.DynaConnect.DOLE;
 
 namespace ERP.Core.UserControls.DynaConnect.DOLE
 {

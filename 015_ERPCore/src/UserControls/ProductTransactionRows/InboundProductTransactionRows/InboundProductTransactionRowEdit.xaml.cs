@@ -1,6 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.UserControls.Styles.Components.Grids.Cells;
-using ERP.Core.UserControls.Styles.Components.Grids.Cells.ColumnManagementForm;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Base;
 using System.Diagnostics.CodeAnalysis;
