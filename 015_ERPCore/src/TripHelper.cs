@@ -122,7 +122,7 @@ namespace ERP.Core
 
             using (var purchaseOrderModel = new PurchaseOrderModel(new PurchaseOrder()))
             {
-                purchaseOrderModel.InitializeProperties(calledByConstructor: false);
+                purchaseOrderModel.InitializeProperties(false);
                 // SupplierId must have a value here; the earlier null check on Supplier is relied
                 // on for that.
                 purchaseOrderModel.SupplierId = trip.Carrier.SupplierId.Value;
@@ -178,9 +178,9 @@ namespace ERP.Core
                     purchaseOrderRowModel.Entity.Dimension2 = product.Dimension2.GetValueOrDefault();
                     purchaseOrderRowModel.Entity.Dimension3 = product.Dimension3.GetValueOrDefault();
                     purchaseOrderRowModel.Entity.MainQuantity = decimal.One;
-                    purchaseOrderRowModel.Entity.MainMeasureUnitId = product.MainMeasureUnitId;
+                    purchaseOrderRowModel.Entity.MainMeasureUnitId = product.MainMeasureUnitId.Value;
                     purchaseOrderRowModel.Entity.AlternativeQuantity = decimal.One;
-                    purchaseOrderRowModel.Entity.AlternativeMeasureUnitId = product.AlternativeMeasureUnitId;
+                    purchaseOrderRowModel.Entity.AlternativeMeasureUnitId = product.AlternativeMeasureUnitId.Value;
                     purchaseOrderRowModel.Entity.InvoiceQuantity = decimal.One;
                     purchaseOrderRowModel.Entity.InvoiceMeasureUnitId = product.MainMeasureUnitId;
                     purchaseOrderRowModel.Entity.DeliveryDate = DateTime.Today;
@@ -188,10 +188,10 @@ namespace ERP.Core
                     // the order before this method runs; with no category they are zero.
                     purchaseOrderRowModel.Entity.Discount1 = product.ProductCategoryId == null
                         ? Decimal.Zero
-                        : ProductCategoryDiscountModel.GetSupplierRowDiscount1((int)product.ProductCategoryId, purchaseOrderModel.Entity.SupplierId);
+                        : ProductCategoryDiscountModel.GetSupplierRowDiscount1((int)product.ProductCategoryId, purchaseOrderModel.Entity.SupplierId.Value);
                     purchaseOrderRowModel.Entity.Discount2 = product.ProductCategoryId == null
                         ? Decimal.Zero
-                        : ProductCategoryDiscountModel.GetSupplierRowDiscount2((int)product.ProductCategoryId, purchaseOrderModel.Entity.SupplierId);
+                        : ProductCategoryDiscountModel.GetSupplierRowDiscount2((int)product.ProductCategoryId, purchaseOrderModel.Entity.SupplierId.Value);
                     purchaseOrderRowModel.Entity.IsClosed = false;
                     purchaseOrderRowModel.Entity.VatId = product.VatId;
                     // A null TransportCost or ExtraCost makes the sum null, which leads to the
@@ -381,7 +381,7 @@ namespace ERP.Core
 
             if (!tripRow.PlantId.IsNullOrZero())
             {
-                return tripRow.Plant.CityId;
+                return tripRow.Plant.CityId.GetValueOrDefault();
             }
 
             return tripRow.HolderDeposit.CityId;

@@ -84,7 +84,7 @@ namespace ERP.Core.Components.ProductsValues
             //if there are no monthly values defined it is not possible to calculate initial stock existence
             if (monthlyValue == null) return decimal.Zero;
 
-            var initialStockExistence = monthlyValue.Value;
+            var initialStockExistence = monthlyValue.Value.GetValueOrDefault();
 
             // Takes rows dated strictly after the closing day and strictly before the start date,
             // using the issue date when set and the document date otherwise.

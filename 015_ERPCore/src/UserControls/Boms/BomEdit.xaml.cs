@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Controls;
+using ComboBox = System.Windows.Controls.ComboBox;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Styles;

@@ -3,6 +3,7 @@ using ERP.Database;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace ERP.Core.UserControls.Carriers
 {

@@ -3,7 +3,7 @@ using ERP.Core.Models;
 
 namespace ERP.Core.UserControls.Contracts
 {
-    public partial class ContractAdd : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class ContractAdd : System.Windows.Controls.UserControl, DynaUserControl
     {
         /// <summary>
         /// Parameterless constructor sets no DataContext, so the view model must be supplied by the

@@ -6,7 +6,7 @@ using Application = System.Windows.Application;
 
 namespace ERP.Core.UserControls.Contracts
 {
-    public partial class ContractEdit : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class ContractEdit : UserControl, DynaUserControl
     {
         /// <summary>
         /// Parameterless constructor sets no DataContext, so the view model must come from the

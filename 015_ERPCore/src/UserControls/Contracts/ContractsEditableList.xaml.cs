@@ -4,7 +4,7 @@ using Application = System.Windows.Application;
 
 namespace ERP.Core.UserControls.Contracts
 {
-    public partial class ContractsEditableList : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class ContractsEditableList : UserControl, DynaUserControl
     {
         public ContractsEditableList()
         {

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.CustomersDestinations
 {
-    public partial class CustomerDestinationAdd : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class CustomerDestinationAdd : UserControl, DynaUserControl
     {
         public CustomerDestinationAdd()
         {

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.CustomersDestinations
 {
-    public partial class CustomerDestinationEdit : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class CustomerDestinationEdit : UserControl, DynaUserControl
     {
         public CustomerDestinationEdit()
         {

@@ -5,7 +5,7 @@ using Application = System.Windows.Application;
 
 namespace ERP.Core.UserControls.CustomersDestinations
 {
-    public partial class CustomersDestinationsSearchList : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class CustomersDestinationsSearchList : UserControl, DynaUserControl
     {
         public CustomersDestinationsSearchList()
         {

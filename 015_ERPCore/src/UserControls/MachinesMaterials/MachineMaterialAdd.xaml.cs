@@ -4,6 +4,7 @@ using ERP.Core.ViewModels.ToolsMachines;
 using ERP.Database;
 using System.Windows;
 using System.Windows.Controls;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace ERP.Core.UserControls.MachinesMaterials
 {

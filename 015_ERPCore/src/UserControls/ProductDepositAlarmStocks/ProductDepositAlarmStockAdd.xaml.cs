@@ -7,7 +7,7 @@ namespace ERP.Core.UserControls.ProductDepositAlarmStocks
     /// <summary>
     /// Interaction logic for ProductDepositAlarmStockAdd.xaml
     /// </summary>
-    public partial class ProductDepositAlarmStockAdd : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class ProductDepositAlarmStockAdd : System.Windows.Controls.UserControl, DynaUserControl
     {
         public ProductDepositAlarmStockAdd() => InitializeComponent();
         public ProductDepositAlarmStockAdd(BaseInnerEditableListViewModel<ProductDepositAlarmStockModel, ProductDepositAlarmStock> innerEditableListViewModel, ProductDepositAlarmStockModel entityModel, int decimalsNumber)

@@ -7,7 +7,7 @@ namespace ERP.Core.UserControls.ProductDepositAlarmStocks
     /// <summary>
     /// Interaction logic for ProductDepositAlarmStockEdit.xaml
     /// </summary>
-    public partial class ProductDepositAlarmStockEdit : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class ProductDepositAlarmStockEdit : System.Windows.Controls.UserControl, DynaUserControl
     {
         public ProductDepositAlarmStockEdit() => InitializeComponent();
         public ProductDepositAlarmStockEdit(BaseInnerEditableListViewModel<ProductDepositAlarmStockModel, ProductDepositAlarmStock> innerEditableListViewModel, ProductDepositAlarmStockModel entityModel, int decimalsNumber)

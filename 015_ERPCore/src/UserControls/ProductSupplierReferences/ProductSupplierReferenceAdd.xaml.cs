@@ -5,7 +5,7 @@ using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.ProductSupplierReferences
 {
-    public partial class ProductSupplierReferenceAdd : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class ProductSupplierReferenceAdd : System.Windows.Controls.UserControl, DynaUserControl
     {
         /// <summary>
         /// Parameterless form for XAML; without the second constructor there is no DataContext.

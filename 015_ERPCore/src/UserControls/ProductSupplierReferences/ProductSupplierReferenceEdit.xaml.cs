@@ -4,7 +4,7 @@ using ERP.Database;
 
 namespace ERP.Core.UserControls.ProductSupplierReferences
 {
-    public partial class ProductSupplierReferenceEdit : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class ProductSupplierReferenceEdit : System.Windows.Controls.UserControl, DynaUserControl
     {
         /// <summary>
         /// Parameterless form for XAML; no DataContext is set.

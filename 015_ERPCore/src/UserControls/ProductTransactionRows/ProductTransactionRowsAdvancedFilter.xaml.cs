@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using ERP.Core.Models;
+using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.ProductTransactionRows;
 using ERP.Database;
 using ERP.Core.UserControls.Styles.Components;

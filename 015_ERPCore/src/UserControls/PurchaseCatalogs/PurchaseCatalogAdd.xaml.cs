@@ -7,7 +7,7 @@ using ERP.Core.Models;
 
 namespace ERP.Core.UserControls.PurchaseCatalogs
 {
-    public partial class PurchaseCatalogAdd : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class PurchaseCatalogAdd : UserControl, DynaUserControl
     {
         public PurchaseCatalogAdd()
         {

@@ -7,7 +7,7 @@ using System.Windows;
 
 namespace ERP.Core.UserControls.PurchaseCatalogs
 {
-    public partial class PurchaseCatalogEdit : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class PurchaseCatalogEdit : UserControl, DynaUserControl
     {
         public PurchaseCatalogEdit()
         {

@@ -9,7 +9,7 @@ using ERP.Core.UserControls.Styles.Components.Grids;
 
 namespace ERP.Core.UserControls.PurchaseCatalogs
 {
-    public partial class PurchaseCatalogExporter : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class PurchaseCatalogExporter : UserControl, DynaUserControl
     {
         public PurchaseCatalogExporter()
         {

@@ -6,7 +6,7 @@ using ERP.Core.Data;
 
 namespace ERP.Core.UserControls.PurchaseCatalogs
 {
-    public partial class PurchaseCatalogsAdvancedFilter : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class PurchaseCatalogsAdvancedFilter : UserControl, DynaUserControl
     {
         public PurchaseCatalogsAdvancedFilter()
         {

@@ -14,7 +14,7 @@ using System.Collections.Generic;
 
 namespace ERP.Core.UserControls.PurchaseCatalogs
 {
-    public partial class PurchaseCatalogsEditableList : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class PurchaseCatalogsEditableList : UserControl, DynaUserControl
     {
         /// <summary>
         /// The value true is passed to the list view model; its meaning is defined in that view
