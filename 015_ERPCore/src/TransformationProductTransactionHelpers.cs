@@ -64,7 +64,7 @@ namespace ERP.Core
               {
                   // Removes every occurrence of the id, so the count check that follows cannot
                   // keep it.
-                  productIds.RemoveWhere(x => x == productId);
+                  productIds.RemoveAll(x => x == productId);
               }
             }
 

@@ -130,7 +130,7 @@ namespace ERP.Core.DynaReports.DeliveriesReport
                     // For the supplier path the items are cast to SupplierPlantModel instead.
                     if (destinationModels.Any(x => (x as SupplierPlantModel).IsChecked))
                     {
-                        var allPlants = destinationModels.Where(x => (x as SupplierPlantModel).IsChecked).Select(x => (x as SupplierPlantModel).Entity.PlantId);
+                        var allPlants = destinationModels.Where(x => (x as SupplierPlantModel).IsChecked).Select(x => (x as SupplierPlantModel).Entity.PlantId.Value);
                         if (allPlants.Count() > 0)
                         {
                             RecordSelectionFormula.Add("NOT ISNULL({DeliveriesReport.PlantId})");

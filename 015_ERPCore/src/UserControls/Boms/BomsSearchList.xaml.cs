@@ -25,7 +25,7 @@ namespace ERP.Core.UserControls.Boms
         {
             // The list is built at once, and dynaWindow may be null when no hosting window is
             // passed.
-            this.DataContext = new BomsSearchListViewModel(BomId, dynaWindow, shouldBuildList: true);
+            this.DataContext = new BomsSearchListViewModel(BomId, dynaWindow, true);
 
             this.InitializeComponent();
         }

@@ -7,7 +7,7 @@ namespace ERP.Core.UserControls.CasesOrders
     /// <summary>
     /// Lógica de interacción para CasesOrderAdd.xaml
     /// </summary>
-    public partial class CasesOrderAdd : UserControl, Components.DynaUserControl
+    public partial class CasesOrderAdd : UserControl, DynaUserControl
     {
         public CasesOrderAdd()
         {

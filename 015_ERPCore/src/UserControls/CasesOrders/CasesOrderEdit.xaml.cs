@@ -6,7 +6,7 @@ namespace ERP.Core.UserControls.CasesOrders
     /// <summary>
     /// Lógica de interacción para CasesOrderEdit.xaml
     /// </summary>
-    public partial class CasesOrderEdit : UserControl, Components.DynaUserControl
+    public partial class CasesOrderEdit : UserControl, DynaUserControl
     {
         public CasesOrderEdit()
         {

@@ -4,7 +4,7 @@ using Application = System.Windows.Application;
 
 namespace ERP.Core.UserControls.Components
 {
-    public partial class PalletizationQuantityComponent : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class PalletizationQuantityComponent : System.Windows.Controls.UserControl, DynaUserControl
     {
         /// <summary>
         /// No DataContext is set, so the quantity field binds to its parent's context.

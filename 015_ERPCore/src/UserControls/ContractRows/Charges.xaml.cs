@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using S = ERP.Core.Settings;
-using E = ERP.Enums;
 using ERP.Core.Models;
 
 namespace ERP.Core.UserControls.ContractRows

@@ -10,7 +10,7 @@ namespace ERP.Core.UserControls.Drivers
     {
         public DriversEditableList()
         {
-            DataContext = new DriversEditableListViewModel (showTotalRows: true);
+            DataContext = new DriversEditableListViewModel (true);
             InitializeComponent();
         }   
     }

@@ -12,7 +12,7 @@ namespace ERP.Core.UserControls.ProductTransactionReasons
         public ProductTransactionReasonsEditableList()
         {
             // Search is allowed, so the list starts with its search features turned on.
-            DataContext = new ProductTransactionReasonsEditableListViewModel(isSearchAllowed: true);
+            DataContext = new ProductTransactionReasonsEditableListViewModel(true);
             InitializeComponent();
         }
     }

@@ -28,7 +28,7 @@ namespace ERP.Core.UserControls.Products
         /// </summary>
         public ProductWithCatalogsAdd(ProductsEditableListViewModel editableListViewModel, ProductModel model)
         {
-            DataContext = new ProductAddViewModel(editableListViewModel: editableListViewModel, model: model);
+            DataContext = new ProductAddViewModel(editableListViewModel: editableListViewModel, entityModel: model);
             InitializeComponent();
         }
     }

@@ -17,7 +17,7 @@ namespace ERP.Core.UserControls.ProductsView
         /// </summary>
         public ProductsDynaSearchList(ProductModel productModel, bool shouldPaginate = true, string dialogHostIdentifier = "SearchList_DialogHost", DynaWindow window = null)
         {
-            DataContext = new ProductsDynaSearchListViewModel(productModel.Entity.Id, window, fixedWidth: true);
+            DataContext = new ProductsDynaSearchListViewModel(productModel.Entity.Id, window, true);
 
             InitializeComponent();
         }

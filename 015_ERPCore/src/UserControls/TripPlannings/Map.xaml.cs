@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Maps.MapControl.WPF;
-using Microsoft.Maps.MapControl.WPF.Core;
-using Microsoft.Maps.MapControl.WPF.Design;
 using ERP.Core.Components;
 
 namespace ERP.Core.UserControls.TripPlannings;

@@ -3,6 +3,7 @@ using ERP.Core.UserControls.TripPlannings.Sections;
 using ERP.Core.ViewModels.TripPlannings;
 using ERP.Database;
 using ERP.Database.Views;
+using ERP.Domain.Components;
 using ERP.Domain.Services;
 using MongoDB.Bson.Serialization.Attributes;
 using MongoDB.Driver;

@@ -12,7 +12,7 @@ namespace ERP.Core.UserControls.Vats
         {
             // Rows can be added directly in the list; the view model is created before the markup
             // so bindings find it when first evaluated.
-            DataContext = new VatsEditableListViewModel(allowUserToAddRows: true);
+            DataContext = new VatsEditableListViewModel(true);
             InitializeComponent();
         }
     }

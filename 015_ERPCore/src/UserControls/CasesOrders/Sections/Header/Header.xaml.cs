@@ -5,7 +5,7 @@ namespace ERP.Core.UserControls.CasesOrders.Sections.Header
     /// <summary>
     /// Interaction logic for Header.xaml
     /// </summary>
-    public partial class Header : UserControl, Components.DynaUserControl
+    public partial class Header : UserControl, DynaUserControl
     {
         /// <summary>
         /// Code-behind for the order header section; its content and bindings are defined in XAML.

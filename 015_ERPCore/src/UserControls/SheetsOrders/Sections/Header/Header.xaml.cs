@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.ViewModels.SheetsOrderRows;
 using ERP.Database;
-using PalletType = ERP.Core.Enums.PalletType;
 
 namespace ERP.Core.UserControls.SheetsOrders.Sections.Header
 {

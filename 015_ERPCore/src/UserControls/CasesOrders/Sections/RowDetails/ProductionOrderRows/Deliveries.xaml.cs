@@ -7,7 +7,7 @@ namespace ERP.Core.UserControls.CasesOrders.Sections.RowDetails.ProductionOrderR
     /// <summary>
     /// Logica di interazione per Deliveries.xaml
     /// </summary>
-    public partial class Deliveries : UserControl, Styles.Components.DynaUserControl
+    public partial class Deliveries : UserControl, DynaUserControl
     {
         /// <summary>
         /// No DataContext is assigned, so the parent's context drives the bindings.

@@ -5,7 +5,7 @@ namespace ERP.Core.UserControls.CasesOrders.Sections.RowDetails.SalesOrderRows
     /// <summary>
     /// Interaction logic for Charges.xaml
     /// </summary>
-    public partial class Charges : UserControl, Components.DynaUserControl
+    public partial class Charges : UserControl, DynaUserControl
     {
         /// <summary>
         /// Code-behind for the extra charges of a sales row; the layout lives in XAML.

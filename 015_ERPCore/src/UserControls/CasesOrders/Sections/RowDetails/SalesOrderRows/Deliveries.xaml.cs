@@ -5,7 +5,7 @@ namespace ERP.Core.UserControls.CasesOrders.Sections.RowDetails.SalesOrderRows
     /// <summary>
     /// Interaction logic for Deliveries.xaml
     /// </summary>
-    public partial class Deliveries : UserControl, Components.DynaUserControl
+    public partial class Deliveries : UserControl, DynaUserControl
     {
         /// <summary>
         /// Code-behind for a sales row's deliveries; the layout lives in XAML.

@@ -5,7 +5,7 @@ namespace ERP.Core.UserControls.CasesOrders.Sections.RowDetails.SalesOrderRows
     /// <summary>
     /// Interaction logic for SalesConditions.xaml
     /// </summary>
-    public partial class SalesConditions : UserControl, Components.DynaUserControl
+    public partial class SalesConditions : UserControl, DynaUserControl
     {
         /// <summary>
         /// Code-behind for the conditions of sale section; the layout lives in XAML.
