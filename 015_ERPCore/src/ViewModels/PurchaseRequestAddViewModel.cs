@@ -8,7 +8,6 @@ using ERP.Core.UserControls.PurchaseRequests;
 using ERP.Core.ViewModels.CostCenters;
 using ERP.Core.ViewModels.Deadlines;
 using ERP.Core.ViewModels.ProductStocks;
-using ERP.Core.ViewModels.PurchaseOrders;
 using ERP.Core.ViewModels.PurchaseRequests;
 using ERP.Core.ViewModels.PurchaseRequestsView;
 using ERP.Database;
@@ -26,6 +25,7 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
 using ZetaLongPaths;
+using ERP.Core.UserControls.ApplicationFunctionalities;
 
 #endregion Using Directives
 

@@ -19,19 +19,14 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CostCenters;
 using ERP.Core.UserControls.DynaProductTransactions.DynaTransformationProductTransactions;
-using ERP.Core.UserControls.ProductionOrders;
-using ERP.Core.UserControls.ProductsStocks;
 using ERP.Core.UserControls.PurchaseOrders;
 using ERP.Core.UserControls.PurchaseQuotes;
 using ERP.Core.UserControls.PurchaseRequests;
 using ERP.Core.ViewModels.CostCenters;
 using ERP.Core.ViewModels.Deadlines;
 using ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductTransactions;
-using ERP.Core.ViewModels.Lists;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Core.ViewModels.ProductStocks;
-using ERP.Core.ViewModels.PurchaseOrders;
-using ERP.Core.ViewModels.PurchaseQuotes;
 using ERP.Core.ViewModels.PurchaseRequests;
 using ERP.Core.ViewModels.PurchaseRequestsView;
 using ERP.Database;
@@ -49,6 +44,7 @@ using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 
 using ZetaLongPaths;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.ViewModels
 {

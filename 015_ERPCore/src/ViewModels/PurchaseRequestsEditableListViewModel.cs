@@ -379,8 +379,8 @@ namespace ERP.Core.ViewModels
             {
                 new SortableField<PurchaseRequest>(
                     entity => entity.DeliveryDate,
-                    order: 1,
-                    desc: 0
+                    1,
+                    0
                 )
             };
             ISorter<PurchaseRequest> sorter = new Sorter<PurchaseRequest>(sortableFields);

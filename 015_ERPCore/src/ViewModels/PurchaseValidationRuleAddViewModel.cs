@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.Authentication;
 using ERP.Database;
 using System.Collections.Generic;
 using System.Linq;
@@ -93,7 +92,7 @@ namespace ERP.Core.ViewModels
                     // not seen until the screen reopens.
                     using (var rolesModel = new Models.RoleModel())
                     {
-                        _rolesComboItems = rolesModel.GetEntities(where: x => !x.isDeleted)
+                        _rolesComboItems = rolesModel.GetEntities(x => !x.isDeleted)
                                                      .Select(x => new { x.Id, Label = x.Name ?? "" })
                                                      .ToDictionary(x => x.Id, x => x.Label);
                     }

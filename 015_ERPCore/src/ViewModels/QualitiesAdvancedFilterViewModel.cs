@@ -1,13 +1,10 @@
 using ERP.Core.Models;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Buttons;
 using ERP.Database;
 using ERP.Domain.Utilities;
-using ERP.Domain.Utilities.CollectionUtils;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.ViewModels
 {

@@ -3,30 +3,21 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Components.Auxiliaries;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Report;
-using ERP.Core.Report.Integrated.BagFactory;
-using ERP.Core.Report.Integrated.FoldingCartonFactory;
-using ERP.Core.Report.Integrated.SheetsFactory;
-using ERP.Core.Resources;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.BagQualities;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.UserControls.Qualities;
-using ERP.Core.ViewModels.Dynasearch;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.Components.Auxiliaries;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Domain.Interfaces.Queries;
-using ERP.Domain.Interfaces.Report;
 using ERP.Domain.Interfaces.Sorter;
 using ERP.Domain.Utilities;
 using Infralution.Localization.Wpf;
@@ -144,7 +135,7 @@ namespace ERP.Core.ViewModels
 
             IQueryBuilder<Quality> qualityQueryBuilder = new QueryBuilder<Quality>(
                 DbContext.Qualities,
-                relatedProperties: propertiesToLoad);
+                includes: propertiesToLoad);
 
             // Always-true default predicate, so the base query is unfiltered until the filter view
             // model adds conditions.
@@ -154,25 +145,25 @@ namespace ERP.Core.ViewModels
             // and only take effect when the user picks them.
             var dictionaryMap = new List<SortableField<Quality>>()
             {
-                new SortableField<Quality>(entity => entity.Code, (int)SortingType.Descending),
-                new SortableField<Quality>(entity => entity.Product.Description1, (int)SortingType.Unspecified),
-                new SortableField<Quality>(entity => entity.FluteDefinition.Code, (int)SortingType.Unspecified),
-                new SortableField<Quality>(entity => entity.Outerliner.Code, (int)SortingType.Unspecified),
-                new SortableField<Quality>(entity => entity.Flute1.Code, (int)SortingType.Unspecified),
-                new SortableField<Quality>(entity => entity.Innerliner1.Code, (int)SortingType.Unspecified),
-                new SortableField<Quality>(entity => entity.Flute2.Code, (int)SortingType.Unspecified),
-                new SortableField<Quality>(entity => entity.Innerliner2.Code, (int)SortingType.Unspecified),
-                new SortableField<Quality>(entity => entity.Flute3.Code,  (int)SortingType.Unspecified),
-                new SortableField<Quality>(entity => entity.Innerliner3.Code, (int)SortingType.Unspecified),
-                new SortableField<Quality>(entity => entity.IsWaterproof, (int)SortingType.Unspecified),
-                new SortableField<Quality>(entity => entity.IsProductionQuality, (int)SortingType.Unspecified),
-                new SortableField<Quality>(entity => entity.IsRequestedQuality, (int)SortingType.Unspecified),
+                new SortableField<Quality>(entity => entity.Code, (int)SortDirection.Descending),
+                new SortableField<Quality>(entity => entity.Product.Description1, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.FluteDefinition.Code, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Outerliner.Code, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Flute1.Code, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Innerliner1.Code, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Flute2.Code, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Innerliner2.Code, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Flute3.Code,  (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Innerliner3.Code, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.IsWaterproof, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.IsProductionQuality, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.IsRequestedQuality, (int)SortDirection.None),
             };
 
             ISorter<Quality> sorter = new Sorter<Quality>(dictionaryMap);
 
             // Page size is 15 rows; skip is passed as 7 exactly as given to the paginator.
-            Paginator = new Paginator<Quality>(qualityQueryBuilder, take: 15, skip: 7, sorter);
+            Paginator = new Paginator<Quality>(qualityQueryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter);
 
             // Starts loading the first page without awaiting, so ModelsListAsync may still be
             // pending after the constructor returns.

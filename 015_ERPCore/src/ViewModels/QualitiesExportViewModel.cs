@@ -4,8 +4,6 @@ using ERP.Core.Properties;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using System.Collections.ObjectModel;
-using ERP.Validation;
-using ERP.Core.Views;
 using System.Data.Entity.Validation;
 using ERP.Core.Interfaces.ViewModels;
 using System.Windows;

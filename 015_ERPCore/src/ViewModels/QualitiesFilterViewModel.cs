@@ -40,7 +40,7 @@ namespace ERP.Core.ViewModels
             {
                 new FilterableField<Quality>(quality => quality.Code.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Code.Label")),
                 new FilterableField<Quality>(quality => quality.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Description.Label")),
-                new FilterableField<Quality>(quality => quality.FluteId == filterModel.FluteId && filterModel.FluteId != null || filterModel.FluteId == null, App.Resources.GetByKey("Entities.FluteDefinition.Properties.Flute.Label"), defaultIsActive: false, hasAdvancedFilter: true),
+                new FilterableField<Quality>(quality => quality.FluteId == filterModel.FluteId && filterModel.FluteId != null || filterModel.FluteId == null, App.Resources.GetByKey("Entities.FluteDefinition.Properties.Flute.Label"), isActive: false, isAdvanced: true),
                 new FilterableField<Quality>(quality =>
                     quality.Flute1.Code.Contains(MixedFilterString) ||
                     quality.Flute2.Code.Contains(MixedFilterString) ||
@@ -49,11 +49,11 @@ namespace ERP.Core.ViewModels
                     quality.Innerliner1.Code.Contains(MixedFilterString) ||
                     quality.Innerliner2.Code.Contains(MixedFilterString) ||
                     quality.Innerliner3.Code.Contains(MixedFilterString) ||
-                    quality.FluteDefinition.Code.Contains(MixedFilterString), App.Resources.GetByKey("Views.MainWindow.Menu.Items.FluteTransportCosts.Text"), defaultIsActive: false),
+                    quality.FluteDefinition.Code.Contains(MixedFilterString), App.Resources.GetByKey("Views.MainWindow.Menu.Items.FluteTransportCosts.Text"), isActive: false),
 
-                new FilterableField<Quality>(quality => EctToFilter == null || (EctToFilter != null && FilteredIds.Contains(quality.Id)), App.Resources.GetByKey("Entities.Quality.Properties.EctBiggerThan.Label"), defaultIsActive: false, hasAdvancedFilter: true),
-                new FilterableField<Quality>(quality => EctToFilter == null || (EctToFilter != null && FilteredIds.Contains(quality.Id)), App.Resources.GetByKey("Entities.Quality.Properties.EctLessThan.Label"), defaultIsActive: false, hasAdvancedFilter: true),
-                new FilterableField<Quality>(quality => EctToFilter == null || (EctToFilter != null && FilteredIds.Contains(quality.Id)), App.Resources.GetByKey("Entities.Quality.Properties.EctEqualWithTolerance.Label"), defaultIsActive: false, hasAdvancedFilter: true)
+                new FilterableField<Quality>(quality => EctToFilter == null || (EctToFilter != null && FilteredIds.Contains(quality.Id)), App.Resources.GetByKey("Entities.Quality.Properties.EctBiggerThan.Label"), isActive: false, isAdvanced: true),
+                new FilterableField<Quality>(quality => EctToFilter == null || (EctToFilter != null && FilteredIds.Contains(quality.Id)), App.Resources.GetByKey("Entities.Quality.Properties.EctLessThan.Label"), isActive: false, isAdvanced: true),
+                new FilterableField<Quality>(quality => EctToFilter == null || (EctToFilter != null && FilteredIds.Contains(quality.Id)), App.Resources.GetByKey("Entities.Quality.Properties.EctEqualWithTolerance.Label"), isActive: false, isAdvanced: true)
             };
 
             // The box/bag type pair is only added for a bags factory that also has a box,
@@ -64,8 +64,8 @@ namespace ERP.Core.ViewModels
                 {
                     // O filtro padrão está associado ao campo caixa para manter a compatibilidade com o comportamento antigo.
                     // Não dá para alterar o padrão porque afetaria instancia já em produção
-                    FilterableFields.Add(new FilterableField<Quality>(quality => quality.Type != (int)QualityModel.QualityTypeEnum.Bag, App.Resources.GetByKey("Entities.Quality.Properties.ShowBoxQuality.Label"), defaultIsActive: false, groupName: "TypeFilter"));
-                    FilterableFields.Add(new FilterableField<Quality>(quality => quality.Type == (int)QualityModel.QualityTypeEnum.Bag, App.Resources.GetByKey("Entities.Quality.Properties.ShowBagQuality.Label"), defaultIsActive: false, groupName: "TypeFilter"));                    
+                    FilterableFields.Add(new FilterableField<Quality>(quality => quality.Type != (int)QualityModel.QualityTypeEnum.Bag, App.Resources.GetByKey("Entities.Quality.Properties.ShowBoxQuality.Label"), isActive: false, group: "TypeFilter"));
+                    FilterableFields.Add(new FilterableField<Quality>(quality => quality.Type == (int)QualityModel.QualityTypeEnum.Bag, App.Resources.GetByKey("Entities.Quality.Properties.ShowBagQuality.Label"), isActive: false, group: "TypeFilter"));                    
                 }
             }
 

@@ -71,7 +71,7 @@ namespace ERP.Core.ViewModels
                 ,"Innerliner3"
             };
 
-            QueryBuilder<Quality> queryBuilder = new QueryBuilder<Quality>(DbContext.Qualities, inclusiveProperties: inclusiveProperties);
+            QueryBuilder<Quality> queryBuilder = new QueryBuilder<Quality>(DbContext.Qualities, includes: inclusiveProperties);
             // A predicate that always holds, so the query has at least one where clause even when
             // no filter is active.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
@@ -83,30 +83,30 @@ namespace ERP.Core.ViewModels
             List<SortableField<Quality>> sortableFields = new List<SortableField<Quality>>
                 {
                     new SortableField<Quality>(
-                            expression: entity => entity.Code,
+                            entity => entity.Code,
                             direction: 1),
                     new SortableField<Quality>(
-                            expression: entity => entity.Description),
+                            entity => entity.Description),
                     new SortableField<Quality>(
-                            expression: entity => entity.Description),
+                            entity => entity.Description),
                     new SortableField<Quality>(
-                            expression: entity => entity.FluteDefinition.Code),
+                            entity => entity.FluteDefinition.Code),
                     new SortableField<Quality>(
-                            expression: entity => entity.Outerliner.Code),
+                            entity => entity.Outerliner.Code),
                     new SortableField<Quality>(
-                            expression: entity => entity.Flute1.Code),
+                            entity => entity.Flute1.Code),
                     new SortableField<Quality>(
-                            expression: entity => entity.Innerliner1.Code),
+                            entity => entity.Innerliner1.Code),
                     new SortableField<Quality>(
-                            expression: entity => entity.Flute2.Code),
+                            entity => entity.Flute2.Code),
                     new SortableField<Quality>(
-                            expression: entity => entity.Innerliner2.Code),
+                            entity => entity.Innerliner2.Code),
                     new SortableField<Quality>(
-                            expression: entity => entity.Flute3.Code),
+                            entity => entity.Flute3.Code),
                     new SortableField<Quality>(
-                            expression: entity => entity.Innerliner3.Code),
+                            entity => entity.Innerliner3.Code),
                     new SortableField<Quality>(
-                            expression: entity => entity.IsWaterproof),
+                            entity => entity.IsWaterproof),
                 };
             var sorter = new Sorter<Quality>(sortableFields);
 

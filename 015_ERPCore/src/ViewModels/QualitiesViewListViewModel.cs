@@ -5,10 +5,7 @@ using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Sorter;
 using ERP.Database;
 using ERP.Core.Models;
-using ERP.Domain.BCRouting.Interfaces;
-using ERP.Domain.BCRouting.Components;
 using System.Collections.Generic;
-using ERP.Domain.Components.Filters;
 using System.Linq.Expressions;
 using System;
 using ERP.Core.Interfaces.ViewModels.Lists;
@@ -29,17 +26,17 @@ namespace ERP.Core.ViewModels
             // Only Code has a non-zero second argument; the rest start at 0, all with no direction
             // set.
             List<SortableField<Quality>> sortableFields = new List<SortableField<Quality>> {
-                new SortableField<Quality>(entity => entity.Code, 1, SortableFieldDirection.None),
-                new SortableField<Quality>(entity => entity.Product.Description1, 0, SortableFieldDirection.None),
-                new SortableField<Quality>(entity => entity.FluteDefinition.Code, 0, SortableFieldDirection.None),
-                new SortableField<Quality>(entity => entity.Outerliner.Code, 0, SortableFieldDirection.None),
-                new SortableField<Quality>(entity => entity.Flute1.Code, 0, SortableFieldDirection.None),
-                new SortableField<Quality>(entity => entity.Innerliner1.Code, 0, SortableFieldDirection.None),
-                new SortableField<Quality>(entity => entity.Flute2.Code, 0, SortableFieldDirection.None),
-                new SortableField<Quality>(entity => entity.Innerliner2.Code, 0, SortableFieldDirection.None),
-                new SortableField<Quality>(entity => entity.Flute3.Code, 0, SortableFieldDirection.None),
-                new SortableField<Quality>(entity => entity.Innerliner3.Code, 0, SortableFieldDirection.None),
-                new SortableField<Quality>(entity => entity.IsWaterproof, 0, SortableFieldDirection.None)
+                new SortableField<Quality>(entity => entity.Code, 1, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Product.Description1, 0, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.FluteDefinition.Code, 0, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Outerliner.Code, 0, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Flute1.Code, 0, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Innerliner1.Code, 0, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Flute2.Code, 0, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Innerliner2.Code, 0, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Flute3.Code, 0, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.Innerliner3.Code, 0, (int)SortDirection.None),
+                new SortableField<Quality>(entity => entity.IsWaterproof, 0, (int)SortDirection.None)
             };
 
             Sorter<Quality> _sorter = new Sorter<Quality>(sortableFields);

@@ -1,10 +1,8 @@
 using ERP.Core.Components;
-using ERP.Core.Components.CrystalReports;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.EarlyPickingRows;
 using ERP.Core.UserControls.Quotes;
 using ERP.Core.ViewModels.Deadlines;
 using ERP.Core.ViewModels.Quotes;
@@ -19,7 +17,6 @@ using ERP.Domain.Components.Sorter;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Extensions;
 using ERP.Domain.Interfaces;
-using ERP.Domain.Models.Base.Grid;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
 using System;

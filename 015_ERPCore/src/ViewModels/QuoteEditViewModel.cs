@@ -10,19 +10,14 @@ using System.Windows.Threading;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Resources;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CasesOrders;
-using ERP.Core.UserControls.DataCollections;
-using ERP.Core.UserControls.DynaConfigurations;
 using ERP.Core.UserControls.QuoteRows;
 using ERP.Core.UserControls.Quotes;
 using ERP.Core.UserControls.SalesCatalogRowsView;
 using ERP.Core.UserControls.SheetsOrders;
-using ERP.Core.ViewModels.Authentication;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.DataCollections;
 using ERP.Core.ViewModels.Deadlines;
 using ERP.Core.ViewModels.Dialogs;
 using ERP.Core.ViewModels.OrderRowsViews;
@@ -30,15 +25,12 @@ using ERP.Core.ViewModels.QuoteRows;
 using ERP.Core.ViewModels.Quotes;
 using ERP.Core.ViewModels.QuotesView;
 using ERP.Core.ViewModels.SalesCatalogRowsView;
-using ERP.Core.ViewModels.UserSearchListEditable;
 using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Exceptions;
 using ERP.Domain.Services;
-using ERP.Domain.Utilities.CustomLogging;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
 
@@ -214,7 +206,7 @@ namespace ERP.Core.ViewModels
                     using (ComboBoxItemModel comboBoxItemModel = new ComboBoxItemModel())
                     {
                         _activeIdComboItems = comboBoxItemModel
-                       .GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "QuoteStatus", includes: new List<string> { "ComboBox" })
+                       .GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "QuoteStatus", new List<string> { "ComboBox" })
                        .Select(x => new { Key = x.Id, Value = App.Resources.GetByKey(x.NameResourceKey) })
                        .ToDictionary(x => x.Key, x => x.Value);
                     }

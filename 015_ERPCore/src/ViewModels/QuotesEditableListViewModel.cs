@@ -1,11 +1,8 @@
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.Windows;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Controls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Dialogs;
-using ERP.Core.UserControls.Filters;
 using ERP.Core.UserControls.Quotes;
 using ERP.Core.UserControls.QuotesView;
 using ERP.Core.ViewModels.Filters;
@@ -15,10 +12,8 @@ using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Enums;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Interfaces.Sorter;
-using ERP.Domain.Utilities.IOManagement;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -58,7 +53,7 @@ namespace ERP.Core.ViewModels
             });
 
             List<string> includesProperties = new List<string> { "Customer", "PaymentMethod", "CarriageType", "TransportType", "QuoteRows"};
-            IQueryBuilder<Quote> queryBuilder = new QueryBuilder<Quote>(DbContext.Quotes, includesPropertiesNames: includesProperties);
+            IQueryBuilder<Quote> queryBuilder = new QueryBuilder<Quote>(DbContext.Quotes, includes: includesProperties);
             // An always-true expression, so the list of default filters is never empty.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
             // Quotes without a customer are always left out of both the list and the export.
@@ -78,11 +73,11 @@ namespace ERP.Core.ViewModels
                 new SortableField<Quote>(entity => entity.Discount1.ToString()),
                 new SortableField<Quote>(entity => entity.NoticeDate.ToString()),
                 new SortableField<Quote>(entity => entity.ExpirationDate.ToString()),
-                new SortableField<Quote>(entity => entity.Id, sortType: SortType.Descending),
+                new SortableField<Quote>(entity => entity.Id, SortDirection.Descending),
             });
 
             // 15 rows per page, with up to 7 page links shown in the paginator.
-            Paginator = new Paginator<Quote>(queryBuilder, rowsPerPage: 15, paginationRange: 7, sorter);
+            Paginator = new Paginator<Quote>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter);
 
             // Loads the first page; this must come after Paginator is assigned, since Filter works
             // on it.

@@ -132,13 +132,13 @@ namespace ERP.Core.ViewModels
 
                     List<int> productTypes = new List<int>
                     {
-                        ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet,
-                        ComboBoxItems.ProductGroupProductTypes.FoldingCarton,
-                        ComboBoxItems.ProductGroupProductTypes.FinishedGood,
-                        ComboBoxItems.ProductGroupProductTypes.SemifinishedPieces,
-                        ComboBoxItems.ProductGroupProductTypes.SemifinishedPrintedSheets,
-                        ComboBoxItems.ProductGroupProductTypes.SemifinishedSheets,
-                        ComboBoxItems.ProductGroupProductTypes.PairedSemifinished,
+                        ERP.Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet,
+                        ERP.Domain.ComboBoxItems.ProductGroupProductTypes.FoldingCarton,
+                        ERP.Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood,
+                        ERP.Domain.ComboBoxItems.ProductGroupProductTypes.SemifinishedPieces,
+                        ERP.Domain.ComboBoxItems.ProductGroupProductTypes.SemifinishedPrintedSheets,
+                        ERP.Domain.ComboBoxItems.ProductGroupProductTypes.SemifinishedSheets,
+                        ERP.Domain.ComboBoxItems.ProductGroupProductTypes.PairedSemifinished,
                     };
 
                     // Products are offered if they are production order treatment items outside
@@ -285,8 +285,8 @@ namespace ERP.Core.ViewModels
                     // dereferences it.
                     var relatedProduct = erpDatabaseContainer.Products.Where(x => !x.IsDeleted && x.Id == Model.ProductId).Include(x => x.ProductGroup.Material).Include(x => x.Boms).FirstOrDefault();
 
-                    var foldingCartonMaterialType = ComboBoxItems.ProductGroupProductTypes.FoldingCarton;
-                    var corrugatedSheetMaterialType = ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
+                    var foldingCartonMaterialType = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.FoldingCarton;
+                    var corrugatedSheetMaterialType = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
 
                     // Only folding carton and corrugated sheet products can set IsScored. A BOM's
                     // corrugator scores take precedence over sheet detail scores. IsScored is only
@@ -584,7 +584,7 @@ namespace ERP.Core.ViewModels
             {
                 var productTypeId = DbContext.Products.Where(x => x.Id == ProductId).Select(x => x.ProductGroup.Material.ProductTypeId).FirstOrDefault();
 
-                return productTypeId == ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
+                return productTypeId == ERP.Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
             }
         }
 
@@ -622,7 +622,7 @@ namespace ERP.Core.ViewModels
             {
                 using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
-                    var corrugatedSheetProductTypeId = ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
+                    var corrugatedSheetProductTypeId = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
                     var requirementProduct = dbContext.Products.Include("ProductGroup.Material").Include(x => x.ProductSheetDetails)
                         .FirstOrDefault(x => x.Id == Model.Entity.ProductId);
 
@@ -1022,7 +1022,7 @@ namespace ERP.Core.ViewModels
             var purchaseOrderRow = DbContext.PurchaseOrderRows.FirstOrDefault(x => x.RequirementId == Model.Entity.Id && !x.IsDeleted);
 
             var purchaseOrder = new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrderRow.PurchaseOrderId);
-            var purchaseOrderViewWindow = new UserControls.ApplicationFunctionalities.Templates.Windows.ViewWindow(purchaseOrder, showSaveAndCloseButton: false) { WindowState = System.Windows.WindowState.Maximized, SizeToContent = SizeToContent.Manual };
+            var purchaseOrderViewWindow = new UserControls.ApplicationFunctionalities.Templates.Windows.ViewWindow(purchaseOrder) { WindowState = System.Windows.WindowState.Maximized, SizeToContent = SizeToContent.Manual };
             UserControls.ApplicationFunctionalities.WindowsManager.OpenWindowDialog(purchaseOrderViewWindow, Window, "PurchaseOrders.PurchaseOrderView.Title.Label");
         }
 
@@ -1054,7 +1054,7 @@ namespace ERP.Core.ViewModels
         {
             // Folding carton requirements are excluded by their product type at load time, even if
             // the product has changed since.
-            return _canChangeQualityRequirement && OriginalProductTypeId != ComboBoxItems.ProductGroupProductTypes.FoldingCarton;
+            return _canChangeQualityRequirement && OriginalProductTypeId != ERP.Domain.ComboBoxItems.ProductGroupProductTypes.FoldingCarton;
         }
 
         public async void ChangeQualityRequirement(RequirementModel param)
@@ -1114,7 +1114,7 @@ namespace ERP.Core.ViewModels
 
                     var requirementEdit = new UserControls.Requirements.RequirementEdit(SourceEditableListViewModel as RequirementsEditableListViewModel, childModel.Entity.Id);
                     var requirementEditWindow = new UserControls.ApplicationFunctionalities.Templates.Windows.EditWindow(
-                        requirementEdit, showSaveAndCloseButton: false);
+                        requirementEdit);
 
                     UserControls.ApplicationFunctionalities.WindowsManager.OpenWindow(requirementEditWindow, "Requirements.RequirementEdit.Title.Label");
 
@@ -1160,7 +1160,7 @@ namespace ERP.Core.ViewModels
 
                 var requirementEdit = new UserControls.Requirements.RequirementEdit(SourceEditableListViewModel as RequirementsEditableListViewModel, childModel.Entity.Id);
                 var requirementEditWindow = new UserControls.ApplicationFunctionalities.Templates.Windows.EditWindow(
-                    requirementEdit, showSaveAndCloseButton: false);
+                    requirementEdit);
 
                 UserControls.ApplicationFunctionalities.WindowsManager.OpenWindow(requirementEditWindow, "Requirements.RequirementEdit.Title.Label");
 
@@ -1405,7 +1405,7 @@ namespace ERP.Core.ViewModels
 
                 // Transfers need a corrugated sheet product and a configured transfer transaction
                 // type, machine and deposit. Any of these missing or zero disables the command.
-                if (requirementProduct.ProductGroup.Material.ProductTypeId != ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet
+                if (requirementProduct.ProductGroup.Material.ProductTypeId != ERP.Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet
                     || ((int?)CorrugatedSheetHelpers.TransferTransactionTypeId).IsNullOrZero()
                     || ((int?)CorrugatedSheetHelpers.TransferMachineId).IsNullOrZero()
                     || ((int?)CorrugatedSheetHelpers.TransferDepositId).IsNullOrZero())
@@ -1645,7 +1645,7 @@ namespace ERP.Core.ViewModels
 
                     var purchaseOrderEdit = new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrder.Id);
                     var purchaseOrderEditWindow = new UserControls.ApplicationFunctionalities.Templates.Windows.EditWindow(
-                        purchaseOrderEdit, showSaveAndCloseButton: false)
+                        purchaseOrderEdit)
                     { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
                     UserControls.ApplicationFunctionalities.WindowsManager.OpenWindow(purchaseOrderEditWindow, "PurchaseOrders.PurchaseOrderEdit.Title.Label");
                 }
@@ -1661,7 +1661,7 @@ namespace ERP.Core.ViewModels
 
             var purchaseOrderEditNoprompt = new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrder.Id);
             var purchaseOrderEditWindowNoprompt = new UserControls.ApplicationFunctionalities.Templates.Windows.EditWindow(
-                purchaseOrderEditNoprompt, showSaveAndCloseButton: false)
+                purchaseOrderEditNoprompt)
             { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
             UserControls.ApplicationFunctionalities.WindowsManager.OpenWindow(purchaseOrderEditWindowNoprompt, "PurchaseOrders.PurchaseOrderEdit.Title.Label");
         }
@@ -1736,7 +1736,7 @@ namespace ERP.Core.ViewModels
 
                     var purchaseOrderEdit = new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrderId);
                     var purchaseOrderEditWindow = new UserControls.ApplicationFunctionalities.Templates.Windows.EditWindow(
-                        purchaseOrderEdit, showSaveAndCloseButton: false)
+                        purchaseOrderEdit)
                     { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
                     UserControls.ApplicationFunctionalities.WindowsManager.OpenWindow(purchaseOrderEditWindow, "PurchaseOrders.PurchaseOrderEdit.Title.Label");
                 }
@@ -1759,7 +1759,7 @@ namespace ERP.Core.ViewModels
             {
                 var purchaseOrderModelRows = purchaseOrderModel.Entity.PurchaseOrderRows.Where(x =>
                         !x.IsDeleted
-                        && (x.Product.ProductGroup.Material.ProductTypeId == ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet || x.Product.ProductGroup.Material.ProductTypeId == ComboBoxItems.ProductGroupProductTypes.FoldingCarton))
+                        && (x.Product.ProductGroup.Material.ProductTypeId == ERP.Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet || x.Product.ProductGroup.Material.ProductTypeId == ERP.Domain.ComboBoxItems.ProductGroupProductTypes.FoldingCarton))
                     .Select(x => new PurchaseOrderRowModel(x))
                     .GroupBy(x => new { x.Quality.Id, x.Entity.Description1, x.Entity.Description2, x.Entity.CertificationId, x.Entity.DeclarationId, x.Entity.PlantId, x.Entity.DeliveryDate })
                     .ToList();
@@ -1881,7 +1881,7 @@ namespace ERP.Core.ViewModels
 
         private void _loadCanViewSimilarRequirements()
         {
-            var corrugatedSheetId = ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
+            var corrugatedSheetId = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
 
             var requirementBom =
                 DbContext.BomComponents.Where(x => !x.IsDeleted && x.ProductId == Model.Entity.ProductId)
@@ -1936,7 +1936,7 @@ namespace ERP.Core.ViewModels
         {
             // Available only when the requirement was originally a corrugated sheet and at least
             // one comparison item was loaded.
-            return OriginalProductTypeId == ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet && SimilarRequirementItems.Any();
+            return OriginalProductTypeId == ERP.Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet && SimilarRequirementItems.Any();
         }
 
         public async Task ViewSimilarRequirements()

@@ -103,7 +103,7 @@ namespace ERP.Core.ViewModels
                     using var userModel = new UserModel();
 
                     _userComboItems = userModel
-                        .GetEntities(x => !x.isDeleted, includeProperties: new List<string> { "Role" })
+                        .GetEntities(x => !x.isDeleted, new List<string> { "Role" })
                         .Select(x => new { Key = x.Id, Value = x.Username ?? "" })
                         .ToDictionary(x => x.Key, x => x.Value);
                 }

@@ -17,6 +17,7 @@ using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using System.Windows.Controls;
 using System;
+using Page = ERP.Domain.Components.Paginator.Page;
 
 namespace ERP.Core.ViewModels
 {
@@ -78,13 +79,13 @@ namespace ERP.Core.ViewModels
             IQueryBuilder<ReservationRow> queryBuilder = new QueryBuilder<ReservationRow>(
                 dbSet: DbContext.ReservationRows,
                 whereExpressions: null,
-                orderByExpressions: null,
-                orderByDescendingExpressions: null,
-                includeProperties: includeProperties
+                orderAscExpressions: null,
+                orderDescExpressions: null,
+                includes: includeProperties
             );
 
             // Id is the only sort field, so pages come in a stable order.
-            SortableField<ReservationRow> sortableField = new SortableField<ReservationRow>(entity => entity.Id) { IsSorting = 1, SortingOrder = 0 };
+            SortableField<ReservationRow> sortableField = new SortableField<ReservationRow>(entity => entity.Id, 1, 0);
             List<SortableField<ReservationRow>> sortableFields = new List<SortableField<ReservationRow>>() { sortableField };
 
             Sorter<ReservationRow> sorter = new Sorter<ReservationRow>(sortableFields);

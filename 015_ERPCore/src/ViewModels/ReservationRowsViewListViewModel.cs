@@ -165,9 +165,9 @@ namespace ERP.Core.ViewModels
             // Define the rules for sorting the view model list
             List<SortableField<ReservationRow>> fields = new()
                 {
-                    new(entity => entity.Reservation.DocumentDate, SorterBase.SorterDirectionType.Descending, 0),
-                    new(entity => entity.Reservation.DocumentNumber, SorterBase.SorterDirectionType.Descending, 1),
-                    new(entity => entity.RowNumber.ToString(), SorterBase.SorterDirectionType.Descending, 2),
+                    new(entity => entity.Reservation.DocumentDate, SortDirection.Descending, 0),
+                    new(entity => entity.Reservation.DocumentNumber, SortDirection.Descending, 1),
+                    new(entity => entity.RowNumber.ToString(), SortDirection.Descending, 2),
                 };
             // The sort runs by document date, then document number, then row number, all
             // descending, in the priority order given by the third argument.

@@ -48,7 +48,7 @@ namespace ERP.Core.ViewModels
                 
         // Shows 15 rows per page and at most 7 page buttons in the pager.
         Paginator = new Paginator<ReturnReason>(
-            queryBuilder: queryBuilder, pageSize: 15, pagesToShow: 7, sorter: sorter
+            queryBuilder: queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter
             );
             // Not awaited, so the constructor returns before the first page is built and the list
             // fills in asynchronously.

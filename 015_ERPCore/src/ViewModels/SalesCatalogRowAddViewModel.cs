@@ -1,11 +1,7 @@
-using ERP.Core.Behaviors;
 using ERP.Core.Components;
-using ERP.Core.Events;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Messages;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Core.ViewModels.SalesCatalogRowLots;

@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Core.ViewModels.SalesCatalogRowLots;

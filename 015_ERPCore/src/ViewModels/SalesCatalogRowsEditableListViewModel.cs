@@ -1,8 +1,6 @@
-using ERP.Core.Base;
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Controls.TextBlocks;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.UserControls.SalesCatalogRows;
 using ERP.Core.ViewModels.Base;
@@ -11,13 +9,9 @@ using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Constants;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Domain.Functionalities;
 using ERP.Domain.Interfaces.Models;
 using ERP.Domain.Interfaces.Queries;
-using ERP.EDIMilalor.Controller;
-using ERP.Domain.Enums;
 using ERP.Core.Models;
 using System;
 using System.Collections.Generic;
@@ -30,14 +24,9 @@ using ERP.Core.ViewModels.Dialogs;
 using MaterialDesignThemes.Wpf;
 using System.Data.Entity;
 using System.Windows.Controls.Primitives;
-using ERP.Core.UserControls.SalesCatalogRows.Types;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ERP.Domain.Functions;
-using ERP.Core.ViewModels.ExportsExcel;
-using ERP.Domain.Functions.Conversions;
-using ERP.Domain.Interfaces.Commands;
 using UserControl = System.Windows.Controls.UserControl;
 
 namespace ERP.Core.ViewModels

@@ -3,7 +3,6 @@ using ERP.Core.DynaReports.Base;
 using ERP.Core.DynaReports.SalesOrderRowsReport;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Models.Exports;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -17,7 +16,6 @@ using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.ViewModels;
 using MahApps.Metro.Controls.Dialogs;
 using MahApps.Metro.Controls;
 using System;
@@ -33,6 +31,8 @@ using System.Windows.Input;
 using System.Windows;
 using ERP.Core.ViewModels.SalesOrderRows;
 using ZetaLongPaths;
+using ERP.Domain;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.ViewModels
 {
@@ -159,16 +159,16 @@ namespace ERP.Core.ViewModels
             }
         }
 
-        private Dictionary<DynaReports.SalesOrderRowsReport.GroupType, string> _groupTypeComboItems;
-        public Dictionary<DynaReports.SalesOrderRowsReport.GroupType, string> GroupTypeComboItems
+        private Dictionary<Core.DynaReports.SalesOrderRowsReport.GroupType, string> _groupTypeComboItems;
+        public Dictionary<Core.DynaReports.SalesOrderRowsReport.GroupType, string> GroupTypeComboItems
         {
             get
             {
                 if (_groupTypeComboItems == null)
                 {
-                    _groupTypeComboItems = new Dictionary<DynaReports.SalesOrderRowsReport.GroupType, string>();
-                    _groupTypeComboItems.Add(DynaReports.SalesOrderRowsReport.GroupType.Customer, Resources.ComboBoxes_GroupInvoices_Items_GroupByCustomer);
-                    _groupTypeComboItems.Add(DynaReports.SalesOrderRowsReport.GroupType.SalesAgentCustomer, Resources.ComboBoxes_GroupInvoices_Items_GroupBySalesAgentAndCustomer);
+                    _groupTypeComboItems = new Dictionary<Core.DynaReports.SalesOrderRowsReport.GroupType, string>();
+                    _groupTypeComboItems.Add(Core.DynaReports.SalesOrderRowsReport.GroupType.Customer, Resources.ComboBoxes_GroupInvoices_Items_GroupByCustomer);
+                    _groupTypeComboItems.Add(Core.DynaReports.SalesOrderRowsReport.GroupType.SalesAgentCustomer, Resources.ComboBoxes_GroupInvoices_Items_GroupBySalesAgentAndCustomer);
                 }
 
                 return _groupTypeComboItems;
@@ -217,7 +217,7 @@ namespace ERP.Core.ViewModels
                 {
                     using (var comboBoxItemModel = new ComboBoxItemModel())
                     {
-                        _ordersEditableListFilterComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "OrdersEditableListFilters", includes: new List<string>() { "ComboBox" }).Select(x => new { Id = x.Id, Name = App.Resources.GetByKey(x.NameResourceKey) })
+                        _ordersEditableListFilterComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "OrdersEditableListFilters", new List<string>() { "ComboBox" }).Select(x => new { Id = x.Id, Name = App.Resources.GetByKey(x.NameResourceKey) })
                             .ToDictionary(x => x.Id, x => x.Name);
                     }
                 }
@@ -235,7 +235,7 @@ namespace ERP.Core.ViewModels
                 {
                     using (var comboBoxItemModel = new ComboBoxItemModel())
                     {
-                        _userCostsComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "UsersCosts", includes: new List<string>() { "ComboBox" }).Select(x => new { Id = x.Id, Name = x.Name })
+                        _userCostsComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "UsersCosts", new List<string>() { "ComboBox" }).Select(x => new { Id = x.Id, Name = x.Name })
                             .ToDictionary(x => x.Id, x => x.Name);
                     }
                 }
@@ -256,7 +256,7 @@ namespace ERP.Core.ViewModels
                         // Folding-carton boxes are hidden from the combo, because the filter
                         // treats them the same as Boxes.
                         var FoldingCartonBoxes = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.OrderTypes:FoldingCartonBoxes");
-                        _orderTypeComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "OrderTypes" && x.Id != FoldingCartonBoxes, includes: new List<string>() { "ComboBox" }).Select(x => new { Id = x.Id, Name = App.Resources.GetByKey(x.NameResourceKey) })
+                        _orderTypeComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "OrderTypes" && x.Id != FoldingCartonBoxes, new List<string>() { "ComboBox" }).Select(x => new { Id = x.Id, Name = App.Resources.GetByKey(x.NameResourceKey) })
                             .ToDictionary(x => x.Id, x => x.Name);
                     }
                 }
@@ -308,7 +308,7 @@ namespace ERP.Core.ViewModels
                 {
                     using (var comboBoxItemModel = new ComboBoxItemModel())
                     {
-                        _depositTypeComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "DepositTypes", includes: new List<string>() { "ComboBox" }).Select(x => new { Id = x.Id, Name = App.Resources.GetByKey(x.NameResourceKey) })
+                        _depositTypeComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "DepositTypes", new List<string>() { "ComboBox" }).Select(x => new { Id = x.Id, Name = App.Resources.GetByKey(x.NameResourceKey) })
                             .ToDictionary(x => x.Id, x => x.Name);
                     }
                 }
@@ -372,8 +372,8 @@ namespace ERP.Core.ViewModels
 
         #region Reports propierties
 
-        private DynaReports.SalesOrderRowsReport.GroupType _groupType;
-        public DynaReports.SalesOrderRowsReport.GroupType GroupType
+        private Core.DynaReports.SalesOrderRowsReport.GroupType _groupType;
+        public Core.DynaReports.SalesOrderRowsReport.GroupType GroupType
         {
             get
             {

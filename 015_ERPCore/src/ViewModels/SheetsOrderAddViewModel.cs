@@ -2,9 +2,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Lists;
-using ERP.Core.ViewModels.Lists.Items;
-using ERP.Core.ViewModels.Lists.Items.Inners;
 using ERP.Database;
 using ERP.Domain.Utilities;
 using MahApps.Metro.Controls.Dialogs;
@@ -23,13 +20,12 @@ using ERP.Core.UserControls.CasesOrders.Sections.RowDetails;
 using ERP.Core.UserControls.CasesOrders.Sections.RowDetails.ProductionOrderRows;
 using ERP.Core.UserControls.CasesOrders.Sections.RowDetails.SalesOrderRows;
 using ERP.Core.UserControls.SheetsOrders.Sections.RowDetails;
-using ERP.Core.ViewModels.Lists.Items.Inners.Production;
 using System.Windows.Forms;
 using ERP.Domain.Utilities.MathExtensions;
 using MaterialDesignThemes.Wpf;
 using System.Windows.Controls;
-using ERP.Core.Services;
 using ERP.Core.Components;
+using ERP.Domain;
 
 namespace ERP.Core.ViewModels
 {

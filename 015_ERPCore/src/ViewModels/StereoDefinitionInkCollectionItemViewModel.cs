@@ -27,7 +27,7 @@ namespace ERP.Core.ViewModels
                 {
                     // The same id filters the search and checks auto-selection after an add, so a
                     // newly added product is selected only if it is a color.
-                    var colorProductTypeId = ComboBoxItems.ProductGroupProductTypes.Color;
+                    var colorProductTypeId = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.Color;
 
                     _productsSearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductId, Window);
                     _productsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroup.Material.ProductTypeId == colorProductTypeId);
@@ -173,7 +173,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Unlike the other lists, the restriction here applies directly to
                     // ProductTypeId on the dyna-search rows, not through ProductGroup.Material.
-                    var _clicheProductTypeId = ComboBoxItems.ProductGroupProductTypes.Cliche;
+                    var _clicheProductTypeId = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.Cliche;
 
                     _stereoProductsSearchListViewModel = new ProductsDynaSearchListViewModel(Model.Entity.StereoProductId ?? 0, Window, true);
                     _stereoProductsSearchListViewModel.DefaultWhereExpressions.Add(x => x.ProductTypeId == _clicheProductTypeId);

@@ -11,8 +11,6 @@ using ERP.Core.ViewModels.ProductBomsRecap;
 using ERP.Core.ViewModels.ProductInboundProductTransactionRowsRecap;
 using ERP.Core.ViewModels.StereoDefinitionComponents;
 using ERP.Core.ViewModels.StereoDefinitionInks;
-using ERP.Core.ViewModels.StereoDefinitionPaints;
-using ERP.Core.ViewModels.AlternativeStereoDefinitions;
 using ERP.Database;
 using ERP.Domain;
 using System;

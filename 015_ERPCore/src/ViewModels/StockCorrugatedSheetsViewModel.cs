@@ -60,7 +60,7 @@ namespace ERP.Core.ViewModels
                 {
                     System.Collections.Generic.List<int> result = new System.Collections.Generic.List<int>();
 
-                    int corrugatedSheetTypeId = ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
+                    int corrugatedSheetTypeId = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
                     var productGroupTreatmentStockId =
                         AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductGroupTreatments:Stock");
 

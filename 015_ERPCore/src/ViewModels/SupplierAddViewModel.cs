@@ -252,7 +252,7 @@ namespace ERP.Core.ViewModels
                         // Generic combo items are chosen by the Description of their parent
                         // ComboBox, so renaming "PalletServices" in the data empties this list;
                         // ComboBox is included so that filter and navigation can be resolved.
-                        var entities = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "PalletServices", include: new List<string> { "ComboBox" });
+                        var entities = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "PalletServices", new List<string> { "ComboBox" });
                         // The display text comes from the resource key, so it follows the
                         // application language; duplicate Ids would still throw in ToDictionary.
                         this.palletServiceComboItems = entities.Select(x => new { x.Id, Code = App.Resources.GetByKey(x.NameResourceKey) }).ToDictionary(x => x.Id, x => x.Code);
@@ -318,7 +318,7 @@ namespace ERP.Core.ViewModels
                 {
                     using (var comboBoxItemModel = new ComboBoxItemModel())
                     {
-                        var entities = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "DocumentLanguages", include: new List<string> { "ComboBox" });
+                        var entities = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "DocumentLanguages", new List<string> { "ComboBox" });
                         // Unlike the other generic combo items, languages show their stored Name
                         // instead of a translated resource.
                         this.languageComboItems = entities.Select(x => new { x.Id, Code = x.Name }).ToDictionary(x => x.Id, x => x.Code);
@@ -352,7 +352,7 @@ namespace ERP.Core.ViewModels
                 {
                     using (var comboBoxItemModel = new ComboBoxItemModel())
                     {
-                        var entities = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "SupplierDeliveryDateTypes", include: new List<string> { "ComboBox" });
+                        var entities = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "SupplierDeliveryDateTypes", new List<string> { "ComboBox" });
                         this.deliveryDateTypesComboItems = entities.Select(x => new { x.Id, Code = App.Resources.GetByKey(x.NameResourceKey) }).ToDictionary(x => x.Id, x => x.Code);
                     }
                 }
@@ -369,7 +369,7 @@ namespace ERP.Core.ViewModels
                 {
                     using (var comboBoxItemModel = new ComboBoxItemModel())
                     {
-                        var entities = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "SupplierOriginIVA", include: new List<string> { "ComboBox" });
+                        var entities = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "SupplierOriginIVA", new List<string> { "ComboBox" });
                         this.originIvasComboItems = entities.Select(x => new { x.Id, Code = App.Resources.GetByKey(x.NameResourceKey) }).ToDictionary(x => x.Id, x => x.Code);
                     }
                 }
@@ -386,7 +386,7 @@ namespace ERP.Core.ViewModels
                 {
                     using (var comboBoxItemModel = new ComboBoxItemModel())
                     {
-                        var entities = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "SupplierType", include: new List<string> { "ComboBox" });
+                        var entities = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "SupplierType", new List<string> { "ComboBox" });
                         this.supplierTypesComboItems = entities.Select(x => new { x.Id, Code = App.Resources.GetByKey(x.NameResourceKey) }).ToDictionary(x => x.Id, x => x.Code);
                     }
                 }
@@ -418,7 +418,7 @@ namespace ERP.Core.ViewModels
                 {
                     using (var comboBoxItemModel = new ComboBoxItemModel())
                     {
-                        var entities = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "DocumentTypes", include: new List<string> { "ComboBox" });
+                        var entities = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "DocumentTypes", new List<string> { "ComboBox" });
                         this.documentTypeComboItems = entities.Select(x => new { x.Id, Code = App.Resources.GetByKey(x.NameResourceKey) }).ToDictionary(x => x.Id, x => x.Code);
                     }
                 }

@@ -102,7 +102,7 @@ namespace ERP.Core.ViewModels
                         // If a supplier already points to a deleted record, that record has no
                         // entry here.
                         _certificationsComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted)
+                            x => !x.IsDeleted)
                             .Select(x => new { x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -122,7 +122,7 @@ namespace ERP.Core.ViewModels
                     using (DeclarationModel model = new DeclarationModel())
                     {
                         _declarationsComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted)
+                            x => !x.IsDeleted)
                             .Select(x => new { x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -142,7 +142,7 @@ namespace ERP.Core.ViewModels
                     using (DepositModel model = new DepositModel())
                     {
                         _depositsComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted)
+                            x => !x.IsDeleted)
                             .Select(x => new { x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -164,7 +164,7 @@ namespace ERP.Core.ViewModels
                         // This runs the same deposit query as DepositsComboItems but keeps its own
                         // cache, so the two combos hold separate dictionaries.
                         _defaultInboundDepositsComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted)
+                            x => !x.IsDeleted)
                             .Select(x => new { x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -184,7 +184,7 @@ namespace ERP.Core.ViewModels
                     using (VatModel model = new VatModel())
                     {
                         _vatComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted)
+                            x => !x.IsDeleted)
                             .Select(x => new { x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -210,7 +210,7 @@ namespace ERP.Core.ViewModels
                         int customer = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Customer");
                         int outbound = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeTreatments:Outbound");
                         _transactionTypeComboItems = model.GetEntities(
-                            whereCondition: x => x.TreatmentId == outbound && x.AccountTypeId == customer && !x.IsDeleted)
+                            x => x.TreatmentId == outbound && x.AccountTypeId == customer && !x.IsDeleted)
                             .Select(x => new { x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -232,7 +232,7 @@ namespace ERP.Core.ViewModels
                         // Banks are shown by their Abi and Cab values instead of code and
                         // description.
                         _bankComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted)
+                            x => !x.IsDeleted)
                             .Select(x => new { x.Id, Value = x.Abi + " - " + x.Cab })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -252,7 +252,7 @@ namespace ERP.Core.ViewModels
                     using (PaymentMethodModel model = new PaymentMethodModel())
                     {
                         _paymentMethodComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted)
+                            x => !x.IsDeleted)
                             .Select(x => new { x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -272,7 +272,7 @@ namespace ERP.Core.ViewModels
                     using (CarriageTypeModel model = new CarriageTypeModel())
                     {
                         _carriageTypeComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted)
+                            x => !x.IsDeleted)
                             .Select(x => new { x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -295,8 +295,8 @@ namespace ERP.Core.ViewModels
                         // which is why that navigation is included. The text comes from resources,
                         // so it follows the current UI language when the list is first built.
                         _palletServiceComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted && x.ComboBox.Description == "PalletServices",
-                            includeExpressions: new List<string> { nameof(ComboBoxItem.ComboBox) })
+                            x => !x.IsDeleted && x.ComboBox.Description == "PalletServices",
+                            new List<string> { nameof(ComboBoxItem.ComboBox) })
                             .Select(x => new { x.Id, Value = App.Resources.GetByKey(x.NameResourceKey) })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -316,7 +316,7 @@ namespace ERP.Core.ViewModels
                     using (SalesAgentModel model = new SalesAgentModel())
                     {
                         _salesAgentComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted)
+                            x => !x.IsDeleted)
                             .Select(x => new { x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -336,7 +336,7 @@ namespace ERP.Core.ViewModels
                     using (SuppliersStatisticalGroupModel model = new SuppliersStatisticalGroupModel())
                     {
                         _suppliersStatisticalGroupComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted)
+                            x => !x.IsDeleted)
                             .Select(x => new { x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -356,7 +356,7 @@ namespace ERP.Core.ViewModels
                     using (CurrencyModel model = new CurrencyModel())
                     {
                         _currencyComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted)
+                            x => !x.IsDeleted)
                             .Select(x => new { x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -378,8 +378,8 @@ namespace ERP.Core.ViewModels
                         // Languages show the stored Name directly rather than a resource string,
                         // so this text does not change with the UI language.
                         _languageComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted && x.ComboBox.Description == "DocumentLanguages",
-                            includeExpressions: new List<string> { nameof(ComboBoxItem.ComboBox) })
+                            x => !x.IsDeleted && x.ComboBox.Description == "DocumentLanguages",
+                            new List<string> { nameof(ComboBoxItem.ComboBox) })
                             .Select(x => new { x.Id, Value = x.Name })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -399,7 +399,7 @@ namespace ERP.Core.ViewModels
                     using (TransportTypeModel model = new TransportTypeModel())
                     {
                         _transportTypesComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted)
+                            x => !x.IsDeleted)
                             .Select(x => new { x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -419,8 +419,8 @@ namespace ERP.Core.ViewModels
                     using (ComboBoxItemModel model = new ComboBoxItemModel())
                     {
                         _deliveryDateTypesComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted && x.ComboBox.Description == "SupplierDeliveryDateTypes",
-                            includeExpressions: new List<string> { nameof(ComboBoxItem.ComboBox) })
+                            x => !x.IsDeleted && x.ComboBox.Description == "SupplierDeliveryDateTypes",
+                            new List<string> { nameof(ComboBoxItem.ComboBox) })
                             .Select(x => new { x.Id, Value = App.Resources.GetByKey(x.NameResourceKey) })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -443,8 +443,8 @@ namespace ERP.Core.ViewModels
                         // resource key has no entry gets whatever GetByKey returns for a missing
                         // key.
                         _originIvasComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted && x.ComboBox.Description == "SupplierOriginIVA",
-                            includeExpressions: new List<string> { nameof(ComboBoxItem.ComboBox) })
+                            x => !x.IsDeleted && x.ComboBox.Description == "SupplierOriginIVA",
+                            new List<string> { nameof(ComboBoxItem.ComboBox) })
                             .Select(x => new { x.Id, Value = App.Resources.GetByKey(x.NameResourceKey) })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -466,8 +466,8 @@ namespace ERP.Core.ViewModels
                         // Only items whose ComboBox Description is exactly "SupplierType" are
                         // listed, so renaming that description leaves this combo empty.
                         _supplierTypesComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted && x.ComboBox.Description == "SupplierType",
-                            includeExpressions: new List<string> { nameof(ComboBoxItem.ComboBox) })
+                            x => !x.IsDeleted && x.ComboBox.Description == "SupplierType",
+                            new List<string> { nameof(ComboBoxItem.ComboBox) })
                             .Select(x => new { x.Id, Value = App.Resources.GetByKey(x.NameResourceKey) })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -490,7 +490,7 @@ namespace ERP.Core.ViewModels
                         // projection step. As in the other lists, duplicate Ids would make
                         // ToDictionary throw.
                         _rateComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted)
+                            x => !x.IsDeleted)
                             .ToDictionary(x => x.Id, x => x.Code + " - " + x.Description);
                     }
                 }
@@ -511,8 +511,8 @@ namespace ERP.Core.ViewModels
                         // Document types come from the generic combo item table, keyed by item Id,
                         // not from a separate document type entity.
                         _documentTypeComboItems = model.GetEntities(
-                            whereCondition: x => !x.IsDeleted && x.ComboBox.Description == "DocumentTypes",
-                            includeExpressions: new List<string> { nameof(ComboBoxItem.ComboBox) })
+                            x => !x.IsDeleted && x.ComboBox.Description == "DocumentTypes",
+                            new List<string> { nameof(ComboBoxItem.ComboBox) })
                             .Select(x => new { x.Id, Value = App.Resources.GetByKey(x.NameResourceKey) })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }

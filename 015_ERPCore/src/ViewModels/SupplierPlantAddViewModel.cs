@@ -6,7 +6,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.DynaSync;
-using ERP.Resources.Strings;
 using GeographicsSearchListViewModel = ERP.Core.ViewModels.Entities.Geographics.GeographicsSearchListViewModel;
 
 

@@ -55,7 +55,7 @@ namespace ERP.Core.ViewModels
                                             {
                                                 new SortableField<Supplier>(entity => entity.Code),
                                                 new SortableField<Supplier>(entity => entity.ExternalCode),
-                                                new SortableField<Supplier>(entity => entity.Name1, order: 1),
+                                                new SortableField<Supplier>(entity => entity.Name1, 1),
                                                 new SortableField<Supplier>(entity => entity.Name2),
                                                 new SortableField<Supplier>(entity => entity.Name3),
                                                 new SortableField<Supplier>(entity => entity.Address),

@@ -34,7 +34,7 @@ namespace ERP.Core.ViewModels
             // Default order is by plant code, ascending.
             var sorter = new Sorter<SupplierPlant>(new List<SortableField<SupplierPlant>>
             {
-                new SortableField<SupplierPlant>(entity => entity.Plant.Code){ IsDefaultOrderField = true, Order = SortableField<SupplierPlant>.ASCENDING_SORT_DIRECTION },
+                new SortableField<SupplierPlant>(entity => entity.Plant.Code, SortDirection.Ascending),
                 new SortableField<SupplierPlant>(entity => entity.Plant.ExternalCode),
                 new SortableField<SupplierPlant>(entity => entity.Plant.Name1),
                 new SortableField<SupplierPlant>(entity => entity.Plant.Name2),

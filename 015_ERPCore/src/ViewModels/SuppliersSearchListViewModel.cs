@@ -63,7 +63,7 @@ namespace ERP.Core.ViewModels
                 nameof(Supplier.Currency)
             };
 
-            QueryBuilder<Supplier> queryBuilder = new QueryBuilder<Supplier>(DbContext.Suppliers, innerQueryNames: innerQueryPropertyNames);
+            QueryBuilder<Supplier> queryBuilder = new QueryBuilder<Supplier>(DbContext.Suppliers, includes: innerQueryPropertyNames);
             // An always-true condition, so with no filter set every supplier is returned.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
 

@@ -119,7 +119,7 @@ namespace ERP.Core.ViewModels
                     _productsDynaSearchListViewModel.CanAddPermission = false;
                     // The type id is copied into a local so the filter expression captures a plain
                     // int value rather than the static member access.
-                    int productTypeId = ComboBoxItems.ProductGroupProductTypes.FinishedGood;
+                    int productTypeId = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood;
                     _productsDynaSearchListViewModel.DefaultWhereExpressions.Add(x => x.ProductTypeId == productTypeId);
                 }
 
@@ -136,7 +136,7 @@ namespace ERP.Core.ViewModels
                     _toolTraceProductsDynaSearchListViewModel = new ProductsDynaSearchListViewModel(Model.ToolModel.Entity.ToolTraceProductId.GetValueOrDefault(), Window, true);
                     // Unlike the finished-goods list, this one reads the static member inside the
                     // expression and keeps the default add permission.
-                    _toolTraceProductsDynaSearchListViewModel.DefaultWhereExpressions.Add(x => x.ProductTypeId == ComboBoxItems.ProductGroupProductTypes.ToolTraceProduct);
+                    _toolTraceProductsDynaSearchListViewModel.DefaultWhereExpressions.Add(x => x.ProductTypeId == ERP.Domain.ComboBoxItems.ProductGroupProductTypes.ToolTraceProduct);
                 }
 
                 return _toolTraceProductsDynaSearchListViewModel;
@@ -155,7 +155,7 @@ namespace ERP.Core.ViewModels
                 if (_productGroupsSearchListViewModel == null)
                 {
                     _productGroupsSearchListViewModel = new ProductGroupsSearchListViewModel(Model.Entity.ProductGroupId, Window);
-                    int cutterTypeId = ComboBoxItems.ProductGroupProductTypes.Cutter;
+                    int cutterTypeId = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.Cutter;
                     _productGroupsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.Material.ProductTypeId == cutterTypeId);
                 }
 

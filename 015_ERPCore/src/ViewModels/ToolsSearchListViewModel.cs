@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ERP.Core.Enums;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Tools;
@@ -40,11 +39,11 @@ namespace ERP.Core.ViewModels
             // descriptions.
             List<SortableField<Tool>> sortableFields = new List<SortableField<Tool>>
             {
-                new SortableField<Tool>(entity => entity.Code, (int)FieldSortType.Asc),
-                new SortableField<Tool>(entity => entity.Description1, (int)FieldSortType.None),
-                new SortableField<Tool>(entity => entity.Description2, (int)FieldSortType.None),
-                new SortableField<Tool>(entity => entity.Description3, (int)FieldSortType.None),
-                new SortableField<Tool>(entity => entity.Id, (int)FieldSortType.None),
+                new SortableField<Tool>(entity => entity.Code, (int)SortDirection.Asc),
+                new SortableField<Tool>(entity => entity.Description1, (int)SortDirection.None),
+                new SortableField<Tool>(entity => entity.Description2, (int)SortDirection.None),
+                new SortableField<Tool>(entity => entity.Description3, (int)SortDirection.None),
+                new SortableField<Tool>(entity => entity.Id, (int)SortDirection.None),
 
             };
 

@@ -1,12 +1,9 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Logic;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Database;
-using ERP.Domain.Forms;
 using MaterialDesignThemes.Wpf;
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,9 @@
-using ERP.Core.Enums;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Dialogs;
-using ERP.Core.UserControls.Templates.Lists;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Paginator;

@@ -1,19 +1,13 @@
 using DynaConnect;
 using DynaConnect.Delma;
 using DynaConnect.Girelli;
-using ERP.Core.Attributes;
-using ERP.Core.Comparers;
-using ERP.Core.DataAccess.Paginator;
-using ERP.Core.DataAccess.Paginator.Filters;
 using ERP.Core.Helpers;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Tasks;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.AdditionalFields;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Carriers;
 using ERP.Core.ViewModels.TripRows;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
@@ -28,17 +22,10 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
-using ERP.Core.ViewModels.Companies;
 using System.Windows.Media.TextFormatting;
-using ZXing.QrCode.Internal;
-using StyleCop;
 using ERP.Domain.Helpers;
-using static ERP.Core.ViewModels.AdditionalFields.AdditionalFieldsSearchListViewModel;
 using ERP.Core.ViewModels.Products;
-using ERP.Core.Models.KeyValue;
 using System.Diagnostics.Eventing.Reader;
-using ERP.Domain.Serializers;
-using ERP.Core.Models.InspectionSheets;
 
 namespace ERP.Core.ViewModels
 {
@@ -140,7 +127,7 @@ namespace ERP.Core.ViewModels
                     {
                         // The statuses are the non-deleted items of the "TripStatus" combo box,
                         // keyed by item id. The id is what the trip's StatusId holds.
-                        _tripStatusComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "TripStatus", includePaths: new List<string>() { "ComboBox" })
+                        _tripStatusComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "TripStatus", new List<string>() { "ComboBox" })
                                                                  .Select(x => new { Key = x.Id, Value = x.Name })
                                                                  .ToDictionary(x => x.Key, x => x.Value);
                     }

@@ -1,12 +1,8 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.AgentFuncionalities;
-using ERP.Core.ViewModels.Carriers;
 using ERP.Database;
-using StyleCop;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using static ERP.Core.ViewModels.PrintingSendSettingsPageViewModel;
 
 namespace ERP.Core.ViewModels
 {
@@ -108,7 +104,7 @@ namespace ERP.Core.ViewModels
                 {
                     using (DepositModel depositModel = new DepositModel())
                     {
-                        _depositComboItems = depositModel.GetEntities(x => !x.IsDeleted, includePaths: null)
+                        _depositComboItems = depositModel.GetEntities(x => !x.IsDeleted, null)
                                                                  .ToDictionary(x => x.Id, x => x.Description);
                     }
                 }
@@ -129,13 +125,13 @@ namespace ERP.Core.ViewModels
                         // closed trips cannot be chosen there.
                         if (IsFromPickings)
                         {
-                            _tripStatusComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "TripStatus" && x.Name != "Chiuso", includePaths: new List<string>() { "ComboBox" })
+                            _tripStatusComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "TripStatus" && x.Name != "Chiuso", new List<string>() { "ComboBox" })
                                                                  .Select(x => new { Key = x.Id, Value = x.Name })
                                                                  .ToDictionary(x => x.Key, x => x.Value);
                         }
                         else
                         {
-                            _tripStatusComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "TripStatus", includePaths: new List<string>() { "ComboBox" })
+                            _tripStatusComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "TripStatus", new List<string>() { "ComboBox" })
                                                                  .Select(x => new { Key = x.Id, Value = x.Name })
                                                                  .ToDictionary(x => x.Key, x => x.Value);
                         }

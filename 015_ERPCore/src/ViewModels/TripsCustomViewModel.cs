@@ -1,4 +1,3 @@
-using ERP.Core.UserControls.Trips.Forms;
 using TripFormUserControl = ERP.Core.UserControls.Trips.Forms.FormUserControl;
 
 namespace ERP.Core.ViewModels;
@@ -17,19 +16,14 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.DeliveriesReports.Filters;
 using ERP.Core.UserControls.Dialogs;
-using ERP.Core.UserControls.TripReports.TripReportList.Filters;
 using ERP.Core.UserControls.TripsView;
-using ERP.Core.ViewModels.DeliveriesReport;
 using ERP.Core.ViewModels.TripPlannings;
-using ERP.Core.ViewModels.TripReports;
-using ERP.Core.ViewModels.TripReports.TripReportList;
 using ERP.Core.ViewModels.TripRows;
 using ERP.Core.ViewModels.TripViews;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Sessions;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;

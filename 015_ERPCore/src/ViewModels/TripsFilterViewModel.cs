@@ -45,36 +45,36 @@ namespace ERP.Core.ViewModels
                 new FilterableField<Trip>(
                     trip => filterModel.StatusId == null || filterModel.StatusId == 0
                         || filterModel.StatusId != null && filterModel.StatusId != 0 && filterModel.StatusId == trip.StatusId,
-                    App.Resources.GetByKey("Entities.Default.Properties.Status.Label"), showAsCombo: true),
+                    App.Resources.GetByKey("Entities.Default.Properties.Status.Label"), isAdvanced: true),
 
 
                 new FilterableField<Trip>(
                     trip => filterModel.CustomerId == null || filterModel.CustomerId == 0
                         || filterModel.CustomerId != null && filterModel.CustomerId != 0 && 
                         trip.TripRows.Any(x => filterModel.CustomerId == x.Delivery.SalesOrderRow.Order.CustomerId),
-                    App.Resources.GetByKey("Entities.Default.Properties.Customer.Label"), showAsCombo: true),
+                    App.Resources.GetByKey("Entities.Default.Properties.Customer.Label"), isAdvanced: true),
 
                 new FilterableField<Trip>(
                     trip => filterModel.DestinationId == null || filterModel.DestinationId == 0
                         || filterModel.DestinationId != null && filterModel.DestinationId != 0 &&
                         trip.TripRows.Any(x => x.Delivery.DestinationId == filterModel.DestinationId),
-                    App.Resources.GetByKey("ComboBoxes.CustomerTypes.Items.CustomersDestination"), showAsCombo: true),
+                    App.Resources.GetByKey("ComboBoxes.CustomerTypes.Items.CustomersDestination"), isAdvanced: true),
                 new FilterableField<Trip>(
                     trip => filterModel.CarrierId == null || filterModel.CarrierId == 0
                         || filterModel.CarrierId != null && filterModel.CarrierId != 0 && filterModel.CarrierId == trip.CarrierId,
-                    App.Resources.GetByKey("ComboBoxes.SubjectTypes.Items.Carrier"), showAsCombo: true),
+                    App.Resources.GetByKey("ComboBoxes.SubjectTypes.Items.Carrier"), isAdvanced: true),
 
                 new FilterableField<Trip>(
                     trip => filterModel.DepositId == null   
                         || filterModel.DepositId != null &&
                         trip.TripRows.Any(x => x.DepositId == filterModel.DepositId),
-                    App.Resources.GetByKey("Entities.ProductTransaction.Properties.OriginDeposit.Label"), showByDefault: false, showAsCombo: true),
+                    App.Resources.GetByKey("Entities.ProductTransaction.Properties.OriginDeposit.Label"), isActive: false, isAdvanced: true),
 
                new FilterableField<Trip>(
                    trip => filterModel.SupplierId == null || filterModel.SupplierId == 0
                        || filterModel.SupplierId != null && filterModel.SupplierId != 0 &&
                         trip.TripRows.Where(x => x.Plant.SupplierPlants.First().SupplierId == filterModel.SupplierId).Any(),
-                   App.Resources.GetByKey("Entities.Default.Properties.Supplier.Label"), showByDefault: false, showAsCombo: true),
+                   App.Resources.GetByKey("Entities.Default.Properties.Supplier.Label"), isActive: false, isAdvanced: true),
 
             };
 

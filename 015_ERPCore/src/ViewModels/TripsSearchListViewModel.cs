@@ -62,7 +62,7 @@ namespace ERP.Core.ViewModels
             var initialSortableFields = new List<Domain.Components.Sorter.SortableField<Trip>>
             {
                 new Domain.Components.Sorter.SortableField<Trip>(entity => entity.DocumentNumber,
-                    Domain.Components.Sorter.SortableField<Trip>.NONE, 0),
+                    Domain.Components.Sorter.SortableField<Trip>.None, 0),
                 new Domain.Components.Sorter.SortableField<Trip>(entity => entity.TransportDateTime,
                     Domain.Components.Sorter.SortableField<Trip>.ASC, 0),
                 new Domain.Components.Sorter.SortableField<Trip>(entity => entity.Carrier.Description,

@@ -13,7 +13,7 @@ using System.Windows;
 
 namespace ERP.Core.ViewModels
 {
-    public class VatsEditableListViewModel : Base.BaseEditableListViewModel<VatModel, Vat>
+    public class VatsEditableListViewModel : BaseEditableListViewModel<VatModel, Vat>
     {
         public VatsEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
         {
@@ -40,8 +40,8 @@ namespace ERP.Core.ViewModels
             // Fifteen rows per page, with up to seven page links shown around the current page.
             Paginator = new Domain.Components.Paginator.Paginator<Vat>(
                 queryBuilder: query_builder,
-                rowsPerPage: 15,
-                neighbours: 7,
+                pageSize: 15,
+                pagesDisplayLimit: 7,
                 sorter);
 
             BuildListAsync(entity => ModelBuilder(entity));
@@ -69,7 +69,7 @@ namespace ERP.Core.ViewModels
         {
             var content_presenter_template = ContentPresenterTemplate.BuildContentPresenterTemplate(new ConfirmDeletionDialog() { DataContext = new VatDeleteViewModel(this, model) });
 
-            ShowDialog(content: content_presenter_template);
+            ShowDialog(content_presenter_template);
         }
 
         public override void UndockEditableList(object param)
@@ -92,7 +92,7 @@ namespace ERP.Core.ViewModels
         {
             // The override flag makes the chosen field replace the previous sort direction, and
             // the list is then rebuilt.
-            Paginator.Sorter.SetSortableFieldsDirection(sortableField, @override: true);
+            Paginator.Sorter.SetSortableFieldsDirection(sortableField, resetSortingDirections: true);
 
             BuildListAsync(entity => ModelBuilder(entity));
         }

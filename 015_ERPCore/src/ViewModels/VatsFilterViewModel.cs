@@ -21,23 +21,23 @@ namespace ERP.Core.ViewModels
             this.FilterableFields = new List<FilterableField<Vat>>
             {
                 new FilterableField<Vat>(
-                    condition: Vat => Vat.Code.Contains(this.MixedFilterString),
-                    name: App.Resources.GetByKey("Entities.Default.Properties.Code.Label"),
+                    Vat => Vat.Code.Contains(this.MixedFilterString),
+                    fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Code.Label"),
                     isAdvanced:true
                 ),
                 new FilterableField<Vat>(
-                    condition: Vat => Vat.ExternalCode.Contains(this.MixedFilterString),
-                    name: App.Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label"),
+                    Vat => Vat.ExternalCode.Contains(this.MixedFilterString),
+                    fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label"),
                     isAdvanced:true
                 ),
                 new FilterableField<Vat>(
-                    condition: Vat => Vat.Description.Contains(this.MixedFilterString),
-                    name: App.Resources.GetByKey("Entities.Default.Properties.Description.Label"),
+                    Vat => Vat.Description.Contains(this.MixedFilterString),
+                    fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Description.Label"),
                     isAdvanced:true
                 ),
                 new FilterableField<Vat>(
-                    condition: Vat => Vat.Percentage.ToString().Contains(this.MixedFilterString),
-                    name: App.Resources.GetByKey("Entities.Default.Properties.VatPercentage.Label"),
+                    Vat => Vat.Percentage.ToString().Contains(this.MixedFilterString),
+                    fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.VatPercentage.Label"),
                     isAdvanced:true
                 )
             };

@@ -36,7 +36,7 @@ namespace ERP.Core.ViewModels
                     {
                         // Only reasons not marked deleted are offered, keyed by id and shown as
                         // "code - description". The list is read once per item and then cached.
-                        _wasteReasonsComboItems = model.GetEntities(filter: x => !x.IsDeleted).Select(x => new
+                        _wasteReasonsComboItems = model.GetEntities(x => !x.IsDeleted).Select(x => new
                         {
                             Key = x.Id,
                             Value = $"{x.Code} - {x.Description}",

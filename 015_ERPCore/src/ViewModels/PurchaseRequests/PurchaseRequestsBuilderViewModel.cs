@@ -1,4 +1,3 @@
-using ERP.Core.Extensions;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;

@@ -1,9 +1,7 @@
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.ViewModels.DynaDeposits;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.InstrumentCenterRows.Bases;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.InstrumentCenterRows.InstrumentCenterBaseListViewModels.General;
 using ERP.Database.DynaSearchs;
 
 namespace ERP.Core.ViewModels.PurchaseRequests

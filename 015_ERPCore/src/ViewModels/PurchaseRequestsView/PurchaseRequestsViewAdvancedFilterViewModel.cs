@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using ERP.Core.Utils;
 using MaterialDesignThemes.Wpf;
 using MahApps.Metro.Controls.Dialogs;
 using System.Windows;

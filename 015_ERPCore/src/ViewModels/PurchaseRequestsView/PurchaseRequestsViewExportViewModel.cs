@@ -2,14 +2,9 @@ using System.Windows;
 using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.ListViews;
 using ERP.Core.Models;
-using ERP.Core.Globalization;
 using ERP.Database.Views;
-using ERP.Database.StoredProceduresClasses;
-using ERP.Core.Services.Authentication;
 using static System.Windows.Input.Keyboard;
-using static ERP.Core.Utilities.PdfGenerator;
 
 namespace ERP.Core.ViewModels.PurchaseRequestsView
 {

@@ -6,7 +6,6 @@ using ERP.Database;
 
 using ERP.Domain.Utilities.MathExtensions;
 using LinqKit;
-using static ERP.Core.Interfaces.DialogService;
 using System.Data.Entity;
 using System.Linq.Expressions;
 

@@ -7,16 +7,12 @@ using ERP.Core.ViewModels.Base;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Domain.Helpers;
-using ERP.Domain.Enumerations;
 using ERP.Database;
 
 using System.Linq;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using System;
-using ERP.Domain.Envelopsulation;
-using ERP.Domain.Services.ValidationService;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Pages;
 using System.Windows.Documents;
 using System.Windows;
 using ERP.Core.UserControls.Quotes;

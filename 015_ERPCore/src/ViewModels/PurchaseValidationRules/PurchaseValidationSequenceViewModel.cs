@@ -3,7 +3,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;
-using ERP.Domain.BusinessLogic;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
 using System;
@@ -14,6 +13,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
+using ERP.Core.Helpers;
 
 namespace ERP.Core.ViewModels.PurchaseValidationRules
 {

@@ -13,7 +13,6 @@ using ERP.Database;
 using ERP.Database.DynaSearchs;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Database;
 
 namespace ERP.Core.ViewModels.QualitiesView
 {

@@ -1,14 +1,4 @@
 using ERP.Core.Helpers;
-using ERP.Core.UserControls.ApplicationButtons.Templates;
-using ERP.Core.UserControls.ApplicationCheckBoxes.Templates;
-using ERP.Core.UserControls.ApplicationDataGrids.Templates;
-using ERP.Core.UserControls.ApplicationDatePickers.Templates;
-using ERP.Core.UserControls.ApplicationEditButtons;
-using ERP.Core.UserControls.ApplicationLabels.Templates;
-using ERP.Core.UserControls.ApplicationListBoxes.Templates;
-using ERP.Core.UserControls.ApplicationOpenWindowButtons;
-using ERP.Core.UserControls.ApplicationRows.Templates;
-using ERP.Core.UserControls.ApplicationTextBoxes.Templates;
 using ERP.Core.ViewModels.Base;
 using ERP.Database.DynaSearchs;
 using System;

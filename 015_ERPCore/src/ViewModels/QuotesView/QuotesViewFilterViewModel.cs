@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Components;
-using ERP.Domain.Factories;
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.QuotesView;
@@ -59,61 +58,61 @@ namespace ERP.Core.ViewModels.QuotesView
                         new FilterableViewField<QuoteItem>(quote => quote.CustomerName1.Contains(MixedFilterString) || quote.CustomerName2.Contains(MixedFilterString) || quote.CustomerName3.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Customer.Properties.Name1.Label")),
                         new FilterableViewField<QuoteItem>(
                             quote => CustomerId == null || CustomerId != null && CustomerId == quote.CustomerId,
-                            labelName: App.Resources.GetByKey("Entities.Default.Properties.Customer.Label"),
-                            hasOperator: true,
-                            isEnabled: true),
+                            fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Customer.Label"),
+                            isAdvanced: true,
+                            isActive: true),
                         new FilterableViewField<QuoteItem>(
                             predicate: quote => quote.DocumentDate >= StartDate,
-                            labelName: Properties.Resources.Entities_Default_Properties_From_Label,
-                            isFiltered: () => StartDate.HasValue,
-                            hasOperator: false,
-                            isEnabled: true),
+                            fieldDisplayName: Properties.Resources.Entities_Default_Properties_From_Label,
+                            shouldRun: () => StartDate.HasValue,
+                            isAdvanced: false,
+                            isActive: true),
                         new FilterableViewField<QuoteItem>(
                             predicate: quote => EndDate == null || EndDate != null && quote.DocumentDate <= EndDate,
-                            labelName: App.Resources.GetByKey("Entities.Default.Properties.To.Label"),
-                            hasOperator: false,
-                            isEnabled: true),
-                        new FilterableViewField<QuoteItem>(_getIsClosedExpression(), App.Resources.GetByKey("Entities.Default.Properties.Status.Label"), isEnabled: true),
+                            fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.To.Label"),
+                            isAdvanced: false,
+                            isActive: true),
+                        new FilterableViewField<QuoteItem>(_getIsClosedExpression(), App.Resources.GetByKey("Entities.Default.Properties.Status.Label"), isActive: true),
                         new FilterableViewField<QuoteItem>(
                             predicate: quote => BomId == null || BomId != null && quote.QuoteRowItems.Any(x => x.BomId == BomId),
-                            labelName: App.Resources.GetByKey("Boms.BomNotesSummary.Bom"),
-                            hasOperator: false,
-                            isEnabled: true),
+                            fieldDisplayName: App.Resources.GetByKey("Boms.BomNotesSummary.Bom"),
+                            isAdvanced: false,
+                            isActive: true),
                         new FilterableViewField<QuoteItem>(
                             predicate: quote => QuoteStatusId == null || QuoteStatusId != null && quote.QuoteStatusId == QuoteStatusId,
-                            labelName: App.Resources.GetByKey("Views.MainWindow.Menu.Items.QuoteStatuses.Text"),
-                            hasOperator: false,
-                            isEnabled: true),
+                            fieldDisplayName: App.Resources.GetByKey("Views.MainWindow.Menu.Items.QuoteStatuses.Text"),
+                            isAdvanced: false,
+                            isActive: true),
                         new FilterableViewField<QuoteItem>(
                             predicate: quote => SalesAgentId == null || SalesAgentId != null && (quote.SalesAgentId == SalesAgentId || quote.SalesAgent2Id == SalesAgentId),
-                            labelName: App.Resources.GetByKey("Entities.Customer.Properties.SalesAgent.Label"),
-                            hasOperator: false,
-                            isEnabled: true),
+                            fieldDisplayName: App.Resources.GetByKey("Entities.Customer.Properties.SalesAgent.Label"),
+                            isAdvanced: false,
+                            isActive: true),
                         new FilterableViewField<QuoteItem>(
                             predicate: quote => StartNoticeDate == null || StartNoticeDate != null && quote.NoticeDate >= StartNoticeDate,
-                            labelName: App.Resources.GetByKey("Quotes.QuotesEditableList.NoticeDateFrom.Text"),
-                            hasOperator: false,
-                            isEnabled: true),
+                            fieldDisplayName: App.Resources.GetByKey("Quotes.QuotesEditableList.NoticeDateFrom.Text"),
+                            isAdvanced: false,
+                            isActive: true),
                         new FilterableViewField<QuoteItem>(
                             predicate: quote => EndNoticeDate == null || EndNoticeDate != null && quote.NoticeDate <= EndNoticeDate,
-                            labelName: App.Resources.GetByKey("Quotes.QuotesEditableList.NoticeDateTo.Text"),
-                            hasOperator: false,
-                            isEnabled: true),
+                            fieldDisplayName: App.Resources.GetByKey("Quotes.QuotesEditableList.NoticeDateTo.Text"),
+                            isAdvanced: false,
+                            isActive: true),
                         new FilterableViewField<QuoteItem>(
                             predicate: quote => StartExpirationDate == null || StartExpirationDate != null && quote.ExpirationDate >= StartExpirationDate,
-                            labelName: App.Resources.GetByKey("ProductTransactionStatusManagement.ExpirationDateFrom.Label"),
-                            hasOperator: false,
-                            isEnabled: true),
+                            fieldDisplayName: App.Resources.GetByKey("ProductTransactionStatusManagement.ExpirationDateFrom.Label"),
+                            isAdvanced: false,
+                            isActive: true),
                         new FilterableViewField<QuoteItem>(
                             predicate: quote => EndExpirationDate == null || EndExpirationDate != null && quote.ExpirationDate <= EndExpirationDate,
-                            labelName: App.Resources.GetByKey("ProductTransactionStatusManagement.ExpirationDateTo.Label"),
-                            hasOperator: false,
-                            isEnabled: true),
+                            fieldDisplayName: App.Resources.GetByKey("ProductTransactionStatusManagement.ExpirationDateTo.Label"),
+                            isAdvanced: false,
+                            isActive: true),
                         new FilterableViewField<QuoteItem>(
                             predicate: quote => CommercialSelectionViewModel.SelectedIds.Contains(quote.CommercialId) || CommercialSelectionViewModel.SelectedIds.Contains(quote.Commercial2Id) || CommercialSelectionViewModel.SelectedIds.Contains(quote.Commercial3Id) || CommercialSelectionViewModel.SelectedIds.Count == 0,
-                            labelName: App.Resources.GetByKey("EntityTypes.Commercial.Label"),
-                            hasOperator: false,
-                            isEnabled: true),
+                            fieldDisplayName: App.Resources.GetByKey("EntityTypes.Commercial.Label"),
+                            isAdvanced: false,
+                            isActive: true),
                     };
 
                     // The complete and uncomplete fields start disabled and share the "HasRow"
@@ -123,19 +122,19 @@ namespace ERP.Core.ViewModels.QuotesView
                     {
                         this._filterableFields.Add(new FilterableViewField<QuoteItem>(
                             predicate: quote => quote.QuoteRowItems.Any(x => x.Price != 0),
-                            labelName: App.Resources.GetByKey("Entities.Quotes.Properties.Complete.Label"),
-                            hasOperator: false,
-                            isEnabled: false,
-                            columnGroupName: "HasRow"));
+                            fieldDisplayName: App.Resources.GetByKey("Entities.Quotes.Properties.Complete.Label"),
+                            isAdvanced: false,
+                            isActive: false,
+                            group: "HasRow"));
                         // The uncomplete field also matches quotes with no rows, which Any(Price
                         // != 0) on the complete field never matches. A quote with one priced and
                         // one unpriced row matches both fields.
                         this._filterableFields.Add(new FilterableViewField<QuoteItem>(
                             predicate: quote => quote.QuoteRowItems.Any(x => x.Price == 0) || !quote.QuoteRowItems.Any(),
-                            labelName: App.Resources.GetByKey("Entities.Quotes.Properties.Uncomplete.Label"),
-                            hasOperator: false,
-                            isEnabled: false,
-                            columnGroupName: "HasRow"));
+                            fieldDisplayName: App.Resources.GetByKey("Entities.Quotes.Properties.Uncomplete.Label"),
+                            isAdvanced: false,
+                            isActive: false,
+                            group: "HasRow"));
                     }
 
                     // One field is added per series, disabled by default and grouped under

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
+using ERP.Domain;
 
 namespace ERP.Core.ViewModels.Requirements
 {

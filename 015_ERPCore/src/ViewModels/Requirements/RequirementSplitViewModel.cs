@@ -2,6 +2,7 @@ using ERP.Core.Interfaces;
 using ERP.Database;
 using System;
 using System.Linq;
+using ERP.Domain;
 
 namespace ERP.Core.ViewModels.Requirements
 {

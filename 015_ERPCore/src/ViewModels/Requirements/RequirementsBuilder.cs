@@ -433,7 +433,7 @@ namespace ERP.Core.ViewModels.Requirements
 
                 if (!BomModel.Entity.PurchaseSupplierId.IsNullOrZero())
                 {
-                    var purchaseResult = CatalogHelpers.PurchaseCatalogRowHelper.GetCatalogPrice(DateTime.Today, DateTime.Today, BomModel.Entity.PurchaseSupplierId.Value, 0,
+                    var purchaseResult = Domain.Helpers.CatalogHelpers.PurchaseCatalogRowHelper.GetCatalogPrice(DateTime.Today, DateTime.Today, BomModel.Entity.PurchaseSupplierId, 0,
                     productId, quantity, 0);
 
                     requirement = BuildRequirement(productId, quantity, BomModel.Entity.PurchaseSupplierId,
@@ -796,7 +796,7 @@ namespace ERP.Core.ViewModels.Requirements
                                 // For this customized installation a finished good is reserved
                                 // only if some BOM detail uses it as its production quality
                                 // product.
-                                if (CustomizedCode.IsWELVIVIO() && product.ProductGroup.Material.ProductTypeId == ComboBoxItems.ProductGroupProductTypes.FinishedGood)
+                                if (CustomizedCode.IsWELVIVIO() && product.ProductGroup.Material.ProductTypeId == ERP.Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood)
                                 {
                                     if (dbContext.BomDetails.Any(x => x.ProductionQualityProductId != null && x.ProductionQualityProductId == product.Id && !x.IsDeleted) == true)
                                     {
@@ -896,7 +896,7 @@ namespace ERP.Core.ViewModels.Requirements
                 // Only a finished good with a sequence and no subcontractor work can be typed
                 // DoubleSafety, and only when its BOM does not route through exactly one machine
                 // that belongs to the Marketed group.
-                if (sequence.HasValue && product.ProductGroup.Material.ProductTypeId == ComboBoxItems.ProductGroupProductTypes.FinishedGood && !subContractorWorkId.HasValue)
+                if (sequence.HasValue && product.ProductGroup.Material.ProductTypeId == ERP.Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood && !subContractorWorkId.HasValue)
                 {
                     int marketedId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.MachineGroups:Marketed");
 
@@ -1005,7 +1005,7 @@ namespace ERP.Core.ViewModels.Requirements
 
                 // For corrugated sheets the purchase supplier of the ordered product's BOM
                 // overrides any supplier chosen above.
-                if (product.ProductGroup.Material.ProductTypeId == ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet)
+                if (product.ProductGroup.Material.ProductTypeId == ERP.Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet)
                 {
                     var usedBom = dbContext.Boms.Where(x => !x.IsDeleted && x.ProductId == productionOrderRow.ProductId).FirstOrDefault();
                     if (usedBom != null && !usedBom.PurchaseSupplierId.IsNullOrZero())

@@ -13,19 +13,14 @@ using ERP.Core.ViewModels.Base;
 
 using ERP.Database;
 using ERP.Database.Views;
-using ERP.Database.ExtendedProcedures.ResultClasses;
 
 using ERP.Core.Models;
-using ERP.Core.StaticResources;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using System.Web;
-using ERP.Resources.Localization;
 using ERP.Core.Helpers;
 using ERP.Domain;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.ConversionExtensions;
-using ERP.Core.ViewModels.ProductsViews;
 using System.Windows;
 using ERP.Domain.ComboBoxItems;
 

@@ -5,7 +5,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.CasesOrders;
-using ERP.Core.UserControls.Items.Requirements;
 using ERP.Core.UserControls.PurchaseOrders;
 using ERP.Core.UserControls.PurchaseQuotes;
 using ERP.Core.UserControls.Qualities;
@@ -27,7 +26,6 @@ using System.Data.Entity;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Models.Requirements;
 using ERP.Core.Properties;
 using ERP.Core.ViewModels.Customers;
 using System.Text;
@@ -37,21 +35,14 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using DynaConnect.Output;
 using System.Configuration;
-using ERP.EDIMilalor;
 using ERP.Domain.Helpers;
 using System.Threading.Tasks;
 using System.Threading;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.EDIMilalor.Components;
-using ERP.Domain.Modules.ActiveCampaign.Models;
-using ERP.Core.Components.Aziende.Models;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.BoundTreeView;
 using ERP.Core.ViewModels.Requirements;
 using TomsToolbox.Essentials;
 using System.Windows.Documents;
-using ERP.Domain.Execution;
-using ERP.Core.ViewModels.Supplier;
 
 namespace ERP.Core.ViewModels.RequirementsViews
 {

@@ -4,7 +4,6 @@ using ERP.Core.Properties;
 using ERP.Core.UserControls.ReservationRows;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.Products;
-using ERP.Core.ViewModels.Reservations;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
 using System.ComponentModel;

@@ -44,26 +44,26 @@ namespace ERP.Core.ViewModels.ReservationRows
             FilterableFields = new List<FilterableField<ReservationRow>>()
                 {
                     new FilterableField<ReservationRow>(reservationRow => reservationRow.Reservation.DocumentNumber.Contains(filterModel.DocumentNumber),
-                                                       App.Resources.GetByKey("Entities.ProductTransaction.Properties.DocumentNumber.Label"), shouldIncludeExpression: true, showFilterInModuleBar: true),
+                                                       App.Resources.GetByKey("Entities.ProductTransaction.Properties.DocumentNumber.Label"), isActive: true, isAdvanced: true),
 
                     new FilterableField<ReservationRow>(reservationRow => filterModel.StartDate==null||
                                                       (filterModel.StartDate!=null&&reservationRow.Reservation.DocumentDate >= filterModel.StartDate),
                                                       App.Resources.GetByKey("Entities.Default.Properties.From.Label"),
-                                                      shouldIncludeExpression: true, showFilterInModuleBar: true),
+                                                      isActive: true, isAdvanced: true),
 
                     new FilterableField<ReservationRow>( reservationRow => filterModel.EndDate==null||
                                                       (filterModel.EndDate!=null&&reservationRow.Reservation.DocumentDate <= filterModel.EndDate),
-                                                       App.Resources.GetByKey("Entities.Default.Properties.To.Label"),shouldIncludeExpression: true, showFilterInModuleBar: true),
+                                                       App.Resources.GetByKey("Entities.Default.Properties.To.Label"),isActive: true, isAdvanced: true),
 
                     new FilterableField<ReservationRow>( reservationRow => filterModel.ClosedOnly==null||
                                                         (filterModel.ClosedOnly==reservationRow.IsClosed),
-                                                        "",shouldIncludeExpression: true, showFilterInModuleBar: true),
+                                                        "",isActive: true, isAdvanced: true),
 
                     new FilterableField<ReservationRow>( reservationRow => filterModel.ProductId==null||
                                                         (filterModel.ProductId==0)||
                                                         (filterModel.ProductId!=null && filterModel.ProductId!=0&&
                                                          filterModel.ProductId==reservationRow.ProductId),
-                                                        App.Resources.GetByKey("Entities.Default.Properties.To.Label"),shouldIncludeExpression: true, showFilterInModuleBar: true)
+                                                        App.Resources.GetByKey("Entities.Default.Properties.To.Label"),isActive: true, isAdvanced: true)
                 };
             this.FilterModel = filterModel;
         }

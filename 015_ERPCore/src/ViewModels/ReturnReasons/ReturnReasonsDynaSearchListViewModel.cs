@@ -4,7 +4,6 @@ using System.Windows.Threading;
 using ERP.Database.DynaSearchs;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Services;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ReturnReasons;

@@ -9,7 +9,6 @@ namespace ERP.Core.ViewModels.SalesCatalogRowUpdates
     using System.Threading;
     using System.Threading.Tasks;
     using System.Windows;
-    using ERP.Core.Global.View;
     using ERP.Core.Interfaces;
     using ERP.Core.Models;
     using ERP.Core.ViewModels.Base;

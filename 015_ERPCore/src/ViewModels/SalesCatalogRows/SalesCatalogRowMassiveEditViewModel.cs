@@ -23,13 +23,10 @@ using static ERP.Domain.DatabaseContextManager.ConnectionStringsManager;
 using static ERP.Core.ViewModels.Base.BaseViewModel.EditingModes;
 using static ERP.Domain.Components.AppSettings;
 using ERP.Domain.Services;
-using ERP.Core.ViewModels.DynaSearchModels.DynaSearch;
 using static ERP.Domain.Utilities.MathExtensions.MathExtensions;
 using ERP.Domain.ComboBoxItems;
 using ERP.Core.ViewModels.CustomersView;
-using ERP.Core.ViewModels.CustomersDestinations;
 using ErpDatabase = ERP.Database.ErpDatabaseContainer;
-using static ERP.Core.Extensions.ErpExtensions;
 using ERP.Core.ViewModels.ProductsView;
 
 namespace ERP.Core.ViewModels.SalesCatalogRows

@@ -1,15 +1,12 @@
 using ERP.Core.Components;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Providers;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.SalesCatalogRows;
-using ERP.Core.Utils;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.ViewModels.Dialogs;
-using ERP.Core.ViewModels.Production.SuppliesSubAssembliesProduction;
 using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.Components.NotificationAlert;

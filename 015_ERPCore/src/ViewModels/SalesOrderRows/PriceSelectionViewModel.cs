@@ -8,6 +8,7 @@ using ERP.Core.Interfaces;
 using ERP.Core.Components;
 using System.Data.Entity;
 using ERP.Core.ViewModels.Base;
+using ERP.Database.Views;
 
 namespace ERP.Core.ViewModels.SalesOrderRows
 {

@@ -5,8 +5,6 @@ using ERP.Database.Views;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Domain.Exceptions.ArticleItems;
-using ERP.Domain.Exceptions.Shared;
 using Notification.Wpf;
 using System;
 using System.Collections.Generic;

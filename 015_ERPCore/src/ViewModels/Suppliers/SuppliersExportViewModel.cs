@@ -5,7 +5,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Extensions;
-using ERP.Domain.Utils;
 
 namespace ERP.Core.ViewModels.Suppliers
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ERP.Core.ViewModels.Base;
 using ERP.Database.DynaSearchs;
-using ERP.Core.Services;
 
 namespace ERP.Core.ViewModels.SuppliersView
 {

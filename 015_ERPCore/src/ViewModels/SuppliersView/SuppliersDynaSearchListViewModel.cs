@@ -7,10 +7,7 @@ using ERP.Core.ViewModels.Base;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Database.DynaSearchs;
 using ERP.Database;
-using ERP.Core.UserControls.SuppliersView;
-using ERP.Core.Services;
 using System.Windows.Controls;
-using ERP.Core.Events;
 using System.Windows.Threading;
 using Supplier = ERP.Database.Supplier;
 

@@ -1,4 +1,3 @@
-using ERP.Core.UserControls.SuppliersView;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Controls;
 using ERP.Database;
 using ERP.Core.Models;
-using ERP.Domain.Enums;
 using ERP.Core.ViewModels.Base;
 using System.Linq.Expressions;
 using ERP.Database.Views;

@@ -1,8 +1,6 @@
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.SuppliersView;
 using ERP.Core.UserControls.Suppliers;
-using ERP.Core.Localization;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Suppliers;
 using ERP.Database;
@@ -12,8 +10,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Data.Entity;
 using ERP.Core.Interfaces.ViewModels;
-using ERP.Core.UserControls.ApplicationFunctionalities.Buttons;
-using ERP.Core.UserControls.BomsViews.RelatedBom;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Database.Views;
 

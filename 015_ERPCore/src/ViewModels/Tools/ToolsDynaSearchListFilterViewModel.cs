@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ToolModel = ERP.Core.Models.ToolModel;
 using System.Linq.Expressions;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.DynaSearchList;
 using System.Threading.Tasks;
 using ERP.Database.DynaSearchs;
 

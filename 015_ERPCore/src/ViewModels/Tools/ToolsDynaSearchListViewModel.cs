@@ -1,5 +1,4 @@
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.DynaSearchList;
 using ERP.Database.DynaSearchs;
 
 namespace ERP.Core.ViewModels.Tools

@@ -55,34 +55,34 @@ namespace ERP.Core.ViewModels.TrayAssemblyCosts
                     new FilterableViewField<TrayAssemblyCostItem>(trayAssemblyCost =>
                         SupplierId == null || (SupplierId != null && SupplierId.Value == trayAssemblyCost.SupplierId),
                         App.Resources.GetByKey("Entities.Default.Properties.Supplier.Label", null),
-                        isSelectable: true),
+                        isAdvanced: true),
 
                     new FilterableViewField<TrayAssemblyCostItem>(trayAssemblyCost =>
                         CustomerId == null || (CustomerId != null && CustomerId.Value == trayAssemblyCost.CustomerId),
                         App.Resources.GetByKey("Entities.Default.Properties.Customer.Label", null),
-                        isSelectable: true),
+                        isAdvanced: true),
 
                     new FilterableViewField<TrayAssemblyCostItem>(trayAssemblyCost =>
                         ProductId == null || (ProductId != null && ProductId.Value == trayAssemblyCost.ProductId),
                         App.Resources.GetByKey("Entities.Product.Properties.Product.Label", null),
-                        isSelectable: true),
+                        isAdvanced: true),
 
                     new FilterableViewField<TrayAssemblyCostItem>(trayAssemblyCost =>
                         DbFunctions.TruncateTime(trayAssemblyCost.EffectiveDate) <= DbFunctions.TruncateTime(DateTime.Now) &&
                         DbFunctions.TruncateTime(trayAssemblyCost.ExpirationDate) >= DbFunctions.TruncateTime(DateTime.Now),
                         App.Resources.GetByKey("Entities.SalesCatalog.Properties.ShowActives.Label", null),
-                        mixedFilterName: "ActiveOrExpired"),
+                        group: "ActiveOrExpired"),
 
                     new FilterableViewField<TrayAssemblyCostItem>(trayAssemblyCost =>
                         trayAssemblyCost.ExpirationDate < DateTime.Today,
                         App.Resources.GetByKey("Entities.QualityCatalog.Properties.ShowExpired.Label", null),
                         false,
-                        mixedFilterName: "ActiveOrExpired"),
+                        group: "ActiveOrExpired"),
 
                     new FilterableViewField<TrayAssemblyCostItem>(trayAssemblyCost =>
                         ToolFamilyId == null || (trayAssemblyCost.ToolFamilyId == ToolFamilyId),
                         App.Resources.GetByKey("Entities.ToolFamilies.Properties.ToolFamily.Label", null),
-                        isSelectable: true)
+                        isAdvanced: true)
                 });
             }
         }

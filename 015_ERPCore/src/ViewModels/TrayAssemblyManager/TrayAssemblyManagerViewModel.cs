@@ -109,7 +109,7 @@ namespace ERP.Core.ViewModels.TrayAssemblyManager
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 dbContext.Configuration.LazyLoadingEnabled = true;
-                var finishedGood = ComboBoxItems.ProductGroupProductTypes.FinishedGood;
+                var finishedGood = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood;
                 // Only finished goods that are not deleted are sent, one awaited call per product,
                 // so the uploads run in sequence while the context and its lazy loading stay open.
                 var products = dbContext.Products.Where(x => !x.IsDeleted && x.ProductGroup.Material.ProductTypeId == finishedGood);

@@ -6,7 +6,6 @@ namespace ERP.Core.ViewModels.TrayAssemblyManager
     using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
-    using ERP.Core.Extensions;
     using ERP.Core.Models;
     using ERP.Core.UserControls.ApplicationFunctionalities;
     using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;

@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.Base;
-using ERP.Database.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

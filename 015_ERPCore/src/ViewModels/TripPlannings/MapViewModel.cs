@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using ERP.Core.ViewModels.Base;
-using ERP.Database.Context;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Database.Views;

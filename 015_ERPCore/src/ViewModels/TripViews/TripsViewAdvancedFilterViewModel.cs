@@ -1,16 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using ERP.Core.Controls;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.CustomersView;
-using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.SuppliersView;
 using ERP.Database;
 using ERP.Database.Views;
-using ERP.Domain.Enums;
-using ERP.Domain.Managers;
 using System.Data.Entity;
 
 namespace ERP.Core.ViewModels.TripViews
