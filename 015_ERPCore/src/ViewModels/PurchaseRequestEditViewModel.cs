@@ -179,7 +179,7 @@ namespace ERP.Core.ViewModels
 
                         // First throws when the product id matches no row, so this list can only
                         // be read once a valid product is set.
-                        var product = context.Products.Where(x => x.Id == base.Model.Entity.ProductId).Include(q => q.MainMeasureUnit).Include(x => x.AlternativeMeasureUnit).First();
+                        var product = context.Products.Where(x => x.Id == Model.Entity.ProductId).Include(q => q.MainMeasureUnit).Include(x => x.AlternativeMeasureUnit).First();
                         this._measureUnitComboItems.Add(product.MainMeasureUnitId, product.MainMeasureUnit.Code);
                         // Main and alternative unit may be the same unit; the check avoids a
                         // duplicate-key exception in that case.
@@ -903,7 +903,7 @@ namespace ERP.Core.ViewModels
         {
             // A None result stops the operation and Close also closes this window; any other
             // result goes on.
-            ValidationResultItem validationResultItem = await PurchaseValidationHelper.ManageValidation(this.Window, this.Model.Entity.Id);
+            ValidationResultItem validationResultItem = await PurchaseValidationHelper.ManageValidation<PurchaseRequest>(this.Window, this.Model.Entity.Id);
             switch (validationResultItem.RequiredActionType)
             {
                 case RequiredActionType.None:
@@ -997,7 +997,7 @@ namespace ERP.Core.ViewModels
         private async Task CreatePurchaseOrders()
         {
             // Same validation gate as for queuing: None aborts, Close also closes this window.
-            ValidationResultItem validationResultItem = await PurchaseValidationHelper.ManageValidation(this.Window, this.Model.Entity.Id);
+            ValidationResultItem validationResultItem = await PurchaseValidationHelper.ManageValidation<PurchaseRequest>(this.Window, this.Model.Entity.Id);
             switch (validationResultItem.RequiredActionType)
             {
                 case RequiredActionType.None:
@@ -1148,7 +1148,7 @@ namespace ERP.Core.ViewModels
                 SizeToContent = SizeToContent.Manual
             };
 
-            WindowsManager.OpenWindow(addWindow, PurchaseRequestModel.ConsumeTransactionType.Description, onCloseAction: () =>
+            WindowsManager.OpenWindow(addWindow, PurchaseRequestModel.ConsumeTransactionType.Description, onClosed: () =>
             {
                 // If a transaction row now exists for this request the consume was saved, so the
                 // request window is closed as well.

@@ -340,7 +340,7 @@ namespace ERP.Core.ViewModels
                 NotifyPropertyChanged(nameof(CurrencyId));
 
                 // Sends the notes inherited from the customer as alerts for this quote window.
-                NotificationAlertManager.SendMany(Model.GetInheritedNotes(false).Select(x => x.Id).ToList(), Model.EntityName, nameof(Customer), nameof(WindowArea));
+                NotificationAlertManager.SendMany(Model.GetInheritedNotes(false).Select(x => x.Id).ToList(), Model.EntityName, nameof(Customer), "WindowArea");
             }
         }
 
@@ -512,7 +512,7 @@ namespace ERP.Core.ViewModels
                 model.ShouldPrintQuality = Model.ShouldPrintQuality;
 
                 IGenericFormatExporter<Quote> exporter = new PdfExporter<Quote>() { DataSource = model };
-                var file = await Exporter.ExportTask<Quote>(exporter, pdfTemplateModel, loadInDialog: false);
+                var file = await Exporter.ExportTask<Quote>(exporter, pdfTemplateModel);
                 files.Add(file);
             }
 

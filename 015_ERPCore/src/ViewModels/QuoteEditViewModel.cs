@@ -345,7 +345,7 @@ namespace ERP.Core.ViewModels
                         Model.Entity.QuoteRows,
                         Model.Entity,
                         DbContext,
-                        recalculationAction: null);
+                        refreshCustomerRisk: null);
                     // Rows are always editable in this screen.
                     _quoteRowsInnerEditableListViewModel.IsEditMode = true;
                 }
@@ -623,7 +623,7 @@ namespace ERP.Core.ViewModels
                     // Sheets orders are reset to the empty document number and are added and saved
                     // through the new window's own context before that window is shown.
                     model.Entity.DocumentNumber = model.EmptyDocumentNumber;
-                    DynaWindow dynaWindow = new AddWindow(new DynaSheetsOrderAdd(modelList: null, model: new DynaSheetsOrderModel(model.Entity), includeDynas: false), false);
+                    DynaWindow dynaWindow = new AddWindow(new DynaSheetsOrderAdd(null, new DynaSheetsOrderModel(model.Entity)), false);
 
                     (dynaWindow.DataContext as BaseViewModel).DbContext.Orders.Add(model.Entity);
                     (dynaWindow.DataContext as BaseViewModel).DbContext.SaveChanges();
@@ -636,7 +636,7 @@ namespace ERP.Core.ViewModels
                 }
                 else
                 {
-                    DynaWindow dynaWindow = new AddWindow(new CasesOrderAdd(orderModel: model), false) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
+                    DynaWindow dynaWindow = new AddWindow(new CasesOrderAdd(null, model), false) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
                     WindowsManager.OpenWindow(dynaWindow, "Orders.OrderAdd.Title.Label", () => Window.Close());
                 }
             }
@@ -724,7 +724,7 @@ namespace ERP.Core.ViewModels
 
             // A revision keeps the same document number and raises the revision number by one, for
             // example revision 2 becomes 3. A plain copy keeps whatever number Duplicate assigned.
-            if (duplicateResult == DuplicateResultType.IncreaseRevisionNumber)
+            if (duplicateResult == DuplicateResultType.Review)
             {
                 tempModel.Entity.DocumentNumber = Model.Entity.DocumentNumber;
                 tempModel.Entity.RevisionNumber = Model.Entity.RevisionNumber + 1;
@@ -780,7 +780,7 @@ namespace ERP.Core.ViewModels
             child.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             child.SetStaticDimensions(1000, 600);
 
-            WindowsManager.OpenWindowDialog(child, Window, Core.Properties.Resources.Quotes_SetClosingCode_Text, closeAction: null, onClosingFunc: _onQuoteRowsClosingCodeSelectionClosing);
+            WindowsManager.OpenWindowDialog(child, Window, Core.Properties.Resources.Quotes_SetClosingCode_Text, null, _onQuoteRowsClosingCodeSelectionClosing);
 
             // Save goes ahead only if every listed row ends with a non-null, non-zero closing code
             // after the dialog.

@@ -353,7 +353,7 @@ public class QuoteRowEditViewModel : BaseEditViewModel<QuoteRowModel, QuoteRow>
 	{
 		if (CustomizedCode.IsBeta)
 		{
-			EstimatesViewListViewModel.OpenEstimate(Model.Entity.EstimateId.Value, EstimateEditMode.READ);
+			EstimatesViewListViewModel.OpenEstimate(Model.Entity.EstimateId.Value, EstimateEditMode.View);
 			return;
 		}
 

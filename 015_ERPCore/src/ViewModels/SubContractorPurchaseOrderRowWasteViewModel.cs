@@ -22,6 +22,17 @@ namespace ERP.Core.ViewModels
     /// </summary>
     public class SubContractorPurchaseOrderRowWasteViewModel : BaseViewModel
     {
+        /// <summary>
+        /// Where an item stands in this screen: visited (waiting for a choice), skipped, or with its
+        /// waste movements to be created.
+        /// </summary>
+        public enum Status
+        {
+            Waiting,
+            Skipped,
+            Created
+        }
+
         #region Commands
 
         private DelegateCommand _addWasteQuantityCommand;

@@ -6,7 +6,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.DynaSync;
-using GeographicsSearchListViewModel = ERP.Core.ViewModels.Entities.Geographics.GeographicsSearchListViewModel;
 
 
 namespace ERP.Core.ViewModels
@@ -49,7 +48,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Created lazily because it reads the plant's CityId, so Model must already
                     // hold a Plant when this is first read.
-                    _geographicsSearchListViewModel = new GeographicsSearchListViewModel(cityId:Model.Entity.Plant.CityId, window:Window);
+                    _geographicsSearchListViewModel = new GeographicsSearchListViewModel(Model.Entity.Plant.CityId, Window);
                 }
 
                 return _geographicsSearchListViewModel;

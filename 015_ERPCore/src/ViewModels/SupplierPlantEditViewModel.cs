@@ -42,7 +42,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_geographicsSearchListViewModel == null)
                 {
-                    _geographicsSearchListViewModel = new GeographicsSearchListViewModel(cityId: Model.Entity.Plant.CityId, window: Window);
+                    _geographicsSearchListViewModel = new GeographicsSearchListViewModel(Model.Entity.Plant.CityId, Window);
                 }
 
                 return _geographicsSearchListViewModel;

@@ -4,7 +4,6 @@ using ERP.Core.UserControls.SuppliersPlants;
 using System.Collections.ObjectModel;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using DynaMultilang = ERP.Resources.Strings.Strings;
 
 namespace ERP.Core.ViewModels
 {
@@ -27,12 +26,12 @@ namespace ERP.Core.ViewModels
         {
             // New plants start with the "######" code placeholder, which
             // SupplierPlantAddViewModel.SaveAsync replaces with the next counter code.
-            WindowsManager.OpenWindowDialog(new AddWindow(userControl:new SupplierPlantAdd(this, new SupplierPlantModel(new SupplierPlant(){Plant=new Plant(){Code= "######" }}))), this.Window, "Plants.PlantAdd.Title.Label");
+            WindowsManager.OpenWindowDialog(new AddWindow(new SupplierPlantAdd(this, new SupplierPlantModel(new SupplierPlant(){Plant=new Plant(){Code= "######" }}))), this.Window, "Plants.PlantAdd.Title.Label");
         }
 
         public override void Edit(SupplierPlantModel model)
         {
-            WindowsManager.OpenWindowDialog(new EditWindow(userControl: new SupplierPlantEdit(this, model)), this.Window, "Plants.PlantEdit.Title.Label");
+            WindowsManager.OpenWindowDialog(new EditWindow(new SupplierPlantEdit(this, model)), this.Window, "Plants.PlantEdit.Title.Label");
         }
 
         /// <summary>

@@ -90,7 +90,7 @@ namespace ERP.Core.ViewModels
 				{
 					// A missing hive product id falls back to 0 through GetValueOrDefault, which
 					// the search list receives as its selected id.
-					_productsDynaSearchListViewModel = new ProductsDynaSearchListViewModel(Model.ToolModel.Entity.ToolDetail.HiveProductId.GetValueOrDefault(), Window, isChild: true);
+					_productsDynaSearchListViewModel = new ProductsDynaSearchListViewModel(Model.ToolModel.Entity.ToolDetail.HiveProductId.GetValueOrDefault(), Window, true);
                     _productsDynaSearchListViewModel.CanAddPermission = false;
 
 					var productTypeId = ProductGroupProductTypes.FinishedGood;
@@ -112,7 +112,7 @@ namespace ERP.Core.ViewModels
                 if (_toolTraceProductsDynaSearchListViewModel == null)
                 {
                     // As above, a null ToolTraceProductId is passed as 0.
-                    _toolTraceProductsDynaSearchListViewModel = new ProductsDynaSearchListViewModel(Model.ToolModel.Entity.ToolTraceProductId.GetValueOrDefault(), Window, isChild: true);
+                    _toolTraceProductsDynaSearchListViewModel = new ProductsDynaSearchListViewModel(Model.ToolModel.Entity.ToolTraceProductId.GetValueOrDefault(), Window, true);
 
                     var productTypeId = ProductGroupProductTypes.ToolTraceProduct;
                     _toolTraceProductsDynaSearchListViewModel.DefaultWhereExpressions

@@ -563,7 +563,7 @@ namespace ERP.Core.ViewModels
 
             // The cast yields null when the source list is not a ProductsEditableListViewModel,
             // and ToolProductAdd then gets a null list.
-            AddWindow window = new AddWindow(new ToolProductAdd(SourceEditableListViewModel as ProductsEditableListViewModel, newProductModel), canOpenInNewWindow: false)
+            AddWindow window = new AddWindow(new ToolProductAdd(SourceEditableListViewModel as ProductsEditableListViewModel, newProductModel), false)
             {
                 WindowState = System.Windows.WindowState.Maximized,
                 SizeToContent = System.Windows.SizeToContent.Manual

@@ -264,9 +264,9 @@ namespace ERP.Core.ViewModels
                                 .Where(x => x.Id == item.Id && x.BomDetail.BomId == item.Id && !x.IsDeleted)
                                 .First();
                                 toUpdate.BomDetail.StandardLabelType = CustomerData.StandardLabelType;
-                                toUpdate.BomDetail.StandardLabelQuantity = CustomerData.StandardLabelQuantity;
+                                toUpdate.BomDetail.StandardLabelQuantity = (int?)CustomerData.StandardLabelQuantity;
                                 toUpdate.BomDetail.CustomLabelType = CustomerData.CustomLabelType;
-                                toUpdate.BomDetail.CustomLabelQuantity = CustomerData.CustomLabelQuantity;
+                                toUpdate.BomDetail.CustomLabelQuantity = (int?)CustomerData.CustomLabelQuantity;
                                 // SyncDataAdd gets the same context before SaveChanges, so
                                 // whatever it records is saved with the label changes.
                                 BomModel.SyncDataAdd(db, toUpdate, false);

@@ -329,7 +329,7 @@ namespace ERP.Core.ViewModels.PurchaseRequests
         {
             // The count callback keeps AttachmentsCount in step with changes made in the
             // attachments view.
-            get => _attachmentsViewModelDataContext ?? (_attachmentsViewModelDataContext = new AttachmentsViewModel<PurchaseRequest, PurchaseRequestModel>(DbContext.AttachmentTypes, DbContext.Attachments, model: Model, readOnly: false, countChangedDelegate: count => AttachmentsCount = count));
+            get => _attachmentsViewModelDataContext ?? (_attachmentsViewModelDataContext = new AttachmentsViewModel<PurchaseRequest, PurchaseRequestModel>(DbContext.AttachmentTypes, DbContext.Attachments, model: Model, viewMode: false, refreshAttachmentsCount: count => AttachmentsCount = count));
         }
 
         public virtual int? AttachmentsCount
@@ -355,7 +355,7 @@ namespace ERP.Core.ViewModels.PurchaseRequests
 
         public virtual NotesViewModel<PurchaseRequest, PurchaseRequestModel> NotesViewModelDataContext
         {
-            get => _notesViewModelDataContext ?? (_notesViewModelDataContext = new NotesViewModel<PurchaseRequest, PurchaseRequestModel>(DbContext.NoteUsages, DbContext.Notes, model: Model, readOnly: false, countChangedDelegate: count => NotesCount = count));
+            get => _notesViewModelDataContext ?? (_notesViewModelDataContext = new NotesViewModel<PurchaseRequest, PurchaseRequestModel>(DbContext.NoteUsages, DbContext.Notes, model: Model, viewMode: false, refreshNotesCount: count => NotesCount = count));
         }
 
         public virtual int? NotesCount

@@ -21,7 +21,7 @@ namespace ERP.Core.ViewModels.PurchaseRequests
     public class PurchaseRequestSetRejectionReasonViewModel : BaseViewModel
     {
         public PurchaseRequestSetRejectionReasonViewModel(List<Database.Views.PurchaseRequestItem> rejectedItems, bool isConsume, Action performRejection)
-            : base(startTimer: true)
+            : base(true)
         {
             _isConsume = isConsume;
 

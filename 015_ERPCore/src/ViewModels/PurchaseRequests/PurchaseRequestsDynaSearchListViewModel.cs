@@ -49,7 +49,7 @@ namespace ERP.Core.ViewModels.PurchaseRequests
         public override void InitializeViewModel(bool shouldLoadAdvancedFilters = true)
         {
             // By default the list is ordered by document number, newest first.
-            DefaultOrderExpressions.Add(new OrderExpression(property: $"{nameof(PurchaseRequestDynaSearchItem.DocumentNumber)}", order: OrderMode.DESC));
+            DefaultOrderExpressions.Add(new OrderExpression(name: $"{nameof(PurchaseRequestDynaSearchItem.DocumentNumber)}", orderMode: OrderMode.DESC));
         }
 
         #region Commands Methods

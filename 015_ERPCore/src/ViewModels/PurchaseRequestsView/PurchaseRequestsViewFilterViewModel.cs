@@ -18,7 +18,7 @@ using ERP.Core.Helpers;
 using Color = System.Windows.Media.Color;
 using Resources = ERP.Core.Properties.Resources;
 using SaveFileDialog = Microsoft.Win32.SaveFileDialog;
-using Customer = ERP.Database.Entities.Customer;
+using Customer = ERP.Database.Customer;
 
 namespace ERP.Core.ViewModels.PurchaseRequestsView
 {

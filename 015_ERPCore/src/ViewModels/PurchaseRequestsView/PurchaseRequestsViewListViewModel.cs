@@ -422,7 +422,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                             BuildList();
 
                             WindowsManager.OpenWindow(
-                                new EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrder.Id, isList: true))
+                                new EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrder.Id, isFromPurchaseRequest: true))
                                 {
                                     WindowState = WindowState.Maximized,
                                     SizeToContent = SizeToContent.Manual
@@ -444,7 +444,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                             ViewsDbContext = null;
                             BuildList();
                             WindowsManager.OpenWindow(
-                        new EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrder.Id, isList: true))
+                        new EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrder.Id, isFromPurchaseRequest: true))
                         {
                             WindowState = WindowState.Maximized,
                             SizeToContent = SizeToContent.Manual
@@ -563,7 +563,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                     // One maximized edit window opens per created order; closing any of them
                     // reloads the list.
                     WindowsManager.OpenWindow(
-                      new EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrderId, isList: true))
+                      new EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrderId, isFromPurchaseRequest: true))
                       {
                           WindowState = WindowState.Maximized,
                           SizeToContent = SizeToContent.Manual
@@ -1252,7 +1252,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                     dbContext.NoteUsages,
                     dbContext.Notes,
                     entity,
-                    readOnly: !this.CanEditPermission);
+                    viewMode: !this.CanEditPermission);
 
                 var notesWindow = new NotesWindow(notesViewModel);
 

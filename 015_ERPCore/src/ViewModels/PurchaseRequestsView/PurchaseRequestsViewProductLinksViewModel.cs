@@ -77,7 +77,7 @@ public class PurchaseRequestsViewProductLinksViewModel : BaseViewModel
 
     public void ViewBom(int? id)
     {
-        _ = BomsViewListViewModel.OpenEditWindow((int)id, null, null);
+        BomsViewListViewModel.OpenEditWindow((int)id, null, null);
     }
 
     public bool CanViewOrder(int? param)
@@ -97,7 +97,7 @@ public class PurchaseRequestsViewProductLinksViewModel : BaseViewModel
         if (order is null)
             return;
 
-        _ = OrderRowsViews.OrderRowsViewListViewModel.OpenEditWindow(order.Id, null, null);
+        OrderRowsViews.OrderRowsViewListViewModel.OpenEditWindow(order.Id, null, null);
     }
 
     public PurchaseRequestsViewProductLinksViewModel(int productId) : base(true)

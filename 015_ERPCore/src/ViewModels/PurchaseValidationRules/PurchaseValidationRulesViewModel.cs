@@ -123,7 +123,7 @@ namespace ERP.Core.ViewModels.PurchaseValidationRules
 
         private CancellationToken _currentCancellationToken = CancellationToken.None;
 
-        public PurchaseValidationRulesViewModel() : base(enableNotification: true)
+        public PurchaseValidationRulesViewModel() : base(true)
         {
             LoadPurchaseValidationRules();
         }

@@ -59,7 +59,7 @@ namespace ERP.Core.ViewModels.SalesCatalogRowUpdates
         /// </summary>
         public async Task ViewSalesCatalogRow( int Id )
         {
-            WindowsManager.OpenWindow( new ViewWindow( new SalesCatalogRowEdit( null, Id ), false ), title: "SalesCatalogRows.SalesCatalogRowEdit.Title.Label" );
+            WindowsManager.OpenWindow( new ViewWindow( new SalesCatalogRowEdit( null, Id ), false ), "SalesCatalogRows.SalesCatalogRowEdit.Title.Label" );
         }
         #endregion Event Handlers
 

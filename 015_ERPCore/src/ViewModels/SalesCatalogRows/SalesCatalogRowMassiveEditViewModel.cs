@@ -20,7 +20,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using static ERP.Domain.DatabaseContextManager.ConnectionStringsManager;
-using static ERP.Core.ViewModels.Base.BaseViewModel.EditingModes;
 using static ERP.Domain.Components.AppSettings;
 using ERP.Domain.Services;
 using static ERP.Domain.Utilities.MathExtensions.MathExtensions;

@@ -20,6 +20,7 @@ using ERP.Domain.ComboBoxItems;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
+using Timer = System.Windows.Forms.Timer;
 
 namespace ERP.Core.ViewModels.TripRowPallets
 {
@@ -400,7 +401,7 @@ namespace ERP.Core.ViewModels.TripRowPallets
         /// </summary>
         public void OpenPallet()
         {
-            WindowsManager.OpenWindow(new ViewWindow(new PalletView(new PalletModel(SelectedCollectionItem.Model.Pallet))));
+            WindowsManager.OpenWindow(new ViewWindow(new PalletView(new PalletModel(SelectedCollectionItem.Model.Pallet))), "Pallets.PalletView.Title.Label");
         }
 
         /// <summary>
@@ -627,7 +628,7 @@ namespace ERP.Core.ViewModels.TripRowPallets
                         // the removed row's position.
                         TripRowPallet newEntity = new TripRowPallet();
                         newEntity.PalletId = db.Id;
-                        newEntity.Quantity = db.Quantity;
+                        newEntity.Quantity = db.Quantity.GetValueOrDefault();
                         TripRowPalletModel newModel = new TripRowPalletModel(newEntity);
                         TripRowPalletCollectionItemViewModels.Add(new TripRowPalletCollectionItemViewModel(newModel, Window, DbContext, this, UpdatePropertiesData));
                     }
