@@ -92,6 +92,16 @@ namespace ERP.Database
             set { SetProperty(ref _comboBoxId, value, nameof(ComboBoxId)); }
         }
 
+        /// <summary>
+        /// Takes a custom prefix (e.g. "Pack@") out of the group, so that the group is shown
+        /// without it.
+        /// </summary>
+        public void PurgeGroup(string prefix)
+        {
+            if (Group != null)
+                Group = Group.Replace(prefix, string.Empty);
+        }
+
         public virtual Table Table { get; set; }
         public virtual ComboBox ComboBox { get; set; }
     }

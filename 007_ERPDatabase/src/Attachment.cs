@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
 
 namespace ERP.Database
 {
@@ -79,6 +80,12 @@ namespace ERP.Database
         }
 
         public virtual AttachmentType AttachmentType { get; set; }
-        public virtual ProductTransaction EntityObject { get; set; }
+
+        /// <summary>
+        /// The entity in memory the attachment belongs to, for a record not stored yet; not a
+        /// column.
+        /// </summary>
+        [NotMapped]
+        public BaseEntity EntityObject { get; set; }
     }
 }

@@ -33,6 +33,12 @@ namespace ERP.Database
         /// </summary>
         public static bool IsAuthentication<TEntity>() => typeof(TEntity).Namespace == typeof(Authentication.User).Namespace;
 
+        /// <summary>
+        /// The entity's type name as note usages and attachment types store it; a lazy-loading
+        /// proxy gives the name of the entity it stands for.
+        /// </summary>
+        public string GetEntityName() => System.Data.Entity.Core.Objects.ObjectContext.GetObjectType(GetType()).Name;
+
         [NotMapped]
         [BsonIgnore]
         public virtual bool IsSelected

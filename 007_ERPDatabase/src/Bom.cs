@@ -35,6 +35,9 @@ namespace ERP.Database
             BomDetailBctValues = new ObservableCollection<BomDetailBctValue>();
             BomRawMaterialRestrictions = new ObservableCollection<BomRawMaterialRestriction>();
             BomScoreTypes = new ObservableCollection<BomScoreType>();
+            BomAlternativeCycles = new ObservableCollection<BomAlternativeCycle>();
+            BomAlternativeSheet = new ObservableCollection<BomAlternativeSheet>();
+            Versions = new ObservableCollection<Bom>();
         }
 
         public int? BomDetailId
@@ -170,5 +173,14 @@ namespace ERP.Database
         public virtual ObservableCollection<BomRawMaterialRestriction> BomRawMaterialRestrictions { get; set; }
         public virtual ObservableCollection<BomScoreType> BomScoreTypes { get; set; }
         public virtual Bom MainFatherBom { get; set; }
+        public virtual ObservableCollection<BomAlternativeCycle> BomAlternativeCycles { get; set; }
+        /// <summary>
+        /// The alternative sheets of this bom (a collection under the name its callers give it).
+        /// </summary>
+        public virtual ObservableCollection<BomAlternativeSheet> BomAlternativeSheet { get; set; }
+        /// <summary>
+        /// The boms that are versions of this one (their OriginalVersionId is its Id).
+        /// </summary>
+        public virtual ObservableCollection<Bom> Versions { get; set; }
     }
 }

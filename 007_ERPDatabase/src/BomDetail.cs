@@ -35,7 +35,7 @@ namespace ERP.Database
         private decimal _m2Sheet;
         private decimal _m2Tool;
         private decimal _m2Unit;
-        private string _noTrimRequired;
+        private bool _noTrimRequired;
         private int? _objectTypeId;
         private int _pieceLength;
         private int _pieceWidth;
@@ -81,6 +81,11 @@ namespace ERP.Database
         private decimal? _stereoBudgetQuantity;
         private decimal? _stereoPurchaseCost;
         private int? _bctStacksPerPallet;
+        private decimal? _bottleBottomDiameter;
+        private decimal? _bottleHeight;
+        private decimal? _bottleNeckDiameter;
+        private int? _bottlesPerBox;
+        private int? _productLineId;
 
         public BomDetail()
         {
@@ -255,7 +260,7 @@ namespace ERP.Database
             set { SetProperty(ref _m2Unit, value, nameof(M2Unit)); }
         }
 
-        public string NoTrimRequired
+        public bool NoTrimRequired
         {
             get { return _noTrimRequired; }
             set { SetProperty(ref _noTrimRequired, value, nameof(NoTrimRequired)); }
@@ -529,6 +534,36 @@ namespace ERP.Database
         {
             get { return _bctStacksPerPallet; }
             set { SetProperty(ref _bctStacksPerPallet, value, nameof(BctStacksPerPallet)); }
+        }
+
+        public decimal? BottleBottomDiameter
+        {
+            get { return _bottleBottomDiameter; }
+            set { SetProperty(ref _bottleBottomDiameter, value, nameof(BottleBottomDiameter)); }
+        }
+
+        public decimal? BottleHeight
+        {
+            get { return _bottleHeight; }
+            set { SetProperty(ref _bottleHeight, value, nameof(BottleHeight)); }
+        }
+
+        public decimal? BottleNeckDiameter
+        {
+            get { return _bottleNeckDiameter; }
+            set { SetProperty(ref _bottleNeckDiameter, value, nameof(BottleNeckDiameter)); }
+        }
+
+        public int? BottlesPerBox
+        {
+            get { return _bottlesPerBox; }
+            set { SetProperty(ref _bottlesPerBox, value, nameof(BottlesPerBox)); }
+        }
+
+        public int? ProductLineId
+        {
+            get { return _productLineId; }
+            set { SetProperty(ref _productLineId, value, nameof(ProductLineId)); }
         }
 
         public virtual Bom Bom { get; set; }

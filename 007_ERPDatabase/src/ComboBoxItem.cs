@@ -37,5 +37,13 @@ namespace ERP.Database
         }
 
         public virtual ComboBox ComboBox { get; set; }
+
+        /// <summary>
+        /// The navigation properties' names, as include paths.
+        /// </summary>
+        public static class NavigationProps
+        {
+            public const string ComboBox = nameof(ComboBoxItem.ComboBox);
+        }
     }
 }

@@ -124,16 +124,18 @@ namespace ERP.Database
         {
             _softDeleteRemovedRows();
             var unboundNotes = _unboundNotes();
+            var unboundAttachments = _unboundAttachments();
             int count = base.SaveChanges();
-            return _bindNotes(unboundNotes) ? count + base.SaveChanges() : count;
+            return _bindNotes(unboundNotes) | _bindAttachments(unboundAttachments) ? count + base.SaveChanges() : count;
         }
 
         public override async Task<int> SaveChangesAsync(CancellationToken cancellationToken)
         {
             _softDeleteRemovedRows();
             var unboundNotes = _unboundNotes();
+            var unboundAttachments = _unboundAttachments();
             int count = await base.SaveChangesAsync(cancellationToken);
-            return _bindNotes(unboundNotes) ? count + await base.SaveChangesAsync(cancellationToken) : count;
+            return _bindNotes(unboundNotes) | _bindAttachments(unboundAttachments) ? count + await base.SaveChangesAsync(cancellationToken) : count;
         }
 
         /// <summary>
@@ -148,6 +150,19 @@ namespace ERP.Database
         {
             notes.ForEach(x => x.TableRecordId = x.EntityObject.Id);
             return notes.Count > 0;
+        }
+
+        /// <summary>
+        /// New attachments of a record not saved yet are bound to it the same way.
+        /// </summary>
+        private List<Attachment> _unboundAttachments() =>
+            ChangeTracker.Entries<Attachment>().Where(x => x.State == EntityState.Added && x.Entity.TableRecordId.GetValueOrDefault() <= 0 && x.Entity.EntityObject != null)
+                .Select(x => x.Entity).ToList();
+
+        private static bool _bindAttachments(List<Attachment> attachments)
+        {
+            attachments.ForEach(x => x.TableRecordId = x.EntityObject.Id);
+            return attachments.Count > 0;
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace ERP.Database
         /// </summary>
         public bool DownloadManually(ErpDatabaseContainer dbContext)
         {
-            if (HasBeenDownloaded || Quantity.GetValueOrDefault() <= 0)
+            if (HasBeenDownloaded || Quantity <= 0)
                 return false;
             HasBeenDownloaded = true;
             dbContext.SaveChanges();
@@ -130,7 +130,7 @@ namespace ERP.Database
 
         private void _addToRow(ProductTransactionRow productTransactionRow)
         {
-            decimal quantity = Quantity.GetValueOrDefault();
+            decimal quantity = Quantity;
             productTransactionRow.ProductTransactionRowPallets.Add(new ProductTransactionRowPallet
             {
                 Pallet = this,

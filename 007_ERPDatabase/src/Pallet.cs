@@ -26,7 +26,7 @@ namespace ERP.Database
         private int? _outboundProductTransactionRowId;
         private int? _productId;
         private int? _productionOrderRowId;
-        private decimal? _quantity;
+        private decimal _quantity;
         private int _sequence;
         private string _sscc;
         private string _trayAssemlbyUnivocString;
@@ -150,7 +150,7 @@ namespace ERP.Database
             set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }
         }
 
-        public decimal? Quantity
+        public decimal Quantity
         {
             get { return _quantity; }
             set { SetProperty(ref _quantity, value, nameof(Quantity)); }

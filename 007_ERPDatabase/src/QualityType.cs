@@ -30,6 +30,7 @@ namespace ERP.Database
         VirtualCardboard,
         VirtualEmptyCardboard,
         ByFluteWithoutMinimumQuantity,
-        Bobbin
+        Bobbin,
+        Generic
     }
 }

@@ -11,10 +11,10 @@ namespace ERP.Database
         private int? _insertModeId;
         private int _machineId;
         private int? _machineProcessingId;
-        private string _numberIn;
-        private string _numberOut;
-        private string _productGroupIdIn;
-        private string _productGroupIdOut;
+        private int _numberIn;
+        private int _numberOut;
+        private int _productGroupIdIn;
+        private int _productGroupIdOut;
         private int _sequence;
         private int? _subcontractorWorkId;
         private int? _routingId;
@@ -42,25 +42,25 @@ namespace ERP.Database
             set { SetProperty(ref _machineProcessingId, value, nameof(MachineProcessingId)); }
         }
 
-        public string NumberIn
+        public int NumberIn
         {
             get { return _numberIn; }
             set { SetProperty(ref _numberIn, value, nameof(NumberIn)); }
         }
 
-        public string NumberOut
+        public int NumberOut
         {
             get { return _numberOut; }
             set { SetProperty(ref _numberOut, value, nameof(NumberOut)); }
         }
 
-        public string ProductGroupIdIn
+        public int ProductGroupIdIn
         {
             get { return _productGroupIdIn; }
             set { SetProperty(ref _productGroupIdIn, value, nameof(ProductGroupIdIn)); }
         }
 
-        public string ProductGroupIdOut
+        public int ProductGroupIdOut
         {
             get { return _productGroupIdOut; }
             set { SetProperty(ref _productGroupIdOut, value, nameof(ProductGroupIdOut)); }

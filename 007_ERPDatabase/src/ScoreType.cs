@@ -12,6 +12,7 @@ namespace ERP.Database
         private string _description;
         private string _externalCode;
         private bool _isDefault;
+        private int? _productId;
 
         public string Code
         {
@@ -42,5 +43,11 @@ namespace ERP.Database
             get { return _isDefault; }
             set { SetProperty(ref _isDefault, value, nameof(IsDefault)); }
         }
+        public int? ProductId
+        {
+            get { return _productId; }
+            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+        }
+
     }
 }

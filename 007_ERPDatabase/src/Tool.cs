@@ -20,7 +20,7 @@ namespace ERP.Database
         private string _description3;
         private int? _fluteDefinitionId;
         private int? _layersPerPallet;
-        private string _m2Conai;
+        private decimal? _m2Conai;
         private int _output;
         private int _output1;
         private int _output2;
@@ -129,7 +129,7 @@ namespace ERP.Database
             set { SetProperty(ref _layersPerPallet, value, nameof(LayersPerPallet)); }
         }
 
-        public string M2Conai
+        public decimal? M2Conai
         {
             get { return _m2Conai; }
             set { SetProperty(ref _m2Conai, value, nameof(M2Conai)); }

@@ -130,6 +130,13 @@ namespace ERP.Domain
         }
 
         /// <summary>
+        /// The same read under the names other callers give the filter and the includes.
+        /// </summary>
+        public IEnumerable<EntityClass> GetEntities(Expression<Func<EntityClass, bool>> filter) => GetEntities(filter, (IEnumerable<string>)null);
+
+        public IEnumerable<EntityClass> GetEntities(Expression<Func<EntityClass, bool>> predicate, IList<string> includes) => GetEntities(predicate, (IEnumerable<string>)includes);
+
+        /// <summary>
         /// Adds a new entity or writes the changes of a stored one; null when nothing was written.
         /// </summary>
         public virtual EntityClass Save(ErpDatabaseContainer dbContext)

@@ -8,5 +8,11 @@ namespace ERP.Database.DynaSearchs
     public class SalesOrderRowDynaSearchItem : BaseDynaSearchItem
     {
         public override int Id { get; set; }
+        public string CustomerCode { get; set; }
+        public string CustomerName1 { get; set; }
+        public string ProductCode { get; set; }
+        public string ProductCustomerReference { get; set; }
+        public string ProductDescription1 { get; set; }
+        public string SalesOrderDocumentNumber { get; set; }
     }
 }

@@ -8,5 +8,7 @@ namespace ERP.Database.DynaSearchs
     public class ToolDynaSearchItem : BaseDynaSearchItem
     {
         public override int Id { get; set; }
+        public string Description1 { get; set; }
+        public string ToolCode { get; set; }
     }
 }

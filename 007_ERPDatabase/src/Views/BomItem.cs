@@ -15,12 +15,23 @@ namespace ERP.Database.Views
 
         public override int Id { get; set; }
         public string BomCode { get; set; }
+        public string AllStereoProductsCodes { get; set; }
+        public decimal? Bct { get; set; }
+        public string BomDetailsProductCategory { get; set; }
         public int BomNumericCode { get; set; }
         public string BomStatusCode { get; set; }
         public string BomStatusDescription { get; set; }
         public int? BomStatusId { get; set; }
+        public decimal? BottleBottomDiameter { get; set; }
+        public decimal? BottleHeight { get; set; }
+        public decimal? BottleNeckDiameter { get; set; }
         public int? BottleQuantityId { get; set; }
+        public string BottleQuantityName { get; set; }
+        public int? BottlesPerBox { get; set; }
         public int? BottlesSchemaId { get; set; }
+        public string BottlesSchemaName { get; set; }
+        public string BottomClosureName { get; set; }
+        public string BoxBodyName { get; set; }
         public string BoxDimensions { get; set; }
         public int BoxHeight { get; set; }
         public string BoxInternalDimensions { get; set; }
@@ -30,6 +41,7 @@ namespace ERP.Database.Views
         public int BoxLength { get; set; }
         public int BoxWidth { get; set; }
         public int? BundlesPerLayer { get; set; }
+        public string BusinessUnitDescription { get; set; }
         public int? BusinessUnitId { get; set; }
         public string CertificationCode { get; set; }
         public string CertificationDescription { get; set; }
@@ -39,6 +51,7 @@ namespace ERP.Database.Views
         public int Commercial2Id { get; set; }
         public int Commercial3Id { get; set; }
         public string CommercialDescription { get; set; }
+        public string CommercialDescriptionList { get; set; }
         public int CommercialId { get; set; }
         public decimal? ConaiWeight { get; set; }
         public string ConvertingScores { get; set; }
@@ -49,6 +62,7 @@ namespace ERP.Database.Views
         public string CustomerName2 { get; set; }
         public string CustomerName3 { get; set; }
         public string CustomerReference { get; set; }
+        public string CustomerStatisticalGroupDescription { get; set; }
         public int? CustomerStatisticalGroupId { get; set; }
         public string CutterCode { get; set; }
         public string CutterDescription { get; set; }
@@ -61,16 +75,27 @@ namespace ERP.Database.Views
         public string DestinationCode { get; set; }
         public int? DestinationId { get; set; }
         public string DestinationName1 { get; set; }
+        public decimal? Ect { get; set; }
         public string FefcoBoxCode { get; set; }
         public int? FefcoBoxId { get; set; }
+        public string FinishingDescription { get; set; }
+        public string FirstCorrugatorScoreTypeCode { get; set; }
         public decimal? FluteThickness { get; set; }
         public decimal GrossM2Unit { get; set; }
         public bool HasAnyMultiBom { get; set; }
         public bool IsEstimateBom { get; set; }
         public bool IsGeneric { get; set; }
+        public string IsGenericString { get; set; }
         public bool IsMultiBom { get; set; }
+        public DateTime? LastEstimateDocumentDate { get; set; }
+        public decimal? LastEstimatePrice { get; set; }
         public DateTime? LastOrderDate { get; set; }
+        public DateTime? LastOrderDocumentDate { get; set; }
+        public DateTime? LastQuoteDocumentDate { get; set; }
+        public decimal? LastQuotePrice { get; set; }
+        public decimal? LastSalesOrderRowPrice { get; set; }
         public int? LayersPerPallet { get; set; }
+        public string LocationCode { get; set; }
         public decimal? M2Conai { get; set; }
         public decimal M2Sheet { get; set; }
         public decimal M2Tool { get; set; }
@@ -79,16 +104,20 @@ namespace ERP.Database.Views
         public int? MultiBomId { get; set; }
         public decimal? NumberOut { get; set; }
         public int? ObjectTypeId { get; set; }
+        public string ObjectTypeName { get; set; }
+        public string OuterlinerColorTranslated { get; set; }
         public string PalletDimensions { get; set; }
         public int? PalletOverallHeight { get; set; }
         public int? PalletOverallLength { get; set; }
         public int? PalletOverallWidth { get; set; }
+        public string PalletSchema { get; set; }
         public string PalletTypeCode { get; set; }
         public string PalletTypeDescription { get; set; }
         public int? PalletTypeId { get; set; }
         public string PieceDimensions { get; set; }
         public int PieceLength { get; set; }
         public int PieceWidth { get; set; }
+        public string PrintableNotes { get; set; }
         public int? ProductCategoryId { get; set; }
         public virtual ObservableCollection<ProductCustomerReferenceItem> ProductCustomerReferenceItems { get; set; }
         public string ProductDescription1 { get; set; }
@@ -117,17 +146,22 @@ namespace ERP.Database.Views
         public decimal? SheetM3 { get; set; }
         public int SheetWidth { get; set; }
         public string StereoCode { get; set; }
+        public string StereoDefinitionKitCode { get; set; }
         public string StereoDescription { get; set; }
+        public string StereoExternalCode { get; set; }
         public int? StereoId { get; set; }
         public string StereoLocationCode { get; set; }
         public string StereoProductGroupCode { get; set; }
         public string ToolDimensions { get; set; }
         public int ToolLength { get; set; }
         public int ToolWidth { get; set; }
+        public string TopClosureName { get; set; }
         public int Type { get; set; }
         public string Username { get; set; }
+        public string VatDescription { get; set; }
         public DateTime VersionDate { get; set; }
         public int BomType { get; set; }
         public string BusinessUnit { get; set; }
+        public DateTime? WentIntoProductionDate { get; set; }
     }
 }

@@ -9,10 +9,25 @@ namespace ERP.Database.Views
     {
         public override int Id { get; set; }
         public int BomId { get; set; }
+        public string BomCode { get; set; }
         public int BomType { get; set; }
+        public decimal Cost { get; set; }
+        public string CustomerCode { get; set; }
         public int? CustomerId { get; set; }
+        public string CustomerName1 { get; set; }
+        public string Description1 { get; set; }
+        public string DestinationCode { get; set; }
+        public string DestinationName1 { get; set; }
         public bool IsInQuote { get; set; }
+        public DateTime? OrderDate { get; set; }
+        public string OrderDocumentNumber { get; set; }
+        public decimal Quantity { get; set; }
+        public DateTime QuoteDate { get; set; }
+        public string QuoteDocumentNumber { get; set; }
         public int? SeriesId { get; set; }
         public DateTime Date { get; set; }
+        public decimal? TotalPrice { get; set; }
+        public decimal? UnitPrice { get; set; }
+        public string UserUsername { get; set; }
     }
 }

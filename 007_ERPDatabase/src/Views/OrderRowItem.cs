@@ -9,6 +9,16 @@ namespace ERP.Database.Views
     {
         public override int Id { get; set; }
         public string ArrivedFromSubcontractor { get; set; }
+        public string ActualSheetDescription1 { get; set; }
+        public decimal? AmountVA { get; set; }
+        public decimal? ArrivalInvoiceValuePerUnit { get; set; }
+        public string ArrivalMainMeasureUnitCode { get; set; }
+        public string ArrivalProductDescription1 { get; set; }
+        public DateTime? ArrivalShippingDate { get; set; }
+        public string ArrivalSupplierCode { get; set; }
+        public string ArrivalSupplierName1 { get; set; }
+        public decimal? ArrivalValuePerUnit { get; set; }
+        public decimal? ArrivedSheets { get; set; }
         public int? BomId { get; set; }
         public string BomIsGeneric { get; set; }
         public int BomType { get; set; }
@@ -21,6 +31,7 @@ namespace ERP.Database.Views
         public decimal BoxLength { get; set; }
         public decimal BoxWidth { get; set; }
         public int? BusinessUnitId { get; set; }
+        public int? ColorNumber { get; set; }
         public int Commercial2Id { get; set; }
         public int Commercial3Id { get; set; }
         public string CommercialDescription { get; set; }
@@ -29,25 +40,35 @@ namespace ERP.Database.Views
         public decimal ConfirmationPrice { get; set; }
         public DateTime? ConfirmationPrintDateTime { get; set; }
         public string Consumed { get; set; }
+        public int? CurrentBomStatus { get; set; }
         public int? CurrentStock { get; set; }
+        public decimal? CurrentStockM3 { get; set; }
         public string CustomerCode { get; set; }
         public int? CustomerId { get; set; }
         public string CustomerName1 { get; set; }
         public string CustomerName2 { get; set; }
         public string CustomerName3 { get; set; }
+        public string CustomerPhoneNumber { get; set; }
         public string CustomerReference { get; set; }
         public DateTime? CustomerReferenceDate { get; set; }
         public string CustomerReferenceFullName { get; set; }
         public int? CustomerReferenceRow { get; set; }
+        public string Cutters { get; set; }
         public string CuttersIds { get; set; }
         public int DecimalsNumber { get; set; }
         public string DeliveryCustomerReference { get; set; }
+        public string DestinationCity { get; set; }
         public string DestinationCode { get; set; }
         public int? DestinationId { get; set; }
         public string DestinationName1 { get; set; }
+        public string DestinationName2 { get; set; }
+        public string DestinationName3 { get; set; }
         public DateTime DocumentDate { get; set; }
         public string DocumentNumber { get; set; }
+        public decimal? EstimatedTransportCost { get; set; }
+        public string FirstDeliveryMode { get; set; }
         public DateTime? FirstOutboundDate { get; set; }
+        public string FirstUnshippedDeliveryAddress { get; set; }
         public int? FluteDefinitionId { get; set; }
         public string FormattedDocumentNumber { get; set; }
         public string FormattedHeaderCustomerReference { get; set; }
@@ -57,6 +78,7 @@ namespace ERP.Database.Views
         public bool? HasStatus { get; set; }
         public string Id2 { get; set; }
         public int Id3 { get; set; }
+        public DateTime? InStockFrom { get; set; }
         public decimal InternallyProducedQuantity { get; set; }
         public string InvoiceMeasureUnitCode { get; set; }
         public bool IsMultiBomOrder { get; set; }
@@ -64,24 +86,42 @@ namespace ERP.Database.Views
         public bool IsRequirementNotManaged { get; set; }
         public bool IsSalesBlocked { get; set; }
         public DateTime? LastOutboundDate { get; set; }
+        public DateTime? LatestBomStatusUpdateTime { get; set; }
+        public string LatestBomStatusUpdateUsername { get; set; }
         public decimal M2Price { get; set; }
         public string M2Sheet { get; set; }
         public string M2Unit { get; set; }
         public string MultiBomCode { get; set; }
+        public string MultiBomDescription { get; set; }
+        public decimal? NetArrivalValuePerUnit { get; set; }
+        public int? NumberOfDistinctDestinations { get; set; }
+        public decimal? NumberOut { get; set; }
         public int? OrderCloseStatusId { get; set; }
         public int? OrderId { get; set; }
         public string OrderedCarton { get; set; }
         public decimal OrderedQuantity { get; set; }
         public string OrderedSubcontractorWorkCarton { get; set; }
+        public decimal? OrderM3 { get; set; }
+        public string OrderNotes { get; set; }
+        public string PalletDisposition { get; set; }
+        public decimal? PalletsCountPrevision { get; set; }
+        public int? PalletsStockCount { get; set; }
         public string PalletTypeCode { get; set; }
         public string PalletTypeDescription { get; set; }
         public int? PalletTypeId { get; set; }
         public int PalletsCount { get; set; }
+        public string PaperCodes { get; set; }
         public decimal PieceLength { get; set; }
+        public int? PlannedDeliveries { get; set; }
         public int? Price { get; set; }
         public int PriceDecimalsNumber { get; set; }
         public string PriceToDivide { get; set; }
+        public int? ProcessedDeliveries { get; set; }
+        public DateTime? ProducedAt { get; set; }
+        public decimal? ProducedM2Sheets { get; set; }
+        public decimal? ProducedM3 { get; set; }
         public decimal ProducedQuantity { get; set; }
+        public decimal? ProducedSheets { get; set; }
         public int? ProductCategoryId { get; set; }
         public string ProductCode { get; set; }
         public string ProductCustomerReference { get; set; }
@@ -89,18 +129,25 @@ namespace ERP.Database.Views
         public string ProductDescription2 { get; set; }
         public string ProductDescription3 { get; set; }
         public int? ProductId { get; set; }
+        public string ProductionClosedYesNo { get; set; }
         public int ProductionContractId { get; set; }
         public DateTime? ProductionDate { get; set; }
+        public string ProductionFlute { get; set; }
         public int ProductionOrderRowContractRowId { get; set; }
         public int? ProductionOrderRowId { get; set; }
         public bool? ProductionOrderRowIsClosed { get; set; }
         public int? ProductionOrderRowRoutingsModeId { get; set; }
+        public string ProductionOrderRowRoutingsModeName { get; set; }
         public bool ProductionOrderRowShouldSync { get; set; }
+        public string ProductionOuterlinerColorName { get; set; }
         public string ProductionQualityCode { get; set; }
         public string ProductionQualityDescription { get; set; }
         public int? ProductionQualityId { get; set; }
         public int? ProductionQualityOuterlinerColorId { get; set; }
+        public string ProgramNumbers { get; set; }
         public string Purchased { get; set; }
+        public decimal? PurchasedProductsTotal { get; set; }
+        public decimal? PurchaseOrdersTotal { get; set; }
         public int QualityStock { get; set; }
         public string QuantityPerPallet { get; set; }
         public string RawMaterialStock { get; set; }
@@ -109,17 +156,29 @@ namespace ERP.Database.Views
         public int? RequestQualityId { get; set; }
         public string ReturnedFromCustomer { get; set; }
         public string RoutingCycle { get; set; }
+        public DateTime? RoutingStatusPlanningDate { get; set; }
+        public DateTime? RoutingStatusProductionDate { get; set; }
         public int RowNumber { get; set; }
+        public string SalesAgent2Code { get; set; }
+        public string SalesAgent2Description { get; set; }
         public int SalesAgent2Id { get; set; }
+        public string SalesAgentCode { get; set; }
+        public string SalesAgentDescription { get; set; }
         public int SalesAgentId { get; set; }
+        public string SalesClosedYesNo { get; set; }
         public int? SalesContractId { get; set; }
         public string SalesOrderRowContractCode { get; set; }
+        public DateTime? SalesOrderRowContractDate { get; set; }
         public int SalesOrderRowContractRowId { get; set; }
         public int? SalesOrderRowId { get; set; }
         public bool? SalesOrderRowIsClosed { get; set; }
+        public DateTime? SalesOrderRowShippingDate { get; set; }
+        public DateTime? SalesQuoteDocumentDate { get; set; }
+        public string SalesQuoteDocumentNumber { get; set; }
         public string SalesRollSize { get; set; }
         public string SemiFinishedPiecesStock { get; set; }
         public string SemiFinishedSheetsStock { get; set; }
+        public string SeriesDescription { get; set; }
         public int SeriesId { get; set; }
         public string SheetDimensions { get; set; }
         public int? SheetLength { get; set; }
@@ -129,10 +188,22 @@ namespace ERP.Database.Views
         public string ShippedToDeposit { get; set; }
         public string ShippedToSubcontractor { get; set; }
         public DateTime? ShippingDate { get; set; }
+        public string Stereos { get; set; }
+        public decimal? SubcontractorWorkCost { get; set; }
+        public decimal? SubcontractorWorkTotal { get; set; }
         public int? SupplierSubContractorId { get; set; }
+        public decimal TotalM2 { get; set; }
+        public decimal? TotalM2Sheet { get; set; }
+        public decimal? TotalPurchasedCarton { get; set; }
+        public int? TotalWeight { get; set; }
         public string TransportArea { get; set; }
         public int? TypeId { get; set; }
+        public decimal? UnitCartonCost { get; set; }
+        public decimal? UnitSubcontractorWorkCost { get; set; }
+        public int? UnitWeight { get; set; }
         public int? UserId { get; set; }
+        public string Username { get; set; }
+        public string VatDescription { get; set; }
         public int? VatId { get; set; }
     }
 }

@@ -645,7 +645,10 @@ namespace ERP.Database.Views
         /// Source items for PalletQualityAdditionalFields. This property is also virtual so Entity
         /// Framework can load it.
         /// </summary>
+        public string LatestNoOutboundTripDocumentNumber { get; set; }
+        public decimal M3 { get; set; }
         public virtual System.Collections.ObjectModel.ObservableCollection<PalletQualityControlAdditionalFieldItem> PalletQualityControlAdditionalFieldItems { get; set; }
+        public int? PalletTypeId { get; set; }
 
         public Dictionary<string, string> FinishedPalletQualityAdditionalFields
         {

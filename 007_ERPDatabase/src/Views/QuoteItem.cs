@@ -15,9 +15,19 @@ namespace ERP.Database.Views
 
         public override int Id { get; set; }
         public int CustomerId { get; set; }
+        public string CarriageTypeDescription { get; set; }
+        public string CustomerName1 { get; set; }
+        public string CustomerName2 { get; set; }
+        public string CustomerName3 { get; set; }
+        public string CustomerReference { get; set; }
+        public string Discounts { get; set; }
         public DateTime DocumentDate { get; set; }
+        public DateTime ExpirationDate { get; set; }
+        public int? NoticeDate { get; set; }
+        public string PaymentMethodDescription { get; set; }
         public virtual ObservableCollection<QuoteRowItem> QuoteRowItems { get; set; }
         public int SeriesId { get; set; }
         public string DocumentNumber { get; set; }
+        public string TransportTypeDescription { get; set; }
     }
 }

@@ -80,6 +80,7 @@ namespace ERP.Database.Views
         private string _payDays;
         private string _vatCode;
         private string _vatDescription;
+        private string _accountingCounterpart;
     /// <summary>
     /// The Id setter writes the backing field directly, as in the other view items.
     /// </summary>
@@ -134,5 +135,6 @@ namespace ERP.Database.Views
         public string PayDays { get => _payDays; set => _payDays = value; }
         public string VatCode { get => _vatCode; set => _vatCode = value; }
         public string VatDescription { get => _vatDescription; set => _vatDescription = value; }
+        public string AccountingCounterpart { get => _accountingCounterpart; set => _accountingCounterpart = value; }
     }
 }

@@ -129,7 +129,7 @@ namespace ERP.Domain.Helpers
             var message = new StringBuilder();
             foreach (var tripRow in tripRows.Where(x => !x.IsDeleted).OrderBy(x => x.Sequence))
             {
-                foreach (var tripRowPallet in tripRow.TripRowPallets.Where(x => !x.IsDeleted && x.Pallet != null && x.Quantity < x.Pallet.Quantity.GetValueOrDefault()))
+                foreach (var tripRowPallet in tripRow.TripRowPallets.Where(x => !x.IsDeleted && x.Pallet != null && x.Quantity < x.Pallet.Quantity))
                     message.AppendLine($"{_rowLabel(tripRow)} {tripRowPallet.Pallet.Sscc}: {tripRowPallet.Quantity:N0} / {tripRowPallet.Pallet.Quantity:N0}");
             }
             return Task.FromResult(message.ToString());

@@ -91,7 +91,7 @@ namespace DynaConnect.Gazella.Requests.Stock
                     {
                         warehouseCode = depositCode,
                         atDate = date.AddDays(-1),
-                        items = pallets.Select(x => new BodyItem { sscc = x.Sscc, productCode = x.Product.Code, quantity = x.Quantity ?? 0 }).ToList(),
+                        items = pallets.Select(x => new BodyItem { sscc = x.Sscc, productCode = x.Product.Code, quantity = x.Quantity }).ToList(),
                     };
                 }
             });

@@ -33,6 +33,13 @@ namespace ERP.Domain.Components.Sorter
         private SortDirection _direction;
         private int _priority;
 
+        /// <summary>
+        /// A column set up by an object initializer (Expression, Priority, Order or Direction).
+        /// </summary>
+        public SortableField()
+        {
+        }
+
         public SortableField(Expression<Func<Entity, object>> key, int direction = 0, int priority = 0)
         {
             Key = key;
@@ -57,14 +64,49 @@ namespace ERP.Domain.Components.Sorter
         public static SortDirection Ascending => SortDirection.Ascending;
         public static SortDirection ASC => SortDirection.Ascending;
 
-        public Expression<Func<Entity, object>> Key { get; }
+        /// <summary>
+        /// The directions and the primary priority as nested members, as other lists name them.
+        /// </summary>
+        public static class OrderBy
+        {
+            public static SortDirection Ascending => SortDirection.Ascending;
+            public static SortDirection Descending => SortDirection.Descending;
+        }
+
+        public static class Orders
+        {
+            public static SortDirection Ascending => SortDirection.Ascending;
+            public static SortDirection Descending => SortDirection.Descending;
+        }
+
+        public static class SortOrders
+        {
+            public static SortDirection Ascending => SortDirection.Ascending;
+            public static SortDirection Descending => SortDirection.Descending;
+        }
+
+        public static class SortBags
+        {
+            public static int PrimarySortBag => 0;
+        }
+
+        public Expression<Func<Entity, object>> Key { get; private set; }
+
+        /// <summary>
+        /// The key under the name the object initializers give it.
+        /// </summary>
+        public Expression<Func<Entity, object>> Expression
+        {
+            get => Key;
+            set => Key = value;
+        }
 
         /// <summary>
         /// A field whose key selects nothing (entity => null) is shown but not sortable.
         /// </summary>
         public bool IsSortable => Key != null && !(Key.Body is ConstantExpression constant && constant.Value == null);
 
-        public SortDirection DefaultDirection { get; }
+        public SortDirection DefaultDirection { get; private set; }
 
         public SortDirection Direction
         {
@@ -74,6 +116,15 @@ namespace ERP.Domain.Components.Sorter
                 _direction = value;
                 NotifyPropertyChanged();
             }
+        }
+
+        /// <summary>
+        /// The initial direction under the name the object initializers give it.
+        /// </summary>
+        public SortDirection Order
+        {
+            get => Direction;
+            set => DefaultDirection = Direction = value;
         }
 
         public int Priority
