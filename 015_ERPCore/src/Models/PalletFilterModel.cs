@@ -184,6 +184,11 @@ namespace ERP.Core.Models
         /// <summary>
         /// A null entity is replaced by a new Pallet, so the base always receives an entity.
         /// </summary>
+        /// <summary>
+        /// The filter model the lists filter with: this one.
+        /// </summary>
+        public ERP.Domain.Interfaces.Models.IFilterModel<Pallet, IGenericTable<ITableField>> FilterModel => this;
+
         public PalletFilterModel(Pallet entity = null) : base(entity ?? new Pallet())
         {
             // Unlike the other fields, the in-stock filter starts preset from a settings value, so

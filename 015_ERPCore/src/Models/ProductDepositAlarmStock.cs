@@ -3,6 +3,7 @@ using System.Data.Entity;
 using System.Linq;
 using ERP.Database;
 using ERP.Domain;
+using FluentValidation;
 
 namespace ERP.Core.Models
 {

@@ -161,6 +161,11 @@ namespace ERP.Core.Models
         private int? _businessUnitId;
         private int? _productLineId;
 
+        /// <summary>
+        /// The filter model the lists filter with: this one.
+        /// </summary>
+        public ERP.Domain.Interfaces.Models.IFilterModel<Product, IGenericTable<ITableField>> FilterModel => this;
+
         public ProductFilterModel(Product entity = null) : base(entity ?? new Product())
         {
             // Each filter starts cleared, and each assignment raises a change notification.

@@ -59,6 +59,11 @@ namespace ERP.Core.Models
         public ProductTransactionReasonModel(ProductTransactionReason entity = null) : base(entity ?? new ProductTransactionReason())
         { }
 
+        /// <summary>
+        /// The deposit type of the reason (its combo box item).
+        /// </summary>
+        public ComboBoxItem DepositTypeComboBoxItem => Entity.DepositTypeComboBoxItem;
+
         public override ProductTransactionReason Save(ErpDatabaseContainer dbContext)
         {
             // Only an entity already marked Added is attached here; a detached entity is not

@@ -76,7 +76,7 @@ namespace ERP.Core.Models
                             // Minimum sheet size against machine measures is checked only under
                             // this customization, and only for routing machines in the corrugator
                             // groups.
-                            if (CustomizedCode.IsVELTATEC())
+                            if (CustomizedCode.IsVeltatec())
                             {
                                 foreach (var productionOrderRowRouting in productionOrderRowModel.Entity.ProductionOrderRowRoutings.Where(x => !x.IsDeleted))
                                 {

@@ -31,6 +31,97 @@ namespace ERP.Core.Models
 
         #endregion
 
+        public int? ProductId
+        {
+            get => Entity.ProductId;
+            set
+            {
+                Entity.ProductId = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public int ParsedPriceDecimalsNumber
+        {
+            get
+            {
+                // A row with no purchase order uses the default currency's decimals.
+                int? currencyId = Entity.PurchaseOrder?.CurrencyId ?? CurrencyModel.GetDefaultCurrency().Id;
+                return CurrencyModel.GetCurrencyDecimals(currencyId, Entity.ProductId, null, null);
+            }
+        }
+
+        /// <summary>
+        /// The quality of the row's product; null when the row has no product or the product none.
+        /// </summary>
+        public Quality Quality
+        {
+            get
+            {
+                if (!Entity.ProductId.HasValue)
+                {
+                    return null;
+                }
+
+                using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                return QualityHelper.GetQualityFromProduct(dbContext, Entity.ProductId.Value);
+            }
+        }
+
+        /// <summary>
+        /// The certification of the purchase order's supplier.
+        /// </summary>
+        public int? SupplierCertificationId
+        {
+            get
+            {
+                int? supplierId = Entity.PurchaseOrder?.SupplierId;
+                if (supplierId.IsNullOrZero())
+                {
+                    return null;
+                }
+
+                using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                return dbContext.Suppliers.Where(x => x.Id == supplierId).Select(x => x.CertificationId).FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// The main quantity received so far on the row: its live stock movement rows.
+        /// </summary>
+        public decimal Delivered
+        {
+            get
+            {
+                if (!Entity.Id.IsNullOrZero())
+                {
+                    using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                    _delivered = dbContext.ProductTransactionRows.Where(x => x.PurchaseOrderRowId == Entity.Id && !x.IsDeleted && !x.ProductTransaction.IsDeleted).Select(x => x.MainQuantity).DefaultIfEmpty(decimal.Zero).Sum();
+                }
+
+                return _delivered;
+            }
+        }
+
+        /// <summary>
+        /// A row is late when its delivery date has passed and part of it is still to deliver.
+        /// </summary>
+        public bool IsLate => Entity.DeliveryDate.HasValue && Entity.DeliveryDate.Value.Date < DateTime.Today && ToDeliverQuantity > decimal.Zero;
+
+        public PurchaseRequestModel PurchaseRequestModel
+        {
+            get
+            {
+                if (Entity.PurchaseRequestId.IsNullOrZero())
+                {
+                    return null;
+                }
+
+                using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                return new PurchaseRequestModel(dbContext.PurchaseRequests.Where(x => x.Id == Entity.PurchaseRequestId).AsNoTracking().FirstOrDefault());
+            }
+        }
+
         #region Properties
 
         private bool? _hasPrePallet;

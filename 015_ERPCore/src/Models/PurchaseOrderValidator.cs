@@ -4,6 +4,7 @@ using ERP.Domain.Utilities.MathExtensions;
 using System.Linq;
 using ERP.Core.Properties;
 using ERP.Domain.Helpers;
+using FluentValidation;
 
 namespace ERP.Core.Models
 {

@@ -40,14 +40,14 @@ namespace ERP.Core.Models
 
             // Code, Description and Color are each required and limited to 20 characters.
             RuleFor(QuoteStatusModel => QuoteStatusModel.Entity.Code)
-				.WithName(App.Resources.GetByKey("Entities.Default.Properties.Code.Label"))			
-				.NotEmpty().MaximumLength(20);
+				.NotEmpty().MaximumLength(20)
+				.WithName(App.Resources.GetByKey("Entities.Default.Properties.Code.Label"));
 			RuleFor(QuoteStatusModel => QuoteStatusModel.Entity.Description)
-				.WithName(App.Resources.GetByKey("Entities.Default.Properties.Description.Label"))			
-				.NotEmpty().MaximumLength(20);
+				.NotEmpty().MaximumLength(20)
+				.WithName(App.Resources.GetByKey("Entities.Default.Properties.Description.Label"));
 			RuleFor(QuoteStatusModel => QuoteStatusModel.Entity.Color)
-				.WithName(App.Resources.GetByKey("ComboBoxes.BomRoutingMaterialMaterialTypes.Items.Color"))			
-				.NotEmpty().MaximumLength(20);
+				.NotEmpty().MaximumLength(20)
+				.WithName(App.Resources.GetByKey("ComboBoxes.BomRoutingMaterialMaterialTypes.Items.Color"));
 
 			
 

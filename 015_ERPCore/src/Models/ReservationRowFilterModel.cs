@@ -16,6 +16,11 @@ namespace ERP.Core.Models
     {
         #region constructors
 
+        /// <summary>
+        /// The filter model the lists filter with: this one.
+        /// </summary>
+        public ERP.Domain.Interfaces.Models.IFilterModel<ReservationRow, IGenericTable<ITableField>> FilterModel => this;
+
         public ReservationRowFilterModel(ReservationRow entity = null) : base(entity ?? new ReservationRow())
         {
             ClearProperties();

@@ -442,7 +442,7 @@ namespace ERP.Core.Models
                 {
                     // The minimum-measure warnings apply only under IsVELTATEC, and only when both
                     // the measure and the machine are present.
-                    if (CustomizedCode.IsVELTATEC())
+                    if (CustomizedCode.IsVeltatec())
                     {
                         var mm = sheetsOrderRowModel.MachineMeasure;
                         if (mm != null)

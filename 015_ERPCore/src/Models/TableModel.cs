@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using ERP.Database;
 using ERP.Domain;
 
@@ -29,5 +30,10 @@ namespace ERP.Core.Models
         /// The table's name in the UI language ("Entities.&lt;EntityName&gt;.Label"), else its name.
         /// </summary>
         public string Translated => App.Resources.GetByKey("Entities." + Entity.EntityName + ".Label", Entity.Name);
+
+        /// <summary>
+        /// The table's fields, as the export screens add them to their exported fields.
+        /// </summary>
+        public List<TableFieldModel> ExportableFields => Entity.TableFields.Select(x => new TableFieldModel(x)).ToList();
     }
 }
