@@ -1,4 +1,3 @@
-using Component = ERP.Core.Components.Component;
 using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Domain;
@@ -595,7 +594,7 @@ namespace ERP.Core.Models
               {
                 reference += string.Format(" - {0:dd/MM/yyyy}", customerReferenceDate);
               }
-              if (Entity.CallOffReference.HasValue() && Entity.CallOffReference != "")
+              if (!string.IsNullOrEmpty(Entity.CallOffReference) && Entity.CallOffReference != "")
               {
                 reference = reference + " / " + Entity.CallOffReference;
               }
@@ -617,7 +616,7 @@ namespace ERP.Core.Models
               {
                 reference += string.Format(" - {0:dd/MM/yyyy}", customerReferenceDate);
               }
-              if (Entity.CallOffReference.HasValue() && Entity.CallOffReference != "")
+              if (!string.IsNullOrEmpty(Entity.CallOffReference) && Entity.CallOffReference != "")
               {
                 reference = reference + " / " + Entity.CallOffReference;
               }
@@ -1758,7 +1757,7 @@ namespace ERP.Core.Models
         TransactionTypeId = transactionTypeId,
         OriginalDate = DateTime.Today,
         ShippingDate = DateTime.Today,
-        ShippingQuantity = tripRow.ShippingQuantity,
+        ShippingQuantity = Convert.ToInt32(tripRow.ShippingQuantity),
         ProductId = tripRow.ProductId
       };
 

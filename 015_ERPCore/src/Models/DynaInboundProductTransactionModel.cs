@@ -347,7 +347,7 @@ namespace ERP.Core.Models
                 isView = false;
                 Reasons = new List<string>();
                 string messageDocumentIsLockedByOtherUser;
-                if (ProductTransactionHelpers.IsLocked(id, dbContext, out messageDocumentIsLockedByOtherUser) == LockHelpers.LockStates.DocumentBlockedByMe)
+                if (ProductTransactionHelpers.IsLocked(id, dbContext, out messageDocumentIsLockedByOtherUser) == Domain.Helpers.LockHelpers.LockStates.LockedByCurrentUser)
                 {
                     Reasons.Add(App.Resources.GetByKey("AlertNotification.ViewReasons." + ProductTransactionHelpers.ViewReasons.DocumentBlockedByMe.ToString()).ToString());
                     return false;
@@ -400,7 +400,7 @@ namespace ERP.Core.Models
                 }
                 string messageDocumentIsLockedByOtherUser;
                 if (ProductTransactionHelpers.IsLocked(id, dbContext, out messageDocumentIsLockedByOtherUser) ==
-                    LockHelpers.LockStates.DocumentIsLocked)
+                    Domain.Helpers.LockHelpers.LockStates.LockedByOtherUser)
                 {
                     Reasons.Add(string.Format(
                         App.Resources.GetByKey("AlertNotification.ViewReasons." +
@@ -1935,7 +1935,7 @@ namespace ERP.Core.Models
                     LinkType.TrayAssemblyForMovement
                 };
 
-                foreach (var productTransactionRowLink in productTransactionRow.ProductTransactionRowChildrenLinks.Where(x => !x.isDeleted && trayAssemblyLinkTypes.Contains(x.LinkType)))
+                foreach (var productTransactionRowLink in productTransactionRow.ProductTransactionRowChildrenLinks.Where(x => !x.IsDeleted && trayAssemblyLinkTypes.Contains(x.LinkType)))
                 {
                     productTransactionRowLink.IsDeleted = true;
                 }

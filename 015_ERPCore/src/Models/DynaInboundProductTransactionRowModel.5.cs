@@ -243,7 +243,7 @@ namespace ERP.Core.Models
 
             // Tray assembly child links are only unlinked, and the rows they point to stay.
             foreach (ProductTransactionRowLink row in productTransactionRow.ProductTransactionRowChildrenLinks
-                .Where(x => !x.isDeleted && trayAssemblyLinkTypes.Contains(x.LinkType)))
+                .Where(x => !x.IsDeleted && trayAssemblyLinkTypes.Contains(x.LinkType)))
             {
                 row.IsDeleted = true;
             }

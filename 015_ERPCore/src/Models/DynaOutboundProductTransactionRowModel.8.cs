@@ -120,11 +120,11 @@ namespace ERP.Core.Models
             // When the new number collides with an existing non-pallet row, those rows shift down
             // by one; the new diverts themselves are excluded so they keep the number just
             // assigned.
-            if (base.Entity.ProductTransaction.ProductTransactionRows.Any(x => x.IsPalletMovement == false && !x.isDeleted && x.RowNumber == newDivert.RowNumber))
+            if (base.Entity.ProductTransaction.ProductTransactionRows.Any(x => x.IsPalletMovement == false && !x.IsDeleted && x.RowNumber == newDivert.RowNumber))
             {
                foreach (ProductTransactionRow row in base.Entity.ProductTransaction.ProductTransactionRows.Where(x =>
                   x.IsPalletMovement == false &&
-                  !x.isDeleted &&
+                  !x.IsDeleted &&
                   x.RowNumber == newDivert.RowNumber &&
                   !newDiverts.Select(a => a.Id).Contains(x.Id)))
                {

@@ -116,14 +116,14 @@ namespace ERP.Core.Models
                     {
                         var order = dbContext.Orders.Where(x => x.Id == Entity.ProductionOrderId).First();
                         var salesLeadTimeResult = OrderLeadTimeHelper.GetMinimumShippingDate(dbContext, order, SalesOrderRow, Entity);
-                        if (salesLeadTimeResult.minimumShippingDate != null)
+                        if (salesLeadTimeResult.minimumShippingdate != null)
                         {
                             // The advance days are passed negated so the delay counts back from
                             // the minimum shipping date.
-                            var validDelay = OrderLeadTimeHelper.GetValidDelay(salesLeadTimeResult.minimumShippingDate.Value, -1 * (salesLeadTimeResult.totalAdvancedDays ?? 0), dbContext);
+                            var validDelay = OrderLeadTimeHelper.GetValidDelay(salesLeadTimeResult.minimumShippingdate.Value, -1 * (salesLeadTimeResult.totalDelay ?? 0), dbContext);
                             // Fractional delays are rounded up to whole days before the date is
                             // snapped to a valid day.
-                            Entity.ProductionDate = OrderLeadTimeHelper.GetValidDate(salesLeadTimeResult.minimumShippingDate.Value.AddDays((int)Math.Ceiling(validDelay)), dbContext, false);
+                            Entity.ProductionDate = OrderLeadTimeHelper.GetValidDate(salesLeadTimeResult.minimumShippingdate.Value.AddDays((int)Math.Ceiling(validDelay)), dbContext, false);
                             NotifyPropertyChanged(nameof(ProductionDate));
                         }
                     }
@@ -548,7 +548,7 @@ namespace ERP.Core.Models
                 // Number of cuts the second step must make so each output piece matches
                 // sheetLength. For example, a machine minimum of 1500 and a sheet length of 600
                 // give ceiling(2.5) = 3. If sheetLength is zero, this division throws.
-                var cttingTimesInMachine = Convert.ToInt32(Math.Ceiling((decimal)pieceLenght.Value / sheetLength));
+                var cttingTimesInMachine = Convert.ToInt32(Math.Ceiling(pieceLenght / sheetLength));
 
 
 

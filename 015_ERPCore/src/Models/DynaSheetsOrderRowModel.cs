@@ -48,6 +48,571 @@ namespace ERP.Core.Models
             }
         }
 
+        #region Sheet, quality, pallet and price properties
+
+        private BomModel _bomModel;
+        private int? _machineId;
+        private string _standardLabelType;
+        private string _customLabelType;
+        private int? _standardLabelQuantity;
+        private int? _customLabelQuantity;
+        private bool _routingValuesRead;
+        private int? _palletTypeId;
+        private int? _sheetsPerStack;
+        private int? _stacksPerPallet;
+        private int? _quantityPerPallet;
+        private int? _palletNumBundleLength;
+        private int? _verticalBundlesPerPallet;
+        private MeasureUnit _measureUnit;
+
+        /// <summary>
+        /// Use the sales roll size instead of the sheet width when prices are looked up.
+        /// </summary>
+        public static bool ShouldUseSalesRollSize => AppSettings.GetValue<bool>("ManufacturingInformations.ShouldUseSalesRollSize");
+
+        /// <summary>
+        /// The cutting machine of the second step, for sheets shorter than the machine's minimum
+        /// length (setting holding the machine's id; none when empty).
+        /// </summary>
+        public static int? DefaultSheetsOrdersCuttingMachineId => _getIdSetting("ManufacturingInformations.SheetsOrdersDefaultCuttingMachineId");
+
+        /// <summary>
+        /// The product group of the semifinished sheet between the two steps (setting holding the
+        /// group's id; none when empty).
+        /// </summary>
+        public static int? DefaultSheetsOrdersSemifinishedGoodProductGroupId => _getIdSetting("ManufacturingInformations.SheetsOrdersDefaultSemifinishedGoodProductGroupId");
+
+        private static int? _getIdSetting(string path)
+        {
+            return int.TryParse(AppSettings.GetValue(path), out var id) ? id : (int?)null;
+        }
+
+        /// <summary>
+        /// The bill of materials of the row's sheet: the product's one for a saved row, else a new
+        /// one that the sheet's qualities and sizes are written to and that is saved with the row.
+        /// </summary>
+        public BomModel BomModel
+        {
+            get
+            {
+                if (_bomModel == null)
+                {
+                    Bom bom = null;
+
+                    if (!Entity.IsNew && !Entity.ProductId.IsNullOrZero())
+                    {
+                        using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                        {
+                            bom = dbContext.Boms.Include("BomDetail").Include("BomScoreTypes").Include("BomComponents.BomRouting").Where(x => x.ProductId == Entity.ProductId && !x.IsDeleted).FirstOrDefault();
+                        }
+                    }
+
+                    _bomModel = new BomModel(bom ?? new Bom());
+                }
+
+                return _bomModel;
+            }
+            set
+            {
+                _bomModel = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public int RowNumber => Entity.RowNumber;
+
+        public int RequestQualityId
+        {
+            get => BomModel.RequestQualityId;
+            set
+            {
+                BomModel.RequestQualityId = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The quality produced; the production row carries it too, and the pallet and stack
+        /// counts follow it.
+        /// </summary>
+        public int ProductionQualityId
+        {
+            get => BomModel.ProductionQualityId;
+            set
+            {
+                BomModel.ProductionQualityId = value;
+                Entity.QualityId = value;
+                _managePalletNumBundle();
+                NotifyPropertyChanged();
+                NotifyPropertyChanged(nameof(MaxSheetsPerStack));
+            }
+        }
+
+        /// <summary>
+        /// The most sheets a stack may hold: the production quality's flute limit.
+        /// </summary>
+        public int? MaxSheetsPerStack => _getProductionQuality()?.FluteDefinition?.MaxSheetsPerStack;
+
+        public int SheetWidth
+        {
+            get => Entity.SheetWidth;
+            set
+            {
+                Entity.SheetWidth = value;
+                BomModel.SheetWidth = value;
+                _managePalletNumBundle();
+                NotifyPropertyChanged();
+                _notifyPrices();
+            }
+        }
+
+        public int SheetLength
+        {
+            get => Entity.SheetLength;
+            set
+            {
+                Entity.SheetLength = value;
+                BomModel.SheetLength = value;
+                _managePalletNumBundle();
+                NotifyPropertyChanged();
+                _notifyPrices();
+            }
+        }
+
+        public int? SalesRollSize
+        {
+            get => BomModel.Entity.BomDetail.SalesRollSize;
+            set
+            {
+                BomModel.Entity.BomDetail.SalesRollSize = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public bool NoTrimRequired
+        {
+            get => BomModel.Entity.BomDetail.NoTrimRequired;
+            set
+            {
+                BomModel.Entity.BomDetail.NoTrimRequired = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The certification, on the production row and on its sales row.
+        /// </summary>
+        public int? CertificationId
+        {
+            get => Entity.CertificationId;
+            set
+            {
+                Entity.CertificationId = value;
+                if (SalesOrderRow != null)
+                    SalesOrderRow.CertificationId = value;
+                BomModel.Entity.BomDetail.CertificationId = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The declaration, on the production row and on its sales row.
+        /// </summary>
+        public int? DeclarationId
+        {
+            get => Entity.DeclarationId;
+            set
+            {
+                Entity.DeclarationId = value;
+                if (SalesOrderRow != null)
+                    SalesOrderRow.DeclarationId = value;
+                BomModel.Entity.BomDetail.DeclarationId = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public string StandardLabelType
+        {
+            get => _standardLabelType;
+            set
+            {
+                _standardLabelType = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public string CustomLabelType
+        {
+            get => _customLabelType;
+            set
+            {
+                _customLabelType = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public int? StandardLabelQuantity
+        {
+            get => _standardLabelQuantity;
+            set
+            {
+                _standardLabelQuantity = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public int? CustomLabelQuantity
+        {
+            get => _customLabelQuantity;
+            set
+            {
+                _customLabelQuantity = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The machine the sheet is made on: the one chosen, else that of the row's first routing.
+        /// </summary>
+        public int MachineId
+        {
+            get => _machineId ?? Entity.ProductionOrderRowRoutings.Where(x => !x.IsDeleted).OrderBy(x => x.Sequence).Select(x => (int?)x.MachineId).FirstOrDefault() ?? 0;
+            set
+            {
+                _machineId = value;
+                NotifyPropertyChanged();
+                NotifyPropertyChanged(nameof(Machine));
+                NotifyPropertyChanged(nameof(MachineMeasure));
+            }
+        }
+
+        /// <summary>
+        /// Each read opens a new context and queries the database.
+        /// </summary>
+        public Machine Machine
+        {
+            get
+            {
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    return dbContext.Machines.Where(x => x.Id == MachineId).FirstOrDefault();
+            }
+        }
+
+        public MachineMeasure MachineMeasure
+        {
+            get
+            {
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    return dbContext.MachineMeasures.Where(x => x.MachineId == MachineId && !x.IsDeleted).FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// A saved row's pallet values start from its first routing; the edits are written back to
+        /// that routing on save.
+        /// </summary>
+        private void _readRoutingValues()
+        {
+            if (_routingValuesRead)
+                return;
+
+            _routingValuesRead = true;
+            var routing = Entity.ProductionOrderRowRoutings.Where(x => !x.IsDeleted).FirstOrDefault();
+            if (routing == null)
+                return;
+
+            _palletTypeId = routing.PalletTypeId;
+            _sheetsPerStack = routing.QuantityPerBundle;
+            _stacksPerPallet = routing.LayersPerPallet;
+            _quantityPerPallet = routing.QuantityPerPallet;
+            _palletNumBundleLength = routing.PalletNumBundleLength;
+            _verticalBundlesPerPallet = routing.VerticalBundlesPerPallet;
+        }
+
+        public int? PalletTypeId
+        {
+            get { _readRoutingValues(); return _palletTypeId; }
+            set
+            {
+                _readRoutingValues();
+                _palletTypeId = value;
+                _managePalletNumBundle();
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Sheets per stack; the pallet quantity is stacks times sheets (a missing count as 0).
+        /// </summary>
+        public int? SheetsPerStack
+        {
+            get { _readRoutingValues(); return _sheetsPerStack; }
+            set
+            {
+                _readRoutingValues();
+                _sheetsPerStack = value;
+                QuantityPerPallet = (SheetsPerStack ?? 0) * (StacksPerPallet ?? 0);
+                NotifyPropertyChanged();
+            }
+        }
+
+        public int? StacksPerPallet
+        {
+            get { _readRoutingValues(); return _stacksPerPallet; }
+            set
+            {
+                _readRoutingValues();
+                _stacksPerPallet = value;
+                QuantityPerPallet = (StacksPerPallet ?? 0) * (SheetsPerStack ?? 0);
+                NotifyPropertyChanged();
+            }
+        }
+
+        public int? QuantityPerPallet
+        {
+            get { _readRoutingValues(); return _quantityPerPallet; }
+            set
+            {
+                _readRoutingValues();
+                _quantityPerPallet = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public int? PalletNumBundleLength
+        {
+            get { _readRoutingValues(); return _palletNumBundleLength; }
+            set
+            {
+                _readRoutingValues();
+                _palletNumBundleLength = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public int? VerticalBundlesPerPallet
+        {
+            get { _readRoutingValues(); return _verticalBundlesPerPallet; }
+            set
+            {
+                _readRoutingValues();
+                _verticalBundlesPerPallet = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public string CustomerReference
+        {
+            get => Entity.CustomerReference;
+            set
+            {
+                Entity.CustomerReference = value;
+                if (SalesOrderRow != null)
+                    SalesOrderRow.CustomerReference = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public DateTime? CustomerReferenceDate
+        {
+            get => Entity.CustomerReferenceDate;
+            set
+            {
+                Entity.CustomerReferenceDate = value;
+                if (SalesOrderRow != null)
+                    SalesOrderRow.CustomerReferenceDate = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public int? CustomerReferenceRow
+        {
+            get => Entity.CustomerReferenceRow;
+            set
+            {
+                Entity.CustomerReferenceRow = value;
+                if (SalesOrderRow != null)
+                    SalesOrderRow.CustomerReferenceRow = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public DateTime ProductionDate
+        {
+            get => Entity.ProductionDate;
+            set
+            {
+                Entity.ProductionDate = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The sales row's shipping date; a row with a single delivery ships it on that date.
+        /// </summary>
+        public DateTime ShippingDate
+        {
+            get => SalesOrderRow.ShippingDate;
+            set
+            {
+                SalesOrderRow.ShippingDate = value;
+                var deliveries = SalesOrderRow.Deliveries.Where(x => !x.IsDeleted).ToList();
+                if (deliveries.Count == 1)
+                    deliveries[0].ShippingDate = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The quantity ordered, on the production row and on its sales row.
+        /// </summary>
+        public decimal Quantity
+        {
+            get => SalesOrderRow?.Quantity ?? Entity.Quantity;
+            set
+            {
+                Entity.Quantity = value;
+                if (SalesOrderRow != null)
+                    SalesOrderRow.Quantity = value;
+                NotifyPropertyChanged();
+                _notifyPrices();
+            }
+        }
+
+        public int MeasureUnitId
+        {
+            get => SalesOrderRow.MeasureUnitId ?? 0;
+            set
+            {
+                SalesOrderRow.MeasureUnitId = value;
+                _measureUnit = null;
+                NotifyPropertyChanged();
+                _notifyPrices();
+            }
+        }
+
+        /// <summary>
+        /// The sales row's price, in the row's measure unit.
+        /// </summary>
+        public decimal Price
+        {
+            get => SalesOrderRow.Price;
+            set => _setPrice(value);
+        }
+
+        private MeasureUnit MeasureUnit
+        {
+            get
+            {
+                if (_measureUnit == null || _measureUnit.Id != MeasureUnitId)
+                {
+                    using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                        _measureUnit = dbContext.MeasureUnits.Where(x => x.Id == MeasureUnitId).FirstOrDefault();
+                }
+
+                return _measureUnit;
+            }
+        }
+
+        /// <summary>
+        /// Area of one sheet (m²); sizes are millimetres.
+        /// </summary>
+        private decimal _sheetM2 => (decimal)SheetWidth * SheetLength / 1000000M;
+
+        /// <summary>
+        /// The price of one sheet, by the row's measure unit: as is per unit, times the sheet area
+        /// per m², times the sheet's weight per kg.
+        /// </summary>
+        public decimal PricePerUnit
+        {
+            get
+            {
+                if (MeasureUnit != null && Quantity != 0)
+                {
+                    switch (MeasureUnit.Type)
+                    {
+                        case 0:
+                            return Price;
+                        case 4:
+                            return _sheetM2 * Price;
+                        case 7:
+                            return BomModel.ConaiWeight / 1000 * Price;
+                    }
+                }
+
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// The price per m² of sheet.
+        /// </summary>
+        public decimal PricePerM2 => _sheetM2 != 0 ? PricePerUnit / _sheetM2 : 0;
+
+        /// <summary>
+        /// The price per net m², on the net area of one unit.
+        /// </summary>
+        public decimal PricePerNetM2 => BomModel.M2Unit != 0 ? PricePerUnit / BomModel.M2Unit : 0;
+
+        private void _notifyPrices()
+        {
+            NotifyPropertyChanged(nameof(PricePerM2));
+            NotifyPropertyChanged(nameof(PricePerUnit));
+            NotifyPropertyChanged(nameof(PricePerNetM2));
+        }
+
+        /// <summary>
+        /// Sets a new row up on its order: the next row number, the order's references, and a
+        /// sales row of the same number with the customer's sheets unit and one delivery.
+        /// </summary>
+        public void Initialize(DynaSheetsOrderModel orderModel, ErpDatabaseContainer dbContext)
+        {
+            var order = orderModel.Entity;
+            Entity.ProductionOrderId = order.Id;
+            Entity.RowNumber = order.IsNew
+                ? order.ProductionOrderRows.Count(x => !x.IsDeleted)
+                : dbContext.ProductionOrderRows.Count(x => x.ProductionOrderId == order.Id && !x.IsDeleted);
+            Entity.JobNumber = Entity.RowNumber + 1;
+            Entity.JobRowNumber = 1;
+            Entity.ShouldSync = true;
+            Entity.ProductionDate = DateTime.Today;
+            ProductionOrderRowModel.PopulateWithDefaults(Entity, order);
+
+            var salesOrderRow = new SalesOrderRow
+            {
+                SalesOrderId = order.Id,
+                RowNumber = Entity.RowNumber,
+                ShippingDate = DateTime.Today,
+                OriginalDate = DateTime.Today
+            };
+            SalesOrderRowModel.PopulateWithDefaults(salesOrderRow, order);
+
+            // The customer's default sheets unit first, else the unit whose code the setting gives.
+            var customer = dbContext.Customers.FirstOrDefault(x => x.Id == order.CustomerId);
+            salesOrderRow.MeasureUnitId = customer?.DefaultSheetsOrderMeasureUnitId ?? 0;
+            if (salesOrderRow.MeasureUnitId.IsNullOrZero())
+            {
+                var defaultMeasureUnitCode = AppSettings.GetValue("ManufacturingInformations.SheetsOrdersDefaultMeasureUnit");
+                salesOrderRow.MeasureUnitId = dbContext.MeasureUnits.Where(x => !x.IsDeleted && x.Code == defaultMeasureUnitCode).Select(x => x.Id).FirstOrDefault();
+            }
+
+            var delivery = new Delivery
+            {
+                ShippingDate = salesOrderRow.ShippingDate,
+                OriginalDate = salesOrderRow.ShippingDate
+            };
+            DeliveryModel.PopulateWithDefaults(delivery, order.CustomerId, salesOrderRow);
+            if (delivery.DestinationId.IsNullOrZero())
+            {
+                delivery.DestinationId = dbContext.CustomersDestinations.Where(x => x.CustomerId == order.CustomerId && !x.IsDeleted).Select(x => x.DestinationId).FirstOrDefault();
+            }
+
+            salesOrderRow.Deliveries.Add(delivery);
+            SalesOrderRow = salesOrderRow;
+        }
+
+        #endregion
+
         /// <summary>
         /// The row's sales order row read from <paramref name="dbContext"/> with its deliveries: the
         /// sales order and the production order share an id. First throws when none matches.
@@ -547,7 +1112,7 @@ namespace ERP.Core.Models
                     // rate leaves the price unchanged.
                     if (!CustomizedCode.IsGardano() && !CustomizedCode.IsQuameren() && !SalesOrderRow.ExchangeRateValue.IsNullOrZero())
                     {
-                        price /= SalesOrderRow.ExchangeRateValue.Value;
+                        price /= SalesOrderRow.ExchangeRateValue;
                     }
 
                     var estimateId = _buildEstimateAndGetId(dbContext, isMarketed, SalesOrderRow.ProductId, SalesOrderRow.Quantity, price, SalesOrderRow.MeasureUnitId, destinationId);

@@ -77,7 +77,7 @@ namespace ERP.Core.Models
                 isView = false;
                 Reasons = new List<string>();
 
-                if (ProductTransactionHelpers.IsLocked(id, dbContext, out string documentNumber) == LockStates.DocumentBlockedByMe)
+                if (ProductTransactionHelpers.IsLocked(id, dbContext, out string documentNumber) == LockStates.LockedByCurrentUser)
                 {
                     Reasons.Add(App.Resources.GetByKey("AlertNotification.ViewReasons." + ProductTransactionHelpers.ViewReasons.DocumentBlockedByMe.ToString()).ToString());
                     return false;
@@ -151,7 +151,7 @@ namespace ERP.Core.Models
                         .ToString()).ToString());
                 }
 
-                if (ProductTransactionHelpers.IsLocked(id, dbContext, out string documentNumber) == LockStates.DocumentBlocked)
+                if (ProductTransactionHelpers.IsLocked(id, dbContext, out string documentNumber) == LockStates.LockedByOtherUser)
                 {
                     Reasons.Add(string.Format(App.Resources
                         .GetByKey("AlertNotification.ViewReasons." + ProductTransactionHelpers.ViewReasons.DocumentBlocked.ToString()), documentNumber));

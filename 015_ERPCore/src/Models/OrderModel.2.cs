@@ -68,7 +68,7 @@ namespace ERP.Core.Models
                     {
                         if (!SalesOrderRowModel.Entity.ExchangeRateValue.IsNullOrZero())
                         {
-                            price /= SalesOrderRowModel.Entity.ExchangeRateValue.Value;
+                            price /= SalesOrderRowModel.Entity.ExchangeRateValue;
                         }
                     }
                     // The estimate is built against App.DatabaseContext, not the dbContext passed
@@ -439,11 +439,11 @@ namespace ERP.Core.Models
 
         public static List<string> DefaultIncludes => new List<string>
         {
-            $"{nameof(Order.ProductionOrderRows)}.{nameof(ProductionOrderRowModel.Order)}",
-            $"{nameof(Order.ProductionOrderRows)}.{nameof(ProductionOrderRowModel.Quality)}",
-            $"{nameof(Order.ProductionOrderRows)}.{nameof(ProductionOrderRowModel.Product)}.{nameof(ProductModel.ProductGroup)}.{nameof(ProductGroupModel.Material)}",
+            $"{nameof(Order.ProductionOrderRows)}.{nameof(ProductionOrderRow.Order)}",
+            $"{nameof(Order.ProductionOrderRows)}.{nameof(ProductionOrderRow.Quality)}",
+            $"{nameof(Order.ProductionOrderRows)}.{nameof(ProductionOrderRowModel.Product)}.{nameof(ProductModel.ProductGroup)}.{nameof(ProductGroup.Material)}",
 
-    $"{nameof(Order.SalesOrderRows)}.{nameof(SalesOrderRowModel.Product)}.{nameof(ProductModel.ProductGroup)}.{nameof(ProductGroupModel.Material)}",
+    $"{nameof(Order.SalesOrderRows)}.{nameof(SalesOrderRow.Product)}.{nameof(ProductModel.ProductGroup)}.{nameof(ProductGroup.Material)}",
             $"{nameof(Order.Customer)}.{nameof(Customer.Commercial)}",
             $"{nameof(Order.Customer)}.{nameof(Customer.City)}.{nameof(City.Province)}",
             $"{nameof(Order.SalesOrderRows)}.{nameof(SalesOrderRowModel.Deliveries)}"

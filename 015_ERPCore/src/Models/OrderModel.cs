@@ -31,6 +31,10 @@ namespace ERP.Core.Models {
         private int? _requestQualityId;
         private SalesOrderRowModel _salesOrderRowModel;
         private int? _stacksPerPallet;
+        private int? _sheetsPerStack;
+        private int? _palletTypeId;
+        private int _machineId;
+        private bool _isCloned;
 
         #endregion
 
@@ -88,6 +92,291 @@ namespace ERP.Core.Models {
                 }
 
                 this.NotifyPropertyChanged("QuantityPerPallet");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the sheets per stack.
+        /// </summary>
+        public int? SheetsPerStack {
+            get {
+                // As with the stacks per pallet, a saved row reads the first routing row.
+                if (this.ProductionOrderRowModel != null && !this.ProductionOrderRowModel.Entity.IsNew) {
+                    this._sheetsPerStack = this.ProductionOrderRowModel.Entity.ProductionOrderRowRoutings.FirstOrDefault()?.QuantityPerBundle;
+                }
+
+                return this._sheetsPerStack;
+            }
+
+            set {
+                this._sheetsPerStack = value;
+                if (this.ProductionOrderRowModel != null && !this.ProductionOrderRowModel.Entity.IsNew) {
+                    if (this.ProductionOrderRowModel.Entity.ProductionOrderRowRoutings.FirstOrDefault() != null) {
+                        this.ProductionOrderRowModel.Entity.ProductionOrderRowRoutings.FirstOrDefault().QuantityPerBundle = this._sheetsPerStack;
+                    }
+                }
+
+                this.QuantityPerPallet = (this._sheetsPerStack ?? 0) * (this.StacksPerPallet ?? 0);
+
+                this.NotifyPropertyChanged("SheetsPerStack");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the pallet type.
+        /// </summary>
+        public int? PalletTypeId {
+            get {
+                if (this.ProductionOrderRowModel != null && !this.ProductionOrderRowModel.Entity.IsNew) {
+                    this._palletTypeId = this.ProductionOrderRowModel.Entity.ProductionOrderRowRoutings.FirstOrDefault()?.PalletTypeId;
+                }
+
+                return this._palletTypeId;
+            }
+
+            set {
+                this._palletTypeId = value;
+                if (this.ProductionOrderRowModel != null && !this.ProductionOrderRowModel.Entity.IsNew) {
+                    if (this.ProductionOrderRowModel.Entity.ProductionOrderRowRoutings.FirstOrDefault() != null) {
+                        this.ProductionOrderRowModel.Entity.ProductionOrderRowRoutings.FirstOrDefault().PalletTypeId = this._palletTypeId;
+                    }
+                }
+
+                this.NotifyPropertyChanged("PalletTypeId");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the machine of the current row: its first routing row's once saved.
+        /// </summary>
+        public int MachineId {
+            get {
+                if (this.ProductionOrderRowModel != null && !this.ProductionOrderRowModel.Entity.IsNew) {
+                    this._machineId = this.ProductionOrderRowModel.Entity.ProductionOrderRowRoutings.FirstOrDefault()?.MachineId ?? this._machineId;
+                }
+
+                return this._machineId;
+            }
+
+            set {
+                this._machineId = value;
+                if (this.ProductionOrderRowModel != null && !this.ProductionOrderRowModel.Entity.IsNew) {
+                    if (this.ProductionOrderRowModel.Entity.ProductionOrderRowRoutings.FirstOrDefault() != null) {
+                        this.ProductionOrderRowModel.Entity.ProductionOrderRowRoutings.FirstOrDefault().MachineId = this._machineId;
+                    }
+                }
+
+                this.NotifyPropertyChanged("MachineId");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the production quality. A saved row reads it from its BOM; choosing one
+        /// also sets the requested quality.
+        /// </summary>
+        public int? ProductionQualityId {
+            get {
+                if (this.ProductionOrderRowModel != null && !this.ProductionOrderRowModel.Entity.IsNew && this.BomAddViewModel?.Model != null) {
+                    this._productionQualityId = this.BomAddViewModel.Model.ProductionQualityId;
+                }
+
+                return this._productionQualityId;
+            }
+
+            set {
+                this._productionQualityId = value;
+                this._requestQualityId = value;
+                this.NotifyPropertyChanged("ProductionQualityId");
+                this.NotifyPropertyChanged("RequestQualityId");
+                this.NotifyPropertyChanged("ProductionQualityWarnings");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the requested quality. A saved row reads it from its BOM.
+        /// </summary>
+        public int? RequestQualityId {
+            get {
+                if (this.ProductionOrderRowModel != null && !this.ProductionOrderRowModel.Entity.IsNew && this.BomAddViewModel?.Model != null) {
+                    this._requestQualityId = this.BomAddViewModel.Model.RequestQualityId;
+                }
+
+                return this._requestQualityId;
+            }
+
+            set {
+                this._requestQualityId = value;
+                this.NotifyPropertyChanged("RequestQualityId");
+                this.NotifyPropertyChanged("ProductionQualityWarnings");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the sheet width, kept on the row's BOM.
+        /// </summary>
+        public int SheetWidth {
+            get => this.BomAddViewModel?.Model.SheetWidth ?? 0;
+            set {
+                if (this.BomAddViewModel?.Model != null) {
+                    this.BomAddViewModel.Model.SheetWidth = value;
+                }
+
+                this.NotifyPropertyChanged("SheetWidth");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the sheet length, kept on the row's BOM.
+        /// </summary>
+        public int SheetLength {
+            get => this.BomAddViewModel?.Model.SheetLength ?? 0;
+            set {
+                if (this.BomAddViewModel?.Model != null) {
+                    this.BomAddViewModel.Model.SheetLength = value;
+                }
+
+                this.NotifyPropertyChanged("SheetLength");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the sheet needs no trim, kept on the row's BOM.
+        /// </summary>
+        public bool NoTrimRequired {
+            get => this.BomAddViewModel?.Model.Entity.BomDetail?.NoTrimRequired ?? false;
+            set {
+                if (this.BomAddViewModel?.Model.Entity.BomDetail != null) {
+                    this.BomAddViewModel.Model.Entity.BomDetail.NoTrimRequired = value;
+                }
+
+                this.NotifyPropertyChanged("NoTrimRequired");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the quantity of the current row, on its sales and production rows.
+        /// </summary>
+        public decimal Quantity {
+            get => this.SalesOrderRowModel?.Entity.Quantity ?? 0;
+            set {
+                if (this.SalesOrderRowModel != null) {
+                    this.SalesOrderRowModel.Entity.Quantity = value;
+                }
+
+                if (this.ProductionOrderRowModel != null) {
+                    this.ProductionOrderRowModel.Entity.Quantity = value;
+                }
+
+                this.NotifyPropertyChanged("Quantity");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the ProductionCustomerReference.
+        /// </summary>
+        public string ProductionCustomerReference {
+            get => this.ProductionOrderRowModel?.Entity.CustomerReference ?? string.Empty;
+            set {
+                if (this.ProductionOrderRowModel != null) {
+                    this.ProductionOrderRowModel.Entity.CustomerReference = value;
+                }
+
+                this.NotifyPropertyChanged("ProductionCustomerReference");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the ProductionCustomerReferenceRow.
+        /// </summary>
+        public int? ProductionCustomerReferenceRow {
+            get => this.ProductionOrderRowModel?.Entity.CustomerReferenceRow;
+            set {
+                if (this.ProductionOrderRowModel != null) {
+                    this.ProductionOrderRowModel.Entity.CustomerReferenceRow = value;
+                }
+
+                this.NotifyPropertyChanged("ProductionCustomerReferenceRow");
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the ProductionCustomerReferenceDate.
+        /// </summary>
+        public DateTime? ProductionCustomerReferenceDate {
+            get => this.ProductionOrderRowModel?.Entity.CustomerReferenceDate;
+            set {
+                if (this.ProductionOrderRowModel != null) {
+                    this.ProductionOrderRowModel.Entity.CustomerReferenceDate = value;
+                }
+
+                this.NotifyPropertyChanged("ProductionCustomerReferenceDate");
+            }
+        }
+
+        /// <summary>
+        /// The document number a new order holds until it is numbered on save (one per user).
+        /// </summary>
+        public string EmptyDocumentNumber => "#######" + (SessionHandler.CurrentSession?.UserId ?? 0).ToString();
+
+        /// <summary>
+        /// Gets or sets whether the order was made as a copy of another.
+        /// </summary>
+        public bool IsCloned {
+            get => this._isCloned;
+            set {
+                this._isCloned = value;
+                this.NotifyPropertyChanged("IsCloned");
+            }
+        }
+
+        public int? SeriesId {
+            get => this.Entity.SeriesId;
+            set {
+                this.Entity.SeriesId = value;
+                this.NotifyPropertyChanged("SeriesId");
+            }
+        }
+
+        /// <summary>
+        /// Customer document reference + row number + date.
+        /// </summary>
+        public string CustomerReferenceString {
+            get {
+                var result = this.Entity.CustomerReference;
+                if (this.Entity.CustomerReferenceRow != null)
+                    result += " / " + this.Entity.CustomerReferenceRow.ToString();
+                if (this.Entity.CustomerReferenceDate.HasValue)
+                    result += string.Format(" - {0:dd/MM/yyyy}", this.Entity.CustomerReferenceDate);
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// The order's production rows not deleted, by row number.
+        /// </summary>
+        public List<ProductionOrderRowModel> ProductionOrderRowModels => this.Entity.ProductionOrderRows.Where(x => !x.IsDeleted).OrderBy(x => x.RowNumber).Select(x => new ProductionOrderRowModel(x)).ToList();
+
+        /// <summary>
+        /// The order's sales rows not deleted, by row number.
+        /// </summary>
+        public List<SalesOrderRowModel> SalesOrderRowModels => this.Entity.SalesOrderRows.Where(x => !x.IsDeleted).OrderBy(x => x.RowNumber).Select(x => new SalesOrderRowModel(x)).ToList();
+
+        /// <summary>
+        /// The order's rows: each sales row with the production row of the same number.
+        /// </summary>
+        public List<OrderRowModel> OrderRows {
+            get {
+                var salesOrderRows = this.Entity.SalesOrderRows.Where(x => !x.IsDeleted).ToList();
+                var productionOrderRows = this.Entity.ProductionOrderRows.Where(x => !x.IsDeleted).ToList();
+
+                return salesOrderRows.Select(x => x.RowNumber).Union(productionOrderRows.Select(x => x.RowNumber)).OrderBy(x => x)
+                    .Select(rowNumber => new OrderRowModel(new OrderRow {
+                        RowNumber = rowNumber,
+                        Order = this.Entity,
+                        SalesOrderRow = salesOrderRows.FirstOrDefault(x => x.RowNumber == rowNumber),
+                        ProductionOrderRow = productionOrderRows.FirstOrDefault(x => x.RowNumber == rowNumber)
+                    }))
+                    .ToList();
             }
         }
 
