@@ -123,11 +123,10 @@ namespace ERP.Core.ViewModels
                     _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(
                         m => ProductGroupId = m,
                         () => new int?(ProductGroupId.GetValueOrDefault()),
-                        productId: m => ProductId = m.GetValueOrDefault(),
-                        productIdGet: () => ProductId,
-                        filterByProductType: true,
-                        filterProductByProductType: true
-                            );
+                        null,
+                        null,
+                        m => ProductId = m.GetValueOrDefault(),
+                        () => ProductId);
                 }
                 return _productGroupsProductCategoriesViewModel;
             }
@@ -197,11 +196,10 @@ namespace ERP.Core.ViewModels
                     _printingPlateProductGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(
                         m => PrintingPlateProductGroupId = m,
                         () => new int?(PrintingPlateProductGroupId.GetValueOrDefault()),
-                        productId: m => PrintingPlateProductId = m.GetValueOrDefault(),
-                        productIdGet: () => PrintingPlateProductId,
-                        filterByProductType: true,
-                        filterProductByProductType: true
-                            );
+                        null,
+                        null,
+                        m => PrintingPlateProductId = m.GetValueOrDefault(),
+                        () => PrintingPlateProductId);
 
                     // Obtém o id do tipo PrintingPlate
                     int printingPlate = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductGroupProductTypes:PrintingPlate");

@@ -36,7 +36,7 @@ namespace ERP.Core.ViewModels
                     using (var model = new ComboBoxItemModel())
                     {
                         var comboItems = model.GetEntities(x => x.IsDeleted == false && x.ComboBox.Description == "MachineAdjustmentsConditions",
-                                  includeProperties: new List<string>() { "ComboBox" });
+                                  new List<string>() { "ComboBox" });
 
                         // ToDictionary throws if two items share an Id; the label falls back to
                         // Name when the resource key gives no text.
@@ -56,7 +56,7 @@ namespace ERP.Core.ViewModels
                     using (var model = new ComboBoxItemModel())
                     {
                         var comboItems = model.GetEntities(x => x.IsDeleted == false && x.ComboBox.Description == "MachineAdjustmentsRelations",
-                                  includeProperties: new List<string>() { "ComboBox" });
+                                  new List<string>() { "ComboBox" });
 
                         _adjustmentRelationsComboItems = comboItems.Select(x => new { Key = x.Id, Value = App.Resources.GetByKey(x.NameResourceKey, x.Name) }).ToDictionary(x => x.Key, x => x.Value);
                     }
@@ -74,7 +74,7 @@ namespace ERP.Core.ViewModels
                     using (var model = new ComboBoxItemModel())
                     {
                         var comboItems = model.GetEntities(x => x.IsDeleted == false && x.ComboBox.Description == "MachineAdjustmentsValueTypes",
-                                  includeProperties: new List<string>() { "ComboBox" });
+                                  new List<string>() { "ComboBox" });
 
                         _adjustmentValueTypesComboItems = comboItems.Select(x => new { Key = x.Id, Value = App.Resources.GetByKey(x.NameResourceKey, x.Name) }).ToDictionary(x => x.Key, x => x.Value);
                     }

@@ -72,12 +72,12 @@ namespace ERP.Core.ViewModels
         }
         public ProductGroupsProductCategoriesViewModel ProductGroupsProductCategoriesViewModel => _productGroupsProductCategoriesViewModel
                 ?? (_productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(
-                    selectedProductGroupIdSetAction: value => { ProductGroupId = value; },
-                    selectedProductGroupIdGetFunc: () => ProductGroupId ?? default(int),
-                    selectedProductCategoryIdSetAction: null,
-                    selectedProductCategoryIdGetFunc: null,
-                    selectedProductIdSetAction: value => { ProductId = value.GetValueOrDefault(); },
-                    selectedProductIdGetFunc: () => ProductId));
+                    value => { ProductGroupId = value; },
+                    () => ProductGroupId ?? default(int),
+                    null,
+                    null,
+                    value => { ProductId = value.GetValueOrDefault(); },
+                    () => ProductId));
         public int? ProductId
         {
             get => Model.Entity.ProductId;
@@ -127,12 +127,12 @@ namespace ERP.Core.ViewModels
                 if (_printingPlateProductGroupsProductCategoriesViewModel == null)
                 {
                     _printingPlateProductGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(
-                        selectedProductGroupIdSetAction: value => { PrintingPlateProductGroupId = value; },
-                        selectedProductGroupIdGetFunc: () => PrintingPlateProductGroupId ?? default(int),
-                        selectedProductCategoryIdSetAction: null,
-                        selectedProductCategoryIdGetFunc: null,
-                        selectedProductIdSetAction: value => { PrintingPlateProductId = value.GetValueOrDefault(); },
-                        selectedProductIdGetFunc: () => PrintingPlateProductId);
+                        value => { PrintingPlateProductGroupId = value; },
+                        () => PrintingPlateProductGroupId ?? default(int),
+                        null,
+                        null,
+                        value => { PrintingPlateProductId = value.GetValueOrDefault(); },
+                        () => PrintingPlateProductId);
 
                     // The printing plate picker is restricted to groups and products whose
                     // ProductTypeId equals the configured printing plate type, and adding new

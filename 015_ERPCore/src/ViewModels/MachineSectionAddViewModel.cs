@@ -3,7 +3,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Employees;
 using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Domain.Components;

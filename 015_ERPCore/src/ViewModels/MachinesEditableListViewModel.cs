@@ -34,7 +34,7 @@ namespace ERP.Core.ViewModels
                 "Supplier"
             };
 
-            IQueryBuilder<Machine> queryBuilder = new QueryBuilder<Machine>(this.DbContext.Machines, includePaths: includePaths);
+            IQueryBuilder<Machine> queryBuilder = new QueryBuilder<Machine>(this.DbContext.Machines, includes: includePaths);
             // An always-true default filter, so every machine is listed until the filter view
             // model narrows it.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);

@@ -16,7 +16,6 @@ using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Extensions;
 using Humanizer;
-using ResourceNames = ERP.Core.Translations.ResourceNames;
 
 namespace ERP.Core.ViewModels
 {

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.UserControls.Articles;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using ERP.Domain;

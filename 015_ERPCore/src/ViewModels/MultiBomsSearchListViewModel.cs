@@ -44,7 +44,7 @@ namespace ERP.Core.ViewModels
             // and the customer.
             customerPaths.Add("Product.ProductGroup");
             customerPaths.Add("Customer");
-            IQueryBuilder<MultiBom> queryBuilder = new Domain.Components.Queries.QueryBuilder<MultiBom>(DbContext.MultiBoms, customerPaths: customerPaths);
+            IQueryBuilder<MultiBom> queryBuilder = new Domain.Components.Queries.QueryBuilder<MultiBom>(DbContext.MultiBoms, includes: customerPaths);
             List<Domain.Components.Sorter.SortableField<MultiBom>> sortableFields = new List<Domain.Components.Sorter.SortableField<MultiBom>>
             {
                 new(entity => entity.Code, 2, 1),

@@ -13,27 +13,15 @@ namespace ERP.Core.ViewModels
 	using ERP.Core.Interfaces;
 	using ERP.Core.Interfaces.ViewModels.Lists;
 	using ERP.Core.Models;
-	using ERP.Core.UserControls.AdditionalFields;
 	using ERP.Core.UserControls.ApplicationFunctionalities;
-	using ERP.Core.UserControls.Attachments.Inner;
-	using ERP.Core.UserControls.CostsAndPrices;
-	using ERP.Core.UserControls.Documents;
 	using ERP.Core.UserControls.Emails;
-	using ERP.Core.UserControls.Estimates.Inner;
-	using ERP.Core.UserControls.OrderCharges;
-	using ERP.Core.UserControls.Orders.Add.Production.Base.Rows.Routing;
 	using ERP.Core.UserControls.Orders.Add.Sales.SalesOrderRows.Good;
-	using ERP.Core.UserControls.Production.MachineDashboardUserControls;
-	using ERP.Core.UserControls.Work.Associations;
 	using ERP.Core.ViewModels.SalesOrderRows;
 	using ERP.Database;
 	using ERP.Domain;
 	using ERP.Domain.Commands;
 	using ERP.Domain.Components.Exporter;
 	using ERP.Domain.Components.Exporter.FormatExporter;
-	using ERP.Domain.Contexts.Factories;
-	using ERP.Models.Contexts.Factories.Base;
-	using ERP.Models.ViewModels.SalesOrderRow.Base;
 	using MahApps.Metro.Controls.Dialogs;
 	using MaterialDesignThemes.Wpf;
 
@@ -938,21 +926,21 @@ namespace ERP.Core.ViewModels
 				// navigation not named stays null or empty on the clone. Single throws if no order
 				// with this id exists.
 				Order clonedOrder = db.Orders.AsNoTracking()
-									.Include(nameof(Database.Order.SalesOrderRows))
-									.Include(nameof(Database.Order.SalesOrderRows) + "." + nameof(Database.SalesOrderRow.Product))
-									.Include(nameof(Database.Order.SalesOrderRows) + "." + nameof(Database.SalesOrderRow.Product) + "." + nameof(Database.Product.ProductGroup))
-									.Include(nameof(Database.Order.SalesOrderRows) + "." + nameof(Database.SalesOrderRow.Product) + "." + nameof(Database.Product.ProductGroup) + "." + nameof(Database.ProductGroup.Material))
-									.Include(nameof(Database.Order.SalesOrderRows) + "." + nameof(Database.SalesOrderRow.Deliveries))
-									.Include(nameof(Database.Order.SalesOrderRows) + "." + nameof(Database.SalesOrderRow.Charges))
-									.Include(nameof(Database.Order.ProductionOrderRows))
-									.Include(nameof(Database.Order.ProductionOrderRows) + "." + nameof(Database.ProductionOrderRow.Product))
-									.Include(nameof(Database.Order.ProductionOrderRows) + "." + nameof(Database.ProductionOrderRow.Product) + "." + nameof(Database.Product.ProductGroup))
-									.Include(nameof(Database.Order.ProductionOrderRows) + "." + nameof(Database.ProductionOrderRow.Product) + "." + nameof(Database.Product.ProductGroup) + "." + nameof(Database.ProductGroup.Material))
-									.Include(nameof(Database.Order.ProductionOrderRows) + "." + nameof(Database.ProductionOrderRow.ProductionOrderRowRoutings))
-									.Include(nameof(Database.Order.ProductionOrderRows) + "." + nameof(Database.ProductionOrderRow.ProductionOrderRowRoutings) + "." + nameof(Database.ProductionOrderRowRouting.ProductionOrderRowRoutingMaterials))
-									.Include(nameof(Database.Order.ProductionOrderRows) + "." + nameof(Database.ProductionOrderRow.ProductionOrderRowRoutings) + "." + nameof(Database.ProductionOrderRowRouting.Machine))
-									.Include(nameof(Database.Order.ProductionOrderRows) + "." + nameof(Database.ProductionOrderRow.ProductionOrderRowRoutings) + "." + nameof(Database.ProductionOrderRowRouting.Machine))
-									.Include(nameof(Database.Order.ProductionOrderRows) + "." + nameof(Database.ProductionOrderRow.ProductionOrderRowRoutings) + "." + nameof(Database.ProductionOrderRowRouting.Machine) + "." + nameof(Database.Machine.MachineMaterials))
+									.Include(nameof(ERP.Database.Order.SalesOrderRows))
+									.Include(nameof(ERP.Database.Order.SalesOrderRows) + "." + nameof(ERP.Database.SalesOrderRow.Product))
+									.Include(nameof(ERP.Database.Order.SalesOrderRows) + "." + nameof(ERP.Database.SalesOrderRow.Product) + "." + nameof(ERP.Database.Product.ProductGroup))
+									.Include(nameof(ERP.Database.Order.SalesOrderRows) + "." + nameof(ERP.Database.SalesOrderRow.Product) + "." + nameof(ERP.Database.Product.ProductGroup) + "." + nameof(ERP.Database.ProductGroup.Material))
+									.Include(nameof(ERP.Database.Order.SalesOrderRows) + "." + nameof(ERP.Database.SalesOrderRow.Deliveries))
+									.Include(nameof(ERP.Database.Order.SalesOrderRows) + "." + nameof(ERP.Database.SalesOrderRow.Charges))
+									.Include(nameof(ERP.Database.Order.ProductionOrderRows))
+									.Include(nameof(ERP.Database.Order.ProductionOrderRows) + "." + nameof(ERP.Database.ProductionOrderRow.Product))
+									.Include(nameof(ERP.Database.Order.ProductionOrderRows) + "." + nameof(ERP.Database.ProductionOrderRow.Product) + "." + nameof(ERP.Database.Product.ProductGroup))
+									.Include(nameof(ERP.Database.Order.ProductionOrderRows) + "." + nameof(ERP.Database.ProductionOrderRow.Product) + "." + nameof(ERP.Database.Product.ProductGroup) + "." + nameof(ERP.Database.ProductGroup.Material))
+									.Include(nameof(ERP.Database.Order.ProductionOrderRows) + "." + nameof(ERP.Database.ProductionOrderRow.ProductionOrderRowRoutings))
+									.Include(nameof(ERP.Database.Order.ProductionOrderRows) + "." + nameof(ERP.Database.ProductionOrderRow.ProductionOrderRowRoutings) + "." + nameof(ERP.Database.ProductionOrderRowRouting.ProductionOrderRowRoutingMaterials))
+									.Include(nameof(ERP.Database.Order.ProductionOrderRows) + "." + nameof(ERP.Database.ProductionOrderRow.ProductionOrderRowRoutings) + "." + nameof(ERP.Database.ProductionOrderRowRouting.Machine))
+									.Include(nameof(ERP.Database.Order.ProductionOrderRows) + "." + nameof(ERP.Database.ProductionOrderRow.ProductionOrderRowRoutings) + "." + nameof(ERP.Database.ProductionOrderRowRouting.Machine))
+									.Include(nameof(ERP.Database.Order.ProductionOrderRows) + "." + nameof(ERP.Database.ProductionOrderRow.ProductionOrderRowRoutings) + "." + nameof(ERP.Database.ProductionOrderRowRouting.Machine) + "." + nameof(ERP.Database.Machine.MachineMaterials))
 									.Where(x => x.Id == Orderid).Single();
 
 				// Every key and foreign key in the copied graph is reset to 0 so that saving

@@ -15,7 +15,6 @@ using ERP.Domain.Extensions;
 using ERP.Domain.Utilities.MathExtensions;
 using Infralution.Localization.Wpf;
 using MahApps.Metro.Controls.Dialogs;
-using Microsoft.Maps.MapControl.WPF;
 using Notification.Wpf;
 
 

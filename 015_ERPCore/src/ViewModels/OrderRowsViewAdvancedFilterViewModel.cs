@@ -1,6 +1,5 @@
 using ERP.Core.ViewModels.ComboBoxItems;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.ProductCategories;
 using ERP.Core.ViewModels.ProductsView;

@@ -49,7 +49,7 @@ namespace ERP.Core.ViewModels
                             order =>
                                 order.DocumentNumber.Contains(MixedFilterString),
                             Resources.Entities_Order_Properties_DocumentNumber_Label,
-                            visibleInBasicFilter: true
+                            isActive: true
                         ),
                         // Order: Customer.Name1  (Non visible in advanced filters)
                         new FilterableField<Order>
@@ -57,7 +57,7 @@ namespace ERP.Core.ViewModels
                             order =>
                                 order.Customer.Name1.Contains(MixedFilterString),
                              Resources.Entities_Customer_Properties_Name1_Label,
-                            visibleInBasicFilter: true
+                            isActive: true
                         ),
                         // Order: CustomerReference
                         new FilterableField<Order>
@@ -65,8 +65,8 @@ namespace ERP.Core.ViewModels
                             order =>
                                 order.CustomerReference.Contains(MixedFilterString),
                             Resources.Entities_Order_Properties_CustomerReference_Label,
-                             visibleInBasicFilter: true,
-                            visibleInAdvancedFilter: false
+                             isActive: true,
+                            isAdvanced: false
                         ),
                         // ProductDescription
                         new FilterableField<Order>
@@ -77,8 +77,8 @@ namespace ERP.Core.ViewModels
                             !order.IsLocked
                             && order.SalesOrderRows.Any() && order.SalesOrderRows.Any(x => x.Product.Description1.Contains(MixedFilterString)),
                             Resources.Entities_Product_Properties_ProductDescription_Label,
-                             visibleInBasicFilter: true,
-                            visibleInAdvancedFilter: false
+                             isActive: true,
+                            isAdvanced: false
                         ),
                         // ProductCustomerReference
                         new FilterableField<Order>
@@ -87,8 +87,8 @@ namespace ERP.Core.ViewModels
                                 filterModel.ProductCustomerReference == null || filterModel.ProductCustomerReference == string.Empty
                                 || order.ProductionOrderRows.Any(y => !y.IsDeleted == true && y.Product.ProductCustomerReferences.Any(z => z.Reference.Contains(filterModel.ProductCustomerReference))),
                             Resources.Entities_Order_Properties_ProductCustomerReference_Label,
-                            visibleInBasicFilter: false,
-                            visibleInAdvancedFilter: true
+                            isActive: false,
+                            isAdvanced: true
                         ),
                         // CustomerId 
                         new FilterableField<Order>
@@ -98,8 +98,8 @@ namespace ERP.Core.ViewModels
                                 order.CustomerId == filterModel.CustomerId && filterModel.CustomerId != null
                                 || filterModel.CustomerId == null,
                             Resources.Entities_Default_Properties_Customer_Label,
-                            visibleInBasicFilter: false,
-                            visibleInAdvancedFilter: true
+                            isActive: false,
+                            isAdvanced: true
                         ),
                         // StartDate
                         new FilterableField<Order>
@@ -108,8 +108,8 @@ namespace ERP.Core.ViewModels
                                 order.Date >= filterModel.StartDate && filterModel.StartDate != null
                                 || filterModel.StartDate == null,
                             Resources.Entities_Default_Properties_From_Label,
-                            visibleInBasicFilter: false,
-                            visibleInAdvancedFilter: true
+                            isActive: false,
+                            isAdvanced: true
                         ),
                         // EndDate
                         new FilterableField<Order>
@@ -118,8 +118,8 @@ namespace ERP.Core.ViewModels
                                 order.Date <= filterModel.EndDate && filterModel.EndDate != null
                                 || filterModel.EndDate == null,
                             Resources.Entities_Default_Properties_To_Label,
-                            visibleInBasicFilter: false,
-                            visibleInAdvancedFilter: true
+                            isActive: false,
+                            isAdvanced: true
                         ),
                         // ProductId
                         new FilterableField<Order>
@@ -131,16 +131,16 @@ namespace ERP.Core.ViewModels
                                 && filterModel.ProductId != null
                                 || filterModel.ProductId == null,
                             Resources.Entities_ProductionOrderRow_Properties_Product_Label,
-                            visibleInBasicFilter: false,
-                            visibleInAdvancedFilter: true
+                            isActive: false,
+                            isAdvanced: true
                         ),
                         new FilterableField<Order>
                         (
                             // Pedidos abiertos, cerrados, etc
                             _getIsClosedExpression(filterModel),
                             Resources.Entities_Order_Properties_OnlyShow_Label,
-                             visibleInBasicFilter: true,
-                           visibleInAdvancedFilter: true
+                             isActive: true,
+                           isAdvanced: true
                         ),
                         // UserId
                         new FilterableField<Order>
@@ -150,16 +150,16 @@ namespace ERP.Core.ViewModels
                                 order.UserId == filterModel.UserId && filterModel.UserId != null 
                                 || filterModel.UserId == null,
                              Resources.Entities_Lock_Properties_User_Label,
-                            visibleInBasicFilter: false,
-                            visibleInAdvancedFilter: true
+                            isActive: false,
+                            isAdvanced: true
                         ),
                         // ConfirmationNumber
                         new FilterableField<Order>
                         (
                             order => order.ConfirmationNumber.Contains(MixedFilterString),
                             Resources.Orders_ConfirmationNumber_Properties_Label,
-                            visibleInBasicFilter: true,
-                            visibleInAdvancedFilter: false
+                            isActive: true,
+                            isAdvanced: false
                         ),
                         // Solo pedidos para este destino
                         new FilterableField<Order>
@@ -169,8 +169,8 @@ namespace ERP.Core.ViewModels
                                 && filterModel.DestinationId != null
                                 || filterModel.DestinationId == null,
                             App.Resources.GetByKey("Entities.Customer.Properties.Destinations.Label", null, null),
-                            visibleInBasicFilter: false,
-                            visibleInAdvancedFilter: true
+                            isActive: false,
+                            isAdvanced: true
                         ),
                         new FilterableField<Order>
                         (
@@ -178,8 +178,8 @@ namespace ERP.Core.ViewModels
                                 order.ProductionOrderRows.Any(x => x.Product.Boms.FirstOrDefault().IsGeneric)
                                 || order.SalesOrderRows.Any(x => x.Product.Boms.FirstOrDefault().IsGeneric),
                             Resources.Entities_OrdersFilter_OnlyBoxes_Label,
-                            visibleInBasicFilter: false,
-                            visibleInAdvancedFilter: true
+                            isActive: false,
+                            isAdvanced: true
                         ),
                         // ProductionQualityId
                         new FilterableField<Order>
@@ -189,8 +189,8 @@ namespace ERP.Core.ViewModels
                                      || filterModel.ProductionQualityId != null && (order.ProductionOrderRows.Any(x => x.Product.Boms.FirstOrDefault().BomDetail.ProductionQualityId == filterModel.ProductionQualityId)
                                      || order.SalesOrderRows.Any(x => x.Product.Boms.FirstOrDefault().BomDetail.ProductionQualityId == filterModel.ProductionQualityId)),
                             Resources.Entities_BomDetail_Properties_ProductionQuality_Label,
-                            visibleInBasicFilter: false,
-                            visibleInAdvancedFilter: true
+                            isActive: false,
+                            isAdvanced: true
                         ),
                         // RequestQualityId
                         new FilterableField<Order>
@@ -200,22 +200,22 @@ namespace ERP.Core.ViewModels
                                      || filterModel.RequestQualityId != null && (order.ProductionOrderRows.Any(x => x.Product.Boms.FirstOrDefault().BomDetail.RequestQualityId == filterModel.RequestQualityId)
                                      || order.SalesOrderRows.Any(x => x.Product.Boms.FirstOrDefault().BomDetail.RequestQualityId == filterModel.RequestQualityId)),
                              Resources.Entities_BomDetail_Properties_RequestQuality_Label,
-                            visibleInBasicFilter: false,
-                            visibleInAdvancedFilter: true
+                            isActive: false,
+                            isAdvanced: true
                         ),
                         new FilterableField<Order>
                         (
                             order => order.TypeId == boxes,
                              Resources.Entities_Bom_Properties_OnlyBoxes_Label,
-                            visibleInBasicFilter: false,
-                            visibleInAdvancedFilter: true
+                            isActive: false,
+                            isAdvanced: true
                         ),
                         new FilterableField<Order>
                         (
                             order => order.TypeId == sheets,
                             Resources.Entities_OrdersFilter_OnlySheets_Label,
-                             visibleInBasicFilter: false,
-                            visibleInAdvancedFilter: true
+                             isActive: false,
+                            isAdvanced: true
                         )
                     };
                 }

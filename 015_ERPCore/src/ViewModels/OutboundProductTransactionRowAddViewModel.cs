@@ -15,14 +15,12 @@ using ERP.Core.Components;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.UserControls.ApplicationFunctionalities.FilterComponents;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using Component = ERP.Domain.Components.Utility;
-using Resources = App.Resources;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 
 #endregion
@@ -386,15 +384,15 @@ namespace ERP.Core.ViewModels
                     && customer.OrderAdmissionId
                     == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.OrderAdmissionRules:SameOrder"))
                 {
-                    return string.Format(Resources.GetByKey("Entities.ProductTransactionRow.Properties.DeliveryAlert.Label"),
-                        Resources.GetByKey("Entities.ProductTransactionRow.Properties.DeliveryAlertSameOrder.Label"));
+                    return string.Format(App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.DeliveryAlert.Label"),
+                        App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.DeliveryAlertSameOrder.Label"));
                 }
                 else if (customer != null
                          && customer.OrderAdmissionId
                          == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.OrderAdmissionRules:SameCustomerReference"))
                 {
-                    return string.Format(Resources.GetByKey("Entities.ProductTransactionRow.Properties.DeliveryAlert.Label"),
-                        Resources.GetByKey("Entities.ProductTransactionRow.Properties.DeliveryAlertSameCustomerReference.Label"));
+                    return string.Format(App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.DeliveryAlert.Label"),
+                        App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.DeliveryAlertSameCustomerReference.Label"));
                 }
                 else
                 {
@@ -827,7 +825,7 @@ namespace ERP.Core.ViewModels
                     (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).Model.IsAdding = false;
                     (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).IsSavingRow = false;
                     (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).AddCommand.RaiseCanExecuteChanged();
-                    Application.Current.Dispatcher.Invoke(() => { MainWindow.Snackbar.MessageQueue.Enqueue(Resources.GetByKey("Default.Messages.SaveSuccess.Snackbar", "")); });
+                    Application.Current.Dispatcher.Invoke(() => { MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.SaveSuccess.Snackbar", "")); });
                     Mouse.OverrideCursor = null;
                     return true;
                 }
@@ -842,7 +840,7 @@ namespace ERP.Core.ViewModels
                 Console.WriteLine(e);
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    MainWindow.Snackbar.MessageQueue.Enqueue(Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""));
+                    MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""));
                 });
                 Mouse.OverrideCursor = null;
                 return false;
@@ -855,7 +853,7 @@ namespace ERP.Core.ViewModels
                 App.DatabaseContext.NoteUsages, App.DatabaseContext.Notes, Model);
             var notesWindow = new NotesWindow(notesViewModel);
 
-            WindowsManager.OpenWindowDialog(notesWindow, Window, Resources.GetByKey("Default.Tooltips.Notes.Text"));
+            WindowsManager.OpenWindowDialog(notesWindow, Window, App.Resources.GetByKey("Default.Tooltips.Notes.Text"));
         }
 
         #region Commands
@@ -1685,7 +1683,7 @@ namespace ERP.Core.ViewModels
                     OrderAltertTooltip = string.Empty;
                     if (Model.Entity.ProductTransaction.CarriageTypeId != handlerSalesOrderRow.CarriageTypeId)
                     {
-                        OrderAltertTooltip = Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionCarriageTypeAlert.Label");
+                        OrderAltertTooltip = App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionCarriageTypeAlert.Label");
                     }
                     else if (Model.Entity.ProductTransaction.TransportTypeId != handlerSalesOrderRow.TransportTypeId)
                     {
@@ -1695,33 +1693,33 @@ namespace ERP.Core.ViewModels
                         bool isTransportTypeCodeBlocking = Convert.ToBoolean(isDeliveryTransportTypeBlocking);
                         if (isTransportTypeCodeBlocking)
                         {
-                            OrderAltertTooltip = Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionTransportTypeAlert.Label");
+                            OrderAltertTooltip = App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionTransportTypeAlert.Label");
                         }
                     }
                     else if (Model.Entity.ProductTransaction.PaymentMethodId != handlerSalesOrderRow.PaymentMethodId)
                     {
-                        OrderAltertTooltip = Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionPaymentMethodAlert.Label");
+                        OrderAltertTooltip = App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionPaymentMethodAlert.Label");
                     }
                     else if (Model.Entity.ProductTransaction.DeadlineId != handlerSalesOrderRow.DeadlineId)
                     {
-                        OrderAltertTooltip = Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionDeadlineAlert.Label");
+                        OrderAltertTooltip = App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionDeadlineAlert.Label");
                     }
                     else if (Model.Entity.ProductTransaction.CurrencyId != handlerSalesOrderRow.CurrencyId)
                     {
-                        OrderAltertTooltip = Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionCurrencyAlert.Label");
+                        OrderAltertTooltip = App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionCurrencyAlert.Label");
                     }
                     else if (Model.Entity.ProductTransaction.SalesAgentId != handlerSalesOrderRow.SalesAgentId)
                     {
-                        OrderAltertTooltip = Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionSalesAgentAlert.Label");
+                        OrderAltertTooltip = App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionSalesAgentAlert.Label");
                     }
                     else if (Model.Entity.ProductTransaction.ExchangeRateValue != handlerSalesOrderRow.ExchangeRateValue)
                     {
-                        OrderAltertTooltip = Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionExchangeRateValueAlert.Label");
+                        OrderAltertTooltip = App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionExchangeRateValueAlert.Label");
                     }
                     else if (Model.Entity.ProductTransaction.Discount1 != handlerSalesOrderRow.Discount1 ||
                              Model.Entity.ProductTransaction.Discount2 != handlerSalesOrderRow.Discount2)
                     {
-                        OrderAltertTooltip = Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionDiscountAlert.Label");
+                        OrderAltertTooltip = App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionDiscountAlert.Label");
                     }
 
                     OrderAlertFlag = !string.IsNullOrEmpty(OrderAltertTooltip);

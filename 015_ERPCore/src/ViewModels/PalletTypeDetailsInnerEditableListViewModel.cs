@@ -200,15 +200,13 @@ namespace ERP.Core.ViewModels
                 if (_productGroupsProductCategoriesViewModel is null)
                 {
                     _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(
-                        setProductGroupId: (value) => ProductGroupId = value,
-                        getProductGroupId: () => ProductGroupId,
-                        setProductId: (value) => Model.Entity.ProductId = value.GetValueOrDefault(),
-                        getProductId: () => Model.Entity.ProductId,
-                        loadProductCategories: false,
-                        loadProductGroupsByPermissions: true,
-                        editableComboboxes: false,
-                        hasAllItemsOptions: true
-                        );
+                        (value) => ProductGroupId = value,
+                        () => ProductGroupId,
+                        null,
+                        null,
+                        (value) => Model.Entity.ProductId = value.GetValueOrDefault(),
+                        () => Model.Entity.ProductId,
+                        productCategoryEnabled: false);
 
                     // Load the product Group and Product of type PALLET
                     var palletProductType = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductGroupProductTypes:Pallet");

@@ -10,7 +10,6 @@ using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Queries;
-using PalletTypesFilterViewModel = ERP.Core.ViewModels.PalletTypes.Filter.PalletTypesFilterViewModel;
 
 #endregion
 

@@ -53,33 +53,33 @@ namespace ERP.Core.ViewModels
             {
                 new FilterableField<PalletType>
                 (
-                    filterExpression:   palletType => palletType.Code.Contains(MixedFilterString),
-                    displayName:        App.Resources.GetByKey("Entities.Default.Properties.Code.Label"),
-                    value:              true
+                    predicate:   palletType => palletType.Code.Contains(MixedFilterString),
+                    fieldDisplayName:        App.Resources.GetByKey("Entities.Default.Properties.Code.Label"),
+                    isActive:              true
                 ),                        
                 new FilterableField<PalletType>
                 (
-                    filterExpression:   palletType => palletType.Description1.Contains(MixedFilterString),
-                    displayName:        App.Resources.GetByKey("Entities.Default.Properties.Description.Label"),
-                    value:              true
+                    predicate:   palletType => palletType.Description1.Contains(MixedFilterString),
+                    fieldDisplayName:        App.Resources.GetByKey("Entities.Default.Properties.Description.Label"),
+                    isActive:              true
                 ),                        
                 new FilterableField<PalletType>
                 (
-                    filterExpression:   palletType => palletType.Description2.Contains(MixedFilterString),
-                    displayName:        App.Resources.GetByKey("Entities.Product.Properties.Description2.Label"),
-                    value:              true
+                    predicate:   palletType => palletType.Description2.Contains(MixedFilterString),
+                    fieldDisplayName:        App.Resources.GetByKey("Entities.Product.Properties.Description2.Label"),
+                    isActive:              true
                 ),                        
                 new FilterableField<PalletType>
                 (
-                    filterExpression:   palletType => palletType.Description3.Contains(MixedFilterString),
-                    displayName:        App.Resources.GetByKey("Entities.Product.Properties.Description3.Label"),
-                    value:              true
+                    predicate:   palletType => palletType.Description3.Contains(MixedFilterString),
+                    fieldDisplayName:        App.Resources.GetByKey("Entities.Product.Properties.Description3.Label"),
+                    isActive:              true
                 ),
                 new FilterableField<PalletType>
                 (
-                    filterExpression:  palletType => palletType.PalletTypeQualityId == PalletTypeQualityId,
-                    displayName: App.Resources.GetByKey("Entities.PalletType.Properties.PalletTypeQuality.Label"),
-                    canNotBeCheck: true
+                    predicate:  palletType => palletType.PalletTypeQualityId == PalletTypeQualityId,
+                    fieldDisplayName: App.Resources.GetByKey("Entities.PalletType.Properties.PalletTypeQuality.Label"),
+                    isAdvanced: true
                 )
             };
         }

@@ -204,7 +204,7 @@ namespace ERP.Core.ViewModels
                     SyncDataLog.Write(dbContext, drDataType, palletId);
 
                     NotificationAlertManager.Send(
-                        App.Resources.GetByKey(name: "Entities.Pallet.Properties.PrintRequested.Label"),
+                        App.Resources.GetByKey("Entities.Pallet.Properties.PrintRequested.Label"),
                         string.Empty,
                         NotificationType.Success
                         );
@@ -214,7 +214,7 @@ namespace ERP.Core.ViewModels
                     DynaConnectivityHelper.Request(dbContext, AuthenticationHelper.CurrentUser.Id, "ZEBRA#PrintLabelSingle", palletId);
 
                     NotificationAlertManager.Send(
-                        App.Resources.GetByKey(name: "Entities.Pallet.Properties.PrintRequested.Label"),
+                        App.Resources.GetByKey("Entities.Pallet.Properties.PrintRequested.Label"),
                         string.Empty,
                         NotificationType.Success
                     );
@@ -283,12 +283,12 @@ namespace ERP.Core.ViewModels
 
                         var settings = new MetroDialogSettings
                         {
-                            AffirmativeButtonText = App.Resources.GetByKey(name: "Default.Actions.Yes.Button.Text"),
-                            NegativeButtonText = App.Resources.GetByKey(name: "Default.Actions.No.Button.Text"),
+                            AffirmativeButtonText = App.Resources.GetByKey("Default.Actions.Yes.Button.Text"),
+                            NegativeButtonText = App.Resources.GetByKey("Default.Actions.No.Button.Text"),
                             DialogResultOnCancel = MessageDialogResult.Negative
                         };
 
-                        var result = await DialogManager.ShowMessageAsync((MetroWindow)Window, App.Resources.GetByKey(name: "Dialogs.AreYouSure.Message.Text"), string.Empty, MessageDialogStyle.AffirmativeAndNegative, settings);
+                        var result = await DialogManager.ShowMessageAsync((MetroWindow)Window, App.Resources.GetByKey("Dialogs.AreYouSure.Message.Text"), string.Empty, MessageDialogStyle.AffirmativeAndNegative, settings);
 
                         if (result == MessageDialogResult.Affirmative)
                         {

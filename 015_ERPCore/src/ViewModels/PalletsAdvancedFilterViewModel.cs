@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Components.Notifier;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -129,7 +128,7 @@ namespace ERP.Core.ViewModels
                     using ProductGroupModel model = new();
                     // Each combo is loaded once on first read and cached; later database changes
                     // only show up in a new instance. ToDictionary throws on duplicate ids.
-                    _productGroupsComboItems = model.GetEntities(filter: x => !x.IsDeleted)
+                    _productGroupsComboItems = model.GetEntities(x => !x.IsDeleted)
                         .Select(x => new { Id = x.Id, Name = x.Description })
                         .ToDictionary(x => x.Id, x => x.Name);
                 }
@@ -146,7 +145,7 @@ namespace ERP.Core.ViewModels
                     // Filled from the combo box items whose parent description is
                     // "ProducingCustomerTypes", with names translated via resource keys. ComboBox
                     // is included because the filter reads it.
-                    _hasBeenDownloadedComboItems = model.GetEntities(filter: x => !x.IsDeleted && x.ComboBox.Description == "ProducingCustomerTypes", includes: new List<string>() { nameof(ComboBoxItem.ComboBox) })
+                    _hasBeenDownloadedComboItems = model.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "ProducingCustomerTypes", new List<string>() { nameof(ComboBoxItem.ComboBox) })
                         .Select(x => new { Id = x.Id, Name = App.Resources.GetByKey(x.NameResourceKey) })
                         .ToDictionary(x => x.Id, x => x.Name);
                 }
@@ -160,7 +159,7 @@ namespace ERP.Core.ViewModels
                 if (_machinesComboItems == null)
                 {
                     using MachineModel model = new();
-                    _machinesComboItems = model.GetEntities(filter: x => !x.IsDeleted)
+                    _machinesComboItems = model.GetEntities(x => !x.IsDeleted)
                         .Select(x => new { Id = x.Id, Name = x.Description })
                         .ToDictionary(x => x.Id, x => x.Name);
                 }
@@ -174,7 +173,7 @@ namespace ERP.Core.ViewModels
                 if (_depositLocationsComboItems == null)
                 {
                     using DepositLocationModel model = new();
-                    _depositLocationsComboItems = model.GetEntities(filter: x => !x.IsDeleted)
+                    _depositLocationsComboItems = model.GetEntities(x => !x.IsDeleted)
                         .Select(x => new { Id = x.Id, Name = x.Code })
                         .ToDictionary(x => x.Id, x => x.Name);
                 }
@@ -188,7 +187,7 @@ namespace ERP.Core.ViewModels
                 if (_depositsComboItems == null)
                 {
                     using DepositModel model = new();
-                    _depositsComboItems = model.GetEntities(filter: x => !x.IsDeleted)
+                    _depositsComboItems = model.GetEntities(x => !x.IsDeleted)
                         .Select(x => new { Id = x.Id, Name = x.Description })
                         .ToDictionary(x => x.Id, x => x.Name);
                 }
@@ -203,7 +202,7 @@ namespace ERP.Core.ViewModels
                 {
                     using PaperTypeModel model = new();
                     // Shown as code and description, e.g. "P01 - Kraft".
-                    _paperTypesComboItems = model.GetEntities(filter: x => !x.IsDeleted)
+                    _paperTypesComboItems = model.GetEntities(x => !x.IsDeleted)
                         .Select(x => new { Id = x.Id, Name = x.Code + " - " + x.Description })
                         .ToDictionary(x => x.Id, x => x.Name);
                 }

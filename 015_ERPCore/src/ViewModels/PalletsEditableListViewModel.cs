@@ -146,7 +146,7 @@ namespace ERP.Core.ViewModels
         {
             FilterViewModel = new PalletsFilterViewModel(() => Filter());
 
-            var queryBuilder = new QueryBuilder<Pallet>(DbContext.Pallets, defaultIncludes: PalletModel.DefaultIncludes);
+            var queryBuilder = new QueryBuilder<Pallet>(DbContext.Pallets, includes: PalletModel.DefaultIncludes);
 
             // Starts the default conditions with an always-true expression, so the query always
             // has at least one where clause even when no group restriction follows.
@@ -167,7 +167,7 @@ namespace ERP.Core.ViewModels
             // field, Sscc, is the sort applied by default.
             var sorter = new Sorter<Pallet>(new List<SortableField<Pallet>>()
             {
-                new SortableField<Pallet>(key: entity => entity.Sscc, isSorting: 1),
+                new SortableField<Pallet>(key: entity => entity.Sscc, direction: 1),
                 new SortableField<Pallet>(key: entity => entity.ExternalReference),
                 new SortableField<Pallet>(key: entity => entity.Quantity.ToString()),
                 new SortableField<Pallet>(key: entity => null),
@@ -190,8 +190,8 @@ namespace ERP.Core.ViewModels
             // Each page holds 15 pallets, and at most 7 page links are shown at once.
             Paginator = new Paginator<Pallet>(
                 queryBuilder: queryBuilder,
-                itemsPerPage: 15,
-                pageLinksCount: 7,
+                pageSize: 15,
+                pagesDisplayLimit: 7,
                 sorter: sorter
                 );
 
@@ -244,7 +244,7 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public override void Sort(SortableField<Pallet> sortableField)
         {
-            Paginator.Sorter.SetSortableFieldsDirection(sortableField, clearSortings: true);
+            Paginator.Sorter.SetSortableFieldsDirection(sortableField, resetSortingDirections: true);
             BuildListAsync(ModelBuilder);
         }
 

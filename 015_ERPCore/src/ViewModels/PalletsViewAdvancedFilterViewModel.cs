@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels.PalletsViews;
 using ERP.Database;
-using Microsoft.Maps.MapControl.WPF;
 using System.Linq;
 using System.Collections.Generic;
 using System.Linq;

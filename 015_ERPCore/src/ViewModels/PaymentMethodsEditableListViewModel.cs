@@ -37,10 +37,10 @@ namespace ERP.Core.ViewModels
             // sorted as text, so "10" comes before "9".
             ISorter<PaymentMethod> sorter = new Sorter<PaymentMethod>(new List<SortableField<PaymentMethod>>
             {
-                new SortableField<PaymentMethod>(entity => entity.Code, sortValue: 0),
-                new SortableField<PaymentMethod>(entity => entity.Description, sortValue: 1, sortIndex: 0),
-                new SortableField<PaymentMethod>(entity => entity.Discount1.ToString(), sortValue: 0),
-                new SortableField<PaymentMethod>(entity => entity.Discount2.ToString(), sortValue: 0),
+                new SortableField<PaymentMethod>(entity => entity.Code, direction: 0),
+                new SortableField<PaymentMethod>(entity => entity.Description, direction: 1, priority: 0),
+                new SortableField<PaymentMethod>(entity => entity.Discount1.ToString(), direction: 0),
+                new SortableField<PaymentMethod>(entity => entity.Discount2.ToString(), direction: 0),
                 new SortableField<PaymentMethod>(entity => entity.ExternalCode)
             });
 

@@ -40,9 +40,9 @@ namespace ERP.Core.ViewModels
             // an initial sort key.
             ISorter<ProductCategory> sorter = new Sorter<ProductCategory>(new List<SortableField<ProductCategory>>
             {
-                new SortableField<ProductCategory>(entity => entity.Code, sortValue: 1),
+                new SortableField<ProductCategory>(entity => entity.Code, direction: 1),
                 new SortableField<ProductCategory>(entity => entity.ExternalCode),
-                new SortableField<ProductCategory>(entity => entity.Description, sortValue: 1, sortIndex: 1),
+                new SortableField<ProductCategory>(entity => entity.Description, direction: 1, priority: 1),
             });
 
             // 15 rows per page, the same setting as the payment method list.

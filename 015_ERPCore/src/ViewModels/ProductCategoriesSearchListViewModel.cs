@@ -37,7 +37,7 @@ namespace ERP.Core.ViewModels
             // column.
             Paginator = new Paginator<ProductCategory>(queryBuilder,
                 5, 7, new Sorter<ProductCategory>(new List<SortableField<ProductCategory>> {
-                    new SortableField<ProductCategory>(entity => entity.Description, isDefaultSortableField:true),
+                    new SortableField<ProductCategory>(entity => entity.Description, direction: 1),
                 }));
         }
 

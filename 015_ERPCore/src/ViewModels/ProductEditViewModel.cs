@@ -6,7 +6,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.Products;
-using ERP.Core.ViewModels.Inventory;
 using ERP.Core.ViewModels.QualitiesView;
 using System.Windows;
 using MahApps.Metro.Controls.Dialogs;
@@ -19,29 +18,19 @@ using ERP.Core.ViewModels.AniloxTypes;
 using ERP.Core.Components;
 using LinqKit;
 using System.Data.Entity;
-using ERP.Core.UserControls.Reports;
 using ERP.Domain.Components;
-using ERP.Core.UserControls.Entities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.CrystalReports;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.PdfViewers;
 using ERP.Core.UserControls.Products;
 using ERP.Core.Interfaces;
 using System.Linq.Expressions;
 using ERP.Domain.Helpers;
-using ERP.Core.ViewModels.Comboboxes;
 using ERP.Domain;
 using ERP.Domain.Utilities.MathExtensions;
-using static ERP.Core.UserControls.ApplicationFunctionalities.MainWindow;
 using ERP.Core.ViewModels.ProductSupplierReferences;
-using ERP.Core.UserControls.Scripts;
-using ERP.Core.EntityUserControls.Entities;
-using ERP.Core.LayoutManager;
 using ERP.Core.ViewModels.ProductCustomerReferences;
 using ERP.Core.ViewModels.MachineReadings;
 using ERP.Core.ViewModels.ProductDepositAlarmStocks;
 using ERP.Core.ViewModels.ProductCostCenters;
 using ERP.Core.ViewModels.ColorRecipes;
-using ERP.Core.UserControls.Products.ProductCalculations;
 
 namespace ERP.Core.ViewModels
 {

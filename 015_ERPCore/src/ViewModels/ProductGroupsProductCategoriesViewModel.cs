@@ -144,6 +144,67 @@ namespace ERP.Core.ViewModels
             }
         }
 
+        public ProductGroupsDynaSearchListViewModel ProductGroupsSearchListViewModel
+        {
+            get
+            {
+                if (_productGroupsSearchListViewModel == null)
+                {
+                    // Created lazily with the current group, or 0 when none, like the products'
+                    // list below.
+                    _productGroupsSearchListViewModel = new ProductGroupsDynaSearchListViewModel(ProductGroupId ?? 0, Window) { CanAddPermission = true };
+
+                    // Read when the query runs: the groups of the chosen category (none chosen: all),
+                    // and only the groups without load units when asked.
+                    _productGroupsSearchListViewModel.DefaultWhereExpressions.Add(x => (ProductCategoryId == null || ProductCategoryId == 0 || ProductCategoryId == x.ProductCategoryId));
+                    _productGroupsSearchListViewModel.DefaultWhereExpressions.Add(x => !ShowOnlyNonUdcProductGroups || !x.IsUdcHandled);
+
+                    _productGroupsSearchListViewModel.AfterAdd = (insertedId) =>
+                                                        {
+                                                            if (!((int?)insertedId).IsNullOrZero())
+                                                            {
+                                                                ProductGroupId = insertedId;
+                                                            }
+                                                        };
+                }
+
+                return _productGroupsSearchListViewModel;
+            }
+
+            set
+            {
+                _productGroupsSearchListViewModel = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public ProductCategoriesDynaSearchListViewModel ProductCategoriesSearchListViewModel
+        {
+            get
+            {
+                if (_productCategoriesSearchListViewModel == null)
+                {
+                    _productCategoriesSearchListViewModel = new ProductCategoriesDynaSearchListViewModel(ProductCategoryId ?? 0, Window) { CanAddPermission = true };
+
+                    _productCategoriesSearchListViewModel.AfterAdd = (insertedId) =>
+                                                        {
+                                                            if (!((int?)insertedId).IsNullOrZero())
+                                                            {
+                                                                ProductCategoryId = insertedId;
+                                                            }
+                                                        };
+                }
+
+                return _productCategoriesSearchListViewModel;
+            }
+
+            set
+            {
+                _productCategoriesSearchListViewModel = value;
+                NotifyPropertyChanged();
+            }
+        }
+
         public ProductsDynaSearchListViewModel ProductsSearchListViewModel
         {
             get

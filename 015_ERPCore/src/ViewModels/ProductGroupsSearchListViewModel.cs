@@ -10,7 +10,6 @@ namespace ERP.Core.ViewModels
     using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
     using ERP.Core.UserControls.ProductGroups;
     using ERP.Database;
-    using ERP.Database.Exceptions;
     using ERP.Domain.Components.Paginator;
     using ERP.Domain.Components.Queries;
     using ERP.Domain.Components.Sorter;
@@ -55,14 +54,14 @@ namespace ERP.Core.ViewModels
             // code, external code and category description can also be chosen.
             this.Paginator = new Paginator<ProductGroup>(
                 queryBuilder: queryBuilder,
-                itemCount: 5,
-                maxPageNumber: 7,
+                pageSize: 5,
+                pagesDisplayLimit: 7,
                 sorter: new Sorter<ProductGroup>(
-                    orderableFields: new List<SortableField<ProductGroup>>
+                    sortableFields: new List<SortableField<ProductGroup>>
                     {
                         new SortableField<ProductGroup>(entity => entity.Code),
                         new SortableField<ProductGroup>(entity => entity.ExternalCode),
-                        new SortableField<ProductGroup>(entity => entity.Description, isDefaultSortableField: true),
+                        new SortableField<ProductGroup>(entity => entity.Description, direction: 1),
                         new SortableField<ProductGroup>(entity => entity.ProductCategory.Description)
                     }));
         }

@@ -12,7 +12,6 @@ using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Models;
-using ERP.Domain.Resources;
 
 namespace ERP.Core.ViewModels
 {

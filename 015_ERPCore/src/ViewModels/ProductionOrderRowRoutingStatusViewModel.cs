@@ -1,4 +1,3 @@
-using ERP.Core.Context;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -12,7 +11,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
-using ERP.Core.Components.ApplicationFunctionality;
 using ERP.Database;
 using ERP.Domain.Helpers;
 

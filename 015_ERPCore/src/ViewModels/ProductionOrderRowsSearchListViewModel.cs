@@ -52,7 +52,7 @@ namespace ERP.Core.ViewModels
                 "Product",
             };
 
-            var queryBuilder = new Domain.Components.Queries.QueryBuilder<ProductionOrderRow>(DbContext.ProductionOrderRows, includePaths: includePaths);
+            var queryBuilder = new Domain.Components.Queries.QueryBuilder<ProductionOrderRow>(DbContext.ProductionOrderRows, includes: includePaths);
             // Always-true base condition; filtering alone narrows the rows.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
             // Here the row Id, last in the list, is the field starting with direction 2, while the
@@ -67,7 +67,7 @@ namespace ERP.Core.ViewModels
                 new SortableField<ProductionOrderRow>(entity => entity.Quantity.ToString()                           , 0),
                 new SortableField<ProductionOrderRow>(entity => entity.Id                           , 2),
             });
-            Paginator = new Domain.Components.Paginator.Paginator<ProductionOrderRow>(queryBuilder, rowsPerPage: 5, pagesPerSection: 7, sorter: sorter);
+            Paginator = new Domain.Components.Paginator.Paginator<ProductionOrderRow>(queryBuilder, pageSize: 5, pagesDisplayLimit: 7, sorter: sorter);
         }
 
         public override ProductionOrderRowModel ModelBuilder(ProductionOrderRow entity)

@@ -28,7 +28,6 @@ using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Helpers;
 using ERP.Domain.Interfaces.Queries;
-using ERP.Domain.Resources;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;
 using MaterialDesignThemes.Wpf;

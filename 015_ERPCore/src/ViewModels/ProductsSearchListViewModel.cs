@@ -1,8 +1,5 @@
-using ERP.Core.Components.Extensions;
 using ERP.Core.Helpers;
-using ERP.Core.Infrastructure;
 using ERP.Core.Models;
-using ERP.Core.Sorters;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Products;
@@ -10,8 +7,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
-using ERP.Domain.Components.Collections;
-using ERP.Domain.Components.MessageBoxes;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Interfaces.Queries;
@@ -183,7 +178,7 @@ namespace ERP.Core.ViewModels
                 $"{nameof(Product.ProductSupplierReferences)}.{nameof(ProductSupplierReference.Supplier)}"
             };
             
-            IQueryBuilder<Product> queryBuilder = new QueryBuilder<Product>(DbContext.Products, includeProperties: includePropertiesList);
+            IQueryBuilder<Product> queryBuilder = new QueryBuilder<Product>(DbContext.Products, includes: includePropertiesList);
 
             queryBuilder.DefaultWhereExpressions.Add((entity) => true);
             var userProductGroups = AuthenticationHelper.GetUserProductGroups();

@@ -17,7 +17,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.UserControls.PurchaseCatalogRows;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.PurchaseCatalogRows;
 using ERP.Core.Components;
@@ -130,8 +129,8 @@ namespace ERP.Core.ViewModels
               new SortableField<PurchaseCatalog>(entity => entity.Product.Code),
               new SortableField<PurchaseCatalog>(entity => entity.Product.Description1),
               new SortableField<PurchaseCatalog>(entity => entity.Supplier.Name1),
-              new SortableField<PurchaseCatalog>(entity => entity.EffectiveDate, orderCriteriaPosition: 0, orderCriteria: (int)OrderCriteria.ASC),
-              new SortableField<PurchaseCatalog>(entity => entity.ExpirationDate, orderCriteriaPosition: 0, orderCriteria: (int)OrderCriteria.DESC) };
+              new SortableField<PurchaseCatalog>(entity => entity.EffectiveDate, priority: 0, direction: (int)SortDirection.Ascending),
+              new SortableField<PurchaseCatalog>(entity => entity.ExpirationDate, priority: 0, direction: (int)SortDirection.Descending) };
 
             var sorterPurchaseCatalogs = new Sorter<PurchaseCatalog>(sortableFields);
             // Pages of 15 rows; the 7 is passed to the paginator as given.

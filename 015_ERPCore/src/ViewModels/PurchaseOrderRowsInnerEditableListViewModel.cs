@@ -21,7 +21,6 @@ using System.Threading;
 using ERP.Core.Interfaces;
 using ERP.Core.Components;
 using ERP.Domain.Components;
-using App = ERP.Domain.Utilities.SettingsProvider.App;
 
 namespace ERP.Core.ViewModels
 {

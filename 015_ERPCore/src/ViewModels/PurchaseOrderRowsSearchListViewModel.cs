@@ -48,7 +48,7 @@ namespace ERP.Core.ViewModels
                 "InvoiceMeasureUnit",
             };
 
-            var queryBuilder = new Domain.Components.Queries.QueryBuilder<PurchaseOrderRow>(DbContext.PurchaseOrderRows, includePaths: includePaths);
+            var queryBuilder = new Domain.Components.Queries.QueryBuilder<PurchaseOrderRow>(DbContext.PurchaseOrderRows, includes: includePaths);
             // An always-true base condition, so the list starts unrestricted and only the filter
             // narrows it.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
@@ -67,7 +67,7 @@ namespace ERP.Core.ViewModels
                 new SortableField<PurchaseOrderRow>(entity => entity.InvoiceQuantity.ToString() , 0),
                 new SortableField<PurchaseOrderRow>(entity => entity.ProductionOrderRow.Order.DocumentNumber , 0)
             });
-            Paginator = new Domain.Components.Paginator.Paginator<PurchaseOrderRow>(queryBuilder, rowsPerPage: 5, pagesPerSection: 7, sorter: sorter);
+            Paginator = new Domain.Components.Paginator.Paginator<PurchaseOrderRow>(queryBuilder, pageSize: 5, pagesDisplayLimit: 7, sorter: sorter);
         }
 
         public override PurchaseOrderRowModel ModelBuilder(PurchaseOrderRow entity)

@@ -48,7 +48,7 @@ namespace ERP.Core.ViewModels
             };
 
             IQueryBuilder<PurchaseOrder> queryBuilder = new Domain.Components.Queries.QueryBuilder<PurchaseOrder>(DbContext.PurchaseOrders,
-                includesProperties: includings);
+                includes: includings);
 
             // A where clause that always holds, so no orders are excluded by default.
             queryBuilder.DefaultWhereExpressions

@@ -9,27 +9,21 @@ using System.Windows.Controls;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Models.Helpers;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.UserControls;
 using ERP.Core.UserControls.PurchaseOrders;
 using ERP.Core.UserControls.PurchaseQuotes;
 using ERP.Core.UserControls.PurchaseRequestsView;
 using ERP.Core.UserControls.RequirementsView;
-using ERP.Core.ViewModels.ContractorsView;
 using ERP.Core.ViewModels.Deadlines;
-using ERP.Core.ViewModels.PurchaseOrdersView;
 using ERP.Core.ViewModels.PurchaseQuoteRows;
 using ERP.Core.ViewModels.PurchaseRequestsView;
 using ERP.Core.ViewModels.RequirementsViews;
 using ERP.Core.ViewModels.SuppliersView;
 using ERP.Database;
 using ERP.Database.Authentication;
-using ERP.Database.Context.Scopeable;
 using ERP.Database.Views;
-using ERP.Domain.Components.ConnectionStringsManager;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using static ERP.Domain.DatabaseContextManager;
@@ -37,9 +31,6 @@ using ERP.Domain.Extensions;
 using ERP.Domain.Interfaces;
 using MahApps.Metro.Controls.Dialogs;
 using Meziantou.Framework.Win32;
-using ShowPdfTest;
-using CRElDtos = ERP.EDIMilalor.CrystalReportsEDI.CrystalReportsEDIManager;
-using CRWrkDto = ERP.EDIMilalor.CrystalReportsEDI.CrystalReportsEDIManager.WorkingsDto;
 #endregion
 namespace ERP.Core.ViewModels
 {

@@ -17,8 +17,6 @@ using ERP.Core.ViewModels.Quotes;
 using ERP.Core.UserControls;
 using MaterialDesignThemes.Wpf;
 using ERP.Core.Interfaces;
-using ERP.Core.UserControls.StereoDefinitions;
-using ERP.Core.ViewModels.StereoDefinitions;
 using Meziantou.Framework.Win32;
 using MongoDB.Driver.Core.Configuration;
 using MongoDB.Driver;
@@ -138,7 +136,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Null from the picker is stored as 0 and read back as 0, so the picker never
                     // sees a null group here.
-                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(value => ProductGroupId = value ?? default, () => ProductGroupId ?? default, productId: value => ProductId = value, productIdFunc: () => ProductId ?? default, canSearchInactives: false, isfromRow: true);
+                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(value => ProductGroupId = value ?? default, () => ProductGroupId ?? default, null, null, value => ProductId = value, () => ProductId ?? default);
                 }
                 return _productGroupsProductCategoriesViewModel;
             }

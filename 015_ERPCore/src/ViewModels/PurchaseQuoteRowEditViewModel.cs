@@ -1,6 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.UserControls.StereoDefinitions;
-using ERP.Core.ViewModels.StereoDefinitions;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Database;
 using MongoDB.Driver;
@@ -117,7 +115,7 @@ namespace ERP.Core.ViewModels
                 if(_productGroupsProductCategoriesViewModel == null)
                 {
                     // Unlike the add view, null groups pass through unchanged here.
-                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(value => ProductGroupId = value, () => ProductGroupId, productId: value => ProductId = value, productIdFunc: () => ProductId ?? default, canSearchInactives: false, isfromRow: true);
+                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(value => ProductGroupId = value, () => ProductGroupId, null, null, value => ProductId = value, () => ProductId ?? default);
                 }
                 return _productGroupsProductCategoriesViewModel;
             }

@@ -1,4 +1,3 @@
-using ERP.Core.Collections;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -6,9 +5,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Products;
 using ERP.Core.UserControls.PurchaseQuoteRows;
 using ERP.Core.ViewModels.Quotes;
-using ERP.Core.ViewModels.StereoDefinitions;
 using ERP.Database;
-using ERP.Domain.Enumerators;
 using ERP.Domain.Utilities.MathExtensions;
 using MaterialDesignThemes.Wpf;
 using System;
@@ -18,7 +15,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using ERP.Core.Properties;
-using ERP.Core.ViewModels.PurchaseQuotes;
 using ERP.Core.ViewModels.PurchaseQuoteRows;
 
 namespace ERP.Core.ViewModels

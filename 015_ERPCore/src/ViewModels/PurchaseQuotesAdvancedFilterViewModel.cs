@@ -1,5 +1,4 @@
 using ERP.Core.Properties;
-using ERP.Core.ViewModels.Items;
 using ERP.Database;
 using ERP.Domain;
 using System.Collections.Generic;

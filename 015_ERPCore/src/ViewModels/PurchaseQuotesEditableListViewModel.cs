@@ -33,7 +33,7 @@ namespace ERP.Core.ViewModels
             };
 
             IQueryBuilder<PurchaseQuote> queryBuilder =
-                new QueryBuilder<PurchaseQuote>(DbContext.PurchaseQuotes, navigationProperties: navigationProperties);
+                new QueryBuilder<PurchaseQuote>(DbContext.PurchaseQuotes, includes: navigationProperties);
 
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
             // Quotes with no supplier are never listed, whatever the user filters.

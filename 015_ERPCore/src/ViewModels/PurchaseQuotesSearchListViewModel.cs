@@ -45,7 +45,7 @@ namespace ERP.Core.ViewModels
             };
 
             IQueryBuilder<PurchaseQuote> queryBuilder =
-                new QueryBuilder<PurchaseQuote>(DbContext.PurchaseQuotes, navigationProperties: navigationProperties);
+                new QueryBuilder<PurchaseQuote>(DbContext.PurchaseQuotes, includes: navigationProperties);
 
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
             queryBuilder.DefaultWhereExpressions.Add(entity => entity.SupplierId != null);

@@ -1,6 +1,4 @@
-using ERP.Core.Attributes;
 using ERP.Core.Models;
-using ERP.Core.UserControls.MachineAvailableFlutes;
 using ERP.Database;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

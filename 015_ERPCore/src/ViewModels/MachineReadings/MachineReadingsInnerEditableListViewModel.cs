@@ -1,4 +1,3 @@
-using ERP.Core.Attributes;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;

@@ -1,4 +1,3 @@
-using ERP.Core.Mappers;
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls;
@@ -22,9 +21,7 @@ using ERP.Domain.Components.NotificationAlert;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities;
-using ERP.Domain.Utilities.ExceptionHandler;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.ProcessExtension;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using MaterialDesignThemes.Wpf;

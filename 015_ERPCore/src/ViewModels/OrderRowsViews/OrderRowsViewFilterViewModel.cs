@@ -14,8 +14,6 @@ using ERP.Core.ViewModels.Commercials;
 using ERP.Core.ViewModels.SalesAgents;
 using System.Linq;
 using ERP.Domain.Helpers;
-using ERP.Core.ViewModels.Shapes;
-using ERP.Core.ViewModels.FluteDefinitions;
 using ERP.Database.Views;
 using LinqKit;
 

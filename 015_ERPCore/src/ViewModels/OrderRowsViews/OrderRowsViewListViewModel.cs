@@ -2,29 +2,17 @@ using ERP.Core.Components;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls;
-using ERP.Core.UserControls.Approvals;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Articles;
-using ERP.Core.UserControls.BoxOrders;
 using ERP.Core.UserControls.CasesOrders;
-using ERP.Core.UserControls.ControlUnitMeasures.MultiBoms;
-using ERP.Core.UserControls.DeliveryFromOrders;
-using ERP.Core.UserControls.DynaOrds;
-using ERP.Core.UserControls.DynaPackIOExpectants;
 using ERP.Core.UserControls.Orders;
-using ERP.Core.UserControls.OrderStatuses;
 using ERP.Core.UserControls.RollCutOrders;
 using ERP.Core.UserControls.SheetsOrders;
-using ERP.Core.UserControls.SimpleUtilities.Attachments;
-using ERP.Core.UserControls.SimpleUtilities.ViewNotes;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.ViewModels.OrderRowsView;
 using ERP.Database;
 using ERP.Database.Views;
-using ERP.Database.Views.OrderRowReferences;
 using ERP.Domain.Components;
-using ERP.Domain.Repository;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using MaterialDesignThemes.Wpf;
@@ -603,7 +591,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
             IQueryable<OrderRowItem> query;
             viewsDbContext = new ViewsDbContext(ERP.Domain.DatabaseContextManager.ConnectionStringsManager.SelectedViewsConnectionString);
 
-            query = viewsDbContext.OrderRowItems;
+            query = viewsDbContext.OrderRowsEditableList;
             if (whereExpression != null)
             {
                 query = query.Where(whereExpression);

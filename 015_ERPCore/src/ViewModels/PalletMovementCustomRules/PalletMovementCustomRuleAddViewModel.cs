@@ -129,8 +129,7 @@ namespace ERP.Core.ViewModels.PalletMovementCustomRules
                         null,
                         null,
                         value => ProductId = value.GetValueOrDefault(),
-                        () => ProductId,
-                        selectedProductIsRequired: false);
+                        () => ProductId);
 
                     // Both the group list and the product list are limited to the product type set
                     // in the app settings for pallets, so only pallet products can be linked to a

@@ -124,8 +124,7 @@ namespace ERP.Core.ViewModels.PalletMovementCustomRules
                         null,
                         null,
                         value => ProductId = value.GetValueOrDefault(),
-                        () => ProductId,
-                        selectedProductIsRequired: false);
+                        () => ProductId);
 
                     // Groups and products are limited to the pallet product type id from the app
                     // settings.

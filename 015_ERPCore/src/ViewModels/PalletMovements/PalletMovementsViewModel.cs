@@ -171,25 +171,22 @@ namespace ERP.Core.ViewModels.PalletMovements
                 if (_productGroupsProductCategoriesViewModel == null)
                 {
                     _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(
-                        productGroupIdCallback: value => { ProductGroupId = value; },
-                        productGroupIdDelegate: () =>
+                        value => { ProductGroupId = value; },
+                        () =>
                         {
                             return ProductGroupId.GetValueOrDefault();
                         },
-                        productCategoryIdCallback: null,
-                        productCategoryDelegate: null,
-                        productIdCallback: value =>
+                        null,
+                        null,
+                        value =>
                         {
                             ProductId = value.GetValueOrDefault();
                         },
-                        productIdDelegate: () =>
+                        () =>
                         {
                             return ProductId;
                         },
-                        isProductGroupActive: false,
-                        isProductCategoryActive: true,
-                        isProductsActive: true,
-                        showIsDeleted: true);
+                        productGroupEnabled: false);
 
                     //  Only palletes.
                     var palletsId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductGroupProductTypes:Pallet");

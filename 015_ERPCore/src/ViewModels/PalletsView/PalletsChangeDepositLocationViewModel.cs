@@ -183,7 +183,7 @@ namespace ERP.Core.ViewModels.PalletsView
                     // suspended pallets are moved without confirmation.
                     if (pallet?.InboundProductTransactionRow != null &&
                         pallet.InboundProductTransactionRow.IsSuspended && 
-                        pallet.Product.ProductGroup.Material.ProductTypeId == ComboBoxItems.ProductGroupProductTypes.FinishedGood)
+                        pallet.Product.ProductGroup.Material.ProductTypeId == Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood)
                     {
                         await pallet.ConfirmPallet(dbContext);
                     }

@@ -2,7 +2,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ProductLines;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.ProductLines;
 using ERP.Database;

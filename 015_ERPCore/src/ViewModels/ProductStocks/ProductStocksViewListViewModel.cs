@@ -1,20 +1,14 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ProductStocks;
 using ERP.Database;
-using ERP.Domain.Components.Exceptions;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Constants;
 using ERP.Domain.Helpers;
-using ERP.Domain.Interfaces.Authentication;
 using ERP.Domain.Interfaces.Models;
 using ERP.Domain.Interfaces.Paginator;
-using ERP.Domain.Interfaces.Repositories;
-using ERP.Domain.Repositories;
 using ERP.Domain.Services;
 using System;
 using System.Collections.Generic;
@@ -25,8 +19,6 @@ using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
-using ERP.Core.ViewModels.ProductStocksView;
-using ERP.Domain.Interfaces.Widgets.Main;
 
 namespace ERP.Core.ViewModels.ProductStocks
 {
@@ -123,7 +115,7 @@ namespace ERP.Core.ViewModels.ProductStocks
         public ProductStocksViewListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
         {
             Product _entity = new Product();
-            var queryBuilder = new QueryBuilder<Product>(DbSet, includeProperties: new List<string>() { "ProductTransactionRows" });
+            var queryBuilder = new QueryBuilder<Product>(DbSet, includes: new List<string>() { "ProductTransactionRows" });
             // An always-true condition keeps the default where list non-empty even with no real
             // criteria.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);

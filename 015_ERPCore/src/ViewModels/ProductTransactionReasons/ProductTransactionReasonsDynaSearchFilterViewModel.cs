@@ -1,4 +1,3 @@
-using ERP.Core.Statics;
 using ERP.Core.UserControls.ProductTransactionReasons;
 using ERP.Core.ViewModels.Base;
 using ERP.Database.DynaSearchs;

@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces;
-using ERP.Core.Views.Base;
 using ERP.Database;
 using ERP.Core.Models;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ProductionOrderRows;
 using ERP.Core.ViewModels.Base;
 using ERP.Database.DynaSearchs;
 using System.Windows.Controls;

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Linq.Expressions;
 using System.Collections.Generic;
-using ERP.Core.Resources;
 using ERP.Core.ViewModels.Base;
 using ERP.Database.Views;
 using ERP.Database;

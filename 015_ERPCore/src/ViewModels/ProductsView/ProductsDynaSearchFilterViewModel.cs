@@ -7,7 +7,6 @@ using ERP.Core.UserControls.ProductsView;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.CostCenters;
 using ERP.Database.DynaSearchs;
-using ERP.Domain.Statics;
 
 namespace ERP.Core.ViewModels.ProductsView
 {

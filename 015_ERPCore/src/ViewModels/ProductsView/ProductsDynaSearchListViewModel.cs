@@ -1,21 +1,15 @@
 using ERP.Core.Helpers;
 using ERP.Core.Models;
-using ERP.Core.UserControls.Additives;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Products;
-using ERP.Core.UserControls.Products.Catalogs;
-using ERP.Core.UserControls.Products.Modals;
-using ERP.Core.UserControls.Products.Services;
 using ERP.Core.UserControls.ProductsView;
-using ERP.Core.UserControls.Tables.Heading;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Services.Products;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;
@@ -64,8 +58,8 @@ namespace ERP.Core.ViewModels.ProductsView
 
             using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
-                var clicheId = ComboBoxItems.ProductGroupProductTypes.Cliche;
-                var cutterId = ComboBoxItems.ProductGroupProductTypes.Cutter;
+                var clicheId = Domain.ComboBoxItems.ProductGroupProductTypes.Cliche;
+                var cutterId = Domain.ComboBoxItems.ProductGroupProductTypes.Cutter;
 
                 // With a row selected, the new product copies that row's group and category, and
                 // the form is chosen from the row's product type without a database query.
@@ -163,10 +157,10 @@ namespace ERP.Core.ViewModels.ProductsView
 
             if (searchItem != null)
             {
-                var clicheId = ComboBoxItems.ProductGroupProductTypes.Cliche;
-                var cutterId = ComboBoxItems.ProductGroupProductTypes.Cutter;
-                var corrugatedSheetId = ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
-                var finishedGoodId = ComboBoxItems.ProductGroupProductTypes.FinishedGood;
+                var clicheId = Domain.ComboBoxItems.ProductGroupProductTypes.Cliche;
+                var cutterId = Domain.ComboBoxItems.ProductGroupProductTypes.Cutter;
+                var corrugatedSheetId = Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
+                var finishedGoodId = Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood;
                 var stockTreatmentId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductGroupTreatments:Stock");
 
                 // Finished goods open their bill of materials instead of the product. Only the

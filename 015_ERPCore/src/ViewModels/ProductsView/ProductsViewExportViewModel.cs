@@ -1,4 +1,3 @@
-using ERP.Core.Resources;
 using ERP.Core.ViewModels.Base;
 using ERP.Database.Views;
 using System.Collections.ObjectModel;

@@ -11,7 +11,6 @@ using ERP.Core.Properties;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Helpers;
 using ERP.Core.UserControls.Products;
 using ERP.Core.UserControls.ProductsView;
 using ERP.Core.ViewModels.BomsViews;
@@ -26,7 +25,6 @@ using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Helpers;
-using ERP.Domain.Localization;
 using ERP.Domain.Utilities.MathExtensions;
 using ZetaLongPaths;
 

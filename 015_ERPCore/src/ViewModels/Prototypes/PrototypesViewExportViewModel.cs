@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using ERP.Database.Views;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.Utilities.Languages;
 
 namespace ERP.Core.ViewModels.Prototypes
 {

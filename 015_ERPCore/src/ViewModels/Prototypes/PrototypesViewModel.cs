@@ -280,7 +280,7 @@ namespace ERP.Core.ViewModels.Prototypes
 
                     // The category picker is limited to categories linked, through a non-deleted
                     // product group, to finished-good materials.
-                    var finishedGood = ComboBoxItems.ProductGroupProductTypes.FinishedGood;
+                    var finishedGood = Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood;
 
                     var FinishedGoodProductCategoriesIds = DbContext.ProductGroupsProductCategories
                         .Where(x => x.ProductGroup.Material.ProductTypeId == finishedGood && !x.IsDeleted)

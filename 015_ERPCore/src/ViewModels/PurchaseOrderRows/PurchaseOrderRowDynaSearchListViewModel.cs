@@ -8,18 +8,11 @@ using ERP.Database;
 using ERP.Core.Interfaces;
 using ERP.Domain;
 using System.Windows.Controls;
-using ERP.Core.UserControls.ApplicationFunctionalities.Search;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using MiniExcelLibs;
-using ERP.Core.UserControls.ApplicationFunctionalities.Dialogs;
-using ERP.Domain.PurchaseOrdersModule;
-using ERP.Domain.ProductionOrdersModule.ViewMode.Database;
 using Infralution.Localization.Wpf;
 using System.Windows;
-using ERP.Domain.OutboundsModule.ViewMode.Database;
 using System.Data.SqlClient;
-using ERP.Database.Export;
 
 namespace ERP.Core.ViewModels.PurchaseOrderRows
 {

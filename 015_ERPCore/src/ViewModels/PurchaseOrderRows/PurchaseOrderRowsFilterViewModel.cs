@@ -31,36 +31,36 @@ namespace ERP.Core.ViewModels.PurchaseOrderRows
             FilterableFields = new System.Collections.Generic.List<FilterableField<PurchaseOrderRow>>
             {
                 new FilterableField<PurchaseOrderRow>
-                    (purchaseOrderRow => purchaseOrderRow.PurchaseOrder.DocumentNumber.Contains(this.MixedFilterString), App.Resources.GetByKey("Entities.Order.Properties.DocumentNumber.Label") ,isShownByDefault:true, canBeRemoved:false),
+                    (purchaseOrderRow => purchaseOrderRow.PurchaseOrder.DocumentNumber.Contains(this.MixedFilterString), App.Resources.GetByKey("Entities.Order.Properties.DocumentNumber.Label") ,isActive:true),
 
                 new FilterableField<PurchaseOrderRow>
                     (purchaseOrderRow => purchaseOrderRow.PurchaseOrder.DocumentDate.ToString().Contains(this.MixedFilterString), App.Resources.GetByKey("Entities.ProductTransaction.Properties.DocumentDate.Label")
-                    ,isShownByDefault:false),
+                    ,isActive:false),
 
             new FilterableField<PurchaseOrderRow>
                     (purchaseOrderRow => purchaseOrderRow.PurchaseOrder.Supplier.Name1.ToString().Contains(this.MixedFilterString), Properties.Resources.Entities_Properties_Suppliers_Label
-                    ,isShownByDefault:true),
+                    ,isActive:true),
 
             new FilterableField<PurchaseOrderRow>
                     (purchaseOrderRow => purchaseOrderRow.ProductionOrderRow.Order.DocumentNumber.ToString().Contains(this.MixedFilterString), Properties.Resources.Entities_ProductionOrderRow_Properties_OrderDocumentNumber_Label
-                    ,isShownByDefault:false),
+                    ,isActive:false),
 
                 new FilterableField<PurchaseOrderRow>
                     (purchaseOrderRow => purchaseOrderRow.Product.Code.ToString().Contains(this.MixedFilterString), Properties.Resources.Entities_Product_Properties_Code_Label
-                    ,isShownByDefault:false),
+                    ,isActive:false),
 
                 new FilterableField<PurchaseOrderRow>
                     (purchaseOrderRow => purchaseOrderRow.Product.Description1.ToString().Contains(this.MixedFilterString), Properties.Resources.Entities_Product_Properties_Description_Label
-                    ,isShownByDefault:false),
+                    ,isActive:false),
 
 
                 new FilterableField<PurchaseOrderRow>
                     (purchaseOrderRow => purchaseOrderRow.Product.Description2.ToString().Contains(this.MixedFilterString), Properties.Resources.Entities_Product_Properties_Description2_Label
-                    ,isShownByDefault:false),
+                    ,isActive:false),
 
                 new FilterableField<PurchaseOrderRow>
                     (purchaseOrderRow => purchaseOrderRow.Product.Description3.ToString().Contains(this.MixedFilterString), Properties.Resources.Entities_Product_Properties_Description3_Label
-            ,isShownByDefault:false)
+            ,isActive:false)
             };
 
             FilterModel = filterModel;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using System.Extensions;
 using System.Linq;
 using System.Web;
 using System.Windows;
-using System.Windows.Interactivity;
-using System.Windows.Extensions;
 using System.Windows.Controls;
 using System.Xml.Serialization;
 using ERP.Database;

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.MVVM.Commands;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;

@@ -71,13 +71,13 @@ namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
 
             get
             {
-                var corrugatedSheetId = ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
-                var foldingCartonId = ComboBoxItems.ProductGroupProductTypes.FoldingCarton;
-                var semifinishedSheetsId = ComboBoxItems.ProductGroupProductTypes.SemifinishedSheets;
-                var semifinishedPrintedSheetsId = ComboBoxItems.ProductGroupProductTypes.SemifinishedPrintedSheets;
-                var semifinishedPiecesId = ComboBoxItems.ProductGroupProductTypes.SemifinishedPieces;
-                var pairedSemifinishedId = ComboBoxItems.ProductGroupProductTypes.PairedSemifinished;
-                var finishedGoodId = ComboBoxItems.ProductGroupProductTypes.FinishedGood;
+                var corrugatedSheetId = Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
+                var foldingCartonId = Domain.ComboBoxItems.ProductGroupProductTypes.FoldingCarton;
+                var semifinishedSheetsId = Domain.ComboBoxItems.ProductGroupProductTypes.SemifinishedSheets;
+                var semifinishedPrintedSheetsId = Domain.ComboBoxItems.ProductGroupProductTypes.SemifinishedPrintedSheets;
+                var semifinishedPiecesId = Domain.ComboBoxItems.ProductGroupProductTypes.SemifinishedPieces;
+                var pairedSemifinishedId = Domain.ComboBoxItems.ProductGroupProductTypes.PairedSemifinished;
+                var finishedGoodId = Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood;
 
                 var materialIds = new List<int>()
                 {

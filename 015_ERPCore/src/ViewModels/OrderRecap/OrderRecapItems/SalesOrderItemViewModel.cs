@@ -1,11 +1,8 @@
 using System.Collections.Generic;
-using System.Extensions;
 using System.Linq;
 using System.Web;
 using System.Windows;
 using System.Windows.Input;
-using System.Windows.Interactivity;
-using System.Windows.Extensions;
 using System.Windows.Controls;
 using System.Xml.Serialization;
 using ERP.Database;
@@ -22,7 +19,6 @@ using ERP.Domain.Components;
 using ERP.Core.ViewModels;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.DataWindows.ApplicationViews;
 using ERP.Core.UserControls.DynaProductTransactions.DynaOutboundProductTransactions;
 using Notification.Wpf;
 
