@@ -10,19 +10,14 @@ using System.Windows.Threading;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Resources;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CasesOrders;
-using ERP.Core.UserControls.DataCollections;
-using ERP.Core.UserControls.DynaConfigurations;
 using ERP.Core.UserControls.QuoteRows;
 using ERP.Core.UserControls.Quotes;
 using ERP.Core.UserControls.SalesCatalogRowsView;
 using ERP.Core.UserControls.SheetsOrders;
-using ERP.Core.ViewModels.Authentication;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.DataCollections;
 using ERP.Core.ViewModels.Deadlines;
 using ERP.Core.ViewModels.Dialogs;
 using ERP.Core.ViewModels.OrderRowsViews;
@@ -30,15 +25,12 @@ using ERP.Core.ViewModels.QuoteRows;
 using ERP.Core.ViewModels.Quotes;
 using ERP.Core.ViewModels.QuotesView;
 using ERP.Core.ViewModels.SalesCatalogRowsView;
-using ERP.Core.ViewModels.UserSearchListEditable;
 using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Exceptions;
 using ERP.Domain.Services;
-using ERP.Domain.Utilities.CustomLogging;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
 
@@ -214,7 +206,7 @@ namespace ERP.Core.ViewModels
                     using (ComboBoxItemModel comboBoxItemModel = new ComboBoxItemModel())
                     {
                         _activeIdComboItems = comboBoxItemModel
-                       .GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "QuoteStatus", includes: new List<string> { "ComboBox" })
+                       .GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "QuoteStatus", new List<string> { "ComboBox" })
                        .Select(x => new { Key = x.Id, Value = App.Resources.GetByKey(x.NameResourceKey) })
                        .ToDictionary(x => x.Key, x => x.Value);
                     }
@@ -353,7 +345,7 @@ namespace ERP.Core.ViewModels
                         Model.Entity.QuoteRows,
                         Model.Entity,
                         DbContext,
-                        recalculationAction: null);
+                        refreshCustomerRisk: null);
                     // Rows are always editable in this screen.
                     _quoteRowsInnerEditableListViewModel.IsEditMode = true;
                 }
@@ -631,7 +623,7 @@ namespace ERP.Core.ViewModels
                     // Sheets orders are reset to the empty document number and are added and saved
                     // through the new window's own context before that window is shown.
                     model.Entity.DocumentNumber = model.EmptyDocumentNumber;
-                    DynaWindow dynaWindow = new AddWindow(new DynaSheetsOrderAdd(modelList: null, model: new DynaSheetsOrderModel(model.Entity), includeDynas: false), false);
+                    DynaWindow dynaWindow = new AddWindow(new DynaSheetsOrderAdd(null, new DynaSheetsOrderModel(model.Entity)), false);
 
                     (dynaWindow.DataContext as BaseViewModel).DbContext.Orders.Add(model.Entity);
                     (dynaWindow.DataContext as BaseViewModel).DbContext.SaveChanges();
@@ -644,7 +636,7 @@ namespace ERP.Core.ViewModels
                 }
                 else
                 {
-                    DynaWindow dynaWindow = new AddWindow(new CasesOrderAdd(orderModel: model), false) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
+                    DynaWindow dynaWindow = new AddWindow(new CasesOrderAdd(null, model), false) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
                     WindowsManager.OpenWindow(dynaWindow, "Orders.OrderAdd.Title.Label", () => Window.Close());
                 }
             }
@@ -732,7 +724,7 @@ namespace ERP.Core.ViewModels
 
             // A revision keeps the same document number and raises the revision number by one, for
             // example revision 2 becomes 3. A plain copy keeps whatever number Duplicate assigned.
-            if (duplicateResult == DuplicateResultType.IncreaseRevisionNumber)
+            if (duplicateResult == DuplicateResultType.Review)
             {
                 tempModel.Entity.DocumentNumber = Model.Entity.DocumentNumber;
                 tempModel.Entity.RevisionNumber = Model.Entity.RevisionNumber + 1;
@@ -788,7 +780,7 @@ namespace ERP.Core.ViewModels
             child.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             child.SetStaticDimensions(1000, 600);
 
-            WindowsManager.OpenWindowDialog(child, Window, Core.Properties.Resources.Quotes_SetClosingCode_Text, closeAction: null, onClosingFunc: _onQuoteRowsClosingCodeSelectionClosing);
+            WindowsManager.OpenWindowDialog(child, Window, Core.Properties.Resources.Quotes_SetClosingCode_Text, null, _onQuoteRowsClosingCodeSelectionClosing);
 
             // Save goes ahead only if every listed row ends with a non-null, non-zero closing code
             // after the dialog.
