@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using ERP.Core.ViewModels.Base;
 using System.Collections.ObjectModel;
-using ERP.Domain.Components.Logging;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.ReportAppServer.DataDefModel;
 using System.Data;
 using System.Windows;
-using ERP.Core.Views;
 using ERP.Core.Models;
-using ERP.Domain.Components.Crystal;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Utilities.MathExtensions;
 
@@ -133,7 +130,7 @@ namespace ERP.Core.DynaReports.DeliveriesReport
                     // For the supplier path the items are cast to SupplierPlantModel instead.
                     if (destinationModels.Any(x => (x as SupplierPlantModel).IsChecked))
                     {
-                        var allPlants = destinationModels.Where(x => (x as SupplierPlantModel).IsChecked).Select(x => (x as SupplierPlantModel).Entity.PlantId);
+                        var allPlants = destinationModels.Where(x => (x as SupplierPlantModel).IsChecked).Select(x => (x as SupplierPlantModel).Entity.PlantId.Value);
                         if (allPlants.Count() > 0)
                         {
                             RecordSelectionFormula.Add("NOT ISNULL({DeliveriesReport.PlantId})");

@@ -1,9 +1,9 @@
 using ERP.Core.Components;
 using ERP.Core.UserControls.TripPlannings.Sections;
 using ERP.Core.ViewModels.TripPlannings;
-using ERP.Core.ViewModels.WPFRuleModels;
 using ERP.Database;
 using ERP.Database.Views;
+using ERP.Domain.Components;
 using ERP.Domain.Services;
 using MongoDB.Bson.Serialization.Attributes;
 using MongoDB.Driver;
