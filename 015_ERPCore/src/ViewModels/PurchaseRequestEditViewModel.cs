@@ -19,19 +19,14 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CostCenters;
 using ERP.Core.UserControls.DynaProductTransactions.DynaTransformationProductTransactions;
-using ERP.Core.UserControls.ProductionOrders;
-using ERP.Core.UserControls.ProductsStocks;
 using ERP.Core.UserControls.PurchaseOrders;
 using ERP.Core.UserControls.PurchaseQuotes;
 using ERP.Core.UserControls.PurchaseRequests;
 using ERP.Core.ViewModels.CostCenters;
 using ERP.Core.ViewModels.Deadlines;
 using ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductTransactions;
-using ERP.Core.ViewModels.Lists;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Core.ViewModels.ProductStocks;
-using ERP.Core.ViewModels.PurchaseOrders;
-using ERP.Core.ViewModels.PurchaseQuotes;
 using ERP.Core.ViewModels.PurchaseRequests;
 using ERP.Core.ViewModels.PurchaseRequestsView;
 using ERP.Database;
@@ -49,6 +44,7 @@ using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 
 using ZetaLongPaths;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.ViewModels
 {
@@ -183,7 +179,7 @@ namespace ERP.Core.ViewModels
 
                         // First throws when the product id matches no row, so this list can only
                         // be read once a valid product is set.
-                        var product = context.Products.Where(x => x.Id == base.Model.Entity.ProductId).Include(q => q.MainMeasureUnit).Include(x => x.AlternativeMeasureUnit).First();
+                        var product = context.Products.Where(x => x.Id == Model.Entity.ProductId).Include(q => q.MainMeasureUnit).Include(x => x.AlternativeMeasureUnit).First();
                         this._measureUnitComboItems.Add(product.MainMeasureUnitId, product.MainMeasureUnit.Code);
                         // Main and alternative unit may be the same unit; the check avoids a
                         // duplicate-key exception in that case.
@@ -907,7 +903,7 @@ namespace ERP.Core.ViewModels
         {
             // A None result stops the operation and Close also closes this window; any other
             // result goes on.
-            ValidationResultItem validationResultItem = await PurchaseValidationHelper.ManageValidation(this.Window, this.Model.Entity.Id);
+            ValidationResultItem validationResultItem = await PurchaseValidationHelper.ManageValidation<PurchaseRequest>(this.Window, this.Model.Entity.Id);
             switch (validationResultItem.RequiredActionType)
             {
                 case RequiredActionType.None:
@@ -1001,7 +997,7 @@ namespace ERP.Core.ViewModels
         private async Task CreatePurchaseOrders()
         {
             // Same validation gate as for queuing: None aborts, Close also closes this window.
-            ValidationResultItem validationResultItem = await PurchaseValidationHelper.ManageValidation(this.Window, this.Model.Entity.Id);
+            ValidationResultItem validationResultItem = await PurchaseValidationHelper.ManageValidation<PurchaseRequest>(this.Window, this.Model.Entity.Id);
             switch (validationResultItem.RequiredActionType)
             {
                 case RequiredActionType.None:
@@ -1152,7 +1148,7 @@ namespace ERP.Core.ViewModels
                 SizeToContent = SizeToContent.Manual
             };
 
-            WindowsManager.OpenWindow(addWindow, PurchaseRequestModel.ConsumeTransactionType.Description, onCloseAction: () =>
+            WindowsManager.OpenWindow(addWindow, PurchaseRequestModel.ConsumeTransactionType.Description, onClosed: () =>
             {
                 // If a transaction row now exists for this request the consume was saved, so the
                 // request window is closed as well.

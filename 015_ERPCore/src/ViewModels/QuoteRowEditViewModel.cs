@@ -1,7 +1,6 @@
 using ERP.Core.Components;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Pagination;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.DynaEstimates;
@@ -12,13 +11,9 @@ using ERP.Core.ViewModels.DynaEstimates;
 using ERP.Core.ViewModels.Estimates;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
-using ERP.Database.VirtualEntities;
-using ERP.Domain.AppSettings;
-using ERP.Domain.Renmeto.Models;
 using ERP.Domain.Components;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Estimates;
-using ERP.Domain.Quotes;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
 using System;
@@ -358,7 +353,7 @@ public class QuoteRowEditViewModel : BaseEditViewModel<QuoteRowModel, QuoteRow>
 	{
 		if (CustomizedCode.IsBeta)
 		{
-			EstimatesViewListViewModel.OpenEstimate(Model.Entity.EstimateId.Value, EstimateEditMode.READ);
+			EstimatesViewListViewModel.OpenEstimate(Model.Entity.EstimateId.Value, EstimateEditMode.View);
 			return;
 		}
 
