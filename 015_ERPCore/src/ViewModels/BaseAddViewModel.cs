@@ -93,7 +93,7 @@ namespace ERP.Core.ViewModels
                 if (_saveAndNewAsyncCommand == null)
                     _saveAndNewAsyncCommand = new DelegateCommand(
                         (param) => { SaveAndNewAsyncCommandAction(); },
-                        (param) => CanSave()
+                        (param) => CanSave() && CanUserSaveAndNew
                     );
                 return _saveAndNewAsyncCommand;
             }
@@ -393,9 +393,24 @@ namespace ERP.Core.ViewModels
             return true;
         }
 
+        /// <summary>
+        /// Whether the user may save on this screen at all; a screen turns it off by overriding it,
+        /// or its opener by setting CustomCanUserSave.
+        /// </summary>
+        public virtual bool CanUserSave => CustomCanUserSave ?? true;
+
+        public bool? CustomCanUserSave { get; set; }
+
+        /// <summary>
+        /// Whether "save and new" is offered; CustomCanUserSaveAndNew, when set, decides.
+        /// </summary>
+        public virtual bool CanUserSaveAndNew => CustomCanUserSaveAndNew ?? true;
+
+        public bool? CustomCanUserSaveAndNew { get; set; }
+
         public virtual bool CanSave()
         {
-            return IsValid;
+            return IsValid && CanUserSave;
         }
 
         public async Task SaveAndNewAsyncCommandAction()

@@ -768,9 +768,17 @@ namespace ERP.Core.ViewModels
         /// Reflects the last timer validation, not a fresh one; the pipeline validates again before
         /// writing.
         /// </summary>
+        /// <summary>
+        /// Whether the user may save on this screen at all; a screen turns it off by overriding it,
+        /// or its opener by setting CustomCanUserSave.
+        /// </summary>
+        public virtual bool CanUserSave => CustomCanUserSave ?? true;
+
+        public bool? CustomCanUserSave { get; set; }
+
         public virtual bool CanSave()
         {
-            return IsValid;
+            return IsValid && CanUserSave;
         }
 
         public async Task SaveAndNewAsyncCommandAction()
