@@ -20,7 +20,6 @@ using ERP.Domain.Utilities.Threading;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Exporter;
 using System.Linq.Expressions;
-using DynamicExpression = System.Linq.Dynamic.Core.DynamicExpression;
 using ERP.Core.ViewModels.Dialogs;
 using ERP.Core.UserControls.Dialogs;
 

@@ -38,11 +38,11 @@ namespace ERP.Core.ViewModels
             // string.
             Sorter<CarriageType> sorter = new(new()
             {
-                new SortableField<CarriageType>(entity => entity.Code, Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<CarriageType>(entity => entity.Code, SortDirection.None, 0),
 
-                new SortableField<CarriageType>(entity => entity.Description, Order.ASC, OrderPriority.PRIMARY),
+                new SortableField<CarriageType>(entity => entity.Description, SortDirection.Ascending, 0),
 
-                new SortableField<CarriageType>(entity => entity.IsDefault, Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<CarriageType>(entity => entity.IsDefault, SortDirection.None, 0),
             });
 
             // Fifteen rows per page and at most seven page buttons.

@@ -105,7 +105,7 @@ namespace ERP.Core.ViewModels
 
             List<SortableField<Carrier>> sortableFields = new List<SortableField<Carrier>>
             {
-                new SortableField<Carrier>(entity => entity.Description,          initialSortId: 1        ),
+                new SortableField<Carrier>(entity => entity.Description,          direction: 1        ),
                 new SortableField<Carrier>(entity => entity.TrailerSize1             ),
                 new SortableField<Carrier>(entity => entity.CabSize1                ),
                 new SortableField<Carrier>(entity => entity.Supplier.Name1            ),

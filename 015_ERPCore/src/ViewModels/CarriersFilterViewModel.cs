@@ -35,7 +35,7 @@ namespace ERP.Core.ViewModels
                 new FilterableField<Carrier>(carrier => carrier.OwnerName.Contains(MixedFilterString),
                     App.Resources.GetByKey("Entities.Carrier.Properties.OwnerName.Label"), false),
                 new FilterableField<Carrier>(carrier => carrier.IsActive == true,
-                    App.Resources.GetByKey("Entities.QualityCatalog.Properties.OnlyShowActives.Label"), true, alwaysActive: true)
+                    App.Resources.GetByKey("Entities.QualityCatalog.Properties.OnlyShowActives.Label"), true)
             };
         }
         protected override void OnCurrentCulturePropertyChangedEventHandler(object target, PropertyChangedEventArgs args)

@@ -36,9 +36,9 @@ namespace ERP.Core.ViewModels
 
             List<SortableField<Contract>> sortableFieldsList = new List<SortableField<Contract>>
             {
-                new SortableField<Contract>(entity => entity.Code, Domain.Components.Sorter.Constants.DataType.String, Domain.Components.Sorter.Constants.SortingType.Asc),
-                new SortableField<Contract>(entity => entity.Date.ToString(), Domain.Components.Sorter.Constants.DataType.DateTime, Domain.Components.Sorter.Constants.SortingType.Asc),
-                new SortableField<Contract>(entity => entity.Customer.Name1, Domain.Components.Sorter.Constants.DataType.String, Domain.Components.Sorter.Constants.SortingType.Asc),
+                new SortableField<Contract>(entity => entity.Code, SortDirection.Ascending),
+                new SortableField<Contract>(entity => entity.Date.ToString(), SortDirection.Ascending),
+                new SortableField<Contract>(entity => entity.Customer.Name1, SortDirection.Ascending),
 
             };
             var sorter = new Sorter<Contract>(sortableFieldsList);

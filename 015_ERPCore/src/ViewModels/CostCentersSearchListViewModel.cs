@@ -110,7 +110,7 @@ namespace ERP.Core.ViewModels
                 , sorter: new Sorter<CostCenter>
                       (new List<SortableField<CostCenter>>
                   {
-                      new SortableField<CostCenter>(entity => entity.Code, isDefaultField: true, direction: 0),
+                      new SortableField<CostCenter>(entity => entity.Code, direction: 0),
                       new SortableField<CostCenter>(entity => entity.Description),
                       new SortableField<CostCenter>(entity => entity.Department),
                       new SortableField<CostCenter>(entity => entity.Plant)

@@ -28,10 +28,9 @@ namespace ERP.Core.ViewModels
             {
                 //Mixed
                 new FilterableField<Currency>(
-                      expression: currency => currency.Code.Contains(MixedFilterString)
-                    , label: App.Resources.GetByKey("Entities.Default.Properties.Code.Label")
-                    , isMixed: true),
-                new FilterableField<Currency>(expression: currency => currency.Description.Contains(MixedFilterString), label: App.Resources.GetByKey("Entities.Default.Properties.Description.Label"), isMixed: true)
+                      predicate: currency => currency.Code.Contains(MixedFilterString)
+                    , fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Code.Label")),
+                new FilterableField<Currency>(predicate: currency => currency.Description.Contains(MixedFilterString), fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Description.Label"))
             };
         }
 

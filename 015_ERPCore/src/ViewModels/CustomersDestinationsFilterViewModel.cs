@@ -28,24 +28,21 @@ namespace ERP.Core.ViewModels
             {
                 //Mixed
                 new FilterableField<CustomerDestination>(
-                      expression: customerDestination => customerDestination.Destination.Code.Contains(MixedFilterString)
-                    , label: App.Resources.GetByKey("Entities.Default.Properties.Code.Label")
-                    , isMixed: true),
+                      predicate: customerDestination => customerDestination.Destination.Code.Contains(MixedFilterString)
+                    , fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Code.Label")),
 
                 new FilterableField<CustomerDestination>(
-                      expression: customerDestination => customerDestination.Destination.ExternalCode.Contains(MixedFilterString)
-                    , label: App.Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label")
-                    , isMixed: true),
+                      predicate: customerDestination => customerDestination.Destination.ExternalCode.Contains(MixedFilterString)
+                    , fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label")),
 
                 new FilterableField<CustomerDestination>(
-                      expression: customerDestination => customerDestination.Destination.Name1.Contains(MixedFilterString)
-                    , label: App.Resources.GetByKey("Entities.Default.Properties.Name.Label")
-                    , isMixed: true),
+                      predicate: customerDestination => customerDestination.Destination.Name1.Contains(MixedFilterString)
+                    , fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Name.Label")),
 
                 new FilterableField<CustomerDestination>(
-                      expression: customerDestination =>  customerDestination.Destination.IsActive == true
-                    , label: App.Resources.GetByKey("Entities.QualityCatalog.Properties.OnlyShowActives.Label")
-                    , isMixed: true, isActive: true),
+                      predicate: customerDestination =>  customerDestination.Destination.IsActive == true
+                    , fieldDisplayName: App.Resources.GetByKey("Entities.QualityCatalog.Properties.OnlyShowActives.Label")
+                    , isActive: true),
             };
         }
 

@@ -95,7 +95,7 @@ namespace ERP.Core.ViewModels
                         // Each lambda captures its own loop variable, so each filter keeps its own
                         // type id.
                         _filterableFields.Add(new FilterableField<Customer>(customer =>
-                            customer.CustomerTypeId == customerType.Key, $"{Properties.Resources.Entities_Delivery_Properties_AvailabilityType_Label} {customerType.Value}", isFilterFewWords : false, isAdvancedFilter : false, propertyName:nameof(CustomerType)));
+                            customer.CustomerTypeId == customerType.Key, $"{Properties.Resources.Entities_Delivery_Properties_AvailabilityType_Label} {customerType.Value}", isAdvanced: false));
 
                     }
                 }

@@ -85,11 +85,11 @@ namespace ERP.Core.ViewModels
             // fields (order, row, date, Id as 0 to 3).
             var sortableFields = new List<SortableField<Delivery>>
             {
-                new SortableField<Delivery>(entity => entity.ShippingQuantity, 0, 0, false),
-                new SortableField<Delivery>(entity => entity.ShippingDate, 1, 2, false),
-                new SortableField<Delivery>(entity => entity.Id, 1, 3, false),
-                new SortableField<Delivery>(entity => entity.SalesOrderRow.SalesOrderId, 1, 0, false),
-                new SortableField<Delivery>(entity => entity.SalesOrderRow.RowNumber, 1, 1, false),
+                new SortableField<Delivery>(entity => entity.ShippingQuantity, 0, 0),
+                new SortableField<Delivery>(entity => entity.ShippingDate, 1, 2),
+                new SortableField<Delivery>(entity => entity.Id, 1, 3),
+                new SortableField<Delivery>(entity => entity.SalesOrderRow.SalesOrderId, 1, 0),
+                new SortableField<Delivery>(entity => entity.SalesOrderRow.RowNumber, 1, 1),
 
             };
 

@@ -52,18 +52,18 @@ namespace ERP.Core.ViewModels
                 if (_filterableFields == null)
                     _filterableFields = new List<FilterableField<Driver>>()
                     {
-                        new FilterableField<Driver>(driver => driver.Code.Contains(MixedFilterString), Resources.Entities_Default_Properties_Code_Label, isVisible: true, isConstant: false),
-                        new FilterableField<Driver>(driver => driver.Name1.Contains(MixedFilterString), Resources.Entities_Default_Properties_Name_Label, isVisible: true, isConstant: false),
-                        new FilterableField<Driver>(driver => driver.Name2.Contains(MixedFilterString), Resources.Entities_Default_Properties_Name2_Label, isVisible: true, isConstant: false),
-                        new FilterableField<Driver>(driver => driver.Name3.Contains(MixedFilterString), Resources.Entities_Default_Properties_Name3_Label, isVisible: true, isConstant: false),
-                        new FilterableField<Driver>(driver => driver.Address.Contains(MixedFilterString), Resources.Entities_Default_Properties_Address_Label, isVisible: true, isConstant: false),
-                        new FilterableField<Driver>(driver => driver.PhoneNumber.Contains(MixedFilterString), Resources.Entities_Customer_Properties_PhoneNumber_Label, isVisible: true, isConstant: false),
-                        new FilterableField<Driver>(driver => driver.FiscalCode.Contains(MixedFilterString), Resources.Entities_Customer_Properties_FiscalCode_Label, isVisible: true, isConstant: false),
-                        new FilterableField<Driver>(driver => driver.VatNumber.Contains(MixedFilterString), Resources.Entities_Customer_Properties_VatNumber_Label, isVisible: true, isConstant: false),
-                        new FilterableField<Driver>(driver => driver.Cap.Contains(MixedFilterString), Resources.Entities_Customer_Properties_Cap_Label, isVisible: true, isConstant: false),
-                        new FilterableField<Driver>(driver => driver.City.Name.Contains(MixedFilterString), Resources.Entities_Default_Properties_City_Label, isVisible: true, isConstant: false),
+                        new FilterableField<Driver>(driver => driver.Code.Contains(MixedFilterString), Resources.Entities_Default_Properties_Code_Label),
+                        new FilterableField<Driver>(driver => driver.Name1.Contains(MixedFilterString), Resources.Entities_Default_Properties_Name_Label),
+                        new FilterableField<Driver>(driver => driver.Name2.Contains(MixedFilterString), Resources.Entities_Default_Properties_Name2_Label),
+                        new FilterableField<Driver>(driver => driver.Name3.Contains(MixedFilterString), Resources.Entities_Default_Properties_Name3_Label),
+                        new FilterableField<Driver>(driver => driver.Address.Contains(MixedFilterString), Resources.Entities_Default_Properties_Address_Label),
+                        new FilterableField<Driver>(driver => driver.PhoneNumber.Contains(MixedFilterString), Resources.Entities_Customer_Properties_PhoneNumber_Label),
+                        new FilterableField<Driver>(driver => driver.FiscalCode.Contains(MixedFilterString), Resources.Entities_Customer_Properties_FiscalCode_Label),
+                        new FilterableField<Driver>(driver => driver.VatNumber.Contains(MixedFilterString), Resources.Entities_Customer_Properties_VatNumber_Label),
+                        new FilterableField<Driver>(driver => driver.Cap.Contains(MixedFilterString), Resources.Entities_Customer_Properties_Cap_Label),
+                        new FilterableField<Driver>(driver => driver.City.Name.Contains(MixedFilterString), Resources.Entities_Default_Properties_City_Label),
 
-                        new FilterableField<Driver>(driver => ((DriverFilterModel)FilterModel).SelectedDriverStatus == (int?)DriverStatus.All || ((DriverFilterModel)FilterModel).SelectedDriverStatus == null || (((DriverFilterModel)FilterModel).SelectedDriverStatus == (int?)DriverStatus.Active && driver.IsActive == true) || (((DriverFilterModel)FilterModel).SelectedDriverStatus == (int?)DriverStatus.Inactive && driver.IsActive == false), Resources.Entities_Default_Properties_Status_Label, isVisible: false, isConstant: true)
+                        new FilterableField<Driver>(driver => ((DriverFilterModel)FilterModel).SelectedDriverStatus == (int?)DriverStatus.All || ((DriverFilterModel)FilterModel).SelectedDriverStatus == null || (((DriverFilterModel)FilterModel).SelectedDriverStatus == (int?)DriverStatus.Active && driver.IsActive == true) || (((DriverFilterModel)FilterModel).SelectedDriverStatus == (int?)DriverStatus.Inactive && driver.IsActive == false), Resources.Entities_Default_Properties_Status_Label, isAdvanced: true)
                     };
 
                 return _filterableFields;

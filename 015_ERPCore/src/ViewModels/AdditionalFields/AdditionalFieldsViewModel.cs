@@ -130,7 +130,7 @@ namespace ERP.Core.ViewModels.AdditionalFields
 		#region Constructor
 
 		public AdditionalFieldsViewModel(DbSet<AdditionalFieldDefinition> additionalFieldDefinitions, DbSet<AdditionalField> additionalFieldsSet, EntityModel model, bool viewMode = false, string customPrefix = null, bool shouldIgnoreCustomPrefix = false)
-			: base(monitorChanges: true)
+			: base(true)
 		{
 			_prefixSeparator = "@";
 

@@ -58,7 +58,7 @@ namespace ERP.Core.ViewModels.BomComponents
         /// Initialization is deferred; the routing passed in is the source of every value shown and
         /// copied.
         /// </summary>
-        public DeletedMachinePalletDataViewModel(BomRouting bomRouting) : base(deferInit: true)
+        public DeletedMachinePalletDataViewModel(BomRouting bomRouting) : base(true)
         {
             DeletedBomRouting = bomRouting;
         }

@@ -50,7 +50,7 @@ namespace ERP.Core.ViewModels.Boms
         #region Constructors
 
         public BomDetailBctValuesViewModel(BomModel bomModel, bool canBeModified = true, Database.Prototype prototype = null, ErpDatabaseContainer sourceDbContext = null)
-            : base(useDbContext: true)
+            : base(true)
         {
             _bomModel = bomModel;
             this.CanBeModified = canBeModified;

@@ -61,54 +61,44 @@ namespace ERP.Core.ViewModels.Boms
 			{
 				new FilterableField<Bom>(
 					bom => bom.Code.Contains(MixedFilterString),
-					App.Resources.GetByKey("Entities.Default.Properties.Code.Label"),
-					isMixable: true),
+					App.Resources.GetByKey("Entities.Default.Properties.Code.Label")),
 				new FilterableField<Bom>(
 					bom => bom.Customer.Name1.Contains(MixedFilterString),
-					App.Resources.GetByKey("Entities.Customer.Properties.Name1.Label"),
-					isMixable: true),
+					App.Resources.GetByKey("Entities.Customer.Properties.Name1.Label")),
 				new FilterableField<Bom>(
 					bom => filterModel.CustomerId != null && filterModel.CustomerId != 0 && bom.CustomerId == filterModel.CustomerId
 							|| (filterModel.CustomerId == 0 || filterModel.CustomerId == null),
 					App.Resources.GetByKey("Entities.Default.Properties.Customer.Label"),
-					isMandatory: false,
-					isSearchable: true),
+					isAdvanced: true),
 				new FilterableField<Bom>(
 					bom => bom.Product.Description1.Contains(MixedFilterString)
 						|| bom.Product.Description2.Contains(MixedFilterString)
 						|| bom.Product.Description3.Contains(MixedFilterString),
-					App.Resources.GetByKey("Entities.Bom.ProductFilter.Label"),
-					isMixable: true),
+					App.Resources.GetByKey("Entities.Bom.ProductFilter.Label")),
 				new FilterableField<Bom>(
 					bom => (bom.ProductId == filterModel.ProductId && filterModel.ProductId != null) || filterModel.ProductId == null,
 					App.Resources.GetByKey("Entities.Product.Properties.Product.Label"),
-					isMandatory: false,
-					isSearchable: true),
+					isAdvanced: true),
 				new FilterableField<Bom>(
 					bom => (bom.BomDetail.BomStatusId == filterModel.BomStatusId && filterModel.BomStatusId != null) || filterModel.BomStatusId == null,
 					App.Resources.GetByKey("Entities.Bom.Properties.BomStatus.Label"),
-					isMandatory: false,
-					isSearchable: true),
+					isAdvanced: true),
 				new FilterableField<Bom>(
 					bom => (bom.BomDetail.RequestQualityId == filterModel.RequestQualityId && filterModel.RequestQualityId != null) || filterModel.RequestQualityId == null,
 					App.Resources.GetByKey("Entities.BomDetail.Properties.RequestQuality.Label"),
-					isMandatory: false,
-					isSearchable: true),
+					isAdvanced: true),
 				new FilterableField<Bom>(
 					bom => (bom.BomDetail.ProductionQualityId == filterModel.ProductionQualityId && filterModel.ProductionQualityId != null) || filterModel.ProductionQualityId == null,
 					App.Resources.GetByKey("Entities.BomDetail.Properties.ProductionQuality.Label"),
-					isMandatory: false,
-					isSearchable: true),
+					isAdvanced: true),
 				new FilterableField<Bom>(
 					bom => (bom.BomComponents.Where(y => y.BomRouting != null && y.BomRouting.Machine.CuttingModeId != cuttingModeId && y.BomRouting.BomRoutingMaterials.Where(z => z.TypeId == typeId && z.ProductId == filterModel.CutterId).FirstOrDefault() != null).FirstOrDefault() != null && filterModel.CutterId != null)
 						|| (filterModel.CutterId == null),
 					App.Resources.GetByKey("ComboBoxes.DepositLocationTypes.Items.Cutter"),
-					isMandatory: false,
-					isSearchable: true),
+					isAdvanced: true),
 				new FilterableField<Bom>(
 					bom => bom.Product.ProductCustomerReferences.Any(productCustomer => productCustomer.IsDeleted == false  &&  productCustomer.Reference.Contains(MixedFilterString)),
-					App.Resources.GetByKey("Entities.SalesOrder.Properties.CustomerReference.Label"),
-					isMixable: false)
+					App.Resources.GetByKey("Entities.SalesOrder.Properties.CustomerReference.Label"))
 			};
 
 			// Aggiungo nei filtri caratteristici
@@ -119,14 +109,12 @@ namespace ERP.Core.ViewModels.Boms
 				FilterableFields.Add(new FilterableField<Bom>(
 					bom => bom.Type == 0,
 					App.Resources.GetByKey("Entities.Bom.Properties.ShowBoxBoms.Label"),
-					isMandatory: true,
-					filterGroup: "BomType"));
+					group: "BomType"));
 
 				FilterableFields.Add(new FilterableField<Bom>(
 					bom => bom.Type == 1,
 					App.Resources.GetByKey("Entities.Bom.Properties.ShowSheetsBoms.Label"),
-					isMandatory: true,
-					filterGroup: "BomType"));
+					group: "BomType"));
 			}
 
 			// The bag filter joins the "BomType" group only when the installation is also a box,
@@ -139,8 +127,7 @@ namespace ERP.Core.ViewModels.Boms
 					FilterableFields.Add(new FilterableField<Bom>(
 					bom => bom.Type == 2,
 					App.Resources.GetByKey("Entities.Bom.Properties.ShowBagBoms.Label"),
-					isMandatory: true,
-					filterGroup: "BomType"));
+					group: "BomType"));
 				}
 			}
 

@@ -21,7 +21,6 @@ using Notification.Wpf;
 using ERP.Core.Helpers;
 using TomsToolbox.Essentials;
 using Resource = ERP.Core.Properties.Resources;
-using DGrid = ERP.Core.UserControls.ApplicationFunctionalities.Grid;
 using WindowsManager = ERP.Core.UserControls.ApplicationFunctionalities.WindowsManager;
 using ERP.Core.ViewModels.Dialogs;
 using ERP.Core.ViewModels.BomOrdersRecap;

@@ -238,7 +238,7 @@ namespace ERP.Core.ViewModels.CustomersViews
         {
             using (new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
-                var sensiblePage = ERP.Domain.Helpers.SensibleMenuItemHelper.GetSensibleUserMenuItem(typeof(UserControls.CustomersView.CustomersViewList).FullName);
+                var sensiblePage = SensibleMenuItemHelper.GetSensibleUserMenuItem(typeof(UserControls.CustomersView.CustomersViewList).FullName);
 
                 // A missing menu permission entry counts as allowed.
                 if (sensiblePage == null || sensiblePage.CanAdd == true)
@@ -285,7 +285,7 @@ namespace ERP.Core.ViewModels.CustomersViews
         {
             // Assumes the window's DataContext is a CustomerAddViewModel, so only windows from
             // GetAddWindow are valid.
-            return (addWindow.DataContext as ViewModels.Customers.CustomerAddViewModel).DbContext;
+            return (addWindow.DataContext as CustomerAddViewModel).DbContext;
         }
 
     }

@@ -37,7 +37,7 @@ namespace ERP.Core.ViewModels.Dialogs
 
         public ConfirmTransferInheritPriceDialogViewModel(CustomDialog customDialog,
             List<TransferInheritPriceItem> groups, ErpDatabaseContainer dbContext, MetroWindow window) : base(
-            isNotifyPropertyEnable: true)
+            true)
         {
             CustomDialog = customDialog;
             DbContext = dbContext;
@@ -218,7 +218,7 @@ namespace ERP.Core.ViewModels.Dialogs
             }
 
             public TransferInheritPriceItem(List<ProductTransactionRow> productTransactionRows, int productId) :
-                base(isNotifyPropertyEnable: true)
+                base(true)
             {
                 ProductId = productId;
                 this.ProductTransactionRows = productTransactionRows;
@@ -226,7 +226,7 @@ namespace ERP.Core.ViewModels.Dialogs
             }
 
             public TransferInheritPriceItem(List<ProductTransactionRow> productTransactionRows, Quality quality) : base(
-                isNotifyPropertyEnable: true)
+                true)
             {
                 this.Quality = quality;
                 this.ProductTransactionRows = productTransactionRows;
