@@ -113,7 +113,7 @@ namespace ERP.Core.ViewModels
 
                 // The comparison uses fixed reference values of 1, 1000 and 1000 rather than this
                 // BOM's data.
-                var childWindow = new Child(new QualitiesCompareView(qualitiesCompared, baseline: 1, thickness: 1000, totalWeight: 1000))
+                var childWindow = new Child(new QualitiesCompareView(qualitiesCompared, 1, 1000, 1000))
                 {
                     SizeToContent = SizeToContent.Manual
                 };

@@ -167,7 +167,7 @@ namespace ERP.Core.ViewModels
             };
             // Passing the list view model lets the add window add to or refresh the shown list;
             // the getter builds it if not yet created.
-            var control = new SalesCatalogRowAdd(editableListViewModel: SalesCatalogRowsEditableListViewModel, entityModel: new SalesCatalogRowModel(model));
+            var control = new SalesCatalogRowAdd(editableListViewModel: SalesCatalogRowsEditableListViewModel, model: new SalesCatalogRowModel(model));
             WindowsManager.OpenWindow(new AddWindow(control), "SalesCatalogRows.SalesCatalogRowAdd.Title.Label");
         }
 
@@ -175,7 +175,7 @@ namespace ERP.Core.ViewModels
         {
             var model = new PurchaseCatalog();
             model.ProductId = Product.Id;
-            var control = new PurchaseCatalogAdd(editableListViewModel: PurchaseCatalogsEditableListViewModel, entityModel: new PurchaseCatalogModel(model));
+            var control = new PurchaseCatalogAdd(editableListViewModel: PurchaseCatalogsEditableListViewModel, model: new PurchaseCatalogModel(model));
             WindowsManager.OpenWindow(new AddWindow(control), "PurchaseCatalogs.PurchaseCatalogAdd.Title.Label");
         }
 

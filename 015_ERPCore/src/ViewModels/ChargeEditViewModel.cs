@@ -114,7 +114,7 @@ namespace ERP.Core.ViewModels
 
                         // The items are loaded once and cached. Each one shows as "Code -
                         // Description", keyed by id.
-                        this._transactionTypeComboItems = TransactionTypeModel.GetEntities(where: x => !x.IsDeleted && x.TreatmentId == outboundTransactionTypeTreatment && x.AccountTypeId == customerTransactionTypeAccountType).Select(x => new { x.Id, value = x.Code + " - " + x.Description }).ToDictionary(x => x.Id, x => x.value);
+                        this._transactionTypeComboItems = TransactionTypeModel.GetEntities(filter: x => !x.IsDeleted && x.TreatmentId == outboundTransactionTypeTreatment && x.AccountTypeId == customerTransactionTypeAccountType).Select(x => new { x.Id, value = x.Code + " - " + x.Description }).ToDictionary(x => x.Id, x => x.value);
                     }
 
                 }
@@ -135,7 +135,7 @@ namespace ERP.Core.ViewModels
                     {
                         // The list holds every product group that is not deleted, loaded once and
                         // cached.
-                        this._productGroupComboItems = productGroupModel.GetEntities(where: x => !x.IsDeleted).Select(x => new { x.Id, value = x.Code + " - " + x.Description }).ToDictionary(x => x.Id, x => x.value);
+                        this._productGroupComboItems = productGroupModel.GetEntities(filter: x => !x.IsDeleted).Select(x => new { x.Id, value = x.Code + " - " + x.Description }).ToDictionary(x => x.Id, x => x.value);
                     }
 
                 }

@@ -25,7 +25,7 @@ namespace ERP.Core.ViewModels
             // today, and the user then changes them in the dialog.
             conaiCeiling.EffectiveDate = DateTime.Today;
             conaiCeiling.ExpirationDate = DateTime.Today;
-            DynaWindow dynaWindow = new AddWindow(new CustomerConaiCeilingAdd(viewModel: this, new CustomerConaiCeilingModel(conaiCeiling))) { };
+            DynaWindow dynaWindow = new AddWindow(new CustomerConaiCeilingAdd(this, new CustomerConaiCeilingModel(conaiCeiling))) { };
             WindowsManager.OpenWindowDialog(dynaWindow, Window, "CustomerConaiCeilings.CustomerConaiCeilingAdd.Title.Label");
         }
 
@@ -38,7 +38,7 @@ namespace ERP.Core.ViewModels
         {
             // The shown model wraps the same entity that is in the parent collection, so edits
             // change it directly and there is no separate copy.
-            DynaWindow dynaWindow = new EditWindow(new CustomerConaiCeilingEdit(viewModel: this, model)){};
+            DynaWindow dynaWindow = new EditWindow(new CustomerConaiCeilingEdit(this, model)){};
             WindowsManager.OpenWindowDialog(dynaWindow, Window, "CustomerConaiCeilings.CustomerConaiCeilingEdit.Title.Label");
         }
 

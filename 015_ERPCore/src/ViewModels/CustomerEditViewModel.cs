@@ -1132,8 +1132,8 @@ namespace ERP.Core.ViewModels
 					{
 						// ComboBox is included so the filter on its description can be applied to
 						// the loaded items.
-						_advanceInvoiceTypeComboItems = entityModel.GetEntities(filter: x => !x.IsDeleted && x.ComboBox.Description == "AdvanceInvoiceTypes",
-							includeProperties: new List<string> { "ComboBox" })
+						_advanceInvoiceTypeComboItems = entityModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "AdvanceInvoiceTypes",
+							includes: new List<string> { "ComboBox" })
 							.Select(x => new { Key = x.Id, Value = App.Resources.GetByKey(x.NameResourceKey) })
 							.ToDictionary(x => x.Key, x => x.Value);
 					}
@@ -1275,8 +1275,8 @@ namespace ERP.Core.ViewModels
 				{
 					using (var entityModel = new ComboBoxItemModel())
 					{
-						_documentTypeComboItems = entityModel.GetEntities(filter: x => !x.IsDeleted && x.ComboBox.Description == "DocumentTypes",
-						   includeProperties: new List<string> { "ComboBox" })
+						_documentTypeComboItems = entityModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "DocumentTypes",
+						   includes: new List<string> { "ComboBox" })
 						   .Select(x => new { Key = x.Id, Value = App.Resources.GetByKey(x.NameResourceKey) })
 						   .ToDictionary(x => x.Key, x => x.Value);
 
@@ -1686,7 +1686,7 @@ namespace ERP.Core.ViewModels
 
 			using (var customerStatusHistoryModel = new CustomerStatusHistoryModel(customerStatusHistory))
 			{
-				var dynaWindow = new AddWindow(new CustomerStatusHistoryAdd(null, customerStatusHistoryModel), showValidationErrors: false);
+				var dynaWindow = new AddWindow(new CustomerStatusHistoryAdd(null, customerStatusHistoryModel));
 				dynaWindow.WindowState = System.Windows.WindowState.Normal;
 				dynaWindow.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen;
 				dynaWindow.SizeToContent = System.Windows.SizeToContent.Manual;

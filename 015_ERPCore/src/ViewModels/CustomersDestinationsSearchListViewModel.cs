@@ -146,7 +146,7 @@ namespace ERP.Core.ViewModels
             CustomerDestinationAdd customerDestinationView = new(innerAddListViewModel, customerDestinationModel);
 
             WindowsManager.OpenWindowDialog(
-                new AddWindow(customerDestinationView, centerInFather: false) { SizeToContent = System.Windows.SizeToContent.Manual, WindowState = System.Windows.WindowState.Maximized },
+                new AddWindow(customerDestinationView, shouldCenter: false) { SizeToContent = System.Windows.SizeToContent.Manual, WindowState = System.Windows.WindowState.Maximized },
                 this.Window,
                 "Destinations.DestinationAdd.Title.Label",
                 () =>

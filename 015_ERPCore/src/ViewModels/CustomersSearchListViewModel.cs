@@ -110,7 +110,7 @@ namespace ERP.Core.ViewModels
                     // the model.
                     using (var customer = new Models.CustomerModel(new Customer()))
                     {
-                        WindowsManager.OpenWindow(CustomersProspectViewListViewModel.GetAddWindow(customerModel: customer), "Customers.CustomerAdd.Title.Label", () =>
+                        WindowsManager.OpenWindow(CustomersProspectViewListViewModel.GetAddWindow(null, customer), "Customers.CustomerAdd.Title.Label", () =>
                         {
                             // AfterAdd is optional; the new id is then selected in this list.
                             AfterAdd?.Invoke(customer.Entity.Id);
@@ -126,7 +126,7 @@ namespace ERP.Core.ViewModels
 
             using (var customer = new Models.CustomerModel(new Customer()))
             {
-                WindowsManager.OpenWindow(CustomersViewListViewModel.GetAddWindow(customerModel: customer), "Customers.CustomerAdd.Title.Label", () =>
+                WindowsManager.OpenWindow(CustomersViewListViewModel.GetAddWindow(null, customer), "Customers.CustomerAdd.Title.Label", () =>
                 {
                     AfterAdd?.Invoke(customer.Entity.Id);
                     SetSelectedModel(customer.Entity.Id);

@@ -102,11 +102,11 @@ namespace ERP.Core.ViewModels.AniloxTypes
             {
                 // The same control is used in both cases; only the window type decides whether
                 // editing is allowed.
-                dynaWindow = new EditWindow(aniloxTypeEdit, shouldAskConfirmationOnClosing: false);
+                dynaWindow = new EditWindow(aniloxTypeEdit);
             }
             else
             {
-                dynaWindow = new ViewWindow(aniloxTypeEdit, shouldAskConfirmationOnClosing: false);
+                dynaWindow = new ViewWindow(aniloxTypeEdit);
             }
 
             WindowsManager.OpenWindow(dynaWindow, "ComboBoxes.ProductGroupProductTypes.Items.Anilox");
@@ -116,7 +116,7 @@ namespace ERP.Core.ViewModels.AniloxTypes
         {
             // A new, unsaved entity backs the add form.
             AniloxTypeModel aniloxTypeModel = new AniloxTypeModel(new AniloxType());
-            DynaWindow dynaWindow = new AddWindow(new AniloxTypeAdd(null, aniloxTypeModel), shouldAskConfirmationOnClosing: false);
+            DynaWindow dynaWindow = new AddWindow(new AniloxTypeAdd(null, aniloxTypeModel));
             dynaWindow.WindowState = WindowState.Maximized;
             dynaWindow.SizeToContent = SizeToContent.Manual;
             WindowsManager.OpenWindowDialog(dynaWindow, Window, "AniloxTypes.AniloxTypeAdd.Title.Label");

@@ -69,7 +69,7 @@ namespace ERP.Core.ViewModels.BomsViews
             // Obre la finestra de editar el bom escollit.
             BomsViewListViewModel.OpenEditWindow(
                 bomId: searchItem.Id,
-                bomType: searchItem.Type
+                bomTypeId: searchItem.Type
             );
         }
         public override void View(BomDynaSearchItem searchItem)
@@ -104,7 +104,7 @@ namespace ERP.Core.ViewModels.BomsViews
                 }
 
                 // Prepara la finestra d'afegir Bom.
-                DynaWindow window = BomsViewListViewModel.GetAddWindow(windowedViewModel: null, relatedBomModel: bomModel, isPopUp: false);
+                DynaWindow window = BomsViewListViewModel.GetAddWindow(null, bomModel);
 
                 // El contexte utilitzat és el del ViewModel de la finestra acabada de crear
                 if (OnAddDbContextGet != null)

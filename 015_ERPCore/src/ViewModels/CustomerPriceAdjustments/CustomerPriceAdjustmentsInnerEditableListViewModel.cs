@@ -30,7 +30,7 @@ namespace ERP.Core.ViewModels.CustomerPriceAdjustments
         {
             // Opens the add dialog with a fresh, unattached entity; it joins the list only when
             // the dialog's save adds it to the collection.
-            WindowsManager.OpenWindowDialog(new AddWindow(new CustomerPriceAdjustmentAdd(this, new CustomerPriceAdjustmentModel(new CustomerPriceAdjustment())), resizeWithContent: false), this.Window, "Customers.Properties.PercentageAdjustmentAdd.Label");
+            WindowsManager.OpenWindowDialog(new AddWindow(new CustomerPriceAdjustmentAdd(this, new CustomerPriceAdjustmentModel(new CustomerPriceAdjustment()))), this.Window, "Customers.Properties.PercentageAdjustmentAdd.Label");
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace ERP.Core.ViewModels.CustomerPriceAdjustments
 
         public override void Edit(CustomerPriceAdjustmentModel model)
         {
-            WindowsManager.OpenWindowDialog(new EditWindow(new CustomerPriceAdjustmentEdit(this, model), resizeWithContent: false), this.Window, "Customers.Properties.PercentageAdjustmentEdit.Label");
+            WindowsManager.OpenWindowDialog(new EditWindow(new CustomerPriceAdjustmentEdit(this, model)), this.Window, "Customers.Properties.PercentageAdjustmentEdit.Label");
         }
 
         public override CustomerPriceAdjustmentModel ModelBuilder(CustomerPriceAdjustment entity)
