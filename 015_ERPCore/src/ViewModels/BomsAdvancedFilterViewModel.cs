@@ -312,7 +312,7 @@ namespace ERP.Core.ViewModels
             WindowsManager.OpenWindowDialog(window, "BomsAdvancedFilter.Bom.FinderByDimensions.Label", () =>
             {
                 NotifyPropertyChanged(nameof(this.HasValues));
-            });
+            }, null);
         }
 
         protected override void OnCurrentCulturePropertyChangedEventHandler(Object target, System.ComponentModel.PropertyChangedEventArgs args)

@@ -46,7 +46,7 @@ namespace ERP.Core.ViewModels
             });
 
             // Fifteen rows per page and at most seven page buttons.
-            this.Paginator = new(queryBuilder, pageSize: 15, maxVisiblePages: 7, sorter: sorter);
+            this.Paginator = new Paginator<CarriageType>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 
             // Not awaited, so the list fills in after construction.
             this.BuildListAsync(this.ModelBuilder);

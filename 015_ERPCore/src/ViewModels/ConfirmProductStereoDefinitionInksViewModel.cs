@@ -330,7 +330,7 @@ namespace ERP.Core.ViewModels
                     }
                     if (tool.PalletOverallHeight != null)
                     {
-                        bomRouting.PalletOverallHeight = tool.PalletOverallHeight;
+                        bomRouting.PalletOverallHeight = (int?)tool.PalletOverallHeight;
                     }
                     if (tool.PalletOverallLength != null)
                     {

@@ -26,6 +26,7 @@ using ERP.Domain.Utilities;
 using ERP.Core.ViewModels.Base;
 using System.Data.Entity;
 using ERP.Core.Components;
+using ERP.Core.ViewModels.BomSalesCatalogRowLotsRecap;
 
 namespace ERP.Core.ViewModels.BomRecap
 {

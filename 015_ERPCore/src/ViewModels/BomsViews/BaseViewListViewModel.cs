@@ -73,7 +73,7 @@ namespace ERP.Core.ViewModels.BomsViews {
             get {
                 if (_addTypes == null) {
                     _addTypes = new List<AddType>() {
-                        new AddType(App.Resources.GetByKey("Default.Tooltips.Add.Text"))
+                        new AddType(App.Resources.GetByKey("Default.Tooltips.Add.Text"), null, null)
                     };
                 }
                 return _addTypes;

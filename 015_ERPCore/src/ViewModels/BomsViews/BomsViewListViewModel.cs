@@ -1097,8 +1097,9 @@ namespace ERP.Core.ViewModels.BomsViews
             int roleId;
             // With no session, or no user row, the role id is 0, so only restrictions stored for
             // role 0 could match.
+            var currentUserId = SessionHandler.CurrentSession?.UserId;
             using (AuthenticationDatabaseContainer adbc = new AuthenticationDatabaseContainer())
-                roleId = adbc.Users.Where(x => x.Id == SessionHandler.CurrentSession?.UserId).Select(x => x.RoleId).FirstOrDefault();
+                roleId = adbc.Users.Where(x => x.Id == currentUserId).Select(x => x.RoleId).FirstOrDefault();
             using (ErpDatabaseContainer context = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
             {
                 BomStatus defaultBomStatus = context.BomStatus.Where(x => !x.IsDeleted && x.IsDefault).FirstOrDefault();
