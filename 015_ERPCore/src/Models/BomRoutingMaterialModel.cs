@@ -1,6 +1,10 @@
 using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
 using ERP.Database;
 using ERP.Domain;
+using ERP.Domain.ComboBoxItems;
+using ERP.Domain.Components;
 
 namespace ERP.Core.Models
 {
@@ -10,5 +14,109 @@ namespace ERP.Core.Models
         public BomRoutingMaterialModel(BomRoutingMaterial entity) : base(entity ?? new BomRoutingMaterial()) { }
         public BomRoutingMaterialModel(int id, ErpDatabaseContainer dbContext) : base(id, dbContext) { }
         public BomRoutingMaterialModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
+
+        /// <summary>
+        /// The order customer, production row and sales row the material is exported for, as the
+        /// routing hands them on.
+        /// </summary>
+        public int DrOrderCustomerId { get; set; }
+
+        public int DrProductionOrderRowId { get; set; }
+
+        public int DrSalesOrderRowId { get; set; }
+
+        public static bool IsProcessingMaterial(BomRoutingMaterial bomRoutingMaterial)
+        {
+            return bomRoutingMaterial != null && bomRoutingMaterial.TypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialTypes:Processing");
+        }
+
+        /// <summary>
+        /// A material is a cutter when its product's group material has the Cutter product type;
+        /// false for null or a ProductId of 0.
+        /// </summary>
+        public static bool IsCutterMaterial(BomRoutingMaterial bomRoutingMaterial)
+        {
+            if (bomRoutingMaterial == null || bomRoutingMaterial.ProductId == 0)
+            {
+                return false;
+            }
+
+            int cutterId = ProductGroupProductTypes.Cutter;
+            if (bomRoutingMaterial.Product?.ProductGroup?.Material != null)
+            {
+                return bomRoutingMaterial.Product.ProductGroup.Material.ProductTypeId == cutterId;
+            }
+
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                int? productTypeId = dbContext.Products.AsNoTracking().Where(x => x.Id == bomRoutingMaterial.ProductId).Select(x => (int?)x.ProductGroup.Material.ProductTypeId).FirstOrDefault();
+                return productTypeId == cutterId;
+            }
+        }
+
+        /// <summary>
+        /// The coverage as a percentage (it is stored as a fraction: 0.25 is 25).
+        /// </summary>
+        public decimal? GetCoverage()
+        {
+            return Entity.Coverage * 100;
+        }
+
+        /// <summary>
+        /// Stores a coverage given as a percentage as a fraction (25 is stored as 0.25).
+        /// </summary>
+        public void SetCoverage(decimal? coveragePercentage)
+        {
+            Entity.Coverage = coveragePercentage / 100;
+            NotifyPropertyChanged(nameof(Entity.Coverage));
+        }
+
+        /// <summary>
+        /// The ink laid on (g/m²), kept as the material's quantity.
+        /// </summary>
+        public decimal GetGrammageQuantity()
+        {
+            return Entity.Quantity;
+        }
+
+        /// <summary>
+        /// The ink laid on: the machine's ink quantity (g/m² at full coverage) times the coverage.
+        /// </summary>
+        public void SetGrammageQuantity(decimal machineInkQuantity)
+        {
+            Entity.Quantity = machineInkQuantity * (Entity.Coverage ?? 0);
+            NotifyPropertyChanged(nameof(Entity.Quantity));
+        }
+
+        /// <summary>
+        /// The coverage from the covered area (cm²) over the sheet's or the piece's area: sizes are
+        /// millimetres, so width by length over 100 gives cm². Nothing changes without an area.
+        /// </summary>
+        public void CalculateCoverage(BomModel bomModel)
+        {
+            if (bomModel == null)
+            {
+                return;
+            }
+
+            if (Entity.SheetCoverageCmq.HasValue)
+            {
+                decimal sheetCmq = (decimal)bomModel.SheetWidth * bomModel.SheetLength / 100;
+                if (sheetCmq != 0)
+                {
+                    Entity.Coverage = Entity.SheetCoverageCmq.Value / sheetCmq;
+                }
+            }
+            else if (Entity.PieceCoverageCmq.HasValue)
+            {
+                decimal pieceCmq = (decimal)bomModel.PieceWidth * bomModel.PieceLength / 100;
+                if (pieceCmq != 0)
+                {
+                    Entity.Coverage = Entity.PieceCoverageCmq.Value / pieceCmq;
+                }
+            }
+
+            NotifyPropertyChanged(nameof(Entity.Coverage));
+        }
     }
 }

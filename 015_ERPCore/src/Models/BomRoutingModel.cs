@@ -207,7 +207,7 @@ namespace ERP.Core.Models
                                 x.FatherMachineAdjustmentId == null && !x.IsDeleted)
                     .OrderBy(x => x.Sequence).ToList();
                 MachineModel.CalculateSpeed(Bom, ref machineSetupTime, ref machineMinimumProductionTime,
-                    advancedAdjustments, BomComponent, dbContext, productionTime: null, isProductionTime: false);
+                    advancedAdjustments, BomComponent, dbContext, quantity: null, isProductionAdjustment: false);
 
                 return machineSetupTime;
             }
@@ -507,7 +507,7 @@ namespace ERP.Core.Models
 
                             return null;
                         }
-                        int unitsX = DRUtils.GetPalletizerDataRow((decimal)bom.BomDetail.SheetWidth, (decimal)bom.BomDetail.SheetLength, isMilalor: true)?.PalletNumBundlesWidth ?? 0;
+                        int unitsX = DRUtils.GetPalletizerDataRow((decimal)bom.BomDetail.SheetWidth, (decimal)bom.BomDetail.SheetLength, isSheets: true)?.PalletNumBundlesWidth ?? 0;
                         using (BomModel bomModel = new(bom))
                         {
                             int maxStacks = 0;
@@ -581,7 +581,7 @@ namespace ERP.Core.Models
 
                             return null;
                         }
-                        PalletizerData palletizerData = DRUtils.GetPalletizerDataRow((decimal)bom.BomDetail.SheetWidth, (decimal)bom.BomDetail.SheetLength, isMilalor: true);
+                        PalletizerData palletizerData = DRUtils.GetPalletizerDataRow((decimal)bom.BomDetail.SheetWidth, (decimal)bom.BomDetail.SheetLength, isSheets: true);
                         return palletizerData?.PalletNumBundlesWidth.ToString() ?? null;
                     }
                 }

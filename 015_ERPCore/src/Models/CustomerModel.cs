@@ -214,7 +214,7 @@ namespace ERP.Core.Models
 
         public bool IsCustomerStatusEnabled => AppSettings.GetValue<bool>("Customers.IsCustomerStatusManagementEnabled");
 
-        public bool IsTrayAssembly => TrayAssemblyHelper.IsTrayAssembly;
+        public bool IsTrayAssembly => ERP.Domain.Helpers.TrayAssemblyHelper.IsTrayAssembly;
 
         public bool IsSpainTabVisible
         {
@@ -511,7 +511,7 @@ namespace ERP.Core.Models
 
         public bool IsPalletWrapped
         {
-            get => Entity.IsPalletWrapped;
+            get => Entity.IsPalletWrapped.GetValueOrDefault();
             set
             {
                 Entity.IsPalletWrapped = value;
@@ -526,7 +526,7 @@ namespace ERP.Core.Models
 
         public bool IsPalletStrapped
         {
-            get => Entity.IsPalletStrapped;
+            get => Entity.IsPalletStrapped.GetValueOrDefault();
             set
             {
                 Entity.IsPalletStrapped = value;

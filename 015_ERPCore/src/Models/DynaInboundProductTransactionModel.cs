@@ -1476,6 +1476,17 @@ namespace ERP.Core.Models
             }
         }
 
+        /// <summary>
+        /// The document as JSON (references back to it left out), as traced with the document.
+        /// </summary>
+        public string JsonString()
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(Entity, new Newtonsoft.Json.JsonSerializerSettings
+            {
+                ReferenceLoopHandling = Newtonsoft.Json.ReferenceLoopHandling.Ignore
+            });
+        }
+
         public bool HasPalletMovements
         {
             get

@@ -74,7 +74,7 @@ namespace ERP.Core.Models
             }
         }
 
-        public decimal? AlternativeValuePerUnit { get; set; }
+        public decimal? AlternativeValuePerUnit { get => _alternativeValuePerUnit; set => _alternativeValuePerUnit = value; }
 
         /// <summary>
         /// The pallets (UDC) the row's quantity is packed on.

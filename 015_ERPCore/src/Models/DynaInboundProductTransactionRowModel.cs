@@ -3,9 +3,13 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Data.Entity;
 using System.Linq;
+using ERP.Core.Components;
 using ERP.Core.ViewModels;
 using ERP.Database;
 using ERP.Domain;
+using ERP.Domain.ComboBoxItems;
+using ERP.Domain.Components;
+using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.Models
@@ -683,5 +687,274 @@ namespace ERP.Core.Models
                 return db.MeasureUnits.Where(x => x.Id == Entity.MainMeasureUnitId).AsNoTracking().First();
             }
         }
+
+        #region Foreign currency
+
+        /// <summary>
+        /// Whether the row's document is in a currency other than the system one.
+        /// </summary>
+        public bool OrderHasForeignCurrency
+        {
+            get
+            {
+                _orderHasForeignCurrency = Currency != null && SystemCurrency != null && Currency.Id != SystemCurrency.Id;
+                return _orderHasForeignCurrency;
+            }
+        }
+
+        /// <summary>
+        /// The symbol of the document's currency when it is a foreign one, else empty.
+        /// </summary>
+        public string ForeignCurrencySymbol
+        {
+            get
+            {
+                _foreignCurrencySymbol = OrderHasForeignCurrency ? Currency.Symbol : string.Empty;
+                return _foreignCurrencySymbol;
+            }
+        }
+
+        /// <summary>
+        /// On a total row: the foreign currency symbol of the rows it sums.
+        /// </summary>
+        public string TotalForeignCurrency
+        {
+            get => _totalForeignCurrency;
+            set
+            {
+                _totalForeignCurrency = value;
+                NotifyPropertyChanged(nameof(TotalForeignCurrency));
+            }
+        }
+
+        /// <summary>
+        /// On a total row: whether the rows it sums are in a foreign currency.
+        /// </summary>
+        public bool TotalOrderHasForeignCurrency
+        {
+            get => _totalOrderHasForeignCurrency;
+            set
+            {
+                _totalOrderHasForeignCurrency = value;
+                NotifyPropertyChanged(nameof(TotalOrderHasForeignCurrency));
+            }
+        }
+
+        /// <summary>
+        /// As GetIsClosedFromTresholdCheck, with the stored quantity of the row itself left out,
+        /// so a row saved before is not counted twice.
+        /// </summary>
+        public static async System.Threading.Tasks.Task<bool> GetIsClosedFromTresholdCheckAsync(int productTransactionRowId, int productId, int? purchaseOrderRowId, decimal quantity, ErpDatabaseContainer dbContext)
+        {
+            Product product = await dbContext.Products.Include("ProductGroup.Material").FirstOrDefaultAsync(x => x.Id == productId);
+
+            PurchaseOrderRow purchaseOrderRow = await dbContext.PurchaseOrderRows.FirstOrDefaultAsync(x => x.Id == purchaseOrderRowId);
+
+            decimal quantityFromInboundProductTransactions = await dbContext.ProductTransactionRows
+                .Where(x => !x.IsDeleted && x.PurchaseOrderRowId == purchaseOrderRowId && x.Id != productTransactionRowId)
+                .Select(x => x.MainQuantity)
+                .DefaultIfEmpty(0m)
+                .SumAsync();
+
+            decimal threshold = AppSettings.GetValue<decimal>("ManufacturingInformations.AutoCloseInboundRowThresholdPercentage");
+
+            if (CustomizedCode.IsQualeTro() && !((int?)productId).IsNullOrZero() && product.ProductGroup.Material.ProductTypeId == ProductGroupProductTypes.PaperRoll)
+            {
+                threshold = (decimal)0.9;
+            }
+
+            return purchaseOrderRow != null && quantityFromInboundProductTransactions + quantity >= purchaseOrderRow.MainQuantity * threshold;
+        }
+
+        #endregion
+
+        #region Units, quantities and links
+
+        public int? ProductCategoryId
+        {
+            get => Entity.ProductCategoryId;
+            set
+            {
+                Entity.ProductCategoryId = value;
+                NotifyPropertyChanged(nameof(ProductCategoryId));
+            }
+        }
+
+        public int? CertificationId
+        {
+            get => Entity.CertificationId;
+            set
+            {
+                Entity.CertificationId = value;
+                NotifyPropertyChanged(nameof(CertificationId));
+            }
+        }
+
+        public int? DeclarationId
+        {
+            get => Entity.DeclarationId;
+            set
+            {
+                Entity.DeclarationId = value;
+                NotifyPropertyChanged(nameof(DeclarationId));
+            }
+        }
+
+        public int? DeliveryId
+        {
+            get => Entity.DeliveryId;
+            set => Entity.DeliveryId = value;
+        }
+
+        public int? LinkedProductTransactionRowId
+        {
+            get => Entity.LinkedProductTransactionRowId;
+            set => Entity.LinkedProductTransactionRowId = value;
+        }
+
+        public int? LinkedProductId
+        {
+            get => Entity.LinkedProductId;
+            set => Entity.LinkedProductId = value;
+        }
+
+        public decimal? InvoiceQuantity
+        {
+            get => Entity.InvoiceQuantity;
+            set
+            {
+                Entity.InvoiceQuantity = value;
+                NotifyPropertyChanged(nameof(InvoiceQuantity));
+            }
+        }
+
+        /// <summary>
+        /// Whether the row's document is locked.
+        /// </summary>
+        public bool IsDocumentLocked => DynaInboundProductTransactionModel?.IsDocumentLocked ?? false;
+
+        /// <summary>
+        /// Setting the main unit converts the main quantity into the alternative unit and keeps the
+        /// line total the same in both units.
+        /// </summary>
+        public int MainMeasureUnitId
+        {
+            get => Entity.MainMeasureUnitId;
+            set
+            {
+                Entity.MainMeasureUnitId = value;
+                FromMainQuantityToAlternativeQuantity();
+                RefreshAlternativeValuePerUnit();
+
+                // When both units match, the invoice figures are the main figures.
+                if (Entity.MainMeasureUnitId == Entity.AlternativeMeasureUnitId)
+                {
+                    Entity.InvoiceMeasureUnitId = Entity.MainMeasureUnitId;
+                    Entity.InvoiceQuantity = Entity.MainQuantity;
+                    Entity.InvoiceValuePerUnit = Entity.ValuePerUnit;
+                }
+                else if (Entity.AlternativeMeasureUnitId == Entity.InvoiceMeasureUnitId)
+                {
+                    Entity.InvoiceQuantity = Entity.AlternativeQuantity;
+                    Entity.InvoiceValuePerUnit = AlternativeValuePerUnit;
+                }
+
+                NotifyPropertyChanged(nameof(MainMeasureUnitId));
+                NotifyPropertyChanged(nameof(InvoiceMeasureUnitId));
+            }
+        }
+
+        /// <summary>
+        /// Setting the alternative unit converts the main quantity into it and keeps the line
+        /// total the same in both units.
+        /// </summary>
+        public int AlternativeMeasureUnitId
+        {
+            get => Entity.AlternativeMeasureUnitId;
+            set
+            {
+                Entity.AlternativeMeasureUnitId = value;
+                FromMainQuantityToAlternativeQuantity();
+                RefreshAlternativeValuePerUnit();
+                NotifyPropertyChanged(nameof(AlternativeMeasureUnitId));
+            }
+        }
+
+        /// <summary>
+        /// Setting the invoice unit takes the quantity and price of the unit it matches, the
+        /// alternative one first; a unit matching neither leaves the invoice figures unchanged.
+        /// </summary>
+        public int? InvoiceMeasureUnitId
+        {
+            get => Entity.InvoiceMeasureUnitId;
+            set
+            {
+                Entity.InvoiceMeasureUnitId = value;
+
+                if (Entity.InvoiceMeasureUnitId == Entity.AlternativeMeasureUnitId)
+                {
+                    Entity.InvoiceQuantity = Entity.AlternativeQuantity;
+                    Entity.InvoiceValuePerUnit = AlternativeValuePerUnit;
+                }
+                else if (Entity.InvoiceMeasureUnitId == Entity.MainMeasureUnitId)
+                {
+                    Entity.InvoiceQuantity = Entity.MainQuantity;
+                    Entity.InvoiceValuePerUnit = Entity.ValuePerUnit;
+                }
+
+                NotifyPropertyChanged(nameof(InvoiceMeasureUnitId));
+                NotifyPropertyChanged(nameof(InvoiceQuantity));
+                NotifyPropertyChanged(nameof(InvoiceValuePerUnit));
+            }
+        }
+
+        /// <summary>
+        /// Converts the main quantity into the alternative unit, rounded to the product group's
+        /// decimals; nothing changes when the units cannot be converted.
+        /// </summary>
+        public void FromMainQuantityToAlternativeQuantity()
+        {
+            if (MeasureUnitsHelpers.TryConvert(Entity.ProductId, Entity.MainMeasureUnitId, Entity.AlternativeMeasureUnitId, Entity.Dimension1, Entity.Dimension2, Entity.Grammage ?? 0, Entity.MainQuantity, out decimal convertedQuantity))
+            {
+                Entity.AlternativeQuantity = Math.Round(convertedQuantity, DecimalsNumber);
+                NotifyPropertyChanged(nameof(AlternativeQuantity));
+            }
+        }
+
+        /// <summary>
+        /// The invoice quantity follows the main quantity only when it was aligned before the
+        /// change: the main or the alternative quantity, by the invoice unit.
+        /// </summary>
+        public void FromMainQuantityToInvoiceQuantity(bool isInvoiceQuantityAligned)
+        {
+            if (!isInvoiceQuantityAligned)
+            {
+                return;
+            }
+
+            if (Entity.InvoiceMeasureUnitId == Entity.MainMeasureUnitId)
+            {
+                Entity.InvoiceQuantity = Entity.MainQuantity;
+            }
+            else if (Entity.InvoiceMeasureUnitId == Entity.AlternativeMeasureUnitId)
+            {
+                Entity.InvoiceQuantity = Entity.AlternativeQuantity;
+            }
+
+            NotifyPropertyChanged(nameof(InvoiceQuantity));
+        }
+
+        /// <summary>
+        /// The price per alternative unit that keeps the line total of the main unit: value per
+        /// unit times main quantity over alternative quantity (0 with no alternative quantity).
+        /// </summary>
+        public void RefreshAlternativeValuePerUnit()
+        {
+            AlternativeValuePerUnit = Entity.AlternativeQuantity == 0 ? 0 : decimal.Round((Entity.ValuePerUnit ?? 0) * Entity.MainQuantity / Entity.AlternativeQuantity, 7);
+            NotifyPropertyChanged(nameof(AlternativeValuePerUnit));
+        }
+
+        #endregion
+
     }
 }

@@ -1,6 +1,7 @@
 using ERP.Database;
 using System.Collections.Generic;
 using ERP.Domain;
+using ERP.Domain.Components;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Data.Entity;
@@ -599,7 +600,7 @@ namespace ERP.Core.Models
 
                             if (!delivery.SalesOrderRow.ExchangedPrice.IsNullOrZero())
                             {
-                                ExchangedInvoiceValuePerUnit = delivery.SalesOrderRow.ExchangedPrice.Value;
+                                ExchangedInvoiceValuePerUnit = delivery.SalesOrderRow.ExchangedPrice;
                             }
                             else
                             {
@@ -668,5 +669,295 @@ namespace ERP.Core.Models
         }
 
         private int _depositLocationId;
+
+        #region Row properties
+
+        public int ProductId
+        {
+            get => Entity.ProductId;
+            set
+            {
+                Entity.ProductId = value;
+                NotifyPropertyChanged(nameof(ProductId));
+                NotifyPropertyChanged(nameof(IsToolOrStereo));
+            }
+        }
+
+        /// <summary>
+        /// Whether the row's product is a tool or a stereo.
+        /// </summary>
+        public bool IsToolOrStereo => !((int?)Entity.ProductId).IsNullOrZero() && ProductModel.IsToolOrStereo(Entity.ProductId);
+
+        public int? ProductCategoryId
+        {
+            get => Entity.ProductCategoryId;
+            set
+            {
+                Entity.ProductCategoryId = value;
+                NotifyPropertyChanged(nameof(ProductCategoryId));
+            }
+        }
+
+        public int? CertificationId
+        {
+            get => Entity.CertificationId;
+            set
+            {
+                Entity.CertificationId = value;
+                NotifyPropertyChanged(nameof(CertificationId));
+            }
+        }
+
+        public int? DeclarationId
+        {
+            get => Entity.DeclarationId;
+            set
+            {
+                Entity.DeclarationId = value;
+                NotifyPropertyChanged(nameof(DeclarationId));
+            }
+        }
+
+        public int? LinkedProductTransactionRowId
+        {
+            get => Entity.LinkedProductTransactionRowId;
+            set => Entity.LinkedProductTransactionRowId = value;
+        }
+
+        public decimal MainQuantity
+        {
+            get => Entity.MainQuantity;
+            set
+            {
+                Entity.MainQuantity = value;
+                NotifyPropertyChanged(nameof(MainQuantity));
+            }
+        }
+
+        public decimal AlternativeQuantity
+        {
+            get => Entity.AlternativeQuantity;
+            set
+            {
+                Entity.AlternativeQuantity = value;
+                NotifyPropertyChanged(nameof(AlternativeQuantity));
+            }
+        }
+
+        public decimal? InvoiceQuantity
+        {
+            get => Entity.InvoiceQuantity;
+            set
+            {
+                Entity.InvoiceQuantity = value;
+                NotifyPropertyChanged(nameof(InvoiceQuantity));
+            }
+        }
+
+        public decimal? ValuePerUnit
+        {
+            get => Entity.ValuePerUnit;
+            set
+            {
+                Entity.ValuePerUnit = value;
+                NotifyPropertyChanged(nameof(ValuePerUnit));
+            }
+        }
+
+        public decimal? AlternativeValuePerUnit
+        {
+            get => _alternativeValuePerUnit;
+            set
+            {
+                _alternativeValuePerUnit = value;
+                NotifyPropertyChanged(nameof(AlternativeValuePerUnit));
+            }
+        }
+
+        public decimal? ExchangedInvoiceValuePerUnit
+        {
+            get => Entity.ExchangedInvoiceValuePerUnit;
+            set
+            {
+                Entity.ExchangedInvoiceValuePerUnit = value;
+                NotifyPropertyChanged(nameof(ExchangedInvoiceValuePerUnit));
+            }
+        }
+
+        /// <summary>
+        /// The location the row's pallets are put in.
+        /// </summary>
+        public int DepositLocationId
+        {
+            get => _depositLocationId;
+            set
+            {
+                _depositLocationId = value;
+                NotifyPropertyChanged(nameof(DepositLocationId));
+            }
+        }
+
+        /// <summary>
+        /// Setting the main unit converts the main quantity into the alternative unit and keeps the
+        /// line total the same in both units.
+        /// </summary>
+        public int MainMeasureUnitId
+        {
+            get => Entity.MainMeasureUnitId;
+            set
+            {
+                Entity.MainMeasureUnitId = value;
+                FromMainQuantityToAlternativeQuantity();
+                RefreshAlternativeValuePerUnit();
+
+                // When both units match, the invoice figures are the main figures.
+                if (Entity.MainMeasureUnitId == Entity.AlternativeMeasureUnitId)
+                {
+                    Entity.InvoiceMeasureUnitId = Entity.MainMeasureUnitId;
+                    Entity.InvoiceQuantity = Entity.MainQuantity;
+                    Entity.InvoiceValuePerUnit = Entity.ValuePerUnit;
+                }
+                else if (Entity.AlternativeMeasureUnitId == Entity.InvoiceMeasureUnitId)
+                {
+                    Entity.InvoiceQuantity = Entity.AlternativeQuantity;
+                    Entity.InvoiceValuePerUnit = AlternativeValuePerUnit;
+                }
+
+                NotifyPropertyChanged(nameof(MainMeasureUnitId));
+                NotifyPropertyChanged(nameof(InvoiceMeasureUnitId));
+            }
+        }
+
+        public int AlternativeMeasureUnitId
+        {
+            get => Entity.AlternativeMeasureUnitId;
+            set
+            {
+                Entity.AlternativeMeasureUnitId = value;
+                FromMainQuantityToAlternativeQuantity();
+                RefreshAlternativeValuePerUnit();
+                NotifyPropertyChanged(nameof(AlternativeMeasureUnitId));
+            }
+        }
+
+        /// <summary>
+        /// Setting the invoice unit takes the quantity and price of the unit it matches, the
+        /// alternative one first.
+        /// </summary>
+        public int? InvoiceMeasureUnitId
+        {
+            get => Entity.InvoiceMeasureUnitId;
+            set
+            {
+                Entity.InvoiceMeasureUnitId = value;
+
+                if (Entity.InvoiceMeasureUnitId == Entity.AlternativeMeasureUnitId)
+                {
+                    Entity.InvoiceQuantity = Entity.AlternativeQuantity;
+                    Entity.InvoiceValuePerUnit = AlternativeValuePerUnit;
+                }
+                else if (Entity.InvoiceMeasureUnitId == Entity.MainMeasureUnitId)
+                {
+                    Entity.InvoiceQuantity = Entity.MainQuantity;
+                    Entity.InvoiceValuePerUnit = Entity.ValuePerUnit;
+                }
+
+                NotifyPropertyChanged(nameof(InvoiceMeasureUnitId));
+                NotifyPropertyChanged(nameof(InvoiceQuantity));
+            }
+        }
+
+        /// <summary>
+        /// Converts the main quantity into the alternative unit, rounded to the product group's
+        /// decimals; nothing changes when the units cannot be converted.
+        /// </summary>
+        public void FromMainQuantityToAlternativeQuantity()
+        {
+            if (MeasureUnitsHelpers.TryConvert(Entity.ProductId, Entity.MainMeasureUnitId, Entity.AlternativeMeasureUnitId, Entity.Dimension1, Entity.Dimension2, Entity.Grammage ?? 0, Entity.MainQuantity, out decimal convertedQuantity))
+            {
+                Entity.AlternativeQuantity = System.Math.Round(convertedQuantity, DecimalsNumber);
+                NotifyPropertyChanged(nameof(AlternativeQuantity));
+            }
+        }
+
+        /// <summary>
+        /// The invoice quantity follows the main quantity only when it was aligned before the
+        /// change.
+        /// </summary>
+        public void FromMainQuantityToInvoiceQuantity(bool isInvoiceQuantityAligned)
+        {
+            if (!isInvoiceQuantityAligned)
+            {
+                return;
+            }
+
+            if (Entity.InvoiceMeasureUnitId == Entity.MainMeasureUnitId)
+            {
+                Entity.InvoiceQuantity = Entity.MainQuantity;
+            }
+            else if (Entity.InvoiceMeasureUnitId == Entity.AlternativeMeasureUnitId)
+            {
+                Entity.InvoiceQuantity = Entity.AlternativeQuantity;
+            }
+
+            NotifyPropertyChanged(nameof(InvoiceQuantity));
+        }
+
+        /// <summary>
+        /// The price per alternative unit that keeps the line total of the main unit (0 with no
+        /// alternative quantity).
+        /// </summary>
+        public void RefreshAlternativeValuePerUnit()
+        {
+            AlternativeValuePerUnit = Entity.AlternativeQuantity == 0 ? 0 : decimal.Round((Entity.ValuePerUnit ?? 0) * Entity.MainQuantity / Entity.AlternativeQuantity, 7);
+        }
+
+        /// <summary>
+        /// The count of the transaction's rows of the same kind; pallet movement rows count
+        /// negatively, so they never collide with normal rows.
+        /// </summary>
+        public int GetNextRowNumber(ErpDatabaseContainer dbContext)
+        {
+            dbContext.Entry(Entity.ProductTransaction).Collection(x => x.ProductTransactionRows).Load();
+
+            int currentRowNumber = Entity.ProductTransaction.ProductTransactionRows.Count(x => x.IsPalletMovement == Entity.IsPalletMovement);
+
+            return Entity.IsPalletMovement ? currentRowNumber * -1 : currentRowNumber;
+        }
+
+        /// <summary>
+        /// Starts a new row: the levy price date, and no carried-over quantities, prices or
+        /// discounts.
+        /// </summary>
+        public void InitializeProperties()
+        {
+            if (Entity.ProductTransaction != null)
+                if (AppSettings.GetValue<bool>("DepositInformations.ShouldUseTransportDateTime") && Entity.ProductTransaction.TransportDateTime.HasValue)
+                    Entity.ConaiPriceDate = Entity.ProductTransaction.TransportDateTime.Value.Date;
+                else
+                    Entity.ConaiPriceDate = Entity.ProductTransaction.DocumentDate;
+            else
+                Entity.ConaiPriceDate = System.DateTime.Now.Date;
+
+            Entity.MainQuantity = decimal.Zero;
+            Entity.ValuePerUnit = default(decimal);
+            Entity.AlternativeQuantity = decimal.Zero;
+            AlternativeValuePerUnit = default(decimal);
+            Entity.InvoiceQuantity = default(decimal);
+            Entity.InvoiceValuePerUnit = default(decimal);
+            Entity.CreationDate = System.DateTime.Now;
+            Entity.Discount1 = default(decimal);
+            Entity.Discount2 = default(decimal);
+            Entity.ValuePerUnitDiscount = default(decimal);
+            using (var ctx = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                if (Currency != null && !Currency.IsDefault)
+                    if (ctx.Currencies.Any(x => x.IsDefault && !x.IsDeleted))
+                        Entity.ExchangedInvoiceValuePerUnit = default(decimal);
+            }
+        }
+
+        #endregion
+
     }
 }

@@ -144,7 +144,7 @@ namespace ERP.Core.Models
             // The counter is chosen by priority: transaction type, then deposit, then the counters
             // rule table, then the caller's default. Each later step runs only while no counter
             // has been found.
-            if (!IsNullOrZero(Entity.TransactionTypeId) && counterModel == null) 
+            if (!Entity.TransactionTypeId.IsNullOrZero() && counterModel == null) 
             {
                 var transactionType = TransactionTypeModel.Entity;
                 if(transactionType != null)
@@ -170,7 +170,7 @@ namespace ERP.Core.Models
                     }
             }
 
-            if (!IsNullOrZero(Entity.DepositId) && counterModel == null)
+            if (!Entity.DepositId.IsNullOrZero() && counterModel == null)
             {
                 var deposit = dbContext.Deposits.FirstOrDefault(x => x.Id == Entity.DepositId);
                 if (deposit != null)

@@ -11,7 +11,6 @@ using Humanizer;
 using Infralution.Localization.Wpf;
 using DynaConnect.Galnozo;
 using DynaConnect.MIREVIK;
-using RecipientType = ERP.Database.RecipientType;
 
 namespace ERP.Core.Models
 {
@@ -266,21 +265,21 @@ namespace ERP.Core.Models
                 // the customer id is passed along with it; without a destination it goes to the
                 // customer directly.
                 if(!Entity.DestinationId.IsNullOrZero())
-                    return new EmailModel(RecipientType.DestinationCustomer, Entity.DestinationId.GetValueOrDefault(), AddressBookModel.CustomerDespatchAdviceTypeId,
-                        new Email(subject, body, attachments), customerId: Entity.CustomerId, identifierValue1: "ProductTransaction", identifierValue2: "ProductTransaction", identifierValue3: Entity.Id);
+                    return new EmailModel(RecipientType.Destination, Entity.DestinationId.GetValueOrDefault(), AddressBookModel.CustomerDespatchAdviceTypeId,
+                        new Email(subject, body, attachments), customerId: Entity.CustomerId, pdfTemplateName: "ProductTransaction", fromEntityName: "ProductTransaction", fromTableRecordId: Entity.Id);
                 else
                     return new EmailModel(RecipientType.Customer, Entity.CustomerId.GetValueOrDefault(), AddressBookModel.CustomerDespatchAdviceTypeId,
-                        new Email(subject, body, attachments), identifierValue1: "ProductTransaction", identifierValue2: "ProductTransaction", identifierValue3: Entity.Id);
+                        new Email(subject, body, attachments), pdfTemplateName: "ProductTransaction", fromEntityName: "ProductTransaction", fromTableRecordId: Entity.Id);
             }
             else if (TransactionTypeModel.IsAccountTypeIdDeposit)
             {
-                return new EmailModel(RecipientType.HolderDeposit, Entity.HolderDepositId.GetValueOrDefault(), AddressBookModel.DepositDespatchAdviceTypeId,
-                    new Email(subject, body, attachments), identifierValue1: "ProductTransaction", identifierValue2: "ProductTransaction", identifierValue3: Entity.Id);
+                return new EmailModel(RecipientType.Deposit, Entity.HolderDepositId.GetValueOrDefault(), AddressBookModel.DepositDespatchAdviceTypeId,
+                    new Email(subject, body, attachments), pdfTemplateName: "ProductTransaction", fromEntityName: "ProductTransaction", fromTableRecordId: Entity.Id);
             }
             else if (TransactionTypeModel.IsAccountTypeIdSupplier)
             {
                 return new EmailModel(RecipientType.Supplier, Entity.SupplierId.GetValueOrDefault(), AddressBookModel.SupplierDespatchAdviceTypeId,
-                    new Email(subject, body, attachments), identifierValue1: "ProductTransaction", identifierValue2: "ProductTransaction", identifierValue3: Entity.Id);
+                    new Email(subject, body, attachments), pdfTemplateName: "ProductTransaction", fromEntityName: "ProductTransaction", fromTableRecordId: Entity.Id);
             }
             else
             {
@@ -312,7 +311,7 @@ namespace ERP.Core.Models
                     if (EmailModel.QueryAddressBooks(x => (Entity.CarrierId ?? 0) == (x.AddressBook.CarrierId ?? 0), AddressBookModel.CarrierDespatchAdviceTypeId, AddressBookModel.EmailTypeId, context).Any())
                     {
                         return new EmailModel(RecipientType.Carrier, Entity.CarrierId.GetValueOrDefault(), AddressBookModel.CarrierDespatchAdviceTypeId,
-                                                   new Email(subject, body, attachments), identifierValue1: "ProductTransaction", identifierValue2: "ProductTransaction", identifierValue3: Entity.Id);
+                                                   new Email(subject, body, attachments), pdfTemplateName: "ProductTransaction", fromEntityName: "ProductTransaction", fromTableRecordId: Entity.Id);
                     }
 
 
@@ -326,7 +325,7 @@ namespace ERP.Core.Models
                         if (EmailModel.QueryAddressBooks(x => carrier.SupplierId == (x.AddressBook.SupplierId ?? 0), AddressBookModel.SupplierCarrierDespatchAdviceTypeId, AddressBookModel.EmailTypeId, context).Any())
                         {
                             return new EmailModel(RecipientType.Supplier, carrier.SupplierId.GetValueOrDefault(), AddressBookModel.SupplierCarrierDespatchAdviceTypeId,
-                                                       new Email(subject, body, attachments), identifierValue1: "ProductTransaction", identifierValue2: "ProductTransaction", identifierValue3: Entity.Id);
+                                                       new Email(subject, body, attachments), pdfTemplateName: "ProductTransaction", fromEntityName: "ProductTransaction", fromTableRecordId: Entity.Id);
                         }
                     }
                 }
@@ -351,11 +350,11 @@ namespace ERP.Core.Models
             if (TransactionTypeModel.IsAccountTypeIdCustomer)
             {
                 if(!Entity.DestinationId.IsNullOrZero())
-                    return new EmailModel(RecipientType.DestinationCustomer, Entity.DestinationId.GetValueOrDefault(), AddressBookModel.CustomerDespatchAdviceValueTypeId,
-                        new Email(subject, body, attachments), customerId: Entity.CustomerId, identifierValue1: "ProductTransaction", identifierValue2: "ProductTransaction", identifierValue3: Entity.Id);
+                    return new EmailModel(RecipientType.Destination, Entity.DestinationId.GetValueOrDefault(), AddressBookModel.CustomerDespatchAdviceValueTypeId,
+                        new Email(subject, body, attachments), customerId: Entity.CustomerId, pdfTemplateName: "ProductTransaction", fromEntityName: "ProductTransaction", fromTableRecordId: Entity.Id);
                 else
                     return new EmailModel(RecipientType.Customer, Entity.CustomerId.GetValueOrDefault(), AddressBookModel.CustomerDespatchAdviceValueTypeId,
-                        new Email(subject, body, attachments), identifierValue1: "ProductTransaction", identifierValue2: "ProductTransaction", identifierValue3: Entity.Id);
+                        new Email(subject, body, attachments), pdfTemplateName: "ProductTransaction", fromEntityName: "ProductTransaction", fromTableRecordId: Entity.Id);
             }
             else
             {

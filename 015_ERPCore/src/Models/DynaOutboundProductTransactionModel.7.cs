@@ -3,6 +3,7 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;
+using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using ERP.Core.Components.ProductsValues;
@@ -33,7 +34,7 @@ namespace ERP.Core.Models
 
                 // The open is refused only in the NotLocked state, with the "blocked by me"
                 // reason; every other lock state goes on to the read-only checks.
-                if (ProductTransactionHelpers.IsLocked(id, dbContext, out string currentUser) == LockHelpers.LockStates.NotLocked)
+                if (ProductTransactionHelpers.IsLocked(id, dbContext, out string currentUser) == Domain.Helpers.LockHelpers.LockStates.NotLocked)
                 {
                     Reasons.Add(App.Resources.GetByKey($"AlertNotification.ViewReasons.{ProductTransactionHelpers.ViewReasons.DocumentBlockedByMe}").ToString());
                     return false;
@@ -83,7 +84,7 @@ namespace ERP.Core.Models
                     Reasons.Add(App.Resources.GetByKey($"AlertNotification.ViewReasons.{ProductTransactionHelpers.ViewReasons.DateBlocked}").ToString());
                 }
 
-                if (ProductTransactionHelpers.IsLocked(id, dbContext, out string currentUser) == LockHelpers.LockStates.Locked)
+                if (ProductTransactionHelpers.IsLocked(id, dbContext, out string currentUser) == Domain.Helpers.LockHelpers.LockStates.Locked)
                 {
                     Reasons.Add(string.Format(App.Resources.GetByKey($"AlertNotification.ViewReasons.{ProductTransactionHelpers.ViewReasons.DocumentBlocked}"), currentUser));
                 }
@@ -258,7 +259,7 @@ namespace ERP.Core.Models
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 int counterId = Table.Id;
-                int? userId = SessionHandler.GetUser();
+                var userId = SessionHandler.GetUser();
                 CounterModel counterCopy = CountersViewModel.GetCounter(counterId, userId, dbContext);
                 CounterModel counterModel = GetCounterModel(counterCopy, dbContext);
 

@@ -182,6 +182,336 @@ namespace ERP.Core.Models
 
         #endregion
 
+        #region Holder, carrier, state and pallet movements
+
+        private List<DynaOutboundProductTransactionRowModel> _palletMovementProductTransactionRowModels;
+        private List<PalletMovementModel> _palletMovementModels;
+        private List<PalletMovementModel> _parsedModelsList;
+        private List<PalletMovementModel> _parsedPalletMovementByDestination;
+        private List<PalletMovementModel> _parsedPalletMovementByProduct;
+        private List<SubjectModel> _parsedSubjects;
+
+        public new static List<string> DefaultIncludes =>
+            new List<string>
+            {
+                nameof(TransactionType),
+                nameof(Customer),
+                nameof(Deposit),
+                $"{nameof(Deposit)}.{nameof(City)}",
+                $"{nameof(Deposit)}.{nameof(City)}.{nameof(Province)}",
+                nameof(Supplier),
+                nameof(Machine),
+                nameof(PaymentMethod),
+                nameof(CarriageType),
+                nameof(TransportType),
+                nameof(ProductTransaction.StateIdComboBoxItem),
+                nameof(Currency),
+                nameof(HolderDeposit),
+                nameof(Carrier),
+                $"{nameof(Carrier)}.{nameof(Supplier)}",
+                $"{nameof(Carrier)}.{nameof(Supplier)}.{nameof(City)}",
+                nameof(ProductTransaction.InvoiceCustomer),
+                nameof(ProductTransaction.SubCarrier),
+                nameof(ProductTransaction.SalesAgent),
+                nameof(ProductTransaction.Deadline),
+                nameof(Destination),
+                $"{nameof(Destination)}.{nameof(City)}",
+                $"{nameof(Destination)}.{nameof(City)}.{nameof(Province)}",
+                nameof(ProductTransaction.ProductTransactionRows),
+                $"{nameof(ProductTransaction.ProductTransactionRows)}.{nameof(ProductTransactionRow.ProductTransaction)}",
+                $"{nameof(ProductTransaction.ProductTransactionRows)}.{nameof(ProductTransactionRow.ProductTransactionRowPallets)}",
+                $"{nameof(ProductTransaction.ProductTransactionRows)}.{nameof(ProductTransactionRow.ProductTransactionRowPallets)}.{nameof(ProductTransactionRowPallet.Pallet)}",
+                $"{nameof(ProductTransaction.ProductTransactionRows)}.{nameof(ProductTransactionRow.PurchaseOrderRow)}",
+                $"{nameof(ProductTransaction.ProductTransactionRows)}.{nameof(ProductTransactionRow.Product)}",
+                $"{nameof(ProductTransaction.PalletMovements)}",
+                nameof(Plant),
+                nameof(ProductTransaction.ProductTransactionContainers)
+            };
+
+        public bool IsStateIdEditing => Entity.StateId.GetValueOrDefault() == EditingStateId;
+
+        public bool IsStateIdSentForAccounting => Entity.StateId.GetValueOrDefault() == SentForAccountingStateId;
+
+        public bool IsStateIdAccounted => Entity.StateId.GetValueOrDefault() == AccountedStateId;
+
+        /// <summary>
+        /// The document's state as its label reads in the current language.
+        /// </summary>
+        public string StateTranslated
+        {
+            get
+            {
+                if (Entity.StateId.IsNullOrZero())
+                {
+                    return string.Empty;
+                }
+
+                using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                {
+                    var nameResourceKey = dbContext.ComboBoxItems.Where(x => x.Id == Entity.StateId && !x.IsDeleted).Select(x => x.NameResourceKey).FirstOrDefault();
+                    return string.IsNullOrEmpty(nameResourceKey) ? string.Empty : App.Resources.GetByKey(nameResourceKey);
+                }
+            }
+        }
+
+        public bool IsCustomerRelated => TransactionTypeModel.IsAccountTypeIdCustomer;
+
+        public bool IsSupplierRelated => TransactionTypeModel.IsAccountTypeIdSupplier;
+
+        public Supplier Supplier
+        {
+            get
+            {
+                if (Entity.SupplierId.IsNullOrZero())
+                {
+                    return null;
+                }
+                using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return dbContext.Suppliers.Include("City.Province").Where(x => x.Id == Entity.SupplierId && !x.IsDeleted).AsNoTracking().FirstOrDefault();
+                }
+            }
+        }
+
+        public Plant Plant
+        {
+            get
+            {
+                if (Entity.PlantId.IsNullOrZero())
+                {
+                    return null;
+                }
+                using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return dbContext.Plants.Where(x => x.Id == Entity.PlantId).Include(x => x.City.Province.Region.Country).FirstOrDefault();
+                }
+            }
+        }
+
+        public Customer InvoiceCustomer
+        {
+            get
+            {
+                if (Entity.InvoiceCustomerId.IsNullOrZero())
+                {
+                    return null;
+                }
+                using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return dbContext.Customers.Include("City.Province").Where(x => x.Id == Entity.InvoiceCustomerId && !x.IsDeleted).AsNoTracking().FirstOrDefault();
+                }
+            }
+        }
+
+        public Appearance Appearance
+        {
+            get
+            {
+                if (Entity.AppearanceId.IsNullOrZero())
+                {
+                    return null;
+                }
+                using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return dbContext.Appearances.Where(x => x.Id == Entity.AppearanceId && !x.IsDeleted).AsNoTracking().FirstOrDefault();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The document's carrier, with the supplier it is.
+        /// </summary>
+        public Carrier Carrier
+        {
+            get
+            {
+                if (Entity.CarrierId.IsNullOrZero())
+                {
+                    return null;
+                }
+                using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return dbContext.Carriers.Include(x => x.Supplier).Where(x => x.Id == Entity.CarrierId).AsNoTracking().FirstOrDefault();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The supplier that is the document's carrier.
+        /// </summary>
+        public Supplier SupplierCarrier => Carrier?.Supplier;
+
+        /// <summary>
+        /// The address of where the goods go: the destination, else the holder (customer,
+        /// supplier's plant or supplier, deposit) by the transaction type's account type.
+        /// </summary>
+        public string HolderDestinationPointAddressAsync
+        {
+            get
+            {
+                using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                {
+                    if (TransactionTypeModel.IsAccountTypeIdCustomer)
+                    {
+                        return !Entity.DestinationId.IsNullOrZero()
+                            ? dbContext.Destinations.Where(x => x.Id == Entity.DestinationId).First().Address
+                            : dbContext.Customers.Where(x => x.Id == Entity.CustomerId).First().Address;
+                    }
+                    if (TransactionTypeModel.IsAccountTypeIdSupplier)
+                    {
+                        return !Entity.PlantId.IsNullOrZero()
+                            ? dbContext.Plants.Where(x => x.Id == Entity.PlantId).First().Address
+                            : dbContext.Suppliers.Where(x => x.Id == Entity.SupplierId).First().Address;
+                    }
+                    if (TransactionTypeModel.IsAccountTypeIdDeposit)
+                    {
+                        return !Entity.DestinationId.IsNullOrZero()
+                            ? dbContext.Destinations.Where(x => x.Id == Entity.DestinationId).First().Address
+                            : dbContext.Deposits.Where(x => x.Id == Entity.HolderDepositId).First().Address;
+                    }
+                    return string.Empty;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The document's pallet movement rows.
+        /// </summary>
+        public List<DynaOutboundProductTransactionRowModel> PalletMovementProductTransactionRowModels
+        {
+            get
+            {
+                if (_palletMovementProductTransactionRowModels == null)
+                {
+                    using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                    {
+                        _palletMovementProductTransactionRowModels = dbContext.ProductTransactionRows
+                            .Where(x => x.ProductTransactionId == Entity.Id && x.IsPalletMovement && !x.IsDeleted)
+                            .AsNoTracking()
+                            .ToList()
+                            .Select(x => new DynaOutboundProductTransactionRowModel(x))
+                            .ToList();
+                    }
+                }
+                return _palletMovementProductTransactionRowModels;
+            }
+        }
+
+        public List<PalletMovementModel> PalletMovementModels
+        {
+            get
+            {
+                if (_palletMovementModels == null)
+                {
+                    using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                    {
+                        _palletMovementModels = dbContext.PalletMovements.Where(x => x.ProductTransactionId == Entity.Id && !x.IsDeleted).ToList()
+                            .Select(x => new PalletMovementModel(x))
+                            .ToList();
+                    }
+                }
+                return _palletMovementModels;
+            }
+        }
+
+        /// <summary>
+        /// The subjects of the pallet movements, in the order the movements first name them; the
+        /// last one is flagged.
+        /// </summary>
+        public List<SubjectModel> ParsedSubjects
+        {
+            get
+            {
+                if (_parsedSubjects == null)
+                {
+                    using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                    {
+                        _parsedSubjects = new List<SubjectModel>();
+                        var subjectIds = PalletMovementModels.Where(x => !x.Entity.IsDeleted).Select(x => x.Entity.SubjectId).Distinct().ToList();
+                        var counter = 0;
+                        foreach (int id in subjectIds)
+                        {
+                            counter++;
+                            var subjectModel = new SubjectModel(dbContext.Subjects.First(x => x.Id == id));
+                            if (counter == subjectIds.Count)
+                            {
+                                subjectModel.IsLastSubject = true;
+                            }
+                            _parsedSubjects.Add(subjectModel);
+                        }
+                    }
+                }
+                return _parsedSubjects;
+            }
+            set
+            {
+                _parsedSubjects = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// One pallet movement per product and quantity, with the balance of the last subject.
+        /// </summary>
+        public List<PalletMovementModel> ParsedModelsList
+        {
+            get
+            {
+                if (_parsedModelsList == null)
+                {
+                    _parsedModelsList = new List<PalletMovementModel>();
+                    var movements = PalletMovementModels.Where(x => !x.Entity.IsDeleted)
+                        .Select(x => new { ProductId = x.Entity.ProductId, AbsoluteQuantity = x.AbsoluteQuantity }).Distinct();
+                    foreach (var movement in movements)
+                    {
+                        var palletMovementModel = PalletMovementModels
+                            .First(x => !x.Entity.IsDeleted && x.Entity.ProductId == movement.ProductId && x.AbsoluteQuantity == movement.AbsoluteQuantity);
+                        int subjectId = ParsedSubjects.First(x => x.IsLastSubject).Entity.Id;
+                        palletMovementModel.Balance = PalletMovementModel.GetBalance(subjectId, palletMovementModel.Entity.ProductId);
+                        _parsedModelsList.Add(palletMovementModel);
+                    }
+                }
+                return _parsedModelsList;
+            }
+        }
+
+        public List<PalletMovementModel> ParsedPalletMovementByDestination
+        {
+            get => _parsedPalletMovementByDestination;
+            set
+            {
+                _parsedPalletMovementByDestination = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public List<PalletMovementModel> ParsedPalletMovementByProduct
+        {
+            get => _parsedPalletMovementByProduct;
+            set
+            {
+                _parsedPalletMovementByProduct = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        public bool HasPalletMovements => ParsedModelsList.Any();
+
+        /// <summary>
+        /// Gives the document the next free number of its counter; the caller saves it.
+        /// </summary>
+        public void SetDocumentNumber()
+        {
+            using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+            using (var counterCopy = CountersViewModel.GetCounter(Table.Id, SessionHandler.GetUser(), dbContext))
+            using (var counterModel = GetCounterModel(counterCopy, dbContext))
+            {
+                _isDocumentNumberAlreadyUsed(counterModel, dbContext);
+            }
+        }
+
+        #endregion
+
         #region Add properties
 
         public int? SupplierId

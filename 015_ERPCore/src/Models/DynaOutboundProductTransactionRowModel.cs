@@ -454,5 +454,61 @@ namespace ERP.Core.Models {
         }
 
         #endregion Proprietà calcolate
+
+        #region Links and set-up
+
+        public int? PurchaseOrderRowId
+        {
+            get => Entity.PurchaseOrderRowId;
+            set
+            {
+                Entity.PurchaseOrderRowId = value;
+                NotifyPropertyChanged(nameof(PurchaseOrderRowId));
+            }
+        }
+
+        /// <summary>
+        /// The production row's delivery the row ships, kept as the row's delivery.
+        /// </summary>
+        public int? ProductionOrderRowDeliveryId
+        {
+            get => Entity.DeliveryId;
+            set
+            {
+                Entity.DeliveryId = value;
+                NotifyPropertyChanged(nameof(ProductionOrderRowDeliveryId));
+            }
+        }
+
+        public bool IsAccountTypeIdSupplier => OutboundProductTransactionModel.TransactionTypeModel.IsAccountTypeIdSupplier;
+
+        /// <summary>
+        /// Starts a new row: the levy price date (transport date where the setting says so, else
+        /// the document date), and no carried-over quantities, prices or discounts.
+        /// </summary>
+        public void InitializeProperties()
+        {
+            if (Entity.ProductTransaction != null)
+                if (ERP.Domain.Components.AppSettings.GetValue<bool>("DepositInformations.ShouldUseTransportDateTime") && Entity.ProductTransaction.TransportDateTime.HasValue)
+                    Entity.ConaiPriceDate = Entity.ProductTransaction.TransportDateTime.Value.Date;
+                else
+                    Entity.ConaiPriceDate = Entity.ProductTransaction.DocumentDate;
+            else
+                Entity.ConaiPriceDate = DateTime.Now.Date;
+
+            Entity.MainQuantity = decimal.Zero;
+            Entity.ValuePerUnit = default(decimal);
+            Entity.AlternativeQuantity = decimal.Zero;
+            AlternativeValuePerUnit = default(decimal);
+            Entity.InvoiceQuantity = default(decimal);
+            Entity.InvoiceValuePerUnit = default(decimal);
+            Entity.CreationDate = DateTime.Now;
+            Entity.Discount1 = default(decimal);
+            Entity.Discount2 = default(decimal);
+            Entity.ValuePerUnitDiscount = default(decimal);
+        }
+
+        #endregion
+
     }
 }

@@ -196,6 +196,11 @@ namespace ERP.Core.Models
             }
         }
 
+        /// <summary>
+        /// The machine's code and description, "code - description", empty parts left out.
+        /// </summary>
+        public string FullName => string.Join(" - ", new[] { this.Entity.Code?.Trim(), this.Entity.Description?.Trim() }.Where(component => component != null && component != ""));
+
         /// <inheritdoc cref="Machine.MachineGroupId"/>
         public int MachineGroupId
         {

@@ -41,7 +41,7 @@ namespace ERP.Core.Models
                 email.BccRecipients.Add("orderconfirmations@customer.example");
             }
             return new EmailModel(RecipientType.Customer, Entity.CustomerId, AddressBookModel.CustomerOrderConfirmationTypeId, email,
-                deliveryIds, null, type, entityType: "Order", entityId: Entity.Id);
+                deliveryIds, null, type, fromEntityName: "Order", fromTableRecordId: Entity.Id);
         }
 
         public static Order CreateOrderFromMultiBom(MultiBomAssemblyType multiBomAssemblyType, MultiBomModel multiBomModel, decimal quantity, Customer customer, int? destinationId,

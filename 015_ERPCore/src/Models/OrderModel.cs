@@ -380,6 +380,111 @@ namespace ERP.Core.Models {
             }
         }
 
+        public int? CustomerId {
+            get => this.Entity.CustomerId;
+            set {
+                this.Entity.CustomerId = value;
+                this.NotifyPropertyChanged("CustomerId");
+            }
+        }
+
+        public string CustomerReference {
+            get => this.Entity.CustomerReference;
+            set {
+                this.Entity.CustomerReference = value;
+                this.NotifyPropertyChanged("CustomerReference");
+            }
+        }
+
+        public DateTime? CustomerReferenceDate {
+            get => this.Entity.CustomerReferenceDate;
+            set {
+                this.Entity.CustomerReferenceDate = value;
+                this.NotifyPropertyChanged("CustomerReferenceDate");
+            }
+        }
+
+        public int? CustomerReferenceRow {
+            get => this.Entity.CustomerReferenceRow;
+            set {
+                this.Entity.CustomerReferenceRow = value;
+                this.NotifyPropertyChanged("CustomerReferenceRow");
+            }
+        }
+
+        /// <summary>
+        /// The machine of the current row. Each read opens a new context and queries the database.
+        /// </summary>
+        public Machine Machine {
+            get {
+                using (ErpDatabaseContainer databaseContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString)) {
+                    return databaseContext.Machines.Where(x => x.Id == this.MachineId).AsNoTracking().FirstOrDefault();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The scores can be edited once the row's BOM is there.
+        /// </summary>
+        public bool CanOpenScores => this.BomAddViewModel != null;
+
+        /// <summary>
+        /// The machines of the production cycle shown for the order.
+        /// </summary>
+        public List<MachineModel> ProductionCycleMachines { get; set; } = new List<MachineModel>();
+
+        /// <summary>
+        /// The square metres of sheets ordered today, as the sheets orders count them.
+        /// </summary>
+        public decimal SheetsOrdersCurrentDailyM2 => new DynaSheetsOrderModel(this.Entity).SheetsOrdersCurrentDailyM2;
+
+        /// <summary>
+        /// Whether a production row has no routing status recorded (no production step reported).
+        /// </summary>
+        public static bool HasNoRoutingStatus(ProductionOrderRow productionOrderRow) {
+            return HasNoRoutingStatus(new List<ProductionOrderRow> { productionOrderRow });
+        }
+
+        /// <summary>
+        /// Whether none of the production rows has a routing status recorded.
+        /// </summary>
+        public static bool HasNoRoutingStatus(List<ProductionOrderRow> productionOrderRows) {
+            var productionOrderRowIds = productionOrderRows.Where(x => !x.IsNew).Select(x => x.Id).ToList();
+            if (!productionOrderRowIds.Any()) {
+                return true;
+            }
+
+            using (ErpDatabaseContainer databaseContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString)) {
+                return !databaseContext.ProductionOrderRowRoutingStatus.Any(x => productionOrderRowIds.Contains(x.ProductionOrderRowId) && !x.IsDeleted);
+            }
+        }
+
+        /// <summary>
+        /// Whether none of the production rows is on a document (a product transaction row).
+        /// </summary>
+        public static bool HasNoDocuments(List<ProductionOrderRow> productionOrderRows) {
+            var productionOrderRowIds = productionOrderRows.Where(x => !x.IsNew).Select(x => (int?)x.Id).ToList();
+            if (!productionOrderRowIds.Any()) {
+                return true;
+            }
+
+            using (ErpDatabaseContainer databaseContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString)) {
+                return !databaseContext.ProductTransactionRows.Any(x => productionOrderRowIds.Contains(x.ProductionOrderRowId) && !x.IsDeleted);
+            }
+        }
+
+        /// <summary>
+        /// Whether a requirement of the order's production rows was edited.
+        /// </summary>
+        public static bool HasEditedRequirements(int orderId) {
+            List<int> productionOrderRowIds;
+            using (ErpDatabaseContainer databaseContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString)) {
+                productionOrderRowIds = databaseContext.ProductionOrderRows.Where(x => x.ProductionOrderId == orderId && !x.IsDeleted).Select(x => x.Id).ToList();
+            }
+
+            return RequirementModel.HasEditedRequirements(productionOrderRowIds);
+        }
+
         /// <summary>
         /// Gets the checks for production quality.
         /// </summary>
