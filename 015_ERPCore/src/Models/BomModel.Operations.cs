@@ -683,7 +683,7 @@ namespace ERP.Core.Models
         /// <summary>
         /// A new, unsaved sheet BOM of the given qualities and sizes, made by the given routings.
         /// </summary>
-        public static Bom BuildSheetsBomFrom(int requestQualityId, int productionQualityId, int sheetWidth, int sheetLength, int? salesRollSize, int? certificationId, int? declarationId, string noTrimRequired, List<BomRouting> bomRoutings, int productCategoryId, ErpDatabaseContainer dbContext)
+        public static Bom BuildSheetsBomFrom(int requestQualityId, int productionQualityId, int sheetWidth, int sheetLength, int? salesRollSize, int? certificationId, int? declarationId, bool noTrimRequired, List<BomRouting> bomRoutings, int productCategoryId, ErpDatabaseContainer dbContext)
         {
             var bomModel = new BomModel(new Bom());
             bomModel.RequestQualityId = requestQualityId;
@@ -724,10 +724,10 @@ namespace ERP.Core.Models
                 bomModel.Entity.BomComponents.Remove(component);
             foreach (var detail in details)
             {
-                int.TryParse(detail.NumberIn, out int numberIn);
-                int.TryParse(detail.NumberOut, out int numberOut);
-                int.TryParse(detail.ProductGroupIdIn, out int groupIn);
-                int.TryParse(detail.ProductGroupIdOut, out int groupOut);
+                int numberIn = detail.NumberIn;
+                int numberOut = detail.NumberOut;
+                int groupIn = detail.ProductGroupIdIn;
+                int groupOut = detail.ProductGroupIdOut;
                 if (machineOutputs != null && machineOutputs.TryGetValue(detail.Sequence, out int output) && output != 0)
                     numberOut = output;
                 bomModel.Entity.BomComponents.Add(new BomComponent

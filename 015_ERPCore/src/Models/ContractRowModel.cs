@@ -140,9 +140,7 @@ namespace ERP.Core.Models
                                 }
                                 else
                                 {
-                                    // The pallet sum is nullable, so an order with no matching
-                                    // pallets adds 0 instead of turning the total null.
-                                    _ordersDeliveredQuantity = _ordersDeliveredQuantity + (dbContext.Pallets.Where(x => x.IsDeleted == false && x.HasBeenDownloaded == true && x.ProductionOrderRowId == productionoOrderRow.Id).Sum(x => x.Quantity) ?? 0);
+                                    _ordersDeliveredQuantity = _ordersDeliveredQuantity + (dbContext.Pallets.Where(x => x.IsDeleted == false && x.HasBeenDownloaded == true && x.ProductionOrderRowId == productionoOrderRow.Id).Sum(x => (decimal?)x.Quantity) ?? 0);
 
                                 }
                             }

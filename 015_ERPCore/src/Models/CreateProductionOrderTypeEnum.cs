@@ -18,6 +18,14 @@ namespace ERP.Core.Models
         /// <summary>
         /// Defines the GenericCustomer.
         /// </summary>
-        GenericCustomer
+        GenericCustomer,
+        /// <summary>
+        /// The BomCustomer mode as the production order rows' builder names it.
+        /// </summary>
+        ByBom = BomCustomer,
+        /// <summary>
+        /// The OrderCustomer mode as the production order rows' builder names it.
+        /// </summary>
+        ProductCustomer = OrderCustomer
     }
 }

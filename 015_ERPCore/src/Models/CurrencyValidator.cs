@@ -5,7 +5,7 @@ using FluentValidation;
 using System.Linq;
 
 using static System.Array;
-using static ERP.Domain.App;
+using static ERP.Core.App;
 using ERP.Database;
 
 using CurrencyModel = ERP.Domain.BaseModel<ERP.Database.Currency, ERP.Database.IGenericTable<ERP.Database.ITableField>>;

@@ -1,6 +1,7 @@
 using ERP.Core.ViewModels;
 using ERP.Database;
 using ERP.Domain;
+using ERP.Domain.DynaSync;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;

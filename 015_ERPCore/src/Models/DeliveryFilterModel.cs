@@ -1,6 +1,7 @@
 using System;
 using ERP.Database;
 using ERP.Domain;
+using ERP.Domain.Interfaces.Models;
 using FluentValidation;
 using System.Data.Entity;
 using System.Windows;
@@ -13,6 +14,11 @@ namespace ERP.Core.Models
     /// </summary>
     public class DeliveryFilterModel : BaseFilterModel<Delivery, IGenericTable<ITableField>>
     {
+        /// <summary>
+        /// The filter as the delivery list's filter model.
+        /// </summary>
+        public IFilterModel<Delivery, IGenericTable<ITableField>> FilterModel => this;
+
         #region constructors
 
         /// <summary>

@@ -2012,6 +2012,28 @@ namespace ERP.Core.Models
       return false;
     }
 
+    /// <summary>
+    /// The delivery's notes whose usage is printed on documents; none for a delivery not saved yet.
+    /// </summary>
+    public List<Note> PrintableNotes
+    {
+      get
+      {
+        if (Entity.IsNew)
+        {
+          return new List<Note>();
+        }
+
+        using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+        {
+          string entityName = EntityName;
+          return dbContext.Notes.Include(nameof(Note.NoteUsage)).AsNoTracking()
+            .Where(x => x.TableRecordId == Entity.Id && !x.IsDeleted && x.NoteUsage.EntityName == entityName && x.NoteUsage.IsPrintable)
+            .ToList();
+        }
+      }
+    }
+
     #region Pupulate Auto fields
 
     public static void PopulateWithDefaults(Delivery delivery, int customerId, SalesOrderRow salesOrderRow)

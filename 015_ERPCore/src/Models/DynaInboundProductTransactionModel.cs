@@ -1381,7 +1381,7 @@ namespace ERP.Core.Models
         {
             get
             {
-                return ProductTransactionsHelpers.GetGrossWeight(Entity.Id);
+                return ProductTransactionHelpers.GetGrossWeight(Entity.Id);
             }
         }
 

@@ -99,7 +99,7 @@ namespace ERP.Core.Models
                 using (ErpDatabaseContainer db = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     if (_dynaInboundProductTransactionModel == null)
-                        _dynaInboundProductTransactionModel = new DynaInboundProductTransactionModel(db.ProductTransactions.AsNoTracking().Where((x => x.Id == base.Entity.ProductTransactionId)).FirstOrDefault());
+                        _dynaInboundProductTransactionModel = new DynaInboundProductTransactionModel(db.ProductTransactions.AsNoTracking().Where((x => x.Id == Entity.ProductTransactionId)).FirstOrDefault());
 
                     return _dynaInboundProductTransactionModel;
                 }

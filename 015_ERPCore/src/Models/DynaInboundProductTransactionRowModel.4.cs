@@ -1,6 +1,7 @@
 using ERP.Core.Components;
 using ERP.Database;
 using ERP.Domain;
+using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
@@ -314,7 +315,7 @@ namespace ERP.Core.Models
             {
                 // Sheet BOMs are skipped, so only box-type BOM details supply dimensions; with
                 // none found, the row's own Dimension1..3 are used.
-                var bomType = (int)BomType.Foglio;
+                var bomType = BomTypes.Sheet;
                 decimal width = 0, length = 0, height = 0;
 
                 using (var ctx = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
@@ -380,9 +381,9 @@ namespace ERP.Core.Models
                 // For the Elrorio customization weights are rounded down to whole units, e.g.
                 // 12.8 becomes 12; everyone else gets the exact value.
                 if (CustomizedCode.IsElrorio())
-                    return Math.Floor(ProductTransactionsHelpers.GetGrossWeight(this.Entity.Id));
+                    return Math.Floor(ProductTransactionHelpers.GetGrossWeight(this.Entity.Id));
                 else
-                    return ProductTransactionsHelpers.GetGrossWeight(this.Entity.Id);
+                    return ProductTransactionHelpers.GetGrossWeight(this.Entity.Id);
             }
         }
 
@@ -391,9 +392,9 @@ namespace ERP.Core.Models
             get
             {
                 if (CustomizedCode.IsElrorio())
-                    return Math.Floor(ProductTransactionsHelpers.GetNetWeight(this.Entity.Id));
+                    return Math.Floor(ProductTransactionHelpers.GetNetWeight(this.Entity.Id));
                 else
-                    return ProductTransactionsHelpers.GetNetWeight(this.Entity.Id);
+                    return ProductTransactionHelpers.GetNetWeight(this.Entity.Id);
             }
         }
 

@@ -7,7 +7,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
-using EntityState = ERP.Database.EntityState;
 
 namespace ERP.Core.Models {
     public partial class DynaOutboundProductTransactionModel : BaseModel<ProductTransaction, IGenericTable<ITableField>>

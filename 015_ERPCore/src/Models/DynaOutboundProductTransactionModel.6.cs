@@ -93,9 +93,9 @@ namespace ERP.Core.Models
                 #endregion
 
                 #region ProductTransactionRowLinks
-                if (productTransactionRow.ProductTransactionRowLinks.Any(x => !x.isDeleted))
+                if (productTransactionRow.ProductTransactionRowLinks.Any(x => !x.IsDeleted))
                 {
-                    foreach (var link in productTransactionRow.ProductTransactionRowLinks.Where(x => !x.isDeleted && (x.LinkType == LinkType.Return || x.LinkType == LinkType.Production || x.LinkType == LinkType.AdvanceInvoice)))
+                    foreach (var link in productTransactionRow.ProductTransactionRowLinks.Where(x => !x.IsDeleted && (x.LinkType == LinkType.Return || x.LinkType == LinkType.Production || x.LinkType == LinkType.AdvanceInvoice)))
                     {
                         link.IsDeleted = true;
 
@@ -109,7 +109,7 @@ namespace ERP.Core.Models
                     }
 
                     foreach (var link in productTransactionRow.ProductTransactionRowLinks.Where(x =>
-                        !x.isDeleted && x.LinkType == LinkType.HardFlow))
+                        !x.IsDeleted && x.LinkType == LinkType.HardFlow))
                     {
                         link.IsDeleted = true;
 
@@ -129,10 +129,10 @@ namespace ERP.Core.Models
                     }
                 }
 
-                if (productTransactionRow.ProductTransactionRowChildrenLinks.Any(x => !x.isDeleted))
+                if (productTransactionRow.ProductTransactionRowChildrenLinks.Any(x => !x.IsDeleted))
                 {
                     foreach (var link in productTransactionRow.ProductTransactionRowChildrenLinks.Where(x =>
-                        !x.isDeleted && (x.LinkType == LinkType.Return || x.LinkType == LinkType.Production || x.LinkType == LinkType.AdvanceInvoice)))
+                        !x.IsDeleted && (x.LinkType == LinkType.Return || x.LinkType == LinkType.Production || x.LinkType == LinkType.AdvanceInvoice)))
                     {
                         link.IsDeleted = true;
                     }
@@ -140,7 +140,7 @@ namespace ERP.Core.Models
                     // Child rows created through a flow link cannot exist without this row, so
                     // they are deleted with it.
                     foreach (var link in productTransactionRow.ProductTransactionRowChildrenLinks.Where(x =>
-                        !x.isDeleted && (x.LinkType == LinkType.HardFlow || x.LinkType == LinkType.SoftFlow)))
+                        !x.IsDeleted && (x.LinkType == LinkType.HardFlow || x.LinkType == LinkType.SoftFlow)))
                     {
                         link.IsDeleted = true;
                         link.ProductTransactionRow.IsDeleted = true;
@@ -150,7 +150,7 @@ namespace ERP.Core.Models
                 var trayAssemblyLinkTypes = new List<LinkType> { LinkType.TrayAssembly, LinkType.TrayAssemblyHelper };
 
                 // Tray assembly rows linked from this row are deleted together with the link.
-                foreach (var link in productTransactionRow.ProductTransactionRowLinks.Where(x => !x.isDeleted && trayAssemblyLinkTypes.Contains(x.LinkType)))
+                foreach (var link in productTransactionRow.ProductTransactionRowLinks.Where(x => !x.IsDeleted && trayAssemblyLinkTypes.Contains(x.LinkType)))
                 {
                     link.IsDeleted = true;
                     link.LinkedProductTransactionRow.IsDeleted = true;
@@ -158,7 +158,7 @@ namespace ERP.Core.Models
 
                 // For links that point back at this row from tray assemblies, only the link is
                 // removed; the other row stays.
-                foreach (var link in productTransactionRow.ProductTransactionRowChildrenLinks.Where(x => !x.isDeleted && trayAssemblyLinkTypes.Contains(x.LinkType)))
+                foreach (var link in productTransactionRow.ProductTransactionRowChildrenLinks.Where(x => !x.IsDeleted && trayAssemblyLinkTypes.Contains(x.LinkType)))
                 {
                     link.IsDeleted = true;
                 }

@@ -374,6 +374,95 @@ namespace ERP.Core.Models
             }
         }
 
+        public bool IsStateIdWaitingForAccounting => Entity.StateId.GetValueOrDefault() == WaitingForAccountingStateId;
+
+        private bool _canChangeDocumentDate;
+        private DateTime _documentMinDate;
+        private DateTime _documentMaxDate;
+
+        /// <summary>
+        /// Whether the document date may still be changed, as the edit screen decides it.
+        /// </summary>
+        public bool CanChangeDocumentDate
+        {
+            get => _canChangeDocumentDate;
+            set
+            {
+                _canChangeDocumentDate = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// The earliest and latest dates the document date may take.
+        /// </summary>
+        public DateTime DocumentMinDate => _documentMinDate;
+
+        public DateTime DocumentMaxDate => _documentMaxDate;
+
+        public void SetDocumentDateRange(DateTime minDate, DateTime maxDate)
+        {
+            _documentMinDate = minDate;
+            _documentMaxDate = maxDate;
+            NotifyPropertyChanged(nameof(DocumentMinDate));
+            NotifyPropertyChanged(nameof(DocumentMaxDate));
+        }
+
+        public string HolderName => HolderNameAsync;
+
+        public string HolderCode => HolderCodeAsync;
+
+        /// <summary>
+        /// The holder's VAT number: the customer's or the supplier's by the account type.
+        /// </summary>
+        public string HolderVatNumber
+        {
+            get
+            {
+                if (TransactionTypeModel.IsAccountTypeIdCustomer)
+                {
+                    return Customer?.VatNumber ?? string.Empty;
+                }
+                if (TransactionTypeModel.IsAccountTypeIdSupplier)
+                {
+                    return Supplier?.VatNumber ?? string.Empty;
+                }
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// The name of where the goods go: the destination, else the holder by the account type.
+        /// </summary>
+        public string HolderDestinationPointNameAsync
+        {
+            get
+            {
+                using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                {
+                    if (TransactionTypeModel.IsAccountTypeIdCustomer)
+                    {
+                        return !Entity.DestinationId.IsNullOrZero()
+                            ? dbContext.Destinations.Where(x => x.Id == Entity.DestinationId).First().Name1
+                            : dbContext.Customers.Where(x => x.Id == Entity.CustomerId).First().Name1;
+                    }
+                    if (TransactionTypeModel.IsAccountTypeIdSupplier)
+                    {
+                        return !Entity.PlantId.IsNullOrZero()
+                            ? dbContext.Plants.Where(x => x.Id == Entity.PlantId).First().Name1
+                            : dbContext.Suppliers.Where(x => x.Id == Entity.SupplierId).First().Name1;
+                    }
+                    if (TransactionTypeModel.IsAccountTypeIdDeposit)
+                    {
+                        return !Entity.DestinationId.IsNullOrZero()
+                            ? dbContext.Destinations.Where(x => x.Id == Entity.DestinationId).First().Name1
+                            : dbContext.Deposits.Where(x => x.Id == Entity.HolderDepositId).First().Description;
+                    }
+                    return string.Empty;
+                }
+            }
+        }
+
         /// <summary>
         /// The document's pallet movement rows.
         /// </summary>

@@ -294,7 +294,7 @@ namespace ERP.Core.Models
 
                         if (context.Products.Any(x => x.Id == Entity.ProductId &&
                                                       (x.ProductGroup.Material.ProductTypeId == PalletProductTypeId) &&
-                                                      x.MainMeasureUnit.Type == (int)Measure_Unit_Type.DEFAULT))
+                                                      x.MainMeasureUnit.Type == (int)MeasureUnitTypeEnum.Unit))
                         {
                             // The cast drops the fraction, so a quantity of 12.7 gives 12 pallets.
                             // This only happens for pallet-type products measured in the default

@@ -173,7 +173,7 @@ public partial class DynaOutboundProductTransactionRowModel : BaseModel<ProductT
 						Entity.VatId = so.VatId;
 					}
 
-					var value = Entity.ProductTransaction.CustomerId ?? 0;
+					var productTransactionCustomerId = Entity.ProductTransaction.CustomerId ?? 0;
 					int? value2 = Entity.ProductTransaction.DestinationId;
 					int? customerId = value2;
 					value2 = Entity.ProductTransaction.CurrencyId;
@@ -181,7 +181,7 @@ public partial class DynaOutboundProductTransactionRowModel : BaseModel<ProductT
 					// The catalogue lookup passes the document date twice, once for each date
 					// argument, together with the ordered quantity.
 					decimal productLotPrice =
-						SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(value, customerId, currencyId.GetValueOrDefault(),
+						SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(productTransactionCustomerId, customerId, currencyId.GetValueOrDefault(),
 							Entity.ProductId, so.Quantity, out var salesCatalogRow,
 							Entity.ProductTransaction.DocumentDate,
 							Entity.ProductTransaction.DocumentDate);
@@ -543,7 +543,7 @@ public partial class DynaOutboundProductTransactionRowModel : BaseModel<ProductT
 	{
 		get
 		{
-			int sheetType = (int)BomTypeEnum.Sheet;
+			int sheetType = BomTypes.Sheet;
 			decimal sheetWidth;
 			decimal sheetLength;
 			decimal height;

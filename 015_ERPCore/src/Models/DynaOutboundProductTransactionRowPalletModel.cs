@@ -216,7 +216,7 @@ namespace ERP.Core.Models
 				{
 					using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 					{
-						_hasLaterMovements = ProductTransactionsHelpers.HasLaterMovements(velrefen, Entity);
+						_hasLaterMovements = ProductTransactionHelpers.HasLaterMovements(velrefen, Entity);
 					}
 				}
 
@@ -754,7 +754,7 @@ namespace ERP.Core.Models
 			List<decimal> quantities,
 			ErpDatabaseContainer dbContext)
 		{
-			return ProductTransactionsHelpers.Split(
+			return ProductTransactionHelpers.Split(
 				previousProductTransactionRowPallet,
 				previousProductTransactionRow,
 				quantities,

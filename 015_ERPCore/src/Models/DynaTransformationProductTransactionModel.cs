@@ -11,6 +11,7 @@ using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Properties;
+using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using Newtonsoft.Json;
 using PdfSharp.Pdf;

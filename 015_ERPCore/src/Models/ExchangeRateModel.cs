@@ -1,6 +1,7 @@
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
+using FluentValidation;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

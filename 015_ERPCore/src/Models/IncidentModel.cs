@@ -15,7 +15,6 @@ using System.Linq.Expressions;
 using System.Transactions;
 using ERP.Database.DynaSearchs;
 using System.Windows;
-using DiffPlex.Wpf.Controls;
 
 namespace ERP.Core.Models
 {

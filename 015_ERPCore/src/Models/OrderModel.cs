@@ -1,6 +1,7 @@
 namespace ERP.Core.Models {
     using System;
     using System.Collections.Generic;
+    using System.Collections.ObjectModel;
     using System.ComponentModel.DataAnnotations;
     using System.Data;
     using System.Data.Entity;
@@ -35,6 +36,7 @@ namespace ERP.Core.Models {
         private int? _palletTypeId;
         private int _machineId;
         private bool _isCloned;
+        private ObservableCollection<SalesOrderRowModel> _confirmationSalesOrderRowModels;
 
         #endregion
 
@@ -427,6 +429,17 @@ namespace ERP.Core.Models {
         /// The scores can be edited once the row's BOM is there.
         /// </summary>
         public bool CanOpenScores => this.BomAddViewModel != null;
+
+        /// <summary>
+        /// The sales rows printed on the order confirmation, as the confirmation export sets them.
+        /// </summary>
+        public ObservableCollection<SalesOrderRowModel> ConfirmationSalesOrderRowModels {
+            get => this._confirmationSalesOrderRowModels;
+            set {
+                this._confirmationSalesOrderRowModels = value;
+                this.NotifyPropertyChanged("ConfirmationSalesOrderRowModels");
+            }
+        }
 
         /// <summary>
         /// The machines of the production cycle shown for the order.

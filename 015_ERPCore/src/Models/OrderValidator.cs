@@ -12,7 +12,6 @@ using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
-using App = ERP.Domain.Utilities.App;
 
 namespace ERP.Core.Models
 {
@@ -119,14 +118,12 @@ namespace ERP.Core.Models
                                     // zero. For example, an amount of 1000 at a rate of 1.25 gives
                                     // 800, while the same amount at rate 0 stays 1000.
                                     var shouldChangeDivisor = salesOrderRow.ExchangeRateValue
-                                                                  .GetValueOrDefault(1)
                                                               == 0;
 
                                     return salesOrderRowModel.Amount
                                            / (shouldChangeDivisor
                                                   ? 1
-                                                  : salesOrderRow.ExchangeRateValue
-                                                   .GetValueOrDefault(1));
+                                                  : salesOrderRow.ExchangeRateValue);
                                 }
                             });
                         // Unlike newAmounts, these amounts are taken as they stand, with no

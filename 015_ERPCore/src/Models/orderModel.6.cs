@@ -363,7 +363,7 @@ namespace ERP.Core.Models
 							// Unless one of the named customizations applies, the price is divided
 							// by the row's exchange rate before estimating; a null or zero rate
 							// leaves it unchanged.
-							price /= salesOrderRow.ExchangeRateValue.Value;
+							price /= salesOrderRow.ExchangeRateValue;
 						}
 						var estimateId = _buildEstimateAndGetId(dbContext, isMarketed, salesOrderRow.ProductId, salesOrderRow.Quantity, price, salesOrderRow.MeasureUnitId, destinationId, supplierId);
 						salesOrderRow.EstimateId = estimateId;
