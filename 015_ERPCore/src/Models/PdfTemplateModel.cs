@@ -14,6 +14,18 @@ namespace ERP.Core.Models
     /// </summary>
     public class PdfTemplateModel : BaseModel<PdfTemplate, IGenericTable<ITableField>>
     {
+        /// <summary>
+        /// The PDF template types, by the names their combo box items carry
+        /// ("ComboBoxes.PdfTemplateTypes.&lt;Name&gt;.Label").
+        /// </summary>
+        public enum TypeIdComboBoxItems
+        {
+            CorrugatedSheetTransfer,
+            ProductTransactionQualityRowPallet,
+            QualityDocument,
+            SubContractorBom
+        }
+
         private IGenericTable<ITableField> _table;
 
         /// <summary>

@@ -45,6 +45,11 @@ namespace ERP.Core.Models
       get => AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductGroupsValueTypes:OnTimeAverageStockValue");
     }
 
+    /// <summary>
+    /// The group's material (its product type).
+    /// </summary>
+    public Material Material => Entity.Material;
+
     public bool IsValueMethodIdYearlyWeightedAverageValue => Entity.ValueMethodId == ValueMethodYearlyWeightedAverageValueId;
 
     public bool IsValueMethodIdMonthlyWeightedAverageValue => Entity.ValueMethodId == ValueMethodMonthlyWeightedAverageValueId;

@@ -13,7 +13,7 @@ using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using MongoDB.Bson;
 using MongoDB.Driver;
-using static ERP.Domain.ComboBoxItems;
+using ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.Models
 {

@@ -204,6 +204,10 @@ namespace ERP.Core.Models
 
         public bool IsCustomerRelated => RowTransactionType?.AccountTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Customer");
 
+        public bool IsSupplierRelated => RowTransactionType?.AccountTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Supplier");
+
+        public bool IsMachineRelated => RowTransactionType?.AccountTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Machine");
+
         public bool IsLoad => TransformationModeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransformationTypes:Load");
 
         public bool IsUnload => TransformationModeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransformationTypes:Unload");
@@ -269,15 +273,15 @@ namespace ERP.Core.Models
 
         public decimal UnloadedQuantity => _unloadedQuantity.GetValueOrDefault();
 
-        public void LoadLoadedQuantity(bool includeDeleted, bool selectedDatabaseObject, int? transactionRowPalletQuantityId, int? depositId)
+        public void LoadLoadedQuantity(bool ignorePositive, bool isFiscal, int? depositTypeId, int? depositId)
         {
-            _loadedQuantity = IsSignPositive(transactionRowPalletQuantityId.GetValueOrDefault(), depositId) ? Math.Abs(Entity.MainQuantity) : decimal.Zero;
+            _loadedQuantity = IsSignPositive(depositTypeId.GetValueOrDefault(), depositId) ? Math.Abs(Entity.MainQuantity) : decimal.Zero;
             NotifyPropertyChanged(nameof(LoadedQuantity));
         }
 
-        public void LoadUnloadedQuantity(bool includeDeleted, bool selectedDatabaseObject, int? transactionRowPalletQuantityId, int? depositId)
+        public void LoadUnloadedQuantity(bool ignorePositive, bool isFiscal, int? depositTypeId, int? depositId)
         {
-            _unloadedQuantity = IsSignPositive(transactionRowPalletQuantityId.GetValueOrDefault(), depositId) ? decimal.Zero : Math.Abs(Entity.MainQuantity);
+            _unloadedQuantity = IsSignPositive(depositTypeId.GetValueOrDefault(), depositId) ? decimal.Zero : Math.Abs(Entity.MainQuantity);
             NotifyPropertyChanged(nameof(UnloadedQuantity));
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using ERP.Database;
 using ERP.Domain;
 
@@ -44,5 +45,24 @@ namespace ERP.Core.Models
         /// The row pallet a split piece came from.
         /// </summary>
         public ProductTransactionRowPalletModel SplittedFather { get; set; }
+
+        /// <summary>
+        /// The pallet moved after this row took it: a later live row holds it, or a live pallet
+        /// was split from it (the rows' later-movement rule). A row pallet not yet saved has none.
+        /// </summary>
+        public bool HasLaterMovements
+        {
+            get
+            {
+                if (Entity.Id == 0)
+                {
+                    return false;
+                }
+
+                using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                return dbContext.ProductTransactionRowPallets.Any(x => !x.IsDeleted && x.PalletId == Entity.PalletId && x.Id > Entity.Id)
+                    || dbContext.Pallets.Any(x => !x.IsDeleted && x.FatherPalletId == Entity.PalletId);
+            }
+        }
     }
 }

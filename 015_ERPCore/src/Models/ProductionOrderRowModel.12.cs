@@ -55,6 +55,12 @@ namespace ERP.Core.Models
         public DateTime? SituationAtDate;
 
         /// <summary>
+        /// Start of the stocks report's period: movements before it make the starting stock.
+        /// When null, no starting date applies.
+        /// </summary>
+        public DateTime? SituationFromDate;
+
+        /// <summary>
         /// metodo che calcola lo stock del prodotto della riga di commessa a partire dalle righe delle transazioni di magazzino
         /// </summary>
         public decimal GetProductStock(int depositTypeId, int? depositId = null)

@@ -18,6 +18,16 @@ namespace ERP.Core.Models
         #region Properties
 
         /// <summary>
+        /// The production states of a row as ProductionOrderStatus reports them.
+        /// </summary>
+        public enum RowSatus
+        {
+            Completed = 0,
+            Partial = 1,
+            Pending = 2
+        }
+
+        /// <summary>
         /// Obtiene o establece el stato dell'ordine
         /// 0 - COMPLETO
         /// 1 - PARZIALE

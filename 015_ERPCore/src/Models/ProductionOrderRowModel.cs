@@ -261,6 +261,15 @@ namespace ERP.Core.Models;
         }
     }
 
+    /// <summary>
+    /// The stock of a product held for a production order row, in one deposit when given.
+    /// </summary>
+    public static decimal ProductionOrderRowStock(int productId, int productionOrderRowId, int? depositId = null)
+    {
+        using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+        return ERP.Domain.Helpers.StocksHelpers.GetProductCurrentStock(false, productId, null, dbContext, depositId: depositId, productionOrderRowId: productionOrderRowId);
+    }
+
     public int JobNumber => Entity.JobNumber;
 
     public Order Order => Entity.Order;

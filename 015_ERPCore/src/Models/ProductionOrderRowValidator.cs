@@ -180,7 +180,7 @@ namespace ERP.Core.Models
 
                         // When TrayAssemblyHelper.IsTrayAssembly is set, the missing-delivery
                         // check for assembly BOMs is skipped entirely.
-                        if (!TrayAssemblyHelper.IsTrayAssembly)
+                        if (!ERP.Domain.Helpers.TrayAssemblyHelper.IsTrayAssembly)
                         {
                             Bom bom = dbContext.Boms.Where(x => x.ProductId == productionOrderRow.Entity.ProductId && !x.IsDeleted && x.IsToAssembly).FirstOrDefault();
                             if (bom != null)

@@ -4,6 +4,7 @@ using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
+using ERP.Core.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

@@ -52,6 +52,11 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
+        /// The price decimals of the row's product in the default currency.
+        /// </summary>
+        public int DefaultParsedPriceDecimalsNumber => CurrencyModel.GetCurrencyDecimals(CurrencyModel.GetDefaultCurrency().Id, Entity.ProductId);
+
+        /// <summary>
         /// The quality of the row's product; null when the row has no product or the product none.
         /// </summary>
         public Quality Quality

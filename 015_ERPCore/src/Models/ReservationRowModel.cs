@@ -497,7 +497,7 @@ namespace ERP.Core.Models
             }
         }
         #endregion
-        public TableModel TableModel => new TableModel(Table as Table);
+        public TableModel TableModel => new TableModel(Table as ERP.Database.Table);
         public ReservationRowModel() { }
         public ReservationRowModel(int reservationRowId, ErpDatabaseContainer dbContext) : base(reservationRowId, dbContext) { }
         public ReservationRowModel(int reservationRowId, ErpDatabaseContainer dbContext, List<string> includes) : base(reservationRowId, dbContext, includes) { }

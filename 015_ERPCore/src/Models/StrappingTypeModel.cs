@@ -181,9 +181,9 @@ namespace ERP.Core.Models
     {
         public StrappingTypeValidator()
         {
-            RuleFor(model => model.Entity.Code).NotEmpty().WithName(Resources.GetByKey("Entities.Default.Properties.Code.Label")).MaximumLength(20);
-            RuleFor(model => model.Entity.ExternalCode).NotEmpty().WithName(Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label")).MaximumLength(20);
-            RuleFor(model => model.Entity.Description).NotEmpty().WithName(Resources.GetByKey("Entities.Default.Properties.Description.Label")).MaximumLength(40);
+            RuleFor(model => model.Entity.Code).NotEmpty().WithName(App.Resources.GetByKey("Entities.Default.Properties.Code.Label")).MaximumLength(20);
+            RuleFor(model => model.Entity.ExternalCode).NotEmpty().WithName(App.Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label")).MaximumLength(20);
+            RuleFor(model => model.Entity.Description).NotEmpty().WithName(App.Resources.GetByKey("Entities.Default.Properties.Description.Label")).MaximumLength(40);
         }
     }
 }

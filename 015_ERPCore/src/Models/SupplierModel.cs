@@ -3,6 +3,7 @@ using ERP.Core.ViewModels;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
+using ERP.Domain.DynaSync;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using System;

@@ -12,6 +12,7 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
+using ERP.Core.Helpers;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using Humanizer;

@@ -8,6 +8,7 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Extensions;
 using ERP.Domain.Helpers;
+using ERP.Core.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using DynaConnect.Delma;
 using ERP.Database.Views;
