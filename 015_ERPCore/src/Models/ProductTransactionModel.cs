@@ -2835,41 +2835,41 @@ namespace ERP.Core.Models
                             // Inbound numbers must be unique per year, treatment and counterpart.
                             // Outbound numbers are unique per year and treatment. Transformation
                             // numbers are unique across all years. Other treatments always pass.
-                            searchTransactionByDocumentNumber = _dbContext.ProductTransactions.Include(x => x.TransactionType).Where(x => !x.IsDeleted && x.DocumentNumber == base.Entity.DocumentNumber && x.CustomerId == base.Entity.CustomerId && x.DocumentDate.Year == Entity.DocumentDate.Year && x.TransactionType.TreatmentId == _inboundId);
+                            searchTransactionByDocumentNumber = _dbContext.ProductTransactions.Include(x => x.TransactionType).Where(x => !x.IsDeleted && x.DocumentNumber == Entity.DocumentNumber && x.CustomerId == Entity.CustomerId && x.DocumentDate.Year == Entity.DocumentDate.Year && x.TransactionType.TreatmentId == _inboundId);
                         }
                         else if (IsSupplierRelated)
                         {
-                            searchTransactionByDocumentNumber = _dbContext.ProductTransactions.Where(x => !x.IsDeleted && x.DocumentNumber == base.Entity.DocumentNumber && x.SupplierId == base.Entity.SupplierId && x.DocumentDate.Year == Entity.DocumentDate.Year && x.TransactionType.TreatmentId == _inboundId);
+                            searchTransactionByDocumentNumber = _dbContext.ProductTransactions.Where(x => !x.IsDeleted && x.DocumentNumber == Entity.DocumentNumber && x.SupplierId == Entity.SupplierId && x.DocumentDate.Year == Entity.DocumentDate.Year && x.TransactionType.TreatmentId == _inboundId);
                         }
                         else
                         {
-                            searchTransactionByDocumentNumber = _dbContext.ProductTransactions.Where(x => !x.IsDeleted && x.DocumentNumber == base.Entity.DocumentNumber  && x.DocumentDate.Year == Entity.DocumentDate.Year && x.TransactionType.TreatmentId == _inboundId);
+                            searchTransactionByDocumentNumber = _dbContext.ProductTransactions.Where(x => !x.IsDeleted && x.DocumentNumber == Entity.DocumentNumber  && x.DocumentDate.Year == Entity.DocumentDate.Year && x.TransactionType.TreatmentId == _inboundId);
                         }
                         // The document is excluded from the duplicate search once it has been
                         // saved.
-                        if (!base.Entity.IsNew)
+                        if (!Entity.IsNew)
                         {
-                            searchTransactionByDocumentNumber = searchTransactionByDocumentNumber.Where(x => x.Id != base.Entity.Id);
+                            searchTransactionByDocumentNumber = searchTransactionByDocumentNumber.Where(x => x.Id != Entity.Id);
                         }
                         return !searchTransactionByDocumentNumber.Any();
                     }
                     
                     if (transactionType.TreatmentId == _outboundId)
                     {
-                        searchTransactionByDocumentNumber = _dbContext.ProductTransactions.Where(x => !x.IsDeleted && x.DocumentNumber == base.Entity.DocumentNumber && x.DocumentDate.Year == Entity.DocumentDate.Year && x.TransactionType.TreatmentId == _outboundId);
-                        if (!base.Entity.IsNew)
+                        searchTransactionByDocumentNumber = _dbContext.ProductTransactions.Where(x => !x.IsDeleted && x.DocumentNumber == Entity.DocumentNumber && x.DocumentDate.Year == Entity.DocumentDate.Year && x.TransactionType.TreatmentId == _outboundId);
+                        if (!Entity.IsNew)
                         {
-                            searchTransactionByDocumentNumber = searchTransactionByDocumentNumber.Where(x => x.Id != base.Entity.Id);
+                            searchTransactionByDocumentNumber = searchTransactionByDocumentNumber.Where(x => x.Id != Entity.Id);
                         }
                         return !searchTransactionByDocumentNumber.Any();
                     }
                     
                     if (transactionType.TreatmentId == _transformationId)
                     {
-                        searchTransactionByDocumentNumber = _dbContext.ProductTransactions.Where(x => !x.IsDeleted && x.DocumentNumber == base.Entity.DocumentNumber && x.TransactionType.TreatmentId == _transformationId);
-                        if (!base.Entity.IsNew)
+                        searchTransactionByDocumentNumber = _dbContext.ProductTransactions.Where(x => !x.IsDeleted && x.DocumentNumber == Entity.DocumentNumber && x.TransactionType.TreatmentId == _transformationId);
+                        if (!Entity.IsNew)
                         {
-                            searchTransactionByDocumentNumber = searchTransactionByDocumentNumber.Where(x => x.Id != base.Entity.Id);
+                            searchTransactionByDocumentNumber = searchTransactionByDocumentNumber.Where(x => x.Id != Entity.Id);
                         }
                         return !searchTransactionByDocumentNumber.Any();
                     }

@@ -193,7 +193,7 @@ namespace ERP.Core.Models
             // is managed, only this entity is removed and the father's status is left as it is.
             if (entity.FatherRequirementId.IsNullOrZero() == false)
             {
-                var siblingEntity = this.GetSiblingRequirement(entity, dbContext);
+                var siblingEntity = GetSiblingRequirement(entity, dbContext);
                 if (siblingEntity != null)
                 {
                       if (IsManaged(entity) == false && IsManaged(siblingEntity) == false)

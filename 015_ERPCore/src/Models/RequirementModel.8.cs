@@ -252,7 +252,7 @@ namespace ERP.Core.Models
             }
         }
 
-        public static void SetRequirementState(int requirementId, int statusId, int? grantingUserId)
+        public static void SetRequirementState(int requirementId, int statusId, int? grantingUserId = null)
         {
             RequirementHelper.SetRequirementState(requirementId,statusId, grantingUserId);
         }
