@@ -213,7 +213,7 @@ namespace ERP.Core.Models
                                 // tested against the square-metre limits.
                                 var productionOrderRowM2Quantity = productionOrderRow.Entity.Quantity * bomMinimumQuantityCalculationParams.M2Box;
                                 // Minimo
-                                var minimumQuantityParamOrderQuantityLimit = ProductionOrderRowHelper.GetBomOrderQuantityLimit(dbContext, ProductionOrderRowModel.BomMinimumQuantities, bomMinimumQuantityCalculationParams, productionOrderRowQuantity, productionOrderRowM2Quantity, BomMinimumQuantityTypes.Minimum);
+                                (decimal ordersMinimumQuantityPZ, decimal ordersMinimumQuantityM2) minimumQuantityParamOrderQuantityLimit = ProductionOrderRowHelper.GetBomOrderQuantityLimit(dbContext, ProductionOrderRowModel.BomMinimumQuantities, bomMinimumQuantityCalculationParams, productionOrderRowQuantity, productionOrderRowM2Quantity, BomMinimumQuantityTypes.Minimum);
                                 // A (0, 0) limit means no applicable setting was found, so both
                                 // piece and m² checks are skipped.
                                 if (minimumQuantityParamOrderQuantityLimit != (decimal.Zero, decimal.Zero))
@@ -238,7 +238,7 @@ namespace ERP.Core.Models
                                 }
 
                                 // Maximo
-                                var maximumQuantityParamOrderQuantityLimit = ProductionOrderRowHelper.GetBomOrderQuantityLimit(dbContext, ProductionOrderRowModel.BomMinimumQuantities, bomMinimumQuantityCalculationParams, productionOrderRowQuantity, productionOrderRowM2Quantity, BomMinimumQuantityTypes.Maximum);
+                                (decimal ordersMinimumQuantityPZ, decimal ordersMinimumQuantityM2) maximumQuantityParamOrderQuantityLimit = ProductionOrderRowHelper.GetBomOrderQuantityLimit(dbContext, ProductionOrderRowModel.BomMinimumQuantities, bomMinimumQuantityCalculationParams, productionOrderRowQuantity, productionOrderRowM2Quantity, BomMinimumQuantityTypes.Maximum);
                                 if (maximumQuantityParamOrderQuantityLimit != (decimal.Zero, decimal.Zero))
                                 {
                                     // The maximum limit reuses the ordersMinimumQuantity tuple

@@ -133,7 +133,7 @@ namespace ERP.Core.Models
       {
         using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
         {
-          return dbContext.MultiBoms.Where(x => x.ProductId == this.Entity.ProductId).Select(x => x.Id).AsNoTracking().FirstOrDefault();
+          return dbContext.MultiBoms.Where(x => x.ProductId == this.Entity.ProductId).AsNoTracking().Select(x => x.Id).FirstOrDefault();
         }
       }
     }

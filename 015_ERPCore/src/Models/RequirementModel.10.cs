@@ -35,7 +35,7 @@ namespace ERP.Core.Models
                                               .ToList();
             // Production adjustments can change both the speed and the minimum time before the
             // time is derived.
-            MachineModel.CalculateSpeed(bom, ref machineSpeed, ref minimumTimeUsage, machineAdjustments, bomComponent, dbContext, quantity, qualityId, isProductionTimeSpeedCalculation: true);
+            MachineModel.CalculateSpeed(bom, ref machineSpeed, ref minimumTimeUsage, machineAdjustments, bomComponent, dbContext, quantity, qualityId, isProductionAdjustment: true);
             // A zero speed after adjustments gives zero time, not a division error.
             var usageTime = machineSpeed == 0 ? 0 : quantityPerSpeedMeasureUnit / machineSpeed;
             // A null minimum time makes the comparison false, so the computed time is kept.
@@ -243,7 +243,7 @@ namespace ERP.Core.Models
                     {
                         // The catalog price is looked up for today's date and the work quantity.
                         // No matching price gives a value per unit of 0.
-                        var catalogPrice = PurchaseCatalogRowHelper.GetCatalogPrice(DateTime.Now.Date, DateTime.Now.Date, supplierId.GetValueOrDefault(), bomComponent.BomRouting.SubcontractorWorkId ?? 0, 0, workQuantity);
+                        var catalogPrice = PurchaseCatalogRowHelper.GetCatalogPrice(DateTime.Now.Date, DateTime.Now.Date, supplierId.GetValueOrDefault(), bomComponent.BomRouting.SubcontractorWorkId ?? 0, 0, workQuantity, 0);
                         var valuePerUnit = catalogPrice?.CurrentValuePerUnit ?? 0;
 
                         if (canCheckOrder)

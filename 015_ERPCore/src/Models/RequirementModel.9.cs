@@ -44,9 +44,9 @@ namespace ERP.Core.Models
             var groupedItems = dbContext.Requirements.Where(x => requirementIds.Contains(x.Id))
                                                      .Select(x => new
                                                                   {
-                                                                      CustomerId = createProductionOrderTypeEnum == CreateProductionOrderTypeEnum.ByBom ?
+                                                                      CustomerId = createProductionOrderTypeEnum == CreateProductionOrderTypeEnum.BomCustomer ?
                                                                                    x.Product.Boms.FirstOrDefault().CustomerId :
-                                                                                   createProductionOrderTypeEnum == CreateProductionOrderTypeEnum.ProductCustomer ?
+                                                                                   createProductionOrderTypeEnum == CreateProductionOrderTypeEnum.OrderCustomer ?
                                                                                    x.ProductionOrderRow != null ? x.ProductionOrderRow.Order.CustomerId
                                                                                                                 : genericCustomerId :
                                                                                    createProductionOrderTypeEnum == CreateProductionOrderTypeEnum.GenericCustomer ?
@@ -318,7 +318,7 @@ namespace ERP.Core.Models
                                                                              // Each corrugator step overwrites innerBestHeight,
                                                                              // so with several corrugator steps the last one
                                                                              // wins. It stays null when there are none.
-                                                                             productionTime = GetMachineProductionTimeQuantity(bomModel.Entity, bomComponent, machineQuantity, dbContext, bestHeight: out innerBestHeight);
+                                                                             productionTime = GetMachineProductionTimeQuantity(bomModel.Entity, bomComponent, machineQuantity, dbContext, staticHeight: null, bestHeight: out innerBestHeight);
                                                                          }
                                                                          else
                                                                          {

@@ -139,7 +139,7 @@ namespace ERP.Core.Models
 
             this.RuleFor(x => x as SalesOrderRowModel).Custom((salesOrderRowModel, context) =>
             {
-                using (var ct = new ErpDatabaseContainer(DatabaseContextsManager.ConnectionStringsManager.SelectedConnectionString))
+                using (var ct = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     // The weekend check does not apply when the Maghreb customisation is active,
                     // and no delivery is examined.

@@ -1717,7 +1717,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
                     _bomItem.PieceLength,
                     _bomItem.GrossM2Unit,
                     _bomItem.FluteThickness.GetValueOrDefault(),
-                    _bomItem.Type);
+                    _bomItem.Type).FirstOrDefault();
 
                 if (r != null)
                 {
@@ -1768,7 +1768,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
         foreach (var tripRowPallet in entity.TripRowPallets.Where(x => !x.IsDeleted))
         {
             var pallet = dbContext.Pallets.FirstOrDefault(x => x.Id == tripRowPallet.PalletId);
-            pallet.CreatePalletLocation(pallet.DepositLocationId, AuthenticationHelper.CurrentUser.Id,
+            pallet.CreatePalletLocation(pallet.DepositLocationId, AuthenticationHelper.CurrentUser.Id, null,
                 dbContext: dbContext);
             tripRowPallet.IsDeleted = true;
         }
