@@ -40,6 +40,29 @@ namespace ERP.Core.Models
 			}
 		}
 
+		/// <summary>
+		/// The product's stock over every kind of deposit (internal, external, quality and
+		/// subcontractor work), on the same documents as those figures. As with them, zero also
+		/// means "not yet computed", and setting zero makes the next read compute it again.
+		/// </summary>
+		public decimal AdministrativeStock
+		{
+			get
+			{
+				if (_administrativeStock == 0)
+				{
+					_administrativeStock = InternalDepositsStock + ExternDepositsStock + QualityDepositsStock + SubcontractorWorkDepositsStock;
+				}
+
+				return _administrativeStock;
+			}
+			set
+			{
+				_administrativeStock = value;
+				NotifyPropertyChanged(nameof(AdministrativeStock));
+			}
+		}
+
 		private decimal _internalDepositsStock { get; set; }
 
 		public decimal InternalDepositsStock
