@@ -8,7 +8,7 @@ namespace ERP.Core.Models
     /// <summary>
     /// Model of a purchase catalogue row: the price per unit from a quantity up, with discounts.
     /// </summary>
-    public class PurchaseCatalogRowModel : BaseModel<PurchaseCatalogRow, IGenericTable<ITableField>>
+    public partial class PurchaseCatalogRowModel : BaseModel<PurchaseCatalogRow, IGenericTable<ITableField>>
     {
         public PurchaseCatalogRowModel() : base() { }
 

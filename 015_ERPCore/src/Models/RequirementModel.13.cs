@@ -49,7 +49,7 @@ namespace ERP.Core.Models
                 return RequirementListTypeEnum.Purchase;
         }
 
-        public decimal GetProductCurrentStock(int? productionOrderRowId)
+        public decimal GetProductCurrentStock(int? productionOrderRowId = null)
         {
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
