@@ -83,7 +83,7 @@ namespace ERP.Core.Models
           {
             try
             {
-              productModel._getDisalignmentWarning(out var warning);
+              productModel._getStockWarning(out var warning);
               if (warning)
               {
                 disalignedProducts.Add(productId);

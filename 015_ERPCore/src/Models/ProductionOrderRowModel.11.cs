@@ -392,7 +392,7 @@ public partial class ProductionOrderRowModel : BaseModel<ProductionOrderRow, IGe
                             {
                                 // The quantity divided by the speed is rounded to whole seconds.
                                 // For example, 1000 / 2 = 500 s, which is about 8.33 minutes.
-                                var timeLeft = (int) Math.Round(quantity / (double) bomComponent.ProductionSpeed);
+                                var timeLeft = (int) Math.Round((double) quantity / (double) bomComponent.ProductionSpeed);
                                 minutes = timeLeft / 60.0;
                             }
                         }
@@ -494,4 +494,63 @@ public partial class ProductionOrderRowModel : BaseModel<ProductionOrderRow, IGe
     #endregion
 
     #endregion
+
+    /// <summary>
+    /// A machine step of the row's production time, as MachineProductionSpeeds builds it from the
+    /// BOM's routing: the minutes it takes (from the last consumption report, else from the
+    /// component's speed), the machine's setup time, the people it needs and whether it runs
+    /// as a team.
+    /// </summary>
+    public class MachineProductionSpeed
+    {
+        public int Id { get; set; }
+
+        public Machine Machine { get; set; }
+
+        /// <summary>
+        /// The machine processing of the step; the row's steps are built without one.
+        /// </summary>
+        public MachineProcessing MachineProcessing { get; set; }
+
+        public BomComponent Component { get; set; }
+
+        /// <summary>
+        /// The run time in minutes.
+        /// </summary>
+        public double Time { get; set; }
+
+        public int BatchSize { get; set; }
+
+        public string AlternateCode { get; set; }
+
+        public double MachineHrPerf { get; set; }
+
+        public int PeopleCount { get; set; }
+
+        /// <summary>
+        /// The setup time in minutes.
+        /// </summary>
+        public int SetupTime { get; set; }
+
+        public double ProductTotalTime { get; set; }
+
+        public decimal MachineCoefficient { get; set; }
+
+        public bool IsTeam { get; set; }
+
+        /// <summary>
+        /// Run and setup time together, shown as the estimates show a machine's time: "2 h 25 min",
+        /// the hours left out below an hour.
+        /// </summary>
+        public string ParsedTime
+        {
+            get
+            {
+                int totalMinutes = (int)Math.Ceiling(Time + SetupTime);
+                int hours = totalMinutes / 60;
+
+                return hours == 0 ? $"{totalMinutes % 60} min" : $"{hours} h {totalMinutes % 60} min";
+            }
+        }
+    }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using ERP.Core.ViewModels.DynaEstimates.CostsInfos;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Utilities.MathExtensions;

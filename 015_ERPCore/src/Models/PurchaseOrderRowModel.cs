@@ -113,6 +113,12 @@ namespace ERP.Core.Models
         /// </summary>
         public bool IsLate => Entity.DeliveryDate.HasValue && Entity.DeliveryDate.Value.Date < DateTime.Today && ToDeliverQuantity > decimal.Zero;
 
+        /// <summary>
+        /// Set on the row that stands for several merged rows of the same quality when the order
+        /// is printed with its rows merged.
+        /// </summary>
+        public bool IsGrouped { get; set; }
+
         public PurchaseRequestModel PurchaseRequestModel
         {
             get
