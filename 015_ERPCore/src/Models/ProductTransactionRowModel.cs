@@ -389,7 +389,12 @@ namespace ERP.Core.Models
         {
             if (IsInbound || (IsTransformation && IsLoad))
             {
-                TotalPalletQuantity = Entity.ProductTransactionRowPallets.Sum(x => x.Quantity);
+                // Pallets made by the row: all of them count, from the row's list once a screen
+                // has built it.
+                ProductTransactionRowPalletsEditableListViewModel palletsList = IsInbound ? _inboundProductTransactionRowPalletsEditableListViewModel : _transformationProductTransactionRowPalletsEditableListViewModel;
+                TotalPalletQuantity = palletsList != null
+                    ? palletsList.ModelsList.Sum(x => x.Entity.Quantity)
+                    : Entity.ProductTransactionRowPallets.Sum(x => x.Quantity);
             }
             else
             {
