@@ -203,4 +203,15 @@ namespace ERP.Core.UserControls.ApplicationFunctionalities
             return contentPresenter;
         }
     }
+
+    public static class ContentPresenterTemplateExtensions
+    {
+        /// <summary>
+        /// The screen in the frame its functionality asks for, called on the screen itself.
+        /// </summary>
+        public static UserControl BuildContentPresenterTemplate(this UserControl userControl)
+        {
+            return ContentPresenterTemplate.BuildContentPresenterTemplate(userControl);
+        }
+    }
 }

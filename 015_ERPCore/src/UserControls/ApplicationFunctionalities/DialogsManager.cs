@@ -21,7 +21,7 @@ namespace ERP.Core.UserControls.ApplicationFunctionalities
     /// </summary>
     public static class DialogsManager
     {
-        public static async Task<bool> PromptYesNoDialog(MetroWindow window, string title, string message, MessageDialogStyle messageDialogStyle)
+        public static async Task<bool> PromptYesNoDialog(MetroWindow window, string title, string message, MessageDialogStyle messageDialogStyle = MessageDialogStyle.AffirmativeAndNegative)
         {
             var yesNoDialog = new YesNoDialog(window, title, message, messageDialogStyle);
             await window.ShowMetroDialogAsync(yesNoDialog);
