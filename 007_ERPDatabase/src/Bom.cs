@@ -11,13 +11,13 @@ namespace ERP.Database
         private int? _bomDetailId;
         private string _code;
         private int? _customerId;
-        private int _invoiceCustomerId;
+        private int? _invoiceCustomerId;
         private bool _isGeneric;
         private bool _isToAssembly;
         private int? _originalBomId;
         private int? _originalVersionId;
-        private int? _productId;
-        private int _purchaseSupplierId;
+        private int _productId;
+        private int? _purchaseSupplierId;
         private int _type;
         private int? _userId;
         private DateTime _versionDate;
@@ -58,7 +58,7 @@ namespace ERP.Database
             set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
         }
 
-        public int InvoiceCustomerId
+        public int? InvoiceCustomerId
         {
             get { return _invoiceCustomerId; }
             set { SetProperty(ref _invoiceCustomerId, value, nameof(InvoiceCustomerId)); }
@@ -88,13 +88,13 @@ namespace ERP.Database
             set { SetProperty(ref _originalVersionId, value, nameof(OriginalVersionId)); }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
         }
 
-        public int PurchaseSupplierId
+        public int? PurchaseSupplierId
         {
             get { return _purchaseSupplierId; }
             set { SetProperty(ref _purchaseSupplierId, value, nameof(PurchaseSupplierId)); }

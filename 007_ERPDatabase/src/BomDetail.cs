@@ -61,7 +61,7 @@ namespace ERP.Database
         private int _finishingId;
         private int _gluePoints;
         private decimal _inkCoverage;
-        private decimal? _inksNumber;
+        private int? _inksNumber;
         private bool _isForcedFirstProduction;
         private decimal? _paintsNumber;
         private string _qualityCode;
@@ -416,7 +416,7 @@ namespace ERP.Database
             set { SetProperty(ref _inkCoverage, value, nameof(InkCoverage)); }
         }
 
-        public decimal? InksNumber
+        public int? InksNumber
         {
             get { return _inksNumber; }
             set { SetProperty(ref _inksNumber, value, nameof(InksNumber)); }

@@ -19,10 +19,10 @@ namespace ERP.Database
         private bool _isAdvance;
         private bool _isClosed;
         private int? _linkedProductId;
-        private decimal? _price;
+        private decimal _price;
         private decimal? _priceDiscount;
-        private int? _productId;
-        private decimal? _quantity;
+        private int _productId;
+        private decimal _quantity;
         private int? _quoteRowId;
         private int? _salesOrderRowId;
         private int _transactionTypeId;
@@ -100,7 +100,7 @@ namespace ERP.Database
             set { SetProperty(ref _linkedProductId, value, nameof(LinkedProductId)); }
         }
 
-        public decimal? Price
+        public decimal Price
         {
             get { return _price; }
             set { SetProperty(ref _price, value, nameof(Price)); }
@@ -112,13 +112,13 @@ namespace ERP.Database
             set { SetProperty(ref _priceDiscount, value, nameof(PriceDiscount)); }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
         }
 
-        public decimal? Quantity
+        public decimal Quantity
         {
             get { return _quantity; }
             set { SetProperty(ref _quantity, value, nameof(Quantity)); }

@@ -13,8 +13,8 @@ namespace ERP.Database
         private string _customerReferenceRow;
         private DateTime _expirationDate;
         private decimal _price;
-        private int? _productId;
-        private decimal? _quantity;
+        private int _productId;
+        private decimal _quantity;
         private int _rowNumber;
         private bool? _isExpirationDateCheckEnabled;
         private bool? _isQuantityCheckEnabled;
@@ -57,13 +57,13 @@ namespace ERP.Database
             set { SetProperty(ref _price, value, nameof(Price)); }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
         }
 
-        public decimal? Quantity
+        public decimal Quantity
         {
             get { return _quantity; }
             set { SetProperty(ref _quantity, value, nameof(Quantity)); }

@@ -19,7 +19,7 @@ namespace ERP.Database
         private int? _carriageTypeId;
         private decimal? _cashRisk;
         private int _chargeTypeId;
-        private int? _cityId;
+        private int _cityId;
         private string _code;
         private int? _commercial2Id;
         private int? _commercial3Id;
@@ -33,7 +33,7 @@ namespace ERP.Database
         private int _customerTypeId;
         private int? _customerTypeIdComboBoxItemId;
         private int? _customersStatisticalGroupId;
-        private int? _deadlineId;
+        private int _deadlineId;
         private int? _defaultCertificationId;
         private int _defaultOrderTemplateId;
         private int? _defaultSheetsOrderMeasureUnitId;
@@ -63,7 +63,7 @@ namespace ERP.Database
         private bool? _isPalletWrapped;
         private bool _isRiskBlockingsBypassActive;
         private int? _lastFinancialReportYear;
-        private string _lastReliabilityIndexUpdate;
+        private DateTime? _lastReliabilityIndexUpdate;
         private int? _leadTime;
         private decimal _maxOutboundAmount;
         private int? _maxPalletsPerProductTransactionRow;
@@ -82,7 +82,7 @@ namespace ERP.Database
         private int? _palletServiceId;
         private int? _palletServiceIdComboBoxItemId;
         private int? _palletTypeId;
-        private int? _paymentMethodId;
+        private int _paymentMethodId;
         private decimal? _pendingOrdersRisk;
         private string _phoneNumber;
         private bool _priceInDocuments;
@@ -213,7 +213,7 @@ namespace ERP.Database
             set { SetProperty(ref _chargeTypeId, value, nameof(ChargeTypeId)); }
         }
 
-        public int? CityId
+        public int CityId
         {
             get { return _cityId; }
             set { SetProperty(ref _cityId, value, nameof(CityId)); }
@@ -297,7 +297,7 @@ namespace ERP.Database
             set { SetProperty(ref _customersStatisticalGroupId, value, nameof(CustomersStatisticalGroupId)); }
         }
 
-        public int? DeadlineId
+        public int DeadlineId
         {
             get { return _deadlineId; }
             set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }
@@ -477,7 +477,7 @@ namespace ERP.Database
             set { SetProperty(ref _lastFinancialReportYear, value, nameof(LastFinancialReportYear)); }
         }
 
-        public string LastReliabilityIndexUpdate
+        public DateTime? LastReliabilityIndexUpdate
         {
             get { return _lastReliabilityIndexUpdate; }
             set { SetProperty(ref _lastReliabilityIndexUpdate, value, nameof(LastReliabilityIndexUpdate)); }
@@ -591,7 +591,7 @@ namespace ERP.Database
             set { SetProperty(ref _palletTypeId, value, nameof(PalletTypeId)); }
         }
 
-        public int? PaymentMethodId
+        public int PaymentMethodId
         {
             get { return _paymentMethodId; }
             set { SetProperty(ref _paymentMethodId, value, nameof(PaymentMethodId)); }

@@ -8,7 +8,7 @@ namespace ERP.Database
     public class DepositLocation : BaseEntity
     {
         private string _code;
-        private int? _depositId;
+        private int _depositId;
         private string _description;
         private bool _isDriveIn;
         private int _locationTypeId;
@@ -22,7 +22,7 @@ namespace ERP.Database
             set { SetProperty(ref _code, value, nameof(Code)); }
         }
 
-        public int? DepositId
+        public int DepositId
         {
             get { return _depositId; }
             set { SetProperty(ref _depositId, value, nameof(DepositId)); }

@@ -32,7 +32,7 @@ namespace ERP.Database
         private decimal _requirementsWastePercent;
         private DateTime? _secondFreeDate;
         private decimal _setUpTime;
-        private string _speed;
+        private decimal? _speed;
         private int _speedMeasureUnitId;
         private bool _isToolMandatory;
         private int? _supplierId;
@@ -201,7 +201,7 @@ namespace ERP.Database
             set { SetProperty(ref _setUpTime, value, nameof(SetUpTime)); }
         }
 
-        public string Speed
+        public decimal? Speed
         {
             get { return _speed; }
             set { SetProperty(ref _speed, value, nameof(Speed)); }

@@ -11,7 +11,7 @@ namespace ERP.Database
         private int? _bomId;
         private string _description;
         private int _machineId;
-        private int _subcontractorWorkId;
+        private int? _subcontractorWorkId;
         private int? _multiBomId;
         private decimal _ratio;
         private int _oldId;
@@ -39,7 +39,7 @@ namespace ERP.Database
             set { SetProperty(ref _machineId, value, nameof(MachineId)); }
         }
 
-        public int SubcontractorWorkId
+        public int? SubcontractorWorkId
         {
             get { return _subcontractorWorkId; }
             set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }

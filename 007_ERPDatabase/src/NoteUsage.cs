@@ -11,13 +11,13 @@ namespace ERP.Database
         private string _entityName;
         private bool _isPrintable;
         private string _name;
-        private string _showInConversionScheduling;
-        private string _showInConversionTerminal;
-        private string _showInCorrugatorScheduling;
-        private string _showInCorrugatorTerminal;
-        private string _showInMaterialPreparation;
-        private string _showInShippingScheduling;
-        private string _showOnPalletLabel;
+        private bool _showInConversionScheduling;
+        private bool _showInConversionTerminal;
+        private bool _showInCorrugatorScheduling;
+        private bool _showInCorrugatorTerminal;
+        private bool _showInMaterialPreparation;
+        private bool _showInShippingScheduling;
+        private bool _showOnPalletLabel;
         private bool _isLog;
         private bool _shouldShowPopup;
 
@@ -44,43 +44,43 @@ namespace ERP.Database
             set { SetProperty(ref _name, value, nameof(Name)); }
         }
 
-        public string ShowInConversionScheduling
+        public bool ShowInConversionScheduling
         {
             get { return _showInConversionScheduling; }
             set { SetProperty(ref _showInConversionScheduling, value, nameof(ShowInConversionScheduling)); }
         }
 
-        public string ShowInConversionTerminal
+        public bool ShowInConversionTerminal
         {
             get { return _showInConversionTerminal; }
             set { SetProperty(ref _showInConversionTerminal, value, nameof(ShowInConversionTerminal)); }
         }
 
-        public string ShowInCorrugatorScheduling
+        public bool ShowInCorrugatorScheduling
         {
             get { return _showInCorrugatorScheduling; }
             set { SetProperty(ref _showInCorrugatorScheduling, value, nameof(ShowInCorrugatorScheduling)); }
         }
 
-        public string ShowInCorrugatorTerminal
+        public bool ShowInCorrugatorTerminal
         {
             get { return _showInCorrugatorTerminal; }
             set { SetProperty(ref _showInCorrugatorTerminal, value, nameof(ShowInCorrugatorTerminal)); }
         }
 
-        public string ShowInMaterialPreparation
+        public bool ShowInMaterialPreparation
         {
             get { return _showInMaterialPreparation; }
             set { SetProperty(ref _showInMaterialPreparation, value, nameof(ShowInMaterialPreparation)); }
         }
 
-        public string ShowInShippingScheduling
+        public bool ShowInShippingScheduling
         {
             get { return _showInShippingScheduling; }
             set { SetProperty(ref _showInShippingScheduling, value, nameof(ShowInShippingScheduling)); }
         }
 
-        public string ShowOnPalletLabel
+        public bool ShowOnPalletLabel
         {
             get { return _showOnPalletLabel; }
             set { SetProperty(ref _showOnPalletLabel, value, nameof(ShowOnPalletLabel)); }

@@ -10,7 +10,7 @@ namespace ERP.Database
     {
         private string _confirmationNumber;
         private DateTime? _confirmationPrintDateTime;
-        private int? _customerId;
+        private int _customerId;
         private string _customerReference;
         private DateTime? _customerReferenceDate;
         private int? _customerReferenceRow;
@@ -48,7 +48,7 @@ namespace ERP.Database
             set { SetProperty(ref _confirmationPrintDateTime, value, nameof(ConfirmationPrintDateTime)); }
         }
 
-        public int? CustomerId
+        public int CustomerId
         {
             get { return _customerId; }
             set { SetProperty(ref _customerId, value, nameof(CustomerId)); }

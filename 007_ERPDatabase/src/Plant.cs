@@ -10,7 +10,7 @@ namespace ERP.Database
     {
         private string _address;
         private string _cap;
-        private int? _cityId;
+        private int _cityId;
         private string _code;
         private decimal? _distance;
         private string _externalCode;
@@ -38,7 +38,7 @@ namespace ERP.Database
             set { SetProperty(ref _cap, value, nameof(Cap)); }
         }
 
-        public int? CityId
+        public int CityId
         {
             get { return _cityId; }
             set { SetProperty(ref _cityId, value, nameof(CityId)); }

@@ -9,7 +9,7 @@ namespace ERP.Database
     public class Product : BaseEntity
     {
         private decimal? _alarmStock;
-        private int? _alternativeMeasureUnitId;
+        private int _alternativeMeasureUnitId;
         private int? _budgetQuantity;
         private int? _certificationId;
         private string _code;
@@ -34,13 +34,13 @@ namespace ERP.Database
         private int? _invoiceCustomerId;
         private decimal? _lastPurchaseCost;
         private string _locationCode;
-        private int? _mainMeasureUnitId;
+        private int _mainMeasureUnitId;
         private decimal _minimumProductionOrderQuantity;
         private decimal? _minimumStock;
         private int? _multiBomAssemblyRowProductId;
         private string _multiBoms;
         private int? _productCategoryId;
-        private int? _productGroupId;
+        private int _productGroupId;
         private string _productSheetDetails;
         private int? _productStatusId;
         private int? _productTechnicalDataId;
@@ -50,7 +50,7 @@ namespace ERP.Database
         private string _recyclingCode;
         private int? _requestQualityId;
         private int? _salesRollSize;
-        private decimal? _standardPrice;
+        private decimal _standardPrice;
         private int? _standardPriceB;
         private int? _standardPriceC;
         private int? _standardPriceD;
@@ -91,7 +91,7 @@ namespace ERP.Database
             set { SetProperty(ref _alarmStock, value, nameof(AlarmStock)); }
         }
 
-        public int? AlternativeMeasureUnitId
+        public int AlternativeMeasureUnitId
         {
             get { return _alternativeMeasureUnitId; }
             set { SetProperty(ref _alternativeMeasureUnitId, value, nameof(AlternativeMeasureUnitId)); }
@@ -241,7 +241,7 @@ namespace ERP.Database
             set { SetProperty(ref _locationCode, value, nameof(LocationCode)); }
         }
 
-        public int? MainMeasureUnitId
+        public int MainMeasureUnitId
         {
             get { return _mainMeasureUnitId; }
             set { SetProperty(ref _mainMeasureUnitId, value, nameof(MainMeasureUnitId)); }
@@ -277,7 +277,7 @@ namespace ERP.Database
             set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
         }
 
-        public int? ProductGroupId
+        public int ProductGroupId
         {
             get { return _productGroupId; }
             set { SetProperty(ref _productGroupId, value, nameof(ProductGroupId)); }
@@ -337,7 +337,7 @@ namespace ERP.Database
             set { SetProperty(ref _salesRollSize, value, nameof(SalesRollSize)); }
         }
 
-        public decimal? StandardPrice
+        public decimal StandardPrice
         {
             get { return _standardPrice; }
             set { SetProperty(ref _standardPrice, value, nameof(StandardPrice)); }

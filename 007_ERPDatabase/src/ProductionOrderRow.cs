@@ -14,7 +14,7 @@ namespace ERP.Database
         private string _customerReference;
         private DateTime? _customerReferenceDate;
         private int? _customerReferenceRow;
-        private int? _databaseProductionDate;
+        private DateTime? _databaseProductionDate;
         private bool? _databaseShouldSync;
         private int? _declarationId;
         private decimal? _discount1;
@@ -34,7 +34,7 @@ namespace ERP.Database
         private decimal _originalQuantity;
         private int _originalRollProductId;
         private decimal _producedQuantity;
-        private int? _productId;
+        private int _productId;
         private DateTime _productionDate;
         private int? _productionOrderId;
         private int _productionOrderRowRoutingsModeId;
@@ -55,7 +55,7 @@ namespace ERP.Database
         private decimal _stocksReportAllDepositsStock;
         private decimal? _stocksReportProducedQuantity;
         private decimal? _stocksReportShippingQuantity;
-        private int _successorProductionOrderRowId;
+        private int? _successorProductionOrderRowId;
         private string _thirdPartyCustomerAddress;
         private string _thirdPartyCustomerLocation;
         private string _thirdPartyCustomerName;
@@ -111,7 +111,7 @@ namespace ERP.Database
             set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
         }
 
-        public int? DatabaseProductionDate
+        public DateTime? DatabaseProductionDate
         {
             get { return _databaseProductionDate; }
             set { SetProperty(ref _databaseProductionDate, value, nameof(DatabaseProductionDate)); }
@@ -231,7 +231,7 @@ namespace ERP.Database
             set { SetProperty(ref _producedQuantity, value, nameof(ProducedQuantity)); }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
@@ -357,7 +357,7 @@ namespace ERP.Database
             set { SetProperty(ref _stocksReportShippingQuantity, value, nameof(StocksReportShippingQuantity)); }
         }
 
-        public int SuccessorProductionOrderRowId
+        public int? SuccessorProductionOrderRowId
         {
             get { return _successorProductionOrderRowId; }
             set { SetProperty(ref _successorProductionOrderRowId, value, nameof(SuccessorProductionOrderRowId)); }

@@ -10,7 +10,7 @@ namespace ERP.Database
         private string _code;
         private decimal? _deliveryDelay;
         private string _name;
-        private int _regionId;
+        private int? _regionId;
 
         public string Code
         {
@@ -30,7 +30,7 @@ namespace ERP.Database
             set { SetProperty(ref _name, value, nameof(Name)); }
         }
 
-        public int RegionId
+        public int? RegionId
         {
             get { return _regionId; }
             set { SetProperty(ref _regionId, value, nameof(RegionId)); }

@@ -14,8 +14,8 @@ namespace ERP.Database
         private int? _deadlineId;
         private int? _depositId;
         private int? _destinationId;
-        private decimal? _discount1;
-        private decimal? _discount2;
+        private decimal _discount1;
+        private decimal _discount2;
         private DateTime _documentDate;
         private string _documentNumber;
         private int _documentNumberCounterId;
@@ -79,13 +79,13 @@ namespace ERP.Database
             set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
         }
 
-        public decimal? Discount1
+        public decimal Discount1
         {
             get { return _discount1; }
             set { SetProperty(ref _discount1, value, nameof(Discount1)); }
         }
 
-        public decimal? Discount2
+        public decimal Discount2
         {
             get { return _discount2; }
             set { SetProperty(ref _discount2, value, nameof(Discount2)); }

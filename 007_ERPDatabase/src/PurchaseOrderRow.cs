@@ -20,8 +20,8 @@ namespace ERP.Database
         private decimal _dimension1;
         private decimal _dimension2;
         private decimal _dimension3;
-        private decimal? _discount1;
-        private decimal? _discount2;
+        private decimal _discount1;
+        private decimal _discount2;
         private decimal? _discountAmount;
         private decimal? _exchangedInvoiceValuePerUnit;
         private string _grammage;
@@ -38,7 +38,7 @@ namespace ERP.Database
         private int? _productCategoryId;
         private int? _productId;
         private int? _productionOrderRowId;
-        private int? _purchaseOrderId;
+        private int _purchaseOrderId;
         private string _purchaseReference;
         private DateTime _purchaseReferenceDate;
         private string _purchaseReferenceRow;
@@ -132,13 +132,13 @@ namespace ERP.Database
             set { SetProperty(ref _dimension3, value, nameof(Dimension3)); }
         }
 
-        public decimal? Discount1
+        public decimal Discount1
         {
             get { return _discount1; }
             set { SetProperty(ref _discount1, value, nameof(Discount1)); }
         }
 
-        public decimal? Discount2
+        public decimal Discount2
         {
             get { return _discount2; }
             set { SetProperty(ref _discount2, value, nameof(Discount2)); }
@@ -240,7 +240,7 @@ namespace ERP.Database
             set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }
         }
 
-        public int? PurchaseOrderId
+        public int PurchaseOrderId
         {
             get { return _purchaseOrderId; }
             set { SetProperty(ref _purchaseOrderId, value, nameof(PurchaseOrderId)); }

@@ -11,7 +11,7 @@ namespace ERP.Database
         private string _code;
         private string _description;
         private string _disposeCode;
-        private string _ect;
+        private decimal? _ect;
         private int? _flute1Id;
         private int? _flute2Id;
         private int? _flute3Id;
@@ -58,7 +58,7 @@ namespace ERP.Database
             set { SetProperty(ref _disposeCode, value, nameof(DisposeCode)); }
         }
 
-        public string Ect
+        public decimal? Ect
         {
             get { return _ect; }
             set { SetProperty(ref _ect, value, nameof(Ect)); }

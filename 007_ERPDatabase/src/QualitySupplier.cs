@@ -12,7 +12,7 @@ namespace ERP.Database
         private string _description;
         private int? _plantId;
         private int _qualityId;
-        private int? _supplierId;
+        private int _supplierId;
 
         public QualitySupplier()
         {
@@ -43,7 +43,7 @@ namespace ERP.Database
             set { SetProperty(ref _qualityId, value, nameof(QualityId)); }
         }
 
-        public int? SupplierId
+        public int SupplierId
         {
             get { return _supplierId; }
             set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }

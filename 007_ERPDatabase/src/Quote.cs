@@ -14,9 +14,9 @@ namespace ERP.Database
         private int? _customerId;
         private string _customerReference;
         private DateTime _customerReferenceDate;
-        private string _customerReferenceRow;
+        private int? _customerReferenceRow;
         private DateTime _date;
-        private int? _deadlineId;
+        private int _deadlineId;
         private int _discount1;
         private int _discount2;
         private string _documentNumber;
@@ -72,7 +72,7 @@ namespace ERP.Database
             set { SetProperty(ref _customerReferenceDate, value, nameof(CustomerReferenceDate)); }
         }
 
-        public string CustomerReferenceRow
+        public int? CustomerReferenceRow
         {
             get { return _customerReferenceRow; }
             set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
@@ -84,7 +84,7 @@ namespace ERP.Database
             set { SetProperty(ref _date, value, nameof(Date)); }
         }
 
-        public int? DeadlineId
+        public int DeadlineId
         {
             get { return _deadlineId; }
             set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }

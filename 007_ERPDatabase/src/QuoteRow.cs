@@ -20,7 +20,7 @@ namespace ERP.Database
         private int? _linkedQuoteRowId;
         private decimal _price;
         private decimal _priceDiscount;
-        private int? _productId;
+        private int _productId;
         private decimal _quantity;
         private int? _quoteId;
         private int _rowNumber;
@@ -102,7 +102,7 @@ namespace ERP.Database
             set { SetProperty(ref _priceDiscount, value, nameof(PriceDiscount)); }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }

@@ -8,7 +8,7 @@ namespace ERP.Database
     public class Region : BaseEntity
     {
         private string _code;
-        private int _countryId;
+        private int? _countryId;
         private decimal? _deliveryDelay;
         private string _name;
 
@@ -18,7 +18,7 @@ namespace ERP.Database
             set { SetProperty(ref _code, value, nameof(Code)); }
         }
 
-        public int CountryId
+        public int? CountryId
         {
             get { return _countryId; }
             set { SetProperty(ref _countryId, value, nameof(CountryId)); }

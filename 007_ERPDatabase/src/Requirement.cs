@@ -31,7 +31,7 @@ namespace ERP.Database
         private int? _numberOut;
         private int? _plantId;
         private string _preExpensePerUnit;
-        private int? _productId;
+        private int _productId;
         private int? _productionOrderRowId;
         private int? _purchaseOrderRowId;
         private string _purchaseReference;
@@ -41,7 +41,7 @@ namespace ERP.Database
         private decimal _requestedQuantity;
         private int _sequence;
         private int? _seriesId;
-        private int? _statusId;
+        private int _statusId;
         private int? _statusIdComboBoxItemId;
         private int? _subcontractorWorkId;
         private int? _supplierId;
@@ -193,7 +193,7 @@ namespace ERP.Database
             set { SetProperty(ref _preExpensePerUnit, value, nameof(PreExpensePerUnit)); }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
@@ -253,7 +253,7 @@ namespace ERP.Database
             set { SetProperty(ref _seriesId, value, nameof(SeriesId)); }
         }
 
-        public int? StatusId
+        public int StatusId
         {
             get { return _statusId; }
             set { SetProperty(ref _statusId, value, nameof(StatusId)); }

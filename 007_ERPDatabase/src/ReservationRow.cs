@@ -13,15 +13,15 @@ namespace ERP.Database
         private string _description1;
         private string _description2;
         private string _description3;
-        private string _dimension1;
-        private string _dimension2;
-        private string _dimension3;
+        private decimal _dimension1;
+        private decimal _dimension2;
+        private decimal _dimension3;
         private string _grammage;
         private bool _isClosed;
         private int _mainMeasureUnitId;
         private decimal _mainQuantity;
-        private int? _productId;
-        private int? _productionOrderRowId;
+        private int _productId;
+        private int _productionOrderRowId;
         private int _requirementId;
         private int? _reservationId;
         private int _rowNumber;
@@ -64,19 +64,19 @@ namespace ERP.Database
             set { SetProperty(ref _description3, value, nameof(Description3)); }
         }
 
-        public string Dimension1
+        public decimal Dimension1
         {
             get { return _dimension1; }
             set { SetProperty(ref _dimension1, value, nameof(Dimension1)); }
         }
 
-        public string Dimension2
+        public decimal Dimension2
         {
             get { return _dimension2; }
             set { SetProperty(ref _dimension2, value, nameof(Dimension2)); }
         }
 
-        public string Dimension3
+        public decimal Dimension3
         {
             get { return _dimension3; }
             set { SetProperty(ref _dimension3, value, nameof(Dimension3)); }
@@ -106,13 +106,13 @@ namespace ERP.Database
             set { SetProperty(ref _mainQuantity, value, nameof(MainQuantity)); }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
         }
 
-        public int? ProductionOrderRowId
+        public int ProductionOrderRowId
         {
             get { return _productionOrderRowId; }
             set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }

@@ -9,7 +9,7 @@ namespace ERP.Database
     public class SalesCatalogRow : BaseEntity
     {
         private int? _currencyId;
-        private int? _customerId;
+        private int _customerId;
         private string _description1;
         private string _description2;
         private string _description3;
@@ -18,7 +18,7 @@ namespace ERP.Database
         private DateTime _effectiveDate;
         private decimal _exchangeRateValue;
         private DateTime _expirationDate;
-        private int? _productId;
+        private int _productId;
 
         public SalesCatalogRow()
         {
@@ -31,7 +31,7 @@ namespace ERP.Database
             set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
         }
 
-        public int? CustomerId
+        public int CustomerId
         {
             get { return _customerId; }
             set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
@@ -85,7 +85,7 @@ namespace ERP.Database
             set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }

@@ -36,7 +36,7 @@ namespace ERP.Database
         private bool _isClosed;
         private bool _isVariablePrice;
         private bool _isVisibleInOrderConfirmation;
-        private int? _measureUnitId;
+        private int _measureUnitId;
         private decimal? _numberOut;
         private int? _orderId;
         private DateTime _originalDate;
@@ -44,7 +44,7 @@ namespace ERP.Database
         private int? _paymentMethodId;
         private decimal _price;
         private decimal? _priceDiscount;
-        private int? _productId;
+        private int _productId;
         private decimal _quantity;
         private int? _quoteRowId;
         private decimal _rowDiscount1;
@@ -236,7 +236,7 @@ namespace ERP.Database
             set { SetProperty(ref _isVisibleInOrderConfirmation, value, nameof(IsVisibleInOrderConfirmation)); }
         }
 
-        public int? MeasureUnitId
+        public int MeasureUnitId
         {
             get { return _measureUnitId; }
             set { SetProperty(ref _measureUnitId, value, nameof(MeasureUnitId)); }
@@ -284,7 +284,7 @@ namespace ERP.Database
             set { SetProperty(ref _priceDiscount, value, nameof(PriceDiscount)); }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }

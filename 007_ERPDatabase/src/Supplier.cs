@@ -18,11 +18,11 @@ namespace ERP.Database
         private string _cap;
         private int? _carriageTypeId;
         private int? _certificationId;
-        private int? _cityId;
+        private int _cityId;
         private string _code;
         private decimal? _creditLimit;
         private int? _currencyId;
-        private int? _deadlineId;
+        private int _deadlineId;
         private int? _declarationId;
         private int _deliveryDateTypeId;
         private int? _deliveryDateTypeIdComboBoxItemId;
@@ -141,7 +141,7 @@ namespace ERP.Database
             set { SetProperty(ref _certificationId, value, nameof(CertificationId)); }
         }
 
-        public int? CityId
+        public int CityId
         {
             get { return _cityId; }
             set { SetProperty(ref _cityId, value, nameof(CityId)); }
@@ -165,7 +165,7 @@ namespace ERP.Database
             set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
         }
 
-        public int? DeadlineId
+        public int DeadlineId
         {
             get { return _deadlineId; }
             set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }

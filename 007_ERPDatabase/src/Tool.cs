@@ -25,8 +25,8 @@ namespace ERP.Database
         private int _output1;
         private int _output2;
         private decimal _palletOverallHeight;
-        private int _palletOverallLength;
-        private int _palletOverallWidth;
+        private int? _palletOverallLength;
+        private int? _palletOverallWidth;
         private int? _palletTypeId;
         private int? _pieceSize1;
         private int? _pieceSize2;
@@ -40,8 +40,8 @@ namespace ERP.Database
         private int? _systemStatusId;
         private string _toolDetail;
         private int? _toolTraceProductId;
-        private string _trim1;
-        private string _trim2;
+        private int? _trim1;
+        private int? _trim2;
         private int? _boxHeight;
         private int? _boxLength;
         private int? _boxWidth;
@@ -159,13 +159,13 @@ namespace ERP.Database
             set { SetProperty(ref _palletOverallHeight, value, nameof(PalletOverallHeight)); }
         }
 
-        public int PalletOverallLength
+        public int? PalletOverallLength
         {
             get { return _palletOverallLength; }
             set { SetProperty(ref _palletOverallLength, value, nameof(PalletOverallLength)); }
         }
 
-        public int PalletOverallWidth
+        public int? PalletOverallWidth
         {
             get { return _palletOverallWidth; }
             set { SetProperty(ref _palletOverallWidth, value, nameof(PalletOverallWidth)); }
@@ -249,13 +249,13 @@ namespace ERP.Database
             set { SetProperty(ref _toolTraceProductId, value, nameof(ToolTraceProductId)); }
         }
 
-        public string Trim1
+        public int? Trim1
         {
             get { return _trim1; }
             set { SetProperty(ref _trim1, value, nameof(Trim1)); }
         }
 
-        public string Trim2
+        public int? Trim2
         {
             get { return _trim2; }
             set { SetProperty(ref _trim2, value, nameof(Trim2)); }

@@ -27,7 +27,7 @@ public class QualityTests
             Innerliner2 = new PaperType { Code = "T120", Grammage = 120, Sct = 2.0m },
             Innerliner2Id = 3,
             Grammage = 999,
-            Ect = "9.9"
+            Ect = 9.9m
         };
     }
 
@@ -56,7 +56,7 @@ public class QualityTests
         Assert.Equal(3.0m + 2.1m + 2.0m + 2.1m + 2.0m, QualityHelper.GetEct(quality));
         Assert.Equal(5, QualityHelper.GetPapersCount(quality));
 
-        var withoutPapers = new Quality { Grammage = 440, Ect = "7.5" };
+        var withoutPapers = new Quality { Grammage = 440, Ect = 7.5m };
         Assert.Equal(440m, QualityHelper.GetGrammage(withoutPapers));
         Assert.Equal(7.5m, QualityHelper.GetEct(withoutPapers));
         Assert.Null(QualityHelper.GetEct(new Quality()));

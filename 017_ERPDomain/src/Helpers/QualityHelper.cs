@@ -132,7 +132,7 @@ namespace ERP.Domain.Helpers
         /// <summary>
         /// The edge crush strength the papers give: the sum of their compression strengths (SCT),
         /// the fluting ones times the take-up factor. Where no paper has one, the quality's stored
-        /// value (a number) if any; null otherwise.
+        /// value if any; null otherwise.
         /// </summary>
         public static decimal? GetEct(Quality quality)
         {
@@ -140,9 +140,7 @@ namespace ERP.Domain.Helpers
             IterateQualityPapers(quality, (paperType, fluteDefinition, grammage, sct) => total += sct ?? 0);
             if (total > 0)
                 return total;
-            return decimal.TryParse(quality?.Ect, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out decimal stored)
-                ? stored
-                : (decimal?)null;
+            return quality?.Ect;
         }
 
         /// <summary>
