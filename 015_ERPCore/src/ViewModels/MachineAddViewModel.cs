@@ -291,7 +291,7 @@ namespace ERP.Core.ViewModels
             get
             {
                 if (_machineAdjustmentsInnerEditableListViewModel == null)
-                    _machineAdjustmentsInnerEditableListViewModel = new ERP.Core.ViewModels.ToolsMachines.MachineAdjustmentsInnerEditableListViewModel(Model.Entity, Model.Entity.MachineAdjustments, DbContext, isWorking: true, true);
+                    _machineAdjustmentsInnerEditableListViewModel = new ERP.Core.ViewModels.ToolsMachines.MachineAdjustmentsInnerEditableListViewModel(Model.Entity, Model.Entity.MachineAdjustments, DbContext, isProductionAdjustment: true, true);
                 return _machineAdjustmentsInnerEditableListViewModel;
             }
         }
@@ -302,7 +302,7 @@ namespace ERP.Core.ViewModels
             get
             {
                 if (_setUpMachineAdjustmentsInnerEditableListViewModel == null)
-                    _setUpMachineAdjustmentsInnerEditableListViewModel = new ERP.Core.ViewModels.ToolsMachines.MachineAdjustmentsInnerEditableListViewModel(Model.Entity, Model.Entity.MachineAdjustments, DbContext, isWorking: false, true);
+                    _setUpMachineAdjustmentsInnerEditableListViewModel = new ERP.Core.ViewModels.ToolsMachines.MachineAdjustmentsInnerEditableListViewModel(Model.Entity, Model.Entity.MachineAdjustments, DbContext, isProductionAdjustment: false, true);
                 return _setUpMachineAdjustmentsInnerEditableListViewModel;
             }
         }
@@ -316,7 +316,7 @@ namespace ERP.Core.ViewModels
             {
                 // Verifica se a tela é nula 
                 if (_inputMachineMaterialsInnerEditableListViewModel == null)
-                    _inputMachineMaterialsInnerEditableListViewModel = new ERP.Core.ViewModels.ToolsMachines.MachineMaterialsInnerEditableListViewModel(Model.Entity.MachineMaterials, DbContext, isInput: true);
+                    _inputMachineMaterialsInnerEditableListViewModel = new ERP.Core.ViewModels.ToolsMachines.MachineMaterialsInnerEditableListViewModel(Model.Entity.MachineMaterials, DbContext, isInputMaterial: true);
 
                 return _inputMachineMaterialsInnerEditableListViewModel;
             }
@@ -331,7 +331,7 @@ namespace ERP.Core.ViewModels
             {
                 // Verifica se a tela é nula 
                 if (_outputMachineMaterialsInnerEditableListViewModel == null)
-                    _outputMachineMaterialsInnerEditableListViewModel = new ERP.Core.ViewModels.ToolsMachines.MachineMaterialsInnerEditableListViewModel(Model.Entity.MachineMaterials, DbContext, isInput: false);
+                    _outputMachineMaterialsInnerEditableListViewModel = new ERP.Core.ViewModels.ToolsMachines.MachineMaterialsInnerEditableListViewModel(Model.Entity.MachineMaterials, DbContext, isInputMaterial: false);
 
                 return _outputMachineMaterialsInnerEditableListViewModel;
             }
@@ -400,7 +400,7 @@ namespace ERP.Core.ViewModels
                     using (var comboBoxItemModel = new ComboBoxItemModel())
                         // Filtra os combo box pelo nome da combobox MachineGroups
                         _machineGroupsComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "MachineGroups", new List<string> { "ComboBox" })
-                            .Select(x => new { x.Id, Description = Domain.App.Resources.GetByKey(x.NameResourceKey) })
+                            .Select(x => new { x.Id, Description = App.Resources.GetByKey(x.NameResourceKey) })
                             .ToDictionary(x => x.Id, x => x.Description);
                 }
                 return _machineGroupsComboItems;
@@ -419,7 +419,7 @@ namespace ERP.Core.ViewModels
                     using (var comboBoxItemModel = new ComboBoxItemModel())
                         // Filtra os combo box pelo nome da combobox MachinesSpeedMeasureUnits
                         _speedMeasureUnitsComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "MachinesSpeedMeasureUnits", new List<string> { "ComboBox" })
-                            .Select(x => new { x.Id, Description = Domain.App.Resources.GetByKey(x.NameResourceKey) })
+                            .Select(x => new { x.Id, Description = App.Resources.GetByKey(x.NameResourceKey) })
                             .ToDictionary(x => x.Id, x => x.Description);
                 }
                 return _speedMeasureUnitsComboItems;
@@ -438,7 +438,7 @@ namespace ERP.Core.ViewModels
                     using (var comboBoxItemModel = new ComboBoxItemModel())
                         // Filtra os combo box pelo nome da combobox MachineCuttingModes
                         _machineCuttingModesComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "MachineCuttingModes", new List<string> { "ComboBox" })
-                            .Select(x => new { x.Id, Description = Domain.App.Resources.GetByKey(x.NameResourceKey) })
+                            .Select(x => new { x.Id, Description = App.Resources.GetByKey(x.NameResourceKey) })
                             .ToDictionary(x => x.Id, x => x.Description);
                 }
                 return _machineCuttingModesComboItems;
@@ -458,7 +458,7 @@ namespace ERP.Core.ViewModels
                     // from the resource key "ComboBoxes.DispositionTypes.Items." plus that name.
                     _dispositionTypesComboItems = Enum
                         .GetNames(typeof(PalletSchemaDispositionTypeEnum))
-                        .Select(x => new { Id = x, Description = Domain.App.Resources.GetByKey("ComboBoxes.DispositionTypes.Items." + x) })
+                        .Select(x => new { Id = x, Description = App.Resources.GetByKey("ComboBoxes.DispositionTypes.Items." + x) })
                         .ToDictionary(x => x.Id, x => x.Description);
                 }
                 return _dispositionTypesComboItems;

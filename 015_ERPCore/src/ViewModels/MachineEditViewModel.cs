@@ -329,7 +329,7 @@ namespace ERP.Core.ViewModels
         }
 
         public MachineEditViewModel(IEditableListViewModel<MachineModel, Machine> editableListViewModel, int machineId)
-            : base(editableListViewModel: editableListViewModel, modelId: machineId)
+            : base(editableListViewModel: editableListViewModel, entityId: machineId)
         {
             List<string> includes = new List<string>()
             {

@@ -57,7 +57,7 @@ namespace ERP.Core.ViewModels
             ISorter<Machine> sorter = new Sorter<Machine>(sortableFields);
 
             // Fifteen rows per page; the 7 is passed as the paginator takes it.
-            _Paginator = new Paginator<Machine>(queryBuilder, 15, 7, sorter);
+            Paginator = new Paginator<Machine>(queryBuilder, 15, 7, sorter);
 
             // Not awaited: the constructor returns before the first page is loaded.
             BuildListAsync(ModelBuilder);

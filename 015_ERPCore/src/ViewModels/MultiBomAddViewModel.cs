@@ -7,14 +7,12 @@ using System.Windows;
 using System.Windows.Threading;
 using ERP.Core.Components;
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.Common.Windows;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CasesOrders;
-using ERP.Core.UserControls.CustomersAndSuppliers;
 using ERP.Core.UserControls.MultiBoms;
 using ERP.Core.ViewModels.AdditionalFields;
 using ERP.Core.ViewModels.Boms;
@@ -668,7 +666,7 @@ namespace ERP.Core.ViewModels
                     this._productCategoriesSearchListViewModel = value;
                     this._productCategoriesSearchListViewModel.Window = this.Window;
 
-                    int finishedGood = ComboBoxItems.ProductGroupProductTypes.FinishedGood;
+                    int finishedGood = Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood;
                     // Queried once when the search is assigned: only categories linked to a
                     // not-deleted finished-good product group are offered.
                     List<int> FinishedGoodProductCategoriesIds = this.DbContext.ProductGroupsProductCategories

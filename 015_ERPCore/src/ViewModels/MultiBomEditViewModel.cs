@@ -29,6 +29,7 @@ using System.Windows;
 using System.Windows.Threading;
 using ERP.Domain.ComboBoxItems;
 using ERP.Core.UserControls.Boms;
+using ERP.Core.Interfaces.ViewModels.Lists;
 
 namespace ERP.Core.ViewModels
 {
@@ -305,7 +306,7 @@ namespace ERP.Core.ViewModels
                     // excluded.
                     _productionQualitiesSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.IsProductionQuality);
                     _productionQualitiesSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.Type != QualityType.ConversionKit);
-                    this.NotifyPropertyChanged(x => x.ProductionQualitiesSearchListViewModel);
+                    this.NotifyPropertyChanged(nameof(ProductionQualitiesSearchListViewModel));
                 });
             }
         }
@@ -351,7 +352,7 @@ namespace ERP.Core.ViewModels
                             ProductionQualitiesSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.Type != QualityType.ConversionKit);
                         }
                     };
-                    this.NotifyPropertyChanged(x => x.RequestQualitiesSearchListViewModel);
+                    this.NotifyPropertyChanged(nameof(RequestQualitiesSearchListViewModel));
                 });
             }
         }
@@ -385,7 +386,7 @@ namespace ERP.Core.ViewModels
                     _purchaseSuppliersSearchListViewModel = value;
                     _purchaseSuppliersSearchListViewModel.Window = Window;
                     _purchaseSuppliersSearchListViewModel.CanAddPermission = false;
-                    this.NotifyPropertyChanged(x => x.PurchaseSuppliersSearchListViewModel);
+                    this.NotifyPropertyChanged(nameof(PurchaseSuppliersSearchListViewModel));
                 });
             }
         }
@@ -404,7 +405,7 @@ namespace ERP.Core.ViewModels
                     _customersSearchListViewModel = value;
                     _customersSearchListViewModel.Window = Window;
                     _customersSearchListViewModel.CanAddPermission = false;
-                    this.NotifyPropertyChanged(x => x.CustomersSearchListViewModel);
+                    this.NotifyPropertyChanged(nameof(CustomersSearchListViewModel));
                 });
             }
         }
@@ -434,7 +435,7 @@ namespace ERP.Core.ViewModels
                         _productCategoriesSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => FinishedGoodProductCategoriesIds.Contains(x.Id));
                     }                    
 
-                    this.NotifyPropertyChanged(x => x.ProductCategoriesSearchListViewModel);
+                    this.NotifyPropertyChanged(nameof(ProductCategoriesSearchListViewModel));
                 });
             }
         }
@@ -453,7 +454,7 @@ namespace ERP.Core.ViewModels
                     _palletTypesSearchListViewModel = value;
                     _palletTypesSearchListViewModel.Window = Window;
                     _palletTypesSearchListViewModel.CanAddPermission = false;
-                    this.NotifyPropertyChanged(x => x.PalletTypesSearchListViewModel);
+                    this.NotifyPropertyChanged(nameof(PalletTypesSearchListViewModel));
                 });
             }
         }
@@ -515,8 +516,8 @@ namespace ERP.Core.ViewModels
                 {
                     _attachmentsViewModelDataContext = value;
                     _attachmentsViewModelDataContext.Window = Window;
-                    this.NotifyPropertyChanged(x => x.AttachmentsViewModelDataContext);
-                    this.NotifyPropertyChanged(x => x.AttachmentsCount);
+                    this.NotifyPropertyChanged(nameof(AttachmentsViewModelDataContext));
+                    this.NotifyPropertyChanged(nameof(AttachmentsCount));
                 });
             }
         }
@@ -537,7 +538,7 @@ namespace ERP.Core.ViewModels
             set
             {
                 _attachmentsCount = value;
-                NotifyPropertyChanged(x => x.AttachmentsCount);
+                NotifyPropertyChanged(nameof(AttachmentsCount));
             }
         }
 
@@ -554,8 +555,8 @@ namespace ERP.Core.ViewModels
                 {
                     _notesViewModelDataContext = value;
                     _notesViewModelDataContext.Window = Window;
-                    this.NotifyPropertyChanged(x => x.NotesViewModelDataContext);
-                    this.NotifyPropertyChanged(x => x.NotesCount);
+                    this.NotifyPropertyChanged(nameof(NotesViewModelDataContext));
+                    this.NotifyPropertyChanged(nameof(NotesCount));
                 });
             }
         }
@@ -576,7 +577,7 @@ namespace ERP.Core.ViewModels
             set
             {
                 _notesCount = value;
-                NotifyPropertyChanged(x => x.NotesCount);
+                NotifyPropertyChanged(nameof(NotesCount));
             }
         }
 
@@ -593,7 +594,7 @@ namespace ERP.Core.ViewModels
                 {
                     _multiBomAssembliesInnerEditableListViewModel = value;
                     _multiBomAssembliesInnerEditableListViewModel.Window = Window;
-                    this.NotifyPropertyChanged(x => x.MultiBomAssembliesInnerEditableListViewModel);
+                    this.NotifyPropertyChanged(nameof(MultiBomAssembliesInnerEditableListViewModel));
                 });
             }
         }
@@ -611,7 +612,7 @@ namespace ERP.Core.ViewModels
                 {
                     _accessoryMultiBomComponentsInnerEditableListViewModel = value;
                     _accessoryMultiBomComponentsInnerEditableListViewModel.Window = Window;
-                    this.NotifyPropertyChanged(x => x.AccessoryMultiBomComponentsInnerEditableListViewModel);
+                    this.NotifyPropertyChanged(nameof(AccessoryMultiBomComponentsInnerEditableListViewModel));
                 });
             }
         }
@@ -629,7 +630,7 @@ namespace ERP.Core.ViewModels
                 {
                     _multiBomComponentsInnerEditableListViewModel = value;
                     _multiBomComponentsInnerEditableListViewModel.Window = Window;
-                    this.NotifyPropertyChanged(x => x.MultiBomComponentsInnerEditableListViewModel);
+                    this.NotifyPropertyChanged(nameof(MultiBomComponentsInnerEditableListViewModel));
                 });
             }
         }
@@ -647,7 +648,7 @@ namespace ERP.Core.ViewModels
                 {
                     _bomViewModelFieldsManagement = value;
                     _bomViewModelFieldsManagement.Window = Window;
-                    this.NotifyPropertyChanged(x => x.BomViewModelFieldsManagement);
+                    this.NotifyPropertyChanged(nameof(BomViewModelFieldsManagement));
                 });
             }
         }
@@ -676,7 +677,7 @@ namespace ERP.Core.ViewModels
                         int externalMachineGroupId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.MachineGroups:ExternalMachine");
                         _bomComponentsInnerViewModel.CustomMachinesWhereExpression = x => x.MachineGroupId == assemblerGroupId || x.MachineGroupId == FlexofolderGluerGroupId || x.MachineGroupId == folderGluerGroupId || x.MachineGroupId == externalMachineGroupId;
                     }
-                    this.NotifyPropertyChanged(x => x.BomComponentsInnerViewModel);
+                    this.NotifyPropertyChanged(nameof(BomComponentsInnerViewModel));
                 });
             }
         }
@@ -994,7 +995,7 @@ namespace ERP.Core.ViewModels
                         {
                             await Task.Run(() =>
                             {
-                                using (var bomModel = new BomModel(multiBomAssembly.BomId, dbContext, BomModel.DefaultEditIncludes))
+                                using (var bomModel = new BomModel(multiBomAssembly.BomId.Value, dbContext, BomModel.DefaultEditIncludes))
                                 {
                                     sb.AppendLine("     Cambio codice al pozzetto " + bomModel.Entity.Code + "...");
                                     loader.SetMessage(sb.ToString());
@@ -1222,7 +1223,7 @@ namespace ERP.Core.ViewModels
 
                                 await Task.Run(() =>
                                 {
-                                    var duplicatedBom = _duplicateBom(customerId, estimateStatusId, utilityBomModel, multiBomAssembly.BomId, multiBom.Code, multiBomAssembly, out var currentProductId, out var oldBomProductId);
+                                    var duplicatedBom = _duplicateBom(customerId, estimateStatusId, utilityBomModel, multiBomAssembly.BomId.Value, multiBom.Code, multiBomAssembly, out var currentProductId, out var oldBomProductId);
                                     productIdCodifications.Add(ValueTuple.Create(oldBomProductId, duplicatedBom.ProductId));
                                     multiBomAssembly.BomId = duplicatedBom.Id;                                    
                                 });

@@ -84,7 +84,7 @@ namespace ERP.Core.ViewModels
         public override void Sort(Domain.Components.Sorter.SortableField<MultiBom> sortableField)
         {
             Paginator.Sorter.SetSortableFieldsDirection(sortableField);
-            _ = BuildListAsync(ModelBuilder);
+            BuildListAsync(ModelBuilder);
         }
     }
 }

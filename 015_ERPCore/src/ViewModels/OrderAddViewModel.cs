@@ -948,7 +948,7 @@ namespace ERP.Core.ViewModels
 				// snapshot of each collection before the loop body runs. Any child collection
 				// added to the Include list must be reset the same way, or its rows keep the
 				// source ids.
-				foreach (Database.ProductionOrderRow productionOrderRow in clonedOrder.ProductionOrderRows.ToArray())
+				foreach (ERP.Database.ProductionOrderRow productionOrderRow in clonedOrder.ProductionOrderRows.ToArray())
 				{
 					foreach (ProductionOrderRowRouting productionOrderRowRouting in productionOrderRow.ProductionOrderRowRoutings.ToArray())
 					{
@@ -966,7 +966,7 @@ namespace ERP.Core.ViewModels
 					productionOrderRow.Id = 0;
 				}
 
-				foreach (Database.SalesOrderRow salesOrderRow in clonedOrder.SalesOrderRows.ToArray())
+				foreach (ERP.Database.SalesOrderRow salesOrderRow in clonedOrder.SalesOrderRows.ToArray())
 				{
 					foreach (Delivery delivery in salesOrderRow.Deliveries.ToArray())
 					{
@@ -997,7 +997,7 @@ namespace ERP.Core.ViewModels
 		{
 			// Only the navigation references are nulled. The foreign key values stay, so rows keep
 			// pointing at the same product and machine.
-			foreach (Database.ProductionOrderRow productionOrderRow in order.ProductionOrderRows.ToArray())
+			foreach (ERP.Database.ProductionOrderRow productionOrderRow in order.ProductionOrderRows.ToArray())
 			{
 				foreach (ProductionOrderRowRouting productionOrderRowRouting in productionOrderRow.ProductionOrderRowRoutings.ToArray())
 				{
@@ -1007,7 +1007,7 @@ namespace ERP.Core.ViewModels
 				productionOrderRow.Product = null;
 			}
 
-			foreach (Database.SalesOrderRow orEntity in order.SalesOrderRows.ToArray())
+			foreach (ERP.Database.SalesOrderRow orEntity in order.SalesOrderRows.ToArray())
 			{
 				orEntity.Product = null;
 			}

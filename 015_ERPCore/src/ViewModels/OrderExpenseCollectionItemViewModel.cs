@@ -16,6 +16,7 @@ using ERP.Domain.Utilities.MathExtensions;
 using Infralution.Localization.Wpf;
 using MahApps.Metro.Controls.Dialogs;
 using Notification.Wpf;
+using System.Data.Entity;
 
 
 namespace ERP.Core.ViewModels

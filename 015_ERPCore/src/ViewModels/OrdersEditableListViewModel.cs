@@ -55,6 +55,7 @@ using FluentValidation.Results;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using MaterialDesignThemes.Wpf.Converters;
+using Resources = ERP.Core.Properties.Resources;
 using InstallationUtils = ERP.Domain.Utilities.InstallationUtils;
 
 namespace ERP.Core.ViewModels
@@ -393,38 +394,38 @@ namespace ERP.Core.ViewModels
             // restricting anything.
             queryBuilder.DefaultWhereExpressions.Add( entity => true);
 
-            // Id sorts with SortPriority.Second while every other field uses First. That makes Id
+            // Id sorts with priority 1 (second) while every other field uses 0 (first). That makes Id
             // the tie-breaker after the main sort field, so orders with equal keys keep a stable
             // order across pages.
             List<SortableField<Order>> sortableFields = new()
                                                         {
                                                             new SortableField<Order>( entity => entity.Customer.Name1,
                                                                                       (int) SortDirection.Asc,
-                                                                                      (int) SortPriority.First ),
+                                                                                      0 ),
 
                                                             new SortableField<Order>( entity => entity.Date,
                                                                                       (int) SortDirection.Desc,
-                                                                                      (int) SortPriority.First ),
+                                                                                      0 ),
 
                                                             new SortableField<Order>( entity => entity.DocumentNumber,
                                                                                       (int) SortDirection.Asc,
-                                                                                      (int) SortPriority.First ),
+                                                                                      0 ),
 
                                                             new SortableField<Order>( entity => entity.CustomerReference,
                                                                                       (int) SortDirection.Asc,
-                                                                                      (int) SortPriority.First ),
+                                                                                      0 ),
 
                                                             new SortableField<Order>( entity => entity.Id,
                                                                                       (int) SortDirection.Desc,
-                                                                                      (int) SortPriority.Second ),
+                                                                                      1 ),
 
                                                             new SortableField<Order>( entity => entity.ConfirmationNumber,
                                                                                       (int) SortDirection.Asc,
-                                                                                      (int) SortPriority.First ),
+                                                                                      0 ),
 
                                                             new SortableField<Order>( entity => entity.ConfirmationPrintDateTime,
                                                                                       (int) SortDirection.Asc,
-                                                                                      (int) SortPriority.First )
+                                                                                      0 )
                                                         };
 
             Sorter<Order>     sorter    = new( sortableFields );
@@ -1484,7 +1485,7 @@ namespace ERP.Core.ViewModels
 
             // The new sales order is built from the selected order's id and the chosen customer,
             // then opened in the cases add window.
-            var window = new AddWindow(new CasesOrderAdd(this, new OrderModel(OrderModel.CreateSalesOrder(orderModel.Entity.Id, customerId.ToInt()))));
+            var window = new AddWindow(new CasesOrderAdd(this, new OrderModel(OrderModel.CreateSalesOrder(orderModel.Entity.Id, customerId.GetValueOrDefault()))));
             window.WindowState = WindowState.Maximized;
             window.SizeToContent = SizeToContent.Manual;
             WindowsManager.OpenWindow(window, "Orders.OrderAdd.Title.Label");

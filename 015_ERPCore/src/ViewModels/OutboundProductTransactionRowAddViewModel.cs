@@ -22,6 +22,7 @@ using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using Component = ERP.Domain.Components.Utility;
 using ERP.Core.UserControls.ApplicationFunctionalities;
+using ERP.Domain;
 
 #endregion
 
@@ -981,7 +982,7 @@ namespace ERP.Core.ViewModels
                 {
                     _purchaseOrderRowsSearchListViewModel = new PurchaseOrderRowsSearchListViewModel(Window);
                     _purchaseOrderRowsSearchListViewModel.FilterViewModel.FilterModel.Entity.PurchaseOrder = new PurchaseOrder { SupplierId = Model.Entity.ProductTransaction.SupplierId.GetValueOrDefault() };
-                    _purchaseOrderRowsSearchListViewModel.Paginator.QueryBuilder.WhereExpressions.Add(x => !x.IsClosed);
+                    _purchaseOrderRowsSearchListViewModel.Paginator.QueryBuilder.WhereExpressions.Add(x => x.IsClosed != true);
                 }
 
                 return _purchaseOrderRowsSearchListViewModel;

@@ -10,6 +10,7 @@ using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Queries;
+using System.Collections.Generic;
 
 #endregion
 
@@ -31,12 +32,12 @@ namespace ERP.Core.ViewModels
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
 
             // Only the code and the three description fields can be sorted.
-            Sorter<PalletType> sorter = new Sorter<PalletType>(
+            Sorter<PalletType> sorter = new Sorter<PalletType>(new List<SortableField<PalletType>> {
                 new SortableField<PalletType>(entity => entity.Code),
                 new SortableField<PalletType>(entity => entity.Description1),
                 new SortableField<PalletType>(entity => entity.Description2),
                 new SortableField<PalletType>(entity => entity.Description3)
-            );
+            });
 
             // Pages of 15 rows; the 7 is passed on to the paginator as it stands.
             Paginator = new Paginator<PalletType>(queryBuilder, 15, 7, sorter);

@@ -22,6 +22,7 @@ using ERP.Domain.Utilities;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Notification.Wpf;
+using ERP.Core.Helpers;
 
 namespace ERP.Core.ViewModels
 {

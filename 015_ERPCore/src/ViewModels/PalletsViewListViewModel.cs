@@ -328,7 +328,7 @@ var sorter = new Sorter<Pallet>(sortableFields);
 
             // The expressions are combined with AND, so each active filter narrows the result
             // further.
-            BuildListAsync((Pallet) => new PalletModel(Pallet), jumpToPage, filters: expressions);
+            BuildListAsync((Pallet) => new PalletModel(Pallet), jumpToPage, whereExpressions: expressions);
         }
 
         /// <summary>

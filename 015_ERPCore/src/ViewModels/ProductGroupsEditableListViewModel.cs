@@ -16,7 +16,7 @@ namespace ERP.Core.ViewModels
     /// Paged, sortable, exportable list of product groups with a filter panel and add, edit and
     /// delete dialogs.
     /// </summary>
-    public class ProductGroupsEditableListViewModel : BaseTemplates.BaseEditableListViewModel<ProductGroupModel, ERP.Database.ProductGroup>
+    public class ProductGroupsEditableListViewModel : BaseEditableListViewModel<ProductGroupModel, ERP.Database.ProductGroup>
     {
         #region Constructors
 

@@ -69,7 +69,7 @@ namespace ERP.Core.ViewModels
         /// <summary>
         /// The dbContext passed in is shared with the caller, which owns it and saves it.
         /// </summary>
-        public ProductTransactionRowPackingLisViewModel(ProductTransactionRow fatherEntity, ErpDatabaseContainer dbContext) : base(isTransacional: true)
+        public ProductTransactionRowPackingLisViewModel(ProductTransactionRow fatherEntity, ErpDatabaseContainer dbContext) : base(true)
         {
             this.FatherEntity = fatherEntity;
             this.DbContext = dbContext;

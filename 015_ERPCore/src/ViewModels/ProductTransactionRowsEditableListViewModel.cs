@@ -131,7 +131,7 @@ namespace ERP.Core.ViewModels
             // Only the in-memory list is reordered here. Nothing is saved by this move.
             ModelsList.Move(index, index - 1);
 
-            NotifyPropertyChanged(() => ModelsList);
+            NotifyPropertyChanged(nameof(ModelsList));
 
             // The row's new position can change whether it can still move up or down, for example
             // once it reaches the top or the bottom.
@@ -177,7 +177,7 @@ namespace ERP.Core.ViewModels
 
             ModelsList.Move(index, index + 1);
 
-            NotifyPropertyChanged(() => ModelsList);
+            NotifyPropertyChanged(nameof(ModelsList));
 
             ReloadCommands();
         }
@@ -205,7 +205,7 @@ namespace ERP.Core.ViewModels
             {
                 _isPalletMovement = value;
 
-                NotifyPropertyChanged(() => IsPalletMovement);
+                NotifyPropertyChanged(nameof(IsPalletMovement));
             }
         }
 
@@ -223,7 +223,7 @@ namespace ERP.Core.ViewModels
             {
                 _isSavingRow = value;
 
-                NotifyPropertyChanged(() => IsSavingRow);
+                NotifyPropertyChanged(nameof(IsSavingRow));
             }
         }
 
@@ -244,7 +244,7 @@ namespace ERP.Core.ViewModels
             {
                 _model = value;
 
-                NotifyPropertyChanged(() => Model);
+                NotifyPropertyChanged(nameof(Model));
             }
         }
 
@@ -301,7 +301,7 @@ namespace ERP.Core.ViewModels
             {
                 _builderFieldValueDetail = value;
 
-                NotifyPropertyChanged(() => BuilderFieldValueDetail);
+                NotifyPropertyChanged(nameof(BuilderFieldValueDetail));
             }
         }
 
@@ -331,7 +331,7 @@ namespace ERP.Core.ViewModels
             {
                 _transactionTypeModel = value;
 
-                NotifyPropertyChanged(() => TransactionTypeModel);
+                NotifyPropertyChanged(nameof(TransactionTypeModel));
             }
         }
 
@@ -391,8 +391,8 @@ namespace ERP.Core.ViewModels
             // rows of the same date, so the order between pages stays stable.
             List<SortableField<ProductTransactionRow>> defaultSortableFields = new List<SortableField<ProductTransactionRow>>()
             {
-                new SortableField<ProductTransactionRow>(entity => entity.ProductTransaction.DocumentDate, Enums.SortComparerTypes.Descending),
-                new SortableField<ProductTransactionRow>(entity => entity.Id, Enums.SortComparerTypes.Descending),
+                new SortableField<ProductTransactionRow>(entity => entity.ProductTransaction.DocumentDate, SortDirection.Descending),
+                new SortableField<ProductTransactionRow>(entity => entity.Id, SortDirection.Descending),
             };
             Sorter<ProductTransactionRow> sorter = new Sorter<ProductTransactionRow>(defaultSortableFields);
 
@@ -684,7 +684,7 @@ namespace ERP.Core.ViewModels
             {
                 _onFilterCallback = value;
 
-                NotifyPropertyChanged(() => OnFilterCallback);
+                NotifyPropertyChanged(nameof(OnFilterCallback));
             }
         }
 

@@ -120,8 +120,8 @@ namespace ERP.Core.ViewModels
             // relied on by Filter and FilterAsync.
             Paginator = new Paginator<ProductTransactionRow>(new QueryBuilder<ProductTransactionRow>(DbSet), 15, 7, new Sorter<ProductTransactionRow>(new List<SortableField<ProductTransactionRow>>
             {
-                new SortableField<ProductTransactionRow>(entity => entity.ProductTransaction.DocumentDate, DefaultSortDirections.Descending, 0),
-                new SortableField<ProductTransactionRow>(entity => entity.Id, DefaultSortDirections.Descending, 1), 
+                new SortableField<ProductTransactionRow>(entity => entity.ProductTransaction.DocumentDate, SortDirection.Descending, 0),
+                new SortableField<ProductTransactionRow>(entity => entity.Id, SortDirection.Descending, 1), 
             }));
             ProductTransactionRowsAdvancedFilterViewModel = new ProductTransactionRowsAdvancedFilterViewModel();
         }
@@ -276,14 +276,14 @@ namespace ERP.Core.ViewModels
                 // range reads from its earliest rows. Without a date bound, both keys go back to
                 // descending, the order set in the constructor. Both keys are always set together
                 // so ties on DocumentDate follow the same direction by Id.
-                Paginator.Sorter.SortableFields[0].Direction = SortDirections.Ascending;
-                Paginator.Sorter.SortableFields[1].Direction = SortDirections.Ascending;
+                Paginator.Sorter.SortableFields[0].Direction = SortDirection.Ascending;
+                Paginator.Sorter.SortableFields[1].Direction = SortDirection.Ascending;
                 IsDesc = false;
             }
             else
             {
-                Paginator.Sorter.SortableFields[0].Direction = SortDirections.Descending;
-                Paginator.Sorter.SortableFields[1].Direction = SortDirections.Descending;
+                Paginator.Sorter.SortableFields[0].Direction = SortDirection.Descending;
+                Paginator.Sorter.SortableFields[1].Direction = SortDirection.Descending;
                 IsDesc = true;
             }
 
@@ -397,14 +397,14 @@ namespace ERP.Core.ViewModels
 
             if (shouldShowDesc)
             {
-                Paginator.Sorter.SortableFields[0].Direction = SortDirections.Ascending;
-                Paginator.Sorter.SortableFields[1].Direction = SortDirections.Ascending;
+                Paginator.Sorter.SortableFields[0].Direction = SortDirection.Ascending;
+                Paginator.Sorter.SortableFields[1].Direction = SortDirection.Ascending;
                 IsDesc = false;
             }
             else
             {
-                Paginator.Sorter.SortableFields[0].Direction = SortDirections.Descending;
-                Paginator.Sorter.SortableFields[1].Direction = SortDirections.Descending;
+                Paginator.Sorter.SortableFields[0].Direction = SortDirection.Descending;
+                Paginator.Sorter.SortableFields[1].Direction = SortDirection.Descending;
                 IsDesc = true;
             }
 

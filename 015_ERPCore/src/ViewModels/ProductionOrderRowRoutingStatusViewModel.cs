@@ -13,6 +13,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using ERP.Database;
 using ERP.Domain.Helpers;
+using ERP.Core.Helpers;
 
 namespace ERP.Core.ViewModels
 {

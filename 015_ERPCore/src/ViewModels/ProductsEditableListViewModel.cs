@@ -33,6 +33,7 @@ using MahApps.Metro.Controls;
 using MaterialDesignThemes.Wpf;
 using Notification.Wpf;
 using ZetaLongPaths;
+using Resources = ERP.Core.Properties.Resources;
 using Child = ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Child;
 
 namespace ERP.Core.ViewModels

@@ -196,7 +196,7 @@ namespace ERP.Core.ViewModels
                 new Domain.Components.Sorter.SortableField<Product>(entity => entity.ProductCategory.Description),
                 new Domain.Components.Sorter.SortableField<Product>(entity => entity.Code),
                 new Domain.Components.Sorter.SortableField<Product>(entity => entity.ExternalCode),
-                new Domain.Components.Sorter.SortableField<Product>(entity => entity.Description1, Domain.Enums.SortPriorityTypes.High),
+                new Domain.Components.Sorter.SortableField<Product>(entity => entity.Description1, Domain.Components.Sorter.SortDirection.Ascending),
                 new Domain.Components.Sorter.SortableField<Product>(entity => entity.Description2),
                 new Domain.Components.Sorter.SortableField<Product>(entity => entity.Description3),
                 new Domain.Components.Sorter.SortableField<Product>(entity => entity.Dimension1.ToString()),

@@ -20,6 +20,7 @@ using System.Windows.Controls;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.PurchaseCatalogRows;
 using ERP.Core.Components;
+using ERP.Core.Helpers;
 
 namespace ERP.Core.ViewModels
 {

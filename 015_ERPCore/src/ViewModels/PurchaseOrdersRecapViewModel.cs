@@ -10,6 +10,7 @@ using System.Collections.ObjectModel;
 using System.Data.Entity;
 using System.Linq;
 using System.Windows;
+using ERP.Domain;
 
 #endregion
 

@@ -83,7 +83,7 @@ namespace ERP.Core.ViewModels.OrderRowProductionMaterials
                     // The production row wins when both ids are set. The sales-row path is used
                     // only when there is no production row.
                     if (HasProductionOrderRow)
-                        return reservedQuantity + ProductTransactionHelpers.GetProductCurrentStock(ProductId, null, null, null, null, ProductionOrderRowId);
+                        return reservedQuantity + ProductTransactionHelpers.GetProductCurrentStock(ProductId, null, (List<int>)null, null, null, ProductionOrderRowId);
                     else if (HasSalesOrderRow)
                     {
                         using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
@@ -93,7 +93,7 @@ namespace ERP.Core.ViewModels.OrderRowProductionMaterials
                             // 0 rather than the reserved quantity alone.
                             var deliveryId = dbContext.Deliveries.Where(x => x.SalesOrderRowId != null && x.SalesOrderRowId == SalesOrderRowId).Select(x => x.Id).DefaultIfEmpty(0).FirstOrDefault();
                             if (deliveryId != 0)
-                                return reservedQuantity + ProductTransactionHelpers.GetProductCurrentStock(ProductId, null, null, null, null, null, deliveryId);
+                                return reservedQuantity + ProductTransactionHelpers.GetProductCurrentStock(ProductId, null, (List<int>)null, null, null, null, deliveryId);
                         }
                     }
                 }

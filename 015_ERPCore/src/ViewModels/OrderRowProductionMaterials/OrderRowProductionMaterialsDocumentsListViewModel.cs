@@ -35,7 +35,7 @@ public class OrderRowProductionMaterialsDocumentsListViewModel : BaseViewModel
     /// The list is stored as given; the decimals count comes from the material's product group.
     /// </summary>
     public OrderRowProductionMaterialsDocumentsListViewModel(List<OrderRowProductionMaterialDocument> documentsList, int decimalsNumbers)
-        : base(syncBackgroundDataHandlers: true)
+        : base(true)
     {
         DocumentsList = documentsList;
         DecimalsNumbers = decimalsNumbers;

@@ -181,7 +181,7 @@ public class OrderRowProductionMaterialsViewModel : BaseViewModel
     /// throws when it reads the sales row's product id.
     /// </summary>
     public OrderRowProductionMaterialsViewModel(int? productionOrderRowId = null, int? salesOrderRowId = null)
-        : base(syncBackgroundDataHandlers: true)
+        : base(true)
     {
         if (productionOrderRowId.HasValue)
             ProductionOrderRowModel = new ProductionOrderRowModel(productionOrderRowId.Value, DbContext, ["Order"]);
@@ -193,7 +193,7 @@ public class OrderRowProductionMaterialsViewModel : BaseViewModel
     }
 
     public OrderRowProductionMaterialsViewModel(ProductionOrderRowModel productionOrderRowModel, SalesOrderRowModel salesOrderRowModel)
-        : base(syncBackgroundDataHandlers: true)
+        : base(true)
     {
         ProductionOrderRowModel = productionOrderRowModel;
         SalesOrderRowModel = salesOrderRowModel;
@@ -217,7 +217,7 @@ public class OrderRowProductionMaterialsViewModel : BaseViewModel
         // group list means no group filter. The filter expression is repeated in every query
         // below.
         int? finiteProductBomComponentId = DbContext.BomComponents
-                       .Where(x => x.Bom.ProductId == finiteProductId && !x.IsDeleted && x.BomRoutingId is null)
+                       .Where(x => x.Bom.ProductId == finiteProductId && !x.IsDeleted && x.BomRoutingId == null)
                        .Where(x => userProductGroups.Any() ? userProductGroups.Contains(x.Product.ProductGroupId) : true)
                        .Select(x => x.ProductId).FirstOrDefault();
 

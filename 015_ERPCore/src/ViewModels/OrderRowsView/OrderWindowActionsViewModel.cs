@@ -14,7 +14,6 @@ using ERP.Core.ViewModels.Orders;
 using ERP.Core.ViewModels.OrderRowsView;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Database;
-using ERP.Domain.Components.AppSettings;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.NotificationAlert;
@@ -31,6 +30,9 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Data.Entity;
+using ERP.Domain.Components;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.ViewModels.OrderRowsView
 {
@@ -194,7 +196,7 @@ namespace ERP.Core.ViewModels.OrderRowsView
 
                 // BOM attachments are added only when this setting is true; they are opened with
                 // the generated PDF, not merged into it.
-                if (AppSettingsManager.GetValue<bool>("PdfExporter.ShoulPrintBomAttachments"))
+                if (AppSettings.GetValue<bool>("PdfExporter.ShoulPrintBomAttachments"))
                 {
                     using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
                     using (var productionOrderRowModel = new ProductionOrderRowModel(productionOrderRowId, dbContext))

@@ -210,7 +210,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
                 true
             );
 
-            Child childWindow = new Child(new Deliveries { DataContext = salesOrderRowCollectionItemViewModel });
+            Child childWindow = new Child(new UserControls.CasesOrders.Sections.RowDetails.SalesOrderRows.Deliveries { DataContext = salesOrderRowCollectionItemViewModel });
             childWindow.SizeToContent = SizeToContent.Manual;
             childWindow.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             childWindow.WindowState = WindowState.Maximized;

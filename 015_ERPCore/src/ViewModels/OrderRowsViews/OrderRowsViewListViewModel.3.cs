@@ -176,7 +176,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
                 return;
             }
 
-            WindowsManager.OpenWindow(new EditWindow(new ERP.Core.UserControls.MultiBoms.MultiBomEdit(multiBomId: multiBomId.Value), false)
+            WindowsManager.OpenWindow(new EditWindow(new ERP.Core.UserControls.MultiBoms.MultiBomEdit(null, multiBomId.Value), false)
             {
                 WindowState = WindowState.Maximized,
                 SizeToContent = SizeToContent.Manual,
@@ -389,7 +389,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
                     WindowState = WindowState.Maximized,
                 };
 
-                WindowsManager.OpenWindow(window, title: "DOLE Import");
+                WindowsManager.OpenWindow(window, "DOLE Import");
                 return;
             }
 
@@ -432,7 +432,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
         {            
             // CanOpenContract checks only the contract code, so SalesContractId.Value throws if
             // the id is null while a code is present.
-            var childWindow = new EditWindow(new ContractEdit(salesContractId: item.SalesContractId.Value), false)
+            var childWindow = new EditWindow(new ContractEdit(null, item.SalesContractId.Value), false)
             {
                 WindowState = WindowState.Maximized,
                 SizeToContent = SizeToContent.Manual,
@@ -487,19 +487,19 @@ namespace ERP.Core.ViewModels.OrderRowsViews
             // order id gives TypeId 0 from FirstOrDefault and so falls through to the else branch.
             if (orderTypeId == OrderModel.FoldingCartonBoxesOrderId)
             {
-                window = new EditWindow(new ERP.Core.UserControls.CasesOrders.CasesOrderEdit(orderId: orderId, isView: false), false);
+                window = new EditWindow(new ERP.Core.UserControls.CasesOrders.CasesOrderEdit(null, orderId, false), false);
             }
             else if (orderTypeId == OrderModel.RollCutOrderId)
             {
-                window = new EditWindow(new ERP.Core.UserControls.RollCutOrders.RollCutOrderEdit(orderId: orderId, isView: false), false);
+                window = new EditWindow(new ERP.Core.UserControls.RollCutOrders.RollCutOrderEdit(null, orderId, false), false);
             }
             else if (orderTypeId == OrderModel.SheetsOrderId)
             {
-                window = new EditWindow(new ERP.Core.UserControls.SheetsOrders.DynaSheetsOrderEdit(orderId: orderId, isView: false), false);
+                window = new EditWindow(new ERP.Core.UserControls.SheetsOrders.DynaSheetsOrderEdit(null, orderId, false), false);
             }
             else
             {
-                window = new EditWindow(new ERP.Core.UserControls.CasesOrders.CasesOrderEdit(orderId: orderId, isView: false), false);
+                window = new EditWindow(new ERP.Core.UserControls.CasesOrders.CasesOrderEdit(null, orderId, false), false);
             }
 
             window.WindowState = WindowState.Maximized;
@@ -522,17 +522,17 @@ namespace ERP.Core.ViewModels.OrderRowsViews
             DynaWindow window;
             if (orderTypeId == OrderModel.SheetsOrderId)
             {
-                window = new ViewWindow(new ERP.Core.UserControls.SheetsOrders.DynaSheetsOrderEdit(orderId: orderId, isView: true), false);
+                window = new ViewWindow(new ERP.Core.UserControls.SheetsOrders.DynaSheetsOrderEdit(null, orderId, true), false);
             }
             else if (orderTypeId == OrderModel.RollCutOrderId)
             {
                 // Unlike the other view branches, RollCutOrderEdit is created with isView false
                 // even inside a ViewWindow.
-                window = new ViewWindow(new ERP.Core.UserControls.RollCutOrders.RollCutOrderEdit(orderId: orderId, isView: false), false);
+                window = new ViewWindow(new ERP.Core.UserControls.RollCutOrders.RollCutOrderEdit(null, orderId, false), false);
             }
             else
             {
-                window = new ViewWindow(new ERP.Core.UserControls.CasesOrders.CasesOrderEdit(orderId: orderId, isView: true), false);
+                window = new ViewWindow(new ERP.Core.UserControls.CasesOrders.CasesOrderEdit(null, orderId, true), false);
             }
 
             window.WindowState = WindowState.Maximized;

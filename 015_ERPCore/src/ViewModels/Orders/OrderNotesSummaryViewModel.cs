@@ -35,7 +35,7 @@ namespace ERP.Core.ViewModels.Orders
             // collection by reference.
             using (var orderModel = new Models.OrderModel(order))
             {
-                OrderNotes = orderModel.Notes;
+                OrderNotes = new ObservableCollection<Note>(orderModel.Notes);
 
                 // The argument false is passed to GetInheritedNotes for orders, rows and
                 // deliveries alike, so all three levels gather inherited notes the same way.
@@ -101,7 +101,7 @@ namespace ERP.Core.ViewModels.Orders
         {
             using (var productionOrderRowModel = new Models.ProductionOrderRowModel(productionOrderRow))
             {
-                OrderRowNotes = productionOrderRowModel.Notes;
+                OrderRowNotes = new ObservableCollection<Note>(productionOrderRowModel.Notes);
 
                 OrderRowInheritedNotes = new ObservableCollection<Note>(productionOrderRowModel.GetInheritedNotes(false));
 
@@ -142,7 +142,7 @@ namespace ERP.Core.ViewModels.Orders
         {
             using (var salesOrderRowModel = new Models.SalesOrderRowModel(salesOrderRow))
             {
-                OrderRowNotes = salesOrderRowModel.Notes;
+                OrderRowNotes = new ObservableCollection<Note>(salesOrderRowModel.Notes);
 
                 OrderRowInheritedNotes = new ObservableCollection<Note>(salesOrderRowModel.GetInheritedNotes(false));
 
@@ -185,7 +185,7 @@ namespace ERP.Core.ViewModels.Orders
         {
             using (var deliveryModel = new Models.DeliveryModel(delivery))
             {
-                DeliveryNotes = deliveryModel.Notes;
+                DeliveryNotes = new ObservableCollection<Note>(deliveryModel.Notes);
 
                 DeliveryInheritedNotes = new ObservableCollection<Note>(deliveryModel.GetInheritedNotes(false));
 

@@ -238,7 +238,7 @@ namespace ERP.Core.ViewModels.Orders
                         }
                         else
                         {
-                            NotificationAlertManager.Send(string.Empty, "Something went wrong!",type: NotificationType.Error);
+                            NotificationAlertManager.Send(string.Empty, "Something went wrong!", notificationType: NotificationType.Error);
                         }
                     }
                 }
@@ -282,7 +282,7 @@ namespace ERP.Core.ViewModels.Orders
                         }
                         else
                         {
-                            NotificationAlertManager.Send(string.Empty, "Something went wrong!", type: NotificationType.Error);
+                            NotificationAlertManager.Send(string.Empty, "Something went wrong!", notificationType: NotificationType.Error);
                         }
                     }
                 }

@@ -38,7 +38,7 @@ namespace ERP.Core.ViewModels.PalletsView
         #region Constructor
 
         public PalletsChangeDepositLocationViewModel(List<int> palletToChange, int palletsDepositId)
-            : base(initValidator: true)
+            : base(true)
         {
             this.PalletToChange = palletToChange;
             this.PalletDepositId = palletsDepositId;

@@ -194,7 +194,7 @@ namespace ERP.Core.ViewModels.PalletsView
         #region Constructor
 
         public PalletsMassiveUnloadViewModel(List<PalletItem> palletItems) 
-            : base(initValidator: true)
+            : base(true)
         {
             // Duplicates are removed so the count check against loaded pallets later compares like
             // with like.

@@ -315,7 +315,7 @@ namespace ERP.Core.ViewModels.PalletsViews
             {
                 if (_depositSelectionViewModel == null)
                 {
-                    _depositSelectionViewModel = new DepositSelectionViewModel(Resources.EntityTypes_Deposits_Label, action: _getDepositIds);
+                    _depositSelectionViewModel = new DepositSelectionViewModel(Resources.EntityTypes_Deposits_Label, updateDepositLocationSelection: _getDepositIds);
                 }
 
                 return _depositSelectionViewModel;

@@ -46,6 +46,8 @@ using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;
+using ERP.Core.Helpers;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.ViewModels.PalletsViews
 {
@@ -440,7 +442,7 @@ namespace ERP.Core.ViewModels.PalletsViews
                             }
 
                             Progress<int> progress = new Progress<int>();
-                            string file = await Exporter.ExportTask(exporter, CustomizedCode.GetProductTransactionRowPalletCustomizedPdfType(palletModel.ProductTransactionRowPalletModel.Entity.ProductTransactionRow.ProductionOrderRowId, palletModel.ProductTransactionRowPalletModel.Entity.ProductTransactionRow.ProductId), progress: progress, showViewer: false);
+                            string file = await Exporter.ExportTask(exporter, CustomizedCode.GetProductTransactionRowPalletCustomizedPdfType(palletModel.ProductTransactionRowPalletModel.Entity.ProductTransactionRow.ProductionOrderRowId, palletModel.ProductTransactionRowPalletModel.Entity.ProductTransactionRow.ProductId), progress: progress);
 
                             files.Add(file);
                         }

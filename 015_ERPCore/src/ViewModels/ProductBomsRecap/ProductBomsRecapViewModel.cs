@@ -119,7 +119,7 @@ namespace ERP.Core.ViewModels.ProductBomsRecap
 
         public IList<BomRecapCollectionItemViewModel> ViewModelsList => _viewModelsList;
         
-        public ProductBomsRecapViewModel(IEnumerable<BomModel> items) : base(isPopupViewModel: true)
+        public ProductBomsRecapViewModel(IEnumerable<BomModel> items) : base(true)
         {
             // Every row shares this view model's window and database context.
             _viewModelsList = items

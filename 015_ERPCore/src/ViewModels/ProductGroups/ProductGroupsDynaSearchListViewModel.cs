@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using ERP.Core.UserControls.ApplicationFunctionalities;
 
 namespace ERP.Core.ViewModels.ProductGroups
 {

@@ -78,7 +78,7 @@ namespace ERP.Core.ViewModels.ProductInboundProductTransactionRowsRecap
             bool canBeOpened = DynaInboundProductTransactionModel.CanOpen(model.Entity.Id, out bool showAlert, out List<string> notifyMessageRows);
             if (!canBeOpened)
             {
-                _ = NotificationAlertManager.Send(Resources.Default_Messages_Warning_Label, notifyMessageRows.First());
+                NotificationAlertManager.Send(Resources.Default_Messages_Warning_Label, notifyMessageRows.First());
                 return;
             }
 
@@ -88,7 +88,7 @@ namespace ERP.Core.ViewModels.ProductInboundProductTransactionRowsRecap
             {
                 foreach (string notifyMessageRow in notifyMessageRows)
                 {
-                    _ = NotificationAlertManager.Send(Resources.Default_Messages_Warning_Label, notifyMessageRow);
+                    NotificationAlertManager.Send(Resources.Default_Messages_Warning_Label, notifyMessageRow);
                 }
 
                 ViewWindow viewWindow = null;

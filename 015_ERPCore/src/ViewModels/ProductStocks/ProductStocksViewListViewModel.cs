@@ -19,6 +19,7 @@ using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
+using ERP.Domain;
 
 namespace ERP.Core.ViewModels.ProductStocks
 {
@@ -149,7 +150,7 @@ namespace ERP.Core.ViewModels.ProductStocks
             Paginator = new Paginator<Product>(queryBuilder, sorter: sorter);
 
             // The task is not awaited, so the constructor returns before the first page is loaded.
-            Task task = BuildListAsync(ModelBuilder);
+            BuildListAsync(ModelBuilder);
         }
 
         public override ProductModel ModelBuilder(Product entity = null)

@@ -27,6 +27,7 @@ using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using ZetaLongPaths;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.ViewModels.ProductsView
 {

@@ -17,6 +17,7 @@ using ERP.Core.ViewModels.Orders;
 using ERP.Domain.Components;
 using ERP.Core.UserControls.ProductionOrderRowRoutingStatus;
 using ERP.Core.UserControls.ProductionOrderRowFinals;
+using ERP.Domain;
 
 namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
 {

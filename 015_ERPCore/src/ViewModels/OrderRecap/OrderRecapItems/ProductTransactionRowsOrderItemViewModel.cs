@@ -14,6 +14,7 @@ using ERP.Core.Properties;
 using System.Windows.Controls;
 using System.Data.Entity;
 using System.Windows;
+using ERP.Domain;
 
 namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
 {

@@ -21,6 +21,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.DynaProductTransactions.DynaOutboundProductTransactions;
 using Notification.Wpf;
+using ERP.Domain;
 
 namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
 {
