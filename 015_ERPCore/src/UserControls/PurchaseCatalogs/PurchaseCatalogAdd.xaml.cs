@@ -3,12 +3,11 @@ using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.PurchaseCatalogs;
 using System;
 using System.Windows.Controls;
-using ERP.Core.Traits.UserControls;
 using ERP.Core.Models;
 
 namespace ERP.Core.UserControls.PurchaseCatalogs
 {
-    public partial class PurchaseCatalogAdd : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class PurchaseCatalogAdd : UserControl, DynaUserControl
     {
         public PurchaseCatalogAdd()
         {

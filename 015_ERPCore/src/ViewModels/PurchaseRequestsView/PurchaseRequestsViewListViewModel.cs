@@ -1,50 +1,29 @@
 using DynaConnect.Output;
 using ERP.Core.Components;
-using ERP.Core.Components.ProductTransactions;
 using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Interfaces.ViewModels.Searches;
 using ERP.Core.Models;
-using ERP.Core.Models.Taxonomy;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.BomsView;
-using ERP.Core.UserControls.Clients;
-using ERP.Core.UserControls.Commissions;
 using ERP.Core.UserControls.DynaProductTransactions;
 using ERP.Core.UserControls.DynaProductTransactions.DynaTransformationProductTransactions;
-using ERP.Core.UserControls.EmailLists;
-using ERP.Core.UserControls.EmailLists.Scripts;
-using ERP.Core.UserControls.FixedAssetsView;
-using ERP.Core.UserControls.OrderRowsView;
-using ERP.Core.UserControls.OrdersView.Drawing.Map;
-using ERP.Core.UserControls.ProductionPlansView;
 using ERP.Core.UserControls.PurchaseRequests;
 using ERP.Core.UserControls.RequirementsView;
-using ERP.Core.UserControls.SuppliersView;
-using ERP.Core.UserControls.WarehouseManagementView;
 using ERP.Core.ViewModels.DynaProductTransactions;
 using ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductTransactions;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Core.ViewModels.Users;
 using ERP.Database;
-using ERP.Database.MongoDb;
 using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Components.DatabaseFunction;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Components.Report;
-using ERP.Domain.Components.SqlInternal.Query;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
-using ERP.Domain.Utilities.Converters;
-using ERP.Domain.Utilities.File;
-using ERP.Domain.Utilities.Login;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Utilities.Pdf;
 using ERP.Domain.Windows;
@@ -443,7 +422,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                             BuildList();
 
                             WindowsManager.OpenWindow(
-                                new EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrder.Id, isList: true))
+                                new EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrder.Id, isFromPurchaseRequest: true))
                                 {
                                     WindowState = WindowState.Maximized,
                                     SizeToContent = SizeToContent.Manual
@@ -465,7 +444,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                             ViewsDbContext = null;
                             BuildList();
                             WindowsManager.OpenWindow(
-                        new EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrder.Id, isList: true))
+                        new EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrder.Id, isFromPurchaseRequest: true))
                         {
                             WindowState = WindowState.Maximized,
                             SizeToContent = SizeToContent.Manual
@@ -584,7 +563,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                     // One maximized edit window opens per created order; closing any of them
                     // reloads the list.
                     WindowsManager.OpenWindow(
-                      new EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrderId, isList: true))
+                      new EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, purchaseOrderId, isFromPurchaseRequest: true))
                       {
                           WindowState = WindowState.Maximized,
                           SizeToContent = SizeToContent.Manual
@@ -1273,7 +1252,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                     dbContext.NoteUsages,
                     dbContext.Notes,
                     entity,
-                    readOnly: !this.CanEditPermission);
+                    viewMode: !this.CanEditPermission);
 
                 var notesWindow = new NotesWindow(notesViewModel);
 
