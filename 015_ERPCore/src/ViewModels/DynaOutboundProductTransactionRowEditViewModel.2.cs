@@ -1,20 +1,11 @@
-using ERP.Core.Controls;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Utilities;
-using ERP.Core.Views;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
-using ERP.Domain.DataAccessExpressionExtensions;
-using ERP.Domain.EntityComparerHelpers;
-using ERP.Domain.Utilities.AmountsRecap;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.ModelUpdater;
-using ERP.Resources;
 using MaterialDesignThemes.Wpf;
-using MindFusion.Drawing;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
@@ -479,7 +470,7 @@ namespace ERP.Core.ViewModels
                         (value) => { },
                         () => Model.ProductId,
                         false,
-                        isEnabled: false);
+                        false, false, false);
                 }
 
                 return _productGroupsProductCategoriesViewModel;
