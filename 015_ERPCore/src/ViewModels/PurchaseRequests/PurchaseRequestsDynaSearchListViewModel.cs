@@ -1,9 +1,7 @@
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.ViewModels.DynaDeposits;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.InstrumentCenterRows.Bases;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.InstrumentCenterRows.InstrumentCenterBaseListViewModels.General;
 using ERP.Database.DynaSearchs;
 
 namespace ERP.Core.ViewModels.PurchaseRequests
@@ -51,7 +49,7 @@ namespace ERP.Core.ViewModels.PurchaseRequests
         public override void InitializeViewModel(bool shouldLoadAdvancedFilters = true)
         {
             // By default the list is ordered by document number, newest first.
-            DefaultOrderExpressions.Add(new OrderExpression(property: $"{nameof(PurchaseRequestDynaSearchItem.DocumentNumber)}", order: OrderMode.DESC));
+            DefaultOrderExpressions.Add(new OrderExpression(name: $"{nameof(PurchaseRequestDynaSearchItem.DocumentNumber)}", orderMode: OrderMode.DESC));
         }
 
         #region Commands Methods

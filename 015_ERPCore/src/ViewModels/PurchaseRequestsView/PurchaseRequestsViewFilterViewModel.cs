@@ -1,5 +1,3 @@
-using ERP.Core.Views.MainWindowView;
-using ERP.Database.Enumerators;
 using ERP.Database.Views;
 using ERP.Domain.Components;
 using MaterialDesignThemes.Wpf;
@@ -11,17 +9,16 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using ERP.Core.UserControls.PurchaseRequestsView;
 using ERP.Database.Authentication;
-using ERP.Database.Base.Enumerators;
-using ERP.Database.Entities;
 using ERP.Domain;
 using ERP.Domain.Helpers;
 using Microsoft.Win32;
 using MongoDB.Bson.Serialization.Attributes;
 using MongoDB.Driver;
+using ERP.Core.Helpers;
 using Color = System.Windows.Media.Color;
 using Resources = ERP.Core.Properties.Resources;
 using SaveFileDialog = Microsoft.Win32.SaveFileDialog;
-using Customer = ERP.Database.Entities.Customer;
+using Customer = ERP.Database.Customer;
 
 namespace ERP.Core.ViewModels.PurchaseRequestsView
 {
