@@ -26,7 +26,6 @@ using ERP.Domain.Utilities.Pdf;
 using ZetaLongPaths;
 using ERP.Core.Helpers;
 using LinqKit;
-using DiffPlex.DiffBuilder.Model;
 using ERP.Core.ViewModels.DynaEstimates;
 
 namespace ERP.Core.Models

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using DiffPlex.Wpf.Controls;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTransactionRows;
 using ERP.Database;

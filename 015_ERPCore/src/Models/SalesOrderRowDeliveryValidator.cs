@@ -51,7 +51,7 @@ namespace ERP.Core.Models
                         {
                             // Both sides are truncated to the day, so a holiday entry matches a
                             // shipment at any time on that date.
-                            LeadTimeCalendarDate leadTimeCalendarDate = entityFrameworkContext.LeadTimeCalendarDates.Where(x => !x.IsDeleted).Where(x => Data.DbFunctions.TruncateTime(x.Date) == Data.DbFunctions.TruncateTime(deliveryModel.Entity.ShippingDate)).FirstOrDefault();
+                            LeadTimeCalendarDate leadTimeCalendarDate = entityFrameworkContext.LeadTimeCalendarDates.Where(x => !x.IsDeleted).Where(x => System.Data.Entity.DbFunctions.TruncateTime(x.Date) == System.Data.Entity.DbFunctions.TruncateTime(deliveryModel.Entity.ShippingDate)).FirstOrDefault();
                             if (leadTimeCalendarDate != null && leadTimeCalendarDate.IsHoliday)
                             {
                                 context.AddFailure("¡Envío en un día festivo!");

@@ -3,7 +3,6 @@ using ERP.Database;
 using ERP.Domain;
 using FluentValidation;
 using ERP.Core.Properties;
-using App = ERP.Core.Components.App;
 
 namespace ERP.Core.Models
 {
