@@ -11,13 +11,13 @@ namespace ERP.Database
         private int? _bomDetailId;
         private string _code;
         private int? _customerId;
-        private int _invoiceCustomerId;
+        private int? _invoiceCustomerId;
         private bool _isGeneric;
         private bool _isToAssembly;
         private int? _originalBomId;
         private int? _originalVersionId;
-        private int? _productId;
-        private int _purchaseSupplierId;
+        private int _productId;
+        private int? _purchaseSupplierId;
         private int _type;
         private int? _userId;
         private DateTime _versionDate;
@@ -35,6 +35,9 @@ namespace ERP.Database
             BomDetailBctValues = new ObservableCollection<BomDetailBctValue>();
             BomRawMaterialRestrictions = new ObservableCollection<BomRawMaterialRestriction>();
             BomScoreTypes = new ObservableCollection<BomScoreType>();
+            BomAlternativeCycles = new ObservableCollection<BomAlternativeCycle>();
+            BomAlternativeSheet = new ObservableCollection<BomAlternativeSheet>();
+            Versions = new ObservableCollection<Bom>();
         }
 
         public int? BomDetailId
@@ -55,7 +58,7 @@ namespace ERP.Database
             set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
         }
 
-        public int InvoiceCustomerId
+        public int? InvoiceCustomerId
         {
             get { return _invoiceCustomerId; }
             set { SetProperty(ref _invoiceCustomerId, value, nameof(InvoiceCustomerId)); }
@@ -85,13 +88,13 @@ namespace ERP.Database
             set { SetProperty(ref _originalVersionId, value, nameof(OriginalVersionId)); }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
         }
 
-        public int PurchaseSupplierId
+        public int? PurchaseSupplierId
         {
             get { return _purchaseSupplierId; }
             set { SetProperty(ref _purchaseSupplierId, value, nameof(PurchaseSupplierId)); }
@@ -170,5 +173,14 @@ namespace ERP.Database
         public virtual ObservableCollection<BomRawMaterialRestriction> BomRawMaterialRestrictions { get; set; }
         public virtual ObservableCollection<BomScoreType> BomScoreTypes { get; set; }
         public virtual Bom MainFatherBom { get; set; }
+        public virtual ObservableCollection<BomAlternativeCycle> BomAlternativeCycles { get; set; }
+        /// <summary>
+        /// The alternative sheets of this bom (a collection under the name its callers give it).
+        /// </summary>
+        public virtual ObservableCollection<BomAlternativeSheet> BomAlternativeSheet { get; set; }
+        /// <summary>
+        /// The boms that are versions of this one (their OriginalVersionId is its Id).
+        /// </summary>
+        public virtual ObservableCollection<Bom> Versions { get; set; }
     }
 }

@@ -1,36 +1,19 @@
 using ERP.Core.Components;
 using ERP.Core.Helpers;
-using ERP.Core.Handlers;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ProductTransactionChildren;
-using ERP.Core.UserControls.TransactionTypeDynamicProperties.Templates.TransactionTypeDynamicPropertiesInput;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Core.Components.NotificationAlert;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Domain.DynamicProperties;
 using ERP.Domain.Extensions;
-using ERP.Domain.Filtering;
 using ERP.Domain.Helpers;
-using ERP.Domain.Printing.PrintingOptions;
-using ERP.Domain.Printing.PrintingOutput;
-using ERP.Domain.Printing.PrintingTemplatePlaceholders;
-using ERP.Domain.Printing.QueryComposers;
-using ERP.Domain.Printing.TemplateCompilers;
-using ERP.Domain.Sanitization;
-using ERP.Domain.Sanitization.ValidationPolicies;
-using ERP.Domain.Seriachecks;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.EDI.Components.Transport;
-using ERP.Exports;
-using ERP.Exports.Templates.Exports;
-using ERP.Exports.Templates.Exports.QualityDocument;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Maps.MapControl.WPF;
@@ -43,10 +26,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Media.Animation;
-using static ERP.Core.Handlers.DynaOutboundProductTransactionEditViewModelHandlers;
 using static ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransactions.DynaOutboundProductTransactionAddViewModel;
-using static ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransactions.DynaOutboundProductTransactionEditViewModel;
-using static ERP.Domain.Services.EmailSenderService.EmailSenderService;
+using static ERP.Core.ViewModels.DynaOutboundProductTransactionEditViewModel;
 using Task = System.Threading.Tasks.Task;
 using DynaConnect;
 using DynaConnect.Pelvinex;
@@ -183,7 +164,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                 {
                     if (CanSendWebord(Model.Entity.CustomerId))
                     {
-                        SendWebord(DbContext, customerId: Model.Entity.CustomerId, singleProductTransactionId: Model.Entity.Id, ignoreExisting: false);
+                        SendWebord(DbContext, customerId: Model.Entity.CustomerId, productTransactionId: Model.Entity.Id);
                     }
 
                     if (PelvinexManager.IsConnected)
@@ -358,7 +339,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                     if (CanSendWebord(Model.Entity.CustomerId))
                     {
                         // All movements go to Webord in one call instead of one call per movement.
-                        SendWebord(DbContext, productTransactions: productTransactions, ignoreExisting: false);
+                        SendWebord(DbContext, productTransactions: productTransactions);
                     }
 
                     foreach (var productTransaction in productTransactions)
@@ -499,7 +480,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
         {
             List<string> generatedFilePaths = new List<string>();
 
-            generatedFilePaths.Add(await _export(isQualityDocument: true));
+            generatedFilePaths.Add(await _export());
 
             List<string> orderAttachmentsFilePaths = await _exportOrderAttachments();
 
@@ -516,14 +497,14 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 
                 if (Model.DynaOutboundProductTransactionRowModels.Any(x => x.ProductTransactionRowPallets.Any(y => y.Pallet.CQControlId == suitableProductTransactionRowPalletQualityStatusControlId)))
                 {
-                    generatedFilePaths.Add(await _exportQualityDocument(isQualityDocument: false));
+                    generatedFilePaths.Add(await _exportQualityDocument());
                 }
             }
             // This check does not follow an else after the block above, so a customer can get a
             // quality document from both branches.
             if (CustomizedCode.IsRalvatia())
             {
-                generatedFilePaths.Add(await _exportQualityDocument(isQualityDocument: false));
+                generatedFilePaths.Add(await _exportQualityDocument());
             }
             else
             {
