@@ -667,7 +667,7 @@ namespace ERP.Core.ViewModels
                                         x.ProductTypeId == ProductGroupProductTypes.ProcessedFoldingCarton)
                                     .Any())
                                     {
-                                        _qualityProductsDynaSearchListViewModel.SetSelectedModel(bomModel.Entity.ProductId.GetValueOrDefault());
+                                        _qualityProductsDynaSearchListViewModel.SetSelectedModel(bomModel.Entity.ProductId);
                                     }
                                 }
                             }); // new Bom add

@@ -480,8 +480,8 @@ namespace ERP.Core.ViewModels
                 if (!Model.Entity.Quantity.IsNullOrZero())
                 {
                     Model.Entity.Price = Model.Entity.LinkedProductId != null ?
-                        SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(customerId, null, currencyId, Model.Entity.LinkedProductId.Value, Model.Entity.Quantity, out _, date, date)
-                        : SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(customerId, null, currencyId, Model.Entity.ProductId, Model.Entity.Quantity, out _, date, date);
+                        SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(customerId, null, currencyId, Model.Entity.LinkedProductId.Value, Model.Entity.Quantity, out _, date.GetValueOrDefault(), date.GetValueOrDefault())
+                        : SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(customerId, null, currencyId, Model.Entity.ProductId, Model.Entity.Quantity, out _, date.GetValueOrDefault(), date.GetValueOrDefault());
                 }
             }
         }

@@ -573,11 +573,11 @@ namespace ERP.Core.ViewModels
                         // The charge date is passed as both the start and the end of the validity
                         // range. The lot found for the quantity decides the price, and its other
                         // output is discarded.
-                        price = SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(customerId, null, currencyId, (this.Model.Entity.LinkedProductId).Value, this.Model.Entity.Quantity, out _, date, date);
+                        price = SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(customerId, null, currencyId, (this.Model.Entity.LinkedProductId).Value, this.Model.Entity.Quantity, out _, date.GetValueOrDefault(), date.GetValueOrDefault());
                     }
                     else
                     {
-                        price = SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(customerId, null, currencyId, this.Model.Entity.ProductId, this.Model.Entity.Quantity, out _, date, date);
+                        price = SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(customerId, null, currencyId, this.Model.Entity.ProductId, this.Model.Entity.Quantity, out _, date.GetValueOrDefault(), date.GetValueOrDefault());
                     }
 
                     // This overwrites any price typed by hand each time the product, the linked

@@ -10,6 +10,7 @@ using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Queries;
+using System.Collections.Generic;
 
 #endregion
 
@@ -34,11 +35,11 @@ namespace ERP.Core.ViewModels
 
             // Only these three columns can be sorted; a column bound to any other field has
             // nothing to sort by.
-            Sorter<Currency> sorter = new Sorter<Currency>(
+            Sorter<Currency> sorter = new Sorter<Currency>(new List<SortableField<Currency>> {
                 new SortableField<Currency>(entity => entity.Code),
                 new SortableField<Currency>(entity => entity.Description),
                 new SortableField<Currency>(entity => entity.IsDefault)
-            );
+            });
 
             // Pages of 15 rows; the 7 is passed on to the paginator as it stands.
             Paginator = new Paginator<Currency>(queryBuilder, 15, 7, sorter);

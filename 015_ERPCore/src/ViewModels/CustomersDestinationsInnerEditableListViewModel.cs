@@ -18,6 +18,7 @@ using ERP.Domain.Components;
 using MahApps.Metro.Controls.Dialogs;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.Properties;
+using System.Data.Entity;
 
 namespace ERP.Core.ViewModels
 {

@@ -30,7 +30,7 @@ namespace ERP.Core.ViewModels
             // The conditional sits inside the query so that Entity Framework turns it into SQL.
             // depositIds is read only when the filter flag is set.
             var depositLocations = await DbContext.DepositLocations.Where(x => !x.IsDeleted)
-                    .Where(x => shouldFilterByDeposit ? depositIds.Contains(x.DepositId.Value) : true)
+                    .Where(x => shouldFilterByDeposit ? depositIds.Contains(x.DepositId) : true)
                     .Select(x => new { x.Id, x.Code, x.Description })
                     .ToListAsync();
 

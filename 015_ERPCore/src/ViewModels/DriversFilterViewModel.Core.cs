@@ -63,7 +63,7 @@ namespace ERP.Core.ViewModels
                         new FilterableField<Driver>(driver => driver.Cap.Contains(MixedFilterString), Resources.Entities_Customer_Properties_Cap_Label),
                         new FilterableField<Driver>(driver => driver.City.Name.Contains(MixedFilterString), Resources.Entities_Default_Properties_City_Label),
 
-                        new FilterableField<Driver>(driver => ((DriverFilterModel)FilterModel).SelectedDriverStatus == (int?)DriverStatus.All || ((DriverFilterModel)FilterModel).SelectedDriverStatus == null || (((DriverFilterModel)FilterModel).SelectedDriverStatus == (int?)DriverStatus.Active && driver.IsActive == true) || (((DriverFilterModel)FilterModel).SelectedDriverStatus == (int?)DriverStatus.Inactive && driver.IsActive == false), Resources.Entities_Default_Properties_Status_Label, isAdvanced: true)
+                        new FilterableField<Driver>(driver => ((DriverFilterModel)FilterModel).SelectedDriverStatus == DriverStatus.All || ((DriverFilterModel)FilterModel).SelectedDriverStatus == null || (((DriverFilterModel)FilterModel).SelectedDriverStatus == DriverStatus.Active && driver.IsActive == true) || (((DriverFilterModel)FilterModel).SelectedDriverStatus == DriverStatus.Inactive && driver.IsActive == false), Resources.Entities_Default_Properties_Status_Label, isAdvanced: true)
                     };
 
                 return _filterableFields;

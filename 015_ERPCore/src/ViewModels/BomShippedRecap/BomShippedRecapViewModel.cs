@@ -158,7 +158,7 @@ namespace ERP.Core.ViewModels.BomShippedRecap
 			{
 				// For a bill of materials, the id is a Bom id and is mapped to its product. First
 				// throws if no Bom matches.
-				ProductId = DbContext.Boms.Where(x => x.Id == id).First().ProductId.GetValueOrDefault();
+				ProductId = DbContext.Boms.Where(x => x.Id == id).First().ProductId;
 				return;
 			}
 

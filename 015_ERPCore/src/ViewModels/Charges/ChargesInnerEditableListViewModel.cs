@@ -61,7 +61,7 @@ namespace ERP.Core.ViewModels.Charges
             FatherQuoteRow = fatherEntity;
             // A quote without a customer gives CustomerId 0.
             this.CustomerId = quote.CustomerId.GetValueOrDefault();
-            this.CurrencyId = quote.CurrencyId;
+            this.CurrencyId = quote.CurrencyId.GetValueOrDefault();
             this.Date = quote.Date;
             IsView = isView;
         }
@@ -70,7 +70,7 @@ namespace ERP.Core.ViewModels.Charges
             : base(fatherCollection, dbContext)
         {
             this.FatherSalesOrderRow = fatherEntityModel.Entity;
-            this.CurrencyId = fatherEntityModel.CurrencyId;
+            this.CurrencyId = fatherEntityModel.CurrencyId.GetValueOrDefault();
             this.CustomerId = fatherEntityModel.CustomerId;
             // Date stays null when the sales order row has no order loaded.
             this.Date = fatherEntityModel.Entity.Order?.Date;
