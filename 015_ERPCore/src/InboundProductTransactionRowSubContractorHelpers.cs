@@ -627,14 +627,14 @@ namespace ERP.Core
             productTransactionRow.Dimension2 = product.Dimension2 ?? 0;
             productTransactionRow.Dimension3 = product.Dimension3 ?? 0;
             productTransactionRow.MainQuantity = mainQuantity;
-            productTransactionRow.MainMeasureUnitId = product.MainMeasureUnitId.Value;
+            productTransactionRow.MainMeasureUnitId = product.MainMeasureUnitId;
 
-            MeasureUnitsHelpers.TryConvert(productId, product.MainMeasureUnitId.Value, product.AlternativeMeasureUnitId.Value, product.Dimension1 ?? 0M, product.Dimension2 ?? 0M, product.Grammage ?? 0, mainQuantity, out decimal alternativeQuantity);
+            MeasureUnitsHelpers.TryConvert(productId, product.MainMeasureUnitId, product.AlternativeMeasureUnitId, product.Dimension1 ?? 0M, product.Dimension2 ?? 0M, product.Grammage ?? 0, mainQuantity, out decimal alternativeQuantity);
 
             // The alternative quantity is rounded to the number of decimals set by the product
             // group. The result of TryConvert is used even when the conversion reports failure.
             productTransactionRow.AlternativeQuantity = Math.Round(alternativeQuantity, product.ProductGroup.DecimalsNumber);
-            productTransactionRow.AlternativeMeasureUnitId = product.AlternativeMeasureUnitId.Value;
+            productTransactionRow.AlternativeMeasureUnitId = product.AlternativeMeasureUnitId;
             productTransactionRow.Grammage = product.Grammage;
             productTransactionRow.ProductCategoryId = product.ProductCategoryId;
 

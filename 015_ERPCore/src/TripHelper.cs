@@ -178,9 +178,9 @@ namespace ERP.Core
                     purchaseOrderRowModel.Entity.Dimension2 = product.Dimension2.GetValueOrDefault();
                     purchaseOrderRowModel.Entity.Dimension3 = product.Dimension3.GetValueOrDefault();
                     purchaseOrderRowModel.Entity.MainQuantity = decimal.One;
-                    purchaseOrderRowModel.Entity.MainMeasureUnitId = product.MainMeasureUnitId.Value;
+                    purchaseOrderRowModel.Entity.MainMeasureUnitId = product.MainMeasureUnitId;
                     purchaseOrderRowModel.Entity.AlternativeQuantity = decimal.One;
-                    purchaseOrderRowModel.Entity.AlternativeMeasureUnitId = product.AlternativeMeasureUnitId.Value;
+                    purchaseOrderRowModel.Entity.AlternativeMeasureUnitId = product.AlternativeMeasureUnitId;
                     purchaseOrderRowModel.Entity.InvoiceQuantity = decimal.One;
                     purchaseOrderRowModel.Entity.InvoiceMeasureUnitId = product.MainMeasureUnitId;
                     purchaseOrderRowModel.Entity.DeliveryDate = DateTime.Today;
@@ -206,7 +206,7 @@ namespace ERP.Core
                     if (((decimal?)purchaseOrderRowModel.ValuePerUnit).IsNullOrZero())
                     {
                         // se l'importo del documento è NULL o ZERO lo calcolo e lo imposto
-                        purchaseOrderRowModel.ValuePerUnit = Math.Round(await _getTransportCost(trip, dbContext), ProductTransactionHelpers.GetProductPriceDecimals(purchaseOrderRowModel.ProductId));
+                        purchaseOrderRowModel.ValuePerUnit = Math.Round(await _getTransportCost(trip, dbContext), ProductTransactionHelpers.GetProductPriceDecimals(purchaseOrderRowModel.ProductId.Value));
                     }
 
                     // The row is attached to the order in memory only; it is saved together with
@@ -381,7 +381,7 @@ namespace ERP.Core
 
             if (!tripRow.PlantId.IsNullOrZero())
             {
-                return tripRow.Plant.CityId.GetValueOrDefault();
+                return tripRow.Plant.CityId;
             }
 
             return tripRow.HolderDeposit.CityId;

@@ -84,7 +84,7 @@ namespace ERP.Core.Helpers
                     foreach(var row in model.DynaInboundProductTransactionRowModels)
                     {
                         //try to get purchase order id
-                        var purchaseOrderId = dbContext.PurchaseOrderRows.Where(x => x.Id == row.PurchaseOrderRowId).Select(x => x.PurchaseOrderId).FirstOrDefault() ?? 0;
+                        var purchaseOrderId = dbContext.PurchaseOrderRows.Where(x => x.Id == row.PurchaseOrderRowId).Select(x => x.PurchaseOrderId).FirstOrDefault();
                         // Rows not tied to a purchase order give 0 from FirstOrDefault and are
                         // skipped.
                         if(((int?)purchaseOrderId).IsNullOrZero())

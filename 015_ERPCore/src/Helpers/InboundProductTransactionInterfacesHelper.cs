@@ -151,7 +151,7 @@ namespace ERP.Core.Helpers
                     // The inbound product qualifies if its group is a sheet group or feeds a
                     // routing of the BOM, or, when the finished good itself is managed, if it is
                     // the BOM's own product.
-                    if (corrugatedBombGroups.Contains(inboundProduct.ProductGroupId.GetValueOrDefault()) || corrugatedBomComponentsProductGroups.Contains(inboundProduct.ProductGroupId.GetValueOrDefault()) || (DRUtils.IsOrderSheetManagingFinishedGood && inboundProduct.Id == finiteBom.ProductId))
+                    if (corrugatedBombGroups.Contains(inboundProduct.ProductGroupId) || corrugatedBomComponentsProductGroups.Contains(inboundProduct.ProductGroupId) || (DRUtils.IsOrderSheetManagingFinishedGood && inboundProduct.Id == finiteBom.ProductId))
                     {
                         SyncDataLog.Write(dbContext, DrDataTransferClass.OrderSheetsBase, productTransactionRow.Id, isCancel: isCancel);
                         // The production and quality-control records are keyed by the production

@@ -1,3 +1,4 @@
+using ERP.Core.UserControls.Dialogs;
 using ERP.Domain.Components.Exporter;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;

@@ -133,7 +133,7 @@ namespace ERP.Core.Helpers
                 // A row is logged if its product group is a corrugated or folding carton sheet
                 // group, or is an input group of a live BOM routing. It is also logged if it is
                 // the finished good itself when order sheets manage finished goods.
-                if (corrugatedSheetProductGroupIds.Contains(productionOrderProduct.ProductGroupId.GetValueOrDefault()) || corrugatedBomReferenceProductGroupIds.Contains(productionOrderProduct.ProductGroupId.GetValueOrDefault()) ||
+                if (corrugatedSheetProductGroupIds.Contains(productionOrderProduct.ProductGroupId) || corrugatedBomReferenceProductGroupIds.Contains(productionOrderProduct.ProductGroupId) ||
                     (DRUtils.IsOrderSheetManagingFinishedGood && productionOrderProduct.Id == bom.ProductId))
                 {
                     // Both the transaction row and its production order row are logged, and then

@@ -12,7 +12,7 @@ namespace ERP.Core.UserControls.NotificationAlert
         /// <summary>
         /// The note itself is the binding source, with no view model in between.
         /// </summary>
-        public NotificationAlertMessage(Note note)
+        public NotificationAlertMessage(ERP.Database.Note note)
         {
             DataContext = note;
             InitializeComponent();

@@ -3,9 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
-using ERP.Core.ViewModels.ListItemViewModels;
-using ERP.Core.Views;
-using ERP.Core.Views.Lookups;
 using ERP.Database;
 
 namespace ERP.Core.UserControls.ProductTransactionChildren
