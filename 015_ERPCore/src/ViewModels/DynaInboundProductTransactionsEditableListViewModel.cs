@@ -23,6 +23,7 @@ using MahApps.Metro.Controls;
 using ERP.Domain.Components.NotificationAlert;
 using DynaConnect.WebOrd;
 using ERP.Domain.Components.Queries;
+using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Components.Sorter;
 
 namespace ERP.Core.ViewModels
@@ -46,7 +47,7 @@ namespace ERP.Core.ViewModels
                 // selection.
                 if (_transactionTypeModel == null)
                 {
-                    string subMenuName = (this.CurrentWindow.DataContext as MainWindowViewModel).MenusViewModel.SelectedMenuItem.SelectedMenuItem.MenuItemModel.Entity.Name;
+                    string subMenuName = (CurrentWindow.DataContext as MainWindowViewModel).MenusViewModel.SelectedMenuItem.SelectedMenuItem.MenuItemModel.Entity.Name;
 
                     // AsNoTracking keeps the looked-up type out of this context's change tracking.
                     _transactionTypeModel = new DynaTransactionTypeModel(DbContext.TransactionTypes.AsNoTracking().First(x => x.Description.Equals(subMenuName)));

@@ -40,11 +40,11 @@ namespace ERP.Core.ViewModels
 
                         // Distinct runs after ToList, so each VAT rate gives one line, in the
                         // order it first appears.
-                        var vatIds = rows.Where(x => x.Entity.IsDeleted == false && x.IsPalletMovement == true).Select(x => x.Entity.VatId).ToList().Distinct();
+                        var palletVatIds = rows.Where(x => x.Entity.IsDeleted == false && x.IsPalletMovement == true).Select(x => x.Entity.VatId).ToList().Distinct();
 
                         // Null and zero VAT ids are skipped, so rows without a VAT produce no tax
                         // line. The foreach casts each remaining id to int.
-                        foreach (int vatId in vatIds.Where(x => x != null && x != 0))
+                        foreach (int vatId in palletVatIds.Where(x => x != null && x != 0))
                         {
                             var newTotalVatRow = new DynaOutboundProductTransactionRowModel();
 

@@ -43,7 +43,7 @@ namespace ERP.Core.ViewModels
 
             // Everything below runs only after the user confirms; declining skips straight to
             // AfterDelete.
-            if (await this.Window.PromptDeletionDialog())
+            if (await DialogsManager.PromptDeletionDialog(this.Window))
             {
                 // Stock alarm requirements tied to this row must be resolved first; a false result
                 // aborts without deleting anything.

@@ -569,7 +569,7 @@ namespace ERP.Core.ViewModels
             await DynaOutboundProductTransactionEditViewModel.TryExport(
                 model as DynaOutboundProductTransactionModel,
                 DbContext, 
-                Window ?? System.Windows.Application.Current.MainWindow as MetroWindow);
+                Window ?? System.Windows.Application.Current.MainWindow as MetroWindow, null, null, true);
         }
 
         public bool CanSend(object model)
@@ -582,7 +582,7 @@ namespace ERP.Core.ViewModels
             await DynaOutboundProductTransactionEditViewModel.Send(
                 model as DynaOutboundProductTransactionModel,
                 DbContext,
-                Window ?? System.Windows.Application.Current.MainWindow as MetroWindow);
+                Window ?? System.Windows.Application.Current.MainWindow as MetroWindow, null, null);
         }
 
         public override bool IsExportEnabled

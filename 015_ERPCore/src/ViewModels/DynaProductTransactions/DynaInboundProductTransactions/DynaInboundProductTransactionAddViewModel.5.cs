@@ -4,6 +4,7 @@ using ERP.Core.Components;
 using ERP.Core.Helpers;
 using ERP.Core.Models;
 using ERP.Core.Properties;
+using Resources = ERP.Core.Properties.Resources;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Database;
 using ERP.Domain.Components.Exporter;

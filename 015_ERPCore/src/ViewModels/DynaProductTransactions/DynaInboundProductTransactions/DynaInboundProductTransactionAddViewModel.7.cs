@@ -28,7 +28,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
             ProductTransaction sourceProductTransaction,
             bool isTransactionTypeUdcHandled)
         {
-            var productTransactionsSearchListViewModel = new ProductTransactionsSearchListViewModel(window);
+            var productTransactionsSearchListViewModel = new ProductTransactionsSearchListViewModel(window as UserControls.ApplicationFunctionalities.Templates.Windows.DynaWindow);
             // Only outbound documents can be picked, dated on or before this document's issue
             // date, or its document date when no issue date is set.
             productTransactionsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.TransactionType.TreatmentId == DynaTransactionTypeModel.OutboundTreatmentId);

@@ -57,7 +57,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
         public static async Task<int?> AddReturnedProductTransactionRow(ProductTransaction sourceProductTransaction, Window window,
             ErpDatabaseContainer dbContext, bool isTransactionTypeUdcHandled)
         {
-            var dynaSearchListViewModel = new DynaProductTransactionRowsDynaSearchListViewModel(window);
+            var dynaSearchListViewModel = new DynaProductTransactionRowsDynaSearchListViewModel(window as UserControls.ApplicationFunctionalities.Templates.Windows.DynaWindow);
             // Only outbound rows dated no later than the issue date, or the document date when
             // there is none, can be picked. The time part is dropped, so any row from that day
             // qualifies.

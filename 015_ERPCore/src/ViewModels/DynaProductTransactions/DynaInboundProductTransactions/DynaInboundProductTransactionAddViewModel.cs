@@ -356,7 +356,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                 {
                     _driversSearchListViewModel = new DriversSearchListViewModel(Model.Entity.DriverId.GetValueOrDefault(), Window);
                     _driversSearchListViewModel.isAddEnabled = true;
-                    _driversSearchListViewModel.Paginator.QueryBuilder.DefaultIncludes.Add(x => x.CarrierDrivers);
+                    _driversSearchListViewModel.Paginator.QueryBuilder.DefaultIncludes.Add(nameof(Driver.CarrierDrivers));
                     // A driver is listed if they have no carrier link at all, or a live link to
                     // the current carrier. CarrierId.Value throws when no carrier is set, so a
                     // carrier must be chosen before this query runs.

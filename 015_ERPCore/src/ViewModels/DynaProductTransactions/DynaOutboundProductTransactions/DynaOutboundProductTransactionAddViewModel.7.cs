@@ -1,5 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.Properties;
+using Resources = ERP.Core.Properties.Resources;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Database;
 using ERP.Domain;
