@@ -12,7 +12,6 @@ using ERP.Core.Models.Export;
 using ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransactions;
 using ERP.Core.Components;
 using ERP.Core.Helpers;
-using ERP.Core.ViewModels.ProductTransactions;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using System;

@@ -2,7 +2,6 @@ using ERP.Core.Components;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.DynaOutboundProductTransactionRows;
 using ERP.Core.UserControls.DynaProductTransactionRows;
 using ERP.Core.UserControls.DynaProductTransactionRows.DynaOutboundProductTransactionRows;
 using ERP.Core.UserControls.ProductBomsRecap;

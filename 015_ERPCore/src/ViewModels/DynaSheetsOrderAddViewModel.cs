@@ -8,6 +8,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CasesOrders;
 using ERP.Core.UserControls.OrderExpenses;
 using ERP.Core.UserControls.SheetsOrders;
+using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.OrderExpenses;
 using ERP.Database;
 using ERP.Database.DynaSearchs;

@@ -9,6 +9,7 @@ using ERP.Core.UserControls.CasesOrders;
 using ERP.Core.UserControls.DynaSheetsOrders;
 using ERP.Core.UserControls.OrderExpenses;
 using ERP.Core.UserControls.SheetsOrders;
+using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.OrderExpenses;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Core.ViewModels.SheetsOrderRows;

@@ -16,7 +16,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ProductTransactions;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductTransactions;
-using ERP.Core.ViewModels.ProductTransactions;
 using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Domain;
@@ -814,7 +813,7 @@ namespace ERP.Core.ViewModels
                     // Those pallets are not marked printed here.
                     if (BaseHelper.IsConnected && BaseHelper.CanPrintLabel(dynaInboundProductTransactionRowModel.ProductGroup.Code))
                     {
-                        DynaConnectivityHelper.Request(dbContext, AuthenticationHelper.CurrentUser.Id, "ZEBRA#PrintLabelRow", dynaInboundProductTransactionRowModel.Entity.Id, dynaInboundProductTransactionRowModel.DynaInboundProductTransactionModel.Deposit.Code);
+                        DynaConnectivityHelper.Request(dbContext, ERP.Core.Helpers.AuthenticationHelper.CurrentUser.Id, "ZEBRA#PrintLabelRow", dynaInboundProductTransactionRowModel.Entity.Id, dynaInboundProductTransactionRowModel.DynaInboundProductTransactionModel.Deposit.Code);
                         NotificationAlert.NotificationAlertManager.Send(App.Resources.GetByKey("Entities.Pallet.Properties.PrintRequested.Label"), string.Empty, NotificationType.Success);
                     }
                     else
@@ -881,7 +880,7 @@ namespace ERP.Core.ViewModels
                             {
                                 if (BaseHelper.CanPrintLabel(pallet.Product.ProductGroup.Code))
                                 {
-                                    DynaConnectivityHelper.Request(dbContext, AuthenticationHelper.CurrentUser.Id, "ZEBRA#PrintLabelSingle", pallet.Id, null);
+                                    DynaConnectivityHelper.Request(dbContext, ERP.Core.Helpers.AuthenticationHelper.CurrentUser.Id, "ZEBRA#PrintLabelSingle", pallet.Id, null);
                                     NotificationAlert.NotificationAlertManager.Send(App.Resources.GetByKey("Entities.Pallet.Properties.PrintRequested.Label"), string.Empty, NotificationType.Success);
                                     newPallets.Remove(pallet);
                                 }

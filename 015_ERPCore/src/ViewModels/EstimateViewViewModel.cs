@@ -206,7 +206,7 @@ namespace ERP.Core.ViewModels
                     {
                         var query = SalesOrderRowsReportViewModel._getQuery(DbContext, null,
                             BomModel.Entity.ProductId, null, null, Model.Entity.CustomerId, null, null, null, null,
-                            null, new ObservableCollection<object>(), null, null, null, false);
+                            null, new ObservableCollection<object>(), null, null, null, false, null, null);
                         var rowsFromBom = query.ToList();
                         foreach (var entity in rowsFromBom)
                         {
@@ -737,7 +737,7 @@ namespace ERP.Core.ViewModels
             var quoteId = DbContext.QuoteRows.Where(x => x.Id == quoteRowId).Select(x => x.QuoteId).FirstOrDefault();
             if (!((int?)quoteId).IsNullOrZero())
             {
-                var editWindow = new EditWindow(new QuoteEdit(quoteId: quoteId), false);
+                var editWindow = new EditWindow(new QuoteEdit(null, quoteId), false);
                 editWindow.WindowState = WindowState.Maximized;
                 editWindow.SizeToContent = SizeToContent.Manual;
                 WindowsManager.OpenWindow(editWindow, "Quotes.QuoteEdit.Title.Label");

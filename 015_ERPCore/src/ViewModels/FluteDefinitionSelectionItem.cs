@@ -1,4 +1,3 @@
-using ERP.Core.UserControls.FluteDefinitions;
 using ERP.Core.ViewModels.ComboBoxItems;
 using ERP.Database;
 using System;

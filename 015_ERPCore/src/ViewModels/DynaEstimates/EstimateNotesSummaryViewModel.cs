@@ -62,7 +62,7 @@ namespace ERP.Core.ViewModels.DynaEstimates
         public QuoteNotesSummary(Quote quote, ErpDatabaseContainer dbContext, int estimateId)
         {
             var quoteModel = new QuoteModel(quote);
-            this.QuotesNotes = quoteModel.Notes;
+            this.QuotesNotes = new ObservableCollection<Note>(quoteModel.Notes);
             this.Description = App.Resources.GetByKey("Entities.Estimate.Properties.QuoteNotes.Label")+ ": " + quoteModel.FullName;
             this.QuoteRowNotesSummary = new ObservableCollection<QuoteRowNotesSummary>();
             // FirstOrDefault returns null when no row of the quote has this estimate id, and
@@ -83,7 +83,7 @@ namespace ERP.Core.ViewModels.DynaEstimates
         public QuoteRowNotesSummary(QuoteRow quoteRow, ErpDatabaseContainer dbContext)
         {
             var quoteRowModel = new QuoteRowModel(quoteRow);
-            this.QuoteRowsNotes = quoteRowModel.Notes;
+            this.QuoteRowsNotes = new ObservableCollection<Note>(quoteRowModel.Notes);
             this.Description = App.Resources.GetByKey("Entities.Estimate.Properties.QuoteRowNotes.Label") + ": " + quoteRowModel.Quote.DocumentNumber;
         }
     }

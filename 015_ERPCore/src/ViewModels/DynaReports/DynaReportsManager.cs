@@ -444,7 +444,7 @@ namespace ERP.Core.ViewModels.DynaReports
             // permission entry (default tuple, Item1 null) is shown.
             if (!string.IsNullOrWhiteSpace(userSecureField))
             {
-                var userPermission = AuthenticationHelper.CurrentUserPermissions.Find(x => x.Item1 == userSecureField);
+                var userPermission = ERP.Core.Helpers.AuthenticationHelper.CurrentUserPermissions.Find(x => x.Item1 == userSecureField);
                 
                 if (userPermission.Item1 != null && !userPermission.Item2)
                 {

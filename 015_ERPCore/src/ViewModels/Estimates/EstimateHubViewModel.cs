@@ -18,6 +18,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Estimates;
 using ERP.Core.ViewModels.Base;
+using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.Quotes;
 using ERP.Core.ViewModels.QuotesView;
@@ -575,7 +576,7 @@ public class EstimateHubViewModel : BaseViewModel
             EstimateHub = new EstimateHub(Bom);
             EstimateHub.CustomerId = CustomerId;
             EstimateHub.SeriesId = SeriesId;
-            EstimateHub.UserId = AuthenticationHelper.CurrentUser.Id;
+            EstimateHub.UserId = ERP.Core.Helpers.AuthenticationHelper.CurrentUser.Id;
             await EstimateHub.Initialize(null, currentStructureId, estimateParams);
         }
 

@@ -7,8 +7,6 @@ using Database;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.ViewModels.ConaiCodifications;
-using ERP.Core.ViewModels.Declarations;
-using ERP.Core.ViewModels.Certifications;
 using ERP.Core.ViewModels.ProductionOrderRows;
 using ERP.Core.ViewModels.PurchaseOrderRows;
 using ERP.Core.ViewModels.QuoteRows;

@@ -38,7 +38,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTran
         /// rows, closes the window itself and returns early, so the later steps (credit note check,
         /// purchase order reopen, BOM prompt, status email, charges) never run on that path.
         /// </summary>
-        protected override async Task<bool> _save()
+        public override async Task<bool> SaveAsync()
         {
         // The same Yes/No labels are shared by every confirmation dialog below, so a Negative
         // result always means the user chose No.

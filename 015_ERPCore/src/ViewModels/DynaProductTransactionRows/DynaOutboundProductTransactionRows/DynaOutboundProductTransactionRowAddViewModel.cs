@@ -16,7 +16,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Products;
-using ERP.Core.ViewModels.ProductTransactions;
 using System.Windows.Media.Imaging;
 using Notification.Wpf;
 

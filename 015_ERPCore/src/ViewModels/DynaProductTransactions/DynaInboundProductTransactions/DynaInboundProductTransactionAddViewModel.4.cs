@@ -10,8 +10,6 @@ using ERP.Core.UserControls.PalletMovements;
 using ERP.Core.UserControls.ProductTransactionChildren;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.PalletMovements;
-using ERP.Core.ViewModels.ProductTransactions;
-using ERP.Core.ViewModels.PurchaseOrders;
 using ERP.Core.ViewModels.Suppliers;
 using ERP.Database;
 using ERP.Domain;

@@ -1,6 +1,7 @@
 using DynaConnect.DynapackIO.Serialization.ObjectModels;
 using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.BomsViews;
+using ERP.Core.ViewModels.CustomersDestinations;
 using System;
 using System.Windows.Controls;
 using System.Windows.Threading;

@@ -4,6 +4,7 @@ using System.Linq;
 using ERP.Core.Components;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
+using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.PalletTypes;
 using ERP.Core.ViewModels.QualitiesView;
 using ERP.Database;

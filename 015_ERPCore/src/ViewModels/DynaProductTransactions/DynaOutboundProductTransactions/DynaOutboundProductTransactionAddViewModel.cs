@@ -7,6 +7,7 @@ using System.Linq.Expressions;
 using ERP.Core.Helpers;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
+using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Core.ViewModels.Deadlines;

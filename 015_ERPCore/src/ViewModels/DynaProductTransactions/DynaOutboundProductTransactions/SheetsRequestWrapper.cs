@@ -2,6 +2,7 @@ using DynaConnect.DynapackIO.Serialization.ObjectModels;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
+using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.QualitiesView;
 using ERP.Database;
 using ERP.Database.DynaSearchs;

@@ -449,7 +449,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductT
             {
                 DbContext.Entry(Model.Entity).Reload();
                 DbContext.Entry(Model.Entity).Collection(x => x.ProductTransactionRows).Load();
-                TransformationProductTransactionRowsInnerEditableListViewModel.ReloadModelsList();
+                TransformationProductTransactionRowsInnerEditableListViewModel.ReloadModelsList(null);
             });
         }
 

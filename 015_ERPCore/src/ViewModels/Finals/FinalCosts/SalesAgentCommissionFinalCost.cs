@@ -37,7 +37,8 @@ namespace ERP.Core.ViewModels.Finals.FinalCosts
 
             var commissionPercent =
                 SalesAgentCommissionAdjustmentModel.GetSalesAgentCommissionAdjustment(customer.SalesAgentId.Value,
-                    productCategoryId, customer.Id, productionOrderRow.ProductId);
+                    productCategoryId, customer.Id, productionOrderRow.ProductId,
+                    DbContext.Orders.Where(x => x.Id == productionOrderRow.OrderId).Select(x => x.SeriesId).FirstOrDefault());
 
             // The result equals total × percent / 100: a total of 1000 at 5% gives a base of 950
             // and a commission of 50.
