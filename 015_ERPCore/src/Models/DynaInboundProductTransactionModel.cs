@@ -1381,7 +1381,7 @@ namespace ERP.Core.Models
         {
             get
             {
-                return ProductTransactionsHelpers.GetGrossWeight(Entity.Id);
+                return ProductTransactionHelpers.GetGrossWeight(Entity.Id);
             }
         }
 
@@ -1474,6 +1474,17 @@ namespace ERP.Core.Models
                 }
                 return _parsedModelsList;
             }
+        }
+
+        /// <summary>
+        /// The document as JSON (references back to it left out), as traced with the document.
+        /// </summary>
+        public string JsonString()
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(Entity, new Newtonsoft.Json.JsonSerializerSettings
+            {
+                ReferenceLoopHandling = Newtonsoft.Json.ReferenceLoopHandling.Ignore
+            });
         }
 
         public bool HasPalletMovements

@@ -105,12 +105,12 @@ namespace ERP.Core.ViewModels
             // Results show 5 per page with up to 7 page indexes, sorted by Code by default.
             Paginator = new Paginator<CostCenter>(
                   queryBuilder
-                , resultsPerPage: 5
-                , maxPagesIndexesShowed: 7
+                , pageSize: 5
+                , pagesDisplayLimit: 7
                 , sorter: new Sorter<CostCenter>
                       (new List<SortableField<CostCenter>>
                   {
-                      new SortableField<CostCenter>(entity => entity.Code, isDefaultField: true, direction: 0),
+                      new SortableField<CostCenter>(entity => entity.Code, direction: 0),
                       new SortableField<CostCenter>(entity => entity.Description),
                       new SortableField<CostCenter>(entity => entity.Department),
                       new SortableField<CostCenter>(entity => entity.Plant)
