@@ -340,8 +340,14 @@ namespace ERP.Core.ViewModels
 
         #endregion
 
-        public PurchaseRequestsEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
+        /// <summary>
+        /// Whether the list's search and action buttons are shown.
+        /// </summary>
+        public bool IsSearchAllowed { get; }
+
+        public PurchaseRequestsEditableListViewModel(bool shouldPaginate = true, bool isSearchAllowed = true) : base(shouldPaginate)
         {
+            IsSearchAllowed = isSearchAllowed;
             FilterViewModel = new PurchaseRequestsFilterViewModel(() => { Filter(); });
 
             // These are the navigation paths eagerly loaded with each request. The grid and the

@@ -891,7 +891,7 @@ namespace ERP.Core.ViewModels
             Model.Delete(App.DatabaseContext);
             SourceEditableListViewModel.ModelsList.Remove(Model);
             NotifyPropertyChanged(nameof(SourceEditableListViewModel));
-            (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).Model.NotifyPropertyChanged(nameof(ProductTransactionRowModel.HasRows));
+            (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).Model.NotifyPropertyChanged(nameof(ProductTransactionModel.HasRows));
             (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).Model.Entity.NotifyPropertyChanged(nameof(ProductTransactionRow.Deposit));
 
             if (Model.IsTransfer)

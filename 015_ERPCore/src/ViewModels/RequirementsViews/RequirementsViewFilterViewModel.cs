@@ -284,7 +284,7 @@ namespace ERP.Core.ViewModels.RequirementsViews
                 new FilterableViewField<RequirementItem>(GetStartDateExpression(), Properties.Resources.Entities_Default_Properties_From_Label,            false, true),
                 new FilterableViewField<RequirementItem>(GetEndDateExpression(),   Properties.Resources.Entities_Default_Properties_To_Label,               false, true)
             };
-            if (_requirementListTypeEnum == RequirementListTypeEnum.Paper)
+            if (_requirementListTypeEnum == RequirementListTypeEnum.Purchase)
             {
                 // The raw-material switch is offered only on these installation kinds. It keeps
                 // only rows whose ProductTypeId is the paper-roll type.
