@@ -174,7 +174,7 @@ namespace ERP.Core.ViewModels
             Sorter<ReservationRow> sorter = new(fields);
 
             // Initializes the paginator
-            Paginator = new(queryBuilder, 15, 7, sorter: sorter);
+            Paginator = new Paginator<ReservationRow>(queryBuilder, 15, 7, sorter: sorter);
         }
 
         /// <summary>

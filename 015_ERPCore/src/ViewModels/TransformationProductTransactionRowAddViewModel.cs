@@ -145,7 +145,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_depositsEditableListViewModel == null)
                 {
-                    _depositsEditableListViewModel = new DynaDepositsEditableListViewModel(allowAddRemove: false);
+                    _depositsEditableListViewModel = new DynaDepositsEditableListViewModel(false);
                 }
 
                 return _depositsEditableListViewModel;
@@ -190,7 +190,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_productGroupsEditableListViewModel == null)
                 {
-                    _productGroupsEditableListViewModel = new ProductGroupsEditableListViewModel(allowAddRemove: false);
+                    _productGroupsEditableListViewModel = new ProductGroupsEditableListViewModel(false);
                 }
 
                 return _productGroupsEditableListViewModel;
@@ -209,7 +209,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_productCategoriesEditableListViewModel == null)
                 {
-                    _productCategoriesEditableListViewModel = new ProductCategoriesEditableListViewModel(allowAddRemove: false);
+                    _productCategoriesEditableListViewModel = new ProductCategoriesEditableListViewModel(false);
                 }
 
                 return _productCategoriesEditableListViewModel;
@@ -228,7 +228,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_measureUnitsEditableListViewModel == null)
                 {
-                    _measureUnitsEditableListViewModel = new MeasureUnitsEditableListViewModel(allowAddRemove: false);
+                    _measureUnitsEditableListViewModel = new MeasureUnitsEditableListViewModel(false);
                 }
 
                 return _measureUnitsEditableListViewModel;

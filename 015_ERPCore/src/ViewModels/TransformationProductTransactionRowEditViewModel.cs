@@ -892,7 +892,7 @@ namespace ERP.Core.ViewModels
             SourceEditableListViewModel.ModelsList.Remove(Model);
             NotifyPropertyChanged(nameof(SourceEditableListViewModel));
             (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).Model.NotifyPropertyChanged(nameof(ProductTransactionModel.HasRows));
-            (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).Model.Entity.NotifyPropertyChanged(nameof(ProductTransactionRow.Deposit));
+            (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).Model.Entity.NotifyPropertyChanged(nameof(ProductTransaction.Deposit));
 
             if (Model.IsTransfer)
             {

@@ -106,7 +106,7 @@ namespace ERP.Core.ViewModels
                     // The list is built on first access and the same instance is reused
                     // afterwards; the constructors read it to find the translated name of the mode
                     // id.
-                    _modeComboBoxItemsListViewModel = new ComboBoxItemsListViewModel("TransformationTypes", nameof(ComboBoxItem.Name));
+                    _modeComboBoxItemsListViewModel = new ComboBoxItemsListViewModel("TransformationTypes", nameof(Database.ComboBoxItem.Name));
                 }
 
                 return _modeComboBoxItemsListViewModel;

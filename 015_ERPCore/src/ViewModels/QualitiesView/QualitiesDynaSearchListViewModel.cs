@@ -144,11 +144,11 @@ namespace ERP.Core.ViewModels.QualitiesView
                     // same arguments are used for each item below, so the costs compare like for
                     // like.
                     compareItemCost = await Models.PaperTypeCatalogModel.CalulateCostAsync(
-                       paperTypeId: CompareQualityItem.Id,
-                       measurementUnitQuantity: 1,
-                       width: 1000,
-                       height: 1000,
-                       costAId: Models.CostModel.CostAId,
+                       qualityId: CompareQualityItem.Id,
+                       quantity: 1,
+                       sheetWidth: 1000,
+                       sheetLength: 1000,
+                       costId: Models.CostModel.CostAId,
                        dbContext: dbContext,
                        startDate: DateTime.Today,
                        endDate: DateTime.Today);
@@ -179,11 +179,11 @@ namespace ERP.Core.ViewModels.QualitiesView
                         else
                         {
                             var itemCost = await Models.PaperTypeCatalogModel.CalulateCostAsync(
-                                paperTypeId: item.Id,
-                                measurementUnitQuantity: 1,
-                                width: 1000,
-                                height: 1000,
-                                costAId: Models.CostModel.CostAId,
+                                qualityId: item.Id,
+                                quantity: 1,
+                                sheetWidth: 1000,
+                                sheetLength: 1000,
+                                costId: Models.CostModel.CostAId,
                                 dbContext: dbContext,
                                 startDate: DateTime.Today,
                                 endDate: DateTime.Today);

@@ -28,7 +28,6 @@ namespace ERP.Core.ViewModels.QuoteRows
                                 App.Resources.GetByKey("Entities.Default.Properties.DocumentNumber.Label"),
                                 true,
                                 false,
-                                null,
                                 null
                         ),
                         new FilterableDynaSearchField<QuoteRowDynaSearchItem>(
@@ -36,7 +35,6 @@ namespace ERP.Core.ViewModels.QuoteRows
                                 App.Resources.GetByKey("Entities.ProductStock.Properties.Holder.Label"),
                                 false,
                                 false,
-                                null,
                                 null
                         ),
                         new FilterableDynaSearchField<QuoteRowDynaSearchItem>(
@@ -44,7 +42,6 @@ namespace ERP.Core.ViewModels.QuoteRows
                                 App.Resources.GetByKey("Entities.ProductionOrderRow.Properties.OrderDocumentNumber.Label"),
                                 false,
                                 false,
-                                null,
                                 null
                         ),
                         new FilterableDynaSearchField<QuoteRowDynaSearchItem>(
@@ -52,7 +49,6 @@ namespace ERP.Core.ViewModels.QuoteRows
                                 App.Resources.GetByKey("Entities.Product.Properties.Code.Label"),
                                 true,
                                 false,
-                                null,
                                 null
                         ),
                         new FilterableDynaSearchField<QuoteRowDynaSearchItem>(
@@ -60,7 +56,6 @@ namespace ERP.Core.ViewModels.QuoteRows
                                 App.Resources.GetByKey("Entities.Quality.Properties.Product.Label"),
                                 true,
                                 false,
-                                null,
                                 null
                         )
 

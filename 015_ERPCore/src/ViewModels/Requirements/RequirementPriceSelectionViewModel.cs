@@ -471,14 +471,14 @@ namespace ERP.Core.ViewModels.Requirements
                     return DbContext.PurchaseOrderRows.Where(x => !x.IsDeleted)
                     .Where(x => x.Description1 == Description1).Where(x => x.Description2 == Description2)
                     .Where((x) => FilterBySupplier ? x.PurchaseOrder.SupplierId == SupplierId : true)
-                    .Where((x) => ShowOnlyOpen ? !x.IsClosed : true)
+                    .Where((x) => ShowOnlyOpen ? x.IsClosed != true : true)
                     .OrderByDescending(x => x.PurchaseOrder.DocumentDate).AsNoTracking().Include(x => x.PurchaseOrder.Supplier).Include(x => x.Product.MainMeasureUnit).Include(x => x.InvoiceMeasureUnit).Include(x => x.Product.ProductGroup)
                     .ToList();
                 }
 
                 return DbContext.PurchaseOrderRows.Where(x => !x.IsDeleted).Where(x => x.ProductId == ProductId).
                 Where((x) => FilterBySupplier ? x.PurchaseOrder.SupplierId == SupplierId : true)
-                .Where((x) => ShowOnlyOpen ? !x.IsClosed : true)
+                .Where((x) => ShowOnlyOpen ? x.IsClosed != true : true)
                 .OrderByDescending(x => x.PurchaseOrder.DocumentDate).AsNoTracking().Include(x => x.PurchaseOrder.Supplier).Include(x => x.Product.MainMeasureUnit).Include(x => x.InvoiceMeasureUnit).Include(x => x.Product.ProductGroup)
                 .ToList();
             }, _currentCancellationToken);

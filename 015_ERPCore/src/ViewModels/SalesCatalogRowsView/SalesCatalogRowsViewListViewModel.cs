@@ -520,7 +520,7 @@ namespace ERP.Core.ViewModels.SalesCatalogRowsView
         {
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             { 
-                var sensibleMenuItem = Domain.Helpers.SensibleMenuItemHelper.GetSensibleUserMenuItem(new List<string>() { "ERP.Core.UserControls.SalesCatalogRows.SalesCatalogRowsEditableList", "ERP.Core.UserControls.SalesCatalogRowsView.SalesCatalogRowsViewList" });
+                var sensibleMenuItem = Models.SensibleMenuItemHelper.GetSensibleUserMenuItem(new List<string>() { "ERP.Core.UserControls.SalesCatalogRows.SalesCatalogRowsEditableList", "ERP.Core.UserControls.SalesCatalogRowsView.SalesCatalogRowsViewList" });
                 if (sensibleMenuItem == null || sensibleMenuItem.CanAdd)
                 {
                     return true;

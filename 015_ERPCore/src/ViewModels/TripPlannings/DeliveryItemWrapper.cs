@@ -454,7 +454,7 @@ namespace ERP.Core.ViewModels.TripPlannings
                 foreach (var deposit in availableDeposits)
                 {
                     //we are going to query stock directly from the database, for that date, for that deposit
-                    decimal stock = await ProductTransactionHelpers.GetProductCurrentStockAsync(dbContext, DeliveryItem.ProductId, DateTime.Today, depositId: deposit.Id, customerOrderRowId: DeliveryItem.Id, palletCountingMode: false);
+                    decimal stock = await ProductTransactionHelpers.GetProductCurrentStockAsync(dbContext, DeliveryItem.ProductId, DateTime.Today, depositId: deposit.Id, deliveryId: DeliveryItem.Id);
 
                     action(deposit, stock);
                 }
