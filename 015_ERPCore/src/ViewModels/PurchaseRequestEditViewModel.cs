@@ -1158,7 +1158,7 @@ namespace ERP.Core.ViewModels
                 {
                     this.Window.Close();
                 }
-            }, onWindowClosing: _onAddClosing);
+            }, willCloseEvent: _onAddClosing);
 
             // The busy flag is cleared once the add window has been opened.
             Dispatcher.CurrentDispatcher.Invoke(() =>

@@ -393,7 +393,7 @@ namespace ERP.Core.ViewModels
 
             Paginator = new Paginator<PurchaseRequest>(queryBuilder, sorter: sorter);
 
-            DynaExportViewModel = new PurchaseRequestsExportViewModel(Paginator);
+            DynaExportViewModel = new PurchaseRequestsExportViewModel(Paginator as Paginator<PurchaseRequest>);
 
             // The first page is loaded as soon as the view model is built.
             Filter();

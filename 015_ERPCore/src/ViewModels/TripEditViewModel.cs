@@ -418,7 +418,7 @@ namespace ERP.Core.ViewModels
 
         public override void OpenAdditionalFields(object param)
         {
-            var additionalFieldsViewModel = new AdditionalFieldsViewModel<Trip, TripModel>(DbContext.AdditionalFieldDefinitions, DbContext.AdditionalFields, this.Model, isCopy: false);
+            var additionalFieldsViewModel = new AdditionalFieldsViewModel<Trip, TripModel>(DbContext.AdditionalFieldDefinitions, DbContext.AdditionalFields, this.Model);
             additionalFieldsViewModel.ViewMode = !IsEditable;
             var additionalFieldsWindow = new AdditionalFieldsWindow(additionalFieldsViewModel);
             WindowsManager.OpenWindowDialog(additionalFieldsWindow, Window, Core.Properties.Resources.AdditionalFields_InlineEditableList_Title_Label);

@@ -1,4 +1,3 @@
-using TripFormUserControl = ERP.Core.UserControls.Trips.Forms.FormUserControl;
 
 namespace ERP.Core.ViewModels;
 

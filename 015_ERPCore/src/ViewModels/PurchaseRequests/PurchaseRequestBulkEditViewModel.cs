@@ -1103,7 +1103,7 @@ public class PurchaseRequestBulkEditViewModel : BaseViewModel
                 // Both closing handlers are detached first so Close below is not cancelled again
                 // by this handler or the window's own.
                 window.Closing -= _onAddClosing;
-                window.Closing -= ((DynaWindow)window).DynaWindow_Closing;
+                window.Closing -= window.DynaWindow_Closing;
                 window.Close();
             }
         }

@@ -1139,7 +1139,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                         NegativeButtonText = App.Resources.GetByKey("Default.Actions.No.Button.Text")
                     };
 
-                    var caso = await DialogManager.ShowMessageAsync(DynaWindow.CurrentWindow,
+                    var caso = await DialogManager.ShowMessageAsync(Window,
                         App.Resources.GetByKey("PurchaseRequestsView.OpenBulkEdit.Text"), string.Empty,
                         MessageDialogStyle.AffirmativeAndNegative, settings);
 
@@ -1459,7 +1459,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                     var attachmentType = dbContext.AttachmentTypes.AsNoTracking().Where(x => x.EntityName == "PurchaseRequest" && x.IsDeleted == false).FirstOrDefault();
                     // With attachAndWriteFile set, the file is written under the attachment type's
                     // base path; when no attachment type exists that path is null.
-                    var filePath = await exporter.ExportTask(pdfModel, absolutePath: attachmentType?.AbsoluteBasePath, fileTargetPath: null, progress: new Progress<int>(), convertPdfToPng: false, attachAndWriteFile: true);
+                    var filePath = await exporter.ExportTask(pdfModel, basePath: attachmentType?.AbsoluteBasePath, customFileName: null, progress: new Progress<int>());
                     PdfUtils.SetPageNumbers(filePath, 1, App.Resources);
                     files.Add(filePath);
 

@@ -150,8 +150,8 @@ namespace ERP.Core.ViewModels.QualitiesView
                        sheetLength: 1000,
                        costId: Models.CostModel.CostAId,
                        dbContext: dbContext,
-                       startDate: DateTime.Today,
-                       endDate: DateTime.Today);
+                       effectiveDate: DateTime.Today,
+                       expirationDate: DateTime.Today);
                 }
 
                 foreach (var item in ItemsCollection)
@@ -185,8 +185,8 @@ namespace ERP.Core.ViewModels.QualitiesView
                                 sheetLength: 1000,
                                 costId: Models.CostModel.CostAId,
                                 dbContext: dbContext,
-                                startDate: DateTime.Today,
-                                endDate: DateTime.Today);
+                                effectiveDate: DateTime.Today,
+                                expirationDate: DateTime.Today);
                             item.ShouldSeePriceStopLight = CompareQualityItem != null &&
                                                            itemCost <= compareItemCost;
                         }

@@ -628,7 +628,7 @@ namespace ERP.Core.ViewModels.TripRowPallets
                         // the removed row's position.
                         TripRowPallet newEntity = new TripRowPallet();
                         newEntity.PalletId = db.Id;
-                        newEntity.Quantity = db.Quantity.GetValueOrDefault();
+                        newEntity.Quantity = db.Quantity;
                         TripRowPalletModel newModel = new TripRowPalletModel(newEntity);
                         TripRowPalletCollectionItemViewModels.Add(new TripRowPalletCollectionItemViewModel(newModel, Window, DbContext, this, UpdatePropertiesData));
                     }
