@@ -61,7 +61,7 @@ namespace ERP.Core.ViewModels
 
         private Dictionary<SubcontractorWork, string> _bomRoutingMachineSubcontractorWorks;
 
-        private List<SimilarRequirementItem> _similarRequirementItems;
+        private List<Requirements.SimilarRequirementItem> _similarRequirementItems;
 
         #endregion
 
@@ -588,13 +588,13 @@ namespace ERP.Core.ViewModels
             }
         }
 
-        public List<SimilarRequirementItem> SimilarRequirementItems
+        public List<Requirements.SimilarRequirementItem> SimilarRequirementItems
         {
             get
             {
                 if (_similarRequirementItems == null)
                 {
-                    _similarRequirementItems = new List<SimilarRequirementItem>();
+                    _similarRequirementItems = new List<Requirements.SimilarRequirementItem>();
                 }
 
                 return _similarRequirementItems;
@@ -1891,7 +1891,7 @@ namespace ERP.Core.ViewModels
 
             if (requirementBom != null)
             {
-                SimilarRequirementItems.Add(new SimilarRequirementItem
+                SimilarRequirementItems.Add(new Requirements.SimilarRequirementItem
                 {
                     HasSameDimensions = true,
                     Requirement = Model.Entity,
@@ -1916,7 +1916,7 @@ namespace ERP.Core.ViewModels
 
                     if (bomToCheck != null && _checkItems(requirementBom, bomToCheck))
                     {
-                        SimilarRequirementItems.Add(new SimilarRequirementItem
+                        SimilarRequirementItems.Add(new Requirements.SimilarRequirementItem
                         {
                             HasSameDimensions = requirementBom.BomDetail.SheetWidth == bomToCheck.BomDetail.SheetWidth && requirementBom.BomDetail.SheetLength == bomToCheck.BomDetail.SheetLength,
                             Requirement = requirement,
