@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using ERP.Core.ViewModels.DynaEstimates.CostsInfos;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Utilities.MathExtensions;
@@ -259,6 +258,15 @@ namespace ERP.Core.Models;
             using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
             return dbContext.Orders.Where(x => x.Id == Entity.ProductionOrderId).Select(x => x.DocumentNumber).FirstOrDefault();
         }
+    }
+
+    /// <summary>
+    /// The stock of a product held for a production order row, in one deposit when given.
+    /// </summary>
+    public static decimal ProductionOrderRowStock(int productId, int productionOrderRowId, int? depositId = null)
+    {
+        using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+        return ERP.Domain.Helpers.StocksHelpers.GetProductCurrentStock(false, productId, null, dbContext, depositId: depositId, productionOrderRowId: productionOrderRowId);
     }
 
     public int JobNumber => Entity.JobNumber;
