@@ -77,7 +77,7 @@ namespace ERP.Core.ViewModels
                 {
                     // The line's current deposit is always passed in so the combo still shows it
                     // even when the user could not otherwise pick it.
-                    _depositsComboItems = ProductTransactionHelpers.GetUserAvailableDeposits(currentDepositId: Model.Entity.DepositId);
+                    _depositsComboItems = ProductTransactionHelpers.GetUserAvailableDeposits(currentDepositId: Model.Entity.DepositId.GetValueOrDefault());
                 }
                 return _depositsComboItems;
             }

@@ -47,7 +47,7 @@ namespace ERP.Core.ViewModels
                 {
                     // The line's current deposit is always included so an existing value stays
                     // selectable.
-                    _depositsComboItems = ProductTransactionHelpers.GetUserAvailableDeposits(currentDepositId: Model.Entity.DepositId);
+                    _depositsComboItems = ProductTransactionHelpers.GetUserAvailableDeposits(currentDepositId: Model.Entity.DepositId.GetValueOrDefault());
                 }
                 return _depositsComboItems;
             }

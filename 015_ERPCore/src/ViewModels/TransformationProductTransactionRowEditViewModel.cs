@@ -418,7 +418,7 @@ namespace ERP.Core.ViewModels
                     if (Model.Entity.ProductTransactionRowPallets.Count > 0)
                     {
                         Model.AssignDepositLocationId = false;
-                        Model.DepositLocationId = Model.Entity.ProductTransactionRowPallets.First().Pallet.DepositLocationId;
+                        Model.DepositLocationId = Model.Entity.ProductTransactionRowPallets.First().Pallet.DepositLocationId.GetValueOrDefault();
                         // Raising Quantity on the first pallet makes the Model's pallet handler
                         // recompute totals from the pallets already attached.
                         Model.Entity.ProductTransactionRowPallets.First().NotifyPropertyChanged(nameof(ProductTransactionRowPallet.Quantity));

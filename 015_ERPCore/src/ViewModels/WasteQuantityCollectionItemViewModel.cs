@@ -86,7 +86,7 @@ namespace ERP.Core.ViewModels
         {
             // Gets and sets the entity directly, so the value is unchecked here; the owner is told
             // so it can re-evaluate whether every reason is filled in.
-            get => Model.Entity.WasteReasonId;
+            get => Model.Entity.WasteReasonId.GetValueOrDefault();
             set
             {
                 Model.Entity.WasteReasonId = value;

@@ -997,7 +997,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
             var userProductGroupIds = AuthenticationHelper.GetUserProductGroups();
             if (userProductGroupIds.Any())
             {
-                DefaultWhereExpressions.Add((entity) => userProductGroupIds.Contains(entity.ProductGroupId));
+                DefaultWhereExpressions.Add((entity) => userProductGroupIds.Contains(entity.ProductGroupId.Value));
             }
             BuildList();
         }

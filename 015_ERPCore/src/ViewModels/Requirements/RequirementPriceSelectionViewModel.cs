@@ -45,7 +45,7 @@ namespace ERP.Core.ViewModels.Requirements
         /// estimate parameter. Exactly one of the three is set by each constructor. The last
         /// operand is read without a null check, so in estimate mode the other two must be null.
         /// </summary>
-        public int ProductId => RequirementModel?.Entity.ProductId ?? PurchaseOrderRowModel?.Entity?.ProductId ?? EstimateMachineMaterialParam.ProductId;
+        public int ProductId => RequirementModel?.Entity.ProductId ?? PurchaseOrderRowModel?.Entity?.ProductId ?? EstimateMachineMaterialParam.ProductId.GetValueOrDefault();
         public int QualityId;
         public decimal MainQuantity => RequirementModel?.Entity.MainQuantity ?? PurchaseOrderRowModel?.Entity?.MainQuantity ?? EstimateMachineMaterialParam.Quantity;
         public int InvoiceMeasureUnitId
@@ -763,7 +763,7 @@ namespace ERP.Core.ViewModels.Requirements
                 // Cambio en el caso que sea otra unidad de medida de facturación
                 if (InvoiceMeasureUnitId != purchaseOrderRow.InvoiceMeasureUnitId)
                 {
-                    InvoiceMeasureUnitId = purchaseOrderRow.InvoiceMeasureUnitId;
+                    InvoiceMeasureUnitId = purchaseOrderRow.InvoiceMeasureUnitId.GetValueOrDefault();
                 }
 
                 InvoiceValuePerUnit = purchaseOrderRow.InvoiceValuePerUnit;
@@ -802,7 +802,7 @@ namespace ERP.Core.ViewModels.Requirements
 
                 if (InvoiceMeasureUnitId != purchaseCatalogRow.PurchaseCatalog.MeasureUnitId)
                 {
-                    InvoiceMeasureUnitId = purchaseCatalogRow.PurchaseCatalog.MeasureUnitId;
+                    InvoiceMeasureUnitId = purchaseCatalogRow.PurchaseCatalog.MeasureUnitId.GetValueOrDefault();
                 }
                 InvoiceValuePerUnit = purchaseCatalogRow.ValuePerUnit;
             }

@@ -433,7 +433,7 @@ namespace ERP.Core.ViewModels.Requirements
 
                 if (!BomModel.Entity.PurchaseSupplierId.IsNullOrZero())
                 {
-                    var purchaseResult = Domain.Helpers.CatalogHelpers.PurchaseCatalogRowHelper.GetCatalogPrice(DateTime.Today, DateTime.Today, BomModel.Entity.PurchaseSupplierId, 0,
+                    var purchaseResult = Domain.Helpers.CatalogHelpers.PurchaseCatalogRowHelper.GetCatalogPrice(DateTime.Today, DateTime.Today, BomModel.Entity.PurchaseSupplierId.Value, 0,
                     productId, quantity, 0);
 
                     requirement = BuildRequirement(productId, quantity, BomModel.Entity.PurchaseSupplierId,
@@ -886,7 +886,7 @@ namespace ERP.Core.ViewModels.Requirements
                     NumberIn = numberIn,
                     NumberOut = numberOut,
                     SubcontractorWorkId = subContractorWorkId,
-                    Sequence = sequence,
+                    Sequence = sequence.GetValueOrDefault(),
                     PlantId = plantId,
                     CanBePurchased = canBePurchased
                 };
@@ -914,7 +914,7 @@ namespace ERP.Core.ViewModels.Requirements
                 // invoicing is always in the alternative unit.
                 if (requirement.MainMeasureUnitId == requirement.AlternativeMeasureUnitId)
                 {
-                    requirement.InvoiceMeasureUnitId = requirement.MainMeasureUnitId;
+                    requirement.InvoiceMeasureUnitId = requirement.MainMeasureUnitId.GetValueOrDefault();
                 }
                 else
                 {
@@ -970,7 +970,7 @@ namespace ERP.Core.ViewModels.Requirements
                     }
                     else
                     {
-                        if (MeasureUnitsHelpers.TryConvert(productId, requirement.InvoiceMeasureUnitId, requirement.MainMeasureUnitId, product.Dimension1 ?? 0,
+                        if (MeasureUnitsHelpers.TryConvert(productId, requirement.InvoiceMeasureUnitId, requirement.MainMeasureUnitId.GetValueOrDefault(), product.Dimension1 ?? 0,
                         product.Dimension2 ?? 0, product.Grammage ?? 0, quantity, out decimal result))
                         {
                             requirement.MainQuantity = Math.Round(result, product.ProductGroup.DecimalsNumber);

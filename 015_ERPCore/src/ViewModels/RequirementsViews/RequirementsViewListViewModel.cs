@@ -1022,7 +1022,7 @@ namespace ERP.Core.ViewModels.RequirementsViews
                             corrugatedSheetQualityCatalogResult = CorrugatedSheetQualityCatalogHelper.GetCatalogPrice(
                                 DbContext,
                                 rowModel.Quality.Id,
-                                purchaseOrderModel.Entity.SupplierId,
+                                purchaseOrderModel.Entity.SupplierId.GetValueOrDefault(),
                                 groupItem.Sum(x => x.Entity.MainQuantity),
                                 rowModel.Entity.MainMeasureUnitId,
                                 rowModel.Entity.Dimension1,
@@ -1420,7 +1420,7 @@ namespace ERP.Core.ViewModels.RequirementsViews
         /// </summary>
         bool CanCreateProductionOrderRows()
         {
-            return ItemsCollection.Any(x => x.IsSelected && x.Type == 1 && RequirementModel.AvailableStatus.Contains(x.StatusId));
+            return ItemsCollection.Any(x => x.IsSelected && x.Type == 1 && RequirementModel.AvailableStatus.Contains(x.StatusId.GetValueOrDefault()));
         }
 
         public async Task CreateProductionOrderRows()
