@@ -758,7 +758,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
             {
                 return false; 
             }
-            if (ItemsCollection.Where(x => (bool)x.IsSelected).Any(x => PurchaseRequestModel.IsUnavailable(x.Id, true)))
+            if (ItemsCollection.Where(x => (bool)x.IsSelected).Any(x => PurchaseRequestModel.IsUnavailable(x.Id)))
             {
                 return false;
             }
