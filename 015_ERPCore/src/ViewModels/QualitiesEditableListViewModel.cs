@@ -130,7 +130,7 @@ namespace ERP.Core.ViewModels
                 nameof(Quality.Innerliner2),
                 nameof(Quality.Flute3),
                 nameof(Quality.Innerliner3),
-                $"{nameof(Quality.Outerliner)}.{nameof(Quality.ColorIdComboBoxItem)}",
+                $"{nameof(Quality.Outerliner)}.{nameof(PaperType.ColorIdComboBoxItem)}",
             };
 
             IQueryBuilder<Quality> qualityQueryBuilder = new QueryBuilder<Quality>(
@@ -274,7 +274,7 @@ namespace ERP.Core.ViewModels
         {
             // The stored Type decides the editor; every non-bag type opens the box editor,
             // maximized.
-            if (model.Entity.Type == (int)QualityTypeOptions.Bag)
+            if (model.Entity.Type == (int)QualityType.Bag)
             {
                 WindowsManager.OpenWindow(
                     new EditWindow(
