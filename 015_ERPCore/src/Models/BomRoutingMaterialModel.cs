@@ -8,7 +8,7 @@ using ERP.Domain.Components;
 
 namespace ERP.Core.Models
 {
-    public class BomRoutingMaterialModel : BaseModel<BomRoutingMaterial, IGenericTable<ITableField>>
+    public partial class BomRoutingMaterialModel : BaseModel<BomRoutingMaterial, IGenericTable<ITableField>>
     {
         public BomRoutingMaterialModel() : base() { }
         public BomRoutingMaterialModel(BomRoutingMaterial entity) : base(entity ?? new BomRoutingMaterial()) { }
@@ -86,37 +86,6 @@ namespace ERP.Core.Models
         {
             Entity.Quantity = machineInkQuantity * (Entity.Coverage ?? 0);
             NotifyPropertyChanged(nameof(Entity.Quantity));
-        }
-
-        /// <summary>
-        /// The coverage from the covered area (cm²) over the sheet's or the piece's area: sizes are
-        /// millimetres, so width by length over 100 gives cm². Nothing changes without an area.
-        /// </summary>
-        public void CalculateCoverage(BomModel bomModel)
-        {
-            if (bomModel == null)
-            {
-                return;
-            }
-
-            if (Entity.SheetCoverageCmq.HasValue)
-            {
-                decimal sheetCmq = (decimal)bomModel.SheetWidth * bomModel.SheetLength / 100;
-                if (sheetCmq != 0)
-                {
-                    Entity.Coverage = Entity.SheetCoverageCmq.Value / sheetCmq;
-                }
-            }
-            else if (Entity.PieceCoverageCmq.HasValue)
-            {
-                decimal pieceCmq = (decimal)bomModel.PieceWidth * bomModel.PieceLength / 100;
-                if (pieceCmq != 0)
-                {
-                    Entity.Coverage = Entity.PieceCoverageCmq.Value / pieceCmq;
-                }
-            }
-
-            NotifyPropertyChanged(nameof(Entity.Coverage));
         }
     }
 }

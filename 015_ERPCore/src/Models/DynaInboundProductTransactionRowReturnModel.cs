@@ -913,6 +913,40 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
+        /// Adds a new pallet of the given quantity to the row (its SSCC is given on save) and
+        /// counts it in the row's pallets.
+        /// </summary>
+        public ProductTransactionRowPallet AddPallet(decimal quantity)
+        {
+            Pallet pallet = new Pallet
+            {
+                Sscc = string.Empty,
+                Barcode = string.Empty,
+                ProductId = Entity.ProductId,
+                InboundProductTransactionRow = Entity,
+                ProductionOrderRowId = Entity.ProductionOrderRowId,
+                OriginalProductionOrderRowId = Entity.ProductionOrderRowId,
+                CertificationId = Entity.CertificationId,
+                DeclarationId = Entity.DeclarationId,
+                DepositLocationId = DepositLocationId,
+                Quantity = quantity,
+            };
+
+            var productTransactionRowPallet = new ProductTransactionRowPallet
+            {
+                ProductTransactionRow = Entity,
+                Pallet = pallet,
+                Quantity = quantity
+            };
+
+            Entity.ProductTransactionRowPallets.Add(productTransactionRowPallet);
+            Entity.UdcNumber++;
+            NotifyPropertyChanged("UdcNumber");
+
+            return productTransactionRowPallet;
+        }
+
+        /// <summary>
         /// The count of the transaction's rows of the same kind; pallet movement rows count
         /// negatively, so they never collide with normal rows.
         /// </summary>

@@ -6,10 +6,8 @@ using ERP.Domain;
 
 namespace ERP.Core.Models
 {
-    public class EstimateModel : BaseModel<Estimate, IGenericTable<ITableField>>
+    public partial class EstimateModel : BaseModel<Estimate, IGenericTable<ITableField>>
     {
-        private BomModel _bomModel;
-
         public EstimateModel() : base() { }
         public EstimateModel(Estimate entity) : base(entity ?? new Estimate()) { }
         public EstimateModel(int id, ErpDatabaseContainer dbContext) : base(id, dbContext) { }
@@ -63,33 +61,6 @@ namespace ERP.Core.Models
                 {
                     return dbContext.Customers.Where(x => x.Id == Entity.CustomerId).AsNoTracking().FirstOrDefault();
                 }
-            }
-        }
-
-        /// <summary>
-        /// The model of the estimate's BOM, with its detail and components (routings with their
-        /// materials), read once.
-        /// </summary>
-        public BomModel BomModel
-        {
-            get
-            {
-                if (_bomModel == null && Entity.BomId != null)
-                {
-                    using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
-                    {
-                        var bom = dbContext.Boms
-                            .Include("BomDetail")
-                            .Include("BomComponents.Product")
-                            .Include("BomComponents.BomRouting.BomRoutingMaterials")
-                            .Where(x => x.Id == Entity.BomId)
-                            .AsNoTracking()
-                            .FirstOrDefault();
-                        _bomModel = bom != null ? new BomModel(bom) : null;
-                    }
-                }
-
-                return _bomModel;
             }
         }
 
