@@ -408,17 +408,19 @@ namespace ERP.Core.Models
 
         /// <summary>
         /// Gives the requests a supplier and its terms (payment, deadline, carriage, transport,
-        /// currency and rate) and the supplier's catalogue price where it has one.
+        /// currency and rate) and the supplier's catalogue price where it has one. With
+        /// recalculate, each request keeps the supplier it has and gets its terms and price again.
         /// </summary>
-        public static bool AssignSupplierAndRecalculate(List<int> checkedIds, int supplierId, ErpDatabaseContainer dbContext)
+        public static bool AssignSupplierAndRecalculate(List<int> checkedIds, int supplierId, ErpDatabaseContainer dbContext, bool recalculate = false)
         {
             try
             {
-                var supplier = dbContext.Suppliers.First(x => x.Id == supplierId);
-                decimal rate = dbContext.ExchangeRates.Where(x => x.CurrencyId == supplier.CurrencyId && !x.IsDeleted)
-                    .OrderByDescending(x => x.Date).Select(x => x.ExchangeRateValue).DefaultIfEmpty(1).FirstOrDefault();
                 foreach (var request in dbContext.PurchaseRequests.Where(x => checkedIds.Contains(x.Id)).ToList())
                 {
+                    int requestSupplierId = recalculate ? request.SupplierId.GetValueOrDefault() : supplierId;
+                    var supplier = dbContext.Suppliers.First(x => x.Id == requestSupplierId);
+                    decimal rate = dbContext.ExchangeRates.Where(x => x.CurrencyId == supplier.CurrencyId && !x.IsDeleted)
+                        .OrderByDescending(x => x.Date).Select(x => x.ExchangeRateValue).DefaultIfEmpty(1).FirstOrDefault();
                     request.SupplierId = supplier.Id;
                     request.PaymentMethodId = supplier.PaymentMethodId;
                     request.DeadlineId = supplier.DeadlineId;
