@@ -1,4 +1,5 @@
 using ERP.Core.Components;
+using ERP.Core.Models.DrCorrPartials;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
@@ -22,6 +23,8 @@ namespace ERP.Core.Models
     public Action? OnCQControlIdChange;
 
     public ProductionOrderRowModel? _productionOrderRowDrCorrModel;
+
+    private OrderRowDrCorrModel _orderRowDrCorrModel;
 
     public BomModel? _articleDrCorrModel;
 
@@ -118,9 +121,15 @@ namespace ERP.Core.Models
       }
     }
 
+    /// <summary>
+    /// The pallet's production order row as the order documents read it (part number,
+    /// customer order number, due date, first destination).
+    /// </summary>
+    public OrderRowDrCorrModel OrderRowDrCorrModel => this._orderRowDrCorrModel ??= new OrderRowDrCorrModel(this.Entity.ProductionOrderRow);
+
     public string OrderNumber => this.ProductionOrderRowDrCorrModel.Entity.Order.DocumentNumber;
 
-    public string PartNumber => this.ProductionOrderRowDrCorrModel.PartNumber;
+    public string PartNumber => this.OrderRowDrCorrModel.PartNumber;
 
     public string OrderFullName
     {
@@ -133,7 +142,7 @@ namespace ERP.Core.Models
 
     public string CustomerName1 => this.ProductionOrderRowDrCorrModel.Entity.Order.Customer.Name1;
 
-    public string CustomerOrderNumber => this.ProductionOrderRowDrCorrModel.CustomerOrderNumber;
+    public string CustomerOrderNumber => this.OrderRowDrCorrModel.CustomerOrderNumber;
 
     public BomModel? ArticleDrCorrModel
     {
@@ -155,7 +164,7 @@ namespace ERP.Core.Models
 
     public string ProductCustomerReference => this.ArticleDrCorrModel.FirstCustomerReference;
 
-    public DateTime DueDate => this.ProductionOrderRowDrCorrModel.DueDate;
+    public DateTime DueDate => this.OrderRowDrCorrModel.DueDate;
 
     public decimal QuantityOrdered => this.ProductionOrderRowDrCorrModel.Entity.Quantity;
 
@@ -291,17 +300,17 @@ namespace ERP.Core.Models
 
     public int NumLabelsPerPallet => this.ArticleDrCorrModel.LabelTypes.Last<KeyValuePair<string, int>>().Value;
 
-    public string ShipPostalCode => this.ProductionOrderRowDrCorrModel.FirstDestination.Cap;
+    public string ShipPostalCode => this.OrderRowDrCorrModel.FirstDestination.Cap;
 
-    public string ShipCity => this.ProductionOrderRowDrCorrModel.FirstDestination.City.Name;
+    public string ShipCity => this.OrderRowDrCorrModel.FirstDestination.City.Name;
 
-    public string ShipProvince => this.ProductionOrderRowDrCorrModel.FirstDestination.City.Province.Name;
+    public string ShipProvince => this.OrderRowDrCorrModel.FirstDestination.City.Province.Name;
 
-    public string ShipRegion => this.ProductionOrderRowDrCorrModel.FirstDestination.City.Province.Region.Name;
+    public string ShipRegion => this.OrderRowDrCorrModel.FirstDestination.City.Province.Region.Name;
 
-    public string ShipAddress => this.ProductionOrderRowDrCorrModel.FirstDestination.Address;
+    public string ShipAddress => this.OrderRowDrCorrModel.FirstDestination.Address;
 
-    public string ShipDescription => this.ProductionOrderRowDrCorrModel.FirstDestination.Name1;
+    public string ShipDescription => this.OrderRowDrCorrModel.FirstDestination.Name1;
 
     public string? IsQuarantined
     {

@@ -216,6 +216,14 @@ namespace ERP.Core.Models
         public decimal PartsNeeded { get; set; }
 
         /// <summary>
+        /// The part number and the routing step appended to it that a predecessor row carries
+        /// when the order documents list it (set by OrderRowDrCorrModel.PredecessorOrders).
+        /// </summary>
+        public int? _customPartNumber;
+
+        public int _appendicePartNumber;
+
+        /// <summary>
         /// legge la distinta base del prodotto e ne ricava i parametri per il calcolo delle quantitа minime
         /// </summary>
         public BomMinimumQuantityCalculationParams GetBomMinimumQuantityCalculationParams(ErpDatabaseContainer dbContext)
