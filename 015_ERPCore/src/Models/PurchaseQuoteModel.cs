@@ -222,7 +222,7 @@ namespace ERP.Core.Models
             };
             
             // Tags the email with the quote id so it can be linked to the quote's notes.
-            return new EmailModel(RecipientType.Supplier, Entity.SupplierId, AddressBookModel.SupplierPurchaseQuoteTypeId, new Email(subject, body, attachments), recordType: "PurchaseQuote", noteUsageEntityName: "PurchaseQuote", noteTableRecordId: Entity.Id);
+            return new EmailModel(RecipientType.Supplier, Entity.SupplierId, AddressBookModel.SupplierPurchaseQuoteTypeId, new Email(subject, body, attachments), pdfTemplateName: "PurchaseQuote", fromEntityName: "PurchaseQuote", fromTableRecordId: Entity.Id);
         }
         public override PurchaseQuote GetEntity(int id, System.Collections.Generic.IEnumerable<string> defaultIncludes = null)
         {

@@ -535,7 +535,7 @@ namespace ERP.Core.Models
                 new Attachment(attachmentPath)
             };
             // The cast throws when the quote has no customer.
-            return new EmailModel(RecipientType.Customer, (int)Entity.CustomerId, AddressBookModel.CustomerQuoteTypeId, new ERP.Domain.Components.Email(subject, mailBody, attachments), entityName: "Quote", usageType: "Quote", tableRecordId: Entity.Id);
+            return new EmailModel(RecipientType.Customer, (int)Entity.CustomerId, AddressBookModel.CustomerQuoteTypeId, new ERP.Domain.Components.Email(subject, mailBody, attachments), pdfTemplateName: "Quote", fromEntityName: "Quote", fromTableRecordId: Entity.Id);
         }
 
         public static QuoteModel EstimateToQuote(EstimateModel estimateModel, QuoteModel quoteModel = null, decimal price = 0)
