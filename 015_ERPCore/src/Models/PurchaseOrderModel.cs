@@ -1064,7 +1064,7 @@ namespace ERP.Core.Models
 
                             if (purchaseOrderRow.Entity.Product.ProductGroup.Material.ProductTypeId == ProductGroupProductTypes.CorrugatedSheet)
                             {
-                                var supplierQuotationRow = CorrugatedSheetQualityCatalogHelper.GetCatalogPrice(dbContext, purchaseOrderRow.Quality.Id, this.Entity.SupplierId, group.Sum(x => x.Entity.MainQuantity), purchaseOrderRow.Entity.MainMeasureUnitId, purchaseOrderRow.Entity.Dimension1, lcm > 0 ? lcm : 1);
+                                var supplierQuotationRow = CorrugatedSheetQualityCatalogHelper.GetCatalogPrice(dbContext, purchaseOrderRow.Quality.Id, this.Entity.SupplierId, group.Sum(x => x.Entity.MainQuantity), purchaseOrderRow.Entity.MainMeasureUnitId, purchaseOrderRow.Entity.Dimension1, lcm > 0 ? lcm : 1, null, null);
                                 if (supplierQuotationRow != null && !supplierQuotationRow.CurrentPrice.IsNullOrZero())
                                 {
                                     foreach (var row in group)
@@ -1123,7 +1123,7 @@ namespace ERP.Core.Models
                 {
                     var purchaseOrderRow = group.First();
                     var lcm = purchaseOrderRow.Entity.Dimension1 * purchaseOrderRow.Entity.Dimension2 / 1000000;
-                    var supplierQuotationRow = CorrugatedSheetQualityCatalogHelper.GetCatalogPrice(dbContext, purchaseOrderRow.Quality.Id, this.Entity.SupplierId, group.Sum(x => x.Entity.MainQuantity), purchaseOrderRow.Entity.MainMeasureUnitId, purchaseOrderRow.Entity.Dimension1, lcm > 0 ? lcm : 1);
+                    var supplierQuotationRow = CorrugatedSheetQualityCatalogHelper.GetCatalogPrice(dbContext, purchaseOrderRow.Quality.Id, this.Entity.SupplierId, group.Sum(x => x.Entity.MainQuantity), purchaseOrderRow.Entity.MainMeasureUnitId, purchaseOrderRow.Entity.Dimension1, lcm > 0 ? lcm : 1, null, null);
                     if (supplierQuotationRow != null && !supplierQuotationRow.CurrentPrice.IsNullOrZero())
                     {
                         foreach (var row in group)
