@@ -426,7 +426,62 @@ namespace ERP.Core.Models
             }
         }
 
+        /// <summary>
+        /// The quality catalogue price a corrugated sheet row was last priced from; null when the
+        /// row has none (set when prices are refreshed).
+        /// </summary>
+        public CorrugatedSheetQualityCatalogResult QualityCatalogResult { get; set; }
+
         #region PriceHandlers
+
+        /// <summary>
+        /// A new main price keeps the row's value (price × quantity) on the other units: the
+        /// alternative price is worked out again on its next read, and the invoice price is the
+        /// value over the invoice quantity (0 with no invoice quantity, as the alternative price).
+        /// </summary>
+        private void _onMainValueChanged()
+        {
+            _alternativeValuePerUnit = null;
+            NotifyPropertyChanged(nameof(AlternativeValuePerUnit));
+
+            Entity.InvoiceValuePerUnit = _getValuePerUnit(ValuePerUnit * MainQuantity, InvoiceQuantity);
+            NotifyPropertyChanged(nameof(InvoiceValuePerUnit));
+        }
+
+        /// <summary>
+        /// A new alternative price gives the main and invoice prices for the same row value.
+        /// </summary>
+        private void _onAlternativeValueChanged()
+        {
+            decimal value = (_alternativeValuePerUnit ?? 0) * AlternativeQuantity;
+
+            Entity.ValuePerUnit = _getValuePerUnit(value, MainQuantity);
+            Entity.InvoiceValuePerUnit = _getValuePerUnit(value, InvoiceQuantity);
+            NotifyPropertyChanged(nameof(InvoiceValuePerUnit));
+        }
+
+        /// <summary>
+        /// A new invoice price gives the main price for the same row value; the alternative price
+        /// follows on its next read.
+        /// </summary>
+        private void _onInvoiceValueChanged()
+        {
+            Entity.ValuePerUnit = _getValuePerUnit(InvoiceValuePerUnit * InvoiceQuantity, MainQuantity);
+            NotifyPropertyChanged(nameof(ValuePerUnit));
+
+            _alternativeValuePerUnit = null;
+            NotifyPropertyChanged(nameof(AlternativeValuePerUnit));
+        }
+
+        /// <summary>
+        /// A row value spread over a quantity, rounded to the product's price decimals.
+        /// </summary>
+        private decimal _getValuePerUnit(decimal value, decimal quantity)
+        {
+            return quantity == 0
+                ? 0
+                : Math.Round(value / quantity, ProductTransactionHelpers.GetProductPriceDecimals(Entity.ProductId));
+        }
 
         /// <summary>
         /// Sets dependent properties' values to current main measure unit properties' values.
