@@ -717,6 +717,32 @@ namespace ERP.Core.Models
             }
         }
 
+        /// <summary>
+        /// Prices the row from the supplier's purchase catalogue in force on the order's date
+        /// (today without an order), as the inbound rows take their catalogue price: the
+        /// catalogue's unit and price on the invoice side, its price in the main unit as the row's
+        /// price. With no catalogue price the prices stay as they are.
+        /// </summary>
+        private void _setPurchaseCatalogPrices(ErpDatabaseContainer dbContext)
+        {
+            DateTime documentDate = Entity.PurchaseOrder?.DocumentDate ?? DateTime.Today;
+            var purchaseCatalogResult = ERP.Domain.Helpers.CatalogHelpers.PurchaseCatalogRowHelper.GetCatalogPrice(dbContext, documentDate, documentDate,
+                Entity.PurchaseOrder?.SupplierId ?? 0, 0, Entity.ProductId, MainQuantity, Entity.PurchaseOrder?.CurrencyId ?? 0);
+
+            if (purchaseCatalogResult == null)
+                return;
+
+            Entity.InvoiceMeasureUnitId = purchaseCatalogResult.PurchaseCatalogMeasureUnitId;
+            Entity.InvoiceValuePerUnit = purchaseCatalogResult.PurchaseCatalogValuePerUnit;
+            Entity.ValuePerUnit = purchaseCatalogResult.CurrentValuePerUnit;
+            _alternativeValuePerUnit = null;
+
+            NotifyPropertyChanged(nameof(ValuePerUnit));
+            NotifyPropertyChanged(nameof(AlternativeValuePerUnit));
+            NotifyPropertyChanged(nameof(InvoiceMeasureUnitId));
+            NotifyPropertyChanged(nameof(InvoiceValuePerUnit));
+        }
+
         private void _setTrayAssemblyPrice(ErpDatabaseContainer dbContext = null)
         {
             if (!Entity.ProductId.IsNullOrZero())
