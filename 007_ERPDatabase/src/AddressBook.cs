@@ -8,7 +8,7 @@ namespace ERP.Database
     /// </summary>
     public class AddressBook : BaseEntity
     {
-        private int _destinationId;
+        private int? _destinationId;
         private string _name;
         private int _rowNumber;
         private int? _supplierId;
@@ -21,7 +21,7 @@ namespace ERP.Database
             AddressBookDetails = new ObservableCollection<AddressBookDetail>();
         }
 
-        public int DestinationId
+        public int? DestinationId
         {
             get { return _destinationId; }
             set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }

@@ -16,7 +16,7 @@ namespace ERP.Database
         private bool _isPrintable;
         private string _name;
         private string _relativeFolderPath;
-        private string _size;
+        private long _size;
         private int? _tableRecordId;
 
         public int AttachmentTypeId
@@ -67,7 +67,7 @@ namespace ERP.Database
             set { SetProperty(ref _relativeFolderPath, value, nameof(RelativeFolderPath)); }
         }
 
-        public string Size
+        public long Size
         {
             get { return _size; }
             set { SetProperty(ref _size, value, nameof(Size)); }

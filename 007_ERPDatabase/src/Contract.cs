@@ -12,7 +12,7 @@ namespace ERP.Database
         private int _currencyId;
         private int _customerId;
         private string _customerReference;
-        private DateTime _customerReferenceDate;
+        private DateTime? _customerReferenceDate;
         private DateTime? _date;
         private int? _destinationId;
         private int? _exchangeRateValue;
@@ -47,7 +47,7 @@ namespace ERP.Database
             set { SetProperty(ref _customerReference, value, nameof(CustomerReference)); }
         }
 
-        public DateTime CustomerReferenceDate
+        public DateTime? CustomerReferenceDate
         {
             get { return _customerReferenceDate; }
             set { SetProperty(ref _customerReferenceDate, value, nameof(CustomerReferenceDate)); }

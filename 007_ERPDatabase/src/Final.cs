@@ -10,7 +10,7 @@ namespace ERP.Database
     {
         private int _customerId;
         private int? _productionOrderRowId;
-        private decimal? _quantity;
+        private decimal _quantity;
         private int _productTransactionRowId;
 
         public Final()
@@ -30,7 +30,7 @@ namespace ERP.Database
             set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }
         }
 
-        public decimal? Quantity
+        public decimal Quantity
         {
             get { return _quantity; }
             set { SetProperty(ref _quantity, value, nameof(Quantity)); }

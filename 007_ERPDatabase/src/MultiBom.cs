@@ -8,7 +8,7 @@ namespace ERP.Database
     /// </summary>
     public class MultiBom : BaseEntity
     {
-        private string _assemblyType;
+        private int _assemblyType;
         private int _bomStatusId;
         private int? _bundlesPerLayer;
         private string _code;
@@ -37,7 +37,7 @@ namespace ERP.Database
             MultiBomComponents = new ObservableCollection<MultiBomComponent>();
         }
 
-        public string AssemblyType
+        public int AssemblyType
         {
             get { return _assemblyType; }
             set { SetProperty(ref _assemblyType, value, nameof(AssemblyType)); }

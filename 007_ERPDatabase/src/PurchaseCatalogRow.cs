@@ -9,7 +9,7 @@ namespace ERP.Database
     {
         private decimal _discount1;
         private decimal _discount2;
-        private string _exchangedValuePerUnit;
+        private decimal? _exchangedValuePerUnit;
         private int _purchaseCatalogId;
         private int _quantity;
         private decimal? _valuePerUnit;
@@ -26,7 +26,7 @@ namespace ERP.Database
             set { SetProperty(ref _discount2, value, nameof(Discount2)); }
         }
 
-        public string ExchangedValuePerUnit
+        public decimal? ExchangedValuePerUnit
         {
             get { return _exchangedValuePerUnit; }
             set { SetProperty(ref _exchangedValuePerUnit, value, nameof(ExchangedValuePerUnit)); }

@@ -28,7 +28,7 @@ namespace ERP.Database
         private int? _invoiceMeasureUnitId;
         private decimal _invoiceQuantity;
         private decimal? _invoiceValuePerUnit;
-        private bool? _isClosed;
+        private bool _isClosed;
         private int _mainMeasureUnitId;
         private decimal _mainQuantity;
         private int? _manufacturerSupplierId;
@@ -180,7 +180,7 @@ namespace ERP.Database
             set { SetProperty(ref _invoiceValuePerUnit, value, nameof(InvoiceValuePerUnit)); }
         }
 
-        public bool? IsClosed
+        public bool IsClosed
         {
             get { return _isClosed; }
             set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }

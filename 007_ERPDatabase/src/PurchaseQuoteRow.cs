@@ -17,7 +17,7 @@ namespace ERP.Database
         private int? _productId;
         private int? _purchaseQuoteId;
         private decimal _quantity;
-        private int _requirementId;
+        private int? _requirementId;
         private DateTime? _shippingDate;
         private int? _purchaseRequestId;
 
@@ -81,7 +81,7 @@ namespace ERP.Database
             set { SetProperty(ref _quantity, value, nameof(Quantity)); }
         }
 
-        public int RequirementId
+        public int? RequirementId
         {
             get { return _requirementId; }
             set { SetProperty(ref _requirementId, value, nameof(RequirementId)); }

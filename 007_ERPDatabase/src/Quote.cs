@@ -13,7 +13,7 @@ namespace ERP.Database
         private int? _currencyId;
         private int? _customerId;
         private string _customerReference;
-        private DateTime _customerReferenceDate;
+        private DateTime? _customerReferenceDate;
         private int? _customerReferenceRow;
         private DateTime _date;
         private int _deadlineId;
@@ -66,7 +66,7 @@ namespace ERP.Database
             set { SetProperty(ref _customerReference, value, nameof(CustomerReference)); }
         }
 
-        public DateTime CustomerReferenceDate
+        public DateTime? CustomerReferenceDate
         {
             get { return _customerReferenceDate; }
             set { SetProperty(ref _customerReferenceDate, value, nameof(CustomerReferenceDate)); }

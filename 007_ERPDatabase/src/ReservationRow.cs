@@ -16,7 +16,7 @@ namespace ERP.Database
         private decimal _dimension1;
         private decimal _dimension2;
         private decimal _dimension3;
-        private string _grammage;
+        private int _grammage;
         private bool _isClosed;
         private int _mainMeasureUnitId;
         private decimal _mainQuantity;
@@ -82,7 +82,7 @@ namespace ERP.Database
             set { SetProperty(ref _dimension3, value, nameof(Dimension3)); }
         }
 
-        public string Grammage
+        public int Grammage
         {
             get { return _grammage; }
             set { SetProperty(ref _grammage, value, nameof(Grammage)); }

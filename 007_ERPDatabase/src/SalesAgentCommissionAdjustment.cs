@@ -17,7 +17,7 @@ namespace ERP.Database
         private int? _rappresentationPercentage;
         private int _salesAgentId;
         private int? _seriesId;
-        private string _transportDeduction;
+        private decimal? _transportDeduction;
 
         public SalesAgentCommissionAdjustment()
         {
@@ -78,7 +78,7 @@ namespace ERP.Database
             set { SetProperty(ref _seriesId, value, nameof(SeriesId)); }
         }
 
-        public string TransportDeduction
+        public decimal? TransportDeduction
         {
             get { return _transportDeduction; }
             set { SetProperty(ref _transportDeduction, value, nameof(TransportDeduction)); }

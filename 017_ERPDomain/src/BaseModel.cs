@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Data.Entity;
 using System.Linq;
@@ -239,6 +240,40 @@ namespace ERP.Domain
         public virtual List<Note> ParseInheritedNotes(List<NoteUsageLinkingRule> noteUsageLinkingRules, ErpDatabaseContainer dbContext) =>
             new List<Note>();
 
+        /// <summary>
+        /// The attachments a row takes over from the rows it comes from; none unless a model says
+        /// so.
+        /// </summary>
+        public virtual List<Attachment> ParseInheritedAttachments(List<AttachmentTypeLinkingRule> attachmentTypeLinkingRules, ErpDatabaseContainer dbContext) =>
+            new List<Attachment>();
+
+        /// <summary>
+        /// The notes the record takes over through the note usage linking rules of its entity
+        /// (with onlyToNotify, only the rules that notify).
+        /// </summary>
+        public List<Note> GetInheritedNotes(bool onlyToNotify = false)
+        {
+            string entityName = EntityName;
+            return WithContext(null, dbContext => ParseInheritedNotes(dbContext.NoteUsageLinkingRules.Include(x => x.NoteUsage)
+                .Where(x => !x.IsDeleted && x.LinkedEntityName == entityName && (!onlyToNotify || x.ShouldNotify)).ToList(), dbContext));
+        }
+
+        /// <summary>
+        /// The attachments the record takes over through the attachment type linking rules of its
+        /// entity.
+        /// </summary>
+        public List<Attachment> GetInheritedAttachments()
+        {
+            string entityName = EntityName;
+            return WithContext(null, dbContext => ParseInheritedAttachments(dbContext.AttachmentTypeLinkingRules.Include(x => x.AttachmentType)
+                .Where(x => !x.IsDeleted && x.LinkedEntityName == entityName).ToList(), dbContext));
+        }
+
+        /// <summary>
+        /// A file name to suggest for a new attachment of the record; null when the model has none.
+        /// </summary>
+        public virtual string GetAttachmentFileNameAdvise() => null;
+
         public virtual bool AreNotesSupported => true;
 
         public virtual bool AreAttachmentsSupported => true;
@@ -295,13 +330,112 @@ namespace ERP.Domain
         /// record not saved yet, through the record itself, which the context binds it to when it
         /// saves them.
         /// </summary>
-        public virtual void AddNote(ErpDatabaseContainer dbContext, Note note)
+        public virtual void AddNote(ErpDatabaseContainer dbContext, Note note) => AddNote(dbContext.Notes, note);
+
+        /// <summary>
+        /// The same, into the notes set a screen edits.
+        /// </summary>
+        public virtual void AddNote(DbSet<Note> notesSet, Note note)
         {
             note.EntityObject = Entity;
             if (!Entity.IsNew)
                 note.TableRecordId = Entity.Id;
-            dbContext.Notes.Add(note);
+            notesSet.Add(note);
         }
+
+        public virtual void DeleteNote(DbSet<Note> notesSet, Note note) => notesSet.Remove(note);
+
+        /// <summary>
+        /// Adds an attachment to the model's record, as AddNote does for notes.
+        /// </summary>
+        public virtual void AddAttachment(ErpDatabaseContainer dbContext, Attachment attachment) => AddAttachment(dbContext.Attachments, attachment);
+
+        public virtual void AddAttachment(DbSet<Attachment> attachmentsSet, Attachment attachment)
+        {
+            attachment.EntityObject = Entity;
+            if (!Entity.IsNew)
+                attachment.TableRecordId = Entity.Id;
+            attachmentsSet.Add(attachment);
+        }
+
+        public virtual void DeleteAttachment(DbSet<Attachment> attachmentsSet, Attachment attachment) => attachmentsSet.Remove(attachment);
+
+        /// <summary>
+        /// Adds an additional field to the model's record in the given context: by the record's
+        /// id, or through the record itself while it is not saved yet.
+        /// </summary>
+        public virtual void AddAdditionalField(ErpDatabaseContainer dbContext, AdditionalField additionalField)
+        {
+            additionalField.EntityObject = Entity;
+            if (!Entity.IsNew)
+                additionalField.RecordId = Entity.Id;
+            dbContext.AdditionalFields.Add(additionalField);
+        }
+
+        /// <summary>
+        /// Additional fields are defined for the entity's table.
+        /// </summary>
+        public bool HasAdditionalFieldDefinitions
+        {
+            get
+            {
+                int? tableId = Table?.Id;
+                return tableId.HasValue && WithContext(null, dbContext => dbContext.AdditionalFieldDefinitions.Any(x => x.TableId == tableId && !x.IsDeleted));
+            }
+        }
+
+        /// <summary>
+        /// The record's additional field values by their definition's name, in the definitions'
+        /// order.
+        /// </summary>
+        public Dictionary<string, string> BaseAdditionalFields
+        {
+            get
+            {
+                int? tableId = Table?.Id;
+                if (!tableId.HasValue || Entity == null || Entity.IsNew)
+                    return new Dictionary<string, string>();
+                int id = Entity.Id;
+                return WithContext(null, dbContext => dbContext.AdditionalFields.Include(x => x.AdditionalFieldDefinition)
+                    .Where(x => x.AdditionalFieldDefinition.TableId == tableId && x.RecordId == id && !x.IsDeleted).ToList()
+                    .OrderBy(x => x.AdditionalFieldDefinition.Sequence).ToDictionary(x => x.AdditionalFieldDefinition.Name, x => x.Value));
+            }
+        }
+
+        /// <summary>
+        /// The additional fields are validated with the record when the entity supports them.
+        /// </summary>
+        public virtual bool ShouldValidateAdditionalFields() => AreAdditionalFieldsSupported;
+
+        /// <summary>
+        /// The errors of the record's additional fields, as the screen shows them.
+        /// </summary>
+        public ObservableCollection<ValidationFailure> AdditionalFieldsErrors
+        {
+            get => _additionalFieldsErrors;
+            set
+            {
+                _additionalFieldsErrors = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        private ObservableCollection<ValidationFailure> _additionalFieldsErrors = new ObservableCollection<ValidationFailure>();
+
+        /// <summary>
+        /// The row is ticked in a list.
+        /// </summary>
+        public bool IsSelected
+        {
+            get => _isSelected;
+            set
+            {
+                _isSelected = value;
+                NotifyPropertyChanged();
+            }
+        }
+
+        private bool _isSelected;
 
         private static IQueryable<EntityClass> Include(IQueryable<EntityClass> query, IEnumerable<string> includes)
         {
@@ -406,7 +540,12 @@ namespace ERP.Domain
         /// </summary>
         public IValidator WarningValidator { get; set; }
 
-        public List<string> Warnings { get; private set; } = new List<string>();
+        public List<ValidationFailure> Warnings { get; private set; } = new List<ValidationFailure>();
+
+        /// <summary>
+        /// The last validation left warnings.
+        /// </summary>
+        public bool HasWarnings => Warnings.Count > 0;
 
         /// <summary>
         /// Runs the validators: each failure becomes an error of its property; the result is
@@ -416,8 +555,8 @@ namespace ERP.Domain
         {
             ClearErrors();
             Warnings = WarningValidator == null
-                ? new List<string>()
-                : WarningValidator.Validate(new ValidationContext<object>(this)).Errors.Select(x => x.ErrorMessage).ToList();
+                ? new List<ValidationFailure>()
+                : WarningValidator.Validate(new ValidationContext<object>(this)).Errors.ToList();
             if (Validator == null)
                 return true;
             var result = Validator.Validate(new ValidationContext<object>(this));

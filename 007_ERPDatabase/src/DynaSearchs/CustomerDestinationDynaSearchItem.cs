@@ -11,6 +11,7 @@ namespace ERP.Database.DynaSearchs
         #region Properties
 
         public override int Id { get; set; }
+        public int? CustomerDepositId { get; set; }
         public int DestinationId { get; set; }
         public int CustomerId { get; set; }
         public string Code { get; set; }

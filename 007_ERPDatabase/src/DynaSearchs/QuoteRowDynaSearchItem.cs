@@ -8,6 +8,8 @@ namespace ERP.Database.DynaSearchs
     public class QuoteRowDynaSearchItem : BaseDynaSearchItem
     {
         public override int Id { get; set; }
+        public int? CustomerId { get; set; }
+        public bool IsClosed { get; set; }
         public DateTime QuoteDate { get; set; }
         public int QuoteId { get; set; }
         public int RevisionNumber { get; set; }

@@ -9,7 +9,9 @@ namespace ERP.Database.DynaSearchs
     {
         public override int Id { get; set; }
         public string CustomerCode { get; set; }
+        public int? CustomerId { get; set; }
         public string CustomerName1 { get; set; }
+        public bool IsClosed { get; set; }
         public string ProductCode { get; set; }
         public string ProductCustomerReference { get; set; }
         public string ProductDescription1 { get; set; }

@@ -11,6 +11,9 @@ namespace ERP.Database.Views
         public int BomId { get; set; }
         public string BomCode { get; set; }
         public int BomType { get; set; }
+        public int? Commercial2Id { get; set; }
+        public int? Commercial3Id { get; set; }
+        public int? CommercialId { get; set; }
         public decimal Cost { get; set; }
         public string CustomerCode { get; set; }
         public int? CustomerId { get; set; }
@@ -24,10 +27,13 @@ namespace ERP.Database.Views
         public decimal Quantity { get; set; }
         public DateTime QuoteDate { get; set; }
         public string QuoteDocumentNumber { get; set; }
+        public int? SalesAgent2Id { get; set; }
+        public int? SalesAgentId { get; set; }
         public int? SeriesId { get; set; }
         public DateTime Date { get; set; }
         public decimal? TotalPrice { get; set; }
         public decimal? UnitPrice { get; set; }
+        public int? UserId { get; set; }
         public string UserUsername { get; set; }
     }
 }

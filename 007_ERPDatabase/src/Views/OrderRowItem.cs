@@ -20,7 +20,7 @@ namespace ERP.Database.Views
         public decimal? ArrivalValuePerUnit { get; set; }
         public decimal? ArrivedSheets { get; set; }
         public int? BomId { get; set; }
-        public string BomIsGeneric { get; set; }
+        public bool BomIsGeneric { get; set; }
         public int BomType { get; set; }
         public string BoxDimensions { get; set; }
         public decimal BoxHeight { get; set; }
@@ -75,7 +75,7 @@ namespace ERP.Database.Views
         public bool HasConfirmationBeenSent { get; set; }
         public bool HasConsumedPallets { get; set; }
         public bool HasPallets { get; set; }
-        public bool? HasStatus { get; set; }
+        public bool HasStatus { get; set; }
         public string Id2 { get; set; }
         public int Id3 { get; set; }
         public DateTime? InStockFrom { get; set; }

@@ -39,7 +39,7 @@ namespace ERP.Database.Views
         public string QualityCode { get; set; }
         public string QualityDescription { get; set; }
         public virtual ObservableCollection<QualitySupplierItem> QualitySupplierItems { get; set; }
-        public string QualityType { get; set; }
+        public int QualityType { get; set; }
         public string TotalGrammage { get; set; }
         public string TranslatedColorName { get; set; }
     }

@@ -14,6 +14,9 @@ namespace ERP.Database.Views
         }
 
         public override int Id { get; set; }
+        public int? Commercial2Id { get; set; }
+        public int? Commercial3Id { get; set; }
+        public int? CommercialId { get; set; }
         public int CustomerId { get; set; }
         public string CarriageTypeDescription { get; set; }
         public string CustomerName1 { get; set; }
@@ -23,9 +26,12 @@ namespace ERP.Database.Views
         public string Discounts { get; set; }
         public DateTime DocumentDate { get; set; }
         public DateTime ExpirationDate { get; set; }
-        public int? NoticeDate { get; set; }
+        public DateTime? NoticeDate { get; set; }
         public string PaymentMethodDescription { get; set; }
         public virtual ObservableCollection<QuoteRowItem> QuoteRowItems { get; set; }
+        public int? QuoteStatusId { get; set; }
+        public int? SalesAgent2Id { get; set; }
+        public int? SalesAgentId { get; set; }
         public int SeriesId { get; set; }
         public string DocumentNumber { get; set; }
         public string TransportTypeDescription { get; set; }
