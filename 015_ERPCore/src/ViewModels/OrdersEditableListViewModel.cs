@@ -769,7 +769,7 @@ namespace ERP.Core.ViewModels
                                      .Include(order => order.Order)).Where( x=> x.Id == currentSalesOrderRow.Id ).First();
 
             var salesOrderRowCollectionItemViewModel = new SalesOrderRowCollectionItemViewModel(new SalesOrderRowModel(salesOrderRow), Window, dbContext);
-            var window = new Child( new Deliveries() { DataContext = salesOrderRowCollectionItemViewModel }){
+            var window = new Child( new UserControls.CasesOrders.Sections.RowDetails.SalesOrderRows.Deliveries() { DataContext = salesOrderRowCollectionItemViewModel }){
                                         SizeToContent = SizeToContent.Manual,
                                         WindowStartupLocation = WindowStartupLocation.CenterScreen,
                                         WindowState = WindowState.Maximized
@@ -861,7 +861,7 @@ namespace ERP.Core.ViewModels
             if (salesOrderRowCollectionItemViewModel.DeliveriesInnerEditableListViewModel.HasErrors)
             {
                 e.Cancel = true;
-                salesOrderRowCollectionItemViewModel.DeliveriesInnerEditableListViewModel.NotifyPropertyChanged( nameof( HasErrors) );
+                salesOrderRowCollectionItemViewModel.DeliveriesInnerEditableListViewModel.NotifyPropertyChanged( "HasErrors" );
                 var subEntities = salesOrderRowCollectionItemViewModel.DeliveriesInnerEditableListViewModel.DeliveryCollectionItemViewModels.Select( x => x.Model);
                 foreach (DeliveryModel subEntity in subEntities)
                 {

@@ -17,6 +17,7 @@ using ERP.Core.ViewModels.Pallets;
 using ERP.Domain.Components.Paginator;
 using System.Collections.ObjectModel;
 using System.Dynamic;
+using ERP.Core.ViewModels.Filters;
 using Page = ERP.Domain.Components.Paginator.Page;
 
 namespace ERP.Core.ViewModels

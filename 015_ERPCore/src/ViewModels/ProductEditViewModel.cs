@@ -1005,8 +1005,8 @@ namespace ERP.Core.ViewModels
                 {
                     // Despite its name, this loads the status row for the current (new) status id.
                     // First throws if no row has that id.
-                    var oldSystemStatusId = this.Model.ToolModel?.Entity.SystemStatusId ?? this.Model.StereoDefinitionModel?.Entity.SystemStatusId;
-                    var oldSystemStatus = this.DbContext.SystemStatus.AsNoTracking().First(x => x.Id == oldSystemStatusId);
+                    var currentSystemStatusId = this.Model.ToolModel?.Entity.SystemStatusId ?? this.Model.StereoDefinitionModel?.Entity.SystemStatusId;
+                    var oldSystemStatus = this.DbContext.SystemStatus.AsNoTracking().First(x => x.Id == currentSystemStatusId);
                     if (oldSystemStatus.ShouldNotify)
                     {
                         // A notification is sent only when that status has ShouldNotify set.

@@ -96,6 +96,15 @@ namespace ERP.Core.ViewModels
                 new ProductGroupProductCategoryEdit(this, model), false), Window, "ProductCategories.ProductCategoryEdit.Title.Text");
         }
 
+        public override void Delete(ProductGroupProductCategoryModel model)
+        {
+            FatherCollection.Remove(model.Entity);
+
+            // Only a saved link is removed from the context too.
+            if (!model.Entity.IsNew)
+                DbContext.Set<ProductGroupProductCategory>().Remove(model.Entity);
+        }
+
         #endregion Public Methods
 
        

@@ -312,8 +312,7 @@ namespace ERP.Core.ViewModels
             switch ( stringParam )
             {
                 case "GenericAdd":
-                    addWindow = new AddWindow(new ProductWithCatalogsAdd(this, new ProductModel(new Product())),
-                        onlyOneObjectOpen: false);
+                    addWindow = new AddWindow(new ProductWithCatalogsAdd(this, new ProductModel(new Product())));
                     break;
                 case "StereoDefinitionAdd":
                     
@@ -321,21 +320,18 @@ namespace ERP.Core.ViewModels
                     // show a dialog while the method awaits.
                     stereoDefinitionProductModePrintingId = await PromptPrintingModeId( CurrentWindow );
                     
-                    addWindow = new AddWindow( new StereoDefinitionProductAdd( this, new ProductModel( new Product() ), stereoDefinitionProductModePrintingId ), onlyOneObjectOpen: false );
+                    addWindow = new AddWindow( new StereoDefinitionProductAdd( this, new ProductModel( new Product() ), stereoDefinitionProductModePrintingId ) );
                     break;
                 
                 case "ToolAdd":
-                    addWindow = new AddWindow(new ToolProductAdd(this, new ProductModel(new Product())),
-                        onlyOneObjectOpen: false);
+                    addWindow = new AddWindow(new ToolProductAdd(this, new ProductModel(new Product())));
                     break;
                 
                 case "ProductSheetDetailAdd":
-                    addWindow = new AddWindow(new ProductSheetDetailProductAdd(this, new ProductModel(new Product())),
-                        onlyOneObjectOpen: false);
+                    addWindow = new AddWindow(new ProductSheetDetailProductAdd(this, new ProductModel(new Product())));
                     break;
                 default:
-                    addWindow = new AddWindow(new ProductWithCatalogsAdd(this, new ProductModel(new Product())),
-                        onlyOneObjectOpen: false);
+                    addWindow = new AddWindow(new ProductWithCatalogsAdd(this, new ProductModel(new Product())));
                     break;
             }
 

@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Windows;
+using ERP.Domain.Components.Sorter;
 
 namespace ERP.Core.ViewModels
 {
@@ -215,7 +216,7 @@ namespace ERP.Core.ViewModels
             Sorter<Product> sorter = new Sorter<Product>(sortableFieldsList);
             // The paginator takes the query, the filters, the sort and the paging settings
             // together, so every page request reuses them.
-            Paginator = new Paginator<Product>(queryBuilder, Constants.PAGE_SIZE, Constants.PAGE_FROM, sorter);
+            Paginator = new Paginator<Product>(queryBuilder, sorter: sorter);
         }
         
         public override ProductModel ModelBuilder(Product entity)

@@ -18,6 +18,7 @@ using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using MahApps.Metro.Controls.Dialogs;
 using SpreadsheetLight;
+using ERP.Domain;
 
 namespace ERP.Core.ViewModels
 {
@@ -205,7 +206,7 @@ namespace ERP.Core.ViewModels
             
             // A fresh context with lazy loading enabled lets the exporter walk navigation
             // properties of the saved quote without relying on the screen's context.
-            using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContext.ConnectionStringsManager.SelectedConnectionString))
+            using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 dbContext.Configuration.LazyLoadingEnabled = true;
                 // First throws if the quote was not saved or was removed in the meantime.
@@ -217,7 +218,7 @@ namespace ERP.Core.ViewModels
                     DataSource = purchaseQuoteModel
                 };
                 
-                string filePath = await _pdfExporter.ExportTask(pdfTemplateModel);
+                string filePath = await _pdfExporter.ExportTask(pdfTemplateModel, null, null, null);
                 files.Add(filePath);
             }
             return files;

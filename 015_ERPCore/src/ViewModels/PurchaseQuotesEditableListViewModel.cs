@@ -44,12 +44,12 @@ namespace ERP.Core.ViewModels
             // ascending is the last field and carries the extra argument 2.
             List<SortableField<PurchaseQuote>> sortableFields = new List<SortableField<PurchaseQuote>>()
             {
-                new SortableField<PurchaseQuote>(entity => entity.DocumentNumber, SortableField<PurchaseQuote>.Direction.Desc),
+                new SortableField<PurchaseQuote>(entity => entity.DocumentNumber, SortDirection.Desc),
                 new SortableField<PurchaseQuote>(entity => entity.Date.ToString()),
                 new SortableField<PurchaseQuote>(entity => entity.PaymentMethod.Description),
                 new SortableField<PurchaseQuote>(entity => entity.CarriageType.Description),
                 new SortableField<PurchaseQuote>(entity => entity.TransportType.Description),
-                new SortableField<PurchaseQuote>(entity => entity.Id, SortableField<PurchaseQuote>.Direction.Asc, 2),
+                new SortableField<PurchaseQuote>(entity => entity.Id, SortDirection.Asc, 2),
             };
 
             Sorter<PurchaseQuote> sorter = new Sorter<PurchaseQuote>(sortableFields);
@@ -75,7 +75,7 @@ namespace ERP.Core.ViewModels
             addWindow.SizeToContent = System.Windows.SizeToContent.Manual;
             addWindow.Width = System.Windows.SystemParameters.WorkArea.Width * 0.6;
             addWindow.Height = System.Windows.SystemParameters.WorkArea.Height * 0.6;
-            WindowsManager.OpenWindow(addWindow, resourceTitle: "PurchaseQuotes.PurchaseQuoteAdd.Title.Label");
+            WindowsManager.OpenWindow(addWindow, nameResourceKey: "PurchaseQuotes.PurchaseQuoteAdd.Title.Label");
         }
 
         public override void Edit(PurchaseQuoteModel model)
@@ -87,13 +87,13 @@ namespace ERP.Core.ViewModels
             editWindow.Width = System.Windows.SystemParameters.WorkArea.Width * 0.6;
             editWindow.Height = System.Windows.SystemParameters.WorkArea.Height * 0.6;
 
-            WindowsManager.OpenWindow(editWindow, resourceTitle: "PurchaseQuotes.PurchaseQuoteEdit.Title.Label");
+            WindowsManager.OpenWindow(editWindow, nameResourceKey: "PurchaseQuotes.PurchaseQuoteEdit.Title.Label");
         }
 
         public override void UndockEditableList(object param)
         {
             base.UndockEditableList(param);
-            WindowsManager.OpenWindow(new Child(ContentPresenterTemplate.BuildContentPresenterTemplate(new PurchaseQuotesEditableList())) { WindowState = System.Windows.WindowState.Maximized, SizeToContent = System.Windows.SizeToContent.Manual }, resourceTitle: "Views.MainWindow.Menu.Items.Quotes.Text");
+            WindowsManager.OpenWindow(new Child(ContentPresenterTemplate.BuildContentPresenterTemplate(new PurchaseQuotesEditableList())) { WindowState = System.Windows.WindowState.Maximized, SizeToContent = System.Windows.SizeToContent.Manual }, nameResourceKey: "Views.MainWindow.Menu.Items.Quotes.Text");
         }
 
         #endregion
@@ -120,7 +120,7 @@ namespace ERP.Core.ViewModels
             }
             var viewModel = new ViewModels.Quotes.PurchaseQuotesExportViewModel(rows);
             DynaExportWindow ventanaAuxiliar = new DynaExportWindow(viewModel);
-            WindowsManager.OpenWindowDialog(ventanaAuxiliar, owner: this.Window, resourceTitle: "EXPORT EXCEL");
+            WindowsManager.OpenWindowDialog(ventanaAuxiliar, owner: this.Window, nameResourceKey: "EXPORT EXCEL");
         }
 
         public override void Delete(PurchaseQuoteModel model)

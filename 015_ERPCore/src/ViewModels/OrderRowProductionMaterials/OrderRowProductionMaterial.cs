@@ -497,8 +497,8 @@ namespace ERP.Core.ViewModels.OrderRowProductionMaterials
             foreach (var ptRow in ptRows)
             {
                 var productTransaction = new ProductTransactionRowModel(ptRow);
-                productTransaction.LoadLoadedQuantity(includeDeleted: true, selectedDatabaseObject: true, transactionRowPalletQuantityId: null, depositId: depositId);
-                productTransaction.LoadUnloadedQuantity(includeDeleted: true, selectedDatabaseObject: true, transactionRowPalletQuantityId: null, depositId: depositId);
+                productTransaction.LoadLoadedQuantity(ignorePositive: true, isFiscal: true, depositTypeId: null, depositId: depositId);
+                productTransaction.LoadUnloadedQuantity(ignorePositive: true, isFiscal: true, depositTypeId: null, depositId: depositId);
 
                 productTransactions.Add(productTransaction);
             }
@@ -545,7 +545,7 @@ namespace ERP.Core.ViewModels.OrderRowProductionMaterials
             }
             else if (!((int?)ProductId).IsNullOrZero())
             {
-                ProductsEditableListViewModel.OpenEditWindow(ProductId, null, null, cameFromProductionOrdersWindow: true);
+                ProductsEditableListViewModel.OpenEditWindow(ProductId, null, null, true);
             }
         }
     }

@@ -229,7 +229,7 @@ public class OrderRowProductionMaterialsViewModel : BaseViewModel
 
             // Aggiunta dei prodotti presenti nelle distinte delle fasi di produzione
             var montingMaterialsProductIds = DbContext.BomComponents
-                                                         .Where(x => x.BomRoutingId is not null && x.Bom.ProductId == finiteProductId && !x.IsDeleted)
+                                                         .Where(x => x.BomRoutingId != null && x.Bom.ProductId == finiteProductId && !x.IsDeleted)
                                                          .Where(x => userProductGroups.Any() ? userProductGroups.Contains(x.Product.ProductGroupId) : true)
                                                          .OrderBy(x => x.BomRouting.Sequence)
                                                          .Select(x => x.ProductId.Value).ToList();
@@ -291,7 +291,7 @@ public class OrderRowProductionMaterialsViewModel : BaseViewModel
             if (CustomizedCode.IsLandebex())
             {
                 var bomRoutingMaterials = DbContext.BomComponents
-                        .Where(x => x.BomRoutingId is not null && x.Bom.ProductId == finiteProductId && !x.IsDeleted)
+                        .Where(x => x.BomRoutingId != null && x.Bom.ProductId == finiteProductId && !x.IsDeleted)
                         .Where(x => userProductGroups.Any() ? userProductGroups.Contains(x.Product.ProductGroupId) : true)
                         .OrderBy(x => x.BomRouting.Sequence).SelectMany(x => x.BomRouting.BomRoutingMaterials).Where(x => !x.IsDeleted).ToList();
 

@@ -93,7 +93,7 @@ namespace ERP.Core.ViewModels.ProductsView
                     window.WindowState = WindowState.Maximized;
                     window.SizeToContent = SizeToContent.Manual;
 
-                    WindowsManager.OpenWindowDialog(window, Window, title: "Products.ProductAdd.Title.Label", closedAction: () =>
+                    WindowsManager.OpenWindowDialog(window, Window, nameResourceKey: "Products.ProductAdd.Title.Label", onClosed: () =>
                     {
                         // The new product's id is read when the dialog closes. If the user
                         // cancels, it is whatever the unsaved entity holds, possibly zero.
@@ -141,7 +141,7 @@ namespace ERP.Core.ViewModels.ProductsView
                     addWindow.WindowState = WindowState.Maximized;
                     addWindow.SizeToContent = SizeToContent.Manual;
 
-                    WindowsManager.OpenWindowDialog(addWindow, Window, title: "Products.ProductAdd.Title.Label", closedAction: () =>
+                    WindowsManager.OpenWindowDialog(addWindow, Window, nameResourceKey: "Products.ProductAdd.Title.Label", onClosed: () =>
                     {
                         AfterAdd?.Invoke(_entityModel.Entity.Id);
                     });
@@ -180,10 +180,9 @@ namespace ERP.Core.ViewModels.ProductsView
                 else
                 {
                     ProductsEditableListViewModel.OpenEditWindow(
-                        id: searchItem.Id,
-                        dynaWindow: null,
-                        onClose: OnClose,
-                        shouldOpenUpdateBomWindow: ShouldShowUpdateBomAfterSave);
+                        searchItem.Id,
+                        willCloseEvent: OnClose,
+                        shouldShowUpdateBomAfterSave: ShouldShowUpdateBomAfterSave);
                 }
             }
         }

@@ -46,7 +46,7 @@ namespace ERP.Core.ViewModels.PurchaseOrderRows
                              (purchaseOrderRow => purchaseOrderRow.ProductionOrderDocumentNumber.Contains(this.MixedFilterString),App.Resources.GetByKey("Entities.ProductionOrderRow.Properties.OrderDocumentNumber.Label"), true ),
 
                     new FilterableDynaSearchField<PurchaseOrderRowDynaSearchItem>
-                             (() => !string.IsNullOrEmpty(this.MixedFilterString), purchaseOrderRow => purchaseOrderRow.ProductCode.Contains(this.MixedFilterString),App.Resources.GetByKey("Entities.Product.Properties.Code.Label"), true ),
+                             (purchaseOrderRow => string.IsNullOrEmpty(this.MixedFilterString) || purchaseOrderRow.ProductCode.Contains(this.MixedFilterString),App.Resources.GetByKey("Entities.Product.Properties.Code.Label"), true ),
 
                     new FilterableDynaSearchField<PurchaseOrderRowDynaSearchItem>
                              (purchaseOrderRow => purchaseOrderRow.Description1.Contains(this.MixedFilterString), App.Resources.GetByKey("Entities.Product.Properties.Description.Label"), true ),

@@ -123,7 +123,7 @@ namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
             {
                 if (!isView)
                 {
-                    WindowsManager.OpenWindow(new EditWindow(new DynaInboundProductTransactionEdit(id: (int)id), showSaveCancel: false)
+                    WindowsManager.OpenWindow(new EditWindow(new DynaInboundProductTransactionEdit(null, (int)id))
                     {
                         WindowState = System.Windows.WindowState.Maximized,
                         SizeToContent = System.Windows.SizeToContent.Manual
@@ -144,7 +144,7 @@ namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
                     }
                 }
 
-                WindowsManager.OpenWindow(new ViewWindow(new DynaInboundProductTransactionEdit(id: (int)id), showSaveCancel: false)
+                WindowsManager.OpenWindow(new ViewWindow(new DynaInboundProductTransactionEdit(null, (int)id))
                 {
                     WindowState = System.Windows.WindowState.Maximized,
                     SizeToContent = System.Windows.SizeToContent.Manual
