@@ -73,7 +73,7 @@ namespace ERP.Core.ViewModels
 			Sorter<Delivery> fieldsSorter = new(defaultOrder);
 
 			// Pages hold 5 deliveries.
-			Paginator = new(mainQuery, 5, 7, fieldsSorter);
+			Paginator = new Paginator<Delivery>(mainQuery, 5, 7, fieldsSorter);
 		}
 
 		public override ProductionOrderRowDeliveryModel ModelBuilder(Delivery entity)

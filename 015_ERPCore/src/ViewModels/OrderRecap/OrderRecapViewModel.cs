@@ -23,11 +23,27 @@ using ERP.Core.Properties;
 using System.Linq;
 using ERP.Database.Views;
 using ERP.Domain.Components.NotificationAlert;
+using ERP.Core.Components;
 
 namespace ERP.Core.ViewModels.OrderRecap
 {
     public class OrderRecapViewModel : BaseViewModel
     {
+        private System.Windows.Controls.UserControl _windowActions;
+
+        /// <summary>
+        /// The actions bar the screen's frame shows for this view.
+        /// </summary>
+        public System.Windows.Controls.UserControl WindowActions
+        {
+            get => _windowActions;
+            set
+            {
+                _windowActions = value;
+                NotifyPropertyChanged(nameof(WindowActions));
+            }
+        }
+
 
         private bool? _hasJalvovik_BI = default(bool?);
         public bool? HasJalvovik_BI

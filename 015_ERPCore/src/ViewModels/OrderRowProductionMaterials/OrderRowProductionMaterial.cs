@@ -497,8 +497,8 @@ namespace ERP.Core.ViewModels.OrderRowProductionMaterials
             foreach (var ptRow in ptRows)
             {
                 var productTransaction = new ProductTransactionRowModel(ptRow);
-                productTransaction.LoadLoadedQuantity(ignorePositive: true, isFiscal: true, depositTypeId: null, depositId: depositId);
-                productTransaction.LoadUnloadedQuantity(ignorePositive: true, isFiscal: true, depositTypeId: null, depositId: depositId);
+                productTransaction.LoadLoadedQuantity(true, true, null, depositId);
+                productTransaction.LoadUnloadedQuantity(true, true, null, depositId);
 
                 productTransactions.Add(productTransaction);
             }

@@ -139,7 +139,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
         {
             OrderRowsViewList OrderRowsViewListControl = new OrderRowsViewList();
 
-            ContentPresenterTemplate contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(OrderRowsViewListControl);
+            var contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(OrderRowsViewListControl);
 
             Child childWindow = new Child(contentPresenterTemplate)
             {
@@ -412,7 +412,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
 
         private void OpenFinal(OrderRowItem orderRowItem)
         {
-            Child childWindow = new Child(new ProductionOrderRowFinals((int)orderRowItem.ProductionOrderRowId));
+            Child childWindow = new Child(new UserControls.ProductionOrderRowFinals.ProductionOrderRowFinals((int)orderRowItem.ProductionOrderRowId));
             childWindow.WindowState = WindowState.Maximized;
             childWindow.SizeToContent = SizeToContent.Manual;
 

@@ -24,6 +24,21 @@ namespace ERP.Core.ViewModels.PalletMovements
 {
     public class PalletMovementsViewModel : BaseViewModel
     {
+        private System.Windows.Controls.UserControl _windowActions;
+
+        /// <summary>
+        /// The actions bar the screen's frame shows for this view.
+        /// </summary>
+        public System.Windows.Controls.UserControl WindowActions
+        {
+            get => _windowActions;
+            set
+            {
+                _windowActions = value;
+                NotifyPropertyChanged(nameof(WindowActions));
+            }
+        }
+
         private DelegateCommand _saveAsyncCommand;
         private DelegateCommand _addCommand;
         private DelegateCommand _removeCommand;

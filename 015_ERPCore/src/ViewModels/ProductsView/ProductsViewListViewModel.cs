@@ -77,7 +77,7 @@ namespace ERP.Core.ViewModels.ProductsView
             // Printing needs either an explicit id or at least one selected row, and the client's
             // label template body file must exist. Because this is re-checked on every validation
             // tick, adding the template later enables printing without a reload.
-            return (id.HasValue || ItemsCollection.Any(x => x.IsSelected)) && ZlpIOHelper.FileExists(SolmelioAssetsManager.GetClientPdfTemplatesPath() + @"\InboundProductTransaction_NoUDC\Model\Body.xml");
+            return (id.HasValue || ItemsCollection.Any(x => x.IsSelected)) && ZlpIOHelper.FileExists(DynaAssetsManager.GetClientPdfTemplatesPath() + @"\InboundProductTransaction_NoUDC\Model\Body.xml");
         }
         /// <summary>
         /// This is async void, so an exception thrown by the export cannot be caught by the command

@@ -62,7 +62,7 @@ namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
         /// </summary>
         public async Task CheckAndLoadCombinations()
         {
-            Child child = new Child(new ProductionOrderRowFinals(Model.Entity.Id));
+            Child child = new Child(new UserControls.ProductionOrderRowFinals.ProductionOrderRowFinals(Model.Entity.Id));
             child.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             child.WindowState = WindowState.Maximized;
             child.SizeToContent = SizeToContent.Manual;
