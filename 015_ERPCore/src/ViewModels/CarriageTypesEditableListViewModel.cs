@@ -38,15 +38,15 @@ namespace ERP.Core.ViewModels
             // string.
             Sorter<CarriageType> sorter = new(new()
             {
-                new SortableField<CarriageType>(entity => entity.Code, Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<CarriageType>(entity => entity.Code, SortDirection.None, 0),
 
-                new SortableField<CarriageType>(entity => entity.Description, Order.ASC, OrderPriority.PRIMARY),
+                new SortableField<CarriageType>(entity => entity.Description, SortDirection.Ascending, 0),
 
-                new SortableField<CarriageType>(entity => entity.IsDefault, Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<CarriageType>(entity => entity.IsDefault, SortDirection.None, 0),
             });
 
             // Fifteen rows per page and at most seven page buttons.
-            this.Paginator = new(queryBuilder, pageSize: 15, maxVisiblePages: 7, sorter: sorter);
+            this.Paginator = new Paginator<CarriageType>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 
             // Not awaited, so the list fills in after construction.
             this.BuildListAsync(this.ModelBuilder);
