@@ -52,6 +52,11 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
+        /// The price decimals of the row's product in the default currency.
+        /// </summary>
+        public int DefaultParsedPriceDecimalsNumber => CurrencyModel.GetCurrencyDecimals(CurrencyModel.GetDefaultCurrency().Id, Entity.ProductId);
+
+        /// <summary>
         /// The quality of the row's product; null when the row has no product or the product none.
         /// </summary>
         public Quality Quality
@@ -107,6 +112,12 @@ namespace ERP.Core.Models
         /// A row is late when its delivery date has passed and part of it is still to deliver.
         /// </summary>
         public bool IsLate => Entity.DeliveryDate.HasValue && Entity.DeliveryDate.Value.Date < DateTime.Today && ToDeliverQuantity > decimal.Zero;
+
+        /// <summary>
+        /// Set on the row that stands for several merged rows of the same quality when the order
+        /// is printed with its rows merged.
+        /// </summary>
+        public bool IsGrouped { get; set; }
 
         public PurchaseRequestModel PurchaseRequestModel
         {
