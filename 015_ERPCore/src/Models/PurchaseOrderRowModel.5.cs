@@ -786,14 +786,14 @@ namespace ERP.Core.Models
             // the validity window.
             var result = CorrugatedSheetQualityCatalogHelper.GetCatalogPrice(
                 dbContext: dbContext,
-                qualityId: qualityId,
+                qualityId: qualityId.GetValueOrDefault(),
                 supplierId: Entity.PurchaseOrder?.SupplierId ?? 0,
-                inputQuantity: Entity.MainQuantity,
-                inputUnitMeasurementId: Entity.MainMeasureUnitId,
-                width: width,
-                surface: width / 1000 * (length / 1000),
-                startDate: Entity.PurchaseOrder?.DocumentDate ?? DateTime.Today,
-                endDate: Entity.PurchaseOrder?.DocumentDate ?? DateTime.Today);
+                quantity: Entity.MainQuantity,
+                quantityMeasureUnitId: Entity.MainMeasureUnitId,
+                sheetLength: width,
+                m2Sheet: width / 1000 * (length / 1000),
+                effectiveDate: Entity.PurchaseOrder?.DocumentDate ?? DateTime.Today,
+                expirationDate: Entity.PurchaseOrder?.DocumentDate ?? DateTime.Today);
 
             // When no catalogue price is found, existing prices stay and QualityCatalogResult
             // stays null.

@@ -291,12 +291,12 @@ namespace ERP.Core.Models
             var (length, width) = RequirementHelper.GetQualityDimensionsFromProduct(Entity.ProductId, dbContext);
             var priceResult = CorrugatedSheetQualityCatalogHelper.GetCatalogPrice(
                 dbContext,
-                qualityId,
+                qualityId.GetValueOrDefault(),
                 Entity.SupplierId!.Value,
                 Entity.MainQuantity,
                 Entity.MainMeasureUnitId,
                 length,
-                length / 1000m * (width / 1000m));
+                length / 1000m * (width / 1000m), null, null);
 
             // With no catalog price, the unit stays unlocked and the prices stay as they were.
             if (priceResult == null) return;
