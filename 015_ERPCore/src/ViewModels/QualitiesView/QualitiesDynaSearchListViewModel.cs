@@ -144,14 +144,14 @@ namespace ERP.Core.ViewModels.QualitiesView
                     // same arguments are used for each item below, so the costs compare like for
                     // like.
                     compareItemCost = await Models.PaperTypeCatalogModel.CalulateCostAsync(
-                       paperTypeId: CompareQualityItem.Id,
-                       measurementUnitQuantity: 1,
-                       width: 1000,
-                       height: 1000,
-                       costAId: Models.CostModel.CostAId,
+                       qualityId: CompareQualityItem.Id,
+                       quantity: 1,
+                       sheetWidth: 1000,
+                       sheetLength: 1000,
+                       costId: Models.CostModel.CostAId,
                        dbContext: dbContext,
-                       startDate: DateTime.Today,
-                       endDate: DateTime.Today);
+                       effectiveDate: DateTime.Today,
+                       expirationDate: DateTime.Today);
                 }
 
                 foreach (var item in ItemsCollection)
@@ -179,14 +179,14 @@ namespace ERP.Core.ViewModels.QualitiesView
                         else
                         {
                             var itemCost = await Models.PaperTypeCatalogModel.CalulateCostAsync(
-                                paperTypeId: item.Id,
-                                measurementUnitQuantity: 1,
-                                width: 1000,
-                                height: 1000,
-                                costAId: Models.CostModel.CostAId,
+                                qualityId: item.Id,
+                                quantity: 1,
+                                sheetWidth: 1000,
+                                sheetLength: 1000,
+                                costId: Models.CostModel.CostAId,
                                 dbContext: dbContext,
-                                startDate: DateTime.Today,
-                                endDate: DateTime.Today);
+                                effectiveDate: DateTime.Today,
+                                expirationDate: DateTime.Today);
                             item.ShouldSeePriceStopLight = CompareQualityItem != null &&
                                                            itemCost <= compareItemCost;
                         }
