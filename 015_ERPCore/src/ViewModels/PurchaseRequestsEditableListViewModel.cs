@@ -340,8 +340,14 @@ namespace ERP.Core.ViewModels
 
         #endregion
 
-        public PurchaseRequestsEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
+        /// <summary>
+        /// Whether the list's search and action buttons are shown.
+        /// </summary>
+        public bool IsSearchAllowed { get; }
+
+        public PurchaseRequestsEditableListViewModel(bool shouldPaginate = true, bool isSearchAllowed = true) : base(shouldPaginate)
         {
+            IsSearchAllowed = isSearchAllowed;
             FilterViewModel = new PurchaseRequestsFilterViewModel(() => { Filter(); });
 
             // These are the navigation paths eagerly loaded with each request. The grid and the
@@ -387,7 +393,7 @@ namespace ERP.Core.ViewModels
 
             Paginator = new Paginator<PurchaseRequest>(queryBuilder, sorter: sorter);
 
-            DynaExportViewModel = new PurchaseRequestsExportViewModel(Paginator);
+            DynaExportViewModel = new PurchaseRequestsExportViewModel(Paginator as Paginator<PurchaseRequest>);
 
             // The first page is loaded as soon as the view model is built.
             Filter();

@@ -628,7 +628,7 @@ namespace ERP.Core.ViewModels.TripRowPallets
                         // the removed row's position.
                         TripRowPallet newEntity = new TripRowPallet();
                         newEntity.PalletId = db.Id;
-                        newEntity.Quantity = db.Quantity.GetValueOrDefault();
+                        newEntity.Quantity = db.Quantity;
                         TripRowPalletModel newModel = new TripRowPalletModel(newEntity);
                         TripRowPalletCollectionItemViewModels.Add(new TripRowPalletCollectionItemViewModel(newModel, Window, DbContext, this, UpdatePropertiesData));
                     }
@@ -781,7 +781,7 @@ namespace ERP.Core.ViewModels.TripRowPallets
                 ProductTransactionId = productTransaction.Id,
                 ProductionOrderRowId = pallet.ProductionOrderRowId,
                 RowNumber = 0,
-                ProductId = pallet.ProductId,
+                ProductId = pallet.ProductId.GetValueOrDefault(),
                 ProductCategoryId = pallet.Product.ProductCategoryId,
                 Description1 = pallet.Product.Description1,
                 Description2 = pallet.Product.Description2,
