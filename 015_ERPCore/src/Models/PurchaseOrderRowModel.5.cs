@@ -426,7 +426,62 @@ namespace ERP.Core.Models
             }
         }
 
+        /// <summary>
+        /// The quality catalogue price a corrugated sheet row was last priced from; null when the
+        /// row has none (set when prices are refreshed).
+        /// </summary>
+        public CorrugatedSheetQualityCatalogResult QualityCatalogResult { get; set; }
+
         #region PriceHandlers
+
+        /// <summary>
+        /// A new main price keeps the row's value (price × quantity) on the other units: the
+        /// alternative price is worked out again on its next read, and the invoice price is the
+        /// value over the invoice quantity (0 with no invoice quantity, as the alternative price).
+        /// </summary>
+        private void _onMainValueChanged()
+        {
+            _alternativeValuePerUnit = null;
+            NotifyPropertyChanged(nameof(AlternativeValuePerUnit));
+
+            Entity.InvoiceValuePerUnit = _getValuePerUnit(ValuePerUnit * MainQuantity, InvoiceQuantity);
+            NotifyPropertyChanged(nameof(InvoiceValuePerUnit));
+        }
+
+        /// <summary>
+        /// A new alternative price gives the main and invoice prices for the same row value.
+        /// </summary>
+        private void _onAlternativeValueChanged()
+        {
+            decimal value = (_alternativeValuePerUnit ?? 0) * AlternativeQuantity;
+
+            Entity.ValuePerUnit = _getValuePerUnit(value, MainQuantity);
+            Entity.InvoiceValuePerUnit = _getValuePerUnit(value, InvoiceQuantity);
+            NotifyPropertyChanged(nameof(InvoiceValuePerUnit));
+        }
+
+        /// <summary>
+        /// A new invoice price gives the main price for the same row value; the alternative price
+        /// follows on its next read.
+        /// </summary>
+        private void _onInvoiceValueChanged()
+        {
+            Entity.ValuePerUnit = _getValuePerUnit(InvoiceValuePerUnit * InvoiceQuantity, MainQuantity);
+            NotifyPropertyChanged(nameof(ValuePerUnit));
+
+            _alternativeValuePerUnit = null;
+            NotifyPropertyChanged(nameof(AlternativeValuePerUnit));
+        }
+
+        /// <summary>
+        /// A row value spread over a quantity, rounded to the product's price decimals.
+        /// </summary>
+        private decimal _getValuePerUnit(decimal value, decimal quantity)
+        {
+            return quantity == 0
+                ? 0
+                : Math.Round(value / quantity, ProductTransactionHelpers.GetProductPriceDecimals(Entity.ProductId));
+        }
 
         /// <summary>
         /// Sets dependent properties' values to current main measure unit properties' values.
@@ -662,6 +717,32 @@ namespace ERP.Core.Models
             }
         }
 
+        /// <summary>
+        /// Prices the row from the supplier's purchase catalogue in force on the order's date
+        /// (today without an order), as the inbound rows take their catalogue price: the
+        /// catalogue's unit and price on the invoice side, its price in the main unit as the row's
+        /// price. With no catalogue price the prices stay as they are.
+        /// </summary>
+        private void _setPurchaseCatalogPrices(ErpDatabaseContainer dbContext)
+        {
+            DateTime documentDate = Entity.PurchaseOrder?.DocumentDate ?? DateTime.Today;
+            var purchaseCatalogResult = ERP.Domain.Helpers.CatalogHelpers.PurchaseCatalogRowHelper.GetCatalogPrice(dbContext, documentDate, documentDate,
+                Entity.PurchaseOrder?.SupplierId ?? 0, 0, Entity.ProductId, MainQuantity, Entity.PurchaseOrder?.CurrencyId ?? 0);
+
+            if (purchaseCatalogResult == null)
+                return;
+
+            Entity.InvoiceMeasureUnitId = purchaseCatalogResult.PurchaseCatalogMeasureUnitId;
+            Entity.InvoiceValuePerUnit = purchaseCatalogResult.PurchaseCatalogValuePerUnit;
+            Entity.ValuePerUnit = purchaseCatalogResult.CurrentValuePerUnit;
+            _alternativeValuePerUnit = null;
+
+            NotifyPropertyChanged(nameof(ValuePerUnit));
+            NotifyPropertyChanged(nameof(AlternativeValuePerUnit));
+            NotifyPropertyChanged(nameof(InvoiceMeasureUnitId));
+            NotifyPropertyChanged(nameof(InvoiceValuePerUnit));
+        }
+
         private void _setTrayAssemblyPrice(ErpDatabaseContainer dbContext = null)
         {
             if (!Entity.ProductId.IsNullOrZero())
@@ -705,14 +786,14 @@ namespace ERP.Core.Models
             // the validity window.
             var result = CorrugatedSheetQualityCatalogHelper.GetCatalogPrice(
                 dbContext: dbContext,
-                qualityId: qualityId,
+                qualityId: qualityId.GetValueOrDefault(),
                 supplierId: Entity.PurchaseOrder?.SupplierId ?? 0,
-                inputQuantity: Entity.MainQuantity,
-                inputUnitMeasurementId: Entity.MainMeasureUnitId,
-                width: width,
-                surface: width / 1000 * (length / 1000),
-                startDate: Entity.PurchaseOrder?.DocumentDate ?? DateTime.Today,
-                endDate: Entity.PurchaseOrder?.DocumentDate ?? DateTime.Today);
+                quantity: Entity.MainQuantity,
+                quantityMeasureUnitId: Entity.MainMeasureUnitId,
+                sheetLength: width,
+                m2Sheet: width / 1000 * (length / 1000),
+                effectiveDate: Entity.PurchaseOrder?.DocumentDate ?? DateTime.Today,
+                expirationDate: Entity.PurchaseOrder?.DocumentDate ?? DateTime.Today);
 
             // When no catalogue price is found, existing prices stay and QualityCatalogResult
             // stays null.
