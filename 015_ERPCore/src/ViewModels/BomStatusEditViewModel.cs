@@ -3,7 +3,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.Validations.Bom;
 using ERP.Database;
 using System.Collections.Generic;
 using System.Linq;
