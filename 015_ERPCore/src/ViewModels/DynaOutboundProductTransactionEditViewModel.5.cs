@@ -64,7 +64,7 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public async void RefreshCanAlterCoreInformations()
         {
-            CanAlterCoreInformations = await ProductTransactionsHelpers.CanAlterCoreInformations(Model.Entity.Id, Model.Entity.DocumentDate);
+            CanAlterCoreInformations = await ProductTransactionHelpers.CanAlterCoreInformations(Model.Entity.Id, Model.Entity.DocumentDate);
         }
 
         public bool CanAlterTrip

@@ -10,6 +10,7 @@ using DynaConnect;
 using DynaConnect.ZEBRA;
 using ERP.Core.Components;
 using ERP.Core.Interfaces;
+using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;

@@ -737,7 +737,7 @@ namespace ERP.Core.ViewModels
             var quoteId = DbContext.QuoteRows.Where(x => x.Id == quoteRowId).Select(x => x.QuoteId).FirstOrDefault();
             if (!((int?)quoteId).IsNullOrZero())
             {
-                var editWindow = new EditWindow(new QuoteEdit(null, quoteId), false);
+                var editWindow = new EditWindow(new QuoteEdit(null, quoteId.Value), false);
                 editWindow.WindowState = WindowState.Maximized;
                 editWindow.SizeToContent = SizeToContent.Manual;
                 WindowsManager.OpenWindow(editWindow, "Quotes.QuoteEdit.Title.Label");

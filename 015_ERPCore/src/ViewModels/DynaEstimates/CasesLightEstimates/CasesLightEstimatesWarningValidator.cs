@@ -17,7 +17,7 @@ public class CasesLightEstimatesWarningValidator : AbstractValidator<CasesLightE
             {
                 // A null message becomes an empty failure text rather than being dropped, so the
                 // warning count stays intact.
-                context.AddFailure(error ?? "");
+                context.AddFailure(error.ErrorMessage ?? "");
             }
         });
     }

@@ -253,11 +253,11 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                                     // attached to the notification.
                                     if (labels.Any())
                                     {
-                                        Domain.Components.Notification.NotificationManager.SendNotification(SessionHandler.CurrentSession.UserId, applicantUserId, $"{productTransactionRow.Product.Code} - {productTransactionRow.Product.Description1}\nRDA: {purchaseOrderRow.PurchaseReference}", $"{App.Resources.GetByKey("Components.StatusProgress.ProductionOrderRows.StatusProgressRapresentations.InsertedInboundProductTransaction.Ended.StringFormat")}!", isImportant: false, filePath: labels.First());
+                                        Domain.Components.Notification.NotificationManager.SendNotification(SessionHandler.CurrentSession.UserId, applicantUserId, $"{productTransactionRow.Product.Code} - {productTransactionRow.Product.Description1}\nRDA: {purchaseOrderRow.PurchaseReference}", $"{App.Resources.GetByKey("Components.StatusProgress.ProductionOrderRows.StatusProgressRapresentations.InsertedInboundProductTransaction.Ended.StringFormat")}!", attachmentPath: labels.First());
                                     }
                                     else
                                     {
-                                        Domain.Components.Notification.NotificationManager.SendNotification(SessionHandler.CurrentSession.UserId, applicantUserId, $"{productTransactionRow.Product.Code} - {productTransactionRow.Product.Description1}\nRDA: {purchaseOrderRow.PurchaseReference}", $"{App.Resources.GetByKey("Components.StatusProgress.ProductionOrderRows.StatusProgressRapresentations.InsertedInboundProductTransaction.Ended.StringFormat")}!", isImportant: false, filePath: null);
+                                        Domain.Components.Notification.NotificationManager.SendNotification(SessionHandler.CurrentSession.UserId, applicantUserId, $"{productTransactionRow.Product.Code} - {productTransactionRow.Product.Description1}\nRDA: {purchaseOrderRow.PurchaseReference}", $"{App.Resources.GetByKey("Components.StatusProgress.ProductionOrderRows.StatusProgressRapresentations.InsertedInboundProductTransaction.Ended.StringFormat")}!", attachmentPath: null);
                                     }
                                 }
                             }

@@ -200,7 +200,7 @@ public partial class DynaOutboundProductTransactionAddViewModel : BaseAddViewMod
     /// </summary>
     public async void RefreshCanAlterCoreInformations()
     {
-        CanAlterCoreInformations = await ProductTransactionsHelpers.CanAlterCoreInformations(Model.Entity.Id, Model.Entity.DocumentDate);
+        CanAlterCoreInformations = await ProductTransactionHelpers.CanAlterCoreInformations(Model.Entity.Id, Model.Entity.DocumentDate);
     }
     #endregion
 
