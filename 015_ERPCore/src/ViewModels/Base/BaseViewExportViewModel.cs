@@ -20,7 +20,7 @@ namespace ERP.Core.ViewModels
     {
         private ObservableCollection<BaseViewExportableField<ViewItem>> _exportableFields;
 
-        public IEnumerable<ViewItem> ItemsCollection { get; private set; }
+        public IEnumerable<ViewItem> ItemsCollection { get; protected set; }
 
         /// <summary>
         /// The page size of the list the export was opened from (0 for every row).
