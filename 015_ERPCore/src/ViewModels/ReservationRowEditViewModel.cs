@@ -93,10 +93,9 @@ namespace ERP.Core.ViewModels
                         getProductCategoryId: null,
                         setProductId: value => ProductId = value,
                         getProductId: () => ProductId ?? 0,
-                        isMultiSelect: false,
-                        canSelectGroup: true,
-                        canSelectCategory: false,
-                        canSelectProduct: true
+                        productGroupEnabled: true,
+                        productCategoryEnabled: false,
+                        productEnabled: true
                     );
                 return _productGroupsProductCategoriesViewModel;
             }
