@@ -17,7 +17,7 @@ namespace ERP.Database
         private string _name;
         private string _relativeFolderPath;
         private long _size;
-        private int? _tableRecordId;
+        private int _tableRecordId;
 
         public int AttachmentTypeId
         {
@@ -73,7 +73,7 @@ namespace ERP.Database
             set { SetProperty(ref _size, value, nameof(Size)); }
         }
 
-        public int? TableRecordId
+        public int TableRecordId
         {
             get { return _tableRecordId; }
             set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }

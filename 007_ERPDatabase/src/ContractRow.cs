@@ -8,9 +8,8 @@ namespace ERP.Database
     /// </summary>
     public class ContractRow : BaseEntity
     {
-        private string _charges;
         private int? _contractId;
-        private string _customerReferenceRow;
+        private int? _customerReferenceRow;
         private DateTime _expirationDate;
         private decimal _price;
         private int _productId;
@@ -27,11 +26,6 @@ namespace ERP.Database
             ProductionOrderRows = new ObservableCollection<ProductionOrderRow>();
         }
 
-        public string Charges
-        {
-            get { return _charges; }
-            set { SetProperty(ref _charges, value, nameof(Charges)); }
-        }
 
         public int? ContractId
         {
@@ -39,7 +33,7 @@ namespace ERP.Database
             set { SetProperty(ref _contractId, value, nameof(ContractId)); }
         }
 
-        public string CustomerReferenceRow
+        public int? CustomerReferenceRow
         {
             get { return _customerReferenceRow; }
             set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
@@ -102,5 +96,6 @@ namespace ERP.Database
         public virtual Contract Contract { get; set; }
         public virtual ObservableCollection<ProductionOrderRow> ProductionOrderRows { get; set; }
         public virtual ObservableCollection<SalesOrderRow> SalesOrderRows { get; set; }
+        public virtual System.Collections.ObjectModel.ObservableCollection<Charge> Charges { get; set; }
     }
 }

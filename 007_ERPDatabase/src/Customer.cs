@@ -130,6 +130,7 @@ namespace ERP.Database
         private decimal? _safeCharge;
         private decimal? _underTolerancePercent;
         private string _yourDeclaration;
+        private bool _isCqNeeded;
 
         public Customer()
         {
@@ -877,6 +878,12 @@ namespace ERP.Database
         {
             get { return _yourDeclaration; }
             set { SetProperty(ref _yourDeclaration, value, nameof(YourDeclaration)); }
+        }
+
+        public bool IsCqNeeded
+        {
+            get { return _isCqNeeded; }
+            set { SetProperty(ref _isCqNeeded, value, nameof(IsCqNeeded)); }
         }
 
         public virtual Bank Bank { get; set; }

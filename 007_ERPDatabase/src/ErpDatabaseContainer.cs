@@ -156,7 +156,7 @@ namespace ERP.Database
         /// New attachments of a record not saved yet are bound to it the same way.
         /// </summary>
         private List<Attachment> _unboundAttachments() =>
-            ChangeTracker.Entries<Attachment>().Where(x => x.State == EntityState.Added && x.Entity.TableRecordId.GetValueOrDefault() <= 0 && x.Entity.EntityObject != null)
+            ChangeTracker.Entries<Attachment>().Where(x => x.State == EntityState.Added && x.Entity.TableRecordId <= 0 && x.Entity.EntityObject != null)
                 .Select(x => x.Entity).ToList();
 
         private static bool _bindAttachments(List<Attachment> attachments)
@@ -211,11 +211,11 @@ namespace ERP.Database
         /// Stored procedure TripRowProcessRequiredPickingCheck: the warnings of the pickings a
         /// customer requires for the given products (their ids joined by commas).
         /// </summary>
-        public virtual Task<List<string>> TripRowProcessRequiredPickingCheckAsync(int? customerId, List<int?> productIds)
+        public virtual Task<List<string>> TripRowProcessRequiredPickingCheckAsync(int? customerId, List<int> productIds)
         {
             return Database.SqlQuery<string>("EXEC dbo.TripRowProcessRequiredPickingCheck @CustomerId, @ProductIds",
                     new SqlParameter("@CustomerId", (object)customerId ?? DBNull.Value),
-                    new SqlParameter("@ProductIds", string.Join(",", productIds.Where(x => x.HasValue))))
+                    new SqlParameter("@ProductIds", string.Join(",", productIds)))
                 .ToListAsync();
         }
     }

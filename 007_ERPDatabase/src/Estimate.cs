@@ -8,7 +8,7 @@ namespace ERP.Database
     /// </summary>
     public class Estimate : BaseEntity
     {
-        private int? _bomId;
+        private int _bomId;
         private int _costId;
         private int _customerId;
         private DateTime _date;
@@ -26,6 +26,8 @@ namespace ERP.Database
         private string _sessionHash;
         private int? _seriesId;
         private int? _userId;
+        private decimal? _discount1;
+        private decimal? _discount2;
 
         public Estimate()
         {
@@ -33,7 +35,7 @@ namespace ERP.Database
             EstimateDetails = new ObservableCollection<EstimateDetail>();
         }
 
-        public int? BomId
+        public int BomId
         {
             get { return _bomId; }
             set { SetProperty(ref _bomId, value, nameof(BomId)); }
@@ -139,6 +141,18 @@ namespace ERP.Database
         {
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }
+        }
+
+        public decimal? Discount1
+        {
+            get { return _discount1; }
+            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+        }
+
+        public decimal? Discount2
+        {
+            get { return _discount2; }
+            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
         }
 
         public virtual Bom Bom { get; set; }

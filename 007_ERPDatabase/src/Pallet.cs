@@ -24,7 +24,7 @@ namespace ERP.Database
         private bool _isGhostProduced;
         private int? _originalProductionOrderRowId;
         private int? _outboundProductTransactionRowId;
-        private int? _productId;
+        private int _productId;
         private int? _productionOrderRowId;
         private decimal _quantity;
         private int _sequence;
@@ -138,7 +138,7 @@ namespace ERP.Database
             set { SetProperty(ref _outboundProductTransactionRowId, value, nameof(OutboundProductTransactionRowId)); }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }

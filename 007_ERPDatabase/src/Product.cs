@@ -38,10 +38,8 @@ namespace ERP.Database
         private decimal _minimumProductionOrderQuantity;
         private decimal? _minimumStock;
         private int? _multiBomAssemblyRowProductId;
-        private string _multiBoms;
         private int? _productCategoryId;
         private int _productGroupId;
-        private string _productSheetDetails;
         private int? _productStatusId;
         private int? _productTechnicalDataId;
         private int? _purchaseCost;
@@ -265,11 +263,6 @@ namespace ERP.Database
             set { SetProperty(ref _multiBomAssemblyRowProductId, value, nameof(MultiBomAssemblyRowProductId)); }
         }
 
-        public string MultiBoms
-        {
-            get { return _multiBoms; }
-            set { SetProperty(ref _multiBoms, value, nameof(MultiBoms)); }
-        }
 
         public int? ProductCategoryId
         {
@@ -283,11 +276,6 @@ namespace ERP.Database
             set { SetProperty(ref _productGroupId, value, nameof(ProductGroupId)); }
         }
 
-        public string ProductSheetDetails
-        {
-            get { return _productSheetDetails; }
-            set { SetProperty(ref _productSheetDetails, value, nameof(ProductSheetDetails)); }
-        }
 
         public int? ProductStatusId
         {
@@ -472,6 +460,8 @@ namespace ERP.Database
         public virtual ObservableCollection<ProductCostCenter> ProductCostCenters { get; set; }
         public virtual ObservableCollection<ProductDepositAlarmStock> ProductDepositAlarmStocks { get; set; }
         public virtual ProductLine ProductLine { get; set; }
+        public virtual System.Collections.ObjectModel.ObservableCollection<MultiBom> MultiBoms { get; set; }
+        public virtual System.Collections.ObjectModel.ObservableCollection<ProductSheetDetail> ProductSheetDetails { get; set; }
 
         /// <summary>
         /// The product's fields, for naming them in expressions (DatabaseField.GetName); not mapped.

@@ -282,7 +282,7 @@ namespace ERP.Database
         private DateTime? _arrivalDate;
         private DateTime? _batchExpirationDate;
         private int? _batchId;
-        private int _originalProductionOrderRowId;
+        private int? _originalProductionOrderRowId;
         private decimal _parsedQuantity;
         private DateTime _productTransactionMaster;
         private int? _salesOrderRowId;
@@ -317,7 +317,7 @@ namespace ERP.Database
             set { SetProperty(ref _batchId, value, nameof(BatchId)); }
         }
 
-        public int OriginalProductionOrderRowId
+        public int? OriginalProductionOrderRowId
         {
             get { return _originalProductionOrderRowId; }
             set { SetProperty(ref _originalProductionOrderRowId, value, nameof(OriginalProductionOrderRowId)); }

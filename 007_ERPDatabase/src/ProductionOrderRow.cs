@@ -59,7 +59,6 @@ namespace ERP.Database
         private string _thirdPartyCustomerAddress;
         private string _thirdPartyCustomerLocation;
         private string _thirdPartyCustomerName;
-        private string _tool;
         private int? _toolId;
         private int? _appliedRatio;
         private int _quoteRowId;
@@ -381,11 +380,6 @@ namespace ERP.Database
             set { SetProperty(ref _thirdPartyCustomerName, value, nameof(ThirdPartyCustomerName)); }
         }
 
-        public string Tool
-        {
-            get { return _tool; }
-            set { SetProperty(ref _tool, value, nameof(Tool)); }
-        }
 
         public int? ToolId
         {
@@ -421,5 +415,6 @@ namespace ERP.Database
         public virtual ObservableCollection<ReservationRow> ReservationRows { get; set; }
         public virtual Estimate Estimate { get; set; }
         public virtual ProductionOrderRow SuccessorProductionOrderRow { get; set; }
+        public virtual Tool Tool { get; set; }
     }
 }

@@ -43,7 +43,6 @@ namespace ERP.Database
         private DateTime _purchaseReferenceDate;
         private string _purchaseReferenceRow;
         private int? _purchaseRequestId;
-        private string _qualitySupplier;
         private int? _qualitySupplierId;
         private int? _requirementId;
         private int _rowNumber;
@@ -270,11 +269,6 @@ namespace ERP.Database
             set { SetProperty(ref _purchaseRequestId, value, nameof(PurchaseRequestId)); }
         }
 
-        public string QualitySupplier
-        {
-            get { return _qualitySupplier; }
-            set { SetProperty(ref _qualitySupplier, value, nameof(QualitySupplier)); }
-        }
 
         public int? QualitySupplierId
         {
@@ -331,5 +325,6 @@ namespace ERP.Database
         public virtual ObservableCollection<ProductTransactionRow> ProductTransactionRows { get; set; }
         public virtual ObservableCollection<PurchaseOrderRowReminder> PurchaseOrderRowReminders { get; set; }
         public virtual SubcontractorWork SubContractorWork { get; set; }
+        public virtual QualitySupplier QualitySupplier { get; set; }
     }
 }

@@ -345,6 +345,8 @@ namespace ERP.Database
         /// so all three must be updated together to stay consistent.
         /// </summary>
         private decimal? _exchangedInvoiceValuePerUnit;
+        private int? _certificationId;
+        private int? _declarationId;
         public decimal? ExchangedInvoiceValuePerUnit
         {
             get { return this._exchangedInvoiceValuePerUnit; }
@@ -355,6 +357,18 @@ namespace ERP.Database
         /// Virtual navigation properties let Entity Framework lazy-load them; each pairs with the
         /// matching foreign-key Id above, and StatusIdComboBoxItem is the lookup row for StatusId.
         /// </summary>
+        public int? CertificationId
+        {
+            get { return _certificationId; }
+            set { SetProperty(ref _certificationId, value, nameof(CertificationId)); }
+        }
+
+        public int? DeclarationId
+        {
+            get { return _declarationId; }
+            set { SetProperty(ref _declarationId, value, nameof(DeclarationId)); }
+        }
+
         public virtual ProductionOrderRow ProductionOrderRow { get; set; }
         public virtual Supplier Supplier { get; set; }
         public virtual Machine Machine { get; set; }

@@ -9,7 +9,6 @@ namespace ERP.Database
     public class Quote : BaseEntity
     {
         private int? _carriageTypeId;
-        private string _currency;
         private int? _currencyId;
         private int? _customerId;
         private string _customerReference;
@@ -17,11 +16,11 @@ namespace ERP.Database
         private int? _customerReferenceRow;
         private DateTime _date;
         private int _deadlineId;
-        private int _discount1;
-        private int _discount2;
+        private decimal _discount1;
+        private decimal _discount2;
         private string _documentNumber;
-        private int _exchangeRateValue;
-        private int? _expirationDate;
+        private decimal _exchangeRateValue;
+        private DateTime? _expirationDate;
         private int? _noticeDate;
         private int _paymentMethodId;
         private int _quoteStatusId;
@@ -42,11 +41,6 @@ namespace ERP.Database
             set { SetProperty(ref _carriageTypeId, value, nameof(CarriageTypeId)); }
         }
 
-        public string Currency
-        {
-            get { return _currency; }
-            set { SetProperty(ref _currency, value, nameof(Currency)); }
-        }
 
         public int? CurrencyId
         {
@@ -90,13 +84,13 @@ namespace ERP.Database
             set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }
         }
 
-        public int Discount1
+        public decimal Discount1
         {
             get { return _discount1; }
             set { SetProperty(ref _discount1, value, nameof(Discount1)); }
         }
 
-        public int Discount2
+        public decimal Discount2
         {
             get { return _discount2; }
             set { SetProperty(ref _discount2, value, nameof(Discount2)); }
@@ -108,13 +102,13 @@ namespace ERP.Database
             set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
         }
 
-        public int ExchangeRateValue
+        public decimal ExchangeRateValue
         {
             get { return _exchangeRateValue; }
             set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
         }
 
-        public int? ExpirationDate
+        public DateTime? ExpirationDate
         {
             get { return _expirationDate; }
             set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
@@ -174,5 +168,6 @@ namespace ERP.Database
         public virtual PaymentMethod PaymentMethod { get; set; }
         public virtual TransportType TransportType { get; set; }
         public virtual Vat Vat { get; set; }
+        public virtual Currency Currency { get; set; }
     }
 }

@@ -13,7 +13,6 @@ namespace ERP.Database
         private string _description1;
         private string _description2;
         private string _description3;
-        private string _destination;
         private int? _destinationId;
         private DateTime _effectiveDate;
         private decimal _exchangeRateValue;
@@ -55,11 +54,6 @@ namespace ERP.Database
             set { SetProperty(ref _description3, value, nameof(Description3)); }
         }
 
-        public string Destination
-        {
-            get { return _destination; }
-            set { SetProperty(ref _destination, value, nameof(Destination)); }
-        }
 
         public int? DestinationId
         {
@@ -94,5 +88,6 @@ namespace ERP.Database
         public virtual Product Product { get; set; }
         public virtual ObservableCollection<SalesCatalogRowLot> SalesCatalogRowLots { get; set; }
         public virtual Customer Customer { get; set; }
+        public virtual Destination Destination { get; set; }
     }
 }

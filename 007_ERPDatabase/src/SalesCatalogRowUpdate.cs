@@ -65,5 +65,6 @@ namespace ERP.Database
         }
 
         public virtual SalesCatalogRow FinalSalesCatalogRow { get; set; }
+        public virtual SalesCatalogRow OriginalSalesCatalogRow { get; set; }
     }
 }

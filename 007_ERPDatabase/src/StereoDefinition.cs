@@ -24,7 +24,6 @@ namespace ERP.Database
         private int _printingMode;
         private int _productId;
         private int? _qualityId;
-        private string _systemStatus;
         private int? _systemStatusId;
         private DateTime? _internalOkDate;
         private int _stereoDefinitionId;
@@ -133,11 +132,6 @@ namespace ERP.Database
             set { SetProperty(ref _qualityId, value, nameof(QualityId)); }
         }
 
-        public string SystemStatus
-        {
-            get { return _systemStatus; }
-            set { SetProperty(ref _systemStatus, value, nameof(SystemStatus)); }
-        }
 
         public int? SystemStatusId
         {
@@ -164,5 +158,6 @@ namespace ERP.Database
         public virtual ObservableCollection<StereoDefinitionInk> StereoDefinitionInks { get; set; }
         public virtual ObservableCollection<StereoDefinitionMachine> StereoDefinitionMachines { get; set; }
         public virtual Product Cutter { get; set; }
+        public virtual SystemStatus SystemStatus { get; set; }
     }
 }

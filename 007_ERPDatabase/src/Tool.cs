@@ -8,9 +8,9 @@ namespace ERP.Database
     /// </summary>
     public class Tool : BaseEntity
     {
-        private decimal _boxInternalHeight;
-        private decimal _boxInternalLength;
-        private decimal _boxInternalWidth;
+        private decimal? _boxInternalHeight;
+        private decimal? _boxInternalLength;
+        private decimal? _boxInternalWidth;
         private int? _bundlesPerLayer;
         private string _code;
         private int? _depositLocationId;
@@ -38,7 +38,6 @@ namespace ERP.Database
         private int? _sheetNetSize1;
         private int? _sheetNetSize2;
         private int? _systemStatusId;
-        private string _toolDetail;
         private int? _toolTraceProductId;
         private int? _trim1;
         private int? _trim2;
@@ -48,6 +47,7 @@ namespace ERP.Database
         private DateTime? _internalOkDate;
         private bool? _isToolOrientationStraight;
         private int? _toolFamilyId;
+        private int? _toolDetailId;
 
         public Tool()
         {
@@ -57,19 +57,19 @@ namespace ERP.Database
             ToolRoutingMaterials = new ObservableCollection<ToolRoutingMaterial>();
         }
 
-        public decimal BoxInternalHeight
+        public decimal? BoxInternalHeight
         {
             get { return _boxInternalHeight; }
             set { SetProperty(ref _boxInternalHeight, value, nameof(BoxInternalHeight)); }
         }
 
-        public decimal BoxInternalLength
+        public decimal? BoxInternalLength
         {
             get { return _boxInternalLength; }
             set { SetProperty(ref _boxInternalLength, value, nameof(BoxInternalLength)); }
         }
 
-        public decimal BoxInternalWidth
+        public decimal? BoxInternalWidth
         {
             get { return _boxInternalWidth; }
             set { SetProperty(ref _boxInternalWidth, value, nameof(BoxInternalWidth)); }
@@ -237,11 +237,6 @@ namespace ERP.Database
             set { SetProperty(ref _systemStatusId, value, nameof(SystemStatusId)); }
         }
 
-        public string ToolDetail
-        {
-            get { return _toolDetail; }
-            set { SetProperty(ref _toolDetail, value, nameof(ToolDetail)); }
-        }
 
         public int? ToolTraceProductId
         {
@@ -297,11 +292,18 @@ namespace ERP.Database
             set { SetProperty(ref _toolFamilyId, value, nameof(ToolFamilyId)); }
         }
 
+        public int? ToolDetailId
+        {
+            get { return _toolDetailId; }
+            set { SetProperty(ref _toolDetailId, value, nameof(ToolDetailId)); }
+        }
+
         public virtual Product Product { get; set; }
         public virtual SystemStatus SystemStatus { get; set; }
         public virtual ObservableCollection<AlternativeTool> AlternativeTools { get; set; }
         public virtual ObservableCollection<ToolMachine> ToolMachines { get; set; }
         public virtual ObservableCollection<ToolRoutingMaterial> ToolRoutingMaterials { get; set; }
         public virtual ObservableCollection<ToolComponent> ToolComponents { get; set; }
+        public virtual ToolDetail ToolDetail { get; set; }
     }
 }

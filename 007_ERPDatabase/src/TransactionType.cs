@@ -37,8 +37,7 @@ namespace ERP.Database
         private int? _subcontractorTreatmentId;
         private int _thirdPartyTreatmentId;
         private int? _trayAssemblyActionType;
-        private int? _treatmentId;
-        private string _treatmentIdComboBoxItem;
+        private int _treatmentId;
         private int _valueModeId;
         private string _fiscalDescription;
         private bool _isLinkedProductAvailable;
@@ -228,17 +227,12 @@ namespace ERP.Database
             set { SetProperty(ref _trayAssemblyActionType, value, nameof(TrayAssemblyActionType)); }
         }
 
-        public int? TreatmentId
+        public int TreatmentId
         {
             get { return _treatmentId; }
             set { SetProperty(ref _treatmentId, value, nameof(TreatmentId)); }
         }
 
-        public string TreatmentIdComboBoxItem
-        {
-            get { return _treatmentIdComboBoxItem; }
-            set { SetProperty(ref _treatmentIdComboBoxItem, value, nameof(TreatmentIdComboBoxItem)); }
-        }
 
         public int ValueModeId
         {
@@ -295,5 +289,6 @@ namespace ERP.Database
         public virtual ComboBoxItem IsFiscalIdComboBoxItem { get; set; }
         public virtual ComboBoxItem IsManagementIdComboBoxItem { get; set; }
         public virtual ComboBoxItem ReferenceIdComboBoxItem { get; set; }
+        public virtual ComboBoxItem TreatmentIdComboBoxItem { get; set; }
     }
 }
