@@ -65,7 +65,7 @@ namespace ERP.Core.Models {
                 if (!customerId.IsNullOrZero()) {
                     // First throws when paymentMethodId does not exist, but only when a customer
                     // or supplier id is given.
-                    printedBankInformationsId = dbContext.PaymentMethods.Where(x => x.Id == paymentMethodId).Select(x => x.PrintedCustomerBankInformationsId).First();
+                    printedBankInformationsId = dbContext.PaymentMethods.Where(x => x.Id == paymentMethodId).Select(x => x.PrintedCustomerBankInformationsId).First() ?? 0;
                     if (printedBankInformationsId == PaymentMethodModel.PrintedBankInformationsCustomerInformations) {
                         var customer = dbContext.Customers.Where(x => x.Id == customerId.Value).Include(nameof(Customer.Bank)).FirstOrDefault();
                         // FirstOrDefault gives null for an unknown customer, and the property
@@ -76,7 +76,7 @@ namespace ERP.Core.Models {
                 if (!supplierId.IsNullOrZero()) {
                     // This overwrites the value read for the customer, so the fallbacks below
                     // follow the supplier rule whenever a supplier id is set.
-                    printedBankInformationsId = dbContext.PaymentMethods.Where(x => x.Id == paymentMethodId).Select(x => x.PrintedSupplierBankInformationsId).First();
+                    printedBankInformationsId = dbContext.PaymentMethods.Where(x => x.Id == paymentMethodId).Select(x => x.PrintedSupplierBankInformationsId).First() ?? 0;
                     if (printedBankInformationsId == PaymentMethodModel.PrintedBankInformationsSupplierInformations) {
                         var supplier = dbContext.Suppliers.Where(x => x.Id == supplierId.Value).Include(nameof(Supplier.Bank)).FirstOrDefault();
                         return supplier.Bank;

@@ -59,7 +59,7 @@ namespace ERP.Core.Models
             int? groupId = LastRouting?.ProductGroupIdOut;
             if (groupId.IsNullOrZero())
                 groupId = product.ProductGroupId.IsNullOrZero() ? DefaultBomFinishedGoodProductGroupId : product.ProductGroupId;
-            product.ProductGroupId = groupId;
+            product.ProductGroupId = groupId ?? 0;
             if (Entity.BomDetail != null)
             {
                 if (Entity.BomDetail.BoxWidth != 0) product.Dimension1 = Entity.BomDetail.BoxWidth;
@@ -203,7 +203,7 @@ namespace ERP.Core.Models
                 product.Id = 0;
                 product.Code = null;
                 copy.Product = product;
-                copy.ProductId = null;
+                copy.ProductId = 0;
             }
 
             foreach (var component in original.BomComponents.Where(x => !x.IsDeleted))
@@ -460,7 +460,7 @@ namespace ERP.Core.Models
             orderModel.Entity.CustomerReference = customerReference;
 
             DateTime shippingDate = requestDate ?? DateTime.Today.AddDays(20);
-            int productId = bomModel.Entity.ProductId ?? 0;
+            int productId = bomModel.Entity.ProductId;
 
             var productionOrderRow = new ProductionOrderRow
             {
@@ -565,7 +565,7 @@ namespace ERP.Core.Models
         /// The sales order rows of the BOM's product, newest first.
         /// </summary>
         public List<SalesOrderRowModel> OrdersRecapModels =>
-            _ordersRecapModels ??= (Entity.ProductId.IsNullOrZero() ? new List<SalesOrderRowModel>() : SalesOrderRowModel.GetSalesOrderRowModels(Entity.ProductId.Value).ToList());
+            _ordersRecapModels ??= (Entity.ProductId.IsNullOrZero() ? new List<SalesOrderRowModel>() : SalesOrderRowModel.GetSalesOrderRowModels(Entity.ProductId).ToList());
 
         public List<SalesOrderRowModel> OrdersRecapModelsTopTen => OrdersRecapModels.Take(10).ToList();
 
@@ -782,7 +782,7 @@ namespace ERP.Core.Models
             return Task.Run(() =>
             {
                 var quality = ProductionQuality;
-                decimal ect = decimal.TryParse(quality?.Ect, out decimal value) ? value : 0;
+                decimal ect = quality?.Ect ?? 0;
                 decimal thickness = QualityThickness;
                 int width = Entity.BomDetail?.BoxWidth ?? 0;
                 int length = Entity.BomDetail?.BoxLength ?? 0;

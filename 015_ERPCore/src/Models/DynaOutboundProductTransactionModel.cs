@@ -464,6 +464,87 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
+        /// The postcode, city and province of where the goods go, by the account type.
+        /// </summary>
+        public string HolderDestinationPointLocationAsync
+        {
+            get
+            {
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    string city = string.Empty;
+                    string province = string.Empty;
+                    string cap = string.Empty;
+                    if (TransactionTypeModel.IsAccountTypeIdCustomer)
+                    {
+                        var customer = dbContext.Customers.Include(nameof(City)).Include("City.Province")
+                            .Where(x => x.Id == Entity.CustomerId).First();
+                        var destination = dbContext.Destinations.Include(nameof(City)).Include("City.Province")
+                            .Where(x => x.Id == Entity.DestinationId).FirstOrDefault();
+                        if (destination != null)
+                        {
+                            city = destination.City != null ? destination.City.Name : string.Empty;
+                            province = (destination.City != null && destination.City.Province != null) ? destination.City.Province.Code : string.Empty;
+                            cap = destination.Cap;
+                        }
+                        else
+                        {
+                            city = customer.City != null ? customer.City.Name : string.Empty;
+                            province = (customer.City != null && customer.City.Province != null) ? customer.City.Province.Code : string.Empty;
+                            cap = customer.Cap;
+                        }
+                        return cap + " " + city + " (" + province + ")";
+                    }
+                    if (TransactionTypeModel.IsAccountTypeIdSupplier)
+                    {
+                        var supplier = dbContext.Suppliers.Include(nameof(City)).Include("City.Province")
+                            .Where(x => x.Id == Entity.SupplierId).First();
+                        var plant = dbContext.Plants.Include(nameof(City)).Include("City.Province")
+                            .Where(x => x.Id == Entity.PlantId).FirstOrDefault();
+                        if (plant != null)
+                        {
+                            city = plant.City != null ? plant.City.Name : string.Empty;
+                            province = (plant.City != null && plant.City.Province != null) ? plant.City.Province.Code : string.Empty;
+                            cap = plant.Cap;
+                        }
+                        else
+                        {
+                            city = supplier.City != null ? supplier.City.Name : string.Empty;
+                            province = (supplier.City != null && supplier.City.Province != null) ? supplier.City.Province.Code : string.Empty;
+                            cap = supplier.Cap;
+                        }
+                        return cap + " " + city + " (" + province + ")";
+                    }
+                    if (TransactionTypeModel.IsAccountTypeIdDeposit)
+                    {
+                        var deposit = dbContext.Deposits.Include("City.Province")
+                            .Where(x => x.Id == Entity.HolderDepositId).First();
+                        var destination = dbContext.Destinations.Include("City.Province")
+                            .Where(x => x.Id == Entity.DestinationId).FirstOrDefault();
+                        if (destination != null)
+                        {
+                            city = destination.City != null ? destination.City.Name : string.Empty;
+                            province = (destination.City != null && destination.City.Province != null) ? destination.City.Province.Code : string.Empty;
+                            cap = destination.Cap;
+                        }
+                        else
+                        {
+                            city = deposit.City != null ? deposit.City.Name : string.Empty;
+                            province = (deposit.City != null && deposit.City.Province != null) ? deposit.City.Province.Code : string.Empty;
+                            cap = deposit.Cap;
+                        }
+                        return cap + " " + city + " (" + province + ")";
+                    }
+                    return string.Empty;
+                }
+            }
+        }
+
+        public decimal GrossWeight => ProductTransactionHelpers.GetGrossWeight(Entity.Id);
+
+        public decimal NetWeight => ProductTransactionHelpers.GetNetWeight(Entity.Id);
+
+        /// <summary>
         /// The document's pallet movement rows.
         /// </summary>
         public List<DynaOutboundProductTransactionRowModel> PalletMovementProductTransactionRowModels

@@ -141,7 +141,7 @@ namespace ERP.Core.Models
             // New orders start with the placeholder; the real number is assigned on save.
             Entity.DocumentNumber = EmptyDocumentNumber;
             Entity.Date = DateTime.Today;
-            Entity.UserId = SessionHandler.CurrentSession?.UserId;
+            Entity.UserId = SessionHandler.CurrentSession?.UserId ?? 0;
             Entity.TypeId = OrderModel.SheetsOrderId;
         }
 

@@ -481,7 +481,7 @@ namespace ERP.Core.Models
 
         public int MeasureUnitId
         {
-            get => SalesOrderRow.MeasureUnitId ?? 0;
+            get => SalesOrderRow.MeasureUnitId;
             set
             {
                 SalesOrderRow.MeasureUnitId = value;

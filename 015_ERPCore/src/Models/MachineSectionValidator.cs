@@ -10,7 +10,7 @@ namespace ERP.Core.Models
 		{
 			// Name must be non-empty and at most 40 characters; the error label is a localized
 			// resource key.
-			this.RuleFor(machineSectionModel => machineSectionModel.Entity.Name).NotEmpty().MaximumLength(40).WithName("Entities.Default.Properties.Name.Label".GetLocalization());
+			this.RuleFor(machineSectionModel => machineSectionModel.Entity.Name).NotEmpty().MaximumLength(40).WithName(App.Resources.GetByKey("Entities.Default.Properties.Name.Label"));
 		}
 	}
 }

@@ -52,7 +52,7 @@ namespace ERP.Core.Models
                 CustomerId = customer.Id,
                 Date = DateTime.Today,
                 IsLocked = true,
-                UserId = SessionHandler.CurrentSession?.UserId,
+                UserId = SessionHandler.CurrentSession?.UserId ?? 0,
                 MultiBomId = multiBomModel.Entity.Id
             };
 

@@ -382,7 +382,7 @@ namespace ERP.Core.Models {
             }
         }
 
-        public int? CustomerId {
+        public int CustomerId {
             get => this.Entity.CustomerId;
             set {
                 this.Entity.CustomerId = value;

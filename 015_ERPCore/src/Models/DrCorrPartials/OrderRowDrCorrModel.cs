@@ -625,9 +625,9 @@ namespace ERP.Core.Models.DrCorrPartials
 
 								switch (measureUnit.Type)
 								{
-									case MeasureUnitTypes.Unit:
+									case (int)MeasureUnitTypeEnum.Unit:
 										return salesOrderRow.Price;
-									case MeasureUnitTypes.Square:
+									case (int)MeasureUnitTypeEnum.SquareMeter:
 										var shouldUseSalesRollSize = AppSettings.GetValue<bool>("ManufacturingInformations.ShouldUseSalesRollSize");
 										if (shouldUseSalesRollSize)
 										{
@@ -638,7 +638,7 @@ namespace ERP.Core.Models.DrCorrPartials
 										}
 
 										return salesOrderRow.Quantity * BomDetail.M2Sheet * salesOrderRow.Price / salesOrderRow.Quantity;
-									case MeasureUnitTypes.Weight:
+									case (int)MeasureUnitTypeEnum.Kilogram:
 										return salesOrderRow.Quantity * BomDetail.ConaiWeight / 1000 * salesOrderRow.Price / salesOrderRow.Quantity;
 									default:
 										break;
