@@ -289,7 +289,7 @@ namespace ERP.Core.Models
                 // quantities or price do not refresh it until the field is set again.
                 if (!_alternativeValuePerUnit.HasValue)
                 {
-                    var decimalsNumber = ProductTransactionHelpers.GetProductPriceDecimals(Entity.ProductId);
+                    var decimalsNumber = ProductTransactionHelpers.GetProductPriceDecimals((int?)Entity.ProductId ?? 0);
                     // A zero alternative quantity gives a price of 0 instead of a division by
                     // zero. Example: 10 units at 3.00 become 6 alternative units at 5.00.
                     var priceResult = AlternativeQuantity == 0
@@ -480,7 +480,7 @@ namespace ERP.Core.Models
         {
             return quantity == 0
                 ? 0
-                : Math.Round(value / quantity, ProductTransactionHelpers.GetProductPriceDecimals(Entity.ProductId));
+                : Math.Round(value / quantity, ProductTransactionHelpers.GetProductPriceDecimals((int?)Entity.ProductId ?? 0));
         }
 
         /// <summary>

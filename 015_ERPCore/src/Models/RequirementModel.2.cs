@@ -47,7 +47,7 @@ namespace ERP.Core.Models
             {
                 if (_alternativeValuePerUnit == null)
                 {
-                    var priceDecimals = ProductTransactionHelpers.GetProductPriceDecimals(Entity.ProductId);
+                    var priceDecimals = ProductTransactionHelpers.GetProductPriceDecimals((int?)Entity.ProductId ?? 0);
                     var newValue = AlternativeQuantity == decimal.Zero ? decimal.Zero : (ValuePerUnit ?? 0) * MainQuantity / AlternativeQuantity;
                     _alternativeValuePerUnit = Math.Round(newValue, priceDecimals);
                 }
@@ -380,7 +380,7 @@ namespace ERP.Core.Models
         /// </summary>
         private void _onMainValueChanged()
         {
-            var priceDecimals = base.Entity.ProductId.GetProductPriceDecimals();
+            var priceDecimals = ProductTransactionHelpers.GetProductPriceDecimals((int?)base.Entity.ProductId ?? 0);
 
             var newValue = InvoiceQuantity == decimal.Zero ? decimal.Zero : (ValuePerUnit ?? 0) * MainQuantity / InvoiceQuantity;
             base.Entity.InvoiceValuePerUnit = Math.Round(newValue, priceDecimals);
@@ -400,7 +400,7 @@ namespace ERP.Core.Models
         /// </summary>
         private void _onAlternativeValueChanged()
         {
-            var priceDecimals = base.Entity.ProductId.GetProductPriceDecimals();
+            var priceDecimals = ProductTransactionHelpers.GetProductPriceDecimals((int?)base.Entity.ProductId ?? 0);
 
             var newValue = MainQuantity == decimal.Zero ? decimal.Zero : (AlternativeValuePerUnit ?? 0) * AlternativeQuantity / MainQuantity;
 
@@ -423,7 +423,7 @@ namespace ERP.Core.Models
         /// </summary>
         private void _onInvoiceValueChanged()
         {
-            var priceDecimals = base.Entity.ProductId.GetProductPriceDecimals();
+            var priceDecimals = ProductTransactionHelpers.GetProductPriceDecimals((int?)base.Entity.ProductId ?? 0);
 
             var newValue = MainQuantity == decimal.Zero ? decimal.Zero : (InvoiceValuePerUnit ?? 0) * InvoiceQuantity / MainQuantity;
             Entity.ValuePerUnit = Math.Round(newValue, priceDecimals);
