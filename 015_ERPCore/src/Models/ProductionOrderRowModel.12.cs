@@ -277,10 +277,10 @@ namespace ERP.Core.Models
                     _bomMinimumQuantityCalculationParams.BomNumberOut = bomModel.BomNumberOut;
                     _bomMinimumQuantityCalculationParams.QuantityPerBundle = bomModel.QuantityPerBundle;
                     _bomMinimumQuantityCalculationParams.QuantityPerPallet = bomModel.QuantityPerPallet;
-                    _bomMinimumQuantityCalculationParams.GluePoints = bomModel.Entity.BomDetail.GluePoints ?? 0;
+                    _bomMinimumQuantityCalculationParams.GluePoints = bomModel.Entity.BomDetail.GluePoints;
                     _bomMinimumQuantityCalculationParams.QualityIsTreated = bomModel.Entity.BomDetail.ProductionQuality.IsTreated;
                     _bomMinimumQuantityCalculationParams.FefcoBoxCode = bomModel.Entity.BomDetail.FefcoBox?.Code ?? string.Empty;
-                    _bomMinimumQuantityCalculationParams.ColorCoverage = bomModel.Entity.BomDetail.InkCoverage.GetValueOrDefault();
+                    _bomMinimumQuantityCalculationParams.ColorCoverage = bomModel.Entity.BomDetail.InkCoverage;
 
                     _bomMinimumQuantityCalculationParams.IsFirstProduction = bomModel.Entity.BomDetail.IsFirstProduction;
 

@@ -139,8 +139,8 @@ namespace ERP.Core.Models
                         }
                         if (monthlyValue != null)
                         {
-                            mainQuantityTotal += monthlyValue.StartingLoadQuantity.GetValueOrDefault();
-                            priceTotal += monthlyValue.StartingLoadValue.GetValueOrDefault();
+                            mainQuantityTotal += monthlyValue.StartingLoadQuantity;
+                            priceTotal += monthlyValue.StartingLoadValue;
                         }
 
                         // Both totals must be non-zero. Otherwise, for example when there are no

@@ -34,7 +34,7 @@ namespace ERP.Core.Models
         /// The subcontractorId argument is the id of the subcontractor on which filter the transfers
         /// </summary>
         /// <param name="subcontractorId"></param>
-        public List<ProductTransactionRowModel> GetSubcontractorModels(int subcontractorId, bool subContractorProductionQuantity)
+        public List<ProductTransactionRowModel> GetSubcontractorModels(int subcontractorId, bool subContractorProductionQuantity = false)
         {
             List<ProductTransactionRowModel> list = new List<ProductTransactionRowModel>();
             using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))

@@ -71,7 +71,7 @@ namespace ERP.Core.Models
                         .Include(nameof(Bom.Product))
                         .Include($"{nameof(Bom.BomDetail)}.{nameof(BomDetail.ProductionQuality)}")
                         .Include($"{nameof(Bom.BomDetail)}.{nameof(BomDetail.ProductionQualityProduct)}")
-                        .Where(x => x.BomComponents.Any(y => y.ProductId == base.Entity.ProductId && !y.IsDeleted) && !x.IsDeleted)
+                        .Where(x => x.BomComponents.Any(y => y.ProductId == Entity.ProductId && !y.IsDeleted) && !x.IsDeleted)
                         .AsNoTracking().FirstOrDefault();
 
                     if (bomComponents != null) return bomComponents;
@@ -80,7 +80,7 @@ namespace ERP.Core.Models
                     // requirement", which skips the fallback.
                     if (!base.Entity.RequirementId.IsNullOrZero())
                     {
-                        var productionOrderRow = context.Requirements.Where(x => x.Id == base.Entity.RequirementId).Select(x => x.ProductionOrderRow).AsNoTracking().FirstOrDefault();
+                        var productionOrderRow = context.Requirements.Where(x => x.Id == Entity.RequirementId).Select(x => x.ProductionOrderRow).AsNoTracking().FirstOrDefault();
                         if (productionOrderRow != null)
                         {
                             return context.Boms

@@ -3,6 +3,7 @@ namespace ERP.Core.Models
     using global::System.Collections.Generic;
     using global::System.Collections.ObjectModel;
     using global::System.Data;
+    using global::System.Data.Entity;
     using global::System.Data.Entity.Migrations;
     using global::System.Linq;
     using ERP.Core.Components;

@@ -3,6 +3,7 @@ using ERP.Domain;
 using ERP.Core.Properties;
 using FluentValidation;
 using System.Linq;
+using System.Data.Entity;
 using ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.Models

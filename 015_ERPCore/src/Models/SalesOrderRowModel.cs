@@ -67,7 +67,7 @@ namespace ERP.Core.Models
             }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get => Entity.ProductId;
             set
@@ -119,7 +119,7 @@ namespace ERP.Core.Models
                 if (customerId == 0 && !MathExtensions.IsNullOrZero(Entity.OrderId))
                 {
                     using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
-                    customerId = erpDatabaseContainer.Orders.Where(x => x.Id == Entity.OrderId).Select(x => x.CustomerId).FirstOrDefault() ?? 0;
+                    customerId = erpDatabaseContainer.Orders.Where(x => x.Id == Entity.OrderId).Select(x => (int?)x.CustomerId).FirstOrDefault() ?? 0;
                 }
 
                 if (customerId == 0)
