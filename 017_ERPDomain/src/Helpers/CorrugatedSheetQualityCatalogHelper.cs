@@ -32,12 +32,12 @@ namespace ERP.Domain.Helpers
 			return GetCatalogPrice(dbContext, product.Quality.Id, supplierId, quantity, quantityMeasureUnitId, product.SheetLength, product.M2Sheet, effectiveDate, expirationDate);
 		}
 
-		public static List<CorrugatedSheetQualityCatalogResult> GetCatalogPrices(ErpDatabaseContainer dbContext, int qualityId, int supplierId, decimal quantity, int? quantityMeasureUnitId, decimal sheetLength, decimal m2Sheet, DateTime? effectiveDate, DateTime? expirationDate)
+		public static List<CorrugatedSheetQualityCatalogResult> GetCatalogPrices(ErpDatabaseContainer dbContext, int qualityId, int supplierId, decimal quantity, int? quantityMeasureUnitId, decimal sheetLength, decimal m2Sheet, DateTime? effectiveDate = null, DateTime? expirationDate = null)
 		{
 			return _getCatalogPrices(dbContext, qualityId, supplierId, quantity, quantityMeasureUnitId, sheetLength, m2Sheet, effectiveDate, expirationDate, false);
 		}
 
-		public static CorrugatedSheetQualityCatalogResult GetCatalogPrice(ErpDatabaseContainer dbContext, int qualityId, int supplierId, decimal quantity, int? quantityMeasureUnitId, decimal sheetLength, decimal m2Sheet, DateTime? effectiveDate, DateTime? expirationDate)
+		public static CorrugatedSheetQualityCatalogResult GetCatalogPrice(ErpDatabaseContainer dbContext, int qualityId, int supplierId, decimal quantity, int? quantityMeasureUnitId, decimal sheetLength, decimal m2Sheet, DateTime? effectiveDate = null, DateTime? expirationDate = null)
 		{
 			var result = _getCatalogPrices(dbContext, qualityId, supplierId, quantity, quantityMeasureUnitId, sheetLength, m2Sheet, effectiveDate, expirationDate, true);
 

@@ -14,7 +14,11 @@ namespace ERP.Domain.Utilities.MathExtensions
 
         public static bool IsNullOrZero(this decimal? value) => value == null || value == 0;
 
+        public static bool IsNotNullNorZero(this int value) => !value.IsNullOrZero();
+
         public static bool IsNotNullNorZero(this int? value) => !value.IsNullOrZero();
+
+        public static bool IsNotNullNorZero(this decimal value) => !value.IsNullOrZero();
 
         public static bool IsNotNullNorZero(this decimal? value) => !value.IsNullOrZero();
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Linq.Expressions;
 
 namespace ERP.Domain.Utilities.Reflection
@@ -16,6 +17,24 @@ namespace ERP.Domain.Utilities.Reflection
             foreach (string member in propertyPath.Split('.'))
                 body = Expression.PropertyOrField(body, member);
             return (MemberExpression)body;
+        }
+
+        /// <summary>
+        /// The lambda reading the dotted property path from an entity, typed by the member it ends on.
+        /// </summary>
+        public static LambdaExpression BuildMemberAccessExpression<Entity>(this string propertyPath)
+        {
+            ParameterExpression parameter = Expression.Parameter(typeof(Entity), "x");
+            return Expression.Lambda(BuildMemberExpression<Entity>(parameter, propertyPath), parameter);
+        }
+
+        /// <summary>
+        /// The lambda reading the dotted property path from an entity as TResult (e.g. object, for sorting).
+        /// </summary>
+        public static Expression<Func<Entity, TResult>> BuildMemberAccessExpression<Entity, TResult>(string propertyPath)
+        {
+            ParameterExpression parameter = Expression.Parameter(typeof(Entity), "x");
+            return Expression.Lambda<Func<Entity, TResult>>(Expression.Convert(BuildMemberExpression<Entity>(parameter, propertyPath), typeof(TResult)), parameter);
         }
     }
 }
