@@ -22,8 +22,5 @@ namespace ERP.Domain.Utilities.MathExtensions
 
         public static bool IsNotNullNorZero(this decimal? value) => !value.IsNullOrZero();
 
-        public static bool IsNotNullNorZero(this int value) => !value.IsNullOrZero();
-
-        public static bool IsNotNullNorZero(this decimal value) => !value.IsNullOrZero();
     }
 }
