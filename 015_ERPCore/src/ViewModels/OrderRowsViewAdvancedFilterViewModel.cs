@@ -16,6 +16,7 @@ using System.Linq.Expressions;
 using System.Resources;
 using ERP.Core.Properties;
 using ERP.Core.ViewModels.PalletTypes;
+using ERP.Core.ViewModels.CustomersDestinations;
 
 namespace ERP.Core.ViewModels
 {
