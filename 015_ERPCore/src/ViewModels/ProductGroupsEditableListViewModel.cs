@@ -32,19 +32,18 @@ namespace ERP.Core.ViewModels
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
 
             // Sort fields match the list columns. Non-string values are sorted as text, so for
-            // example SortIndex 10 sorts before 2. Only Description supports string filtering and
-            // sorting, and the trailing true applies only to it.
+            // example SortIndex 10 sorts before 2. The list starts sorted by Description.
             List<SortableField<ERP.Database.ProductGroup>> sortableFields = new List<SortableField<ERP.Database.ProductGroup>>
             {
-                new SortableField<ERP.Database.ProductGroup> (entity => entity.Code, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderFunctionFilterType.None, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderSortType.None),
-                new SortableField<ERP.Database.ProductGroup> (entity => entity.ExternalCode, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderFunctionFilterType.None, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderSortType.None),
-                new SortableField<ERP.Database.ProductGroup> (entity => entity.Description, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderFunctionFilterType.FilterByString, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderSortType.SortByString, true),
-                new SortableField<ERP.Database.ProductGroup> (entity => entity.IsUdcHandled.ToString(), Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderFunctionFilterType.None, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderSortType.None),
-                new SortableField<ERP.Database.ProductGroup> (entity => entity.MainMeasureUnit.Description, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderFunctionFilterType.None, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderSortType.None),
-                new SortableField<ERP.Database.ProductGroup> (entity => entity.AlternativeMeasureUnit.Description, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderFunctionFilterType.None, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderSortType.None),
-                new SortableField<ERP.Database.ProductGroup> (entity => entity.TreatmentIdComboBoxItem.SortIndex.ToString(), Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderFunctionFilterType.None, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderSortType.None),
-                new SortableField<ERP.Database.ProductGroup> (entity => entity.IsLabelRequired.ToString(), Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderFunctionFilterType.None, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderSortType.None),
-                new SortableField<ERP.Database.ProductGroup> (entity => entity.ProductCategory.Description, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderFunctionFilterType.None, Domain.Components.Sorter.Sorter<ERP.Database.ProductGroup>.HighOrderSortType.None),
+                new SortableField<ERP.Database.ProductGroup> (entity => entity.Code),
+                new SortableField<ERP.Database.ProductGroup> (entity => entity.ExternalCode),
+                new SortableField<ERP.Database.ProductGroup> (entity => entity.Description, SortDirection.Ascending),
+                new SortableField<ERP.Database.ProductGroup> (entity => entity.IsUdcHandled.ToString()),
+                new SortableField<ERP.Database.ProductGroup> (entity => entity.MainMeasureUnit.Description),
+                new SortableField<ERP.Database.ProductGroup> (entity => entity.AlternativeMeasureUnit.Description),
+                new SortableField<ERP.Database.ProductGroup> (entity => entity.TreatmentIdComboBoxItem.SortIndex.ToString()),
+                new SortableField<ERP.Database.ProductGroup> (entity => entity.IsLabelRequired.ToString()),
+                new SortableField<ERP.Database.ProductGroup> (entity => entity.ProductCategory.Description),
             };
 
             var sorter = new Sorter<ERP.Database.ProductGroup>(sortableFields);

@@ -63,11 +63,11 @@ namespace ERP.Core.ViewModels
 			// from the others.
 			List<SortableField<Delivery>> defaultOrder = new()
 			{
-				new(entity => entity.ShippingQuantity, (int)SortableField<Delivery>.SortDirection.ASC, 0),
-				new(entity => entity.ShippingDate, (int)SortableField<Delivery>.SortDirection.DESC, 0),
-				new(entity => entity.Id, (int)SortableField<Delivery>.SortDirection.DESC, 0),
-				new(entity => entity.ProductionOrderRow.ProductionOrderId, (int)SortableField<Delivery>.SortDirection.DESC),
-				new(entity => entity.ProductionOrderRow.RowNumber, (int)SortableField<Delivery>.SortDirection.DESC, 1)
+				new(entity => entity.ShippingQuantity, (int)SortDirection.ASC, 0),
+				new(entity => entity.ShippingDate, (int)SortDirection.DESC, 0),
+				new(entity => entity.Id, (int)SortDirection.DESC, 0),
+				new(entity => entity.ProductionOrderRow.ProductionOrderId, (int)SortDirection.DESC),
+				new(entity => entity.ProductionOrderRow.RowNumber, (int)SortDirection.DESC, 1)
 			};
 
 			Sorter<Delivery> fieldsSorter = new(defaultOrder);

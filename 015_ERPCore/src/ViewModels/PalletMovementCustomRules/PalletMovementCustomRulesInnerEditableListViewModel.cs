@@ -66,7 +66,7 @@ namespace ERP.Core.ViewModels.PalletMovementCustomRules
         {
             // The rules list control uses this view model as its DataContext, so it shares the
             // same rule list and commands.
-            var child = new Child(new UserControls.PalletMovementCustomRules.PalletMovementCustomRules())
+            var child = new Child(new UserControls.PalletMovementCustomRules.PalletMovementCustomRulesInnerEditableList())
             {
                 DataContext = this
             };
