@@ -1158,7 +1158,7 @@ namespace ERP.Core.ViewModels
                 {
                     this.Window.Close();
                 }
-            }, onWindowClosing: _onAddClosing);
+            }, willCloseEvent: _onAddClosing);
 
             // The busy flag is cleared once the add window has been opened.
             Dispatcher.CurrentDispatcher.Invoke(() =>
@@ -1237,7 +1237,7 @@ namespace ERP.Core.ViewModels
         }
         public void OpenOrder() {
             // Opens the production order that owns the request's production order row.
-            OrderRowsViewListViewModel.OpenEditWindow(Model.Entity.ProductionOrderRow.ProductionOrderId);
+            OrderRowsViewListViewModel.OpenEditWindow(Model.Entity.ProductionOrderRow.ProductionOrderId.GetValueOrDefault());
         }
 
         public override void OpenAttachments(object param)
