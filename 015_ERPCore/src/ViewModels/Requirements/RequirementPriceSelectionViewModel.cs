@@ -45,7 +45,7 @@ namespace ERP.Core.ViewModels.Requirements
         /// estimate parameter. Exactly one of the three is set by each constructor. The last
         /// operand is read without a null check, so in estimate mode the other two must be null.
         /// </summary>
-        public int ProductId => RequirementModel?.Entity.ProductId ?? PurchaseOrderRowModel?.Entity?.ProductId ?? EstimateMachineMaterialParam.ProductId;
+        public int ProductId => RequirementModel?.Entity.ProductId ?? PurchaseOrderRowModel?.Entity?.ProductId ?? EstimateMachineMaterialParam.ProductId.GetValueOrDefault();
         public int QualityId;
         public decimal MainQuantity => RequirementModel?.Entity.MainQuantity ?? PurchaseOrderRowModel?.Entity?.MainQuantity ?? EstimateMachineMaterialParam.Quantity;
         public int InvoiceMeasureUnitId
@@ -471,14 +471,14 @@ namespace ERP.Core.ViewModels.Requirements
                     return DbContext.PurchaseOrderRows.Where(x => !x.IsDeleted)
                     .Where(x => x.Description1 == Description1).Where(x => x.Description2 == Description2)
                     .Where((x) => FilterBySupplier ? x.PurchaseOrder.SupplierId == SupplierId : true)
-                    .Where((x) => ShowOnlyOpen ? !x.IsClosed : true)
+                    .Where((x) => ShowOnlyOpen ? x.IsClosed != true : true)
                     .OrderByDescending(x => x.PurchaseOrder.DocumentDate).AsNoTracking().Include(x => x.PurchaseOrder.Supplier).Include(x => x.Product.MainMeasureUnit).Include(x => x.InvoiceMeasureUnit).Include(x => x.Product.ProductGroup)
                     .ToList();
                 }
 
                 return DbContext.PurchaseOrderRows.Where(x => !x.IsDeleted).Where(x => x.ProductId == ProductId).
                 Where((x) => FilterBySupplier ? x.PurchaseOrder.SupplierId == SupplierId : true)
-                .Where((x) => ShowOnlyOpen ? !x.IsClosed : true)
+                .Where((x) => ShowOnlyOpen ? x.IsClosed != true : true)
                 .OrderByDescending(x => x.PurchaseOrder.DocumentDate).AsNoTracking().Include(x => x.PurchaseOrder.Supplier).Include(x => x.Product.MainMeasureUnit).Include(x => x.InvoiceMeasureUnit).Include(x => x.Product.ProductGroup)
                 .ToList();
             }, _currentCancellationToken);
@@ -763,7 +763,7 @@ namespace ERP.Core.ViewModels.Requirements
                 // Cambio en el caso que sea otra unidad de medida de facturación
                 if (InvoiceMeasureUnitId != purchaseOrderRow.InvoiceMeasureUnitId)
                 {
-                    InvoiceMeasureUnitId = purchaseOrderRow.InvoiceMeasureUnitId;
+                    InvoiceMeasureUnitId = purchaseOrderRow.InvoiceMeasureUnitId.GetValueOrDefault();
                 }
 
                 InvoiceValuePerUnit = purchaseOrderRow.InvoiceValuePerUnit;
@@ -802,7 +802,7 @@ namespace ERP.Core.ViewModels.Requirements
 
                 if (InvoiceMeasureUnitId != purchaseCatalogRow.PurchaseCatalog.MeasureUnitId)
                 {
-                    InvoiceMeasureUnitId = purchaseCatalogRow.PurchaseCatalog.MeasureUnitId;
+                    InvoiceMeasureUnitId = purchaseCatalogRow.PurchaseCatalog.MeasureUnitId.GetValueOrDefault();
                 }
                 InvoiceValuePerUnit = purchaseCatalogRow.ValuePerUnit;
             }

@@ -276,7 +276,7 @@ namespace ERP.Core.ViewModels.RequirementsViews
                 new FilterableViewField<RequirementItem>(requirement => (requirement.ApplicantUserId == ApplicantUserId && ApplicantUserId != null) || ApplicantUserId == null,       App.Resources.GetByKey("Entities.Requirements.Properties.ApplicantUser.Label")),
                 new FilterableViewField<RequirementItem>(requirement => (requirement.GrantingUserId == GrantingUserId && GrantingUserId != null) || GrantingUserId == null,          App.Resources.GetByKey("Entities.Requirements.Properties.GrantingUser.Label")),
                 new FilterableViewField<RequirementItem>(requirement => (ProductGroupSelectionViewModel.SelectedIds.Contains(requirement.ProductProductGroupId) || ProductGroupSelectionViewModel.SelectedIds.Count == 0), App.Resources.GetByKey("Entities.Product.Properties.ProductGroup.Label")),
-                new FilterableViewField<RequirementItem>(requirement => StatusId == null || StatusId == 0 || (RequirementModel.AvailableStatus.Contains(StatusId.Value) ? RequirementModel.AvailableStatus.Contains(requirement.StatusId) : requirement.StatusId == StatusId), Properties.Resources.Entities_Default_Properties_Status_Label, true, true),
+                new FilterableViewField<RequirementItem>(requirement => StatusId == null || StatusId == 0 || (RequirementModel.AvailableStatus.Contains(StatusId.Value) ? RequirementModel.AvailableStatus.Contains(requirement.StatusId.GetValueOrDefault()) : requirement.StatusId == StatusId), Properties.Resources.Entities_Default_Properties_Status_Label, true, true),
                 new FilterableViewField<RequirementItem>(requirement => (requirement.SupplierId == SupplierId && SupplierId != null) || SupplierId == null,                       App.Resources.GetByKey("Entities.Properties.Suppliers.Label")),
                 new FilterableViewField<RequirementItem>(requirement => (requirement.ProductId == ProductId && ProductId != null) || ProductId == null,                             App.Resources.GetByKey("Entities.Product.Properties.Product.Label")),
                 new FilterableViewField<RequirementItem>(requirement => (requirement.CustomerId == CustomerId && CustomerId != null) || CustomerId == null,                          App.Resources.GetByKey("Entities.Default.Properties.Customer.Label")),
@@ -284,7 +284,7 @@ namespace ERP.Core.ViewModels.RequirementsViews
                 new FilterableViewField<RequirementItem>(GetStartDateExpression(), Properties.Resources.Entities_Default_Properties_From_Label,            false, true),
                 new FilterableViewField<RequirementItem>(GetEndDateExpression(),   Properties.Resources.Entities_Default_Properties_To_Label,               false, true)
             };
-            if (_requirementListTypeEnum == RequirementListTypeEnum.Paper)
+            if (_requirementListTypeEnum == RequirementListTypeEnum.Purchase)
             {
                 // The raw-material switch is offered only on these installation kinds. It keeps
                 // only rows whose ProductTypeId is the paper-roll type.
