@@ -758,7 +758,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
             {
                 return false; 
             }
-            if (ItemsCollection.Where(x => (bool)x.IsSelected).Any(x => PurchaseRequestModel.IsUnavailable(x.Id, true)))
+            if (ItemsCollection.Where(x => (bool)x.IsSelected).Any(x => PurchaseRequestModel.IsUnavailable(x.Id)))
             {
                 return false;
             }
@@ -997,7 +997,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
             var userProductGroupIds = AuthenticationHelper.GetUserProductGroups();
             if (userProductGroupIds.Any())
             {
-                DefaultWhereExpressions.Add((entity) => userProductGroupIds.Contains(entity.ProductGroupId));
+                DefaultWhereExpressions.Add((entity) => userProductGroupIds.Contains(entity.ProductGroupId.Value));
             }
             BuildList();
         }
@@ -1139,7 +1139,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                         NegativeButtonText = App.Resources.GetByKey("Default.Actions.No.Button.Text")
                     };
 
-                    var caso = await DialogManager.ShowMessageAsync(DynaWindow.CurrentWindow,
+                    var caso = await DialogManager.ShowMessageAsync(Window,
                         App.Resources.GetByKey("PurchaseRequestsView.OpenBulkEdit.Text"), string.Empty,
                         MessageDialogStyle.AffirmativeAndNegative, settings);
 
@@ -1459,7 +1459,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                     var attachmentType = dbContext.AttachmentTypes.AsNoTracking().Where(x => x.EntityName == "PurchaseRequest" && x.IsDeleted == false).FirstOrDefault();
                     // With attachAndWriteFile set, the file is written under the attachment type's
                     // base path; when no attachment type exists that path is null.
-                    var filePath = await exporter.ExportTask(pdfModel, absolutePath: attachmentType?.AbsoluteBasePath, fileTargetPath: null, progress: new Progress<int>(), convertPdfToPng: false, attachAndWriteFile: true);
+                    var filePath = await exporter.ExportTask(pdfModel, basePath: attachmentType?.AbsoluteBasePath, customFileName: null, progress: new Progress<int>());
                     PdfUtils.SetPageNumbers(filePath, 1, App.Resources);
                     files.Add(filePath);
 

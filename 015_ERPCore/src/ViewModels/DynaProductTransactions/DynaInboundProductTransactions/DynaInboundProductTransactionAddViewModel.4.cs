@@ -10,8 +10,6 @@ using ERP.Core.UserControls.PalletMovements;
 using ERP.Core.UserControls.ProductTransactionChildren;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.PalletMovements;
-using ERP.Core.ViewModels.ProductTransactions;
-using ERP.Core.ViewModels.PurchaseOrders;
 using ERP.Core.ViewModels.Suppliers;
 using ERP.Database;
 using ERP.Domain;
@@ -255,11 +253,11 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                                     // attached to the notification.
                                     if (labels.Any())
                                     {
-                                        NotificationManager.SendNotification(SessionHandler.CurrentSession.UserId, applicantUserId, $"{productTransactionRow.Product.Code} - {productTransactionRow.Product.Description1}\nRDA: {purchaseOrderRow.PurchaseReference}", $"{App.Resources.GetByKey("Components.StatusProgress.ProductionOrderRows.StatusProgressRapresentations.InsertedInboundProductTransaction.Ended.StringFormat")}!", isImportant: false, filePath: labels.First());
+                                        Domain.Components.Notification.NotificationManager.SendNotification(SessionHandler.CurrentSession.UserId, applicantUserId, $"{productTransactionRow.Product.Code} - {productTransactionRow.Product.Description1}\nRDA: {purchaseOrderRow.PurchaseReference}", $"{App.Resources.GetByKey("Components.StatusProgress.ProductionOrderRows.StatusProgressRapresentations.InsertedInboundProductTransaction.Ended.StringFormat")}!", isImportant: false, filePath: labels.First());
                                     }
                                     else
                                     {
-                                        NotificationManager.SendNotification(SessionHandler.CurrentSession.UserId, applicantUserId, $"{productTransactionRow.Product.Code} - {productTransactionRow.Product.Description1}\nRDA: {purchaseOrderRow.PurchaseReference}", $"{App.Resources.GetByKey("Components.StatusProgress.ProductionOrderRows.StatusProgressRapresentations.InsertedInboundProductTransaction.Ended.StringFormat")}!", isImportant: false, filePath: null);
+                                        Domain.Components.Notification.NotificationManager.SendNotification(SessionHandler.CurrentSession.UserId, applicantUserId, $"{productTransactionRow.Product.Code} - {productTransactionRow.Product.Description1}\nRDA: {purchaseOrderRow.PurchaseReference}", $"{App.Resources.GetByKey("Components.StatusProgress.ProductionOrderRows.StatusProgressRapresentations.InsertedInboundProductTransaction.Ended.StringFormat")}!", isImportant: false, filePath: null);
                                     }
                                 }
                             }
