@@ -16,10 +16,8 @@ using System.Linq.Expressions;
 using System.Diagnostics.CodeAnalysis;
 using ERP.Core.ViewModels.Customers;
 using ERP.Core.ViewModels.Products;
-using ERP.Core.ViewModels.ProductTransactions;
 using ERP.Core.ViewModels.ProductTransactionRows;
 using ERP.Core.ViewModels.Pallets;
-using ERP.Core.ViewModels.ProductTransactionRowPallets;
 using ERP.Core.Models;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Converters;
@@ -29,13 +27,10 @@ using MongoDB.Driver;
 using System.Data.Common;
 using System.Security.Permissions;
 using ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTransactionRows;
-using InnerException = ERP.Database.InnerException;
 using ERP.Core.ViewModels.Dialogs;
 using System.Drawing.Imaging;
-using BitmapConstructor = ERP.Core.Constructors.BitmapConstructor;
 using System.ComponentModel.DataAnnotations;
 using ERP.Core.ViewModels.SalesOrderRows;
-using PacketType = ERP.Domain.Types.PacketType;
 using ERP.Core.ViewModels.DynaProductTransactionRows;
 using ERP.Domain.Extensions;
 using Newtonsoft.Json;
@@ -57,7 +52,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
         public static async Task<int?> AddReturnedProductTransactionRow(ProductTransaction sourceProductTransaction, Window window,
             ErpDatabaseContainer dbContext, bool isTransactionTypeUdcHandled)
         {
-            var dynaSearchListViewModel = new DynaProductTransactionRowsDynaSearchListViewModel(window);
+            var dynaSearchListViewModel = new DynaProductTransactionRowsDynaSearchListViewModel(window as UserControls.ApplicationFunctionalities.Templates.Windows.DynaWindow);
             // Only outbound rows dated no later than the issue date, or the document date when
             // there is none, can be picked. The time part is dropped, so any row from that day
             // qualifies.
