@@ -644,7 +644,7 @@ namespace ERP.Core.ViewModels
 
                             if (NewMinimumProductionOrderQuantity != null)
                                 model.Entity.Product.MinimumProductionOrderQuantity =
-                                    NewMinimumProductionOrderQuantity;
+                                    NewMinimumProductionOrderQuantity.Value;
 
                             // Packing and pallet dimensions are written to the routing with the
                             // highest Sequence among live components, the same routing the filters

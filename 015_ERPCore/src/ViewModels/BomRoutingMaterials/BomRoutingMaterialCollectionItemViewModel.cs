@@ -615,19 +615,19 @@ namespace ERP.Core.ViewModels.BomRoutingMaterials
                                 if (!cutterTool.BoxInternalWidth.IsNullOrZero())
                                 {
                                     bomModel.BomDetailBoxInternalWidth =
-                                        cutterTool.BoxInternalWidth.Value;
+                                        (int)cutterTool.BoxInternalWidth.Value;
                                 }
 
                                 if (!cutterTool.BoxInternalHeight.IsNullOrZero())
                                 {
                                     bomModel.BomDetailBoxInternalHeight =
-                                        cutterTool.BoxInternalHeight.Value;
+                                        (int)cutterTool.BoxInternalHeight.Value;
                                 }
 
                                 if (!cutterTool.BoxInternalLength.IsNullOrZero())
                                 {
                                     bomModel.BomDetailBoxInternalLength =
-                                        cutterTool.BoxInternalLength.Value;
+                                        (int)cutterTool.BoxInternalLength.Value;
                                 }
 
                                 if (!cutterTool.BoxWidth.IsNullOrZero())
@@ -651,7 +651,7 @@ namespace ERP.Core.ViewModels.BomRoutingMaterials
                                 if (!cutterTool.ToolDetail.GluePoints.IsNullOrZero())
                                 {
                                     bomModel.Entity.BomDetail.GluePoints =
-                                        cutterTool.ToolDetail.GluePoints;
+                                        cutterTool.ToolDetail.GluePoints.Value;
                                 }
                                 // Updates the number out in the father bom if > 1
                                 if (!cutterTool.Output.IsNullOrZero() && (cutterTool.Output > 1 || HasToolOutputInherited))
