@@ -439,7 +439,7 @@ namespace ERP.Core.ViewModels
                 }
                 else if (canCreate == VersionResultType.Version)
                 {
-                    var isDuplicate = await DialogsManager.PromptYesNoDialog(this.Window, Properties.Resources.BomEdit_ConfirmCreateNewVersion_Label);
+                    var isDuplicate = await DialogsManager.PromptYesNoDialog(this.Window, Properties.Resources.BomEdit_ConfirmCreateNewVersion_Label, "");
 
                     if (isDuplicate)
                     {
