@@ -16,7 +16,6 @@ using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.Interfaces;
 using Notification.Wpf;
-using Module = ERP.Database.Module;
 
 namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransactions
 {
