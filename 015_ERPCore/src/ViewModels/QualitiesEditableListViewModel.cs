@@ -274,7 +274,7 @@ namespace ERP.Core.ViewModels
         {
             // The stored Type decides the editor; every non-bag type opens the box editor,
             // maximized.
-            if (model.Entity.Type == (int)QualityType.Bag)
+            if (model.Entity.Type == QualityType.Bag)
             {
                 WindowsManager.OpenWindow(
                     new EditWindow(
@@ -337,7 +337,7 @@ namespace ERP.Core.ViewModels
             }
 
             // The numeric arguments are passed through to the comparison view as they stand.
-            var qpc = new QualitiesCompareView(qualities, 1, 1000, 1000);
+            var qpc = new QualitiesCompareView(qualities.Select(x => x.Entity).ToList(), 1, 1000, 1000);
             var w = new Child(qpc);
 
             w.SizeToContent = SizeToContent.Manual;

@@ -64,8 +64,8 @@ namespace ERP.Core.ViewModels
                 {
                     // O filtro padrão está associado ao campo caixa para manter a compatibilidade com o comportamento antigo.
                     // Não dá para alterar o padrão porque afetaria instancia já em produção
-                    FilterableFields.Add(new FilterableField<Quality>(quality => quality.Type != (int)QualityType.Bag, App.Resources.GetByKey("Entities.Quality.Properties.ShowBoxQuality.Label"), isActive: false, group: "TypeFilter"));
-                    FilterableFields.Add(new FilterableField<Quality>(quality => quality.Type == (int)QualityType.Bag, App.Resources.GetByKey("Entities.Quality.Properties.ShowBagQuality.Label"), isActive: false, group: "TypeFilter"));                    
+                    FilterableFields.Add(new FilterableField<Quality>(quality => quality.Type != QualityType.Bag, App.Resources.GetByKey("Entities.Quality.Properties.ShowBoxQuality.Label"), isActive: false, group: "TypeFilter"));
+                    FilterableFields.Add(new FilterableField<Quality>(quality => quality.Type == QualityType.Bag, App.Resources.GetByKey("Entities.Quality.Properties.ShowBagQuality.Label"), isActive: false, group: "TypeFilter"));                    
                 }
             }
 

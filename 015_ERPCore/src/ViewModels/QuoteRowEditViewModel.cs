@@ -554,7 +554,7 @@ public class QuoteRowEditViewModel : BaseEditViewModel<QuoteRowModel, QuoteRow>
 			// existing estimate instead of editing the estimate itself.
 			var bomId = DbContext.Estimates.Where(x => x.Id == this.Model.Entity.EstimateId).Select(x => x.BomId).First();
 			EstimatesBuilderWindow estimatesWindow;
-			using (var bomModel = new BomModel(bomId.GetValueOrDefault(), DbContext, BomModel.DefaultIncludes))
+			using (var bomModel = new BomModel(bomId, DbContext, BomModel.DefaultIncludes))
 			{
 				var innerEditableListViewModel = this.SourceInnerEditableListViewModel as QuoteRowsInnerEditableListViewModel;
 				var quoteRowCollectionItemsViewModel = innerEditableListViewModel.QuoteRowCollectionItemsViewModel;

@@ -75,7 +75,7 @@ namespace ERP.Core.ViewModels.QualitiesView
             using var qualityModel = new Models.QualityModel(new Quality());
 
             WindowsManager.OpenWindow(
-                new AddWindow(new CorrugatedSheetQualityAdd(qualityModel: qualityModel))
+                new AddWindow(new CorrugatedSheetQualityAdd(null, qualityModel))
                 {
                     SizeToContent = System.Windows.SizeToContent.Manual,
                     WindowState = System.Windows.WindowState.Maximized

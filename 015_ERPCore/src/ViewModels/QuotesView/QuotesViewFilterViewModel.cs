@@ -109,7 +109,7 @@ namespace ERP.Core.ViewModels.QuotesView
                             isAdvanced: false,
                             isActive: true),
                         new FilterableViewField<QuoteItem>(
-                            predicate: quote => CommercialSelectionViewModel.SelectedIds.Contains(quote.CommercialId) || CommercialSelectionViewModel.SelectedIds.Contains(quote.Commercial2Id) || CommercialSelectionViewModel.SelectedIds.Contains(quote.Commercial3Id) || CommercialSelectionViewModel.SelectedIds.Count == 0,
+                            predicate: quote => CommercialSelectionViewModel.SelectedIds.Contains(quote.CommercialId.GetValueOrDefault()) || CommercialSelectionViewModel.SelectedIds.Contains(quote.Commercial2Id.GetValueOrDefault()) || CommercialSelectionViewModel.SelectedIds.Contains(quote.Commercial3Id.GetValueOrDefault()) || CommercialSelectionViewModel.SelectedIds.Count == 0,
                             fieldDisplayName: App.Resources.GetByKey("EntityTypes.Commercial.Label"),
                             isAdvanced: false,
                             isActive: true),

@@ -334,7 +334,7 @@ namespace ERP.Core.ViewModels.SalesCatalogRowUpdates
                     .Select(x => new SalesCatalogRowUpdateItem
                     {
                         Id = x.First().Id,
-                        IncrementPercentage = x.First().IncrementPercentage,
+                        IncrementPercentage = x.First().IncrementPercentage.GetValueOrDefault(),
                         UserId = x.First().UserId,
                         Date = x.First().Date,
                         SalesCatalogRowUpdateRowItems = x.Select(y => new SalesCatalogRowUpdateRowItem
