@@ -1,6 +1,7 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Database;
+using ERP.Domain.Utilities.Enums;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using System;
