@@ -8,7 +8,7 @@ namespace ERP.Database
     /// </summary>
     public class ContractRow : BaseEntity
     {
-        private int? _contractId;
+        private int _contractId;
         private int? _customerReferenceRow;
         private DateTime _expirationDate;
         private decimal _price;
@@ -27,7 +27,7 @@ namespace ERP.Database
         }
 
 
-        public int? ContractId
+        public int ContractId
         {
             get { return _contractId; }
             set { SetProperty(ref _contractId, value, nameof(ContractId)); }

@@ -110,7 +110,6 @@ namespace ERP.Database
         private decimal? _unpaidBillsRisk;
         private int? _vatId;
         private string _vatNumber;
-        private string _vehicleType;
         private int? _wrappingTypeId;
         private int? _chargeTransactionTypeId;
         private int? _counterId;
@@ -760,11 +759,6 @@ namespace ERP.Database
             set { SetProperty(ref _vatNumber, value, nameof(VatNumber)); }
         }
 
-        public string VehicleType
-        {
-            get { return _vehicleType; }
-            set { SetProperty(ref _vehicleType, value, nameof(VehicleType)); }
-        }
 
         public int? WrappingTypeId
         {
@@ -919,5 +913,6 @@ namespace ERP.Database
         public virtual ObservableCollection<Distance> Distances { get; set; }
         public virtual ObservableCollection<PalletMovementCustomRule> PalletMovementCustomRules { get; set; }
         public virtual ObservableCollection<CustomerStatusHistory> CustomerStatusesHistory { get; set; }
+        public virtual VehicleType VehicleType { get; set; }
     }
 }

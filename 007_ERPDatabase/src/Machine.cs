@@ -20,7 +20,7 @@ namespace ERP.Database
         private decimal? _inkQuantity;
         private bool _isActive;
         private int _leadTime;
-        private int? _machineGroupId;
+        private int _machineGroupId;
         private int? _machineGroupIdComboBoxItemId;
         private decimal? _minimumProductionTime;
         private decimal? _paintQuantity;
@@ -129,7 +129,7 @@ namespace ERP.Database
             set { SetProperty(ref _leadTime, value, nameof(LeadTime)); }
         }
 
-        public int? MachineGroupId
+        public int MachineGroupId
         {
             get { return _machineGroupId; }
             set { SetProperty(ref _machineGroupId, value, nameof(MachineGroupId)); }

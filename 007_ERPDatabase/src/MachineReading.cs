@@ -9,7 +9,7 @@ namespace ERP.Database
     {
         private DateTime _date;
         private int? _productId;
-        private decimal _value;
+        private int _value;
 
         public DateTime Date
         {
@@ -23,7 +23,7 @@ namespace ERP.Database
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
         }
 
-        public decimal Value
+        public int Value
         {
             get { return _value; }
             set { SetProperty(ref _value, value, nameof(Value)); }

@@ -8,7 +8,7 @@ namespace ERP.Database
     public class NoteUsageLinkingRule : BaseEntity
     {
         private string _linkedEntityName;
-        private int? _noteUsageId;
+        private int _noteUsageId;
         private int _notificationType;
         private bool _shouldNotify;
 
@@ -18,7 +18,7 @@ namespace ERP.Database
             set { SetProperty(ref _linkedEntityName, value, nameof(LinkedEntityName)); }
         }
 
-        public int? NoteUsageId
+        public int NoteUsageId
         {
             get { return _noteUsageId; }
             set { SetProperty(ref _noteUsageId, value, nameof(NoteUsageId)); }

@@ -7,7 +7,7 @@ namespace ERP.Database
     /// </summary>
     public class OrderExpense : BaseEntity
     {
-        private int _expense;
+        private decimal _expense;
         private int? _originalAdditionalExpenseId;
         private int? _productId;
         private int? _invoiceRowId;
@@ -15,7 +15,7 @@ namespace ERP.Database
         private int? _productionOrderRowId;
         private int? _salesOrderRowId;
 
-        public int Expense
+        public decimal Expense
         {
             get { return _expense; }
             set { SetProperty(ref _expense, value, nameof(Expense)); }

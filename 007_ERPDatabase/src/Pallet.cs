@@ -12,7 +12,7 @@ namespace ERP.Database
         private int? _cQControlId;
         private int? _certificationId;
         private string _changeLocation;
-        private int _declarationId;
+        private int? _declarationId;
         private int? _depositLocationId;
         private int _driveInIndex;
         private string _externalReference;
@@ -66,7 +66,7 @@ namespace ERP.Database
             set { SetProperty(ref _changeLocation, value, nameof(ChangeLocation)); }
         }
 
-        public int DeclarationId
+        public int? DeclarationId
         {
             get { return _declarationId; }
             set { SetProperty(ref _declarationId, value, nameof(DeclarationId)); }

@@ -45,7 +45,6 @@ namespace ERP.Database
         private int? _purchaseCost;
         private int? _qualityId;
         private decimal? _reOrderQuantity;
-        private string _recyclingCode;
         private int? _requestQualityId;
         private int? _salesRollSize;
         private decimal _standardPrice;
@@ -66,6 +65,7 @@ namespace ERP.Database
         private decimal? _optimalProductionQuantity;
         private decimal? _stereoInkGrams;
         private decimal? _stereoPrintArea;
+        private int? _recyclingCodeId;
 
         public Product()
         {
@@ -307,11 +307,6 @@ namespace ERP.Database
             set { SetProperty(ref _reOrderQuantity, value, nameof(ReOrderQuantity)); }
         }
 
-        public string RecyclingCode
-        {
-            get { return _recyclingCode; }
-            set { SetProperty(ref _recyclingCode, value, nameof(RecyclingCode)); }
-        }
 
         public int? RequestQualityId
         {
@@ -433,6 +428,12 @@ namespace ERP.Database
             set { SetProperty(ref _stereoPrintArea, value, nameof(StereoPrintArea)); }
         }
 
+        public int? RecyclingCodeId
+        {
+            get { return _recyclingCodeId; }
+            set { SetProperty(ref _recyclingCodeId, value, nameof(RecyclingCodeId)); }
+        }
+
         public virtual MeasureUnit AlternativeMeasureUnit { get; set; }
         public virtual Certification Certification { get; set; }
         public virtual ConaiCodification ConaiCodification { get; set; }
@@ -462,6 +463,7 @@ namespace ERP.Database
         public virtual ProductLine ProductLine { get; set; }
         public virtual System.Collections.ObjectModel.ObservableCollection<MultiBom> MultiBoms { get; set; }
         public virtual System.Collections.ObjectModel.ObservableCollection<ProductSheetDetail> ProductSheetDetails { get; set; }
+        public virtual RecyclingCode RecyclingCode { get; set; }
 
         /// <summary>
         /// The product's fields, for naming them in expressions (DatabaseField.GetName); not mapped.

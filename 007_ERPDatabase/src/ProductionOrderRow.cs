@@ -36,7 +36,7 @@ namespace ERP.Database
         private decimal _producedQuantity;
         private int _productId;
         private DateTime _productionDate;
-        private int? _productionOrderId;
+        private int _productionOrderId;
         private int _productionOrderRowRoutingsModeId;
         private int? _productionOrderRowRoutingsModeIdComboBoxItemId;
         private DateTime? _productionPlanningDateTime;
@@ -242,7 +242,7 @@ namespace ERP.Database
             set { SetProperty(ref _productionDate, value, nameof(ProductionDate)); }
         }
 
-        public int? ProductionOrderId
+        public int ProductionOrderId
         {
             get { return _productionOrderId; }
             set { SetProperty(ref _productionOrderId, value, nameof(ProductionOrderId)); }

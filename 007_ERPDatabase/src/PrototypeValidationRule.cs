@@ -10,7 +10,7 @@ namespace ERP.Database
         private int? _bomStatusId;
         private int _sequence;
         private int? _prototypeValidationId;
-        private int? _userId;
+        private int _userId;
 
         public int? BomStatusId
         {
@@ -30,7 +30,7 @@ namespace ERP.Database
             set { SetProperty(ref _prototypeValidationId, value, nameof(PrototypeValidationId)); }
         }
 
-        public int? UserId
+        public int UserId
         {
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }

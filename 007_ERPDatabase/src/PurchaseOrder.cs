@@ -10,7 +10,7 @@ namespace ERP.Database
     {
         private int? _carriageTypeId;
         private int? _counterId;
-        private int? _currencyId;
+        private int _currencyId;
         private int? _deadlineId;
         private int? _depositId;
         private int? _destinationId;
@@ -55,7 +55,7 @@ namespace ERP.Database
             set { SetProperty(ref _counterId, value, nameof(CounterId)); }
         }
 
-        public int? CurrencyId
+        public int CurrencyId
         {
             get { return _currencyId; }
             set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }

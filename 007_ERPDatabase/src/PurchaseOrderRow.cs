@@ -36,7 +36,7 @@ namespace ERP.Database
         private int? _plantId;
         private decimal? _preExpensePerUnit;
         private int? _productCategoryId;
-        private int? _productId;
+        private int _productId;
         private int? _productionOrderRowId;
         private int _purchaseOrderId;
         private string _purchaseReference;
@@ -227,7 +227,7 @@ namespace ERP.Database
             set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }

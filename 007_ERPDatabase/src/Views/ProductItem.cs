@@ -38,7 +38,7 @@ namespace ERP.Database.Views
         public int? ProductGrammage { get; set; }
         public string ProductGroupCode { get; set; }
         public string ProductGroupDescription { get; set; }
-        public int? ProductGroupId { get; set; }
+        public int ProductGroupId { get; set; }
         public int? ProductLineId { get; set; }
         public virtual ObservableCollection<ProductSupplierReferenceItem> ProductSupplierReferenceItems { get; set; }
         public string StatusDescription { get; set; }
