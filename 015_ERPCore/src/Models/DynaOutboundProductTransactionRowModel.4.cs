@@ -4,6 +4,7 @@ using System.Data.Entity;
 using System.Linq;
 using ERP.Database;
 using ERP.Domain;
+using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;

@@ -220,7 +220,7 @@ namespace ERP.Core.Models
         }
 
         /// <inheritdoc cref="Machine.InkQuantity"/>
-        [Display(Name = nameof(Resources.ResourcesModel.InkQuantity_gm2), ResourceType = typeof(Resources.ResourcesModel))]
+        [Display(Name = nameof(ResourcesModel.InkQuantity_gm2), ResourceType = typeof(ResourcesModel))]
         public decimal? InkQuantity_gm2
         {
             // The stored value is in units a thousand times larger than the displayed g/m².
@@ -230,7 +230,7 @@ namespace ERP.Core.Models
         }
 
         /// <inheritdoc cref="Machine.PaintQuantity"/>
-        [Display(Name = nameof(Resources.ResourcesModel.PaintQuantity_gsm2), ResourceType = typeof(Resources.ResourcesModel))]
+        [Display(Name = nameof(ResourcesModel.PaintQuantity_gsm2), ResourceType = typeof(ResourcesModel))]
         public decimal? PaintQuantity_gm2
         {
             // Uses the same factor of 1000 as the ink quantity.

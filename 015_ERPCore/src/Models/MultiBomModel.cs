@@ -1190,7 +1190,7 @@ namespace ERP.Core.Models
             bomRouting.PalletSchema = this.Entity.PalletSchema;
             bomRouting.PalletOverallWidth = this.Entity.PalletOverallWidth;
             bomRouting.PalletOverallLength = this.Entity.PalletOverallLength;
-            bomRouting.PalletOverallHeight = this.Entity.PalletOverallHeight;
+            bomRouting.PalletOverallHeight = (int?)this.Entity.PalletOverallHeight;
         }
 
         /// <summary>
