@@ -80,17 +80,17 @@ namespace ERP.Core.Models
         {
             public PaymentMethodValidator()
             {
-                RuleFor(paymentMethodModel => paymentMethodModel.Entity.Code).NotEmpty().MaximumLength(5).WithName(App.Resources.GetByKey(Properties.Resources.Keys_Entities_Default_Properties_Code_Label));
-                RuleFor(paymentMethodModel => paymentMethodModel.Entity.Description).NotEmpty().MaximumLength(40).WithName(App.Resources.GetByKey(Properties.Resources.Keys_Entities_Default_Properties_Description_Label));
-                RuleFor(paymentMethodModel => paymentMethodModel.Entity.ExternalCode).NotEmpty().MaximumLength(20).WithName(App.Resources.GetByKey(Properties.Resources.Keys_Entities_Default_Properties_ExternalCode_Label));
+                RuleFor(paymentMethodModel => paymentMethodModel.Entity.Code).NotEmpty().MaximumLength(5).WithName(App.Resources.GetByKey("Entities.Default.Properties.Code.Label"));
+                RuleFor(paymentMethodModel => paymentMethodModel.Entity.Description).NotEmpty().MaximumLength(40).WithName(App.Resources.GetByKey("Entities.Default.Properties.Description.Label"));
+                RuleFor(paymentMethodModel => paymentMethodModel.Entity.ExternalCode).NotEmpty().MaximumLength(20).WithName(App.Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label"));
 
-                RuleFor(paymentMethodModel => paymentMethodModel.Entity.Discount1).NotNull().ScalePrecision(4, 7).WithName(App.Resources.GetByKey(Properties.Resources.Keys_Entities_Header_Properties_Discount_Label));
-                RuleFor(paymentMethodModel => paymentMethodModel.Entity.Discount2).NotNull().ScalePrecision(4, 7).WithName(App.Resources.GetByKey(Properties.Resources.Keys_Entities_Header_Properties_Discount_Label));
+                RuleFor(paymentMethodModel => paymentMethodModel.Entity.Discount1).NotNull().ScalePrecision(4, 7).WithName(App.Resources.GetByKey("Entities.Header.Properties.Discount.Label"));
+                RuleFor(paymentMethodModel => paymentMethodModel.Entity.Discount2).NotNull().ScalePrecision(4, 7).WithName(App.Resources.GetByKey("Entities.Header.Properties.Discount.Label"));
 
                 // Zero is rejected along with null, so a bank-details choice must be picked for
                 // customers.
-                RuleFor(paymentMethodModel => paymentMethodModel.Entity.PrintedCustomerBankInformationsId).NotNull().NotEqual(0).WithName(App.Resources.GetByKey(Properties.Resources.Keys_ComboBoxes_PaymentMethodsPrintedCustomerBankInformations_Title_Label));
-                RuleFor(paymentMethodModel => paymentMethodModel.Entity.PrintedSupplierBankInformationsId).NotNull().NotEqual(0).WithName(App.Resources.GetByKey(Properties.Resources.Keys_ComboBoxes_PaymentMethodsPrintedSupplierBankInformations_Title_Label));
+                RuleFor(paymentMethodModel => paymentMethodModel.Entity.PrintedCustomerBankInformationsId).NotNull().NotEqual(0).WithName(App.Resources.GetByKey("ComboBoxes.PaymentMethodsPrintedCustomerBankInformations.Title.Label"));
+                RuleFor(paymentMethodModel => paymentMethodModel.Entity.PrintedSupplierBankInformationsId).NotNull().NotEqual(0).WithName(App.Resources.GetByKey("ComboBoxes.PaymentMethodsPrintedSupplierBankInformations.Title.Label"));
 
                 // Only one supplier default may exist. The check runs only when this method is
                 // flagged as supplier default, and it excludes this method's own Id so an edit

@@ -270,7 +270,7 @@ namespace ERP.Core.Models
     {
         public ProductCategoryValidator()
         {
-            RuleFor(productCategoryModel => productCategoryModel.Entity.Code).NotEmpty().MaximumLength(20).WithName(Resources.Entities_Default_Properties_Code_Label);
+            RuleFor(productCategoryModel => productCategoryModel.Entity.Code).NotEmpty().MaximumLength(20).WithName(Properties.Resources.Entities_Default_Properties_Code_Label);
             RuleFor(productCategoryModel => productCategoryModel.Entity).Custom((Entity, context) =>
             {
                 using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
@@ -288,9 +288,9 @@ namespace ERP.Core.Models
                     }
                 }
             });
-            RuleFor(productCategoryModel => productCategoryModel.Entity.Description).NotEmpty().MaximumLength(40).WithName(Resources.Entities_Default_Properties_Description_Label);
-            RuleFor(productCategoryModel => productCategoryModel.Entity.ExternalCode).NotEmpty().MaximumLength(20).WithName(Resources.Entities_Default_Properties_ExternalCode_Label);
-            RuleFor(productCategoryModel => productCategoryModel.Entity.IsThirdParty).NotNull().WithName(Resources.Entities_ProductCategory_Properties_IsThirdParty_Label);
+            RuleFor(productCategoryModel => productCategoryModel.Entity.Description).NotEmpty().MaximumLength(40).WithName(Properties.Resources.Entities_Default_Properties_Description_Label);
+            RuleFor(productCategoryModel => productCategoryModel.Entity.ExternalCode).NotEmpty().MaximumLength(20).WithName(Properties.Resources.Entities_Default_Properties_ExternalCode_Label);
+            RuleFor(productCategoryModel => productCategoryModel.Entity.IsThirdParty).NotNull().WithName(Properties.Resources.Entities_ProductCategory_Properties_IsThirdParty_Label);
         }
     }
 }
