@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using ERP.Core.Extensions;
 using ERP.Database;
 using System.Windows;
 using System.Data.Entity;
@@ -75,7 +74,7 @@ namespace ERP.Core.ViewModels
                 // Finds the rows that point at the advance invoice row through a transformation or
                 // custom parameter consumption link. Deleted links are skipped.
                 var rowLinkedItems = DbContext.ProductTransactionRowLinks.Where(x => x.IsDeleted == false && x.LinkedProductTransactionRowId == _advanceInvoceproductTransactionRowId
-                && (x.LinkType == ProductTransactionRowLinkType.Transformation || x.LinkType == ProductTransactionRowLinkType.CustomParameterConsumption));
+                && (x.LinkType == LinkType.Transformation || x.LinkType == LinkType.CustomParameterConsumption));
                 
                 if (rowLinkedItems.Any())
                 {

@@ -10,6 +10,7 @@ using ERP.Domain.Components.Sorter;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
+using System.Collections.Generic;
 
 namespace ERP.Core.ViewModels
 {
@@ -35,11 +36,11 @@ namespace ERP.Core.ViewModels
             query.DefaultWhereExpressions.Add(entity => true);
             // Code, ExternalCode and Description are the only sortable columns; the numbers passed
             // with Code and Description presumably set their place in the default sort.
-            var sorters = new Sorter<ProductLine>(
+            var sorters = new Sorter<ProductLine>(new List<SortableField<ProductLine>> {
                 new SortableField<ProductLine>(entity => entity.Code, 0),
                 new SortableField<ProductLine>(entity => entity.ExternalCode),
                 new SortableField<ProductLine>(entity => entity.Description, 1)
-            );
+            });
             // Fifteen rows per page; the 7 is passed through to the Paginator as it stands.
             Paginator = new Paginator<ProductLine>(query, 15, 7, sorters);
 

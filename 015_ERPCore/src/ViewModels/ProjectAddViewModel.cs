@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Customers;
-using ERP.Core.UserControls.Iters;
 using ERP.Database;
 using System;
 using System.Collections.Generic;
@@ -69,12 +68,12 @@ namespace ERP.Core.ViewModels
 				// id.
 				if (value && this.Model.Entity.IsNew)
 				{
-                    this.App.DatabaseContext.Projects.Add(this.Model.Entity);
-                    this.App.DatabaseContext.SaveChanges();
+                    App.DatabaseContext.Projects.Add(this.Model.Entity);
+                    App.DatabaseContext.SaveChanges();
 
                     // Raised after the insert so that anything bound to IterId refreshes against
                     // the saved entity.
-                    this.Model.Entity.NotifyPropertyChanged(nameof(this.Model.IterId));
+                    this.Model.Entity.NotifyPropertyChanged(nameof(this.Model.Entity.IterId));
 				}
 				NotifyPropertyChanged(nameof(this.CanSaveProject));
 			}
@@ -105,27 +104,27 @@ namespace ERP.Core.ViewModels
 					// is left pointing at a deleted row.
 					foreach (ProjectRowHierarchy projectRowHierarchy in projectRowModel.Entity.ProjectRowHierarchies.ToList())
 					{
-						this.App.DatabaseContext.ProjectRowHierarchies.Remove(projectRowHierarchy);
+						App.DatabaseContext.ProjectRowHierarchies.Remove(projectRowHierarchy);
 					}
 
 					foreach (ProjectRowHierarchy childProjectRowHierarchy in projectRowModel.Entity.ChildrenProjectRowHierarchies.ToList())
 					{
-						this.App.DatabaseContext.ProjectRowHierarchies.Remove(childProjectRowHierarchy);
+						App.DatabaseContext.ProjectRowHierarchies.Remove(childProjectRowHierarchy);
 					}
 
                     this.Model.ProjectRowsEditableListViewModel.ModelsList.Remove(projectRowModel);
-                    this.App.DatabaseContext.ProjectRows.Remove(projectRowModel.Entity);
+                    App.DatabaseContext.ProjectRows.Remove(projectRowModel.Entity);
                 }
 
                 // The iter fields are matched on ProjectId and removed before the project they
                 // refer to.
-                IQueryable<IterField> source = from x in this.App.DatabaseContext.IterFields
+                IQueryable<IterField> source = from x in App.DatabaseContext.IterFields
                                                where x.ProjectId == this.Model.Entity.Id
                                                select x;
 
-                this.App.DatabaseContext.IterFields.RemoveRange(source);
-                this.App.DatabaseContext.Projects.Remove(this.Model.Entity);
-                this.App.DatabaseContext.SaveChanges();
+                App.DatabaseContext.IterFields.RemoveRange(source);
+                App.DatabaseContext.Projects.Remove(this.Model.Entity);
+                App.DatabaseContext.SaveChanges();
             }
 		}
 
@@ -153,9 +152,9 @@ namespace ERP.Core.ViewModels
 
             // Commits the iter fields written just above; the SaveChangesAsync after it counts
             // only what is still pending once this call has run.
-            this.App.DatabaseContext.SaveChanges();
+            App.DatabaseContext.SaveChanges();
 
-            int updatedRows = await this.App.DatabaseContext.SaveChangesAsync();
+            int updatedRows = await App.DatabaseContext.SaveChangesAsync();
             
             this.SourceEditableListViewModel.Filter();
 
@@ -165,14 +164,14 @@ namespace ERP.Core.ViewModels
 			{
 				Application.Current.Dispatcher.Invoke(() =>
 				{
-					MainWindow.Snackbar.MessageQueue.Enqueue(this.App.Resources.GetByKey("Default.Messages.Save.Label", null));
+					MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label", null));
 				});
 				return true;
 			}
 
 			Application.Current.Dispatcher.Invoke(() =>
 			{
-				MainWindow.Snackbar.MessageQueue.Enqueue(this.App.Resources.GetByKey("Default.Messages.SaveError.Snackbar"));
+				MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar"));
 			});
 			return false;
 		}

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Customers;
-using ERP.Core.UserControls.Iters;
 using ERP.Core.UserControls.ProjectRows;
 using ERP.Database;
 using System.Linq;
@@ -68,7 +67,7 @@ namespace ERP.Core.ViewModels
                     App.DatabaseContext.Projects.Add(Model.Entity);
                     App.DatabaseContext.SaveChanges();
 
-                    Model.Entity.NotifyPropertyChanged(nameof(ProjectModel.IterId));
+                    Model.Entity.NotifyPropertyChanged(nameof(Project.IterId));
                 }
                 NotifyPropertyChanged(nameof(this.CanSaveProject));
             }
@@ -100,9 +99,9 @@ namespace ERP.Core.ViewModels
 
 			// The first save commits the iter fields; the awaited save below counts only rows
 			// still pending after it.
-			this.App.DatabaseContext.SaveChanges();
+			App.DatabaseContext.SaveChanges();
 
-            int updatedRows = await this.App.DatabaseContext.SaveChangesAsync();
+            int updatedRows = await App.DatabaseContext.SaveChangesAsync();
 
             this.SourceEditableListViewModel.Filter();
 
@@ -112,14 +111,14 @@ namespace ERP.Core.ViewModels
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    MainWindow.Snackbar.MessageQueue.Enqueue(this.App.Resources.GetByKey("Default.Messages.Save.Label", null));
+                    MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label", null));
                 });
                 return true;
             }
 
             Application.Current.Dispatcher.Invoke(() =>
             {
-                MainWindow.Snackbar.MessageQueue.Enqueue(this.App.Resources.GetByKey("Default.Messages.SaveError.Snackbar"));
+                MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar"));
             });
             return false;
 		}
@@ -136,11 +135,11 @@ namespace ERP.Core.ViewModels
             // added in this session and never saved are not reloaded here.
             foreach (ProjectRowModel projectRowModel in Model.ProjectRowsEditableListViewModel.ModelsList.ToList())
 			{
-                await this.App.DatabaseContext.Entry(projectRowModel.Entity).ReloadAsync();
+                await App.DatabaseContext.Entry(projectRowModel.Entity).ReloadAsync();
 			}
 
 			// The project is reloaded last, after its rows, to drop its own unsaved edits.
-			await this.App.DatabaseContext.Entry(Model.Entity).ReloadAsync();
+			await App.DatabaseContext.Entry(Model.Entity).ReloadAsync();
         }
 
 		/// <summary>

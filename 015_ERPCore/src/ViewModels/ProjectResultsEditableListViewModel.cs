@@ -17,7 +17,7 @@ namespace ERP.Core.ViewModels
         public ProjectResultsEditableListViewModel(bool shouldPaginate = true)
             : base(shouldPaginate)
         {
-            var queryBuilder = new QueryBuilder<ProjectResult>(modelsDbSet);
+            var queryBuilder = new QueryBuilder<ProjectResult>(DbContext.ProjectResults);
             // An always-true default condition, so with no filter words every project result is
             // listed.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);

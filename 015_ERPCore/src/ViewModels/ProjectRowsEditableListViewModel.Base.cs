@@ -160,7 +160,7 @@ namespace ERP.Core.ViewModels
 
                     new SortableField <ProjectRow>(
                         entity => entity.Id,
-                        sortDirection: (int) SortDirection.Descending),
+                        direction: (int) SortDirection.Descending),
                 };
 
             var sorter = new Sorter<ProjectRow>(fields);
@@ -169,8 +169,8 @@ namespace ERP.Core.ViewModels
             // give 7 pages, all visible at once.
             Paginator = new Paginator<ProjectRow>(
                         queryBuilder: queryBuilder,
-                        topRecordsPerPage: 15,
-                        navigatorPageShow: 7,
+                        pageSize: 15,
+                        pagesDisplayLimit: 7,
                         sorter: sorter);
         }
 
@@ -229,7 +229,7 @@ namespace ERP.Core.ViewModels
         public override void ChangePage(Page page)
         {
             BuildListAsync(
-             modelBuilder: ModelBuilder,
+             onResult: ModelBuilder,
              page: page);
         }
 

@@ -1,5 +1,4 @@
 using ERP.Core.Helpers;
-using ERP.Core.Interfaces.ViewModels.Forms;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Dialogs;
@@ -16,6 +15,7 @@ using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Queries;
+using ERP.Core.Interfaces.ViewModels.Commands;
 
 namespace ERP.Core.ViewModels
 {

@@ -1,5 +1,4 @@
 using ERP.Core.Helpers;
-using ERP.Core.Interfaces.ViewModels.Forms;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Dialogs;
@@ -12,6 +11,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Database.Helpers;
 using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
+using ERP.Core.Interfaces.ViewModels.Commands;
 
 namespace ERP.Core.ViewModels
 {

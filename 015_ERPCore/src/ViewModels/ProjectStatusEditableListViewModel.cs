@@ -37,9 +37,9 @@ namespace ERP.Core.ViewModels
             // Code, description and the closing flag are sortable, all starting ascending.
             var SortableFields = new List<SortableField<ProjectStatus>>()
             {
-                new SortableField<ProjectStatus>(entity => entity.Code,0,SortingModel.Ascending),
-                new SortableField<ProjectStatus>(entity => entity.Description,1,SortingModel.Ascending),
-                new SortableField<ProjectStatus>(entity => entity.IsClosingStatus,0,SortingModel.Ascending)
+                new SortableField<ProjectStatus>(entity => entity.Code, SortDirection.Ascending, 0),
+                new SortableField<ProjectStatus>(entity => entity.Description, SortDirection.Ascending, 1),
+                new SortableField<ProjectStatus>(entity => entity.IsClosingStatus, SortDirection.Ascending, 0)
             };
 
             var sorter = new Sorter<ProjectStatus>(SortableFields);

@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Resources;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

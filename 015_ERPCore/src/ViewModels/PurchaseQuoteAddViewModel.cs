@@ -42,9 +42,9 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public SuppliersDynaSearchListViewModel SuppliersSearchListViewModel =>
             _suppliersSearchListViewModel ??=
-                new SuppliersDynaSearchListViewModel(Model.Entity.SupplierId, Window);
+                new SuppliersDynaSearchListViewModel(Model.Entity.SupplierId ?? 0, Window);
         public DeadlinesDynaSearchListViewModel DeadlinesDynaSearchListViewModel => 
-            _deadlinesDynaSearchListViewModel ??= new DeadlinesDynaSearchListViewModel(Model.Entity.DeadlineId, Window);
+            _deadlinesDynaSearchListViewModel ??= new DeadlinesDynaSearchListViewModel(Model.Entity.DeadlineId ?? 0, Window);
         /// <summary>
         /// Combo items are read once per view model instance from non-deleted rows; records added
         /// later do not show until the screen is reopened.

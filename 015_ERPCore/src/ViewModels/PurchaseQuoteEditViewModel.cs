@@ -79,7 +79,7 @@ namespace ERP.Core.ViewModels
             {
                 return _suppliersSearchListViewModel ??
                        (_suppliersSearchListViewModel =
-                           new SuppliersDynaSearchListViewModel(Model.Entity.SupplierId, Window));
+                           new SuppliersDynaSearchListViewModel(Model.Entity.SupplierId ?? 0, Window));
             }
         }
         
@@ -94,7 +94,7 @@ namespace ERP.Core.ViewModels
             {
                 return _deadlinesDynaSearchListViewModel ??
                        (_deadlinesDynaSearchListViewModel =
-                           new DeadlinesDynaSearchListViewModel(Model.Entity.DeadlineId, Window));
+                           new DeadlinesDynaSearchListViewModel(Model.Entity.DeadlineId ?? 0, Window));
             }
         }
 

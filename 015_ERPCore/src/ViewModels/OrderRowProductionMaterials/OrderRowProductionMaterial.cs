@@ -446,8 +446,8 @@ namespace ERP.Core.ViewModels.OrderRowProductionMaterials
                 {
                     return dbContext.ReservationRows.Where(x => x.ProductId == ProductId && x.ProductionOrderRowId == ProductionOrderRowId.Value && !x.IsDeleted)
                         .Include(x => x.Reservation).ToList()
-                        .Select(x => new OrderRowProductionMaterialDocument(x.ReservationId, Properties.Resources.Entities_ReservationRow_Properties_Reservation_Label, 
-                                                                            x.Reservation.DocumentNumber, x.Reservation.DocumentDate, string.Empty, string.Empty,
+                        .Select(x => new OrderRowProductionMaterialDocument(x.ReservationId.GetValueOrDefault(), Properties.Resources.Entities_ReservationRow_Properties_Reservation_Label, 
+                                                                            x.Reservation.DocumentNumber, x.Reservation.DocumentDate.GetValueOrDefault(), string.Empty, string.Empty,
                                                                             null, x.IsClosed, x.MainMeasureUnitId, x.MainQuantity, x.AlternativeMeasureUnitId, x.AlternativeQuantity, 
                                                                             null, null, null, null))
                         .OrderBy(x => x.DocumentDate)

@@ -116,7 +116,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
                 }
             }
 
-            WindowsManager.OpenWindow(GetEditWindow(orderRowItem.Id, orderRowItem.TypeId), "Orders.OrderEdit.Title.Label", OnEditWindowClosing);
+            WindowsManager.OpenWindow(GetEditWindow(orderRowItem.Id, orderRowItem.TypeId.GetValueOrDefault()), "Orders.OrderEdit.Title.Label", OnEditWindowClosing);
         }
 
         private async void OnEditWindowClosing(object sender, System.ComponentModel.CancelEventArgs e)

@@ -323,7 +323,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
         {
             // The order model is disposed after OpenWindow returns, while the notes window keeps
             // using orderModel.Entity and the shared DbContext.
-            using (var orderModel = new OrderModel(orderRowItem.OrderId, DbContext, OrderModel.DefaultIncludes))
+            using (var orderModel = new OrderModel(orderRowItem.OrderId.GetValueOrDefault(), DbContext, OrderModel.DefaultIncludes))
             {
                 WindowsManager.OpenWindow(new Child(new ERP.Core.UserControls.CasesOrders.OrderNotesSummary(order: orderModel.Entity, dbContext: DbContext, productionOrderRowId: orderRowItem.ProductionOrderRowId, salesOrderRowId: orderRowItem.SalesOrderRowId)),
                                           "Entities.Bom.Properties.NotesSummary.Label");
@@ -404,7 +404,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
 
         private void OpenDynapackIOExpectantOrderRows()
         {
-            var window = new Child(new Orders.DynapackIOExpectantOrderRowsImporter())
+            var window = new Child(new UserControls.Orders.DynapackIOExpectantOrderRowsImporter())
             {
                 SizeToContent = SizeToContent.Manual,
                 WindowStartupLocation = WindowStartupLocation.CenterScreen,

@@ -2,7 +2,6 @@ using System;
 using System.Data.Entity;
 using System.Linq;
 using ERP.Database;
-using ERP.Domain.Components.ErrorHandling;
 using ERP.Domain.Utilities;
 using ERP.Core.Helpers;
 using ERP.Core.ViewModels.BomsViews;
@@ -11,19 +10,10 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.CompilerServices;
 using System.ComponentModel.DataAnnotations;
 using System.Linq.Expressions;
-using Binder = ERP.Domain.Utilities.Binder;
-using ERP.Database.Interfaces;
 using ERP.Database.Views;
-using ERP.Domain.Enums;
 using ERP.Domain.Extensions;
 using ERP.Domain.Components;
 using ERP.Domain.Properties;
-using ERP.Domain.ViewModelBackupHelpers;
-using ERP.Core.Views.SubWindows;
-using ERP.Core.ViewModels.CustomControls;
-using ERP.Domain.ViewModels.FieldsViewModels;
-using ERP.Domain.ViewModels.WindowsViewModels;
-using StyleCop;
 
 
 

@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Interfaces.ViewModels.Views;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Database;

@@ -753,7 +753,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
         /// </summary>
         public override void View(OrderRowItem orderRowItem)
         {
-            WindowsManager.OpenWindow(GetViewWindow(orderRowItem.Id, orderRowItem.TypeId), "Orders.OrderView.Title.Label");
+            WindowsManager.OpenWindow(GetViewWindow(orderRowItem.Id, orderRowItem.TypeId.GetValueOrDefault()), "Orders.OrderView.Title.Label");
         }
 
         private bool disposedValue;

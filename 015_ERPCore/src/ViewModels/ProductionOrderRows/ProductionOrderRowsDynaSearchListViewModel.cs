@@ -2,6 +2,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
 using ERP.Database.DynaSearchs;
 using System.Windows.Controls;
+using ERP.Core.UserControls.ProductionOrderRows;
 
 namespace ERP.Core.ViewModels.ProductionOrderRows
 {
