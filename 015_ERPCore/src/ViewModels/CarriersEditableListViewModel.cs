@@ -155,7 +155,7 @@ namespace ERP.Core.ViewModels
 
         public override void Delete(CarrierModel model)
         {
-            DataTemplate dataTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(
+            var dataTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(
                  new ConfirmDeletionDialog() { DataContext = new CarrierDeleteViewModel(this, model) }
              );
 

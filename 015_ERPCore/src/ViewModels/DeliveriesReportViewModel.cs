@@ -871,7 +871,7 @@ namespace ERP.Core.ViewModels
             }
             else if (orderRowModel.ProductionOrderRowModel != null)
             {
-                OrderRowsViewListViewModel.OpenEditWindow(orderRowModel.ProductionOrderRowModel.Entity.ProductionOrderId.GetValueOrDefault());
+                OrderRowsViewListViewModel.OpenEditWindow(orderRowModel.ProductionOrderRowModel.Entity.ProductionOrderId);
             }
         }
 
