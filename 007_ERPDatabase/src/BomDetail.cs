@@ -63,7 +63,7 @@ namespace ERP.Database
         private decimal _inkCoverage;
         private int? _inksNumber;
         private bool _isForcedFirstProduction;
-        private decimal? _paintsNumber;
+        private int? _paintsNumber;
         private string _qualityCode;
         private string _standardLabelType;
         private int? _supplierId;
@@ -428,7 +428,7 @@ namespace ERP.Database
             set { SetProperty(ref _isForcedFirstProduction, value, nameof(IsForcedFirstProduction)); }
         }
 
-        public decimal? PaintsNumber
+        public int? PaintsNumber
         {
             get { return _paintsNumber; }
             set { SetProperty(ref _paintsNumber, value, nameof(PaintsNumber)); }

@@ -9,6 +9,8 @@ namespace ERP.Database
     {
         private int _iterId;
         private int _sequence;
+        private string _group;
+        private string _page;
 
         public int IterId
         {
@@ -21,5 +23,17 @@ namespace ERP.Database
             get { return _sequence; }
             set { SetProperty(ref _sequence, value, nameof(Sequence)); }
         }
+        public string Group
+        {
+            get { return _group; }
+            set { SetProperty(ref _group, value, nameof(Group)); }
+        }
+
+        public string Page
+        {
+            get { return _page; }
+            set { SetProperty(ref _page, value, nameof(Page)); }
+        }
+
     }
 }

@@ -9,7 +9,7 @@ namespace ERP.Database
     {
         private string _code;
         private string _description;
-        private string _ect;
+        private decimal? _ect;
         private decimal _grammage;
         private int? _innerlinerColorId;
         private int? _outerlinerColorId;
@@ -29,7 +29,7 @@ namespace ERP.Database
             set { SetProperty(ref _description, value, nameof(Description)); }
         }
 
-        public string Ect
+        public decimal? Ect
         {
             get { return _ect; }
             set { SetProperty(ref _ect, value, nameof(Ect)); }
