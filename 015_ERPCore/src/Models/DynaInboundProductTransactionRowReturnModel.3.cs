@@ -41,7 +41,7 @@ namespace ERP.Core.Models
                             // also includes deleted entries, so a reason whose types are all
                             // deleted still takes part in the check.
                             if (!purchaseOrderRow.PurchaseOrder.PurchaseOrderReason.PurchaseOrderReasonTransactionTypes.Where(x => !x.IsDeleted).Any(x => x.TransactionTypeId == productTransactionRowModel.Entity.ProductTransaction.TransactionTypeId) && purchaseOrderRow.PurchaseOrder.PurchaseOrderReason.PurchaseOrderReasonTransactionTypes.Count > 0 && !(productTransactionRowModel as DynaInboundProductTransactionRowReturnModel).InboundProductTransactionModel.TransactionTypeModel.Entity.IsReturn)
-                                context.AddFailure(App.Resources.GetByKey(nameof(App.Resources.Entities) + "." + nameof(App.Resources.Entities.ProductTransactionRow) + "." + "PurchaseOrderReasonTransactionTypeError" + "." + "Label"));
+                                context.AddFailure(App.Resources.GetByKey("Entities.ProductTransactionRow.PurchaseOrderReasonTransactionTypeError.Label"));
                         }
                     }
                 });
@@ -118,7 +118,7 @@ namespace ERP.Core.Models
                         // totals agree.
                         if (productTransactionRowModel.Entity.ProductTransactionRowPallets.ToList().Any(x => !x.IsDeleted && x.Quantity == decimal.Zero))
                         {
-                            context.AddFailure(string.Format(App.Resources.GetByKey(nameof(App.Resources.Entities) + "." + nameof(App.Resources.Entities.ProductTransactionRows) + "." + nameof(App.Resources.Entities.ProductTransactionRows.UdcsWithQuantity0) + "." + "Label"), new object[] { }));
+                            context.AddFailure(string.Format(App.Resources.GetByKey("Entities.ProductTransactionRows.UdcsWithQuantity0.Label"), new object[] { }));
                         }
                     }
                 });

@@ -10,6 +10,7 @@ using ERP.Domain.Components;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Estimates.Classes;
 using ERP.Domain.Helpers;
+using ERP.Core.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.ViewModels.DynaEstimates;
 
