@@ -281,7 +281,7 @@ public class OrderRowProductionMaterialsViewModel : BaseViewModel
             // anyway.
             var purchaseOrderRowsIds = DbContext.PurchaseOrderRows.Where(x => !x.IsDeleted && x.ProductionOrderRowId == ProductionOrderRowModel.Entity.Id && productTypes.Contains(x.Product.ProductGroup.Material.ProductTypeId) && !reservationRowsProductIds.Contains(x.ProductId.Value))
                 .Where(x => userProductGroups.Any() ? userProductGroups.Contains(x.Product.ProductGroupId) : true)
-                .Select(x => x.ProductId).Distinct().ToList();
+                .Select(x => x.ProductId.Value).Distinct().ToList();
 
             productsIdsFromTransactions.AddRange(reservationRowsProductIds);
             productsIdsFromTransactions.AddRange(purchaseOrderRowsIds);

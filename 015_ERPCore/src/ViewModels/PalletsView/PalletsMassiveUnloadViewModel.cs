@@ -327,7 +327,7 @@ namespace ERP.Core.ViewModels.PalletsView
                     // document row.
                     foreach (var rowPallets in depositsPallets.GroupBy(x => Tuple.Create(x.ProductId, x.ProductionOrderRowId)))
                     {
-                        ProductTransactionRow productTransactionRow = await this._getProductTransactionRow(productTransaction, rowPallets.Key.Item1.GetValueOrDefault(), rowPallets.Key.Item2, dbContext);
+                        ProductTransactionRow productTransactionRow = await this._getProductTransactionRow(productTransaction, rowPallets.Key.Item1, rowPallets.Key.Item2, dbContext);
                         foreach (Pallet pallet in rowPallets)
                         {
                             pallet.AddToTransformation(productTransactionRow, dbContext, forceSave: false);
