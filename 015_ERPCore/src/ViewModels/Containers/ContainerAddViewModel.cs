@@ -108,14 +108,14 @@ namespace ERP.Core.ViewModels.Containers
                 // SaveAsync may run off that thread.
                 Window.Dispatcher.Invoke(() =>
                 {
-                    Window.Enqueue(Translator.GetTranslation("Default.Messages.Save.Label"));
+                    Window.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label"));
                 });
                 return true;
             }
 
             Window.Dispatcher.Invoke(() =>
             {
-                Window.Enqueue(Translator.GetTranslation("Default.Messages.SaveError.Snackbar"));
+                Window.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar"));
             });
             return false;
         }

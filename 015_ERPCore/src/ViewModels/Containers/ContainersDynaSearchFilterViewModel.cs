@@ -34,7 +34,7 @@ namespace ERP.Core.ViewModels.Containers
                     // says Code.
                     _filterableFields = new List<FilterableDynaSearchField<ContainerDynaSearchItem>>
                     {
-                        new FilterableDynaSearchField<ContainerDynaSearchItem>(Container => Container.SerialNumber.Contains(MixedFilterString), Translator.GetTranslation("Entities.Default.Properties.Code.Label"))
+                        new FilterableDynaSearchField<ContainerDynaSearchItem>(Container => Container.SerialNumber.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Code.Label"))
                     };
                 }
                 return _filterableFields;

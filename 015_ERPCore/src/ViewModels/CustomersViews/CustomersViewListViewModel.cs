@@ -59,7 +59,7 @@ namespace ERP.Core.ViewModels.CustomersViews
         {
             // Prospects are hidden; the id comes from the app settings, and a missing key yields
             // whatever GetValue returns.
-            int prospectId= AppSettingsManager.AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.CustomerTypes:Prospect");
+            int prospectId= ERP.Domain.Components.AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.CustomerTypes:Prospect");
             DefaultWhereExpressions.Add(x => x.CustomerTypeId != prospectId);
 
             // The export view model shares ItemsCollection, so it exports what the list currently

@@ -29,7 +29,7 @@ namespace ERP.Core.ViewModels.Dialogs
             {
                 // ZetaLongPaths is used so the file check still works when the client template
                 // path is longer than the classic Windows path limit.
-                return ZetaLongPaths.ZlpIOHelper.FileExists(SolmelioAssetsManager.GetClientPdfTemplatesPath() + @"\OrderConfirmationInternal\Model\Body.xml");
+                return ZetaLongPaths.ZlpIOHelper.FileExists(DynaAssetsManager.GetClientPdfTemplatesPath() + @"\OrderConfirmationInternal\Model\Body.xml");
             }
         }
 
