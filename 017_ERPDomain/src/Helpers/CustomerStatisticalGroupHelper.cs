@@ -15,9 +15,9 @@ namespace ERP.Domain.Helpers
         /// (level, group id); empty for a customer with no group. A loop in the groups stops at the
         /// first group met again.
         /// </summary>
-        public static List<(int, int)> GetSequenceByCustomerId(ErpDatabaseContainer dbContext, int customerId)
+        public static List<(int sequence, int CustomerStatisticalGroupId)> GetSequenceByCustomerId(ErpDatabaseContainer dbContext, int customerId)
         {
-            var result = new List<(int, int)>();
+            var result = new List<(int sequence, int CustomerStatisticalGroupId)>();
             int? groupId = dbContext.Customers.Where(x => x.Id == customerId).Select(x => x.CustomersStatisticalGroupId).FirstOrDefault();
             int level = 0;
             while (groupId.HasValue && result.All(x => x.Item2 != groupId.Value))
