@@ -1111,9 +1111,9 @@ namespace ERP.Core.ViewModels
                     // model raises OnSelectedModelChanged, which sets ProductGroupId, and the
                     // ProductGroupId setter can reset ProductId to 0 when the group differs. The
                     // second assignment restores the purchase order row's product.
-                    Model.Entity.ProductId = handlerPurchaseOrderRow.ProductId.GetValueOrDefault();
+                    Model.Entity.ProductId = handlerPurchaseOrderRow.ProductId;
                     ProductsSearchListViewModel.SetSelectedModel(Model.Entity.ProductId);
-                    Model.Entity.ProductId = handlerPurchaseOrderRow.ProductId.GetValueOrDefault();
+                    Model.Entity.ProductId = handlerPurchaseOrderRow.ProductId;
                     Model.Entity.CertificationId = handlerPurchaseOrderRow.CertificationId;
                     Model.Entity.Description1 = handlerPurchaseOrderRow.Description1;
                     Model.Entity.Description2 = handlerPurchaseOrderRow.Description2;

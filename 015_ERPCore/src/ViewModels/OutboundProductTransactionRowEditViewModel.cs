@@ -634,14 +634,14 @@ namespace ERP.Core.ViewModels
                         Model.Entity.ProductionOrderRowId = purchaseOrderRow.ProductionOrderRowId;
                         IsProductionOrderRowsSearchListEnabled = false;
                     }
-                    Model.Entity.ProductId = purchaseOrderRow.ProductId.GetValueOrDefault();
+                    Model.Entity.ProductId = purchaseOrderRow.ProductId;
                     // ProductId is assigned before the search list is pointed at the product; the
                     // assignment also raises the ProductId branch below, which resets quantities
                     // and prices from the product, and the order row values copied afterwards
                     // overwrite that reset.
                     ProductsSearchListViewModel.SetSelectedModel(Model.Entity.ProductId);
 
-                    Model.Entity.ProductId = purchaseOrderRow.ProductId.GetValueOrDefault();
+                    Model.Entity.ProductId = purchaseOrderRow.ProductId;
                     Model.Entity.CertificationId = purchaseOrderRow.CertificationId;
                     Model.Entity.Description1 = purchaseOrderRow.Description1;
                     Model.Entity.Description2 = purchaseOrderRow.Description2;

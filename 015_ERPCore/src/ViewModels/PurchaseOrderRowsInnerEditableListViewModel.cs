@@ -580,7 +580,7 @@ namespace ERP.Core.ViewModels
 
                     List<int> productIds = FatherCollection
                         .Where(x => !x.IsDeleted)
-                        .Select(x => x.ProductId.GetValueOrDefault())
+                        .Select(x => x.ProductId)
                         .Distinct()
                         .ToList();
 

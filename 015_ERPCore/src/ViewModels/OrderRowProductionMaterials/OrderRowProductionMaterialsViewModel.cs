@@ -138,7 +138,7 @@ public class OrderRowProductionMaterialsViewModel : BaseViewModel
             int orderId = 0;
 
             if (HasProductionOrderRow)
-                orderId = dbContext.ProductionOrderRows.Where(x => x.Id == ProductionOrderRowModel.Entity.Id).Select(x => x.ProductionOrderId).First().GetValueOrDefault();
+                orderId = dbContext.ProductionOrderRows.Where(x => x.Id == ProductionOrderRowModel.Entity.Id).Select(x => x.ProductionOrderId).First();
 
             if (HasSalesOrderRow)
                 orderId = dbContext.SalesOrderRows.Where(x => x.Id == SalesOrderRowModel.Entity.Id).Select(x => x.SalesOrderId).First();
@@ -279,9 +279,9 @@ public class OrderRowProductionMaterialsViewModel : BaseViewModel
 
             // Products already reserved are skipped here, but the list is deduplicated later
             // anyway.
-            var purchaseOrderRowsIds = DbContext.PurchaseOrderRows.Where(x => !x.IsDeleted && x.ProductionOrderRowId == ProductionOrderRowModel.Entity.Id && productTypes.Contains(x.Product.ProductGroup.Material.ProductTypeId) && !reservationRowsProductIds.Contains(x.ProductId.Value))
+            var purchaseOrderRowsIds = DbContext.PurchaseOrderRows.Where(x => !x.IsDeleted && x.ProductionOrderRowId == ProductionOrderRowModel.Entity.Id && productTypes.Contains(x.Product.ProductGroup.Material.ProductTypeId) && !reservationRowsProductIds.Contains(x.ProductId))
                 .Where(x => userProductGroups.Any() ? userProductGroups.Contains(x.Product.ProductGroupId) : true)
-                .Select(x => x.ProductId.Value).Distinct().ToList();
+                .Select(x => x.ProductId).Distinct().ToList();
 
             productsIdsFromTransactions.AddRange(reservationRowsProductIds);
             productsIdsFromTransactions.AddRange(purchaseOrderRowsIds);

@@ -160,7 +160,7 @@ namespace ERP.Core.ViewModels.OrderRowsView
             {
                 DataSource = dbContext.ProductionOrderRows
                 .Where(x => x.Id == productionOrderRowId).ToList()
-                .Select(x => new OrderModel(x.ProductionOrderId.GetValueOrDefault(), dbContext, defaultIncludes)).First(),
+                .Select(x => new OrderModel(x.ProductionOrderId, dbContext, defaultIncludes)).First(),
             };
 
             // Export failures are swallowed here; the caller detects them only by the empty path

@@ -118,7 +118,7 @@ namespace ERP.Core.ViewModels.ProductsView
             {
                 // The captured list is used inside the expression, so the filter keeps its
                 // contents from construction time.
-                DefaultWhereExpressions.Add(entity => userProductGroups.Contains(entity.ProductGroupId.Value));
+                DefaultWhereExpressions.Add(entity => userProductGroups.Contains(entity.ProductGroupId));
             }
 
             this.BaseViewExportViewModel = new ProductsViewExportViewModel(this.ItemsCollection);
