@@ -8,6 +8,7 @@ using ERP.Database;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
+using ERP.Core.Interfaces.ViewModels.Commands;
 
 namespace ERP.Core.ViewModels
 {

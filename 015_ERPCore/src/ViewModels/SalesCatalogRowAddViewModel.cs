@@ -20,6 +20,7 @@ using System.Linq;
 using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
+using ERP.Core.ViewModels.CustomersDestinations;
 
 namespace ERP.Core.ViewModels
 {

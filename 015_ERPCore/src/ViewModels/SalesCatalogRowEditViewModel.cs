@@ -13,6 +13,7 @@ using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using ERP.Core.ViewModels.CustomersDestinations;
 
 namespace ERP.Core.ViewModels
 {

@@ -13,6 +13,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 using ERP.Core.Components;
+using ERP.Core.UserControls.Estimates;
 
 namespace ERP.Core.ViewModels.Estimates
 {

@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using ERP.Core.Interfaces;
+using ERP.Core.UserControls.Estimates;
 
 namespace ERP.Core.ViewModels.Estimates
 {

@@ -10,6 +10,7 @@ using ERP.Domain.Utilities.Images;
 using System.Data.Entity;
 using System.Linq.Expressions;
 using System.Windows.Controls;
+using ERP.Core.ViewModels.Base;
 using Image = ERP.Domain.Utilities.Images.Images;
 
 namespace ERP.Core.ViewModels.FefcoBoxes

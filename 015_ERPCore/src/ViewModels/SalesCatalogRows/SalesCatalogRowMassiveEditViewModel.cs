@@ -27,6 +27,7 @@ using ERP.Domain.ComboBoxItems;
 using ERP.Core.ViewModels.CustomersView;
 using ErpDatabase = ERP.Database.ErpDatabaseContainer;
 using ERP.Core.ViewModels.ProductsView;
+using ERP.Core.ViewModels.CustomersDestinations;
 
 namespace ERP.Core.ViewModels.SalesCatalogRows
 {

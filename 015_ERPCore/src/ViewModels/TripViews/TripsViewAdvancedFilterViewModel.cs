@@ -8,6 +8,7 @@ using ERP.Core.ViewModels.SuppliersView;
 using ERP.Database;
 using ERP.Database.Views;
 using System.Data.Entity;
+using ERP.Core.ViewModels.CustomersDestinations;
 
 namespace ERP.Core.ViewModels.TripViews
 {

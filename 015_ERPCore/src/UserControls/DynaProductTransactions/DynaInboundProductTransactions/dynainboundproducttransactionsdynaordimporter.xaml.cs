@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
+using ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransactions;
 
 namespace ERP.Core.UserControls.DynaProductTransactions.DynaInboundProductTransactions
 {

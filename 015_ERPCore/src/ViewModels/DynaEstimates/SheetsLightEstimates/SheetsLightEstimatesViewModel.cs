@@ -20,6 +20,7 @@ using System.Data.Entity;
 using System.Windows.Input;
 using FluentValidation;
 using MaterialDesignThemes.Wpf;
+using ERP.Core.UserControls.SheetsOrders.Sections.RowDetails;
 
 namespace ERP.Core.ViewModels.DynaEstimates.SheetsLightEstimates
 {
