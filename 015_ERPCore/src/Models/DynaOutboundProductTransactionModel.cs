@@ -342,37 +342,9 @@ namespace ERP.Core.Models
         public Supplier SupplierCarrier => Carrier?.Supplier;
 
         /// <summary>
-        /// The address of where the goods go: the destination, else the holder (customer,
-        /// supplier's plant or supplier, deposit) by the transaction type's account type.
+        /// The address of where the goods go, read as on the inbound document of the same holder.
         /// </summary>
-        public string HolderDestinationPointAddressAsync
-        {
-            get
-            {
-                using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
-                {
-                    if (TransactionTypeModel.IsAccountTypeIdCustomer)
-                    {
-                        return !Entity.DestinationId.IsNullOrZero()
-                            ? dbContext.Destinations.Where(x => x.Id == Entity.DestinationId).First().Address
-                            : dbContext.Customers.Where(x => x.Id == Entity.CustomerId).First().Address;
-                    }
-                    if (TransactionTypeModel.IsAccountTypeIdSupplier)
-                    {
-                        return !Entity.PlantId.IsNullOrZero()
-                            ? dbContext.Plants.Where(x => x.Id == Entity.PlantId).First().Address
-                            : dbContext.Suppliers.Where(x => x.Id == Entity.SupplierId).First().Address;
-                    }
-                    if (TransactionTypeModel.IsAccountTypeIdDeposit)
-                    {
-                        return !Entity.DestinationId.IsNullOrZero()
-                            ? dbContext.Destinations.Where(x => x.Id == Entity.DestinationId).First().Address
-                            : dbContext.Deposits.Where(x => x.Id == Entity.HolderDepositId).First().Address;
-                    }
-                    return string.Empty;
-                }
-            }
-        }
+        public string HolderDestinationPointAddressAsync => new DynaInboundProductTransactionModel(Entity, false).HolderDestinationPointAddressAsync;
 
         public bool IsStateIdWaitingForAccounting => Entity.StateId.GetValueOrDefault() == WaitingForAccountingStateId;
 
@@ -432,113 +404,14 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// The name of where the goods go: the destination, else the holder by the account type.
+        /// The name of where the goods go, read as on the inbound document of the same holder.
         /// </summary>
-        public string HolderDestinationPointNameAsync
-        {
-            get
-            {
-                using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
-                {
-                    if (TransactionTypeModel.IsAccountTypeIdCustomer)
-                    {
-                        return !Entity.DestinationId.IsNullOrZero()
-                            ? dbContext.Destinations.Where(x => x.Id == Entity.DestinationId).First().Name1
-                            : dbContext.Customers.Where(x => x.Id == Entity.CustomerId).First().Name1;
-                    }
-                    if (TransactionTypeModel.IsAccountTypeIdSupplier)
-                    {
-                        return !Entity.PlantId.IsNullOrZero()
-                            ? dbContext.Plants.Where(x => x.Id == Entity.PlantId).First().Name1
-                            : dbContext.Suppliers.Where(x => x.Id == Entity.SupplierId).First().Name1;
-                    }
-                    if (TransactionTypeModel.IsAccountTypeIdDeposit)
-                    {
-                        return !Entity.DestinationId.IsNullOrZero()
-                            ? dbContext.Destinations.Where(x => x.Id == Entity.DestinationId).First().Name1
-                            : dbContext.Deposits.Where(x => x.Id == Entity.HolderDepositId).First().Description;
-                    }
-                    return string.Empty;
-                }
-            }
-        }
+        public string HolderDestinationPointNameAsync => new DynaInboundProductTransactionModel(Entity, false).HolderDestinationPointNameAsync;
 
         /// <summary>
-        /// The postcode, city and province of where the goods go, by the account type.
+        /// The postcode, city and province of where the goods go, read as on the inbound document.
         /// </summary>
-        public string HolderDestinationPointLocationAsync
-        {
-            get
-            {
-                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
-                {
-                    string city = string.Empty;
-                    string province = string.Empty;
-                    string cap = string.Empty;
-                    if (TransactionTypeModel.IsAccountTypeIdCustomer)
-                    {
-                        var customer = dbContext.Customers.Include(nameof(City)).Include("City.Province")
-                            .Where(x => x.Id == Entity.CustomerId).First();
-                        var destination = dbContext.Destinations.Include(nameof(City)).Include("City.Province")
-                            .Where(x => x.Id == Entity.DestinationId).FirstOrDefault();
-                        if (destination != null)
-                        {
-                            city = destination.City != null ? destination.City.Name : string.Empty;
-                            province = (destination.City != null && destination.City.Province != null) ? destination.City.Province.Code : string.Empty;
-                            cap = destination.Cap;
-                        }
-                        else
-                        {
-                            city = customer.City != null ? customer.City.Name : string.Empty;
-                            province = (customer.City != null && customer.City.Province != null) ? customer.City.Province.Code : string.Empty;
-                            cap = customer.Cap;
-                        }
-                        return cap + " " + city + " (" + province + ")";
-                    }
-                    if (TransactionTypeModel.IsAccountTypeIdSupplier)
-                    {
-                        var supplier = dbContext.Suppliers.Include(nameof(City)).Include("City.Province")
-                            .Where(x => x.Id == Entity.SupplierId).First();
-                        var plant = dbContext.Plants.Include(nameof(City)).Include("City.Province")
-                            .Where(x => x.Id == Entity.PlantId).FirstOrDefault();
-                        if (plant != null)
-                        {
-                            city = plant.City != null ? plant.City.Name : string.Empty;
-                            province = (plant.City != null && plant.City.Province != null) ? plant.City.Province.Code : string.Empty;
-                            cap = plant.Cap;
-                        }
-                        else
-                        {
-                            city = supplier.City != null ? supplier.City.Name : string.Empty;
-                            province = (supplier.City != null && supplier.City.Province != null) ? supplier.City.Province.Code : string.Empty;
-                            cap = supplier.Cap;
-                        }
-                        return cap + " " + city + " (" + province + ")";
-                    }
-                    if (TransactionTypeModel.IsAccountTypeIdDeposit)
-                    {
-                        var deposit = dbContext.Deposits.Include("City.Province")
-                            .Where(x => x.Id == Entity.HolderDepositId).First();
-                        var destination = dbContext.Destinations.Include("City.Province")
-                            .Where(x => x.Id == Entity.DestinationId).FirstOrDefault();
-                        if (destination != null)
-                        {
-                            city = destination.City != null ? destination.City.Name : string.Empty;
-                            province = (destination.City != null && destination.City.Province != null) ? destination.City.Province.Code : string.Empty;
-                            cap = destination.Cap;
-                        }
-                        else
-                        {
-                            city = deposit.City != null ? deposit.City.Name : string.Empty;
-                            province = (deposit.City != null && deposit.City.Province != null) ? deposit.City.Province.Code : string.Empty;
-                            cap = deposit.Cap;
-                        }
-                        return cap + " " + city + " (" + province + ")";
-                    }
-                    return string.Empty;
-                }
-            }
-        }
+        public string HolderDestinationPointLocationAsync => new DynaInboundProductTransactionModel(Entity, false).HolderDestinationPointLocationAsync;
 
         public decimal GrossWeight => ProductTransactionHelpers.GetGrossWeight(Entity.Id);
 
