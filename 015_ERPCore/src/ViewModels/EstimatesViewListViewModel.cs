@@ -29,6 +29,7 @@ using ERP.Domain.Components.NotificationAlert;
 using Notification.Wpf;
 using ERP.Domain.Components;
 using ERP.Core.UserControls.ApplicationFunctionalities;
+using EstimateHub = ERP.Core.UserControls.Estimates.EstimateHub;
 
 namespace ERP.Core.ViewModels
 {

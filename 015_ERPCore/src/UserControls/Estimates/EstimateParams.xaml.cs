@@ -21,7 +21,7 @@ namespace ERP.Core.UserControls.Estimates
         /// Builds its own view model from a hub and a result item; the caller does not keep a
         /// reference to it.
         /// </summary>
-        public EstimateParams(EstimateHub estimateHub, EstimateResultItem estimateResultItem)
+        public EstimateParams(global::ERP.Domain.Estimates.EstimateHub estimateHub, EstimateResultItem estimateResultItem)
         {
             this.DataContext = new EstimateParamsViewModel(estimateHub, estimateResultItem);
 
@@ -32,7 +32,7 @@ namespace ERP.Core.UserControls.Estimates
         /// The parameter type is fully qualified because this control's own name is also
         /// EstimateParams.
         /// </summary>
-        public EstimateParams(EstimateHub estimateHub, ERP.Domain.Estimates.Classes.EstimateParams estimateParams)
+        public EstimateParams(global::ERP.Domain.Estimates.EstimateHub estimateHub, ERP.Domain.Estimates.Classes.EstimateParams estimateParams)
         {
             this.DataContext = new EstimateParamsViewModel(estimateHub, estimateParams);
 

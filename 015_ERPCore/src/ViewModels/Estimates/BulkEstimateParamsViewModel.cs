@@ -146,7 +146,7 @@ namespace ERP.Core.ViewModels.Estimates
             // Parameters are built only once per entry; opening the same entry again reuses them.
             if (param.EstimateParams == null)
                 await param.Inizialize();
-            await paramsVM.Initialize(param.EstimateParams, estimateLoaded: false);
+            await paramsVM.Initialize(param.EstimateParams);
 
             await estimatesLoader.CloseAsync();
         }

@@ -14,6 +14,7 @@ using System.Threading.Tasks;
 using System.Windows.Threading;
 using ERP.Core.Components;
 using ERP.Core.UserControls.Estimates;
+using EstimateHub = ERP.Domain.Estimates.EstimateHub;
 
 namespace ERP.Core.ViewModels.Estimates
 {

@@ -42,6 +42,7 @@ using Notification.Wpf;
 using PdfSharp.Pdf.Content;
 using ZetaLongPaths;
 using EstimateParams = ERP.Domain.Estimates.Classes.EstimateParams;
+using EstimateHub = ERP.Domain.Estimates.EstimateHub;
 
 namespace ERP.Core.ViewModels.Estimates;
 
@@ -264,7 +265,7 @@ public class EstimateHubViewModel : BaseViewModel
         }
     }
 
-    public override UserControl WindowActions => new EstimateHubWindowActions();
+    public UserControl WindowActions => new EstimateHubWindowActions();
 
     private bool _isEditHub;
     public bool IsEditHub
@@ -417,7 +418,7 @@ public class EstimateHubViewModel : BaseViewModel
         CustomerId = customerId ?? 0;
         if (((int?)CustomerId).IsNullOrZero())
         {
-            CustomerId = Bom.CustomerId;
+            CustomerId = Bom.CustomerId ?? 0;
         }
 
         SeriesId = seriesId;

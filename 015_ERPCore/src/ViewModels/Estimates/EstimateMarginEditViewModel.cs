@@ -8,6 +8,7 @@ using ERP.Domain.Components;
 using ERP.Domain.Estimates;
 using ERP.Domain.Estimates.Classes;
 using ERP.Domain.Utilities.MathExtensions;
+using EstimateHub = ERP.Domain.Estimates.EstimateHub;
 
 namespace ERP.Core.ViewModels.Estimates
 {

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
+using EstimateHub = ERP.Domain.Estimates.EstimateHub;
 
 namespace ERP.Core.ViewModels.Estimates
 {

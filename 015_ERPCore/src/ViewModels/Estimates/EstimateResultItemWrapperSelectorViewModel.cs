@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.Estimates;
+using EstimateHub = ERP.Domain.Estimates.EstimateHub;
 
 namespace ERP.Core.ViewModels.Estimates
 {
