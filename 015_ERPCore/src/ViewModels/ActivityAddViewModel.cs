@@ -1,5 +1,4 @@
 using ERP.Core.Helpers;
-using ERP.Core.Interfaces.ViewModels.Forms;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Dialogs;

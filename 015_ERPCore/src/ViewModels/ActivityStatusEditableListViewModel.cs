@@ -10,7 +10,6 @@ using ERP.Domain.Interfaces.Queries;
 using ERP.Database;
 using ERP.Core.UserControls.ActivityStatus;
 using ERP.Domain.Utilities.MathExtensions;
-using StyleCop;
 
 namespace ERP.Core.ViewModels
 {

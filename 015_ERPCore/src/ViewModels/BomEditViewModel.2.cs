@@ -1,6 +1,5 @@
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.ViewModels.BomsViews;
-using ERP.Core.ViewModels.GridLookup;
 using ERP.Core.ViewModels.ProductCategories;
 using ERP.Core.ViewModels.ProductLines;
 using ERP.Core.ViewModels.ProductsView;
@@ -24,10 +23,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ERP.Domain.Helpers;
 using static System.Windows.Input.Mouse;
-using ERP.Core.ViewModels.OutletVats;
-using ERP.Core.Models.QualityModels;
-using ERP.Core.ViewModels.LabelViews;
-using System.Windows.Interactivity;
 
 namespace ERP.Core.ViewModels
 {

@@ -7,10 +7,8 @@ namespace ERP.Core.ViewModels
     using ERP.Core.ViewModels.Boms.BomAlternativeCycles;
     using ERP.Core.ViewModels.BomScoreTypes;
     using ERP.Core.ViewModels.ProductDepositAlarmStocks;
-    using ERP.Core.Views;
     using ERP.Database;
     using ERP.Domain;
-    using ERP.Domain.Constants;
     using ERP.Domain.Utilities;
     using System;
     using System.Collections.Generic;

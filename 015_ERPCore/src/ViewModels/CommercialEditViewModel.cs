@@ -1,4 +1,3 @@
-using ERP.Core.Classes.Search;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Users;

@@ -526,7 +526,7 @@ namespace ERP.Core.ViewModels.BomRoutingMaterials
 		#endregion Properties
 
 		public BomRoutingMaterialsInnerViewModel(BomRoutingEditViewModel bomRoutingEditViewModel, ErpDatabaseContainer dbContext, Action updateBomWeight) :
-		base(isSaveAsCommandNeeded: true)
+		base(true)
 		{
 			BomRoutingEditViewModel = bomRoutingEditViewModel;
 
