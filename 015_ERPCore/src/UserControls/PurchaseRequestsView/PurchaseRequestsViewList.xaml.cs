@@ -11,9 +11,8 @@ namespace ERP.Core.UserControls.PurchaseRequestsView
     {
         public PurchaseRequestsViewList()
         {
-            // isSideList false makes this the main, full-page list rather than the side-panel
-            // variant.
-            DataContext = new PurchaseRequestsViewListViewModel(isSideList: false);
+            // isConsume false makes this the ordinary list rather than the consume variant.
+            DataContext = new PurchaseRequestsViewListViewModel(isConsume: false);
             InitializeComponent();
         }
     }

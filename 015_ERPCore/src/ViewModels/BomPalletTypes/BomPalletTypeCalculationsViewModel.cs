@@ -6,6 +6,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
     using System.Linq;
     using System.Linq.Expressions;
     using ERP.Core.Interfaces;
+    using ERP.Core.Models;
     using ERP.Core.ViewModels.Base;
     using ERP.Database;
     using static ERP.Domain.DatabaseContextManager;
@@ -1511,9 +1512,9 @@ namespace ERP.Core.ViewModels.BomPalletTypes
         /// Grid outline in drawing units. X runs along side 2 and Y along side 1, so the picture is
         /// turned relative to the side numbering.
         /// </summary>
-        public ObservableCollection<MyLine> StandardCasesDrawer(BomPalletTypeItem bomPalletTypeItem)
+        public ObservableCollection<Line> StandardCasesDrawer(BomPalletTypeItem bomPalletTypeItem)
         {
-            var retVal = new ObservableCollection<MyLine>();
+            var retVal = new ObservableCollection<Line>();
 
             if (bomPalletTypeItem.PILES > 0)
             {
@@ -1521,7 +1522,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                 // 3 boxes give 4 lines.
                 for (int s2 = 0; s2 <= bomPalletTypeItem.SIDE2P; s2++)
                 {
-                    var line = new MyLine()
+                    var line = new Line()
                     {
                         X1 = bomPalletTypeItem.PartialVisualSIDE2 * s2,
                         X2 = bomPalletTypeItem.PartialVisualSIDE2 * s2,
@@ -1534,7 +1535,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                 // Same fencepost rule across the other side.
                 for (int s1 = 0; s1 <= bomPalletTypeItem.SIDE1P; s1++)
                 {
-                    var line = new MyLine()
+                    var line = new Line()
                     {
                         X1 = 0,
                         X2 = bomPalletTypeItem.VisualSIDE2,
@@ -1555,9 +1556,9 @@ namespace ERP.Core.ViewModels.BomPalletTypes
         /// Draws the interlocked pattern as four arms of rectangles turning around the centre. Each
         /// rectangle is drawn with all four edges, so shared edges are drawn twice.
         /// </summary>
-        public ObservableCollection<MyLine> MosaicCasesDrawer(BomPalletTypeItem bomPalletTypeItem)
+        public ObservableCollection<Line> MosaicCasesDrawer(BomPalletTypeItem bomPalletTypeItem)
         {
-            var retVal = new ObservableCollection<MyLine>();
+            var retVal = new ObservableCollection<Line>();
 
             // Arm length is piles / 4: 1 for the 4-pile layout and 2 for the 8-pile layout.
             var piles = bomPalletTypeItem.PILES / 4;
@@ -1569,7 +1570,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
             // First arm: long boxes stacked down the left edge.
             for (int i = 0; i < piles; i++)
             {
-                var y1 = new MyLine()
+                var y1 = new Line()
                 {
                     X1 = 0,
                     X2 = maxSide,
@@ -1577,7 +1578,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     Y2 = minSide * i,
                     Stroke = "Black"
                 };
-                var y2 = new MyLine()
+                var y2 = new Line()
                 {
                     X1 = 0,
                     X2 = maxSide,
@@ -1585,7 +1586,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     Y2 = minSide * (i + 1),
                     Stroke = "Black"
                 };
-                var y3 = new MyLine()
+                var y3 = new Line()
                 {
                     X1 = 0,
                     X2 = 0,
@@ -1593,7 +1594,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     Y2 = minSide * (i + 1),
                     Stroke = "Black"
                 };
-                var y4 = new MyLine()
+                var y4 = new Line()
                 {
                     X1 = maxSide,
                     X2 = maxSide,
@@ -1610,7 +1611,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
             // Second arm: upright boxes along the top, to the right of the first arm.
             for (int j = 0; j < piles; j++)
             {
-                var x1 = new MyLine()
+                var x1 = new Line()
                 {
                     X1 = maxSide + (minSide * j),
                     X2 = maxSide + (minSide * (j + 1)),
@@ -1618,7 +1619,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     Y2 = 0,
                     Stroke = "Black"
                 };
-                var x2 = new MyLine()
+                var x2 = new Line()
                 {
                     X1 = maxSide + (minSide * j),
                     X2 = maxSide + (minSide * (j + 1)),
@@ -1626,7 +1627,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     Y2 = maxSide,
                     Stroke = "Black"
                 };
-                var x3 = new MyLine()
+                var x3 = new Line()
                 {
                     X1 = maxSide + (minSide * j),
                     X2 = maxSide + (minSide * j),
@@ -1634,7 +1635,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     Y2 = maxSide,
                     Stroke = "Black"
                 };
-                var x4 = new MyLine()
+                var x4 = new Line()
                 {
                     X1 = maxSide + (minSide * (j + 1)),
                     X2 = maxSide + (minSide * (j + 1)),
@@ -1651,7 +1652,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
             // Third arm: long boxes on the right, below the second arm.
             for (int j = 0; j < piles; j++)
             {
-                var x1 = new MyLine()
+                var x1 = new Line()
                 {
                     X1 = (minSide * piles),
                     X2 = maxSide + (minSide * piles),
@@ -1659,7 +1660,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     Y2 = (maxSide + (minSide * j)),
                     Stroke = "Black"
                 };
-                var x2 = new MyLine()
+                var x2 = new Line()
                 {
                     X1 = (minSide * piles),
                     X2 = maxSide + (minSide * piles),
@@ -1667,7 +1668,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     Y2 = (maxSide + (minSide * (j + 1))),
                     Stroke = "Black"
                 };
-                var x3 = new MyLine()
+                var x3 = new Line()
                 {
                     X1 = (minSide * piles),
                     X2 = (minSide * piles),
@@ -1675,7 +1676,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     Y2 = (maxSide + (minSide * (j + 1))),
                     Stroke = "Black"
                 };
-                var x4 = new MyLine()
+                var x4 = new Line()
                 {
                     X1 = maxSide + (minSide * piles),
                     X2 = maxSide + (minSide * piles),
@@ -1693,7 +1694,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
             // open when the sides differ.
             for (int j = 0; j < piles; j++)
             {
-                var x1 = new MyLine()
+                var x1 = new Line()
                 {
                     X1 = minSide * j,
                     X2 = minSide * (j + 1),
@@ -1701,7 +1702,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     Y2 = (minSide * piles),
                     Stroke = "Black"
                 };
-                var x2 = new MyLine()
+                var x2 = new Line()
                 {
                     X1 = minSide * j,
                     X2 = minSide * (j + 1),
@@ -1709,7 +1710,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     Y2 = maxSide + (minSide * piles),
                     Stroke = "Black"
                 };
-                var x3 = new MyLine()
+                var x3 = new Line()
                 {
                     X1 = minSide * j,
                     X2 = minSide * j,
@@ -1717,7 +1718,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     Y2 = maxSide + (minSide * piles),
                     Stroke = "Black"
                 };
-                var x4 = new MyLine()
+                var x4 = new Line()
                 {
                     X1 = minSide * (j + 1),
                     X2 = minSide * (j + 1),
@@ -1741,9 +1742,9 @@ namespace ERP.Core.ViewModels.BomPalletTypes
         /// Draws an odd layout as one run of boxes and a run of turned boxes beside it.
         /// isDefaultOrientation picks whether the runs go down or across.
         /// </summary>
-        public ObservableCollection<MyLine> OddCasesDrawer(BomPalletTypeItem bomPalletTypeItem, int piles, bool isDefaultOrientation)
+        public ObservableCollection<Line> OddCasesDrawer(BomPalletTypeItem bomPalletTypeItem, int piles, bool isDefaultOrientation)
         {
-            var retVal = new ObservableCollection<MyLine>();
+            var retVal = new ObservableCollection<Line>();
 
             // The longer run gets the extra box. For 3 piles that is (3 + 1) / 2 = 2 boxes, and
             // the other run gets 3 / 2 = 1; for 5 piles it is 3 and 2.
@@ -1755,7 +1756,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                 // The first run is stacked down the left with steps of VisualSIDE1V.
                 for (int a = 0; a < i; a++)
                 {
-                    var y1 = new MyLine()
+                    var y1 = new Line()
                     {
                         X1 = 0,
                         X2 = bomPalletTypeItem.VisualSIDE2V,
@@ -1763,7 +1764,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         Y2 = bomPalletTypeItem.VisualSIDE1V * a,
                         Stroke = "Black"
                     };
-                    var y2 = new MyLine()
+                    var y2 = new Line()
                     {
                         X1 = 0,
                         X2 = bomPalletTypeItem.VisualSIDE2V,
@@ -1771,7 +1772,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         Y2 = bomPalletTypeItem.VisualSIDE1V * (a + 1),
                         Stroke = "Black"
                     };
-                    var y3 = new MyLine()
+                    var y3 = new Line()
                     {
                         X1 = 0,
                         X2 = 0,
@@ -1779,7 +1780,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         Y2 = bomPalletTypeItem.VisualSIDE1V * (a + 1),
                         Stroke = "Black"
                     };
-                    var y4 = new MyLine()
+                    var y4 = new Line()
                     {
                         X1 = bomPalletTypeItem.VisualSIDE2V,
                         X2 = bomPalletTypeItem.VisualSIDE2V,
@@ -1797,7 +1798,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                 // VisualSIDE2V.
                 for (int b = 0; b < j; b++)
                 {
-                    var x1 = new MyLine()
+                    var x1 = new Line()
                     {
                         X1 = bomPalletTypeItem.VisualSIDE2V,
                         X2 = bomPalletTypeItem.VisualSIDE2V + bomPalletTypeItem.VisualSIDE1V,
@@ -1805,7 +1806,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         Y2 = bomPalletTypeItem.VisualSIDE2V * b,
                         Stroke = "Black"
                     };
-                    var x2 = new MyLine()
+                    var x2 = new Line()
                     {
                         X1 = bomPalletTypeItem.VisualSIDE2V,
                         X2 = bomPalletTypeItem.VisualSIDE2V + bomPalletTypeItem.VisualSIDE1V,
@@ -1813,7 +1814,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         Y2 = bomPalletTypeItem.VisualSIDE2V * (b + 1),
                         Stroke = "Black"
                     };
-                    var x3 = new MyLine()
+                    var x3 = new Line()
                     {
                         X1 = bomPalletTypeItem.VisualSIDE2V,
                         X2 = bomPalletTypeItem.VisualSIDE2V,
@@ -1821,7 +1822,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         Y2 = bomPalletTypeItem.VisualSIDE2V * (b + 1),
                         Stroke = "Black"
                     };
-                    var x4 = new MyLine()
+                    var x4 = new Line()
                     {
                         X1 = bomPalletTypeItem.VisualSIDE2V + bomPalletTypeItem.VisualSIDE1V,
                         X2 = bomPalletTypeItem.VisualSIDE2V + bomPalletTypeItem.VisualSIDE1V,
@@ -1841,7 +1842,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                 // The same runs turned a quarter: the first goes across the top.
                 for (int a = 0; a < i; a++)
                 {
-                    var y1 = new MyLine()
+                    var y1 = new Line()
                     {
                         X1 = bomPalletTypeItem.VisualSIDE1V * a,
                         X2 = bomPalletTypeItem.VisualSIDE1V * (a + 1),
@@ -1849,7 +1850,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         Y2 = 0,
                         Stroke = "Black"
                     };
-                    var y2 = new MyLine()
+                    var y2 = new Line()
                     {
                         X1 = bomPalletTypeItem.VisualSIDE1V * a,
                         X2 = bomPalletTypeItem.VisualSIDE1V * (a + 1),
@@ -1857,7 +1858,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         Y2 = bomPalletTypeItem.VisualSIDE2V,
                         Stroke = "Black"
                     };
-                    var y3 = new MyLine()
+                    var y3 = new Line()
                     {
                         X1 = bomPalletTypeItem.VisualSIDE1V * a,
                         X2 = bomPalletTypeItem.VisualSIDE1V * a,
@@ -1865,7 +1866,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         Y2 = bomPalletTypeItem.VisualSIDE2V,
                         Stroke = "Black"
                     };
-                    var y4 = new MyLine()
+                    var y4 = new Line()
                     {
                         X1 = bomPalletTypeItem.VisualSIDE1V * (a + 1),
                         X2 = bomPalletTypeItem.VisualSIDE1V * (a + 1),
@@ -1882,7 +1883,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                 // The second run sits below the first, starting at VisualSIDE2V.
                 for (int b = 0; b < j; b++)
                 {
-                    var x1 = new MyLine()
+                    var x1 = new Line()
                     {
                         X1 = bomPalletTypeItem.VisualSIDE2V * b,
                         X2 = bomPalletTypeItem.VisualSIDE2V * (b + 1),
@@ -1890,7 +1891,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         Y2 = bomPalletTypeItem.VisualSIDE2V,
                         Stroke = "Black"
                     };
-                    var x2 = new MyLine()
+                    var x2 = new Line()
                     {
                         X1 = bomPalletTypeItem.VisualSIDE2V * b,
                         X2 = bomPalletTypeItem.VisualSIDE2V * (b + 1),
@@ -1898,7 +1899,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         Y2 = bomPalletTypeItem.VisualSIDE1V + bomPalletTypeItem.VisualSIDE2V,
                         Stroke = "Black"
                     };
-                    var x3 = new MyLine()
+                    var x3 = new Line()
                     {
                         X1 = bomPalletTypeItem.VisualSIDE2V * b,
                         X2 = bomPalletTypeItem.VisualSIDE2V * b,
@@ -1906,7 +1907,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         Y2 = bomPalletTypeItem.VisualSIDE1V + bomPalletTypeItem.VisualSIDE2V,
                         Stroke = "Black"
                     };
-                    var x4 = new MyLine()
+                    var x4 = new Line()
                     {
                         X1 = bomPalletTypeItem.VisualSIDE2V * (b + 1),
                         X2 = bomPalletTypeItem.VisualSIDE2V * (b + 1),
