@@ -26,13 +26,13 @@ namespace ERP.Core.ViewModels
             // Department and status are sorted by their description through navigation properties.
             var SortableFields = new List<SortableField<Activity>>()
             {
-                new SortableField<Activity>(entity => entity.Code,0,SortingModel.Ascending),
-                new SortableField<Activity>(entity => entity.Title,1,SortingModel.Ascending),
-                new SortableField<Activity>(entity => entity.EstimatedDuration,0,SortingModel.Ascending),
-                new SortableField<Activity>(entity => entity.Department.Description,0,SortingModel.Ascending),
-                new SortableField<Activity>(entity => entity.EmployeeId,0,SortingModel.Ascending),
-                new SortableField<Activity>(entity => entity.Description,0,SortingModel.Ascending),
-                new SortableField<Activity>(entity => entity.ActivityStatus.Description,0,SortingModel.Ascending)
+                new SortableField<Activity>(entity => entity.Code,0),
+                new SortableField<Activity>(entity => entity.Title,1),
+                new SortableField<Activity>(entity => entity.EstimatedDuration,0),
+                new SortableField<Activity>(entity => entity.Department.Description,0),
+                new SortableField<Activity>(entity => entity.EmployeeId,0),
+                new SortableField<Activity>(entity => entity.Description,0),
+                new SortableField<Activity>(entity => entity.ActivityStatus.Description,0)
             };
 
             var sorter = new Sorter<Activity>(SortableFields);
