@@ -1237,7 +1237,7 @@ namespace ERP.Core.ViewModels
         }
         public void OpenOrder() {
             // Opens the production order that owns the request's production order row.
-            OrderRowsViewListViewModel.OpenEditWindow(Model.Entity.ProductionOrderRow.ProductionOrderId.GetValueOrDefault());
+            OrderRowsViewListViewModel.OpenEditWindow(Model.Entity.ProductionOrderRow.ProductionOrderId);
         }
 
         public override void OpenAttachments(object param)

@@ -219,16 +219,12 @@ public class QuoteRowEditViewModel : BaseEditViewModel<QuoteRowModel, QuoteRow>
 				// list matches whole ids only; for example ",12," does not match inside ",112,".
 				string customerId = "," + innerEditableListViewModel.FatherEntity.CustomerId.ToString() + ",";
 				_productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(
-					productGroupIdSetter: value => this.ProductGroupId = value,
-					productGroupIdGetter: () => this.ProductGroupId,
-					productCategoryIdSetter: null,
-					productCategoryIdGetter: null,
-					productIdSetter: value => ProductId = value,
-					productIdGetter: () => ProductId.GetValueOrDefault(),
-					showDefaultWhereExpressions: false,
-					useProductCategoriesCollection: true,
-					showMultipleFilters: false,
-					showProductsSearchList: true
+					value => this.ProductGroupId = value,
+					() => this.ProductGroupId,
+					null,
+					null,
+					value => ProductId = value,
+					() => ProductId.GetValueOrDefault()
 				);
 
 				// ShowAllProducts turns off the customer filter; products with BOM components are

@@ -997,7 +997,7 @@ namespace ERP.Core.ViewModels
         public void OpenPriceSelection(object param)
         {
             var supplierId = Model.Entity.SupplierId.GetValueOrDefault();
-            var cartonQuality = RequirementHelper.GetCartonQuality(Model.Entity.ProductId);
+            var cartonQuality = RequirementHelper.GetCartonQuality(Model.Entity.ProductId, DbContext).GetValueOrDefault();
 
             var requirementPriceSelection = new UserControls.Requirements.RequirementPriceSelection { DataContext = new ERP.Core.ViewModels.Requirements.RequirementPriceSelectionViewModel(Model, supplierId, cartonQuality, true) };
 

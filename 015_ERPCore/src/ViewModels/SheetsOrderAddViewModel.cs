@@ -709,7 +709,7 @@ namespace ERP.Core.ViewModels
                             {
                                 // For this customization, machines in any of the three corrugator
                                 // groups from settings are exempt.
-                                if (CustomizedCode.IsZALVIFEN() && corrugatorIds.Contains(machine.MachineGroupId.GetValueOrDefault()))
+                                if (CustomizedCode.IsZALVIFEN() && corrugatorIds.Contains(machine.MachineGroupId))
                                     return;
 
                                 if (machine.FirstFreeDate.HasValue)

@@ -255,7 +255,7 @@ public class TripsCustomViewModel : BaseCustomViewModel<TripModel, Trip>
         // reach the blocked customer check.
         var deliveryModelsWithCustomersIds = deliveryModels
             .Where(x => x.Entity.SalesOrderRowId.HasValue)
-            .Select(x => new KeyValuePair<DeliveryModel, int>(x, x.SalesOrderRowModel.OrderModel.CustomerId.GetValueOrDefault())).ToList();
+            .Select(x => new KeyValuePair<DeliveryModel, int>(x, x.SalesOrderRowModel.OrderModel.CustomerId)).ToList();
 
         // The customer ids are distinct, so each customer is asked about at most once even with
         // several deliveries.

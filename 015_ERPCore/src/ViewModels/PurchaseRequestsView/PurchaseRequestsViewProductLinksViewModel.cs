@@ -167,7 +167,7 @@ public class PurchaseRequestsViewProductLinksViewModel : BaseViewModel
         List<int> productIds = _getBomProductIds();
         List<int> productionOrderIds = DbContext.ProductionOrderRows
             .Where(productionOrderRow => productIds.Contains(productionOrderRow.ProductId) && !productionOrderRow.IsDeleted)
-            .Select(x => x.ProductionOrderId.Value)
+            .Select(x => x.ProductionOrderId)
             .ToList();
         List<int> salesOrderIds = DbContext.SalesOrderRows
             .Where(salesOrderRow => productIds.Contains(salesOrderRow.ProductId) && !salesOrderRow.IsDeleted)

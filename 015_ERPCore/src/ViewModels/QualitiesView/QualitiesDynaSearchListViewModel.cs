@@ -81,7 +81,7 @@ namespace ERP.Core.ViewModels.QualitiesView
                     WindowState = System.Windows.WindowState.Maximized
                 },
                 "Qualities.QualityAdd.Title.Label",
-                afterWindowIsOpenedAction: () =>
+                onClosed: () =>
                 {
                     AfterAdd?.Invoke(qualityModel.Entity.Id);
                     SetSelectedModel(qualityModel.Entity.Id);

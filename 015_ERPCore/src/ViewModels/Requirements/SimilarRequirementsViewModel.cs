@@ -202,7 +202,7 @@ namespace ERP.Core.ViewModels.Requirements
         {
             foreach (var similarRequirementItem in SimilarRequirementItems.Where(x => !x.IsMainRequirement))
                 similarRequirementItem.RefreshCatalogPrice = RefreshCatalogPrice;
-            int qualityId = RequirementHelper.GetCartonQuality(MainSimilarRequirementItem.Requirement.ProductId);
+            int qualityId = RequirementHelper.GetCartonQuality(MainSimilarRequirementItem.Requirement.ProductId, DbContext).GetValueOrDefault();
             if (!MathExtensions.IsNullOrZero(qualityId))
             {
                 string catalogSupplierFullName = string.Empty;
@@ -241,7 +241,7 @@ namespace ERP.Core.ViewModels.Requirements
                 // The quantities start from zero. Both prices start from BaseCatalogPrice, so the
                 // comparisons below only replace them with a lower price.
                 _resetVars();
-                int qualityId = RequirementHelper.GetCartonQuality(MainSimilarRequirementItem.Requirement.ProductId);
+                int qualityId = RequirementHelper.GetCartonQuality(MainSimilarRequirementItem.Requirement.ProductId, DbContext).GetValueOrDefault();
                 if (!MathExtensions.IsNullOrZero(qualityId))
                 {
                     // Get the total quantities for the base requirement and all the similar requirements that are checked

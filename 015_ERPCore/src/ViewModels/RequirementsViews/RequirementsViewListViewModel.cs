@@ -1469,7 +1469,7 @@ namespace ERP.Core.ViewModels.RequirementsViews
         public void OpenPriceSelection(RequirementItem item)
         {
             var supplierId = item.SupplierId.GetValueOrDefault();
-            var qualityId = RequirementHelper.GetCartonQuality(item.ProductId);
+            var qualityId = RequirementHelper.GetCartonQuality(item.ProductId, DbContext).GetValueOrDefault();
 
             var userControl = new RequirementPriceSelection();
             userControl.DataContext = new RequirementPriceSelectionViewModel(new RequirementModel(item.Id, DbContext, RequirementModel.DefaultIncludes), supplierId, qualityId);

@@ -335,8 +335,8 @@ namespace ERP.Core.ViewModels.SalesCatalogRowUpdates
                     {
                         Id = x.First().Id,
                         IncrementPercentage = x.First().IncrementPercentage.GetValueOrDefault(),
-                        UserId = x.First().UserId,
-                        Date = x.First().Date,
+                        UserId = x.First().UserId.GetValueOrDefault(),
+                        Date = x.First().Date.GetValueOrDefault(),
                         SalesCatalogRowUpdateRowItems = x.Select(y => new SalesCatalogRowUpdateRowItem
                         {
                             SalesCatalogRow = y.FinalSalesCatalogRow,

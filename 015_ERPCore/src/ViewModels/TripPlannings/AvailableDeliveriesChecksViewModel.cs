@@ -73,7 +73,7 @@ namespace ERP.Core.ViewModels.TripPlannings
 
         #region Ctor
 
-        public AvailableDeliveriesChecksViewModel(Func<Func<DeliveryItemWrapper, bool>, Task> lookFor, bool loadAvailableDeliveries) : base(autoInitialize: true)
+        public AvailableDeliveriesChecksViewModel(Func<Func<DeliveryItemWrapper, bool>, Task> lookFor, bool loadAvailableDeliveries) : base(true)
         {
             LookFor = lookFor;
 

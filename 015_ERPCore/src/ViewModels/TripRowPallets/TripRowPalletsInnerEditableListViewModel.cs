@@ -781,7 +781,7 @@ namespace ERP.Core.ViewModels.TripRowPallets
                 ProductTransactionId = productTransaction.Id,
                 ProductionOrderRowId = pallet.ProductionOrderRowId,
                 RowNumber = 0,
-                ProductId = pallet.ProductId.GetValueOrDefault(),
+                ProductId = pallet.ProductId,
                 ProductCategoryId = pallet.Product.ProductCategoryId,
                 Description1 = pallet.Product.Description1,
                 Description2 = pallet.Product.Description2,
