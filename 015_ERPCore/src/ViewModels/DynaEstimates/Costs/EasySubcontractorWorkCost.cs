@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using ERP.Core.Models;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;
+using CatalogHelpers = ERP.Domain.Helpers.CatalogHelpers;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Utilities;

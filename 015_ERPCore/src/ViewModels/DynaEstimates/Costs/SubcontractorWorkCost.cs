@@ -5,6 +5,7 @@ using ERP.Core.UserControls.DynaEstimates.CostsInfos;
 using ERP.Core.ViewModels.DynaEstimates.Builder;
 using ERP.Core.ViewModels.DynaEstimates.Costs.Base;
 using ERP.Domain.Helpers;
+using CatalogHelpers = ERP.Domain.Helpers.CatalogHelpers;
 using System;
 using System.Linq;
 using System.Windows.Controls;

@@ -78,12 +78,12 @@ namespace ERP.Core.ViewModels.DynaEstimates.CostsInfos
 
                     decimal machineProductionQuantityPerSpeedMeasureUnit = RequirementModel.GetMachineProductionQuantityPerSpeedMeasureUnit(Cost.Bom, bomComponent, machine, machineQuantity, Cost.Params.SelectedHeight, out availableHeight);
 
-                    MachineModel.CalculateSpeed(Cost.Bom, ref tempSpeed, ref tempMinimumProductionTime, machineAdjustments, bomComponent, DbContext, machinesQuantity: machineProductionQuantityPerSpeedMeasureUnit);
+                    MachineModel.CalculateSpeed(Cost.Bom, ref tempSpeed, ref tempMinimumProductionTime, machineAdjustments, bomComponent, DbContext, quantity: machineProductionQuantityPerSpeedMeasureUnit);
 
                     // Each machine is inserted at the front, so the list comes out in the reverse
                     // of the order the bill-of-materials walk visits it. The startup time is
                     // passed as null here, so ParsedTime adds nothing for startup.
-                    estimateMachineSpeed.MachineSpeeds.Insert(0, new MachineProductionSpeed(machine, tempSpeed, tempMinimumProductionTime, machineProductionQuantityPerSpeedMeasureUnit, machineQuantity, bomComponent.BomRouting.MachineProcessingId, null, availableHeight?.CombinationHeight));
+                    estimateMachineSpeed.MachineSpeeds.Insert(0, new MachineProductionSpeed(machine, tempSpeed, tempMinimumProductionTime, machineProductionQuantityPerSpeedMeasureUnit, machineQuantity, bomComponent.BomRouting.MachineProcessingId, null, (int?)availableHeight?.CombinationHeight));
                 });
 
                 EstimatesMachineSpeeds.Add(estimateMachineSpeed);

@@ -5,6 +5,7 @@ using ERP.Core.ViewModels.DynaEstimates.Costs;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.Helpers;
+using CatalogHelpers = ERP.Domain.Helpers.CatalogHelpers;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.ViewModels.DynaEstimates.CostsInfos;
