@@ -9,9 +9,7 @@ namespace ERP.Core.UserControls.Orders
     {
         public OrderRowsViewList()
         {
-            // These are the same view model options the sales agent list uses, so both lists load
-            // assignable and repacking details.
-            DataContext = new OrderRowsViewListViewModel(bringAssignableDetails: true, bringRepackingDetails: true);
+            DataContext = new OrderRowsViewListViewModel();
            InitializeComponent();
         }
     }

@@ -77,6 +77,21 @@ namespace ERP.Core.ViewModels.Base
         }
 
         /// <summary>
+        /// The actions bar the screen's window shows; none unless the screen sets or overrides it.
+        /// </summary>
+        public virtual System.Windows.Controls.UserControl WindowActions
+        {
+            get { return _windowActions; }
+            set
+            {
+                _windowActions = value;
+                NotifyPropertyChanged(nameof(WindowActions));
+            }
+        }
+
+        private System.Windows.Controls.UserControl _windowActions;
+
+        /// <summary>
         /// The view model's own context, opened on first use on the selected database.
         /// </summary>
         public ErpDatabaseContainer DbContext

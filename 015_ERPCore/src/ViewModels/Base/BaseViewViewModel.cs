@@ -42,7 +42,7 @@ namespace ERP.Core.ViewModels
 		/// <summary>
 		/// Window Actions Custom Control.
 		/// </summary>
-		public virtual UserControl WindowActions
+		public override UserControl WindowActions
 		{
 			get
 			{
