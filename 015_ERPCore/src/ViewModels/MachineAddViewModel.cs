@@ -4,6 +4,7 @@ using ERP.Database;
 using ERP.Database.DynaSearchs;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities;
+using ERP.Domain.Utilities.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

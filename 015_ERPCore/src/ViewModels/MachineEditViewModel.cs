@@ -6,6 +6,7 @@ using ERP.Core.ViewModels.ToolsMachines;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities;
+using ERP.Domain.Utilities.Enums;
 using FluentValidation;
 using MaterialDesignThemes.Wpf;
 using System;

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace ERP.Core.ViewModels.MachineAvailableFlutes
 {
-          [StyleCop.SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1649:File name must match first type name", Justification = "<Pending>")]
+          [System.Diagnostics.CodeAnalysis.SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1649:File name must match first type name", Justification = "<Pending>")]
     public class MachineAvailableFlutesInnerEditableListViewModel : BaseInnerEditableListViewModel<MachineAvailableFluteModel, MachineAvailableFlute>
     {
         private Dictionary<int, string> _fluteDefinitionsComboItems;

@@ -7,7 +7,7 @@ using System.Collections.ObjectModel;
 
 namespace ERP.Core.ViewModels.MachineReadings
 {
-         [StyleCop.SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1649:File name must match first type name", Justification = "<Pending>")]
+         [System.Diagnostics.CodeAnalysis.SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1649:File name must match first type name", Justification = "<Pending>")]
     public class MachineReadingsInnerEditableListViewModel : BaseInnerEditableListViewModel<MachineReadingModel, MachineReading>
     {
         public MachineReadingsInnerEditableListViewModel(ObservableCollection<MachineReading> fatherCollection, ErpDatabaseContainer dbContext) : base(fatherCollection, dbContext)
