@@ -38,6 +38,8 @@ namespace ERP.Database
             BomAlternativeCycles = new ObservableCollection<BomAlternativeCycle>();
             BomAlternativeSheet = new ObservableCollection<BomAlternativeSheet>();
             Versions = new ObservableCollection<Bom>();
+            LinkedProductions = new ObservableCollection<LinkedProduction>();
+            BomMaterials = new ObservableCollection<BomMaterial>();
         }
 
         public int? BomDetailId
@@ -182,5 +184,7 @@ namespace ERP.Database
         /// The boms that are versions of this one (their OriginalVersionId is its Id).
         /// </summary>
         public virtual ObservableCollection<Bom> Versions { get; set; }
+        public virtual ObservableCollection<LinkedProduction> LinkedProductions { get; set; }
+        public virtual ObservableCollection<BomMaterial> BomMaterials { get; set; }
     }
 }

@@ -43,6 +43,7 @@ namespace ERP.Database
         private int _productionQualityId;
         private int? _productionQualityProductId;
         private int? _requestQualityId;
+        private int? _purchaseQualityId;
         private int? _salesRollSize;
         private int _sheetAvailabilityId;
         private int _sheetLength;
@@ -306,6 +307,12 @@ namespace ERP.Database
         {
             get { return _requestQualityId; }
             set { SetProperty(ref _requestQualityId, value, nameof(RequestQualityId)); }
+        }
+
+        public int? PurchaseQualityId
+        {
+            get { return _purchaseQualityId; }
+            set { SetProperty(ref _purchaseQualityId, value, nameof(PurchaseQualityId)); }
         }
 
         public int? SalesRollSize
@@ -576,6 +583,7 @@ namespace ERP.Database
         public virtual ProductCategory ProductCategory { get; set; }
         public virtual Quality ProductionQuality { get; set; }
         public virtual Quality RequestQuality { get; set; }
+        public virtual PurchaseQuality PurchaseQuality { get; set; }
         public virtual Vat Vat { get; set; }
         public virtual System.Collections.ObjectModel.ObservableCollection<BomStatusHistory> BomStatusesHistory { get; set; }
         public virtual Destination Destination { get; set; }

@@ -15,7 +15,7 @@ namespace ERP.Database
         private DateTime? _customerReferenceDate;
         private DateTime? _date;
         private int? _destinationId;
-        private int? _exchangeRateValue;
+        private decimal? _exchangeRateValue;
         private int? _referenceId;
 
         public Contract()
@@ -65,7 +65,7 @@ namespace ERP.Database
             set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
         }
 
-        public int? ExchangeRateValue
+        public decimal? ExchangeRateValue
         {
             get { return _exchangeRateValue; }
             set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }

@@ -161,6 +161,8 @@ namespace ERP.Database
         public DbSet<RoutingDetail> RoutingDetails { get; set; }
         public DbSet<BomComponent> BomComponents { get; set; }
         public DbSet<Bom> Boms { get; set; }
+        public DbSet<BomRawMaterialRestriction> BomRawMaterialRestrictions { get; set; }
+        public DbSet<ProductionOrderRowConsumptionsPartsForMachine> ProductionOrderRowConsumptionsPartsForMachines { get; set; }
         public DbSet<PaperAdditionalCost> PaperAdditionalCosts { get; set; }
         public DbSet<Cost> Costs { get; set; }
         public DbSet<ConaiCodificationPrice> ConaiCodificationPrices { get; set; }

@@ -14,6 +14,7 @@ namespace ERP.Database
         private bool _canLaminate;
         private string _code;
         private int? _cuttingModeId;
+        private int? _standTypeId;
         private string _description;
         private decimal _estimatesWastePercent;
         private DateTime? _firstFreeDate;
@@ -91,6 +92,12 @@ namespace ERP.Database
         {
             get { return _cuttingModeId; }
             set { SetProperty(ref _cuttingModeId, value, nameof(CuttingModeId)); }
+        }
+
+        public int? StandTypeId
+        {
+            get { return _standTypeId; }
+            set { SetProperty(ref _standTypeId, value, nameof(StandTypeId)); }
         }
 
         public string Description
@@ -283,6 +290,7 @@ namespace ERP.Database
         public virtual ObservableCollection<MachineProcessing> MachineProcessings { get; set; }
         public virtual ObservableCollection<MachineSection> MachineSections { get; set; }
         public virtual ComboBoxItem CuttingModeIdComboBoxItem { get; set; }
+        public virtual ComboBoxItem StandType { get; set; }
         public virtual ObservableCollection<MachineMeasure> MachineMeasure { get; set; }
         public virtual Product Product { get; set; }
     }

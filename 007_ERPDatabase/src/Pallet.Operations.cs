@@ -71,6 +71,19 @@ namespace ERP.Database
         }
 
         /// <summary>
+        /// Confirms a pallet whose inbound row was kept suspended: the row is no longer suspended
+        /// and the change is saved. False when the pallet has no suspended inbound row.
+        /// </summary>
+        public async Task<bool> ConfirmPallet(ErpDatabaseContainer dbContext)
+        {
+            if (InboundProductTransactionRow == null || !InboundProductTransactionRow.IsSuspended)
+                return false;
+            InboundProductTransactionRow.IsSuspended = false;
+            await dbContext.SaveChangesAsync();
+            return true;
+        }
+
+        /// <summary>
         /// Records where the pallet is from now on (and the trip row that moved it, if any), by
         /// whom and when; the pallet's own location changes too.
         /// </summary>

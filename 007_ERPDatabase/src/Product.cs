@@ -66,6 +66,7 @@ namespace ERP.Database
         private decimal? _stereoInkGrams;
         private decimal? _stereoPrintArea;
         private int? _recyclingCodeId;
+        private int? _productRoutingId;
 
         public Product()
         {
@@ -434,6 +435,12 @@ namespace ERP.Database
             set { SetProperty(ref _recyclingCodeId, value, nameof(RecyclingCodeId)); }
         }
 
+        public int? ProductRoutingId
+        {
+            get { return _productRoutingId; }
+            set { SetProperty(ref _productRoutingId, value, nameof(ProductRoutingId)); }
+        }
+
         public virtual MeasureUnit AlternativeMeasureUnit { get; set; }
         public virtual Certification Certification { get; set; }
         public virtual ConaiCodification ConaiCodification { get; set; }
@@ -464,6 +471,7 @@ namespace ERP.Database
         public virtual System.Collections.ObjectModel.ObservableCollection<MultiBom> MultiBoms { get; set; }
         public virtual System.Collections.ObjectModel.ObservableCollection<ProductSheetDetail> ProductSheetDetails { get; set; }
         public virtual RecyclingCode RecyclingCode { get; set; }
+        public virtual ProductRouting ProductRouting { get; set; }
 
         /// <summary>
         /// The product's fields, for naming them in expressions (DatabaseField.GetName); not mapped.

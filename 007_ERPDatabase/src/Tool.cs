@@ -24,7 +24,7 @@ namespace ERP.Database
         private int _output;
         private int _output1;
         private int _output2;
-        private decimal _palletOverallHeight;
+        private int? _palletOverallHeight;
         private int? _palletOverallLength;
         private int? _palletOverallWidth;
         private int? _palletTypeId;
@@ -153,7 +153,7 @@ namespace ERP.Database
             set { SetProperty(ref _output2, value, nameof(Output2)); }
         }
 
-        public decimal PalletOverallHeight
+        public int? PalletOverallHeight
         {
             get { return _palletOverallHeight; }
             set { SetProperty(ref _palletOverallHeight, value, nameof(PalletOverallHeight)); }

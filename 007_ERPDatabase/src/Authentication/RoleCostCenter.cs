@@ -35,5 +35,7 @@ namespace ERP.Database.Authentication
             get { return _isDeleted; }
             set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
         }
+
+        public virtual Database Database { get; set; }
     }
 }

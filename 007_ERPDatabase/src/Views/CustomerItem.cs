@@ -583,6 +583,60 @@ namespace ERP.Database.Views
       set { this._statisticalGroupFullName = value; }
     }
 
+    public string RateFullName { get; set; }
+
+    /// <summary>
+    /// The customer's risk and credit limit totals as the view sums them; null when none is stored.
+    /// </summary>
+    public decimal? TotalRisk { get; set; }
+
+    public decimal? TotalCreditLimit { get; set; }
+
+    /// <summary>
+    /// The highest percentage among the customer's active rebates; null when it has none.
+    /// </summary>
+    public decimal? HighestActiveRebatePercentage { get; set; }
+
+    /// <summary>
+    /// Export text of the invoice period: the localized text of its resource key, or the stored
+    /// name itself when no resource holds it.
+    /// </summary>
+    public string InvoicePeriodNameExport
+    {
+      get
+      {
+        if (string.IsNullOrEmpty(this.InvoicePeriodName))
+        {
+          return string.Empty;
+        }
+        return Infralution.Localization.Wpf.Properties.Resources.ResourceManager.GetString(this.InvoicePeriodName) ?? this.InvoicePeriodName;
+      }
+    }
+
+    /// <summary>
+    /// Export text of the active flag, with the shared Yes/No button texts.
+    /// </summary>
+    public string IsActiveString
+    {
+      get
+      {
+        return Infralution.Localization.Wpf.Properties.Resources.ResourceManager.GetString(this.IsActive ? "Default.Actions.Yes.Button.Text" : "Default.Actions.No.Button.Text");
+      }
+    }
+
+    /// <summary>
+    /// Totals for export: a missing total counts as 0, as the customer model sums them.
+    /// </summary>
+    public decimal TotalRiskExport
+    {
+      get { return this.TotalRisk ?? 0; }
+    }
+
+    public decimal TotalCreditLimitExport
+    {
+      get { return this.TotalCreditLimit ?? 0; }
+    }
+
     /// <summary>
     /// Virtual so Entity Framework can lazy-load the destinations. ObservableCollection raises
     /// change notifications for bound WPF lists.

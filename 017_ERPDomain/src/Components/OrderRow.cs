@@ -8,6 +8,30 @@ namespace ERP.Domain.Components
     /// </summary>
     public class OrderRow : BaseEntity
     {
+        public OrderRow()
+        {
+        }
+
+        /// <summary>
+        /// The list row of a sales row: that row, its order and its number.
+        /// </summary>
+        public OrderRow(SalesOrderRow salesOrderRow)
+        {
+            SalesOrderRow = salesOrderRow;
+            Order = salesOrderRow.Order;
+            RowNumber = salesOrderRow.RowNumber;
+        }
+
+        /// <summary>
+        /// The list row of a production row: that row, its order and its number.
+        /// </summary>
+        public OrderRow(ProductionOrderRow productionOrderRow)
+        {
+            ProductionOrderRow = productionOrderRow;
+            Order = productionOrderRow.Order;
+            RowNumber = productionOrderRow.RowNumber;
+        }
+
         public int RowNumber { get; set; }
         public Order Order { get; set; }
         public SalesOrderRow SalesOrderRow { get; set; }

@@ -9,6 +9,12 @@ namespace ERP.Domain.Estimates
 		QuotePartial,
 		QuoteComplete,
 		Partial,
-		Complete
+		Complete,
+		Estimate,
+		Normal,
+		MODIFY,
+		OVERWRITE,
+		Copy,
+		NewVersionFromExisting
 	}
 }

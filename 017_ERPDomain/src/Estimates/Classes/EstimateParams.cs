@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using ERP.Database;
 
 namespace ERP.Domain.Estimates.Classes
@@ -26,6 +27,14 @@ namespace ERP.Domain.Estimates.Classes
         public DateTime Date { get; set; } = DateTime.Today;
         public int CostId { get; set; }
         public int? SeriesId { get; set; }
+        public int? UserId { get; set; }
+
+        /// <summary>
+        /// The second currency the amounts are also shown in, and its exchange rate; none when the
+        /// estimate is in the base currency only.
+        /// </summary>
+        public int? AlternativeCurrencyId { get; set; }
+        public decimal? AlternativeCurrencyExchangeRateValue { get; set; }
         public int? ProductionQualityId { get; set; }
 
         public int CustomerId { get; set; }
@@ -75,6 +84,19 @@ namespace ERP.Domain.Estimates.Classes
         public decimal TotalM2 { get; set; }
         public decimal TotalM3 { get; set; }
 
+        /// <summary>
+        /// A copy of the parameters to work another estimate out from: the same values and context,
+        /// with lists of its own, so changes to the copy's values or lists leave these as they are.
+        /// </summary>
+        public Task<EstimateParams> Clone()
+        {
+            var clone = (EstimateParams)MemberwiseClone();
+            clone.MachineParams = new List<EstimateMachineParam>(MachineParams);
+            clone.MachineMaterials = new List<EstimateMachineMaterialParam>(MachineMaterials);
+            clone.DynamicCostParams = new List<DynamicCostParam>(DynamicCostParams);
+            return Task.FromResult(clone);
+        }
+
         public void Dispose()
         {
             DbContext?.Dispose();
@@ -95,12 +117,24 @@ namespace ERP.Domain.Estimates.Classes
         public int Sequence { get; set; }
         public int NumberIn { get; set; }
         public int NumberOut { get; set; }
+        public int RoutingSequence { get; set; }
+
+        /// <summary>
+        /// Whether the step works raw material taken from stock (its routing is added to the
+        /// production rows made from the estimate).
+        /// </summary>
+        public bool IsStockRawMaterialMachine { get; set; }
 
         public decimal UnitQuantity { get; set; }
         public decimal OutputM2Unit { get; set; }
         public decimal RunningHours { get; set; }
         public decimal SetupHours { get; set; }
         public bool SetupUseM2Catalog { get; set; }
+
+        /// <summary>
+        /// The setup time of the step, in the hours it is estimated in.
+        /// </summary>
+        public decimal SetupTime => SetupHours;
 
         public decimal ProductionVariableCost { get; set; }
         public decimal ProductionFixCost { get; set; }
@@ -139,6 +173,15 @@ namespace ERP.Domain.Estimates.Classes
         public int? ProductId { get; set; }
         public decimal Quantity { get; set; }
         public decimal Amount { get; set; }
+
+        /// <summary>
+        /// The unit the material is bought in, its price per that unit and the supplier it is
+        /// bought from.
+        /// </summary>
+        public int MeasureUnitId { get; set; }
+        public string MeasureUnitCode { get; set; }
+        public decimal CostPerUnit { get; set; }
+        public int? PurchaseSupplierId { get; set; }
         public List<EstimateMachineMaterialDetailParam> Details { get; set; } = new List<EstimateMachineMaterialDetailParam>();
     }
 

@@ -148,6 +148,20 @@ namespace ERP.Domain.Estimates.Classes
         public decimal PricePerUnit { get; set; }
         public decimal PricePerM2Unit { get; set; }
         public decimal PricePerKg { get; set; }
+        public decimal? LastTotalPercentage { get; set; }
+
+        /// <summary>
+        /// The same amounts in the estimate's alternative currency.
+        /// </summary>
+        public decimal? AlternativeAmount { get; set; }
+        public decimal? AlternativePricePerUnit { get; set; }
+        public decimal? AlternativePricePerM2Unit { get; set; }
+        public decimal? AlternativePricePerKg { get; set; }
+
+        /// <summary>
+        /// The name of the cost the line was worked out with, when it is a suggested price.
+        /// </summary>
+        public string CostCode { get; set; }
     }
 
     /// <summary>
@@ -160,7 +174,7 @@ namespace ERP.Domain.Estimates.Classes
         public List<EstimateDetailResultItem> EstimateDetails { get; set; } = new List<EstimateDetailResultItem>();
         public List<EstimateResultItem> LinkedEstimates { get; set; } = new List<EstimateResultItem>();
         public bool MultiBomEstimate { get; set; }
-        public EstimateEditMode EstimateEditMode { get; set; }
+        public EstimateEditMode? EstimateEditMode { get; set; }
 
         /// <summary>
         /// Whether the estimate may still be changed, and why not when it may not.

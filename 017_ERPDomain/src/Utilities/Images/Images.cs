@@ -29,6 +29,16 @@ namespace ERP.Domain.Utilities.Images
             }
         }
 
+        /// <summary>
+        /// The picture file's content as base64 text; null for no path.
+        /// </summary>
+        public static string ConvertToBase64(string filePath)
+        {
+            if (string.IsNullOrEmpty(filePath))
+                return null;
+            return Convert.ToBase64String(File.ReadAllBytes(filePath));
+        }
+
         public static string ConvertToBase64(System.Drawing.Image image)
         {
             if (image == null)
