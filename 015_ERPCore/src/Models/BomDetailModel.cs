@@ -36,7 +36,7 @@ namespace ERP.Core.Models
         /// The value is looked up again on every read. The empty setter throws away writes, so a
         /// two-way binding can still attach to it.
         /// </summary>
-        public decimal RequestedQualityTotalGrammage { get => QualityModel.GetGrammage(Entity.RequestQualityId, null); set { } }
+        public decimal RequestedQualityTotalGrammage { get => QualityModel.GetGrammage(Entity.RequestQualityId.GetValueOrDefault(), null); set { } }
 
         public int? StandardLabelQuantity
         {

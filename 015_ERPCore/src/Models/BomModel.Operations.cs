@@ -462,23 +462,46 @@ namespace ERP.Core.Models
             DateTime shippingDate = requestDate ?? DateTime.Today.AddDays(20);
             int productId = bomModel.Entity.ProductId;
 
+            var productionOrderRow = BuildProductionOrderRow(bomModel, dbContext, 0, 1, 0, quantity,
+                shippingDate.AddDays(-5) < DateTime.Today ? DateTime.Today : shippingDate.AddDays(-5), true);
+            productionOrderRow.CustomerReference = customerReference;
+            orderModel.Entity.ProductionOrderRows.Add(productionOrderRow);
+
+            var salesOrderRow = BuildSalesOrderRow(orderModel.Entity, 0, productId, quantity, shippingDate, destinationId, salesAgentId);
+            salesOrderRow.CertificationId = bomModel.BomDetail?.CertificationId;
+            orderModel.Entity.SalesOrderRows.Add(salesOrderRow);
+
+            return orderModel;
+        }
+
+        /// <summary>
+        /// A new production row for the BOM's product: the BOM's quality, sizes and certification,
+        /// how it is made (after the sheet availability) and, when the routings are locked into
+        /// the row, a copy of the BOM's routings in sequence.
+        /// </summary>
+        internal static ProductionOrderRow BuildProductionOrderRow(BomModel bomModel, ErpDatabaseContainer dbContext, int rowNumber, int jobNumber, int jobRowNumber,
+            decimal quantity, DateTime productionDate, bool shouldLockRoutings)
+        {
             var productionOrderRow = new ProductionOrderRow
             {
-                RowNumber = 0,
-                JobNumber = 1,
-                ProductId = productId,
+                RowNumber = rowNumber,
+                JobNumber = jobNumber,
+                JobRowNumber = jobRowNumber,
+                ProductId = bomModel.Entity.ProductId,
                 CertificationId = bomModel.BomDetail?.CertificationId,
-                CustomerReference = customerReference,
                 Quantity = quantity,
                 ProductionQuantity = quantity,
                 RequirementQuantity = quantity,
-                ProductionDate = shippingDate.AddDays(-5) < DateTime.Today ? DateTime.Today : shippingDate.AddDays(-5),
+                ProductionDate = productionDate,
             };
             if (bomModel.ProductionQualityId != 0)
                 productionOrderRow.QualityId = bomModel.ProductionQualityId;
             productionOrderRow.SheetWidth = bomModel.SheetWidth;
             productionOrderRow.SheetLength = bomModel.SheetLength;
             productionOrderRow.ProductionOrderRowRoutingsModeId = RoutingsMode(bomModel, dbContext);
+
+            if (!shouldLockRoutings)
+                return productionOrderRow;
 
             foreach (var routing in bomModel.RoutingsInSequence())
             {
@@ -500,24 +523,29 @@ namespace ERP.Core.Models
                     IsPalletWrapped = routing.IsPalletWrapped,
                 });
             }
-            orderModel.Entity.ProductionOrderRows.Add(productionOrderRow);
+            return productionOrderRow;
+        }
 
+        /// <summary>
+        /// A new sales row of the order for the product, with the order's and the customer's
+        /// defaults, shipped on the date given; with a destination it gets one delivery of the
+        /// whole quantity.
+        /// </summary>
+        internal static SalesOrderRow BuildSalesOrderRow(Order order, int rowNumber, int productId, decimal quantity, DateTime shippingDate, int? destinationId, int? salesAgentId = null)
+        {
             var salesOrderRow = new SalesOrderRow();
-            SalesOrderRowModel.PopulateWithDefaults(salesOrderRow, orderModel.Entity);
-            SalesOrderRowModel.UpdateFromCustomer(orderModel.Entity.CustomerId, orderModel.Entity.SeriesId, salesOrderRow);
-            salesOrderRow.RowNumber = 0;
+            SalesOrderRowModel.PopulateWithDefaults(salesOrderRow, order);
+            SalesOrderRowModel.UpdateFromCustomer(order.CustomerId, order.SeriesId, salesOrderRow);
+            salesOrderRow.RowNumber = rowNumber;
             salesOrderRow.ProductId = productId;
             salesOrderRow.Quantity = quantity;
             salesOrderRow.OriginalDate = shippingDate;
             salesOrderRow.ShippingDate = shippingDate;
-            salesOrderRow.CertificationId = bomModel.BomDetail?.CertificationId;
             if (!salesAgentId.IsNullOrZero())
                 salesOrderRow.SalesAgentId = salesAgentId;
             if (!destinationId.IsNullOrZero())
                 salesOrderRow.Deliveries.Add(new Delivery { DestinationId = destinationId, ShippingQuantity = (int)quantity, ShippingDate = shippingDate, OriginalDate = shippingDate, SalesAgentId = salesAgentId });
-            orderModel.Entity.SalesOrderRows.Add(salesOrderRow);
-
-            return orderModel;
+            return salesOrderRow;
         }
 
         private static int RoutingsMode(BomModel bomModel, ErpDatabaseContainer dbContext)

@@ -1,3 +1,4 @@
+using FluentValidation;
 using ERP.Database;
 using ERP.Domain;
 using System;
@@ -174,6 +175,18 @@ namespace ERP.Core.Models
                 Validator = new CarrierDriverValidator();
 
             return base.Validate();
+        }
+
+        /// <summary>
+        /// A carrier's driver line must name a driver.
+        /// </summary>
+        public class CarrierDriverValidator : AbstractValidator<BaseModel<CarrierDriver, IGenericTable<ITableField>>>
+        {
+            public CarrierDriverValidator()
+            {
+                RuleFor(carrierDriverModel => carrierDriverModel.Entity.DriverId)
+                    .NotEmpty().WithName(App.Resources.GetByKey("Entities.CarriersDrivers.Driver.Label"));
+            }
         }
     }
 }

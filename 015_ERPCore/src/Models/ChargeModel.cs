@@ -149,15 +149,15 @@ namespace ERP.Core.Models
                 // is taken off the running result, so discounts compound rather than add. For
                 // example, qty 2, price 50, price discount 5, Discount1 10, Discount2 5 gives 90,
                 // then 81, then 76.95.
-                var result = this.Entity.Quantity * (this.Entity.Price - this.Entity.PriceDiscount);
+                var result = this.Entity.Quantity * (this.Entity.Price - this.Entity.PriceDiscount.GetValueOrDefault());
                 if (this.Entity.Discount1 != 0)
                 {
-                    result -= result / 100 * this.Entity.Discount1;
+                    result -= result / 100 * this.Entity.Discount1.GetValueOrDefault();
                 }
 
                 if (this.Entity.Discount2 != 0)
                 {
-                    result -= result / 100 * this.Entity.Discount2;
+                    result -= result / 100 * this.Entity.Discount2.GetValueOrDefault();
                 }
 
                 decimal discount1 = 0.00M;

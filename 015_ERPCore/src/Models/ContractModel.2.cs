@@ -163,7 +163,7 @@ namespace ERP.Core.Models
                         // exchange rate; an unknown or deleted customer gives 0, which leaves the
                         // rate unchanged.
                         this.CurrencyId = dbContext.Customers.Where(x => !x.IsDeleted && x.Id == this.Entity.CustomerId)
-                            .Select(x => x.CurrencyId)
+                            .Select(x => x.CurrencyId ?? 0)
                             .FirstOrDefault();
                     }
                 }

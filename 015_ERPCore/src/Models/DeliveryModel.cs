@@ -1705,7 +1705,7 @@ namespace ERP.Core.Models
           }
         }
         // The same date is passed for both date arguments, and the out value is discarded.
-        Entity.Price = SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(customerId.GetValueOrDefault(), Entity.DestinationId, currencyId, productId, quantity, out _, date, date);
+        Entity.Price = SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(customerId.GetValueOrDefault(), Entity.DestinationId, currencyId, productId, quantity, out _, date.GetValueOrDefault(), date.GetValueOrDefault());
       }
     }
 

@@ -2067,7 +2067,7 @@ namespace ERP.Core.Models
                 };
                 var dbPdfTemplate = dbContext.PdfTemplates.FirstOrDefault(x => x.TypeIdComboBoxItem.Name == "InboundProductTransaction");
                 PdfTemplateModel pdfTemplateModel = new PdfTemplateModel(dbPdfTemplate);
-                return await Exporter.ExportTask(exporter, pdfTemplateModel, basePath: basePath, sharedExport:  true);
+                return await Exporter.ExportTask(exporter, pdfTemplateModel, basePath: basePath);
             }
         }
 

@@ -589,7 +589,7 @@ namespace ERP.Core.Models
                                 Entity.ProductTransaction.SalesAgent2Id = delivery.SalesOrderRow.SalesAgent2Id;
 
                                 var hasExchangeRate =
-                                    CurrencyModel.TryGetCurrencyExchangeRate(delivery.SalesOrderRow.CurrencyId,
+                                    CurrencyModel.TryGetCurrencyExchangeRate(delivery.SalesOrderRow.CurrencyId.GetValueOrDefault(),
                                         Entity.ProductTransaction.DocumentDate, context, out decimal exchangeRate);
 
                                 Entity.ProductTransaction.ExchangeRateValue = exchangeRate;

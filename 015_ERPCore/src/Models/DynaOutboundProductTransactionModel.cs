@@ -8,6 +8,7 @@ using System.Linq;
 using ConnectionStringsManager = ERP.Domain.DatabaseContextManager.ConnectionStringsManager;
 using System.Data.Entity;
 using ERP.Domain.Helpers;
+using ERP.Domain.Extensions;
 using System.Linq.Expressions;
 using ERP.Core.Components.ProductsValues;
 using ERP.Domain.Components;

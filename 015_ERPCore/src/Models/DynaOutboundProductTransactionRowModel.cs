@@ -175,6 +175,52 @@ namespace ERP.Core.Models {
         /// Total rows report 0 here instead of a discounted amount.
         /// </summary>
         public decimal RecapDiscountedAmount => IsRowTotal == false ? RecapAmount - DiscountAmount : 0;
+        /// <summary>
+        /// The row's amount net of its row, header and absolute discounts, whatever the row is
+        /// (the recap's VAT bases add these up per VAT).
+        /// </summary>
+        public decimal RowsRecapAmount => RecapAmount - DiscountAmount;
+        /// <summary>
+        /// The CONAI packaging levy of the row for the document's customer (none without a
+        /// customer or a product), as the advance invoices compute it.
+        /// </summary>
+        public decimal ConaiAmount
+        {
+            get
+            {
+                var customerId = OutboundProductTransactionModel?.Entity.CustomerId ?? Entity.ProductTransaction?.CustomerId;
+                if (customerId.IsNullOrZero() || Entity.ProductId == 0 || (Entity.ProductTransaction == null && !Entity.ConaiPriceDate.HasValue))
+                {
+                    return 0;
+                }
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    var customer = dbContext.Customers.Include("CustomerConaiCeilings").AsNoTracking().FirstOrDefault(x => x.Id == customerId);
+                    var product = dbContext.Products.AsNoTracking().FirstOrDefault(x => x.Id == Entity.ProductId);
+                    if (customer == null || product == null)
+                    {
+                        return 0;
+                    }
+                    return ProductTransactionHelpers.GetAdvanceInvoiceConaiAmount(Entity, product, customer, Entity.MainQuantity, dbContext);
+                }
+            }
+        }
+        /// <summary>
+        /// The VAT the row should bear: its VAT rate on its net amount plus the levy (as a sales
+        /// order row's VAT amount); 0 without a VAT.
+        /// </summary>
+        public decimal TheoricalVatAmount
+        {
+            get
+            {
+                var vat = Vat;
+                return vat == null ? 0 : (RowsRecapAmount + ConaiAmount) / 100 * vat.Percentage;
+            }
+        }
+        /// <summary>
+        /// The row's invoiced total: net amount, levy and VAT.
+        /// </summary>
+        public decimal InvoiceAmount => RowsRecapAmount + ConaiAmount + TheoricalVatAmount;
         public decimal RecapConaiAmount => Math.Round(ConaiAmount, 2);
         public decimal RecapTheoricalVatAmount => Math.Round(TheoricalVatAmount, 2);
         public bool IsRowTotal { get; set; }
@@ -510,5 +556,85 @@ namespace ERP.Core.Models {
 
         #endregion
 
+
+        /// <summary>
+        /// In tray assembly mode an assembled row is priced at the assembly price of its product
+        /// for the document's partners and date.
+        /// </summary>
+        private void _setTrayAssemblyPrice(ErpDatabaseContainer dbContext)
+        {
+            if (!ERP.Domain.Helpers.TrayAssemblyHelper.IsTrayAssembly || !Entity.IsAssembled || Entity.ProductId == 0)
+            {
+                return;
+            }
+
+            var productTransaction = OutboundProductTransactionModel?.Entity ?? Entity.ProductTransaction;
+            if (productTransaction == null)
+            {
+                return;
+            }
+
+            var disposeOfDbContext = dbContext == null;
+            dbContext ??= new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+            try
+            {
+                ValuePerUnit = ERP.Core.Helpers.TrayAssemblyHelper.GetAssemblyPrice(dbContext, ERP.Domain.Helpers.TrayAssemblyHelper.TrayAssemblyCode,
+                    productTransaction.SupplierId, productTransaction.InvoiceCustomerId, productTransaction.CustomerId, Entity.ProductId, productTransaction.DocumentDate);
+            }
+            finally
+            {
+                if (disposeOfDbContext)
+                    dbContext.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Keeps a packing list made of one line (UDC number x quantity per pallet) in step with the
+        /// row's quantity and UDC number; a list of several lines was made by hand and is left.
+        /// </summary>
+        private void _checkAndSetPackingList(ErpDatabaseContainer dbContext)
+        {
+            var packingLists = Entity.ProductTransactionRowPackingLists.Where(x => !x.IsDeleted).ToList();
+            if (packingLists.Count > 1)
+            {
+                return;
+            }
+
+            var packingList = packingLists.FirstOrDefault();
+            if (Entity.UdcNumber == 0 || Entity.MainQuantity == 0)
+            {
+                if (packingList != null)
+                {
+                    packingList.IsDeleted = true;
+                }
+                return;
+            }
+
+            if (packingList == null)
+            {
+                packingList = new ProductTransactionRowPackingList { ProductTransactionRow = Entity };
+                Entity.ProductTransactionRowPackingLists.Add(packingList);
+            }
+            packingList.UdcNumber = Entity.UdcNumber;
+            packingList.PalletQuantity = (int)Math.Ceiling(Entity.MainQuantity / Entity.UdcNumber);
+        }
+
+        /// <summary>
+        /// The unit price of a row taken from an order row: the price given, else the order row's
+        /// price, else the catalogue lot price, in the order row's unit (the main or the
+        /// alternative one).
+        /// </summary>
+        private void _setvaluePerUnit(decimal? valuePerUnit, SalesOrderRow salesOrderRow, decimal catalogPrice, ErpDatabaseContainer dbContext)
+        {
+            var price = valuePerUnit ?? (salesOrderRow.Price != 0 ? salesOrderRow.Price : catalogPrice);
+            if (salesOrderRow.MeasureUnitId == Entity.MainMeasureUnitId || Entity.AlternativeQuantity == 0)
+            {
+                ValuePerUnit = price;
+            }
+            else
+            {
+                ValuePerUnit = decimal.Round(price * Entity.AlternativeQuantity / Entity.MainQuantity, 7);
+            }
+        }
     }
 }

@@ -24,7 +24,7 @@ namespace ERP.Core.Models
         /// <summary>
         /// Decides whether on-order advance invoice notifications should go out for this row.
         /// </summary>
-        private static bool _shouldSendAdvancedInvoiceNotifications(SalesOrderRow salesOrderRow)
+        internal static bool _shouldSendAdvancedInvoiceNotifications(SalesOrderRow salesOrderRow)
         {
             bool salesIsOnOrder = salesOrderRow.AdvanceInvoiceTypeId == SalesOrderRowModel.OnOrderAdvanceInvoiceTypeId;
 

@@ -622,16 +622,16 @@ namespace ERP.Core.Models
             return dbContext.SalesOrderRows.Where(x => x.SalesOrderId == Entity.ProductionOrderId && x.RowNumber == Entity.RowNumber && !x.IsDeleted).Include("Deliveries").First();
         }
 
-        private void _updatePriceHistory(ErpDatabaseContainer dbContext)
+        internal static void UpdatePriceHistory(ErpDatabaseContainer dbContext, SalesOrderRow salesOrderRow, decimal price)
         {
             // A new sales row always gets its first price entry without any lookup. The entry is
             // dated today at midnight, while later entries use DateTime.Now.
-            if (SalesOrderRow.IsNew)
+            if (salesOrderRow.IsNew)
             {
                 var salesOrderRowPrice = new SalesOrderRowPrice
                 {
-                    SalesOrderRowId = SalesOrderRow.Id,
-                    Price = Price,
+                    SalesOrderRowId = salesOrderRow.Id,
+                    Price = price,
                     EffectiveDate = DateTime.Today,
                     UserId = SessionHandler.CurrentSession?.UserId,
                     IsDeleted = false
@@ -643,17 +643,17 @@ namespace ERP.Core.Models
                 return;
             }
 
-            var priceHistories = dbContext.SalesOrderRowPrices.Where(x => !x.IsDeleted && x.SalesOrderRowId == SalesOrderRow.Id).ToList();
+            var priceHistories = dbContext.SalesOrderRowPrices.Where(x => !x.IsDeleted && x.SalesOrderRowId == salesOrderRow.Id).ToList();
 
             // Backfills the stored price onto the history when every entry holds zero. All() is
             // true on an empty list, but with no entries there is nothing to change.
-            if (priceHistories.All(x => x.Price == decimal.Zero) && SalesOrderRow.Price != decimal.Zero)
+            if (priceHistories.All(x => x.Price == decimal.Zero) && salesOrderRow.Price != decimal.Zero)
             {
                 // ToList() forces the projection to run, and that is what applies the assignments.
                 // Without it the lambda would never execute.
                 priceHistories.Select(x =>
                 {
-                    x.Price = SalesOrderRow.Price;
+                    x.Price = salesOrderRow.Price;
 
                     return x;
                 }).ToList();
@@ -661,12 +661,12 @@ namespace ERP.Core.Models
 
             // This picks the newest non-deleted entry by EffectiveDate. Entries written with
             // DateTime.Now therefore sort correctly within one day.
-            var priceHistory = dbContext.SalesOrderRowPrices.Where(x => x.SalesOrderRowId == SalesOrderRow.Id && !x.IsDeleted).OrderByDescending(x => x.EffectiveDate).FirstOrDefault();
+            var priceHistory = dbContext.SalesOrderRowPrices.Where(x => x.SalesOrderRowId == salesOrderRow.Id && !x.IsDeleted).OrderByDescending(x => x.EffectiveDate).FirstOrDefault();
 
             if (priceHistory != null)
             {
                 // An unchanged price never adds a history row.
-                if (priceHistory.Price == Price)
+                if (priceHistory.Price == price)
                 {
                     return;
                 }
@@ -682,7 +682,7 @@ namespace ERP.Core.Models
                         {
                             if (priceHistory.EffectiveDate.Minute == DateTime.Now.Minute)
                             {
-                                priceHistory.Price = Price;
+                                priceHistory.Price = price;
                                 priceHistory.UserId = SessionHandler.CurrentSession?.UserId;
 
                                 dbContext.SaveChanges();
@@ -698,7 +698,7 @@ namespace ERP.Core.Models
                     // instead of adding one.
                     if (priceHistory.EffectiveDate.Date == DateTime.Today.Date)
                     {
-                        priceHistory.Price = Price;
+                        priceHistory.Price = price;
                         priceHistory.UserId = SessionHandler.CurrentSession?.UserId;
 
                         dbContext.SaveChanges();
@@ -712,8 +712,8 @@ namespace ERP.Core.Models
             // window, or time mode finds a different minute.
             var salesOrderRowPriceNew = new SalesOrderRowPrice
             {
-                SalesOrderRowId = SalesOrderRow.Id,
-                Price = Price,
+                SalesOrderRowId = salesOrderRow.Id,
+                Price = price,
                 EffectiveDate = DateTime.Now,
                 UserId = SessionHandler.CurrentSession?.UserId,
                 IsDeleted = false
@@ -823,7 +823,7 @@ namespace ERP.Core.Models
             // one affected entry. Any other count returns null.
             if (saveChanges == 1)
             {
-                _updatePriceHistory(dbContext);
+                UpdatePriceHistory(dbContext, SalesOrderRow, Price);
 
                 if (shouldSendAdvancedInvoiceNotifications)
                 {

@@ -27,6 +27,68 @@ namespace ERP.Core.Models
 
         public OrderModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
 
+        /// <summary>
+        /// An unsaved order for the BOM's product and the quantity, for the quote's customer and
+        /// reference when a quote is given (else the BOM's customer).
+        /// </summary>
+        public OrderModel(Quote quote, int bomId, decimal quantity) : this(_createOrderFromBom(quote, bomId, quantity)) { }
+
+        private static Order _createOrderFromBom(Quote quote, int bomId, decimal quantity)
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                return BomModel.CreateOrder(bomId, dbContext, quantity: quantity, customerId: quote?.CustomerId, customerReference: quote?.CustomerReference).Entity;
+            }
+        }
+
+        #endregion
+
+        #region Liste delle righe dei fogli
+
+        private ProductionOrderRowsEditableListViewModel _sheetsProductionOrderRowsEditableListViewModel;
+
+        /// <summary>
+        /// The order's live production rows as the sheets order screen lists them; selecting one
+        /// makes it and its sales row the current rows.
+        /// </summary>
+        public ProductionOrderRowsEditableListViewModel SheetsProductionOrderRowsEditableListViewModel
+        {
+            get
+            {
+                if (_sheetsProductionOrderRowsEditableListViewModel == null)
+                {
+                    _sheetsProductionOrderRowsEditableListViewModel = new ProductionOrderRowsEditableListViewModel(false)
+                    {
+                        ModelsList = new System.Collections.ObjectModel.ObservableCollection<ProductionOrderRowModel>(
+                            Entity.ProductionOrderRows.Where(x => !x.IsDeleted).OrderBy(x => x.RowNumber).Select(x => new ProductionOrderRowModel(x)))
+                    };
+                    _sheetsProductionOrderRowsEditableListViewModel.PropertyChanged += OnSheetsProductionOrderRowsEditableListViewModelPropertyChanged;
+                }
+                return _sheetsProductionOrderRowsEditableListViewModel;
+            }
+        }
+
+        private SalesOrderRowsEditableListViewModel _sheetsSalesOrderRowsEditableListViewModel;
+
+        /// <summary>
+        /// The order's live sales rows as the sheets order screen lists them.
+        /// </summary>
+        public SalesOrderRowsEditableListViewModel SheetsSalesOrderRowsEditableListViewModel
+        {
+            get
+            {
+                if (_sheetsSalesOrderRowsEditableListViewModel == null)
+                {
+                    _sheetsSalesOrderRowsEditableListViewModel = new SalesOrderRowsEditableListViewModel(false)
+                    {
+                        ModelsList = new System.Collections.ObjectModel.ObservableCollection<SalesOrderRowModel>(
+                            Entity.SalesOrderRows.Where(x => !x.IsDeleted).OrderBy(x => x.RowNumber).Select(x => new SalesOrderRowModel(x)))
+                    };
+                }
+                return _sheetsSalesOrderRowsEditableListViewModel;
+            }
+        }
+
         #endregion
 
         #region Metodi

@@ -231,5 +231,44 @@ namespace ERP.Core.Models
             }
             return result;
         }
+
+        /// <summary>
+        /// A production row of the order for the product, made after its BOM (a product without
+        /// one gets a plain produced row), planned for today.
+        /// </summary>
+        private static ProductionOrderRow _buildProductionOrderRow(Order order, int jobNumber, int jobRowNumber, int rowNumber, int productId, decimal quantity,
+            ErpDatabaseContainer dbContext, bool shouldLockRoutings = true)
+        {
+            var bomId = dbContext.Boms.Where(x => x.ProductId == productId && !x.IsDeleted).Select(x => x.Id).FirstOrDefault();
+            if (bomId == 0)
+            {
+                return new ProductionOrderRow
+                {
+                    RowNumber = rowNumber,
+                    JobNumber = jobNumber,
+                    JobRowNumber = jobRowNumber,
+                    ProductId = productId,
+                    Quantity = quantity,
+                    ProductionQuantity = quantity,
+                    RequirementQuantity = quantity,
+                    ProductionDate = DateTime.Today,
+                    ProductionOrderRowRoutingsModeId = ProductionOrderRowRoutingModel.ProducedId,
+                };
+            }
+
+            using (var bomModel = new BomModel(bomId, dbContext, BomModel.DefaultEditIncludes))
+            {
+                return BomModel.BuildProductionOrderRow(bomModel, dbContext, rowNumber, jobNumber, jobRowNumber, quantity, DateTime.Today, shouldLockRoutings);
+            }
+        }
+
+        /// <summary>
+        /// The sales row paired with a production row: same row number and product, shipped on
+        /// the production date, delivered to the destination given.
+        /// </summary>
+        private static SalesOrderRow _buildSalesOrderRow(DateTime productionDate, Order order, int rowNumber, int productId, Customer customer, int? destinationId, decimal quantity)
+        {
+            return BomModel.BuildSalesOrderRow(order, rowNumber, productId, quantity, productionDate, destinationId);
+        }
     }
 }

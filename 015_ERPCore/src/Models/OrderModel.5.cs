@@ -13,6 +13,7 @@ namespace ERP.Core.Models
     using ERP.Domain;
     using ERP.Domain.ComboBoxItems;
     using ERP.Domain.Components;
+    using ERP.Domain.Components.Notification;
     using ERP.Domain.Estimates;
     using ERP.Domain.Estimates.Classes;
     using ERP.Domain.Interfaces;
@@ -384,6 +385,230 @@ namespace ERP.Core.Models
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Splits a new order with several job numbers into one order per job: each takes the
+        /// header of this order, the production rows of its job and the sales rows of the same row
+        /// numbers, and is saved on its own.
+        /// </summary>
+        private (List<Database.Order> Saved, List<Database.Order> Failed) _buildOrdersFromJobs()
+        {
+            var saved = new List<Database.Order>();
+            var failed = new List<Database.Order>();
+
+            foreach (var job in Entity.ProductionOrderRows.Where(x => !x.IsDeleted).GroupBy(x => x.JobNumber).OrderBy(x => x.Key).ToList())
+            {
+                var order = new Order
+                {
+                    CustomerId = Entity.CustomerId,
+                    InvoiceCustomerId = Entity.InvoiceCustomerId,
+                    Date = Entity.Date,
+                    UserId = Entity.UserId,
+                    IsLocked = Entity.IsLocked,
+                    SeriesId = Entity.SeriesId,
+                    Series = Entity.Series,
+                    TypeId = Entity.TypeId,
+                    CustomerReference = Entity.CustomerReference,
+                    CustomerReferenceDate = Entity.CustomerReferenceDate,
+                    CustomerReferenceRow = Entity.CustomerReferenceRow,
+                };
+
+                var rowNumbers = job.Select(x => x.RowNumber).ToList();
+                foreach (var productionOrderRow in job.ToList())
+                {
+                    Entity.ProductionOrderRows.Remove(productionOrderRow);
+                    productionOrderRow.Order = order;
+                    order.ProductionOrderRows.Add(productionOrderRow);
+                }
+                foreach (var salesOrderRow in Entity.SalesOrderRows.Where(x => !x.IsDeleted && rowNumbers.Contains(x.RowNumber)).ToList())
+                {
+                    Entity.SalesOrderRows.Remove(salesOrderRow);
+                    salesOrderRow.Order = order;
+                    order.SalesOrderRows.Add(salesOrderRow);
+                }
+
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                using (var orderModel = new OrderModel(order))
+                {
+                    orderModel.CounterId = CounterId;
+                    var result = orderModel.SaveMany(dbContext);
+                    if (result.Saved != null)
+                    {
+                        saved.AddRange(result.Saved);
+                    }
+                    else
+                    {
+                        failed.Add(order);
+                    }
+                }
+            }
+
+            return (Saved: saved, Failed: failed);
+        }
+
+        /// <summary>
+        /// A production row that a laminating machine makes from pre-printed sheets: the rows of
+        /// the pre-printed products (the folding-carton materials of the laminating step of the
+        /// row's BOM) that the order lacks are added to the row's job, for the row's quantity.
+        /// </summary>
+        private static void _manageLaminatorRows(ErpDatabaseContainer dbContext, Order order, ProductionOrderRow productionOrderRow)
+        {
+            var foldingCartonMaterialId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:FoldingCarton");
+            var prePrintedProductIds = dbContext.BomComponents
+                .Where(x => !x.IsDeleted && x.Bom.ProductId == productionOrderRow.ProductId && !x.Bom.IsDeleted && x.BomRoutingId.HasValue && x.BomRouting.Machine.CanLaminate)
+                .SelectMany(x => x.BomRouting.BomRoutingMaterials)
+                .Where(x => !x.IsDeleted && x.MaterialTypeId == foldingCartonMaterialId)
+                .Select(x => x.ProductId)
+                .Distinct()
+                .ToList();
+
+            foreach (var productId in prePrintedProductIds)
+            {
+                if (order.ProductionOrderRows.Any(x => !x.IsDeleted && x.JobNumber == productionOrderRow.JobNumber && x.ProductId == productId))
+                {
+                    continue;
+                }
+
+                var bomId = dbContext.Boms.Where(x => x.ProductId == productId && !x.IsDeleted).Select(x => x.Id).FirstOrDefault();
+                if (bomId == 0)
+                {
+                    continue;
+                }
+
+                using (var bomModel = new BomModel(bomId, dbContext, BomModel.DefaultEditIncludes))
+                {
+                    var laminatorRow = BomModel.BuildProductionOrderRow(bomModel, dbContext,
+                        order.ProductionOrderRows.Select(x => x.RowNumber).DefaultIfEmpty(-1).Max() + 1,
+                        productionOrderRow.JobNumber,
+                        order.ProductionOrderRows.Where(x => x.JobNumber == productionOrderRow.JobNumber).Select(x => x.JobRowNumber).DefaultIfEmpty(-1).Max() + 1,
+                        productionOrderRow.Quantity, productionOrderRow.ProductionDate, true);
+                    laminatorRow.OriginalQuantity = laminatorRow.Quantity;
+                    laminatorRow.SuccessorProductionOrderRow = productionOrderRow;
+                    order.ProductionOrderRows.Add(laminatorRow);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The advance invoices made on a quote row follow it to the order: their rows are linked
+        /// to the sales row that the quote row became.
+        /// </summary>
+        public static void UpdateQuoteRowAdvanceInvoice(int quoteRowId, SalesOrderRow salesOrderRow, ErpDatabaseContainer dbContext)
+        {
+            var advanceInvoiceRows = dbContext.ProductTransactionRows
+                .Where(x => !x.IsDeleted && x.QuoteRowId == quoteRowId && x.SalesOrderRowId == null && x.ProductTransaction.TransactionType.IsAdvanceInvoiceDocument)
+                .ToList();
+
+            foreach (var advanceInvoiceRow in advanceInvoiceRows)
+            {
+                advanceInvoiceRow.SalesOrderRow = salesOrderRow;
+            }
+        }
+
+        /// <summary>
+        /// The sales rows of the order that move to on-order advance invoicing (the sheets order
+        /// row's rule); true when there is any.
+        /// </summary>
+        private static bool _shouldSendAdvancedInvoiceNotifications(Order order, out List<SalesOrderRow> salesOrderRows)
+        {
+            salesOrderRows = order.SalesOrderRows.Where(x => !x.IsDeleted).Where(DynaSheetsOrderRowModel._shouldSendAdvancedInvoiceNotifications).ToList();
+            return salesOrderRows.Any();
+        }
+
+        private static void _sendAdvancedInvoiceNotifications(List<SalesOrderRow> salesOrderRows)
+        {
+            foreach (var salesOrderRow in salesOrderRows)
+            {
+                DynaSheetsOrderRowModel.SendAdvancedInvoiceNotifications(salesOrderRow);
+            }
+        }
+
+        /// <summary>
+        /// After the save: each sales row's price goes into its price history (as the sheets order
+        /// row does), and the charges made on the quote row it comes from are linked to it.
+        /// </summary>
+        private void _populateSalesOrderRowsPriceHistoryAndManageCharges(ErpDatabaseContainer dbContext)
+        {
+            foreach (var salesOrderRow in Entity.SalesOrderRows.Where(x => !x.IsDeleted).ToList())
+            {
+                DynaSheetsOrderRowModel.UpdatePriceHistory(dbContext, salesOrderRow, salesOrderRow.Price);
+
+                if (!salesOrderRow.QuoteRowId.IsNullOrZero())
+                {
+                    var charges = dbContext.Charges.Where(x => !x.IsDeleted && x.QuoteRowId == salesOrderRow.QuoteRowId && x.SalesOrderRowId == null).ToList();
+                    foreach (var charge in charges)
+                    {
+                        charge.SalesOrderRowId = salesOrderRow.Id;
+                    }
+                }
+            }
+
+            dbContext.SaveChanges();
+        }
+
+        /// <summary>
+        /// The requirements of the order's production rows are made again: the old ones are
+        /// cleared (edited ones only when they may be overridden) and, when that is allowed, built
+        /// anew.
+        /// </summary>
+        private void _buildOrderRequirement(bool overrideEditedRequirements)
+        {
+            var productionOrderRows = Entity.ProductionOrderRows.Where(x => !x.IsDeleted).ToList();
+            if (!productionOrderRows.Any())
+            {
+                return;
+            }
+
+            if (RequirementModel.ClearRequirements(productionOrderRows, overrideEditedRequirements))
+            {
+                RequirementModel.BuildRequirements(productionOrderRows);
+            }
+        }
+
+        /// <summary>
+        /// Tells the users of the setting "Orders.UserIdsToNotifyOrderInsertion" (ids separated by
+        /// ';' or ',') that the order got new production rows.
+        /// </summary>
+        private void _checkAndNotifyOrderInsertion(ErpDatabaseContainer dbContext, List<ProductionOrderRow> productionOrderRows)
+        {
+            if (!productionOrderRows.Any())
+            {
+                return;
+            }
+
+            var userIds = AppSettings.GetValue("Orders.UserIdsToNotifyOrderInsertion")
+                .Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(x => int.TryParse(x.Trim(), out int id) ? id : 0)
+                .Where(x => x != 0)
+                .Distinct()
+                .ToList();
+
+            using (UserModel userModel = new UserModel())
+            foreach (var user in userModel.GetEntities(x => !x.isDeleted && userIds.Contains(x.Id)))
+            {
+                NotificationManager.SendNotification(
+                    1,
+                    user.Id,
+                    Properties.Resources.Orders_NotifyOrderInsertion_Subject,
+                    $"{Entity.DocumentNumber}: {Properties.Resources.Orders_NotifyOrderInsertion_Text}",
+                    false);
+            }
+        }
+
+        /// <summary>
+        /// An estimate of the product's BOM for the order's customer and date (as the sheets order
+        /// row builds it); null when the product has no BOM.
+        /// </summary>
+        private int? _buildEstimateAndGetId(ErpDatabaseContainer dbContext, bool isMarketed, int productId, decimal quantity, decimal? price, int? measureUnitId, int? destinationId, int? trayAssemblySupplierId)
+        {
+            var bomId = dbContext.Boms.Where(x => x.ProductId == productId).Select(x => x.Id).FirstOrDefault();
+            if (((int?)bomId).IsNullOrZero())
+            {
+                return null;
+            }
+
+            return EstimateModel.BuildEstimateAndGetId(isMarketed, bomId, quantity, Entity.CustomerId, Entity.Date, price, measureUnitId, destinationId, trayAssemblySupplierId);
         }
     }
 }
