@@ -345,7 +345,7 @@ namespace ERP.Core.Models
 
         #region Constructor
 
-        public DisalignedProductItem(int productTransactionRowId) : base(initializeComponent: true)
+        public DisalignedProductItem(int productTransactionRowId) : base(true)
         {
             this.ProductTransactionRowId = productTransactionRowId;
         }

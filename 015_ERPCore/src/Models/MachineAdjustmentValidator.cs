@@ -17,23 +17,23 @@ namespace ERP.Core.Models
             RuleFor(machineAdjustmentModel => machineAdjustmentModel.Entity.AdjustmentConditionId)
                     .NotNull()
                     .NotEqual(0)
-                        .WithName(Properties.Resources.Entities_MachineAdjustment_AdjustmentConditionId_Label);
+                        .WithName(Properties.Resources.Entities_MachineAdjustment_Properties_AdjustmentConditionId_Label);
 
             RuleFor(machineAdjustmentModel => machineAdjustmentModel.Entity.AdjustmentRelationId)
                     .NotNull()
                     .NotEqual(0)
-                        .WithName(Properties.Resources.Entities_MachineAdjustment_AdjustmentRelationId_Label);
+                        .WithName(Properties.Resources.Entities_MachineAdjustment_Properties_AdjustmentRelationId_Label);
 
             // Null and the empty string fail, but whitespace passes.
             RuleFor(machineAdjustmentModel => machineAdjustmentModel.Entity.AdjustmentValue)
                     .NotNull()
                     .NotEqual(string.Empty)
-                        .WithName(Properties.Resources.Entities_MachineAdjustment_AdjustmentValue_Label);
+                        .WithName(Properties.Resources.Entities_MachineAdjustment_Properties_AdjustmentValue_Label);
 
             // NotEmpty rejects null, empty and default values.
             RuleFor(machineAdjustmentModel => machineAdjustmentModel.Entity.AdjustmentRelationValue)
                     .NotEmpty()
-                        .WithName(Properties.Resources.Entities_MachineAdjustment_AdjustmentRelationValue_Label);
+                        .WithName(Properties.Resources.Entities_MachineAdjustment_Properties_AdjustmentRelationValue_Label);
         }
     }
 }
