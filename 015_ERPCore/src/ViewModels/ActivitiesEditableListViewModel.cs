@@ -21,7 +21,7 @@ namespace ERP.Core.ViewModels
         public ActivitiesEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
         {
             // Unlike the other lists, no default predicate is added to the query builder here.
-            IQueryBuilder<Activity> QueryBuilder = new QueryBuilder<Activity>(ERP.Database.Activity.DbSet);
+            IQueryBuilder<Activity> QueryBuilder = new QueryBuilder<Activity>(DbContext.Activities);
 
             // Department and status are sorted by their description through navigation properties.
             var SortableFields = new List<SortableField<Activity>>()

@@ -1,3 +1,4 @@
+using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using ERP.Core.UserControls.ApplicationFunctionalities;

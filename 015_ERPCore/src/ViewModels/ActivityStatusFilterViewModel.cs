@@ -22,15 +22,15 @@ namespace ERP.Core.ViewModels
 			FilterableFields = new List<FilterableField<ActivityStatus>>
 			{
 				new FilterableField<ActivityStatus>(
-					expression: activityStatus => activityStatus.Code.Contains(MixedFilterString),
-					description: App.Resources.GetByKey("Entities.Default.Properties.Code.Label"),
-					shouldInclude: true,
-					isBasicField: false),
+					predicate: activityStatus => activityStatus.Code.Contains(MixedFilterString),
+					fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Code.Label"),
+					isActive: true,
+					isAdvanced: true),
 				new FilterableField<ActivityStatus>(
-					expression: activityStatus => activityStatus.Description.Contains(MixedFilterString),
-					description: App.Resources.GetByKey("Entities.Default.Properties.Description.Label"),
-					shouldInclude: true,
-					isBasicField: false)
+					predicate: activityStatus => activityStatus.Description.Contains(MixedFilterString),
+					fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Description.Label"),
+					isActive: true,
+					isAdvanced: true)
 			};
 
 		}

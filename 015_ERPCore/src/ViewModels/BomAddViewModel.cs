@@ -2227,7 +2227,7 @@ namespace ERP.Core.ViewModels
                 OrderModel orderModel = BomModel.CreateOrder(bomModel, container);
                 
                 //We open the Case order Add window
-                Window childWindow = new AddWindow(new CasesOrderAdd(null, orderModel), false) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual }; 
+                DynaWindow childWindow = new AddWindow(new CasesOrderAdd(null, orderModel), false) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual }; 
                 WindowsManager.OpenWindow(childWindow, "Orders.OrderAdd.Title.Label");
             }
             _isCreatingOrder = false;
@@ -2973,7 +2973,7 @@ namespace ERP.Core.ViewModels
 
         public async Task OpenBomDetailBctValues()
         {
-            Window window = new Child(new BomDetailBctValues(Model, true, null, DbContext));
+            DynaWindow window = new Child(new BomDetailBctValues(Model, true, null, DbContext));
             window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             ((Child)window).SetStaticDimensions(650, 500);
             WindowsManager.OpenWindow(window, "Views.MainWindow.Menu.Items.BctCalculationParams.Text");

@@ -5,6 +5,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.BomPalletSchemas;
 using ERP.Database;
+using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
@@ -17,7 +18,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using static ERP.Core.Extensions;
 
 namespace ERP.Core.ViewModels
 {
@@ -47,9 +47,9 @@ namespace ERP.Core.ViewModels
                     Customer destination = databaseContext.Customers.Where(x => !x.IsDeleted && x.Id == Model.Entity.CustomerId).FirstOrDefault();
                     if (!MathExtensions.IsNullOrZero(destination.PalletTypeId)) return true;
                     if (!MathExtensions.IsNullOrZero(destination.PalletMaxHeight)) return true;
-                    if (destination.IsPalletWrapped) return true;
+                    if (destination.IsPalletWrapped == true) return true;
                     if (!MathExtensions.IsNullOrZero(destination.WrappingTypeId)) return true;
-                    if (destination.IsPalletStrapped) return true;
+                    if (destination.IsPalletStrapped == true) return true;
                     if (!MathExtensions.IsNullOrZero(destination.StrappingTypeId)) return true;
                 }
             }

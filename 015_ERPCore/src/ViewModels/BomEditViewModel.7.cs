@@ -149,9 +149,9 @@ namespace ERP.Core.ViewModels
             using (var db = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 var orderModel = BomModel.CreateOrder(bomModel, db);
-                // Both the view and the window are maximised with manual sizing, so the order form
-                // fills the screen and does not size itself to its content.
-                var orderAddView = new CasesOrderAdd(null, orderModel) {WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual};
+                // The window is maximised with manual sizing, so the order form fills the screen
+                // and does not size itself to its content.
+                var orderAddView = new CasesOrderAdd(null, orderModel);
                 var dynaWindow = new AddWindow(orderAddView, false) {WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual};
 
                 WindowsManager.OpenWindow(dynaWindow, "Orders.OrderAdd.Title.Label");

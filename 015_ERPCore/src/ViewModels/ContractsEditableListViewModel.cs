@@ -47,7 +47,7 @@ namespace ERP.Core.ViewModels
 
             // Without paging, one page holds int.MaxValue records, so every contract loads at
             // once.
-            Paginator = new Paginator<Contract>(qb, shouldPaginate ? Paginator_RecordsPerPage : int.MaxValue, (int)Paginator_PagesPerRange, sorter);
+            Paginator = new Paginator<Contract>(qb, shouldPaginate ? 15 : int.MaxValue, 7, sorter);
 
             BuildListAsync(ModelBuilder);
         }

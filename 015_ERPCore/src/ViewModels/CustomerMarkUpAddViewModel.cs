@@ -73,9 +73,9 @@ namespace ERP.Core.ViewModels
         public CustomerMarkUpAddViewModel(BaseInnerEditableListViewModel<CustomerMarkUpModel, Database.CustomerMarkUp> innerEditableListViewModel, CustomerMarkUpModel entityModel, CustomerMarkUpModel fatherModel) : base(innerEditableListViewModel, entityModel)
         {
             this.FatherModel = fatherModel;
-            // A mark-up without a father starts as a product-type mark-up, and a child mark-up
-            // starts as a per-product one.
-            this.MarkUpType = fatherModel == null ? MarkUpType.ProductType : MarkUpType.Product;
+            // A mark-up without a father starts as a product-category mark-up, and a child mark-up
+            // starts as a per-quantity one.
+            this.MarkUpType = fatherModel == null ? MarkUpType.ProductCategory : MarkUpType.Quantity;
         }
 
         #endregion Constructors

@@ -71,7 +71,7 @@ namespace ERP.Core.ViewModels
         public override void Edit(CustomerMarkUpModel model)
         {
             //Get the current type of seeing this markup edition
-            MarkUpType selectedMarkUpType = (model.Entity.ProductCategoryId.IsNullOrZero() ? MarkUpType.Product : MarkUpType.ProductType);
+            MarkUpType selectedMarkUpType = (model.Entity.ProductCategoryId.IsNullOrZero() ? MarkUpType.Quantity : MarkUpType.ProductCategory);
 
             DynaWindow window = new EditWindow(new CustomerMarkUpEdit(this, model, selectedMarkUpType), false);
             WindowsManager.OpenWindowDialog(window, this.Window, "CustomerMarkUps.CustomerMarkUpEdit.Title.Label");

@@ -360,11 +360,7 @@ namespace ERP.Core.ViewModels
                                                                             null,
                                                                             null,
                                                                             (value) => { ProductId = value; }, 
-                                                                            () => { return ProductId.GetValueOrDefault(); }, 
-                                                                            isSearchResult: false,
-                                                                            canSelectProducts: true, 
-                                                                            canSelectProductGroups: true, 
-                                                                            canSelectProductCategories: true);
+                                                                            () => { return ProductId.GetValueOrDefault(); });
                 }
                 return _productGroupsProductCategoriesViewModel;
             }

@@ -97,6 +97,20 @@ namespace ERP.Core.ViewModels.BomsViews {
         public bool IsSelectableEnabled => EditableListSelectableActions.DataContext != null;
         #endregion
         #region
+        /// <summary>
+        /// Opens the notes of the row's record; lists whose rows carry notes override it.
+        /// </summary>
+        public virtual void OpenNotes(ViewItem item)
+        {
+        }
+
+        /// <summary>
+        /// Opens the attachments of the row's record; lists whose rows carry attachments override it.
+        /// </summary>
+        public virtual void OpenAttachments(ViewItem item)
+        {
+        }
+
         private DelegateCommand _openNotesCommand;
         public DelegateCommand OpenNotesCommand {
             get {

@@ -52,6 +52,28 @@ namespace ERP.Core.ViewModels.BomsViews
 {
     public class BomsViewListViewModel : BaseViewListViewModel<BomItem>
     {
+        /// <summary>
+        /// Opens the notes of the row's BOM.
+        /// </summary>
+        public override void OpenNotes(BomItem item)
+        {
+            if (item == null)
+                return;
+            var notesViewModel = new NotesViewModel<Bom, BomModel>(DbContext.NoteUsages, DbContext.Notes, new BomModel(item.Id, DbContext), true, null);
+            WindowsManager.OpenWindowDialog(new NotesWindow(notesViewModel), Window, App.Resources.GetByKey("Default.Tooltips.Notes.Text"));
+        }
+
+        /// <summary>
+        /// Opens the attachments of the row's BOM.
+        /// </summary>
+        public override void OpenAttachments(BomItem item)
+        {
+            if (item == null)
+                return;
+            var attachmentsViewModel = new AttachmentsViewModel<Bom, BomModel>(DbContext.AttachmentTypes, DbContext.Attachments, new BomModel(item.Id, DbContext), false, null);
+            WindowsManager.OpenWindowDialog(new AttachmentsWindow(attachmentsViewModel), Window, App.Resources.GetByKey("Default.Tooltips.Attachments.Text"));
+        }
+
         #region Properties & Variables
 
         public string CustomizedCodeString => CustomizedCode.CompanyCode;
@@ -829,7 +851,7 @@ namespace ERP.Core.ViewModels.BomsViews
                 // Lazy loading is switched on because the export reads navigation properties
                 // beyond the edit includes.
                 dbContext.Configuration.LazyLoadingEnabled = true;
-                string selectedFormName = await PdfTemplateHelper.GetPdfsPath((Window)CurrentWindow, "*Bom");
+                string selectedFormName = await PdfTemplateHelper.GetPdfsPath(CurrentWindow, "*Bom");
                 string templateType = selectedFormName;
                 if (string.IsNullOrEmpty(templateType))
                     return;

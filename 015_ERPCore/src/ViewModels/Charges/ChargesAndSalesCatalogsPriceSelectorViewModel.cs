@@ -10,6 +10,7 @@ using ERP.Database;
 using System.Data.Entity;
 using ERP.Core.Components;
 using ERP.Database.Views;
+using SalesCatalogRowLotItem = ERP.Core.ViewModels.SalesOrderRows.SalesCatalogRowLotItem;
 
 namespace ERP.Core.ViewModels.Charges
 {

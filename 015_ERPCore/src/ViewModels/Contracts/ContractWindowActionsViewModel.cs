@@ -5,6 +5,7 @@ using ERP.Core.UserControls.CasesOrders;
 using ERP.Core.UserControls.SalesCatalogRows;
 using ERP.Core.UserControls.SheetsOrders;
 using ERP.Database;
+using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
@@ -56,25 +57,13 @@ namespace ERP.Core.ViewModels.Contracts
 
                 if (bom != null)
                 {
-                    switch ((BomTypeEnum)bom.Type)
-                    {
-                        case BomTypeEnum.Case:
-                            _createCaseOrder(dbContext, contractRowModels, window);
-                            break;
-
-                        case BomTypeEnum.Sheet:
-                            _createSheetOrder(dbContext, contractRowModels, window);
-                            break;
-
-                        case BomTypeEnum.Multi:
-                            _createMultiBomOrder(dbContext, contractRowModels, window);
-                            break;
-
-                        // Any BOM type not listed falls back to a case order.
-                        default:
-                            _createCaseOrder(dbContext, contractRowModels, window);
-                            break;
-                    }
+                    // Any BOM type not listed falls back to a case order.
+                    if (bom.Type == BomTypes.Sheet)
+                        _createSheetOrder(dbContext, contractRowModels, window);
+                    else if (bom.Type == BomTypes.MultiBom)
+                        _createMultiBomOrder(dbContext, contractRowModels, window);
+                    else
+                        _createCaseOrder(dbContext, contractRowModels, window);
                 }
             }
         }
