@@ -1,21 +1,10 @@
 using System.Linq.Expressions;
-using ERP.Core.Context;
-using ERP.Core.Document;
 using ERP.Core.Models;
-using ERP.Core.Models.Collections;
-using ERP.Core.Permissions.Templates;
-using ERP.Core.Static.Helpers;
-using ERP.Core.Static.Services;
-using ERP.Core.Static.Settings;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.AlternativeStereoDefinitions;
-using ERP.Core.ViewModels.Approvals;
 using ERP.Core.ViewModels.StereoDefinitions;
-using ERP.Core.Windows.ApplicationFunctionalities;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
-using ERP.Database.Enums;
-using ERP.Database.Logic;
 using EntityState = System.Data.Entity.EntityState;
 
 namespace ERP.Core.ViewModels

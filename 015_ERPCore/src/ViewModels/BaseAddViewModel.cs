@@ -26,7 +26,7 @@ namespace ERP.Core.ViewModels
     public abstract class BaseAddViewModel<EntityModel, Entity> : BaseViewModel, IAddViewModel<EntityModel, Entity> where EntityModel : BaseModel<Entity, IGenericTable<ITableField>> where Entity : BaseEntity
     {
         private UserControl _windowActions;
-        public virtual UserControl WindowActions
+        public override UserControl WindowActions
         {
             get
             {

@@ -43,7 +43,7 @@ namespace ERP.Core.ViewModels
         /// Lazily created so every edit screen gets the default action bar unless a subclass or the
         /// view assigns another control.
         /// </summary>
-        public virtual UserControl WindowActions
+        public override UserControl WindowActions
         {
             get
             {

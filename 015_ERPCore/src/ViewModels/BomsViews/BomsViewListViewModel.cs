@@ -45,6 +45,7 @@ using ERP.Domain.Components.NotificationAlert;
 using ERP.Core.UserControls.DynaEstimates;
 using ERP.Domain.Components;
 using ERP.Domain.Estimates;
+using EstimateHub = ERP.Core.UserControls.Estimates.EstimateHub;
 using Infralution.Localization.Wpf;
 using ERP.Database;
 
