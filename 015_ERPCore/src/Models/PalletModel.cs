@@ -615,12 +615,12 @@ namespace ERP.Core.Models
             // Every row stays on the same dbContext as the items built from it, because
             // PalletHistoryCollectionItem receives that context while it is still open.
             ProductTransactionRow productTransactionRow = ((IQueryable<ProductTransactionRow>) dbContext.ProductTransactionRows).Where<ProductTransactionRow>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, bool>>) (x => x.Id == this.Entity.InboundProductTransactionRowId.Value)).Include<ProductTransactionRow, ProductTransaction>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, ProductTransaction>>) (x => x.ProductTransaction)).Include<ProductTransactionRow, Customer>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, Customer>>) (x => x.ProductTransaction.Customer)).Include<ProductTransactionRow, Supplier>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, Supplier>>) (x => x.ProductTransaction.Supplier)).Include<ProductTransactionRow, Deposit>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, Deposit>>) (x => x.ProductTransaction.Deposit)).Include<ProductTransactionRow, Machine>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, Machine>>) (x => x.ProductTransaction.Machine)).Include<ProductTransactionRow, Deposit>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, Deposit>>) (x => x.ProductTransaction.HolderDeposit)).Include<ProductTransactionRow, TransactionType>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, TransactionType>>) (x => x.ProductTransaction.TransactionType)).First<ProductTransactionRow>();
-            observableCollection.Add(new PalletHistoryCollectionItem(new ProductTransactionRowModel(productTransactionRow), dbContext: dbContext, pallet: this.Entity, forceIsMainRow: new bool?(true)));
+            observableCollection.Add(new PalletHistoryCollectionItem(new ProductTransactionRowModel(productTransactionRow), window: null, dbContext: dbContext, pallet: this.Entity));
           }
           // Linked rows are ordered by link Id, which is taken as the order in which they were
           // created. The StartingId/EndingId check below depends on this order.
           foreach (ProductTransactionRowPallet transactionRowPallet in ((IEnumerable<ProductTransactionRowPallet>) list).OrderBy<ProductTransactionRowPallet, int>((Func<ProductTransactionRowPallet, int>) (x => x.Id)))
-            observableCollection.Add(new PalletHistoryCollectionItem(new ProductTransactionRowModel(transactionRowPallet.ProductTransactionRow), dbContext: dbContext, pallet: this.Entity));
+            observableCollection.Add(new PalletHistoryCollectionItem(new ProductTransactionRowModel(transactionRowPallet.ProductTransactionRow), window: null, dbContext: dbContext, pallet: this.Entity));
           // The outbound row is added after all linked rows, so the history runs inbound first and
           // outbound last. It is added only when no linked row already carries that id, which
           // avoids a duplicate.
@@ -632,7 +632,7 @@ namespace ERP.Core.Models
           })))
           {
             ProductTransactionRow productTransactionRow = ((IQueryable<ProductTransactionRow>) dbContext.ProductTransactionRows).Where<ProductTransactionRow>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, bool>>) (x => x.Id == this.Entity.OutboundProductTransactionRowId.Value)).Include<ProductTransactionRow, ProductTransaction>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, ProductTransaction>>) (x => x.ProductTransaction)).Include<ProductTransactionRow, Customer>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, Customer>>) (x => x.ProductTransaction.Customer)).Include<ProductTransactionRow, Supplier>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, Supplier>>) (x => x.ProductTransaction.Supplier)).Include<ProductTransactionRow, Deposit>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, Deposit>>) (x => x.ProductTransaction.Deposit)).Include<ProductTransactionRow, Machine>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, Machine>>) (x => x.ProductTransaction.Machine)).Include<ProductTransactionRow, Deposit>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, Deposit>>) (x => x.ProductTransaction.HolderDeposit)).Include<ProductTransactionRow, TransactionType>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, TransactionType>>) (x => x.ProductTransaction.TransactionType)).First<ProductTransactionRow>();
-            observableCollection.Add(new PalletHistoryCollectionItem(new ProductTransactionRowModel(productTransactionRow), dbContext: dbContext, pallet: this.Entity, forceIsMainRow: new bool?(true)));
+            observableCollection.Add(new PalletHistoryCollectionItem(new ProductTransactionRowModel(productTransactionRow), window: null, dbContext: dbContext, pallet: this.Entity));
           }
           int count = observableCollection.Count;
           for (int index = 0; index < count; ++index)
@@ -1513,7 +1513,7 @@ namespace ERP.Core.Models
         // 0 is used as the "not computed" marker, so a quantity that converts to 0 is recomputed
         // on every read. The result is rounded to 2 decimals.
         if (this._alternativeQuantity == 0.0M)
-          this._alternativeQuantity = Math.Round(MeasureUnitModel.ConvertTo(this.Entity.ProductId, this.Entity.Product.MainMeasureUnitId, this.Entity.Product.AlternativeMeasureUnitId, this.Entity.Product.Dimension1 ?? 0M, this.Entity.Product.Dimension2 ?? 0M, this.Entity.Product.Grammage ?? 0M, this.Entity.Quantity, 0M), 2);
+          this._alternativeQuantity = Math.Round(MeasureUnitModel.ConvertTo(this.Entity.ProductId, this.Entity.Product.MainMeasureUnitId, this.Entity.Product.AlternativeMeasureUnitId, this.Entity.Product.Dimension1 ?? 0M, this.Entity.Product.Dimension2 ?? 0M, this.Entity.Product.Grammage ?? 0, this.Entity.Quantity, 0M), 2);
         return this._alternativeQuantity;
       }
     }

@@ -360,7 +360,7 @@ namespace ERP.Core.Models
                     if (productTransaction != null && !productTransaction.SalesAgentId.IsNullOrZero() && !productTransaction.CustomerId.IsNullOrZero())
                     {
                         var salesOrderRow = n.Deliveries
-                            .Where(d => d.Id == Entity.DeliveryId && !d.isDeleted)
+                            .Where(d => d.Id == Entity.DeliveryId && !d.IsDeleted)
                             .Select(d => d.SalesOrderRow)
                             .Include(x => x.Product)
                             .FirstOrDefault();

@@ -12,6 +12,50 @@ namespace ERP.Core.Models
 {
     public partial class ProductionOrderRowModel : BaseModel<ProductionOrderRow, IGenericTable<ITableField>>
     {
+        /// <summary>
+        /// The row's first live delivery by shipping date, or null when it has none.
+        /// </summary>
+        public Delivery FirstDelivery => Entity.Deliveries?.Where(x => !x.IsDeleted).OrderBy(x => x.ShippingDate).FirstOrDefault();
+
+        /// <summary>
+        /// The address of the row's first live delivery by shipping date: its deposit's, else its
+        /// plant's, else its destination's; null when there is none.
+        /// </summary>
+        public string FirstShippingAddress
+        {
+            get
+            {
+                using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    var delivery = context.Deliveries.Include("Deposit").Include("Plant").Include("Destination")
+                        .Where(x => x.ProductionOrderRowId == Entity.Id && !x.IsDeleted)
+                        .OrderBy(x => x.ShippingDate)
+                        .AsNoTracking()
+                        .FirstOrDefault();
+
+                    if (delivery == null)
+                    {
+                        return null;
+                    }
+                    if (!delivery.DepositId.IsNullOrZero())
+                    {
+                        return delivery.Deposit.Address;
+                    }
+                    if (!delivery.PlantId.IsNullOrZero())
+                    {
+                        return delivery.Plant.Address;
+                    }
+                    return delivery.Destination?.Address;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The sheets still to arrive for the row: the quantity of its open purchase order rows of
+        /// sheets and cartons (PurchaseOrderRows).
+        /// </summary>
+        public int ArrivalSheets => Convert.ToInt32(PurchaseOrderRows.Where(x => !x.IsClosed).Sum(x => x.MainQuantity));
+
         public string DestinationTimeTableTimes
         {
             get

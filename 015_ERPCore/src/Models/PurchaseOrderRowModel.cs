@@ -724,6 +724,27 @@ namespace ERP.Core.Models
                 return _bomComponentsByProduct;
             }
         }
+
+        /// <summary>
+        /// Queues the order sheets of a purchase order row bound to a production order row that is
+        /// still open, for the transfer with the corrugator planning system; with cancel the other
+        /// side is asked to remove them.
+        /// </summary>
+        public static void WriteOrderSheets(PurchaseOrderRow purchaseOrderRow, ErpDatabaseContainer dbContext, bool cancel = false)
+        {
+            if (purchaseOrderRow.ProductionOrderRowId.IsNullOrZero())
+            {
+                return;
+            }
+
+            var isClosed = dbContext.ProductionOrderRows.Where(x => x.Id == purchaseOrderRow.ProductionOrderRowId).Select(x => x.IsClosed).FirstOrDefault();
+            if (isClosed)
+            {
+                return;
+            }
+
+            Domain.Utilities.SyncDataLog.Write(dbContext, Domain.Utilities.DrDataTransferClass.PurchaseOrderRowOrderSheets, purchaseOrderRow.Id, isCancel: cancel);
+        }
         #endregion
     }
     #endregion

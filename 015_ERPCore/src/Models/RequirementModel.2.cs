@@ -150,7 +150,7 @@ namespace ERP.Core.Models
                 Entity.AlternativeMeasureUnitId,
                 product.Dimension1 ?? decimal.Zero,
                 product.Dimension2 ?? decimal.Zero,
-                product.Grammage ?? decimal.Zero,
+                product.Grammage ?? 0,
                 Entity.MainQuantity,
                 out var newMainQuantity))
             {
@@ -166,7 +166,7 @@ namespace ERP.Core.Models
                 Entity.InvoiceMeasureUnitId,
                 product.Dimension1 ?? decimal.Zero,
                 product.Dimension2 ?? decimal.Zero,
-                product.Grammage ?? decimal.Zero,
+                product.Grammage ?? 0,
                 Entity.MainQuantity,
                 out var newInvoiceQuantity))
             {
@@ -190,7 +190,7 @@ namespace ERP.Core.Models
                 Entity.MainMeasureUnitId,
                 product.Dimension1 ?? decimal.Zero,
                 product.Dimension2 ?? decimal.Zero,
-                product.Grammage ?? decimal.Zero,
+                product.Grammage ?? 0,
                 Entity.AlternativeQuantity,
                 out var newMainQuantity))
             {
@@ -204,7 +204,7 @@ namespace ERP.Core.Models
                 Entity.InvoiceMeasureUnitId,
                 product.Dimension1 ?? decimal.Zero,
                 product.Dimension2 ?? decimal.Zero,
-                product.Grammage ?? decimal.Zero,
+                product.Grammage ?? 0,
                 Entity.AlternativeQuantity,
                 out var newInvoiceQuantity))
             {
@@ -229,7 +229,7 @@ namespace ERP.Core.Models
                 Entity.AlternativeMeasureUnitId,
                 product.Dimension1 ?? decimal.Zero,
                 product.Dimension2 ?? decimal.Zero,
-                product.Grammage ?? decimal.Zero,
+                product.Grammage ?? 0,
                 Entity.InvoiceQuantity,
                 out var newMainQuantity))
             {
@@ -243,7 +243,7 @@ namespace ERP.Core.Models
                 Entity.MainMeasureUnitId,
                 product.Dimension1 ?? decimal.Zero,
                 product.Dimension2 ?? decimal.Zero,
-                product.Grammage ?? decimal.Zero,
+                product.Grammage ?? 0,
                 Entity.InvoiceQuantity,
                 out var newInvoiceQuantity))
             {

@@ -298,6 +298,25 @@ namespace ERP.Core.Models
             }
         }
 
+        /// <summary>
+        /// The quantity shipped for a sales order row: the main quantity of the live outbound
+        /// movement rows of its live deliveries, as for a production order row.
+        /// </summary>
+        public static decimal GetShippingQuantity(SalesOrderRow salesOrderRow)
+        {
+            var outboundId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeTreatments:Outbound");
+
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                return dbContext.ProductTransactionRows
+                    .Where(x => !x.IsDeleted && !x.ProductTransaction.IsDeleted
+                                && x.ProductTransaction.TransactionType.TreatmentId == outboundId
+                                && !x.Delivery.IsDeleted && x.Delivery.SalesOrderRowId == salesOrderRow.Id)
+                    .Select(x => (decimal?)x.MainQuantity)
+                    .Sum() ?? decimal.Zero;
+            }
+        }
+
         public decimal ReturnedQuantity
         {
             get
