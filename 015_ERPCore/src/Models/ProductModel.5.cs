@@ -24,6 +24,11 @@ namespace ERP.Core.Models
 
 		public decimal StockCurrentAvailability => StockAdministrativeStock - (ReservationRowsStock ?? 0);
 
+		/// <summary>
+		/// The administrative stock the stock figures (availability, requirements) start from.
+		/// </summary>
+		public decimal StockAdministrativeStock => AdministrativeStock;
+
 
 		public bool IsAdministrativeStockAvailable
 		{

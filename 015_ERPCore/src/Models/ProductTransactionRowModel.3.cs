@@ -1,5 +1,4 @@
 using ERP.Core.Components;
-using ERP.Core.Contracts;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;

@@ -12,7 +12,6 @@ namespace ERP.Core.Models
     using global::ERP.Database;
     using global::ERP.Domain;
     using global::ERP.Domain.Components;
-    using global::ERP.Domain.Utilities.BasicExtensions;
     using global::ERP.Domain.Utilities.MathExtensions;
 
     public partial class ProductTransactionRowModel : BaseModel<ProductTransactionRow, IGenericTable<ITableField>>

@@ -56,6 +56,12 @@ namespace ERP.Core.Models
         /// </summary>
         public int ArrivalSheets => Convert.ToInt32(PurchaseOrderRows.Where(x => !x.IsClosed).Sum(x => x.MainQuantity));
 
+        /// <summary>
+        /// Whether the row's finished good is bought rather than made: its routing mode is the
+        /// finished-good purchase one.
+        /// </summary>
+        public bool IsFinishedGoodPurchased => Entity.ProductionOrderRowRoutingsModeId == ProductionOrderRowRoutingModel.PurchaseFinishedGoodId;
+
         public string DestinationTimeTableTimes
         {
             get

@@ -956,7 +956,7 @@ namespace ERP.Core.Models
             // The placeholder number tells SetDocumentNumber to assign a real number on save.
             Entity.DocumentNumber = EmptyDocumentNumber;
             Entity.DocumentDate = DateTime.Now.Date;
-            Entity.DocumentNumberCounterId = CountersViewModel.GetCounter("PurchaseOrders").Entity.Id;
+            Entity.DocumentNumberCounterId = CountersViewModel.GetCounter("PurchaseOrders", App.DatabaseContext).Entity.Id;
             Entity.UserId = SessionHandler.CurrentSession?.UserId ?? 0;
             Entity.PurchaseOrderReasonId = GetDefaultPurchaseOrderReason(isSubContractorWork);
             Entity.StateId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductTransactionStates:Editing");

@@ -125,7 +125,7 @@ namespace ERP.Core.Models
                 var productTransactionTransactionTypeFieldId = dbContext.TableFields.Where(x => x.Name == "TransactionTypeId" && x.TableId == productTransactionsTableId).Select(x => x.Id).First();
 
                 CounterModel counterModel = CountersViewModel.GetCounter(productTransactionsTableId, productTransactionTransactionTypeFieldId,
-                    transactionTypeId.ToString()); // is subcontract load transaction document
+                    transactionTypeId.ToString(), dbContext); // is subcontract load transaction document
 
                 //////// Save subcontractor load transaction
 
