@@ -409,7 +409,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
     /// The value and change event are only set when it really changes, so rebinding the same value
     /// does not recompute the truck load volume.
     /// </summary>
-    public decimal ShippingQuantity
+    public int ShippingQuantity
     {
         get { return Entity.ShippingQuantity; }
         set
