@@ -1,3 +1,4 @@
+using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -10,7 +11,6 @@ using ERP.Domain.Interfaces.Queries;
 using ERP.Database;
 using ERP.Core.UserControls.ActivityStatus;
 using ERP.Domain.Utilities.MathExtensions;
-using StyleCop;
 
 namespace ERP.Core.ViewModels
 {
