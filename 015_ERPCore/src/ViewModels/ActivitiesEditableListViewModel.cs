@@ -21,18 +21,18 @@ namespace ERP.Core.ViewModels
         public ActivitiesEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
         {
             // Unlike the other lists, no default predicate is added to the query builder here.
-            IQueryBuilder<Activity> QueryBuilder = new QueryBuilder<Activity>(ERP.Database.Activity.DbSet);
+            IQueryBuilder<Activity> QueryBuilder = new QueryBuilder<Activity>(DbContext.Activities);
 
             // Department and status are sorted by their description through navigation properties.
             var SortableFields = new List<SortableField<Activity>>()
             {
-                new SortableField<Activity>(entity => entity.Code,0,SortingModel.Ascending),
-                new SortableField<Activity>(entity => entity.Title,1,SortingModel.Ascending),
-                new SortableField<Activity>(entity => entity.EstimatedDuration,0,SortingModel.Ascending),
-                new SortableField<Activity>(entity => entity.Department.Description,0,SortingModel.Ascending),
-                new SortableField<Activity>(entity => entity.EmployeeId,0,SortingModel.Ascending),
-                new SortableField<Activity>(entity => entity.Description,0,SortingModel.Ascending),
-                new SortableField<Activity>(entity => entity.ActivityStatus.Description,0,SortingModel.Ascending)
+                new SortableField<Activity>(entity => entity.Code,0),
+                new SortableField<Activity>(entity => entity.Title,1),
+                new SortableField<Activity>(entity => entity.EstimatedDuration,0),
+                new SortableField<Activity>(entity => entity.Department.Description,0),
+                new SortableField<Activity>(entity => entity.EmployeeId,0),
+                new SortableField<Activity>(entity => entity.Description,0),
+                new SortableField<Activity>(entity => entity.ActivityStatus.Description,0)
             };
 
             var sorter = new Sorter<Activity>(SortableFields);
