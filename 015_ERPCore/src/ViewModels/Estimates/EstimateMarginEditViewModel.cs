@@ -152,16 +152,16 @@ namespace ERP.Core.ViewModels.Estimates
             {
                 _oldEstimateDetailResultItem = value;
 
-                Amount = _oldEstimateDetailResultItem.Amount;
-                AlternativeAmount = _oldEstimateDetailResultItem.AlternativeAmount;
+                Amount = _oldEstimateDetailResultItem.Amount.GetValueOrDefault();
+                AlternativeAmount = _oldEstimateDetailResultItem.AlternativeAmount.GetValueOrDefault();
                 Percentage = _oldEstimateDetailResultItem.Percentage;
-                LastTotalPercentage = _oldEstimateDetailResultItem.LastTotalPercentage;
+                LastTotalPercentage = _oldEstimateDetailResultItem.LastTotalPercentage.GetValueOrDefault();
                 PricePerUnit = _oldEstimateDetailResultItem.PricePerUnit;
-                AlternativePricePerUnit = _oldEstimateDetailResultItem.AlternativePricePerUnit;
+                AlternativePricePerUnit = _oldEstimateDetailResultItem.AlternativePricePerUnit.GetValueOrDefault();
                 PricePerM2Unit = _oldEstimateDetailResultItem.PricePerM2Unit;
-                AlternativePricePerM2Unit = _oldEstimateDetailResultItem.AlternativePricePerM2Unit;
+                AlternativePricePerM2Unit = _oldEstimateDetailResultItem.AlternativePricePerM2Unit.GetValueOrDefault();
                 PricePerKg = _oldEstimateDetailResultItem.PricePerKg;
-                AlternativePricePerKg = _oldEstimateDetailResultItem.AlternativePricePerKg;
+                AlternativePricePerKg = _oldEstimateDetailResultItem.AlternativePricePerKg.GetValueOrDefault();
             }
         }
 
