@@ -526,25 +526,63 @@ namespace ERP.Core.Models
         public int BomPaintsNumber => CountMaterials(ProductGroupProductTypes.Paint);
 
         /// <summary>
-        /// Share of the piece covered by ink (the detail's ink coverage).
+        /// Share of the piece covered by ink (the detail's ink coverage); setting it also sets the
+        /// inked area from the unit area, as a plate's definition does.
         /// </summary>
-        public decimal InkCoverage => (decimal)(Entity.BomDetail?.InkCoverage ?? 0);
+        public decimal InkCoverage
+        {
+            get => (decimal)(Entity.BomDetail?.InkCoverage ?? 0);
+            set
+            {
+                Entity.BomDetail.InkCoverage = value;
+                Entity.BomDetail.M2Ink = M2Unit / 100 * value;
+                NotifyPropertyChanged(nameof(InkCoverage));
+                NotifyPropertyChanged(nameof(M2Ink));
+            }
+        }
 
         /// <summary>
-        /// Share of the piece covered by paint: the largest coverage of the routings' paints.
+        /// Share of the piece covered by paint: the detail's when set, else the largest coverage of
+        /// the routings' paints; setting it also sets the painted area.
         /// </summary>
-        public decimal PaintCoverage => LiveMaterials().Where(x => x.MaterialTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:Paint"))
-            .Select(x => x.Coverage ?? 0).DefaultIfEmpty(0).Max();
+        public decimal PaintCoverage
+        {
+            get => Entity.BomDetail?.PaintCoverage ?? LiveMaterials().Where(x => x.MaterialTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:Paint"))
+                .Select(x => x.Coverage ?? 0).DefaultIfEmpty(0).Max();
+            set
+            {
+                Entity.BomDetail.PaintCoverage = value;
+                Entity.BomDetail.M2Paint = M2Unit / 100 * value;
+                NotifyPropertyChanged(nameof(PaintCoverage));
+                NotifyPropertyChanged(nameof(M2Paint));
+            }
+        }
 
         /// <summary>
-        /// Inked area of one unit (m²).
+        /// Inked area of one unit (m²): the detail's when set, else from the coverage.
         /// </summary>
-        public decimal M2Ink => M2Unit * InkCoverage / 100m;
+        public decimal M2Ink
+        {
+            get => Entity.BomDetail?.M2Ink ?? M2Unit * InkCoverage / 100m;
+            set
+            {
+                Entity.BomDetail.M2Ink = value;
+                NotifyPropertyChanged(nameof(M2Ink));
+            }
+        }
 
         /// <summary>
-        /// Painted area of one unit (m²).
+        /// Painted area of one unit (m²): the detail's when set, else from the coverage.
         /// </summary>
-        public decimal M2Paint => M2Unit * PaintCoverage / 100m;
+        public decimal M2Paint
+        {
+            get => Entity.BomDetail?.M2Paint ?? M2Unit * PaintCoverage / 100m;
+            set
+            {
+                Entity.BomDetail.M2Paint = value;
+                NotifyPropertyChanged(nameof(M2Paint));
+            }
+        }
 
         /// <summary>
         /// The tools (cutters) the routings use.

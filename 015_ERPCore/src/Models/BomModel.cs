@@ -440,6 +440,21 @@ namespace ERP.Core.Models
                     return null;
                 return (references.FirstOrDefault(x => x.CustomerId == Entity.CustomerId) ?? references.First()).Reference;
             }
+            set
+            {
+                // Setting it writes the reference of the BOM's customer, adding it when the
+                // product has none for that customer.
+                if (Entity.Product == null || Entity.CustomerId.IsNullOrZero())
+                    return;
+                var reference = Entity.Product.ProductCustomerReferences.FirstOrDefault(x => !x.IsDeleted && x.CustomerId == Entity.CustomerId);
+                if (reference == null)
+                {
+                    reference = new ProductCustomerReference { CustomerId = Entity.CustomerId.Value, Product = Entity.Product };
+                    Entity.Product.ProductCustomerReferences.Add(reference);
+                }
+                reference.Reference = value;
+                NotifyPropertyChanged(nameof(CustomerReference));
+            }
         }
 
         public string FirstCustomerReference => CustomerReference;

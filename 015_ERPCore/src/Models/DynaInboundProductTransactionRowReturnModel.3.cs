@@ -310,7 +310,7 @@ namespace ERP.Core.Models
                 // The display name here is the bare property name, not a localized resource.
                 RuleFor(productTransactionRowModel => productTransactionRowModel.Entity.ExternalEventId)
                     .NotEqual(0)
-                    .WithName(nameof(ProductTransactionRow.ExternalEvent));
+                    .WithName("ExternalEvent");
                 RuleFor(productTransactionRowModel => productTransactionRowModel.Entity.ChargeId)
                     .NotEqual(0)
                     .WithName(App.Resources.GetByKey($"Views.MainWindow.Menu.Items.Charges.Text"));

@@ -361,7 +361,7 @@ namespace ERP.Core.Models
             _ = this.RuleFor(productTransactionRowModel => productTransactionRowModel.Entity.DeclarationId).NotEqual(0).WithName(App.Resources.GetByKey("Entities.Product.Properties.Declaration.Label"));
             // Up to 7 decimals in 17 digits, which leaves 10 integer digits.
             _ = this.RuleFor(productTransactionRowModel => productTransactionRowModel.Entity.CostPerUnit).ScalePrecision(7, 17, false).WithName(nameof(ProductTransactionRow.CostPerUnit));
-            _ = this.RuleFor(productTransactionRowModel => productTransactionRowModel.Entity.ExternalEventId).NotEqual(0).WithName(nameof(ProductTransactionRow.ExternalEvent));
+            _ = this.RuleFor(productTransactionRowModel => productTransactionRowModel.Entity.ExternalEventId).NotEqual(0).WithName("ExternalEvent");
             _ = this.RuleFor(productTransactionRowModel => productTransactionRowModel.Entity.ExpensePerUnit).ScalePrecision(7, 17, false).WithName(App.Resources.GetByKey("Entities.ProductTransactions.ProductTransactionExpenseField.Label"));
         }
     }

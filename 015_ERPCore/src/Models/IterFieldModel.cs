@@ -27,6 +27,12 @@ namespace ERP.Core.Models
             _fieldDefinition != null && _fieldDefinition.Entity == Entity.IterFieldDefinition
                 ? _fieldDefinition
                 : _fieldDefinition = new IterFieldDefinitionModel(Entity.IterFieldDefinition);
+
+        /// <summary>
+        /// The fields sharing this field's definition sequence, when this one carries the group
+        /// (the project's page shows them in one slot).
+        /// </summary>
+        public List<IterFieldModel> FieldsGroup { get; set; }
     }
 
     /// <summary>
