@@ -921,6 +921,21 @@ namespace ERP.Core
             return hasPalletLaterMovements;
         }
 
+        /// <summary>
+        /// The same rule for one pallet row: a live pallet row of the same pallet with a higher Id,
+        /// or a live pallet made from that pallet. An unsaved row has none.
+        /// </summary>
+        public static bool HasLaterMovements(ErpDatabaseContainer dbContext, ProductTransactionRowPallet rowPallet)
+        {
+            if (rowPallet.Id == 0)
+            {
+                return false;
+            }
+
+            return dbContext.ProductTransactionRowPallets.Any(x => !x.IsDeleted && x.PalletId == rowPallet.PalletId && x.Id > rowPallet.Id)
+                || dbContext.Pallets.Any(x => !x.IsDeleted && x.FatherPalletId == rowPallet.PalletId);
+        }
+
         public static async Task<bool> HasLaterMovementsAsync(int productTransactionId)
         {
             using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))

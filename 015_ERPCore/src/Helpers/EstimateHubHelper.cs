@@ -16,6 +16,7 @@ namespace ERP.Core.Helpers
     using System.Collections.Generic;
     using System.Windows;
     using EstimateParams = ERP.Domain.Estimates.Classes.EstimateParams;
+    using EstimateHub = ERP.Domain.Estimates.EstimateHub;
 
     /// <summary>
     /// Creates estimates for order rows after the user reviews their parameters, then copies the
