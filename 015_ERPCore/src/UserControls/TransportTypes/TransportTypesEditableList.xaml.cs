@@ -10,9 +10,8 @@ namespace ERP.Core.UserControls.TransportTypes
     {
         public TransportTypesEditableList()
         {
-            // Rows can be added from the list; the data context is set before the markup loads so
-            // bindings resolve at once.
-            DataContext = new TransportTypesEditableListViewModel(allowUserToAddRows: true);
+            // The data context is set before the markup loads so bindings resolve at once.
+            DataContext = new TransportTypesEditableListViewModel();
             InitializeComponent();
         }
     }
