@@ -21,7 +21,6 @@ using TomsToolbox.Essentials;
 using Control = System.Windows.Controls.Control;
 using MessageBox = System.Windows.MessageBox;
 using Path = System.IO.Path;
-using Point = Microsoft.Maps.MapControl.WPF.Point;
 using Rectangle = System.Drawing.Rectangle;
 
 namespace ERP.Core.Models

@@ -293,6 +293,101 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
+        /// The deposit the stock report reads the product in; null reads it over all deposits.
+        /// </summary>
+        public int? DepositId { get; set; }
+
+        /// <summary>
+        /// The date up to which purchase orders count in the deposit's available stock.
+        /// </summary>
+        public DateTime? ReportPurchaseOrdersUntilDate { get; set; }
+
+        private decimal? _parsedAvailableStock;
+
+        /// <summary>
+        /// The available stock as the report reads it: with a deposit, the stock moved in and out
+        /// of that deposit plus its purchase orders due by ReportPurchaseOrdersUntilDate, less the
+        /// reservations; without one, AvailableStock.
+        /// </summary>
+        public decimal ParsedAvailableStock
+        {
+            get
+            {
+                if (!DepositId.HasValue)
+                {
+                    return AvailableStock;
+                }
+
+                if (!_parsedAvailableStock.HasValue)
+                {
+                    _parsedAvailableStock = _getDepositStock(DepositId.Value)
+                        + GetPurchaseOrderedStockByDeposit(Entity.Id, DepositId.Value, ReportPurchaseOrdersUntilDate)
+                        - ReservationRowsStock.GetValueOrDefault();
+                }
+
+                return _parsedAvailableStock.Value;
+            }
+        }
+
+        /// <summary>
+        /// Under the alarm level of the report's deposit (its ProductDepositAlarmStock), or of the
+        /// product without a deposit; stock at the level counts as under it.
+        /// </summary>
+        public bool ParsedIsUnderAlarmStock
+        {
+            get
+            {
+                var alarmStock = DepositId.HasValue ? _getDepositAlarmStock()?.AlarmStock : Entity.AlarmStock;
+                return alarmStock != null && ParsedAvailableStock <= alarmStock;
+            }
+        }
+
+        /// <summary>
+        /// Under the minimum level of the report's deposit (its ProductDepositAlarmStock), or of
+        /// the product without a deposit; stock at the level counts as under it.
+        /// </summary>
+        public bool ParsedIsUnderMinimumStock
+        {
+            get
+            {
+                var minimumStock = DepositId.HasValue ? _getDepositAlarmStock()?.MinimumStock : Entity.MinimumStock;
+                return minimumStock != null && ParsedAvailableStock <= minimumStock;
+            }
+        }
+
+        private ProductDepositAlarmStock _getDepositAlarmStock()
+        {
+            return Entity.ProductDepositAlarmStocks?.FirstOrDefault(x => !x.IsDeleted && x.DepositId == DepositId);
+        }
+
+        /// <summary>
+        /// The product's stock in one deposit, signed as the stock warning counts it: a row takes
+        /// away when the deposit sends it out (an outbound, or a transformation with a negative
+        /// quantity) or when the deposit is the holder of an inbound; every other row adds.
+        /// </summary>
+        private decimal _getDepositStock(int depositId)
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                var transformationId = DynaTransactionTypeModel.TransformationTreatmentId;
+                var outboundId = DynaTransactionTypeModel.OutboundTreatmentId;
+                var inboundId = DynaTransactionTypeModel.InboundTreatmentId;
+
+                return dbContext.ProductTransactionRows
+                    .Where(x => !x.IsDeleted && x.ProductId == Entity.Id
+                                && (x.ProductTransaction.DepositId == depositId || x.ProductTransaction.HolderDepositId == depositId))
+                    .Select(x => (x.ProductTransaction.DepositId == depositId
+                                  && ((x.ProductTransaction.TransactionType.TreatmentId == transformationId && x.MainQuantity < 0)
+                                      || x.ProductTransaction.TransactionType.TreatmentId == outboundId))
+                                 || (x.ProductTransaction.HolderDepositId == depositId && x.ProductTransaction.TransactionType.TreatmentId == inboundId)
+                        ? -Math.Abs(x.MainQuantity)
+                        : Math.Abs(x.MainQuantity))
+                    .DefaultIfEmpty(0m)
+                    .Sum();
+            }
+        }
+
+        /// <summary>
         /// Gets the state.
         /// </summary>
         public string State

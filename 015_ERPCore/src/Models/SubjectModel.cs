@@ -53,7 +53,7 @@ namespace ERP.Core.Models
                         // detached and its navigation properties are not loaded. That is why the
                         // getters below query again with Include instead of reading navigations
                         // from it.
-                        _subjectEntity = set.First<BaseEntity>("Id", Entity.TableRecordId);
+                        _subjectEntity = QueryableMethods.First<BaseEntity>(set, "Id", Entity.TableRecordId);
                     }
                 }
 
