@@ -71,7 +71,7 @@ namespace ERP.Core.ViewModels
 
                     // A missing grammage is passed as 0. If the conversion fails, the value stays
                     // 0 and is attempted again on the next read.
-                    if (MeasureUnitsHelpers.TryConvert(Model.Pallet.ProductId, productTransactionRow.MainMeasureUnitId, productTransactionRow.AlternativeMeasureUnitId, productTransactionRow.Dimension1, productTransactionRow.Dimension2, productTransactionRow.Grammage ?? 0m, Model.Entity.Quantity, out decimal result))
+                    if (MeasureUnitsHelpers.TryConvert(Model.Pallet.ProductId, productTransactionRow.MainMeasureUnitId, productTransactionRow.AlternativeMeasureUnitId, productTransactionRow.Dimension1, productTransactionRow.Dimension2, productTransactionRow.Grammage ?? 0, Model.Entity.Quantity, out decimal result))
                     {
                         // Rounds to the product group's decimal count and falls back to 2 when the
                         // product is not found. For example, 12.3456 with 3 decimals gives 12.346.

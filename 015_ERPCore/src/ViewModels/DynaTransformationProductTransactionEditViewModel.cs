@@ -1,3 +1,4 @@
+using ERP.Core.Helpers;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -35,7 +35,7 @@ namespace ERP.Core.ViewModels
                                                                                         transactionRow.AlternativeMeasureUnitId, 
                                                                                         transactionRow.Dimension1, 
                                                                                         transactionRow.Dimension2, 
-                                                                                        transactionRow.Grammage ?? 0m, 
+                                                                                        transactionRow.Grammage ?? 0, 
                                                                                         this.Model.Entity.Quantity, 
                                                                                         0m), decimalsNumber);                                                                                      
                 }
@@ -124,7 +124,7 @@ namespace ERP.Core.ViewModels
                                                                                         transactionRow.MainMeasureUnitId, 
                                                                                         transactionRow.Dimension1, 
                                                                                         transactionRow.Dimension2, 
-                                                                                        transactionRow.Grammage ?? 0m, 
+                                                                                        transactionRow.Grammage ?? 0, 
                                                                                         this._alternativeQuantity, 0m), decimalsNumber);
                     this.Model.Entity.Pallet.Quantity = this.Model.Entity.Quantity;
 

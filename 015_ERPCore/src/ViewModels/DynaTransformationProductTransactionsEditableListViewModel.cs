@@ -489,5 +489,20 @@ namespace ERP.Core.ViewModels
             });
         }
         #endregion
+
+        /// <summary>
+        /// Deletes a document confirmed from the list; one with later movements is kept, and the
+        /// user is told why, as when a new document is discarded.
+        /// </summary>
+        public override void Delete(DynaTransformationProductTransactionModel model)
+        {
+            if (ProductTransactionHelpers.HasLaterMovements(model.Entity.Id))
+            {
+                _ = MahApps.Metro.Controls.Dialogs.DialogManager.ShowMessageAsync(CurrentWindow, App.Resources.GetByKey("Default.Tooltips.DeleteDisabled.Text"), App.Resources.GetByKey("Default.Tooltips.LaterMovementsFound.Text"));
+                return;
+            }
+            model.Delete(DbContext);
+            Filter();
+        }
     }
 }

@@ -44,7 +44,7 @@ namespace ERP.Core.ViewModels
                     // selection.
                     _productionQualitiesSearchListViewModel = new QualitiesSearchListViewModel(Model.Entity?.ProductionQualityId ?? 0, Window);
                     // Only production qualities of type 2 can be picked as the production quality.
-                    _productionQualitiesSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.IsProductionQuality && x.Type == 2);
+                    _productionQualitiesSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.IsProductionQuality && x.Type == (QualityType)2);
                 }
 
                 return _productionQualitiesSearchListViewModel;

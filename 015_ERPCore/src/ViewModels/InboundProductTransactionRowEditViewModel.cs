@@ -626,7 +626,7 @@ namespace ERP.Core.ViewModels
                 if (Model.Entity.ProductTransactionRowPallets.Count > 0)
                 {
                     Model.AssignDepositLocationId = false;
-                    Model.DepositLocationId = Model.Entity.ProductTransactionRowPallets.First().Pallet.DepositLocationId;
+                    Model.DepositLocationId = Model.Entity.ProductTransactionRowPallets.First().Pallet.DepositLocationId.GetValueOrDefault();
                 }
             }
 

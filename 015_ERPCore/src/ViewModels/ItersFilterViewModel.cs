@@ -22,15 +22,15 @@ namespace ERP.Core.ViewModels
             this.FilterableFields = new List<FilterableField<Iter>>()
             {
                 new FilterableField<Iter>(
-                    filterableExpression: iter => iter.Code.Contains(this.MixedFilterString),
-                    header: App.Resources.GetByKey("Entities.Default.Properties.Code.Label"),
-                    isOnMixedFilter: true,
-                    isOnAdvancedFilter: false),
+                    iter => iter.Code.Contains(this.MixedFilterString),
+                    App.Resources.GetByKey("Entities.Default.Properties.Code.Label"),
+                    true,
+                    false),
                  new FilterableField<Iter>(
-                    filterableExpression: iter => iter.Description.Contains(this.MixedFilterString),
-                    header: App.Resources.GetByKey("Entities.Default.Properties.Description.Label"),
-                    isOnMixedFilter: true,
-                    isOnAdvancedFilter: false),
+                    iter => iter.Description.Contains(this.MixedFilterString),
+                    App.Resources.GetByKey("Entities.Default.Properties.Description.Label"),
+                    true,
+                    false),
             };
         }
 

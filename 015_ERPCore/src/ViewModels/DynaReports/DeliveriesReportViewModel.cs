@@ -851,7 +851,7 @@ namespace ERP.Core.ViewModels.DynaReports
                     var anyItemChecked = DestinationModels.Any(x => (x as SupplierPlantModel).IsChecked);
                     if (anyItemChecked)
                     {
-                        IEnumerable<int> supplierplantsIds = DestinationModels.Where(x => (x as SupplierPlantModel).IsChecked).Select(x => (x as SupplierPlantModel).Entity.PlantId);
+                        IEnumerable<int> supplierplantsIds = DestinationModels.Where(x => (x as SupplierPlantModel).IsChecked).Select(x => (x as SupplierPlantModel).Entity.PlantId.GetValueOrDefault());
                         string parametros = string.Empty;
                         foreach (var supplierplantsId in supplierplantsIds)
                         {

@@ -1,9 +1,7 @@
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.InvoiceRows;
-using ERP.Core.Utils.Messages;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Documents;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
 using System.Data.Entity;
@@ -69,6 +67,10 @@ namespace ERP.Core.ViewModels.InvoiceRows
         public override bool CanAdd(object param)
         {
             return false;
+        }
+
+        public override void Add(object param)
+        {
         }
         #endregion
     }

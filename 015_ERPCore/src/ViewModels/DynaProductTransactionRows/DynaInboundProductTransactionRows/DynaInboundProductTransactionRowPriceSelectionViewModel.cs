@@ -112,7 +112,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
             if (entity is PurchaseCatalogRow purchaseCatalogRow)
             {
                 Price = purchaseCatalogRow.ValuePerUnit.GetValueOrDefault();
-                MeasureUnitId = purchaseCatalogRow.PurchaseCatalog.MeasureUnitId;
+                MeasureUnitId = purchaseCatalogRow.PurchaseCatalog.MeasureUnitId.GetValueOrDefault();
             }
             if (entity is ProductTransactionRow productTransactionRows)
             {
@@ -121,8 +121,8 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
             }
             if (entity is PurchaseOrderRow purchaseOrderRow)
             {
-                Price = purchaseOrderRow.InvoiceValuePerUnit;
-                MeasureUnitId = purchaseOrderRow.InvoiceMeasureUnitId;
+                Price = purchaseOrderRow.InvoiceValuePerUnit.GetValueOrDefault();
+                MeasureUnitId = purchaseOrderRow.InvoiceMeasureUnitId.GetValueOrDefault();
             }
 
             ((System.Windows.Window)Window).Close();

@@ -21,7 +21,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTran
 {
     public partial class DynaOutboundProductTransactionRowAddViewModel : BaseAddViewModel<DynaOutboundProductTransactionRowModel, ProductTransactionRow>
     {
-        private void _setAdvanceDocument(decimal quantity, decimal? advanceInvoicePercentage, decimal price, Product product, Customer customer, decimal rowDiscount1, decimal rowDiscount2, decimal priceDiscount, int carriageTypeId, int transportTypeId, int paymentMethodId, int deadlineId, int currencyId, int? salesAgentId, int? salesAgent2Id, decimal discount1, decimal discount2, int? vatId, List<Charge> charges)
+        private void _setAdvanceDocument(decimal quantity, decimal? advanceInvoicePercentage, decimal price, Product product, Customer customer, decimal rowDiscount1, decimal rowDiscount2, decimal? priceDiscount, int? carriageTypeId, int? transportTypeId, int? paymentMethodId, int? deadlineId, int? currencyId, int? salesAgentId, int? salesAgent2Id, decimal discount1, decimal discount2, int? vatId, List<Charge> charges)
         {
             var determinateQuantityForInvoiceQuantity = 1;
 

@@ -1,6 +1,9 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.UserControls.DynaOutboundProductTransactionRows;
+using ERP.Core.UserControls.DynaProductTransactionRows;
+using ERP.Core.UserControls.ProductTransactionRowPackingLists;
 using ERP.Core.UserControls.ProductBomsRecap;
 using ERP.Core.ViewModels.ProductBomsRecap;
 using ERP.Database;
@@ -163,6 +166,123 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTran
             });
 
             await signal.WaitAsync();
+        }
+
+        /// <summary>
+        /// Related products can be picked only from a production order row and only while no
+        /// pallets exist.
+        /// </summary>
+        public bool CanOpenProductionOrderRowRelatedProducts()
+        {
+            return !Model.Entity.ProductionOrderRowId.IsNullOrZero() && !AreThereRelatedPallets;
+        }
+
+        /// <summary>
+        /// Opens the products related to the production order row; the chosen one becomes the
+        /// row's product.
+        /// </summary>
+        public void OpenProductionOrderRowRelatedProducts()
+        {
+            var advancedSearch = new ProductionOrderRowProductsPicker(Model.Entity.ProductionOrderRowId.GetValueOrDefault(), DbContext);
+            Child window = new(advancedSearch)
+            {
+                contentControl =
+                {
+                    DataContext = this
+                },
+                ShowMaxRestoreButton = false,
+                WindowStartupLocation = WindowStartupLocation.CenterScreen,
+                WindowState = WindowState.Normal
+            };
+            WindowsManager.OpenWindowDialogNoDispose(window, "Entities.ProductionOrderRowProductsPicker.Title.Label", () =>
+            {
+                var product = (advancedSearch.DataContext as ProductionOrderRowProductsPickerViewModel).SelectedModel;
+                if (product != null)
+                {
+                    ProductGroupId = null;
+                    Model.Entity.ProductCategoryId = null;
+                    ProductId = product.Entity.Id;
+                    ProductGroupId = DbContext.Products.First(x => x.Id == Model.Entity.ProductId).ProductGroupId;
+                    RefreshProductGroupsProductCategoriesViewModel();
+                }
+            });
+        }
+
+        /// <summary>
+        /// Gets if the price selection can be seen: a customer's sales order movement whose row has
+        /// a product and no delivery.
+        /// </summary>
+        public bool CanSeePriceSelection => Model.OutboundProductTransactionModel.TransactionTypeModel.IsAccountTypeIdCustomer && Model.OutboundProductTransactionModel.TransactionTypeModel.IsReferenceIdSalesOrder && Model.Entity.DeliveryId.IsNullOrZero() && !((int?)Model.Entity.ProductId).IsNullOrZero();
+
+        public bool CanOpenPriceSelection()
+        {
+            NotifyPropertyChanged(nameof(CanSeePriceSelection));
+            return CanSeePriceSelection;
+        }
+
+        /// <summary>
+        /// Opens the price selection; the chosen price is copied back when it closes.
+        /// </summary>
+        public void OpenPriceSelection()
+        {
+            var productTransactionRowPriceSelection = new ProductTransactionRowPriceSelectionViewModel(Model.Entity);
+            var window = new Child(new ProductTransactionRowPriceSelection() { DataContext = productTransactionRowPriceSelection }) { SizeToContent = SizeToContent.WidthAndHeight };
+            WindowsManager.OpenWindowDialog(window, Window, "Orders.PriceSelection.Title.Label", () =>
+            {
+                Model.ValuePerUnit = productTransactionRowPriceSelection.Price;
+            });
+        }
+
+        public bool CanOpenPackingListSelection() => true;
+
+        public void OpenPackingListSelection()
+        {
+            var window = new Child(new ProductTransactionRowPackingListsInnerEditableList { DataContext = ProductTransactionRowPackingListInnerEditableListViewModel })
+            {
+                SizeToContent = SizeToContent.WidthAndHeight,
+                WindowStartupLocation = WindowStartupLocation.CenterScreen,
+                ShowMaxRestoreButton = false,
+                WindowState = WindowState.Normal,
+                MinHeight = 400d
+            };
+            (window.DataContext as Base.BaseViewModel).Window = window;
+            WindowsManager.OpenWindowDialog(window, Window, "Boms.TabControls.FinishedGood.Pallets.Label", PackingListChanged);
+        }
+
+        /// <summary>
+        /// Updates Quantity and UdcNumber from the row's packing lists.
+        /// </summary>
+        public void PackingListChanged()
+        {
+            MainQuantity = Model.Entity.ProductTransactionRowPackingLists.Where(x => !x.IsDeleted).Select(x => x.PalletQuantity * x.UdcNumber).DefaultIfEmpty(0).Sum();
+            Model.Entity.UdcNumber = Model.Entity.ProductTransactionRowPackingLists.Where(x => !x.IsDeleted).Select(x => x.UdcNumber).DefaultIfEmpty(0).Sum();
+        }
+
+        /// <summary>
+        /// Whether the delivery's sales order row has open charges of this movement's transaction
+        /// type (the ones the charges window lists).
+        /// </summary>
+        public bool CanOpenCharges()
+        {
+            int? salesOrderRowId = Model.Delivery?.SalesOrderRowId;
+            int transactionTypeId = Model.OutboundProductTransactionModel.Entity.TransactionTypeId;
+            return !salesOrderRowId.IsNullOrZero() && DbContext.Charges.Any(x => x.SalesOrderRowId == salesOrderRowId && x.TransactionTypeId == transactionTypeId && !x.IsClosed && !x.IsDeleted);
+        }
+
+        /// <summary>
+        /// Opens the open charges of the delivery's sales order row; the ticked ones become rows of
+        /// the movement.
+        /// </summary>
+        public void OpenChargesPicker()
+        {
+            var window = new Child(new OutboundProductTransactionRowCharges(Model, DbContext))
+            {
+                SizeToContent = SizeToContent.WidthAndHeight,
+                WindowStartupLocation = WindowStartupLocation.CenterScreen,
+                ShowMaxRestoreButton = false,
+                WindowState = WindowState.Normal
+            };
+            WindowsManager.OpenWindowDialog(window, Window, "Entities.QuoteRows.Properties.ChargesAvailable.Label");
         }
     }
 }

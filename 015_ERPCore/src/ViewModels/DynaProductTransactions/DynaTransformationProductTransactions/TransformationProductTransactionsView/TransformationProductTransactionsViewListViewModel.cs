@@ -29,7 +29,7 @@ using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Utilities.ExceptionExtensions;
+using static ERP.Domain.Utilities.ExceptionExtensions;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Helpers;
 
@@ -251,7 +251,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductT
 
             // Editing is allowed for any selected item. Locks are checked when the window opens,
             // through CanOpen. This line only refreshes the IsLocked binding.
-            NotifyPropertyChanged(nameof(IsLocked));
+            NotifyPropertyChanged(nameof(TransformationProductTransactionItem.IsLocked));
             return true;
         }
 
