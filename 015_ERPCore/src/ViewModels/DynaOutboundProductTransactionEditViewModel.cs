@@ -294,8 +294,8 @@ namespace ERP.Core.ViewModels
 				// This is true only outside tray assembly mode, and only for the free product or
 				// collect action types. The HasValue check rules out types with no action set.
 				return Model.TransactionTypeModel.Entity.TrayAssemblyActionType.HasValue && !Domain.Helpers.TrayAssemblyHelper.IsTrayAssembly &&
-				(Model.TransactionTypeModel.Entity.TrayAssemblyActionType == TrayAssemblyActionsTypes.TrayAssemblyFreeProduct ||
-				Model.TransactionTypeModel.Entity.TrayAssemblyActionType == TrayAssemblyActionsTypes.TrayAssemblyCollect);
+				(Model.TransactionTypeModel.Entity.TrayAssemblyActionType == (int)TrayAssemblyActionType.TrayAssemblyFreeProduct ||
+				Model.TransactionTypeModel.Entity.TrayAssemblyActionType == (int)TrayAssemblyActionType.TrayAssemblyCollect);
 			}
 		}
 		public SuppliersSearchListViewModel AuthorSuppliersSearchListViewModel

@@ -1,4 +1,4 @@
-using ERP.Core.Helpers;
+using AlarmStockHelper = ERP.Core.Helpers.AlarmStockHelper;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

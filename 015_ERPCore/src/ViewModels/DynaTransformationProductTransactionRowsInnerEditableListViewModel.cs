@@ -627,8 +627,8 @@ namespace ERP.Core.ViewModels
 
         public override DynaTransformationProductTransactionRowModel ModelBuilder(ProductTransactionRow entity)
         {
-            // Each row model is tied to the parent transaction model.
-            return new DynaTransformationProductTransactionRowModel(TransformationProductTransactionModel, entity);
+            // The row model reaches its document through the entity's ProductTransaction.
+            return new DynaTransformationProductTransactionRowModel(entity);
         }
     }
 }

@@ -1,3 +1,4 @@
+using MachineHelper = ERP.Core.Helpers.MachineHelper;
 using DynaConnect.WebOrd.Requests.Orders;
 using ERP.Database;
 using ERP.Domain;

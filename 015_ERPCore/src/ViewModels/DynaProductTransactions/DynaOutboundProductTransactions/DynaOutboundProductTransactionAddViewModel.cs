@@ -311,8 +311,8 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                 // type with no assembly action type always hides it.
                 if (Model.TransactionTypeModel.Entity.TrayAssemblyActionType != null && !ERP.Domain.Helpers.TrayAssemblyHelper.IsTrayAssembly)
                 {
-                    if (Model.TransactionTypeModel.Entity.TrayAssemblyActionType == (int)TrayAssemblyActionTypeEnum.RawOutbound ||
-                        Model.TransactionTypeModel.Entity.TrayAssemblyActionType == (int)TrayAssemblyActionTypeEnum.RawStockIn) 
+                    if (Model.TransactionTypeModel.Entity.TrayAssemblyActionType == (int)TrayAssemblyActionType.RawOutbound ||
+                        Model.TransactionTypeModel.Entity.TrayAssemblyActionType == (int)TrayAssemblyActionType.RawStockIn) 
                     { 
                         return true;
                     }
