@@ -283,7 +283,7 @@ namespace ERP.Core.ViewModels.TripPlannings
         /// and "+=" without checking for missing keys. A duplicate deposit code in
         /// availableDeposits makes Add throw.
         /// </summary>
-        public DeliveryItemWrapper(DeliveryItem deliveryItem, ObservableCollection<Deposit> availableDeposits, Func<GoogleMapsViewModel> getMapViewModel)
+        public DeliveryItemWrapper(DeliveryItem deliveryItem, ObservableCollection<Deposit> availableDeposits, Func<GoogleMapsViewModel> getMapViewModel = null)
         {
             GetMapViewModel = getMapViewModel;
             DeliveryItem = deliveryItem;
@@ -608,6 +608,10 @@ namespace ERP.Core.ViewModels.TripPlannings
         /// </summary>
         private async Task _manageMap()
         {
+            // Lists shown without a map hand no map view model.
+            if (GetMapViewModel == null)
+                return;
+
             if (IsSelected)
             {
                 await GetMapViewModel().AddMarker(DeliveryItem);
