@@ -379,7 +379,7 @@ namespace ERP.Core.ViewModels
                         WindowsManager.OpenWindow(editWindow, "SalesCatalogRows.SalesCatalogRowEdit.Title.Label");
                         break;
                     }
-                case EditOption.Massive:
+                case EditOption.MassiveEdit:
                     {
                         // This context is disposed as soon as the window has been opened, and it
                         // is not passed to the window.

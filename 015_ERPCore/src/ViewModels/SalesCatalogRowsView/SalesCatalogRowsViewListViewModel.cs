@@ -327,7 +327,7 @@ namespace ERP.Core.ViewModels.SalesCatalogRowsView
                         }
                     case "MassiveAdd":
                         {
-                            var childWindow = new Child(new SalesCatalogRowMassiveEdit())
+                            var childWindow = new Child(new SalesCatalogRowMassiveEdit(null))
                             {
 
                                 WindowStartupLocation = WindowStartupLocation.CenterScreen,
@@ -341,7 +341,7 @@ namespace ERP.Core.ViewModels.SalesCatalogRowsView
             }
         }
         /// <summary>
-        /// Lets the user choose between the massive editor on one row (Option1) and the single-row
+        /// Lets the user choose between the massive editor on one row and the single-row
         /// editor (any other choice).
         /// </summary>
         public override async void Edit(SalesCatalogRowItem item)
@@ -349,7 +349,7 @@ namespace ERP.Core.ViewModels.SalesCatalogRowsView
             var editOption = await DialogsManager.SingleOrMassiveEdit(CurrentWindow);
             switch (editOption)
             {
-                case EditOption.Option1:
+                case EditOption.MassiveEdit:
                     {
                         // The context and model are disposed as soon as OpenWindow returns, so the
                         // edit window keeps using them only as long as OpenWindow blocks until it
