@@ -14,6 +14,7 @@ using ERP.Database.DynaSearchs;
 using ERP.Domain.Components;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Estimates;
+using EstimateHub = ERP.Core.UserControls.Estimates.EstimateHub;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
 using System;

@@ -1,6 +1,7 @@
 namespace ERP.Core.ViewModels
 {
     using System;
+    using ERP.Core.Helpers;
     using System.Collections.Generic;
     using System.Data.Entity;
     using System.Diagnostics;

@@ -766,7 +766,7 @@ public class PurchaseRequestBulkEditViewModel : BaseViewModel
     public PurchaseRequestBulkEditViewModel(string sessionHash, bool isConsume = false) : base(true)
     {
         IsConsume = isConsume;
-        var requestMade = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:" + nameof(RequirementsStatusModel.RequestMade));
+        var requestMade = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:RequestMade");
         var erpPurchaseRequests = DbContext.PurchaseRequests.Where(x => !x.IsDeleted && x.SessionHash == sessionHash && x.StatusId == requestMade).ToList();
 
         if (erpPurchaseRequests != null && erpPurchaseRequests.Any())
@@ -847,7 +847,7 @@ public class PurchaseRequestBulkEditViewModel : BaseViewModel
         purchaseRequest.Type = HeaderModel.Entity.Type;
         purchaseRequest.MachineSectionId = HeaderModel.Entity.MachineSectionId;
         purchaseRequest.ApplicantUserId = SessionHandler.CurrentSession.UserId;
-        purchaseRequest.StatusId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:" + nameof(RequirementsStatusModel.RequestMade));
+        purchaseRequest.StatusId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:RequestMade");
         purchaseRequest.PurchaseOrderReasonId = HeaderModel.Entity.PurchaseOrderReasonId;
         // A separate context is used for the supplier lookup so the shared DbContext is not
         // touched while building the row.

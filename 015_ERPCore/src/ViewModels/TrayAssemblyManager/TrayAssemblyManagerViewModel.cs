@@ -170,7 +170,7 @@ namespace ERP.Core.ViewModels.TrayAssemblyManager
             List<BomObjectModel> productTransactions = await Api.TryGetManyBoms();
             // Last() throws when the hub returns no BOMs, and the stored BOM opens for editing
             // only if it received a database Id.
-            Bom result = productTransactions.Last().Store();
+            Bom result = BomMelsaNexParser.Store(productTransactions.Last());
 
             if (result !=null && result.Id != 0)
             {
@@ -186,7 +186,7 @@ namespace ERP.Core.ViewModels.TrayAssemblyManager
         {
             List<OrderObjectModel> productTransactions = await Api.TryGetManyOrders();
             // As with BOMs, an empty order list makes Last() throw.
-            Order result = productTransactions.Last().Store();
+            Order result = OrderMelsaNexParser.Store(productTransactions.Last());
 
             if (result != null && result.Id != 0)
             {
@@ -236,11 +236,11 @@ namespace ERP.Core.ViewModels.TrayAssemblyManager
                         // Each row is linked to the production order row with the same row number
                         // and order document number, then its delivery is cleared; First() throws
                         // when no such row exists.
-                        row.productionOrderRow = dbContext.ProductionOrderRows.Where(x => x.RowNumber == row.delivery.salesOrderRow.rowNumber && x.Order.DocumentNumber == row.delivery.salesOrderRow.order.documentNumber).First().Encode();
+                        row.productionOrderRow = ProductionOrderRowMelsaNexParser.Encode(dbContext.ProductionOrderRows.Where(x => x.RowNumber == row.delivery.salesOrderRow.rowNumber && x.Order.DocumentNumber == row.delivery.salesOrderRow.order.documentNumber).First());
                         row.delivery = null;
                     }
 
-                    ProductTransaction result = productTransactionModel.Store();
+                    ProductTransaction result = ProductTransactionMelsaNexParser.Store(productTransactionModel);
 
                     productTransactions = await Api.TryGetManyProductTransactions();
                     productTransactionModel = productTransactions.First();
@@ -248,7 +248,7 @@ namespace ERP.Core.ViewModels.TrayAssemblyManager
                     transactionTypeCode = "1D";
                     transactionType = dbContext.TransactionTypes.Where(x => x.Code == transactionTypeCode).FirstOrDefault();
                     productTransactionModel.transactionType = TransactionTypeMelsaNexParser.Encode(transactionType);
-                    ProductTransaction result2 = productTransactionModel.Store();
+                    ProductTransaction result2 = ProductTransactionMelsaNexParser.Store(productTransactionModel);
 
                     // Both edit windows open only when the first stored transaction received an
                     // Id; the second result is not checked.
@@ -267,7 +267,7 @@ namespace ERP.Core.ViewModels.TrayAssemblyManager
                 productTransactionModel = productTransactions.First();
 
 
-                ProductTransaction result = productTransactionModel.Store();
+                ProductTransaction result = ProductTransactionMelsaNexParser.Store(productTransactionModel);
 
                 if (result!=null && result.Id != 0)
                 {

@@ -1,3 +1,4 @@
+using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
