@@ -333,7 +333,7 @@ namespace ERP.Core.ViewModels.QualitiesView
                         var userId = SessionHandler.CurrentSession?.UserId ?? 0;
                         var userSecureField = erpDbContext.UserSecureFields
                             .Where(x => x.UserId == userId && !x.IsDeleted && !x.IsVisible &&
-                                        x.SecureField.Name == nameof(SecureFieldKeys.QualitiesMinimumM2Prices))
+                                        x.SecureField.Name == "QualitiesMinimumM2Prices")
                             .FirstOrDefault();
                         // A matching record hides the prices only when the list is opened in a
                         // view; outside a view, or with no record, visibility is granted.
