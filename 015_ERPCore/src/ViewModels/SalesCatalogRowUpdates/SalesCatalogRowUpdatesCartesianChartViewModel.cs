@@ -14,7 +14,10 @@ namespace ERP.Core.ViewModels.SalesCatalogRowUpdates
     /// </summary>
     public class SalesCatalogRowUpdatesCartesianChartViewModel : BaseViewModel
     {
-        private readonly ObservableCollection<SalesCatalogRowUpdateItem> _salesCatalogRowUpdateItems;
+        /// <summary>
+        /// The updates shown (the screen's list).
+        /// </summary>
+        public ObservableCollection<SalesCatalogRowUpdateItem> SalesCatalogRowUpdateItems { get; }
 
         public int? ProductId { get; set; }
 
@@ -34,7 +37,7 @@ namespace ERP.Core.ViewModels.SalesCatalogRowUpdates
 
         public SalesCatalogRowUpdatesCartesianChartViewModel(ObservableCollection<SalesCatalogRowUpdateItem> salesCatalogRowUpdateItems, int? productId) : base(true)
         {
-            _salesCatalogRowUpdateItems = salesCatalogRowUpdateItems;
+            SalesCatalogRowUpdateItems = salesCatalogRowUpdateItems;
             ProductId = productId;
             PopulateData();
         }
@@ -44,7 +47,7 @@ namespace ERP.Core.ViewModels.SalesCatalogRowUpdates
         /// </summary>
         public void PopulateData()
         {
-            var points = _salesCatalogRowUpdateItems
+            var points = SalesCatalogRowUpdateItems
                 .OrderBy(x => x.Date)
                 .SelectMany(x => x.SalesCatalogRowUpdateRowItems
                                   .Where(r => ProductId.HasValue && r.SalesCatalogRow?.ProductId == ProductId)
