@@ -462,9 +462,9 @@ namespace ERP.Core.ViewModels.Quotes
 							SalesCatalogRow = x,
 							SalesCatalogRowLots = x.SalesCatalogRowLots.Select(y => new SalesCatalogRowlotListItem
 							{
-								Quantity = y.Quantity,
-								Price = y.Price,
-								CurrencyId = x.CurrencyId,
+								Quantity = y.Quantity.GetValueOrDefault(),
+								Price = y.Price.GetValueOrDefault(),
+								CurrencyId = x.CurrencyId.GetValueOrDefault(),
 								ProductId = x.ProductId
 							}).ToList(),
 						}).ToList();

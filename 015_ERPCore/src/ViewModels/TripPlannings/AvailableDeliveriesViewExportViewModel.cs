@@ -25,7 +25,7 @@ namespace ERP.Core.ViewModels.TripPlannings
         /// columns iterate it, and a null collection throws there. The user's saved field choices
         /// are loaded last, once every field exists.
         /// </summary>
-        public AvailableDeliveriesViewExportViewModel(ObservableCollection<DeliveryItemWrapper> itemsCollection, ObservableCollection<Deposit> deposits)
+        public AvailableDeliveriesViewExportViewModel(ObservableCollection<DeliveryItemWrapper> itemsCollection, ObservableCollection<Deposit> deposits) : base(itemsCollection)
         {
             Deposits = deposits;
             LoadExportableFields();
@@ -99,7 +99,7 @@ namespace ERP.Core.ViewModels.TripPlannings
                 new BaseViewExportableField<DeliveryItemWrapper>(global::ERP.Core.Properties.Resources.Views_MainWindow_Menu_Items_PurchaseOrderSubContractorWorks_Text, x => x.DeliveryItem.OrderedSubcontractorMaterialString, 53),
                 new BaseViewExportableField<DeliveryItemWrapper>(global::ERP.Core.Properties.Resources.Entities_ProductionOrderRow_Properties_ArrivedFromSubcontractor_Label, x => x.DeliveryItem.ArrivedSubcontractorMaterialString, 54),
                 new BaseViewExportableField<DeliveryItemWrapper>(global::ERP.Core.Properties.Resources.Default_Tooltips_Notes_Text, x => x.DeliveryItem.AllNotes, 55),
-                new BaseViewExportableField<DeliveryItemWrapper>($"{global::ERP.Core.Properties.Resources.Views_MainWindow_Menu_Items_Routings_Text} ({global::ERP.Core.Properties.Resources.Default_Messages_Missing_Label})", x => x.DeliveryItem.MissingRoutingCycleString, 56),
+                new BaseViewExportableField<DeliveryItemWrapper>($"{(global::ERP.Core.Properties.Resources.Views_MainWindow_Menu_Items_Routings_Text)} ({(global::ERP.Core.Properties.Resources.Default_Messages_Missing_Label)})", x => x.DeliveryItem.MissingRoutingCycleString, 56),
                 new BaseViewExportableField<DeliveryItemWrapper>(global::ERP.Core.Properties.Resources.Entities_Delivery_Properties_CallOffReference_Label, x => x.DeliveryItem.CallOffReference, 57),
             };
 
@@ -132,32 +132,38 @@ namespace ERP.Core.ViewModels.TripPlannings
         /// </summary>
         private void _buildStocksColums(int index)
         {
-            // Bound by property path rather than a lambda. The value comes from the Stocks indexer
-            // under the "All" key, so each wrapper's Stocks must contain that key.
+            // The value comes from the Stocks indexer under the "All" key, so each wrapper's Stocks
+            // must contain that key.
             ExportableFields.Add(new BaseViewExportableField<DeliveryItemWrapper>(
                     global::ERP.Core.Properties.Resources.Entities_ProductValues_Properties_Stock_Label,
-                    "Stocks[\"All\"]",
-                    "D_All",
+                    _stockValue(nameof(DeliveryItemWrapper.Stocks), "All"),
                     index++));
 
             foreach (Deposit deposit in Deposits)
             {
-                // The indexer key is the raw deposit code. The field name drops hyphens, so code
-                // "A-01" gives "D_A01" while the value is still read from Stocks["A-01"].
+                // The indexer key is the raw deposit code: code "A-01" is read from Stocks["A-01"].
                 ExportableFields.Add(new BaseViewExportableField<DeliveryItemWrapper>(
                     deposit.Description,
-                    "Stocks[\"" + deposit.Code + "\"]",
-                    "D_" + deposit.Code.Replace("-", string.Empty),
+                    _stockValue(nameof(DeliveryItemWrapper.Stocks), deposit.Code),
                     index++));
 
-                // Same deposit read from UdcStocks, with the header suffixed " Udc" and the name
-                // prefixed "Udc_" to keep it apart from the plain stock column.
+                // Same deposit read from UdcStocks, with the header suffixed " Udc".
                 ExportableFields.Add(new BaseViewExportableField<DeliveryItemWrapper>(
                     deposit.Description + " Udc",
-                    "UdcStocks[\"" + deposit.Code + "\"]",
-                    "Udc_D_" + deposit.Code.Replace("-", string.Empty),
+                    _stockValue(nameof(DeliveryItemWrapper.UdcStocks), deposit.Code),
                     index++));
             }
+        }
+
+        /// <summary>
+        /// The value of one key of a stock dictionary of the row (x => x.Stocks["A-01"]), built with
+        /// the key as a constant so each column keeps a name of its own.
+        /// </summary>
+        private static System.Linq.Expressions.Expression<System.Func<DeliveryItemWrapper, object>> _stockValue(string dictionaryName, string key)
+        {
+            var row = System.Linq.Expressions.Expression.Parameter(typeof(DeliveryItemWrapper), "x");
+            var value = System.Linq.Expressions.Expression.Property(System.Linq.Expressions.Expression.Property(row, dictionaryName), "Item", System.Linq.Expressions.Expression.Constant(key));
+            return System.Linq.Expressions.Expression.Lambda<System.Func<DeliveryItemWrapper, object>>(System.Linq.Expressions.Expression.Convert(value, typeof(object)), row);
         }
         /// <summary>
         /// Decides whether Price and the row total are exported. A user-level record for
@@ -179,7 +185,7 @@ namespace ERP.Core.ViewModels.TripPlannings
                     // Soft-deleted records are ignored. If several active records match,
                     // FirstOrDefault takes whichever the database returns first.
                     UserSecureField userSecureField = context.UserSecureFields.Include(nameof(SecureField)).Where(x =>
-                        x.SecureField.Name == nameof(EntityDataModelProvider.TotalShippingAmount)
+                        x.SecureField.Name == "TotalShippingAmount"
                         && x.UserId == userId
                         && !x.IsDeleted).FirstOrDefault();
 
@@ -202,7 +208,7 @@ namespace ERP.Core.ViewModels.TripPlannings
                         if (!roleId.IsNullOrZero())
                         {
                             UserSecureField userRoleSecureField = context.UserSecureFields.Include(nameof(SecureField)).Where(x =>
-                                x.SecureField.Name == nameof(EntityDataModelProvider.TotalShippingAmount)
+                                x.SecureField.Name == "TotalShippingAmount"
                                 && x.RoleId == roleId
                                 && !x.IsDeleted).FirstOrDefault();
 
