@@ -386,7 +386,7 @@ namespace ERP.Core.ViewModels
             window.SetStaticDimensions(500, 600);
             // The callback runs when the dialog closes and refreshes HasValues, because the
             // dimension fields do not raise it themselves.
-            UserControls.ApplicationFunctionalities.WindowsManager.OpenWindowDialog(window, "BomsAdvancedFilter.Bom.FinderByDimensions.Label", () =>
+            UserControls.ApplicationFunctionalities.WindowsManager.OpenWindowDialog(window, Window, "BomsAdvancedFilter.Bom.FinderByDimensions.Label", () =>
             {
                 NotifyPropertyChanged("HasValues");
             });

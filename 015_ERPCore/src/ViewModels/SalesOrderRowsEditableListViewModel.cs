@@ -69,7 +69,7 @@ namespace ERP.Core.ViewModels
                     // The wiring runs only once, when _filterModel is first built. Any model
                     // assigned through the setters gets no handlers and no callback.
                     BaseFilterModel.PropertyChanged += OnPropertyChanged;
-                    _filterModel = BaseFilterModel.FilterModel;
+                    _filterModel = BaseFilterModel;
                     _filterModel.Entity.PropertyChanged += OnPropertyChanged;
                     _filterModel.OnFilterCallback = new Action(() => { Filter(); });
                 }
@@ -119,7 +119,7 @@ namespace ERP.Core.ViewModels
             queryBuilder.DefaultWhereExpressions.Add((entity) => true);
             // 15 and 7 are passed to the paginator as given. Rows are ordered by RowNumber,
             // ascending, with sort priority 0.
-            Paginator = new Domain.Components.Paginator.Paginator<SalesOrderRow>(queryBuilder, 15, 7, new Domain.Components.Sorter.Sorter<SalesOrderRow>(new System.Collections.Generic.List<Domain.Components.Sorter.SortableField<SalesOrderRow>>() { new Domain.Components.Sorter.SortableField<SalesOrderRow>((entity) => entity.RowNumber, Domain.Entities.Enums.SortType.Ascending, 0) }));
+            Paginator = new Domain.Components.Paginator.Paginator<SalesOrderRow>(queryBuilder, 15, 7, new Domain.Components.Sorter.Sorter<SalesOrderRow>(new System.Collections.Generic.List<Domain.Components.Sorter.SortableField<SalesOrderRow>>() { new Domain.Components.Sorter.SortableField<SalesOrderRow>((entity) => entity.RowNumber, Domain.Components.Sorter.SortDirection.Ascending, 0) }));
         }
 
         private void OnViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -200,7 +200,7 @@ namespace ERP.Core.ViewModels
             }
 
             // With no criteria set, page stays null and the call is passed no explicit page.
-            BuildListAsync((SalesOrderOrderRow) => { return new SalesOrderRowModel(SalesOrderOrderRow); }, page, wheres: wheres);
+            BuildListAsync((SalesOrderOrderRow) => { return new SalesOrderRowModel(SalesOrderOrderRow); }, page, whereExpressions: wheres);
         }
 
         public override void ChangePage(Domain.Components.Paginator.Page page)
@@ -228,7 +228,7 @@ namespace ERP.Core.ViewModels
 
             if (separatedParams[0] is SalesOrderRowModel)
             {
-                Deliveries deliveries = new Deliveries();
+                var deliveries = new UserControls.Orders.Add.Sales.SalesOrderRows.Good.Deliveries();
                 deliveries.DataContext = new SalesOrderRowsInnerViewModel(
                     (SalesOrderRowModel)separatedParams[0],
                     true

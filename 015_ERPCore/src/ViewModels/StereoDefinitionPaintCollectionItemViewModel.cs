@@ -19,7 +19,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Used both for the query restriction and for the check after an add, so the
                     // list and the auto-selection agree on what counts as a paint.
-                    var paintProductTypeId = ComboBoxItems.ProductGroupProductTypes.Paint;
+                    var paintProductTypeId = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.Paint;
 
                     // Created on first access and then reused, so the handlers below are attached
                     // only once per item.
