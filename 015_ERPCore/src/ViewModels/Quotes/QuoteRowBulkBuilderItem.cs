@@ -18,7 +18,7 @@ namespace ERP.Core.ViewModels.Quotes
         /// <summary>
         /// The quote's currency the prices are given in.
         /// </summary>
-        public int CurrencyId { get; }
+        public int? CurrencyId { get; }
 
         /// <summary>
         /// The BOM's latest estimate that is not deleted.
@@ -45,7 +45,7 @@ namespace ERP.Core.ViewModels.Quotes
             set { _price = value; NotifyPropertyChanged(); }
         }
 
-        public QuoteRowBulkBuilderItem(BomItem bomItem, int currencyId) : base(false)
+        public QuoteRowBulkBuilderItem(BomItem bomItem, int? currencyId) : base(false)
         {
             BomItem = bomItem;
             CurrencyId = currencyId;
