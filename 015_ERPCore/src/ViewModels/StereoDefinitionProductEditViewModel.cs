@@ -500,7 +500,7 @@ namespace ERP.Core.ViewModels
                     // Reading these properties may first build the lists through their lazy
                     // getters, only for them to be disposed.
                     ProductGroupsSearchListViewModel.Dispose();
-                    QualitiesSolmelioSearchListViewModel.Dispose();
+                    StereoQualitiesSearchListViewModel.Dispose();
                     CuttersSearchListViewModel.Dispose();
                 }
 
