@@ -1,6 +1,8 @@
+using ERP.Core.Helpers;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
+using ERP.Domain.Helpers;
 using FluentValidation.Results;
 using System;
 using System.Collections.Generic;
@@ -68,14 +70,50 @@ namespace ERP.Core.ViewModels
             }
         }
 
+        /// <summary>
+        /// A shipping date set here goes back to the order editor (through the rows list), which
+        /// moves the production twin.
+        /// </summary>
         public DateTime ShippingDate
         {
             get => Model.Entity.ShippingDate;
             set
             {
+                SilentShippingDate = value;
+                (SourceInnerEditableListViewModel as SalesOrderRowsInnerEditableListViewModel)?.UpdateProductionDate(this, value, true);
+            }
+        }
+
+        /// <summary>
+        /// Sets the shipping date without handing it back to the order editor (for rows the editor
+        /// itself moves).
+        /// </summary>
+        public DateTime SilentShippingDate
+        {
+            set
+            {
                 Model.Entity.ShippingDate = value;
-                NotifyPropertyChanged();
+                NotifyPropertyChanged(nameof(ShippingDate));
                 NotifyPropertyChanged(nameof(ShouldWarnDateEditor));
+            }
+        }
+
+        /// <summary>
+        /// The advance invoice row the sales row is delivered against, when one was picked.
+        /// </summary>
+        public int? AdvanceInvoiceProductTransactionRowId { get; set; }
+
+        private ShippingDateMasterErrors _shippingDateMasterErrors;
+        /// <summary>
+        /// The lead time check of the row, shown beside it.
+        /// </summary>
+        public ShippingDateMasterErrors ShippingDateMasterErrors
+        {
+            get => _shippingDateMasterErrors;
+            set
+            {
+                _shippingDateMasterErrors = value;
+                NotifyPropertyChanged();
             }
         }
 
@@ -146,6 +184,25 @@ namespace ERP.Core.ViewModels
         public void SetCollectionItemShippingDate(DateTime shippingDate)
         {
             ShippingDate = shippingDate;
+        }
+
+        /// <summary>
+        /// Takes the row's price again from the sales catalog of the order's customer (its invoice
+        /// customer when it has one) on the order date; a product without a catalog price keeps
+        /// its price.
+        /// </summary>
+        public void SetPrice()
+        {
+            Order order = (SourceInnerEditableListViewModel as SalesOrderRowsInnerEditableListViewModel)?.FatherEntity ?? Model.Entity.Order;
+            if (order == null || ProductId == 0)
+                return;
+
+            decimal price = SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(order.InvoiceCustomerId ?? order.CustomerId, null, Model.Entity.CurrencyId.GetValueOrDefault(), ProductId, Quantity, out SalesCatalogRow salesCatalogRow, order.Date, order.Date);
+            if (price != 0)
+            {
+                Model.Entity.Price = price;
+                Model.NotifyPropertyChanged(nameof(SalesOrderRow.Price));
+            }
         }
 
         #endregion
