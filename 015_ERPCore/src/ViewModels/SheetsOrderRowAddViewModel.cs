@@ -15,7 +15,7 @@ namespace ERP.Core.ViewModels
 {
     /// <summary>
     /// The editor of a new row of a sheets order, shown inside the order's rows list: the row is
-    /// set up on its order when the editor opens, saved by Save and dropped by Cancel.
+    /// set up for its order when the editor opens, put on the order by Save and dropped by Cancel.
     /// </summary>
     public class SheetsOrderRowAddViewModel : BaseViewModel
     {
@@ -94,11 +94,17 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
-        /// Saves the row with its sales row, then closes the editor.
+        /// Puts the row and its sales row on the order, saves them when the order is already
+        /// stored (a new order saves them with its header), then closes the editor.
         /// </summary>
         public void Save()
         {
-            Model.Save(DbContext);
+            if (!EditableListViewModel.FatherCollection.Contains(Model.Entity))
+                EditableListViewModel.FatherCollection.Add(Model.Entity);
+            if (!SheetsOrderModel.Entity.SalesOrderRows.Contains(Model.SalesOrderRow))
+                SheetsOrderModel.Entity.SalesOrderRows.Add(Model.SalesOrderRow);
+            if (!SheetsOrderModel.Entity.IsNew)
+                Model.Save(DbContext);
             _refreshCustomerRisk?.Invoke();
             EditableListViewModel.CurrentContent = null;
             EditableListViewModel.NotifyPropertyChanged(nameof(EditableListViewModel.ModelsList));
