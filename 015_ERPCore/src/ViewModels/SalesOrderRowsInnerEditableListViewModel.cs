@@ -77,12 +77,18 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
-        /// Adds the given row model, or a new row numbered after the last one, to the order and to
-        /// the list.
+        /// Adds the given row model, or a new row numbered after the last one with the order's
+        /// defaults, to the order and to the list.
         /// </summary>
         public override void Add(object param)
         {
-            var model = param as SalesOrderRowModel ?? ModelBuilder(new SalesOrderRow { RowNumber = NextRowNumber, ShippingDate = DateTime.Today });
+            var model = param as SalesOrderRowModel;
+            if (model == null)
+            {
+                var salesOrderRow = new SalesOrderRow { RowNumber = NextRowNumber, ShippingDate = DateTime.Today, OriginalDate = DateTime.Today };
+                SalesOrderRowModel.PopulateWithDefaults(salesOrderRow, FatherEntity);
+                model = ModelBuilder(salesOrderRow);
+            }
             if (model.Entity.RowNumber >= NextRowNumber)
                 NextRowNumber = model.Entity.RowNumber + 1;
 
