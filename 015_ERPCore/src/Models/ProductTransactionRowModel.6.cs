@@ -12,7 +12,6 @@ namespace ERP.Core.Models
     using global::ERP.Database;
     using global::ERP.Domain;
     using global::ERP.Domain.Components;
-    using global::ERP.Domain.Utilities.BasicExtensions;
     using global::ERP.Domain.Utilities.MathExtensions;
 
     public partial class ProductTransactionRowModel : BaseModel<ProductTransactionRow, IGenericTable<ITableField>>
@@ -360,7 +359,7 @@ namespace ERP.Core.Models
                     if (productTransaction != null && !productTransaction.SalesAgentId.IsNullOrZero() && !productTransaction.CustomerId.IsNullOrZero())
                     {
                         var salesOrderRow = n.Deliveries
-                            .Where(d => d.Id == Entity.DeliveryId && !d.isDeleted)
+                            .Where(d => d.Id == Entity.DeliveryId && !d.IsDeleted)
                             .Select(d => d.SalesOrderRow)
                             .Include(x => x.Product)
                             .FirstOrDefault();
