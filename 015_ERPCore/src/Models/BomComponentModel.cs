@@ -24,6 +24,49 @@ namespace ERP.Core.Models
 
         public BomComponentModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
 
+        #region Palletization of the routing step
+
+        /// <summary>
+        /// The pallet type of the component's routing step.
+        /// </summary>
+        public int? PalletTypeId
+        {
+            get => Entity.BomRouting?.PalletTypeId;
+            set
+            {
+                Entity.BomRouting.PalletTypeId = value;
+                NotifyPropertyChanged(nameof(PalletTypeId));
+            }
+        }
+
+        /// <summary>
+        /// Whether the routing step's pallets are wrapped.
+        /// </summary>
+        public bool IsPalletWrapped
+        {
+            get => Entity.BomRouting?.IsPalletWrapped ?? false;
+            set
+            {
+                Entity.BomRouting.IsPalletWrapped = value;
+                NotifyPropertyChanged(nameof(IsPalletWrapped));
+            }
+        }
+
+        /// <summary>
+        /// Whether the routing step's pallets are strapped.
+        /// </summary>
+        public bool IsPalletStrapped
+        {
+            get => Entity.BomRouting?.IsPalletStrapped ?? false;
+            set
+            {
+                Entity.BomRouting.IsPalletStrapped = value;
+                NotifyPropertyChanged(nameof(IsPalletStrapped));
+            }
+        }
+
+        #endregion
+
         #region Machine kinds
 
         private static Machine MachineOf(BomComponent bomComponent, ErpDatabaseContainer dbContext)

@@ -1,5 +1,6 @@
 using ERP.Database;
 using ERP.Domain;
+using System.Linq;
 
 namespace ERP.Core.Models
 {
@@ -34,6 +35,25 @@ namespace ERP.Core.Models
             }
 
             NotifyPropertyChanged(nameof(Entity.Coverage));
+        }
+
+        /// <summary>
+        /// Where the material's cliché is kept: the deposit location of its product (code and
+        /// description); null when it has none.
+        /// </summary>
+        public string ClicheDepositLocationName
+        {
+            get
+            {
+                if (Entity.ProductId == 0)
+                    return null;
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    var location = dbContext.Products.Where(x => x.Id == Entity.ProductId && x.DepositLocationId != null)
+                        .Select(x => new { x.DepositLocation.Code, x.DepositLocation.Description }).FirstOrDefault();
+                    return location == null ? null : $"{location.Code} - {location.Description}";
+                }
+            }
         }
     }
 }

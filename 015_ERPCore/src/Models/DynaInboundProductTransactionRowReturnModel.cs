@@ -947,6 +947,60 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
+        /// Takes a pallet off the row (as the inbound row does), dropping it from the context
+        /// when it was attached; with updateUdcNumber the row's pallet count follows.
+        /// </summary>
+        public void RemovePallet(ProductTransactionRowPallet productTransactionRowPallet, ErpDatabaseContainer dbContext, bool updateUdcNumber)
+        {
+            productTransactionRowPallet.Pallet.InboundProductTransactionRow = null;
+
+            if (dbContext.Entry(productTransactionRowPallet.Pallet).State != System.Data.Entity.EntityState.Detached)
+            {
+                dbContext.Pallets.Remove(productTransactionRowPallet.Pallet);
+            }
+
+            Entity.ProductTransactionRowPallets.Remove(productTransactionRowPallet);
+
+            if (dbContext.Entry(productTransactionRowPallet).State != System.Data.Entity.EntityState.Detached)
+            {
+                dbContext.ProductTransactionRowPallets.Remove(productTransactionRowPallet);
+            }
+
+            if (updateUdcNumber)
+            {
+                Entity.UdcNumber--;
+                NotifyPropertyChanged("UdcNumber");
+            }
+        }
+
+        /// <summary>
+        /// Makes the new labels again: the row's unsaved pallets are taken off and the quantity is
+        /// spread over the number of pallets given, each holding the quantity per pallet and the
+        /// last the rest (evenly when no quantity per pallet is given).
+        /// </summary>
+        public void GeneratePackingList(decimal mainQuantity, int udcNumber, decimal quantityPerPallet, ErpDatabaseContainer dbContext)
+        {
+            foreach (var rowPallet in Entity.ProductTransactionRowPallets.Where(x => !x.IsDeleted && x.Pallet != null && x.Pallet.IsNew).ToList())
+            {
+                RemovePallet(rowPallet, dbContext, true);
+            }
+
+            if (udcNumber <= 0 || mainQuantity == 0)
+            {
+                return;
+            }
+
+            var perPallet = quantityPerPallet > 0 ? quantityPerPallet : decimal.Round(mainQuantity / udcNumber, 2);
+            var remaining = mainQuantity;
+            for (int i = 0; i < udcNumber; i++)
+            {
+                var quantity = i == udcNumber - 1 ? remaining : System.Math.Min(perPallet, remaining);
+                AddPallet(quantity);
+                remaining -= quantity;
+            }
+        }
+
+        /// <summary>
         /// The count of the transaction's rows of the same kind; pallet movement rows count
         /// negatively, so they never collide with normal rows.
         /// </summary>

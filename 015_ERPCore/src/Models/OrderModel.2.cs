@@ -45,45 +45,45 @@ namespace ERP.Core.Models
 
         #region Liste delle righe dei fogli
 
-        private ProductionOrderRowsEditableListViewModel _sheetsProductionOrderRowsEditableListViewModel;
+        private SheetsProductionOrderRowsEditableListViewModel _sheetsProductionOrderRowsEditableListViewModel;
 
         /// <summary>
         /// The order's live production rows as the sheets order screen lists them; selecting one
         /// makes it and its sales row the current rows.
         /// </summary>
-        public ProductionOrderRowsEditableListViewModel SheetsProductionOrderRowsEditableListViewModel
+        public SheetsProductionOrderRowsEditableListViewModel SheetsProductionOrderRowsEditableListViewModel
         {
             get
             {
                 if (_sheetsProductionOrderRowsEditableListViewModel == null)
                 {
-                    _sheetsProductionOrderRowsEditableListViewModel = new ProductionOrderRowsEditableListViewModel(false)
+                    _sheetsProductionOrderRowsEditableListViewModel = new SheetsProductionOrderRowsEditableListViewModel();
+                    foreach (var productionOrderRow in Entity.ProductionOrderRows.Where(x => !x.IsDeleted).OrderBy(x => x.RowNumber))
                     {
-                        ModelsList = new System.Collections.ObjectModel.ObservableCollection<ProductionOrderRowModel>(
-                            Entity.ProductionOrderRows.Where(x => !x.IsDeleted).OrderBy(x => x.RowNumber).Select(x => new ProductionOrderRowModel(x)))
-                    };
+                        _sheetsProductionOrderRowsEditableListViewModel.ModelsList.Add(new ProductionOrderRowModel(productionOrderRow));
+                    }
                     _sheetsProductionOrderRowsEditableListViewModel.PropertyChanged += OnSheetsProductionOrderRowsEditableListViewModelPropertyChanged;
                 }
                 return _sheetsProductionOrderRowsEditableListViewModel;
             }
         }
 
-        private SalesOrderRowsEditableListViewModel _sheetsSalesOrderRowsEditableListViewModel;
+        private SheetsSalesOrderRowsEditableListViewModel _sheetsSalesOrderRowsEditableListViewModel;
 
         /// <summary>
         /// The order's live sales rows as the sheets order screen lists them.
         /// </summary>
-        public SalesOrderRowsEditableListViewModel SheetsSalesOrderRowsEditableListViewModel
+        public SheetsSalesOrderRowsEditableListViewModel SheetsSalesOrderRowsEditableListViewModel
         {
             get
             {
                 if (_sheetsSalesOrderRowsEditableListViewModel == null)
                 {
-                    _sheetsSalesOrderRowsEditableListViewModel = new SalesOrderRowsEditableListViewModel(false)
+                    _sheetsSalesOrderRowsEditableListViewModel = new SheetsSalesOrderRowsEditableListViewModel();
+                    foreach (var salesOrderRow in Entity.SalesOrderRows.Where(x => !x.IsDeleted).OrderBy(x => x.RowNumber))
                     {
-                        ModelsList = new System.Collections.ObjectModel.ObservableCollection<SalesOrderRowModel>(
-                            Entity.SalesOrderRows.Where(x => !x.IsDeleted).OrderBy(x => x.RowNumber).Select(x => new SalesOrderRowModel(x)))
-                    };
+                        _sheetsSalesOrderRowsEditableListViewModel.ModelsList.Add(new SalesOrderRowModel(salesOrderRow));
+                    }
                 }
                 return _sheetsSalesOrderRowsEditableListViewModel;
             }
