@@ -9,6 +9,11 @@ namespace ERP.Core.Models
     /// </summary>
     public class ProductionOrderRowFilterModel : BaseFilterModel<ProductionOrderRow, IGenericTable<ITableField>>
     {
+        /// <summary>
+        /// The filter model the lists filter with: this one.
+        /// </summary>
+        public ERP.Domain.Interfaces.Models.IFilterModel<ProductionOrderRow, IGenericTable<ITableField>> FilterModel => this;
+
         private System.DateTime? _startDate;
 
         private System.DateTime? _endDate;

@@ -13,6 +13,11 @@ namespace ERP.Core.Models
     /// </summary>
     public class SalesOrderRowFilterModel : BaseFilterModel<SalesOrderRow, IGenericTable<ITableField>>
     {
+        /// <summary>
+        /// The filter model the lists filter with: this one.
+        /// </summary>
+        public ERP.Domain.Interfaces.Models.IFilterModel<SalesOrderRow, IGenericTable<ITableField>> FilterModel => this;
+
         #region constructors
 
         /// <summary>
