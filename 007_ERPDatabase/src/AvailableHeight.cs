@@ -7,9 +7,9 @@ namespace ERP.Database
     /// </summary>
     public class AvailableHeight : BaseEntity
     {
-        private decimal _combinationHeight;
+        private int _combinationHeight;
 
-        public decimal CombinationHeight
+        public int CombinationHeight
         {
             get { return _combinationHeight; }
             set { SetProperty(ref _combinationHeight, value, nameof(CombinationHeight)); }

@@ -42,5 +42,40 @@ namespace ERP.Database
             get { return _type; }
             set { SetProperty(ref _type, value, nameof(Type)); }
         }
+
+        /// <summary>
+        /// Stored Type codes under the names the order rows use (the codes of ERP.Domain's
+        /// MeasureUnitTypeEnum: unit 0, metre 2, square metre 4, kilogram 7).
+        /// </summary>
+        public static class MeasureUnitType
+        {
+            public const int PIECES = 0;
+            public const int Length = 2;
+            public const int Area = 4;
+            public const int SQUAREMETER = 4;
+            public const int CONAIWEIGHT = 7;
+        }
+
+        /// <summary>
+        /// Stored Type codes under the names the purchase rows use.
+        /// </summary>
+        public static class MeasureUnitTypes
+        {
+            public const int Surface = 4;
+        }
+    }
+
+    /// <summary>
+    /// Stored MeasureUnit.Type codes under the names the screens use (the codes of ERP.Domain's
+    /// MeasureUnitTypeEnum: unit 0, square metre 4, kilogram 7).
+    /// </summary>
+    public static class MeasureUnitTypes
+    {
+        public const int Count = 0;
+        public const int Unidad = 0;
+        public const int Area = 4;
+        public const int Kg = 7;
+        public const int Weight = 7;
+        public const int ManufacturingKGConstantValue = 7;
     }
 }

@@ -17,7 +17,7 @@ namespace ERP.Database
         private int? _productId;
         private int? _stereoDefinitionCatalogId;
         private int? _subcontractorWorkId;
-        private int? _supplierId;
+        private int _supplierId;
 
         public PurchaseCatalog()
         {
@@ -78,7 +78,7 @@ namespace ERP.Database
             set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
         }
 
-        public int? SupplierId
+        public int SupplierId
         {
             get { return _supplierId; }
             set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }

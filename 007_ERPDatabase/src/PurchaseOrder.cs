@@ -12,7 +12,7 @@ namespace ERP.Database
         private int? _counterId;
         private int _currencyId;
         private int? _deadlineId;
-        private int? _depositId;
+        private int _depositId;
         private int? _destinationId;
         private decimal _discount1;
         private decimal _discount2;
@@ -21,16 +21,16 @@ namespace ERP.Database
         private int _documentNumberCounterId;
         private decimal? _exchangeRateValue;
         private bool _isSorted;
-        private int? _paymentMethodId;
+        private int _paymentMethodId;
         private int? _plantId;
         private decimal _price;
-        private int? _purchaseOrderReasonId;
+        private int _purchaseOrderReasonId;
         private int _purchaseOrderStatusId;
         private string _purchaseRequestReference;
-        private DateTime _purchaseRequestReferenceDate;
+        private DateTime? _purchaseRequestReferenceDate;
         private int? _seriesId;
         private int _stateId;
-        private int? _supplierId;
+        private int _supplierId;
         private int? _transportTypeId;
         private int _tripId;
         private int? _userId;
@@ -67,7 +67,7 @@ namespace ERP.Database
             set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }
         }
 
-        public int? DepositId
+        public int DepositId
         {
             get { return _depositId; }
             set { SetProperty(ref _depositId, value, nameof(DepositId)); }
@@ -121,7 +121,7 @@ namespace ERP.Database
             set { SetProperty(ref _isSorted, value, nameof(IsSorted)); }
         }
 
-        public int? PaymentMethodId
+        public int PaymentMethodId
         {
             get { return _paymentMethodId; }
             set { SetProperty(ref _paymentMethodId, value, nameof(PaymentMethodId)); }
@@ -139,7 +139,7 @@ namespace ERP.Database
             set { SetProperty(ref _price, value, nameof(Price)); }
         }
 
-        public int? PurchaseOrderReasonId
+        public int PurchaseOrderReasonId
         {
             get { return _purchaseOrderReasonId; }
             set { SetProperty(ref _purchaseOrderReasonId, value, nameof(PurchaseOrderReasonId)); }
@@ -157,7 +157,7 @@ namespace ERP.Database
             set { SetProperty(ref _purchaseRequestReference, value, nameof(PurchaseRequestReference)); }
         }
 
-        public DateTime PurchaseRequestReferenceDate
+        public DateTime? PurchaseRequestReferenceDate
         {
             get { return _purchaseRequestReferenceDate; }
             set { SetProperty(ref _purchaseRequestReferenceDate, value, nameof(PurchaseRequestReferenceDate)); }
@@ -175,7 +175,7 @@ namespace ERP.Database
             set { SetProperty(ref _stateId, value, nameof(StateId)); }
         }
 
-        public int? SupplierId
+        public int SupplierId
         {
             get { return _supplierId; }
             set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }

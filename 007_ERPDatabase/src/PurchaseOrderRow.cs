@@ -24,8 +24,8 @@ namespace ERP.Database
         private decimal _discount2;
         private decimal? _discountAmount;
         private decimal? _exchangedInvoiceValuePerUnit;
-        private string _grammage;
-        private int? _invoiceMeasureUnitId;
+        private int? _grammage;
+        private int _invoiceMeasureUnitId;
         private decimal _invoiceQuantity;
         private decimal? _invoiceValuePerUnit;
         private bool _isClosed;
@@ -40,7 +40,7 @@ namespace ERP.Database
         private int? _productionOrderRowId;
         private int _purchaseOrderId;
         private string _purchaseReference;
-        private DateTime _purchaseReferenceDate;
+        private DateTime? _purchaseReferenceDate;
         private string _purchaseReferenceRow;
         private int? _purchaseRequestId;
         private int? _qualitySupplierId;
@@ -155,13 +155,13 @@ namespace ERP.Database
             set { SetProperty(ref _exchangedInvoiceValuePerUnit, value, nameof(ExchangedInvoiceValuePerUnit)); }
         }
 
-        public string Grammage
+        public int? Grammage
         {
             get { return _grammage; }
             set { SetProperty(ref _grammage, value, nameof(Grammage)); }
         }
 
-        public int? InvoiceMeasureUnitId
+        public int InvoiceMeasureUnitId
         {
             get { return _invoiceMeasureUnitId; }
             set { SetProperty(ref _invoiceMeasureUnitId, value, nameof(InvoiceMeasureUnitId)); }
@@ -251,7 +251,7 @@ namespace ERP.Database
             set { SetProperty(ref _purchaseReference, value, nameof(PurchaseReference)); }
         }
 
-        public DateTime PurchaseReferenceDate
+        public DateTime? PurchaseReferenceDate
         {
             get { return _purchaseReferenceDate; }
             set { SetProperty(ref _purchaseReferenceDate, value, nameof(PurchaseReferenceDate)); }

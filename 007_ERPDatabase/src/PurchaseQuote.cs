@@ -9,12 +9,12 @@ namespace ERP.Database
     public class PurchaseQuote : BaseEntity
     {
         private int? _carriageTypeId;
-        private DateTime? _date;
+        private DateTime _date;
         private int? _deadlineId;
         private string _documentNumber;
         private int? _paymentMethodId;
         private string _supplier;
-        private int? _supplierId;
+        private int _supplierId;
         private int? _transportTypeId;
         private int? _userId;
 
@@ -29,7 +29,7 @@ namespace ERP.Database
             set { SetProperty(ref _carriageTypeId, value, nameof(CarriageTypeId)); }
         }
 
-        public DateTime? Date
+        public DateTime Date
         {
             get { return _date; }
             set { SetProperty(ref _date, value, nameof(Date)); }
@@ -59,7 +59,7 @@ namespace ERP.Database
             set { SetProperty(ref _supplier, value, nameof(Supplier)); }
         }
 
-        public int? SupplierId
+        public int SupplierId
         {
             get { return _supplierId; }
             set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }

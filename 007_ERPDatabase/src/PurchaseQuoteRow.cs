@@ -14,8 +14,8 @@ namespace ERP.Database
         private int _invoiceMeasureUnitId;
         private decimal? _invoiceValuePerUnit;
         private bool _isClosed;
-        private int? _productId;
-        private int? _purchaseQuoteId;
+        private int _productId;
+        private int _purchaseQuoteId;
         private decimal _quantity;
         private int? _requirementId;
         private DateTime? _shippingDate;
@@ -63,13 +63,13 @@ namespace ERP.Database
             set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
         }
 
-        public int? ProductId
+        public int ProductId
         {
             get { return _productId; }
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
         }
 
-        public int? PurchaseQuoteId
+        public int PurchaseQuoteId
         {
             get { return _purchaseQuoteId; }
             set { SetProperty(ref _purchaseQuoteId, value, nameof(PurchaseQuoteId)); }

@@ -30,7 +30,7 @@ namespace ERP.Database
         private decimal _mainQuantity;
         private int? _numberOut;
         private int? _plantId;
-        private string _preExpensePerUnit;
+        private decimal? _preExpensePerUnit;
         private int _productId;
         private int? _productionOrderRowId;
         private int? _purchaseOrderRowId;
@@ -187,7 +187,7 @@ namespace ERP.Database
             set { SetProperty(ref _plantId, value, nameof(PlantId)); }
         }
 
-        public string PreExpensePerUnit
+        public decimal? PreExpensePerUnit
         {
             get { return _preExpensePerUnit; }
             set { SetProperty(ref _preExpensePerUnit, value, nameof(PreExpensePerUnit)); }

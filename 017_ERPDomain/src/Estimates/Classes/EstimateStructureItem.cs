@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ERP.Database;
+using ERP.Domain.ComboBoxItems;
 
 namespace ERP.Domain.Estimates.Classes
 {
@@ -114,9 +115,12 @@ namespace ERP.Domain.Estimates.Classes
         public bool IsCost => CostId.HasValue;
 
         /// <summary>
-        /// How deep the line sits in the tree (0 for a top line).
+        /// The kind of line ("Cost", "Total", "FixedTotal", "Margin"...): the name of the item of
+        /// the combo box "EstimateStructureDetailTypes" its type is; null for a type none names.
         /// </summary>
-        public int TreeType => SequencePath == null ? 0 : SequencePath.Levels.Count - 1;
+        public string TreeType => TreeTypeNames.FirstOrDefault(x => ComboBoxItemIds.Get("EstimateStructureDetailTypes", x) == TypeId);
+
+        private static readonly string[] TreeTypeNames = { "Cost", "FreeCost", "LinkedCost", "DynamicCost", "Total", "FixedTotal", "Margin" };
 
         public string Sequence { get; set; }
         public EstimateStructureSequencePath SequencePath { get; set; }
