@@ -11,6 +11,7 @@ using ERP.Core.ViewModels.ProductBomsRecap;
 using ERP.Core.ViewModels.ProductInboundProductTransactionRowsRecap;
 using ERP.Core.ViewModels.StereoDefinitionComponents;
 using ERP.Core.ViewModels.StereoDefinitionInks;
+using ERP.Core.ViewModels.AlternativeStereoDefinitions;
 using ERP.Core.ViewModels.StereoDefinitionPaints;
 using ERP.Database;
 using ERP.Domain;
