@@ -1,3 +1,4 @@
+using ERP.Core.UserControls.Suppliers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
