@@ -20,7 +20,7 @@ namespace ERP.Core.ViewModels
         /// add action, and always leaves out the definition being edited so it cannot list itself
         /// as its own alternative.
         /// </summary>
-        public StereoDefinitionsDynaSearchListViewModel AlternativeStereoDefinitionsDynaSearchListViewModel => _alternativeStereoDefinitionsDynaSearchListViewModel ??= new StereoDefinitionsDynaSearchListViewModel(Model.Entity.OtherStereoDefinitionId, Window)
+        public StereoDefinitionsDynaSearchListViewModel AlternativeStereoDefinitionsDynaSearchListViewModel => _alternativeStereoDefinitionsDynaSearchListViewModel ??= new StereoDefinitionsDynaSearchListViewModel(Model.Entity.OtherStereoDefinitionId ?? 0, Window)
         {
             CanAddPermission = false,
             DefaultWhereExpressions = { x => x.Id != Model.Entity.StereoDefinitionId }

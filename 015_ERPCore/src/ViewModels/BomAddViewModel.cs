@@ -2084,7 +2084,7 @@ namespace ERP.Core.ViewModels
                 // colours and paints separately.
                 foreach (var bomRoutingComponent in BomComponentsInnerViewModel.BomComponents)
                 {
-                    if (bomRoutingComponent.BomRoutingMaterialsInnerViewModel.MachinePrintingId == (int)Enumerators.BomRoutingMaterialMachinePrintingType._FLEXOGRAFICA_)
+                    if (bomRoutingComponent.BomRoutingMaterialsInnerViewModel.MachinePrintingId == (int)MachinePrintingModeTierTypes.Flexo)
                     {
                         bomRoutingComponent.BomRoutingMaterialsInnerViewModel.BomRoutingMaterialsClichesInnerEditableListViewModel.ResetCliches();
                         bomRoutingComponent.BomRoutingMaterialsInnerViewModel.BomRoutingMaterialsColorsPaintsInnerEditableListViewModel.ResetColorsAndPaints();

@@ -5,8 +5,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Entities;
-using ERP.Domain.Entities.Base;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
 using System;

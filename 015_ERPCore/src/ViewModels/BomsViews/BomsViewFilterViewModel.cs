@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Controls;
 using ERP.Core.Components;
 using ERP.Core.UserControls.Boms;
+using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities;
