@@ -1,3 +1,4 @@
+using AlarmStockHelper = ERP.Core.Helpers.AlarmStockHelper;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
