@@ -11,6 +11,8 @@ using ERP.Core.ViewModels.ProductBomsRecap;
 using ERP.Core.ViewModels.ProductInboundProductTransactionRowsRecap;
 using ERP.Core.ViewModels.StereoDefinitionComponents;
 using ERP.Core.ViewModels.StereoDefinitionInks;
+using ERP.Core.ViewModels.AlternativeStereoDefinitions;
+using ERP.Core.ViewModels.StereoDefinitionPaints;
 using ERP.Database;
 using ERP.Domain;
 using System;
@@ -499,7 +501,7 @@ namespace ERP.Core.ViewModels
                     // Reading these properties may first build the lists through their lazy
                     // getters, only for them to be disposed.
                     ProductGroupsSearchListViewModel.Dispose();
-                    QualitiesSolmelioSearchListViewModel.Dispose();
+                    StereoQualitiesSearchListViewModel.Dispose();
                     CuttersSearchListViewModel.Dispose();
                 }
 
