@@ -127,7 +127,7 @@ namespace ERP.Core.ViewModels.Estimates
         /// <summary>
         /// Both lists are rebuilt from Boms on every read. They follow the last BOM load.
         /// </summary>
-        public List<int> ProductIds => Boms.Select(x => x.ProductId).ToList();
+        public List<int> ProductIds => Boms.Where(x => x.ProductId.HasValue).Select(x => x.ProductId.Value).ToList();
         public List<int> BomIds => Boms.Select(x => x.Id).ToList();
         public DelegateCommand LoadHistoriesCommand
         {
@@ -343,13 +343,13 @@ namespace ERP.Core.ViewModels.Estimates
                     // The range is a percentage of the current quality's ECT. With ECT 5.0 and
                     // tolerance 10, ectTolerance is 0.5, so qualities from 4.5 to 5.5 match. Only
                     // qualities with the same flute and outerliner colour are considered.
-                    decimal ectTolerance = currentQuality.Ect * (decimal)EctTollerance.Value / 100;
+                    decimal ectTolerance = currentQuality.Ect.GetValueOrDefault() * (decimal)EctTollerance.Value / 100;
                     List<int> ectQualityIds = dbContext.QualitiesEditableList.Where(x => x.FluteId == currentQuality.FluteId && x.OuterlinerColorId == currentQuality.OuterlinerColorId)
                         .Where(x => x.Ect >= (currentQuality.Ect - ectTolerance) && x.Ect <= (currentQuality.Ect + ectTolerance)).Select(x => x.Id)
                         .ToList();
                     // When both ECT and grammage tolerances are set, both filters apply. A BOM
                     // must then fall inside both ranges.
-                    query = query.Where(x => ectQualityIds.Contains(x.ProductionQualityId));
+                    query = query.Where(x => x.ProductionQualityId.HasValue && ectQualityIds.Contains(x.ProductionQualityId.Value));
                 }
                 if (GrammageTollerance != null)
                 {
@@ -359,7 +359,7 @@ namespace ERP.Core.ViewModels.Estimates
                     List<int> grammageQualityIds = dbContext.QualitiesEditableList.Where(x => x.FluteId == currentQuality.FluteId && x.OuterlinerColorId == currentQuality.OuterlinerColorId)
                         .Where(x => x.TotalGrammage >= (currentQuality.TotalGrammage - grammageTolerance) && x.TotalGrammage <= (currentQuality.TotalGrammage + grammageTolerance)).Select(x => x.Id)
                         .ToList();
-                    query = query.Where(x => grammageQualityIds.Contains(x.ProductionQualityId));
+                    query = query.Where(x => x.ProductionQualityId.HasValue && grammageQualityIds.Contains(x.ProductionQualityId.Value));
                 }
                 // With similar quality on but no tolerance entered, only BOMs with exactly the
                 // current production quality match.
