@@ -277,11 +277,11 @@ namespace ERP.Core.ViewModels
                     }
 
                     bomModel.Entity.BomDetail.PaintsNumber = stereoDefinition.PaintsNumber;
-                    bomModel.PaintCoverage = stereoDefinition.PaintCoverage;
-                    bomModel.M2Paint = stereoDefinition.M2Paint;
+                    bomModel.PaintCoverage = stereoDefinition.PaintCoverage.GetValueOrDefault();
+                    bomModel.M2Paint = stereoDefinition.M2Paint.GetValueOrDefault();
                     bomModel.Entity.BomDetail.InksNumber = stereoDefinition.InksNumber;
-                    bomModel.InkCoverage = stereoDefinition.InkCoverage;
-                    bomModel.M2Ink = stereoDefinition.M2Ink;
+                    bomModel.InkCoverage = stereoDefinition.InkCoverage.GetValueOrDefault();
+                    bomModel.M2Ink = stereoDefinition.M2Ink.GetValueOrDefault();
                     // An empty customer reference on the plate leaves the BOM's reference
                     // unchanged.
                     if (!string.IsNullOrEmpty(stereoDefinition.CustomerReference))

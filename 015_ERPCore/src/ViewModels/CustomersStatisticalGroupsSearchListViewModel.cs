@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using MahApps.Metro.Controls.Dialogs;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.UserControls.CustomersStatisticalGroups;
 using ERP.Database;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Interfaces.Queries;

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.UserControls.CustomerSeries;
 using ERP.Core.ViewModels.Base;
 using Database = ERP.Database;
 
