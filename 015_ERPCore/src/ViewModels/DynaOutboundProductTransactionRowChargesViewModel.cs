@@ -69,7 +69,7 @@ namespace ERP.Core.ViewModels
         }
         #endregion Properties
 
-        public DynaOutboundProductTransactionRowChargesViewModel(DynaOutboundProductTransactionRowModel outboundProductTransactionRowModel, ErpDatabaseContainer dbContext) : base(persistent: true)
+        public DynaOutboundProductTransactionRowChargesViewModel(DynaOutboundProductTransactionRowModel outboundProductTransactionRowModel, ErpDatabaseContainer dbContext) : base(true)
         {
             Model = outboundProductTransactionRowModel;
             DbContext = dbContext;
