@@ -93,7 +93,7 @@ namespace ERP.Core.Models
           // including a row with no pallets, yields an empty description.
           if (DepositLocationId == 0)          
           {
-            DepositLocationId = Entity.ProductTransactionRowPallets.First().Pallet.DepositLocationId;
+            DepositLocationId = Entity.ProductTransactionRowPallets.First().Pallet.DepositLocationId.GetValueOrDefault();
           }
 
           return App.Resources.GetByKey(App.DatabaseContext.DepositLocations.Where(x => x.Id == DepositLocationId).First().Description);

@@ -174,7 +174,7 @@ namespace ERP.Core.Models;
                 using var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
                 // Unlike RequestQuality, this throws when the product has no BOM, because First is
                 // called with no null check. The same applies to ProductionQualityModel.
-                int requestQualityId = dbContext.Boms.Include("BomDetail").Where(x => x.ProductId == this.Entity.ProductId).AsNoTracking().First().BomDetail.RequestQualityId;
+                int requestQualityId = dbContext.Boms.Include("BomDetail").Where(x => x.ProductId == this.Entity.ProductId).AsNoTracking().First().BomDetail.RequestQualityId.GetValueOrDefault();
                 Quality quality = dbContext.Qualities.First(x => x.Id == requestQualityId);
                 _requestQualityModel = new QualityModel(quality);
             }
@@ -345,7 +345,7 @@ namespace ERP.Core.Models;
                 {
                     //devo leggere in cache e non per riferimento perchč in caso di modifiche alle righe multicomponente si manifesterebbero nella tabella del multi assembly
                     List<MultiBomAssemblyRow> multiBomAssemblyRows = dbContext.MultiBomAssemblyRows.Where(x => x.MultiBomAssemblyId == multiBomAssembly.Id).Where(x => !x.IsDeleted).Include(x => x.Product.ProductGroup).ToList();
-                    BomModel bomModel = new(multiBomAssembly.BomId, dbContext, BomModel.DefaultIncludes);
+                    BomModel bomModel = new(multiBomAssembly.BomId.GetValueOrDefault(), dbContext, BomModel.DefaultIncludes);
                     List<PurchaseOrderRowModel.MultiBomAssemblyRowInfo> multiBomAssemblyRowInfos = new();
                     foreach (var multiBomAssemblyRow in multiBomAssemblyRows)
                     {

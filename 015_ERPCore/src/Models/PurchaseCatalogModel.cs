@@ -85,7 +85,7 @@ namespace ERP.Core.Models
 		            {
 			            // Setting the supplier also sets the list currency to the supplier's,
 			            // which in turn refreshes the exchange rate through the CurrencyId setter.
-			            this.CurrencyId = db.Suppliers.Where(x => x.Id == this.Entity.SupplierId).FirstOrDefault().CurrencyId;
+			            this.CurrencyId = db.Suppliers.Where(x => x.Id == this.Entity.SupplierId).FirstOrDefault().CurrencyId.GetValueOrDefault();
 		            }
 	            }
                 NotifyPropertyChanged("SupplierId");
@@ -394,7 +394,7 @@ namespace ERP.Core.Models
 			        // The new version takes the currency and exchange rate of the order, not the
 			        // ones of the source list.
 			        purchaseCatalogTransaction.Entity.CurrencyId = purchaseOrder.CurrencyId;
-			        purchaseCatalogTransaction.Entity.ExchangeRateValue = purchaseOrder.ExchangeRateValue;
+			        purchaseCatalogTransaction.Entity.ExchangeRateValue = purchaseOrder.ExchangeRateValue.GetValueOrDefault();
 			        foreach (var purchaseCatalogRow in purchaseCatalogTransaction.Entity.PurchaseCatalogRows)
 			        {
 				        purchaseCatalogRow.Id = 0;
@@ -446,7 +446,7 @@ namespace ERP.Core.Models
 			        purchaseCatalog.ExpirationDate = new DateTime(2099, 12, 31);
 			        purchaseCatalog.EffectiveDate = purchaseOrderRow.PurchaseOrder.DocumentDate.AddDays(-1);
 			        purchaseCatalog.CurrencyId = purchaseOrder.CurrencyId;
-			        purchaseCatalog.ExchangeRateValue = purchaseOrder.ExchangeRateValue;
+			        purchaseCatalog.ExchangeRateValue = purchaseOrder.ExchangeRateValue.GetValueOrDefault();
 			        purchaseCatalog.MeasureUnitId = purchaseOrderRow.MainMeasureUnitId;
 			        var purchaseCatalogRowToUpdate = new PurchaseCatalogRow();
 			        // Same catch-all quantity as in the branch above, so the first list built for

@@ -634,9 +634,9 @@ namespace ERP.Core.Models
                         var supplier = dbContext.Suppliers.Where(x => x.Id == this.Entity.SupplierId).Include(x => x.SupplierPlants).AsNoTracking().First();
                         this.Entity.CarriageTypeId = supplier.CarriageTypeId;
                         this.Entity.TransportTypeId = supplier.TransportTypeId;
-                        this.Entity.PaymentMethodId = supplier.PaymentMethodId;
+                        this.Entity.PaymentMethodId = supplier.PaymentMethodId.GetValueOrDefault();
                         this.Entity.DeadlineId = supplier.DeadlineId;
-                        this.CurrencyId = supplier.CurrencyId;
+                        this.CurrencyId = supplier.CurrencyId.GetValueOrDefault();
                         // The order's first discount is taken from the supplier's second discount.
                         this.Entity.Discount1 = supplier.Discount2 ?? 0;
                         if (supplier.SupplierPlants.Count(x => x.IsDefault && !x.IsDeleted) >= 1)

@@ -369,7 +369,7 @@ namespace ERP.Core.Models
 
                             // The BomModels are built from the open context, so they must load
                             // everything they need before the using block disposes it.
-                            var bomModel = new BomModel(multiBomAssembly.BomId, context, BomModel.DefaultIncludes);
+                            var bomModel = new BomModel(multiBomAssembly.BomId.GetValueOrDefault(), context, BomModel.DefaultIncludes);
 
                             var multiBomRowAssemblyInfo = new List<MultiBomAssemblyRowInfo>();
                             foreach (var row in multiBomAssemblyRows)

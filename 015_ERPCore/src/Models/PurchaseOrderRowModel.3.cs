@@ -204,7 +204,7 @@ namespace ERP.Core.Models
             // falls through to the plain dd/MM/yyyy date below.
             if (supplier.DeliveryDateTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.SupplierDeliveryDateTypes:Day"))
             {
-              return Entity.DeliveryDate.ToString("dd/MM/yyyy");
+              return Entity.DeliveryDate?.ToString("dd/MM/yyyy");
             }
             else if (supplier.DeliveryDateTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.SupplierDeliveryDateTypes:Week"))
             {
@@ -220,7 +220,7 @@ namespace ERP.Core.Models
             }
           }
         }
-        return Entity.DeliveryDate.ToString("dd/MM/yyyy");
+        return Entity.DeliveryDate?.ToString("dd/MM/yyyy");
       }
     }
 
@@ -247,7 +247,7 @@ namespace ERP.Core.Models
     {
       get
       {
-        return Entity.DeliveryDate;
+        return Entity.DeliveryDate.GetValueOrDefault();
       }
       set
       {
@@ -411,7 +411,7 @@ namespace ERP.Core.Models
       {
         // Example: a value per unit of 0.015 with a conversion of 1000 shows as 15 at the
         // configured number of decimals.
-        decimal valuePerUnit = Entity.ValuePerUnit * PriceConversion;
+        decimal valuePerUnit = Entity.ValuePerUnit.GetValueOrDefault() * PriceConversion;
 
         using (ErpDatabaseContainer erpContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
         {
@@ -436,7 +436,7 @@ namespace ERP.Core.Models
     {
       get
       {
-        decimal invoiceValuePerUnit = Entity.InvoiceValuePerUnit * PriceConversion;
+        decimal invoiceValuePerUnit = Entity.InvoiceValuePerUnit.GetValueOrDefault() * PriceConversion;
 
         using (ErpDatabaseContainer erpContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
         {

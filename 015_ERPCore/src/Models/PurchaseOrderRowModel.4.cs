@@ -596,7 +596,7 @@ namespace ERP.Core.Models
 
                 // Rounding happens once, at the end, so the intermediate steps keep full decimal
                 // precision.
-                _amount = Math.Round(amount, 2);
+                _amount = Math.Round(amount.GetValueOrDefault(), 2);
 
                 return _amount;
             }

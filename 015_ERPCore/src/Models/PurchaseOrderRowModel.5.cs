@@ -225,7 +225,7 @@ namespace ERP.Core.Models
         /// </summary>
         public decimal ValuePerUnit
         {
-            get => Entity.ValuePerUnit;
+            get => Entity.ValuePerUnit.GetValueOrDefault();
             set
             {
                 Entity.ValuePerUnit = value;
@@ -361,7 +361,7 @@ namespace ERP.Core.Models
         /// </summary>
         public decimal InvoiceValuePerUnit
         {
-            get => Entity.InvoiceValuePerUnit;
+            get => Entity.InvoiceValuePerUnit.GetValueOrDefault();
             set
             {
                 Entity.InvoiceValuePerUnit = value;
@@ -416,7 +416,7 @@ namespace ERP.Core.Models
             {
                 var arrival = Entity.Arrivals.Where(x => !x.IsDeleted).First();
                 arrival.ShippingQuantity = Entity.MainQuantity;
-                arrival.ShippingDate = Entity.DeliveryDate;
+                arrival.ShippingDate = Entity.DeliveryDate.GetValueOrDefault();
                 // The original date is fixed only for new arrivals, so saved ones keep their first
                 // planned date.
                 if (arrival.IsNew)

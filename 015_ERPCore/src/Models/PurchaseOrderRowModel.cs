@@ -36,7 +36,7 @@ namespace ERP.Core.Models
             get => Entity.ProductId;
             set
             {
-                Entity.ProductId = value;
+                Entity.ProductId = value.GetValueOrDefault();
                 NotifyPropertyChanged();
             }
         }
@@ -63,13 +63,13 @@ namespace ERP.Core.Models
         {
             get
             {
-                if (!Entity.ProductId.HasValue)
+                if (((int?)Entity.ProductId).IsNullOrZero())
                 {
                     return null;
                 }
 
                 using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
-                return QualityHelper.GetQualityFromProduct(dbContext, Entity.ProductId.Value);
+                return QualityHelper.GetQualityFromProduct(dbContext, Entity.ProductId);
             }
         }
 
@@ -279,7 +279,7 @@ namespace ERP.Core.Models
             {
                 if (IsRowTotal) return 0;
 
-                return Math.Round(Entity.InvoiceQuantity * Entity.InvoiceValuePerUnit, 2);
+                return Math.Round(Entity.InvoiceQuantity * Entity.InvoiceValuePerUnit.GetValueOrDefault(), 2);
             }
         }
         public decimal RowDiscountAmount

@@ -472,13 +472,13 @@ namespace ERP.Core.Models
                                 purchaseOrderModel.Entity.DocumentNumberCounterId = documentCounterId;
                                 purchaseOrderModel.Entity.DocumentDate = DateTime.Now.Date;
                                 purchaseOrderModel.Entity.SupplierId = supplier.Id;
-                                purchaseOrderModel.Entity.PaymentMethodId = supplier.PaymentMethodId;
+                                purchaseOrderModel.Entity.PaymentMethodId = supplier.PaymentMethodId.GetValueOrDefault();
                                 purchaseOrderModel.Entity.DeadlineId = supplier.DeadlineId;
                                 purchaseOrderModel.Entity.CarriageTypeId = supplier.CarriageTypeId;
                                 purchaseOrderModel.Entity.TransportTypeId = supplier.TransportTypeId;
                                 purchaseOrderModel.Entity.Price = decimal.Zero;
                                 purchaseOrderModel.Entity.DepositId = defaultDeposit.Id;
-                                purchaseOrderModel.Entity.CurrencyId = supplier.CurrencyId;
+                                purchaseOrderModel.Entity.CurrencyId = supplier.CurrencyId.GetValueOrDefault();
                                 // With no undeleted rate for the supplier's currency the rate is
                                 // 1. Otherwise it is the last row of the unordered list, so which
                                 // rate is taken depends on the order the database returns.

@@ -78,7 +78,7 @@ namespace ERP.Core.Models
                         // CurrencyId goes through the property, not the field. This refreshes the
                         // exchange rate and recalculates notice and expiration dates for the new
                         // currency.
-                        CurrencyId = customer.CurrencyId;
+                        CurrencyId = customer.CurrencyId.GetValueOrDefault();
                         ShouldPrintQuality = customer.ShouldPrintQualityOnQuotes;
                         // Re-applies the current series through the setter. Series-specific
                         // payment terms, discounts and VAT then overwrite the customer values set
@@ -302,7 +302,7 @@ namespace ERP.Core.Models
                         return salesCatalogRows
                             .Select(x => new { product = x.Product.Description1, price = x.SalesCatalogRowLots.FirstOrDefault().Price })
                             .Distinct()
-                            .ToDictionary(x => x.product, x => x.price);
+                            .ToDictionary(x => x.product, x => x.price.GetValueOrDefault());
                     }
 
                     var defaultCustomer = AppSettings.GetValue<string>("ManufacturingInformations.CodiceClienteGenerico");
@@ -323,7 +323,7 @@ namespace ERP.Core.Models
                         return salesCatalogRows
                             .Select(x => new { product = x.Product.Description1, price = x.SalesCatalogRowLots.FirstOrDefault().Price })
                             .Distinct()
-                            .ToDictionary(x => x.product, x => x.price);
+                            .ToDictionary(x => x.product, x => x.price.GetValueOrDefault());
                     }
 
                     // Empty when neither the customer nor the fallback customer has a pallet price
@@ -445,7 +445,7 @@ namespace ERP.Core.Models
 
         public int CurrencyId
         {
-            get => Entity.CurrencyId;
+            get => Entity.CurrencyId.GetValueOrDefault();
             set
             {
                 Entity.CurrencyId = value;

@@ -146,7 +146,7 @@ namespace ERP.Core.Models
 
             if (MeasureUnitsHelpers.TryConvert(
                 Entity.ProductId,
-                Entity.MainMeasureUnitId,
+                Entity.MainMeasureUnitId.GetValueOrDefault(),
                 Entity.AlternativeMeasureUnitId,
                 product.Dimension1 ?? decimal.Zero,
                 product.Dimension2 ?? decimal.Zero,
@@ -162,7 +162,7 @@ namespace ERP.Core.Models
 
             if (MeasureUnitsHelpers.TryConvert(
                 Entity.ProductId,
-                Entity.MainMeasureUnitId,
+                Entity.MainMeasureUnitId.GetValueOrDefault(),
                 Entity.InvoiceMeasureUnitId,
                 product.Dimension1 ?? decimal.Zero,
                 product.Dimension2 ?? decimal.Zero,
@@ -187,7 +187,7 @@ namespace ERP.Core.Models
             if (MeasureUnitsHelpers.TryConvert(
                 Entity.ProductId,
                 Entity.AlternativeMeasureUnitId,
-                Entity.MainMeasureUnitId,
+                Entity.MainMeasureUnitId.GetValueOrDefault(),
                 product.Dimension1 ?? decimal.Zero,
                 product.Dimension2 ?? decimal.Zero,
                 product.Grammage ?? 0,
@@ -240,7 +240,7 @@ namespace ERP.Core.Models
             if (MeasureUnitsHelpers.TryConvert(
                 Entity.ProductId,
                 Entity.InvoiceMeasureUnitId,
-                Entity.MainMeasureUnitId,
+                Entity.MainMeasureUnitId.GetValueOrDefault(),
                 product.Dimension1 ?? decimal.Zero,
                 product.Dimension2 ?? decimal.Zero,
                 product.Grammage ?? 0,

@@ -271,7 +271,7 @@ namespace ERP.Core.Models
 					    Dimension3 = product.Dimension3 ?? 0,
                         Grammage = product.Grammage ?? 0,
                         MainQuantity = model.Entity.MainQuantity,
-                        MainMeasureUnitId = model.Entity.MainMeasureUnitId,
+                        MainMeasureUnitId = model.Entity.MainMeasureUnitId.GetValueOrDefault(),
                         AlternativeQuantity = model.Entity.InvoiceQuantity,
                         AlternativeMeasureUnitId = model.Entity.InvoiceMeasureUnitId,
                         InvoiceQuantity = model.Entity.InvoiceQuantity,
@@ -313,7 +313,7 @@ namespace ERP.Core.Models
                     // has one, and the supplier's declaration wins when present.
                     if (!productionOrderRow.DeclarationId.IsNullOrZero())
                     {
-                        purchaseOrderRow.DeclarationId = supplier.DeclarationId.IsNullOrZero() ? productionOrderRow.DeclarationId : supplier.DeclarationId;
+                        purchaseOrderRow.DeclarationId = supplier.DeclarationId.IsNullOrZero() ? productionOrderRow.DeclarationId.GetValueOrDefault() : supplier.DeclarationId.GetValueOrDefault();
                     }
                     // The default non-deleted delivery mode is preferred, falling back to the
                     // first non-deleted one; if none exist the id stays 0.

@@ -77,13 +77,13 @@ namespace ERP.Core.Models
                         DocumentNumberCounterId = counterId,
                         DocumentDate = DateTime.Now.Date,
                         SupplierId = supplier.Id,
-                        PaymentMethodId = supplier.PaymentMethodId,
+                        PaymentMethodId = supplier.PaymentMethodId.GetValueOrDefault(),
                         DeadlineId = supplier.DeadlineId,
                         CarriageTypeId = supplier.CarriageTypeId,
                         TransportTypeId = supplier.TransportTypeId,
                         Price = decimal.Zero,
                         DepositId = deposit.Id,
-                        CurrencyId = supplier.CurrencyId,
+                        CurrencyId = supplier.CurrencyId.GetValueOrDefault(),
                         ExchangeRateValue = dbContext.ExchangeRates.Where(x => x.CurrencyId == supplier.CurrencyId && x.IsDeleted == false).Count() != 0 ? dbContext.ExchangeRates.Where(x => x.CurrencyId == supplier.CurrencyId && x.IsDeleted == false).ToList().Last().ExchangeRateValue : decimal.Zero,
                         Discount1 = supplier.Discount2.GetValueOrDefault(),
                         Discount2 = decimal.Zero,
@@ -117,7 +117,7 @@ namespace ERP.Core.Models
                             Dimension3 = row.Dimension3.GetValueOrDefault(),
                             Grammage = row.Grammage.GetValueOrDefault(),
                             MainQuantity = rowModel.Entity.MainQuantity,
-                            MainMeasureUnitId = rowModel.Entity.MainMeasureUnitId,
+                            MainMeasureUnitId = rowModel.Entity.MainMeasureUnitId.GetValueOrDefault(),
                             AlternativeQuantity = rowModel.Entity.AlternativeQuantity,
                             AlternativeMeasureUnitId = rowModel.Entity.AlternativeMeasureUnitId,
                             InvoiceQuantity = rowModel.Entity.InvoiceQuantity,
@@ -155,7 +155,7 @@ namespace ERP.Core.Models
                         // and only when the production row carries one.
                         if (!prodRow.DeclarationId.IsNullOrZero())
                         {
-                            purchaseOrderRow.DeclarationId = supplier.DeclarationId.IsNullOrZero() ? prodRow.DeclarationId : supplier.DeclarationId;
+                            purchaseOrderRow.DeclarationId = supplier.DeclarationId.IsNullOrZero() ? prodRow.DeclarationId.GetValueOrDefault() : supplier.DeclarationId.GetValueOrDefault();
                         }
 
                         int deliveryId = dbContext.DeliveryModes.Where(x => x.IsDefault && !x.IsDeleted).Select(x => x.Id).FirstOrDefault();
@@ -345,13 +345,13 @@ namespace ERP.Core.Models
                                 {
                                     DocumentDate = DateTime.Now.Date,
                                     SupplierId = supplierId,
-                                    PaymentMethodId = supplier.PaymentMethodId,
+                                    PaymentMethodId = supplier.PaymentMethodId.GetValueOrDefault(),
                                     DeadlineId = supplier.DeadlineId,
                                     CarriageTypeId = supplier.CarriageTypeId,
                                     TransportTypeId = supplier.TransportTypeId,
                                     DepositId = deposit.Id,
                                     SeriesId = group.Key.SeriesId == 0 ? null : (int?)group.Key.SeriesId,
-                                    CurrencyId = supplier.CurrencyId,
+                                    CurrencyId = supplier.CurrencyId.GetValueOrDefault(),
                                     ExchangeRateValue = dbContext.ExchangeRates.Where(x => x.CurrencyId == supplier.CurrencyId && x.IsDeleted == false).OrderByDescending(x => x.Date).Select(x=>x.ExchangeRateValue).DefaultIfEmpty(1).FirstOrDefault(),
                                     Discount1 = supplier.Discount2 ?? 0,
                                     Discount2 = decimal.Zero,

@@ -112,7 +112,7 @@ namespace ERP.Core.Models
 				Dimension3 = product.Dimension3.GetValueOrDefault(),
 				Grammage = product.Grammage.GetValueOrDefault(),
 				MainQuantity = requirement.MainQuantity,
-				MainMeasureUnitId = requirement.MainMeasureUnitId,
+				MainMeasureUnitId = requirement.MainMeasureUnitId.GetValueOrDefault(),
 				AlternativeQuantity = requirement.AlternativeQuantity,
 				AlternativeMeasureUnitId = requirement.AlternativeMeasureUnitId,
 				InvoiceQuantity = requirement.InvoiceQuantity,
@@ -189,7 +189,7 @@ namespace ERP.Core.Models
 			// Dichiarazione
 			if (productionOrderRow != null && !productionOrderRow.DeclarationId.IsNullOrZero())
 			{
-				purchaseOrderRow.DeclarationId = supplier.DeclarationId.IsNullOrZero() ? productionOrderRow.DeclarationId : supplier.DeclarationId;
+				purchaseOrderRow.DeclarationId = supplier.DeclarationId.IsNullOrZero() ? productionOrderRow.DeclarationId.GetValueOrDefault() : supplier.DeclarationId.GetValueOrDefault();
 			}
 
 			// Arrival

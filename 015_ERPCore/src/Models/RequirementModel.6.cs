@@ -18,7 +18,7 @@ namespace ERP.Core.Models
 
             // The first non-deleted plant of the supplier is used; a supplier without one gets no
             // deliveries.
-            var plantId = dbContext.Suppliers.Where(x => x.Id == supplierId).SelectMany(x => x.SupplierPlants).Where(x => !x.IsDeleted).Select(x => x.PlantId).FirstOrDefault();
+            var plantId = dbContext.Suppliers.Where(x => x.Id == supplierId).SelectMany(x => x.SupplierPlants).Where(x => !x.IsDeleted).Select(x => x.PlantId).FirstOrDefault().GetValueOrDefault();
 
             if (((int?)plantId).IsNullOrZero())
             {

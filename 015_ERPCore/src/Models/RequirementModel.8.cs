@@ -114,7 +114,7 @@ namespace ERP.Core.Models
                                 Dimension3 = requirementModel.Entity.Product.Dimension3 ?? 0,
                                 Grammage = requirementModel.Entity.Product.Grammage ?? 0,
                                 MainQuantity = requirementModel.Entity.MainQuantity,
-                                MainMeasureUnitId = requirementModel.Entity.MainMeasureUnitId,
+                                MainMeasureUnitId = requirementModel.Entity.MainMeasureUnitId.GetValueOrDefault(),
                                 AlternativeQuantity = requirementModel.Entity.InvoiceQuantity,
                                 AlternativeMeasureUnitId = requirementModel.Entity.InvoiceMeasureUnitId,
                                 IsClosed = false,

@@ -69,7 +69,7 @@ namespace ERP.Core.Models
             {
                 OrderModel order = new OrderModel(new Order());
 
-                order.Entity.CustomerId = customerToRequirements.Key;
+                order.Entity.CustomerId = customerToRequirements.Key.GetValueOrDefault();
                 order.Entity.Date = DateTime.Today;
                 order.Entity.UserId = SessionHandler.GetUser().Id;
                 order.Entity.IsLocked = false;

@@ -630,7 +630,7 @@ namespace ERP.Core.Models
         {
             get
             {
-                return Entity.MainMeasureUnitId;
+                return Entity.MainMeasureUnitId.GetValueOrDefault();
             }
             set
             {

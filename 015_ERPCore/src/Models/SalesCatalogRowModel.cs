@@ -489,7 +489,7 @@ namespace ERP.Core.Models
 
         public int CurrencyId
         {
-            get => Entity.CurrencyId;
+            get => Entity.CurrencyId.GetValueOrDefault();
             set
             {
                 Entity.CurrencyId = value;

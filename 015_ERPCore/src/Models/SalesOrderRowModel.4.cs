@@ -85,9 +85,9 @@ namespace ERP.Core.Models
 
                 // Rounding happens only once, after all discounts, so the intermediate steps keep
                 // full decimal precision.
-                totalAmount = Math.Round(totalAmount, 2);
+                totalAmount = Math.Round(totalAmount.GetValueOrDefault(), 2);
                 // Every read refreshes the cached value with the latest result.
-                _amount = totalAmount;
+                _amount = totalAmount.GetValueOrDefault();
                 return _amount;
             }
         }
@@ -119,7 +119,7 @@ namespace ERP.Core.Models
             var amount = divideQuantity * (GetConfirmationPrice(salesOrderRow, dbContext) - salesOrderRow.PriceDiscount);
             if (getGross)
             {
-                return Math.Round(amount, 2);
+                return Math.Round(amount.GetValueOrDefault(), 2);
             }
             var priceFateAmount = amount;
 
@@ -160,7 +160,7 @@ namespace ERP.Core.Models
                 }
             }
 
-            return Math.Round(totalAmount, 2);
+            return Math.Round(totalAmount.GetValueOrDefault(), 2);
         }
 
         /// <summary>
@@ -326,7 +326,7 @@ namespace ERP.Core.Models
                         var purchaseOrderRow = dbContext.PurchaseOrderRows.Where(x => x.ProductionOrderRowId == firstProductionOrderRow.Id && types.Contains(x.Product.ProductGroup.Material.ProductTypeId) && !x.IsDeleted).FirstOrDefault();
                         if (purchaseOrderRow != null)
                         {
-                            return amount - (purchaseOrderRow.MainQuantity * purchaseOrderRow.ValuePerUnit);
+                            return amount - (purchaseOrderRow.MainQuantity * purchaseOrderRow.ValuePerUnit.GetValueOrDefault());
                         }
                     }
                 }
@@ -401,7 +401,7 @@ namespace ERP.Core.Models
                             var purchaseOrderRow = dbContext.PurchaseOrderRows.Where(x => x.ProductionOrderRowId == firstProductionOrderRow.Id && types.Contains(x.Product.ProductGroup.Material.ProductTypeId) && !x.IsDeleted).FirstOrDefault();
                             if (purchaseOrderRow != null)
                             {
-                                return (amount - (purchaseOrderRow.MainQuantity * purchaseOrderRow.ValuePerUnit)) / (OrderedQuantity > decimal.Zero ? OrderedQuantity : decimal.One);
+                                return (amount - (purchaseOrderRow.MainQuantity * purchaseOrderRow.ValuePerUnit.GetValueOrDefault())) / (OrderedQuantity > decimal.Zero ? OrderedQuantity : decimal.One);
                             }
                         }
                     }

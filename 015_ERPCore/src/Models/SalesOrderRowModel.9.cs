@@ -53,7 +53,7 @@ namespace ERP.Core.Models
                     .GroupBy(x => new { x.Entity.Order.CustomerId, x.Entity.CurrencyId, x.Entity.PaymentMethodId, x.Entity.DeadlineId, x.Entity.CarriageTypeId, x.Entity.TransportTypeId, x.Entity.ExchangeRateValue })
                     .ToList())
                 {
-                    int currencyId = groupBy.Key.CurrencyId;
+                    int currencyId = groupBy.Key.CurrencyId.GetValueOrDefault();
                     int customerId = groupBy.Key.CustomerId;
                     Customer customer = erpDatabaseContainer.Customers.Include(x => x.CustomerDestinations).Where(x => x.Id == customerId && x.IsDeleted == false).FirstOrDefault();
                     // The default destination is preferred. Without one, the first non-deleted

@@ -875,7 +875,7 @@ namespace ERP.Core.Models
                     return cost;
                 }
                 else
-                    return !((decimal?)_calculatedCost).IsNullOrZero() ? _calculatedCost : Entity.TransportCost;
+                    return !((decimal?)_calculatedCost).IsNullOrZero() ? _calculatedCost : Entity.TransportCost.GetValueOrDefault();
             }
             set
             {
@@ -903,7 +903,7 @@ namespace ERP.Core.Models
                 if (((decimal?)Entity.TransportCost).IsNullOrZero() && ((decimal?)Entity.ExtraCost).IsNullOrZero())
                     return _calculatedExtraCost;
                 else
-                    return Entity.ExtraCost;
+                    return Entity.ExtraCost.GetValueOrDefault();
             }
             set
             {
@@ -932,7 +932,7 @@ namespace ERP.Core.Models
 
         #region TotalCost
 
-        public decimal TotalCost => Entity.TransportCost + Entity.ExtraCost;
+        public decimal TotalCost => Entity.TransportCost.GetValueOrDefault() + Entity.ExtraCost.GetValueOrDefault();
 
         #endregion
 
@@ -1096,8 +1096,8 @@ namespace ERP.Core.Models
                 // currency decimals gives words for 1234, the separator, then words for 56. Costs
                 // above int range throw. The decimals come from the first row's product when there
                 // is one.
-                var numberToText = Convert.ToInt32(Math.Truncate(cost));
-                var decimalsToText = Convert.ToInt32((cost - Math.Truncate(cost)) * (decimal)Math.Pow(10, CurrencyModel.GetCurrencyDecimals(CurrencyModel.GetDefaultCurrency().Id, TripRowModels.FirstOrDefault()?.DeliveryModel.ProductModel.Entity.Id ?? 0)));
+                var numberToText = Convert.ToInt32(Math.Truncate(cost.GetValueOrDefault()));
+                var decimalsToText = Convert.ToInt32((cost.GetValueOrDefault() - Math.Truncate(cost.GetValueOrDefault())) * (decimal)Math.Pow(10, CurrencyModel.GetCurrencyDecimals(CurrencyModel.GetDefaultCurrency().Id, TripRowModels.FirstOrDefault()?.DeliveryModel.ProductModel.Entity.Id ?? 0)));
                 if (decimalsToText == 0)
                     return $"{numberToText.ToWords(null)}";
                 else

@@ -411,7 +411,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
     /// </summary>
     public int ShippingQuantity
     {
-        get { return Entity.ShippingQuantity; }
+        get { return decimal.ToInt32(Entity.ShippingQuantity); }
         set
         {
             if (Entity.ShippingQuantity != value)
@@ -1097,7 +1097,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
             }
             else if (!TripRow.Delivery.ProductionOrderRowId.IsNullOrZero() && SupplierPlant != null)
             {
-                return SupplierPlant.SupplierId;
+                return SupplierPlant.SupplierId.GetValueOrDefault();
             }
             else if (!TripRow.HolderDepositId.IsNullOrZero())
             {
@@ -1131,11 +1131,11 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
         {
             if (!TripRow.Delivery.SalesOrderRowId.IsNullOrZero())
             {
-                return TripRow.Delivery.SalesOrderRow.PaymentMethodId;
+                return TripRow.Delivery.SalesOrderRow.PaymentMethodId.GetValueOrDefault();
             }
             if (!TripRow.Delivery.ProductionOrderRowId.IsNullOrZero() && SupplierPlant != null)
             {
-                return SupplierPlant.Supplier.PaymentMethodId;
+                return SupplierPlant.Supplier.PaymentMethodId.GetValueOrDefault();
             }
 
             return 0;
@@ -1178,7 +1178,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
         {
             if (!TripRow.Delivery.SalesOrderRowId.IsNullOrZero())
             {
-                return TripRow.Delivery.SalesOrderRow.DeadlineId;
+                return TripRow.Delivery.SalesOrderRow.DeadlineId.GetValueOrDefault();
             }
 
             if (!TripRow.Delivery.ProductionOrderRowId.IsNullOrZero() && SupplierPlant != null)
@@ -1196,12 +1196,12 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
         {
             if (!TripRow.Delivery.SalesOrderRowId.IsNullOrZero())
             {
-                return TripRow.Delivery.SalesOrderRow.TransportTypeId;
+                return TripRow.Delivery.SalesOrderRow.TransportTypeId.GetValueOrDefault();
             }
 
             if (!TripRow.Delivery.ProductionOrderRowId.IsNullOrZero() && SupplierPlant != null)
             {
-                return SupplierPlant.Supplier.TransportTypeId;
+                return SupplierPlant.Supplier.TransportTypeId.GetValueOrDefault();
             }
 
             return 0;
@@ -1214,12 +1214,12 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
         {
             if (!TripRow.Delivery.SalesOrderRowId.IsNullOrZero())
             {
-                return TripRow.Delivery.SalesOrderRow.CarriageTypeId;
+                return TripRow.Delivery.SalesOrderRow.CarriageTypeId.GetValueOrDefault();
             }
 
             if (!TripRow.Delivery.ProductionOrderRowId.IsNullOrZero() && SupplierPlant != null)
             {
-                return SupplierPlant.Supplier.CarriageTypeId;
+                return SupplierPlant.Supplier.CarriageTypeId.GetValueOrDefault();
             }
 
             return 0;
@@ -1293,12 +1293,12 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
         {
             if (!TripRow.Delivery.SalesOrderRowId.IsNullOrZero())
             {
-                return TripRow.Delivery.SalesOrderRow.CurrencyId;
+                return TripRow.Delivery.SalesOrderRow.CurrencyId.GetValueOrDefault();
             }
 
             if (!TripRow.Delivery.ProductionOrderRowId.IsNullOrZero() && SupplierPlant != null)
             {
-                return SupplierPlant.Supplier.CurrencyId;
+                return SupplierPlant.Supplier.CurrencyId.GetValueOrDefault();
             }
 
             return 0;
@@ -1368,7 +1368,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
         {
             if (!((int?)Entity.ProductId).IsNullOrZero())
             {
-                return Entity.ProductId;
+                return Entity.ProductId.GetValueOrDefault();
             }
             else if (!TripRow.Delivery.SalesOrderRowId.IsNullOrZero())
             {
