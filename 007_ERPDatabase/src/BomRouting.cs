@@ -10,6 +10,7 @@ namespace ERP.Database
     {
         private int? _bundlesPerLayer;
         private bool _isPalletStrapped;
+        private bool _isToolOrientationStraight;
         private bool _isPalletWrapped;
         private int? _layersPerPallet;
         private int _machineId;
@@ -54,6 +55,15 @@ namespace ERP.Database
         {
             get { return _bundlesPerLayer; }
             set { SetProperty(ref _bundlesPerLayer, value, nameof(BundlesPerLayer)); }
+        }
+
+        /// <summary>
+        /// Whether the step's cutting tool is oriented straight, as the tool gives it.
+        /// </summary>
+        public bool IsToolOrientationStraight
+        {
+            get { return _isToolOrientationStraight; }
+            set { SetProperty(ref _isToolOrientationStraight, value, nameof(IsToolOrientationStraight)); }
         }
 
         public bool IsPalletStrapped

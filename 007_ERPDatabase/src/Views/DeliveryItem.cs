@@ -343,6 +343,7 @@ namespace ERP.Database.Views
         public bool? ProductionOrderRowIsClosed { get => _productionOrderRowIsClosed; set => _productionOrderRowIsClosed = value; }
         public string RoutingCycle { get => _routingCycle; set => _routingCycle = value; }
         public string RealRoutingCycle { get => _realRoutingCycle; set => _realRoutingCycle = value; }
+        public string CallOffReference { get; set; }
         public string OrderedRawMaterial { get => _orderedRawMaterial; set => _orderedRawMaterial = value; }
         public string ArrivedRawMaterial { get => _arrivedRawMaterial; set => _arrivedRawMaterial = value; }
         public string ReservedRawMaterial { get => _reservedRawMaterial; set => _reservedRawMaterial = value; }
@@ -630,6 +631,14 @@ namespace ERP.Database.Views
         /// Builds one export line per ordered record, joined with " | ". For example "M1 -&gt; P9 x
         /// 100 x 01/02". An empty source gives an empty string.
         /// </summary>
+        /// <summary>
+        /// The machines of the planned routing that the real routing does not show yet, as
+        /// "M2 - M4".
+        /// </summary>
+        public string MissingRoutingCycleString => string.Join(" - ", ParsedRoutingCycle
+            .Where(x => !ParsedRealRoutingCycle.Any(y => y.MachineCode == x.MachineCode))
+            .Select(x => x.MachineCode));
+
         public string OrderedRawMaterialString => string.Join(" | ", ParsedOrderedRawMaterial.Select(x => $"{x.MachineCode} -> {x.ProductCode} x {x.Quantity} x {x.DeliveryDate}"));
         /// <summary>
         /// Arrived and reserved raw material are shown together in one string: arrived entries

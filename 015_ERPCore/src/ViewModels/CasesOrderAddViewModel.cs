@@ -1530,7 +1530,7 @@ namespace ERP.Core.ViewModels
                 }
                 else
                 {
-                    this.Window.Dispatcher.Invoke(() => WindowsManager.OpenWindowDialog(new EditWindow(new SalesCatalogRowEdit(new SalesCatalogRowsEditableListViewModel(winForApp: true),
+                    this.Window.Dispatcher.Invoke(() => WindowsManager.OpenWindowDialog(new EditWindow(new SalesCatalogRowEdit(new SalesCatalogRowsEditableListViewModel(true),
                     ((SalesCatalogRowModel.BuildSalesCatalogRowFromOrder(Model, salesOrderRow, DbContext).Entity).Id)
                     )), Window, Properties.Resources.SalesCatalogRows_SalesCatalogRowEdit_Title_Label));
                 }
@@ -1586,7 +1586,7 @@ namespace ERP.Core.ViewModels
                             }
                             else
                             {
-                                this.Window.Dispatcher.Invoke(() => WindowsManager.OpenWindowDialog(new EditWindow(new SalesCatalogRowEdit(new SalesCatalogRowsEditableListViewModel(winForApp: true),
+                                this.Window.Dispatcher.Invoke(() => WindowsManager.OpenWindowDialog(new EditWindow(new SalesCatalogRowEdit(new SalesCatalogRowsEditableListViewModel(true),
                                 ((SalesCatalogRowModel.BuildSalesCatalogRowFromOrder(salesOrderRow, dbContext).Entity).Id)
                                 )), Window, Properties.Resources.SalesCatalogRows_SalesCatalogRowEdit_Title_Label));
                             }
@@ -1915,7 +1915,7 @@ namespace ERP.Core.ViewModels
                         // GetValidDate then moves that result to a valid production day.
                         var oldOrderLeadTimeDelay = OrderLeadTimeHelper.GetValidDelay(MinimumSalesOrderDate.Value, -1 * (MinimumFormatSizeYRM.GetValueOrDefault(0)), dbContext);
 
-                        productionOrderRowCollectionItemViewModel.ProductionDate = OrderLeadTimeHelper.GetValidDate(MinimumSalesOrderDate.Value.AddDays((Int32)Math.Ceiling(oldOrderLeadTimeDelay)), dbContext, isShippingDate: false);
+                        productionOrderRowCollectionItemViewModel.ProductionDate = OrderLeadTimeHelper.GetValidDate(MinimumSalesOrderDate.Value.AddDays((Int32)Math.Ceiling(oldOrderLeadTimeDelay)), dbContext, shouldUseNextAvailable: false);
 
                         ShippingDateMasterErrors shippingDateMasterErrors =
                         productionOrderRowCollectionItemViewModel.ShippingDateMasterErrors =
@@ -1970,7 +1970,7 @@ namespace ERP.Core.ViewModels
                                         var delivery = productionOrderRowCollectionItemViewModel.Model.Entity.Deliveries.Where(x => !x.IsDeleted && !x.IsUsed.GetValueOrDefault()).FirstOrDefault();
                                         if (delivery != null)
                                         {
-                                            delivery.ShippingDate = OrderLeadTimeHelper.GetValidDate(newShippingDate, dbContext, isShippingDate: true);
+                                            delivery.ShippingDate = OrderLeadTimeHelper.GetValidDate(newShippingDate, dbContext, shouldUseNextAvailable: true);
                                             if (delivery.IsNew)
                                             {
                                                 delivery.OriginalDate = delivery.ShippingDate;
@@ -1981,7 +1981,7 @@ namespace ERP.Core.ViewModels
                                             NotificationAlertManager.Send(ERP.Core.Properties.Resources.Default_Messages_Warning_Label, ERP.Core.Properties.Resources.Entities_TrayAssembly_Warnings_MissingDelivery, NotificationType.Error);
                                         }
                                     }
-                                    salesOrderRowCollectionItemViewModel.Model.ShippingDate = OrderLeadTimeHelper.GetValidDate(newShippingDate, dbContext, isShippingDate: true);
+                                    salesOrderRowCollectionItemViewModel.Model.ShippingDate = OrderLeadTimeHelper.GetValidDate(newShippingDate, dbContext, shouldUseNextAvailable: true);
                                     salesOrderRowCollectionItemViewModel.NotifyPropertyChanged(nameof(SalesOrderRowModel.ShippingDate));
                                 }
                             }
@@ -2013,9 +2013,9 @@ namespace ERP.Core.ViewModels
                             if (MinimumSalesOrderDate.HasValue)
                             {
                                 var oldOrderLeadTimeDelay = OrderLeadTimeHelper.GetValidDelay(MinimumSalesOrderDate.Value, -1 * (MinimumFormatSizeYRM.GetValueOrDefault(0)), dbContext);
-                                var oldProductionDate = OrderLeadTimeHelper.GetValidDate(MinimumSalesOrderDate.Value.AddDays((Int32)Math.Ceiling(oldOrderLeadTimeDelay)), dbContext, isShippingDate: false);
+                                var oldProductionDate = OrderLeadTimeHelper.GetValidDate(MinimumSalesOrderDate.Value.AddDays((Int32)Math.Ceiling(oldOrderLeadTimeDelay)), dbContext, shouldUseNextAvailable: false);
 
-                                productionOrderRowCollectionItemViewModel.Model.Entity.ProductionDate = OrderLeadTimeHelper.GetValidDate(oldProductionDate, dbContext, isShippingDate: false);
+                                productionOrderRowCollectionItemViewModel.Model.Entity.ProductionDate = OrderLeadTimeHelper.GetValidDate(oldProductionDate, dbContext, shouldUseNextAvailable: false);
                                 productionOrderRowCollectionItemViewModel.NotifyPropertyChanged(nameof(ProductionOrderRowModel.ProductionDate));
 
                                 if (!Model.Entity.MultiBomId.IsNullOrZero() && salesOrderRowCollectionItemViewModel.Model.Entity.ProductId == Model.Entity.MultiBomProductId)
@@ -2038,14 +2038,14 @@ namespace ERP.Core.ViewModels
                             // This branch has no HasValue check. It starts from the production
                             // date already on the row, not from the minimum shipping date.
                             var oldOrderLeadTimeDelay = OrderLeadTimeHelper.GetValidDelay(productionOrderRowCollectionItemViewModel.ProductionDate, MinimumFormatSizeYRM.GetValueOrDefault(0), dbContext);
-                            var oldShippingDate = OrderLeadTimeHelper.GetValidDate(productionOrderRowCollectionItemViewModel.ProductionDate.AddDays((Int32)Math.Ceiling(oldOrderLeadTimeDelay)), dbContext, isShippingDate: true);
+                            var oldShippingDate = OrderLeadTimeHelper.GetValidDate(productionOrderRowCollectionItemViewModel.ProductionDate.AddDays((Int32)Math.Ceiling(oldOrderLeadTimeDelay)), dbContext, shouldUseNextAvailable: true);
 
                             if (productionOrderRowCollectionItemViewModel.Model.Entity.IsProductToAssembly.GetValueOrDefault())
                             {
                                 var delivery = productionOrderRowCollectionItemViewModel.Model.Entity.Deliveries.Where(x => !x.IsDeleted && !x.IsUsed.GetValueOrDefault()).FirstOrDefault();
                                 if (delivery != null)
                                 {
-                                    delivery.ShippingDate = OrderLeadTimeHelper.GetValidDate(oldShippingDate, dbContext, isShippingDate: true);
+                                    delivery.ShippingDate = OrderLeadTimeHelper.GetValidDate(oldShippingDate, dbContext, shouldUseNextAvailable: true);
                                     if (delivery.IsNew)
                                     {
                                         delivery.OriginalDate = delivery.ShippingDate;
@@ -2056,7 +2056,7 @@ namespace ERP.Core.ViewModels
                                     NotificationAlertManager.Send(ERP.Core.Properties.Resources.Default_Messages_Warning_Label, ERP.Core.Properties.Resources.Entities_TrayAssembly_Warnings_MissingDelivery, NotificationType.Error);
                                 }
                             }
-                            salesOrderRowCollectionItemViewModel.Model.ShippingDate = OrderLeadTimeHelper.GetValidDate(oldShippingDate, dbContext, isShippingDate: true);
+                            salesOrderRowCollectionItemViewModel.Model.ShippingDate = OrderLeadTimeHelper.GetValidDate(oldShippingDate, dbContext, shouldUseNextAvailable: true);
 
                             salesOrderRowCollectionItemViewModel.NotifyPropertyChanged(nameof(SalesOrderRowModel.ShippingDate));
                         }
@@ -2283,7 +2283,7 @@ namespace ERP.Core.ViewModels
                 // The price comes from the customer's sales catalog lot that is valid on the order
                 // date. A zero result leaves the row's default price untouched instead of writing
                 // 0.
-                var salesOrderRowLotPrice = ERP.Domain.Helpers.SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(Model.Entity.CustomerId, null, newSalesOrderRow.Entity.CurrencyId, newSalesOrderRow.ProductId, newSalesOrderRow.Quantity, out SalesCatalogRow salesCatalogRow, Model.Entity.Date, Model.Entity.Date);
+                var salesOrderRowLotPrice = ERP.Domain.Helpers.SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(Model.Entity.CustomerId, null, newSalesOrderRow.Entity.CurrencyId.GetValueOrDefault(), newSalesOrderRow.ProductId, newSalesOrderRow.Quantity, out SalesCatalogRow salesCatalogRow, Model.Entity.Date, Model.Entity.Date);
                 if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(new decimal?(salesOrderRowLotPrice)))
                 {
                     newSalesOrderRow.Entity.Price = salesOrderRowLotPrice;

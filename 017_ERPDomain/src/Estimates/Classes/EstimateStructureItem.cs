@@ -187,6 +187,18 @@ namespace ERP.Domain.Estimates.Classes
         public string CanEditMessage { get; set; }
 
         /// <summary>
+        /// The line of the gross amount (the price before the last discounts); null without totals.
+        /// </summary>
+        public EstimateDetailResultItem GrossAmountEstimateDetail
+        {
+            get
+            {
+                var grossAmountStructureItemId = this.GetTotalsStructureIds().GrossAmountStructureItemId;
+                return EstimateDetails.FirstOrDefault(x => x.EstimateStructureItem != null && x.EstimateStructureItem.Id == grossAmountStructureItemId);
+            }
+        }
+
+        /// <summary>
         /// The sum of the amounts of the cost lines counted in the totals.
         /// </summary>
         public decimal GetTotalCosts() =>
