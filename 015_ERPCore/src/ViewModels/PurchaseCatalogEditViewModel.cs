@@ -36,7 +36,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Built lazily from the supplier id at first access, so later supplier changes
                     // do not re-seed this search list.
-                    _suppliersSearchListViewModel = new SuppliersSearchListViewModel(Model.Entity.SupplierId ?? 0, Window);
+                    _suppliersSearchListViewModel = new SuppliersSearchListViewModel(Model.Entity.SupplierId, Window);
                 }
                 return _suppliersSearchListViewModel;
             }

@@ -109,8 +109,8 @@ namespace ERP.Core.ViewModels
             // no product, category id 0 is passed.
             var purchaseCatalogRow = new PurchaseCatalogRow
             {
-                Discount1 = ProductCategoryDiscountModel.GetSupplierRowDiscount1(PurchaseCatalogModel.Product?.ProductCategoryId ?? 0, PurchaseCatalogModel.Entity.SupplierId ?? 0),
-                Discount2 = ProductCategoryDiscountModel.GetSupplierRowDiscount2(PurchaseCatalogModel.Product?.ProductCategoryId ?? 0, PurchaseCatalogModel.Entity.SupplierId ?? 0),
+                Discount1 = ProductCategoryDiscountModel.GetSupplierRowDiscount1(PurchaseCatalogModel.Product?.ProductCategoryId ?? 0, PurchaseCatalogModel.Entity.SupplierId),
+                Discount2 = ProductCategoryDiscountModel.GetSupplierRowDiscount2(PurchaseCatalogModel.Product?.ProductCategoryId ?? 0, PurchaseCatalogModel.Entity.SupplierId),
                 PurchaseCatalog = PurchaseCatalogModel.Entity,
             };
 

@@ -42,7 +42,7 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public SuppliersDynaSearchListViewModel SuppliersSearchListViewModel =>
             _suppliersSearchListViewModel ??=
-                new SuppliersDynaSearchListViewModel(Model.Entity.SupplierId ?? 0, Window);
+                new SuppliersDynaSearchListViewModel(Model.Entity.SupplierId, Window);
         public DeadlinesDynaSearchListViewModel DeadlinesDynaSearchListViewModel => 
             _deadlinesDynaSearchListViewModel ??= new DeadlinesDynaSearchListViewModel(Model.Entity.DeadlineId ?? 0, Window);
         /// <summary>

@@ -79,7 +79,7 @@ namespace ERP.Core.ViewModels
             {
                 return _suppliersSearchListViewModel ??
                        (_suppliersSearchListViewModel =
-                           new SuppliersDynaSearchListViewModel(Model.Entity.SupplierId ?? 0, Window));
+                           new SuppliersDynaSearchListViewModel(Model.Entity.SupplierId, Window));
             }
         }
         

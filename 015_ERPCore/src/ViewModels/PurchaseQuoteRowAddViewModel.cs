@@ -52,7 +52,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_productsSearchListViewModel == null)
                 {
-                    _productsSearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductId ?? 0, Window);
+                    _productsSearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductId, Window);
                     // The filter reads ProductGroupId each time the query is built, so changing
                     // the group changes the search without rebuilding this view model.
                     _productsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroupId == ProductGroupId);

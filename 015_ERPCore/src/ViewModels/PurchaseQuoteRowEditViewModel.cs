@@ -38,7 +38,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_productsSearchListViewModel == null)
                 {
-                    _productsSearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductId ?? 0, Window);
+                    _productsSearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductId, Window);
                     // The filter reads ProductGroupId when the query runs, so it follows later
                     // group changes.
                     _productsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroupId == ProductGroupId);
