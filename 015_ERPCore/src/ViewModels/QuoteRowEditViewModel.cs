@@ -420,7 +420,7 @@ public class QuoteRowEditViewModel : BaseEditViewModel<QuoteRowModel, QuoteRow>
 							var quote = (this.SourceInnerEditableListViewModel as QuoteRowsInnerEditableListViewModel)?.FatherEntity;
 							if (quote != null && quote.CurrencyId == estimateResult.Params.AlternativeCurrencyId)
 							{
-								Model.Entity.Price = estimateResult.GrossAmountEstimateDetail.AlternativePricePerUnit;
+								Model.Entity.Price = estimateResult.GrossAmountEstimateDetail.AlternativePricePerUnit.GetValueOrDefault();
 							}
 							else
 							{
@@ -534,7 +534,7 @@ public class QuoteRowEditViewModel : BaseEditViewModel<QuoteRowModel, QuoteRow>
 							var quote = (this.SourceInnerEditableListViewModel as QuoteRowsInnerEditableListViewModel)?.FatherEntity;
 							if (quote != null && quote.CurrencyId == estimateResult.Params.AlternativeCurrencyId)
 							{
-								Model.Entity.Price = estimateResult.GrossAmountEstimateDetail.AlternativePricePerUnit;
+								Model.Entity.Price = estimateResult.GrossAmountEstimateDetail.AlternativePricePerUnit.GetValueOrDefault();
 							}
 							else
 							{

@@ -1783,7 +1783,7 @@ namespace ERP.Core.ViewModels
                     var qualityCatalogResult = CorrugatedSheetQualityCatalogHelper.GetCatalogPrice(
                         DbContext,
                         purchaseOrderModelRow.Quality.Id,
-                        purchaseOrderModel.Entity.SupplierId.GetValueOrDefault(),
+                        purchaseOrderModel.Entity.SupplierId,
                         groupItem.Sum(x => x.Entity.MainQuantity),
                         purchaseOrderModelRow.Entity.MainMeasureUnitId,
                         purchaseOrderModelRow.Entity.Dimension1,

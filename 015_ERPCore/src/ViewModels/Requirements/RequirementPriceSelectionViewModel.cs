@@ -763,7 +763,7 @@ namespace ERP.Core.ViewModels.Requirements
                 // Cambio en el caso que sea otra unidad de medida de facturación
                 if (InvoiceMeasureUnitId != purchaseOrderRow.InvoiceMeasureUnitId)
                 {
-                    InvoiceMeasureUnitId = purchaseOrderRow.InvoiceMeasureUnitId.GetValueOrDefault();
+                    InvoiceMeasureUnitId = purchaseOrderRow.InvoiceMeasureUnitId;
                 }
 
                 InvoiceValuePerUnit = purchaseOrderRow.InvoiceValuePerUnit;

@@ -1022,7 +1022,7 @@ namespace ERP.Core.ViewModels.RequirementsViews
                             corrugatedSheetQualityCatalogResult = CorrugatedSheetQualityCatalogHelper.GetCatalogPrice(
                                 DbContext,
                                 rowModel.Quality.Id,
-                                purchaseOrderModel.Entity.SupplierId.GetValueOrDefault(),
+                                purchaseOrderModel.Entity.SupplierId,
                                 groupItem.Sum(x => x.Entity.MainQuantity),
                                 rowModel.Entity.MainMeasureUnitId,
                                 rowModel.Entity.Dimension1,

@@ -1,4 +1,3 @@
-using ERP.Core.Application;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.StereoDefinitions;
 using ERP.Core.ViewModels.Base;
