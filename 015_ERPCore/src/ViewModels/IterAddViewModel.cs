@@ -1,4 +1,4 @@
-using ERP.Core.Interfaces.Iters;
+using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Iters;
 using ERP.Database;

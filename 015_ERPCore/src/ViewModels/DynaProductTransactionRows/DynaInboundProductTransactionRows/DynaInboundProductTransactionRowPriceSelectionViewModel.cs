@@ -122,7 +122,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
             if (entity is PurchaseOrderRow purchaseOrderRow)
             {
                 Price = purchaseOrderRow.InvoiceValuePerUnit.GetValueOrDefault();
-                MeasureUnitId = purchaseOrderRow.InvoiceMeasureUnitId.GetValueOrDefault();
+                MeasureUnitId = purchaseOrderRow.InvoiceMeasureUnitId;
             }
 
             ((System.Windows.Window)Window).Close();
