@@ -216,7 +216,7 @@ namespace ERP.Core.Models
             {
               // Month mode shows the month number only, with no year. For example, 5 March shows
               // as "<label> 3".
-              return $"{App.Resources.GetByKey("ComboBoxes.SupplierDeliveryDateTypes.Items.Month")} {Entity.DeliveryDate.Month}";
+              return $"{App.Resources.GetByKey("ComboBoxes.SupplierDeliveryDateTypes.Items.Month")} {Entity.DeliveryDate?.Month}";
             }
           }
         }

@@ -245,7 +245,7 @@ namespace ERP.Core.Models
 
                     return string.Join(" - ", new string[] {
                                 Entity.Reservation.DocumentNumber?.Trim(),
-                                Entity.Reservation.DocumentDate.ToShortDateString()?.Trim(),
+                                Entity.Reservation.DocumentDate?.ToShortDateString()?.Trim(),
                                 $"{rowLabel}: {Entity.RowNumber.ToString()?.Trim()}"
                             }.Where(component => component != null && component != ""));
                 }

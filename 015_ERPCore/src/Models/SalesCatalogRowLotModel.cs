@@ -175,7 +175,7 @@ namespace ERP.Core.Models
                         // Gives the change as a percentage of the previous price. For example,
                         // previous 8.00 and current 10.00 gives 2.00 * 100 / 8.00 = 25. A zero
                         // previous price returns 0 instead of dividing by zero.
-                        return lastSalesCatalogRowLot.Price != 0 ? deltaPrice * 100 / lastSalesCatalogRowLot.Price.GetValueOrDefault() : decimal.Zero;
+                        return lastSalesCatalogRowLot.Price != 0 ? deltaPrice.GetValueOrDefault() * 100 / lastSalesCatalogRowLot.Price.GetValueOrDefault() : decimal.Zero;
                     }
 
                     return decimal.Zero;
