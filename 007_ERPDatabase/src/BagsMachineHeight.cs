@@ -9,7 +9,7 @@ namespace ERP.Database
     {
         private int? _machineId;
         private int? _colorsNumber;
-        private int? _height;
+        private int _height;
 
         public int? MachineId
         {
@@ -23,7 +23,7 @@ namespace ERP.Database
             set { SetProperty(ref _colorsNumber, value, nameof(ColorsNumber)); }
         }
 
-        public int? Height
+        public int Height
         {
             get { return _height; }
             set { SetProperty(ref _height, value, nameof(Height)); }

@@ -1,9 +1,9 @@
 namespace ERP.Database
 {
     /// <summary>
-    /// What a BOM makes, as stored in Bom.Type. Box 0, sheet 1, bag 2 and prototype 4 are the
-    /// stored codes the filters and the prototype copy use; the names the screens spell otherwise
-    /// stand beside them with the same code.
+    /// What a BOM makes, as stored in Bom.Type. Box 0, sheet 1, bag 2, prototype 4 and roll cut 5
+    /// are the stored codes the filters, the prototype copy and the roll cut forms use; the names
+    /// the screens spell otherwise stand beside them with the same code.
     /// </summary>
     public enum BomType
     {
@@ -13,11 +13,11 @@ namespace ERP.Database
         SHEET = Order,
         Bag = 2,
         BAG = Bag,
-        RollCut = 3,
-        ROLL = RollCut,
+        PalletizingOrder = 3,
         Prototype = 4,
         TEMPLATE = Prototype,
-        PalletizingOrder = 5,
+        RollCut = 5,
+        ROLL = RollCut,
         BugetForReport = 6,
         Assembled = 7
     }

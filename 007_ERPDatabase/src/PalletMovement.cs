@@ -8,7 +8,7 @@ namespace ERP.Database
     public class PalletMovement : BaseEntity
     {
         private int _productId;
-        private int? _productTransactionId;
+        private int _productTransactionId;
         private decimal _quantity;
         private int _subjectId;
 
@@ -18,7 +18,7 @@ namespace ERP.Database
             set { SetProperty(ref _productId, value, nameof(ProductId)); }
         }
 
-        public int? ProductTransactionId
+        public int ProductTransactionId
         {
             get { return _productTransactionId; }
             set { SetProperty(ref _productTransactionId, value, nameof(ProductTransactionId)); }

@@ -60,7 +60,7 @@ namespace ERP.Database
         private string _thirdPartyCustomerLocation;
         private string _thirdPartyCustomerName;
         private int? _toolId;
-        private int? _appliedRatio;
+        private decimal? _appliedRatio;
         private int _quoteRowId;
 
         public ProductionOrderRow()
@@ -387,7 +387,7 @@ namespace ERP.Database
             set { SetProperty(ref _toolId, value, nameof(ToolId)); }
         }
 
-        public int? AppliedRatio
+        public decimal? AppliedRatio
         {
             get { return _appliedRatio; }
             set { SetProperty(ref _appliedRatio, value, nameof(AppliedRatio)); }

@@ -14,7 +14,7 @@ namespace ERP.Database
         private int? _innerlinerColorId;
         private int? _outerlinerColorId;
         private int? _supplierId;
-        private string _thickness;
+        private decimal? _thickness;
         private decimal _price;
 
         public string Code
@@ -59,7 +59,7 @@ namespace ERP.Database
             set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
         }
 
-        public string Thickness
+        public decimal? Thickness
         {
             get { return _thickness; }
             set { SetProperty(ref _thickness, value, nameof(Thickness)); }

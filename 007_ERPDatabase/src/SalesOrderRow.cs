@@ -21,7 +21,7 @@ namespace ERP.Database
         private string _customerReference;
         private DateTime? _customerReferenceDate;
         private int? _customerReferenceRow;
-        private string _cutterCostPerUnit;
+        private decimal? _cutterCostPerUnit;
         private int _databaseDeliveriesCount;
         private DateTime? _databaseShippingDate;
         private int? _deadlineId;
@@ -54,7 +54,7 @@ namespace ERP.Database
         private int? _salesAgentId;
         private int _salesOrderId;
         private DateTime _shippingDate;
-        private string _stereoCostPerUnit;
+        private decimal? _stereoCostPerUnit;
         private int? _transportTypeId;
         private int? _vatId;
         private int? _salesOrderRowId;
@@ -146,7 +146,7 @@ namespace ERP.Database
             set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
         }
 
-        public string CutterCostPerUnit
+        public decimal? CutterCostPerUnit
         {
             get { return _cutterCostPerUnit; }
             set { SetProperty(ref _cutterCostPerUnit, value, nameof(CutterCostPerUnit)); }
@@ -344,7 +344,7 @@ namespace ERP.Database
             set { SetProperty(ref _shippingDate, value, nameof(ShippingDate)); }
         }
 
-        public string StereoCostPerUnit
+        public decimal? StereoCostPerUnit
         {
             get { return _stereoCostPerUnit; }
             set { SetProperty(ref _stereoCostPerUnit, value, nameof(StereoCostPerUnit)); }

@@ -30,7 +30,7 @@ namespace ERP.Database
 
         public StereoDefinition()
         {
-            AlternativeStereoDefinitions = new ObservableCollection<StereoDefinition>();
+            AlternativeStereoDefinitions = new ObservableCollection<AlternativeStereoDefinition>();
             StereoDefinitionComponents = new ObservableCollection<StereoDefinitionComponent>();
             StereoDefinitionInks = new ObservableCollection<StereoDefinitionInk>();
             StereoDefinitionMachines = new ObservableCollection<StereoDefinitionMachine>();
@@ -153,7 +153,7 @@ namespace ERP.Database
 
         public virtual Product Product { get; set; }
         public virtual Quality Quality { get; set; }
-        public virtual ObservableCollection<StereoDefinition> AlternativeStereoDefinitions { get; set; }
+        public virtual ObservableCollection<AlternativeStereoDefinition> AlternativeStereoDefinitions { get; set; }
         public virtual ObservableCollection<StereoDefinitionComponent> StereoDefinitionComponents { get; set; }
         public virtual ObservableCollection<StereoDefinitionInk> StereoDefinitionInks { get; set; }
         public virtual ObservableCollection<StereoDefinitionMachine> StereoDefinitionMachines { get; set; }

@@ -20,7 +20,7 @@ namespace ERP.Database
         private int? _plantId;
         private int? _productId;
         private int _sequence;
-        private decimal _shippingQuantity;
+        private int _shippingQuantity;
         private int? _transportTypeId;
         private int _tripId;
         private decimal _truckloadM3;
@@ -103,7 +103,7 @@ namespace ERP.Database
             set { SetProperty(ref _sequence, value, nameof(Sequence)); }
         }
 
-        public decimal ShippingQuantity
+        public int ShippingQuantity
         {
             get { return _shippingQuantity; }
             set { SetProperty(ref _shippingQuantity, value, nameof(ShippingQuantity)); }

@@ -12,6 +12,6 @@ namespace ERP.Database.Views
         public string OrderJobNumber { get; set; }
         public int? ProductionOrderRowId { get; set; }
         public int RowNumber { get; set; }
-        public int? StartTime { get; set; }
+        public DateTime? StartTime { get; set; }
     }
 }

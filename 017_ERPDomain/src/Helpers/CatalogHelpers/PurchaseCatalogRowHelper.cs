@@ -13,7 +13,7 @@ namespace ERP.Domain.Helpers.CatalogHelpers
     public static class PurchaseCatalogRowHelper
     {
         public static PurchaseCatalogResult GetCatalogPrice(DateTime effectiveDate, DateTime expirationDate, int supplierId,
-            int subcontractorWorkId, int? productId, decimal quantity, int currencyId)
+            int subcontractorWorkId, int? productId, decimal quantity, int currencyId = 0)
         {
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
@@ -29,7 +29,7 @@ namespace ERP.Domain.Helpers.CatalogHelpers
         /// catalogue row is found.
         /// </summary>
         public static PurchaseCatalogResult GetCatalogPrice(ErpDatabaseContainer dbContext, DateTime effectiveDate, DateTime expirationDate,
-            int supplierId, int subcontractorWorkId, int? productId, decimal quantity, int currencyId)
+            int supplierId, int subcontractorWorkId, int? productId, decimal quantity, int currencyId = 0)
         {
             if (supplierId.IsNullOrZero() || (productId.IsNullOrZero() && subcontractorWorkId.IsNullOrZero()))
                 return null;
