@@ -483,9 +483,6 @@ namespace ERP.Core.Models
         {
             get
             {
-                // Subcontractor work deposits force implicit batch handling in the stock lookup
-                // below.
-                var isSubWork = OutboundProductTransactionModel.Deposit.DepositTypeId == DepositModel.SubcontractorWorkDepositTypesId;
                 var deliveryId = Entity.DeliveryId;
                 // When a sales order row is set, its first non-deleted delivery replaces
                 // Entity.DeliveryId. If there is none, FirstOrDefault gives the default id.
@@ -498,12 +495,8 @@ namespace ERP.Core.Models
                         deliveryId = db.Deliveries.Where(x => x.SalesOrderRowId == SalesOrderRowId).Where(x => !x.IsDeleted).Select(x => x.Id).FirstOrDefault();
                     }
                 }
-                // throwExceptions is true, so lookup failures surface to the caller instead of
-                // being turned into a default stock value. Implicit batches are managed only when
-                // the transaction type manages the management id.
                 return ProductTransactionHelpers.GetProductCurrentStock(Entity.ProductId, OutboundProductTransactionModel.DocumentDate, null, OutboundProductTransactionModel.DepositId,
-                    linkedProductId: Entity.LinkedProductId, productionOrderRowId: Entity.ProductionOrderRowId, deliveryId: deliveryId, isImplicitBatch: isSubWork || OutboundProductTransactionModel.TransactionTypeModel.IsIsManagementIdNotManaged,
-                    managesImplicitBatch: !OutboundProductTransactionModel.TransactionTypeModel.IsIsManagementIdNotManaged, throwExceptions: true);
+                    linkedProductId: Entity.LinkedProductId, productionOrderRowId: Entity.ProductionOrderRowId, deliveryId: deliveryId);
             }
         }
         /// <summary>

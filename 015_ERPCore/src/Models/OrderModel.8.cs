@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using ERP.Database;
 using ERP.Domain;
+using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.Models
@@ -134,6 +135,82 @@ namespace ERP.Core.Models
 
             }
             return newOrders;
+        }
+
+        /// <summary>
+        /// The orders the order's linked productions call for (linked quote rows, else the BOMs
+        /// linked to its products), built unsaved.
+        /// </summary>
+        public Task<List<OrderModel>> ManageLinkedProductionOrders(ErpDatabaseContainer dbContext) => GetNewOrdersFromCapacities(this, dbContext);
+
+        /// <summary>
+        /// The linked productions the order calls for, one line each (product code and quantity),
+        /// to ask whether to make their orders; empty when there is none.
+        /// </summary>
+        public async Task<string> CheckLinkedProductionOrders(ErpDatabaseContainer dbContext)
+        {
+            var newOrders = await GetNewOrdersFromCapacities(this, dbContext);
+            var rows = newOrders.SelectMany(x => x.Entity.ProductionOrderRows.Where(y => !y.IsDeleted)).ToList();
+            if (!rows.Any())
+            {
+                return string.Empty;
+            }
+
+            var productIds = rows.Select(x => x.ProductId).Distinct().ToList();
+            var codes = await dbContext.Products.Where(x => productIds.Contains(x.Id)).ToDictionaryAsync(x => x.Id, x => x.Code);
+            return string.Join(Environment.NewLine, rows.Select(x => $"{(codes.TryGetValue(x.ProductId, out var code) ? code : string.Empty)} x {x.Quantity:0.##}"));
+        }
+
+        /// <summary>
+        /// The codes of the order's BOMs whose routing steps still use a deleted material, one a
+        /// line; empty when none does.
+        /// </summary>
+        public async Task<string> ShowInvalidMaterialsWarningAsync()
+        {
+            var productIds = Entity.ProductionOrderRows.Where(x => !x.IsDeleted).Select(x => x.ProductId).Distinct().ToList();
+            if (!productIds.Any())
+            {
+                return string.Empty;
+            }
+
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                var codes = await dbContext.BomComponents
+                    .Where(x => !x.IsDeleted && !x.Bom.IsDeleted && productIds.Contains(x.Bom.ProductId) && x.BomRoutingId != null)
+                    .Where(x => x.BomRouting.BomRoutingMaterials.Any(y => !y.IsDeleted && y.Product.IsDeleted))
+                    .Select(x => x.Bom.Code)
+                    .Distinct()
+                    .ToListAsync();
+                return string.Join(Environment.NewLine, codes);
+            }
+        }
+
+        /// <summary>
+        /// A new unlocked order for another customer with the sales rows of the given order
+        /// (product, quantity and shipping date), priced and set up with that customer's defaults.
+        /// </summary>
+        public static Order CreateSalesOrder(int orderId, int customerId)
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                var source = dbContext.Orders.Include(nameof(Order.SalesOrderRows)).AsNoTracking().First(x => x.Id == orderId);
+                var order = new Order
+                {
+                    CustomerId = customerId,
+                    Date = DateTime.Today,
+                    UserId = SessionHandler.CurrentSession?.UserId ?? 0,
+                    IsLocked = false,
+                    SeriesId = source.SeriesId,
+                    TypeId = source.TypeId,
+                };
+
+                foreach (var salesOrderRow in source.SalesOrderRows.Where(x => !x.IsDeleted).OrderBy(x => x.RowNumber))
+                {
+                    order.SalesOrderRows.Add(BomModel.BuildSalesOrderRow(order, salesOrderRow.RowNumber, salesOrderRow.ProductId, salesOrderRow.Quantity, salesOrderRow.ShippingDate, null));
+                }
+
+                return order;
+            }
         }
     }
 }
