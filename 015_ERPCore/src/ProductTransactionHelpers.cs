@@ -615,7 +615,7 @@ namespace ERP.Core
         /// </summary>
         /// <param name="productTransactionRow">Linha de transação de produto</param>
         /// <returns>Despesa unitária do valor unitario da linha de transação de produto, convertida</returns>
-        public static decimal GetExchangedExpensePerUnit(ProductTransactionRow productTransactionRow)
+        public static decimal GetExchangedExpensePerUnit(this ProductTransactionRow productTransactionRow)
         {
             // A null or 0 expense falls back to the pre-expense value, then to 0.
             var result = !productTransactionRow.ExpensePerUnit.IsNullOrZero() ? productTransactionRow.ExpensePerUnit.Value : productTransactionRow.PreExpensePerUnit.GetValueOrDefault();
@@ -649,7 +649,7 @@ namespace ERP.Core
         /// </summary>
         /// <param name="productTransactionRow">Linha de transação de produto</param>
         /// <returns>Despesa unitária do valor unitario da linha de transação de produto, convertida</returns>
-        public static decimal GetExchangedDiscountAmount(ProductTransactionRow productTransactionRow)
+        public static decimal GetExchangedDiscountAmount(this ProductTransactionRow productTransactionRow)
         {
             var result = productTransactionRow.DiscountAmount.GetValueOrDefault();
 

@@ -3,7 +3,6 @@ using ERP.Core.ViewModels.SalesCatalogRows;
 using ERP.Database;
 using System.Windows.Controls;
 using ERP.Core.Models;
-using static ERP.Core.ViewModels.SalesCatalogRows.SalesCatalogRowsFilterViewModel;
 
 namespace ERP.Core.UserControls.SalesCatalogRows
 {

@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+using ERP.Core.ViewModels.SuppliersView;
+
+namespace ERP.Core.UserControls.Suppliers
+{
+    public partial class SuppliersViewList : UserControl
+    {
+        public SuppliersViewList()
+        {
+            DataContext = new SuppliersViewListViewModel();
+            InitializeComponent();
+        }
+    }
+}
