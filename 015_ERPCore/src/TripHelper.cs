@@ -188,10 +188,10 @@ namespace ERP.Core
                     // the order before this method runs; with no category they are zero.
                     purchaseOrderRowModel.Entity.Discount1 = product.ProductCategoryId == null
                         ? Decimal.Zero
-                        : ProductCategoryDiscountModel.GetSupplierRowDiscount1((int)product.ProductCategoryId, purchaseOrderModel.Entity.SupplierId.Value);
+                        : ProductCategoryDiscountModel.GetSupplierRowDiscount1((int)product.ProductCategoryId, purchaseOrderModel.Entity.SupplierId);
                     purchaseOrderRowModel.Entity.Discount2 = product.ProductCategoryId == null
                         ? Decimal.Zero
-                        : ProductCategoryDiscountModel.GetSupplierRowDiscount2((int)product.ProductCategoryId, purchaseOrderModel.Entity.SupplierId.Value);
+                        : ProductCategoryDiscountModel.GetSupplierRowDiscount2((int)product.ProductCategoryId, purchaseOrderModel.Entity.SupplierId);
                     purchaseOrderRowModel.Entity.IsClosed = false;
                     purchaseOrderRowModel.Entity.VatId = product.VatId;
                     // A null TransportCost or ExtraCost makes the sum null, which leads to the
