@@ -125,7 +125,7 @@ namespace ERP.Core.ViewModels
         : base(editableListViewModel, entityModel)
         {
             // Every quality created through this form is stored as a box quality.
-            Model.Entity.Type = (int)QualityModel.QualityTypeOptions.Box;
+            Model.Entity.Type = (int)QualityType.CorrugatedSheet;
         }
 
         public override async Task CancelAsync()
