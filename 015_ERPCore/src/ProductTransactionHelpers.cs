@@ -936,6 +936,20 @@ namespace ERP.Core
                 || dbContext.Pallets.Any(x => !x.IsDeleted && x.FatherPalletId == rowPallet.PalletId);
         }
 
+        /// <summary>
+        /// Whether a document's core fields (customer, destination, date, series) may still change:
+        /// only while no later movement rests on its pallets. An unsaved document always may.
+        /// </summary>
+        public static async Task<bool> CanAlterCoreInformations(int productTransactionId, DateTime documentDate)
+        {
+            if (productTransactionId == 0)
+            {
+                return true;
+            }
+
+            return !await HasLaterMovementsAsync(productTransactionId);
+        }
+
         public static async Task<bool> HasLaterMovementsAsync(int productTransactionId)
         {
             using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
