@@ -27,7 +27,7 @@ namespace ERP.Core.UserControls.DynaSheetsOrderRows {
             // Enter clears the box so the next score can be typed straight away.
             if(e.Key == Key.Return)
             {
-                ((TextBox)sender).Text = string.Empty;
+                ((System.Windows.Controls.TextBox)sender).Text = string.Empty;
             }
         }
     }
