@@ -21,7 +21,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_productGroupProductTypesComboBoxViewModel == null)
                 {
-                    _productGroupProductTypesComboBoxViewModel = new ComboBoxItemsListViewModel("ProductGroupProductTypes", nameof(ProductGroupProductType.Name));
+                    _productGroupProductTypesComboBoxViewModel = new ComboBoxItemsListViewModel("ProductGroupProductTypes", nameof(ComboBoxItem.Name));
                 }
 
                 return _productGroupProductTypesComboBoxViewModel;

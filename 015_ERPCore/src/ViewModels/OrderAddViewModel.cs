@@ -15,6 +15,7 @@ namespace ERP.Core.ViewModels
 	using ERP.Core.Models;
 	using ERP.Core.UserControls.ApplicationFunctionalities;
 	using ERP.Core.UserControls.Emails;
+	using ERP.Core.UserControls.AdditionalFields;
 	using ERP.Core.UserControls.Orders.Add.Sales.SalesOrderRows.Good;
 	using ERP.Core.ViewModels.SalesOrderRows;
 	using ERP.Database;

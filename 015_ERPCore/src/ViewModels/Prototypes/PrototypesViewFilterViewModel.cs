@@ -168,7 +168,7 @@ namespace ERP.Core.ViewModels.Prototypes
                         (
                             new FilterableViewField<PrototypeItem>
                             (
-                                prototype => prototype.Type == (int)EntityTypes.Box,
+                                prototype => prototype.Type == (int)BomType.Box,
                                 App.Resources.GetByKey("Entities.Bom.Properties.ShowBoxBoms.Label"), true, false, "PrototypeType"
                             )
                         );
@@ -179,7 +179,7 @@ namespace ERP.Core.ViewModels.Prototypes
                         (
                             new FilterableViewField<PrototypeItem>
                             (
-                                prototype => prototype.Type == (int)EntityTypes.Bag,
+                                prototype => prototype.Type == (int)BomType.Bag,
                                 App.Resources.GetByKey("Entities.Bom.Properties.ShowBagBoms.Label"), true, false, "PrototypeType"
                             )
                         );
