@@ -267,8 +267,8 @@ namespace ERP.Core
                 estimatedCost = TripCostsHelper.GetEstimateCosts(
                     customerId: estimateCostParams.CustomerId, supplierId: (int)trip.Carrier.SupplierId,
                     vehicleTypeId: trip.Carrier.VehicleTypeId,
-                    maxTripRowDistance: distance, cityId: estimateCostParams.CityId, transportAreaId: estimateCostParams.TransportAreaId,
-                    m2: m2, m3: m3, flute,
+                    distance: distance, cityId: estimateCostParams.CityId, areaId: estimateCostParams.TransportAreaId,
+                    totalM2: m2, totalM3: m3, flute,
                     dbContext,
                     out int estimateCostsRuleId, out TransportCatalogType transportCatalogType
                 );
