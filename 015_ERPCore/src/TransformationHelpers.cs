@@ -1,7 +1,9 @@
 namespace ERP.Core
 {
+    using System.Linq;
     using System.Threading.Tasks;
     using ERP.Database;
+    using ERP.Domain.Components;
 
     /// <summary>
     /// Steps of the transformation (pre-pallet) flow.
@@ -20,6 +22,20 @@ namespace ERP.Core
 
             row.IsSuspended = false;
             return await dbContext.SaveChangesAsync() > 0;
+        }
+
+        /// <summary>
+        /// The id of the transaction type that holds the pre-pallets of purchase orders (the
+        /// suspended transformation documents), from the transaction type code set in the deposit
+        /// settings. 0 when no code is set or no such type exists: pre-pallet management is off.
+        /// </summary>
+        public static int GetPrePalletsTransactionTypeId(ErpDatabaseContainer dbContext)
+        {
+            string transactionTypeCode = AppSettings.GetValue("DepositInformations.PrePalletsTransactionType");
+            if (string.IsNullOrEmpty(transactionTypeCode))
+                return 0;
+
+            return dbContext.TransactionTypes.Where(x => !x.IsDeleted && x.Code == transactionTypeCode).Select(x => x.Id).FirstOrDefault();
         }
     }
 }
