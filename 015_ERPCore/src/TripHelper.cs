@@ -267,7 +267,7 @@ namespace ERP.Core
                 estimatedCost = TripCostsHelper.GetEstimateCosts(
                     customerId: estimateCostParams.CustomerId, supplierId: (int)trip.Carrier.SupplierId,
                     vehicleTypeId: trip.Carrier.VehicleTypeId,
-                    distance: distance, cityId: estimateCostParams.CityId, areaId: estimateCostParams.TransportAreaId,
+                    distance: distance, cityId: estimateCostParams.CityId, areaId: estimateCostParams.TransportAreaId ?? 0,
                     totalM2: m2, totalM3: m3, flute,
                     dbContext,
                     out int estimateCostsRuleId, out TransportCatalogType transportCatalogType
