@@ -1,9 +1,12 @@
 #region
 
+using System;
 using System.Linq;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
+using ERP.Domain.Helpers;
+using ERP.Domain.Utilities.MathExtensions;
 
 #endregion
 
@@ -28,6 +31,36 @@ namespace ERP.Core.Models
 		/// The administrative stock the stock figures (availability, requirements) start from.
 		/// </summary>
 		public decimal StockAdministrativeStock => AdministrativeStock;
+
+		/// <summary>
+		/// The stock of a product in one deposit at a date (today when none).
+		/// </summary>
+		public static decimal ProductStockInDeposit(int productId, int depositId, bool isFiscal = false, bool isManagement = false, DateTime? date = null, bool getMainQuantity = true)
+		{
+			using var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+			return StocksHelpers.GetProductCurrentStock(App.IsF1, productId, date, dbContext, depositId: depositId, isFiscal: isFiscal, isManagement: isManagement, getMainQuantity: getMainQuantity);
+		}
+
+		/// <summary>
+		/// Whether the product's stock is kept by deposit (its group has the stock treatment) rather
+		/// than on its production order row; a row without a production order row can only be
+		/// counted by deposit. Null when the product is not found.
+		/// </summary>
+		public static bool? IsStockLoaded(int productId, int? productionOrderRowId, ErpDatabaseContainer dbContext)
+		{
+			int stockTreatmentId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductGroupTreatments:Stock");
+			var product = dbContext.Products.Where(x => x.Id == productId).Select(x => new { TreatmentId = (int?)x.ProductGroup.TreatmentId }).FirstOrDefault();
+			if (product is null) return null;
+			return product.TreatmentId == stockTreatmentId || productionOrderRowId.IsNullOrZero();
+		}
+
+		/// <summary>
+		/// The administrative stock of a product in one deposit at a date.
+		/// </summary>
+		public static decimal GetStockAdministrativeStock(int productId, int depositId, DateTime date, ErpDatabaseContainer dbContext, bool getMainQuantity)
+		{
+			return StocksHelpers.GetProductCurrentStock(App.IsF1, productId, date, dbContext, depositId: depositId, getMainQuantity: getMainQuantity);
+		}
 
 
 		public bool IsAdministrativeStockAvailable

@@ -246,6 +246,15 @@ namespace ERP.Core.Models;
         return GetProductStock(0, depositId);
     }
 
+    /// <summary>
+    /// The stock of another product (such as an alternative sheet) held for this row in the given deposit.
+    /// </summary>
+    public decimal OrderRecapDepositStock(int depositId, int productId, bool getMainQuantity)
+    {
+        using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+        return ERP.Domain.Helpers.StocksHelpers.GetProductCurrentStock(App.IsF1, productId, null, dbContext, depositId: depositId, productionOrderRowId: Entity.Id, getMainQuantity: getMainQuantity);
+    }
+
     public string OrderNumber
     {
         get

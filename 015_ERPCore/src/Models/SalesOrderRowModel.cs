@@ -608,6 +608,17 @@ namespace ERP.Core.Models
 
         public static bool ShouldUpdateProductionDateFromShipping => AppSettings.GetValue<bool>("ManufacturingInformations.ShouldUpdateProductionDateFromShipping");
 
+        /// <summary>
+        /// The sales row's shipping date from its production twin: the production date moved on by
+        /// the customer's lead time (days), on the next valid working date.
+        /// </summary>
+        public static DateTime CalculateShippingDate(ProductionOrderRow productionOrderRow, int customerId)
+        {
+            using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+            int leadTime = dbContext.Customers.Where(x => x.Id == customerId).Select(x => x.LeadTime).FirstOrDefault() ?? 0;
+            return ERP.Domain.Helpers.OrderLeadTimeUtilityHelper.GetValidDate(productionOrderRow.ProductionDate.Date.AddDays(leadTime), dbContext, true);
+        }
+
         private ProductionOrderRowModel _productionOrderRowModel;
 
         public ProductionOrderRowModel ProductionOrderRowModel
