@@ -222,7 +222,7 @@ namespace ERP.Core.Models
                     // For other treatments, documents linked to this one are counted, either
                     // directly or through one intermediate link.
                     var linkedTransactions = dbContext.ProductTransactions.Where(x => (x.LinkedProductTransactionId == Entity.Id || (x.LinkedProductTransaction.LinkedProductTransactionId != null && x.LinkedProductTransaction.LinkedProductTransactionId == Entity.Id)) && !x.IsDeleted).Select(x => x.Id);
-                    var sumPalletMovements = dbContext.PalletMovements.Where(x => linkedTransactions.Contains(x.ProductTransactionId.Value)
+                    var sumPalletMovements = dbContext.PalletMovements.Where(x => linkedTransactions.Contains(x.ProductTransactionId)
                     && !x.IsDeleted && x.Quantity > 0).ToList().Select(x => new { x.Quantity, x.ProductId, x.ProductTransactionId }).Distinct().Select(x => x.Quantity).DefaultIfEmpty().Sum();
 
                     var sumPalletProductTransactionRows = dbContext.ProductTransactionRows.Where(y => linkedTransactions.Contains(y.ProductTransactionId)

@@ -200,7 +200,7 @@ namespace ERP.Core.Models
                 {
                     using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
-                        return QualityHelper.GetFlutes(Entity, dbContext);
+                        return QualityHelper.GetFlutes(Entity, dbContext).ToArray();
                     }
                 }
 
