@@ -294,7 +294,7 @@ namespace ERP.Core.Models
                     _bomMinimumQuantityCalculationParams.MachineCodes = bomModel.MachineCodes;
 
                     _bomMinimumQuantityCalculationParams.ProductionQualityGrammage = Domain.Helpers.QualityHelper.GetGrammage(bomModel.Entity.BomDetail.ProductionQuality);
-                    _bomMinimumQuantityCalculationParams.PaperType = Domain.Helpers.QualityHelper.GetPaperTypes(bomModel.Entity.BomDetail.ProductionQualityId, dbContext).Select(x => x.paperType).ToList();
+                    _bomMinimumQuantityCalculationParams.PaperType = Domain.Helpers.QualityHelper.GetPaperTypes(bomModel.Entity.BomDetail.ProductionQualityId, dbContext).Select(x => x.paperType.Code).ToList();
                     // HasCutter is false both when AllTools is null and when it is empty.
                     _bomMinimumQuantityCalculationParams.HasCutter = bomModel.AllTools?.Any() == true;
                 }
