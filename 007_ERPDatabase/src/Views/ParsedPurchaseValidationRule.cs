@@ -9,5 +9,11 @@ namespace ERP.Database.Views
     {
         public override int Id { get; set; }
         public int? UserId { get; set; }
+
+        /// <summary>
+        /// Step of the rule in an applicant's validation sequence (1 = the first approver above the applicant);
+        /// set when the sequence is built, not a column of the view.
+        /// </summary>
+        public int Level { get; set; }
     }
 }

@@ -53,7 +53,7 @@ namespace ERP.Domain.Helpers
         /// After the trip's outbound document is saved, the trip takes the carrier, driver, plates
         /// and transport time the document was saved with, so the two stay alike.
         /// </summary>
-        public static void UpdateTripData(ErpDatabaseContainer dbContext, int tripId, ProductTransaction productTransaction)
+        public static void UpdateTripData(ErpDatabaseContainer dbContext, int tripId, ProductTransaction productTransaction = null)
         {
             if (productTransaction == null)
                 return;
