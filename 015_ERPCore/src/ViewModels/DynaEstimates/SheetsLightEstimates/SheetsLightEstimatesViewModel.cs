@@ -878,7 +878,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.SheetsLightEstimates
             var productGroupInId = ProductGroupModel.GetSheetsProductGroupInId(machineMaterials);
             var productGroupOutId = ProductGroupModel.GetSheetsProductGroupOutId(DbContext, productionQuality, machineMaterials);
             var productCategoryId = ProductCategoryModel.GetSheetsProductCategoryId(DbContext, productionQuality, productGroupOutId);
-            var bomRoutings = DynaSheetsOrderRowModel.GetSheetsOrdersCycleFromMachineId(MachineId, SheetLength, productGroupInId, productGroupOutId, DbContext, PalletTypeId, SheetsPerStack, StacksPerPallet, QuantityPerPallet, PalletNumBundleLength);
+            var bomRoutings = DynaSheetsOrderRowModel.GetSheetsOrdersCycleFromMachineId(MachineId, SheetLength, productGroupInId, productGroupOutId, DbContext, PalletTypeId, SheetsPerStack, StacksPerPallet, QuantityPerPallet, PalletNumBundleLength, null);
             // Total length produced by one cycle: sheet length times the pieces out of the last
             // routing step. Example: 3 pieces out at 1200 length gives 3600.
             var numberProduced = SheetLength * bomRoutings.Last().NumberOut;
