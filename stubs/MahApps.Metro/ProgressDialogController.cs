@@ -11,6 +11,8 @@ namespace MahApps.Metro.Controls.Dialogs
         private readonly DialogWindow _window;
         private readonly TextBlock _message;
         private readonly ProgressBar _bar;
+        private readonly string _cancelText;
+        private Button _cancelButton;
 
         internal ProgressDialogController(Window owner, string title, string message, bool isCancelable, MetroDialogSettings settings)
         {
@@ -19,8 +21,9 @@ namespace MahApps.Metro.Controls.Dialogs
             _bar = new ProgressBar { Height = 8, Minimum = 0, Maximum = 1, Margin = new Thickness(0, 0, 0, 12) };
             _window.AddBody(_message);
             _window.AddBody(_bar);
+            _cancelText = (settings ?? new MetroDialogSettings()).NegativeButtonText;
             if (isCancelable)
-                _window.AddButton((settings ?? new MetroDialogSettings()).NegativeButtonText, false, true, (s, e) => Cancel());
+                SetCancelable(true);
             _window.Closed += (s, e) => IsOpen = false;
             _window.Show();
             IsOpen = true;
@@ -40,6 +43,14 @@ namespace MahApps.Metro.Controls.Dialogs
         {
             _bar.IsIndeterminate = false;
             _bar.Value = value;
+        });
+
+        public void SetCancelable(bool value) => Invoke(() =>
+        {
+            if (value && _cancelButton == null)
+                _cancelButton = _window.AddButton(_cancelText, false, true, (s, e) => Cancel());
+            if (_cancelButton != null)
+                _cancelButton.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
         });
 
         public void SetIndeterminate() => Invoke(() => _bar.IsIndeterminate = true);
