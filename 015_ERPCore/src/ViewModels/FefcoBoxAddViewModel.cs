@@ -111,7 +111,7 @@ namespace ERP.Core.ViewModels
         public FefcoBoxAddViewModel(IEditableListViewModel<FefcoBoxModel, FefcoBox> editableListViewModel, FefcoBoxModel entityModel) : base(editableListViewModel, entityModel)
         {
             // The picker accepts only png and jpg files.
-            filePicker = new FilePicker(@"C:\Users", false);
+            filePicker = new FilePicker(@"C:\Users");
            filePicker.SetExtensions("*.png", "*.jpg");
         }
         #endregion Constructor

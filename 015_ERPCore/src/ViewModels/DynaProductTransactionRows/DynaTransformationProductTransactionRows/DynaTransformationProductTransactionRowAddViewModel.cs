@@ -197,7 +197,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaTransformationProdu
                 if (_purchaseRequestsSearchListViewModel == null)
                 {
                     _purchaseRequestsSearchListViewModel = new PurchaseRequestsDynaSearchListViewModel(Model.Entity.PurchaseRequestId ?? 0, Window);
-                    _purchaseRequestsSearchListViewModel.DefaultWhereExpressions.Add(x => x.Type == PurchaseRequestTypes.Registrations);
+                    _purchaseRequestsSearchListViewModel.DefaultWhereExpressions.Add(x => x.Type == (int)PurchaseRequestType.Consumption);
                     int requestMadeStatus = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:RequestMade");
                     _purchaseRequestsSearchListViewModel.DefaultWhereExpressions.Add(x => x.StatusId == requestMadeStatus);
                     // When the transaction type does not reference production orders, only
@@ -223,7 +223,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaTransformationProdu
 
                         // Checked once per screen: the request picker shows only while at least
                         // one registration request in the request made status exists.
-                        _isPurchaseRequestVisible = databaseContext.PurchaseRequests.Any(x => x.Type == PurchaseRequestTypes.Registrations && x.StatusId == requestMadeStatus && !x.IsDeleted);
+                        _isPurchaseRequestVisible = databaseContext.PurchaseRequests.Any(x => x.Type == PurchaseRequestType.Consumption && x.StatusId == requestMadeStatus && !x.IsDeleted);
                     }
                 }
                 return _isPurchaseRequestVisible.Value;
