@@ -65,7 +65,7 @@ namespace ERP.Domain.Helpers
         /// flute layers ("BC" gives B, then C); an entry is null where no definition of that flute
         /// exists.
         /// </summary>
-        public static List<FluteDefinition> GetFlutes(Quality quality, ErpDatabaseContainer dbContext)
+        public static FluteDefinition[] GetFlutes(Quality quality, ErpDatabaseContainer dbContext)
         {
             var fluteDefinition = quality.FluteDefinition
                 ?? dbContext.FluteDefinitions.AsNoTracking().FirstOrDefault(x => x.Id == quality.FluteDefinitionId);
@@ -77,7 +77,7 @@ namespace ERP.Domain.Helpers
                 string code = flute.ToString();
                 flutes.Add(dbContext.FluteDefinitions.AsNoTracking().FirstOrDefault(x => x.Flute == code && !x.IsDeleted));
             }
-            return flutes;
+            return flutes.ToArray();
         }
 
         /// <summary>
