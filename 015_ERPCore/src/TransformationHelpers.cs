@@ -12,16 +12,11 @@ namespace ERP.Core
     {
         /// <summary>
         /// Loads a suspended pallet: its inbound row stops being suspended and is saved in the given
-        /// context. False when the pallet has no suspended row or nothing was saved.
+        /// context. False when the pallet has no suspended row.
         /// </summary>
         public static async Task<bool> ConfirmPallet(Pallet pallet, ErpDatabaseContainer dbContext)
         {
-            var row = pallet?.InboundProductTransactionRow;
-            if (row == null || !row.IsSuspended)
-                return false;
-
-            row.IsSuspended = false;
-            return await dbContext.SaveChangesAsync() > 0;
+            return pallet != null && await pallet.ConfirmPallet(dbContext);
         }
 
         /// <summary>

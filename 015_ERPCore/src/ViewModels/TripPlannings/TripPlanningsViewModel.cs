@@ -1,3 +1,4 @@
+using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
@@ -22,9 +23,8 @@ namespace ERP.Core.ViewModels.TripPlannings
         }
 
         /// <summary>
-        /// The destinations closed at the trip's transport date and time: those with opening
-        /// hours (Monday 1 .. Sunday 7) none of which covers that day and hour. Destinations with
-        /// no opening hours are open. The closed ones are shown in a warning.
+        /// The destinations closed at the trip's transport date and time (DestinationHelper's
+        /// opening rule). The closed ones are shown in a warning.
         /// </summary>
         public static async Task<List<int>> CheckDestinationTimetables(List<int?> destinationIds, DateTime transportDateTime, Window window, ErpDatabaseContainer dbContext)
         {
@@ -32,15 +32,7 @@ namespace ERP.Core.ViewModels.TripPlannings
             if (!ids.Any())
                 return new List<int>();
 
-            int weekDay = transportDateTime.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)transportDateTime.DayOfWeek;
-            TimeSpan hour = transportDateTime.TimeOfDay;
-
-            var timetables = await dbContext.DestinationTimetables.Where(x => !x.IsDeleted && ids.Contains(x.DestinationId)).AsNoTracking().ToListAsync();
-
-            var closedDestinationIds = timetables.GroupBy(x => x.DestinationId)
-                                                 .Where(g => !g.Any(x => x.StartWeekDay <= weekDay && weekDay <= x.EndWeekDay && x.StartHour <= hour && hour <= x.EndHour))
-                                                 .Select(g => g.Key)
-                                                 .ToList();
+            var closedDestinationIds = ids.Where(id => !DestinationHelper.IsDestinationOpen(dbContext, id, transportDateTime)).ToList();
 
             if (closedDestinationIds.Any())
             {
