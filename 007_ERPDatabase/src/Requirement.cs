@@ -45,7 +45,7 @@ namespace ERP.Database
         private int? _statusIdComboBoxItemId;
         private int? _subcontractorWorkId;
         private int? _supplierId;
-        private string _type;
+        private RequirementTypeEnum _type;
         private decimal? _valuePerUnit;
         private decimal? _numberIn;
 
@@ -277,7 +277,7 @@ namespace ERP.Database
             set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
         }
 
-        public string Type
+        public RequirementTypeEnum Type
         {
             get { return _type; }
             set { SetProperty(ref _type, value, nameof(Type)); }

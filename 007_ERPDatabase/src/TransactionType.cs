@@ -10,7 +10,7 @@ namespace ERP.Database
     {
         private int _accountType;
         private int _accountTypeId;
-        private string _allowedSign;
+        private TransactionTypeAllowedSign _allowedSign;
         private string _availableLinkedTransactionTypeIds;
         private string _code;
         private string _counter;
@@ -65,7 +65,7 @@ namespace ERP.Database
             set { SetProperty(ref _accountTypeId, value, nameof(AccountTypeId)); }
         }
 
-        public string AllowedSign
+        public TransactionTypeAllowedSign AllowedSign
         {
             get { return _allowedSign; }
             set { SetProperty(ref _allowedSign, value, nameof(AllowedSign)); }

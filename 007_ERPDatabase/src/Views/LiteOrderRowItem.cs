@@ -16,9 +16,9 @@ namespace ERP.Database.Views
         public string CustomerName2 { get; set; }
         public string CustomerName3 { get; set; }
         public string DocumentNumber { get; set; }
-        public decimal EstimateAlternativeAmount { get; set; }
-        public string EstimateAlternativePricePerUnit { get; set; }
-        public int? ExchangeRateValue { get; set; }
+        public decimal? EstimateAlternativeAmount { get; set; }
+        public decimal? EstimateAlternativePricePerUnit { get; set; }
+        public decimal? ExchangeRateValue { get; set; }
         public int? FirstOutboundDate { get; set; }
         public string FormattedCustomerReference { get; set; }
         public string FormattedDocumentNumber { get; set; }

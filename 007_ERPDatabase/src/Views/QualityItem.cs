@@ -40,7 +40,7 @@ namespace ERP.Database.Views
         public string QualityDescription { get; set; }
         public virtual ObservableCollection<QualitySupplierItem> QualitySupplierItems { get; set; }
         public int QualityType { get; set; }
-        public string TotalGrammage { get; set; }
+        public decimal TotalGrammage { get; set; }
         public string TranslatedColorName { get; set; }
     }
 }
