@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Data.Entity;
+using System.Globalization;
 using System.Linq;
+using System.Threading.Tasks;
 using ERP.Database;
+using ERP.Database.Views;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Domain.Helpers
@@ -17,14 +22,14 @@ namespace ERP.Domain.Helpers
         /// cost per m3), by distance (the first band reaching the distance, at least the
         /// catalogue's minimum), by flute (the cost per m2, for the customer when it has its own),
         /// by the province of the city. The vehicle type asked for narrows the catalogues (any when
-        /// 0); the one used and the kind of catalogue are given back. Null when no catalogue
-        /// covers it.
+        /// 0). The catalogue record matched (the tariff rule its extra-cost adjustments hang on; 0
+        /// when none) and its kind are given back. Null when no catalogue covers it.
         /// </summary>
         public static decimal? GetEstimateCosts(int customerId, int supplierId, int vehicleTypeId, decimal distance, int cityId, int areaId,
-            decimal totalM2, decimal totalM3, int? fluteId, ErpDatabaseContainer dbContext, out int usedVehicleTypeId,
+            decimal totalM2, decimal totalM3, int? fluteId, ErpDatabaseContainer dbContext, out int estimateCostsRuleId,
             out TransportCatalogType transportCatalogType)
         {
-            usedVehicleTypeId = vehicleTypeId;
+            estimateCostsRuleId = 0;
             transportCatalogType = TransportCatalogType.Distance;
             DateTime today = DateTime.Today;
 
@@ -37,7 +42,7 @@ namespace ERP.Domain.Helpers
                 if (areaCost != null)
                 {
                     transportCatalogType = TransportCatalogType.Area;
-                    usedVehicleTypeId = areaCost.VehicleTypeId ?? vehicleTypeId;
+                    estimateCostsRuleId = areaCost.Id;
                     var band = dbContext.AreaTransportCostQuantities.AsNoTracking()
                         .Where(x => !x.IsDeleted && x.AreaTransportCostId == areaCost.Id)
                         .ToList()
@@ -65,7 +70,7 @@ namespace ERP.Domain.Helpers
                 if (row != null)
                 {
                     transportCatalogType = TransportCatalogType.Distance;
-                    usedVehicleTypeId = row.VehicleTypeId;
+                    estimateCostsRuleId = distanceCost.Id;
                     return Math.Max(row.Cost, distanceCost.MinAmount);
                 }
             }
@@ -79,6 +84,7 @@ namespace ERP.Domain.Helpers
                 if (fluteCost != null)
                 {
                     transportCatalogType = TransportCatalogType.Flute;
+                    estimateCostsRuleId = fluteCost.Id;
                     return fluteCost.Cost * totalM2;
                 }
             }
@@ -94,12 +100,131 @@ namespace ERP.Domain.Helpers
                 if (provinceCost != null)
                 {
                     transportCatalogType = TransportCatalogType.City;
-                    usedVehicleTypeId = provinceCost.VehicleTypeId;
+                    estimateCostsRuleId = provinceCost.Id;
                     return provinceCost.Cost;
                 }
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// A trip's transport cost and extra cost, from its carrier's catalogues and the trip's
+        /// rows: the farthest row's customer, city, area and quality, the rows' m2 and m3, the
+        /// drop-off points (destination, else customer) and holder deposits. (0, 0) when the trip
+        /// has no carrier or no rows.
+        /// </summary>
+        public static async Task<(decimal Transport, decimal Extras)> GetCosts(int tripId, ErpDatabaseContainer dbContext)
+        {
+            var trip = await dbContext.Trips.Include(x => x.Carrier.VehicleType).Include(x => x.TripRows).FirstOrDefaultAsync(x => x.Id == tripId);
+            if (trip?.Carrier == null) return (0, 0);
+
+            var tripRowIds = trip.TripRows.Where(x => !x.IsDeleted).Select(x => x.Id).ToList();
+            List<TripRowItem> tripRowItems;
+            using (var viewsDbContext = new ViewsDbContext(DatabaseContextManager.ConnectionStringsManager.SelectedViewsConnectionString))
+            {
+                tripRowItems = await viewsDbContext.TripRowsEditableList.Where(x => tripRowIds.Contains(x.Id)).ToListAsync();
+            }
+            if (!tripRowItems.Any()) return (0, 0);
+
+            decimal distance = tripRowItems.Max(x => x.Distance);
+            var farthest = tripRowItems.First(x => x.Distance == distance);
+            int? fluteId = dbContext.Qualities.Where(x => !x.IsDeleted && x.Code == farthest.QualityCode).Select(x => x.FluteId).FirstOrDefault();
+
+            decimal transport = GetEstimateCosts(farthest.CustomerId, trip.Carrier.SupplierId ?? 0, trip.Carrier.VehicleTypeId, distance, farthest.CityId,
+                farthest.TransportAreaId ?? 0, tripRowItems.Sum(x => x.ScheduledM2.GetValueOrDefault()), tripRowItems.Sum(x => x.ScheduledM3), fluteId,
+                dbContext, out int estimateCostsRuleId, out TransportCatalogType transportCatalogType) ?? 0;
+            if (estimateCostsRuleId == 0) return (transport, 0);
+
+            int totalDestination = tripRowItems.Select(x => x.DestinationId.HasValue ? "D" + x.DestinationId : "C" + x.CustomerId).Distinct().Count();
+            int distinctDepositsCount = tripRowItems.Select(x => x.HolderDepositId).Distinct().Count();
+            var extraCost = GetExtraCost(estimateCostsRuleId, transport, totalDestination, 0, distinctDepositsCount, trip.Carrier.VehicleType?.Code, transportCatalogType, dbContext);
+            return (transport, extraCost.ExtraCostAmount);
+        }
+
+        /// <summary>
+        /// The extra charge of a trip priced by a catalogue record (<paramref name="estimateCostsRuleId"/>,
+        /// of the kind <paramref name="transportCatalogType"/>): the record's transport cost
+        /// adjustments whose condition holds (number of destinations, of holder deposits, of
+        /// return journeys, the vehicle type's code, compared by the adjustment's relation with its
+        /// value), each adding a value, adding a percentage of the estimated cost or setting the
+        /// extra; a matching adjustment's children are then applied too. Each applied adjustment
+        /// is given back as a trip extra cost row (sequence, adjustment, amount); null when none.
+        /// </summary>
+        public static (decimal ExtraCostAmount, ObservableCollection<TripExtraCostAdjustment> ExtraCostAdjustmentList) GetExtraCost(int estimateCostsRuleId,
+            decimal? estimatedCost, int totalDestination, int returnJourneys, int distinctDepositsCount, string vehicleCode,
+            TransportCatalogType transportCatalogType, ErpDatabaseContainer dbContext)
+        {
+            string entityName = transportCatalogType == TransportCatalogType.Area ? nameof(AreaTransportCost)
+                : transportCatalogType == TransportCatalogType.Distance ? nameof(DistanceTransportCost)
+                : transportCatalogType == TransportCatalogType.Flute ? nameof(FluteTransportCost)
+                : nameof(TransportCost);
+            int? tableId = dbContext.Tables.Where(x => x.EntityName == entityName).Select(x => (int?)x.Id).FirstOrDefault();
+            if (tableId == null) return (0, null);
+
+            var adjustments = dbContext.TransportCostAdjustments
+                .Where(x => !x.IsDeleted && x.TableId == tableId && x.TableRecordId == estimateCostsRuleId)
+                .OrderBy(x => x.Id)
+                .ToList();
+            if (!adjustments.Any()) return (0, null);
+
+            var comboBoxItemIds = adjustments.SelectMany(x => new[] { x.AdjustmentConditionId, x.AdjustmentRelationId, x.AdjustmentValueTypeId ?? 0 }).Distinct().ToList();
+            var comboBoxItems = dbContext.ComboBoxItems.Where(x => comboBoxItemIds.Contains(x.Id)).ToDictionary(x => x.Id, x => x.NameResourceKey ?? x.Name);
+            string nameOf(int? id) => id.HasValue && comboBoxItems.TryGetValue(id.Value, out string name) ? name ?? string.Empty : string.Empty;
+
+            decimal extra = 0;
+            var applied = new ObservableCollection<TripExtraCostAdjustment>();
+            void apply(IEnumerable<TransportCostAdjustment> level)
+            {
+                foreach (var adjustment in level)
+                {
+                    string condition = nameOf(adjustment.AdjustmentConditionId);
+                    string actual = condition.EndsWith(".Destinations") ? totalDestination.ToString(CultureInfo.InvariantCulture)
+                        : condition.EndsWith(".Deposits") || condition.EndsWith(".DepositsShort") ? distinctDepositsCount.ToString(CultureInfo.InvariantCulture)
+                        : condition.EndsWith(".ReturnJourney") ? returnJourneys.ToString(CultureInfo.InvariantCulture)
+                        : condition.EndsWith(".VehicleType") ? vehicleCode ?? string.Empty
+                        : null;
+                    if (actual == null || !_holds(actual, nameOf(adjustment.AdjustmentRelationId), adjustment.AdjustmentRelationValue)) continue;
+
+                    decimal.TryParse(adjustment.AdjustmentValue, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal value);
+                    string valueType = nameOf(adjustment.AdjustmentValueTypeId);
+                    decimal before = extra;
+                    if (valueType.EndsWith(".AddPerc")) extra += (estimatedCost ?? 0) * value / 100;
+                    else if (valueType.EndsWith(".Value")) extra = value;
+                    else extra += value;
+
+                    applied.Add(new TripExtraCostAdjustment { Sequence = applied.Count + 1, AdjustmentId = adjustment.Id, TransportCostAdjustment = adjustment, Value = extra - before });
+                    apply(adjustments.Where(x => x.FatherTransportCostAdjustmentId == adjustment.Id));
+                }
+            }
+            apply(adjustments.Where(x => x.FatherTransportCostAdjustmentId == null));
+
+            return (extra, applied.Any() ? applied : null);
+        }
+
+        /// <summary>
+        /// Whether <paramref name="actual"/> stands in <paramref name="relation"/> (=, <>, <, <=, >, >=)
+        /// to <paramref name="expected"/>: as numbers when both are, else as text (equal or not).
+        /// </summary>
+        private static bool _holds(string actual, string relation, string expected)
+        {
+            expected = expected?.Trim() ?? string.Empty;
+            relation = relation?.Trim() ?? string.Empty;
+            if (decimal.TryParse(actual, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal a)
+                && decimal.TryParse(expected, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal e))
+            {
+                switch (relation)
+                {
+                    case "<": return a < e;
+                    case "<=": return a <= e;
+                    case ">": return a > e;
+                    case ">=": return a >= e;
+                    case "<>": case "!=": return a != e;
+                    default: return a == e;
+                }
+            }
+            bool equal = string.Equals(actual.Trim(), expected, StringComparison.OrdinalIgnoreCase);
+            return relation == "<>" || relation == "!=" ? !equal : equal;
         }
     }
 }

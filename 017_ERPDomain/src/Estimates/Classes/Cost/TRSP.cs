@@ -32,7 +32,7 @@ namespace ERP.Domain.Estimates.Classes.Cost
 
             var productionQuality = estimateResultItem.Params.DbContext.Qualities.Where(x => x.Id == estimateResultItem.Params.ProductionQualityId).FirstOrDefault();
             // Missing ids and distance are passed as 0. A quality that is not found passes a null
-            // flute. The vehicle type and catalog type outputs are not used here.
+            // flute. The matched tariff and catalog type outputs are not used here.
             var amount = ERP.Domain.Helpers.TripCostsHelper.GetEstimateCosts(
                      estimateResultItem.Params.CustomerId,
                      estimateResultItem.Params.TransportCostSupplierId ?? 0,
