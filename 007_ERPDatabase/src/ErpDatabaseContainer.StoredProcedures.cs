@@ -449,6 +449,31 @@ namespace ERP.Database
         }
 
         /// <summary>
+        /// Stored procedure GetStockPerDeposit by its filters' names: the stock of a product (or of
+        /// a production order, product group, bound groups, category, suppliers) per deposit at a
+        /// deadline; the switches say which stock counts (available only, internal orders, pallets
+        /// not on the data file, pallets downloaded, from suspended orders, a WMS category).
+        /// </summary>
+        public virtual DbRawSqlQuery<GetStockPerDepositResult> GetStockPerDeposit(int? productionOrderId, int? productId, int? productGroupId, List<int> boundProductGroupIds, int? categoryId, DateTime? deadline, List<int> depositIds, List<int> supplierIds, bool onlyAvailable, bool excludeIntOrder, bool alsoNotVisibleOnDataFile, bool alsoPalletDownloaded, bool alsoFromSuspendedOrder, int? wmsCategoryId)
+        {
+            return Database.SqlQuery<GetStockPerDepositResult>("EXEC dbo.GetStockPerDeposit @ProductionOrderId = @ProductionOrderId, @ProductId = @ProductId, @ProductGroupId = @ProductGroupId, @BoundProductGroupIds = @BoundProductGroupIds, @CategoryId = @CategoryId, @Deadline = @Deadline, @DepositIds = @DepositIds, @SupplierIds = @SupplierIds, @OnlyAvailable = @OnlyAvailable, @ExcludeIntOrder = @ExcludeIntOrder, @AlsoNotVisibleOnDataFile = @AlsoNotVisibleOnDataFile, @AlsoPalletDownloaded = @AlsoPalletDownloaded, @AlsoFromSuspendedOrder = @AlsoFromSuspendedOrder, @WmsCategoryId = @WmsCategoryId",
+                new SqlParameter("@ProductionOrderId", (object)productionOrderId ?? DBNull.Value),
+                new SqlParameter("@ProductId", (object)productId ?? DBNull.Value),
+                new SqlParameter("@ProductGroupId", (object)productGroupId ?? DBNull.Value),
+                new SqlParameter("@BoundProductGroupIds", boundProductGroupIds == null ? (object)DBNull.Value : string.Join(",", boundProductGroupIds)),
+                new SqlParameter("@CategoryId", (object)categoryId ?? DBNull.Value),
+                new SqlParameter("@Deadline", (object)deadline ?? DBNull.Value),
+                new SqlParameter("@DepositIds", depositIds == null ? (object)DBNull.Value : string.Join(",", depositIds)),
+                new SqlParameter("@SupplierIds", supplierIds == null ? (object)DBNull.Value : string.Join(",", supplierIds)),
+                new SqlParameter("@OnlyAvailable", onlyAvailable),
+                new SqlParameter("@ExcludeIntOrder", excludeIntOrder),
+                new SqlParameter("@AlsoNotVisibleOnDataFile", alsoNotVisibleOnDataFile),
+                new SqlParameter("@AlsoPalletDownloaded", alsoPalletDownloaded),
+                new SqlParameter("@AlsoFromSuspendedOrder", alsoFromSuspendedOrder),
+                new SqlParameter("@WmsCategoryId", (object)wmsCategoryId ?? DBNull.Value));
+        }
+
+        /// <summary>
         /// Stored procedure GetStockRawMaterialData: the stock of raw material sheets with their
         /// qualities and sizes.
         /// </summary>
