@@ -58,6 +58,14 @@ namespace ERP.Domain.Components.Notification
             SendNotification(notificationDocument);
         }
         /// <summary>
+        /// Entity notification sent by the program itself (sender 0) for a rule of the given kind;
+        /// it is stored to be shown when it is to be shown as a notification or a popup.
+        /// </summary>
+        public static void SendNotification(NotificationTypes notificationType, int recipientUserId, string subject, string body, NotificationActionType actionType, int entityId, string entityDescription, bool showDevExtremeNotification = false, bool showPopupNotification = false)
+        {
+            SendNotification(0, recipientUserId, subject, body, actionType, entityId, entityDescription, shouldSendNotification: showDevExtremeNotification || showPopupNotification);
+        }
+        /// <summary>
         /// Storing and emailing are independent: a notification can be emailed without being
         /// stored, or stored without an email.
         /// </summary>
