@@ -952,6 +952,12 @@ namespace ERP.Core.Models {
                 return true;
             }
         }
+
+        /// <summary>
+        /// Sheets orders keep to their initial requirement (a setting): a new order first takes up
+        /// again the user's unnumbered order, and the order editor follows its changes.
+        /// </summary>
+        public bool RespectInitialRequirement => AppSettings.GetValue<bool>("ManufacturingInformations.SheetsOrdersRespectInitialRequirement");
         #endregion
     }
 }

@@ -552,5 +552,11 @@ namespace ERP.Core.Models
                 return OrderModel.ProductionOrderRowModels.Sum(x => x.Output);
             }
         }
+
+        /// <summary>
+        /// The row's output as the cases order export shows it: blank when no cutting routing
+        /// gives one.
+        /// </summary>
+        public int? OutputCase => Output > 0 ? Output : null;
     }
 }

@@ -1,6 +1,8 @@
 using ERP.Core.Helpers;
+using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.ViewModels.OrderRowsView;
 using ERP.Database;
 using System;
 
@@ -54,6 +56,38 @@ namespace ERP.Core.ViewModels
             {
                 _shippingDateMasterErrors = value;
                 NotifyPropertyChanged();
+            }
+        }
+
+        private ProductionOrderRowDeliveriesInnerEditableListViewModel _productionOrderRowDeliveriesInnerEditableListViewModel;
+
+        /// <summary>
+        /// The row's deliveries, built once over the row's own Deliveries collection.
+        /// </summary>
+        public ProductionOrderRowDeliveriesInnerEditableListViewModel ProductionOrderRowDeliveriesInnerEditableListViewModel
+        {
+            get
+            {
+                if (_productionOrderRowDeliveriesInnerEditableListViewModel == null)
+                    _productionOrderRowDeliveriesInnerEditableListViewModel = new ProductionOrderRowDeliveriesInnerEditableListViewModel(Model.Entity.Deliveries, DbContext, this) { Window = Window };
+                return _productionOrderRowDeliveriesInnerEditableListViewModel;
+            }
+        }
+
+        private DelegateCommand _exportOrderStatusCommand;
+
+        /// <summary>
+        /// Exports the status of the saved row, with a template chosen by the user.
+        /// </summary>
+        public DelegateCommand ExportOrderStatusCommand
+        {
+            get
+            {
+                if (_exportOrderStatusCommand == null)
+                    _exportOrderStatusCommand = new DelegateCommand(
+                        async param => await OrderWindowActionsViewModel.ExportOrderStatusWithTemplateSelection(Model.Entity.Id, Window),
+                        param => OrderWindowActionsViewModel.CanExportOrderStatus(Model.Entity.Id));
+                return _exportOrderStatusCommand;
             }
         }
 

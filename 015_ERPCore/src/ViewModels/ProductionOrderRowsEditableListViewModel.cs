@@ -119,7 +119,7 @@ namespace ERP.Core.ViewModels
                 new SortableField<ProductionOrderRow>(entity => entity.Id, 1)
             });
 
-            Paginator = new Paginator<ProductionOrderRow>(queryBuilder, ConfigurationManager.EntriesPerPage, ConfigurationManager.ShowingPages, sorter);
+            Paginator = new Paginator<ProductionOrderRow>(queryBuilder, sorter: sorter);
         }
 
         #endregion

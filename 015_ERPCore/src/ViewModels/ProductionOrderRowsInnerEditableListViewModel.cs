@@ -1,4 +1,7 @@
 using ERP.Core.Models;
+using ERP.Core.UserControls.ApplicationFunctionalities;
+using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.UserControls.CasesOrders.Sections.RowDetails.ProductionOrderRows;
 using ERP.Database;
 using System;
 using System.Collections.Generic;
@@ -12,11 +15,23 @@ namespace ERP.Core.ViewModels
     /// <summary>
     /// The rows of one production job (JobNumber) of an order, by their place in the job.
     /// </summary>
-    public class ProductionOrderJob
+    public class ProductionOrderJob : INotifyPropertyChanged
     {
         public int JobNumber { get; set; }
 
         public ObservableCollection<ProductionOrderRowCollectionItemViewModel> ProductionOrderRowCollectionItemViewModels { get; } = new ObservableCollection<ProductionOrderRowCollectionItemViewModel>();
+
+        /// <summary>
+        /// The job's rows may be deleted only when their requirements may be cleared.
+        /// </summary>
+        public bool CanClearRequirements => RequirementModel.CanClearRequirements(ProductionOrderRowCollectionItemViewModels.Select(x => x.Model.Entity).ToList());
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public void NotifyPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
     }
 
     /// <summary>
@@ -162,6 +177,24 @@ namespace ERP.Core.ViewModels
             {
                 Delete(model);
             }
+        }
+
+        /// <summary>
+        /// Opens the production date editor of the row, when its production date may be edited; a
+        /// date changed there reaches the order editor through the row.
+        /// </summary>
+        public void OpenProductionDateEditor(ProductionOrderRowCollectionItemViewModel productionOrderRowCollectionItemViewModel, bool isSecureFieldEnabled)
+        {
+            if (!isSecureFieldEnabled)
+                return;
+
+            var child = new Child(new ProductionDateEditor(productionOrderRowCollectionItemViewModel))
+            {
+                SizeToContent = System.Windows.SizeToContent.Manual,
+                WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen,
+                WindowState = System.Windows.WindowState.Maximized
+            };
+            WindowsManager.OpenWindowDialog(child, Window, $"{FatherEntity?.DocumentNumber}.{productionOrderRowCollectionItemViewModel.Model.Entity.RowNumber + 1:00}");
         }
 
         /// <summary>

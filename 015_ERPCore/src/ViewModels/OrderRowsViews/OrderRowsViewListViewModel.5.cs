@@ -5,6 +5,7 @@ using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Data.Entity;
 using System.Linq;
+using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
@@ -18,7 +19,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
         /// appends one OrderRowItem per row to ItemsCollection. A skip or take of zero turns off
         /// that part of paging.
         /// </summary>
-        public override async Task<IQueryable<OrderRowItem>> GetQueryList(Expression<Func<OrderRowItem, bool>> whereExpression, int skip = 0, int take = 0, CancellationToken currentCancellationToken = default(CancellationToken))
+        public async Task<IQueryable<OrderRowItem>> GetQueryList(Expression<Func<OrderRowItem, bool>> whereExpression, int skip = 0, int take = 0, CancellationToken currentCancellationToken = default(CancellationToken))
         {
             // The filter goes on first, so sorting, paging and ManageQuery all work on the
             // filtered set.
