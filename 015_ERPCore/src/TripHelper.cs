@@ -271,7 +271,7 @@ namespace ERP.Core
                     totalM2: m2, totalM3: m3, flute,
                     dbContext,
                     out int estimateCostsRuleId, out TransportCatalogType transportCatalogType
-                );
+                ) ?? 0;
 
                 // A rule id of zero means no tariff rule matched, so no extra charge is computed
                 // and the result is the estimate alone.

@@ -754,11 +754,46 @@ namespace ERP.Core.Models
 			List<decimal> quantities,
 			ErpDatabaseContainer dbContext)
 		{
-			return ProductTransactionHelpers.Split(
-				previousProductTransactionRowPallet,
-				previousProductTransactionRow,
-				quantities,
-				dbContext);
+			// Each quantity becomes a new child pallet of the split one (a copy of it without SSCC
+			// or barcode, as the pallet split screen builds them) on a new row-pallet of the row;
+			// the split row-pallet leaves the row, and UndoSplit takes the children back.
+			Pallet fatherPallet = previousProductTransactionRowPallet.Pallet;
+			var splittedProductTransactionRowPallets = new List<ProductTransactionRowPallet>();
+			foreach (decimal quantity in quantities)
+			{
+				var pallet = new Pallet
+				{
+					FatherPallet = fatherPallet,
+					Sscc = "",
+					Barcode = "",
+					ExternalReference = fatherPallet.ExternalReference,
+					DepositLocationId = fatherPallet.DepositLocationId,
+					ProductId = fatherPallet.ProductId,
+					ProductionOrderRowId = fatherPallet.ProductionOrderRowId,
+					CertificationId = fatherPallet.CertificationId,
+					DeclarationId = fatherPallet.DeclarationId,
+					ExpirationDate = fatherPallet.ExpirationDate,
+					Quantity = quantity
+				};
+				fatherPallet.ChildrenPallets.Add(pallet);
+
+				var productTransactionRowPallet = new ProductTransactionRowPallet
+				{
+					Pallet = pallet,
+					Quantity = quantity,
+					ProductTransactionRow = previousProductTransactionRow
+				};
+				previousProductTransactionRow.ProductTransactionRowPallets.Add(productTransactionRowPallet);
+				splittedProductTransactionRowPallets.Add(productTransactionRowPallet);
+			}
+
+			previousProductTransactionRow.ProductTransactionRowPallets.Remove(previousProductTransactionRowPallet);
+			if (dbContext.Entry(previousProductTransactionRowPallet).State != System.Data.Entity.EntityState.Detached)
+			{
+				dbContext.ProductTransactionRowPallets.Remove(previousProductTransactionRowPallet);
+			}
+
+			return splittedProductTransactionRowPallets;
 		}
 
 		public static List<Pallet> UndoSplit(

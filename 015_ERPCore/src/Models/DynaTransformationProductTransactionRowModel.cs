@@ -180,12 +180,18 @@ namespace ERP.Core.Models
             }
         }
 
+        private bool? _areThereSplittedPallets;
+
         /// <summary>
-        /// Whether a pallet of the row was split (it has pieces split from it, or is one).
+        /// Whether a pallet of the row was split (it has pieces split from it, or is one), unless
+        /// the row's screen has set what it worked out itself.
         /// </summary>
-        public bool AreThereSplittedPallets =>
-            Entity.ProductTransactionRowPallets.Any(x => !x.IsDeleted && x.Pallet != null
+        public bool AreThereSplittedPallets
+        {
+            get => _areThereSplittedPallets ?? Entity.ProductTransactionRowPallets.Any(x => !x.IsDeleted && x.Pallet != null
                 && (x.Pallet.FatherPalletId != null || x.Pallet.ChildrenPallets.Any(c => !c.IsDeleted)));
+            set => _areThereSplittedPallets = value;
+        }
 
         #endregion
 

@@ -49,7 +49,7 @@ namespace ERP.Core.Models
                 {
                     // Note: production pallets in outbound will be used only if they have not been used by current order rows
                     // Note: production pallets in reversal also
-                    palletsQuery = palletsQuery.Where(x => x.ProductionOrderRow == null || (x.ProductionOrderRow != null && !x.ProductionOrderRow.Order.IsLocked && !x.ProductionOrderRow.Order.Orders.Any(xx => xx.SalesOrderRows.Any(xxx => xxx.Id == Entity.OutboundProductTransactionRow.SalesOrderRowId))));
+                    palletsQuery = palletsQuery.Where(x => x.ProductionOrderRow == null || (x.ProductionOrderRow != null && !x.ProductionOrderRow.Order.IsLocked && !x.ProductionOrderRow.Order.SalesOrderRows.Any(xxx => xxx.Id == Entity.OutboundProductTransactionRow.SalesOrderRowId)));
                 }
             }
 

@@ -731,20 +731,20 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
                 using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     var result = dbContext.GetStockPerDeposit(
-                        productionOrderId: null,
+                        depotsId: null,
                         productId: Entity.ProductId,
-                        productGroupId: null,
-                        boundProductGroupIds: null,
-                        categoryId: null,
-                        deadline: DateTime.Today,
-                        depositIds: new List<int> { Entity.DepositId },
-                        supplierIds: null,
-                        onlyAvailable: true,
-                        excludeIntOrder: false,
-                        alsoNotVisibleOnDataFile: false,
-                        alsoPalletDownloaded: true,
-                        alsoFromSuspendedOrder: false,
-                        wmsCategoryId: null
+                        yearMonth: null,
+                        depotsIds: null,
+                        productionOrderRowId: null,
+                        date: DateTime.Today,
+                        depositsId: new List<int> { Entity.DepositId },
+                        depositsTypesIds: null,
+                        isFinishedBeforeShipping: false,
+                        isRawMaterial: false,
+                        onlyOngoingPurchases: false,
+                        filterOngoingSalesOrders: false,
+                        filterByManagesStock: false,
+                        depotsTypesIds: null
                         ).FirstOrDefault();
 
                     return result?.Stock ?? 0;

@@ -1,7 +1,9 @@
+using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.Components;
 using System;
+using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
@@ -13,8 +15,24 @@ namespace ERP.Core.ViewModels
     /// The steps of an inbound document's screen that its add screen shares: the allowed issue
     /// dates and the suspension of the document.
     /// </summary>
-    public partial class DynaInboundProductTransactionEditViewModel
+    public partial class DynaInboundProductTransactionEditViewModel : BaseEditViewModel<DynaInboundProductTransactionModel, ProductTransaction>
     {
+        private List<int> _userProductGroups;
+
+        /// <summary>
+        /// Loads the document by id in the screen's own context, as the outbound screen does, and
+        /// its allowed issue dates.
+        /// </summary>
+        public DynaInboundProductTransactionEditViewModel(IEditableListViewModel<DynaInboundProductTransactionModel, ProductTransaction> editableListViewModel, int inboundProductTransactionId, List<int> userProductGroups = null)
+            : base(editableListViewModel, inboundProductTransactionId)
+        {
+            Model = new(inboundProductTransactionId, DbContext);
+            _userProductGroups = userProductGroups;
+
+            InitializeViewModel();
+            _ = LoadPickerDates(Model, DbContext, null);
+        }
+
         /// <summary>
         /// Loads the range the issue date may take, as the database gives it for the document
         /// (as the outbound screen loads its document dates). The date can be changed only when
