@@ -10,17 +10,17 @@ namespace ERP.Database
         private string _background;
         private int? _costId;
         private string _description;
-        private int? _dynamicCostValue;
+        private decimal? _dynamicCostValue;
         private int? _dynamicTypeId;
         private int _estimateStructureId;
         private int? _fatherEstimateStructureDetailId;
         private int? _finalManagementId;
         private string _foreground;
-        private string _freeCostValuePerM2A;
-        private string _freeCostValuePerM2B;
-        private string _freeCostValuePerM2C;
-        private string _freeCostValuePerM2D;
-        private string _linkedCostPercent;
+        private decimal? _freeCostValuePerM2A;
+        private decimal? _freeCostValuePerM2B;
+        private decimal? _freeCostValuePerM2C;
+        private decimal? _freeCostValuePerM2D;
+        private decimal? _linkedCostPercent;
         private string _linkedCostsString;
         private int _sequence;
         private int _typeId;
@@ -43,7 +43,7 @@ namespace ERP.Database
             set { SetProperty(ref _description, value, nameof(Description)); }
         }
 
-        public int? DynamicCostValue
+        public decimal? DynamicCostValue
         {
             get { return _dynamicCostValue; }
             set { SetProperty(ref _dynamicCostValue, value, nameof(DynamicCostValue)); }
@@ -79,31 +79,31 @@ namespace ERP.Database
             set { SetProperty(ref _foreground, value, nameof(Foreground)); }
         }
 
-        public string FreeCostValuePerM2A
+        public decimal? FreeCostValuePerM2A
         {
             get { return _freeCostValuePerM2A; }
             set { SetProperty(ref _freeCostValuePerM2A, value, nameof(FreeCostValuePerM2A)); }
         }
 
-        public string FreeCostValuePerM2B
+        public decimal? FreeCostValuePerM2B
         {
             get { return _freeCostValuePerM2B; }
             set { SetProperty(ref _freeCostValuePerM2B, value, nameof(FreeCostValuePerM2B)); }
         }
 
-        public string FreeCostValuePerM2C
+        public decimal? FreeCostValuePerM2C
         {
             get { return _freeCostValuePerM2C; }
             set { SetProperty(ref _freeCostValuePerM2C, value, nameof(FreeCostValuePerM2C)); }
         }
 
-        public string FreeCostValuePerM2D
+        public decimal? FreeCostValuePerM2D
         {
             get { return _freeCostValuePerM2D; }
             set { SetProperty(ref _freeCostValuePerM2D, value, nameof(FreeCostValuePerM2D)); }
         }
 
-        public string LinkedCostPercent
+        public decimal? LinkedCostPercent
         {
             get { return _linkedCostPercent; }
             set { SetProperty(ref _linkedCostPercent, value, nameof(LinkedCostPercent)); }

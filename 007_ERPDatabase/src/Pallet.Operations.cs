@@ -105,6 +105,24 @@ namespace ERP.Database
         }
 
         /// <summary>
+        /// Moves the pallet to a location, recording who moved it and when among the pallet's
+        /// locations: the form of CreatePalletLocation saved with the pallet, without a context.
+        /// </summary>
+        public void ChangeLocation(int depositLocationId, int userId)
+        {
+            DepositLocationId = depositLocationId;
+            PalletLocations.Add(new PalletLocation
+            {
+                PalletId = Id,
+                DepositLocationId = depositLocationId,
+                UserId = userId,
+                DateTime = DateTime.Now,
+                CreatedAt = DateTime.Now,
+                UpdatedAt = DateTime.Now
+            });
+        }
+
+        /// <summary>
         /// An inventoried pallet in a drive-in location goes to the back of its lane: it takes the
         /// index after the highest one of the other pallets there.
         /// </summary>

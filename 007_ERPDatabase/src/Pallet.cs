@@ -11,7 +11,6 @@ namespace ERP.Database
         private string _barcode;
         private int? _cQControlId;
         private int? _certificationId;
-        private string _changeLocation;
         private int? _declarationId;
         private int? _depositLocationId;
         private int _driveInIndex;
@@ -40,6 +39,7 @@ namespace ERP.Database
             ChildrenPallets = new ObservableCollection<Pallet>();
             GhostChildrenPallets = new ObservableCollection<Pallet>();
             ProductTransactionRowPallets = new ObservableCollection<ProductTransactionRowPallet>();
+            PalletLocations = new ObservableCollection<PalletLocation>();
         }
 
         public string Barcode
@@ -58,12 +58,6 @@ namespace ERP.Database
         {
             get { return _certificationId; }
             set { SetProperty(ref _certificationId, value, nameof(CertificationId)); }
-        }
-
-        public string ChangeLocation
-        {
-            get { return _changeLocation; }
-            set { SetProperty(ref _changeLocation, value, nameof(ChangeLocation)); }
         }
 
         public int? DeclarationId
@@ -207,6 +201,7 @@ namespace ERP.Database
         public virtual ObservableCollection<Pallet> ChildrenPallets { get; set; }
         public virtual ObservableCollection<Pallet> GhostChildrenPallets { get; set; }
         public virtual ObservableCollection<ProductTransactionRowPallet> ProductTransactionRowPallets { get; set; }
+        public virtual ObservableCollection<PalletLocation> PalletLocations { get; set; }
         public virtual ProductionOrderRow OriginalProductionOrderRow { get; set; }
     }
 }
