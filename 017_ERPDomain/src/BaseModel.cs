@@ -346,6 +346,24 @@ namespace ERP.Domain
         public virtual void DeleteNote(DbSet<Note> notesSet, Note note) => notesSet.Remove(note);
 
         /// <summary>
+        /// Gives the record its default notes: each note it takes over through its entity's note
+        /// usage linking rules (with onlyToNotify, only the rules that notify) is added as a copy,
+        /// unless the notes set already holds a live note of the record with that usage and text.
+        /// </summary>
+        public virtual void PopulateDefaultNotes(DbSet<Note> notesSet, bool onlyToNotify = false)
+        {
+            foreach (Note inheritedNote in GetInheritedNotes(onlyToNotify))
+            {
+                bool isThere = notesSet.Local.Any(x => !x.IsDeleted && x.UsageId == inheritedNote.UsageId && x.Text == inheritedNote.Text
+                    && (x.EntityObject == Entity || (!Entity.IsNew && x.TableRecordId == Entity.Id)));
+                if (!isThere)
+                    AddNote(notesSet, new Note { UsageId = inheritedNote.UsageId, Text = inheritedNote.Text, ClonedFromNoteId = inheritedNote.Id == 0 ? (int?)null : inheritedNote.Id });
+            }
+        }
+
+        public virtual void PopulateDefaultNotes(ErpDatabaseContainer dbContext, bool onlyToNotify = false) => PopulateDefaultNotes(dbContext.Notes, onlyToNotify);
+
+        /// <summary>
         /// Adds an attachment to the model's record, as AddNote does for notes.
         /// </summary>
         public virtual void AddAttachment(ErpDatabaseContainer dbContext, Attachment attachment) => AddAttachment(dbContext.Attachments, attachment);
