@@ -2071,6 +2071,64 @@ namespace ERP.Core.Models
             }
         }
 
+        /// <summary>
+        /// The transaction type of inbound returns: the first live inbound type marked as a return;
+        /// 0 without one.
+        /// </summary>
+        public static int ReturnTransactionsTypesId
+        {
+            get
+            {
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    int inboundTreatmentId = DynaTransactionTypeModel.InboundTreatmentId;
+                    return dbContext.TransactionTypes.Where(x => !x.IsDeleted && x.IsReturn && x.TreatmentId == inboundTreatmentId)
+                        .Select(x => x.Id).FirstOrDefault();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Creates, as a new document linked to the source one, the document the header handed in
+        /// describes: the stored source gets its own values back, the new document takes the
+        /// source's live rows, each linked to the row it returns (as the outbound fast return
+        /// copies them), and is saved as any inbound document (its number from its counter).
+        /// Null when the save fails.
+        /// </summary>
+        public static async Task<ProductTransaction> CreateDocumentFast(ErpDatabaseContainer dbContext, ProductTransaction productTransaction, int sourceProductTransactionId)
+        {
+            var entry = dbContext.Entry(productTransaction);
+            var document = (ProductTransaction)entry.CurrentValues.ToObject();
+            if (entry.State == EntityState.Modified || entry.State == EntityState.Unchanged)
+            {
+                await entry.ReloadAsync();
+            }
+
+            document.Id = 0;
+            document.LinkedProductTransactionId = sourceProductTransactionId;
+            int? transactionTypeId = document.TransactionTypeId;
+            if (dbContext.TransactionTypes.Any(x => x.Id == transactionTypeId && x.CounterId != null && !x.IsDeleted))
+            {
+                // The placeholder Save replaces with the counter's next code.
+                document.DocumentNumber = "########";
+            }
+
+            var rows = await dbContext.ProductTransactionRows
+                .Where(x => x.ProductTransactionId == sourceProductTransactionId && !x.IsDeleted)
+                .AsNoTracking()
+                .ToListAsync();
+            foreach (var row in rows)
+            {
+                row.LinkedProductTransactionRowId = row.Id;
+                row.Id = 0;
+                row.ProductTransactionId = 0;
+                row.ProductTransaction = document;
+                document.ProductTransactionRows.Add(row);
+            }
+
+            return new DynaInboundProductTransactionModel(document, false).Save(dbContext);
+        }
+
         public static int GetTableId()
         {
             using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))

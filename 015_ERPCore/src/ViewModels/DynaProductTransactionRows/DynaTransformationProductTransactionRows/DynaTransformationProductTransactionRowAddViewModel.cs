@@ -744,7 +744,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaTransformationProdu
                         {
                             GeneratePackingList();
                         }
-                        CustomizedCode.SetTransformationIsClosedGirolo(DbContext, Model.Entity);
+                        CustomizedCode.SetTransformationIsClosedDallavik(DbContext, Model.Entity);
                     }
                     NotifyPropertyChanged("IsTotalQuantityAligned");
                     NotifyPropertyChanged("TotalPalletQuantity");
@@ -777,7 +777,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaTransformationProdu
                         {
                             GeneratePackingList();
                         }
-                        CustomizedCode.SetTransformationIsClosedGirolo(DbContext, Model.Entity);
+                        CustomizedCode.SetTransformationIsClosedDallavik(DbContext, Model.Entity);
                     }
                     NotifyPropertyChanged("TotalPalletQuantity");
                     NotifyPropertyChanged("IsTotalQuantityAligned");
