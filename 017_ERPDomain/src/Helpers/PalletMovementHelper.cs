@@ -147,6 +147,18 @@ namespace ERP.Domain.Helpers
         }
 
         /// <summary>
+        /// The same for a pallet line of a subject (a return): the line's pallets leave its own
+        /// subject where a rule's "from" side is of that subject's type.
+        /// </summary>
+        public static void ForceBuildPalletMovements(ProductTransaction productTransaction, List<TransactionTypePalletRule> transactionTypePalletRules, PalletMovement palletMovement, ErpDatabaseContainer dbContext)
+        {
+            int lineSubjectTypeId = dbContext.Subjects.Where(x => x.Id == palletMovement.SubjectId).Select(x => x.TypeId).FirstOrDefault();
+            foreach (var rule in transactionTypePalletRules)
+                _addMovements(productTransaction, rule, palletMovement.ProductId, Math.Abs(palletMovement.Quantity), dbContext,
+                    lineSubjectTypeId != 0 && rule.FromSubjectTypeId == lineSubjectTypeId ? palletMovement.SubjectId : 0);
+        }
+
+        /// <summary>
         /// Rebuilds a document's pallet movements from its rules: the live ones are marked
         /// deleted, then each rule moves the pallets of the document's rows, except pallets whose
         /// service bills them or does not track them. Nothing is saved.
@@ -199,32 +211,22 @@ namespace ERP.Domain.Helpers
 
             int rowNumber = 0;
             foreach (var group in movements.Where(x => depositSubjectIds.Contains(x.SubjectId)).GroupBy(x => x.ProductId))
-            {
-                decimal quantity = group.Sum(x => x.Quantity);
-                var product = dbContext.Products.Include(x => x.ProductGroup).FirstOrDefault(x => x.Id == group.Key);
-                if (quantity == 0 || product == null)
-                    continue;
-                productTransaction.ProductTransactionRows.Add(new ProductTransactionRow
-                {
-                    RowNumber = --rowNumber,
-                    ProductId = product.Id,
-                    Description1 = product.Description1,
-                    Description2 = product.Description2,
-                    Description3 = product.Description3,
-                    MainQuantity = quantity,
-                    MainMeasureUnitId = product.ProductGroup?.MainMeasureUnitId ?? product.MainMeasureUnitId,
-                    AlternativeQuantity = quantity,
-                    AlternativeMeasureUnitId = product.ProductGroup?.AlternativeMeasureUnitId ?? product.AlternativeMeasureUnitId,
-                    InvoiceQuantity = quantity,
-                    InvoiceMeasureUnitId = product.ProductGroup?.MainMeasureUnitId ?? product.MainMeasureUnitId,
-                    VatId = product.VatId,
-                    IsPalletMovement = true,
-                    CreatedAt = DateTime.Now,
-                    UpdatedAt = DateTime.Now,
-                });
-            }
+                if (_addStockRow(productTransaction, group.Key, group.Sum(x => x.Quantity), rowNumber - 1, dbContext))
+                    rowNumber--;
 
             dbContext.SaveChanges();
+        }
+
+        /// <summary>
+        /// Adds to a document a pallet stock row per (pallet product, quantity) given: the pallets
+        /// leave stock (a negative quantity), numbered -1, -2, ... Nothing is saved.
+        /// </summary>
+        public static void ForceBuildPalletMovementRows(ProductTransaction productTransaction, List<(int, decimal)> movementRows, ErpDatabaseContainer dbContext)
+        {
+            int rowNumber = 0;
+            foreach (var (productId, quantity) in movementRows)
+                if (_addStockRow(productTransaction, productId, -Math.Abs(quantity), rowNumber - 1, dbContext))
+                    rowNumber--;
         }
 
         /// <summary>
@@ -279,17 +281,44 @@ namespace ERP.Domain.Helpers
                 .ToList();
         }
 
+        private static bool _addStockRow(ProductTransaction productTransaction, int productId, decimal quantity, int rowNumber, ErpDatabaseContainer dbContext)
+        {
+            var product = dbContext.Products.Include(x => x.ProductGroup).FirstOrDefault(x => x.Id == productId);
+            if (quantity == 0 || product == null)
+                return false;
+            productTransaction.ProductTransactionRows.Add(new ProductTransactionRow
+            {
+                RowNumber = rowNumber,
+                ProductId = product.Id,
+                Description1 = product.Description1,
+                Description2 = product.Description2,
+                Description3 = product.Description3,
+                MainQuantity = quantity,
+                MainMeasureUnitId = product.ProductGroup?.MainMeasureUnitId ?? product.MainMeasureUnitId,
+                AlternativeQuantity = quantity,
+                AlternativeMeasureUnitId = product.ProductGroup?.AlternativeMeasureUnitId ?? product.AlternativeMeasureUnitId,
+                InvoiceQuantity = quantity,
+                InvoiceMeasureUnitId = product.ProductGroup?.MainMeasureUnitId ?? product.MainMeasureUnitId,
+                VatId = product.VatId,
+                IsPalletMovement = true,
+                CreatedAt = DateTime.Now,
+                UpdatedAt = DateTime.Now,
+            });
+            return true;
+        }
+
         /// <summary>
-        /// The quantity leaves the rule's "from" subject and reaches its "to" subject.
+        /// The quantity leaves the rule's "from" subject (the one given, if any) and reaches its "to"
+        /// subject.
         /// </summary>
-        private static List<PalletMovement> _addMovements(ProductTransaction productTransaction, TransactionTypePalletRule rule, int productId, decimal quantity, ErpDatabaseContainer dbContext)
+        private static List<PalletMovement> _addMovements(ProductTransaction productTransaction, TransactionTypePalletRule rule, int productId, decimal quantity, ErpDatabaseContainer dbContext, int fromSubjectId = 0)
         {
             var movements = new List<PalletMovement>();
             foreach (var (subjectTypeId, isFrom) in new[] { (rule.FromSubjectTypeId, true), (rule.ToSubjectTypeId, false) })
             {
                 if (subjectTypeId.IsNullOrZero())
                     continue;
-                int subjectId = GetSubjectId(subjectTypeId.Value, productTransaction, dbContext, isFrom);
+                int subjectId = isFrom && fromSubjectId != 0 ? fromSubjectId : GetSubjectId(subjectTypeId.Value, productTransaction, dbContext, isFrom);
                 if (subjectId == 0)
                     continue;
                 var palletMovement = new PalletMovement
