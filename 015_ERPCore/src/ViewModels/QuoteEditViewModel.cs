@@ -574,9 +574,9 @@ namespace ERP.Core.ViewModels
                 List<OrderModel> createdOrders = new List<OrderModel>();
                 using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
-                    // Rows whose BOM type is not MultiOrder are merged into a single order; each
-                    // MultiOrder row gets its own order through the multi-BOM path.
-                    List<QuoteRowModel> rows = quoteRowModels.Where(x => x.GetBomType(DbContext, x.Entity.ProductId) != (int)EnumBOMTypes.MultiOrder).ToList();
+                    // Rows whose BOM is not a multi-BOM are merged into a single order; each
+                    // multi-BOM row gets its own order through the multi-BOM path.
+                    List<QuoteRowModel> rows = quoteRowModels.Where(x => x.GetBomType(DbContext, x.Entity.ProductId) != ERP.Domain.ComboBoxItems.BomTypes.MultiBom).ToList();
 
                     if (rows.Any())
                     {
@@ -585,9 +585,9 @@ namespace ERP.Core.ViewModels
                         createdOrders.Add(orderModel);
                     }
 
-                    foreach (QuoteRowModel quoteRowModel in quoteRowModels.Where(x => x.GetBomType(DbContext, x.Entity.ProductId) == (int)EnumBOMTypes.MultiOrder).ToList())
+                    foreach (QuoteRowModel quoteRowModel in quoteRowModels.Where(x => x.GetBomType(DbContext, x.Entity.ProductId) == ERP.Domain.ComboBoxItems.BomTypes.MultiBom).ToList())
                     {
-                        // One order per MultiOrder row; the created order reaches createdOrders
+                        // One order per multi-BOM row; the created order reaches createdOrders
                         // only through CustomCallback, so a row whose creation never calls back
                         // adds nothing to the list.
                         using (CasesOrderFromMultiBomViewModel casesOrderFromMultiBomViewModel = new CasesOrderFromMultiBomViewModel(null, DbContext))
