@@ -100,6 +100,20 @@ namespace ERP.Core.Components
             return false;
         }
 
+        public static bool IsZalviFenSuperUser()
+        {
+            if (IsZALVIFEN())
+            {
+                // Only the administrator (user 1, in every company's list above) is known here.
+                List<int> usuariosSuperUsuariosEscritura = new List<int> { 1 };
+                if (usuariosSuperUsuariosEscritura.Contains(SessionHandler.CurrentSession?.UserId ?? 0))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         public static bool IsEmpacarSuperUser()
         {
             if (IsEmpacar())
@@ -696,6 +710,13 @@ namespace ERP.Core.Components
         {
             // This is true for ADDA when the document number ends in "20".
             if (CompanyCode == "ADDA" && documentNumber.EndsWith("20")) return true;
+            return false;
+        }
+
+        public static bool IsElrorioToDestroy(string documentNumber)
+        {
+            // As ADDA's: true for ELRORIO when the document number ends in "20".
+            if (CompanyCode == "ELRORIO" && documentNumber.EndsWith("20")) return true;
             return false;
         }
 

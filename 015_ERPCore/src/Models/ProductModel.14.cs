@@ -146,6 +146,34 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
+        /// Offers the mail that tells of a tool's or plate's new system status, as the inbound
+        /// screens do: the status-change subject and body, with the product code and the new
+        /// status, tied to the product.
+        /// </summary>
+        public static void SendNotificationOnSystemStatusChange(int productId, int systemStatusId, ErpDatabaseContainer dbContext)
+        {
+            var systemStatus = dbContext.SystemStatus.FirstOrDefault(x => x.Id == systemStatusId);
+            var productCode = dbContext.Products.Where(x => x.Id == productId).Select(x => x.Code).FirstOrDefault();
+            if (systemStatus == null)
+            {
+                return;
+            }
+
+            System.Windows.Application.Current.Dispatcher.Invoke(() =>
+            {
+                using (var emailModel = new EmailModel())
+                {
+                    emailModel.Entity.Subject = App.Resources.GetByKey("SystemStatus.SystemStatusChanged.NotificationTitle.Label");
+                    emailModel.Entity.Body = string.Format(App.Resources.GetByKey("SystemStatus.SystemStatusChanged.NotificationBody.Label"), productCode, systemStatus.Description);
+                    emailModel.PdfTemplateName = string.Empty;
+                    emailModel.FromEntityName = nameof(Product);
+                    emailModel.FromTableRecordId = productId;
+                    UserControls.ApplicationFunctionalities.WindowsManager.OpenWindowDialog(new UserControls.ApplicationFunctionalities.Templates.Windows.MailWindow(emailModel), System.Windows.Application.Current.MainWindow, Properties.Resources.Emails_EmailSend_Title_Label);
+                }
+            });
+        }
+
+        /// <summary>
         /// Both a tool and a stereo for the product get the new status. If both exist, oldStatus
         /// holds the stereo's previous value.
         /// </summary>

@@ -30,6 +30,11 @@ namespace ERP.Core.ViewModels
     {
         #region Properties
 
+        /// <summary>
+        /// The figures the list shows about its carriers.
+        /// </summary>
+        public StatisticalDatasCollection<StatisticaLabels> StatisticalDatas { get; set; }
+
         #region Trays Assembly Sync Command
         private Interfaces.DelegateCommand _trayAssemblySyncCommand = null;
         public Interfaces.DelegateCommand TrayAssemblySyncCommand

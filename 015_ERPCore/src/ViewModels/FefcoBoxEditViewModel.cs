@@ -7,7 +7,6 @@ using ERP.Core.ViewModels.FefcoBoxes;
 using ERP.Core.ViewModels.FefcoBoxesFluteDefinitionAdjustments;
 using ERP.Core.ViewModels.FefcoBoxExpressions;
 using ERP.Database;
-using ERP.Domain.Interfaces.FilePicker;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -3,7 +3,6 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.FefcoBoxExpressions;
-using ERP.Core.ViewModels.Resources;
 using ERP.Database;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Interfaces.Models;

@@ -25,16 +25,7 @@ namespace ERP.Core.ViewModels
             // list.
             FilterViewModel = new MaterialsFilterViewModel(() => Filter());
 
-            // ProductTypeIdComboBoxItem is passed to the query builder as an invalid column, which
-            // keeps it apart from the columns the builder treats as queryable even though the list
-            // can still sort by its SortIndex.
-            var invalidColumns = new List<string>
-            {
-                nameof(Material.ProductTypeIdComboBoxItem)
-            };
-
-            IQueryBuilder<Material> queryBuilder = new QueryBuilder<Material>(DbContext.Materials, whereExpressions: null,
-                includeExpressions: null, sortExpressions: null, invalidColumnsCaravanQuery: invalidColumns);
+            IQueryBuilder<Material> queryBuilder = new QueryBuilder<Material>(DbContext.Materials, whereExpressions: null);
             
             // An always-true default condition, so the unfiltered list returns every material.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
@@ -106,7 +97,7 @@ namespace ERP.Core.ViewModels
 
         public override void Sort(SortableField<Material> sortableField)
         {
-            (Paginator as Paginator<Material>).Sorter.SetSortableFieldsDirection(sortableField, shouldCopySortableField: true);
+            (Paginator as Paginator<Material>).Sorter.SetSortableFieldsDirection(sortableField, true);
 
             BuildListAsync(ModelBuilder);
         }

@@ -1,8 +1,7 @@
-using ERP.Core.Components.Dialog;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Shifts;
 using ERP.Database;
+using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Extensions;
