@@ -12,22 +12,20 @@ using System.Windows;
 namespace ERP.Core.ViewModels
 {
     /// <summary>
-    /// The steps of an inbound document's screen that its add screen shares: the allowed issue
+    /// The inbound document's edit screen, and the steps its add screen shares: the allowed issue
     /// dates and the suspension of the document.
     /// </summary>
     public partial class DynaInboundProductTransactionEditViewModel : BaseEditViewModel<DynaInboundProductTransactionModel, ProductTransaction>
     {
-        private List<int> _userProductGroups;
-
         /// <summary>
         /// Loads the document by id in the screen's own context, as the outbound screen does, and
-        /// its allowed issue dates.
+        /// its allowed issue dates (the user's product groups are for a rows list this screen does
+        /// not hold).
         /// </summary>
         public DynaInboundProductTransactionEditViewModel(IEditableListViewModel<DynaInboundProductTransactionModel, ProductTransaction> editableListViewModel, int inboundProductTransactionId, List<int> userProductGroups = null)
             : base(editableListViewModel, inboundProductTransactionId)
         {
             Model = new(inboundProductTransactionId, DbContext);
-            _userProductGroups = userProductGroups;
 
             InitializeViewModel();
             _ = LoadPickerDates(Model, DbContext, null);
