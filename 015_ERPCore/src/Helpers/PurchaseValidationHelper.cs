@@ -3,11 +3,14 @@ using ERP.Core.UserControls.PurchaseValidationRules;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.PurchaseValidationRules;
 using ERP.Database;
+using ERP.Database.Views;
 using ERP.Domain;
+using ERP.Domain.Components;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;
 using System;
 using System.Collections.Generic;
+using System.Data.Entity;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -170,6 +173,60 @@ namespace ERP.Core.Helpers
             });
             await signal.WaitAsync();
             return validationResultItem;
+        }
+
+        /// <summary>
+        /// The approvers above an applicant: from the applicant's own rule (by user, else by role)
+        /// up through its fathers to the root, the rules that name a user, level 1 being the
+        /// nearest. A branch whose product category, product group or cost center filter does not
+        /// match the item is not followed; an empty list when no branch holds the applicant.
+        /// </summary>
+        public static async Task<List<ParsedPurchaseValidationRule>> GetValidationSequence(int applicantUserId, int? productCategoryId, int? productGroupId, int? costCenterId, CancellationToken cancellationToken)
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                List<PurchaseValidationRule> rules = await dbContext.PurchaseValidationRules.AsNoTracking().Where(x => !x.IsDeleted).ToListAsync(cancellationToken);
+                return _getValidationSequence(rules, applicantUserId, productCategoryId, productGroupId, costCenterId);
+            }
+        }
+
+        public static List<ParsedPurchaseValidationRule> GetValidationSequenceSync(int? applicantUserId, int? productCategoryId, int? productGroupId, int? costCenterId = null)
+        {
+            if (!applicantUserId.HasValue) return new List<ParsedPurchaseValidationRule>();
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                List<PurchaseValidationRule> rules = dbContext.PurchaseValidationRules.AsNoTracking().Where(x => !x.IsDeleted).ToList();
+                return _getValidationSequence(rules, applicantUserId.Value, productCategoryId, productGroupId, costCenterId);
+            }
+        }
+
+        private static List<ParsedPurchaseValidationRule> _getValidationSequence(List<PurchaseValidationRule> rules, int applicantUserId, int? productCategoryId, int? productGroupId, int? costCenterId)
+        {
+            Dictionary<int, PurchaseValidationRule> rulesById = rules.ToDictionary(x => x.Id);
+            int applicantRoleId = SessionHandler.GetUser(applicantUserId)?.RoleId ?? 0;
+            IEnumerable<PurchaseValidationRule> applicantRules = rules.Where(x => x.UserId == applicantUserId)
+                .Concat(rules.Where(x => x.UserId == null && applicantRoleId != 0 && x.RoleId == applicantRoleId));
+
+            foreach (PurchaseValidationRule applicantRule in applicantRules)
+            {
+                var sequence = new List<ParsedPurchaseValidationRule>();
+                var visited = new HashSet<int> { applicantRule.Id };
+                bool matches = true;
+                PurchaseValidationRule rule = applicantRule;
+                while (matches)
+                {
+                    if (rule.ProductCategoryId.HasValue && rule.ProductCategoryId != productCategoryId) matches = false;
+                    if (rule.ProductGroupId.HasValue && rule.ProductGroupId != productGroupId) matches = false;
+                    if (rule.CostCenterId.HasValue && costCenterId.HasValue && rule.CostCenterId != costCenterId) matches = false;
+                    if (rule != applicantRule && rule.UserId.HasValue)
+                        sequence.Add(new ParsedPurchaseValidationRule { Id = rule.Id, UserId = rule.UserId, Level = sequence.Count + 1 });
+                    // The rule tree does not forbid cycles: a father already seen ends the walk.
+                    if (!rule.FatherPurchaseValidationRuleId.HasValue || !visited.Add(rule.FatherPurchaseValidationRuleId.Value)
+                        || !rulesById.TryGetValue(rule.FatherPurchaseValidationRuleId.Value, out rule)) break;
+                }
+                if (matches) return sequence;
+            }
+            return new List<ParsedPurchaseValidationRule>();
         }
 
         /// <summary>

@@ -758,8 +758,10 @@ namespace ERP.Core.Models
                 // handler and raises the notification.
                 ValuePerUnit = ERP.Core.Helpers.TrayAssemblyHelper.GetAssemblyPrice(
                     dbContext: dbContext,
-                    trayAssemblyCode: ERP.Domain.Helpers.TrayAssemblyHelper.TrayAssemblyCode,
-                    supplierId: Entity.PurchaseOrder.SupplierId,
+                    supplierCode: ERP.Domain.Helpers.TrayAssemblyHelper.TrayAssemblyCode,
+                    traySupplierId: Entity.PurchaseOrder.SupplierId,
+                    trayInvoiceCustomerId: null,
+                    customerId: null,
                     productId: Entity.ProductId,
                     documentDate: Entity.PurchaseOrder.DocumentDate);
                 if (disposeOfDbContext)

@@ -2,7 +2,9 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
 using ERP.Core.UserControls.PurchaseOrderRows;
 using ERP.Core.ViewModels.Base;
 using ERP.Database.DynaSearchs;
+using System.Linq;
 using System.Linq.Expressions;
+using System.Threading.Tasks;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using ERP.Core.Interfaces;
@@ -65,6 +67,19 @@ namespace ERP.Core.ViewModels.PurchaseOrderRows
         public override bool CanOpenWindow(PurchaseOrderRowDynaSearchItem searchItem)
         {
             return false;
+        }
+
+        /// <summary>
+        /// Builds the list with the default and filter predicates and selects its row when
+        /// exactly one matches; false (selection untouched) otherwise.
+        /// </summary>
+        public async Task<bool> FilterAndGetResultIfUnivoque()
+        {
+            await BuildList();
+            if (ItemsCollection.Count != 1)
+                return false;
+            SelectedModel = ItemsCollection.First();
+            return true;
         }
 
         /// <summary>
