@@ -1346,7 +1346,7 @@ namespace ERP.Core.Models
             if (outboundProductTransaction.CustomerId.IsNullOrZero() == false)
             {
                 //Verifica groupage
-                var customerAreaId = ViewModels.DynaEstimates.Costs.TransportCost.GetTransportAreaId(outboundProductTransaction.CustomerId.Value, dbContext, outboundProductTransaction.DestinationId);
+                var customerAreaId = global::ERP.Database.TransportCost.GetTransportAreaId(outboundProductTransaction.CustomerId.Value, dbContext, outboundProductTransaction.DestinationId);
                 isGroupage = ((int?)customerAreaId).IsNullOrZero() == false;
             }
             return Build(outboundProductTransaction.TransportDateTime, outboundProductTransaction.CarrierId, outboundProductTransaction.DriverId, outboundProductTransaction.LicensePlate, outboundProductTransaction.TrailerLicensePlate, isGroupage, saveTrip: true);
