@@ -592,7 +592,7 @@ namespace ERP.Core.ViewModels
                         // adds nothing to the list.
                         using (CasesOrderFromMultiBomViewModel casesOrderFromMultiBomViewModel = new CasesOrderFromMultiBomViewModel(null, DbContext))
                         {
-                            casesOrderFromMultiBomViewModel.CustomerId = Model.Entity.CustomerId;
+                            casesOrderFromMultiBomViewModel.CustomerId = Model.CustomerId;
                             casesOrderFromMultiBomViewModel.MultiBomId = quoteRowModel.MultiBomId;
                             casesOrderFromMultiBomViewModel.Quantity = quoteRowModel.Quantity;
                             // A destination of null or zero is passed on as null.
