@@ -444,7 +444,7 @@ namespace ERP.Core.ViewModels.PalletsView
             int? currentOperatorId = SessionHandler.CurrentSession?.UserId;
             foreach (var pallet in pallets)
             {
-                pallet.ChangeLocation(shouldBeDestinationId, currentOperatorId.GetValueOrDefault(0));
+                pallet.ChangeLocation(shouldBeDestinationId.Value, currentOperatorId.GetValueOrDefault(0));
             }
 
             // If validation fails, nothing is saved and null is returned. Manage then clears the
