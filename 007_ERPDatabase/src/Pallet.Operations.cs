@@ -108,7 +108,7 @@ namespace ERP.Database
         /// Moves the pallet to a location, recording who moved it and when among the pallet's
         /// locations: the form of CreatePalletLocation saved with the pallet, without a context.
         /// </summary>
-        public void ChangeLocation(int depositLocationId, int userId)
+        public void ChangeLocation(int? depositLocationId, int userId)
         {
             DepositLocationId = depositLocationId;
             PalletLocations.Add(new PalletLocation
