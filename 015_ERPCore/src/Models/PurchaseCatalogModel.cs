@@ -8,6 +8,7 @@ using ERP.Database;
 using ERP.Domain;
 using FluentValidation;
 using ERP.Core.ViewModels;
+using ERP.Core.ViewModels.DynaEstimates.Costs;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
 

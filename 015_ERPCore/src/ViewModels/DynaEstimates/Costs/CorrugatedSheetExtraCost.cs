@@ -83,3 +83,26 @@ public class CorrugatedSheetExtraCost : BaseCost
         return new CorrugatedSheetExtraCostEditParams(this, saveCallback);
     }
 }
+
+/// <summary>
+/// The extra cost per m² of each cost tier (A-D), seeded from the estimate structure line.
+/// </summary>
+public class CorrugatedSheetExtraCostParams : CostParams
+{
+    private decimal? _costPerM2A;
+    private decimal? _costPerM2B;
+    private decimal? _costPerM2C;
+    private decimal? _costPerM2D;
+
+    public EstimatesBuilder EstimatesBuilder { get; set; }
+
+    public decimal? CostPerM2A { get { return _costPerM2A; } set { _costPerM2A = value; NotifyPropertyChanged(); } }
+    public decimal? CostPerM2B { get { return _costPerM2B; } set { _costPerM2B = value; NotifyPropertyChanged(); } }
+    public decimal? CostPerM2C { get { return _costPerM2C; } set { _costPerM2C = value; NotifyPropertyChanged(); } }
+    public decimal? CostPerM2D { get { return _costPerM2D; } set { _costPerM2D = value; NotifyPropertyChanged(); } }
+
+    public CorrugatedSheetExtraCostParams(EstimatesBuilder estimatesBuilder)
+    {
+        EstimatesBuilder = estimatesBuilder;
+    }
+}
