@@ -59,7 +59,7 @@ namespace ERP.Core.Models
         {
             get
             {
-                return Entity.DatabaseId;
+                return Entity.DatabaseId ?? 0;
             }
             // Changing the database also resolves TableId to the "CostCenter" table in that
             // database. TableId becomes 0 when the table is not found.

@@ -74,11 +74,6 @@ namespace ERP.Core.ViewModels
                     }
                 }
             }
-
-            // Always runs, even when no warning is shown, so the usual setup follows the check.
-            // Any exception thrown earlier in this async void method skips it and is not returned
-            // to a caller.
-            ahvk();
         }
 
         #endregion

@@ -7,9 +7,7 @@ namespace ERP.Core.UserControls.TableFields
     {
         public TableFieldsEditableList()
         {
-            // Save context is requested here; the parameterless constructor is the only way this
-            // list is built.
-            DataContext = new TableFieldsEditableListViewModel(isSaveContext: true);
+            DataContext = new TableFieldsEditableListViewModel();
             InitializeComponent();
         }
     }

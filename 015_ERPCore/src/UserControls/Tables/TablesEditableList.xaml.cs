@@ -7,9 +7,8 @@ namespace ERP.Core.UserControls.Tables
     {
         public TablesEditableList()
         {
-            // Each list opens its own view model in save context, set before the XAML so bindings
-            // resolve on load.
-            DataContext = new TablesEditableListViewModel(isSaveContext: true);
+            // Each list opens its own view model, set before the XAML so bindings resolve on load.
+            DataContext = new TablesEditableListViewModel();
             InitializeComponent();
         }
     }
