@@ -25,6 +25,32 @@ namespace ERP.Core.ViewModels
             }
         }
 
+        /// <summary>
+        /// The quantity the order is made for (a quote row's, when made from a quote).
+        /// </summary>
+        public decimal Quantity { get; set; }
+
+        public int? DestinationId { get; set; }
+
+        /// <summary>
+        /// Handed the order made by <see cref="CreateOrder"/>.
+        /// </summary>
+        public Action<Order> CustomCallback { get; set; }
+
+        /// <summary>
+        /// Makes the order of the multi-BOM for the customer, quantity and destination set, without
+        /// the window (internal assembly), and hands it to <see cref="CustomCallback"/>.
+        /// </summary>
+        public void CreateOrder()
+        {
+            var customer = DbContext.Customers.First(x => x.Id == CustomerId);
+            using (var multiBomModel = new MultiBomModel(DbContext.MultiBoms.First(x => x.Id == MultiBomId)))
+            {
+                var order = OrderModel.CreateOrderFromMultiBom(Models.MultiBomAssemblyType.Internal, multiBomModel, Quantity, customer, DestinationId, Window, DbContext);
+                CustomCallback?.Invoke(order);
+            }
+        }
+
         public CasesOrderFromMultiBomViewModel(OrdersEditableListViewModel ordersEditableListViewModel, ErpDatabaseContainer dbContext)
             : base(ordersEditableListViewModel, new OrderModel(new Order { Date = DateTime.Today }))
         {
