@@ -1280,6 +1280,30 @@ namespace ERP.Core
             }
         }
 
+        /// <summary>
+        ///     Peso bruto do documento: a soma dos pesos brutos das suas linhas não apagadas
+        /// </summary>
+        public static decimal GetGrossWeight(int productTransactionId)
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                return dbContext.ProductTransactionRows.Where(x => x.ProductTransactionId == productTransactionId && !x.IsDeleted).ToList()
+                        .Sum(x => ProductTransactionRowHelpers.GetGrossTheoricalWeight(x, dbContext));
+            }
+        }
+
+        /// <summary>
+        ///     Peso líquido do documento: a soma dos pesos líquidos das suas linhas não apagadas
+        /// </summary>
+        public static decimal GetNetWeight(int productTransactionId)
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                return dbContext.ProductTransactionRows.Where(x => x.ProductTransactionId == productTransactionId && !x.IsDeleted).ToList()
+                        .Sum(x => ProductTransactionRowHelpers.GetNetWeight(x, dbContext));
+            }
+        }
+
         public enum ViewReasons
         {
             DocumentBlocked, // - Documento bloqueado

@@ -1,5 +1,6 @@
 using ERP.Database;
 using ERP.Domain;
+using ERP.Domain.Utilities.MathExtensions;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Data.Entity.SqlServer;
@@ -96,6 +97,55 @@ namespace ERP.Core
                 .AnyAsync(x => !x.IsDeleted && x.FatherPalletId != null && palletIds.Contains(x.FatherPalletId.Value));
 
             return isSplit;
+        }
+
+        /// <summary>
+        /// Net weight of a line in kg: a kilogram line holds it already, a tonne line is scaled by
+        /// 1000, any other unit is quantity times the line's weight (else the product's) / 1000.
+        /// </summary>
+        public static decimal GetNetWeight(ProductTransactionRow productTransactionRow, ErpDatabaseContainer dbContext)
+        {
+            var measureUnitCode = dbContext.MeasureUnits.Where(x => x.Id == productTransactionRow.MainMeasureUnitId)
+                    .Select(x => x.Code).FirstOrDefault();
+
+            if (measureUnitCode == "KG")
+                return productTransactionRow.MainQuantity;
+            if (measureUnitCode == "T" || measureUnitCode == "TON" || measureUnitCode == "TN")
+                return productTransactionRow.MainQuantity * 1000;
+
+            var unitWeight = productTransactionRow.ConaiWeight;
+            if (unitWeight.IsNullOrZero())
+            {
+                unitWeight = dbContext.Products.Where(x => x.Id == productTransactionRow.ProductId)
+                        .Select(x => x.ConaiWeight).FirstOrDefault();
+            }
+
+            return productTransactionRow.MainQuantity * unitWeight.GetValueOrDefault(0) / 1000;
+        }
+
+        /// <summary>
+        /// Net weight plus the tare of the line's live pallets, each weighing as the pallet type of
+        /// the last machine step of the product's BOM.
+        /// </summary>
+        public static decimal GetGrossTheoricalWeight(ProductTransactionRow productTransactionRow, ErpDatabaseContainer dbContext)
+        {
+            var palletsCount = dbContext.ProductTransactionRowPallets
+                    .Count(x => x.ProductTransactionRowId == productTransactionRow.Id && !x.IsDeleted);
+
+            decimal palletWeight = 0;
+            if (palletsCount > 0)
+            {
+                var palletTypeId = dbContext.Boms.Where(x => x.ProductId == productTransactionRow.ProductId && !x.IsDeleted)
+                        .SelectMany(x => x.BomComponents)
+                        .Where(x => !x.IsDeleted && x.BomRouting != null && x.BomRouting.Machine != null)
+                        .OrderByDescending(x => x.BomRouting.Sequence)
+                        .Select(x => x.BomRouting.PalletTypeId).FirstOrDefault();
+
+                palletWeight = dbContext.PalletTypes.Where(x => x.Id == palletTypeId)
+                        .Select(x => x.PalletWeight).FirstOrDefault().GetValueOrDefault(0) * palletsCount;
+            }
+
+            return GetNetWeight(productTransactionRow, dbContext) + palletWeight;
         }
     }
 }
