@@ -111,6 +111,9 @@ namespace ERP.Database
         public string TrailerLicensePlate { get { return _trailerLicensePlate; } set { SetProperty(ref _trailerLicensePlate, value); } }
         private int? _stateId;
         public int? StateId { get { return _stateId; } set { SetProperty(ref _stateId, value); } }
+        private int _state;
+        /// <summary>State of the document in the SAP document flow (see <see cref="sysdocState"/>); 0 by default.</summary>
+        public int State { get { return _state; } set { SetProperty(ref _state, value); } }
         private bool _isDeleted;
         /// <summary>
         /// Set to false in the constructor, so a new document always starts as not deleted.

@@ -1,4 +1,7 @@
 using System;
+using System.Net.Http;
+using System.Threading.Tasks;
+using DynaConnect.Components;
 using ERP.Database;
 
 namespace DynaConnect
@@ -10,6 +13,39 @@ namespace DynaConnect
     /// </summary>
     public static class DynaConnectivityHelper
     {
+        private static readonly HttpClient Probe = new HttpClient { Timeout = TimeSpan.FromSeconds(3) };
+        private static bool _isConnected;
+        private static DateTime _checkedAt = DateTime.MinValue;
+
+        /// <summary>
+        /// Whether the ink kitchen's service (ITECH) is switched on and its address
+        /// ("DynaConnect.ITECH.Url") answers; checked at most once a minute.
+        /// </summary>
+        public static bool IsConnected
+        {
+            get
+            {
+                if (DateTime.Now - _checkedAt < TimeSpan.FromMinutes(1))
+                    return _isConnected;
+
+                _isConnected = false;
+                if (PartnerSettings.CanConnect("ITECH"))
+                {
+                    try
+                    {
+                        using (HttpResponseMessage response = AsyncHelpers.RunSync(() => Probe.GetAsync(PartnerSettings.Get("ITECH", "Url"))))
+                            _isConnected = true;
+                    }
+                    catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException || ex is UriFormatException || ex is InvalidOperationException)
+                    {
+                        _isConnected = false;
+                    }
+                }
+                _checkedAt = DateTime.Now;
+                return _isConnected;
+            }
+        }
+
         /// <summary>Queues "<paramref name="className"/>#<paramref name="requestName"/>" for the record.</summary>
         public static DynaConnection Request(ErpDatabaseContainer dbContext, int applicantUserId, string className, string requestName, int tableRecordId) =>
             Request(dbContext, applicantUserId, $"{className}#{requestName}", tableRecordId);

@@ -1155,7 +1155,7 @@ namespace ERP.Core.ViewModels.BomsViews
                 {
                     ErpDatabaseContainer dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString);
                     using (BomModel bomModel = new BomModel(bomId, dbContext))
-                    if (dbContext.ProductionOrderRows.Any(x => x.ProductId == bomModel.Entity.ProductId && !x.IsDeleted && !x.IsClosed && dbContext.ProductionOrderRowRoutingStatus.Any(y => y.ProductionOrderRowId == x.Id && !y.IsDeleted && y.RoutingStatusId == (int)RoutingStatusCode.Double)))
+                    if (dbContext.ProductionOrderRows.Any(x => x.ProductId == bomModel.Entity.ProductId && !x.IsDeleted && !x.IsClosed && dbContext.ProductionOrderRowRoutingStatus.Any(y => y.ProductionOrderRowId == x.Id && !y.IsDeleted && y.StatusId == (int)RoutingStatusCode.Double)))
                     {
                         return _getViewWindow(bomId, bomTypeId);
                     }
