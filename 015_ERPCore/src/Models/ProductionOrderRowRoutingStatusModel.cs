@@ -6,6 +6,8 @@ using System.Text;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
+using DynaConnect;
+using Requests = DynaConnect.ITECH.Requests;
 
 namespace ERP.Core.Models
 {
