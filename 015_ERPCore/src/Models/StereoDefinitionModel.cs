@@ -214,18 +214,18 @@ namespace ERP.Core.Models
                     var result = new Dictionary<string, string>();
                     if (fields.Any())
                     {
-                        foreach (var field in fields)
+                        foreach (var @field in fields)
                         {
                             // Combo-box fields show the resource key of the item whose Name
                             // matches the stored value, or an empty string when none matches.
-                            if (field.AdditionalFieldDefinition.ComboBox != null)
+                            if (@field.AdditionalFieldDefinition.ComboBox != null)
                             {
-                                string value = _getComboboxValue(field.AdditionalFieldDefinition.ComboBox.ComboBoxItems, field.Value);
-                                result.Add(field.AdditionalFieldDefinition.Name, value);
+                                string value = _getComboboxValue(@field.AdditionalFieldDefinition.ComboBox.ComboBoxItems, @field.Value);
+                                result.Add(@field.AdditionalFieldDefinition.Name, value);
                             }
                             else
                             {
-                                result.Add(field.AdditionalFieldDefinition.Name, field.Value);
+                                result.Add(@field.AdditionalFieldDefinition.Name, @field.Value);
                             }
                         }
                     }
