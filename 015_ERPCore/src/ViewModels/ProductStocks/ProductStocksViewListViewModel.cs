@@ -1,6 +1,7 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
+using ERP.Core.UserControls.ProductStocks;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Components.Paginator;
