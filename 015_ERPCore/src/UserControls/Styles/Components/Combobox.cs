@@ -46,6 +46,18 @@ namespace ERP.Core.UserControls.Styles.Components
         }
         public event PropertyChangedEventHandler PropertyChanged;
 
+        public static readonly DependencyProperty SearchPageSizeProperty =
+            DependencyProperty.Register(nameof(SearchPageSize), typeof(int), typeof(BaseSearchList));
+
+        /// <summary>
+        /// How many results a search of the list asks for.
+        /// </summary>
+        public int SearchPageSize
+        {
+            get { return (int)GetValue(SearchPageSizeProperty); }
+            set { SetValue(SearchPageSizeProperty, value); }
+        }
+
         /// <summary>
         /// Each of these fields is the DependencyProperty itself, even though it lacks the usual
         /// "Property" suffix; OnPropertyChanged matches them by registered name.

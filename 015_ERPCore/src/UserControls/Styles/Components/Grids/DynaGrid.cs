@@ -41,8 +41,22 @@ namespace ERP.Core.UserControls.Styles.Components.Grids
 
         #region Constructor
 
+        /// <summary>
+        /// The grid itself, handed to the view model that binds it (one way to source) as the provider
+        /// of what the grid shows.
+        /// </summary>
+        public static readonly DependencyProperty DynaGridDataProviderProperty =
+            DependencyProperty.Register(nameof(DynaGridDataProvider), typeof(object), typeof(DynaGrid));
+
+        public object DynaGridDataProvider
+        {
+            get { return GetValue(DynaGridDataProviderProperty); }
+            set { SetValue(DynaGridDataProviderProperty, value); }
+        }
+
         public DynaGrid() : base()
         {
+            DynaGridDataProvider = this;
             CanUserResizeColumns = true;
             CanUserReorderColumns = true;
             CanUserSortColumns = false;
