@@ -10,7 +10,7 @@ namespace ERP.Core.UserControls.Styles.Components
     /// A search box over a list: FilteredItemsSource holds the items of OriginalItemsSource that have
     /// a public property whose text contains what is typed (all of them when nothing is typed).
     /// </summary>
-    public class FilterSearchBox : TextBox
+    public class FilterSearchBox : System.Windows.Controls.TextBox
     {
         public static readonly DependencyProperty OriginalItemsSourceProperty =
             DependencyProperty.Register(nameof(OriginalItemsSource), typeof(IEnumerable), typeof(FilterSearchBox), new PropertyMetadata((d, e) => ((FilterSearchBox)d)._filter()));
