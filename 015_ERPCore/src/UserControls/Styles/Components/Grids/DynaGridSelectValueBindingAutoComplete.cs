@@ -46,8 +46,8 @@ namespace ERP.Core.UserControls.Styles.Components.Grids
     {
         public DynaGridSelectValueBindingSearch()
         {
-            var textBox = new TextBox();
-            textBox.SetBinding(TextBox.TextProperty, nameof(DynaGridSelectValueBindingSearchViewModel.SearchText));
+            var textBox = new System.Windows.Controls.TextBox();
+            textBox.SetBinding(System.Windows.Controls.TextBox.TextProperty, nameof(DynaGridSelectValueBindingSearchViewModel.SearchText));
             Content = textBox;
         }
     }
