@@ -58,6 +58,66 @@ namespace ERP.Core.UserControls.Styles.Components
             set { SetValue(SearchPageSizeProperty, value); }
         }
 
+        public static readonly DependencyProperty SearchUrlProperty =
+            DependencyProperty.Register(nameof(SearchUrl), typeof(string), typeof(BaseSearchList));
+
+        /// <summary>
+        /// Where a search of the list is sent.
+        /// </summary>
+        public string SearchUrl
+        {
+            get { return (string)GetValue(SearchUrlProperty); }
+            set { SetValue(SearchUrlProperty, value); }
+        }
+
+        public static readonly DependencyProperty ExternalSearchUrlProperty =
+            DependencyProperty.Register(nameof(ExternalSearchUrl), typeof(string), typeof(BaseSearchList));
+
+        /// <summary>
+        /// Where the full search screen of the list is opened.
+        /// </summary>
+        public string ExternalSearchUrl
+        {
+            get { return (string)GetValue(ExternalSearchUrlProperty); }
+            set { SetValue(ExternalSearchUrlProperty, value); }
+        }
+
+        public static readonly DependencyProperty AllowRawValueProperty =
+            DependencyProperty.Register(nameof(AllowRawValue), typeof(bool), typeof(BaseSearchList));
+
+        /// <summary>
+        /// Whether a typed value that matches no result is kept.
+        /// </summary>
+        public bool AllowRawValue
+        {
+            get { return (bool)GetValue(AllowRawValueProperty); }
+            set { SetValue(AllowRawValueProperty, value); }
+        }
+
+        public static readonly DependencyProperty KeyProperty =
+            DependencyProperty.Register(nameof(Key), typeof(string), typeof(BaseSearchList));
+
+        /// <summary>
+        /// The member of a result that is its value.
+        /// </summary>
+        public string Key
+        {
+            get { return (string)GetValue(KeyProperty); }
+            set { SetValue(KeyProperty, value); }
+        }
+
+        public static readonly DependencyProperty LabelProperty =
+            DependencyProperty.Register(nameof(Label), typeof(object), typeof(BaseSearchList));
+
+        /// <summary>
+        /// The caption shown with the list.
+        /// </summary>
+        public object Label
+        {
+            get { return (object)GetValue(LabelProperty); }
+            set { SetValue(LabelProperty, value); }
+        }
+
         /// <summary>
         /// Each of these fields is the DependencyProperty itself, even though it lacks the usual
         /// "Property" suffix; OnPropertyChanged matches them by registered name.
@@ -312,7 +372,7 @@ namespace ERP.Core.UserControls.Styles.Components
             if (GetFilterCommand(baseSearchList) != DependencyProperty.UnsetValue && GetFilterCommand(baseSearchList) != null)
             {
                 baseSearchList.SetValue(CanFilter, true);
-                KeyBinding FilterKeyBinding = new KeyBinding(GetFilterCommand(baseSearchList), Key.R, ModifierKeys.Control);
+                KeyBinding FilterKeyBinding = new KeyBinding(GetFilterCommand(baseSearchList), System.Windows.Input.Key.R, ModifierKeys.Control);
                 // The parameter true is passed to the filter command, the same value DynaSearch
                 // uses for Ctrl+R.
                 FilterKeyBinding.CommandParameter = true;

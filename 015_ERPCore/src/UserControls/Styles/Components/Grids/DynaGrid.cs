@@ -54,6 +54,30 @@ namespace ERP.Core.UserControls.Styles.Components.Grids
             set { SetValue(DynaGridDataProviderProperty, value); }
         }
 
+        public static readonly DependencyProperty BottomMarginProperty =
+            DependencyProperty.Register(nameof(BottomMargin), typeof(double), typeof(DynaGrid));
+
+        /// <summary>
+        /// The room kept under the grid.
+        /// </summary>
+        public double BottomMargin
+        {
+            get { return (double)GetValue(BottomMarginProperty); }
+            set { SetValue(BottomMarginProperty, value); }
+        }
+
+        public static readonly DependencyProperty FilterVisibleProperty =
+            DependencyProperty.Register(nameof(FilterVisible), typeof(bool), typeof(DynaGrid));
+
+        /// <summary>
+        /// Whether the grid shows its filter row.
+        /// </summary>
+        public bool FilterVisible
+        {
+            get { return (bool)GetValue(FilterVisibleProperty); }
+            set { SetValue(FilterVisibleProperty, value); }
+        }
+
         public DynaGrid() : base()
         {
             DynaGridDataProvider = this;
