@@ -8,8 +8,8 @@ namespace ERP.Core.ViewModels
     using System.Linq;
     using System.Linq.Expressions;
     using System.Threading.Tasks;
-    using DynaConnect.Drarotix;
-    using DynaConnect.Evrarex;
+    using global::DynaConnect.Drarotix;
+    using global::DynaConnect.Evrarex;
     using ERP.Core.Helpers;
     using ERP.Core.Interfaces.ViewModels.Lists;
     using ERP.Core.Models;
