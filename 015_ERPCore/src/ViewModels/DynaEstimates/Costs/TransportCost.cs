@@ -50,18 +50,6 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs
         /// </summary>
         public decimal GetTotalM3(Bom bom, decimal quantity, Quality quality) => quantity * bom.BomDetail.M2Unit * (quality?.Thickness ?? 0) / 1000;
 
-        /// <summary>
-        /// The transport area the goods go to: the area of the destination's city, else the
-        /// customer's area (null: none).
-        /// </summary>
-        public static int? GetTransportAreaId(int customerId, ErpDatabaseContainer dbContext, int? destinationId = null)
-        {
-            var destinationCityId = dbContext.CustomersDestinations.Where(x => x.Id == destinationId).Select(x => x.CityId).FirstOrDefault();
-            var areaId = destinationCityId == null ? null
-                : dbContext.TransportAreas.Where(x => !x.IsDeleted && x.CityId == destinationCityId).Select(x => (int?)x.Id).FirstOrDefault();
-            return areaId ?? dbContext.Customers.Where(x => x.Id == customerId).Select(x => x.TransportAreaId).FirstOrDefault();
-        }
-
         protected override decimal _calculate(bool isMarketed, int costId, decimal quantity, DateTime date, int customerId, int? destinationId,
             decimal currentTotalCost = 0, bool isReversed = false, int? qualityId = null, int? trayAssemblySupplierId = null)
         {
@@ -73,7 +61,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs
             var distance = Params.OverwrittenDistance ?? DistanceTransportCostModel.GetDistance(customerId, DbContext, destinationId);
 
             var amount = TripCostsHelper.GetEstimateCosts(customerId, Params.TransportCostSupplierId ?? 0, Params.VehicleTypeId ?? 0, distance, cityId,
-                GetTransportAreaId(customerId, DbContext, destinationId) ?? 0, GetTotalM2(quantity), GetTotalM3(Bom, quantity, quality), quality?.FluteId, DbContext, out _, out _);
+                global::ERP.Database.TransportCost.GetTransportAreaId(customerId, DbContext, destinationId), GetTotalM2(quantity), GetTotalM3(Bom, quantity, quality), quality?.FluteId, DbContext, out _, out _);
             if (amount == null)
             {
                 ErrorMessage = Core.Properties.Resources.Entities_Costs_Validator_CARTA_CostIsZero_Label;
