@@ -8,12 +8,12 @@ namespace ERP.Database
     public class Permission : BaseEntity
     {
         private int? _accessEntityTableId;
-        private int _accessEntityTableRecordId;
+        private int? _accessEntityTableRecordId;
         private int? _databaseOperationId;
         private int _permissionTypeId;
-        private string _priority;
+        private int _priority;
         private int? _resourceTableId;
-        private int _resourceTableRecordId;
+        private int? _resourceTableRecordId;
 
         public int? AccessEntityTableId
         {
@@ -21,7 +21,7 @@ namespace ERP.Database
             set { SetProperty(ref _accessEntityTableId, value, nameof(AccessEntityTableId)); }
         }
 
-        public int AccessEntityTableRecordId
+        public int? AccessEntityTableRecordId
         {
             get { return _accessEntityTableRecordId; }
             set { SetProperty(ref _accessEntityTableRecordId, value, nameof(AccessEntityTableRecordId)); }
@@ -42,7 +42,7 @@ namespace ERP.Database
             set { SetProperty(ref _permissionTypeId, value, nameof(PermissionTypeId)); }
         }
 
-        public string Priority
+        public int Priority
         {
             get { return _priority; }
             set { SetProperty(ref _priority, value, nameof(Priority)); }
@@ -54,7 +54,7 @@ namespace ERP.Database
             set { SetProperty(ref _resourceTableId, value, nameof(ResourceTableId)); }
         }
 
-        public int ResourceTableRecordId
+        public int? ResourceTableRecordId
         {
             get { return _resourceTableRecordId; }
             set { SetProperty(ref _resourceTableRecordId, value, nameof(ResourceTableRecordId)); }

@@ -94,9 +94,12 @@ namespace ERP.Domain
         }
 
         /// <summary>
-        /// The entity's set in the context shared by the process.
+        /// The entity's set in the context shared by the process: the authentication database's
+        /// for its entities (users, roles...), else the selected company database's.
         /// </summary>
-        public static DbSet<EntityClass> DbSet => DatabaseContextManager.Get().Set<EntityClass>();
+        public static DbSet<EntityClass> DbSet => BaseEntity.IsAuthentication<EntityClass>()
+            ? DatabaseContextManager.GetAuthentication().Set<EntityClass>()
+            : DatabaseContextManager.Get().Set<EntityClass>();
 
         /// <summary>
         /// The navigation paths lists of this entity load with it; none unless a model adds them.

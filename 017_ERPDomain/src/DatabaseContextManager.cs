@@ -17,7 +17,6 @@ namespace ERP.Domain
     {
         private const string ErpModel = "ErpDatabaseModel";
         private const string AuthenticationConnectionName = "AuthenticationDatabaseContainer";
-        private const string ErpConnectionName = "ErpDatabaseContainer";
 
         private static readonly object _sync = new object();
         private static ErpDatabaseContainer _erpContext;
@@ -27,7 +26,7 @@ namespace ERP.Domain
         /// <summary>
         /// The connection strings of the selected company database. A selection made at run time
         /// wins; otherwise the values written to the configuration's appSettings (kept across
-        /// versions) are used, and at last the named entries of the connection strings section.
+        /// versions) are used; with neither, no database is selected yet.
         /// </summary>
         public static class ConnectionStringsManager
         {
@@ -42,7 +41,7 @@ namespace ERP.Domain
                     if (!string.IsNullOrEmpty(_selectedConnectionString))
                         return _selectedConnectionString;
                     string stored = ConfigurationManager.AppSettings["SelectedConnectionString"];
-                    return string.IsNullOrEmpty(stored) ? "name=" + ErpConnectionName : stored;
+                    return string.IsNullOrEmpty(stored) ? null : stored;
                 }
                 set => _selectedConnectionString = value;
             }
@@ -134,7 +133,7 @@ namespace ERP.Domain
             string current = ConnectionStringsManager.SelectedConnectionString;
             using (var authentication = new AuthenticationDatabaseContainer())
             {
-                return authentication.Databases.Where(x => !x.IsDeleted).ToList()
+                return authentication.Databases.Where(x => !x.isDeleted).ToList()
                     .FirstOrDefault(x => BuildConnectionString(x) == current);
             }
         }

@@ -23,22 +23,6 @@ public class MenuRightsTests
     }
 
     [Fact]
-    public void AnItemWithoutARowTakesTheFallbackRow()
-    {
-        var rows = new[] { Row(3, true, true, true), Row(null, false, false, false) };
-
-        Assert.Same(rows[1], SensibleMenuItemHelper.Resolve(rows, 7));
-    }
-
-    [Fact]
-    public void ARowWithoutItemThatGrantsSomethingIsNoFallback()
-    {
-        var rows = new[] { Row(null, true, false, false) };
-
-        Assert.Null(SensibleMenuItemHelper.Resolve(rows, 7));
-    }
-
-    [Fact]
     public void DeletedRowsCountForNothing()
     {
         var deleted = Row(7, false, false, false);

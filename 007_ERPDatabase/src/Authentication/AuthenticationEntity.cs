@@ -49,6 +49,11 @@ namespace ERP.Database.Authentication
             set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
         }
 
+        /// <summary>
+        /// The same deleted flag under the base entity's name; queries name it isDeleted.
+        /// </summary>
+        public override bool IsDeleted { get => isDeleted; set => isDeleted = value; }
+
         public virtual Database Database { get; set; }
         public virtual User User { get; set; }
         public virtual ObservableCollection<CompanyAuthenticationEntity> CompanyAuthenticationEntities { get; set; }

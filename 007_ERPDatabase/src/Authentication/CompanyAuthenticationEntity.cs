@@ -36,6 +36,11 @@ namespace ERP.Database.Authentication
             set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
         }
 
+        /// <summary>
+        /// The same deleted flag under the base entity's name; queries name it isDeleted.
+        /// </summary>
+        public override bool IsDeleted { get => isDeleted; set => isDeleted = value; }
+
         public virtual AuthenticationEntity AuthenticationEntity { get; set; }
         public virtual Company Company { get; set; }
     }

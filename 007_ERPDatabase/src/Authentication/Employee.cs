@@ -80,6 +80,11 @@ namespace ERP.Database.Authentication
             set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
         }
 
+        /// <summary>
+        /// The same deleted flag under the base entity's name; queries name it isDeleted.
+        /// </summary>
+        public override bool IsDeleted { get => isDeleted; set => isDeleted = value; }
+
         public virtual ObservableCollection<EmployeeCostCenter> EmployeeCostCenters { get; set; }
         public virtual ObservableCollection<EmployeeDepartment> EmployeeDepartments { get; set; }
         public virtual ObservableCollection<EmployeeDeposit> EmployeeDeposits { get; set; }

@@ -92,6 +92,11 @@ namespace ERP.Database.Authentication
             set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
         }
 
+        /// <summary>
+        /// The same deleted flag under the base entity's name; queries name it isDeleted.
+        /// </summary>
+        public override bool IsDeleted { get => isDeleted; set => isDeleted = value; }
+
         public virtual Employee Employee { get; set; }
         public virtual Role Role { get; set; }
     }

@@ -1596,7 +1596,7 @@ namespace ERP.Core.Models
       }
       // The boolean result of TryConvert is ignored. On failure, the value left in quantityM2 is
       // returned.
-      MeasureUnitsHelpers.TryConvert(productId, mainMeasureUnitId, MeasureUnitTypeEnum.M2, dimension1, dimension2, grammage, quantity, out quantityM2);
+      MeasureUnitsHelpers.TryConvert(productId, mainMeasureUnitId, MeasureUnitTypeEnum.SquareMeter, dimension1, dimension2, grammage, quantity, out quantityM2);
       return quantityM2;
     }
     

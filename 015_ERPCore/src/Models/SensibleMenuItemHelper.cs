@@ -9,8 +9,8 @@ namespace ERP.Core.Models
 {
     /// <summary>
     /// The menu rights of the signed-in user (rows of <c>SensibleUserMenuItems</c>). The user's own
-    /// rows win over those of the user's role; among them the row of the menu item counts, else the
-    /// fallback row (no menu item, list, add and edit off). No row means no restriction.
+    /// rows win over those of the user's role; among them the row of the menu item counts. No row
+    /// means no restriction.
     /// </summary>
     public static class SensibleMenuItemHelper
     {
@@ -31,9 +31,7 @@ namespace ERP.Core.Models
         /// </summary>
         public static SensibleUserMenuItem Resolve(IEnumerable<SensibleUserMenuItem> rows, int menuItemId)
         {
-            var list = rows.Where(x => !x.IsDeleted).ToList();
-            return list.FirstOrDefault(x => x.MenuItemId == menuItemId)
-                ?? list.FirstOrDefault(x => x.MenuItemId == null && !x.CanAdd && !x.CanEdit && !x.CanSeeList);
+            return rows.FirstOrDefault(x => !x.IsDeleted && x.MenuItemId == menuItemId);
         }
 
         /// <summary>
@@ -76,7 +74,7 @@ namespace ERP.Core.Models
                 if (row != null)
                     return row;
             }
-            return menuItemIds.Any() ? Resolve(rows, menuItemIds.First()) : null;
+            return null;
         }
     }
 }

@@ -53,7 +53,7 @@ namespace ERP.Domain.Components
             using (var authentication = new AuthenticationDatabaseContainer())
             {
                 var entities = authentication.AuthenticationEntities.AsNoTracking()
-                    .Where(x => x.UserId == id && !x.IsDeleted).ToList();
+                    .Where(x => x.UserId == id && !x.isDeleted).ToList();
                 return entities.FirstOrDefault(x => x.DatabaseId == databaseId)
                     ?? entities.FirstOrDefault(x => x.DatabaseId == null);
             }

@@ -18,9 +18,6 @@ namespace ERP.Domain.Helpers
         Pound,
         Liter,
         Gallon,
-        Hour,
-
-        // The square metre under the name the delivery screens use.
-        M2 = SquareMeter
+        Hour
     }
 }

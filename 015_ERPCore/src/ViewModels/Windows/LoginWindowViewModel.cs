@@ -187,7 +187,7 @@ namespace ERP.Core.ViewModels.Windows
 
         public static List<AuthDatabase> GetDatabases(AuthenticationDatabaseContainer authentication)
         {
-            return authentication.Databases.Where(x => !x.IsDeleted).OrderBy(x => x.CatalogName).ToList();
+            return authentication.Databases.Where(x => !x.isDeleted).OrderBy(x => x.CatalogName).ToList();
         }
     }
 }

@@ -109,7 +109,7 @@ namespace ERP.Domain.Components.Notification
                     // The address is read again with the deleted flag checked, so deleted
                     // employees get no email.
                     var recipientEmail = dbContext.Employees
-                        .Where(x => !x.IsDeleted && x.Id == employee.Id)
+                        .Where(x => !x.isDeleted && x.Id == employee.Id)
                         .Select(x => x.Email)
                         .FirstOrDefault();
                     // A blank or missing address means the email is skipped without any error.
