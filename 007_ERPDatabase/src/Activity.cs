@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An activity of an iter: code, title, description, department, employee, estimated duration and status.
     /// </summary>
     public class Activity : BaseEntity
     {
@@ -26,55 +26,55 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public int DepartmentId
         {
             get { return _departmentId; }
-            set { SetProperty(ref _departmentId, value, nameof(DepartmentId)); }
+            set { SetProperty(ref _departmentId, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int? EmployeeId
         {
             get { return _employeeId; }
-            set { SetProperty(ref _employeeId, value, nameof(EmployeeId)); }
+            set { SetProperty(ref _employeeId, value); }
         }
 
         public int EstimatedDuration
         {
             get { return _estimatedDuration; }
-            set { SetProperty(ref _estimatedDuration, value, nameof(EstimatedDuration)); }
+            set { SetProperty(ref _estimatedDuration, value); }
         }
 
         public int IterId
         {
             get { return _iterId; }
-            set { SetProperty(ref _iterId, value, nameof(IterId)); }
+            set { SetProperty(ref _iterId, value); }
         }
 
         public int StatusId
         {
             get { return _statusId; }
-            set { SetProperty(ref _statusId, value, nameof(StatusId)); }
+            set { SetProperty(ref _statusId, value); }
         }
 
         public string Title
         {
             get { return _title; }
-            set { SetProperty(ref _title, value, nameof(Title)); }
+            set { SetProperty(ref _title, value); }
         }
 
         public int? ActivityStatusId
         {
             get { return _activityStatusId; }
-            set { SetProperty(ref _activityStatusId, value, nameof(ActivityStatusId)); }
+            set { SetProperty(ref _activityStatusId, value); }
         }
 
         public virtual Iter Iter { get; set; }

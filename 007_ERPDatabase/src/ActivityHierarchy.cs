@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Parent-child link between two activities.
     /// </summary>
     public class ActivityHierarchy : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int? ActivityId
         {
             get { return _activityId; }
-            set { SetProperty(ref _activityId, value, nameof(ActivityId)); }
+            set { SetProperty(ref _activityId, value); }
         }
 
         public int? FatherActivityId
         {
             get { return _fatherActivityId; }
-            set { SetProperty(ref _fatherActivityId, value, nameof(FatherActivityId)); }
+            set { SetProperty(ref _fatherActivityId, value); }
         }
 
         public virtual Activity Activity { get; set; }

@@ -4,7 +4,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The value of one additional field for one record.
     /// </summary>
     public class AdditionalField : BaseEntity
     {
@@ -16,7 +16,7 @@ namespace ERP.Database
         public int AdditionalFieldDefinitionId
         {
             get { return _additionalFieldDefinitionId; }
-            set { SetProperty(ref _additionalFieldDefinitionId, value, nameof(AdditionalFieldDefinitionId)); }
+            set { SetProperty(ref _additionalFieldDefinitionId, value); }
         }
 
         /// <summary>
@@ -26,19 +26,19 @@ namespace ERP.Database
         public BaseEntity EntityObject
         {
             get { return _entityObject; }
-            set { SetProperty(ref _entityObject, value, nameof(EntityObject)); }
+            set { SetProperty(ref _entityObject, value); }
         }
 
         public int RecordId
         {
             get { return _recordId; }
-            set { SetProperty(ref _recordId, value, nameof(RecordId)); }
+            set { SetProperty(ref _recordId, value); }
         }
 
         public string Value
         {
             get { return _value; }
-            set { SetProperty(ref _value, value, nameof(Value)); }
+            set { SetProperty(ref _value, value); }
         }
 
         public virtual AdditionalFieldDefinition AdditionalFieldDefinition { get; set; }

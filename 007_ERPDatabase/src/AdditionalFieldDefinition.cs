@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An extra field defined on a table: name, type, group, default value, affixes and order.
     /// </summary>
     public class AdditionalFieldDefinition : BaseEntity
     {
@@ -23,73 +23,73 @@ namespace ERP.Database
         public string FieldType
         {
             get { return _fieldType; }
-            set { SetProperty(ref _fieldType, value, nameof(FieldType)); }
+            set { SetProperty(ref _fieldType, value); }
         }
 
         public int Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
 
         public int TableId
         {
             get { return _tableId; }
-            set { SetProperty(ref _tableId, value, nameof(TableId)); }
+            set { SetProperty(ref _tableId, value); }
         }
 
         public string DefaultValue
         {
             get { return _defaultValue; }
-            set { SetProperty(ref _defaultValue, value, nameof(DefaultValue)); }
+            set { SetProperty(ref _defaultValue, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public string Group
         {
             get { return _group; }
-            set { SetProperty(ref _group, value, nameof(Group)); }
+            set { SetProperty(ref _group, value); }
         }
 
         public bool IsRequired
         {
             get { return _isRequired; }
-            set { SetProperty(ref _isRequired, value, nameof(IsRequired)); }
+            set { SetProperty(ref _isRequired, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public string Prefix
         {
             get { return _prefix; }
-            set { SetProperty(ref _prefix, value, nameof(Prefix)); }
+            set { SetProperty(ref _prefix, value); }
         }
 
         public bool ShouldSync
         {
             get { return _shouldSync; }
-            set { SetProperty(ref _shouldSync, value, nameof(ShouldSync)); }
+            set { SetProperty(ref _shouldSync, value); }
         }
 
         public string Suffix
         {
             get { return _suffix; }
-            set { SetProperty(ref _suffix, value, nameof(Suffix)); }
+            set { SetProperty(ref _suffix, value); }
         }
 
         public int? ComboBoxId
         {
             get { return _comboBoxId; }
-            set { SetProperty(ref _comboBoxId, value, nameof(ComboBoxId)); }
+            set { SetProperty(ref _comboBoxId, value); }
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One entry of a contact: an address type with its value and document type.
     /// </summary>
     public class AddressBookDetail : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public int? AddressBookId
         {
             get { return _addressBookId; }
-            set { SetProperty(ref _addressBookId, value, nameof(AddressBookId)); }
+            set { SetProperty(ref _addressBookId, value); }
         }
 
         public int AddressTypeId
         {
             get { return _addressTypeId; }
-            set { SetProperty(ref _addressTypeId, value, nameof(AddressTypeId)); }
+            set { SetProperty(ref _addressTypeId, value); }
         }
 
         public int DocumentTypeId
         {
             get { return _documentTypeId; }
-            set { SetProperty(ref _documentTypeId, value, nameof(DocumentTypeId)); }
+            set { SetProperty(ref _documentTypeId, value); }
         }
 
         public bool IsHolder
         {
             get { return _isHolder; }
-            set { SetProperty(ref _isHolder, value, nameof(IsHolder)); }
+            set { SetProperty(ref _isHolder, value); }
         }
 
         public string Value
         {
             get { return _value; }
-            set { SetProperty(ref _value, value, nameof(Value)); }
+            set { SetProperty(ref _value, value); }
         }
 
         public virtual AddressBook AddressBook { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a stereo definition to another one that may stand in for it.
     /// </summary>
     public class AlternativeStereoDefinition : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int? OtherStereoDefinitionId
         {
             get { return _otherStereoDefinitionId; }
-            set { SetProperty(ref _otherStereoDefinitionId, value, nameof(OtherStereoDefinitionId)); }
+            set { SetProperty(ref _otherStereoDefinitionId, value); }
         }
 
         public int? StereoDefinitionId
         {
             get { return _stereoDefinitionId; }
-            set { SetProperty(ref _stereoDefinitionId, value, nameof(StereoDefinitionId)); }
+            set { SetProperty(ref _stereoDefinitionId, value); }
         }
 
         public virtual StereoDefinition StereoDefinition { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a tool to another tool that may stand in for it.
     /// </summary>
     public class AlternativeTool : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int? OtherToolId
         {
             get { return _otherToolId; }
-            set { SetProperty(ref _otherToolId, value, nameof(OtherToolId)); }
+            set { SetProperty(ref _otherToolId, value); }
         }
 
         public int? ToolId
         {
             get { return _toolId; }
-            set { SetProperty(ref _toolId, value, nameof(ToolId)); }
+            set { SetProperty(ref _toolId, value); }
         }
 
         public virtual Tool Tool { get; set; }

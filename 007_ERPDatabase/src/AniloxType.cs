@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An anilox roll type with its nominal and real values and the machines that use it.
     /// </summary>
     public class AniloxType : BaseEntity
     {
@@ -21,25 +21,25 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public decimal NominalValue
         {
             get { return _nominalValue; }
-            set { SetProperty(ref _nominalValue, value, nameof(NominalValue)); }
+            set { SetProperty(ref _nominalValue, value); }
         }
 
         public decimal RealValue
         {
             get { return _realValue; }
-            set { SetProperty(ref _realValue, value, nameof(RealValue)); }
+            set { SetProperty(ref _realValue, value); }
         }
 
         public virtual ObservableCollection<AniloxTypeMachine> AniloxTypeMachines { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The startup kilograms of one anilox type on one machine.
     /// </summary>
     public class AniloxTypeMachine : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int? AniloxTypeId
         {
             get { return _aniloxTypeId; }
-            set { SetProperty(ref _aniloxTypeId, value, nameof(AniloxTypeId)); }
+            set { SetProperty(ref _aniloxTypeId, value); }
         }
 
         public int MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public decimal StartupKg
         {
             get { return _startupKg; }
-            set { SetProperty(ref _startupKg, value, nameof(StartupKg)); }
+            set { SetProperty(ref _startupKg, value); }
         }
 
         public virtual Machine Machine { get; set; }

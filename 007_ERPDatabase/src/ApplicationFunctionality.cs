@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A named part of the program that logs and permissions refer to.
     /// </summary>
     public class ApplicationFunctionality : BaseEntity
     {
@@ -12,7 +12,7 @@ namespace ERP.Database
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
     }
 }

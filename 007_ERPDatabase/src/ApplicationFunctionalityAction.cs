@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An action of a part of the program, named by a resource key.
     /// </summary>
     public class ApplicationFunctionalityAction : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int? ApplicationFunctionalityId
         {
             get { return _applicationFunctionalityId; }
-            set { SetProperty(ref _applicationFunctionalityId, value, nameof(ApplicationFunctionalityId)); }
+            set { SetProperty(ref _applicationFunctionalityId, value); }
         }
 
         public string NameResourceKey
         {
             get { return _nameResourceKey; }
-            set { SetProperty(ref _nameResourceKey, value, nameof(NameResourceKey)); }
+            set { SetProperty(ref _nameResourceKey, value); }
         }
 
         public virtual ApplicationFunctionality ApplicationFunctionality { get; set; }

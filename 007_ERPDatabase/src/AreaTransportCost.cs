@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Transport cost of a supplier per transport area and vehicle type, per cubic metre and by quantity.
     /// </summary>
     public class AreaTransportCost : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public string AreaTransportCostQuantities
         {
             get { return _areaTransportCostQuantities; }
-            set { SetProperty(ref _areaTransportCostQuantities, value, nameof(AreaTransportCostQuantities)); }
+            set { SetProperty(ref _areaTransportCostQuantities, value); }
         }
 
         public int SupplierId
         {
             get { return _supplierId; }
-            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+            set { SetProperty(ref _supplierId, value); }
         }
 
         public int TransportAreaId
         {
             get { return _transportAreaId; }
-            set { SetProperty(ref _transportAreaId, value, nameof(TransportAreaId)); }
+            set { SetProperty(ref _transportAreaId, value); }
         }
 
         public int? VehicleTypeId
         {
             get { return _vehicleTypeId; }
-            set { SetProperty(ref _vehicleTypeId, value, nameof(VehicleTypeId)); }
+            set { SetProperty(ref _vehicleTypeId, value); }
         }
 
         public decimal? CostPerM3
         {
             get { return _costPerM3; }
-            set { SetProperty(ref _costPerM3, value, nameof(CostPerM3)); }
+            set { SetProperty(ref _costPerM3, value); }
         }
 
         public virtual Supplier Supplier { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One quantity step of an area transport cost: the cost up to a volume in cubic metres.
     /// </summary>
     public class AreaTransportCostQuantity : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int? AreaTransportCostId
         {
             get { return _areaTransportCostId; }
-            set { SetProperty(ref _areaTransportCostId, value, nameof(AreaTransportCostId)); }
+            set { SetProperty(ref _areaTransportCostId, value); }
         }
 
         public decimal Cost
         {
             get { return _cost; }
-            set { SetProperty(ref _cost, value, nameof(Cost)); }
+            set { SetProperty(ref _cost, value); }
         }
 
         public string QuantityM3
         {
             get { return _quantityM3; }
-            set { SetProperty(ref _quantityM3, value, nameof(QuantityM3)); }
+            set { SetProperty(ref _quantityM3, value); }
         }
     }
 }

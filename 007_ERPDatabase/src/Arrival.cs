@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A scheduled arrival of a purchase order row: quantity, date, original date and delivery mode.
     /// </summary>
     public class Arrival : BaseEntity
     {
@@ -17,37 +17,37 @@ namespace ERP.Database
         public int DeliveryModeId
         {
             get { return _deliveryModeId; }
-            set { SetProperty(ref _deliveryModeId, value, nameof(DeliveryModeId)); }
+            set { SetProperty(ref _deliveryModeId, value); }
         }
 
         public int PurchaseOrderRowId
         {
             get { return _purchaseOrderRowId; }
-            set { SetProperty(ref _purchaseOrderRowId, value, nameof(PurchaseOrderRowId)); }
+            set { SetProperty(ref _purchaseOrderRowId, value); }
         }
 
         public int Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
 
         public DateTime ShippingDate
         {
             get { return _shippingDate; }
-            set { SetProperty(ref _shippingDate, value, nameof(ShippingDate)); }
+            set { SetProperty(ref _shippingDate, value); }
         }
 
         public decimal ShippingQuantity
         {
             get { return _shippingQuantity; }
-            set { SetProperty(ref _shippingQuantity, value, nameof(ShippingQuantity)); }
+            set { SetProperty(ref _shippingQuantity, value); }
         }
 
         public DateTime OriginalDate
         {
             get { return _originalDate; }
-            set { SetProperty(ref _originalDate, value, nameof(OriginalDate)); }
+            set { SetProperty(ref _originalDate, value); }
         }
 
         public virtual PurchaseOrderRow PurchaseOrderRow { get; set; }

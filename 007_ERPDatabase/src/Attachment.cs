@@ -4,7 +4,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A file attached to a record: name, extension, size, folder, type and whether it is printed.
     /// </summary>
     public class Attachment : BaseEntity
     {
@@ -22,61 +22,61 @@ namespace ERP.Database
         public int AttachmentTypeId
         {
             get { return _attachmentTypeId; }
-            set { SetProperty(ref _attachmentTypeId, value, nameof(AttachmentTypeId)); }
+            set { SetProperty(ref _attachmentTypeId, value); }
         }
 
         public DateTime CreationDate
         {
             get { return _creationDate; }
-            set { SetProperty(ref _creationDate, value, nameof(CreationDate)); }
+            set { SetProperty(ref _creationDate, value); }
         }
 
         public int? EntityObjectId
         {
             get { return _entityObjectId; }
-            set { SetProperty(ref _entityObjectId, value, nameof(EntityObjectId)); }
+            set { SetProperty(ref _entityObjectId, value); }
         }
 
         public string Extension
         {
             get { return _extension; }
-            set { SetProperty(ref _extension, value, nameof(Extension)); }
+            set { SetProperty(ref _extension, value); }
         }
 
         public string FileName
         {
             get { return _fileName; }
-            set { SetProperty(ref _fileName, value, nameof(FileName)); }
+            set { SetProperty(ref _fileName, value); }
         }
 
         public bool IsPrintable
         {
             get { return _isPrintable; }
-            set { SetProperty(ref _isPrintable, value, nameof(IsPrintable)); }
+            set { SetProperty(ref _isPrintable, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public string RelativeFolderPath
         {
             get { return _relativeFolderPath; }
-            set { SetProperty(ref _relativeFolderPath, value, nameof(RelativeFolderPath)); }
+            set { SetProperty(ref _relativeFolderPath, value); }
         }
 
         public long Size
         {
             get { return _size; }
-            set { SetProperty(ref _size, value, nameof(Size)); }
+            set { SetProperty(ref _size, value); }
         }
 
         public int TableRecordId
         {
             get { return _tableRecordId; }
-            set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
+            set { SetProperty(ref _tableRecordId, value); }
         }
 
         public virtual AttachmentType AttachmentType { get; set; }

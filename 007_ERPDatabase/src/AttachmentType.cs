@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A kind of attachment: its base folder, the entity it belongs to, and read, write and print rights.
     /// </summary>
     public class AttachmentType : BaseEntity
     {
@@ -23,37 +23,37 @@ namespace ERP.Database
         public string AbsoluteBasePath
         {
             get { return _absoluteBasePath; }
-            set { SetProperty(ref _absoluteBasePath, value, nameof(AbsoluteBasePath)); }
+            set { SetProperty(ref _absoluteBasePath, value); }
         }
 
         public bool? DefaultIsPrintable
         {
             get { return _defaultIsPrintable; }
-            set { SetProperty(ref _defaultIsPrintable, value, nameof(DefaultIsPrintable)); }
+            set { SetProperty(ref _defaultIsPrintable, value); }
         }
 
         public string EntityName
         {
             get { return _entityName; }
-            set { SetProperty(ref _entityName, value, nameof(EntityName)); }
+            set { SetProperty(ref _entityName, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public bool IsReadable
         {
             get { return _isReadable; }
-            set { SetProperty(ref _isReadable, value, nameof(IsReadable)); }
+            set { SetProperty(ref _isReadable, value); }
         }
 
         public bool IsWriteable
         {
             get { return _isWriteable; }
-            set { SetProperty(ref _isWriteable, value, nameof(IsWriteable)); }
+            set { SetProperty(ref _isWriteable, value); }
         }
 
         public virtual ObservableCollection<AttachmentTypeLinkingRule> AttachmentTypeLinkingRules { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Names an entity whose attachments of a type are shown linked to another record.
     /// </summary>
     public class AttachmentTypeLinkingRule : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public string LinkedEntityName
         {
             get { return _linkedEntityName; }
-            set { SetProperty(ref _linkedEntityName, value, nameof(LinkedEntityName)); }
+            set { SetProperty(ref _linkedEntityName, value); }
         }
 
         public int? AttachmentTypeId
         {
             get { return _attachmentTypeId; }
-            set { SetProperty(ref _attachmentTypeId, value, nameof(AttachmentTypeId)); }
+            set { SetProperty(ref _attachmentTypeId, value); }
         }
 
         public virtual AttachmentType AttachmentType { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A combination height on offer.
     /// </summary>
     public class AvailableHeight : BaseEntity
     {
@@ -12,7 +12,7 @@ namespace ERP.Database
         public int CombinationHeight
         {
             get { return _combinationHeight; }
-            set { SetProperty(ref _combinationHeight, value, nameof(CombinationHeight)); }
+            set { SetProperty(ref _combinationHeight, value); }
         }
     }
 }

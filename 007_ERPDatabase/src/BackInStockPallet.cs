@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A pallet back in stock from an outbound transaction row, and whether it has been managed.
     /// </summary>
     public class BackInStockPallet : BaseEntity
     {
@@ -17,37 +17,37 @@ namespace ERP.Database
         public bool Managed
         {
             get { return _managed; }
-            set { SetProperty(ref _managed, value, nameof(Managed)); }
+            set { SetProperty(ref _managed, value); }
         }
 
         public int? OutboundProductTransactionRowId
         {
             get { return _outboundProductTransactionRowId; }
-            set { SetProperty(ref _outboundProductTransactionRowId, value, nameof(OutboundProductTransactionRowId)); }
+            set { SetProperty(ref _outboundProductTransactionRowId, value); }
         }
 
         public string Pallet
         {
             get { return _pallet; }
-            set { SetProperty(ref _pallet, value, nameof(Pallet)); }
+            set { SetProperty(ref _pallet, value); }
         }
 
         public int PalletId
         {
             get { return _palletId; }
-            set { SetProperty(ref _palletId, value, nameof(PalletId)); }
+            set { SetProperty(ref _palletId, value); }
         }
 
         public int DepositId
         {
             get { return _depositId; }
-            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+            set { SetProperty(ref _depositId, value); }
         }
 
         public int TransactionTypeId
         {
             get { return _transactionTypeId; }
-            set { SetProperty(ref _transactionTypeId, value, nameof(TransactionTypeId)); }
+            set { SetProperty(ref _transactionTypeId, value); }
         }
 
         public virtual ProductTransactionRow OutboundProductTransactionRow { get; set; }

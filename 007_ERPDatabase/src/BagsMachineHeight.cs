@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A height a bag machine can make for a number of colours.
     /// </summary>
     public class BagsMachineHeight : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int? MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public int? ColorsNumber
         {
             get { return _colorsNumber; }
-            set { SetProperty(ref _colorsNumber, value, nameof(ColorsNumber)); }
+            set { SetProperty(ref _colorsNumber, value); }
         }
 
         public int Height
         {
             get { return _height; }
-            set { SetProperty(ref _height, value, nameof(Height)); }
+            set { SetProperty(ref _height, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A bank with its ABI and CAB codes, account number and IBAN.
     /// </summary>
     public class Bank : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public string Abi
         {
             get { return _abi; }
-            set { SetProperty(ref _abi, value, nameof(Abi)); }
+            set { SetProperty(ref _abi, value); }
         }
 
         public string Cab
         {
             get { return _cab; }
-            set { SetProperty(ref _cab, value, nameof(Cab)); }
+            set { SetProperty(ref _cab, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public string AccountNumber
         {
             get { return _accountNumber; }
-            set { SetProperty(ref _accountNumber, value, nameof(AccountNumber)); }
+            set { SetProperty(ref _accountNumber, value); }
         }
 
         public string Iban
         {
             get { return _iban; }
-            set { SetProperty(ref _iban, value, nameof(Iban)); }
+            set { SetProperty(ref _iban, value); }
         }
     }
 }

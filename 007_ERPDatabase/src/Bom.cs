@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A bill of materials: product, customer, type, version and status, with its components, routings and details.
     /// </summary>
     public partial class Bom : BaseEntity
     {
@@ -45,115 +45,115 @@ namespace ERP.Database
         public int? BomDetailId
         {
             get { return _bomDetailId; }
-            set { SetProperty(ref _bomDetailId, value, nameof(BomDetailId)); }
+            set { SetProperty(ref _bomDetailId, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public int? CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public int? InvoiceCustomerId
         {
             get { return _invoiceCustomerId; }
-            set { SetProperty(ref _invoiceCustomerId, value, nameof(InvoiceCustomerId)); }
+            set { SetProperty(ref _invoiceCustomerId, value); }
         }
 
         public bool IsGeneric
         {
             get { return _isGeneric; }
-            set { SetProperty(ref _isGeneric, value, nameof(IsGeneric)); }
+            set { SetProperty(ref _isGeneric, value); }
         }
 
         public bool IsToAssembly
         {
             get { return _isToAssembly; }
-            set { SetProperty(ref _isToAssembly, value, nameof(IsToAssembly)); }
+            set { SetProperty(ref _isToAssembly, value); }
         }
 
         public int? OriginalBomId
         {
             get { return _originalBomId; }
-            set { SetProperty(ref _originalBomId, value, nameof(OriginalBomId)); }
+            set { SetProperty(ref _originalBomId, value); }
         }
 
         public int? OriginalVersionId
         {
             get { return _originalVersionId; }
-            set { SetProperty(ref _originalVersionId, value, nameof(OriginalVersionId)); }
+            set { SetProperty(ref _originalVersionId, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? PurchaseSupplierId
         {
             get { return _purchaseSupplierId; }
-            set { SetProperty(ref _purchaseSupplierId, value, nameof(PurchaseSupplierId)); }
+            set { SetProperty(ref _purchaseSupplierId, value); }
         }
 
         public int Type
         {
             get { return _type; }
-            set { SetProperty(ref _type, value, nameof(Type)); }
+            set { SetProperty(ref _type, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public DateTime VersionDate
         {
             get { return _versionDate; }
-            set { SetProperty(ref _versionDate, value, nameof(VersionDate)); }
+            set { SetProperty(ref _versionDate, value); }
         }
 
         public int VersionNumber
         {
             get { return _versionNumber; }
-            set { SetProperty(ref _versionNumber, value, nameof(VersionNumber)); }
+            set { SetProperty(ref _versionNumber, value); }
         }
 
         public bool IsReadOnly
         {
             get { return _isReadOnly; }
-            set { SetProperty(ref _isReadOnly, value, nameof(IsReadOnly)); }
+            set { SetProperty(ref _isReadOnly, value); }
         }
 
         public int? CreationCustomerId
         {
             get { return _creationCustomerId; }
-            set { SetProperty(ref _creationCustomerId, value, nameof(CreationCustomerId)); }
+            set { SetProperty(ref _creationCustomerId, value); }
         }
 
         public bool IsEnabled
         {
             get { return _isEnabled; }
-            set { SetProperty(ref _isEnabled, value, nameof(IsEnabled)); }
+            set { SetProperty(ref _isEnabled, value); }
         }
 
         public int? MainFatherBomId
         {
             get { return _mainFatherBomId; }
-            set { SetProperty(ref _mainFatherBomId, value, nameof(MainFatherBomId)); }
+            set { SetProperty(ref _mainFatherBomId, value); }
         }
 
         public int Priority
         {
             get { return _priority; }
-            set { SetProperty(ref _priority, value, nameof(Priority)); }
+            set { SetProperty(ref _priority, value); }
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace ERP.Database
         public int OldId
         {
             get { return _oldId; }
-            set { SetProperty(ref _oldId, value, nameof(OldId)); }
+            set { SetProperty(ref _oldId, value); }
         }
 
         public virtual BomDetail BomDetail { get; set; }
@@ -177,7 +177,7 @@ namespace ERP.Database
         public virtual Bom MainFatherBom { get; set; }
         public virtual ObservableCollection<BomAlternativeCycle> BomAlternativeCycles { get; set; }
         /// <summary>
-        /// The alternative sheets of this bom (a collection under the name its callers give it).
+        /// The alternative sheets of this bom.
         /// </summary>
         public virtual ObservableCollection<BomAlternativeSheet> BomAlternativeSheet { get; set; }
         /// <summary>

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A component of a bill of materials: product, routing step, parent component and production speed.
     /// </summary>
     public class BomComponent : BaseEntity
     {
@@ -20,49 +20,49 @@ namespace ERP.Database
         public int? BomId
         {
             get { return _bomId; }
-            set { SetProperty(ref _bomId, value, nameof(BomId)); }
+            set { SetProperty(ref _bomId, value); }
         }
 
         public int? BomRoutingId
         {
             get { return _bomRoutingId; }
-            set { SetProperty(ref _bomRoutingId, value, nameof(BomRoutingId)); }
+            set { SetProperty(ref _bomRoutingId, value); }
         }
 
         public int? FatherBomComponentId
         {
             get { return _fatherBomComponentId; }
-            set { SetProperty(ref _fatherBomComponentId, value, nameof(FatherBomComponentId)); }
+            set { SetProperty(ref _fatherBomComponentId, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? BomAlternativeCycleId
         {
             get { return _bomAlternativeCycleId; }
-            set { SetProperty(ref _bomAlternativeCycleId, value, nameof(BomAlternativeCycleId)); }
+            set { SetProperty(ref _bomAlternativeCycleId, value); }
         }
 
         public int? OriginalBomComponentId
         {
             get { return _originalBomComponentId; }
-            set { SetProperty(ref _originalBomComponentId, value, nameof(OriginalBomComponentId)); }
+            set { SetProperty(ref _originalBomComponentId, value); }
         }
 
         public decimal? ProductionSpeed
         {
             get { return _productionSpeed; }
-            set { SetProperty(ref _productionSpeed, value, nameof(ProductionSpeed)); }
+            set { SetProperty(ref _productionSpeed, value); }
         }
 
         public decimal ProductionOrderCount
         {
             get { return _productionOrderCount; }
-            set { SetProperty(ref _productionOrderCount, value, nameof(ProductionOrderCount)); }
+            set { SetProperty(ref _productionOrderCount, value); }
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace ERP.Database
         public int OldId
         {
             get { return _oldId; }
-            set { SetProperty(ref _oldId, value, nameof(OldId)); }
+            set { SetProperty(ref _oldId, value); }
         }
 
         public virtual Bom Bom { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The technical detail of a bill of materials: box sizes, qualities, certifications, labels and packing.
     /// </summary>
     public class BomDetail : BaseEntity
     {
@@ -96,481 +96,481 @@ namespace ERP.Database
         public int? BomHeadId
         {
             get { return _bomHeadId; }
-            set { SetProperty(ref _bomHeadId, value, nameof(BomHeadId)); }
+            set { SetProperty(ref _bomHeadId, value); }
         }
 
         public int BomId
         {
             get { return _bomId; }
-            set { SetProperty(ref _bomId, value, nameof(BomId)); }
+            set { SetProperty(ref _bomId, value); }
         }
 
         public int BomStatusId
         {
             get { return _bomStatusId; }
-            set { SetProperty(ref _bomStatusId, value, nameof(BomStatusId)); }
+            set { SetProperty(ref _bomStatusId, value); }
         }
 
         public int? BottleQuantityId
         {
             get { return _bottleQuantityId; }
-            set { SetProperty(ref _bottleQuantityId, value, nameof(BottleQuantityId)); }
+            set { SetProperty(ref _bottleQuantityId, value); }
         }
 
         public int? BottlesSchemaId
         {
             get { return _bottlesSchemaId; }
-            set { SetProperty(ref _bottlesSchemaId, value, nameof(BottlesSchemaId)); }
+            set { SetProperty(ref _bottlesSchemaId, value); }
         }
 
         public int BoxHeight
         {
             get { return _boxHeight; }
-            set { SetProperty(ref _boxHeight, value, nameof(BoxHeight)); }
+            set { SetProperty(ref _boxHeight, value); }
         }
 
         public int BoxInternalHeight
         {
             get { return _boxInternalHeight; }
-            set { SetProperty(ref _boxInternalHeight, value, nameof(BoxInternalHeight)); }
+            set { SetProperty(ref _boxInternalHeight, value); }
         }
 
         public int BoxInternalLength
         {
             get { return _boxInternalLength; }
-            set { SetProperty(ref _boxInternalLength, value, nameof(BoxInternalLength)); }
+            set { SetProperty(ref _boxInternalLength, value); }
         }
 
         public int BoxInternalWidth
         {
             get { return _boxInternalWidth; }
-            set { SetProperty(ref _boxInternalWidth, value, nameof(BoxInternalWidth)); }
+            set { SetProperty(ref _boxInternalWidth, value); }
         }
 
         public int BoxLength
         {
             get { return _boxLength; }
-            set { SetProperty(ref _boxLength, value, nameof(BoxLength)); }
+            set { SetProperty(ref _boxLength, value); }
         }
 
         public int? BoxSizePrintingModeId
         {
             get { return _boxSizePrintingModeId; }
-            set { SetProperty(ref _boxSizePrintingModeId, value, nameof(BoxSizePrintingModeId)); }
+            set { SetProperty(ref _boxSizePrintingModeId, value); }
         }
 
         public int? BoxSizePrintingModeIdComboBoxItemId
         {
             get { return _boxSizePrintingModeIdComboBoxItemId; }
-            set { SetProperty(ref _boxSizePrintingModeIdComboBoxItemId, value, nameof(BoxSizePrintingModeIdComboBoxItemId)); }
+            set { SetProperty(ref _boxSizePrintingModeIdComboBoxItemId, value); }
         }
 
         public int BoxWidth
         {
             get { return _boxWidth; }
-            set { SetProperty(ref _boxWidth, value, nameof(BoxWidth)); }
+            set { SetProperty(ref _boxWidth, value); }
         }
 
         public int? CertificationId
         {
             get { return _certificationId; }
-            set { SetProperty(ref _certificationId, value, nameof(CertificationId)); }
+            set { SetProperty(ref _certificationId, value); }
         }
 
         public int? ConaiCodificationId
         {
             get { return _conaiCodificationId; }
-            set { SetProperty(ref _conaiCodificationId, value, nameof(ConaiCodificationId)); }
+            set { SetProperty(ref _conaiCodificationId, value); }
         }
 
         public int? ConaiId
         {
             get { return _conaiId; }
-            set { SetProperty(ref _conaiId, value, nameof(ConaiId)); }
+            set { SetProperty(ref _conaiId, value); }
         }
 
         public decimal ConaiWeight
         {
             get { return _conaiWeight; }
-            set { SetProperty(ref _conaiWeight, value, nameof(ConaiWeight)); }
+            set { SetProperty(ref _conaiWeight, value); }
         }
 
         public int? CustomLabelQuantity
         {
             get { return _customLabelQuantity; }
-            set { SetProperty(ref _customLabelQuantity, value, nameof(CustomLabelQuantity)); }
+            set { SetProperty(ref _customLabelQuantity, value); }
         }
 
         public int? DeclarationId
         {
             get { return _declarationId; }
-            set { SetProperty(ref _declarationId, value, nameof(DeclarationId)); }
+            set { SetProperty(ref _declarationId, value); }
         }
 
         public int? FefcoBoxId
         {
             get { return _fefcoBoxId; }
-            set { SetProperty(ref _fefcoBoxId, value, nameof(FefcoBoxId)); }
+            set { SetProperty(ref _fefcoBoxId, value); }
         }
 
         public decimal GrossM2Unit
         {
             get { return _grossM2Unit; }
-            set { SetProperty(ref _grossM2Unit, value, nameof(GrossM2Unit)); }
+            set { SetProperty(ref _grossM2Unit, value); }
         }
 
         public bool IsCqNeeded
         {
             get { return _isCqNeeded; }
-            set { SetProperty(ref _isCqNeeded, value, nameof(IsCqNeeded)); }
+            set { SetProperty(ref _isCqNeeded, value); }
         }
 
         public bool IsFirstProduction
         {
             get { return _isFirstProduction; }
-            set { SetProperty(ref _isFirstProduction, value, nameof(IsFirstProduction)); }
+            set { SetProperty(ref _isFirstProduction, value); }
         }
 
         public int? ItemId
         {
             get { return _itemId; }
-            set { SetProperty(ref _itemId, value, nameof(ItemId)); }
+            set { SetProperty(ref _itemId, value); }
         }
 
         public decimal M2Conai
         {
             get { return _m2Conai; }
-            set { SetProperty(ref _m2Conai, value, nameof(M2Conai)); }
+            set { SetProperty(ref _m2Conai, value); }
         }
 
         public decimal M2Sheet
         {
             get { return _m2Sheet; }
-            set { SetProperty(ref _m2Sheet, value, nameof(M2Sheet)); }
+            set { SetProperty(ref _m2Sheet, value); }
         }
 
         public decimal M2Tool
         {
             get { return _m2Tool; }
-            set { SetProperty(ref _m2Tool, value, nameof(M2Tool)); }
+            set { SetProperty(ref _m2Tool, value); }
         }
 
         public decimal M2Unit
         {
             get { return _m2Unit; }
-            set { SetProperty(ref _m2Unit, value, nameof(M2Unit)); }
+            set { SetProperty(ref _m2Unit, value); }
         }
 
         public bool NoTrimRequired
         {
             get { return _noTrimRequired; }
-            set { SetProperty(ref _noTrimRequired, value, nameof(NoTrimRequired)); }
+            set { SetProperty(ref _noTrimRequired, value); }
         }
 
         public int? ObjectTypeId
         {
             get { return _objectTypeId; }
-            set { SetProperty(ref _objectTypeId, value, nameof(ObjectTypeId)); }
+            set { SetProperty(ref _objectTypeId, value); }
         }
 
         public int PieceLength
         {
             get { return _pieceLength; }
-            set { SetProperty(ref _pieceLength, value, nameof(PieceLength)); }
+            set { SetProperty(ref _pieceLength, value); }
         }
 
         public int PieceWidth
         {
             get { return _pieceWidth; }
-            set { SetProperty(ref _pieceWidth, value, nameof(PieceWidth)); }
+            set { SetProperty(ref _pieceWidth, value); }
         }
 
         public int? ProductCategoryId
         {
             get { return _productCategoryId; }
-            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+            set { SetProperty(ref _productCategoryId, value); }
         }
 
         public int ProductionQualityId
         {
             get { return _productionQualityId; }
-            set { SetProperty(ref _productionQualityId, value, nameof(ProductionQualityId)); }
+            set { SetProperty(ref _productionQualityId, value); }
         }
 
         public int? ProductionQualityProductId
         {
             get { return _productionQualityProductId; }
-            set { SetProperty(ref _productionQualityProductId, value, nameof(ProductionQualityProductId)); }
+            set { SetProperty(ref _productionQualityProductId, value); }
         }
 
         public int? RequestQualityId
         {
             get { return _requestQualityId; }
-            set { SetProperty(ref _requestQualityId, value, nameof(RequestQualityId)); }
+            set { SetProperty(ref _requestQualityId, value); }
         }
 
         public int? PurchaseQualityId
         {
             get { return _purchaseQualityId; }
-            set { SetProperty(ref _purchaseQualityId, value, nameof(PurchaseQualityId)); }
+            set { SetProperty(ref _purchaseQualityId, value); }
         }
 
         public int? SalesRollSize
         {
             get { return _salesRollSize; }
-            set { SetProperty(ref _salesRollSize, value, nameof(SalesRollSize)); }
+            set { SetProperty(ref _salesRollSize, value); }
         }
 
         public int SheetAvailabilityId
         {
             get { return _sheetAvailabilityId; }
-            set { SetProperty(ref _sheetAvailabilityId, value, nameof(SheetAvailabilityId)); }
+            set { SetProperty(ref _sheetAvailabilityId, value); }
         }
 
         public int SheetLength
         {
             get { return _sheetLength; }
-            set { SetProperty(ref _sheetLength, value, nameof(SheetLength)); }
+            set { SetProperty(ref _sheetLength, value); }
         }
 
         public int SheetWidth
         {
             get { return _sheetWidth; }
-            set { SetProperty(ref _sheetWidth, value, nameof(SheetWidth)); }
+            set { SetProperty(ref _sheetWidth, value); }
         }
 
         public int? StandardLabelQuantity
         {
             get { return _standardLabelQuantity; }
-            set { SetProperty(ref _standardLabelQuantity, value, nameof(StandardLabelQuantity)); }
+            set { SetProperty(ref _standardLabelQuantity, value); }
         }
 
         public int ToolLength
         {
             get { return _toolLength; }
-            set { SetProperty(ref _toolLength, value, nameof(ToolLength)); }
+            set { SetProperty(ref _toolLength, value); }
         }
 
         public int ToolWidth
         {
             get { return _toolWidth; }
-            set { SetProperty(ref _toolWidth, value, nameof(ToolWidth)); }
+            set { SetProperty(ref _toolWidth, value); }
         }
 
         public int? VatId
         {
             get { return _vatId; }
-            set { SetProperty(ref _vatId, value, nameof(VatId)); }
+            set { SetProperty(ref _vatId, value); }
         }
 
         public int? ProductStatusId
         {
             get { return _productStatusId; }
-            set { SetProperty(ref _productStatusId, value, nameof(ProductStatusId)); }
+            set { SetProperty(ref _productStatusId, value); }
         }
 
         public decimal MinimumProductionOrderQuantity
         {
             get { return _minimumProductionOrderQuantity; }
-            set { SetProperty(ref _minimumProductionOrderQuantity, value, nameof(MinimumProductionOrderQuantity)); }
+            set { SetProperty(ref _minimumProductionOrderQuantity, value); }
         }
 
         public int? BusinessUnitId
         {
             get { return _businessUnitId; }
-            set { SetProperty(ref _businessUnitId, value, nameof(BusinessUnitId)); }
+            set { SetProperty(ref _businessUnitId, value); }
         }
 
         public string CustomLabelType
         {
             get { return _customLabelType; }
-            set { SetProperty(ref _customLabelType, value, nameof(CustomLabelType)); }
+            set { SetProperty(ref _customLabelType, value); }
         }
 
         public decimal? CutterBudgetQuantity
         {
             get { return _cutterBudgetQuantity; }
-            set { SetProperty(ref _cutterBudgetQuantity, value, nameof(CutterBudgetQuantity)); }
+            set { SetProperty(ref _cutterBudgetQuantity, value); }
         }
 
         public decimal? CutterPurchaseCost
         {
             get { return _cutterPurchaseCost; }
-            set { SetProperty(ref _cutterPurchaseCost, value, nameof(CutterPurchaseCost)); }
+            set { SetProperty(ref _cutterPurchaseCost, value); }
         }
 
         public int? DestinationId
         {
             get { return _destinationId; }
-            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+            set { SetProperty(ref _destinationId, value); }
         }
 
         public int FinishingId
         {
             get { return _finishingId; }
-            set { SetProperty(ref _finishingId, value, nameof(FinishingId)); }
+            set { SetProperty(ref _finishingId, value); }
         }
 
         public int GluePoints
         {
             get { return _gluePoints; }
-            set { SetProperty(ref _gluePoints, value, nameof(GluePoints)); }
+            set { SetProperty(ref _gluePoints, value); }
         }
 
         public decimal InkCoverage
         {
             get { return _inkCoverage; }
-            set { SetProperty(ref _inkCoverage, value, nameof(InkCoverage)); }
+            set { SetProperty(ref _inkCoverage, value); }
         }
 
         public int? InksNumber
         {
             get { return _inksNumber; }
-            set { SetProperty(ref _inksNumber, value, nameof(InksNumber)); }
+            set { SetProperty(ref _inksNumber, value); }
         }
 
         public bool IsForcedFirstProduction
         {
             get { return _isForcedFirstProduction; }
-            set { SetProperty(ref _isForcedFirstProduction, value, nameof(IsForcedFirstProduction)); }
+            set { SetProperty(ref _isForcedFirstProduction, value); }
         }
 
         public int? PaintsNumber
         {
             get { return _paintsNumber; }
-            set { SetProperty(ref _paintsNumber, value, nameof(PaintsNumber)); }
+            set { SetProperty(ref _paintsNumber, value); }
         }
 
         public string QualityCode
         {
             get { return _qualityCode; }
-            set { SetProperty(ref _qualityCode, value, nameof(QualityCode)); }
+            set { SetProperty(ref _qualityCode, value); }
         }
 
         public string StandardLabelType
         {
             get { return _standardLabelType; }
-            set { SetProperty(ref _standardLabelType, value, nameof(StandardLabelType)); }
+            set { SetProperty(ref _standardLabelType, value); }
         }
 
         public int? SupplierId
         {
             get { return _supplierId; }
-            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+            set { SetProperty(ref _supplierId, value); }
         }
 
         public decimal? Bct
         {
             get { return _bct; }
-            set { SetProperty(ref _bct, value, nameof(Bct)); }
+            set { SetProperty(ref _bct, value); }
         }
 
         public decimal? BctMultiplier
         {
             get { return _bctMultiplier; }
-            set { SetProperty(ref _bctMultiplier, value, nameof(BctMultiplier)); }
+            set { SetProperty(ref _bctMultiplier, value); }
         }
 
         public decimal? Cobb
         {
             get { return _cobb; }
-            set { SetProperty(ref _cobb, value, nameof(Cobb)); }
+            set { SetProperty(ref _cobb, value); }
         }
 
         public decimal ContentWeightKg
         {
             get { return _contentWeightKg; }
-            set { SetProperty(ref _contentWeightKg, value, nameof(ContentWeightKg)); }
+            set { SetProperty(ref _contentWeightKg, value); }
         }
 
         public decimal? Ect
         {
             get { return _ect; }
-            set { SetProperty(ref _ect, value, nameof(Ect)); }
+            set { SetProperty(ref _ect, value); }
         }
 
         public decimal? FlatCrush
         {
             get { return _flatCrush; }
-            set { SetProperty(ref _flatCrush, value, nameof(FlatCrush)); }
+            set { SetProperty(ref _flatCrush, value); }
         }
 
         public decimal? M2Ink
         {
             get { return _m2Ink; }
-            set { SetProperty(ref _m2Ink, value, nameof(M2Ink)); }
+            set { SetProperty(ref _m2Ink, value); }
         }
 
         public decimal? M2Paint
         {
             get { return _m2Paint; }
-            set { SetProperty(ref _m2Paint, value, nameof(M2Paint)); }
+            set { SetProperty(ref _m2Paint, value); }
         }
 
         public decimal? PaintCoverage
         {
             get { return _paintCoverage; }
-            set { SetProperty(ref _paintCoverage, value, nameof(PaintCoverage)); }
+            set { SetProperty(ref _paintCoverage, value); }
         }
 
         public decimal? ProductionCostPerUnit
         {
             get { return _productionCostPerUnit; }
-            set { SetProperty(ref _productionCostPerUnit, value, nameof(ProductionCostPerUnit)); }
+            set { SetProperty(ref _productionCostPerUnit, value); }
         }
 
         public decimal? RecicledPercent
         {
             get { return _recicledPercent; }
-            set { SetProperty(ref _recicledPercent, value, nameof(RecicledPercent)); }
+            set { SetProperty(ref _recicledPercent, value); }
         }
 
         public decimal? StereoBudgetQuantity
         {
             get { return _stereoBudgetQuantity; }
-            set { SetProperty(ref _stereoBudgetQuantity, value, nameof(StereoBudgetQuantity)); }
+            set { SetProperty(ref _stereoBudgetQuantity, value); }
         }
 
         public decimal? StereoPurchaseCost
         {
             get { return _stereoPurchaseCost; }
-            set { SetProperty(ref _stereoPurchaseCost, value, nameof(StereoPurchaseCost)); }
+            set { SetProperty(ref _stereoPurchaseCost, value); }
         }
 
         public int? BctStacksPerPallet
         {
             get { return _bctStacksPerPallet; }
-            set { SetProperty(ref _bctStacksPerPallet, value, nameof(BctStacksPerPallet)); }
+            set { SetProperty(ref _bctStacksPerPallet, value); }
         }
 
         public decimal? BottleBottomDiameter
         {
             get { return _bottleBottomDiameter; }
-            set { SetProperty(ref _bottleBottomDiameter, value, nameof(BottleBottomDiameter)); }
+            set { SetProperty(ref _bottleBottomDiameter, value); }
         }
 
         public decimal? BottleHeight
         {
             get { return _bottleHeight; }
-            set { SetProperty(ref _bottleHeight, value, nameof(BottleHeight)); }
+            set { SetProperty(ref _bottleHeight, value); }
         }
 
         public decimal? BottleNeckDiameter
         {
             get { return _bottleNeckDiameter; }
-            set { SetProperty(ref _bottleNeckDiameter, value, nameof(BottleNeckDiameter)); }
+            set { SetProperty(ref _bottleNeckDiameter, value); }
         }
 
         public int? BottlesPerBox
         {
             get { return _bottlesPerBox; }
-            set { SetProperty(ref _bottlesPerBox, value, nameof(BottlesPerBox)); }
+            set { SetProperty(ref _bottlesPerBox, value); }
         }
 
         public int? ProductLineId
         {
             get { return _productLineId; }
-            set { SetProperty(ref _productLineId, value, nameof(ProductLineId)); }
+            set { SetProperty(ref _productLineId, value); }
         }
 
         public virtual Bom Bom { get; set; }

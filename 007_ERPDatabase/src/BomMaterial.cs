@@ -1,8 +1,7 @@
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity: a material of a BOM, top-level or under a parent material, with the
-    /// columns and navigations its callers use.
+    /// A material of a BOM, top-level or under a parent material.
     /// </summary>
     public class BomMaterial : BaseEntity
     {

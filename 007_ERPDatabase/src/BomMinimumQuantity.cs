@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A minimum quantity rule of a bill of materials; rules nest into a tree through their parent.
     /// </summary>
     public class BomMinimumQuantity : BaseEntity
     {
@@ -25,49 +25,49 @@ namespace ERP.Database
         public int? FatherBomMinimumQuantityId
         {
             get { return _fatherBomMinimumQuantityId; }
-            set { SetProperty(ref _fatherBomMinimumQuantityId, value, nameof(FatherBomMinimumQuantityId)); }
+            set { SetProperty(ref _fatherBomMinimumQuantityId, value); }
         }
 
         public int MinimumQuantityConditionId
         {
             get { return _minimumQuantityConditionId; }
-            set { SetProperty(ref _minimumQuantityConditionId, value, nameof(MinimumQuantityConditionId)); }
+            set { SetProperty(ref _minimumQuantityConditionId, value); }
         }
 
         public int MinimumQuantityRelationId
         {
             get { return _minimumQuantityRelationId; }
-            set { SetProperty(ref _minimumQuantityRelationId, value, nameof(MinimumQuantityRelationId)); }
+            set { SetProperty(ref _minimumQuantityRelationId, value); }
         }
 
         public int Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
 
         public decimal? Value
         {
             get { return _value; }
-            set { SetProperty(ref _value, value, nameof(Value)); }
+            set { SetProperty(ref _value, value); }
         }
 
         public decimal? ValueM2
         {
             get { return _valueM2; }
-            set { SetProperty(ref _valueM2, value, nameof(ValueM2)); }
+            set { SetProperty(ref _valueM2, value); }
         }
 
         public string RelationValue
         {
             get { return _relationValue; }
-            set { SetProperty(ref _relationValue, value, nameof(RelationValue)); }
+            set { SetProperty(ref _relationValue, value); }
         }
 
         public BomMinimumQuantityTypes Type
         {
             get { return _type; }
-            set { SetProperty(ref _type, value, nameof(Type)); }
+            set { SetProperty(ref _type, value); }
         }
 
         public virtual ObservableCollection<BomMinimumQuantity> ChildrenBomMinimumQuantities { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A packaging project for a customer: box and pallet sizes, packing and its versions.
     /// </summary>
     public class BomProject : BaseEntity
     {
@@ -46,175 +46,175 @@ namespace ERP.Database
         public int? BoxHeight
         {
             get { return _boxHeight; }
-            set { SetProperty(ref _boxHeight, value, nameof(BoxHeight)); }
+            set { SetProperty(ref _boxHeight, value); }
         }
 
         public int? BoxInternalHeight
         {
             get { return _boxInternalHeight; }
-            set { SetProperty(ref _boxInternalHeight, value, nameof(BoxInternalHeight)); }
+            set { SetProperty(ref _boxInternalHeight, value); }
         }
 
         public int? BoxInternalLength
         {
             get { return _boxInternalLength; }
-            set { SetProperty(ref _boxInternalLength, value, nameof(BoxInternalLength)); }
+            set { SetProperty(ref _boxInternalLength, value); }
         }
 
         public int? BoxInternalWidth
         {
             get { return _boxInternalWidth; }
-            set { SetProperty(ref _boxInternalWidth, value, nameof(BoxInternalWidth)); }
+            set { SetProperty(ref _boxInternalWidth, value); }
         }
 
         public int? BoxLength
         {
             get { return _boxLength; }
-            set { SetProperty(ref _boxLength, value, nameof(BoxLength)); }
+            set { SetProperty(ref _boxLength, value); }
         }
 
         public int? BoxWidth
         {
             get { return _boxWidth; }
-            set { SetProperty(ref _boxWidth, value, nameof(BoxWidth)); }
+            set { SetProperty(ref _boxWidth, value); }
         }
 
         public string BundlesPerLayer
         {
             get { return _bundlesPerLayer; }
-            set { SetProperty(ref _bundlesPerLayer, value, nameof(BundlesPerLayer)); }
+            set { SetProperty(ref _bundlesPerLayer, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public int? CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public string Description1
         {
             get { return _description1; }
-            set { SetProperty(ref _description1, value, nameof(Description1)); }
+            set { SetProperty(ref _description1, value); }
         }
 
         public int? DestinationCityId
         {
             get { return _destinationCityId; }
-            set { SetProperty(ref _destinationCityId, value, nameof(DestinationCityId)); }
+            set { SetProperty(ref _destinationCityId, value); }
         }
 
         public bool IsPalletStrapped
         {
             get { return _isPalletStrapped; }
-            set { SetProperty(ref _isPalletStrapped, value, nameof(IsPalletStrapped)); }
+            set { SetProperty(ref _isPalletStrapped, value); }
         }
 
         public bool IsPalletWrapped
         {
             get { return _isPalletWrapped; }
-            set { SetProperty(ref _isPalletWrapped, value, nameof(IsPalletWrapped)); }
+            set { SetProperty(ref _isPalletWrapped, value); }
         }
 
         public bool IsSampleNeeded
         {
             get { return _isSampleNeeded; }
-            set { SetProperty(ref _isSampleNeeded, value, nameof(IsSampleNeeded)); }
+            set { SetProperty(ref _isSampleNeeded, value); }
         }
 
         public string LayersPerPallet
         {
             get { return _layersPerPallet; }
-            set { SetProperty(ref _layersPerPallet, value, nameof(LayersPerPallet)); }
+            set { SetProperty(ref _layersPerPallet, value); }
         }
 
         public decimal PalletOverallHeight
         {
             get { return _palletOverallHeight; }
-            set { SetProperty(ref _palletOverallHeight, value, nameof(PalletOverallHeight)); }
+            set { SetProperty(ref _palletOverallHeight, value); }
         }
 
         public decimal PalletOverallLength
         {
             get { return _palletOverallLength; }
-            set { SetProperty(ref _palletOverallLength, value, nameof(PalletOverallLength)); }
+            set { SetProperty(ref _palletOverallLength, value); }
         }
 
         public decimal PalletOverallWidth
         {
             get { return _palletOverallWidth; }
-            set { SetProperty(ref _palletOverallWidth, value, nameof(PalletOverallWidth)); }
+            set { SetProperty(ref _palletOverallWidth, value); }
         }
 
         public string PalletSchema
         {
             get { return _palletSchema; }
-            set { SetProperty(ref _palletSchema, value, nameof(PalletSchema)); }
+            set { SetProperty(ref _palletSchema, value); }
         }
 
         public int? PalletTypeId
         {
             get { return _palletTypeId; }
-            set { SetProperty(ref _palletTypeId, value, nameof(PalletTypeId)); }
+            set { SetProperty(ref _palletTypeId, value); }
         }
 
         public int? ProductCategoryId
         {
             get { return _productCategoryId; }
-            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+            set { SetProperty(ref _productCategoryId, value); }
         }
 
         public string QuantityPerBundle
         {
             get { return _quantityPerBundle; }
-            set { SetProperty(ref _quantityPerBundle, value, nameof(QuantityPerBundle)); }
+            set { SetProperty(ref _quantityPerBundle, value); }
         }
 
         public string QuantityPerPallet
         {
             get { return _quantityPerPallet; }
-            set { SetProperty(ref _quantityPerPallet, value, nameof(QuantityPerPallet)); }
+            set { SetProperty(ref _quantityPerPallet, value); }
         }
 
         public string QuoteLotsString
         {
             get { return _quoteLotsString; }
-            set { SetProperty(ref _quoteLotsString, value, nameof(QuoteLotsString)); }
+            set { SetProperty(ref _quoteLotsString, value); }
         }
 
         public DateTime RequestDate
         {
             get { return _requestDate; }
-            set { SetProperty(ref _requestDate, value, nameof(RequestDate)); }
+            set { SetProperty(ref _requestDate, value); }
         }
 
         public int? StrappingTypeId
         {
             get { return _strappingTypeId; }
-            set { SetProperty(ref _strappingTypeId, value, nameof(StrappingTypeId)); }
+            set { SetProperty(ref _strappingTypeId, value); }
         }
 
         public int TypeId
         {
             get { return _typeId; }
-            set { SetProperty(ref _typeId, value, nameof(TypeId)); }
+            set { SetProperty(ref _typeId, value); }
         }
 
         public string VerticalBundlesPerPallet
         {
             get { return _verticalBundlesPerPallet; }
-            set { SetProperty(ref _verticalBundlesPerPallet, value, nameof(VerticalBundlesPerPallet)); }
+            set { SetProperty(ref _verticalBundlesPerPallet, value); }
         }
 
         public int? WrappingTypeId
         {
             get { return _wrappingTypeId; }
-            set { SetProperty(ref _wrappingTypeId, value, nameof(WrappingTypeId)); }
+            set { SetProperty(ref _wrappingTypeId, value); }
         }
 
         public virtual ObservableCollection<BomProjectVersion> BomProjectVersions { get; set; }

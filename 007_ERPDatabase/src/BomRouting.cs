@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A routing step of a bill of materials: machine, numbers in and out, product groups and palletizing.
     /// </summary>
     public class BomRouting : BaseEntity
     {
@@ -54,7 +54,7 @@ namespace ERP.Database
         public int? BundlesPerLayer
         {
             get { return _bundlesPerLayer; }
-            set { SetProperty(ref _bundlesPerLayer, value, nameof(BundlesPerLayer)); }
+            set { SetProperty(ref _bundlesPerLayer, value); }
         }
 
         /// <summary>
@@ -63,211 +63,211 @@ namespace ERP.Database
         public bool IsToolOrientationStraight
         {
             get { return _isToolOrientationStraight; }
-            set { SetProperty(ref _isToolOrientationStraight, value, nameof(IsToolOrientationStraight)); }
+            set { SetProperty(ref _isToolOrientationStraight, value); }
         }
 
         public bool IsPalletStrapped
         {
             get { return _isPalletStrapped; }
-            set { SetProperty(ref _isPalletStrapped, value, nameof(IsPalletStrapped)); }
+            set { SetProperty(ref _isPalletStrapped, value); }
         }
 
         public bool IsPalletWrapped
         {
             get { return _isPalletWrapped; }
-            set { SetProperty(ref _isPalletWrapped, value, nameof(IsPalletWrapped)); }
+            set { SetProperty(ref _isPalletWrapped, value); }
         }
 
         public int? LayersPerPallet
         {
             get { return _layersPerPallet; }
-            set { SetProperty(ref _layersPerPallet, value, nameof(LayersPerPallet)); }
+            set { SetProperty(ref _layersPerPallet, value); }
         }
 
         public int MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public int NumberIn
         {
             get { return _numberIn; }
-            set { SetProperty(ref _numberIn, value, nameof(NumberIn)); }
+            set { SetProperty(ref _numberIn, value); }
         }
 
         public int NumberOut
         {
             get { return _numberOut; }
-            set { SetProperty(ref _numberOut, value, nameof(NumberOut)); }
+            set { SetProperty(ref _numberOut, value); }
         }
 
         public int? PalletNumBundleLength
         {
             get { return _palletNumBundleLength; }
-            set { SetProperty(ref _palletNumBundleLength, value, nameof(PalletNumBundleLength)); }
+            set { SetProperty(ref _palletNumBundleLength, value); }
         }
 
         public int? PalletOverallHeight
         {
             get { return _palletOverallHeight; }
-            set { SetProperty(ref _palletOverallHeight, value, nameof(PalletOverallHeight)); }
+            set { SetProperty(ref _palletOverallHeight, value); }
         }
 
         public int? PalletOverallLength
         {
             get { return _palletOverallLength; }
-            set { SetProperty(ref _palletOverallLength, value, nameof(PalletOverallLength)); }
+            set { SetProperty(ref _palletOverallLength, value); }
         }
 
         public int? PalletOverallWidth
         {
             get { return _palletOverallWidth; }
-            set { SetProperty(ref _palletOverallWidth, value, nameof(PalletOverallWidth)); }
+            set { SetProperty(ref _palletOverallWidth, value); }
         }
 
         public string PalletSchema
         {
             get { return _palletSchema; }
-            set { SetProperty(ref _palletSchema, value, nameof(PalletSchema)); }
+            set { SetProperty(ref _palletSchema, value); }
         }
 
         public int? PalletTypeId
         {
             get { return _palletTypeId; }
-            set { SetProperty(ref _palletTypeId, value, nameof(PalletTypeId)); }
+            set { SetProperty(ref _palletTypeId, value); }
         }
 
         public int? PalletizerCodificationId
         {
             get { return _palletizerCodificationId; }
-            set { SetProperty(ref _palletizerCodificationId, value, nameof(PalletizerCodificationId)); }
+            set { SetProperty(ref _palletizerCodificationId, value); }
         }
 
         public int ProductGroupIdIn
         {
             get { return _productGroupIdIn; }
-            set { SetProperty(ref _productGroupIdIn, value, nameof(ProductGroupIdIn)); }
+            set { SetProperty(ref _productGroupIdIn, value); }
         }
 
         public int ProductGroupIdOut
         {
             get { return _productGroupIdOut; }
-            set { SetProperty(ref _productGroupIdOut, value, nameof(ProductGroupIdOut)); }
+            set { SetProperty(ref _productGroupIdOut, value); }
         }
 
         public int? ProductGroupInId
         {
             get { return _productGroupInId; }
-            set { SetProperty(ref _productGroupInId, value, nameof(ProductGroupInId)); }
+            set { SetProperty(ref _productGroupInId, value); }
         }
 
         public int? ProductGroupOutId
         {
             get { return _productGroupOutId; }
-            set { SetProperty(ref _productGroupOutId, value, nameof(ProductGroupOutId)); }
+            set { SetProperty(ref _productGroupOutId, value); }
         }
 
         public int? QuantityPerBundle
         {
             get { return _quantityPerBundle; }
-            set { SetProperty(ref _quantityPerBundle, value, nameof(QuantityPerBundle)); }
+            set { SetProperty(ref _quantityPerBundle, value); }
         }
 
         public int? QuantityPerPallet
         {
             get { return _quantityPerPallet; }
-            set { SetProperty(ref _quantityPerPallet, value, nameof(QuantityPerPallet)); }
+            set { SetProperty(ref _quantityPerPallet, value); }
         }
 
         public int RoutingSequence
         {
             get { return _routingSequence; }
-            set { SetProperty(ref _routingSequence, value, nameof(RoutingSequence)); }
+            set { SetProperty(ref _routingSequence, value); }
         }
 
         public int Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
 
         public int? StrappingTypeId
         {
             get { return _strappingTypeId; }
-            set { SetProperty(ref _strappingTypeId, value, nameof(StrappingTypeId)); }
+            set { SetProperty(ref _strappingTypeId, value); }
         }
 
         public int? UdcPerPallet
         {
             get { return _udcPerPallet; }
-            set { SetProperty(ref _udcPerPallet, value, nameof(UdcPerPallet)); }
+            set { SetProperty(ref _udcPerPallet, value); }
         }
 
         public int? VerticalBundlesPerPallet
         {
             get { return _verticalBundlesPerPallet; }
-            set { SetProperty(ref _verticalBundlesPerPallet, value, nameof(VerticalBundlesPerPallet)); }
+            set { SetProperty(ref _verticalBundlesPerPallet, value); }
         }
 
         public int? WrappingTypeId
         {
             get { return _wrappingTypeId; }
-            set { SetProperty(ref _wrappingTypeId, value, nameof(WrappingTypeId)); }
+            set { SetProperty(ref _wrappingTypeId, value); }
         }
 
         public bool HasAdditionalTools
         {
             get { return _hasAdditionalTools; }
-            set { SetProperty(ref _hasAdditionalTools, value, nameof(HasAdditionalTools)); }
+            set { SetProperty(ref _hasAdditionalTools, value); }
         }
 
         public int? InsertModeId
         {
             get { return _insertModeId; }
-            set { SetProperty(ref _insertModeId, value, nameof(InsertModeId)); }
+            set { SetProperty(ref _insertModeId, value); }
         }
 
         public int? MachineProcessingId
         {
             get { return _machineProcessingId; }
-            set { SetProperty(ref _machineProcessingId, value, nameof(MachineProcessingId)); }
+            set { SetProperty(ref _machineProcessingId, value); }
         }
 
         public int OldId
         {
             get { return _oldId; }
-            set { SetProperty(ref _oldId, value, nameof(OldId)); }
+            set { SetProperty(ref _oldId, value); }
         }
 
         public int? OverwrittenSpeedMeasureUnitId
         {
             get { return _overwrittenSpeedMeasureUnitId; }
-            set { SetProperty(ref _overwrittenSpeedMeasureUnitId, value, nameof(OverwrittenSpeedMeasureUnitId)); }
+            set { SetProperty(ref _overwrittenSpeedMeasureUnitId, value); }
         }
 
         public int? SubcontractorWorkId
         {
             get { return _subcontractorWorkId; }
-            set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
+            set { SetProperty(ref _subcontractorWorkId, value); }
         }
 
         public decimal? OverwrittenMinimumProductionTime
         {
             get { return _overwrittenMinimumProductionTime; }
-            set { SetProperty(ref _overwrittenMinimumProductionTime, value, nameof(OverwrittenMinimumProductionTime)); }
+            set { SetProperty(ref _overwrittenMinimumProductionTime, value); }
         }
 
         public decimal? OverwrittenSetUpTime
         {
             get { return _overwrittenSetUpTime; }
-            set { SetProperty(ref _overwrittenSetUpTime, value, nameof(OverwrittenSetUpTime)); }
+            set { SetProperty(ref _overwrittenSetUpTime, value); }
         }
 
         public decimal? OverwrittenSpeed
         {
             get { return _overwrittenSpeed; }
-            set { SetProperty(ref _overwrittenSpeed, value, nameof(OverwrittenSpeed)); }
+            set { SetProperty(ref _overwrittenSpeed, value); }
         }
 
         public virtual Machine Machine { get; set; }

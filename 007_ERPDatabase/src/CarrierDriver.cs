@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a carrier to one of its drivers.
     /// </summary>
     public class CarrierDriver : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int? CarrierId
         {
             get { return _carrierId; }
-            set { SetProperty(ref _carrierId, value, nameof(CarrierId)); }
+            set { SetProperty(ref _carrierId, value); }
         }
 
         public int? DriverId
         {
             get { return _driverId; }
-            set { SetProperty(ref _driverId, value, nameof(DriverId)); }
+            set { SetProperty(ref _driverId, value); }
         }
 
         public virtual Carrier Carrier { get; set; }

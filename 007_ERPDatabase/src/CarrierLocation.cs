@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A place a carrier passes through, and whether a truck may load or must be sealed there.
     /// </summary>
     public class CarrierLocation : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public bool CanLoadTruck
         {
             get { return _canLoadTruck; }
-            set { SetProperty(ref _canLoadTruck, value, nameof(CanLoadTruck)); }
+            set { SetProperty(ref _canLoadTruck, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public bool MustApplySeal
         {
             get { return _mustApplySeal; }
-            set { SetProperty(ref _mustApplySeal, value, nameof(MustApplySeal)); }
+            set { SetProperty(ref _mustApplySeal, value); }
         }
 
         public int Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
     }
 }

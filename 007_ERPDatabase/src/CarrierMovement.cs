@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A carrier's passage through a location during a trip, with its time and user.
     /// </summary>
     public class CarrierMovement : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public int? CarrierId
         {
             get { return _carrierId; }
-            set { SetProperty(ref _carrierId, value, nameof(CarrierId)); }
+            set { SetProperty(ref _carrierId, value); }
         }
 
         public int CarrierLocationId
         {
             get { return _carrierLocationId; }
-            set { SetProperty(ref _carrierLocationId, value, nameof(CarrierLocationId)); }
+            set { SetProperty(ref _carrierLocationId, value); }
         }
 
         public DateTime DateTime
         {
             get { return _dateTime; }
-            set { SetProperty(ref _dateTime, value, nameof(DateTime)); }
+            set { SetProperty(ref _dateTime, value); }
         }
 
         public int? TripId
         {
             get { return _tripId; }
-            set { SetProperty(ref _tripId, value, nameof(TripId)); }
+            set { SetProperty(ref _tripId, value); }
         }
 
         public int UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public virtual CarrierLocation CarrierLocation { get; set; }

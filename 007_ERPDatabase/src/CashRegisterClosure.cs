@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A closure of a cash register: the cash amount counted, by which user and when.
     /// </summary>
     public class CashRegisterClosure : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public decimal CashAmount
         {
             get { return _cashAmount; }
-            set { SetProperty(ref _cashAmount, value, nameof(CashAmount)); }
+            set { SetProperty(ref _cashAmount, value); }
         }
 
         public int CashRegisterId
         {
             get { return _cashRegisterId; }
-            set { SetProperty(ref _cashRegisterId, value, nameof(CashRegisterId)); }
+            set { SetProperty(ref _cashRegisterId, value); }
         }
 
         public DateTime TimeStamp
         {
             get { return _timeStamp; }
-            set { SetProperty(ref _timeStamp, value, nameof(TimeStamp)); }
+            set { SetProperty(ref _timeStamp, value); }
         }
 
         public int UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
     }
 }

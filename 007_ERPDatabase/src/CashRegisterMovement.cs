@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A cash or check movement of a cash register, tied to a transaction, trip or garbage collection.
     /// </summary>
     public class CashRegisterMovement : BaseEntity
     {
@@ -21,61 +21,61 @@ namespace ERP.Database
         public decimal CashAmount
         {
             get { return _cashAmount; }
-            set { SetProperty(ref _cashAmount, value, nameof(CashAmount)); }
+            set { SetProperty(ref _cashAmount, value); }
         }
 
         public int CashRegisterId
         {
             get { return _cashRegisterId; }
-            set { SetProperty(ref _cashRegisterId, value, nameof(CashRegisterId)); }
+            set { SetProperty(ref _cashRegisterId, value); }
         }
 
         public decimal CheckAmount
         {
             get { return _checkAmount; }
-            set { SetProperty(ref _checkAmount, value, nameof(CheckAmount)); }
+            set { SetProperty(ref _checkAmount, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int? GarbageCollectionId
         {
             get { return _garbageCollectionId; }
-            set { SetProperty(ref _garbageCollectionId, value, nameof(GarbageCollectionId)); }
+            set { SetProperty(ref _garbageCollectionId, value); }
         }
 
         public bool IsLastMovement
         {
             get { return _isLastMovement; }
-            set { SetProperty(ref _isLastMovement, value, nameof(IsLastMovement)); }
+            set { SetProperty(ref _isLastMovement, value); }
         }
 
         public int? ProductTransactionId
         {
             get { return _productTransactionId; }
-            set { SetProperty(ref _productTransactionId, value, nameof(ProductTransactionId)); }
+            set { SetProperty(ref _productTransactionId, value); }
         }
 
         public DateTime TimeStamp
         {
             get { return _timeStamp; }
-            set { SetProperty(ref _timeStamp, value, nameof(TimeStamp)); }
+            set { SetProperty(ref _timeStamp, value); }
         }
 
         public int? TripId
         {
             get { return _tripId; }
-            set { SetProperty(ref _tripId, value, nameof(TripId)); }
+            set { SetProperty(ref _tripId, value); }
         }
 
         public int UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public virtual CashRegister CashRegister { get; set; }

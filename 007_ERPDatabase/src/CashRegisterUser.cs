@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a user to a cash register they may use.
     /// </summary>
     public class CashRegisterUser : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public int CashRegisterId
         {
             get { return _cashRegisterId; }
-            set { SetProperty(ref _cashRegisterId, value, nameof(CashRegisterId)); }
+            set { SetProperty(ref _cashRegisterId, value); }
         }
     }
 }

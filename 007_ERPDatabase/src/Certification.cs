@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A product certification with its code, description, percentage and type.
     /// </summary>
     public class Certification : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public decimal Percentage
         {
             get { return _percentage; }
-            set { SetProperty(ref _percentage, value, nameof(Percentage)); }
+            set { SetProperty(ref _percentage, value); }
         }
 
         public int TypeId
         {
             get { return _typeId; }
-            set { SetProperty(ref _typeId, value, nameof(TypeId)); }
+            set { SetProperty(ref _typeId, value); }
         }
 
         public int? TypeIdComboBoxItemId
         {
             get { return _typeIdComboBoxItemId; }
-            set { SetProperty(ref _typeIdComboBoxItemId, value, nameof(TypeIdComboBoxItemId)); }
+            set { SetProperty(ref _typeIdComboBoxItemId, value); }
         }
 
         public virtual ComboBoxItem TypeIdComboBoxItem { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A certification rule for a transaction type, deposit and product group: credit group, holder deposit and sign.
     /// </summary>
     public class CertificationRule : BaseEntity
     {
@@ -17,37 +17,37 @@ namespace ERP.Database
         public string CreditGroup
         {
             get { return _creditGroup; }
-            set { SetProperty(ref _creditGroup, value, nameof(CreditGroup)); }
+            set { SetProperty(ref _creditGroup, value); }
         }
 
         public int DepositId
         {
             get { return _depositId; }
-            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+            set { SetProperty(ref _depositId, value); }
         }
 
         public int? HolderDepositId
         {
             get { return _holderDepositId; }
-            set { SetProperty(ref _holderDepositId, value, nameof(HolderDepositId)); }
+            set { SetProperty(ref _holderDepositId, value); }
         }
 
         public int? ProductGroupId
         {
             get { return _productGroupId; }
-            set { SetProperty(ref _productGroupId, value, nameof(ProductGroupId)); }
+            set { SetProperty(ref _productGroupId, value); }
         }
 
         public int TransactionTypeId
         {
             get { return _transactionTypeId; }
-            set { SetProperty(ref _transactionTypeId, value, nameof(TransactionTypeId)); }
+            set { SetProperty(ref _transactionTypeId, value); }
         }
 
         public bool ShouldReverseSign
         {
             get { return _shouldReverseSign; }
-            set { SetProperty(ref _shouldReverseSign, value, nameof(ShouldReverseSign)); }
+            set { SetProperty(ref _shouldReverseSign, value); }
         }
 
         public virtual Deposit Deposit { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An extra charge on a sales order, quote or contract row: product, quantity, price and discounts.
     /// </summary>
     public class Charge : BaseEntity
     {
@@ -31,121 +31,121 @@ namespace ERP.Database
         public int? ContractRowId
         {
             get { return _contractRowId; }
-            set { SetProperty(ref _contractRowId, value, nameof(ContractRowId)); }
+            set { SetProperty(ref _contractRowId, value); }
         }
 
         public string CustomerReference
         {
             get { return _customerReference; }
-            set { SetProperty(ref _customerReference, value, nameof(CustomerReference)); }
+            set { SetProperty(ref _customerReference, value); }
         }
 
         public DateTime? CustomerReferenceDate
         {
             get { return _customerReferenceDate; }
-            set { SetProperty(ref _customerReferenceDate, value, nameof(CustomerReferenceDate)); }
+            set { SetProperty(ref _customerReferenceDate, value); }
         }
 
         public int? CustomerReferenceRow
         {
             get { return _customerReferenceRow; }
-            set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
+            set { SetProperty(ref _customerReferenceRow, value); }
         }
 
         public string Description1
         {
             get { return _description1; }
-            set { SetProperty(ref _description1, value, nameof(Description1)); }
+            set { SetProperty(ref _description1, value); }
         }
 
         public string Description2
         {
             get { return _description2; }
-            set { SetProperty(ref _description2, value, nameof(Description2)); }
+            set { SetProperty(ref _description2, value); }
         }
 
         public string Description3
         {
             get { return _description3; }
-            set { SetProperty(ref _description3, value, nameof(Description3)); }
+            set { SetProperty(ref _description3, value); }
         }
 
         public decimal? Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal? Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public bool IsAdvance
         {
             get { return _isAdvance; }
-            set { SetProperty(ref _isAdvance, value, nameof(IsAdvance)); }
+            set { SetProperty(ref _isAdvance, value); }
         }
 
         public bool IsClosed
         {
             get { return _isClosed; }
-            set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
+            set { SetProperty(ref _isClosed, value); }
         }
 
         public int? LinkedProductId
         {
             get { return _linkedProductId; }
-            set { SetProperty(ref _linkedProductId, value, nameof(LinkedProductId)); }
+            set { SetProperty(ref _linkedProductId, value); }
         }
 
         public decimal Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
 
         public decimal? PriceDiscount
         {
             get { return _priceDiscount; }
-            set { SetProperty(ref _priceDiscount, value, nameof(PriceDiscount)); }
+            set { SetProperty(ref _priceDiscount, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int? QuoteRowId
         {
             get { return _quoteRowId; }
-            set { SetProperty(ref _quoteRowId, value, nameof(QuoteRowId)); }
+            set { SetProperty(ref _quoteRowId, value); }
         }
 
         public int? SalesOrderRowId
         {
             get { return _salesOrderRowId; }
-            set { SetProperty(ref _salesOrderRowId, value, nameof(SalesOrderRowId)); }
+            set { SetProperty(ref _salesOrderRowId, value); }
         }
 
         public int TransactionTypeId
         {
             get { return _transactionTypeId; }
-            set { SetProperty(ref _transactionTypeId, value, nameof(TransactionTypeId)); }
+            set { SetProperty(ref _transactionTypeId, value); }
         }
 
         public int? FatherChargeId
         {
             get { return _fatherChargeId; }
-            set { SetProperty(ref _fatherChargeId, value, nameof(FatherChargeId)); }
+            set { SetProperty(ref _fatherChargeId, value); }
         }
 
         public virtual ContractRow ContractRow { get; set; }

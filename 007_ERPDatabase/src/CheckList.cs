@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A checklist of a machine or machine section, with its rows.
     /// </summary>
     public class CheckList : BaseEntity
     {
@@ -21,25 +21,25 @@ namespace ERP.Database
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int? MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public int? MachineSectionId
         {
             get { return _machineSectionId; }
-            set { SetProperty(ref _machineSectionId, value, nameof(MachineSectionId)); }
+            set { SetProperty(ref _machineSectionId, value); }
         }
 
         public int? TypeId
         {
             get { return _typeId; }
-            set { SetProperty(ref _typeId, value, nameof(TypeId)); }
+            set { SetProperty(ref _typeId, value); }
         }
 
         public virtual Machine Machine { get; set; }

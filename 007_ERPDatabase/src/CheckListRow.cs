@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One row of a checklist: a description with the product and quantity it needs.
     /// </summary>
     public class CheckListRow : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public int Index
         {
             get { return _index; }
-            set { SetProperty(ref _index, value, nameof(Index)); }
+            set { SetProperty(ref _index, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int? Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A city with its province, code, delivery delay, distance and vehicle type.
     /// </summary>
     public class City : BaseEntity
     {
@@ -17,37 +17,37 @@ namespace ERP.Database
         public decimal? DeliveryDelay
         {
             get { return _deliveryDelay; }
-            set { SetProperty(ref _deliveryDelay, value, nameof(DeliveryDelay)); }
+            set { SetProperty(ref _deliveryDelay, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public int? ProvinceId
         {
             get { return _provinceId; }
-            set { SetProperty(ref _provinceId, value, nameof(ProvinceId)); }
+            set { SetProperty(ref _provinceId, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public int? VehicleTypeId
         {
             get { return _vehicleTypeId; }
-            set { SetProperty(ref _vehicleTypeId, value, nameof(VehicleTypeId)); }
+            set { SetProperty(ref _vehicleTypeId, value); }
         }
 
         public decimal? Distance
         {
             get { return _distance; }
-            set { SetProperty(ref _distance, value, nameof(Distance)); }
+            set { SetProperty(ref _distance, value); }
         }
 
         public virtual Province Province { get; set; }

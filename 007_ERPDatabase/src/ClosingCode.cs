@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A code that closes a quote row, with the result it gives.
     /// </summary>
     public class ClosingCode : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int ResultId
         {
             get { return _resultId; }
-            set { SetProperty(ref _resultId, value, nameof(ResultId)); }
+            set { SetProperty(ref _resultId, value); }
         }
 
         public virtual ComboBoxItem ResultIdComboBoxItem { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One component of a colour: the base product and its percentage.
     /// </summary>
     public class ColorRecipe : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int BaseProductId
         {
             get { return _baseProductId; }
-            set { SetProperty(ref _baseProductId, value, nameof(BaseProductId)); }
+            set { SetProperty(ref _baseProductId, value); }
         }
 
         public decimal Percentage
         {
             get { return _percentage; }
-            set { SetProperty(ref _percentage, value, nameof(Percentage)); }
+            set { SetProperty(ref _percentage, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
     }
 }

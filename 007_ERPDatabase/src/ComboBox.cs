@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A list of choices with its items.
     /// </summary>
     public class ComboBox : BaseEntity
     {
@@ -18,7 +18,7 @@ namespace ERP.Database
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public virtual ObservableCollection<ComboBoxItem> ComboBoxItems { get; set; }

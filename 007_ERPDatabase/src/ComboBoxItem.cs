@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One choice of a list, with its name, resource key and order.
     /// </summary>
     public class ComboBoxItem : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public int ComboBoxId
         {
             get { return _comboBoxId; }
-            set { SetProperty(ref _comboBoxId, value, nameof(ComboBoxId)); }
+            set { SetProperty(ref _comboBoxId, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public string NameResourceKey
         {
             get { return _nameResourceKey; }
-            set { SetProperty(ref _nameResourceKey, value, nameof(NameResourceKey)); }
+            set { SetProperty(ref _nameResourceKey, value); }
         }
 
         public int SortIndex
         {
             get { return _sortIndex; }
-            set { SetProperty(ref _sortIndex, value, nameof(SortIndex)); }
+            set { SetProperty(ref _sortIndex, value); }
         }
 
         public virtual ComboBox ComboBox { get; set; }

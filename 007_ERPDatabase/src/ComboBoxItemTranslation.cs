@@ -2,9 +2,6 @@ using System;
 
 namespace ERP.Database
 {
-    /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
-    /// </summary>
     public class ComboBoxItemTranslation : BaseEntity
     {
     }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A packaging levy codification with its prices by date.
     /// </summary>
     public class ConaiCodification : BaseEntity
     {
@@ -20,19 +20,19 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public bool IsDefault
         {
             get { return _isDefault; }
-            set { SetProperty(ref _isDefault, value, nameof(IsDefault)); }
+            set { SetProperty(ref _isDefault, value); }
         }
 
         public virtual ObservableCollection<ConaiCodificationPrice> ConaiCodificationPrices { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The price of a packaging levy codification from a date.
     /// </summary>
     public class ConaiCodificationPrice : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int? ConaiCodificationId
         {
             get { return _conaiCodificationId; }
-            set { SetProperty(ref _conaiCodificationId, value, nameof(ConaiCodificationId)); }
+            set { SetProperty(ref _conaiCodificationId, value); }
         }
 
         public DateTime Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public decimal Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
     }
 }

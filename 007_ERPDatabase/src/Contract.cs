@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A customer contract: date, customer, destination, currency and reference, with its rows.
     /// </summary>
     public class Contract : BaseEntity
     {
@@ -26,55 +26,55 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public int CurrencyId
         {
             get { return _currencyId; }
-            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+            set { SetProperty(ref _currencyId, value); }
         }
 
         public int CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public string CustomerReference
         {
             get { return _customerReference; }
-            set { SetProperty(ref _customerReference, value, nameof(CustomerReference)); }
+            set { SetProperty(ref _customerReference, value); }
         }
 
         public DateTime? CustomerReferenceDate
         {
             get { return _customerReferenceDate; }
-            set { SetProperty(ref _customerReferenceDate, value, nameof(CustomerReferenceDate)); }
+            set { SetProperty(ref _customerReferenceDate, value); }
         }
 
         public DateTime? Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public int? DestinationId
         {
             get { return _destinationId; }
-            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+            set { SetProperty(ref _destinationId, value); }
         }
 
         public decimal? ExchangeRateValue
         {
             get { return _exchangeRateValue; }
-            set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
+            set { SetProperty(ref _exchangeRateValue, value); }
         }
 
         public int? ReferenceId
         {
             get { return _referenceId; }
-            set { SetProperty(ref _referenceId, value, nameof(ReferenceId)); }
+            set { SetProperty(ref _referenceId, value); }
         }
 
         public virtual Customer Customer { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One row of a contract: product, quantity, price and expiry, with the order rows that draw on it.
     /// </summary>
     public class ContractRow : BaseEntity
     {
@@ -30,67 +30,67 @@ namespace ERP.Database
         public int ContractId
         {
             get { return _contractId; }
-            set { SetProperty(ref _contractId, value, nameof(ContractId)); }
+            set { SetProperty(ref _contractId, value); }
         }
 
         public int? CustomerReferenceRow
         {
             get { return _customerReferenceRow; }
-            set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
+            set { SetProperty(ref _customerReferenceRow, value); }
         }
 
         public DateTime ExpirationDate
         {
             get { return _expirationDate; }
-            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+            set { SetProperty(ref _expirationDate, value); }
         }
 
         public decimal Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int RowNumber
         {
             get { return _rowNumber; }
-            set { SetProperty(ref _rowNumber, value, nameof(RowNumber)); }
+            set { SetProperty(ref _rowNumber, value); }
         }
 
         public bool? isExpirationDateCheckEnabled
         {
             get { return _isExpirationDateCheckEnabled; }
-            set { SetProperty(ref _isExpirationDateCheckEnabled, value, nameof(isExpirationDateCheckEnabled)); }
+            set { SetProperty(ref _isExpirationDateCheckEnabled, value); }
         }
 
         public bool? isQuantityCheckEnabled
         {
             get { return _isQuantityCheckEnabled; }
-            set { SetProperty(ref _isQuantityCheckEnabled, value, nameof(isQuantityCheckEnabled)); }
+            set { SetProperty(ref _isQuantityCheckEnabled, value); }
         }
 
         public int? CarriageTypeId
         {
             get { return _carriageTypeId; }
-            set { SetProperty(ref _carriageTypeId, value, nameof(CarriageTypeId)); }
+            set { SetProperty(ref _carriageTypeId, value); }
         }
 
         public int? TransportTypeId
         {
             get { return _transportTypeId; }
-            set { SetProperty(ref _transportTypeId, value, nameof(TransportTypeId)); }
+            set { SetProperty(ref _transportTypeId, value); }
         }
 
         public virtual Contract Contract { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The waste percentage for corrugated sheets up to a quantity in square metres.
     /// </summary>
     public class CorrugatedSheetWaste : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public string QuantityM2
         {
             get { return _quantityM2; }
-            set { SetProperty(ref _quantityM2, value, nameof(QuantityM2)); }
+            set { SetProperty(ref _quantityM2, value); }
         }
 
         public decimal WastePercentage
         {
             get { return _wastePercentage; }
-            set { SetProperty(ref _wastePercentage, value, nameof(WastePercentage)); }
+            set { SetProperty(ref _wastePercentage, value); }
         }
     }
 }

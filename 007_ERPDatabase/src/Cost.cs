@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A cost item of an estimate, with its code and description.
     /// </summary>
     public class Cost : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public string NameResourceKey
         {
             get { return _nameResourceKey; }
-            set { SetProperty(ref _nameResourceKey, value, nameof(NameResourceKey)); }
+            set { SetProperty(ref _nameResourceKey, value); }
         }
 
         public int? BomId
         {
             get { return _bomId; }
-            set { SetProperty(ref _bomId, value, nameof(BomId)); }
+            set { SetProperty(ref _bomId, value); }
         }
 
         public virtual Bom Bom { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A cost center in a tree of cost centers, with its department, plant and products.
     /// </summary>
     public class CostCenter : BaseEntity
     {
@@ -23,31 +23,31 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Department
         {
             get { return _department; }
-            set { SetProperty(ref _department, value, nameof(Department)); }
+            set { SetProperty(ref _department, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int? FatherCostCenterId
         {
             get { return _fatherCostCenterId; }
-            set { SetProperty(ref _fatherCostCenterId, value, nameof(FatherCostCenterId)); }
+            set { SetProperty(ref _fatherCostCenterId, value); }
         }
 
         public string Plant
         {
             get { return _plant; }
-            set { SetProperty(ref _plant, value, nameof(Plant)); }
+            set { SetProperty(ref _plant, value); }
         }
 
         public virtual CostCenter FatherCostCenter { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The budget of a cost center for one month.
     /// </summary>
     public class CostCenterBudget : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public int? CostCenterId
         {
             get { return _costCenterId; }
-            set { SetProperty(ref _costCenterId, value, nameof(CostCenterId)); }
+            set { SetProperty(ref _costCenterId, value); }
         }
 
         public decimal? Budget
         {
             get { return _budget; }
-            set { SetProperty(ref _budget, value, nameof(Budget)); }
+            set { SetProperty(ref _budget, value); }
         }
 
         public int Month
         {
             get { return _month; }
-            set { SetProperty(ref _month, value, nameof(Month)); }
+            set { SetProperty(ref _month, value); }
         }
 
         public int? Year
         {
             get { return _year; }
-            set { SetProperty(ref _year, value, nameof(Year)); }
+            set { SetProperty(ref _year, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A country with its ISO code, phone prefix and delivery delay.
     /// </summary>
     public class Country : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public decimal? DeliveryDelay
         {
             get { return _deliveryDelay; }
-            set { SetProperty(ref _deliveryDelay, value, nameof(DeliveryDelay)); }
+            set { SetProperty(ref _deliveryDelay, value); }
         }
 
         public string IsoCode
         {
             get { return _isoCode; }
-            set { SetProperty(ref _isoCode, value, nameof(IsoCode)); }
+            set { SetProperty(ref _isoCode, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public string PhonePrefix
         {
             get { return _phonePrefix; }
-            set { SetProperty(ref _phonePrefix, value, nameof(PhonePrefix)); }
+            set { SetProperty(ref _phonePrefix, value); }
         }
     }
 }

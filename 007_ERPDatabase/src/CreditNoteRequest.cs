@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A request for a credit note on a returned row: customer, product, quantities, values and reason.
     /// </summary>
     public class CreditNoteRequest : BaseEntity
     {
@@ -30,115 +30,115 @@ namespace ERP.Database
         public int? ConaiCodificationId
         {
             get { return _conaiCodificationId; }
-            set { SetProperty(ref _conaiCodificationId, value, nameof(ConaiCodificationId)); }
+            set { SetProperty(ref _conaiCodificationId, value); }
         }
 
         public int? ConaiId
         {
             get { return _conaiId; }
-            set { SetProperty(ref _conaiId, value, nameof(ConaiId)); }
+            set { SetProperty(ref _conaiId, value); }
         }
 
         public DateTime? ConaiPriceDate
         {
             get { return _conaiPriceDate; }
-            set { SetProperty(ref _conaiPriceDate, value, nameof(ConaiPriceDate)); }
+            set { SetProperty(ref _conaiPriceDate, value); }
         }
 
         public decimal? ConaiWeight
         {
             get { return _conaiWeight; }
-            set { SetProperty(ref _conaiWeight, value, nameof(ConaiWeight)); }
+            set { SetProperty(ref _conaiWeight, value); }
         }
 
         public int? CurrencyId
         {
             get { return _currencyId; }
-            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+            set { SetProperty(ref _currencyId, value); }
         }
 
         public int? CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public int? GrantingUserId
         {
             get { return _grantingUserId; }
-            set { SetProperty(ref _grantingUserId, value, nameof(GrantingUserId)); }
+            set { SetProperty(ref _grantingUserId, value); }
         }
 
         public int? InvoiceMeasureUnitId
         {
             get { return _invoiceMeasureUnitId; }
-            set { SetProperty(ref _invoiceMeasureUnitId, value, nameof(InvoiceMeasureUnitId)); }
+            set { SetProperty(ref _invoiceMeasureUnitId, value); }
         }
 
         public decimal? InvoiceQuantity
         {
             get { return _invoiceQuantity; }
-            set { SetProperty(ref _invoiceQuantity, value, nameof(InvoiceQuantity)); }
+            set { SetProperty(ref _invoiceQuantity, value); }
         }
 
         public decimal? InvoiceValuePerUnit
         {
             get { return _invoiceValuePerUnit; }
-            set { SetProperty(ref _invoiceValuePerUnit, value, nameof(InvoiceValuePerUnit)); }
+            set { SetProperty(ref _invoiceValuePerUnit, value); }
         }
 
         public int? LinkedProductId
         {
             get { return _linkedProductId; }
-            set { SetProperty(ref _linkedProductId, value, nameof(LinkedProductId)); }
+            set { SetProperty(ref _linkedProductId, value); }
         }
 
         public int MainMeasureUnitId
         {
             get { return _mainMeasureUnitId; }
-            set { SetProperty(ref _mainMeasureUnitId, value, nameof(MainMeasureUnitId)); }
+            set { SetProperty(ref _mainMeasureUnitId, value); }
         }
 
         public decimal MainQuantity
         {
             get { return _mainQuantity; }
-            set { SetProperty(ref _mainQuantity, value, nameof(MainQuantity)); }
+            set { SetProperty(ref _mainQuantity, value); }
         }
 
         public int? ProductCategoryId
         {
             get { return _productCategoryId; }
-            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+            set { SetProperty(ref _productCategoryId, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int ReturnProductTransactionRowId
         {
             get { return _returnProductTransactionRowId; }
-            set { SetProperty(ref _returnProductTransactionRowId, value, nameof(ReturnProductTransactionRowId)); }
+            set { SetProperty(ref _returnProductTransactionRowId, value); }
         }
 
         public decimal? ValuePerUnit
         {
             get { return _valuePerUnit; }
-            set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
+            set { SetProperty(ref _valuePerUnit, value); }
         }
 
         public int? ApplicantUserId
         {
             get { return _applicantUserId; }
-            set { SetProperty(ref _applicantUserId, value, nameof(ApplicantUserId)); }
+            set { SetProperty(ref _applicantUserId, value); }
         }
 
         public int? CreditNoteReasonId
         {
             get { return _creditNoteReasonId; }
-            set { SetProperty(ref _creditNoteReasonId, value, nameof(CreditNoteReasonId)); }
+            set { SetProperty(ref _creditNoteReasonId, value); }
         }
 
         public virtual ConaiCodification ConaiCodification { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A scheduled job: name, last run, repetitions and execution time.
     /// </summary>
     public class CronJob : BaseEntity
     {
@@ -20,55 +20,55 @@ namespace ERP.Database
         public DateTime? ExtraRun
         {
             get { return _extraRun; }
-            set { SetProperty(ref _extraRun, value, nameof(ExtraRun)); }
+            set { SetProperty(ref _extraRun, value); }
         }
 
         public DateTime LastRun
         {
             get { return _lastRun; }
-            set { SetProperty(ref _lastRun, value, nameof(LastRun)); }
+            set { SetProperty(ref _lastRun, value); }
         }
 
         public int? SenderUserId
         {
             get { return _senderUserId; }
-            set { SetProperty(ref _senderUserId, value, nameof(SenderUserId)); }
+            set { SetProperty(ref _senderUserId, value); }
         }
 
         public int? InternalCronJobId
         {
             get { return _internalCronJobId; }
-            set { SetProperty(ref _internalCronJobId, value, nameof(InternalCronJobId)); }
+            set { SetProperty(ref _internalCronJobId, value); }
         }
 
         public int? LogEventId
         {
             get { return _logEventId; }
-            set { SetProperty(ref _logEventId, value, nameof(LogEventId)); }
+            set { SetProperty(ref _logEventId, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public int? ExecutedRepetitions
         {
             get { return _executedRepetitions; }
-            set { SetProperty(ref _executedRepetitions, value, nameof(ExecutedRepetitions)); }
+            set { SetProperty(ref _executedRepetitions, value); }
         }
 
         public string ExecutionTime
         {
             get { return _executionTime; }
-            set { SetProperty(ref _executionTime, value, nameof(ExecutionTime)); }
+            set { SetProperty(ref _executionTime, value); }
         }
 
         public int? MaxRepetitions
         {
             get { return _maxRepetitions; }
-            set { SetProperty(ref _maxRepetitions, value, nameof(MaxRepetitions)); }
+            set { SetProperty(ref _maxRepetitions, value); }
         }
     }
 }

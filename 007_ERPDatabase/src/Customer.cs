@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A customer: address, commercial terms, credit and risk limits, agents, pallet and label rules.
     /// </summary>
     public class Customer : BaseEntity
     {
@@ -150,734 +150,734 @@ namespace ERP.Database
         public decimal? AccountingRisk
         {
             get { return _accountingRisk; }
-            set { SetProperty(ref _accountingRisk, value, nameof(AccountingRisk)); }
+            set { SetProperty(ref _accountingRisk, value); }
         }
 
         public string Address
         {
             get { return _address; }
-            set { SetProperty(ref _address, value, nameof(Address)); }
+            set { SetProperty(ref _address, value); }
         }
 
         public decimal? AdvanceAccountingRisk
         {
             get { return _advanceAccountingRisk; }
-            set { SetProperty(ref _advanceAccountingRisk, value, nameof(AdvanceAccountingRisk)); }
+            set { SetProperty(ref _advanceAccountingRisk, value); }
         }
 
         public decimal? BankCreditLimit
         {
             get { return _bankCreditLimit; }
-            set { SetProperty(ref _bankCreditLimit, value, nameof(BankCreditLimit)); }
+            set { SetProperty(ref _bankCreditLimit, value); }
         }
 
         public int? BankId
         {
             get { return _bankId; }
-            set { SetProperty(ref _bankId, value, nameof(BankId)); }
+            set { SetProperty(ref _bankId, value); }
         }
 
         public int? BlockId
         {
             get { return _blockId; }
-            set { SetProperty(ref _blockId, value, nameof(BlockId)); }
+            set { SetProperty(ref _blockId, value); }
         }
 
         public int? BlockIdComboBoxItemId
         {
             get { return _blockIdComboBoxItemId; }
-            set { SetProperty(ref _blockIdComboBoxItemId, value, nameof(BlockIdComboBoxItemId)); }
+            set { SetProperty(ref _blockIdComboBoxItemId, value); }
         }
 
         public string Cap
         {
             get { return _cap; }
-            set { SetProperty(ref _cap, value, nameof(Cap)); }
+            set { SetProperty(ref _cap, value); }
         }
 
         public int? CarriageTypeId
         {
             get { return _carriageTypeId; }
-            set { SetProperty(ref _carriageTypeId, value, nameof(CarriageTypeId)); }
+            set { SetProperty(ref _carriageTypeId, value); }
         }
 
         public decimal? CashRisk
         {
             get { return _cashRisk; }
-            set { SetProperty(ref _cashRisk, value, nameof(CashRisk)); }
+            set { SetProperty(ref _cashRisk, value); }
         }
 
         public int ChargeTypeId
         {
             get { return _chargeTypeId; }
-            set { SetProperty(ref _chargeTypeId, value, nameof(ChargeTypeId)); }
+            set { SetProperty(ref _chargeTypeId, value); }
         }
 
         public int CityId
         {
             get { return _cityId; }
-            set { SetProperty(ref _cityId, value, nameof(CityId)); }
+            set { SetProperty(ref _cityId, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public int? Commercial2Id
         {
             get { return _commercial2Id; }
-            set { SetProperty(ref _commercial2Id, value, nameof(Commercial2Id)); }
+            set { SetProperty(ref _commercial2Id, value); }
         }
 
         public int? Commercial3Id
         {
             get { return _commercial3Id; }
-            set { SetProperty(ref _commercial3Id, value, nameof(Commercial3Id)); }
+            set { SetProperty(ref _commercial3Id, value); }
         }
 
         public int? CommercialId
         {
             get { return _commercialId; }
-            set { SetProperty(ref _commercialId, value, nameof(CommercialId)); }
+            set { SetProperty(ref _commercialId, value); }
         }
 
         public int? ConaiCeiling
         {
             get { return _conaiCeiling; }
-            set { SetProperty(ref _conaiCeiling, value, nameof(ConaiCeiling)); }
+            set { SetProperty(ref _conaiCeiling, value); }
         }
 
         public decimal? CreditLimit
         {
             get { return _creditLimit; }
-            set { SetProperty(ref _creditLimit, value, nameof(CreditLimit)); }
+            set { SetProperty(ref _creditLimit, value); }
         }
 
         public int? CurrencyId
         {
             get { return _currencyId; }
-            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+            set { SetProperty(ref _currencyId, value); }
         }
 
         public decimal CustomLabelQuantity
         {
             get { return _customLabelQuantity; }
-            set { SetProperty(ref _customLabelQuantity, value, nameof(CustomLabelQuantity)); }
+            set { SetProperty(ref _customLabelQuantity, value); }
         }
 
         public string CustomLabelType
         {
             get { return _customLabelType; }
-            set { SetProperty(ref _customLabelType, value, nameof(CustomLabelType)); }
+            set { SetProperty(ref _customLabelType, value); }
         }
 
         public int? CustomerStatusId
         {
             get { return _customerStatusId; }
-            set { SetProperty(ref _customerStatusId, value, nameof(CustomerStatusId)); }
+            set { SetProperty(ref _customerStatusId, value); }
         }
 
         public int CustomerTypeId
         {
             get { return _customerTypeId; }
-            set { SetProperty(ref _customerTypeId, value, nameof(CustomerTypeId)); }
+            set { SetProperty(ref _customerTypeId, value); }
         }
 
         public int? CustomerTypeIdComboBoxItemId
         {
             get { return _customerTypeIdComboBoxItemId; }
-            set { SetProperty(ref _customerTypeIdComboBoxItemId, value, nameof(CustomerTypeIdComboBoxItemId)); }
+            set { SetProperty(ref _customerTypeIdComboBoxItemId, value); }
         }
 
         public int? CustomersStatisticalGroupId
         {
             get { return _customersStatisticalGroupId; }
-            set { SetProperty(ref _customersStatisticalGroupId, value, nameof(CustomersStatisticalGroupId)); }
+            set { SetProperty(ref _customersStatisticalGroupId, value); }
         }
 
         public int DeadlineId
         {
             get { return _deadlineId; }
-            set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }
+            set { SetProperty(ref _deadlineId, value); }
         }
 
         public int? DefaultCertificationId
         {
             get { return _defaultCertificationId; }
-            set { SetProperty(ref _defaultCertificationId, value, nameof(DefaultCertificationId)); }
+            set { SetProperty(ref _defaultCertificationId, value); }
         }
 
         public int DefaultOrderTemplateId
         {
             get { return _defaultOrderTemplateId; }
-            set { SetProperty(ref _defaultOrderTemplateId, value, nameof(DefaultOrderTemplateId)); }
+            set { SetProperty(ref _defaultOrderTemplateId, value); }
         }
 
         public int? DefaultSheetsOrderMeasureUnitId
         {
             get { return _defaultSheetsOrderMeasureUnitId; }
-            set { SetProperty(ref _defaultSheetsOrderMeasureUnitId, value, nameof(DefaultSheetsOrderMeasureUnitId)); }
+            set { SetProperty(ref _defaultSheetsOrderMeasureUnitId, value); }
         }
 
         public int? DefaultTransactionTypeId
         {
             get { return _defaultTransactionTypeId; }
-            set { SetProperty(ref _defaultTransactionTypeId, value, nameof(DefaultTransactionTypeId)); }
+            set { SetProperty(ref _defaultTransactionTypeId, value); }
         }
 
         public int? DeliveryModeId
         {
             get { return _deliveryModeId; }
-            set { SetProperty(ref _deliveryModeId, value, nameof(DeliveryModeId)); }
+            set { SetProperty(ref _deliveryModeId, value); }
         }
 
         public int? DepositId
         {
             get { return _depositId; }
-            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+            set { SetProperty(ref _depositId, value); }
         }
 
         public decimal? Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal? Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public decimal? Distance
         {
             get { return _distance; }
-            set { SetProperty(ref _distance, value, nameof(Distance)); }
+            set { SetProperty(ref _distance, value); }
         }
 
         public string Email
         {
             get { return _email; }
-            set { SetProperty(ref _email, value, nameof(Email)); }
+            set { SetProperty(ref _email, value); }
         }
 
         public decimal? ExpensesRisk
         {
             get { return _expensesRisk; }
-            set { SetProperty(ref _expensesRisk, value, nameof(ExpensesRisk)); }
+            set { SetProperty(ref _expensesRisk, value); }
         }
 
         public decimal? ExpiredAccountingRisk
         {
             get { return _expiredAccountingRisk; }
-            set { SetProperty(ref _expiredAccountingRisk, value, nameof(ExpiredAccountingRisk)); }
+            set { SetProperty(ref _expiredAccountingRisk, value); }
         }
 
         public string ExternalCode
         {
             get { return _externalCode; }
-            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+            set { SetProperty(ref _externalCode, value); }
         }
 
         public string FaxNumber
         {
             get { return _faxNumber; }
-            set { SetProperty(ref _faxNumber, value, nameof(FaxNumber)); }
+            set { SetProperty(ref _faxNumber, value); }
         }
 
         public string FiscalCode
         {
             get { return _fiscalCode; }
-            set { SetProperty(ref _fiscalCode, value, nameof(FiscalCode)); }
+            set { SetProperty(ref _fiscalCode, value); }
         }
 
         public bool HasEnvironmentCost
         {
             get { return _hasEnvironmentCost; }
-            set { SetProperty(ref _hasEnvironmentCost, value, nameof(HasEnvironmentCost)); }
+            set { SetProperty(ref _hasEnvironmentCost, value); }
         }
 
         public string Iban
         {
             get { return _iban; }
-            set { SetProperty(ref _iban, value, nameof(Iban)); }
+            set { SetProperty(ref _iban, value); }
         }
 
         public string InsurancePolicy
         {
             get { return _insurancePolicy; }
-            set { SetProperty(ref _insurancePolicy, value, nameof(InsurancePolicy)); }
+            set { SetProperty(ref _insurancePolicy, value); }
         }
 
         public int? InsuranceSupplierId
         {
             get { return _insuranceSupplierId; }
-            set { SetProperty(ref _insuranceSupplierId, value, nameof(InsuranceSupplierId)); }
+            set { SetProperty(ref _insuranceSupplierId, value); }
         }
 
         public int? InvoiceCustomerId
         {
             get { return _invoiceCustomerId; }
-            set { SetProperty(ref _invoiceCustomerId, value, nameof(InvoiceCustomerId)); }
+            set { SetProperty(ref _invoiceCustomerId, value); }
         }
 
         public int? InvoicePeriodId
         {
             get { return _invoicePeriodId; }
-            set { SetProperty(ref _invoicePeriodId, value, nameof(InvoicePeriodId)); }
+            set { SetProperty(ref _invoicePeriodId, value); }
         }
 
         public bool IsActive
         {
             get { return _isActive; }
-            set { SetProperty(ref _isActive, value, nameof(IsActive)); }
+            set { SetProperty(ref _isActive, value); }
         }
 
         public bool IsBlockIdManual
         {
             get { return _isBlockIdManual; }
-            set { SetProperty(ref _isBlockIdManual, value, nameof(IsBlockIdManual)); }
+            set { SetProperty(ref _isBlockIdManual, value); }
         }
 
         public bool IsExonerated
         {
             get { return _isExonerated; }
-            set { SetProperty(ref _isExonerated, value, nameof(IsExonerated)); }
+            set { SetProperty(ref _isExonerated, value); }
         }
 
         public bool IsLeadTimeBlocking
         {
             get { return _isLeadTimeBlocking; }
-            set { SetProperty(ref _isLeadTimeBlocking, value, nameof(IsLeadTimeBlocking)); }
+            set { SetProperty(ref _isLeadTimeBlocking, value); }
         }
 
         public bool? IsPalletStrapped
         {
             get { return _isPalletStrapped; }
-            set { SetProperty(ref _isPalletStrapped, value, nameof(IsPalletStrapped)); }
+            set { SetProperty(ref _isPalletStrapped, value); }
         }
 
         public bool? IsPalletWrapped
         {
             get { return _isPalletWrapped; }
-            set { SetProperty(ref _isPalletWrapped, value, nameof(IsPalletWrapped)); }
+            set { SetProperty(ref _isPalletWrapped, value); }
         }
 
         public bool IsRiskBlockingsBypassActive
         {
             get { return _isRiskBlockingsBypassActive; }
-            set { SetProperty(ref _isRiskBlockingsBypassActive, value, nameof(IsRiskBlockingsBypassActive)); }
+            set { SetProperty(ref _isRiskBlockingsBypassActive, value); }
         }
 
         public int? LastFinancialReportYear
         {
             get { return _lastFinancialReportYear; }
-            set { SetProperty(ref _lastFinancialReportYear, value, nameof(LastFinancialReportYear)); }
+            set { SetProperty(ref _lastFinancialReportYear, value); }
         }
 
         public DateTime? LastReliabilityIndexUpdate
         {
             get { return _lastReliabilityIndexUpdate; }
-            set { SetProperty(ref _lastReliabilityIndexUpdate, value, nameof(LastReliabilityIndexUpdate)); }
+            set { SetProperty(ref _lastReliabilityIndexUpdate, value); }
         }
 
         public int? LeadTime
         {
             get { return _leadTime; }
-            set { SetProperty(ref _leadTime, value, nameof(LeadTime)); }
+            set { SetProperty(ref _leadTime, value); }
         }
 
         public decimal MaxOutboundAmount
         {
             get { return _maxOutboundAmount; }
-            set { SetProperty(ref _maxOutboundAmount, value, nameof(MaxOutboundAmount)); }
+            set { SetProperty(ref _maxOutboundAmount, value); }
         }
 
         public int? MaxPalletsPerProductTransactionRow
         {
             get { return _maxPalletsPerProductTransactionRow; }
-            set { SetProperty(ref _maxPalletsPerProductTransactionRow, value, nameof(MaxPalletsPerProductTransactionRow)); }
+            set { SetProperty(ref _maxPalletsPerProductTransactionRow, value); }
         }
 
         public int? MaxRowsPerProductTransaction
         {
             get { return _maxRowsPerProductTransaction; }
-            set { SetProperty(ref _maxRowsPerProductTransaction, value, nameof(MaxRowsPerProductTransaction)); }
+            set { SetProperty(ref _maxRowsPerProductTransaction, value); }
         }
 
         public bool MustShipSameProduct
         {
             get { return _mustShipSameProduct; }
-            set { SetProperty(ref _mustShipSameProduct, value, nameof(MustShipSameProduct)); }
+            set { SetProperty(ref _mustShipSameProduct, value); }
         }
 
         public string Name1
         {
             get { return _name1; }
-            set { SetProperty(ref _name1, value, nameof(Name1)); }
+            set { SetProperty(ref _name1, value); }
         }
 
         public string Name2
         {
             get { return _name2; }
-            set { SetProperty(ref _name2, value, nameof(Name2)); }
+            set { SetProperty(ref _name2, value); }
         }
 
         public string Name3
         {
             get { return _name3; }
-            set { SetProperty(ref _name3, value, nameof(Name3)); }
+            set { SetProperty(ref _name3, value); }
         }
 
         public bool OnlyUseBomQuantityPerPallet
         {
             get { return _onlyUseBomQuantityPerPallet; }
-            set { SetProperty(ref _onlyUseBomQuantityPerPallet, value, nameof(OnlyUseBomQuantityPerPallet)); }
+            set { SetProperty(ref _onlyUseBomQuantityPerPallet, value); }
         }
 
         public int? OrderAdmissionId
         {
             get { return _orderAdmissionId; }
-            set { SetProperty(ref _orderAdmissionId, value, nameof(OrderAdmissionId)); }
+            set { SetProperty(ref _orderAdmissionId, value); }
         }
 
         public int OrderConfirmationRuleId
         {
             get { return _orderConfirmationRuleId; }
-            set { SetProperty(ref _orderConfirmationRuleId, value, nameof(OrderConfirmationRuleId)); }
+            set { SetProperty(ref _orderConfirmationRuleId, value); }
         }
 
         public int? OrderConfirmationRuleIdComboBoxItemId
         {
             get { return _orderConfirmationRuleIdComboBoxItemId; }
-            set { SetProperty(ref _orderConfirmationRuleIdComboBoxItemId, value, nameof(OrderConfirmationRuleIdComboBoxItemId)); }
+            set { SetProperty(ref _orderConfirmationRuleIdComboBoxItemId, value); }
         }
 
         public int? Oversize1
         {
             get { return _oversize1; }
-            set { SetProperty(ref _oversize1, value, nameof(Oversize1)); }
+            set { SetProperty(ref _oversize1, value); }
         }
 
         public int? Oversize2
         {
             get { return _oversize2; }
-            set { SetProperty(ref _oversize2, value, nameof(Oversize2)); }
+            set { SetProperty(ref _oversize2, value); }
         }
 
         public int? PalletMaxHeight
         {
             get { return _palletMaxHeight; }
-            set { SetProperty(ref _palletMaxHeight, value, nameof(PalletMaxHeight)); }
+            set { SetProperty(ref _palletMaxHeight, value); }
         }
 
         public int? PalletServiceId
         {
             get { return _palletServiceId; }
-            set { SetProperty(ref _palletServiceId, value, nameof(PalletServiceId)); }
+            set { SetProperty(ref _palletServiceId, value); }
         }
 
         public int? PalletServiceIdComboBoxItemId
         {
             get { return _palletServiceIdComboBoxItemId; }
-            set { SetProperty(ref _palletServiceIdComboBoxItemId, value, nameof(PalletServiceIdComboBoxItemId)); }
+            set { SetProperty(ref _palletServiceIdComboBoxItemId, value); }
         }
 
         public int? PalletTypeId
         {
             get { return _palletTypeId; }
-            set { SetProperty(ref _palletTypeId, value, nameof(PalletTypeId)); }
+            set { SetProperty(ref _palletTypeId, value); }
         }
 
         public int PaymentMethodId
         {
             get { return _paymentMethodId; }
-            set { SetProperty(ref _paymentMethodId, value, nameof(PaymentMethodId)); }
+            set { SetProperty(ref _paymentMethodId, value); }
         }
 
         public decimal? PendingOrdersRisk
         {
             get { return _pendingOrdersRisk; }
-            set { SetProperty(ref _pendingOrdersRisk, value, nameof(PendingOrdersRisk)); }
+            set { SetProperty(ref _pendingOrdersRisk, value); }
         }
 
         public string PhoneNumber
         {
             get { return _phoneNumber; }
-            set { SetProperty(ref _phoneNumber, value, nameof(PhoneNumber)); }
+            set { SetProperty(ref _phoneNumber, value); }
         }
 
         public bool PriceInDocuments
         {
             get { return _priceInDocuments; }
-            set { SetProperty(ref _priceInDocuments, value, nameof(PriceInDocuments)); }
+            set { SetProperty(ref _priceInDocuments, value); }
         }
 
         public string PrivateCode
         {
             get { return _privateCode; }
-            set { SetProperty(ref _privateCode, value, nameof(PrivateCode)); }
+            set { SetProperty(ref _privateCode, value); }
         }
 
         public int ProducingCustomerTypeId
         {
             get { return _producingCustomerTypeId; }
-            set { SetProperty(ref _producingCustomerTypeId, value, nameof(ProducingCustomerTypeId)); }
+            set { SetProperty(ref _producingCustomerTypeId, value); }
         }
 
         public string ProspectConversionCode
         {
             get { return _prospectConversionCode; }
-            set { SetProperty(ref _prospectConversionCode, value, nameof(ProspectConversionCode)); }
+            set { SetProperty(ref _prospectConversionCode, value); }
         }
 
         public DateTime ProspectConversionDateTime
         {
             get { return _prospectConversionDateTime; }
-            set { SetProperty(ref _prospectConversionDateTime, value, nameof(ProspectConversionDateTime)); }
+            set { SetProperty(ref _prospectConversionDateTime, value); }
         }
 
         public int? RateId
         {
             get { return _rateId; }
-            set { SetProperty(ref _rateId, value, nameof(RateId)); }
+            set { SetProperty(ref _rateId, value); }
         }
 
         public string ReliabilityIndex
         {
             get { return _reliabilityIndex; }
-            set { SetProperty(ref _reliabilityIndex, value, nameof(ReliabilityIndex)); }
+            set { SetProperty(ref _reliabilityIndex, value); }
         }
 
         public int? Risk30
         {
             get { return _risk30; }
-            set { SetProperty(ref _risk30, value, nameof(Risk30)); }
+            set { SetProperty(ref _risk30, value); }
         }
 
         public int? SalesAgent2Id
         {
             get { return _salesAgent2Id; }
-            set { SetProperty(ref _salesAgent2Id, value, nameof(SalesAgent2Id)); }
+            set { SetProperty(ref _salesAgent2Id, value); }
         }
 
         public int? SalesAgentId
         {
             get { return _salesAgentId; }
-            set { SetProperty(ref _salesAgentId, value, nameof(SalesAgentId)); }
+            set { SetProperty(ref _salesAgentId, value); }
         }
 
         public decimal? ShippedRisk
         {
             get { return _shippedRisk; }
-            set { SetProperty(ref _shippedRisk, value, nameof(ShippedRisk)); }
+            set { SetProperty(ref _shippedRisk, value); }
         }
 
         public bool ShouldIgnoreOnStatistics
         {
             get { return _shouldIgnoreOnStatistics; }
-            set { SetProperty(ref _shouldIgnoreOnStatistics, value, nameof(ShouldIgnoreOnStatistics)); }
+            set { SetProperty(ref _shouldIgnoreOnStatistics, value); }
         }
 
         public bool ShouldPrintConaiDetail
         {
             get { return _shouldPrintConaiDetail; }
-            set { SetProperty(ref _shouldPrintConaiDetail, value, nameof(ShouldPrintConaiDetail)); }
+            set { SetProperty(ref _shouldPrintConaiDetail, value); }
         }
 
         public bool ShouldPrintQualityOnQuotes
         {
             get { return _shouldPrintQualityOnQuotes; }
-            set { SetProperty(ref _shouldPrintQualityOnQuotes, value, nameof(ShouldPrintQualityOnQuotes)); }
+            set { SetProperty(ref _shouldPrintQualityOnQuotes, value); }
         }
 
         public decimal StandardLabelQuantity
         {
             get { return _standardLabelQuantity; }
-            set { SetProperty(ref _standardLabelQuantity, value, nameof(StandardLabelQuantity)); }
+            set { SetProperty(ref _standardLabelQuantity, value); }
         }
 
         public string StandardLabelType
         {
             get { return _standardLabelType; }
-            set { SetProperty(ref _standardLabelType, value, nameof(StandardLabelType)); }
+            set { SetProperty(ref _standardLabelType, value); }
         }
 
         public int? StatisticalGroupId
         {
             get { return _statisticalGroupId; }
-            set { SetProperty(ref _statisticalGroupId, value, nameof(StatisticalGroupId)); }
+            set { SetProperty(ref _statisticalGroupId, value); }
         }
 
         public decimal? StockRisk
         {
             get { return _stockRisk; }
-            set { SetProperty(ref _stockRisk, value, nameof(StockRisk)); }
+            set { SetProperty(ref _stockRisk, value); }
         }
 
         public int? StrappingTypeId
         {
             get { return _strappingTypeId; }
-            set { SetProperty(ref _strappingTypeId, value, nameof(StrappingTypeId)); }
+            set { SetProperty(ref _strappingTypeId, value); }
         }
 
         public int? ToleranceType
         {
             get { return _toleranceType; }
-            set { SetProperty(ref _toleranceType, value, nameof(ToleranceType)); }
+            set { SetProperty(ref _toleranceType, value); }
         }
 
         public int? TransportAreaId
         {
             get { return _transportAreaId; }
-            set { SetProperty(ref _transportAreaId, value, nameof(TransportAreaId)); }
+            set { SetProperty(ref _transportAreaId, value); }
         }
 
         public int? TransportTypeId
         {
             get { return _transportTypeId; }
-            set { SetProperty(ref _transportTypeId, value, nameof(TransportTypeId)); }
+            set { SetProperty(ref _transportTypeId, value); }
         }
 
         public decimal? UnpaidBillsRisk
         {
             get { return _unpaidBillsRisk; }
-            set { SetProperty(ref _unpaidBillsRisk, value, nameof(UnpaidBillsRisk)); }
+            set { SetProperty(ref _unpaidBillsRisk, value); }
         }
 
         public int? VatId
         {
             get { return _vatId; }
-            set { SetProperty(ref _vatId, value, nameof(VatId)); }
+            set { SetProperty(ref _vatId, value); }
         }
 
         public string VatNumber
         {
             get { return _vatNumber; }
-            set { SetProperty(ref _vatNumber, value, nameof(VatNumber)); }
+            set { SetProperty(ref _vatNumber, value); }
         }
 
 
         public int? WrappingTypeId
         {
             get { return _wrappingTypeId; }
-            set { SetProperty(ref _wrappingTypeId, value, nameof(WrappingTypeId)); }
+            set { SetProperty(ref _wrappingTypeId, value); }
         }
 
         public int? ChargeTransactionTypeId
         {
             get { return _chargeTransactionTypeId; }
-            set { SetProperty(ref _chargeTransactionTypeId, value, nameof(ChargeTransactionTypeId)); }
+            set { SetProperty(ref _chargeTransactionTypeId, value); }
         }
 
         public int? CounterId
         {
             get { return _counterId; }
-            set { SetProperty(ref _counterId, value, nameof(CounterId)); }
+            set { SetProperty(ref _counterId, value); }
         }
 
         public int? DocumentTypeId
         {
             get { return _documentTypeId; }
-            set { SetProperty(ref _documentTypeId, value, nameof(DocumentTypeId)); }
+            set { SetProperty(ref _documentTypeId, value); }
         }
 
         public string SwiftCode
         {
             get { return _swiftCode; }
-            set { SetProperty(ref _swiftCode, value, nameof(SwiftCode)); }
+            set { SetProperty(ref _swiftCode, value); }
         }
 
         public int? VehicleTypeId
         {
             get { return _vehicleTypeId; }
-            set { SetProperty(ref _vehicleTypeId, value, nameof(VehicleTypeId)); }
+            set { SetProperty(ref _vehicleTypeId, value); }
         }
 
         public string AccountingAccount
         {
             get { return _accountingAccount; }
-            set { SetProperty(ref _accountingAccount, value, nameof(AccountingAccount)); }
+            set { SetProperty(ref _accountingAccount, value); }
         }
 
         public string ExonerationLetter
         {
             get { return _exonerationLetter; }
-            set { SetProperty(ref _exonerationLetter, value, nameof(ExonerationLetter)); }
+            set { SetProperty(ref _exonerationLetter, value); }
         }
 
         public string FactoringContract
         {
             get { return _factoringContract; }
-            set { SetProperty(ref _factoringContract, value, nameof(FactoringContract)); }
+            set { SetProperty(ref _factoringContract, value); }
         }
 
         public decimal? FinanceCharge
         {
             get { return _financeCharge; }
-            set { SetProperty(ref _financeCharge, value, nameof(FinanceCharge)); }
+            set { SetProperty(ref _financeCharge, value); }
         }
 
         public decimal? InsuranceAmountAwarded
         {
             get { return _insuranceAmountAwarded; }
-            set { SetProperty(ref _insuranceAmountAwarded, value, nameof(InsuranceAmountAwarded)); }
+            set { SetProperty(ref _insuranceAmountAwarded, value); }
         }
 
         public string InsuranceGroup
         {
             get { return _insuranceGroup; }
-            set { SetProperty(ref _insuranceGroup, value, nameof(InsuranceGroup)); }
+            set { SetProperty(ref _insuranceGroup, value); }
         }
 
         public decimal? Latitude
         {
             get { return _latitude; }
-            set { SetProperty(ref _latitude, value, nameof(Latitude)); }
+            set { SetProperty(ref _latitude, value); }
         }
 
         public decimal? Longitude
         {
             get { return _longitude; }
-            set { SetProperty(ref _longitude, value, nameof(Longitude)); }
+            set { SetProperty(ref _longitude, value); }
         }
 
         public string OurDeclaration
         {
             get { return _ourDeclaration; }
-            set { SetProperty(ref _ourDeclaration, value, nameof(OurDeclaration)); }
+            set { SetProperty(ref _ourDeclaration, value); }
         }
 
         public decimal? OverTolerancePercent
         {
             get { return _overTolerancePercent; }
-            set { SetProperty(ref _overTolerancePercent, value, nameof(OverTolerancePercent)); }
+            set { SetProperty(ref _overTolerancePercent, value); }
         }
 
         public decimal? SafeCharge
         {
             get { return _safeCharge; }
-            set { SetProperty(ref _safeCharge, value, nameof(SafeCharge)); }
+            set { SetProperty(ref _safeCharge, value); }
         }
 
         public decimal? UnderTolerancePercent
         {
             get { return _underTolerancePercent; }
-            set { SetProperty(ref _underTolerancePercent, value, nameof(UnderTolerancePercent)); }
+            set { SetProperty(ref _underTolerancePercent, value); }
         }
 
         public string YourDeclaration
         {
             get { return _yourDeclaration; }
-            set { SetProperty(ref _yourDeclaration, value, nameof(YourDeclaration)); }
+            set { SetProperty(ref _yourDeclaration, value); }
         }
 
         public bool IsCqNeeded
         {
             get { return _isCqNeeded; }
-            set { SetProperty(ref _isCqNeeded, value, nameof(IsCqNeeded)); }
+            set { SetProperty(ref _isCqNeeded, value); }
         }
 
         public virtual Bank Bank { get; set; }

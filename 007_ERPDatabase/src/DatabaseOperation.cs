@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An operation on the database that permissions name.
     /// </summary>
     public class DatabaseOperation : BaseEntity
     {
@@ -12,7 +12,7 @@ namespace ERP.Database
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A location in a deposit: code, type, pallet capacity and the machine it feeds.
     /// </summary>
     public class DepositLocation : BaseEntity
     {
@@ -19,49 +19,49 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public int DepositId
         {
             get { return _depositId; }
-            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+            set { SetProperty(ref _depositId, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public bool IsDriveIn
         {
             get { return _isDriveIn; }
-            set { SetProperty(ref _isDriveIn, value, nameof(IsDriveIn)); }
+            set { SetProperty(ref _isDriveIn, value); }
         }
 
         public int LocationTypeId
         {
             get { return _locationTypeId; }
-            set { SetProperty(ref _locationTypeId, value, nameof(LocationTypeId)); }
+            set { SetProperty(ref _locationTypeId, value); }
         }
 
         public int? LocationTypeIdComboBoxItemId
         {
             get { return _locationTypeIdComboBoxItemId; }
-            set { SetProperty(ref _locationTypeIdComboBoxItemId, value, nameof(LocationTypeIdComboBoxItemId)); }
+            set { SetProperty(ref _locationTypeIdComboBoxItemId, value); }
         }
 
         public int? MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public int? PalletCapacity
         {
             get { return _palletCapacity; }
-            set { SetProperty(ref _palletCapacity, value, nameof(PalletCapacity)); }
+            set { SetProperty(ref _palletCapacity, value); }
         }
 
         public virtual Deposit Deposit { get; set; }

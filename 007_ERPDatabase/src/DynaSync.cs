@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A record of a table to synchronise, by entity name and user.
     /// </summary>
     public class DynaSync : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public string EntityName
         {
             get { return _entityName; }
-            set { SetProperty(ref _entityName, value, nameof(EntityName)); }
+            set { SetProperty(ref _entityName, value); }
         }
 
         public int TableRecordId
         {
             get { return _tableRecordId; }
-            set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
+            set { SetProperty(ref _tableRecordId, value); }
         }
 
         public int? TableId
         {
             get { return _tableId; }
-            set { SetProperty(ref _tableId, value, nameof(TableId)); }
+            set { SetProperty(ref _tableId, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
     }
 }

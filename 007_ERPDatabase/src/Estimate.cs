@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A cost estimate of a bill of materials: customer, quantity, quality, prices and discounts, with its lines.
     /// </summary>
     public class Estimate : BaseEntity
     {
@@ -38,121 +38,121 @@ namespace ERP.Database
         public int BomId
         {
             get { return _bomId; }
-            set { SetProperty(ref _bomId, value, nameof(BomId)); }
+            set { SetProperty(ref _bomId, value); }
         }
 
         public int CostId
         {
             get { return _costId; }
-            set { SetProperty(ref _costId, value, nameof(CostId)); }
+            set { SetProperty(ref _costId, value); }
         }
 
         public int CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public DateTime Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public int? DestinationId
         {
             get { return _destinationId; }
-            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+            set { SetProperty(ref _destinationId, value); }
         }
 
         public bool IsMarketed
         {
             get { return _isMarketed; }
-            set { SetProperty(ref _isMarketed, value, nameof(IsMarketed)); }
+            set { SetProperty(ref _isMarketed, value); }
         }
 
         public string Params
         {
             get { return _params; }
-            set { SetProperty(ref _params, value, nameof(Params)); }
+            set { SetProperty(ref _params, value); }
         }
 
         public int? ProductionQualityId
         {
             get { return _productionQualityId; }
-            set { SetProperty(ref _productionQualityId, value, nameof(ProductionQualityId)); }
+            set { SetProperty(ref _productionQualityId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int? TrayAssemblySupplierId
         {
             get { return _trayAssemblySupplierId; }
-            set { SetProperty(ref _trayAssemblySupplierId, value, nameof(TrayAssemblySupplierId)); }
+            set { SetProperty(ref _trayAssemblySupplierId, value); }
         }
 
         public int? FinishedGoodSupplierId
         {
             get { return _finishedGoodSupplierId; }
-            set { SetProperty(ref _finishedGoodSupplierId, value, nameof(FinishedGoodSupplierId)); }
+            set { SetProperty(ref _finishedGoodSupplierId, value); }
         }
 
         public decimal? FinishedGoodValuePerUnit
         {
             get { return _finishedGoodValuePerUnit; }
-            set { SetProperty(ref _finishedGoodValuePerUnit, value, nameof(FinishedGoodValuePerUnit)); }
+            set { SetProperty(ref _finishedGoodValuePerUnit, value); }
         }
 
         public bool IsManuallySaved
         {
             get { return _isManuallySaved; }
-            set { SetProperty(ref _isManuallySaved, value, nameof(IsManuallySaved)); }
+            set { SetProperty(ref _isManuallySaved, value); }
         }
 
         public decimal? AlternativePricePerUnit
         {
             get { return _alternativePricePerUnit; }
-            set { SetProperty(ref _alternativePricePerUnit, value, nameof(AlternativePricePerUnit)); }
+            set { SetProperty(ref _alternativePricePerUnit, value); }
         }
 
         public int? FatherEstimateId
         {
             get { return _fatherEstimateId; }
-            set { SetProperty(ref _fatherEstimateId, value, nameof(FatherEstimateId)); }
+            set { SetProperty(ref _fatherEstimateId, value); }
         }
 
         public string SessionHash
         {
             get { return _sessionHash; }
-            set { SetProperty(ref _sessionHash, value, nameof(SessionHash)); }
+            set { SetProperty(ref _sessionHash, value); }
         }
 
         public int? SeriesId
         {
             get { return _seriesId; }
-            set { SetProperty(ref _seriesId, value, nameof(SeriesId)); }
+            set { SetProperty(ref _seriesId, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public decimal? Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal? Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public virtual Bom Bom { get; set; }

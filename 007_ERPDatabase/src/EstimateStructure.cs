@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A named layout of estimate cost lines.
     /// </summary>
     public class EstimateStructure : BaseEntity
     {
@@ -18,7 +18,7 @@ namespace ERP.Database
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public virtual ObservableCollection<EstimateStructureDetail> EstimateStructureDetails { get; set; }

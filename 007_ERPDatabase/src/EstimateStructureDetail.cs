@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One cost line of an estimate layout: cost, type, colours, free costs per square metre and order.
     /// </summary>
     public class EstimateStructureDetail : BaseEntity
     {
@@ -28,103 +28,103 @@ namespace ERP.Database
         public string Background
         {
             get { return _background; }
-            set { SetProperty(ref _background, value, nameof(Background)); }
+            set { SetProperty(ref _background, value); }
         }
 
         public int? CostId
         {
             get { return _costId; }
-            set { SetProperty(ref _costId, value, nameof(CostId)); }
+            set { SetProperty(ref _costId, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public decimal? DynamicCostValue
         {
             get { return _dynamicCostValue; }
-            set { SetProperty(ref _dynamicCostValue, value, nameof(DynamicCostValue)); }
+            set { SetProperty(ref _dynamicCostValue, value); }
         }
 
         public int? DynamicTypeId
         {
             get { return _dynamicTypeId; }
-            set { SetProperty(ref _dynamicTypeId, value, nameof(DynamicTypeId)); }
+            set { SetProperty(ref _dynamicTypeId, value); }
         }
 
         public int EstimateStructureId
         {
             get { return _estimateStructureId; }
-            set { SetProperty(ref _estimateStructureId, value, nameof(EstimateStructureId)); }
+            set { SetProperty(ref _estimateStructureId, value); }
         }
 
         public int? FatherEstimateStructureDetailId
         {
             get { return _fatherEstimateStructureDetailId; }
-            set { SetProperty(ref _fatherEstimateStructureDetailId, value, nameof(FatherEstimateStructureDetailId)); }
+            set { SetProperty(ref _fatherEstimateStructureDetailId, value); }
         }
 
         public int? FinalManagementId
         {
             get { return _finalManagementId; }
-            set { SetProperty(ref _finalManagementId, value, nameof(FinalManagementId)); }
+            set { SetProperty(ref _finalManagementId, value); }
         }
 
         public string Foreground
         {
             get { return _foreground; }
-            set { SetProperty(ref _foreground, value, nameof(Foreground)); }
+            set { SetProperty(ref _foreground, value); }
         }
 
         public decimal? FreeCostValuePerM2A
         {
             get { return _freeCostValuePerM2A; }
-            set { SetProperty(ref _freeCostValuePerM2A, value, nameof(FreeCostValuePerM2A)); }
+            set { SetProperty(ref _freeCostValuePerM2A, value); }
         }
 
         public decimal? FreeCostValuePerM2B
         {
             get { return _freeCostValuePerM2B; }
-            set { SetProperty(ref _freeCostValuePerM2B, value, nameof(FreeCostValuePerM2B)); }
+            set { SetProperty(ref _freeCostValuePerM2B, value); }
         }
 
         public decimal? FreeCostValuePerM2C
         {
             get { return _freeCostValuePerM2C; }
-            set { SetProperty(ref _freeCostValuePerM2C, value, nameof(FreeCostValuePerM2C)); }
+            set { SetProperty(ref _freeCostValuePerM2C, value); }
         }
 
         public decimal? FreeCostValuePerM2D
         {
             get { return _freeCostValuePerM2D; }
-            set { SetProperty(ref _freeCostValuePerM2D, value, nameof(FreeCostValuePerM2D)); }
+            set { SetProperty(ref _freeCostValuePerM2D, value); }
         }
 
         public decimal? LinkedCostPercent
         {
             get { return _linkedCostPercent; }
-            set { SetProperty(ref _linkedCostPercent, value, nameof(LinkedCostPercent)); }
+            set { SetProperty(ref _linkedCostPercent, value); }
         }
 
         public string LinkedCostsString
         {
             get { return _linkedCostsString; }
-            set { SetProperty(ref _linkedCostsString, value, nameof(LinkedCostsString)); }
+            set { SetProperty(ref _linkedCostsString, value); }
         }
 
         public int Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
 
         public int TypeId
         {
             get { return _typeId; }
-            set { SetProperty(ref _typeId, value, nameof(TypeId)); }
+            set { SetProperty(ref _typeId, value); }
         }
 
         public virtual Cost Cost { get; set; }

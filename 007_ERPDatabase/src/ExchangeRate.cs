@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The exchange rate of a currency on a date.
     /// </summary>
     public class ExchangeRate : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public int? CurrencyId
         {
             get { return _currencyId; }
-            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+            set { SetProperty(ref _currencyId, value); }
         }
 
         public int? CurrenyID
         {
             get { return _currenyID; }
-            set { SetProperty(ref _currenyID, value, nameof(CurrenyID)); }
+            set { SetProperty(ref _currenyID, value); }
         }
 
         public DateTime Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public decimal ExchangeRateValue
         {
             get { return _exchangeRateValue; }
-            set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
+            set { SetProperty(ref _exchangeRateValue, value); }
         }
 
         public DateTime ValidDate
         {
             get { return _validDate; }
-            set { SetProperty(ref _validDate, value, nameof(ValidDate)); }
+            set { SetProperty(ref _validDate, value); }
         }
 
         public virtual Currency Currency { get; set; }

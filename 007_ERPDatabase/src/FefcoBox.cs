@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A FEFCO box style with its drawing, flap, gluing and size expressions.
     /// </summary>
     public class FefcoBox : BaseEntity
     {
@@ -27,55 +27,55 @@ namespace ERP.Database
         public string Base64
         {
             get { return _base64; }
-            set { SetProperty(ref _base64, value, nameof(Base64)); }
+            set { SetProperty(ref _base64, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public string ExternalCode
         {
             get { return _externalCode; }
-            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+            set { SetProperty(ref _externalCode, value); }
         }
 
         public string Flap
         {
             get { return _flap; }
-            set { SetProperty(ref _flap, value, nameof(Flap)); }
+            set { SetProperty(ref _flap, value); }
         }
 
         public string FormatChangeOption
         {
             get { return _formatChangeOption; }
-            set { SetProperty(ref _formatChangeOption, value, nameof(FormatChangeOption)); }
+            set { SetProperty(ref _formatChangeOption, value); }
         }
 
         public bool IsGlued
         {
             get { return _isGlued; }
-            set { SetProperty(ref _isGlued, value, nameof(IsGlued)); }
+            set { SetProperty(ref _isGlued, value); }
         }
 
         public int? ProductCategoryId
         {
             get { return _productCategoryId; }
-            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+            set { SetProperty(ref _productCategoryId, value); }
         }
 
         public int? RoutingId
         {
             get { return _routingId; }
-            set { SetProperty(ref _routingId, value, nameof(RoutingId)); }
+            set { SetProperty(ref _routingId, value); }
         }
 
         public virtual ProductCategory ProductCategory { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An expression that computes one field of a FEFCO box.
     /// </summary>
     public class FefcoBoxExpression : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public string Expression
         {
             get { return _expression; }
-            set { SetProperty(ref _expression, value, nameof(Expression)); }
+            set { SetProperty(ref _expression, value); }
         }
 
         public int? FefcoBoxId
         {
             get { return _fefcoBoxId; }
-            set { SetProperty(ref _fefcoBoxId, value, nameof(FefcoBoxId)); }
+            set { SetProperty(ref _fefcoBoxId, value); }
         }
 
         public int? FieldPathId
         {
             get { return _fieldPathId; }
-            set { SetProperty(ref _fieldPathId, value, nameof(FieldPathId)); }
+            set { SetProperty(ref _fieldPathId, value); }
         }
 
         public int? FieldPathIdComboBoxItemId
         {
             get { return _fieldPathIdComboBoxItemId; }
-            set { SetProperty(ref _fieldPathIdComboBoxItemId, value, nameof(FieldPathIdComboBoxItemId)); }
+            set { SetProperty(ref _fieldPathIdComboBoxItemId, value); }
         }
 
         public int Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
 
         public virtual ComboBoxItem FieldPathIdComboBoxItem { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The size adjustments of a FEFCO box for one flute definition.
     /// </summary>
     public class FefcoBoxFluteDefinitionAdjustment : BaseEntity
     {
@@ -23,73 +23,73 @@ namespace ERP.Database
         public int? FluteDefinitionId
         {
             get { return _fluteDefinitionId; }
-            set { SetProperty(ref _fluteDefinitionId, value, nameof(FluteDefinitionId)); }
+            set { SetProperty(ref _fluteDefinitionId, value); }
         }
 
         public int FefcoBoxId
         {
             get { return _fefcoBoxId; }
-            set { SetProperty(ref _fefcoBoxId, value, nameof(FefcoBoxId)); }
+            set { SetProperty(ref _fefcoBoxId, value); }
         }
 
         public decimal? Adjustment1
         {
             get { return _adjustment1; }
-            set { SetProperty(ref _adjustment1, value, nameof(Adjustment1)); }
+            set { SetProperty(ref _adjustment1, value); }
         }
 
         public decimal? Adjustment2
         {
             get { return _adjustment2; }
-            set { SetProperty(ref _adjustment2, value, nameof(Adjustment2)); }
+            set { SetProperty(ref _adjustment2, value); }
         }
 
         public decimal? Adjustment3
         {
             get { return _adjustment3; }
-            set { SetProperty(ref _adjustment3, value, nameof(Adjustment3)); }
+            set { SetProperty(ref _adjustment3, value); }
         }
 
         public decimal? Adjustment4
         {
             get { return _adjustment4; }
-            set { SetProperty(ref _adjustment4, value, nameof(Adjustment4)); }
+            set { SetProperty(ref _adjustment4, value); }
         }
 
         public decimal? Adjustment5
         {
             get { return _adjustment5; }
-            set { SetProperty(ref _adjustment5, value, nameof(Adjustment5)); }
+            set { SetProperty(ref _adjustment5, value); }
         }
 
         public decimal? Adjustment6
         {
             get { return _adjustment6; }
-            set { SetProperty(ref _adjustment6, value, nameof(Adjustment6)); }
+            set { SetProperty(ref _adjustment6, value); }
         }
 
         public decimal? Adjustment7
         {
             get { return _adjustment7; }
-            set { SetProperty(ref _adjustment7, value, nameof(Adjustment7)); }
+            set { SetProperty(ref _adjustment7, value); }
         }
 
         public decimal? Adjustment8
         {
             get { return _adjustment8; }
-            set { SetProperty(ref _adjustment8, value, nameof(Adjustment8)); }
+            set { SetProperty(ref _adjustment8, value); }
         }
 
         public decimal? Adjustment9
         {
             get { return _adjustment9; }
-            set { SetProperty(ref _adjustment9, value, nameof(Adjustment9)); }
+            set { SetProperty(ref _adjustment9, value); }
         }
 
         public decimal? Adjustment10
         {
             get { return _adjustment10; }
-            set { SetProperty(ref _adjustment10, value, nameof(Adjustment10)); }
+            set { SetProperty(ref _adjustment10, value); }
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A finished quantity of a production order row for a customer, with its details.
     /// </summary>
     public class Final : BaseEntity
     {
@@ -21,25 +21,25 @@ namespace ERP.Database
         public int CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public int? ProductionOrderRowId
         {
             get { return _productionOrderRowId; }
-            set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }
+            set { SetProperty(ref _productionOrderRowId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int ProductTransactionRowId
         {
             get { return _productTransactionRowId; }
-            set { SetProperty(ref _productTransactionRowId, value, nameof(ProductTransactionRowId)); }
+            set { SetProperty(ref _productTransactionRowId, value); }
         }
 
         public virtual ObservableCollection<FinalDetail> FinalDetails { get; set; }

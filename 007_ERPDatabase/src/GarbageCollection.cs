@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A waste collection document: date, number, status, carrier, customer and supplier, with its rows.
     /// </summary>
     public class GarbageCollection : BaseEntity
     {
@@ -29,73 +29,73 @@ namespace ERP.Database
         public int? CarrierId
         {
             get { return _carrierId; }
-            set { SetProperty(ref _carrierId, value, nameof(CarrierId)); }
+            set { SetProperty(ref _carrierId, value); }
         }
 
         public int? CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public int DepositId
         {
             get { return _depositId; }
-            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+            set { SetProperty(ref _depositId, value); }
         }
 
         public int? DestinationId
         {
             get { return _destinationId; }
-            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+            set { SetProperty(ref _destinationId, value); }
         }
 
         public DateTime DocumentDate
         {
             get { return _documentDate; }
-            set { SetProperty(ref _documentDate, value, nameof(DocumentDate)); }
+            set { SetProperty(ref _documentDate, value); }
         }
 
         public string DocumentNumber
         {
             get { return _documentNumber; }
-            set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
+            set { SetProperty(ref _documentNumber, value); }
         }
 
         public DateTime? EffectiveDate
         {
             get { return _effectiveDate; }
-            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+            set { SetProperty(ref _effectiveDate, value); }
         }
 
         public int? PlantId
         {
             get { return _plantId; }
-            set { SetProperty(ref _plantId, value, nameof(PlantId)); }
+            set { SetProperty(ref _plantId, value); }
         }
 
         public int Status
         {
             get { return _status; }
-            set { SetProperty(ref _status, value, nameof(Status)); }
+            set { SetProperty(ref _status, value); }
         }
 
         public int? SupplierId
         {
             get { return _supplierId; }
-            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+            set { SetProperty(ref _supplierId, value); }
         }
 
         public int? TransportTypeId
         {
             get { return _transportTypeId; }
-            set { SetProperty(ref _transportTypeId, value, nameof(TransportTypeId)); }
+            set { SetProperty(ref _transportTypeId, value); }
         }
 
         public int? VehicleTypeId
         {
             get { return _vehicleTypeId; }
-            set { SetProperty(ref _vehicleTypeId, value, nameof(VehicleTypeId)); }
+            set { SetProperty(ref _vehicleTypeId, value); }
         }
 
         public virtual Carrier Carrier { get; set; }

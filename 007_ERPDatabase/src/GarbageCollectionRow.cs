@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One product collected as waste, with its quantity and value per unit.
     /// </summary>
     public class GarbageCollectionRow : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public int GarbageCollectionId
         {
             get { return _garbageCollectionId; }
-            set { SetProperty(ref _garbageCollectionId, value, nameof(GarbageCollectionId)); }
+            set { SetProperty(ref _garbageCollectionId, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public decimal? ValuePerUnit
         {
             get { return _valuePerUnit; }
-            set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
+            set { SetProperty(ref _valuePerUnit, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The final hourly costs of a machine for one month: variable, fixed and amortization.
     /// </summary>
     public class HourlyMachineFinalCost : BaseEntity
     {
@@ -17,37 +17,37 @@ namespace ERP.Database
         public decimal AmortizationCost
         {
             get { return _amortizationCost; }
-            set { SetProperty(ref _amortizationCost, value, nameof(AmortizationCost)); }
+            set { SetProperty(ref _amortizationCost, value); }
         }
 
         public decimal FixCost
         {
             get { return _fixCost; }
-            set { SetProperty(ref _fixCost, value, nameof(FixCost)); }
+            set { SetProperty(ref _fixCost, value); }
         }
 
         public int? MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public int Month
         {
             get { return _month; }
-            set { SetProperty(ref _month, value, nameof(Month)); }
+            set { SetProperty(ref _month, value); }
         }
 
         public decimal VariableCost
         {
             get { return _variableCost; }
-            set { SetProperty(ref _variableCost, value, nameof(VariableCost)); }
+            set { SetProperty(ref _variableCost, value); }
         }
 
         public int Year
         {
             get { return _year; }
-            set { SetProperty(ref _year, value, nameof(Year)); }
+            set { SetProperty(ref _year, value); }
         }
 
         public virtual Machine Machine { get; set; }

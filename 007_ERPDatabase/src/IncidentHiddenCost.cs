@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A hidden cost of an incident, with its description and amount.
     /// </summary>
     public class IncidentHiddenCost : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int IncidentId
         {
             get { return _incidentId; }
-            set { SetProperty(ref _incidentId, value, nameof(IncidentId)); }
+            set { SetProperty(ref _incidentId, value); }
         }
 
         public decimal? Cost
         {
             get { return _cost; }
-            set { SetProperty(ref _cost, value, nameof(Cost)); }
+            set { SetProperty(ref _cost, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links an incident to a transaction row it concerns.
     /// </summary>
     public class IncidentProductTransactionRow : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int ProductTransactionRowId
         {
             get { return _productTransactionRowId; }
-            set { SetProperty(ref _productTransactionRowId, value, nameof(ProductTransactionRowId)); }
+            set { SetProperty(ref _productTransactionRowId, value); }
         }
 
         public int IncidentId
         {
             get { return _incidentId; }
-            set { SetProperty(ref _incidentId, value, nameof(IncidentId)); }
+            set { SetProperty(ref _incidentId, value); }
         }
     }
 }

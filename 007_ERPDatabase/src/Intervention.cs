@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A maintenance intervention on a machine or machine section: times, state, checklist and rows.
     /// </summary>
     public class Intervention : BaseEntity
     {
@@ -30,79 +30,79 @@ namespace ERP.Database
         public DateTime? Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public TimeSpan ExpectedTime
         {
             get { return _expectedTime; }
-            set { SetProperty(ref _expectedTime, value, nameof(ExpectedTime)); }
+            set { SetProperty(ref _expectedTime, value); }
         }
 
         public int? InterventionCheckListId
         {
             get { return _interventionCheckListId; }
-            set { SetProperty(ref _interventionCheckListId, value, nameof(InterventionCheckListId)); }
+            set { SetProperty(ref _interventionCheckListId, value); }
         }
 
         public int? MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public int? MachineSectionId
         {
             get { return _machineSectionId; }
-            set { SetProperty(ref _machineSectionId, value, nameof(MachineSectionId)); }
+            set { SetProperty(ref _machineSectionId, value); }
         }
 
         public TimeSpan MachineStopTime
         {
             get { return _machineStopTime; }
-            set { SetProperty(ref _machineStopTime, value, nameof(MachineStopTime)); }
+            set { SetProperty(ref _machineStopTime, value); }
         }
 
         public TimeSpan RealTime
         {
             get { return _realTime; }
-            set { SetProperty(ref _realTime, value, nameof(RealTime)); }
+            set { SetProperty(ref _realTime, value); }
         }
 
         public int? SupplierId
         {
             get { return _supplierId; }
-            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+            set { SetProperty(ref _supplierId, value); }
         }
 
         public string Title
         {
             get { return _title; }
-            set { SetProperty(ref _title, value, nameof(Title)); }
+            set { SetProperty(ref _title, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public string DoneDescription
         {
             get { return _doneDescription; }
-            set { SetProperty(ref _doneDescription, value, nameof(DoneDescription)); }
+            set { SetProperty(ref _doneDescription, value); }
         }
 
         public int? StateId
         {
             get { return _stateId; }
-            set { SetProperty(ref _stateId, value, nameof(StateId)); }
+            set { SetProperty(ref _stateId, value); }
         }
 
         public string ToDoDescription
         {
             get { return _toDoDescription; }
-            set { SetProperty(ref _toDoDescription, value, nameof(ToDoDescription)); }
+            set { SetProperty(ref _toDoDescription, value); }
         }
 
         public virtual InterventionCheckList InterventionCheckList { get; set; }

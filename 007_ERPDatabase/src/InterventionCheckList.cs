@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The checklist used by an intervention, with its rows.
     /// </summary>
     public class InterventionCheckList : BaseEntity
     {
@@ -19,13 +19,13 @@ namespace ERP.Database
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int? TypeId
         {
             get { return _typeId; }
-            set { SetProperty(ref _typeId, value, nameof(TypeId)); }
+            set { SetProperty(ref _typeId, value); }
         }
 
         public virtual ObservableCollection<InterventionCheckListRow> InterventionCheckListRows { get; set; }

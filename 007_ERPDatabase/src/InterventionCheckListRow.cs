@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One row of an intervention checklist, and whether it was checked or failed.
     /// </summary>
     public class InterventionCheckListRow : BaseEntity
     {
@@ -18,43 +18,43 @@ namespace ERP.Database
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int Index
         {
             get { return _index; }
-            set { SetProperty(ref _index, value, nameof(Index)); }
+            set { SetProperty(ref _index, value); }
         }
 
         public bool IsChecked
         {
             get { return _isChecked; }
-            set { SetProperty(ref _isChecked, value, nameof(IsChecked)); }
+            set { SetProperty(ref _isChecked, value); }
         }
 
         public bool? IsFailed
         {
             get { return _isFailed; }
-            set { SetProperty(ref _isFailed, value, nameof(IsFailed)); }
+            set { SetProperty(ref _isFailed, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int? InterventionCheckListId
         {
             get { return _interventionCheckListId; }
-            set { SetProperty(ref _interventionCheckListId, value, nameof(InterventionCheckListId)); }
+            set { SetProperty(ref _interventionCheckListId, value); }
         }
 
         public virtual Product Product { get; set; }

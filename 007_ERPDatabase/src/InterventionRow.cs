@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A product used by an intervention, with its quantity and value.
     /// </summary>
     public class InterventionRow : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int? PurchaseContractRowId
         {
             get { return _purchaseContractRowId; }
-            set { SetProperty(ref _purchaseContractRowId, value, nameof(PurchaseContractRowId)); }
+            set { SetProperty(ref _purchaseContractRowId, value); }
         }
 
         public int? PurchaseOrderRowId
         {
             get { return _purchaseOrderRowId; }
-            set { SetProperty(ref _purchaseOrderRowId, value, nameof(PurchaseOrderRowId)); }
+            set { SetProperty(ref _purchaseOrderRowId, value); }
         }
 
         public decimal? ValuePerUnit
         {
             get { return _valuePerUnit; }
-            set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
+            set { SetProperty(ref _valuePerUnit, value); }
         }
 
         public virtual Product Product { get; set; }

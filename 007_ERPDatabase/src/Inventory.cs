@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A stock count in a deposit or location, with its reads.
     /// </summary>
     public class Inventory : BaseEntity
     {
@@ -22,67 +22,67 @@ namespace ERP.Database
         public string InventoryReads
         {
             get { return _inventoryReads; }
-            set { SetProperty(ref _inventoryReads, value, nameof(InventoryReads)); }
+            set { SetProperty(ref _inventoryReads, value); }
         }
 
         public int Status
         {
             get { return _status; }
-            set { SetProperty(ref _status, value, nameof(Status)); }
+            set { SetProperty(ref _status, value); }
         }
 
         public int? DepositLocationId
         {
             get { return _depositLocationId; }
-            set { SetProperty(ref _depositLocationId, value, nameof(DepositLocationId)); }
+            set { SetProperty(ref _depositLocationId, value); }
         }
 
         public bool IsClosed
         {
             get { return _isClosed; }
-            set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
+            set { SetProperty(ref _isClosed, value); }
         }
 
         public int? CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public DateTime DateTime
         {
             get { return _dateTime; }
-            set { SetProperty(ref _dateTime, value, nameof(DateTime)); }
+            set { SetProperty(ref _dateTime, value); }
         }
 
         public int? DepositId
         {
             get { return _depositId; }
-            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+            set { SetProperty(ref _depositId, value); }
         }
 
         public bool IsModeLoad
         {
             get { return _isModeLoad; }
-            set { SetProperty(ref _isModeLoad, value, nameof(IsModeLoad)); }
+            set { SetProperty(ref _isModeLoad, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? ProductionOrderRowId
         {
             get { return _productionOrderRowId; }
-            set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }
+            set { SetProperty(ref _productionOrderRowId, value); }
         }
 
         public int StartingUserId
         {
             get { return _startingUserId; }
-            set { SetProperty(ref _startingUserId, value, nameof(StartingUserId)); }
+            set { SetProperty(ref _startingUserId, value); }
         }
     }
 }

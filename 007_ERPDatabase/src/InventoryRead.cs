@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One pallet read during a stock count, with its quantity and SSCC.
     /// </summary>
     public class InventoryRead : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public int? PalletId
         {
             get { return _palletId; }
-            set { SetProperty(ref _palletId, value, nameof(PalletId)); }
+            set { SetProperty(ref _palletId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public string Sscc
         {
             get { return _sscc; }
-            set { SetProperty(ref _sscc, value, nameof(Sscc)); }
+            set { SetProperty(ref _sscc, value); }
         }
 
         public int Status
         {
             get { return _status; }
-            set { SetProperty(ref _status, value, nameof(Status)); }
+            set { SetProperty(ref _status, value); }
         }
 
         public int InventoryId
         {
             get { return _inventoryId; }
-            set { SetProperty(ref _inventoryId, value, nameof(InventoryId)); }
+            set { SetProperty(ref _inventoryId, value); }
         }
     }
 }

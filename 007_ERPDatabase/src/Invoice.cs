@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An invoice: customer, date, number, payment method, deadline and currency, with its rows.
     /// </summary>
     public class Invoice : BaseEntity
     {
@@ -27,61 +27,61 @@ namespace ERP.Database
         public int? CurrencyId
         {
             get { return _currencyId; }
-            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+            set { SetProperty(ref _currencyId, value); }
         }
 
         public int CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public int? DeadlineId
         {
             get { return _deadlineId; }
-            set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }
+            set { SetProperty(ref _deadlineId, value); }
         }
 
         public int? DepositId
         {
             get { return _depositId; }
-            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+            set { SetProperty(ref _depositId, value); }
         }
 
         public DateTime DocumentDate
         {
             get { return _documentDate; }
-            set { SetProperty(ref _documentDate, value, nameof(DocumentDate)); }
+            set { SetProperty(ref _documentDate, value); }
         }
 
         public string DocumentNumber
         {
             get { return _documentNumber; }
-            set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
+            set { SetProperty(ref _documentNumber, value); }
         }
 
         public DateTime ExpirationDate
         {
             get { return _expirationDate; }
-            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+            set { SetProperty(ref _expirationDate, value); }
         }
 
         public DateTime PaymentDate
         {
             get { return _paymentDate; }
-            set { SetProperty(ref _paymentDate, value, nameof(PaymentDate)); }
+            set { SetProperty(ref _paymentDate, value); }
         }
 
         public int? PaymentMethodId
         {
             get { return _paymentMethodId; }
-            set { SetProperty(ref _paymentMethodId, value, nameof(PaymentMethodId)); }
+            set { SetProperty(ref _paymentMethodId, value); }
         }
 
         public int StateId
         {
             get { return _stateId; }
-            set { SetProperty(ref _stateId, value, nameof(StateId)); }
+            set { SetProperty(ref _stateId, value); }
         }
 
         public virtual ObservableCollection<InvoiceRow> InvoiceRows { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A payment of an invoice: amount, invoice and payment dates, and whether it has been paid.
     /// </summary>
     public class InvoicePayment : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public bool HasBeenPayed
         {
             get { return _hasBeenPayed; }
-            set { SetProperty(ref _hasBeenPayed, value, nameof(HasBeenPayed)); }
+            set { SetProperty(ref _hasBeenPayed, value); }
         }
 
         public DateTime InvoiceDate
         {
             get { return _invoiceDate; }
-            set { SetProperty(ref _invoiceDate, value, nameof(InvoiceDate)); }
+            set { SetProperty(ref _invoiceDate, value); }
         }
 
         public DateTime PaymentDate
         {
             get { return _paymentDate; }
-            set { SetProperty(ref _paymentDate, value, nameof(PaymentDate)); }
+            set { SetProperty(ref _paymentDate, value); }
         }
 
         public decimal Amount
         {
             get { return _amount; }
-            set { SetProperty(ref _amount, value, nameof(Amount)); }
+            set { SetProperty(ref _amount, value); }
         }
 
         public string InvoiceNumber
         {
             get { return _invoiceNumber; }
-            set { SetProperty(ref _invoiceNumber, value, nameof(InvoiceNumber)); }
+            set { SetProperty(ref _invoiceNumber, value); }
         }
     }
 }

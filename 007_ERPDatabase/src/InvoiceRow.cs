@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One row of an invoice: product, quantity and value per unit, with its transaction row.
     /// </summary>
     public class InvoiceRow : BaseEntity
     {
@@ -25,49 +25,49 @@ namespace ERP.Database
         public int InvoiceId
         {
             get { return _invoiceId; }
-            set { SetProperty(ref _invoiceId, value, nameof(InvoiceId)); }
+            set { SetProperty(ref _invoiceId, value); }
         }
 
         public int MeasureUnitId
         {
             get { return _measureUnitId; }
-            set { SetProperty(ref _measureUnitId, value, nameof(MeasureUnitId)); }
+            set { SetProperty(ref _measureUnitId, value); }
         }
 
         public int ProductCategoryId
         {
             get { return _productCategoryId; }
-            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+            set { SetProperty(ref _productCategoryId, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int ProductTransactionRowId
         {
             get { return _productTransactionRowId; }
-            set { SetProperty(ref _productTransactionRowId, value, nameof(ProductTransactionRowId)); }
+            set { SetProperty(ref _productTransactionRowId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int RowNumber
         {
             get { return _rowNumber; }
-            set { SetProperty(ref _rowNumber, value, nameof(RowNumber)); }
+            set { SetProperty(ref _rowNumber, value); }
         }
 
         public decimal ValuePerUnit
         {
             get { return _valuePerUnit; }
-            set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
+            set { SetProperty(ref _valuePerUnit, value); }
         }
 
         public virtual ObservableCollection<OrderExpense> OrderExpenses { get; set; }

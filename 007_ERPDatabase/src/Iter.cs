@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A procedure of activities that projects follow, with its type.
     /// </summary>
     public class Iter : BaseEntity
     {
@@ -20,25 +20,25 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int? TypeId
         {
             get { return _typeId; }
-            set { SetProperty(ref _typeId, value, nameof(TypeId)); }
+            set { SetProperty(ref _typeId, value); }
         }
 
         public int? IterTypeId
         {
             get { return _iterTypeId; }
-            set { SetProperty(ref _iterTypeId, value, nameof(IterTypeId)); }
+            set { SetProperty(ref _iterTypeId, value); }
         }
 
         public virtual ObservableCollection<Activity> Activities { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The value of one field of an iter for one project.
     /// </summary>
     public class IterField : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int? IterFieldDefinitionId
         {
             get { return _iterFieldDefinitionId; }
-            set { SetProperty(ref _iterFieldDefinitionId, value, nameof(IterFieldDefinitionId)); }
+            set { SetProperty(ref _iterFieldDefinitionId, value); }
         }
 
         public int ProjectId
         {
             get { return _projectId; }
-            set { SetProperty(ref _projectId, value, nameof(ProjectId)); }
+            set { SetProperty(ref _projectId, value); }
         }
 
         public virtual IterFieldDefinition IterFieldDefinition { get; set; }

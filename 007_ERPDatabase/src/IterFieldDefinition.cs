@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A field of an iter, with its group, page and order.
     /// </summary>
     public class IterFieldDefinition : BaseEntity
     {
@@ -15,24 +15,24 @@ namespace ERP.Database
         public int IterId
         {
             get { return _iterId; }
-            set { SetProperty(ref _iterId, value, nameof(IterId)); }
+            set { SetProperty(ref _iterId, value); }
         }
 
         public int Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
         public string Group
         {
             get { return _group; }
-            set { SetProperty(ref _group, value, nameof(Group)); }
+            set { SetProperty(ref _group, value); }
         }
 
         public string Page
         {
             get { return _page; }
-            set { SetProperty(ref _page, value, nameof(Page)); }
+            set { SetProperty(ref _page, value); }
         }
 
     }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A type of iter, tied to a table.
     /// </summary>
     public class IterType : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int? TableId
         {
             get { return _tableId; }
-            set { SetProperty(ref _tableId, value, nameof(TableId)); }
+            set { SetProperty(ref _tableId, value); }
         }
 
         public virtual Table Table { get; set; }

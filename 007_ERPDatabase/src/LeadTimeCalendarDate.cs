@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A date of the lead time calendar, and whether it is a holiday.
     /// </summary>
     public class LeadTimeCalendarDate : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public DateTime Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public bool IsHoliday
         {
             get { return _isHoliday; }
-            set { SetProperty(ref _isHoliday, value, nameof(IsHoliday)); }
+            set { SetProperty(ref _isHoliday, value); }
         }
     }
 }

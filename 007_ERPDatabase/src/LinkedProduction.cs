@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a bill of materials to another one produced with it, at a ratio.
     /// </summary>
     public class LinkedProduction : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int? BomId
         {
             get { return _bomId; }
-            set { SetProperty(ref _bomId, value, nameof(BomId)); }
+            set { SetProperty(ref _bomId, value); }
         }
 
         public int LinkedBomId
         {
             get { return _linkedBomId; }
-            set { SetProperty(ref _linkedBomId, value, nameof(LinkedBomId)); }
+            set { SetProperty(ref _linkedBomId, value); }
         }
 
         public decimal Ratio
         {
             get { return _ratio; }
-            set { SetProperty(ref _ratio, value, nameof(Ratio)); }
+            set { SetProperty(ref _ratio, value); }
         }
 
         public virtual Bom Bom { get; set; }

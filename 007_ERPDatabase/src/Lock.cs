@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A lock held by a session on one record of a table.
     /// </summary>
     public class Lock : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public int TableId
         {
             get { return _tableId; }
-            set { SetProperty(ref _tableId, value, nameof(TableId)); }
+            set { SetProperty(ref _tableId, value); }
         }
 
         public int TableRecordId
         {
             get { return _tableRecordId; }
-            set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
+            set { SetProperty(ref _tableRecordId, value); }
         }
 
         public int SessionId
         {
             get { return _sessionId; }
-            set { SetProperty(ref _sessionId, value, nameof(SessionId)); }
+            set { SetProperty(ref _sessionId, value); }
         }
 
         public int Pid
         {
             get { return _pid; }
-            set { SetProperty(ref _pid, value, nameof(Pid)); }
+            set { SetProperty(ref _pid, value); }
         }
 
         public virtual Session Session { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A logged action of a session on a part of the program.
     /// </summary>
     public class Log : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int? ApplicationFunctionalityActionId
         {
             get { return _applicationFunctionalityActionId; }
-            set { SetProperty(ref _applicationFunctionalityActionId, value, nameof(ApplicationFunctionalityActionId)); }
+            set { SetProperty(ref _applicationFunctionalityActionId, value); }
         }
 
         public int? SessionId
         {
             get { return _sessionId; }
-            set { SetProperty(ref _sessionId, value, nameof(SessionId)); }
+            set { SetProperty(ref _sessionId, value); }
         }
 
         public int? TableApplicationFunctionalityId
         {
             get { return _tableApplicationFunctionalityId; }
-            set { SetProperty(ref _tableApplicationFunctionalityId, value, nameof(TableApplicationFunctionalityId)); }
+            set { SetProperty(ref _tableApplicationFunctionalityId, value); }
         }
 
         public virtual ApplicationFunctionalityAction ApplicationFunctionalityAction { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The waste percentage of a machine up to a lot quantity.
     /// </summary>
     public class LotMachineWaste : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public decimal WastePercent
         {
             get { return _wastePercent; }
-            set { SetProperty(ref _wastePercent, value, nameof(WastePercent)); }
+            set { SetProperty(ref _wastePercent, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A production machine: capacities, printing and cutting units, lead time, costs, flutes and sections.
     /// </summary>
     public class Machine : BaseEntity
     {
@@ -61,223 +61,223 @@ namespace ERP.Database
         public bool AreRibbonsSupported
         {
             get { return _areRibbonsSupported; }
-            set { SetProperty(ref _areRibbonsSupported, value, nameof(AreRibbonsSupported)); }
+            set { SetProperty(ref _areRibbonsSupported, value); }
         }
 
         public int? BusinessUnitId
         {
             get { return _businessUnitId; }
-            set { SetProperty(ref _businessUnitId, value, nameof(BusinessUnitId)); }
+            set { SetProperty(ref _businessUnitId, value); }
         }
 
         public bool? CanInfeederRotate
         {
             get { return _canInfeederRotate; }
-            set { SetProperty(ref _canInfeederRotate, value, nameof(CanInfeederRotate)); }
+            set { SetProperty(ref _canInfeederRotate, value); }
         }
 
         public bool CanLaminate
         {
             get { return _canLaminate; }
-            set { SetProperty(ref _canLaminate, value, nameof(CanLaminate)); }
+            set { SetProperty(ref _canLaminate, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public int? CuttingModeId
         {
             get { return _cuttingModeId; }
-            set { SetProperty(ref _cuttingModeId, value, nameof(CuttingModeId)); }
+            set { SetProperty(ref _cuttingModeId, value); }
         }
 
         public int? StandTypeId
         {
             get { return _standTypeId; }
-            set { SetProperty(ref _standTypeId, value, nameof(StandTypeId)); }
+            set { SetProperty(ref _standTypeId, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public decimal EstimatesWastePercent
         {
             get { return _estimatesWastePercent; }
-            set { SetProperty(ref _estimatesWastePercent, value, nameof(EstimatesWastePercent)); }
+            set { SetProperty(ref _estimatesWastePercent, value); }
         }
 
         public DateTime? FirstFreeDate
         {
             get { return _firstFreeDate; }
-            set { SetProperty(ref _firstFreeDate, value, nameof(FirstFreeDate)); }
+            set { SetProperty(ref _firstFreeDate, value); }
         }
 
         public decimal? InkQuantity
         {
             get { return _inkQuantity; }
-            set { SetProperty(ref _inkQuantity, value, nameof(InkQuantity)); }
+            set { SetProperty(ref _inkQuantity, value); }
         }
 
         public bool IsActive
         {
             get { return _isActive; }
-            set { SetProperty(ref _isActive, value, nameof(IsActive)); }
+            set { SetProperty(ref _isActive, value); }
         }
 
         public int LeadTime
         {
             get { return _leadTime; }
-            set { SetProperty(ref _leadTime, value, nameof(LeadTime)); }
+            set { SetProperty(ref _leadTime, value); }
         }
 
         public int MachineGroupId
         {
             get { return _machineGroupId; }
-            set { SetProperty(ref _machineGroupId, value, nameof(MachineGroupId)); }
+            set { SetProperty(ref _machineGroupId, value); }
         }
 
         public int? MachineGroupIdComboBoxItemId
         {
             get { return _machineGroupIdComboBoxItemId; }
-            set { SetProperty(ref _machineGroupIdComboBoxItemId, value, nameof(MachineGroupIdComboBoxItemId)); }
+            set { SetProperty(ref _machineGroupIdComboBoxItemId, value); }
         }
 
         public decimal? MinimumProductionTime
         {
             get { return _minimumProductionTime; }
-            set { SetProperty(ref _minimumProductionTime, value, nameof(MinimumProductionTime)); }
+            set { SetProperty(ref _minimumProductionTime, value); }
         }
 
         public decimal? PaintQuantity
         {
             get { return _paintQuantity; }
-            set { SetProperty(ref _paintQuantity, value, nameof(PaintQuantity)); }
+            set { SetProperty(ref _paintQuantity, value); }
         }
 
         public int? PaintingUnits
         {
             get { return _paintingUnits; }
-            set { SetProperty(ref _paintingUnits, value, nameof(PaintingUnits)); }
+            set { SetProperty(ref _paintingUnits, value); }
         }
 
         public int PrintingMode
         {
             get { return _printingMode; }
-            set { SetProperty(ref _printingMode, value, nameof(PrintingMode)); }
+            set { SetProperty(ref _printingMode, value); }
         }
 
         public int? PrintingPlateProductId
         {
             get { return _printingPlateProductId; }
-            set { SetProperty(ref _printingPlateProductId, value, nameof(PrintingPlateProductId)); }
+            set { SetProperty(ref _printingPlateProductId, value); }
         }
 
         public int? PrintingUnits
         {
             get { return _printingUnits; }
-            set { SetProperty(ref _printingUnits, value, nameof(PrintingUnits)); }
+            set { SetProperty(ref _printingUnits, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public decimal RequirementsWastePercent
         {
             get { return _requirementsWastePercent; }
-            set { SetProperty(ref _requirementsWastePercent, value, nameof(RequirementsWastePercent)); }
+            set { SetProperty(ref _requirementsWastePercent, value); }
         }
 
         public DateTime? SecondFreeDate
         {
             get { return _secondFreeDate; }
-            set { SetProperty(ref _secondFreeDate, value, nameof(SecondFreeDate)); }
+            set { SetProperty(ref _secondFreeDate, value); }
         }
 
         public decimal SetUpTime
         {
             get { return _setUpTime; }
-            set { SetProperty(ref _setUpTime, value, nameof(SetUpTime)); }
+            set { SetProperty(ref _setUpTime, value); }
         }
 
         public decimal? Speed
         {
             get { return _speed; }
-            set { SetProperty(ref _speed, value, nameof(Speed)); }
+            set { SetProperty(ref _speed, value); }
         }
 
         public int SpeedMeasureUnitId
         {
             get { return _speedMeasureUnitId; }
-            set { SetProperty(ref _speedMeasureUnitId, value, nameof(SpeedMeasureUnitId)); }
+            set { SetProperty(ref _speedMeasureUnitId, value); }
         }
 
         public bool IsToolMandatory
         {
             get { return _isToolMandatory; }
-            set { SetProperty(ref _isToolMandatory, value, nameof(IsToolMandatory)); }
+            set { SetProperty(ref _isToolMandatory, value); }
         }
 
         public int? SupplierId
         {
             get { return _supplierId; }
-            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+            set { SetProperty(ref _supplierId, value); }
         }
 
         public decimal? EstimatesWaste
         {
             get { return _estimatesWaste; }
-            set { SetProperty(ref _estimatesWaste, value, nameof(EstimatesWaste)); }
+            set { SetProperty(ref _estimatesWaste, value); }
         }
 
         public int? GluingUnits
         {
             get { return _gluingUnits; }
-            set { SetProperty(ref _gluingUnits, value, nameof(GluingUnits)); }
+            set { SetProperty(ref _gluingUnits, value); }
         }
 
         public bool SkipFeed
         {
             get { return _skipFeed; }
-            set { SetProperty(ref _skipFeed, value, nameof(SkipFeed)); }
+            set { SetProperty(ref _skipFeed, value); }
         }
 
         public string AlternativeCode
         {
             get { return _alternativeCode; }
-            set { SetProperty(ref _alternativeCode, value, nameof(AlternativeCode)); }
+            set { SetProperty(ref _alternativeCode, value); }
         }
 
         public int? Workers
         {
             get { return _workers; }
-            set { SetProperty(ref _workers, value, nameof(Workers)); }
+            set { SetProperty(ref _workers, value); }
         }
 
         public double? HourEfficiency
         {
             get { return _hourEfficiency; }
-            set { SetProperty(ref _hourEfficiency, value, nameof(HourEfficiency)); }
+            set { SetProperty(ref _hourEfficiency, value); }
         }
 
         public int? PlannedBufferTime
         {
             get { return _plannedBufferTime; }
-            set { SetProperty(ref _plannedBufferTime, value, nameof(PlannedBufferTime)); }
+            set { SetProperty(ref _plannedBufferTime, value); }
         }
 
         public int? Bufer
         {
             get { return _bufer; }
-            set { SetProperty(ref _bufer, value, nameof(Bufer)); }
+            set { SetProperty(ref _bufer, value); }
         }
 
         public virtual BusinessUnit BusinessUnit { get; set; }

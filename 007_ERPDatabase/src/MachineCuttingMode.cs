@@ -1,7 +1,7 @@
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity: a way a machine cuts, known by its code, with the columns its callers use.
+    /// A way a machine cuts, known by its code.
     /// </summary>
     public class MachineCuttingMode : BaseEntity
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The sheet sizes a machine processing accepts, with warning and blocking limits.
     /// </summary>
     public class MachineMeasure : BaseEntity
     {
@@ -21,61 +21,61 @@ namespace ERP.Database
         public decimal BlockingMaxSheetLength
         {
             get { return _blockingMaxSheetLength; }
-            set { SetProperty(ref _blockingMaxSheetLength, value, nameof(BlockingMaxSheetLength)); }
+            set { SetProperty(ref _blockingMaxSheetLength, value); }
         }
 
         public decimal BlockingMaxSheetWidth
         {
             get { return _blockingMaxSheetWidth; }
-            set { SetProperty(ref _blockingMaxSheetWidth, value, nameof(BlockingMaxSheetWidth)); }
+            set { SetProperty(ref _blockingMaxSheetWidth, value); }
         }
 
         public decimal BlockingMinSheetLength
         {
             get { return _blockingMinSheetLength; }
-            set { SetProperty(ref _blockingMinSheetLength, value, nameof(BlockingMinSheetLength)); }
+            set { SetProperty(ref _blockingMinSheetLength, value); }
         }
 
         public decimal BlockingMinSheetWidth
         {
             get { return _blockingMinSheetWidth; }
-            set { SetProperty(ref _blockingMinSheetWidth, value, nameof(BlockingMinSheetWidth)); }
+            set { SetProperty(ref _blockingMinSheetWidth, value); }
         }
 
         public int MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public decimal WarningMaxSheetLength
         {
             get { return _warningMaxSheetLength; }
-            set { SetProperty(ref _warningMaxSheetLength, value, nameof(WarningMaxSheetLength)); }
+            set { SetProperty(ref _warningMaxSheetLength, value); }
         }
 
         public decimal WarningMaxSheetWidth
         {
             get { return _warningMaxSheetWidth; }
-            set { SetProperty(ref _warningMaxSheetWidth, value, nameof(WarningMaxSheetWidth)); }
+            set { SetProperty(ref _warningMaxSheetWidth, value); }
         }
 
         public decimal WarningMinSheetLength
         {
             get { return _warningMinSheetLength; }
-            set { SetProperty(ref _warningMinSheetLength, value, nameof(WarningMinSheetLength)); }
+            set { SetProperty(ref _warningMinSheetLength, value); }
         }
 
         public decimal WarningMinSheetWidth
         {
             get { return _warningMinSheetWidth; }
-            set { SetProperty(ref _warningMinSheetWidth, value, nameof(WarningMinSheetWidth)); }
+            set { SetProperty(ref _warningMinSheetWidth, value); }
         }
 
         public int? MachineProcessingId
         {
             get { return _machineProcessingId; }
-            set { SetProperty(ref _machineProcessingId, value, nameof(MachineProcessingId)); }
+            set { SetProperty(ref _machineProcessingId, value); }
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A processing a machine does, with its sheet size limits.
     /// </summary>
     public class MachineProcessing : BaseEntity
     {
@@ -20,19 +20,19 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public virtual ObservableCollection<MachineMeasure> MachineMeasure { get; set; }

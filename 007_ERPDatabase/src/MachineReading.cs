@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A reading of a value for a product at a date.
     /// </summary>
     public class MachineReading : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public DateTime Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int Value
         {
             get { return _value; }
-            set { SetProperty(ref _value, value, nameof(Value)); }
+            set { SetProperty(ref _value, value); }
         }
 
         public virtual Product Product { get; set; }

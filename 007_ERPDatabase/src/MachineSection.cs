@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A section of a machine in a tree of sections.
     /// </summary>
     public class MachineSection : BaseEntity
     {
@@ -20,19 +20,19 @@ namespace ERP.Database
         public int? FatherMachineSectionId
         {
             get { return _fatherMachineSectionId; }
-            set { SetProperty(ref _fatherMachineSectionId, value, nameof(FatherMachineSectionId)); }
+            set { SetProperty(ref _fatherMachineSectionId, value); }
         }
 
         public int? MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public virtual MachineSection FatherMachineSection { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A kind of material: its product type and whether it is a work in progress, a component or a service.
     /// </summary>
     public class Material : BaseEntity
     {
@@ -24,43 +24,43 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public bool IsWipMaterial
         {
             get { return _isWipMaterial; }
-            set { SetProperty(ref _isWipMaterial, value, nameof(IsWipMaterial)); }
+            set { SetProperty(ref _isWipMaterial, value); }
         }
 
         public int ProductTypeId
         {
             get { return _productTypeId; }
-            set { SetProperty(ref _productTypeId, value, nameof(ProductTypeId)); }
+            set { SetProperty(ref _productTypeId, value); }
         }
 
         public int? ProductTypeIdComboBoxItemId
         {
             get { return _productTypeIdComboBoxItemId; }
-            set { SetProperty(ref _productTypeIdComboBoxItemId, value, nameof(ProductTypeIdComboBoxItemId)); }
+            set { SetProperty(ref _productTypeIdComboBoxItemId, value); }
         }
 
         public bool IsComponent
         {
             get { return _isComponent; }
-            set { SetProperty(ref _isComponent, value, nameof(IsComponent)); }
+            set { SetProperty(ref _isComponent, value); }
         }
 
         public bool IsService
         {
             get { return _isService; }
-            set { SetProperty(ref _isService, value, nameof(IsService)); }
+            set { SetProperty(ref _isService, value); }
         }
 
         public virtual ComboBoxItem ProductTypeIdComboBoxItem { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A measure unit with its code, type and whether sheet orders may use it.
     /// </summary>
     public class MeasureUnit : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public string ExternalCode
         {
             get { return _externalCode; }
-            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+            set { SetProperty(ref _externalCode, value); }
         }
 
         public bool IsAvailableOnSheetsOrders
         {
             get { return _isAvailableOnSheetsOrders; }
-            set { SetProperty(ref _isAvailableOnSheetsOrders, value, nameof(IsAvailableOnSheetsOrders)); }
+            set { SetProperty(ref _isAvailableOnSheetsOrders, value); }
         }
 
         public int Type
         {
             get { return _type; }
-            set { SetProperty(ref _type, value, nameof(Type)); }
+            set { SetProperty(ref _type, value); }
         }
 
         /// <summary>

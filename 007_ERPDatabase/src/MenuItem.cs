@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An item of a menu: its name, order and the screens it opens for each kind of user.
     /// </summary>
     public class MenuItem : BaseEntity
     {
@@ -21,61 +21,61 @@ namespace ERP.Database
         public int? MainMenuItemId
         {
             get { return _mainMenuItemId; }
-            set { SetProperty(ref _mainMenuItemId, value, nameof(MainMenuItemId)); }
+            set { SetProperty(ref _mainMenuItemId, value); }
         }
 
         public int? MenuId
         {
             get { return _menuId; }
-            set { SetProperty(ref _menuId, value, nameof(MenuId)); }
+            set { SetProperty(ref _menuId, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public string NameResourceKey
         {
             get { return _nameResourceKey; }
-            set { SetProperty(ref _nameResourceKey, value, nameof(NameResourceKey)); }
+            set { SetProperty(ref _nameResourceKey, value); }
         }
 
         public string Options
         {
             get { return _options; }
-            set { SetProperty(ref _options, value, nameof(Options)); }
+            set { SetProperty(ref _options, value); }
         }
 
         public int SortIndex
         {
             get { return _sortIndex; }
-            set { SetProperty(ref _sortIndex, value, nameof(SortIndex)); }
+            set { SetProperty(ref _sortIndex, value); }
         }
 
         public string UserControlFullName
         {
             get { return _userControlFullName; }
-            set { SetProperty(ref _userControlFullName, value, nameof(UserControlFullName)); }
+            set { SetProperty(ref _userControlFullName, value); }
         }
 
         public string CommercialUserControlFullName
         {
             get { return _commercialUserControlFullName; }
-            set { SetProperty(ref _commercialUserControlFullName, value, nameof(CommercialUserControlFullName)); }
+            set { SetProperty(ref _commercialUserControlFullName, value); }
         }
 
         public string CustomerUserControlFullName
         {
             get { return _customerUserControlFullName; }
-            set { SetProperty(ref _customerUserControlFullName, value, nameof(CustomerUserControlFullName)); }
+            set { SetProperty(ref _customerUserControlFullName, value); }
         }
 
         public string SalesAgentUserControlFullName
         {
             get { return _salesAgentUserControlFullName; }
-            set { SetProperty(ref _salesAgentUserControlFullName, value, nameof(SalesAgentUserControlFullName)); }
+            set { SetProperty(ref _salesAgentUserControlFullName, value); }
         }
 
         public virtual MenuItem MainMenuItem { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a menu item to a table's part of the program.
     /// </summary>
     public class MenuItemTableApplicationFunctionality : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int? MenuItemId
         {
             get { return _menuItemId; }
-            set { SetProperty(ref _menuItemId, value, nameof(MenuItemId)); }
+            set { SetProperty(ref _menuItemId, value); }
         }
 
         public int? TableApplicationFunctionalityId
         {
             get { return _tableApplicationFunctionalityId; }
-            set { SetProperty(ref _tableApplicationFunctionalityId, value, nameof(TableApplicationFunctionalityId)); }
+            set { SetProperty(ref _tableApplicationFunctionalityId, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The stock value of a product in a deposit for one month: quantities in and out, values and valuation mode.
     /// </summary>
     public class MonthlyValue : BaseEntity
     {
@@ -29,73 +29,73 @@ namespace ERP.Database
         public string DepositCode
         {
             get { return _depositCode; }
-            set { SetProperty(ref _depositCode, value, nameof(DepositCode)); }
+            set { SetProperty(ref _depositCode, value); }
         }
 
         public string DepositDescription
         {
             get { return _depositDescription; }
-            set { SetProperty(ref _depositDescription, value, nameof(DepositDescription)); }
+            set { SetProperty(ref _depositDescription, value); }
         }
 
         public int? DepositId
         {
             get { return _depositId; }
-            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+            set { SetProperty(ref _depositId, value); }
         }
 
         public int Month
         {
             get { return _month; }
-            set { SetProperty(ref _month, value, nameof(Month)); }
+            set { SetProperty(ref _month, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public decimal? Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public decimal StartingLoadQuantity
         {
             get { return _startingLoadQuantity; }
-            set { SetProperty(ref _startingLoadQuantity, value, nameof(StartingLoadQuantity)); }
+            set { SetProperty(ref _startingLoadQuantity, value); }
         }
 
         public decimal StartingLoadValue
         {
             get { return _startingLoadValue; }
-            set { SetProperty(ref _startingLoadValue, value, nameof(StartingLoadValue)); }
+            set { SetProperty(ref _startingLoadValue, value); }
         }
 
         public string Status
         {
             get { return _status; }
-            set { SetProperty(ref _status, value, nameof(Status)); }
+            set { SetProperty(ref _status, value); }
         }
 
         public decimal UnitValue
         {
             get { return _unitValue; }
-            set { SetProperty(ref _unitValue, value, nameof(UnitValue)); }
+            set { SetProperty(ref _unitValue, value); }
         }
 
         public decimal? Value
         {
             get { return _value; }
-            set { SetProperty(ref _value, value, nameof(Value)); }
+            set { SetProperty(ref _value, value); }
         }
 
         public decimal? ValuePerUnit
         {
             get { return _valuePerUnit; }
-            set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
+            set { SetProperty(ref _valuePerUnit, value); }
         }
 
         /// <summary>
@@ -104,37 +104,37 @@ namespace ERP.Database
         public int? ValuationMode
         {
             get { return _valuationMode; }
-            set { SetProperty(ref _valuationMode, value, nameof(ValuationMode)); }
+            set { SetProperty(ref _valuationMode, value); }
         }
 
         public int Year
         {
             get { return _year; }
-            set { SetProperty(ref _year, value, nameof(Year)); }
+            set { SetProperty(ref _year, value); }
         }
 
         public int MainQuantity
         {
             get { return _mainQuantity; }
-            set { SetProperty(ref _mainQuantity, value, nameof(MainQuantity)); }
+            set { SetProperty(ref _mainQuantity, value); }
         }
 
         public decimal? QuantityOut
         {
             get { return _quantityOut; }
-            set { SetProperty(ref _quantityOut, value, nameof(QuantityOut)); }
+            set { SetProperty(ref _quantityOut, value); }
         }
 
         public ValueCalculationMethod Method
         {
             get { return _method; }
-            set { SetProperty(ref _method, value, nameof(Method)); }
+            set { SetProperty(ref _method, value); }
         }
 
         public decimal? QuantityIn
         {
             get { return _quantityIn; }
-            set { SetProperty(ref _quantityIn, value, nameof(QuantityIn)); }
+            set { SetProperty(ref _quantityIn, value); }
         }
 
         public virtual Product Product { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A bill of materials of several parts: product, customer, packing and its components and assemblies.
     /// </summary>
     public class MultiBom : BaseEntity
     {
@@ -40,133 +40,133 @@ namespace ERP.Database
         public int AssemblyType
         {
             get { return _assemblyType; }
-            set { SetProperty(ref _assemblyType, value, nameof(AssemblyType)); }
+            set { SetProperty(ref _assemblyType, value); }
         }
 
         public int BomStatusId
         {
             get { return _bomStatusId; }
-            set { SetProperty(ref _bomStatusId, value, nameof(BomStatusId)); }
+            set { SetProperty(ref _bomStatusId, value); }
         }
 
         public int? BundlesPerLayer
         {
             get { return _bundlesPerLayer; }
-            set { SetProperty(ref _bundlesPerLayer, value, nameof(BundlesPerLayer)); }
+            set { SetProperty(ref _bundlesPerLayer, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public int? ConaiId
         {
             get { return _conaiId; }
-            set { SetProperty(ref _conaiId, value, nameof(ConaiId)); }
+            set { SetProperty(ref _conaiId, value); }
         }
 
         public decimal ConaiWeight
         {
             get { return _conaiWeight; }
-            set { SetProperty(ref _conaiWeight, value, nameof(ConaiWeight)); }
+            set { SetProperty(ref _conaiWeight, value); }
         }
 
         public int CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public bool IsPalletStrapped
         {
             get { return _isPalletStrapped; }
-            set { SetProperty(ref _isPalletStrapped, value, nameof(IsPalletStrapped)); }
+            set { SetProperty(ref _isPalletStrapped, value); }
         }
 
         public bool IsPalletWrapped
         {
             get { return _isPalletWrapped; }
-            set { SetProperty(ref _isPalletWrapped, value, nameof(IsPalletWrapped)); }
+            set { SetProperty(ref _isPalletWrapped, value); }
         }
 
         public int? LayersPerPallet
         {
             get { return _layersPerPallet; }
-            set { SetProperty(ref _layersPerPallet, value, nameof(LayersPerPallet)); }
+            set { SetProperty(ref _layersPerPallet, value); }
         }
 
         public decimal PalletOverallHeight
         {
             get { return _palletOverallHeight; }
-            set { SetProperty(ref _palletOverallHeight, value, nameof(PalletOverallHeight)); }
+            set { SetProperty(ref _palletOverallHeight, value); }
         }
 
         public int PalletOverallLength
         {
             get { return _palletOverallLength; }
-            set { SetProperty(ref _palletOverallLength, value, nameof(PalletOverallLength)); }
+            set { SetProperty(ref _palletOverallLength, value); }
         }
 
         public int PalletOverallWidth
         {
             get { return _palletOverallWidth; }
-            set { SetProperty(ref _palletOverallWidth, value, nameof(PalletOverallWidth)); }
+            set { SetProperty(ref _palletOverallWidth, value); }
         }
 
         public string PalletSchema
         {
             get { return _palletSchema; }
-            set { SetProperty(ref _palletSchema, value, nameof(PalletSchema)); }
+            set { SetProperty(ref _palletSchema, value); }
         }
 
         public int? PalletTypeId
         {
             get { return _palletTypeId; }
-            set { SetProperty(ref _palletTypeId, value, nameof(PalletTypeId)); }
+            set { SetProperty(ref _palletTypeId, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? QuantityPerBundle
         {
             get { return _quantityPerBundle; }
-            set { SetProperty(ref _quantityPerBundle, value, nameof(QuantityPerBundle)); }
+            set { SetProperty(ref _quantityPerBundle, value); }
         }
 
         public int? QuantityPerPallet
         {
             get { return _quantityPerPallet; }
-            set { SetProperty(ref _quantityPerPallet, value, nameof(QuantityPerPallet)); }
+            set { SetProperty(ref _quantityPerPallet, value); }
         }
 
         public int? StrappingTypeId
         {
             get { return _strappingTypeId; }
-            set { SetProperty(ref _strappingTypeId, value, nameof(StrappingTypeId)); }
+            set { SetProperty(ref _strappingTypeId, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public int? VerticalBundlesPerPallet
         {
             get { return _verticalBundlesPerPallet; }
-            set { SetProperty(ref _verticalBundlesPerPallet, value, nameof(VerticalBundlesPerPallet)); }
+            set { SetProperty(ref _verticalBundlesPerPallet, value); }
         }
 
         public int? WrappingTypeId
         {
             get { return _wrappingTypeId; }
-            set { SetProperty(ref _wrappingTypeId, value, nameof(WrappingTypeId)); }
+            set { SetProperty(ref _wrappingTypeId, value); }
         }
 
         public virtual ObservableCollection<MultiBomComponent> MultiBomComponents { get; set; }

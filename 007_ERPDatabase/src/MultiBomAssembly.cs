@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An assembly step of a multi-part bill of materials, with its machine or subcontractor work and rows.
     /// </summary>
     public class MultiBomAssembly : BaseEntity
     {
@@ -24,43 +24,43 @@ namespace ERP.Database
         public int? BomId
         {
             get { return _bomId; }
-            set { SetProperty(ref _bomId, value, nameof(BomId)); }
+            set { SetProperty(ref _bomId, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public int? SubcontractorWorkId
         {
             get { return _subcontractorWorkId; }
-            set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
+            set { SetProperty(ref _subcontractorWorkId, value); }
         }
 
         public int? MultiBomId
         {
             get { return _multiBomId; }
-            set { SetProperty(ref _multiBomId, value, nameof(MultiBomId)); }
+            set { SetProperty(ref _multiBomId, value); }
         }
 
         public decimal Ratio
         {
             get { return _ratio; }
-            set { SetProperty(ref _ratio, value, nameof(Ratio)); }
+            set { SetProperty(ref _ratio, value); }
         }
 
         public int OldId
         {
             get { return _oldId; }
-            set { SetProperty(ref _oldId, value, nameof(OldId)); }
+            set { SetProperty(ref _oldId, value); }
         }
 
         public virtual Bom Bom { get; set; }

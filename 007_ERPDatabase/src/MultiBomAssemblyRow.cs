@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A product used by an assembly step of a multi-part bill of materials, at a ratio.
     /// </summary>
     public class MultiBomAssemblyRow : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int MultiBomAssemblyId
         {
             get { return _multiBomAssemblyId; }
-            set { SetProperty(ref _multiBomAssemblyId, value, nameof(MultiBomAssemblyId)); }
+            set { SetProperty(ref _multiBomAssemblyId, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public decimal Ratio
         {
             get { return _ratio; }
-            set { SetProperty(ref _ratio, value, nameof(Ratio)); }
+            set { SetProperty(ref _ratio, value); }
         }
 
         public virtual Product Product { get; set; }

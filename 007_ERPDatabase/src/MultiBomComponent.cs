@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A component of a multi-part bill of materials: its bill, product and ratio.
     /// </summary>
     public class MultiBomComponent : BaseEntity
     {
@@ -18,43 +18,43 @@ namespace ERP.Database
         public int BomId
         {
             get { return _bomId; }
-            set { SetProperty(ref _bomId, value, nameof(BomId)); }
+            set { SetProperty(ref _bomId, value); }
         }
 
         public int? MultiBomId
         {
             get { return _multiBomId; }
-            set { SetProperty(ref _multiBomId, value, nameof(MultiBomId)); }
+            set { SetProperty(ref _multiBomId, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public decimal Ratio
         {
             get { return _ratio; }
-            set { SetProperty(ref _ratio, value, nameof(Ratio)); }
+            set { SetProperty(ref _ratio, value); }
         }
 
         public bool ShouldProduce
         {
             get { return _shouldProduce; }
-            set { SetProperty(ref _shouldProduce, value, nameof(ShouldProduce)); }
+            set { SetProperty(ref _shouldProduce, value); }
         }
 
         public int JobNumber
         {
             get { return _jobNumber; }
-            set { SetProperty(ref _jobNumber, value, nameof(JobNumber)); }
+            set { SetProperty(ref _jobNumber, value); }
         }
 
         public MultiBomComponentType Type
         {
             get { return _type; }
-            set { SetProperty(ref _type, value, nameof(Type)); }
+            set { SetProperty(ref _type, value); }
         }
 
         public virtual Bom Bom { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A use of notes on an entity, and where notes of that use are shown.
     /// </summary>
     public class NoteUsage : BaseEntity
     {
@@ -29,73 +29,73 @@ namespace ERP.Database
         public string EntityName
         {
             get { return _entityName; }
-            set { SetProperty(ref _entityName, value, nameof(EntityName)); }
+            set { SetProperty(ref _entityName, value); }
         }
 
         public bool IsPrintable
         {
             get { return _isPrintable; }
-            set { SetProperty(ref _isPrintable, value, nameof(IsPrintable)); }
+            set { SetProperty(ref _isPrintable, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public bool ShowInConversionScheduling
         {
             get { return _showInConversionScheduling; }
-            set { SetProperty(ref _showInConversionScheduling, value, nameof(ShowInConversionScheduling)); }
+            set { SetProperty(ref _showInConversionScheduling, value); }
         }
 
         public bool ShowInConversionTerminal
         {
             get { return _showInConversionTerminal; }
-            set { SetProperty(ref _showInConversionTerminal, value, nameof(ShowInConversionTerminal)); }
+            set { SetProperty(ref _showInConversionTerminal, value); }
         }
 
         public bool ShowInCorrugatorScheduling
         {
             get { return _showInCorrugatorScheduling; }
-            set { SetProperty(ref _showInCorrugatorScheduling, value, nameof(ShowInCorrugatorScheduling)); }
+            set { SetProperty(ref _showInCorrugatorScheduling, value); }
         }
 
         public bool ShowInCorrugatorTerminal
         {
             get { return _showInCorrugatorTerminal; }
-            set { SetProperty(ref _showInCorrugatorTerminal, value, nameof(ShowInCorrugatorTerminal)); }
+            set { SetProperty(ref _showInCorrugatorTerminal, value); }
         }
 
         public bool ShowInMaterialPreparation
         {
             get { return _showInMaterialPreparation; }
-            set { SetProperty(ref _showInMaterialPreparation, value, nameof(ShowInMaterialPreparation)); }
+            set { SetProperty(ref _showInMaterialPreparation, value); }
         }
 
         public bool ShowInShippingScheduling
         {
             get { return _showInShippingScheduling; }
-            set { SetProperty(ref _showInShippingScheduling, value, nameof(ShowInShippingScheduling)); }
+            set { SetProperty(ref _showInShippingScheduling, value); }
         }
 
         public bool ShowOnPalletLabel
         {
             get { return _showOnPalletLabel; }
-            set { SetProperty(ref _showOnPalletLabel, value, nameof(ShowOnPalletLabel)); }
+            set { SetProperty(ref _showOnPalletLabel, value); }
         }
 
         public bool IsLog
         {
             get { return _isLog; }
-            set { SetProperty(ref _isLog, value, nameof(IsLog)); }
+            set { SetProperty(ref _isLog, value); }
         }
 
         public bool ShouldShowPopup
         {
             get { return _shouldShowPopup; }
-            set { SetProperty(ref _shouldShowPopup, value, nameof(ShouldShowPopup)); }
+            set { SetProperty(ref _shouldShowPopup, value); }
         }
 
         public virtual ObservableCollection<NoteUsageLinkingRule> NoteUsageLinkingRules { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Names an entity whose notes of a use are shown linked to another record, and whom it notifies.
     /// </summary>
     public class NoteUsageLinkingRule : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public string LinkedEntityName
         {
             get { return _linkedEntityName; }
-            set { SetProperty(ref _linkedEntityName, value, nameof(LinkedEntityName)); }
+            set { SetProperty(ref _linkedEntityName, value); }
         }
 
         public int NoteUsageId
         {
             get { return _noteUsageId; }
-            set { SetProperty(ref _noteUsageId, value, nameof(NoteUsageId)); }
+            set { SetProperty(ref _noteUsageId, value); }
         }
 
         public int NotificationType
         {
             get { return _notificationType; }
-            set { SetProperty(ref _notificationType, value, nameof(NotificationType)); }
+            set { SetProperty(ref _notificationType, value); }
         }
 
         public bool ShouldNotify
         {
             get { return _shouldNotify; }
-            set { SetProperty(ref _shouldNotify, value, nameof(ShouldNotify)); }
+            set { SetProperty(ref _shouldNotify, value); }
         }
 
         public virtual NoteUsage NoteUsage { get; set; }

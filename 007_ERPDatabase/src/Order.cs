@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An order: customer, date, number, confirmation and type, with its sales and production order rows.
     /// </summary>
     public class Order : BaseEntity
     {
@@ -39,121 +39,121 @@ namespace ERP.Database
         public string ConfirmationNumber
         {
             get { return _confirmationNumber; }
-            set { SetProperty(ref _confirmationNumber, value, nameof(ConfirmationNumber)); }
+            set { SetProperty(ref _confirmationNumber, value); }
         }
 
         public DateTime? ConfirmationPrintDateTime
         {
             get { return _confirmationPrintDateTime; }
-            set { SetProperty(ref _confirmationPrintDateTime, value, nameof(ConfirmationPrintDateTime)); }
+            set { SetProperty(ref _confirmationPrintDateTime, value); }
         }
 
         public int CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public string CustomerReference
         {
             get { return _customerReference; }
-            set { SetProperty(ref _customerReference, value, nameof(CustomerReference)); }
+            set { SetProperty(ref _customerReference, value); }
         }
 
         public DateTime? CustomerReferenceDate
         {
             get { return _customerReferenceDate; }
-            set { SetProperty(ref _customerReferenceDate, value, nameof(CustomerReferenceDate)); }
+            set { SetProperty(ref _customerReferenceDate, value); }
         }
 
         public int? CustomerReferenceRow
         {
             get { return _customerReferenceRow; }
-            set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
+            set { SetProperty(ref _customerReferenceRow, value); }
         }
 
         public DateTime? DatabaseDate
         {
             get { return _databaseDate; }
-            set { SetProperty(ref _databaseDate, value, nameof(DatabaseDate)); }
+            set { SetProperty(ref _databaseDate, value); }
         }
 
         public DateTime Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public string DocumentNumber
         {
             get { return _documentNumber; }
-            set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
+            set { SetProperty(ref _documentNumber, value); }
         }
 
         public int? InvoiceCustomerId
         {
             get { return _invoiceCustomerId; }
-            set { SetProperty(ref _invoiceCustomerId, value, nameof(InvoiceCustomerId)); }
+            set { SetProperty(ref _invoiceCustomerId, value); }
         }
 
         public bool IsConfirmationPrinted
         {
             get { return _isConfirmationPrinted; }
-            set { SetProperty(ref _isConfirmationPrinted, value, nameof(IsConfirmationPrinted)); }
+            set { SetProperty(ref _isConfirmationPrinted, value); }
         }
 
         public bool IsLocked
         {
             get { return _isLocked; }
-            set { SetProperty(ref _isLocked, value, nameof(IsLocked)); }
+            set { SetProperty(ref _isLocked, value); }
         }
 
         public int? MultiBomId
         {
             get { return _multiBomId; }
-            set { SetProperty(ref _multiBomId, value, nameof(MultiBomId)); }
+            set { SetProperty(ref _multiBomId, value); }
         }
 
         public int? MultiBomProductId
         {
             get { return _multiBomProductId; }
-            set { SetProperty(ref _multiBomProductId, value, nameof(MultiBomProductId)); }
+            set { SetProperty(ref _multiBomProductId, value); }
         }
 
         public string Series
         {
             get { return _series; }
-            set { SetProperty(ref _series, value, nameof(Series)); }
+            set { SetProperty(ref _series, value); }
         }
 
         public int? SeriesId
         {
             get { return _seriesId; }
-            set { SetProperty(ref _seriesId, value, nameof(SeriesId)); }
+            set { SetProperty(ref _seriesId, value); }
         }
 
         public int TypeId
         {
             get { return _typeId; }
-            set { SetProperty(ref _typeId, value, nameof(TypeId)); }
+            set { SetProperty(ref _typeId, value); }
         }
 
         public int? TypeIdComboBoxItemId
         {
             get { return _typeIdComboBoxItemId; }
-            set { SetProperty(ref _typeIdComboBoxItemId, value, nameof(TypeIdComboBoxItemId)); }
+            set { SetProperty(ref _typeIdComboBoxItemId, value); }
         }
 
         public int UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public MultiBomInvoiceMode? MultiBomInvoiceType
         {
             get { return _multiBomInvoiceType; }
-            set { SetProperty(ref _multiBomInvoiceType, value, nameof(MultiBomInvoiceType)); }
+            set { SetProperty(ref _multiBomInvoiceType, value); }
         }
 
         public virtual Customer Customer { get; set; }

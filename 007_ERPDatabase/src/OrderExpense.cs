@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An extra expense of an order, order row or invoice row.
     /// </summary>
     public class OrderExpense : BaseEntity
     {
@@ -18,43 +18,43 @@ namespace ERP.Database
         public decimal Expense
         {
             get { return _expense; }
-            set { SetProperty(ref _expense, value, nameof(Expense)); }
+            set { SetProperty(ref _expense, value); }
         }
 
         public int? OriginalAdditionalExpenseId
         {
             get { return _originalAdditionalExpenseId; }
-            set { SetProperty(ref _originalAdditionalExpenseId, value, nameof(OriginalAdditionalExpenseId)); }
+            set { SetProperty(ref _originalAdditionalExpenseId, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? InvoiceRowId
         {
             get { return _invoiceRowId; }
-            set { SetProperty(ref _invoiceRowId, value, nameof(InvoiceRowId)); }
+            set { SetProperty(ref _invoiceRowId, value); }
         }
 
         public int? OrderId
         {
             get { return _orderId; }
-            set { SetProperty(ref _orderId, value, nameof(OrderId)); }
+            set { SetProperty(ref _orderId, value); }
         }
 
         public int? ProductionOrderRowId
         {
             get { return _productionOrderRowId; }
-            set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }
+            set { SetProperty(ref _productionOrderRowId, value); }
         }
 
         public int? SalesOrderRowId
         {
             get { return _salesOrderRowId; }
-            set { SetProperty(ref _salesOrderRowId, value, nameof(SalesOrderRowId)); }
+            set { SetProperty(ref _salesOrderRowId, value); }
         }
 
         public virtual InvoiceRow InvoiceRow { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A pallet: product, quantity, barcode and SSCC, location, order row and the transaction rows that moved it.
     /// </summary>
     public partial class Pallet : BaseEntity
     {
@@ -45,151 +45,151 @@ namespace ERP.Database
         public string Barcode
         {
             get { return _barcode; }
-            set { SetProperty(ref _barcode, value, nameof(Barcode)); }
+            set { SetProperty(ref _barcode, value); }
         }
 
         public int? CQControlId
         {
             get { return _cQControlId; }
-            set { SetProperty(ref _cQControlId, value, nameof(CQControlId)); }
+            set { SetProperty(ref _cQControlId, value); }
         }
 
         public int? CertificationId
         {
             get { return _certificationId; }
-            set { SetProperty(ref _certificationId, value, nameof(CertificationId)); }
+            set { SetProperty(ref _certificationId, value); }
         }
 
         public int? DeclarationId
         {
             get { return _declarationId; }
-            set { SetProperty(ref _declarationId, value, nameof(DeclarationId)); }
+            set { SetProperty(ref _declarationId, value); }
         }
 
         public int? DepositLocationId
         {
             get { return _depositLocationId; }
-            set { SetProperty(ref _depositLocationId, value, nameof(DepositLocationId)); }
+            set { SetProperty(ref _depositLocationId, value); }
         }
 
         public int DriveInIndex
         {
             get { return _driveInIndex; }
-            set { SetProperty(ref _driveInIndex, value, nameof(DriveInIndex)); }
+            set { SetProperty(ref _driveInIndex, value); }
         }
 
         public string ExternalReference
         {
             get { return _externalReference; }
-            set { SetProperty(ref _externalReference, value, nameof(ExternalReference)); }
+            set { SetProperty(ref _externalReference, value); }
         }
 
         public int? FatherPalletId
         {
             get { return _fatherPalletId; }
-            set { SetProperty(ref _fatherPalletId, value, nameof(FatherPalletId)); }
+            set { SetProperty(ref _fatherPalletId, value); }
         }
 
         public int GhostFatherPalletId
         {
             get { return _ghostFatherPalletId; }
-            set { SetProperty(ref _ghostFatherPalletId, value, nameof(GhostFatherPalletId)); }
+            set { SetProperty(ref _ghostFatherPalletId, value); }
         }
 
         public bool HasBeenDownloaded
         {
             get { return _hasBeenDownloaded; }
-            set { SetProperty(ref _hasBeenDownloaded, value, nameof(HasBeenDownloaded)); }
+            set { SetProperty(ref _hasBeenDownloaded, value); }
         }
 
         public bool HasBeenPrinted
         {
             get { return _hasBeenPrinted; }
-            set { SetProperty(ref _hasBeenPrinted, value, nameof(HasBeenPrinted)); }
+            set { SetProperty(ref _hasBeenPrinted, value); }
         }
 
         public int? InboundProductTransactionRowId
         {
             get { return _inboundProductTransactionRowId; }
-            set { SetProperty(ref _inboundProductTransactionRowId, value, nameof(InboundProductTransactionRowId)); }
+            set { SetProperty(ref _inboundProductTransactionRowId, value); }
         }
 
         public bool IsGhostProduced
         {
             get { return _isGhostProduced; }
-            set { SetProperty(ref _isGhostProduced, value, nameof(IsGhostProduced)); }
+            set { SetProperty(ref _isGhostProduced, value); }
         }
 
         public int? OriginalProductionOrderRowId
         {
             get { return _originalProductionOrderRowId; }
-            set { SetProperty(ref _originalProductionOrderRowId, value, nameof(OriginalProductionOrderRowId)); }
+            set { SetProperty(ref _originalProductionOrderRowId, value); }
         }
 
         public int? OutboundProductTransactionRowId
         {
             get { return _outboundProductTransactionRowId; }
-            set { SetProperty(ref _outboundProductTransactionRowId, value, nameof(OutboundProductTransactionRowId)); }
+            set { SetProperty(ref _outboundProductTransactionRowId, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? ProductionOrderRowId
         {
             get { return _productionOrderRowId; }
-            set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }
+            set { SetProperty(ref _productionOrderRowId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
 
         public string Sscc
         {
             get { return _sscc; }
-            set { SetProperty(ref _sscc, value, nameof(Sscc)); }
+            set { SetProperty(ref _sscc, value); }
         }
 
         public string TrayAssemlbyUnivocString
         {
             get { return _trayAssemlbyUnivocString; }
-            set { SetProperty(ref _trayAssemlbyUnivocString, value, nameof(TrayAssemlbyUnivocString)); }
+            set { SetProperty(ref _trayAssemlbyUnivocString, value); }
         }
 
         public int FatherHashCode
         {
             get { return _fatherHashCode; }
-            set { SetProperty(ref _fatherHashCode, value, nameof(FatherHashCode)); }
+            set { SetProperty(ref _fatherHashCode, value); }
         }
 
         public int HashCode
         {
             get { return _hashCode; }
-            set { SetProperty(ref _hashCode, value, nameof(HashCode)); }
+            set { SetProperty(ref _hashCode, value); }
         }
 
         public DateTime? ExpirationDate
         {
             get { return _expirationDate; }
-            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+            set { SetProperty(ref _expirationDate, value); }
         }
 
         public decimal? LinearMeters
         {
             get { return _linearMeters; }
-            set { SetProperty(ref _linearMeters, value, nameof(LinearMeters)); }
+            set { SetProperty(ref _linearMeters, value); }
         }
 
         public virtual DepositLocation DepositLocation { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The deposit location a pallet was put in, by which user and when.
     /// </summary>
     public class PalletLocation : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public int? DepositLocationId
         {
             get { return _depositLocationId; }
-            set { SetProperty(ref _depositLocationId, value, nameof(DepositLocationId)); }
+            set { SetProperty(ref _depositLocationId, value); }
         }
 
         public int PalletId
         {
             get { return _palletId; }
-            set { SetProperty(ref _palletId, value, nameof(PalletId)); }
+            set { SetProperty(ref _palletId, value); }
         }
 
         public int? TripRowId
         {
             get { return _tripRowId; }
-            set { SetProperty(ref _tripRowId, value, nameof(TripRowId)); }
+            set { SetProperty(ref _tripRowId, value); }
         }
 
         public int UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public DateTime DateTime
         {
             get { return _dateTime; }
-            set { SetProperty(ref _dateTime, value, nameof(DateTime)); }
+            set { SetProperty(ref _dateTime, value); }
         }
 
         public virtual DepositLocation DepositLocation { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A pallet movement of a transaction: product, quantity and subject.
     /// </summary>
     public class PalletMovement : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int ProductTransactionId
         {
             get { return _productTransactionId; }
-            set { SetProperty(ref _productTransactionId, value, nameof(ProductTransactionId)); }
+            set { SetProperty(ref _productTransactionId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int SubjectId
         {
             get { return _subjectId; }
-            set { SetProperty(ref _subjectId, value, nameof(SubjectId)); }
+            set { SetProperty(ref _subjectId, value); }
         }
 
         public virtual Product Product { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An extra cost on a purchase order row or subcontractor work: product, quantity, price and discounts.
     /// </summary>
     public class PassiveCharge : BaseEntity
     {
@@ -21,61 +21,61 @@ namespace ERP.Database
         public string Description1
         {
             get { return _description1; }
-            set { SetProperty(ref _description1, value, nameof(Description1)); }
+            set { SetProperty(ref _description1, value); }
         }
 
         public string Description2
         {
             get { return _description2; }
-            set { SetProperty(ref _description2, value, nameof(Description2)); }
+            set { SetProperty(ref _description2, value); }
         }
 
         public string Description3
         {
             get { return _description3; }
-            set { SetProperty(ref _description3, value, nameof(Description3)); }
+            set { SetProperty(ref _description3, value); }
         }
 
         public decimal? Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal? Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public decimal? Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int PurchaseOrderRowId
         {
             get { return _purchaseOrderRowId; }
-            set { SetProperty(ref _purchaseOrderRowId, value, nameof(PurchaseOrderRowId)); }
+            set { SetProperty(ref _purchaseOrderRowId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int? SubcontractorWorkId
         {
             get { return _subcontractorWorkId; }
-            set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
+            set { SetProperty(ref _subcontractorWorkId, value); }
         }
 
         public virtual SubcontractorWork SubcontractorWork { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A payment method: code, discounts, default flags and which bank details are printed.
     /// </summary>
     public class PaymentMethod : BaseEntity
     {
@@ -22,67 +22,67 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public decimal Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public string ExternalCode
         {
             get { return _externalCode; }
-            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+            set { SetProperty(ref _externalCode, value); }
         }
 
         public bool IsCustomerDefault
         {
             get { return _isCustomerDefault; }
-            set { SetProperty(ref _isCustomerDefault, value, nameof(IsCustomerDefault)); }
+            set { SetProperty(ref _isCustomerDefault, value); }
         }
 
         public bool IsSupplierDefault
         {
             get { return _isSupplierDefault; }
-            set { SetProperty(ref _isSupplierDefault, value, nameof(IsSupplierDefault)); }
+            set { SetProperty(ref _isSupplierDefault, value); }
         }
 
         public int? PrintedCustomerBankInformationsId
         {
             get { return _printedCustomerBankInformationsId; }
-            set { SetProperty(ref _printedCustomerBankInformationsId, value, nameof(PrintedCustomerBankInformationsId)); }
+            set { SetProperty(ref _printedCustomerBankInformationsId, value); }
         }
 
         public int? PrintedCustomerBankInformationsIdComboBoxItemId
         {
             get { return _printedCustomerBankInformationsIdComboBoxItemId; }
-            set { SetProperty(ref _printedCustomerBankInformationsIdComboBoxItemId, value, nameof(PrintedCustomerBankInformationsIdComboBoxItemId)); }
+            set { SetProperty(ref _printedCustomerBankInformationsIdComboBoxItemId, value); }
         }
 
         public int? PrintedSupplierBankInformationsId
         {
             get { return _printedSupplierBankInformationsId; }
-            set { SetProperty(ref _printedSupplierBankInformationsId, value, nameof(PrintedSupplierBankInformationsId)); }
+            set { SetProperty(ref _printedSupplierBankInformationsId, value); }
         }
 
         public int? PrintedSupplierBankInformationsIdComboBoxItemId
         {
             get { return _printedSupplierBankInformationsIdComboBoxItemId; }
-            set { SetProperty(ref _printedSupplierBankInformationsIdComboBoxItemId, value, nameof(PrintedSupplierBankInformationsIdComboBoxItemId)); }
+            set { SetProperty(ref _printedSupplierBankInformationsIdComboBoxItemId, value); }
         }
 
         public virtual ComboBoxItem PrintedCustomerBankInformationsIdComboBoxItem { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A PDF template of a table, with its type.
     /// </summary>
     public class PdfTemplate : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public int TableId
         {
             get { return _tableId; }
-            set { SetProperty(ref _tableId, value, nameof(TableId)); }
+            set { SetProperty(ref _tableId, value); }
         }
 
         public int TypeId
         {
             get { return _typeId; }
-            set { SetProperty(ref _typeId, value, nameof(TypeId)); }
+            set { SetProperty(ref _typeId, value); }
         }
 
         public int? TypeIdComboBoxItemId
         {
             get { return _typeIdComboBoxItemId; }
-            set { SetProperty(ref _typeIdComboBoxItemId, value, nameof(TypeIdComboBoxItemId)); }
+            set { SetProperty(ref _typeIdComboBoxItemId, value); }
         }
 
         public virtual Table Table { get; set; }

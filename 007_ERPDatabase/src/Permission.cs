@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A permission of an access entity on a resource record or table, for one database operation.
     /// </summary>
     public class Permission : BaseEntity
     {
@@ -18,19 +18,19 @@ namespace ERP.Database
         public int? AccessEntityTableId
         {
             get { return _accessEntityTableId; }
-            set { SetProperty(ref _accessEntityTableId, value, nameof(AccessEntityTableId)); }
+            set { SetProperty(ref _accessEntityTableId, value); }
         }
 
         public int AccessEntityTableRecordId
         {
             get { return _accessEntityTableRecordId; }
-            set { SetProperty(ref _accessEntityTableRecordId, value, nameof(AccessEntityTableRecordId)); }
+            set { SetProperty(ref _accessEntityTableRecordId, value); }
         }
 
         public int? DatabaseOperationId
         {
             get { return _databaseOperationId; }
-            set { SetProperty(ref _databaseOperationId, value, nameof(DatabaseOperationId)); }
+            set { SetProperty(ref _databaseOperationId, value); }
         }
 
         /// <summary>
@@ -39,25 +39,25 @@ namespace ERP.Database
         public int PermissionTypeId
         {
             get { return _permissionTypeId; }
-            set { SetProperty(ref _permissionTypeId, value, nameof(PermissionTypeId)); }
+            set { SetProperty(ref _permissionTypeId, value); }
         }
 
         public string Priority
         {
             get { return _priority; }
-            set { SetProperty(ref _priority, value, nameof(Priority)); }
+            set { SetProperty(ref _priority, value); }
         }
 
         public int? ResourceTableId
         {
             get { return _resourceTableId; }
-            set { SetProperty(ref _resourceTableId, value, nameof(ResourceTableId)); }
+            set { SetProperty(ref _resourceTableId, value); }
         }
 
         public int ResourceTableRecordId
         {
             get { return _resourceTableRecordId; }
-            set { SetProperty(ref _resourceTableRecordId, value, nameof(ResourceTableRecordId)); }
+            set { SetProperty(ref _resourceTableRecordId, value); }
         }
 
         public virtual DatabaseOperation DatabaseOperation { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A plant with its address, city, codes and pallet service.
     /// </summary>
     public class Plant : BaseEntity
     {
@@ -29,73 +29,73 @@ namespace ERP.Database
         public string Address
         {
             get { return _address; }
-            set { SetProperty(ref _address, value, nameof(Address)); }
+            set { SetProperty(ref _address, value); }
         }
 
         public string Cap
         {
             get { return _cap; }
-            set { SetProperty(ref _cap, value, nameof(Cap)); }
+            set { SetProperty(ref _cap, value); }
         }
 
         public int CityId
         {
             get { return _cityId; }
-            set { SetProperty(ref _cityId, value, nameof(CityId)); }
+            set { SetProperty(ref _cityId, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public decimal? Distance
         {
             get { return _distance; }
-            set { SetProperty(ref _distance, value, nameof(Distance)); }
+            set { SetProperty(ref _distance, value); }
         }
 
         public string ExternalCode
         {
             get { return _externalCode; }
-            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+            set { SetProperty(ref _externalCode, value); }
         }
 
         public string Name1
         {
             get { return _name1; }
-            set { SetProperty(ref _name1, value, nameof(Name1)); }
+            set { SetProperty(ref _name1, value); }
         }
 
         public string Name2
         {
             get { return _name2; }
-            set { SetProperty(ref _name2, value, nameof(Name2)); }
+            set { SetProperty(ref _name2, value); }
         }
 
         public string Name3
         {
             get { return _name3; }
-            set { SetProperty(ref _name3, value, nameof(Name3)); }
+            set { SetProperty(ref _name3, value); }
         }
 
         public int? PalletServiceId
         {
             get { return _palletServiceId; }
-            set { SetProperty(ref _palletServiceId, value, nameof(PalletServiceId)); }
+            set { SetProperty(ref _palletServiceId, value); }
         }
 
         public int? PalletServiceIdComboBoxItemId
         {
             get { return _palletServiceIdComboBoxItemId; }
-            set { SetProperty(ref _palletServiceIdComboBoxItemId, value, nameof(PalletServiceIdComboBoxItemId)); }
+            set { SetProperty(ref _palletServiceIdComboBoxItemId, value); }
         }
 
         public bool IsActive
         {
             get { return _isActive; }
-            set { SetProperty(ref _isActive, value, nameof(IsActive)); }
+            set { SetProperty(ref _isActive, value); }
         }
 
         public virtual City City { get; set; }

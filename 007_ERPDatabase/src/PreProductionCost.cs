@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A pre-production cost of a tool or stereo definition, with its price and date.
     /// </summary>
     public class PreProductionCost : BaseEntity
     {
@@ -18,43 +18,43 @@ namespace ERP.Database
         public DateTime Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public decimal Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
 
         public int? ProductTransactionRowId
         {
             get { return _productTransactionRowId; }
-            set { SetProperty(ref _productTransactionRowId, value, nameof(ProductTransactionRowId)); }
+            set { SetProperty(ref _productTransactionRowId, value); }
         }
 
         public int? StereoDefinitionId
         {
             get { return _stereoDefinitionId; }
-            set { SetProperty(ref _stereoDefinitionId, value, nameof(StereoDefinitionId)); }
+            set { SetProperty(ref _stereoDefinitionId, value); }
         }
 
         public int SystemStatusId
         {
             get { return _systemStatusId; }
-            set { SetProperty(ref _systemStatusId, value, nameof(SystemStatusId)); }
+            set { SetProperty(ref _systemStatusId, value); }
         }
 
         public int? ToolId
         {
             get { return _toolId; }
-            set { SetProperty(ref _toolId, value, nameof(ToolId)); }
+            set { SetProperty(ref _toolId, value); }
         }
 
         public PreProductionWorkType? PreProductionWorkType
         {
             get { return _preProductionWorkType; }
-            set { SetProperty(ref _preProductionWorkType, value, nameof(PreProductionWorkType)); }
+            set { SetProperty(ref _preProductionWorkType, value); }
         }
 
         public virtual StereoDefinition StereoDefinition { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A problem on a machine or machine section: title, state, priority, and its intervention and solution.
     /// </summary>
     public class Problem : BaseEntity
     {
@@ -23,73 +23,73 @@ namespace ERP.Database
         public DateTime Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int? FatherProblemId
         {
             get { return _fatherProblemId; }
-            set { SetProperty(ref _fatherProblemId, value, nameof(FatherProblemId)); }
+            set { SetProperty(ref _fatherProblemId, value); }
         }
 
         public int? InterventionId
         {
             get { return _interventionId; }
-            set { SetProperty(ref _interventionId, value, nameof(InterventionId)); }
+            set { SetProperty(ref _interventionId, value); }
         }
 
         public int? MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public int? MachineSectionId
         {
             get { return _machineSectionId; }
-            set { SetProperty(ref _machineSectionId, value, nameof(MachineSectionId)); }
+            set { SetProperty(ref _machineSectionId, value); }
         }
 
         public int PriorityId
         {
             get { return _priorityId; }
-            set { SetProperty(ref _priorityId, value, nameof(PriorityId)); }
+            set { SetProperty(ref _priorityId, value); }
         }
 
         public string PriorityIdComboBoxItem
         {
             get { return _priorityIdComboBoxItem; }
-            set { SetProperty(ref _priorityIdComboBoxItem, value, nameof(PriorityIdComboBoxItem)); }
+            set { SetProperty(ref _priorityIdComboBoxItem, value); }
         }
 
         public int? SolutionId
         {
             get { return _solutionId; }
-            set { SetProperty(ref _solutionId, value, nameof(SolutionId)); }
+            set { SetProperty(ref _solutionId, value); }
         }
 
         public int StateId
         {
             get { return _stateId; }
-            set { SetProperty(ref _stateId, value, nameof(StateId)); }
+            set { SetProperty(ref _stateId, value); }
         }
 
         public string Title
         {
             get { return _title; }
-            set { SetProperty(ref _title, value, nameof(Title)); }
+            set { SetProperty(ref _title, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public virtual Intervention Intervention { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A product: codes, descriptions, sizes, measure units, category, group, quality, stock and its boms.
     /// </summary>
     public class Product : BaseEntity
     {
@@ -87,358 +87,358 @@ namespace ERP.Database
         public decimal? AlarmStock
         {
             get { return _alarmStock; }
-            set { SetProperty(ref _alarmStock, value, nameof(AlarmStock)); }
+            set { SetProperty(ref _alarmStock, value); }
         }
 
         public int AlternativeMeasureUnitId
         {
             get { return _alternativeMeasureUnitId; }
-            set { SetProperty(ref _alternativeMeasureUnitId, value, nameof(AlternativeMeasureUnitId)); }
+            set { SetProperty(ref _alternativeMeasureUnitId, value); }
         }
 
         public int? BudgetQuantity
         {
             get { return _budgetQuantity; }
-            set { SetProperty(ref _budgetQuantity, value, nameof(BudgetQuantity)); }
+            set { SetProperty(ref _budgetQuantity, value); }
         }
 
         public int? CertificationId
         {
             get { return _certificationId; }
-            set { SetProperty(ref _certificationId, value, nameof(CertificationId)); }
+            set { SetProperty(ref _certificationId, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public int? ConaiCodificationId
         {
             get { return _conaiCodificationId; }
-            set { SetProperty(ref _conaiCodificationId, value, nameof(ConaiCodificationId)); }
+            set { SetProperty(ref _conaiCodificationId, value); }
         }
 
         public int? ConaiId
         {
             get { return _conaiId; }
-            set { SetProperty(ref _conaiId, value, nameof(ConaiId)); }
+            set { SetProperty(ref _conaiId, value); }
         }
 
         public decimal? ConaiWeight
         {
             get { return _conaiWeight; }
-            set { SetProperty(ref _conaiWeight, value, nameof(ConaiWeight)); }
+            set { SetProperty(ref _conaiWeight, value); }
         }
 
         public int? ConversionRate
         {
             get { return _conversionRate; }
-            set { SetProperty(ref _conversionRate, value, nameof(ConversionRate)); }
+            set { SetProperty(ref _conversionRate, value); }
         }
 
         public string CustomsTariffCode
         {
             get { return _customsTariffCode; }
-            set { SetProperty(ref _customsTariffCode, value, nameof(CustomsTariffCode)); }
+            set { SetProperty(ref _customsTariffCode, value); }
         }
 
         public int? Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public int? DeclarationId
         {
             get { return _declarationId; }
-            set { SetProperty(ref _declarationId, value, nameof(DeclarationId)); }
+            set { SetProperty(ref _declarationId, value); }
         }
 
         public int? DefaultAniloxTypeId
         {
             get { return _defaultAniloxTypeId; }
-            set { SetProperty(ref _defaultAniloxTypeId, value, nameof(DefaultAniloxTypeId)); }
+            set { SetProperty(ref _defaultAniloxTypeId, value); }
         }
 
         public int? DepositLocationId
         {
             get { return _depositLocationId; }
-            set { SetProperty(ref _depositLocationId, value, nameof(DepositLocationId)); }
+            set { SetProperty(ref _depositLocationId, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public string Description1
         {
             get { return _description1; }
-            set { SetProperty(ref _description1, value, nameof(Description1)); }
+            set { SetProperty(ref _description1, value); }
         }
 
         public string Description2
         {
             get { return _description2; }
-            set { SetProperty(ref _description2, value, nameof(Description2)); }
+            set { SetProperty(ref _description2, value); }
         }
 
         public string Description3
         {
             get { return _description3; }
-            set { SetProperty(ref _description3, value, nameof(Description3)); }
+            set { SetProperty(ref _description3, value); }
         }
 
         public decimal? Dimension1
         {
             get { return _dimension1; }
-            set { SetProperty(ref _dimension1, value, nameof(Dimension1)); }
+            set { SetProperty(ref _dimension1, value); }
         }
 
         public decimal? Dimension2
         {
             get { return _dimension2; }
-            set { SetProperty(ref _dimension2, value, nameof(Dimension2)); }
+            set { SetProperty(ref _dimension2, value); }
         }
 
         public decimal? Dimension3
         {
             get { return _dimension3; }
-            set { SetProperty(ref _dimension3, value, nameof(Dimension3)); }
+            set { SetProperty(ref _dimension3, value); }
         }
 
         public string ExternalCode
         {
             get { return _externalCode; }
-            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+            set { SetProperty(ref _externalCode, value); }
         }
 
         public int? Grammage
         {
             get { return _grammage; }
-            set { SetProperty(ref _grammage, value, nameof(Grammage)); }
+            set { SetProperty(ref _grammage, value); }
         }
 
         public int? InvoiceCustomerId
         {
             get { return _invoiceCustomerId; }
-            set { SetProperty(ref _invoiceCustomerId, value, nameof(InvoiceCustomerId)); }
+            set { SetProperty(ref _invoiceCustomerId, value); }
         }
 
         public decimal? LastPurchaseCost
         {
             get { return _lastPurchaseCost; }
-            set { SetProperty(ref _lastPurchaseCost, value, nameof(LastPurchaseCost)); }
+            set { SetProperty(ref _lastPurchaseCost, value); }
         }
 
         public string LocationCode
         {
             get { return _locationCode; }
-            set { SetProperty(ref _locationCode, value, nameof(LocationCode)); }
+            set { SetProperty(ref _locationCode, value); }
         }
 
         public int MainMeasureUnitId
         {
             get { return _mainMeasureUnitId; }
-            set { SetProperty(ref _mainMeasureUnitId, value, nameof(MainMeasureUnitId)); }
+            set { SetProperty(ref _mainMeasureUnitId, value); }
         }
 
         public decimal MinimumProductionOrderQuantity
         {
             get { return _minimumProductionOrderQuantity; }
-            set { SetProperty(ref _minimumProductionOrderQuantity, value, nameof(MinimumProductionOrderQuantity)); }
+            set { SetProperty(ref _minimumProductionOrderQuantity, value); }
         }
 
         public decimal? MinimumStock
         {
             get { return _minimumStock; }
-            set { SetProperty(ref _minimumStock, value, nameof(MinimumStock)); }
+            set { SetProperty(ref _minimumStock, value); }
         }
 
         public int? MultiBomAssemblyRowProductId
         {
             get { return _multiBomAssemblyRowProductId; }
-            set { SetProperty(ref _multiBomAssemblyRowProductId, value, nameof(MultiBomAssemblyRowProductId)); }
+            set { SetProperty(ref _multiBomAssemblyRowProductId, value); }
         }
 
 
         public int? ProductCategoryId
         {
             get { return _productCategoryId; }
-            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+            set { SetProperty(ref _productCategoryId, value); }
         }
 
         public int ProductGroupId
         {
             get { return _productGroupId; }
-            set { SetProperty(ref _productGroupId, value, nameof(ProductGroupId)); }
+            set { SetProperty(ref _productGroupId, value); }
         }
 
 
         public int? ProductStatusId
         {
             get { return _productStatusId; }
-            set { SetProperty(ref _productStatusId, value, nameof(ProductStatusId)); }
+            set { SetProperty(ref _productStatusId, value); }
         }
 
         public int? ProductTechnicalDataId
         {
             get { return _productTechnicalDataId; }
-            set { SetProperty(ref _productTechnicalDataId, value, nameof(ProductTechnicalDataId)); }
+            set { SetProperty(ref _productTechnicalDataId, value); }
         }
 
         public int? PurchaseCost
         {
             get { return _purchaseCost; }
-            set { SetProperty(ref _purchaseCost, value, nameof(PurchaseCost)); }
+            set { SetProperty(ref _purchaseCost, value); }
         }
 
         public int? QualityId
         {
             get { return _qualityId; }
-            set { SetProperty(ref _qualityId, value, nameof(QualityId)); }
+            set { SetProperty(ref _qualityId, value); }
         }
 
         public decimal? ReOrderQuantity
         {
             get { return _reOrderQuantity; }
-            set { SetProperty(ref _reOrderQuantity, value, nameof(ReOrderQuantity)); }
+            set { SetProperty(ref _reOrderQuantity, value); }
         }
 
 
         public int? RequestQualityId
         {
             get { return _requestQualityId; }
-            set { SetProperty(ref _requestQualityId, value, nameof(RequestQualityId)); }
+            set { SetProperty(ref _requestQualityId, value); }
         }
 
         public int? SalesRollSize
         {
             get { return _salesRollSize; }
-            set { SetProperty(ref _salesRollSize, value, nameof(SalesRollSize)); }
+            set { SetProperty(ref _salesRollSize, value); }
         }
 
         public decimal StandardPrice
         {
             get { return _standardPrice; }
-            set { SetProperty(ref _standardPrice, value, nameof(StandardPrice)); }
+            set { SetProperty(ref _standardPrice, value); }
         }
 
         public int? StandardPriceB
         {
             get { return _standardPriceB; }
-            set { SetProperty(ref _standardPriceB, value, nameof(StandardPriceB)); }
+            set { SetProperty(ref _standardPriceB, value); }
         }
 
         public int? StandardPriceC
         {
             get { return _standardPriceC; }
-            set { SetProperty(ref _standardPriceC, value, nameof(StandardPriceC)); }
+            set { SetProperty(ref _standardPriceC, value); }
         }
 
         public int? StandardPriceD
         {
             get { return _standardPriceD; }
-            set { SetProperty(ref _standardPriceD, value, nameof(StandardPriceD)); }
+            set { SetProperty(ref _standardPriceD, value); }
         }
 
         public int? StatusId
         {
             get { return _statusId; }
-            set { SetProperty(ref _statusId, value, nameof(StatusId)); }
+            set { SetProperty(ref _statusId, value); }
         }
 
         public int? SupplingDays
         {
             get { return _supplingDays; }
-            set { SetProperty(ref _supplingDays, value, nameof(SupplingDays)); }
+            set { SetProperty(ref _supplingDays, value); }
         }
 
         public int? VatId
         {
             get { return _vatId; }
-            set { SetProperty(ref _vatId, value, nameof(VatId)); }
+            set { SetProperty(ref _vatId, value); }
         }
 
         public int? BusinessUnitId
         {
             get { return _businessUnitId; }
-            set { SetProperty(ref _businessUnitId, value, nameof(BusinessUnitId)); }
+            set { SetProperty(ref _businessUnitId, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public int? ProductLineId
         {
             get { return _productLineId; }
-            set { SetProperty(ref _productLineId, value, nameof(ProductLineId)); }
+            set { SetProperty(ref _productLineId, value); }
         }
 
         public AverageCalculationPeriods AveragePeriod
         {
             get { return _averagePeriod; }
-            set { SetProperty(ref _averagePeriod, value, nameof(AveragePeriod)); }
+            set { SetProperty(ref _averagePeriod, value); }
         }
 
         public ValueCalculationMethodBases CalculationBase
         {
             get { return _calculationBase; }
-            set { SetProperty(ref _calculationBase, value, nameof(CalculationBase)); }
+            set { SetProperty(ref _calculationBase, value); }
         }
 
         public ValueCalculationMethod Method
         {
             get { return _method; }
-            set { SetProperty(ref _method, value, nameof(Method)); }
+            set { SetProperty(ref _method, value); }
         }
 
         public int? InvoiceMeasureUnitId
         {
             get { return _invoiceMeasureUnitId; }
-            set { SetProperty(ref _invoiceMeasureUnitId, value, nameof(InvoiceMeasureUnitId)); }
+            set { SetProperty(ref _invoiceMeasureUnitId, value); }
         }
 
         public bool MountAutomatically
         {
             get { return _mountAutomatically; }
-            set { SetProperty(ref _mountAutomatically, value, nameof(MountAutomatically)); }
+            set { SetProperty(ref _mountAutomatically, value); }
         }
 
         public decimal? OptimalProductionQuantity
         {
             get { return _optimalProductionQuantity; }
-            set { SetProperty(ref _optimalProductionQuantity, value, nameof(OptimalProductionQuantity)); }
+            set { SetProperty(ref _optimalProductionQuantity, value); }
         }
 
         public decimal? StereoInkGrams
         {
             get { return _stereoInkGrams; }
-            set { SetProperty(ref _stereoInkGrams, value, nameof(StereoInkGrams)); }
+            set { SetProperty(ref _stereoInkGrams, value); }
         }
 
         public decimal? StereoPrintArea
         {
             get { return _stereoPrintArea; }
-            set { SetProperty(ref _stereoPrintArea, value, nameof(StereoPrintArea)); }
+            set { SetProperty(ref _stereoPrintArea, value); }
         }
 
         public int? RecyclingCodeId
         {
             get { return _recyclingCodeId; }
-            set { SetProperty(ref _recyclingCodeId, value, nameof(RecyclingCodeId)); }
+            set { SetProperty(ref _recyclingCodeId, value); }
         }
 
         public int? ProductRoutingId
         {
             get { return _productRoutingId; }
-            set { SetProperty(ref _productRoutingId, value, nameof(ProductRoutingId)); }
+            set { SetProperty(ref _productRoutingId, value); }
         }
 
         public virtual MeasureUnit AlternativeMeasureUnit { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A product category with its codes and stock and valuation flags.
     /// </summary>
     public class ProductCategory : BaseEntity
     {
@@ -18,43 +18,43 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string CustomsTariffCode
         {
             get { return _customsTariffCode; }
-            set { SetProperty(ref _customsTariffCode, value, nameof(CustomsTariffCode)); }
+            set { SetProperty(ref _customsTariffCode, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public bool ExcludeFromInventory
         {
             get { return _excludeFromInventory; }
-            set { SetProperty(ref _excludeFromInventory, value, nameof(ExcludeFromInventory)); }
+            set { SetProperty(ref _excludeFromInventory, value); }
         }
 
         public string ExternalCode
         {
             get { return _externalCode; }
-            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+            set { SetProperty(ref _externalCode, value); }
         }
 
         public bool IsThirdParty
         {
             get { return _isThirdParty; }
-            set { SetProperty(ref _isThirdParty, value, nameof(IsThirdParty)); }
+            set { SetProperty(ref _isThirdParty, value); }
         }
 
         public bool IsValueCalculated
         {
             get { return _isValueCalculated; }
-            set { SetProperty(ref _isValueCalculated, value, nameof(IsValueCalculated)); }
+            set { SetProperty(ref _isValueCalculated, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The budget of a product category for one month.
     /// </summary>
     public class ProductCategoryBudget : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public int? ProductCategoryId
         {
             get { return _productCategoryId; }
-            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+            set { SetProperty(ref _productCategoryId, value); }
         }
 
         public decimal? Budget
         {
             get { return _budget; }
-            set { SetProperty(ref _budget, value, nameof(Budget)); }
+            set { SetProperty(ref _budget, value); }
         }
 
         public int Month
         {
             get { return _month; }
-            set { SetProperty(ref _month, value, nameof(Month)); }
+            set { SetProperty(ref _month, value); }
         }
 
         public int? Year
         {
             get { return _year; }
-            set { SetProperty(ref _year, value, nameof(Year)); }
+            set { SetProperty(ref _year, value); }
         }
     }
 }

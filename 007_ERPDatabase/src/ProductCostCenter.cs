@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a product to a cost center.
     /// </summary>
     public class ProductCostCenter : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int CostCenterId
         {
             get { return _costCenterId; }
-            set { SetProperty(ref _costCenterId, value, nameof(CostCenterId)); }
+            set { SetProperty(ref _costCenterId, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public virtual CostCenter CostCenter { get; set; }

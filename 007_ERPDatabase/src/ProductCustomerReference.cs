@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A customer's own reference for a product.
     /// </summary>
     public class ProductCustomerReference : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public string Reference
         {
             get { return _reference; }
-            set { SetProperty(ref _reference, value, nameof(Reference)); }
+            set { SetProperty(ref _reference, value); }
         }
 
         public virtual Product Product { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The alarm and minimum stock of a product in a deposit.
     /// </summary>
     public class ProductDepositAlarmStock : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public int DepositId
         {
             get { return _depositId; }
-            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+            set { SetProperty(ref _depositId, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public decimal? AlarmStock
         {
             get { return _alarmStock; }
-            set { SetProperty(ref _alarmStock, value, nameof(AlarmStock)); }
+            set { SetProperty(ref _alarmStock, value); }
         }
 
         public decimal? MinimumStock
         {
             get { return _minimumStock; }
-            set { SetProperty(ref _minimumStock, value, nameof(MinimumStock)); }
+            set { SetProperty(ref _minimumStock, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity: the routing of a product, made of its work phases.
+    /// The routing of a product, made of its work phases.
     /// </summary>
     public class ProductRouting : BaseEntity
     {

@@ -1,7 +1,7 @@
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity: the kind of product a BOM material is, with the columns its callers use.
+    /// The kind of product a BOM material is.
     /// </summary>
     public class ProductTypeDefinition : BaseEntity
     {

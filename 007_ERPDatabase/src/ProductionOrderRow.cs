@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A production order row: product, quantities, dates, quality and routings, with its deliveries and pallets.
     /// </summary>
     public class ProductionOrderRow : BaseEntity
     {
@@ -77,326 +77,326 @@ namespace ERP.Database
         public bool BlockedByPlanning
         {
             get { return _blockedByPlanning; }
-            set { SetProperty(ref _blockedByPlanning, value, nameof(BlockedByPlanning)); }
+            set { SetProperty(ref _blockedByPlanning, value); }
         }
 
         public int? CertificationId
         {
             get { return _certificationId; }
-            set { SetProperty(ref _certificationId, value, nameof(CertificationId)); }
+            set { SetProperty(ref _certificationId, value); }
         }
 
         public int ContractRowId
         {
             get { return _contractRowId; }
-            set { SetProperty(ref _contractRowId, value, nameof(ContractRowId)); }
+            set { SetProperty(ref _contractRowId, value); }
         }
 
         public string CustomerReference
         {
             get { return _customerReference; }
-            set { SetProperty(ref _customerReference, value, nameof(CustomerReference)); }
+            set { SetProperty(ref _customerReference, value); }
         }
 
         public DateTime? CustomerReferenceDate
         {
             get { return _customerReferenceDate; }
-            set { SetProperty(ref _customerReferenceDate, value, nameof(CustomerReferenceDate)); }
+            set { SetProperty(ref _customerReferenceDate, value); }
         }
 
         public int? CustomerReferenceRow
         {
             get { return _customerReferenceRow; }
-            set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
+            set { SetProperty(ref _customerReferenceRow, value); }
         }
 
         public DateTime? DatabaseProductionDate
         {
             get { return _databaseProductionDate; }
-            set { SetProperty(ref _databaseProductionDate, value, nameof(DatabaseProductionDate)); }
+            set { SetProperty(ref _databaseProductionDate, value); }
         }
 
         public bool? DatabaseShouldSync
         {
             get { return _databaseShouldSync; }
-            set { SetProperty(ref _databaseShouldSync, value, nameof(DatabaseShouldSync)); }
+            set { SetProperty(ref _databaseShouldSync, value); }
         }
 
         public int? DeclarationId
         {
             get { return _declarationId; }
-            set { SetProperty(ref _declarationId, value, nameof(DeclarationId)); }
+            set { SetProperty(ref _declarationId, value); }
         }
 
         public decimal? Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal? Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public int? EstimateId
         {
             get { return _estimateId; }
-            set { SetProperty(ref _estimateId, value, nameof(EstimateId)); }
+            set { SetProperty(ref _estimateId, value); }
         }
 
         public bool? HasProducedQuantity
         {
             get { return _hasProducedQuantity; }
-            set { SetProperty(ref _hasProducedQuantity, value, nameof(HasProducedQuantity)); }
+            set { SetProperty(ref _hasProducedQuantity, value); }
         }
 
         public bool? HasProductionPlanningStatus
         {
             get { return _hasProductionPlanningStatus; }
-            set { SetProperty(ref _hasProductionPlanningStatus, value, nameof(HasProductionPlanningStatus)); }
+            set { SetProperty(ref _hasProductionPlanningStatus, value); }
         }
 
         public bool IsClosed
         {
             get { return _isClosed; }
-            set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
+            set { SetProperty(ref _isClosed, value); }
         }
 
         public bool? IsProductToAssembly
         {
             get { return _isProductToAssembly; }
-            set { SetProperty(ref _isProductToAssembly, value, nameof(IsProductToAssembly)); }
+            set { SetProperty(ref _isProductToAssembly, value); }
         }
 
         public int JobNumber
         {
             get { return _jobNumber; }
-            set { SetProperty(ref _jobNumber, value, nameof(JobNumber)); }
+            set { SetProperty(ref _jobNumber, value); }
         }
 
         public int JobRowNumber
         {
             get { return _jobRowNumber; }
-            set { SetProperty(ref _jobRowNumber, value, nameof(JobRowNumber)); }
+            set { SetProperty(ref _jobRowNumber, value); }
         }
 
         public decimal? MaximumOverrun
         {
             get { return _maximumOverrun; }
-            set { SetProperty(ref _maximumOverrun, value, nameof(MaximumOverrun)); }
+            set { SetProperty(ref _maximumOverrun, value); }
         }
 
         public decimal? MinimumOverrun
         {
             get { return _minimumOverrun; }
-            set { SetProperty(ref _minimumOverrun, value, nameof(MinimumOverrun)); }
+            set { SetProperty(ref _minimumOverrun, value); }
         }
 
         public int? OrderId
         {
             get { return _orderId; }
-            set { SetProperty(ref _orderId, value, nameof(OrderId)); }
+            set { SetProperty(ref _orderId, value); }
         }
 
         public int? OrderLeadTimeProductId
         {
             get { return _orderLeadTimeProductId; }
-            set { SetProperty(ref _orderLeadTimeProductId, value, nameof(OrderLeadTimeProductId)); }
+            set { SetProperty(ref _orderLeadTimeProductId, value); }
         }
 
         public decimal OrderedQuantity
         {
             get { return _orderedQuantity; }
-            set { SetProperty(ref _orderedQuantity, value, nameof(OrderedQuantity)); }
+            set { SetProperty(ref _orderedQuantity, value); }
         }
 
         public decimal OriginalQuantity
         {
             get { return _originalQuantity; }
-            set { SetProperty(ref _originalQuantity, value, nameof(OriginalQuantity)); }
+            set { SetProperty(ref _originalQuantity, value); }
         }
 
         public int OriginalRollProductId
         {
             get { return _originalRollProductId; }
-            set { SetProperty(ref _originalRollProductId, value, nameof(OriginalRollProductId)); }
+            set { SetProperty(ref _originalRollProductId, value); }
         }
 
         public decimal ProducedQuantity
         {
             get { return _producedQuantity; }
-            set { SetProperty(ref _producedQuantity, value, nameof(ProducedQuantity)); }
+            set { SetProperty(ref _producedQuantity, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public DateTime ProductionDate
         {
             get { return _productionDate; }
-            set { SetProperty(ref _productionDate, value, nameof(ProductionDate)); }
+            set { SetProperty(ref _productionDate, value); }
         }
 
         public int ProductionOrderId
         {
             get { return _productionOrderId; }
-            set { SetProperty(ref _productionOrderId, value, nameof(ProductionOrderId)); }
+            set { SetProperty(ref _productionOrderId, value); }
         }
 
         public int ProductionOrderRowRoutingsModeId
         {
             get { return _productionOrderRowRoutingsModeId; }
-            set { SetProperty(ref _productionOrderRowRoutingsModeId, value, nameof(ProductionOrderRowRoutingsModeId)); }
+            set { SetProperty(ref _productionOrderRowRoutingsModeId, value); }
         }
 
         public int? ProductionOrderRowRoutingsModeIdComboBoxItemId
         {
             get { return _productionOrderRowRoutingsModeIdComboBoxItemId; }
-            set { SetProperty(ref _productionOrderRowRoutingsModeIdComboBoxItemId, value, nameof(ProductionOrderRowRoutingsModeIdComboBoxItemId)); }
+            set { SetProperty(ref _productionOrderRowRoutingsModeIdComboBoxItemId, value); }
         }
 
         public DateTime? ProductionPlanningDateTime
         {
             get { return _productionPlanningDateTime; }
-            set { SetProperty(ref _productionPlanningDateTime, value, nameof(ProductionPlanningDateTime)); }
+            set { SetProperty(ref _productionPlanningDateTime, value); }
         }
 
         public decimal ProductionQuantity
         {
             get { return _productionQuantity; }
-            set { SetProperty(ref _productionQuantity, value, nameof(ProductionQuantity)); }
+            set { SetProperty(ref _productionQuantity, value); }
         }
 
         public int? QualityId
         {
             get { return _qualityId; }
-            set { SetProperty(ref _qualityId, value, nameof(QualityId)); }
+            set { SetProperty(ref _qualityId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int? RequirementId
         {
             get { return _requirementId; }
-            set { SetProperty(ref _requirementId, value, nameof(RequirementId)); }
+            set { SetProperty(ref _requirementId, value); }
         }
 
         public decimal RequirementQuantity
         {
             get { return _requirementQuantity; }
-            set { SetProperty(ref _requirementQuantity, value, nameof(RequirementQuantity)); }
+            set { SetProperty(ref _requirementQuantity, value); }
         }
 
         public string Requirements
         {
             get { return _requirements; }
-            set { SetProperty(ref _requirements, value, nameof(Requirements)); }
+            set { SetProperty(ref _requirements, value); }
         }
 
         public int RowNumber
         {
             get { return _rowNumber; }
-            set { SetProperty(ref _rowNumber, value, nameof(RowNumber)); }
+            set { SetProperty(ref _rowNumber, value); }
         }
 
         public int? SalesOrderRowId
         {
             get { return _salesOrderRowId; }
-            set { SetProperty(ref _salesOrderRowId, value, nameof(SalesOrderRowId)); }
+            set { SetProperty(ref _salesOrderRowId, value); }
         }
 
         public int SheetLength
         {
             get { return _sheetLength; }
-            set { SetProperty(ref _sheetLength, value, nameof(SheetLength)); }
+            set { SetProperty(ref _sheetLength, value); }
         }
 
         public int SheetWidth
         {
             get { return _sheetWidth; }
-            set { SetProperty(ref _sheetWidth, value, nameof(SheetWidth)); }
+            set { SetProperty(ref _sheetWidth, value); }
         }
 
         public decimal? ShippingQuantity
         {
             get { return _shippingQuantity; }
-            set { SetProperty(ref _shippingQuantity, value, nameof(ShippingQuantity)); }
+            set { SetProperty(ref _shippingQuantity, value); }
         }
 
         public bool ShouldSync
         {
             get { return _shouldSync; }
-            set { SetProperty(ref _shouldSync, value, nameof(ShouldSync)); }
+            set { SetProperty(ref _shouldSync, value); }
         }
 
         public decimal StocksReportAllDepositsStock
         {
             get { return _stocksReportAllDepositsStock; }
-            set { SetProperty(ref _stocksReportAllDepositsStock, value, nameof(StocksReportAllDepositsStock)); }
+            set { SetProperty(ref _stocksReportAllDepositsStock, value); }
         }
 
         public decimal? StocksReportProducedQuantity
         {
             get { return _stocksReportProducedQuantity; }
-            set { SetProperty(ref _stocksReportProducedQuantity, value, nameof(StocksReportProducedQuantity)); }
+            set { SetProperty(ref _stocksReportProducedQuantity, value); }
         }
 
         public decimal? StocksReportShippingQuantity
         {
             get { return _stocksReportShippingQuantity; }
-            set { SetProperty(ref _stocksReportShippingQuantity, value, nameof(StocksReportShippingQuantity)); }
+            set { SetProperty(ref _stocksReportShippingQuantity, value); }
         }
 
         public int? SuccessorProductionOrderRowId
         {
             get { return _successorProductionOrderRowId; }
-            set { SetProperty(ref _successorProductionOrderRowId, value, nameof(SuccessorProductionOrderRowId)); }
+            set { SetProperty(ref _successorProductionOrderRowId, value); }
         }
 
         public string ThirdPartyCustomerAddress
         {
             get { return _thirdPartyCustomerAddress; }
-            set { SetProperty(ref _thirdPartyCustomerAddress, value, nameof(ThirdPartyCustomerAddress)); }
+            set { SetProperty(ref _thirdPartyCustomerAddress, value); }
         }
 
         public string ThirdPartyCustomerLocation
         {
             get { return _thirdPartyCustomerLocation; }
-            set { SetProperty(ref _thirdPartyCustomerLocation, value, nameof(ThirdPartyCustomerLocation)); }
+            set { SetProperty(ref _thirdPartyCustomerLocation, value); }
         }
 
         public string ThirdPartyCustomerName
         {
             get { return _thirdPartyCustomerName; }
-            set { SetProperty(ref _thirdPartyCustomerName, value, nameof(ThirdPartyCustomerName)); }
+            set { SetProperty(ref _thirdPartyCustomerName, value); }
         }
 
 
         public int? ToolId
         {
             get { return _toolId; }
-            set { SetProperty(ref _toolId, value, nameof(ToolId)); }
+            set { SetProperty(ref _toolId, value); }
         }
 
         public decimal? AppliedRatio
         {
             get { return _appliedRatio; }
-            set { SetProperty(ref _appliedRatio, value, nameof(AppliedRatio)); }
+            set { SetProperty(ref _appliedRatio, value); }
         }
 
         public int QuoteRowId
         {
             get { return _quoteRowId; }
-            set { SetProperty(ref _quoteRowId, value, nameof(QuoteRowId)); }
+            set { SetProperty(ref _quoteRowId, value); }
         }
 
         public virtual Certification Certification { get; set; }

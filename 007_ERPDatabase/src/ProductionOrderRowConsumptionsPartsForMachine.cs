@@ -1,8 +1,7 @@
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first row: the time a production row's consumption report gives one machine of
-    /// one BOM routing step, with the columns its callers read.
+    /// The time a production row's consumption report gives one machine of one BOM routing step.
     /// </summary>
     public class ProductionOrderRowConsumptionsPartsForMachine
     {

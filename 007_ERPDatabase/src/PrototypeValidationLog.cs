@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A validation step logged on a prototype: status, user, date and note.
     /// </summary>
     public class PrototypeValidationLog : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public DateTime Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public int? NoteId
         {
             get { return _noteId; }
-            set { SetProperty(ref _noteId, value, nameof(NoteId)); }
+            set { SetProperty(ref _noteId, value); }
         }
 
         public int PrototypeId
         {
             get { return _prototypeId; }
-            set { SetProperty(ref _prototypeId, value, nameof(PrototypeId)); }
+            set { SetProperty(ref _prototypeId, value); }
         }
 
         public int Status
         {
             get { return _status; }
-            set { SetProperty(ref _status, value, nameof(Status)); }
+            set { SetProperty(ref _status, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public virtual Note Note { get; set; }

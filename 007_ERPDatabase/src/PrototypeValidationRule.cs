@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A step of a prototype validation: the BOM status it gives and the user who approves it.
     /// </summary>
     public class PrototypeValidationRule : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public int? BomStatusId
         {
             get { return _bomStatusId; }
-            set { SetProperty(ref _bomStatusId, value, nameof(BomStatusId)); }
+            set { SetProperty(ref _bomStatusId, value); }
         }
 
         public int Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
 
         public int? PrototypeValidationId
         {
             get { return _prototypeValidationId; }
-            set { SetProperty(ref _prototypeValidationId, value, nameof(PrototypeValidationId)); }
+            set { SetProperty(ref _prototypeValidationId, value); }
         }
 
         public int UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
     }
 }

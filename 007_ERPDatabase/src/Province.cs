@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A province with its region and delivery delay.
     /// </summary>
     public class Province : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public decimal? DeliveryDelay
         {
             get { return _deliveryDelay; }
-            set { SetProperty(ref _deliveryDelay, value, nameof(DeliveryDelay)); }
+            set { SetProperty(ref _deliveryDelay, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public int? RegionId
         {
             get { return _regionId; }
-            set { SetProperty(ref _regionId, value, nameof(RegionId)); }
+            set { SetProperty(ref _regionId, value); }
         }
 
         public virtual Region Region { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A supplier's price list for a product or work: validity, currency and unit, with quantity rows.
     /// </summary>
     public class PurchaseCatalog : BaseEntity
     {
@@ -27,61 +27,61 @@ namespace ERP.Database
         public int CurrencyId
         {
             get { return _currencyId; }
-            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+            set { SetProperty(ref _currencyId, value); }
         }
 
         public DateTime EffectiveDate
         {
             get { return _effectiveDate; }
-            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+            set { SetProperty(ref _effectiveDate, value); }
         }
 
         public decimal ExchangeRateValue
         {
             get { return _exchangeRateValue; }
-            set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
+            set { SetProperty(ref _exchangeRateValue, value); }
         }
 
         public DateTime ExpirationDate
         {
             get { return _expirationDate; }
-            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+            set { SetProperty(ref _expirationDate, value); }
         }
 
         public int? MeasureUnitId
         {
             get { return _measureUnitId; }
-            set { SetProperty(ref _measureUnitId, value, nameof(MeasureUnitId)); }
+            set { SetProperty(ref _measureUnitId, value); }
         }
 
         public int MinimumAmount
         {
             get { return _minimumAmount; }
-            set { SetProperty(ref _minimumAmount, value, nameof(MinimumAmount)); }
+            set { SetProperty(ref _minimumAmount, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? StereoDefinitionCatalogId
         {
             get { return _stereoDefinitionCatalogId; }
-            set { SetProperty(ref _stereoDefinitionCatalogId, value, nameof(StereoDefinitionCatalogId)); }
+            set { SetProperty(ref _stereoDefinitionCatalogId, value); }
         }
 
         public int? SubcontractorWorkId
         {
             get { return _subcontractorWorkId; }
-            set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
+            set { SetProperty(ref _subcontractorWorkId, value); }
         }
 
         public int SupplierId
         {
             get { return _supplierId; }
-            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+            set { SetProperty(ref _supplierId, value); }
         }
 
         public virtual Product Product { get; set; }

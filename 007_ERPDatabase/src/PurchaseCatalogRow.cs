@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One quantity step of a purchase price list, with its price and discounts.
     /// </summary>
     public class PurchaseCatalogRow : BaseEntity
     {
@@ -17,37 +17,37 @@ namespace ERP.Database
         public decimal Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public decimal? ExchangedValuePerUnit
         {
             get { return _exchangedValuePerUnit; }
-            set { SetProperty(ref _exchangedValuePerUnit, value, nameof(ExchangedValuePerUnit)); }
+            set { SetProperty(ref _exchangedValuePerUnit, value); }
         }
 
         public int PurchaseCatalogId
         {
             get { return _purchaseCatalogId; }
-            set { SetProperty(ref _purchaseCatalogId, value, nameof(PurchaseCatalogId)); }
+            set { SetProperty(ref _purchaseCatalogId, value); }
         }
 
         public int Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public decimal? ValuePerUnit
         {
             get { return _valuePerUnit; }
-            set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
+            set { SetProperty(ref _valuePerUnit, value); }
         }
 
         public virtual PurchaseCatalog PurchaseCatalog { get; set; }

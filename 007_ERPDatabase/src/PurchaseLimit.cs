@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The purchase limit of a user.
     /// </summary>
     public class PurchaseLimit : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public decimal? Limit
         {
             get { return _limit; }
-            set { SetProperty(ref _limit, value, nameof(Limit)); }
+            set { SetProperty(ref _limit, value); }
         }
     }
 }

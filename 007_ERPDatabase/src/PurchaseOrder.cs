@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A purchase order: supplier, dates, number, terms, status and reason, with its rows.
     /// </summary>
     public class PurchaseOrder : BaseEntity
     {
@@ -46,175 +46,175 @@ namespace ERP.Database
         public int? CarriageTypeId
         {
             get { return _carriageTypeId; }
-            set { SetProperty(ref _carriageTypeId, value, nameof(CarriageTypeId)); }
+            set { SetProperty(ref _carriageTypeId, value); }
         }
 
         public int? CounterId
         {
             get { return _counterId; }
-            set { SetProperty(ref _counterId, value, nameof(CounterId)); }
+            set { SetProperty(ref _counterId, value); }
         }
 
         public int CurrencyId
         {
             get { return _currencyId; }
-            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+            set { SetProperty(ref _currencyId, value); }
         }
 
         public int? DeadlineId
         {
             get { return _deadlineId; }
-            set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }
+            set { SetProperty(ref _deadlineId, value); }
         }
 
         public int DepositId
         {
             get { return _depositId; }
-            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+            set { SetProperty(ref _depositId, value); }
         }
 
         public int? DestinationId
         {
             get { return _destinationId; }
-            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+            set { SetProperty(ref _destinationId, value); }
         }
 
         public decimal Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public DateTime DocumentDate
         {
             get { return _documentDate; }
-            set { SetProperty(ref _documentDate, value, nameof(DocumentDate)); }
+            set { SetProperty(ref _documentDate, value); }
         }
 
         public string DocumentNumber
         {
             get { return _documentNumber; }
-            set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
+            set { SetProperty(ref _documentNumber, value); }
         }
 
         public int DocumentNumberCounterId
         {
             get { return _documentNumberCounterId; }
-            set { SetProperty(ref _documentNumberCounterId, value, nameof(DocumentNumberCounterId)); }
+            set { SetProperty(ref _documentNumberCounterId, value); }
         }
 
         public decimal? ExchangeRateValue
         {
             get { return _exchangeRateValue; }
-            set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
+            set { SetProperty(ref _exchangeRateValue, value); }
         }
 
         public bool IsSorted
         {
             get { return _isSorted; }
-            set { SetProperty(ref _isSorted, value, nameof(IsSorted)); }
+            set { SetProperty(ref _isSorted, value); }
         }
 
         public int PaymentMethodId
         {
             get { return _paymentMethodId; }
-            set { SetProperty(ref _paymentMethodId, value, nameof(PaymentMethodId)); }
+            set { SetProperty(ref _paymentMethodId, value); }
         }
 
         public int? PlantId
         {
             get { return _plantId; }
-            set { SetProperty(ref _plantId, value, nameof(PlantId)); }
+            set { SetProperty(ref _plantId, value); }
         }
 
         public decimal Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
 
         public int PurchaseOrderReasonId
         {
             get { return _purchaseOrderReasonId; }
-            set { SetProperty(ref _purchaseOrderReasonId, value, nameof(PurchaseOrderReasonId)); }
+            set { SetProperty(ref _purchaseOrderReasonId, value); }
         }
 
         public int PurchaseOrderStatusId
         {
             get { return _purchaseOrderStatusId; }
-            set { SetProperty(ref _purchaseOrderStatusId, value, nameof(PurchaseOrderStatusId)); }
+            set { SetProperty(ref _purchaseOrderStatusId, value); }
         }
 
         public string PurchaseRequestReference
         {
             get { return _purchaseRequestReference; }
-            set { SetProperty(ref _purchaseRequestReference, value, nameof(PurchaseRequestReference)); }
+            set { SetProperty(ref _purchaseRequestReference, value); }
         }
 
         public DateTime? PurchaseRequestReferenceDate
         {
             get { return _purchaseRequestReferenceDate; }
-            set { SetProperty(ref _purchaseRequestReferenceDate, value, nameof(PurchaseRequestReferenceDate)); }
+            set { SetProperty(ref _purchaseRequestReferenceDate, value); }
         }
 
         public int? SeriesId
         {
             get { return _seriesId; }
-            set { SetProperty(ref _seriesId, value, nameof(SeriesId)); }
+            set { SetProperty(ref _seriesId, value); }
         }
 
         public int StateId
         {
             get { return _stateId; }
-            set { SetProperty(ref _stateId, value, nameof(StateId)); }
+            set { SetProperty(ref _stateId, value); }
         }
 
         public int SupplierId
         {
             get { return _supplierId; }
-            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+            set { SetProperty(ref _supplierId, value); }
         }
 
         public int? TransportTypeId
         {
             get { return _transportTypeId; }
-            set { SetProperty(ref _transportTypeId, value, nameof(TransportTypeId)); }
+            set { SetProperty(ref _transportTypeId, value); }
         }
 
         public int TripId
         {
             get { return _tripId; }
-            set { SetProperty(ref _tripId, value, nameof(TripId)); }
+            set { SetProperty(ref _tripId, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public DateTime? PurchaseOrderDate
         {
             get { return _purchaseOrderDate; }
-            set { SetProperty(ref _purchaseOrderDate, value, nameof(PurchaseOrderDate)); }
+            set { SetProperty(ref _purchaseOrderDate, value); }
         }
 
         public int? StatusId
         {
             get { return _statusId; }
-            set { SetProperty(ref _statusId, value, nameof(StatusId)); }
+            set { SetProperty(ref _statusId, value); }
         }
 
         public string CustomerOrderNumber
         {
             get { return _customerOrderNumber; }
-            set { SetProperty(ref _customerOrderNumber, value, nameof(CustomerOrderNumber)); }
+            set { SetProperty(ref _customerOrderNumber, value); }
         }
 
         public virtual Counter Counter { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A reason for a purchase order, with the transaction types it allows.
     /// </summary>
     public class PurchaseOrderReason : BaseEntity
     {
@@ -21,25 +21,25 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public bool IsDefault
         {
             get { return _isDefault; }
-            set { SetProperty(ref _isDefault, value, nameof(IsDefault)); }
+            set { SetProperty(ref _isDefault, value); }
         }
 
         public bool IsSubcontractorWork
         {
             get { return _isSubcontractorWork; }
-            set { SetProperty(ref _isSubcontractorWork, value, nameof(IsSubcontractorWork)); }
+            set { SetProperty(ref _isSubcontractorWork, value); }
         }
 
         public virtual ObservableCollection<PurchaseOrderReasonTransactionType> PurchaseOrderReasonTransactionTypes { get; set; }

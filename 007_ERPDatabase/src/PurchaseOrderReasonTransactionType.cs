@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a purchase order reason to a transaction type.
     /// </summary>
     public class PurchaseOrderReasonTransactionType : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int PurchaseOrderReasonId
         {
             get { return _purchaseOrderReasonId; }
-            set { SetProperty(ref _purchaseOrderReasonId, value, nameof(PurchaseOrderReasonId)); }
+            set { SetProperty(ref _purchaseOrderReasonId, value); }
         }
 
         public int TransactionTypeId
         {
             get { return _transactionTypeId; }
-            set { SetProperty(ref _transactionTypeId, value, nameof(TransactionTypeId)); }
+            set { SetProperty(ref _transactionTypeId, value); }
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A purchase order row: product, descriptions, sizes, quantities, prices and delivery, with its arrivals.
     /// </summary>
     public class PurchaseOrderRow : BaseEntity
     {
@@ -62,254 +62,254 @@ namespace ERP.Database
         public int AlternativeMeasureUnitId
         {
             get { return _alternativeMeasureUnitId; }
-            set { SetProperty(ref _alternativeMeasureUnitId, value, nameof(AlternativeMeasureUnitId)); }
+            set { SetProperty(ref _alternativeMeasureUnitId, value); }
         }
 
         public decimal AlternativeQuantity
         {
             get { return _alternativeQuantity; }
-            set { SetProperty(ref _alternativeQuantity, value, nameof(AlternativeQuantity)); }
+            set { SetProperty(ref _alternativeQuantity, value); }
         }
 
         public int? CertificationId
         {
             get { return _certificationId; }
-            set { SetProperty(ref _certificationId, value, nameof(CertificationId)); }
+            set { SetProperty(ref _certificationId, value); }
         }
 
         public int? CostCenterId
         {
             get { return _costCenterId; }
-            set { SetProperty(ref _costCenterId, value, nameof(CostCenterId)); }
+            set { SetProperty(ref _costCenterId, value); }
         }
 
         public int DeclarationId
         {
             get { return _declarationId; }
-            set { SetProperty(ref _declarationId, value, nameof(DeclarationId)); }
+            set { SetProperty(ref _declarationId, value); }
         }
 
         public DateTime? DeliveryDate
         {
             get { return _deliveryDate; }
-            set { SetProperty(ref _deliveryDate, value, nameof(DeliveryDate)); }
+            set { SetProperty(ref _deliveryDate, value); }
         }
 
         public string Description1
         {
             get { return _description1; }
-            set { SetProperty(ref _description1, value, nameof(Description1)); }
+            set { SetProperty(ref _description1, value); }
         }
 
         public string Description2
         {
             get { return _description2; }
-            set { SetProperty(ref _description2, value, nameof(Description2)); }
+            set { SetProperty(ref _description2, value); }
         }
 
         public string Description3
         {
             get { return _description3; }
-            set { SetProperty(ref _description3, value, nameof(Description3)); }
+            set { SetProperty(ref _description3, value); }
         }
 
         public decimal Dimension1
         {
             get { return _dimension1; }
-            set { SetProperty(ref _dimension1, value, nameof(Dimension1)); }
+            set { SetProperty(ref _dimension1, value); }
         }
 
         public decimal Dimension2
         {
             get { return _dimension2; }
-            set { SetProperty(ref _dimension2, value, nameof(Dimension2)); }
+            set { SetProperty(ref _dimension2, value); }
         }
 
         public decimal Dimension3
         {
             get { return _dimension3; }
-            set { SetProperty(ref _dimension3, value, nameof(Dimension3)); }
+            set { SetProperty(ref _dimension3, value); }
         }
 
         public decimal Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public decimal? DiscountAmount
         {
             get { return _discountAmount; }
-            set { SetProperty(ref _discountAmount, value, nameof(DiscountAmount)); }
+            set { SetProperty(ref _discountAmount, value); }
         }
 
         public decimal? ExchangedInvoiceValuePerUnit
         {
             get { return _exchangedInvoiceValuePerUnit; }
-            set { SetProperty(ref _exchangedInvoiceValuePerUnit, value, nameof(ExchangedInvoiceValuePerUnit)); }
+            set { SetProperty(ref _exchangedInvoiceValuePerUnit, value); }
         }
 
         public int? Grammage
         {
             get { return _grammage; }
-            set { SetProperty(ref _grammage, value, nameof(Grammage)); }
+            set { SetProperty(ref _grammage, value); }
         }
 
         public int InvoiceMeasureUnitId
         {
             get { return _invoiceMeasureUnitId; }
-            set { SetProperty(ref _invoiceMeasureUnitId, value, nameof(InvoiceMeasureUnitId)); }
+            set { SetProperty(ref _invoiceMeasureUnitId, value); }
         }
 
         public decimal InvoiceQuantity
         {
             get { return _invoiceQuantity; }
-            set { SetProperty(ref _invoiceQuantity, value, nameof(InvoiceQuantity)); }
+            set { SetProperty(ref _invoiceQuantity, value); }
         }
 
         public decimal? InvoiceValuePerUnit
         {
             get { return _invoiceValuePerUnit; }
-            set { SetProperty(ref _invoiceValuePerUnit, value, nameof(InvoiceValuePerUnit)); }
+            set { SetProperty(ref _invoiceValuePerUnit, value); }
         }
 
         public bool IsClosed
         {
             get { return _isClosed; }
-            set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
+            set { SetProperty(ref _isClosed, value); }
         }
 
         public int MainMeasureUnitId
         {
             get { return _mainMeasureUnitId; }
-            set { SetProperty(ref _mainMeasureUnitId, value, nameof(MainMeasureUnitId)); }
+            set { SetProperty(ref _mainMeasureUnitId, value); }
         }
 
         public decimal MainQuantity
         {
             get { return _mainQuantity; }
-            set { SetProperty(ref _mainQuantity, value, nameof(MainQuantity)); }
+            set { SetProperty(ref _mainQuantity, value); }
         }
 
         public int? ManufacturerSupplierId
         {
             get { return _manufacturerSupplierId; }
-            set { SetProperty(ref _manufacturerSupplierId, value, nameof(ManufacturerSupplierId)); }
+            set { SetProperty(ref _manufacturerSupplierId, value); }
         }
 
         public string Notes
         {
             get { return _notes; }
-            set { SetProperty(ref _notes, value, nameof(Notes)); }
+            set { SetProperty(ref _notes, value); }
         }
 
         public int? PlantId
         {
             get { return _plantId; }
-            set { SetProperty(ref _plantId, value, nameof(PlantId)); }
+            set { SetProperty(ref _plantId, value); }
         }
 
         public decimal? PreExpensePerUnit
         {
             get { return _preExpensePerUnit; }
-            set { SetProperty(ref _preExpensePerUnit, value, nameof(PreExpensePerUnit)); }
+            set { SetProperty(ref _preExpensePerUnit, value); }
         }
 
         public int? ProductCategoryId
         {
             get { return _productCategoryId; }
-            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+            set { SetProperty(ref _productCategoryId, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? ProductionOrderRowId
         {
             get { return _productionOrderRowId; }
-            set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }
+            set { SetProperty(ref _productionOrderRowId, value); }
         }
 
         public int PurchaseOrderId
         {
             get { return _purchaseOrderId; }
-            set { SetProperty(ref _purchaseOrderId, value, nameof(PurchaseOrderId)); }
+            set { SetProperty(ref _purchaseOrderId, value); }
         }
 
         public string PurchaseReference
         {
             get { return _purchaseReference; }
-            set { SetProperty(ref _purchaseReference, value, nameof(PurchaseReference)); }
+            set { SetProperty(ref _purchaseReference, value); }
         }
 
         public DateTime? PurchaseReferenceDate
         {
             get { return _purchaseReferenceDate; }
-            set { SetProperty(ref _purchaseReferenceDate, value, nameof(PurchaseReferenceDate)); }
+            set { SetProperty(ref _purchaseReferenceDate, value); }
         }
 
         public string PurchaseReferenceRow
         {
             get { return _purchaseReferenceRow; }
-            set { SetProperty(ref _purchaseReferenceRow, value, nameof(PurchaseReferenceRow)); }
+            set { SetProperty(ref _purchaseReferenceRow, value); }
         }
 
         public int? PurchaseRequestId
         {
             get { return _purchaseRequestId; }
-            set { SetProperty(ref _purchaseRequestId, value, nameof(PurchaseRequestId)); }
+            set { SetProperty(ref _purchaseRequestId, value); }
         }
 
 
         public int? QualitySupplierId
         {
             get { return _qualitySupplierId; }
-            set { SetProperty(ref _qualitySupplierId, value, nameof(QualitySupplierId)); }
+            set { SetProperty(ref _qualitySupplierId, value); }
         }
 
         public int? RequirementId
         {
             get { return _requirementId; }
-            set { SetProperty(ref _requirementId, value, nameof(RequirementId)); }
+            set { SetProperty(ref _requirementId, value); }
         }
 
         public int RowNumber
         {
             get { return _rowNumber; }
-            set { SetProperty(ref _rowNumber, value, nameof(RowNumber)); }
+            set { SetProperty(ref _rowNumber, value); }
         }
 
         public int? SubcontractorWorkId
         {
             get { return _subcontractorWorkId; }
-            set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
+            set { SetProperty(ref _subcontractorWorkId, value); }
         }
 
         public decimal? ValuePerUnit
         {
             get { return _valuePerUnit; }
-            set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
+            set { SetProperty(ref _valuePerUnit, value); }
         }
 
         public int? VatId
         {
             get { return _vatId; }
-            set { SetProperty(ref _vatId, value, nameof(VatId)); }
+            set { SetProperty(ref _vatId, value); }
         }
 
         public int? DestinationDepositId
         {
             get { return _destinationDepositId; }
-            set { SetProperty(ref _destinationDepositId, value, nameof(DestinationDepositId)); }
+            set { SetProperty(ref _destinationDepositId, value); }
         }
 
         public virtual MeasureUnit AlternativeMeasureUnit { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A reminder sent for a purchase order row, by which user and when.
     /// </summary>
     public class PurchaseOrderRowReminder : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public DateTime Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public int PurchaseOrderRowId
         {
             get { return _purchaseOrderRowId; }
-            set { SetProperty(ref _purchaseOrderRowId, value, nameof(PurchaseOrderRowId)); }
+            set { SetProperty(ref _purchaseOrderRowId, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A board quality bought from a supplier: grammage, thickness, ECT, liner colours and price.
     /// </summary>
     public class PurchaseQuality : BaseEntity
     {
@@ -20,55 +20,55 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public decimal? Ect
         {
             get { return _ect; }
-            set { SetProperty(ref _ect, value, nameof(Ect)); }
+            set { SetProperty(ref _ect, value); }
         }
 
         public decimal Grammage
         {
             get { return _grammage; }
-            set { SetProperty(ref _grammage, value, nameof(Grammage)); }
+            set { SetProperty(ref _grammage, value); }
         }
 
         public int? InnerlinerColorId
         {
             get { return _innerlinerColorId; }
-            set { SetProperty(ref _innerlinerColorId, value, nameof(InnerlinerColorId)); }
+            set { SetProperty(ref _innerlinerColorId, value); }
         }
 
         public int? OuterlinerColorId
         {
             get { return _outerlinerColorId; }
-            set { SetProperty(ref _outerlinerColorId, value, nameof(OuterlinerColorId)); }
+            set { SetProperty(ref _outerlinerColorId, value); }
         }
 
         public int? SupplierId
         {
             get { return _supplierId; }
-            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+            set { SetProperty(ref _supplierId, value); }
         }
 
         public decimal? Thickness
         {
             get { return _thickness; }
-            set { SetProperty(ref _thickness, value, nameof(Thickness)); }
+            set { SetProperty(ref _thickness, value); }
         }
 
         public decimal Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
 
         public virtual ComboBoxItem InnerlinerColorIdComboBoxItem { get; set; }

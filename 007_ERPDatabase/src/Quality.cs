@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A board quality: its flutes and liners, grammage, ECT and flags, with its suppliers.
     /// </summary>
     public class Quality : BaseEntity
     {
@@ -43,157 +43,157 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public string DisposeCode
         {
             get { return _disposeCode; }
-            set { SetProperty(ref _disposeCode, value, nameof(DisposeCode)); }
+            set { SetProperty(ref _disposeCode, value); }
         }
 
         public decimal? Ect
         {
             get { return _ect; }
-            set { SetProperty(ref _ect, value, nameof(Ect)); }
+            set { SetProperty(ref _ect, value); }
         }
 
         public int? Flute1Id
         {
             get { return _flute1Id; }
-            set { SetProperty(ref _flute1Id, value, nameof(Flute1Id)); }
+            set { SetProperty(ref _flute1Id, value); }
         }
 
         public int? Flute2Id
         {
             get { return _flute2Id; }
-            set { SetProperty(ref _flute2Id, value, nameof(Flute2Id)); }
+            set { SetProperty(ref _flute2Id, value); }
         }
 
         public int? Flute3Id
         {
             get { return _flute3Id; }
-            set { SetProperty(ref _flute3Id, value, nameof(Flute3Id)); }
+            set { SetProperty(ref _flute3Id, value); }
         }
 
         public int? FluteDefinitionId
         {
             get { return _fluteDefinitionId; }
-            set { SetProperty(ref _fluteDefinitionId, value, nameof(FluteDefinitionId)); }
+            set { SetProperty(ref _fluteDefinitionId, value); }
         }
 
         public int? FluteId
         {
             get { return _fluteId; }
-            set { SetProperty(ref _fluteId, value, nameof(FluteId)); }
+            set { SetProperty(ref _fluteId, value); }
         }
 
         public int? Grammage
         {
             get { return _grammage; }
-            set { SetProperty(ref _grammage, value, nameof(Grammage)); }
+            set { SetProperty(ref _grammage, value); }
         }
 
         public int? Innerliner1Id
         {
             get { return _innerliner1Id; }
-            set { SetProperty(ref _innerliner1Id, value, nameof(Innerliner1Id)); }
+            set { SetProperty(ref _innerliner1Id, value); }
         }
 
         public int? Innerliner2Id
         {
             get { return _innerliner2Id; }
-            set { SetProperty(ref _innerliner2Id, value, nameof(Innerliner2Id)); }
+            set { SetProperty(ref _innerliner2Id, value); }
         }
 
         public int? Innerliner3Id
         {
             get { return _innerliner3Id; }
-            set { SetProperty(ref _innerliner3Id, value, nameof(Innerliner3Id)); }
+            set { SetProperty(ref _innerliner3Id, value); }
         }
 
         public bool IsProductionQuality
         {
             get { return _isProductionQuality; }
-            set { SetProperty(ref _isProductionQuality, value, nameof(IsProductionQuality)); }
+            set { SetProperty(ref _isProductionQuality, value); }
         }
 
         public bool IsRequestedQuality
         {
             get { return _isRequestedQuality; }
-            set { SetProperty(ref _isRequestedQuality, value, nameof(IsRequestedQuality)); }
+            set { SetProperty(ref _isRequestedQuality, value); }
         }
 
         public bool IsStandard
         {
             get { return _isStandard; }
-            set { SetProperty(ref _isStandard, value, nameof(IsStandard)); }
+            set { SetProperty(ref _isStandard, value); }
         }
 
         public bool IsTreated
         {
             get { return _isTreated; }
-            set { SetProperty(ref _isTreated, value, nameof(IsTreated)); }
+            set { SetProperty(ref _isTreated, value); }
         }
 
         public bool IsWaterproof
         {
             get { return _isWaterproof; }
-            set { SetProperty(ref _isWaterproof, value, nameof(IsWaterproof)); }
+            set { SetProperty(ref _isWaterproof, value); }
         }
 
         public int? OuterlinerId
         {
             get { return _outerlinerId; }
-            set { SetProperty(ref _outerlinerId, value, nameof(OuterlinerId)); }
+            set { SetProperty(ref _outerlinerId, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? ProductionQualityId
         {
             get { return _productionQualityId; }
-            set { SetProperty(ref _productionQualityId, value, nameof(ProductionQualityId)); }
+            set { SetProperty(ref _productionQualityId, value); }
         }
 
         public string ShortCode
         {
             get { return _shortCode; }
-            set { SetProperty(ref _shortCode, value, nameof(ShortCode)); }
+            set { SetProperty(ref _shortCode, value); }
         }
 
         public decimal? Thickness
         {
             get { return _thickness; }
-            set { SetProperty(ref _thickness, value, nameof(Thickness)); }
+            set { SetProperty(ref _thickness, value); }
         }
 
         public QualityType Type
         {
             get { return _type; }
-            set { SetProperty(ref _type, value, nameof(Type)); }
+            set { SetProperty(ref _type, value); }
         }
 
         public decimal MinimumFinishedGoodM2Price
         {
             get { return _minimumFinishedGoodM2Price; }
-            set { SetProperty(ref _minimumFinishedGoodM2Price, value, nameof(MinimumFinishedGoodM2Price)); }
+            set { SetProperty(ref _minimumFinishedGoodM2Price, value); }
         }
 
         public decimal MinimumSheetsFinishedGoodM2Price
         {
             get { return _minimumSheetsFinishedGoodM2Price; }
-            set { SetProperty(ref _minimumSheetsFinishedGoodM2Price, value, nameof(MinimumSheetsFinishedGoodM2Price)); }
+            set { SetProperty(ref _minimumSheetsFinishedGoodM2Price, value); }
         }
 
         public virtual PaperType Flute1 { get; set; }

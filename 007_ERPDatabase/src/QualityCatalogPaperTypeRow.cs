@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The price of a paper type for a flute definition in a quality catalogue.
     /// </summary>
     public class QualityCatalogPaperTypeRow : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public int? FluteDefinitionId
         {
             get { return _fluteDefinitionId; }
-            set { SetProperty(ref _fluteDefinitionId, value, nameof(FluteDefinitionId)); }
+            set { SetProperty(ref _fluteDefinitionId, value); }
         }
 
         public int PaperTypeId
         {
             get { return _paperTypeId; }
-            set { SetProperty(ref _paperTypeId, value, nameof(PaperTypeId)); }
+            set { SetProperty(ref _paperTypeId, value); }
         }
 
         public decimal Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
 
         public int QualityCatalogId
         {
             get { return _qualityCatalogId; }
-            set { SetProperty(ref _qualityCatalogId, value, nameof(QualityCatalogId)); }
+            set { SetProperty(ref _qualityCatalogId, value); }
         }
 
         public virtual FluteDefinition FluteDefinition { get; set; }

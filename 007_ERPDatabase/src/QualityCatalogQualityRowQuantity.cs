@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The price of a quality price row up to a quantity in square metres.
     /// </summary>
     public class QualityCatalogQualityRowQuantity : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public decimal Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
 
         public decimal QuantityM2
         {
             get { return _quantityM2; }
-            set { SetProperty(ref _quantityM2, value, nameof(QuantityM2)); }
+            set { SetProperty(ref _quantityM2, value); }
         }
 
         public virtual QualityCatalogQualityRow QualityCatalogQualityRow { get; set; }

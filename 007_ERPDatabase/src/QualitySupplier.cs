@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A supplier's code for a quality, with its specifications.
     /// </summary>
     public class QualitySupplier : BaseEntity
     {
@@ -22,31 +22,31 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public int? PlantId
         {
             get { return _plantId; }
-            set { SetProperty(ref _plantId, value, nameof(PlantId)); }
+            set { SetProperty(ref _plantId, value); }
         }
 
         public int QualityId
         {
             get { return _qualityId; }
-            set { SetProperty(ref _qualityId, value, nameof(QualityId)); }
+            set { SetProperty(ref _qualityId, value); }
         }
 
         public int SupplierId
         {
             get { return _supplierId; }
-            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+            set { SetProperty(ref _supplierId, value); }
         }
 
         public virtual Quality Quality { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A quote to a customer: date, number, revision, status and terms, with its rows.
     /// </summary>
     public class Quote : BaseEntity
     {
@@ -38,128 +38,128 @@ namespace ERP.Database
         public int? CarriageTypeId
         {
             get { return _carriageTypeId; }
-            set { SetProperty(ref _carriageTypeId, value, nameof(CarriageTypeId)); }
+            set { SetProperty(ref _carriageTypeId, value); }
         }
 
 
         public int? CurrencyId
         {
             get { return _currencyId; }
-            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+            set { SetProperty(ref _currencyId, value); }
         }
 
         public int? CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public string CustomerReference
         {
             get { return _customerReference; }
-            set { SetProperty(ref _customerReference, value, nameof(CustomerReference)); }
+            set { SetProperty(ref _customerReference, value); }
         }
 
         public DateTime? CustomerReferenceDate
         {
             get { return _customerReferenceDate; }
-            set { SetProperty(ref _customerReferenceDate, value, nameof(CustomerReferenceDate)); }
+            set { SetProperty(ref _customerReferenceDate, value); }
         }
 
         public int? CustomerReferenceRow
         {
             get { return _customerReferenceRow; }
-            set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
+            set { SetProperty(ref _customerReferenceRow, value); }
         }
 
         public DateTime Date
         {
             get { return _date; }
-            set { SetProperty(ref _date, value, nameof(Date)); }
+            set { SetProperty(ref _date, value); }
         }
 
         public int DeadlineId
         {
             get { return _deadlineId; }
-            set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }
+            set { SetProperty(ref _deadlineId, value); }
         }
 
         public decimal Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public string DocumentNumber
         {
             get { return _documentNumber; }
-            set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
+            set { SetProperty(ref _documentNumber, value); }
         }
 
         public decimal ExchangeRateValue
         {
             get { return _exchangeRateValue; }
-            set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
+            set { SetProperty(ref _exchangeRateValue, value); }
         }
 
         public DateTime? ExpirationDate
         {
             get { return _expirationDate; }
-            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+            set { SetProperty(ref _expirationDate, value); }
         }
 
         public int? NoticeDate
         {
             get { return _noticeDate; }
-            set { SetProperty(ref _noticeDate, value, nameof(NoticeDate)); }
+            set { SetProperty(ref _noticeDate, value); }
         }
 
         public int PaymentMethodId
         {
             get { return _paymentMethodId; }
-            set { SetProperty(ref _paymentMethodId, value, nameof(PaymentMethodId)); }
+            set { SetProperty(ref _paymentMethodId, value); }
         }
 
         public int QuoteStatusId
         {
             get { return _quoteStatusId; }
-            set { SetProperty(ref _quoteStatusId, value, nameof(QuoteStatusId)); }
+            set { SetProperty(ref _quoteStatusId, value); }
         }
 
         public int RevisionNumber
         {
             get { return _revisionNumber; }
-            set { SetProperty(ref _revisionNumber, value, nameof(RevisionNumber)); }
+            set { SetProperty(ref _revisionNumber, value); }
         }
 
         public int? SeriesId
         {
             get { return _seriesId; }
-            set { SetProperty(ref _seriesId, value, nameof(SeriesId)); }
+            set { SetProperty(ref _seriesId, value); }
         }
 
         public int? TransportTypeId
         {
             get { return _transportTypeId; }
-            set { SetProperty(ref _transportTypeId, value, nameof(TransportTypeId)); }
+            set { SetProperty(ref _transportTypeId, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public int? VatId
         {
             get { return _vatId; }
-            set { SetProperty(ref _vatId, value, nameof(VatId)); }
+            set { SetProperty(ref _vatId, value); }
         }
 
         public virtual Customer Customer { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One row of a quote: product, quantity, price, discounts and estimate.
     /// </summary>
     public class QuoteRow : BaseEntity
     {
@@ -33,97 +33,97 @@ namespace ERP.Database
         public int? ClosingCodeId
         {
             get { return _closingCodeId; }
-            set { SetProperty(ref _closingCodeId, value, nameof(ClosingCodeId)); }
+            set { SetProperty(ref _closingCodeId, value); }
         }
 
         public string Description1
         {
             get { return _description1; }
-            set { SetProperty(ref _description1, value, nameof(Description1)); }
+            set { SetProperty(ref _description1, value); }
         }
 
         public string Description2
         {
             get { return _description2; }
-            set { SetProperty(ref _description2, value, nameof(Description2)); }
+            set { SetProperty(ref _description2, value); }
         }
 
         public string Description3
         {
             get { return _description3; }
-            set { SetProperty(ref _description3, value, nameof(Description3)); }
+            set { SetProperty(ref _description3, value); }
         }
 
         public int? DestinationId
         {
             get { return _destinationId; }
-            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+            set { SetProperty(ref _destinationId, value); }
         }
 
         public decimal Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public int? EstimateId
         {
             get { return _estimateId; }
-            set { SetProperty(ref _estimateId, value, nameof(EstimateId)); }
+            set { SetProperty(ref _estimateId, value); }
         }
 
         public bool IsClosed
         {
             get { return _isClosed; }
-            set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
+            set { SetProperty(ref _isClosed, value); }
         }
 
         public int? LinkedQuoteRowId
         {
             get { return _linkedQuoteRowId; }
-            set { SetProperty(ref _linkedQuoteRowId, value, nameof(LinkedQuoteRowId)); }
+            set { SetProperty(ref _linkedQuoteRowId, value); }
         }
 
         public decimal Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
 
         public decimal PriceDiscount
         {
             get { return _priceDiscount; }
-            set { SetProperty(ref _priceDiscount, value, nameof(PriceDiscount)); }
+            set { SetProperty(ref _priceDiscount, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int? QuoteId
         {
             get { return _quoteId; }
-            set { SetProperty(ref _quoteId, value, nameof(QuoteId)); }
+            set { SetProperty(ref _quoteId, value); }
         }
 
         public int RowNumber
         {
             get { return _rowNumber; }
-            set { SetProperty(ref _rowNumber, value, nameof(RowNumber)); }
+            set { SetProperty(ref _rowNumber, value); }
         }
 
         public virtual ClosingCode ClosingCode { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A rate with its code, description, risk amount and risk percentage.
     /// </summary>
     public class Rate : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public decimal? RiskAmount
         {
             get { return _riskAmount; }
-            set { SetProperty(ref _riskAmount, value, nameof(RiskAmount)); }
+            set { SetProperty(ref _riskAmount, value); }
         }
 
         public decimal? RiskPercentage
         {
             get { return _riskPercentage; }
-            set { SetProperty(ref _riskPercentage, value, nameof(RiskPercentage)); }
+            set { SetProperty(ref _riskPercentage, value); }
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A customer rebate valid between two dates, with its rows, categories, groups and transaction types.
     /// </summary>
     public class Rebate : BaseEntity
     {
@@ -26,37 +26,37 @@ namespace ERP.Database
         public string Customer
         {
             get { return _customer; }
-            set { SetProperty(ref _customer, value, nameof(Customer)); }
+            set { SetProperty(ref _customer, value); }
         }
 
         public int? CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public DateTime EffectiveDate
         {
             get { return _effectiveDate; }
-            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+            set { SetProperty(ref _effectiveDate, value); }
         }
 
         public DateTime ExpirationDate
         {
             get { return _expirationDate; }
-            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+            set { SetProperty(ref _expirationDate, value); }
         }
 
         public string RebateRecurringEffectivenessType
         {
             get { return _rebateRecurringEffectivenessType; }
-            set { SetProperty(ref _rebateRecurringEffectivenessType, value, nameof(RebateRecurringEffectivenessType)); }
+            set { SetProperty(ref _rebateRecurringEffectivenessType, value); }
         }
 
         public string Type
         {
             get { return _type; }
-            set { SetProperty(ref _type, value, nameof(Type)); }
+            set { SetProperty(ref _type, value); }
         }
 
         public virtual ObservableCollection<RebateProductCategory> RebateProductCategories { get; set; }

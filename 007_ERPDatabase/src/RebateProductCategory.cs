@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a rebate to a product category it covers.
     /// </summary>
     public class RebateProductCategory : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int ProductCategoryId
         {
             get { return _productCategoryId; }
-            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+            set { SetProperty(ref _productCategoryId, value); }
         }
 
         public int RebateId
         {
             get { return _rebateId; }
-            set { SetProperty(ref _rebateId, value, nameof(RebateId)); }
+            set { SetProperty(ref _rebateId, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a rebate to a product group it covers.
     /// </summary>
     public class RebateProductGroup : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int ProductGroupId
         {
             get { return _productGroupId; }
-            set { SetProperty(ref _productGroupId, value, nameof(ProductGroupId)); }
+            set { SetProperty(ref _productGroupId, value); }
         }
 
         public int RebateId
         {
             get { return _rebateId; }
-            set { SetProperty(ref _rebateId, value, nameof(RebateId)); }
+            set { SetProperty(ref _rebateId, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// One step of a rebate: quantity or square metres, and the amount or percentage given.
     /// </summary>
     public class RebateRow : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public int RebateId
         {
             get { return _rebateId; }
-            set { SetProperty(ref _rebateId, value, nameof(RebateId)); }
+            set { SetProperty(ref _rebateId, value); }
         }
 
         public decimal? Amount
         {
             get { return _amount; }
-            set { SetProperty(ref _amount, value, nameof(Amount)); }
+            set { SetProperty(ref _amount, value); }
         }
 
         public decimal? M2Quantity
         {
             get { return _m2Quantity; }
-            set { SetProperty(ref _m2Quantity, value, nameof(M2Quantity)); }
+            set { SetProperty(ref _m2Quantity, value); }
         }
 
         public decimal? Percentage
         {
             get { return _percentage; }
-            set { SetProperty(ref _percentage, value, nameof(Percentage)); }
+            set { SetProperty(ref _percentage, value); }
         }
 
         public decimal? Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public virtual Rebate Rebate { get; set; }

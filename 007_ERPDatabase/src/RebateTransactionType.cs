@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a rebate to a transaction type it counts.
     /// </summary>
     public class RebateTransactionType : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int RebateId
         {
             get { return _rebateId; }
-            set { SetProperty(ref _rebateId, value, nameof(RebateId)); }
+            set { SetProperty(ref _rebateId, value); }
         }
 
         public int TransactionTypeId
         {
             get { return _transactionTypeId; }
-            set { SetProperty(ref _transactionTypeId, value, nameof(TransactionTypeId)); }
+            set { SetProperty(ref _transactionTypeId, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A region with its country and delivery delay.
     /// </summary>
     public class Region : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public int? CountryId
         {
             get { return _countryId; }
-            set { SetProperty(ref _countryId, value, nameof(CountryId)); }
+            set { SetProperty(ref _countryId, value); }
         }
 
         public decimal? DeliveryDelay
         {
             get { return _deliveryDelay; }
-            set { SetProperty(ref _deliveryDelay, value, nameof(DeliveryDelay)); }
+            set { SetProperty(ref _deliveryDelay, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public virtual Country Country { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A material requirement: product, quantities, prices, supplier and the order rows it serves.
     /// </summary>
     public class Requirement : BaseEntity
     {
@@ -52,247 +52,247 @@ namespace ERP.Database
         public int AlternativeMeasureUnitId
         {
             get { return _alternativeMeasureUnitId; }
-            set { SetProperty(ref _alternativeMeasureUnitId, value, nameof(AlternativeMeasureUnitId)); }
+            set { SetProperty(ref _alternativeMeasureUnitId, value); }
         }
 
         public decimal AlternativeQuantity
         {
             get { return _alternativeQuantity; }
-            set { SetProperty(ref _alternativeQuantity, value, nameof(AlternativeQuantity)); }
+            set { SetProperty(ref _alternativeQuantity, value); }
         }
 
         public int? ApplicantUserId
         {
             get { return _applicantUserId; }
-            set { SetProperty(ref _applicantUserId, value, nameof(ApplicantUserId)); }
+            set { SetProperty(ref _applicantUserId, value); }
         }
 
         public bool CanBePurchased
         {
             get { return _canBePurchased; }
-            set { SetProperty(ref _canBePurchased, value, nameof(CanBePurchased)); }
+            set { SetProperty(ref _canBePurchased, value); }
         }
 
         public int? CleaningNumber
         {
             get { return _cleaningNumber; }
-            set { SetProperty(ref _cleaningNumber, value, nameof(CleaningNumber)); }
+            set { SetProperty(ref _cleaningNumber, value); }
         }
 
         public DateTime? DeliveryDate
         {
             get { return _deliveryDate; }
-            set { SetProperty(ref _deliveryDate, value, nameof(DeliveryDate)); }
+            set { SetProperty(ref _deliveryDate, value); }
         }
 
         public int? DepositId
         {
             get { return _depositId; }
-            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+            set { SetProperty(ref _depositId, value); }
         }
 
         public decimal Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public int? EstimatedAssemblyTime
         {
             get { return _estimatedAssemblyTime; }
-            set { SetProperty(ref _estimatedAssemblyTime, value, nameof(EstimatedAssemblyTime)); }
+            set { SetProperty(ref _estimatedAssemblyTime, value); }
         }
 
         public int? FatherRequirementId
         {
             get { return _fatherRequirementId; }
-            set { SetProperty(ref _fatherRequirementId, value, nameof(FatherRequirementId)); }
+            set { SetProperty(ref _fatherRequirementId, value); }
         }
 
         public int? GrantingUserId
         {
             get { return _grantingUserId; }
-            set { SetProperty(ref _grantingUserId, value, nameof(GrantingUserId)); }
+            set { SetProperty(ref _grantingUserId, value); }
         }
 
         public int? HolesNumber
         {
             get { return _holesNumber; }
-            set { SetProperty(ref _holesNumber, value, nameof(HolesNumber)); }
+            set { SetProperty(ref _holesNumber, value); }
         }
 
         public int? InChargeUserId
         {
             get { return _inChargeUserId; }
-            set { SetProperty(ref _inChargeUserId, value, nameof(InChargeUserId)); }
+            set { SetProperty(ref _inChargeUserId, value); }
         }
 
         public int InvoiceMeasureUnitId
         {
             get { return _invoiceMeasureUnitId; }
-            set { SetProperty(ref _invoiceMeasureUnitId, value, nameof(InvoiceMeasureUnitId)); }
+            set { SetProperty(ref _invoiceMeasureUnitId, value); }
         }
 
         public decimal InvoiceQuantity
         {
             get { return _invoiceQuantity; }
-            set { SetProperty(ref _invoiceQuantity, value, nameof(InvoiceQuantity)); }
+            set { SetProperty(ref _invoiceQuantity, value); }
         }
 
         public decimal? InvoiceValuePerUnit
         {
             get { return _invoiceValuePerUnit; }
-            set { SetProperty(ref _invoiceValuePerUnit, value, nameof(InvoiceValuePerUnit)); }
+            set { SetProperty(ref _invoiceValuePerUnit, value); }
         }
 
         public bool IsScored
         {
             get { return _isScored; }
-            set { SetProperty(ref _isScored, value, nameof(IsScored)); }
+            set { SetProperty(ref _isScored, value); }
         }
 
         public bool IsSubcontractorWork
         {
             get { return _isSubcontractorWork; }
-            set { SetProperty(ref _isSubcontractorWork, value, nameof(IsSubcontractorWork)); }
+            set { SetProperty(ref _isSubcontractorWork, value); }
         }
 
         public int? MainMeasureUnitId
         {
             get { return _mainMeasureUnitId; }
-            set { SetProperty(ref _mainMeasureUnitId, value, nameof(MainMeasureUnitId)); }
+            set { SetProperty(ref _mainMeasureUnitId, value); }
         }
 
         public decimal MainQuantity
         {
             get { return _mainQuantity; }
-            set { SetProperty(ref _mainQuantity, value, nameof(MainQuantity)); }
+            set { SetProperty(ref _mainQuantity, value); }
         }
 
         public int? NumberOut
         {
             get { return _numberOut; }
-            set { SetProperty(ref _numberOut, value, nameof(NumberOut)); }
+            set { SetProperty(ref _numberOut, value); }
         }
 
         public int? PlantId
         {
             get { return _plantId; }
-            set { SetProperty(ref _plantId, value, nameof(PlantId)); }
+            set { SetProperty(ref _plantId, value); }
         }
 
         public decimal? PreExpensePerUnit
         {
             get { return _preExpensePerUnit; }
-            set { SetProperty(ref _preExpensePerUnit, value, nameof(PreExpensePerUnit)); }
+            set { SetProperty(ref _preExpensePerUnit, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? ProductionOrderRowId
         {
             get { return _productionOrderRowId; }
-            set { SetProperty(ref _productionOrderRowId, value, nameof(ProductionOrderRowId)); }
+            set { SetProperty(ref _productionOrderRowId, value); }
         }
 
         public int? PurchaseOrderRowId
         {
             get { return _purchaseOrderRowId; }
-            set { SetProperty(ref _purchaseOrderRowId, value, nameof(PurchaseOrderRowId)); }
+            set { SetProperty(ref _purchaseOrderRowId, value); }
         }
 
         public string PurchaseReference
         {
             get { return _purchaseReference; }
-            set { SetProperty(ref _purchaseReference, value, nameof(PurchaseReference)); }
+            set { SetProperty(ref _purchaseReference, value); }
         }
 
         public DateTime PurchaseReferenceDate
         {
             get { return _purchaseReferenceDate; }
-            set { SetProperty(ref _purchaseReferenceDate, value, nameof(PurchaseReferenceDate)); }
+            set { SetProperty(ref _purchaseReferenceDate, value); }
         }
 
         public string PurchaseReferenceRow
         {
             get { return _purchaseReferenceRow; }
-            set { SetProperty(ref _purchaseReferenceRow, value, nameof(PurchaseReferenceRow)); }
+            set { SetProperty(ref _purchaseReferenceRow, value); }
         }
 
         public int? QualitySupplierId
         {
             get { return _qualitySupplierId; }
-            set { SetProperty(ref _qualitySupplierId, value, nameof(QualitySupplierId)); }
+            set { SetProperty(ref _qualitySupplierId, value); }
         }
 
         public decimal RequestedQuantity
         {
             get { return _requestedQuantity; }
-            set { SetProperty(ref _requestedQuantity, value, nameof(RequestedQuantity)); }
+            set { SetProperty(ref _requestedQuantity, value); }
         }
 
         public int Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
 
         public int? SeriesId
         {
             get { return _seriesId; }
-            set { SetProperty(ref _seriesId, value, nameof(SeriesId)); }
+            set { SetProperty(ref _seriesId, value); }
         }
 
         public int StatusId
         {
             get { return _statusId; }
-            set { SetProperty(ref _statusId, value, nameof(StatusId)); }
+            set { SetProperty(ref _statusId, value); }
         }
 
         public int? StatusIdComboBoxItemId
         {
             get { return _statusIdComboBoxItemId; }
-            set { SetProperty(ref _statusIdComboBoxItemId, value, nameof(StatusIdComboBoxItemId)); }
+            set { SetProperty(ref _statusIdComboBoxItemId, value); }
         }
 
         public int? SubcontractorWorkId
         {
             get { return _subcontractorWorkId; }
-            set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
+            set { SetProperty(ref _subcontractorWorkId, value); }
         }
 
         public int? SupplierId
         {
             get { return _supplierId; }
-            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+            set { SetProperty(ref _supplierId, value); }
         }
 
         public RequirementTypeEnum Type
         {
             get { return _type; }
-            set { SetProperty(ref _type, value, nameof(Type)); }
+            set { SetProperty(ref _type, value); }
         }
 
         public decimal? ValuePerUnit
         {
             get { return _valuePerUnit; }
-            set { SetProperty(ref _valuePerUnit, value, nameof(ValuePerUnit)); }
+            set { SetProperty(ref _valuePerUnit, value); }
         }
 
         public decimal? NumberIn
         {
             get { return _numberIn; }
-            set { SetProperty(ref _numberIn, value, nameof(NumberIn)); }
+            set { SetProperty(ref _numberIn, value); }
         }
 
         public virtual MeasureUnit InvoiceMeasureUnit { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A stock reservation document with its rows.
     /// </summary>
     public class Reservation : BaseEntity
     {
@@ -19,13 +19,13 @@ namespace ERP.Database
         public DateTime? DocumentDate
         {
             get { return _documentDate; }
-            set { SetProperty(ref _documentDate, value, nameof(DocumentDate)); }
+            set { SetProperty(ref _documentDate, value); }
         }
 
         public string DocumentNumber
         {
             get { return _documentNumber; }
-            set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
+            set { SetProperty(ref _documentNumber, value); }
         }
 
         public virtual ObservableCollection<ReservationRow> ReservationRows { get; set; }

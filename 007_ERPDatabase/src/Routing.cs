@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A routing with its steps and the prefix of its bills of materials.
     /// </summary>
     public class Routing : BaseEntity
     {
@@ -20,19 +20,19 @@ namespace ERP.Database
         public string BomsPrefix
         {
             get { return _bomsPrefix; }
-            set { SetProperty(ref _bomsPrefix, value, nameof(BomsPrefix)); }
+            set { SetProperty(ref _bomsPrefix, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public virtual ObservableCollection<RoutingDetail> RoutingDetails { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A step of a routing: machine, processing, numbers in and out and its materials.
     /// </summary>
     public class RoutingDetail : BaseEntity
     {
@@ -27,61 +27,61 @@ namespace ERP.Database
         public int? InsertModeId
         {
             get { return _insertModeId; }
-            set { SetProperty(ref _insertModeId, value, nameof(InsertModeId)); }
+            set { SetProperty(ref _insertModeId, value); }
         }
 
         public int MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public int? MachineProcessingId
         {
             get { return _machineProcessingId; }
-            set { SetProperty(ref _machineProcessingId, value, nameof(MachineProcessingId)); }
+            set { SetProperty(ref _machineProcessingId, value); }
         }
 
         public int NumberIn
         {
             get { return _numberIn; }
-            set { SetProperty(ref _numberIn, value, nameof(NumberIn)); }
+            set { SetProperty(ref _numberIn, value); }
         }
 
         public int NumberOut
         {
             get { return _numberOut; }
-            set { SetProperty(ref _numberOut, value, nameof(NumberOut)); }
+            set { SetProperty(ref _numberOut, value); }
         }
 
         public int ProductGroupIdIn
         {
             get { return _productGroupIdIn; }
-            set { SetProperty(ref _productGroupIdIn, value, nameof(ProductGroupIdIn)); }
+            set { SetProperty(ref _productGroupIdIn, value); }
         }
 
         public int ProductGroupIdOut
         {
             get { return _productGroupIdOut; }
-            set { SetProperty(ref _productGroupIdOut, value, nameof(ProductGroupIdOut)); }
+            set { SetProperty(ref _productGroupIdOut, value); }
         }
 
         public int Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
 
         public int? SubcontractorWorkId
         {
             get { return _subcontractorWorkId; }
-            set { SetProperty(ref _subcontractorWorkId, value, nameof(SubcontractorWorkId)); }
+            set { SetProperty(ref _subcontractorWorkId, value); }
         }
 
         public int? RoutingId
         {
             get { return _routingId; }
-            set { SetProperty(ref _routingId, value, nameof(RoutingId)); }
+            set { SetProperty(ref _routingId, value); }
         }
 
         public virtual Machine Machine { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A material used by a routing step: product, quantity, coverage and type.
     /// </summary>
     public class RoutingDetailMaterial : BaseEntity
     {
@@ -21,61 +21,61 @@ namespace ERP.Database
         public decimal? Coverage
         {
             get { return _coverage; }
-            set { SetProperty(ref _coverage, value, nameof(Coverage)); }
+            set { SetProperty(ref _coverage, value); }
         }
 
         public int MaterialTypeId
         {
             get { return _materialTypeId; }
-            set { SetProperty(ref _materialTypeId, value, nameof(MaterialTypeId)); }
+            set { SetProperty(ref _materialTypeId, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int RoutingDetailId
         {
             get { return _routingDetailId; }
-            set { SetProperty(ref _routingDetailId, value, nameof(RoutingDetailId)); }
+            set { SetProperty(ref _routingDetailId, value); }
         }
 
         public int? Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
 
         public int TypeId
         {
             get { return _typeId; }
-            set { SetProperty(ref _typeId, value, nameof(TypeId)); }
+            set { SetProperty(ref _typeId, value); }
         }
 
         public int? CalculationBasisId
         {
             get { return _calculationBasisId; }
-            set { SetProperty(ref _calculationBasisId, value, nameof(CalculationBasisId)); }
+            set { SetProperty(ref _calculationBasisId, value); }
         }
 
         public int Density
         {
             get { return _density; }
-            set { SetProperty(ref _density, value, nameof(Density)); }
+            set { SetProperty(ref _density, value); }
         }
 
         public int? StereoProductId
         {
             get { return _stereoProductId; }
-            set { SetProperty(ref _stereoProductId, value, nameof(StereoProductId)); }
+            set { SetProperty(ref _stereoProductId, value); }
         }
 
         public virtual Product Product { get; set; }

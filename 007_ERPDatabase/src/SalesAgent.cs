@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A sales agent: commission, representation percentage, transport deduction and validity, with its adjustments.
     /// </summary>
     public class SalesAgent : BaseEntity
     {
@@ -28,67 +28,67 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public decimal Commission
         {
             get { return _commission; }
-            set { SetProperty(ref _commission, value, nameof(Commission)); }
+            set { SetProperty(ref _commission, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public string Email
         {
             get { return _email; }
-            set { SetProperty(ref _email, value, nameof(Email)); }
+            set { SetProperty(ref _email, value); }
         }
 
         public decimal RappresentationPercentage
         {
             get { return _rappresentationPercentage; }
-            set { SetProperty(ref _rappresentationPercentage, value, nameof(RappresentationPercentage)); }
+            set { SetProperty(ref _rappresentationPercentage, value); }
         }
 
         public decimal? TransportDeduction
         {
             get { return _transportDeduction; }
-            set { SetProperty(ref _transportDeduction, value, nameof(TransportDeduction)); }
+            set { SetProperty(ref _transportDeduction, value); }
         }
 
         public DateTime? EffectiveDate
         {
             get { return _effectiveDate; }
-            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+            set { SetProperty(ref _effectiveDate, value); }
         }
 
         public DateTime? ExpirationDate
         {
             get { return _expirationDate; }
-            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+            set { SetProperty(ref _expirationDate, value); }
         }
 
         public string ExternalCode
         {
             get { return _externalCode; }
-            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+            set { SetProperty(ref _externalCode, value); }
         }
 
         public int? MaxCostId
         {
             get { return _maxCostId; }
-            set { SetProperty(ref _maxCostId, value, nameof(MaxCostId)); }
+            set { SetProperty(ref _maxCostId, value); }
         }
 
         public int? MinCostId
         {
             get { return _minCostId; }
-            set { SetProperty(ref _minCostId, value, nameof(MinCostId)); }
+            set { SetProperty(ref _minCostId, value); }
         }
 
         public virtual ObservableCollection<SalesAgentCommissionAdjustment> SalesAgentCommissionAdjustments { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A commission adjustment of a sales agent by customer, product or category; adjustments nest into a tree.
     /// </summary>
     public class SalesAgentCommissionAdjustment : BaseEntity
     {
@@ -27,61 +27,61 @@ namespace ERP.Database
         public decimal AdjustmentValue
         {
             get { return _adjustmentValue; }
-            set { SetProperty(ref _adjustmentValue, value, nameof(AdjustmentValue)); }
+            set { SetProperty(ref _adjustmentValue, value); }
         }
 
         public int? CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public int? FatherSalesAgentCommissionAdjustmentId
         {
             get { return _fatherSalesAgentCommissionAdjustmentId; }
-            set { SetProperty(ref _fatherSalesAgentCommissionAdjustmentId, value, nameof(FatherSalesAgentCommissionAdjustmentId)); }
+            set { SetProperty(ref _fatherSalesAgentCommissionAdjustmentId, value); }
         }
 
         public decimal OrderedQuantity
         {
             get { return _orderedQuantity; }
-            set { SetProperty(ref _orderedQuantity, value, nameof(OrderedQuantity)); }
+            set { SetProperty(ref _orderedQuantity, value); }
         }
 
         public int? ProductCategoryId
         {
             get { return _productCategoryId; }
-            set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
+            set { SetProperty(ref _productCategoryId, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? RappresentationPercentage
         {
             get { return _rappresentationPercentage; }
-            set { SetProperty(ref _rappresentationPercentage, value, nameof(RappresentationPercentage)); }
+            set { SetProperty(ref _rappresentationPercentage, value); }
         }
 
         public int SalesAgentId
         {
             get { return _salesAgentId; }
-            set { SetProperty(ref _salesAgentId, value, nameof(SalesAgentId)); }
+            set { SetProperty(ref _salesAgentId, value); }
         }
 
         public int? SeriesId
         {
             get { return _seriesId; }
-            set { SetProperty(ref _seriesId, value, nameof(SeriesId)); }
+            set { SetProperty(ref _seriesId, value); }
         }
 
         public decimal? TransportDeduction
         {
             get { return _transportDeduction; }
-            set { SetProperty(ref _transportDeduction, value, nameof(TransportDeduction)); }
+            set { SetProperty(ref _transportDeduction, value); }
         }
 
         public virtual Customer Customer { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A sales price row of a product for a customer and destination, valid between two dates, with its lots.
     /// </summary>
     public class SalesCatalogRow : BaseEntity
     {
@@ -27,62 +27,62 @@ namespace ERP.Database
         public int? CurrencyId
         {
             get { return _currencyId; }
-            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+            set { SetProperty(ref _currencyId, value); }
         }
 
         public int CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public string Description1
         {
             get { return _description1; }
-            set { SetProperty(ref _description1, value, nameof(Description1)); }
+            set { SetProperty(ref _description1, value); }
         }
 
         public string Description2
         {
             get { return _description2; }
-            set { SetProperty(ref _description2, value, nameof(Description2)); }
+            set { SetProperty(ref _description2, value); }
         }
 
         public string Description3
         {
             get { return _description3; }
-            set { SetProperty(ref _description3, value, nameof(Description3)); }
+            set { SetProperty(ref _description3, value); }
         }
 
 
         public int? DestinationId
         {
             get { return _destinationId; }
-            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+            set { SetProperty(ref _destinationId, value); }
         }
 
         public DateTime EffectiveDate
         {
             get { return _effectiveDate; }
-            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+            set { SetProperty(ref _effectiveDate, value); }
         }
 
         public decimal ExchangeRateValue
         {
             get { return _exchangeRateValue; }
-            set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
+            set { SetProperty(ref _exchangeRateValue, value); }
         }
 
         public DateTime ExpirationDate
         {
             get { return _expirationDate; }
-            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+            set { SetProperty(ref _expirationDate, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public virtual Product Product { get; set; }

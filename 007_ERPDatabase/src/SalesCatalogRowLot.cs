@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The price of a sales price row for a quantity.
     /// </summary>
     public class SalesCatalogRowLot : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public int? EstimateId
         {
             get { return _estimateId; }
-            set { SetProperty(ref _estimateId, value, nameof(EstimateId)); }
+            set { SetProperty(ref _estimateId, value); }
         }
 
         public decimal? Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
 
         public decimal? Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int SalesCatalogRowId
         {
             get { return _salesCatalogRowId; }
-            set { SetProperty(ref _salesCatalogRowId, value, nameof(SalesCatalogRowId)); }
+            set { SetProperty(ref _salesCatalogRowId, value); }
         }
 
         public virtual Estimate Estimate { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A sales order row: product, quantity, price, discounts, terms, agents and delivery.
     /// </summary>
     public class SalesOrderRow : BaseEntity
     {
@@ -71,319 +71,319 @@ namespace ERP.Database
         public decimal AdvanceInvoicePercentage
         {
             get { return _advanceInvoicePercentage; }
-            set { SetProperty(ref _advanceInvoicePercentage, value, nameof(AdvanceInvoicePercentage)); }
+            set { SetProperty(ref _advanceInvoicePercentage, value); }
         }
 
         public int? AdvanceInvoiceTypeId
         {
             get { return _advanceInvoiceTypeId; }
-            set { SetProperty(ref _advanceInvoiceTypeId, value, nameof(AdvanceInvoiceTypeId)); }
+            set { SetProperty(ref _advanceInvoiceTypeId, value); }
         }
 
         public int? AdvanceInvoiceTypeIdComboBoxItemId
         {
             get { return _advanceInvoiceTypeIdComboBoxItemId; }
-            set { SetProperty(ref _advanceInvoiceTypeIdComboBoxItemId, value, nameof(AdvanceInvoiceTypeIdComboBoxItemId)); }
+            set { SetProperty(ref _advanceInvoiceTypeIdComboBoxItemId, value); }
         }
 
         public bool BlockedBySales
         {
             get { return _blockedBySales; }
-            set { SetProperty(ref _blockedBySales, value, nameof(BlockedBySales)); }
+            set { SetProperty(ref _blockedBySales, value); }
         }
 
         public int? CarriageTypeId
         {
             get { return _carriageTypeId; }
-            set { SetProperty(ref _carriageTypeId, value, nameof(CarriageTypeId)); }
+            set { SetProperty(ref _carriageTypeId, value); }
         }
 
         public int? CertificationId
         {
             get { return _certificationId; }
-            set { SetProperty(ref _certificationId, value, nameof(CertificationId)); }
+            set { SetProperty(ref _certificationId, value); }
         }
 
         public string Cig
         {
             get { return _cig; }
-            set { SetProperty(ref _cig, value, nameof(Cig)); }
+            set { SetProperty(ref _cig, value); }
         }
 
         public int? ContractRowId
         {
             get { return _contractRowId; }
-            set { SetProperty(ref _contractRowId, value, nameof(ContractRowId)); }
+            set { SetProperty(ref _contractRowId, value); }
         }
 
         public string Cup
         {
             get { return _cup; }
-            set { SetProperty(ref _cup, value, nameof(Cup)); }
+            set { SetProperty(ref _cup, value); }
         }
 
         public int? CurrencyId
         {
             get { return _currencyId; }
-            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+            set { SetProperty(ref _currencyId, value); }
         }
 
         public string CustomerReference
         {
             get { return _customerReference; }
-            set { SetProperty(ref _customerReference, value, nameof(CustomerReference)); }
+            set { SetProperty(ref _customerReference, value); }
         }
 
         public DateTime? CustomerReferenceDate
         {
             get { return _customerReferenceDate; }
-            set { SetProperty(ref _customerReferenceDate, value, nameof(CustomerReferenceDate)); }
+            set { SetProperty(ref _customerReferenceDate, value); }
         }
 
         public int? CustomerReferenceRow
         {
             get { return _customerReferenceRow; }
-            set { SetProperty(ref _customerReferenceRow, value, nameof(CustomerReferenceRow)); }
+            set { SetProperty(ref _customerReferenceRow, value); }
         }
 
         public decimal? CutterCostPerUnit
         {
             get { return _cutterCostPerUnit; }
-            set { SetProperty(ref _cutterCostPerUnit, value, nameof(CutterCostPerUnit)); }
+            set { SetProperty(ref _cutterCostPerUnit, value); }
         }
 
         public int DatabaseDeliveriesCount
         {
             get { return _databaseDeliveriesCount; }
-            set { SetProperty(ref _databaseDeliveriesCount, value, nameof(DatabaseDeliveriesCount)); }
+            set { SetProperty(ref _databaseDeliveriesCount, value); }
         }
 
         public DateTime? DatabaseShippingDate
         {
             get { return _databaseShippingDate; }
-            set { SetProperty(ref _databaseShippingDate, value, nameof(DatabaseShippingDate)); }
+            set { SetProperty(ref _databaseShippingDate, value); }
         }
 
         public int? DeadlineId
         {
             get { return _deadlineId; }
-            set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }
+            set { SetProperty(ref _deadlineId, value); }
         }
 
         public int? DeclarationId
         {
             get { return _declarationId; }
-            set { SetProperty(ref _declarationId, value, nameof(DeclarationId)); }
+            set { SetProperty(ref _declarationId, value); }
         }
 
         public decimal Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public int? Division
         {
             get { return _division; }
-            set { SetProperty(ref _division, value, nameof(Division)); }
+            set { SetProperty(ref _division, value); }
         }
 
         public int? EstimateId
         {
             get { return _estimateId; }
-            set { SetProperty(ref _estimateId, value, nameof(EstimateId)); }
+            set { SetProperty(ref _estimateId, value); }
         }
 
         public decimal ExchangeRateValue
         {
             get { return _exchangeRateValue; }
-            set { SetProperty(ref _exchangeRateValue, value, nameof(ExchangeRateValue)); }
+            set { SetProperty(ref _exchangeRateValue, value); }
         }
 
         public decimal ExchangedPrice
         {
             get { return _exchangedPrice; }
-            set { SetProperty(ref _exchangedPrice, value, nameof(ExchangedPrice)); }
+            set { SetProperty(ref _exchangedPrice, value); }
         }
 
         public int? InvoiceMeasureUnitId
         {
             get { return _invoiceMeasureUnitId; }
-            set { SetProperty(ref _invoiceMeasureUnitId, value, nameof(InvoiceMeasureUnitId)); }
+            set { SetProperty(ref _invoiceMeasureUnitId, value); }
         }
 
         public bool IsClosed
         {
             get { return _isClosed; }
-            set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
+            set { SetProperty(ref _isClosed, value); }
         }
 
         public bool IsVariablePrice
         {
             get { return _isVariablePrice; }
-            set { SetProperty(ref _isVariablePrice, value, nameof(IsVariablePrice)); }
+            set { SetProperty(ref _isVariablePrice, value); }
         }
 
         public bool IsVisibleInOrderConfirmation
         {
             get { return _isVisibleInOrderConfirmation; }
-            set { SetProperty(ref _isVisibleInOrderConfirmation, value, nameof(IsVisibleInOrderConfirmation)); }
+            set { SetProperty(ref _isVisibleInOrderConfirmation, value); }
         }
 
         public int MeasureUnitId
         {
             get { return _measureUnitId; }
-            set { SetProperty(ref _measureUnitId, value, nameof(MeasureUnitId)); }
+            set { SetProperty(ref _measureUnitId, value); }
         }
 
         public decimal? NumberOut
         {
             get { return _numberOut; }
-            set { SetProperty(ref _numberOut, value, nameof(NumberOut)); }
+            set { SetProperty(ref _numberOut, value); }
         }
 
         public int? OrderId
         {
             get { return _orderId; }
-            set { SetProperty(ref _orderId, value, nameof(OrderId)); }
+            set { SetProperty(ref _orderId, value); }
         }
 
         public DateTime OriginalDate
         {
             get { return _originalDate; }
-            set { SetProperty(ref _originalDate, value, nameof(OriginalDate)); }
+            set { SetProperty(ref _originalDate, value); }
         }
 
         public decimal OriginalQuantity
         {
             get { return _originalQuantity; }
-            set { SetProperty(ref _originalQuantity, value, nameof(OriginalQuantity)); }
+            set { SetProperty(ref _originalQuantity, value); }
         }
 
         public int? PaymentMethodId
         {
             get { return _paymentMethodId; }
-            set { SetProperty(ref _paymentMethodId, value, nameof(PaymentMethodId)); }
+            set { SetProperty(ref _paymentMethodId, value); }
         }
 
         public decimal Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
 
         public decimal? PriceDiscount
         {
             get { return _priceDiscount; }
-            set { SetProperty(ref _priceDiscount, value, nameof(PriceDiscount)); }
+            set { SetProperty(ref _priceDiscount, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int? QuoteRowId
         {
             get { return _quoteRowId; }
-            set { SetProperty(ref _quoteRowId, value, nameof(QuoteRowId)); }
+            set { SetProperty(ref _quoteRowId, value); }
         }
 
         public decimal RowDiscount1
         {
             get { return _rowDiscount1; }
-            set { SetProperty(ref _rowDiscount1, value, nameof(RowDiscount1)); }
+            set { SetProperty(ref _rowDiscount1, value); }
         }
 
         public decimal RowDiscount2
         {
             get { return _rowDiscount2; }
-            set { SetProperty(ref _rowDiscount2, value, nameof(RowDiscount2)); }
+            set { SetProperty(ref _rowDiscount2, value); }
         }
 
         public int RowNumber
         {
             get { return _rowNumber; }
-            set { SetProperty(ref _rowNumber, value, nameof(RowNumber)); }
+            set { SetProperty(ref _rowNumber, value); }
         }
 
         public int? SalesAgent2Id
         {
             get { return _salesAgent2Id; }
-            set { SetProperty(ref _salesAgent2Id, value, nameof(SalesAgent2Id)); }
+            set { SetProperty(ref _salesAgent2Id, value); }
         }
 
         public int? SalesAgentId
         {
             get { return _salesAgentId; }
-            set { SetProperty(ref _salesAgentId, value, nameof(SalesAgentId)); }
+            set { SetProperty(ref _salesAgentId, value); }
         }
 
         public int SalesOrderId
         {
             get { return _salesOrderId; }
-            set { SetProperty(ref _salesOrderId, value, nameof(SalesOrderId)); }
+            set { SetProperty(ref _salesOrderId, value); }
         }
 
         public DateTime ShippingDate
         {
             get { return _shippingDate; }
-            set { SetProperty(ref _shippingDate, value, nameof(ShippingDate)); }
+            set { SetProperty(ref _shippingDate, value); }
         }
 
         public decimal? StereoCostPerUnit
         {
             get { return _stereoCostPerUnit; }
-            set { SetProperty(ref _stereoCostPerUnit, value, nameof(StereoCostPerUnit)); }
+            set { SetProperty(ref _stereoCostPerUnit, value); }
         }
 
         public int? TransportTypeId
         {
             get { return _transportTypeId; }
-            set { SetProperty(ref _transportTypeId, value, nameof(TransportTypeId)); }
+            set { SetProperty(ref _transportTypeId, value); }
         }
 
         public int? VatId
         {
             get { return _vatId; }
-            set { SetProperty(ref _vatId, value, nameof(VatId)); }
+            set { SetProperty(ref _vatId, value); }
         }
 
         public int? SalesOrderRowId
         {
             get { return _salesOrderRowId; }
-            set { SetProperty(ref _salesOrderRowId, value, nameof(SalesOrderRowId)); }
+            set { SetProperty(ref _salesOrderRowId, value); }
         }
 
         public decimal? OverTolerancePercent
         {
             get { return _overTolerancePercent; }
-            set { SetProperty(ref _overTolerancePercent, value, nameof(OverTolerancePercent)); }
+            set { SetProperty(ref _overTolerancePercent, value); }
         }
 
         public int? ToleranceType
         {
             get { return _toleranceType; }
-            set { SetProperty(ref _toleranceType, value, nameof(ToleranceType)); }
+            set { SetProperty(ref _toleranceType, value); }
         }
 
         public decimal? UnderTolerancePercent
         {
             get { return _underTolerancePercent; }
-            set { SetProperty(ref _underTolerancePercent, value, nameof(UnderTolerancePercent)); }
+            set { SetProperty(ref _underTolerancePercent, value); }
         }
 
         public virtual ComboBoxItem AdvanceInvoiceTypeIdComboBoxItem { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A price of a sales order row from a date, set by a user.
     /// </summary>
     public class SalesOrderRowPrice : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public DateTime EffectiveDate
         {
             get { return _effectiveDate; }
-            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+            set { SetProperty(ref _effectiveDate, value); }
         }
 
         public int SalesOrderRowId
         {
             get { return _salesOrderRowId; }
-            set { SetProperty(ref _salesOrderRowId, value, nameof(SalesOrderRowId)); }
+            set { SetProperty(ref _salesOrderRowId, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public decimal Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
     }
 }

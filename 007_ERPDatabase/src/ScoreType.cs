@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A crease or score type with its code, colour and product.
     /// </summary>
     public class ScoreType : BaseEntity
     {
@@ -17,36 +17,36 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Color
         {
             get { return _color; }
-            set { SetProperty(ref _color, value, nameof(Color)); }
+            set { SetProperty(ref _color, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public string ExternalCode
         {
             get { return _externalCode; }
-            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+            set { SetProperty(ref _externalCode, value); }
         }
 
         public bool IsDefault
         {
             get { return _isDefault; }
-            set { SetProperty(ref _isDefault, value, nameof(IsDefault)); }
+            set { SetProperty(ref _isDefault, value); }
         }
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
     }

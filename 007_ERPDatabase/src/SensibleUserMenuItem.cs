@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// What a user or role may do on a menu item: view, add, edit, delete, duplicate and export.
     /// </summary>
     public class SensibleUserMenuItem : BaseEntity
     {
@@ -29,109 +29,109 @@ namespace ERP.Database
         public bool CanAdd
         {
             get { return _canAdd; }
-            set { SetProperty(ref _canAdd, value, nameof(CanAdd)); }
+            set { SetProperty(ref _canAdd, value); }
         }
 
         public bool CanAddExport
         {
             get { return _canAddExport; }
-            set { SetProperty(ref _canAddExport, value, nameof(CanAddExport)); }
+            set { SetProperty(ref _canAddExport, value); }
         }
 
         public bool CanDelete
         {
             get { return _canDelete; }
-            set { SetProperty(ref _canDelete, value, nameof(CanDelete)); }
+            set { SetProperty(ref _canDelete, value); }
         }
 
         public bool CanDeleteExport
         {
             get { return _canDeleteExport; }
-            set { SetProperty(ref _canDeleteExport, value, nameof(CanDeleteExport)); }
+            set { SetProperty(ref _canDeleteExport, value); }
         }
 
         public bool CanDuplicate
         {
             get { return _canDuplicate; }
-            set { SetProperty(ref _canDuplicate, value, nameof(CanDuplicate)); }
+            set { SetProperty(ref _canDuplicate, value); }
         }
 
         public bool CanDuplicateExport
         {
             get { return _canDuplicateExport; }
-            set { SetProperty(ref _canDuplicateExport, value, nameof(CanDuplicateExport)); }
+            set { SetProperty(ref _canDuplicateExport, value); }
         }
 
         public bool CanEdit
         {
             get { return _canEdit; }
-            set { SetProperty(ref _canEdit, value, nameof(CanEdit)); }
+            set { SetProperty(ref _canEdit, value); }
         }
 
         public bool CanEditExport
         {
             get { return _canEditExport; }
-            set { SetProperty(ref _canEditExport, value, nameof(CanEditExport)); }
+            set { SetProperty(ref _canEditExport, value); }
         }
 
         public bool CanExportCrystal
         {
             get { return _canExportCrystal; }
-            set { SetProperty(ref _canExportCrystal, value, nameof(CanExportCrystal)); }
+            set { SetProperty(ref _canExportCrystal, value); }
         }
 
         public bool CanExportCrystalExport
         {
             get { return _canExportCrystalExport; }
-            set { SetProperty(ref _canExportCrystalExport, value, nameof(CanExportCrystalExport)); }
+            set { SetProperty(ref _canExportCrystalExport, value); }
         }
 
         public bool CanExportExcel
         {
             get { return _canExportExcel; }
-            set { SetProperty(ref _canExportExcel, value, nameof(CanExportExcel)); }
+            set { SetProperty(ref _canExportExcel, value); }
         }
 
         public bool CanExportExcelExport
         {
             get { return _canExportExcelExport; }
-            set { SetProperty(ref _canExportExcelExport, value, nameof(CanExportExcelExport)); }
+            set { SetProperty(ref _canExportExcelExport, value); }
         }
 
         public bool CanSeeList
         {
             get { return _canSeeList; }
-            set { SetProperty(ref _canSeeList, value, nameof(CanSeeList)); }
+            set { SetProperty(ref _canSeeList, value); }
         }
 
         public bool CanView
         {
             get { return _canView; }
-            set { SetProperty(ref _canView, value, nameof(CanView)); }
+            set { SetProperty(ref _canView, value); }
         }
 
         public bool CanViewExport
         {
             get { return _canViewExport; }
-            set { SetProperty(ref _canViewExport, value, nameof(CanViewExport)); }
+            set { SetProperty(ref _canViewExport, value); }
         }
 
         public int? MenuItemId
         {
             get { return _menuItemId; }
-            set { SetProperty(ref _menuItemId, value, nameof(MenuItemId)); }
+            set { SetProperty(ref _menuItemId, value); }
         }
 
         public int? RoleId
         {
             get { return _roleId; }
-            set { SetProperty(ref _roleId, value, nameof(RoleId)); }
+            set { SetProperty(ref _roleId, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public virtual MenuItem MenuItem { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A user's session on a computer, and whether it is online.
     /// </summary>
     public class Session : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public bool IsOnline
         {
             get { return _isOnline; }
-            set { SetProperty(ref _isOnline, value, nameof(IsOnline)); }
+            set { SetProperty(ref _isOnline, value); }
         }
 
         public int UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public string ComputerFullName
         {
             get { return _computerFullName; }
-            set { SetProperty(ref _computerFullName, value, nameof(ComputerFullName)); }
+            set { SetProperty(ref _computerFullName, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A setting of the program: name, value and category.
     /// </summary>
     public class Setting : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public string NameResourceKey
         {
             get { return _nameResourceKey; }
-            set { SetProperty(ref _nameResourceKey, value, nameof(NameResourceKey)); }
+            set { SetProperty(ref _nameResourceKey, value); }
         }
 
         public int? SettingCategoryId
         {
             get { return _settingCategoryId; }
-            set { SetProperty(ref _settingCategoryId, value, nameof(SettingCategoryId)); }
+            set { SetProperty(ref _settingCategoryId, value); }
         }
 
         public string Value
         {
             get { return _value; }
-            set { SetProperty(ref _value, value, nameof(Value)); }
+            set { SetProperty(ref _value, value); }
         }
 
         public virtual SettingCategory SettingCategory { get; set; }

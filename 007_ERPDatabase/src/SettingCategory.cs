@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A category of settings, in a tree of categories.
     /// </summary>
     public class SettingCategory : BaseEntity
     {
@@ -20,19 +20,19 @@ namespace ERP.Database
         public int? FatherSettingCategoryId
         {
             get { return _fatherSettingCategoryId; }
-            set { SetProperty(ref _fatherSettingCategoryId, value, nameof(FatherSettingCategoryId)); }
+            set { SetProperty(ref _fatherSettingCategoryId, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public string NameResourceKey
         {
             get { return _nameResourceKey; }
-            set { SetProperty(ref _nameResourceKey, value, nameof(NameResourceKey)); }
+            set { SetProperty(ref _nameResourceKey, value); }
         }
 
         public virtual ObservableCollection<Setting> Settings { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A sheet price list of a customer, valid between two dates, with its rows.
     /// </summary>
     public class SheetsCatalog : BaseEntity
     {
@@ -28,67 +28,67 @@ namespace ERP.Database
         public int CostId
         {
             get { return _costId; }
-            set { SetProperty(ref _costId, value, nameof(CostId)); }
+            set { SetProperty(ref _costId, value); }
         }
 
         public int CurrencyId
         {
             get { return _currencyId; }
-            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+            set { SetProperty(ref _currencyId, value); }
         }
 
         public int? CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public DateTime EffectiveDate
         {
             get { return _effectiveDate; }
-            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+            set { SetProperty(ref _effectiveDate, value); }
         }
 
         public DateTime ExpirationDate
         {
             get { return _expirationDate; }
-            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+            set { SetProperty(ref _expirationDate, value); }
         }
 
         public int FatherSheetsCatalogId
         {
             get { return _fatherSheetsCatalogId; }
-            set { SetProperty(ref _fatherSheetsCatalogId, value, nameof(FatherSheetsCatalogId)); }
+            set { SetProperty(ref _fatherSheetsCatalogId, value); }
         }
 
         public int PriceMeasureUnitId
         {
             get { return _priceMeasureUnitId; }
-            set { SetProperty(ref _priceMeasureUnitId, value, nameof(PriceMeasureUnitId)); }
+            set { SetProperty(ref _priceMeasureUnitId, value); }
         }
 
         public int QuantityMeasureUnitId
         {
             get { return _quantityMeasureUnitId; }
-            set { SetProperty(ref _quantityMeasureUnitId, value, nameof(QuantityMeasureUnitId)); }
+            set { SetProperty(ref _quantityMeasureUnitId, value); }
         }
 
         public decimal MinimumLinearMeters
         {
             get { return _minimumLinearMeters; }
-            set { SetProperty(ref _minimumLinearMeters, value, nameof(MinimumLinearMeters)); }
+            set { SetProperty(ref _minimumLinearMeters, value); }
         }
 
         public decimal MinimumLot
         {
             get { return _minimumLot; }
-            set { SetProperty(ref _minimumLot, value, nameof(MinimumLot)); }
+            set { SetProperty(ref _minimumLot, value); }
         }
 
         public virtual Customer Customer { get; set; }

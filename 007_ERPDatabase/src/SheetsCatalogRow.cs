@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A price row of a sheet price list for a quality: quantity, cost parts, price and discount.
     /// </summary>
     public class SheetsCatalogRow : BaseEntity
     {
@@ -31,85 +31,85 @@ namespace ERP.Database
         public decimal Discount
         {
             get { return _discount; }
-            set { SetProperty(ref _discount, value, nameof(Discount)); }
+            set { SetProperty(ref _discount, value); }
         }
 
         public DateTime? EffectiveDate
         {
             get { return _effectiveDate; }
-            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+            set { SetProperty(ref _effectiveDate, value); }
         }
 
         public DateTime ExpirationDate
         {
             get { return _expirationDate; }
-            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+            set { SetProperty(ref _expirationDate, value); }
         }
 
         public int? FatherSheetsCatalogRowId
         {
             get { return _fatherSheetsCatalogRowId; }
-            set { SetProperty(ref _fatherSheetsCatalogRowId, value, nameof(FatherSheetsCatalogRowId)); }
+            set { SetProperty(ref _fatherSheetsCatalogRowId, value); }
         }
 
         public decimal NetPrice
         {
             get { return _netPrice; }
-            set { SetProperty(ref _netPrice, value, nameof(NetPrice)); }
+            set { SetProperty(ref _netPrice, value); }
         }
 
         public decimal OtherPaperCost
         {
             get { return _otherPaperCost; }
-            set { SetProperty(ref _otherPaperCost, value, nameof(OtherPaperCost)); }
+            set { SetProperty(ref _otherPaperCost, value); }
         }
 
         public decimal PaperCost
         {
             get { return _paperCost; }
-            set { SetProperty(ref _paperCost, value, nameof(PaperCost)); }
+            set { SetProperty(ref _paperCost, value); }
         }
 
         public decimal Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
 
         public int QualityId
         {
             get { return _qualityId; }
-            set { SetProperty(ref _qualityId, value, nameof(QualityId)); }
+            set { SetProperty(ref _qualityId, value); }
         }
 
         public int Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public decimal RebateCost
         {
             get { return _rebateCost; }
-            set { SetProperty(ref _rebateCost, value, nameof(RebateCost)); }
+            set { SetProperty(ref _rebateCost, value); }
         }
 
         public int SheetsCatalogId
         {
             get { return _sheetsCatalogId; }
-            set { SetProperty(ref _sheetsCatalogId, value, nameof(SheetsCatalogId)); }
+            set { SetProperty(ref _sheetsCatalogId, value); }
         }
 
         public decimal TransformationCost
         {
             get { return _transformationCost; }
-            set { SetProperty(ref _transformationCost, value, nameof(TransformationCost)); }
+            set { SetProperty(ref _transformationCost, value); }
         }
 
         public decimal TransportCost
         {
             get { return _transportCost; }
-            set { SetProperty(ref _transportCost, value, nameof(TransportCost)); }
+            set { SetProperty(ref _transportCost, value); }
         }
 
         public virtual SheetsCatalogRow FatherSheetsCatalogRow { get; set; }

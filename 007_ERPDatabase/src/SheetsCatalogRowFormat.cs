@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The price of a sheet size within a sheet price row.
     /// </summary>
     public class SheetsCatalogRowFormat : BaseEntity
     {
@@ -19,49 +19,49 @@ namespace ERP.Database
         public decimal Discount
         {
             get { return _discount; }
-            set { SetProperty(ref _discount, value, nameof(Discount)); }
+            set { SetProperty(ref _discount, value); }
         }
 
         public int FatherSheetsCatalogRowFormatId
         {
             get { return _fatherSheetsCatalogRowFormatId; }
-            set { SetProperty(ref _fatherSheetsCatalogRowFormatId, value, nameof(FatherSheetsCatalogRowFormatId)); }
+            set { SetProperty(ref _fatherSheetsCatalogRowFormatId, value); }
         }
 
         public decimal NetPrice
         {
             get { return _netPrice; }
-            set { SetProperty(ref _netPrice, value, nameof(NetPrice)); }
+            set { SetProperty(ref _netPrice, value); }
         }
 
         public decimal Price
         {
             get { return _price; }
-            set { SetProperty(ref _price, value, nameof(Price)); }
+            set { SetProperty(ref _price, value); }
         }
 
         public decimal RebateCost
         {
             get { return _rebateCost; }
-            set { SetProperty(ref _rebateCost, value, nameof(RebateCost)); }
+            set { SetProperty(ref _rebateCost, value); }
         }
 
         public decimal SheetLength
         {
             get { return _sheetLength; }
-            set { SetProperty(ref _sheetLength, value, nameof(SheetLength)); }
+            set { SetProperty(ref _sheetLength, value); }
         }
 
         public decimal SheetWidth
         {
             get { return _sheetWidth; }
-            set { SetProperty(ref _sheetWidth, value, nameof(SheetWidth)); }
+            set { SetProperty(ref _sheetWidth, value); }
         }
 
         public int? SheetsCatalogRowId
         {
             get { return _sheetsCatalogRowId; }
-            set { SetProperty(ref _sheetsCatalogRowId, value, nameof(SheetsCatalogRowId)); }
+            set { SetProperty(ref _sheetsCatalogRowId, value); }
         }
 
         public virtual SheetsCatalogRow SheetsCatalogRow { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A printing plate set for a product: inks, paints, coverages, piece sizes and the machines it fits.
     /// </summary>
     public class StereoDefinition : BaseEntity
     {
@@ -39,116 +39,116 @@ namespace ERP.Database
         public string CustomerReference
         {
             get { return _customerReference; }
-            set { SetProperty(ref _customerReference, value, nameof(CustomerReference)); }
+            set { SetProperty(ref _customerReference, value); }
         }
 
         public int? CutterId
         {
             get { return _cutterId; }
-            set { SetProperty(ref _cutterId, value, nameof(CutterId)); }
+            set { SetProperty(ref _cutterId, value); }
         }
 
         public int? DepositLocationId
         {
             get { return _depositLocationId; }
-            set { SetProperty(ref _depositLocationId, value, nameof(DepositLocationId)); }
+            set { SetProperty(ref _depositLocationId, value); }
         }
 
         public string DepositLocationString
         {
             get { return _depositLocationString; }
-            set { SetProperty(ref _depositLocationString, value, nameof(DepositLocationString)); }
+            set { SetProperty(ref _depositLocationString, value); }
         }
 
         public decimal? InkCoverage
         {
             get { return _inkCoverage; }
-            set { SetProperty(ref _inkCoverage, value, nameof(InkCoverage)); }
+            set { SetProperty(ref _inkCoverage, value); }
         }
 
         public int InksNumber
         {
             get { return _inksNumber; }
-            set { SetProperty(ref _inksNumber, value, nameof(InksNumber)); }
+            set { SetProperty(ref _inksNumber, value); }
         }
 
         public decimal? M2Ink
         {
             get { return _m2Ink; }
-            set { SetProperty(ref _m2Ink, value, nameof(M2Ink)); }
+            set { SetProperty(ref _m2Ink, value); }
         }
 
         public decimal? M2Paint
         {
             get { return _m2Paint; }
-            set { SetProperty(ref _m2Paint, value, nameof(M2Paint)); }
+            set { SetProperty(ref _m2Paint, value); }
         }
 
         public decimal? PaintCoverage
         {
             get { return _paintCoverage; }
-            set { SetProperty(ref _paintCoverage, value, nameof(PaintCoverage)); }
+            set { SetProperty(ref _paintCoverage, value); }
         }
 
         public int PaintsNumber
         {
             get { return _paintsNumber; }
-            set { SetProperty(ref _paintsNumber, value, nameof(PaintsNumber)); }
+            set { SetProperty(ref _paintsNumber, value); }
         }
 
         public int? PieceLength
         {
             get { return _pieceLength; }
-            set { SetProperty(ref _pieceLength, value, nameof(PieceLength)); }
+            set { SetProperty(ref _pieceLength, value); }
         }
 
         public int? PieceWidth
         {
             get { return _pieceWidth; }
-            set { SetProperty(ref _pieceWidth, value, nameof(PieceWidth)); }
+            set { SetProperty(ref _pieceWidth, value); }
         }
 
         public int? PreAssemblyTypeId
         {
             get { return _preAssemblyTypeId; }
-            set { SetProperty(ref _preAssemblyTypeId, value, nameof(PreAssemblyTypeId)); }
+            set { SetProperty(ref _preAssemblyTypeId, value); }
         }
 
         public int PrintingMode
         {
             get { return _printingMode; }
-            set { SetProperty(ref _printingMode, value, nameof(PrintingMode)); }
+            set { SetProperty(ref _printingMode, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? QualityId
         {
             get { return _qualityId; }
-            set { SetProperty(ref _qualityId, value, nameof(QualityId)); }
+            set { SetProperty(ref _qualityId, value); }
         }
 
 
         public int? SystemStatusId
         {
             get { return _systemStatusId; }
-            set { SetProperty(ref _systemStatusId, value, nameof(SystemStatusId)); }
+            set { SetProperty(ref _systemStatusId, value); }
         }
 
         public DateTime? InternalOkDate
         {
             get { return _internalOkDate; }
-            set { SetProperty(ref _internalOkDate, value, nameof(InternalOkDate)); }
+            set { SetProperty(ref _internalOkDate, value); }
         }
 
         public int StereoDefinitionId
         {
             get { return _stereoDefinitionId; }
-            set { SetProperty(ref _stereoDefinitionId, value, nameof(StereoDefinitionId)); }
+            set { SetProperty(ref _stereoDefinitionId, value); }
         }
 
         public virtual Product Product { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A supplier: address, commercial terms, credit and risk limits, deposit, transport and contacts.
     /// </summary>
     public class Supplier : BaseEntity
     {
@@ -84,385 +84,385 @@ namespace ERP.Database
         public string AccountingAccount
         {
             get { return _accountingAccount; }
-            set { SetProperty(ref _accountingAccount, value, nameof(AccountingAccount)); }
+            set { SetProperty(ref _accountingAccount, value); }
         }
 
         public string AccountingCounterpart
         {
             get { return _accountingCounterpart; }
-            set { SetProperty(ref _accountingCounterpart, value, nameof(AccountingCounterpart)); }
+            set { SetProperty(ref _accountingCounterpart, value); }
         }
 
         public decimal? AccountingRisk
         {
             get { return _accountingRisk; }
-            set { SetProperty(ref _accountingRisk, value, nameof(AccountingRisk)); }
+            set { SetProperty(ref _accountingRisk, value); }
         }
 
         public string Address
         {
             get { return _address; }
-            set { SetProperty(ref _address, value, nameof(Address)); }
+            set { SetProperty(ref _address, value); }
         }
 
         public decimal? AdvanceAccountingRisk
         {
             get { return _advanceAccountingRisk; }
-            set { SetProperty(ref _advanceAccountingRisk, value, nameof(AdvanceAccountingRisk)); }
+            set { SetProperty(ref _advanceAccountingRisk, value); }
         }
 
         public decimal? BankCreditLimit
         {
             get { return _bankCreditLimit; }
-            set { SetProperty(ref _bankCreditLimit, value, nameof(BankCreditLimit)); }
+            set { SetProperty(ref _bankCreditLimit, value); }
         }
 
         public int? BankId
         {
             get { return _bankId; }
-            set { SetProperty(ref _bankId, value, nameof(BankId)); }
+            set { SetProperty(ref _bankId, value); }
         }
 
         public string Cap
         {
             get { return _cap; }
-            set { SetProperty(ref _cap, value, nameof(Cap)); }
+            set { SetProperty(ref _cap, value); }
         }
 
         public int? CarriageTypeId
         {
             get { return _carriageTypeId; }
-            set { SetProperty(ref _carriageTypeId, value, nameof(CarriageTypeId)); }
+            set { SetProperty(ref _carriageTypeId, value); }
         }
 
         public int? CertificationId
         {
             get { return _certificationId; }
-            set { SetProperty(ref _certificationId, value, nameof(CertificationId)); }
+            set { SetProperty(ref _certificationId, value); }
         }
 
         public int CityId
         {
             get { return _cityId; }
-            set { SetProperty(ref _cityId, value, nameof(CityId)); }
+            set { SetProperty(ref _cityId, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public decimal? CreditLimit
         {
             get { return _creditLimit; }
-            set { SetProperty(ref _creditLimit, value, nameof(CreditLimit)); }
+            set { SetProperty(ref _creditLimit, value); }
         }
 
         public int? CurrencyId
         {
             get { return _currencyId; }
-            set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
+            set { SetProperty(ref _currencyId, value); }
         }
 
         public int DeadlineId
         {
             get { return _deadlineId; }
-            set { SetProperty(ref _deadlineId, value, nameof(DeadlineId)); }
+            set { SetProperty(ref _deadlineId, value); }
         }
 
         public int? DeclarationId
         {
             get { return _declarationId; }
-            set { SetProperty(ref _declarationId, value, nameof(DeclarationId)); }
+            set { SetProperty(ref _declarationId, value); }
         }
 
         public int DeliveryDateTypeId
         {
             get { return _deliveryDateTypeId; }
-            set { SetProperty(ref _deliveryDateTypeId, value, nameof(DeliveryDateTypeId)); }
+            set { SetProperty(ref _deliveryDateTypeId, value); }
         }
 
         public int? DeliveryDateTypeIdComboBoxItemId
         {
             get { return _deliveryDateTypeIdComboBoxItemId; }
-            set { SetProperty(ref _deliveryDateTypeIdComboBoxItemId, value, nameof(DeliveryDateTypeIdComboBoxItemId)); }
+            set { SetProperty(ref _deliveryDateTypeIdComboBoxItemId, value); }
         }
 
         public int? DepositId
         {
             get { return _depositId; }
-            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+            set { SetProperty(ref _depositId, value); }
         }
 
         public decimal? Discount1
         {
             get { return _discount1; }
-            set { SetProperty(ref _discount1, value, nameof(Discount1)); }
+            set { SetProperty(ref _discount1, value); }
         }
 
         public decimal? Discount2
         {
             get { return _discount2; }
-            set { SetProperty(ref _discount2, value, nameof(Discount2)); }
+            set { SetProperty(ref _discount2, value); }
         }
 
         public decimal? Distance
         {
             get { return _distance; }
-            set { SetProperty(ref _distance, value, nameof(Distance)); }
+            set { SetProperty(ref _distance, value); }
         }
 
         public string DrCorrCode
         {
             get { return _drCorrCode; }
-            set { SetProperty(ref _drCorrCode, value, nameof(DrCorrCode)); }
+            set { SetProperty(ref _drCorrCode, value); }
         }
 
         public string Email
         {
             get { return _email; }
-            set { SetProperty(ref _email, value, nameof(Email)); }
+            set { SetProperty(ref _email, value); }
         }
 
         public decimal? ExpiredAccountingRisk
         {
             get { return _expiredAccountingRisk; }
-            set { SetProperty(ref _expiredAccountingRisk, value, nameof(ExpiredAccountingRisk)); }
+            set { SetProperty(ref _expiredAccountingRisk, value); }
         }
 
         public string ExternalCode
         {
             get { return _externalCode; }
-            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+            set { SetProperty(ref _externalCode, value); }
         }
 
         public string FaxNumber
         {
             get { return _faxNumber; }
-            set { SetProperty(ref _faxNumber, value, nameof(FaxNumber)); }
+            set { SetProperty(ref _faxNumber, value); }
         }
 
         public string FiscalCode
         {
             get { return _fiscalCode; }
-            set { SetProperty(ref _fiscalCode, value, nameof(FiscalCode)); }
+            set { SetProperty(ref _fiscalCode, value); }
         }
 
         public string Iban
         {
             get { return _iban; }
-            set { SetProperty(ref _iban, value, nameof(Iban)); }
+            set { SetProperty(ref _iban, value); }
         }
 
         public string IrpfKey
         {
             get { return _irpfKey; }
-            set { SetProperty(ref _irpfKey, value, nameof(IrpfKey)); }
+            set { SetProperty(ref _irpfKey, value); }
         }
 
         public string IrpfSubKey
         {
             get { return _irpfSubKey; }
-            set { SetProperty(ref _irpfSubKey, value, nameof(IrpfSubKey)); }
+            set { SetProperty(ref _irpfSubKey, value); }
         }
 
         public bool IsBroker
         {
             get { return _isBroker; }
-            set { SetProperty(ref _isBroker, value, nameof(IsBroker)); }
+            set { SetProperty(ref _isBroker, value); }
         }
 
         public bool IsTrayAssembly
         {
             get { return _isTrayAssembly; }
-            set { SetProperty(ref _isTrayAssembly, value, nameof(IsTrayAssembly)); }
+            set { SetProperty(ref _isTrayAssembly, value); }
         }
 
         public int? LeadTime
         {
             get { return _leadTime; }
-            set { SetProperty(ref _leadTime, value, nameof(LeadTime)); }
+            set { SetProperty(ref _leadTime, value); }
         }
 
         public string Name1
         {
             get { return _name1; }
-            set { SetProperty(ref _name1, value, nameof(Name1)); }
+            set { SetProperty(ref _name1, value); }
         }
 
         public string Name2
         {
             get { return _name2; }
-            set { SetProperty(ref _name2, value, nameof(Name2)); }
+            set { SetProperty(ref _name2, value); }
         }
 
         public string Name3
         {
             get { return _name3; }
-            set { SetProperty(ref _name3, value, nameof(Name3)); }
+            set { SetProperty(ref _name3, value); }
         }
 
         public int? PalletServiceId
         {
             get { return _palletServiceId; }
-            set { SetProperty(ref _palletServiceId, value, nameof(PalletServiceId)); }
+            set { SetProperty(ref _palletServiceId, value); }
         }
 
         public int? PalletServiceIdComboBoxItemId
         {
             get { return _palletServiceIdComboBoxItemId; }
-            set { SetProperty(ref _palletServiceIdComboBoxItemId, value, nameof(PalletServiceIdComboBoxItemId)); }
+            set { SetProperty(ref _palletServiceIdComboBoxItemId, value); }
         }
 
         public string PayDay1
         {
             get { return _payDay1; }
-            set { SetProperty(ref _payDay1, value, nameof(PayDay1)); }
+            set { SetProperty(ref _payDay1, value); }
         }
 
         public int? PaymentMethodId
         {
             get { return _paymentMethodId; }
-            set { SetProperty(ref _paymentMethodId, value, nameof(PaymentMethodId)); }
+            set { SetProperty(ref _paymentMethodId, value); }
         }
 
         public decimal? PendingOrdersRisk
         {
             get { return _pendingOrdersRisk; }
-            set { SetProperty(ref _pendingOrdersRisk, value, nameof(PendingOrdersRisk)); }
+            set { SetProperty(ref _pendingOrdersRisk, value); }
         }
 
         public string PhoneNumber
         {
             get { return _phoneNumber; }
-            set { SetProperty(ref _phoneNumber, value, nameof(PhoneNumber)); }
+            set { SetProperty(ref _phoneNumber, value); }
         }
 
         public int? SalesAgentId
         {
             get { return _salesAgentId; }
-            set { SetProperty(ref _salesAgentId, value, nameof(SalesAgentId)); }
+            set { SetProperty(ref _salesAgentId, value); }
         }
 
         public decimal? ShippedRisk
         {
             get { return _shippedRisk; }
-            set { SetProperty(ref _shippedRisk, value, nameof(ShippedRisk)); }
+            set { SetProperty(ref _shippedRisk, value); }
         }
 
         public decimal? StockRisk
         {
             get { return _stockRisk; }
-            set { SetProperty(ref _stockRisk, value, nameof(StockRisk)); }
+            set { SetProperty(ref _stockRisk, value); }
         }
 
         public int? SuppliersStatisticalGroupId
         {
             get { return _suppliersStatisticalGroupId; }
-            set { SetProperty(ref _suppliersStatisticalGroupId, value, nameof(SuppliersStatisticalGroupId)); }
+            set { SetProperty(ref _suppliersStatisticalGroupId, value); }
         }
 
         public string SwiftCode
         {
             get { return _swiftCode; }
-            set { SetProperty(ref _swiftCode, value, nameof(SwiftCode)); }
+            set { SetProperty(ref _swiftCode, value); }
         }
 
         public int? TransportTypeId
         {
             get { return _transportTypeId; }
-            set { SetProperty(ref _transportTypeId, value, nameof(TransportTypeId)); }
+            set { SetProperty(ref _transportTypeId, value); }
         }
 
         public int? VatId
         {
             get { return _vatId; }
-            set { SetProperty(ref _vatId, value, nameof(VatId)); }
+            set { SetProperty(ref _vatId, value); }
         }
 
         public string VatNumber
         {
             get { return _vatNumber; }
-            set { SetProperty(ref _vatNumber, value, nameof(VatNumber)); }
+            set { SetProperty(ref _vatNumber, value); }
         }
 
         public bool CreatePurchaseOrderFromTrip
         {
             get { return _createPurchaseOrderFromTrip; }
-            set { SetProperty(ref _createPurchaseOrderFromTrip, value, nameof(CreatePurchaseOrderFromTrip)); }
+            set { SetProperty(ref _createPurchaseOrderFromTrip, value); }
         }
 
         public int? LanguageId
         {
             get { return _languageId; }
-            set { SetProperty(ref _languageId, value, nameof(LanguageId)); }
+            set { SetProperty(ref _languageId, value); }
         }
 
         public decimal? MaxSheetLength
         {
             get { return _maxSheetLength; }
-            set { SetProperty(ref _maxSheetLength, value, nameof(MaxSheetLength)); }
+            set { SetProperty(ref _maxSheetLength, value); }
         }
 
         public decimal? MaxSheetWidth
         {
             get { return _maxSheetWidth; }
-            set { SetProperty(ref _maxSheetWidth, value, nameof(MaxSheetWidth)); }
+            set { SetProperty(ref _maxSheetWidth, value); }
         }
 
         public decimal? MinSheetLength
         {
             get { return _minSheetLength; }
-            set { SetProperty(ref _minSheetLength, value, nameof(MinSheetLength)); }
+            set { SetProperty(ref _minSheetLength, value); }
         }
 
         public decimal? MinSheetWidth
         {
             get { return _minSheetWidth; }
-            set { SetProperty(ref _minSheetWidth, value, nameof(MinSheetWidth)); }
+            set { SetProperty(ref _minSheetWidth, value); }
         }
 
         public int? OriginIvaId
         {
             get { return _originIvaId; }
-            set { SetProperty(ref _originIvaId, value, nameof(OriginIvaId)); }
+            set { SetProperty(ref _originIvaId, value); }
         }
 
         public bool ShouldGeneratePrePallets
         {
             get { return _shouldGeneratePrePallets; }
-            set { SetProperty(ref _shouldGeneratePrePallets, value, nameof(ShouldGeneratePrePallets)); }
+            set { SetProperty(ref _shouldGeneratePrePallets, value); }
         }
 
         public int? StatisticalGroupId
         {
             get { return _statisticalGroupId; }
-            set { SetProperty(ref _statisticalGroupId, value, nameof(StatisticalGroupId)); }
+            set { SetProperty(ref _statisticalGroupId, value); }
         }
 
         public int? SupplierTypeId
         {
             get { return _supplierTypeId; }
-            set { SetProperty(ref _supplierTypeId, value, nameof(SupplierTypeId)); }
+            set { SetProperty(ref _supplierTypeId, value); }
         }
 
         public decimal? Irpf
         {
             get { return _irpf; }
-            set { SetProperty(ref _irpf, value, nameof(Irpf)); }
+            set { SetProperty(ref _irpf, value); }
         }
 
         public decimal? Latitude
         {
             get { return _latitude; }
-            set { SetProperty(ref _latitude, value, nameof(Latitude)); }
+            set { SetProperty(ref _latitude, value); }
         }
 
         public decimal? Longitude
         {
             get { return _longitude; }
-            set { SetProperty(ref _longitude, value, nameof(Longitude)); }
+            set { SetProperty(ref _longitude, value); }
         }
 
         public virtual Bank Bank { get; set; }

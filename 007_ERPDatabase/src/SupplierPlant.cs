@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a supplier to a plant, one of them marked as default.
     /// </summary>
     public class SupplierPlant : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int? PlantId
         {
             get { return _plantId; }
-            set { SetProperty(ref _plantId, value, nameof(PlantId)); }
+            set { SetProperty(ref _plantId, value); }
         }
 
         public int? SupplierId
         {
             get { return _supplierId; }
-            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+            set { SetProperty(ref _supplierId, value); }
         }
 
         public bool IsDefault
         {
             get { return _isDefault; }
-            set { SetProperty(ref _isDefault, value, nameof(IsDefault)); }
+            set { SetProperty(ref _isDefault, value); }
         }
 
         public virtual Plant Plant { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A data transfer of a record: its class, status, time and whether it is cancelled.
     /// </summary>
     public class SyncData : BaseEntity
     {
@@ -23,43 +23,43 @@ namespace ERP.Database
         public string DrDataTransferClass
         {
             get { return _drDataTransferClass; }
-            set { SetProperty(ref _drDataTransferClass, value, nameof(DrDataTransferClass)); }
+            set { SetProperty(ref _drDataTransferClass, value); }
         }
 
         public int? StatusId
         {
             get { return _statusId; }
-            set { SetProperty(ref _statusId, value, nameof(StatusId)); }
+            set { SetProperty(ref _statusId, value); }
         }
 
         public int? StatusIdComboBoxItemId
         {
             get { return _statusIdComboBoxItemId; }
-            set { SetProperty(ref _statusIdComboBoxItemId, value, nameof(StatusIdComboBoxItemId)); }
+            set { SetProperty(ref _statusIdComboBoxItemId, value); }
         }
 
         public int TableRecordId
         {
             get { return _tableRecordId; }
-            set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
+            set { SetProperty(ref _tableRecordId, value); }
         }
 
         public DateTime TimeStamp
         {
             get { return _timeStamp; }
-            set { SetProperty(ref _timeStamp, value, nameof(TimeStamp)); }
+            set { SetProperty(ref _timeStamp, value); }
         }
 
         public int? FatherId
         {
             get { return _fatherId; }
-            set { SetProperty(ref _fatherId, value, nameof(FatherId)); }
+            set { SetProperty(ref _fatherId, value); }
         }
 
         public bool IsCancel
         {
             get { return _isCancel; }
-            set { SetProperty(ref _isCancel, value, nameof(IsCancel)); }
+            set { SetProperty(ref _isCancel, value); }
         }
 
         public virtual ComboBoxItem StatusIdComboBoxItem { get; set; }

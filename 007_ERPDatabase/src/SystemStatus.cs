@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A status of a tool or stereo definition, with the BOM status it gives and its flags.
     /// </summary>
     public class SystemStatus : BaseEntity
     {
@@ -17,37 +17,37 @@ namespace ERP.Database
         public int? BomStatusId
         {
             get { return _bomStatusId; }
-            set { SetProperty(ref _bomStatusId, value, nameof(BomStatusId)); }
+            set { SetProperty(ref _bomStatusId, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public bool IsAvailable
         {
             get { return _isAvailable; }
-            set { SetProperty(ref _isAvailable, value, nameof(IsAvailable)); }
+            set { SetProperty(ref _isAvailable, value); }
         }
 
         public bool IsDefault
         {
             get { return _isDefault; }
-            set { SetProperty(ref _isDefault, value, nameof(IsDefault)); }
+            set { SetProperty(ref _isDefault, value); }
         }
 
         public bool ShouldNotify
         {
             get { return _shouldNotify; }
-            set { SetProperty(ref _shouldNotify, value, nameof(ShouldNotify)); }
+            set { SetProperty(ref _shouldNotify, value); }
         }
 
         public virtual BomStatus BomStatus { get; set; }

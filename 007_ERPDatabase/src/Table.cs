@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A table of the database, with its fields and deletion mode.
     /// </summary>
     public class Table : BaseEntity, IGenericTable<TableField>
     {
@@ -24,37 +24,37 @@ namespace ERP.Database
         public string EntityName
         {
             get { return _entityName; }
-            set { SetProperty(ref _entityName, value, nameof(EntityName)); }
+            set { SetProperty(ref _entityName, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public string NameResourceKey
         {
             get { return _nameResourceKey; }
-            set { SetProperty(ref _nameResourceKey, value, nameof(NameResourceKey)); }
+            set { SetProperty(ref _nameResourceKey, value); }
         }
 
         public int? DeletionModeId
         {
             get { return _deletionModeId; }
-            set { SetProperty(ref _deletionModeId, value, nameof(DeletionModeId)); }
+            set { SetProperty(ref _deletionModeId, value); }
         }
 
         public bool IsVirtualized
         {
             get { return _isVirtualized; }
-            set { SetProperty(ref _isVirtualized, value, nameof(IsVirtualized)); }
+            set { SetProperty(ref _isVirtualized, value); }
         }
 
         public virtual ObservableCollection<TableField> TableFields { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a table to the part of the program and screen that handle it.
     /// </summary>
     public class TableApplicationFunctionality : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int? ApplicationFunctionalityId
         {
             get { return _applicationFunctionalityId; }
-            set { SetProperty(ref _applicationFunctionalityId, value, nameof(ApplicationFunctionalityId)); }
+            set { SetProperty(ref _applicationFunctionalityId, value); }
         }
 
         public int? TableId
         {
             get { return _tableId; }
-            set { SetProperty(ref _tableId, value, nameof(TableId)); }
+            set { SetProperty(ref _tableId, value); }
         }
 
         public string UserControlFullName
         {
             get { return _userControlFullName; }
-            set { SetProperty(ref _userControlFullName, value, nameof(UserControlFullName)); }
+            set { SetProperty(ref _userControlFullName, value); }
         }
 
         public virtual ApplicationFunctionality ApplicationFunctionality { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A field of a table: name, type, key and foreign key, and how it is displayed.
     /// </summary>
     public class TableField : BaseEntity, IGenericTableField<Table>
     {
@@ -26,91 +26,91 @@ namespace ERP.Database
         public int DisplayValueIndex
         {
             get { return _displayValueIndex; }
-            set { SetProperty(ref _displayValueIndex, value, nameof(DisplayValueIndex)); }
+            set { SetProperty(ref _displayValueIndex, value); }
         }
 
         public string EntityType
         {
             get { return _entityType; }
-            set { SetProperty(ref _entityType, value, nameof(EntityType)); }
+            set { SetProperty(ref _entityType, value); }
         }
 
         public int ForeignKeyTableId
         {
             get { return _foreignKeyTableId; }
-            set { SetProperty(ref _foreignKeyTableId, value, nameof(ForeignKeyTableId)); }
+            set { SetProperty(ref _foreignKeyTableId, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public string NameResourceKey
         {
             get { return _nameResourceKey; }
-            set { SetProperty(ref _nameResourceKey, value, nameof(NameResourceKey)); }
+            set { SetProperty(ref _nameResourceKey, value); }
         }
 
         public string NavigationPropertyValue
         {
             get { return _navigationPropertyValue; }
-            set { SetProperty(ref _navigationPropertyValue, value, nameof(NavigationPropertyValue)); }
+            set { SetProperty(ref _navigationPropertyValue, value); }
         }
 
         public int TableId
         {
             get { return _tableId; }
-            set { SetProperty(ref _tableId, value, nameof(TableId)); }
+            set { SetProperty(ref _tableId, value); }
         }
 
         public string Type
         {
             get { return _type; }
-            set { SetProperty(ref _type, value, nameof(Type)); }
+            set { SetProperty(ref _type, value); }
         }
 
         public bool isDisplayValue
         {
             get { return _isDisplayValue; }
-            set { SetProperty(ref _isDisplayValue, value, nameof(isDisplayValue)); }
+            set { SetProperty(ref _isDisplayValue, value); }
         }
 
         public bool isNullable
         {
             get { return _isNullable; }
-            set { SetProperty(ref _isNullable, value, nameof(isNullable)); }
+            set { SetProperty(ref _isNullable, value); }
         }
 
         public bool IsPrimaryKey
         {
             get { return _isPrimaryKey; }
-            set { SetProperty(ref _isPrimaryKey, value, nameof(IsPrimaryKey)); }
+            set { SetProperty(ref _isPrimaryKey, value); }
         }
 
         public bool IsForeignKey
         {
             get { return _isForeignKey; }
-            set { SetProperty(ref _isForeignKey, value, nameof(IsForeignKey)); }
+            set { SetProperty(ref _isForeignKey, value); }
         }
 
         public bool AllowsDefaultValue
         {
             get { return _allowsDefaultValue; }
-            set { SetProperty(ref _allowsDefaultValue, value, nameof(AllowsDefaultValue)); }
+            set { SetProperty(ref _allowsDefaultValue, value); }
         }
 
         public bool IsRelationDeleteCascade
         {
             get { return _isRelationDeleteCascade; }
-            set { SetProperty(ref _isRelationDeleteCascade, value, nameof(IsRelationDeleteCascade)); }
+            set { SetProperty(ref _isRelationDeleteCascade, value); }
         }
 
         public bool IsVirtualized
         {
             get { return _isVirtualized; }
-            set { SetProperty(ref _isVirtualized, value, nameof(IsVirtualized)); }
+            set { SetProperty(ref _isVirtualized, value); }
         }
 
         public virtual Table ForeignKeyTable { get; set; }

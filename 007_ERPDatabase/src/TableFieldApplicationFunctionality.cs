@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a table field to a part of the program, in a group.
     /// </summary>
     public class TableFieldApplicationFunctionality : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int? ApplicationFunctionalityId
         {
             get { return _applicationFunctionalityId; }
-            set { SetProperty(ref _applicationFunctionalityId, value, nameof(ApplicationFunctionalityId)); }
+            set { SetProperty(ref _applicationFunctionalityId, value); }
         }
 
         public string Group
         {
             get { return _group; }
-            set { SetProperty(ref _group, value, nameof(Group)); }
+            set { SetProperty(ref _group, value); }
         }
 
         public int TableFieldId
         {
             get { return _tableFieldId; }
-            set { SetProperty(ref _tableFieldId, value, nameof(TableFieldId)); }
+            set { SetProperty(ref _tableFieldId, value); }
         }
 
         public virtual ApplicationFunctionality ApplicationFunctionality { get; set; }

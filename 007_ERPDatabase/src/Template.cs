@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A template of colours and title bar.
     /// </summary>
     public class Template : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public string Colors
         {
             get { return _colors; }
-            set { SetProperty(ref _colors, value, nameof(Colors)); }
+            set { SetProperty(ref _colors, value); }
         }
 
         public bool IsCustomTitleBar
         {
             get { return _isCustomTitleBar; }
-            set { SetProperty(ref _isCustomTitleBar, value, nameof(IsCustomTitleBar)); }
+            set { SetProperty(ref _isCustomTitleBar, value); }
         }
 
         public string TitleBar
         {
             get { return _titleBar; }
-            set { SetProperty(ref _titleBar, value, nameof(TitleBar)); }
+            set { SetProperty(ref _titleBar, value); }
         }
     }
 }

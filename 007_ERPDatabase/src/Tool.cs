@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A cutting tool: sizes, outputs, pallet packing, location and status, with its machines and components.
     /// </summary>
     public class Tool : BaseEntity
     {
@@ -60,242 +60,242 @@ namespace ERP.Database
         public decimal? BoxInternalHeight
         {
             get { return _boxInternalHeight; }
-            set { SetProperty(ref _boxInternalHeight, value, nameof(BoxInternalHeight)); }
+            set { SetProperty(ref _boxInternalHeight, value); }
         }
 
         public decimal? BoxInternalLength
         {
             get { return _boxInternalLength; }
-            set { SetProperty(ref _boxInternalLength, value, nameof(BoxInternalLength)); }
+            set { SetProperty(ref _boxInternalLength, value); }
         }
 
         public decimal? BoxInternalWidth
         {
             get { return _boxInternalWidth; }
-            set { SetProperty(ref _boxInternalWidth, value, nameof(BoxInternalWidth)); }
+            set { SetProperty(ref _boxInternalWidth, value); }
         }
 
         public int? BundlesPerLayer
         {
             get { return _bundlesPerLayer; }
-            set { SetProperty(ref _bundlesPerLayer, value, nameof(BundlesPerLayer)); }
+            set { SetProperty(ref _bundlesPerLayer, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public int? DepositLocationId
         {
             get { return _depositLocationId; }
-            set { SetProperty(ref _depositLocationId, value, nameof(DepositLocationId)); }
+            set { SetProperty(ref _depositLocationId, value); }
         }
 
         public string DepositLocationString
         {
             get { return _depositLocationString; }
-            set { SetProperty(ref _depositLocationString, value, nameof(DepositLocationString)); }
+            set { SetProperty(ref _depositLocationString, value); }
         }
 
         public string Description1
         {
             get { return _description1; }
-            set { SetProperty(ref _description1, value, nameof(Description1)); }
+            set { SetProperty(ref _description1, value); }
         }
 
         public string Description2
         {
             get { return _description2; }
-            set { SetProperty(ref _description2, value, nameof(Description2)); }
+            set { SetProperty(ref _description2, value); }
         }
 
         public string Description3
         {
             get { return _description3; }
-            set { SetProperty(ref _description3, value, nameof(Description3)); }
+            set { SetProperty(ref _description3, value); }
         }
 
         public int? FluteDefinitionId
         {
             get { return _fluteDefinitionId; }
-            set { SetProperty(ref _fluteDefinitionId, value, nameof(FluteDefinitionId)); }
+            set { SetProperty(ref _fluteDefinitionId, value); }
         }
 
         public int? LayersPerPallet
         {
             get { return _layersPerPallet; }
-            set { SetProperty(ref _layersPerPallet, value, nameof(LayersPerPallet)); }
+            set { SetProperty(ref _layersPerPallet, value); }
         }
 
         public decimal? M2Conai
         {
             get { return _m2Conai; }
-            set { SetProperty(ref _m2Conai, value, nameof(M2Conai)); }
+            set { SetProperty(ref _m2Conai, value); }
         }
 
         public int Output
         {
             get { return _output; }
-            set { SetProperty(ref _output, value, nameof(Output)); }
+            set { SetProperty(ref _output, value); }
         }
 
         public int Output1
         {
             get { return _output1; }
-            set { SetProperty(ref _output1, value, nameof(Output1)); }
+            set { SetProperty(ref _output1, value); }
         }
 
         public int Output2
         {
             get { return _output2; }
-            set { SetProperty(ref _output2, value, nameof(Output2)); }
+            set { SetProperty(ref _output2, value); }
         }
 
         public int? PalletOverallHeight
         {
             get { return _palletOverallHeight; }
-            set { SetProperty(ref _palletOverallHeight, value, nameof(PalletOverallHeight)); }
+            set { SetProperty(ref _palletOverallHeight, value); }
         }
 
         public int? PalletOverallLength
         {
             get { return _palletOverallLength; }
-            set { SetProperty(ref _palletOverallLength, value, nameof(PalletOverallLength)); }
+            set { SetProperty(ref _palletOverallLength, value); }
         }
 
         public int? PalletOverallWidth
         {
             get { return _palletOverallWidth; }
-            set { SetProperty(ref _palletOverallWidth, value, nameof(PalletOverallWidth)); }
+            set { SetProperty(ref _palletOverallWidth, value); }
         }
 
         public int? PalletTypeId
         {
             get { return _palletTypeId; }
-            set { SetProperty(ref _palletTypeId, value, nameof(PalletTypeId)); }
+            set { SetProperty(ref _palletTypeId, value); }
         }
 
         public int? PieceSize1
         {
             get { return _pieceSize1; }
-            set { SetProperty(ref _pieceSize1, value, nameof(PieceSize1)); }
+            set { SetProperty(ref _pieceSize1, value); }
         }
 
         public int? PieceSize2
         {
             get { return _pieceSize2; }
-            set { SetProperty(ref _pieceSize2, value, nameof(PieceSize2)); }
+            set { SetProperty(ref _pieceSize2, value); }
         }
 
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? QuantityPerBundle
         {
             get { return _quantityPerBundle; }
-            set { SetProperty(ref _quantityPerBundle, value, nameof(QuantityPerBundle)); }
+            set { SetProperty(ref _quantityPerBundle, value); }
         }
 
         public int? QuantityPerPallet
         {
             get { return _quantityPerPallet; }
-            set { SetProperty(ref _quantityPerPallet, value, nameof(QuantityPerPallet)); }
+            set { SetProperty(ref _quantityPerPallet, value); }
         }
 
         public int? SheetGrossSize1
         {
             get { return _sheetGrossSize1; }
-            set { SetProperty(ref _sheetGrossSize1, value, nameof(SheetGrossSize1)); }
+            set { SetProperty(ref _sheetGrossSize1, value); }
         }
 
         public int? SheetGrossSize2
         {
             get { return _sheetGrossSize2; }
-            set { SetProperty(ref _sheetGrossSize2, value, nameof(SheetGrossSize2)); }
+            set { SetProperty(ref _sheetGrossSize2, value); }
         }
 
         public int? SheetNetSize1
         {
             get { return _sheetNetSize1; }
-            set { SetProperty(ref _sheetNetSize1, value, nameof(SheetNetSize1)); }
+            set { SetProperty(ref _sheetNetSize1, value); }
         }
 
         public int? SheetNetSize2
         {
             get { return _sheetNetSize2; }
-            set { SetProperty(ref _sheetNetSize2, value, nameof(SheetNetSize2)); }
+            set { SetProperty(ref _sheetNetSize2, value); }
         }
 
         public int? SystemStatusId
         {
             get { return _systemStatusId; }
-            set { SetProperty(ref _systemStatusId, value, nameof(SystemStatusId)); }
+            set { SetProperty(ref _systemStatusId, value); }
         }
 
 
         public int? ToolTraceProductId
         {
             get { return _toolTraceProductId; }
-            set { SetProperty(ref _toolTraceProductId, value, nameof(ToolTraceProductId)); }
+            set { SetProperty(ref _toolTraceProductId, value); }
         }
 
         public int? Trim1
         {
             get { return _trim1; }
-            set { SetProperty(ref _trim1, value, nameof(Trim1)); }
+            set { SetProperty(ref _trim1, value); }
         }
 
         public int? Trim2
         {
             get { return _trim2; }
-            set { SetProperty(ref _trim2, value, nameof(Trim2)); }
+            set { SetProperty(ref _trim2, value); }
         }
 
         public int? BoxHeight
         {
             get { return _boxHeight; }
-            set { SetProperty(ref _boxHeight, value, nameof(BoxHeight)); }
+            set { SetProperty(ref _boxHeight, value); }
         }
 
         public int? BoxLength
         {
             get { return _boxLength; }
-            set { SetProperty(ref _boxLength, value, nameof(BoxLength)); }
+            set { SetProperty(ref _boxLength, value); }
         }
 
         public int? BoxWidth
         {
             get { return _boxWidth; }
-            set { SetProperty(ref _boxWidth, value, nameof(BoxWidth)); }
+            set { SetProperty(ref _boxWidth, value); }
         }
 
         public DateTime? InternalOkDate
         {
             get { return _internalOkDate; }
-            set { SetProperty(ref _internalOkDate, value, nameof(InternalOkDate)); }
+            set { SetProperty(ref _internalOkDate, value); }
         }
 
         public bool? IsToolOrientationStraight
         {
             get { return _isToolOrientationStraight; }
-            set { SetProperty(ref _isToolOrientationStraight, value, nameof(IsToolOrientationStraight)); }
+            set { SetProperty(ref _isToolOrientationStraight, value); }
         }
 
         public int? ToolFamilyId
         {
             get { return _toolFamilyId; }
-            set { SetProperty(ref _toolFamilyId, value, nameof(ToolFamilyId)); }
+            set { SetProperty(ref _toolFamilyId, value); }
         }
 
         public int? ToolDetailId
         {
             get { return _toolDetailId; }
-            set { SetProperty(ref _toolDetailId, value, nameof(ToolDetailId)); }
+            set { SetProperty(ref _toolDetailId, value); }
         }
 
         public virtual Product Product { get; set; }

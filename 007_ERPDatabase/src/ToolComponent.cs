@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A product that is a component of a tool.
     /// </summary>
     public class ToolComponent : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int? ToolId
         {
             get { return _toolId; }
-            set { SetProperty(ref _toolId, value, nameof(ToolId)); }
+            set { SetProperty(ref _toolId, value); }
         }
 
         public virtual Tool Tool { get; set; }

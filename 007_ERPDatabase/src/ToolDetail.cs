@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The detail of a tool for bottle boxes: blades, bottle sizes, closures, hives and glue points.
     /// </summary>
     public class ToolDetail : BaseEntity
     {
@@ -27,97 +27,97 @@ namespace ERP.Database
         public decimal? BladeLength
         {
             get { return _bladeLength; }
-            set { SetProperty(ref _bladeLength, value, nameof(BladeLength)); }
+            set { SetProperty(ref _bladeLength, value); }
         }
 
         public decimal? BottleBottomDiameter
         {
             get { return _bottleBottomDiameter; }
-            set { SetProperty(ref _bottleBottomDiameter, value, nameof(BottleBottomDiameter)); }
+            set { SetProperty(ref _bottleBottomDiameter, value); }
         }
 
         public decimal? BottleHeight
         {
             get { return _bottleHeight; }
-            set { SetProperty(ref _bottleHeight, value, nameof(BottleHeight)); }
+            set { SetProperty(ref _bottleHeight, value); }
         }
 
         public decimal? BottleNeckDiameter
         {
             get { return _bottleNeckDiameter; }
-            set { SetProperty(ref _bottleNeckDiameter, value, nameof(BottleNeckDiameter)); }
+            set { SetProperty(ref _bottleNeckDiameter, value); }
         }
 
         public int? BottleQuantityId
         {
             get { return _bottleQuantityId; }
-            set { SetProperty(ref _bottleQuantityId, value, nameof(BottleQuantityId)); }
+            set { SetProperty(ref _bottleQuantityId, value); }
         }
 
         public int? BottlesPerBox
         {
             get { return _bottlesPerBox; }
-            set { SetProperty(ref _bottlesPerBox, value, nameof(BottlesPerBox)); }
+            set { SetProperty(ref _bottlesPerBox, value); }
         }
 
         public int? BottlesSchemaId
         {
             get { return _bottlesSchemaId; }
-            set { SetProperty(ref _bottlesSchemaId, value, nameof(BottlesSchemaId)); }
+            set { SetProperty(ref _bottlesSchemaId, value); }
         }
 
         public int? BottomClosureId
         {
             get { return _bottomClosureId; }
-            set { SetProperty(ref _bottomClosureId, value, nameof(BottomClosureId)); }
+            set { SetProperty(ref _bottomClosureId, value); }
         }
 
         public int? BoxBodyId
         {
             get { return _boxBodyId; }
-            set { SetProperty(ref _boxBodyId, value, nameof(BoxBodyId)); }
+            set { SetProperty(ref _boxBodyId, value); }
         }
 
         public decimal? CounterBladeLength
         {
             get { return _counterBladeLength; }
-            set { SetProperty(ref _counterBladeLength, value, nameof(CounterBladeLength)); }
+            set { SetProperty(ref _counterBladeLength, value); }
         }
 
         public int? GluePoints
         {
             get { return _gluePoints; }
-            set { SetProperty(ref _gluePoints, value, nameof(GluePoints)); }
+            set { SetProperty(ref _gluePoints, value); }
         }
 
         public bool? HasExtractors
         {
             get { return _hasExtractors; }
-            set { SetProperty(ref _hasExtractors, value, nameof(HasExtractors)); }
+            set { SetProperty(ref _hasExtractors, value); }
         }
 
         public int? HiveProductId
         {
             get { return _hiveProductId; }
-            set { SetProperty(ref _hiveProductId, value, nameof(HiveProductId)); }
+            set { SetProperty(ref _hiveProductId, value); }
         }
 
         public int? HivesPerBox
         {
             get { return _hivesPerBox; }
-            set { SetProperty(ref _hivesPerBox, value, nameof(HivesPerBox)); }
+            set { SetProperty(ref _hivesPerBox, value); }
         }
 
         public int? ObjectTypeId
         {
             get { return _objectTypeId; }
-            set { SetProperty(ref _objectTypeId, value, nameof(ObjectTypeId)); }
+            set { SetProperty(ref _objectTypeId, value); }
         }
 
         public int? TopClosureId
         {
             get { return _topClosureId; }
-            set { SetProperty(ref _topClosureId, value, nameof(TopClosureId)); }
+            set { SetProperty(ref _topClosureId, value); }
         }
     }
 }

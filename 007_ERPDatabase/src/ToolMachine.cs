@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a tool to a machine it fits.
     /// </summary>
     public class ToolMachine : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int MachineId
         {
             get { return _machineId; }
-            set { SetProperty(ref _machineId, value, nameof(MachineId)); }
+            set { SetProperty(ref _machineId, value); }
         }
 
         public int ToolId
         {
             get { return _toolId; }
-            set { SetProperty(ref _toolId, value, nameof(ToolId)); }
+            set { SetProperty(ref _toolId, value); }
         }
 
         public virtual Tool Tool { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The assembly and transport cost of a tray for a supplier, customer, product and tool family.
     /// </summary>
     public class TrayAssemblyCost : BaseEntity
     {
@@ -19,49 +19,49 @@ namespace ERP.Database
         public decimal AssemblyCost
         {
             get { return _assemblyCost; }
-            set { SetProperty(ref _assemblyCost, value, nameof(AssemblyCost)); }
+            set { SetProperty(ref _assemblyCost, value); }
         }
 
         public int? CustomerId
         {
             get { return _customerId; }
-            set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
+            set { SetProperty(ref _customerId, value); }
         }
 
         public DateTime? EffectiveDate
         {
             get { return _effectiveDate; }
-            set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
+            set { SetProperty(ref _effectiveDate, value); }
         }
 
         public DateTime? ExpirationDate
         {
             get { return _expirationDate; }
-            set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
+            set { SetProperty(ref _expirationDate, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int SupplierId
         {
             get { return _supplierId; }
-            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+            set { SetProperty(ref _supplierId, value); }
         }
 
         public int? ToolFamilyId
         {
             get { return _toolFamilyId; }
-            set { SetProperty(ref _toolFamilyId, value, nameof(ToolFamilyId)); }
+            set { SetProperty(ref _toolFamilyId, value); }
         }
 
         public decimal TransportCost
         {
             get { return _transportCost; }
-            set { SetProperty(ref _transportCost, value, nameof(TransportCost)); }
+            set { SetProperty(ref _transportCost, value); }
         }
 
         public virtual Customer Customer { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The transport cost of trays from a supplier to a destination by distance and tool family.
     /// </summary>
     public class TrayAssemblyDistanceTransportCost : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public decimal Cost
         {
             get { return _cost; }
-            set { SetProperty(ref _cost, value, nameof(Cost)); }
+            set { SetProperty(ref _cost, value); }
         }
 
         public int? DestinationId
         {
             get { return _destinationId; }
-            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+            set { SetProperty(ref _destinationId, value); }
         }
 
         public decimal? Distance
         {
             get { return _distance; }
-            set { SetProperty(ref _distance, value, nameof(Distance)); }
+            set { SetProperty(ref _distance, value); }
         }
 
         public int SupplierId
         {
             get { return _supplierId; }
-            set { SetProperty(ref _supplierId, value, nameof(SupplierId)); }
+            set { SetProperty(ref _supplierId, value); }
         }
 
         public int ToolFamilyId
         {
             get { return _toolFamilyId; }
-            set { SetProperty(ref _toolFamilyId, value, nameof(ToolFamilyId)); }
+            set { SetProperty(ref _toolFamilyId, value); }
         }
 
         public virtual Destination Destination { get; set; }

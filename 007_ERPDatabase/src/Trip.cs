@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A trip: carrier, driver, plates, dates, costs, status and invoice, with its rows and transactions.
     /// </summary>
     public class Trip : BaseEntity
     {
@@ -38,115 +38,115 @@ namespace ERP.Database
         public int? CarrierId
         {
             get { return _carrierId; }
-            set { SetProperty(ref _carrierId, value, nameof(CarrierId)); }
+            set { SetProperty(ref _carrierId, value); }
         }
 
         public string DocumentNumber
         {
             get { return _documentNumber; }
-            set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
+            set { SetProperty(ref _documentNumber, value); }
         }
 
         public int? DriverId
         {
             get { return _driverId; }
-            set { SetProperty(ref _driverId, value, nameof(DriverId)); }
+            set { SetProperty(ref _driverId, value); }
         }
 
         public decimal? ExtraCost
         {
             get { return _extraCost; }
-            set { SetProperty(ref _extraCost, value, nameof(ExtraCost)); }
+            set { SetProperty(ref _extraCost, value); }
         }
 
         public DateTime? InvoiceDate
         {
             get { return _invoiceDate; }
-            set { SetProperty(ref _invoiceDate, value, nameof(InvoiceDate)); }
+            set { SetProperty(ref _invoiceDate, value); }
         }
 
         public string InvoiceNumber
         {
             get { return _invoiceNumber; }
-            set { SetProperty(ref _invoiceNumber, value, nameof(InvoiceNumber)); }
+            set { SetProperty(ref _invoiceNumber, value); }
         }
 
         public int? InvoiceProductTransactionRowId
         {
             get { return _invoiceProductTransactionRowId; }
-            set { SetProperty(ref _invoiceProductTransactionRowId, value, nameof(InvoiceProductTransactionRowId)); }
+            set { SetProperty(ref _invoiceProductTransactionRowId, value); }
         }
 
         public string LicensePlate
         {
             get { return _licensePlate; }
-            set { SetProperty(ref _licensePlate, value, nameof(LicensePlate)); }
+            set { SetProperty(ref _licensePlate, value); }
         }
 
         public DateTime LoadDateTime
         {
             get { return _loadDateTime; }
-            set { SetProperty(ref _loadDateTime, value, nameof(LoadDateTime)); }
+            set { SetProperty(ref _loadDateTime, value); }
         }
 
         public DateTime PrintedAt
         {
             get { return _printedAt; }
-            set { SetProperty(ref _printedAt, value, nameof(PrintedAt)); }
+            set { SetProperty(ref _printedAt, value); }
         }
 
         public bool ShouldAutoCreateOutbound
         {
             get { return _shouldAutoCreateOutbound; }
-            set { SetProperty(ref _shouldAutoCreateOutbound, value, nameof(ShouldAutoCreateOutbound)); }
+            set { SetProperty(ref _shouldAutoCreateOutbound, value); }
         }
 
         public int StatusId
         {
             get { return _statusId; }
-            set { SetProperty(ref _statusId, value, nameof(StatusId)); }
+            set { SetProperty(ref _statusId, value); }
         }
 
         public int? StatusIdComboBoxItemId
         {
             get { return _statusIdComboBoxItemId; }
-            set { SetProperty(ref _statusIdComboBoxItemId, value, nameof(StatusIdComboBoxItemId)); }
+            set { SetProperty(ref _statusIdComboBoxItemId, value); }
         }
 
         public string TrailerLicensePlate
         {
             get { return _trailerLicensePlate; }
-            set { SetProperty(ref _trailerLicensePlate, value, nameof(TrailerLicensePlate)); }
+            set { SetProperty(ref _trailerLicensePlate, value); }
         }
 
         public decimal? TransportCost
         {
             get { return _transportCost; }
-            set { SetProperty(ref _transportCost, value, nameof(TransportCost)); }
+            set { SetProperty(ref _transportCost, value); }
         }
 
         public DateTime TransportDateTime
         {
             get { return _transportDateTime; }
-            set { SetProperty(ref _transportDateTime, value, nameof(TransportDateTime)); }
+            set { SetProperty(ref _transportDateTime, value); }
         }
 
         public int? TruckloadM3
         {
             get { return _truckloadM3; }
-            set { SetProperty(ref _truckloadM3, value, nameof(TruckloadM3)); }
+            set { SetProperty(ref _truckloadM3, value); }
         }
 
         public int? GarbageCollectionId
         {
             get { return _garbageCollectionId; }
-            set { SetProperty(ref _garbageCollectionId, value, nameof(GarbageCollectionId)); }
+            set { SetProperty(ref _garbageCollectionId, value); }
         }
 
         public bool IsGroupage
         {
             get { return _isGroupage; }
-            set { SetProperty(ref _isGroupage, value, nameof(IsGroupage)); }
+            set { SetProperty(ref _isGroupage, value); }
         }
 
         public virtual Carrier Carrier { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A loading activity of a trip at a loading zone, with its start and end.
     /// </summary>
     public class TripActivity : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public int? DepositLoadingZoneId
         {
             get { return _depositLoadingZoneId; }
-            set { SetProperty(ref _depositLoadingZoneId, value, nameof(DepositLoadingZoneId)); }
+            set { SetProperty(ref _depositLoadingZoneId, value); }
         }
 
         public DateTime? EndedAt
         {
             get { return _endedAt; }
-            set { SetProperty(ref _endedAt, value, nameof(EndedAt)); }
+            set { SetProperty(ref _endedAt, value); }
         }
 
         public DateTime? StartedAt
         {
             get { return _startedAt; }
-            set { SetProperty(ref _startedAt, value, nameof(StartedAt)); }
+            set { SetProperty(ref _startedAt, value); }
         }
 
         public int TripId
         {
             get { return _tripId; }
-            set { SetProperty(ref _tripId, value, nameof(TripId)); }
+            set { SetProperty(ref _tripId, value); }
         }
 
         public int UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public virtual DepositLoadingZone DepositLoadingZone { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A stop of a trip: delivery, destination, product, quantity, volume and pallets.
     /// </summary>
     public class TripRow : BaseEntity
     {
@@ -34,103 +34,103 @@ namespace ERP.Database
         public int DeliveryId
         {
             get { return _deliveryId; }
-            set { SetProperty(ref _deliveryId, value, nameof(DeliveryId)); }
+            set { SetProperty(ref _deliveryId, value); }
         }
 
         public int DeliveryModeId
         {
             get { return _deliveryModeId; }
-            set { SetProperty(ref _deliveryModeId, value, nameof(DeliveryModeId)); }
+            set { SetProperty(ref _deliveryModeId, value); }
         }
 
         public int DepositId
         {
             get { return _depositId; }
-            set { SetProperty(ref _depositId, value, nameof(DepositId)); }
+            set { SetProperty(ref _depositId, value); }
         }
 
         public int? DestinationId
         {
             get { return _destinationId; }
-            set { SetProperty(ref _destinationId, value, nameof(DestinationId)); }
+            set { SetProperty(ref _destinationId, value); }
         }
 
         public decimal Distance
         {
             get { return _distance; }
-            set { SetProperty(ref _distance, value, nameof(Distance)); }
+            set { SetProperty(ref _distance, value); }
         }
 
         public bool HasBeenEdited
         {
             get { return _hasBeenEdited; }
-            set { SetProperty(ref _hasBeenEdited, value, nameof(HasBeenEdited)); }
+            set { SetProperty(ref _hasBeenEdited, value); }
         }
 
         public int? HolderDepositId
         {
             get { return _holderDepositId; }
-            set { SetProperty(ref _holderDepositId, value, nameof(HolderDepositId)); }
+            set { SetProperty(ref _holderDepositId, value); }
         }
 
         public bool IsClosed
         {
             get { return _isClosed; }
-            set { SetProperty(ref _isClosed, value, nameof(IsClosed)); }
+            set { SetProperty(ref _isClosed, value); }
         }
 
         public bool IsThirdParty
         {
             get { return _isThirdParty; }
-            set { SetProperty(ref _isThirdParty, value, nameof(IsThirdParty)); }
+            set { SetProperty(ref _isThirdParty, value); }
         }
 
         public int? PlantId
         {
             get { return _plantId; }
-            set { SetProperty(ref _plantId, value, nameof(PlantId)); }
+            set { SetProperty(ref _plantId, value); }
         }
 
         public int? ProductId
         {
             get { return _productId; }
-            set { SetProperty(ref _productId, value, nameof(ProductId)); }
+            set { SetProperty(ref _productId, value); }
         }
 
         public int Sequence
         {
             get { return _sequence; }
-            set { SetProperty(ref _sequence, value, nameof(Sequence)); }
+            set { SetProperty(ref _sequence, value); }
         }
 
         public int ShippingQuantity
         {
             get { return _shippingQuantity; }
-            set { SetProperty(ref _shippingQuantity, value, nameof(ShippingQuantity)); }
+            set { SetProperty(ref _shippingQuantity, value); }
         }
 
         public int? TransportTypeId
         {
             get { return _transportTypeId; }
-            set { SetProperty(ref _transportTypeId, value, nameof(TransportTypeId)); }
+            set { SetProperty(ref _transportTypeId, value); }
         }
 
         public int TripId
         {
             get { return _tripId; }
-            set { SetProperty(ref _tripId, value, nameof(TripId)); }
+            set { SetProperty(ref _tripId, value); }
         }
 
         public decimal TruckloadM3
         {
             get { return _truckloadM3; }
-            set { SetProperty(ref _truckloadM3, value, nameof(TruckloadM3)); }
+            set { SetProperty(ref _truckloadM3, value); }
         }
 
         public int? UdcNumber
         {
             get { return _udcNumber; }
-            set { SetProperty(ref _udcNumber, value, nameof(UdcNumber)); }
+            set { SetProperty(ref _udcNumber, value); }
         }
 
         public virtual Delivery Delivery { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A pallet loaded on a trip row, with its quantity.
     /// </summary>
     public class TripRowPallet : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int PalletId
         {
             get { return _palletId; }
-            set { SetProperty(ref _palletId, value, nameof(PalletId)); }
+            set { SetProperty(ref _palletId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int TripRowId
         {
             get { return _tripRowId; }
-            set { SetProperty(ref _tripRowId, value, nameof(TripRowId)); }
+            set { SetProperty(ref _tripRowId, value); }
         }
 
         public virtual Pallet Pallet { get; set; }

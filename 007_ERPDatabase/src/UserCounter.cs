@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a user to a counter they use.
     /// </summary>
     public class UserCounter : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public int CounterId
         {
             get { return _counterId; }
-            set { SetProperty(ref _counterId, value, nameof(CounterId)); }
+            set { SetProperty(ref _counterId, value); }
         }
 
         public int UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
     }
 }

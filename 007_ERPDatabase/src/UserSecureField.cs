@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Whether a user or role may see or edit a secure field.
     /// </summary>
     public class UserSecureField : BaseEntity
     {
@@ -18,43 +18,43 @@ namespace ERP.Database
         public bool IsReadOnly
         {
             get { return _isReadOnly; }
-            set { SetProperty(ref _isReadOnly, value, nameof(IsReadOnly)); }
+            set { SetProperty(ref _isReadOnly, value); }
         }
 
         public bool IsReadOnlyExport
         {
             get { return _isReadOnlyExport; }
-            set { SetProperty(ref _isReadOnlyExport, value, nameof(IsReadOnlyExport)); }
+            set { SetProperty(ref _isReadOnlyExport, value); }
         }
 
         public bool IsVisible
         {
             get { return _isVisible; }
-            set { SetProperty(ref _isVisible, value, nameof(IsVisible)); }
+            set { SetProperty(ref _isVisible, value); }
         }
 
         public bool IsVisibleExport
         {
             get { return _isVisibleExport; }
-            set { SetProperty(ref _isVisibleExport, value, nameof(IsVisibleExport)); }
+            set { SetProperty(ref _isVisibleExport, value); }
         }
 
         public int? RoleId
         {
             get { return _roleId; }
-            set { SetProperty(ref _roleId, value, nameof(RoleId)); }
+            set { SetProperty(ref _roleId, value); }
         }
 
         public int SecureFieldId
         {
             get { return _secureFieldId; }
-            set { SetProperty(ref _secureFieldId, value, nameof(SecureFieldId)); }
+            set { SetProperty(ref _secureFieldId, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public virtual SecureField SecureField { get; set; }

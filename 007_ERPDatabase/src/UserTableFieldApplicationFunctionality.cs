@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A user's order of a table field within a part of the program.
     /// </summary>
     public class UserTableFieldApplicationFunctionality : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database
         public int SortIndex
         {
             get { return _sortIndex; }
-            set { SetProperty(ref _sortIndex, value, nameof(SortIndex)); }
+            set { SetProperty(ref _sortIndex, value); }
         }
 
         public int TableFieldApplicationFunctionalityId
         {
             get { return _tableFieldApplicationFunctionalityId; }
-            set { SetProperty(ref _tableFieldApplicationFunctionalityId, value, nameof(TableFieldApplicationFunctionalityId)); }
+            set { SetProperty(ref _tableFieldApplicationFunctionalityId, value); }
         }
 
         public string TableFieldName
         {
             get { return _tableFieldName; }
-            set { SetProperty(ref _tableFieldName, value, nameof(TableFieldName)); }
+            set { SetProperty(ref _tableFieldName, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public virtual TableFieldApplicationFunctionality TableFieldApplicationFunctionality { get; set; }

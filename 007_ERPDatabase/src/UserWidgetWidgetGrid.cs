@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A user's position, size and filter of a widget on a grid.
     /// </summary>
     public class UserWidgetWidgetGrid : BaseEntity
     {
@@ -18,43 +18,43 @@ namespace ERP.Database
         public int? FilterItemId
         {
             get { return _filterItemId; }
-            set { SetProperty(ref _filterItemId, value, nameof(FilterItemId)); }
+            set { SetProperty(ref _filterItemId, value); }
         }
 
         public int? NewWidgetX
         {
             get { return _newWidgetX; }
-            set { SetProperty(ref _newWidgetX, value, nameof(NewWidgetX)); }
+            set { SetProperty(ref _newWidgetX, value); }
         }
 
         public int? NewWidgetY
         {
             get { return _newWidgetY; }
-            set { SetProperty(ref _newWidgetY, value, nameof(NewWidgetY)); }
+            set { SetProperty(ref _newWidgetY, value); }
         }
 
         public int UserHeight
         {
             get { return _userHeight; }
-            set { SetProperty(ref _userHeight, value, nameof(UserHeight)); }
+            set { SetProperty(ref _userHeight, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public int UserWidth
         {
             get { return _userWidth; }
-            set { SetProperty(ref _userWidth, value, nameof(UserWidth)); }
+            set { SetProperty(ref _userWidth, value); }
         }
 
         public int WidgetWidgetGridId
         {
             get { return _widgetWidgetGridId; }
-            set { SetProperty(ref _widgetWidgetGridId, value, nameof(WidgetWidgetGridId)); }
+            set { SetProperty(ref _widgetWidgetGridId, value); }
         }
 
         public virtual WidgetWidgetGrid WidgetWidgetGrid { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A VAT rate with its code, percentage and default flag.
     /// </summary>
     public class Vat : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public string ExternalCode
         {
             get { return _externalCode; }
-            set { SetProperty(ref _externalCode, value, nameof(ExternalCode)); }
+            set { SetProperty(ref _externalCode, value); }
         }
 
         public bool IsDefault
         {
             get { return _isDefault; }
-            set { SetProperty(ref _isDefault, value, nameof(IsDefault)); }
+            set { SetProperty(ref _isDefault, value); }
         }
 
         public decimal Percentage
         {
             get { return _percentage; }
-            set { SetProperty(ref _percentage, value, nameof(Percentage)); }
+            set { SetProperty(ref _percentage, value); }
         }
     }
 }

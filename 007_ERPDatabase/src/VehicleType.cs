@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A vehicle type with its volume and the sheet area it carries per flute.
     /// </summary>
     public class VehicleType : BaseEntity
     {
@@ -20,19 +20,19 @@ namespace ERP.Database
         public int AvailableM3
         {
             get { return _availableM3; }
-            set { SetProperty(ref _availableM3, value, nameof(AvailableM3)); }
+            set { SetProperty(ref _availableM3, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public virtual ObservableCollection<VehicleTypeFluteCapacity> VehicleTypeFluteCapacities { get; set; }

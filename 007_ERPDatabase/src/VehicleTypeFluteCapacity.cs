@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// The square metres of a flute that a vehicle type carries.
     /// </summary>
     public class VehicleTypeFluteCapacity : BaseEntity
     {
@@ -13,13 +13,13 @@ namespace ERP.Database
         public string AvailableM2
         {
             get { return _availableM2; }
-            set { SetProperty(ref _availableM2, value, nameof(AvailableM2)); }
+            set { SetProperty(ref _availableM2, value); }
         }
 
         public int? FluteId
         {
             get { return _fluteId; }
-            set { SetProperty(ref _fluteId, value, nameof(FluteId)); }
+            set { SetProperty(ref _fluteId, value); }
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A waste quantity of a transaction row, with its reason.
     /// </summary>
     public class WasteQuantity : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database
         public int ProductTransactionRowId
         {
             get { return _productTransactionRowId; }
-            set { SetProperty(ref _productTransactionRowId, value, nameof(ProductTransactionRowId)); }
+            set { SetProperty(ref _productTransactionRowId, value); }
         }
 
         public decimal Quantity
         {
             get { return _quantity; }
-            set { SetProperty(ref _quantity, value, nameof(Quantity)); }
+            set { SetProperty(ref _quantity, value); }
         }
 
         public int? WasteReasonId
         {
             get { return _wasteReasonId; }
-            set { SetProperty(ref _wasteReasonId, value, nameof(WasteReasonId)); }
+            set { SetProperty(ref _wasteReasonId, value); }
         }
 
         public virtual ProductTransactionRow ProductTransactionRow { get; set; }

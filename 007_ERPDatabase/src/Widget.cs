@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A widget with its name and size limits.
     /// </summary>
     public class Widget : BaseEntity
     {
@@ -18,43 +18,43 @@ namespace ERP.Database
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public string Description
         {
             get { return _description; }
-            set { SetProperty(ref _description, value, nameof(Description)); }
+            set { SetProperty(ref _description, value); }
         }
 
         public string NameResourceKey
         {
             get { return _nameResourceKey; }
-            set { SetProperty(ref _nameResourceKey, value, nameof(NameResourceKey)); }
+            set { SetProperty(ref _nameResourceKey, value); }
         }
 
         public int MinWidth
         {
             get { return _minWidth; }
-            set { SetProperty(ref _minWidth, value, nameof(MinWidth)); }
+            set { SetProperty(ref _minWidth, value); }
         }
 
         public int MinHeight
         {
             get { return _minHeight; }
-            set { SetProperty(ref _minHeight, value, nameof(MinHeight)); }
+            set { SetProperty(ref _minHeight, value); }
         }
 
         public int MaxWidth
         {
             get { return _maxWidth; }
-            set { SetProperty(ref _maxWidth, value, nameof(MaxWidth)); }
+            set { SetProperty(ref _maxWidth, value); }
         }
 
         public int MaxHeight
         {
             get { return _maxHeight; }
-            set { SetProperty(ref _maxHeight, value, nameof(MaxHeight)); }
+            set { SetProperty(ref _maxHeight, value); }
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A grid of widgets.
     /// </summary>
     public class WidgetGrid : BaseEntity
     {
@@ -17,7 +17,7 @@ namespace ERP.Database
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public virtual ObservableCollection<WidgetWidgetGrid> WidgetWidgetGrids { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A widget's place and size on a grid.
     /// </summary>
     public class WidgetWidgetGrid : BaseEntity
     {
@@ -21,61 +21,61 @@ namespace ERP.Database
         public int? NewMaxHeight
         {
             get { return _newMaxHeight; }
-            set { SetProperty(ref _newMaxHeight, value, nameof(NewMaxHeight)); }
+            set { SetProperty(ref _newMaxHeight, value); }
         }
 
         public int? NewMaxWidth
         {
             get { return _newMaxWidth; }
-            set { SetProperty(ref _newMaxWidth, value, nameof(NewMaxWidth)); }
+            set { SetProperty(ref _newMaxWidth, value); }
         }
 
         public int? NewMinHeight
         {
             get { return _newMinHeight; }
-            set { SetProperty(ref _newMinHeight, value, nameof(NewMinHeight)); }
+            set { SetProperty(ref _newMinHeight, value); }
         }
 
         public int? NewMinWidth
         {
             get { return _newMinWidth; }
-            set { SetProperty(ref _newMinWidth, value, nameof(NewMinWidth)); }
+            set { SetProperty(ref _newMinWidth, value); }
         }
 
         public int OptimalHeight
         {
             get { return _optimalHeight; }
-            set { SetProperty(ref _optimalHeight, value, nameof(OptimalHeight)); }
+            set { SetProperty(ref _optimalHeight, value); }
         }
 
         public int OptimalWidth
         {
             get { return _optimalWidth; }
-            set { SetProperty(ref _optimalWidth, value, nameof(OptimalWidth)); }
+            set { SetProperty(ref _optimalWidth, value); }
         }
 
         public int WidgetGridId
         {
             get { return _widgetGridId; }
-            set { SetProperty(ref _widgetGridId, value, nameof(WidgetGridId)); }
+            set { SetProperty(ref _widgetGridId, value); }
         }
 
         public int? WidgetId
         {
             get { return _widgetId; }
-            set { SetProperty(ref _widgetId, value, nameof(WidgetId)); }
+            set { SetProperty(ref _widgetId, value); }
         }
 
         public int WidgetX
         {
             get { return _widgetX; }
-            set { SetProperty(ref _widgetX, value, nameof(WidgetX)); }
+            set { SetProperty(ref _widgetX, value); }
         }
 
         public int WidgetY
         {
             get { return _widgetY; }
-            set { SetProperty(ref _widgetY, value, nameof(WidgetY)); }
+            set { SetProperty(ref _widgetY, value); }
         }
 
         public virtual Widget Widget { get; set; }

@@ -1,7 +1,7 @@
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity: a phase of a product routing and the cutting mode it works in.
+    /// A phase of a product routing and the cutting mode it works in.
     /// </summary>
     public class WorkPhase : BaseEntity
     {

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database.Authentication
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Ties a user to one record of a table in one database, with the companies it opens.
     /// </summary>
     public class AuthenticationEntity : BaseEntity
     {
@@ -22,31 +22,31 @@ namespace ERP.Database.Authentication
         public int? DatabaseId
         {
             get { return _databaseId; }
-            set { SetProperty(ref _databaseId, value, nameof(DatabaseId)); }
+            set { SetProperty(ref _databaseId, value); }
         }
 
         public int? TableId
         {
             get { return _tableId; }
-            set { SetProperty(ref _tableId, value, nameof(TableId)); }
+            set { SetProperty(ref _tableId, value); }
         }
 
         public int? TableRecordId
         {
             get { return _tableRecordId; }
-            set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
+            set { SetProperty(ref _tableRecordId, value); }
         }
 
         public int? UserId
         {
             get { return _userId; }
-            set { SetProperty(ref _userId, value, nameof(UserId)); }
+            set { SetProperty(ref _userId, value); }
         }
 
         public bool isDeleted
         {
             get { return _isDeleted; }
-            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
+            set { SetProperty(ref _isDeleted, value); }
         }
 
         public virtual Database Database { get; set; }

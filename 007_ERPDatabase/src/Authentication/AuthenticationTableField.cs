@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Authentication
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A field of a table known to the sign-in database.
     /// </summary>
     public class AuthenticationTableField : BaseEntity, ITableField
     {
@@ -17,37 +17,37 @@ namespace ERP.Database.Authentication
         public int DisplayValueIndex
         {
             get { return _displayValueIndex; }
-            set { SetProperty(ref _displayValueIndex, value, nameof(DisplayValueIndex)); }
+            set { SetProperty(ref _displayValueIndex, value); }
         }
 
         public bool isDisplayValue
         {
             get { return _isDisplayValue; }
-            set { SetProperty(ref _isDisplayValue, value, nameof(isDisplayValue)); }
+            set { SetProperty(ref _isDisplayValue, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public string NameResourceKey
         {
             get { return _nameResourceKey; }
-            set { SetProperty(ref _nameResourceKey, value, nameof(NameResourceKey)); }
+            set { SetProperty(ref _nameResourceKey, value); }
         }
 
         public int TableId
         {
             get { return _tableId; }
-            set { SetProperty(ref _tableId, value, nameof(TableId)); }
+            set { SetProperty(ref _tableId, value); }
         }
 
         public bool IsPrimaryKey
         {
             get { return _isPrimaryKey; }
-            set { SetProperty(ref _isPrimaryKey, value, nameof(IsPrimaryKey)); }
+            set { SetProperty(ref _isPrimaryKey, value); }
         }
     }
 }

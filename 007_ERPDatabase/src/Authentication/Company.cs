@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database.Authentication
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A company that users sign in to, with the databases it holds.
     /// </summary>
     public class Company : BaseEntity
     {
@@ -19,13 +19,13 @@ namespace ERP.Database.Authentication
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public string Code
         {
             get { return _code; }
-            set { SetProperty(ref _code, value, nameof(Code)); }
+            set { SetProperty(ref _code, value); }
         }
 
         public virtual ObservableCollection<CompanyDatabase> CompanyDatabases { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Authentication
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Gives a signed-in entity access to a company, one of them marked as default.
     /// </summary>
     public class CompanyAuthenticationEntity : BaseEntity
     {
@@ -15,25 +15,25 @@ namespace ERP.Database.Authentication
         public int AuthenticationEntityId
         {
             get { return _authenticationEntityId; }
-            set { SetProperty(ref _authenticationEntityId, value, nameof(AuthenticationEntityId)); }
+            set { SetProperty(ref _authenticationEntityId, value); }
         }
 
         public int CompanyId
         {
             get { return _companyId; }
-            set { SetProperty(ref _companyId, value, nameof(CompanyId)); }
+            set { SetProperty(ref _companyId, value); }
         }
 
         public bool IsDefault
         {
             get { return _isDefault; }
-            set { SetProperty(ref _isDefault, value, nameof(IsDefault)); }
+            set { SetProperty(ref _isDefault, value); }
         }
 
         public bool isDeleted
         {
             get { return _isDeleted; }
-            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
+            set { SetProperty(ref _isDeleted, value); }
         }
 
         public virtual AuthenticationEntity AuthenticationEntity { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Authentication
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// Links a company to one of its databases.
     /// </summary>
     public class CompanyDatabase : BaseEntity
     {
@@ -14,19 +14,19 @@ namespace ERP.Database.Authentication
         public int CompanyId
         {
             get { return _companyId; }
-            set { SetProperty(ref _companyId, value, nameof(CompanyId)); }
+            set { SetProperty(ref _companyId, value); }
         }
 
         public int DatabaseId
         {
             get { return _databaseId; }
-            set { SetProperty(ref _databaseId, value, nameof(DatabaseId)); }
+            set { SetProperty(ref _databaseId, value); }
         }
 
         public bool isDeleted
         {
             get { return _isDeleted; }
-            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
+            set { SetProperty(ref _isDeleted, value); }
         }
 
         public virtual Company Company { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database.Authentication
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A company database: its catalog name, key and whether it is a demo.
     /// </summary>
     public class Database : BaseEntity
     {
@@ -21,25 +21,25 @@ namespace ERP.Database.Authentication
         public string CatalogName
         {
             get { return _catalogName; }
-            set { SetProperty(ref _catalogName, value, nameof(CatalogName)); }
+            set { SetProperty(ref _catalogName, value); }
         }
 
         public bool IsDemo
         {
             get { return _isDemo; }
-            set { SetProperty(ref _isDemo, value, nameof(IsDemo)); }
+            set { SetProperty(ref _isDemo, value); }
         }
 
         public string Key
         {
             get { return _key; }
-            set { SetProperty(ref _key, value, nameof(Key)); }
+            set { SetProperty(ref _key, value); }
         }
 
         public bool isDeleted
         {
             get { return _isDeleted; }
-            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
+            set { SetProperty(ref _isDeleted, value); }
         }
 
         public virtual ObservableCollection<CompanyDatabase> CompanyDatabases { get; set; }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database.Authentication
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// An employee: name, contacts, signature, cost limits, cost centers, departments, deposits and product groups.
     /// </summary>
     public class Employee : BaseEntity
     {
@@ -29,55 +29,55 @@ namespace ERP.Database.Authentication
         public string Email
         {
             get { return _email; }
-            set { SetProperty(ref _email, value, nameof(Email)); }
+            set { SetProperty(ref _email, value); }
         }
 
         public int MaxCostId
         {
             get { return _maxCostId; }
-            set { SetProperty(ref _maxCostId, value, nameof(MaxCostId)); }
+            set { SetProperty(ref _maxCostId, value); }
         }
 
         public int MinCostId
         {
             get { return _minCostId; }
-            set { SetProperty(ref _minCostId, value, nameof(MinCostId)); }
+            set { SetProperty(ref _minCostId, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public string PhoneNumber
         {
             get { return _phoneNumber; }
-            set { SetProperty(ref _phoneNumber, value, nameof(PhoneNumber)); }
+            set { SetProperty(ref _phoneNumber, value); }
         }
 
         public string Signature
         {
             get { return _signature; }
-            set { SetProperty(ref _signature, value, nameof(Signature)); }
+            set { SetProperty(ref _signature, value); }
         }
 
         public int SilentCostId
         {
             get { return _silentCostId; }
-            set { SetProperty(ref _silentCostId, value, nameof(SilentCostId)); }
+            set { SetProperty(ref _silentCostId, value); }
         }
 
         public string Surname
         {
             get { return _surname; }
-            set { SetProperty(ref _surname, value, nameof(Surname)); }
+            set { SetProperty(ref _surname, value); }
         }
 
         public bool isDeleted
         {
             get { return _isDeleted; }
-            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
+            set { SetProperty(ref _isDeleted, value); }
         }
 
         public virtual ObservableCollection<EmployeeCostCenter> EmployeeCostCenters { get; set; }

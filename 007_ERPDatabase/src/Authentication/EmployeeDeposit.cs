@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Authentication
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A deposit an employee works in, as a record of a table in a database.
     /// </summary>
     public class EmployeeDeposit : BaseEntity
     {
@@ -16,31 +16,31 @@ namespace ERP.Database.Authentication
         public int DatabaseId
         {
             get { return _databaseId; }
-            set { SetProperty(ref _databaseId, value, nameof(DatabaseId)); }
+            set { SetProperty(ref _databaseId, value); }
         }
 
         public int? TableId
         {
             get { return _tableId; }
-            set { SetProperty(ref _tableId, value, nameof(TableId)); }
+            set { SetProperty(ref _tableId, value); }
         }
 
         public int TableRecordId
         {
             get { return _tableRecordId; }
-            set { SetProperty(ref _tableRecordId, value, nameof(TableRecordId)); }
+            set { SetProperty(ref _tableRecordId, value); }
         }
 
         public int EmployeeId
         {
             get { return _employeeId; }
-            set { SetProperty(ref _employeeId, value, nameof(EmployeeId)); }
+            set { SetProperty(ref _employeeId, value); }
         }
 
         public bool isDeleted
         {
             get { return _isDeleted; }
-            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
+            set { SetProperty(ref _isDeleted, value); }
         }
 
         public virtual Database Database { get; set; }

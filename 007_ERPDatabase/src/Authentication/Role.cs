@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database.Authentication
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A user role with its login type and cost centers.
     /// </summary>
     public class Role : BaseEntity
     {
@@ -20,19 +20,19 @@ namespace ERP.Database.Authentication
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public bool isDeleted
         {
             get { return _isDeleted; }
-            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
+            set { SetProperty(ref _isDeleted, value); }
         }
 
         public int LoginTypeId
         {
             get { return _loginTypeId; }
-            set { SetProperty(ref _loginTypeId, value, nameof(LoginTypeId)); }
+            set { SetProperty(ref _loginTypeId, value); }
         }
 
         public virtual ObservableCollection<RoleCostCenter> RoleCostCenters { get; set; }

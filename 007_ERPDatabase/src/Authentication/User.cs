@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Authentication
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A user account: name, e-mail, password hash and salt, role, employee and sign-in counts.
     /// </summary>
     public class User : BaseEntity
     {
@@ -23,73 +23,73 @@ namespace ERP.Database.Authentication
         public string Email
         {
             get { return _email; }
-            set { SetProperty(ref _email, value, nameof(Email)); }
+            set { SetProperty(ref _email, value); }
         }
 
         public int? EmployeeId
         {
             get { return _employeeId; }
-            set { SetProperty(ref _employeeId, value, nameof(EmployeeId)); }
+            set { SetProperty(ref _employeeId, value); }
         }
 
         public bool IsActive
         {
             get { return _isActive; }
-            set { SetProperty(ref _isActive, value, nameof(IsActive)); }
+            set { SetProperty(ref _isActive, value); }
         }
 
         public int LoginAttempts
         {
             get { return _loginAttempts; }
-            set { SetProperty(ref _loginAttempts, value, nameof(LoginAttempts)); }
+            set { SetProperty(ref _loginAttempts, value); }
         }
 
         public string Password
         {
             get { return _password; }
-            set { SetProperty(ref _password, value, nameof(Password)); }
+            set { SetProperty(ref _password, value); }
         }
 
         public int PasswordChanges
         {
             get { return _passwordChanges; }
-            set { SetProperty(ref _passwordChanges, value, nameof(PasswordChanges)); }
+            set { SetProperty(ref _passwordChanges, value); }
         }
 
         public string ProfilePic
         {
             get { return _profilePic; }
-            set { SetProperty(ref _profilePic, value, nameof(ProfilePic)); }
+            set { SetProperty(ref _profilePic, value); }
         }
 
         public int RoleId
         {
             get { return _roleId; }
-            set { SetProperty(ref _roleId, value, nameof(RoleId)); }
+            set { SetProperty(ref _roleId, value); }
         }
 
         public string Salt
         {
             get { return _salt; }
-            set { SetProperty(ref _salt, value, nameof(Salt)); }
+            set { SetProperty(ref _salt, value); }
         }
 
         public string Username
         {
             get { return _username; }
-            set { SetProperty(ref _username, value, nameof(Username)); }
+            set { SetProperty(ref _username, value); }
         }
 
         public int WMSType
         {
             get { return _wMSType; }
-            set { SetProperty(ref _wMSType, value, nameof(WMSType)); }
+            set { SetProperty(ref _wMSType, value); }
         }
 
         public bool isDeleted
         {
             get { return _isDeleted; }
-            set { SetProperty(ref _isDeleted, value, nameof(isDeleted)); }
+            set { SetProperty(ref _isDeleted, value); }
         }
 
         public virtual Employee Employee { get; set; }
