@@ -70,9 +70,9 @@ public class SettingsAndPermissionsTests
         var delete = new DatabaseOperation { Name = "Delete" };
         var permissions = new[]
         {
-            new Permission { Priority = "1", PermissionTypeId = 1, DatabaseOperation = read },
-            new Permission { Priority = "2", PermissionTypeId = 1, DatabaseOperation = delete },
-            new Permission { Priority = "3", PermissionTypeId = 2, DatabaseOperation = new DatabaseOperation { Name = "Delete" } },
+            new Permission { Priority = 1, PermissionTypeId = 1, DatabaseOperation = read },
+            new Permission { Priority = 2, PermissionTypeId = 1, DatabaseOperation = delete },
+            new Permission { Priority = 10, PermissionTypeId = 2, DatabaseOperation = new DatabaseOperation { Name = "Delete" } },
         }.AsQueryable();
 
         Assert.True(Permissions.Evaluate(permissions, out var allowed));
@@ -84,8 +84,8 @@ public class SettingsAndPermissionsTests
     {
         var permissions = new[]
         {
-            new Permission { Priority = "2", PermissionTypeId = 2, DatabaseOperation = new DatabaseOperation { Name = "Read" } },
-            new Permission { Priority = "1", PermissionTypeId = 1, DatabaseOperation = new DatabaseOperation { Name = "Read" } },
+            new Permission { Priority = 2, PermissionTypeId = 2, DatabaseOperation = new DatabaseOperation { Name = "Read" } },
+            new Permission { Priority = 1, PermissionTypeId = 1, DatabaseOperation = new DatabaseOperation { Name = "Read" } },
         }.AsQueryable();
 
         Assert.False(Permissions.Evaluate(permissions, out var allowed));
@@ -97,8 +97,8 @@ public class SettingsAndPermissionsTests
     {
         var permissions = new[]
         {
-            new Permission { Priority = "1", PermissionTypeId = 1, DatabaseOperation = new DatabaseOperation { Name = "Read" } },
-            new Permission { Priority = "2", PermissionTypeId = 1, DatabaseOperation = new DatabaseOperation { Name = "Update" } },
+            new Permission { Priority = 1, PermissionTypeId = 1, DatabaseOperation = new DatabaseOperation { Name = "Read" } },
+            new Permission { Priority = 2, PermissionTypeId = 1, DatabaseOperation = new DatabaseOperation { Name = "Update" } },
         }.AsQueryable();
 
         Assert.True(Permissions.Evaluate(permissions, out var allowed, x => x.Name == "Update"));
