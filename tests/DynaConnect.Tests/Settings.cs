@@ -1,19 +1,19 @@
-using System.Reflection;
 using ERP.Database;
 using ERP.Domain.Components;
 
 namespace DynaConnect.Tests;
 
 /// <summary>
-/// The ERP reads its settings once from the database into AppSettings' cache; the tests put the
-/// rows there instead, as the database would give them.
+/// The ERP loads its settings once from the database's GetSettings rows; the tests load such rows
+/// the same way: the path under "Root.", the key its last part, and the value.
 /// </summary>
 internal static class Settings
 {
-    private static readonly FieldInfo Cache = typeof(AppSettings).GetField("_settings", BindingFlags.NonPublic | BindingFlags.Static);
-
     internal static void Use(Dictionary<string, string> values) =>
-        Cache.SetValue(null, values.ToDictionary(
-            x => "Root." + x.Key,
-            x => new GetSettingsResult { Path = "Root." + x.Key, Key = "Root." + x.Key, Value = x.Value }));
+        AppSettings.Load(values.Select(x => new GetSettingsResult
+        {
+            Path = "Root." + x.Key,
+            Key = x.Key.Substring(x.Key.LastIndexOfAny(new[] { '.', ':' }) + 1),
+            Value = x.Value,
+        }));
 }

@@ -1,3 +1,4 @@
+using System.Net.Sockets;
 using System.Text;
 using DynaConnect.Components;
 using DynaConnect.WebOrd;
@@ -94,6 +95,6 @@ public class WebOrdImportTests
         });
 
         // The importer shows its loading error when this throws.
-        await Assert.ThrowsAnyAsync<Exception>(() => DynaOrdOrders.GetOrders(20));
+        await Assert.ThrowsAsync<SocketException>(() => DynaOrdOrders.GetOrders(20));
     }
 }

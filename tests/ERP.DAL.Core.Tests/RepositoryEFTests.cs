@@ -47,7 +47,8 @@ namespace ERP.DAL.Core.Tests
                 Assert.Same(uow.TerceroRepo, uow.GetRepository<tercero>());
             }
         }
-            [Fact]
+
+        [Fact]
         public async Task DeleteAsyncDeletesAtOnceAndABulkSaveWithoutAuditWritesNoAuditRows()
         {
             using (var uow = new UnitOfWorkEF(_db.CreateContext()))
@@ -146,7 +147,8 @@ namespace ERP.DAL.Core.Tests
                 Assert.False(uow.RutaVenDetRepo.GetQuery().Any(d => d.id == rutavendetID));
             }
         }
-            [Fact]
+
+        [Fact]
         public async Task DocumentDetailsAndTheSalesOrderLinesOfAPurchaseLine()
         {
             int pedidoID, ordenID, itOrdenID, itPedidoID;

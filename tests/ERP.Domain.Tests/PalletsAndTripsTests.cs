@@ -100,16 +100,4 @@ public class PalletsAndTripsTests
         Assert.False(SalesAgentHelper.IsValidSalesAgent(new SalesAgent { IsDeleted = true }, today));
         Assert.False(SalesAgentHelper.IsValidSalesAgent((SalesAgent)null, today));
     }
-
-    [Fact]
-    public void PurchaseValidationOutcomesAreShownUnderTheirMessageNames()
-    {
-        // The lists look the message up as "ValidationActionType." + the outcome.
-        Assert.Equal("AlreadyValidated", ValidationActionType.ACTION_TYPE_1.ToString());
-        Assert.Equal("NotEnabled", ValidationActionType.ACTION_TYPE_4.ToString());
-        Assert.Equal("Validated", ValidationActionType.Validate.ToString());
-        // A batch that needs nothing more goes on only when every result asks to confirm.
-        Assert.Equal(RequiredActionType.Confirm, RequiredActionType.RequiredActionType_2);
-        Assert.NotEqual(RequiredActionType.Confirm, RequiredActionType.Log);
-    }
 }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
@@ -16,10 +15,8 @@ public class SettingsAndPermissionsTests
         new GetSettingsResult { Path = "Root.Advanced.ComboBoxItemsIds.PermissionTypes:Deny", Key = "Deny", Value = "2" },
         new GetSettingsResult { Path = "Root.Trips.DefaultCarrierId", Key = "DefaultCarrierId", Value = "" });
 
-    // The rows GetSettings returns, as AppSettings keeps them after its first read.
-    private static void Use(params GetSettingsResult[] rows) =>
-        typeof(AppSettings).GetField("_settings", BindingFlags.NonPublic | BindingFlags.Static)
-            .SetValue(null, rows.ToDictionary(x => x.Path, x => x));
+    // The rows GetSettings returns, loaded as AppSettings loads them on its first read.
+    private static void Use(params GetSettingsResult[] rows) => AppSettings.Load(rows);
 
     private static void UseTrayAssemblyRole(bool isTrayAssembly) =>
         Use(new GetSettingsResult { Path = "Root.TrayAssembly.IsTrayAssembly", Key = "IsTrayAssembly", Value = isTrayAssembly.ToString() });

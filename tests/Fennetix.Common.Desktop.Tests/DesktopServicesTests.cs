@@ -51,15 +51,15 @@ public class DesktopServicesTests
     }
 
     [Fact]
-    public void DecryptingWithAnotherPasswordDoesNotGiveTheText()
+    public void DecryptingWithAnotherKeyFailsOnThePadding()
     {
         const string secret = "licencia-0042";
-        string encrypted = CriptoUtil.EncryptAES(secret, "clave correcta");
+        byte[] key = Enumerable.Range(1, 32).Select(i => (byte)i).ToArray();
+        byte[] otherKey = Enumerable.Range(2, 32).Select(i => (byte)i).ToArray();
+        byte[] iv = new byte[16];
+        byte[] encrypted = CriptoUtil.EncryptAES(secret, key, iv);
 
-        string result = null;
-        var error = Record.Exception(() => result = CriptoUtil.DecryptAES(encrypted, "clave equivocada"));
-
-        // A wrong key almost always breaks the padding; when it happens not to, the text is garbage.
-        Assert.True(error is CryptographicException || result != secret);
+        Assert.Equal(secret, CriptoUtil.DecryptAES(encrypted, key, iv));
+        Assert.Throws<CryptographicException>(() => CriptoUtil.DecryptAES(encrypted, otherKey, iv));
     }
 }

@@ -16,14 +16,20 @@ namespace ERP.Domain.Components {
         public static Dictionary<string, GetSettingsResult> Settings {
             get {
                 if (_settings == null) {
-                    // ToDictionary throws if two settings share a Path.
                     using (var db = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString)) {
-                        _settings = db.GetSettings(null)
-                            .ToDictionary(x => x.Path, x => x);
+                        Load(db.GetSettings(null));
                     }
                 }
                 return _settings;
             }
+        }
+
+        /// <summary>
+        /// Keeps the rows GetSettings gives, keyed by their Path.
+        /// </summary>
+        internal static void Load(IEnumerable<GetSettingsResult> rows) {
+            // ToDictionary throws if two settings share a Path.
+            _settings = rows.ToDictionary(x => x.Path, x => x);
         }
         /// <summary>
         /// The next read of Settings reloads everything from the currently selected connection
