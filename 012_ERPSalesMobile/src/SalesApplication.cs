@@ -83,7 +83,7 @@ namespace ERP.Sales.Mobile
 
             serverURL = "http://service.example";
 
-            return new SalesModel(string.IsNullOrEmpty(Settings.ServicioPersonalizado) ? serverURL : Settings.ServicioPersonalizado, Settings.LicenciaMovilID.Value);
+            return new SalesModel(string.IsNullOrEmpty(Settings.ServicioPersonalizado) ? serverURL : Settings.ServicioPersonalizado, Settings.LicenciaMovilID.Value) { ServicioAprobaciones = Settings.ServicioAprobaciones };
         }
 
         public ManagementModel CreateManagementModel()
@@ -421,7 +421,7 @@ namespace ERP.Sales.Mobile
                     //se agrega consulta de docs en temps para evitar conflicto 
                     //cuando se creen docs de nota entr y salida rápido, antes de insertar el primero 
                     // y seguido de esto se crea el segundo
-                    var firstTemp = UOW.documentoRep.GetTableQuery().Where(d => d.anulado == false && d.tipo.Equals(TipodocIDEdit) && !d.estadolocal.Equals(EstadosDocLocales.ProblemasNumeracion.Codigo) & !d.estadolocal.Equals(EstadosDocLocales.Bloqueado.Codigo)).FirstOrDefault();
+                    var firstTemp = UOW.documentoRep.GetTableQuery().Where(d => d.anulado == false && d.tipo.Equals(TipodocIDEdit) && d.estadolocal.Equals(EstadosDocLocales.Temporal.Codigo)).FirstOrDefault();
                     if (firstTemp != null)
                     {
                         doc = DocManager.CreateTransferDocument(UOWGenerator.Create(null, AppStorageType.File),firstTemp.id);

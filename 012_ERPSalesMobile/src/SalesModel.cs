@@ -39,6 +39,11 @@ namespace ERP.Sales.Mobile
 
         public int LicenciaMovilID { get; set; }
 
+        /// <summary>
+        /// Address of the service that approves documents (goods separation).
+        /// </summary>
+        public string ServicioAprobaciones { get; set; }
+
         #endregion
 
         #region Overrides
@@ -92,10 +97,10 @@ namespace ERP.Sales.Mobile
 
         public Task<HttpResponseMessage> ApproveDocument(string[] docsId)
         {
-            // This URI is absolute, so it is not combined with the service URI given to the
-            // constructor. The request still goes through the same configured client and carries
-            // the same default headers.
-            var uri = $"https://approvals-api.example/api/SalesApproval/UserIdExecuteApproval/0";
+            // This URI is absolute on the approval service, so it is not combined with the service
+            // URI given to the constructor. The request still goes through the same configured
+            // client and carries the same default headers.
+            var uri = $"{ServicioAprobaciones?.TrimEnd('/')}/api/SalesApproval/UserIdExecuteApproval/0";
             // The array of document identifiers is sent as the request body.
             return this.PostAsync(uri, docsId);
         }

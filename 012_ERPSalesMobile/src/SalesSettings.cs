@@ -57,6 +57,7 @@ namespace ERP.Sales.Mobile
         public const string IsSyncInProgress_Str = "sales_issyncinprogress";
         public const string ServicioPersonalizado_str = "sales_serviciopersonalizado";
         public const string ServicioLicencias_str = "sales_serviciolicencias";
+        public const string ServicioAprobaciones_str = "sales_servicioaprobaciones";
         public const string ShouldUpdate_Str = "sales_shouldupdate";
         #endregion
 
@@ -73,6 +74,15 @@ namespace ERP.Sales.Mobile
         {
             get { return GetValue(ServicioLicencias_str, "http://licensing.example"); }
             set { SetValue(ServicioLicencias_str, value); }
+        }
+
+        /// <summary>
+        /// Address of the service that approves documents (goods separation).
+        /// </summary>
+        public string ServicioAprobaciones
+        {
+            get { return GetValue(ServicioAprobaciones_str, "https://approvals-api.example"); }
+            set { SetValue(ServicioAprobaciones_str, value); }
         }
 
         public string CodDispositivo

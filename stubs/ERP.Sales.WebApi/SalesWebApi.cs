@@ -1,6 +1,7 @@
 // Stand-in for the sales and management web API of the mobile sales app (the real service is not
 // part of this repository). It serves the routes the app calls from its own SalesStore: what was
-// put in under /store/{table} comes out of the app's Get routes, and posted documents are kept.
+// put in under /store/{table} comes out of the app's Get routes; posted documents, their approvals
+// (the approval service's route) and balance confirmations are kept.
 // Every api/ call must carry the device's licence header (UsuarioID), as the app sends it.
 using System.Globalization;
 using System.Text.Json;
@@ -51,9 +52,15 @@ public static class SalesWebApi
         });
 
         app.MapGet("/api/MobileSales/GetVersionSyncActual", () => Results.Json(store.Version));
-        app.MapGet("/api/MobileSales/GetVersionSynMinimaValida", () => Results.Json(true));
-        app.MapGet("/api/MobileSales/GetConfirmar_sync_saldosart", () => Results.Json(true));
-        app.MapGet("/api/MobileSales/GetConfirmar_sync_saldosCXC", () => Results.Json(true));
+        // The device confirms it has received its balances; the server keeps each confirmation.
+        foreach (var table in new[] { "saldosart", "saldosCXC" })
+        {
+            app.MapGet("/api/MobileSales/GetConfirmar_sync_" + table, (string codpda) =>
+            {
+                store.Put("confirmacionsync", new[] { new JsonObject { ["id"] = table + "|" + codpda, ["tabla"] = table, ["codpda"] = codpda, ["version"] = store.TableVersion(table) } });
+                return Results.Json(true);
+            });
+        }
 
         // The device sends its table versions; the answer names the tables changed since then,
         // each with the version the device downloads its changes from.
@@ -91,8 +98,37 @@ public static class SalesWebApi
                 && start >= from && start < to).ToList());
         });
 
+        // A posted document as the app reads it back: under the server's id, with the customer as
+        // clienteID and the names and class the server's tables give.
         app.MapGet("/api/MobileSales/GetSalesOrderDTOById", (int id) =>
-            Results.Json(store.Get("documento").FirstOrDefault(d => SalesStore.Text(d, "idservidor") == id.ToString())));
+        {
+            var doc = store.Get("documento").FirstOrDefault(d => SalesStore.Text(d, "idservidor") == id.ToString());
+            if (doc == null)
+                return Results.NotFound();
+            string Name(string table, string keyField, string key, string field) =>
+                store.Get(table).Where(r => SalesStore.Text(r, keyField) == key).Select(r => SalesStore.Text(r, field)).FirstOrDefault();
+            doc["id"] = id;
+            doc["clienteID"] = SalesStore.Text(doc, "terceroID1");
+            doc["nomcliente"] = Name("tercero", "id", SalesStore.Text(doc, "terceroID1"), "nombrecompleto");
+            doc["clasedoc"] = Name("tipodoc", "codigo", SalesStore.Text(doc, "tipo"), "clasedoc");
+            foreach (var it in (doc["itarts"] as JsonArray ?? new JsonArray()).OfType<JsonObject>())
+                it["nomarticulo"] = Name("articulo", "codigo", SalesStore.Text(it, "articuloID"), "detalle");
+            foreach (var it in (doc["itfpagos"] as JsonArray ?? new JsonArray()).OfType<JsonObject>())
+                it["nomfpago"] = Name("fpago", "codigo", SalesStore.Text(it, "fpagoID"), "detalle");
+            return Results.Json(doc);
+        });
+
+        // Goods separation: the posted documents of the given server ids are approved and the
+        // approvals kept; an id the server does not hold is refused.
+        app.MapPost("/api/SalesApproval/UserIdExecuteApproval/{usuarioID}", async (string usuarioID, HttpRequest request) =>
+        {
+            var ids = ((await JsonNode.ParseAsync(request.Body)) as JsonArray ?? new JsonArray()).Select(n => n?.ToString()).ToList();
+            var kept = store.Get("documento");
+            if (ids.Count == 0 || ids.Any(i => !kept.Any(d => SalesStore.Text(d, "idservidor") == i)))
+                return Results.NotFound();
+            store.Put("aprobacion", ids.Select(i => new JsonObject { ["id"] = i, ["usuarioID"] = usuarioID }));
+            return Results.Ok();
+        });
 
         app.MapGet("/api/MobileSalesCommon/GetProductBalance", (string articleID, string warehouseID) =>
             Results.Json(store.Get("saldosart")

@@ -57,6 +57,7 @@ public sealed class SalesAppFixture : IAsyncLifetime
         App.Settings.LicenciaID = 7;
         App.Settings.CodDispositivo = MasterData.Pda;
         App.Settings.ServicioPersonalizado = ServerUrl;
+        App.Settings.ServicioAprobaciones = ServerUrl;
     }
 
     public Task Put<T>(string table, params T[] rows) => PutKeyed(table, null, rows);

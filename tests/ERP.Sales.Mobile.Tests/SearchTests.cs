@@ -63,4 +63,21 @@ public class SearchTests
         await f.PutKeyed("saldosart", "articuloID,bodegaID", new ERP.Entities.Mobile.saldosart { action = "U", articuloID = "A1", bodegaID = MasterData.Warehouse, cantidad = 50 });
         f.App.LimpiarDocumento();
     }
+
+    [Fact]
+    public async Task A_supervised_routes_document_is_loaded_from_the_server()
+    {
+        var (doc, serverID) = await SendDocumentTests.SentInvoice(f);
+        var supervision = f.App.CreateSuperviseRoutesViewModel();
+        var loaded = new TaskCompletionSource();
+        supervision.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(supervision.IsLoading) && !supervision.IsLoading) loaded.TrySetResult(); };
+
+        supervision.CargarDocumento(serverID);
+        await loaded.Task.WaitAsync(TimeSpan.FromSeconds(10));
+
+        Assert.Null(supervision.Err);
+        Assert.Equal($"{doc.tipo} {doc.numero}", supervision.SelectedDocument.TipoNumero);
+        Assert.Equal("Tienda La Esquina", supervision.SelectedDocument.NomCliente);
+        Assert.StartsWith("Gaseosa", Assert.Single(supervision.SelectedDocument.ArticleLinesViewModel).NomArticulo);
+    }
 }

@@ -17,6 +17,18 @@ public sealed class RecordingMessaging : IMessagingService
         if (ConfirmAll) onOkCallback?.Invoke(); else onCancelCallback?.Invoke();
     }
 
+    /// <summary>The first message starting with one of the texts, waited for up to ten seconds.</summary>
+    public async Task<string> WaitFor(params string[] starts)
+    {
+        for (int i = 0; i < 100; i++)
+        {
+            var found = Messages.ToArray().FirstOrDefault(m => m != null && starts.Any(m.StartsWith));
+            if (found != null) return found;
+            await Task.Delay(100);
+        }
+        throw new TimeoutException(string.Join(" | ", Messages));
+    }
+
     public void ShowMsgException(Exception ex, string contextExceptionMessage = null, string title = null) => Messages.Add(contextExceptionMessage + ": " + ex);
     public void ShowMsg(string message, int duration = 0) => Messages.Add(message);
     public void ShowLoading(string message = null) { }

@@ -574,7 +574,6 @@ namespace ERP.Sales.Mobile.ViewModels
 
             /* Administrar state del menu sincronización*/
             MainMenuItemViewModel miSincronizacion = GetMenuItemByID(MainMenuOptions.Synchronization);
-            miSincronizacion.Detalle = "hola";
             miSincronizacion.Detalle2 = "";
             miSincronizacion.DetalleDestacado = false;
             miSincronizacion.Counter = 0;

@@ -197,8 +197,7 @@ namespace ERP.Sales.Mobile.ViewModels
         }
 
         /// <summary>
-        /// Clears the error and selection and sets IsLoading, but leaves it set because there is no
-        /// finally block.
+        /// Loads the server's document of a visit into SelectedDocument; an error is kept in Err.
         /// </summary>
         public async void CargarDocumento(int documentoID)
         {
@@ -208,11 +207,16 @@ namespace ERP.Sales.Mobile.ViewModels
             {
                 IsLoading = true;
 
-                await Task.Delay(0);
+                var documento = await service.GetAsync<documentoDTO>($"api/MobileSales/GetSalesOrderDTOById/?id={documentoID}");
+                SelectedDocument = new DocumentViewerViewModel(documento, SalesApplication.Current?.UOWGenerator);
             }
             catch (Exception ex)
             {
                 this.Err = ex;
+            }
+            finally
+            {
+                IsLoading = false;
             }
         }
     }

@@ -78,7 +78,7 @@ namespace ERP.Sales.Mobile.ViewModels
                 {
                     // The load line is created on first non-null set; Codigo then comes from the
                     // unload line, which must already exist.
-                    itemPos = BuilderNotaIven.AddItart(Codigo, 1);
+                    itemPos = BuilderNotaIven.AddItart(Codigo, 1, false);
                 }
 
                 BuilderNotaIven.SetCantidadPres(value, itemPos, true);
@@ -104,7 +104,7 @@ namespace ERP.Sales.Mobile.ViewModels
 
                 if (itemNeg == null)
                 {
-                    itemNeg = BuilderNotaIven.AddItart(Codigo, 1);
+                    itemNeg = BuilderNotaIven.AddItart(Codigo, 1, false);
                 }
 
                 BuilderNotaIven.SetCantidadPres(-1 * value, itemNeg, true);
