@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.DynaSearchs
 {
     /// <summary>
-    /// Row of a search view, with the columns its callers use.
+    /// A purchase order row found by the search: order, supplier, product, descriptions, quantity and delivery.
     /// </summary>
     public class PurchaseOrderRowDynaSearchItem : BaseDynaSearchItem
     {

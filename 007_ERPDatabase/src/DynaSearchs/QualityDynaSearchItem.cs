@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.DynaSearchs
 {
     /// <summary>
-    /// Row of a search view, with the columns its callers use.
+    /// A board quality found by the search: its code, flute definition, and its flutes and liners with their colours.
     /// </summary>
     public class QualityDynaSearchItem : BaseDynaSearchItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.DynaSearchs
 {
     /// <summary>
-    /// Row of a search view, with the columns its callers use.
+    /// A quote found by the search: customer, series, dates, currency and exchange rate.
     /// </summary>
     public class QuoteDynaSearchItem : BaseDynaSearchItem
     {

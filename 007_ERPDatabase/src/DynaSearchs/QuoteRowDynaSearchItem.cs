@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.DynaSearchs
 {
     /// <summary>
-    /// Row of a search view, with the columns its callers use.
+    /// A quote row found by the search: quote, revision, row, customer, product and description.
     /// </summary>
     public class QuoteRowDynaSearchItem : BaseDynaSearchItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.DynaSearchs
 {
     /// <summary>
-    /// Row of a search view, with the columns its callers use.
+    /// A return reason found by the search: code and description.
     /// </summary>
     public class ReturnReasonDynaSearchItem : BaseDynaSearchItem
     {

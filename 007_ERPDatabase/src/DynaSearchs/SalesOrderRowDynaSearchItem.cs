@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.DynaSearchs
 {
     /// <summary>
-    /// Row of a search view, with the columns its callers use.
+    /// A sales order row found by the search: order, customer, product and the customer's reference.
     /// </summary>
     public class SalesOrderRowDynaSearchItem : BaseDynaSearchItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.DynaSearchs
 {
     /// <summary>
-    /// Row of a search view, with the columns its callers use.
+    /// A tool found by the search: code and description.
     /// </summary>
     public class ToolDynaSearchItem : BaseDynaSearchItem
     {

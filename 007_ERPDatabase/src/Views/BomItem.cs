@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A BOM in the list: its codes, status, box sizes, bottle and closure details and stereo products.
     /// </summary>
     public class BomItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// An estimate in the list: BOM, customer, destination, agents, quantity, prices and the quote or order it went into.
     /// </summary>
     public class EstimateItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A FEFCO box style in the list: code, description, external code and drawing.
     /// </summary>
     public class FefcoBoxItem : BaseViewItem
     {

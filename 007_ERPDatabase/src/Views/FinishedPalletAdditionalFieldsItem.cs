@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// An additional field of a finished pallet: entity, name, description and value.
     /// </summary>
     public class FinishedPalletAdditionalFieldsItem : BaseViewItem
     {

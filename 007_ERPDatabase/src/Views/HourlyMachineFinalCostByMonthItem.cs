@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// The final hourly costs of a machine in one month.
     /// </summary>
     public class HourlyMachineFinalCostByMonthItem : BaseViewItem
     {

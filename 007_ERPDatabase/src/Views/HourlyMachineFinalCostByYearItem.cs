@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// The final hourly costs of a machine in one year, month by month.
     /// </summary>
     public class HourlyMachineFinalCostByYearItem : BaseViewItem
     {

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// An inbound transaction in the list: its type, whether it is locked, and its rows.
     /// </summary>
     public class InboundProductTransactionItem : BaseViewItem
     {

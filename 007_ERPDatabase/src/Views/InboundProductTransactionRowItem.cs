@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A row of an inbound transaction: quantity, product group and purchase order row.
     /// </summary>
     public class InboundProductTransactionRowItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// An order row in the short list: order, customer, product, quantities, prices, stock and outbound dates.
     /// </summary>
     public class LiteOrderRowItem : BaseViewItem
     {

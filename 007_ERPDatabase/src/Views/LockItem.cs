@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A record lock in the list: table, record, user, machine and process.
     /// </summary>
     public class LockItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A machine in the list, with its printing, painting and gluing units.
     /// </summary>
     public class MachineItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A material picking of a production order row: job number, row, first machine and start time.
     /// </summary>
     public class MaterialPickingItem : BaseViewItem
     {

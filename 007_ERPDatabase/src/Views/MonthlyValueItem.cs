@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A monthly stock value of a product in the list: year, month, product, group and category.
     /// </summary>
     public class MonthlyValueItem : BaseViewItem
     {

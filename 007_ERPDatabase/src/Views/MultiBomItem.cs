@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A multi-part BOM in the list: code, customer, product, status and business unit.
     /// </summary>
     public class MultiBomItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// An order row in the list: product, BOM, sizes, quantities, prices, arrivals and agents.
     /// </summary>
     public class OrderRowItem : BaseViewItem
     {

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// An outbound transaction in the list: customer, destination, terms, agents, trip and its rows.
     /// </summary>
     public class OutboundProductTransactionItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A quality control field of a pallet: entity, name, description and value.
     /// </summary>
     public class PalletQualityControlAdditionalFieldItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A paper type in the list, with its colour and product ranges.
     /// </summary>
     public class PaperTypeItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A purchase validation rule as a user and the level of approval they give.
     /// </summary>
     public class ParsedPurchaseValidationRule : BaseViewItem
     {

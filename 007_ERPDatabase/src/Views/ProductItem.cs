@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A product in the list: codes, descriptions, sizes, category, group, stock and customer references.
     /// </summary>
     public class ProductItem : BaseViewItem
     {

@@ -2,9 +2,6 @@ using System;
 
 namespace ERP.Database.Views
 {
-    /// <summary>
-    /// Row of a database view, with the columns its callers use.
-    /// </summary>
     public class ProductTransactionsContainerItem : BaseViewItem
     {
         public override int Id { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A work session on a prototype in the list, from its start.
     /// </summary>
     public class PrototypeActionItem : BaseViewItem
     {

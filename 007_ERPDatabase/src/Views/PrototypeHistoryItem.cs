@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A prototype in the history of its main prototype, with its BOM and level.
     /// </summary>
     public class PrototypeHistoryItem : BaseViewItem
     {

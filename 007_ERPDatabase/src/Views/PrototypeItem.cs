@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A prototype in the list: code, customer, agents, BOM, category, quantity, dates and validation.
     /// </summary>
     public class PrototypeItem : BaseViewItem
     {

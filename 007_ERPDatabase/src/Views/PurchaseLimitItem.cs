@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// The purchase limit usage of a user: accounted and not accounted documents, amounts and percentages.
     /// </summary>
     public class PurchaseLimitItem : BaseViewItem
     {

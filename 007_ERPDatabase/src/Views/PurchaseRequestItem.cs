@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A purchase request in the list: users, customer, deposit, cost center, dates, quantities and amount.
     /// </summary>
     public class PurchaseRequestItem : BaseViewItem
     {

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A board quality in the list: flutes and liners, colours, ECT, flags, production costs and suppliers.
     /// </summary>
     public class QualityItem : BaseViewItem
     {

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A quote in the list: customer, agents, dates, status, terms, discounts and its rows.
     /// </summary>
     public class QuoteItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A rebate in the list, with its customer's name.
     /// </summary>
     public class RebateItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A requirement in the list: users, customer, BOM, first delivery, quantities and the last purchase.
     /// </summary>
     public class RequirementItem : BaseViewItem
     {

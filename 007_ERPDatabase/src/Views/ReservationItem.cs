@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A reservation in the list, with its rows.
     /// </summary>
     public class ReservationItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// What a user or role may do on a menu item, with the item's path and name.
     /// </summary>
     public class SensibleUserMenuItemItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A sheet product: its code, length and width.
     /// </summary>
     public class SheetProductItem : BaseViewItem
     {

@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A sheet price row in the list: quality, flute, prices, discounts and net prices, old and future.
     /// </summary>
     public class SheetsCatalogRowItem : BaseViewItem
     {
