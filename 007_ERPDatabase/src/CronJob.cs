@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -16,6 +17,13 @@ namespace ERP.Database
         private int? _executedRepetitions;
         private string _executionTime;
         private int? _maxRepetitions;
+        private string _executablePath;
+        private string _executableArguments;
+
+        public CronJob()
+        {
+            CronJobUsers = new ObservableCollection<CronJobUser>();
+        }
 
         public DateTime? ExtraRun
         {
@@ -70,5 +78,20 @@ namespace ERP.Database
             get { return _maxRepetitions; }
             set { SetProperty(ref _maxRepetitions, value, nameof(MaxRepetitions)); }
         }
+
+        public string ExecutablePath
+        {
+            get { return _executablePath; }
+            set { SetProperty(ref _executablePath, value, nameof(ExecutablePath)); }
+        }
+
+        public string ExecutableArguments
+        {
+            get { return _executableArguments; }
+            set { SetProperty(ref _executableArguments, value, nameof(ExecutableArguments)); }
+        }
+
+        public virtual ComboBoxItem InternalCronJobComboBoxItem { get; set; }
+        public virtual ObservableCollection<CronJobUser> CronJobUsers { get; set; }
     }
 }

@@ -109,10 +109,11 @@ namespace ERP.Database {
 		}
 
 		/// <summary>
-		/// Runs raw SQL on the context's connection with no time limit. Rows are returned only when
-		/// the text starts with "SELECT" (case-sensitive); any other statement returns null.
+		/// Runs raw SQL on the context's connection with no time limit. Rows are returned when the
+		/// text starts with "SELECT" (case-sensitive), or always with <paramref name="shouldReadRows"/>
+		/// (a script that declares its variables first); any other statement returns null.
 		/// </summary>
-		public static async Task<List<Dictionary<string, object>>> QueryLauncher(ErpDatabaseContainer dbContext, string query) {
+		public static async Task<List<Dictionary<string, object>>> QueryLauncher(ErpDatabaseContainer dbContext, string query, bool shouldReadRows = false) {
 			return await Task.Run(() => {
 				SqlConnectionStringBuilder conn = new SqlConnectionStringBuilder(dbContext.Database.Connection.ConnectionString);
 				using (var connection = new SqlConnection(conn.ConnectionString)) {
@@ -120,7 +121,7 @@ namespace ERP.Database {
 					SqlCommand command = new SqlCommand(query, connection);
 					command.CommandTimeout = 0;
 					connection.Open();
-					if (query.StartsWith("SELECT")) {
+					if (shouldReadRows || query.StartsWith("SELECT")) {
 						resultsDictionary = _toDictionary(dataReader: command.ExecuteReader());
 					} else {
 						command.ExecuteNonQuery();

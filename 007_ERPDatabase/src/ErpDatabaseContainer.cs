@@ -25,6 +25,22 @@ namespace ERP.Database
         public static ErpDatabaseContainer Create(string connectionString) => new ErpDatabaseContainer(connectionString);
 
         /// <summary>
+        /// The tables the program describes (its Tables rows), entity name to table name.
+        /// </summary>
+        public Dictionary<string, string> GetEntityTypesComboItems() =>
+            Tables.Where(x => !x.IsDeleted && x.EntityName != null).ToList()
+                .GroupBy(x => x.EntityName).OrderBy(x => x.Key)
+                .ToDictionary(x => x.Key, x => x.First().Name ?? x.Key);
+
+        /// <summary>
+        /// Every entity type of the model, by name.
+        /// </summary>
+        public Dictionary<string, string> GetEntityTypesComboItemsDev() =>
+            ((IObjectContextAdapter)this).ObjectContext.MetadataWorkspace
+                .GetItems<System.Data.Entity.Core.Metadata.Edm.EntityType>(System.Data.Entity.Core.Metadata.Edm.DataSpace.CSpace)
+                .Select(x => x.Name).OrderBy(x => x).ToDictionary(x => x, x => x);
+
+        /// <summary>
         /// Sets the callers read besides those of the generated part; like those, each needs its
         /// entity set in the model.
         /// </summary>

@@ -14,7 +14,7 @@ namespace ERP.Database
         private int? _destinationId;
         private DateTime _documentDate;
         private string _documentNumber;
-        private DateTime? _effectiveDate;
+        private DateTime _effectiveDate;
         private int? _plantId;
         private int _status;
         private int? _supplierId;
@@ -62,7 +62,7 @@ namespace ERP.Database
             set { SetProperty(ref _documentNumber, value, nameof(DocumentNumber)); }
         }
 
-        public DateTime? EffectiveDate
+        public DateTime EffectiveDate
         {
             get { return _effectiveDate; }
             set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }

@@ -32,5 +32,15 @@ namespace ERP.Core
 
             return dbContext.TransactionTypes.Where(x => !x.IsDeleted && x.Code == transactionTypeCode).Select(x => x.Id).FirstOrDefault();
         }
+
+        /// <summary>
+        /// The id of the transformation transaction type (the first one, by id, whose treatment is
+        /// transformation). 0 when there is none.
+        /// </summary>
+        public static Task<int> GetTransactionTypeId(ErpDatabaseContainer dbContext)
+        {
+            int transformationTreatmentId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeTreatments:Transformation");
+            return Task.FromResult(dbContext.TransactionTypes.Where(x => !x.IsDeleted && x.TreatmentId == transformationTreatmentId).OrderBy(x => x.Id).Select(x => x.Id).FirstOrDefault());
+        }
     }
 }

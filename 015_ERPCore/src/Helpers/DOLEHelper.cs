@@ -107,8 +107,8 @@ namespace ERP.Core.Helpers
                                     userId,
                                     "PEDIDO IMPORTADO CON ALGUNOS ERRORES",
                                     "VER ADJUNTO",
-                                    withFile: false,
-                                    filePath: attachmentPath,
+                                    false,
+                                    attachmentPath,
                                     false,
                                     true
                                 );
@@ -125,8 +125,8 @@ namespace ERP.Core.Helpers
                                     user,
                                     "PEDIDO IMPORTADO CON ALGUNOS ERRORES",
                                     "VER ADJUNTO",
-                                    withFile: false,
-                                    filePath: attachmentPath,
+                                    false,
+                                    attachmentPath,
                                     false,
                                     true
                                 );
@@ -148,8 +148,8 @@ namespace ERP.Core.Helpers
                                 userId,
                                 $"{orderImportedCount} PEDIDOS DOLE IMPORTADOS",
                                string.Empty,
-                                withFile: false,
-                                filePath: null,
+                                false,
+                                null,
                                 false,
                                 true
                             );
@@ -166,8 +166,8 @@ namespace ERP.Core.Helpers
                                 user,
                                 $"{orderImportedCount} PEDIDOS DOLE IMPORTADOS",
                                 string.Empty,
-                                withFile: false,
-                                filePath: null,
+                                false,
+                                null,
                                 false,
                                 true
                             );
@@ -240,7 +240,7 @@ namespace ERP.Core.Helpers
                                                       x.Reference == reference
                                                       && x.CustomerId == customer.Id
                                                       && x.Product.ProductGroup.Material.ProductTypeIdComboBoxItem.Name == "Prodotto Finito"
-                                                 ).Select(x => x.ProductId).FirstOrDefaultAsync();
+                                                 ).Select(x => x.ProductId ?? 0).FirstOrDefaultAsync();
 
                 // Going through ToString lets any numeric or text quantity parse. A quantity that
                 // cannot be parsed is silently left at 0 here.
@@ -263,7 +263,7 @@ namespace ERP.Core.Helpers
                 using (var salesOrderRowModel = new SalesOrderRowModel(new SalesOrderRow()))
                 {
                     SalesOrderRowModel.PopulateWithDefaults(salesOrderRowModel.Entity, orderModel.Entity);
-                    SalesOrderRowModel.UpdateFromCustomer(customer, default, salesOrderRowModel.Entity);
+                    SalesOrderRowModel.UpdateFromCustomer(customer.Id, default, salesOrderRowModel.Entity);
 
                     salesOrderRowModel.CurrencyId = customer.CurrencyId;
 
@@ -303,7 +303,7 @@ namespace ERP.Core.Helpers
                     var price = SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(
                          customer.Id,
                          default,
-                         salesOrderRowModel.Entity.CurrencyId,
+                         salesOrderRowModel.Entity.CurrencyId.GetValueOrDefault(),
                          productId,
                          orderQuantity,
                          out SalesCatalogRow sCatalog,
@@ -459,7 +459,7 @@ namespace ERP.Core.Helpers
                                                       x.Reference == reference
                                                       && x.CustomerId == customer.Id
                                                       && x.Product.ProductGroup.Material.ProductTypeIdComboBoxItem.Name == "Prodotto Finito"
-                                                 ).Select(x => x.ProductId).FirstOrDefault(); ;
+                                                 ).Select(x => x.ProductId ?? 0).FirstOrDefault(); ;
 
                         // A product that cannot be resolved gives 0 from FirstOrDefault, not null,
                         // so the check is for null or zero.
@@ -496,7 +496,7 @@ namespace ERP.Core.Helpers
                         using (var salesOrderRowModel = new SalesOrderRowModel(new SalesOrderRow()))
                         {
                             SalesOrderRowModel.PopulateWithDefaults(salesOrderRowModel.Entity, orderModel.Entity);
-                            SalesOrderRowModel.UpdateFromCustomer(customer, default, salesOrderRowModel.Entity);
+                            SalesOrderRowModel.UpdateFromCustomer(customer.Id, default, salesOrderRowModel.Entity);
 
                             salesOrderRowModel.Entity.CurrencyId = customer.CurrencyId;
 
@@ -539,7 +539,7 @@ namespace ERP.Core.Helpers
                             var price = SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(
                                  customer.Id,
                                  default,
-                                 salesOrderRowModel.Entity.CurrencyId,
+                                 salesOrderRowModel.Entity.CurrencyId.GetValueOrDefault(),
                                  productId,
                                  orderQuantity,
                                  out SalesCatalogRow sCatalog,
@@ -563,7 +563,7 @@ namespace ERP.Core.Helpers
                         {
                             // Each order is saved with changes committed right away, so its id is
                             // available for the trip.
-                            var record = orderModel.Save(dbContext, saveChanges: true);
+                            var record = orderModel.Save(dbContext);
 
                             if (record != null)
                             {

@@ -273,7 +273,7 @@ namespace ERP.Core.ViewModels
                 return _selectCommand;
             }
         }
-        public AuditManagerViewModel(List<Audit> Items): base(isDialogMode: true)
+        public AuditManagerViewModel(List<Audit> Items): base(true)
         {
             selectedItems = Items;
         }

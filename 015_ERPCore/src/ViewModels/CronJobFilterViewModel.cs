@@ -28,19 +28,19 @@ namespace ERP.Core.ViewModels
             {
                 //Mixed
                 new FilterableField<CronJob>(
-                      expression: cronJob => cronJob.LogEventId.ToString().Contains(MixedFilterString)
-                    , label: App.Resources.GetByKey("Entities.CronJob.Properties.LogEventId.Label")
-                    , isMixed: true),
+                      predicate: cronJob => cronJob.LogEventId.ToString().Contains(MixedFilterString)
+                    , fieldDisplayName: App.Resources.GetByKey("Entities.CronJob.Properties.LogEventId.Label")
+                    , isActive: true),
 
                 new FilterableField<CronJob>(
-                      expression: cronJob => cronJob.Name.Contains(MixedFilterString)
-                    , label: App.Resources.GetByKey("Entities.Default.Properties.Name.Label")
-                    , isMixed: true),
+                      predicate: cronJob => cronJob.Name.Contains(MixedFilterString)
+                    , fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Name.Label")
+                    , isActive: true),
 
                 new FilterableField<CronJob>(
-                      expression: cronJob => cronJob.ExecutablePath.Contains(MixedFilterString)
-                    , label: App.Resources.GetByKey("Entities.CronJob.Properties.ExecutablePath.Label")
-                    , isMixed: true),
+                      predicate: cronJob => cronJob.ExecutablePath.Contains(MixedFilterString)
+                    , fieldDisplayName: App.Resources.GetByKey("Entities.CronJob.Properties.ExecutablePath.Label")
+                    , isActive: true),
             };
         }
         #endregion

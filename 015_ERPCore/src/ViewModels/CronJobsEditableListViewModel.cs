@@ -1,11 +1,8 @@
 using ERP.Core.Components;
-using ERP.Core.Events.Loaders;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Overlays;
-using ERP.Core.UserControls.ApplicationFunctionalities.Overlays.Loaders;
 using ERP.Core.UserControls.CronJobs;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.ViewModels.CronJobs;
@@ -17,8 +14,6 @@ using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Interfaces.Sorter;
-using ERP.Domain.ViewModels;
-using ERP.Domain.ViewModels.Orders;
 using ERP.Database;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
@@ -134,14 +129,14 @@ namespace ERP.Core.ViewModels
             ISorter<ERP.Database.CronJob> sorter = new Sorter<ERP.Database.CronJob>(new List<SortableField<ERP.Database.CronJob>>()
             {
                 new SortableField<ERP.Database.CronJob>(entity => entity.LogEventId, 1),
-                new SortableField<ERP.Database.CronJob>(entity => entity.Name, minimumAccessLevel: 0),
-                new SortableField<ERP.Database.CronJob>(entity => entity.ExecutionTime, minimumAccessLevel: 0),
-                new SortableField<ERP.Database.CronJob>(entity => entity.ExecutablePath, minimumAccessLevel: 0),
-                new SortableField<ERP.Database.CronJob>(entity => entity.ExecutableArguments, minimumAccessLevel: 0),
-                new SortableField<ERP.Database.CronJob>(entity => entity.InternalCronJobComboBoxItem.Name, minimumAccessLevel: 0),
-                new SortableField<ERP.Database.CronJob>(entity => entity.MaxRepetitions, minimumAccessLevel: 0),
-                new SortableField<ERP.Database.CronJob>(entity => entity.ExecutedRepetitions, minimumAccessLevel: 0),
-                new SortableField<ERP.Database.CronJob>(entity => entity.LastRun, minimumAccessLevel: 0)
+                new SortableField<ERP.Database.CronJob>(entity => entity.Name),
+                new SortableField<ERP.Database.CronJob>(entity => entity.ExecutionTime),
+                new SortableField<ERP.Database.CronJob>(entity => entity.ExecutablePath),
+                new SortableField<ERP.Database.CronJob>(entity => entity.ExecutableArguments),
+                new SortableField<ERP.Database.CronJob>(entity => entity.InternalCronJobComboBoxItem.Name),
+                new SortableField<ERP.Database.CronJob>(entity => entity.MaxRepetitions),
+                new SortableField<ERP.Database.CronJob>(entity => entity.ExecutedRepetitions),
+                new SortableField<ERP.Database.CronJob>(entity => entity.LastRun)
             });
             // The list shows 15 rows per page.
             Paginator = new Paginator<ERP.Database.CronJob>(query, 15, 7, sorter);

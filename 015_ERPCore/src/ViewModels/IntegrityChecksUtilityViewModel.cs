@@ -323,7 +323,7 @@ namespace ERP.Core.ViewModels
         #region Methods
 
         public IntegrityChecksUtilityViewModel()
-                    :base(suppressInizialize : true)
+                    :base(true)
         {
 
         }
@@ -541,7 +541,7 @@ namespace ERP.Core.ViewModels
                 }
             }
 
-            public IntegrityChecksUtilityItem(BaseIntegrityCheck integrityCheck) : base(suppressInizialize: false)
+            public IntegrityChecksUtilityItem(BaseIntegrityCheck integrityCheck) : base(false)
             {
                 IntegrityCheck = integrityCheck;
             }
@@ -568,7 +568,7 @@ namespace ERP.Core.ViewModels
             }
 
             public IntegrityChecksUtilityItemGrouping(IntegrityCheckTypes type, List<IntegrityChecksUtilityItem> items)
-                : base(suppressInizialize: false)
+                : base(false)
             {
                 Type = type;
                 // The list is copied into an ObservableCollection. Later changes to the original

@@ -5,11 +5,9 @@ namespace ERP.Core.ViewModels
     using System.Threading.Tasks;
     using System.Windows;
 
-    using ERP.Core.Extensions;
     using ERP.Core.Interfaces.ViewModels.Lists;
     using ERP.Core.Models;
     using ERP.Database;
-    using ERP.Domain.Interfaces.Database;
 
     /// <summary>
     /// Add form for a system status; lists the BOM statuses it can link to.

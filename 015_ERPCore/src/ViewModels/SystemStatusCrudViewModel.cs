@@ -5,7 +5,6 @@ namespace ERP.Core.ViewModels
     using System.Threading.Tasks;
     using System.Windows;
 
-    using ERP.Core.Extensions;
     using ERP.Core.Interfaces.ViewModels.Lists;
     using ERP.Core.Models;
     using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -14,7 +13,6 @@ namespace ERP.Core.ViewModels
     using ERP.Database;
     using ERP.Domain.Components.Queries;
     using ERP.Domain.Components.Sorter;
-    using ERP.Domain.Interfaces.Database;
     using ERP.Domain.Interfaces.Queries;
 
     /// <summary>
@@ -42,7 +40,7 @@ namespace ERP.Core.ViewModels
             var defaultPropertyToSort = new List<SortableField<SystemStatus>>()
                                             {
                                                 new SortableField<SystemStatus>(entity => entity.Code),
-                                                new SortableField<SystemStatus>(entity => entity.Description, order: 1),
+                                                new SortableField<SystemStatus>(entity => entity.Description, direction: 1),
                                                 new SortableField<SystemStatus>(entity => entity.IsAvailable),
                                                 new SortableField<SystemStatus>(entity => entity.IsDefault),
                                                 new SortableField<SystemStatus>(entity => entity.BomStatus.Description),

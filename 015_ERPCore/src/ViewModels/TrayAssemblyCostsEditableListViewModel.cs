@@ -77,15 +77,15 @@ namespace ERP.Core.ViewModels
                 { "ToolFamily" },
                 { "Customer" }
             };
-            var queryBuilder = new QueryBuilder<TrayAssemblyCost>(DbContext.TrayAssemblyCosts, navigationProperties: navigationExpressions);
+            var queryBuilder = new QueryBuilder<TrayAssemblyCost>(DbContext.TrayAssemblyCosts, includes: navigationExpressions);
             // This where clause keeps every row, so only the filter view model narrows the query.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
 
 
             var defaultSortableFields = new List<SortableField<TrayAssemblyCost>>()
             {
-                new SortableField<TrayAssemblyCost>(entity => entity.Supplier.Name1, SortOrderProperty.NotSortable),
-                new SortableField<TrayAssemblyCost>(entity => entity.Customer.Name1, SortOrderProperty.NotSortable),
+                new SortableField<TrayAssemblyCost>(entity => null), // supplier name: shown, not sortable
+                new SortableField<TrayAssemblyCost>(entity => null), // customer name: shown, not sortable
                 new SortableField<TrayAssemblyCost>(entity => entity.Product.Code),
                 new SortableField<TrayAssemblyCost>(entity => entity.ToolFamily.Code),
                 new SortableField<TrayAssemblyCost>(entity => entity.AssemblyCost),

@@ -8,8 +8,8 @@ namespace ERP.Core.UserControls.CronJobs
         public RecalculateTransactionsUdc()
         {
             InitializeComponent();
-            // Here DataContext is set after InitializeComponent, always in insert mode.
-            DataContext = new RecalculateTransactionsUdcViewModel(isInsert: true);
+            // Here DataContext is set after InitializeComponent, with the view model's timer started.
+            DataContext = new RecalculateTransactionsUdcViewModel(shouldStartTimer: true);
         }
     }
 }

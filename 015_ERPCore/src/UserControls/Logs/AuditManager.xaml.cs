@@ -8,7 +8,6 @@ using DiffPlex.DiffBuilder;
 using DiffPlex.Wpf;
 using DiffPlex.Wpf.Controls;
 using Humanizer;
-using ERP.Core.ViewModels.Logs;
 using ERP.Database;
 using MongoDB.Bson;
 using MongoDB.Bson.Serialization;

@@ -1,9 +1,6 @@
 using ERP.Core.Models;
-using ERP.Core.Models.ActivityStatus;
-using ERP.Core.ViewModels.CarriersAddresses;
 using ERP.Core.ViewModels.CustomersDestinations;
 using ERP.Core.ViewModels.GarbageCollectionRows;
-using ERP.Core.ViewModels.SuppliersPlants;
 using ERP.Database;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
@@ -215,12 +212,12 @@ namespace ERP.Core.ViewModels.GarbageCollections
                 if (this._garbageCollectionStatusComboItems == null)
                 {
                     this._garbageCollectionStatusComboItems = new Dictionary<int, string>();
-                    // The keys are the ActivityStatusType values cast to int, so the combo's
+                    // The keys are the GarbageCollectionStatus values cast to int, so the combo's
                     // selected key can be stored directly as a status. The list is built once and
                     // never reloaded.
-                    this._garbageCollectionStatusComboItems.Add((int)ActivityStatusType.Planned, Core.Properties.Resources.ComboBoxes_States_Items_Planned);
-                    this._garbageCollectionStatusComboItems.Add((int)ActivityStatusType.Underway, Core.Properties.Resources.ComboBoxes_ActivityStatusTypes_Items_Underway);
-                    this._garbageCollectionStatusComboItems.Add((int)ActivityStatusType.Closed, Core.Properties.Resources.ComboBoxes_ActivityStatusTypes_Items_Closed);
+                    this._garbageCollectionStatusComboItems.Add((int)GarbageCollectionStatus.Planned, Core.Properties.Resources.ComboBoxes_States_Items_Planned);
+                    this._garbageCollectionStatusComboItems.Add((int)GarbageCollectionStatus.OnRoute, Core.Properties.Resources.ComboBoxes_ActivityStatusTypes_Items_Underway);
+                    this._garbageCollectionStatusComboItems.Add((int)GarbageCollectionStatus.Completed, Core.Properties.Resources.ComboBoxes_ActivityStatusTypes_Items_Closed);
                 }
 
                 return this._garbageCollectionStatusComboItems;

@@ -301,7 +301,7 @@ namespace ERP.Core.ViewModels.GarbageCollections
                     var archivedReference = dbContext.PdfTemplates.FirstOrDefault(x => x.TypeIdComboBoxItem.Name == nameof(GarbageCollection));
                     var model = new PdfTemplateModel(archivedReference);
 
-                    var result = await pdfExporter.ExportTask(model, saveFile: true);
+                    var result = await Domain.Components.Exporter.Exporter.ExportTask(pdfExporter, model);
                     return result;
                 }
             }

@@ -3,7 +3,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Enums.ListManagementEnums;
 using System.Linq;
 
 
@@ -178,7 +177,8 @@ namespace ERP.Core.ViewModels.GarbageCollections
                 productTransaction.TransactionTypeId = AppSettings.GetValue<int>("GarbageCollections.SupplierInboundTransactionId");
             }
 
-            productTransaction.StateId = (int)State.Pending;
+            // A new document is pending: it starts in the editing state.
+            productTransaction.StateId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductTransactionStates:Editing");
 
             productTransaction.TripId = trip.Id;
             productTransaction.TransportDateTime = trip.TransportDateTime;

@@ -1,4 +1,5 @@
 using ERP.Core.Interfaces;
+using ERP.Core.Models;
 using ERP.Core.UserControls.GarbageCollections;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;

@@ -7,7 +7,6 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Utilities.CollectionExtensions;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;
@@ -201,7 +200,7 @@ namespace ERP.Core.ViewModels.GarbageCollections
         /// LoadGarbage is called without await, so the constructor returns before the list is
         /// filled and IsLoading shows progress meanwhile.
         /// </summary>
-        public GarbageCollectionsViewModel() : base(loadInitialData: true)
+        public GarbageCollectionsViewModel() : base(true)
         {
             LoadGarbage();
         }
@@ -316,7 +315,7 @@ namespace ERP.Core.ViewModels.GarbageCollections
             // An id of zero is taken as no selection, so no date prompt is shown.
             if (!MathExtensions.IsNullOrZero(id))
             {
-                var date = await DialogsManager.PromptSelectDate(loadData: true);
+                var date = await DialogsManager.PromptSelectDate(true);
                 if (date != null)
                 {
                     using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))

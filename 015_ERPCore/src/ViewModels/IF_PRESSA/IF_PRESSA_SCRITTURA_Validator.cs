@@ -1,4 +1,4 @@
-using SolmelioConnect.IF_PRESSA;
+using DynaConnect.IF_PRESSA;
 using FluentValidation;
 
 namespace ERP.Core.ViewModels.IF_PRESSA

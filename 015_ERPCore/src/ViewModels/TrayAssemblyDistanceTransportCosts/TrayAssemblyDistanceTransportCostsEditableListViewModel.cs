@@ -34,7 +34,7 @@ namespace ERP.Core.ViewModels.TrayAssemblyDistanceTransportCosts
             Paginator = new Paginator<TrayAssemblyDistanceTransportCost>(queryBuilder, 15, sorter: sorter);
             // The export shares this paginator, so it works on the same query, filter and sort as
             // the list.
-            DynaExportViewModel = new TrayAssemblyDistanceTransportCostsExportViewModel(Paginator);            
+            DynaExportViewModel = new TrayAssemblyDistanceTransportCostsExportViewModel(Paginator as Paginator<TrayAssemblyDistanceTransportCost>);            
             BuildListAsync(ModelBuilder);
         }
         public override void Add(object param)

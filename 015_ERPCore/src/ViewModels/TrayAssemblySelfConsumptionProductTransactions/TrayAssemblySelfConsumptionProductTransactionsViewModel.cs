@@ -3,7 +3,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.DynaReports.TrayAssemblySelfConsumptionProductTransactions;
 using ERP.Core.UserControls.TrayAssemblySelfConsumptionProductTransactions;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Database;
@@ -27,23 +26,11 @@ using ProductTransactionRow = ERP.Database.ProductTransactionRow;
 using Customer = ERP.Database.Customer;
 using ERP.Domain.Utilities.MathExtensions;
 using MathExtensions = ERP.Domain.Utilities.MathExtensions.MathExtensions;
-using ERP.Domain.Utilities.TryParseExtensions;
 using System.Data.Entity.SqlServer;
 using System.Windows.Input;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.ContentPresenters;
-using ERP.Domain.Managers.ApplicationSettingsManager;
-using ERP.Core.Managers.LocalApplicationSettingsManager;
-using ERP.Core.Managers.ApplicationSettingsManager;
 using ERP.Domain;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Core.Properties;
-using ExportDynaListViewModel = ERP.Core.ViewModels.DynaList.ExportDynaListViewModel;
-using ERP.Core.Views.MainWindow;
-using ERP.Core.Views.MainWindow.Home;
-using ProductionOrder = ERP.Database.ProductionOrder;
-using ERP.Core.UserControls.ApplicationFunctionalities.DynaWindowResultManager;
-using ERP.Domain.Components.MessageBox;
-using ERP.Core.ViewModels.ProductTransactionsView.BaseViewModels;
 
 namespace ERP.Core.ViewModels.TrayAssemblySelfConsumptionProductTransactions
 {
@@ -562,7 +549,7 @@ namespace ERP.Core.ViewModels.TrayAssemblySelfConsumptionProductTransactions
                 productTransaction = new ProductTransaction();
                 productTransaction.TransactionTypeId = ReturnTransactionTypeId;
 
-                using (var dynaProductTransactionModel = new DynaOutboundProductTransactionModel(productTransaction, true))
+                using (var dynaProductTransactionModel = new DynaOutboundProductTransactionModel(productTransaction, true, false))
                 {
                     dynaProductTransactionModel.CustomerId = item.OriginalInvoiceCustomerId;
                     dynaProductTransactionModel.DepositId = inboundProductTransactionRow.ProductTransaction.DepositId;

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.ViewModels.DynaConnect.ApiSAP;
+using ERP.Core.ViewModels.DynaConnect.SAP;
 using ERP.Core.UserControls.Styles.Components;
 
 namespace ERP.Core.UserControls.DynaConnect.ApiSAP

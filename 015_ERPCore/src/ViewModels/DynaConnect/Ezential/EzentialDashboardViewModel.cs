@@ -272,9 +272,9 @@ namespace ERP.Core.ViewModels.DynaConnect.Ezential
         #endregion
 
         /// <summary>
-        /// Passes registerDispatcherEvents: true to the base class.
+        /// Observes errors: the base class's validation timer runs.
         /// </summary>
-        public EzentialDashboardViewModel() : base(registerDispatcherEvents: true)
+        public EzentialDashboardViewModel() : base(true)
         {
         }
 

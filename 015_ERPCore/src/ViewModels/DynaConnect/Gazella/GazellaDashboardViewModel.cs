@@ -1,7 +1,5 @@
-using ERP.AppData;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Utilities;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.DynaProductTransactionRows;
@@ -15,7 +13,6 @@ using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Newtonsoft.Json;
-using DynaProductStates = ERP.Database.ProductStates;
 
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -30,21 +27,12 @@ using DynaConnect.Gazella.Requests;
 using System;
 using System.Net.Security;
 using System.Net.Sockets;
-using ERP.Domain.Components.ActivityLog;
-using ERP.Domain.Components.Database;
-using ERP.Domain.Components.Operators;
 using MessageBox = System.Windows.MessageBox;
-using ERP.Domain.Enums;
-using ERP.Core.ViewModels.EntityDocuments;
-using ERP.Core.ViewModels.ItemsView;
-using ERP.Domain.Utilities.FileExtensions;
-using ERP.Core.UI.Views.ReportsView;
 using DynaConnect.Gazella.Requests.Stock;
 using DynaConnect.Gazella.Objects.Stock;
 using ERP.Core.ViewModels.ProductCategories;
 using ERP.Core.ViewModels.ProductGroups;
 using ListView = System.Windows.Controls.ListView;
-using ERP.AppData.Models;
 
 namespace ERP.Core.ViewModels.DynaConnect.Gazella
 {
@@ -422,7 +410,7 @@ namespace ERP.Core.ViewModels.DynaConnect.Gazella
         #endregion
 
         #region Constructors
-        public GazellaDashboardViewModel() : base(instantiateInitializeData: true) { }
+        public GazellaDashboardViewModel() : base(true) { }
 
         #endregion
 
