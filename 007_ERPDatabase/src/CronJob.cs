@@ -4,7 +4,8 @@ using System.Collections.ObjectModel;
 namespace ERP.Database
 {
     /// <summary>
-    /// A scheduled job: name, last run, repetitions and execution time.
+    /// A scheduled job: name, program and arguments, last run, repetitions and execution time,
+    /// and the users told of its outcome.
     /// </summary>
     public class CronJob : BaseEntity
     {

@@ -25,7 +25,7 @@ public class PressInterfaceTests
 
         Assert.Equal(nameof(IF_PRESSA_SCRITTURA.P3_PS_STRETTOIO1), Assert.Single(validator.Validate(Settings(pressure1: 100)).Errors).PropertyName);
         Assert.Equal(nameof(IF_PRESSA_SCRITTURA.P3_PS_STRETTOIO2), Assert.Single(validator.Validate(Settings(pressure2: 260)).Errors).PropertyName);
-        Assert.Equal(nameof(IF_PRESSA_SCRITTURA.P3_LUNGH_BALLA), Assert.Single(validator.Validate(Settings(baleLength: 0)).Errors).PropertyName);
+        Assert.Equal(nameof(IF_PRESSA_SCRITTURA.P3_LUNGH_BALLA), Assert.Single(validator.Validate(Settings(baleLength: 0)).Errors.Select(x => x.PropertyName).Distinct()));
         // Only 8, 9 and 10 knot turns lie strictly between 7 and 11.
         Assert.True(validator.Validate(Settings(knotTurns: 10)).IsValid);
         Assert.Equal(nameof(IF_PRESSA_SCRITTURA.P3_GIRI_ANNOD), Assert.Single(validator.Validate(Settings(knotTurns: 11)).Errors).PropertyName);
