@@ -38,4 +38,12 @@ public class ModelsTests
 
         Assert.Equal("Entity.ProductId", Assert.Single(withoutProduct.Errors).PropertyName);
     }
+
+    [Fact]
+    public void TheMeasureUnitTypesListEachUnitOnce()
+    {
+        var items = MeasureUnitModel.BuildMeasureUnitTypesComboItems();
+
+        Assert.Equal(Enumerable.Range(0, 14), items.Keys);
+    }
 }

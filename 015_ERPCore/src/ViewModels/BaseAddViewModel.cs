@@ -244,6 +244,10 @@ namespace ERP.Core.ViewModels
         public BaseAddViewModel(EntityModel model) : this()
         {
             Model = model;
+            // A new entity is added to the screen's context, so that the model's Save finds it
+            // added (the authentication database's entities are saved in their own context).
+            if (model.Entity?.IsNew == true && !BaseEntity.IsAuthentication<Entity>())
+                DbContext.Set<Entity>().Add(model.Entity);
             ApplicationFunctionalityString = "Add";
 
             InitializeDefaultAdditionalFields();

@@ -99,6 +99,21 @@ namespace ERP.Domain.Components
         public static bool IsUserSalesAgent => GetUserType() is SalesAgent;
 
         /// <summary>
+        /// Opens the signed-in user's session: its row is stored, online, in the selected company
+        /// database, so that the record locks and logs of the session name it.
+        /// </summary>
+        public static Session Start(int userId)
+        {
+            using (var erp = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                DateTime now = DateTime.Now;
+                var session = erp.Sessions.Add(new Session { UserId = userId, IsOnline = true, ComputerFullName = Environment.MachineName, CreatedAt = now, UpdatedAt = now });
+                erp.SaveChanges();
+                return CurrentSession = session;
+            }
+        }
+
+        /// <summary>
         /// Closes the session: its row goes offline and nobody stays signed in.
         /// </summary>
         public static void Destroy()

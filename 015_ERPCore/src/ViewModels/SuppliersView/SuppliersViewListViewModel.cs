@@ -1,6 +1,7 @@
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Suppliers;
+using ERP.Core.UserControls.SuppliersView;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Suppliers;
 using ERP.Database;

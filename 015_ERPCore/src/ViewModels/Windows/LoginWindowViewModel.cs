@@ -178,7 +178,7 @@ namespace ERP.Core.ViewModels.Windows
             if (!LoginUtils.TryLogin(DatabaseContextManager.GetAuthentication(), username, password, out UserModel userModel))
                 return false;
 
-            SessionHandler.CurrentSession = new Session { UserId = userModel.Entity.Id, IsOnline = true };
+            SessionHandler.Start(userModel.Entity.Id);
             if (App.MailSender == null && ServiceMailHelper.TryGetServiceMailService(out MailSender mailSender))
                 App.MailSender = mailSender;
             LoginUtils.UpdateMailSender(userModel);

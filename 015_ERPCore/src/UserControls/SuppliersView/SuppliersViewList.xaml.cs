@@ -1,7 +1,7 @@
 using System.Windows.Controls;
 using ERP.Core.ViewModels.SuppliersView;
 
-namespace ERP.Core.UserControls.Suppliers
+namespace ERP.Core.UserControls.SuppliersView
 {
     public partial class SuppliersViewList : UserControl
     {
