@@ -74,6 +74,7 @@ namespace ERP.Sales.Admin.UI.WPF
                 // indicator.
                 if (!this.VM.LoginValid())
                     return;
+                await this.VM.Conectar();
 
                 // Setting DialogResult closes the modal window and makes ShowDialog return true.
                 DialogResult = true;

@@ -22,9 +22,10 @@ namespace ERP.Sales.Admin.UI.WPF
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            // Loading this control always throws, so the buttons below are never reached in normal
-            // use.
-            throw new Exception("este código no genera errores de compilación pero no funcionará porq no están bien configurados los objetos");
+            // As the mobile application builds it: a new unit of work over the local database and
+            // the sales service of the licence that signed in.
+            UOW = AppHelper.App.UOWGenerator.Create();
+            VM = new SynchronizationViewModel(UOW, AppHelper.App.CreateSalesModel(), new SalesSettings(AppHelper.App.AppSettingsService), AppHelper.App.Settings.CodDispositivo, System.Threading.SynchronizationContext.Current);
         }
 
         /// <summary>

@@ -1,3 +1,5 @@
+using Microsoft.Data.SqlClient;
+
 namespace ERP.Sales.Admin.Tests;
 
 /// <summary>B2: login with SQL credentials and licence id, the serial licence check, the update check.</summary>
@@ -73,5 +75,23 @@ public class LoginTests
         await login.VerifyUpdateAvailable("SERIAL-0001");
         Assert.False(login.UpdateAvailable);
         Assert.Contains("Error consultando disponibilidad de actualizaciones para la aplicación en el servicio de licenciamiento", messages.Messages);
+    }
+
+    [Fact]
+    public async Task Login_connects_with_the_saved_credentials_and_a_refused_connection_throws()
+    {
+        var login = f.Login(77);
+        try
+        {
+            // A local port nothing listens on, in place of the database server.
+            login.Server = new Uri(f.ClosedUrl).Authority.Replace(':', ',');
+            login.Save();
+            f.App.CurrentUserSqlConnectionStringBuilder.ConnectTimeout = 2;
+            await Assert.ThrowsAsync<SqlException>(() => login.Conectar());
+        }
+        finally
+        {
+            f.Login(77);
+        }
     }
 }

@@ -82,7 +82,8 @@ namespace ERP.Sales.Admin.ViewModels
 
         public async Task Conectar()
         {
-            await Task.Delay(0);
+            using (var cn = new SqlConnection(SalesAdminApplication.Current.CurrentUserSqlConnectionString))
+                await cn.OpenAsync();
         }
 
 
