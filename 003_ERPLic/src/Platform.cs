@@ -167,9 +167,8 @@ namespace ERP.Lic
         /// <returns>Una instancia de la aplicación</returns>
         public static Application GetAppOfModule(int moduleID)
         {
-            // Plain substring test: module 1 also matches "10" or "14". SingleOrDefault throws if
-            // more than one application matches.
-            Application app = Platform.Applications.Where(a => a.ModuleIds.Contains(moduleID.ToString())).SingleOrDefault();
+            // SingleOrDefault throws if more than one application holds the module.
+            Application app = Platform.Applications.Where(a => a.Modules.Any(m => m.Id == moduleID)).SingleOrDefault();
             if (app == null)
             {
                 throw new Exception(string.Format("No se encontró una aplicación para el módulo con código '{0}'", moduleID));

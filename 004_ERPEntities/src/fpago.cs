@@ -453,7 +453,7 @@ namespace ERP.Entities
 
 		/// <summary>
 		/// Reference navigations check the cached object's key against the foreign key property
-		/// before deciding. When the helper returns true the cached object is returned as is.
+		/// before deciding. When the helper returns false the cached object is returned as is.
 		/// Otherwise the loader is asked to fill the field.
 		/// </summary>
 		private cuenta _cuenta;
@@ -463,7 +463,7 @@ namespace ERP.Entities
 			{
 				// The ?. operator passes null while nothing is cached, so the first access always
 				// asks the helper with a null key.
-				if (ShoudLoadNavigationProperty<string,string>(this._cuenta?.codigo,this.cuentaID))
+				if (!ShoudLoadNavigationProperty<string,string>(this._cuenta?.codigo,this.cuentaID))
 					return this._cuenta;
 				return LazyLoader.Load(this, ref _cuenta);
 			}
@@ -474,7 +474,7 @@ namespace ERP.Entities
 		{
 			get
 			{
-				if (ShoudLoadNavigationProperty<string,string>(this._redondefectictagasto?.codigo,this.redondefectictagastoID))
+				if (!ShoudLoadNavigationProperty<string,string>(this._redondefectictagasto?.codigo,this.redondefectictagastoID))
 					return this._redondefectictagasto;
 				return LazyLoader.Load(this, ref _redondefectictagasto);
 			}
@@ -487,7 +487,7 @@ namespace ERP.Entities
 			{
 				// empresa.id is read as int? so that a missing object can be compared with the
 				// non-nullable empresaID. Both type arguments must match the property types.
-				if (ShoudLoadNavigationProperty<int?,int>(this._empresa?.id,this.empresaID))
+				if (!ShoudLoadNavigationProperty<int?,int>(this._empresa?.id,this.empresaID))
 					return this._empresa;
 				return LazyLoader.Load(this, ref _empresa);
 			}
@@ -502,7 +502,7 @@ namespace ERP.Entities
 		{
 			get
 			{
-				if (ShoudLoadNavigationProperty<string,string>(this._redondefectifpago?.codigo,this.redondefectifpagoID))
+				if (!ShoudLoadNavigationProperty<string,string>(this._redondefectifpago?.codigo,this.redondefectifpagoID))
 					return this._redondefectifpago;
 				return LazyLoader.Load(this, ref _redondefectifpago);
 			}
@@ -514,7 +514,7 @@ namespace ERP.Entities
 			get
 			{
 				// tercero is matched on its id, whereas cuenta and fpago are matched on codigo.
-				if (ShoudLoadNavigationProperty<string,string>(this._tercero?.id,this.terceroID))
+				if (!ShoudLoadNavigationProperty<string,string>(this._tercero?.id,this.terceroID))
 					return this._tercero;
 				return LazyLoader.Load(this, ref _tercero);
 			}

@@ -210,22 +210,22 @@ namespace ERP.Entities
 		{
 			get
 			{
-				if (ShoudLoadNavigationProperty<int?,int>(this._empresa?.id,this.empresaID))
+				if (!ShoudLoadNavigationProperty<int?,int>(this._empresa?.id,this.empresaID))
 					return this._empresa;
 				return LazyLoader.Load(this, ref this._empresa);
 			}
 			set => this._empresa = value;
 		}
 		/// <summary>
-		/// The cached parent is reused only while the helper accepts its codigo against grupopadre.
-		/// After grupopadre changes, the next read goes back to the loader.
+		/// The cached parent is reused only while its codigo matches grupopadre. After grupopadre
+		/// changes, the next read goes back to the loader.
 		/// </summary>
 		private grupo _grupo_grupopadre;
 		public virtual grupo grupo_grupopadre
 		{
 			get
 			{
-				if (ShoudLoadNavigationProperty<string,string>(this._grupo_grupopadre?.codigo,this.grupopadre))
+				if (!ShoudLoadNavigationProperty<string,string>(this._grupo_grupopadre?.codigo,this.grupopadre))
 					return this._grupo_grupopadre;
 				return LazyLoader.Load(this, ref this._grupo_grupopadre);
 			}

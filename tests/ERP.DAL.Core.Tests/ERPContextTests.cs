@@ -72,5 +72,46 @@ namespace ERP.DAL.Core.Tests
                 Assert.False(context.logaudit.Any(l => l.tablename == "articulo" && l.idsk == "ART-ERR"));
             }
         }
+
+        [Fact]
+        public void GroupAndPaymentMethodLoadTheirCompanyParentAndAccount()
+        {
+            using (var context = _db.CreateContext())
+            {
+                context.cuenta.Add(new cuenta { codigo = "110505", nombre = "Caja general", nat = "D" });
+                context.grupo.Add(new grupo { codigo = "NG1", nombre = "Bebidas" });
+                context.grupo.Add(new grupo { codigo = "NG2", nombre = "Gaseosas", grupopadre = "NG1" });
+                context.fpago.Add(new fpago { codigo = "NF1", detalle = "Efectivo", cuentaID = "110505" });
+                context.SaveChanges();
+            }
+
+            using (var context = _db.CreateContext())
+            {
+                var gaseosas = context.grupo.Single(g => g.codigo == "NG2");
+                Assert.Equal("Empresa de pruebas", gaseosas.empresa.nombre);
+                Assert.Equal("Bebidas", gaseosas.grupo_grupopadre.nombre);
+                var efectivo = context.fpago.Single(f => f.codigo == "NF1");
+                Assert.Equal("Empresa de pruebas", efectivo.empresa.nombre);
+                Assert.Equal("Caja general", efectivo.cuenta.nombre);
+            }
+        }
+
+        [Fact]
+        public void PartnersAddedInOneSaveGetTheirOwnNumbers()
+        {
+            using (var context = _db.CreateContext())
+            {
+                context.tercero.Add(new tercero { id = "900111", claseter = "N", nombre = "Uno", tipoctabanco = "A" });
+                context.tercero.Add(new tercero { id = "900222", claseter = "N", nombre = "Dos", tipoctabanco = "A" });
+                context.SaveChanges();
+            }
+
+            using (var context = _db.CreateContext())
+            {
+                var numbers = context.tercero.Where(t => t.id == "900111" || t.id == "900222").Select(t => t.idx).ToList();
+                Assert.Equal(2, numbers.Distinct().Count());
+                Assert.DoesNotContain(0L, numbers);
+            }
+        }
     }
 }

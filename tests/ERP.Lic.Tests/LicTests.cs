@@ -42,4 +42,12 @@ public class LicTests
         Assert.Throws<Exception>(() => app.Name = "Otro");
         Assert.Throws<Exception>(() => Platform.GetAppOfModule(99));
     }
+
+    [Fact]
+    public void A_module_belongs_to_the_one_application_that_lists_its_id()
+    {
+        // Module 1 is written inside 10-15 and 41, module 5 inside 15: only the exact id counts.
+        Assert.Equal(1, Platform.GetAppOfModule((int)Modules.Contabilidad).Id);
+        Assert.Equal(3, Platform.GetAppOfModule((int)Modules.PuntoDeVenta_POS).Id);
+    }
 }

@@ -185,9 +185,6 @@ namespace ERP.DAL.Core.Mapping
 
             // Indexes
             builder.HasIndex(x => x.codtarjeta).HasDatabaseName(@"IX_tecero_codtarjeta").IsUnique();
-            // idx is a required bigint with no generation configured, so EF sends whatever the
-            // entity holds. A long left unset is 0, and a second row with 0 breaks this unique
-            // index.
             builder.HasIndex(x => x.idx).HasDatabaseName(@"IX_tercero_idx").IsUnique();
             // This hook runs last, so configuration added in the other part of the partial class
             // can override anything set above.
