@@ -103,5 +103,32 @@ namespace ERP.Core.BackOffice.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public async Task ACustomerImportLeavesItsFileFree()
+        {
+            using (var uow = _db.CreateUnitOfWork())
+            {
+                uow.TerceroRepo.Add(new tercero { id = "800300400", claseter = "N", nombre = "Tienda Norte", tipoctabanco = "A", escliente = true });
+                uow.clienteRepo.Add(new cliente { id = "800300400", plazo = 30, califica = "A" });
+                uow.Save();
+            }
+            var path = Path.Combine(Path.GetTempPath(), $"clientes-{Guid.NewGuid():N}.xlsx");
+            try
+            {
+                using (var uow = _db.CreateUnitOfWork())
+                {
+                    await new ClienteIOExcelService(uow).Export(path);
+                    var (problems, _) = await new ClienteIOExcelService(uow).Import(path, CancellationToken.None);
+                    Assert.Empty(problems);
+                }
+                // The file can be had alone again, as for a second import.
+                using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

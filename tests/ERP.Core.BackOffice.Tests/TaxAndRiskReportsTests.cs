@@ -1,5 +1,6 @@
 using ClosedXML.Excel;
 using ERP.Core.IntegrationIO;
+using ERP.Entities;
 using ERP.Entities.Results;
 
 namespace ERP.Core.BackOffice.Tests
@@ -23,7 +24,7 @@ namespace ERP.Core.BackOffice.Tests
         }
 
         [Fact]
-        public void Format2276WritesOneRowPerBeneficiaryWithCodesAsNumbersAndMissingAmountsAsZero()
+        public void Format2276WritesOneRowPerBeneficiaryWithItsPlaceCodesZeroPaddedAndMissingAmountsAsZero()
         {
             using var stream = new MemoryStream();
             using (var uow = _db.CreateUnitOfWork())
@@ -39,8 +40,8 @@ namespace ERP.Core.BackOffice.Tests
             Assert.Equal(2, sheet.LastRowUsed().RowNumber());
             Assert.Equal(13, Cell(sheet, 2, "Tipo Identificación del beneficiario").GetValue<int>());
             Assert.Equal("79123456", Cell(sheet, 2, "Número de Identificación del beneficiario").GetString());
-            Assert.Equal(5, Cell(sheet, 2, "Departamento del beneficiario").GetValue<int>());
-            Assert.Equal(5001, Cell(sheet, 2, "Municipio del beneficiario").GetValue<int>());
+            Assert.Equal("05", Cell(sheet, 2, "Departamento del beneficiario").GetString());
+            Assert.Equal("05001", Cell(sheet, 2, "Municipio del beneficiario").GetString());
             Assert.Equal(1, Cell(sheet, 2, "Entidad Informante").GetValue<int>());
         }
 
@@ -75,6 +76,39 @@ namespace ERP.Core.BackOffice.Tests
             Assert.Equal("1", Cell(sheet, 2, "Tipo IDE").GetString());
             Assert.Equal("20240331", Cell(sheet, 2, "Fecha corte").GetString());
             Assert.Equal(1500000m, Cell(sheet, 2, "Valor del saldo").GetValue<decimal>());
+        }
+
+        [Fact]
+        public async Task DataCreditoGenerationFillsTheReportFileWithTheLinesMarkedToReport()
+        {
+            int id;
+            using (var uow = _db.CreateUnitOfWork())
+            {
+                uow.TerceroRepo.Add(new tercero { id = "800700100", claseter = "N", nombre = "Tienda La Esquina", tipoctabanco = "A" });
+                var report = new inforiesgo { fecha = new DateTime(2024, 3, 31), nombre = "Marzo" };
+                report.inforiesgodets.Add(new inforiesgodet { reporta = true, terceroID = "800700100", nomter = "Tienda La Esquina", fechaapertura = new DateTime(2023, 1, 15), saldodeuda = 1500000m });
+                report.inforiesgodets.Add(new inforiesgodet { reporta = false, terceroID = "800700100", nomter = "Tienda La Esquina", numexterno = "2" });
+                uow.InfoRiesgoRepo.Add(report);
+                uow.Save();
+                id = report.id;
+            }
+
+            using (var uow = _db.CreateUnitOfWork())
+            {
+                await new CentralesDeRiesgoManager(uow).GenerateDataCredito(new inforiesgo { id = id });
+                uow.Save();
+            }
+
+            using (var uow = _db.CreateUnitOfWork())
+            {
+                using var book = new XLWorkbook(new MemoryStream(uow.InfoRiesgoRepo.GetById(id).informe));
+                var sheet = book.Worksheets.First();
+                Assert.Equal(2, sheet.LastRowUsed().RowNumber());
+                Assert.Equal("800700100", Cell(sheet, 2, "Numero Identificacion").GetString());
+                Assert.Equal("20230115", Cell(sheet, 2, "Fecha Apertura").GetString());
+                Assert.Equal(1500000m, Cell(sheet, 2, "Valor Saldo Deuda").GetValue<decimal>());
+                Assert.Equal("00", Cell(sheet, 2, "Responsable").GetString());
+            }
         }
     }
 }

@@ -154,7 +154,7 @@ namespace ERP.Core.ExportImportDataV2
 
         public async Task<(Dictionary<string, string> problems, int recordsProcessed)> Import(string RutaArchivo, CancellationToken cancellationToken)
         {
-            var _excel = new ExcelFileManager(new FileStream(RutaArchivo, FileMode.Open), "Clientes");
+            using var _excel = new ExcelFileManager(new FileStream(RutaArchivo, FileMode.Open), "Clientes");
 
             var problems = new Dictionary<string, string>();
             var clienteList = await _excel.Read<ClienteExcelTemplate>(problems);

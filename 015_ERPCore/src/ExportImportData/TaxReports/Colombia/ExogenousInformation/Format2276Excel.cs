@@ -71,21 +71,20 @@ namespace ERP.Core.ExportImportData.TaxReports.Colombia.ExogenousInformation
         public string dir;
         
         /// <summary>
-        /// The note asks for a two-digit DANE code with leading zeros, but an int keeps code 05 as
-        /// 5. Any zero padding the export needs cannot come from this field.
+        /// The note asks for the DANE code with its leading zeros, so it is kept as text (05).
         /// </summary>
         [ExcelFileIntegrationNotNull]
         [Description("Departamento del beneficiario")]
         [ExcelFileIntegrationComment("Entero  2 Código DANE Numérico, debe incluir los ceros a la izquierda. En caso que el País de residencia sea Colombia siempre debe diligenciarse.")]
-        public int dpto; 
+        public string dpto; 
 
         /// <summary>
-        /// The same applies to this three-digit municipality code: an int keeps 001 as 1.
+        /// The same applies to the municipality code.
         /// </summary>
         [ExcelFileIntegrationNotNull]
         [Description("Municipio del beneficiario")]
         [ExcelFileIntegrationComment("Entero  3 Código DANE Numérico, debe incluir los ceros a la izquierda. En caso que el País de residencia sea Colombia siempre debe diligenciarse.")]
-        public int mun; 
+        public string mun; 
 
         /// <summary>
         /// This is the country code defined by the tax resolution. It decides whether the address,
