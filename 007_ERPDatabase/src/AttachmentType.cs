@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.ComponentModel.DataAnnotations.Schema;
 
 namespace ERP.Database
 {
@@ -55,6 +56,12 @@ namespace ERP.Database
             get { return _isWriteable; }
             set { SetProperty(ref _isWriteable, value, nameof(IsWriteable)); }
         }
+
+        /// <summary>
+        /// The Windows account the list screen shows the read and write flags for (not stored).
+        /// </summary>
+        [NotMapped]
+        public string CustomWindowsUsername { get; set; }
 
         public virtual ObservableCollection<AttachmentTypeLinkingRule> AttachmentTypeLinkingRules { get; set; }
     }

@@ -39,6 +39,13 @@ namespace ERP.Database
         /// </summary>
         public string GetEntityName() => System.Data.Entity.Core.Objects.ObjectContext.GetObjectType(GetType()).Name;
 
+        /// <summary>
+        /// The entity is a TEntity (a lazy-loading proxy is the entity it stands for).
+        /// </summary>
+        public bool Is<TEntity>() => this is TEntity;
+
+        public static bool Is<TEntity>(object entity) => entity is TEntity;
+
         [NotMapped]
         [BsonIgnore]
         public virtual bool IsSelected

@@ -637,6 +637,18 @@ namespace ERP.Database
         }
 
         /// <summary>
+        /// Stored procedure GetSoldByDayBoard: what was sold and shipped on each day of the period
+        /// (square metres and value of boxes and of sheets).
+        /// </summary>
+        public virtual List<GetSoldByDayBoardResult> GetSoldByDayBoard(DateTime startDate, DateTime endDate)
+        {
+            return Database.SqlQuery<GetSoldByDayBoardResult>("EXEC dbo.GetSoldByDayBoard @StartDate, @EndDate",
+                new SqlParameter("@StartDate", startDate),
+                new SqlParameter("@EndDate", endDate))
+                .ToList();
+        }
+
+        /// <summary>
         /// Stored procedure GetSoldByDayLogisticBoard: what was shipped on each day of the period
         /// (square and cubic metres of sheets and of boxes, trips).
         /// </summary>

@@ -92,6 +92,7 @@ namespace ERP.Database
             set { SetProperty(ref _userId, value, nameof(UserId)); }
         }
 
+        public virtual Problem FatherProblem { get; set; }
         public virtual Intervention Intervention { get; set; }
         public virtual Machine Machine { get; set; }
         public virtual MachineSection MachineSection { get; set; }

@@ -10,7 +10,7 @@ namespace ERP.Database
     {
         private decimal? _alarmStock;
         private int _alternativeMeasureUnitId;
-        private int? _budgetQuantity;
+        private decimal? _budgetQuantity;
         private int? _certificationId;
         private string _code;
         private int? _conaiCodificationId;
@@ -42,7 +42,7 @@ namespace ERP.Database
         private int _productGroupId;
         private int? _productStatusId;
         private int? _productTechnicalDataId;
-        private int? _purchaseCost;
+        private decimal? _purchaseCost;
         private int? _qualityId;
         private decimal? _reOrderQuantity;
         private int? _requestQualityId;
@@ -52,7 +52,7 @@ namespace ERP.Database
         private int? _standardPriceC;
         private int? _standardPriceD;
         private int? _statusId;
-        private int? _supplingDays;
+        private decimal? _supplingDays;
         private int? _vatId;
         private int? _businessUnitId;
         private string _name;
@@ -96,7 +96,7 @@ namespace ERP.Database
             set { SetProperty(ref _alternativeMeasureUnitId, value, nameof(AlternativeMeasureUnitId)); }
         }
 
-        public int? BudgetQuantity
+        public decimal? BudgetQuantity
         {
             get { return _budgetQuantity; }
             set { SetProperty(ref _budgetQuantity, value, nameof(BudgetQuantity)); }
@@ -290,7 +290,7 @@ namespace ERP.Database
             set { SetProperty(ref _productTechnicalDataId, value, nameof(ProductTechnicalDataId)); }
         }
 
-        public int? PurchaseCost
+        public decimal? PurchaseCost
         {
             get { return _purchaseCost; }
             set { SetProperty(ref _purchaseCost, value, nameof(PurchaseCost)); }
@@ -351,7 +351,7 @@ namespace ERP.Database
             set { SetProperty(ref _statusId, value, nameof(StatusId)); }
         }
 
-        public int? SupplingDays
+        public decimal? SupplingDays
         {
             get { return _supplingDays; }
             set { SetProperty(ref _supplingDays, value, nameof(SupplingDays)); }

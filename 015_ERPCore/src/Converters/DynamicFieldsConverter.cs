@@ -1,5 +1,6 @@
 using ERP.Core.ViewModels.DynamicFields;
 using ERP.Database;
+using ERP.Domain.Extensions;
 using System;
 using System.Linq;
 using System.Windows.Data;

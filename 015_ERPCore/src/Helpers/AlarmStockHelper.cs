@@ -67,7 +67,7 @@ namespace ERP.Core.Helpers
                 {
                     ProductId = product.Id,
                     DepositId = depositId,
-                    DeliveryDate = DateTime.Today.AddDays(product.SupplingDays ?? 0),
+                    DeliveryDate = DateTime.Today.AddDays(decimal.ToDouble(product.SupplingDays ?? 0)),
                     StatusId = requestMadeId,
                     RequestedQuantity = product.ReOrderQuantity ?? 0,
                     MainQuantity = product.ReOrderQuantity ?? 0,

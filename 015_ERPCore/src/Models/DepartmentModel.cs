@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
+using FluentValidation;
 using Database = ERP.Database;
 using Domain = ERP.Domain;
 

@@ -33,7 +33,7 @@ namespace ERP.Core.Models
                     DatabaseContextManager.BuildConnectionString(Database, null)))
                 {
                     return
-                        dbContext.Departments.Where(x => x.Id == base.Entity.TableRecordId)
+                        dbContext.Departments.Where(x => x.Id == Entity.TableRecordId)
                             .Select(x => x.Description).FirstOrDefault();
                 }
             }
@@ -49,7 +49,7 @@ namespace ERP.Core.Models
                 using (var dbContext = new AuthenticationDatabaseContainer())
                 {
                     return
-                        dbContext.Databases.Where(x => x.Id == base.Entity.DatabaseId).FirstOrDefault();
+                        dbContext.Databases.Where(x => x.Id == Entity.DatabaseId).FirstOrDefault();
                 }
             }
         }

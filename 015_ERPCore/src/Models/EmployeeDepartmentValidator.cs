@@ -1,3 +1,4 @@
+using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Domain;
 using FluentValidation;

@@ -5,19 +5,15 @@ namespace ERP.Core.Models;
 /// </summary>
 public enum ErpResultKind
 {
+    /// <summary>
+    /// No kind given: a result built without one.
+    /// </summary>
+    None = -1,
+    Unknown = None,
     Read = 0,
     Added = 1,
     Updated = 2,
     Deleted = 3,
     Unchanged = 4,
     ErrorOccurred = 5
-}
-
-/// <summary>
-/// Format of a raw passthrough payload.
-/// </summary>
-public enum ErpRawMode
-{
-    Json = 0,
-    Xml = 1
 }

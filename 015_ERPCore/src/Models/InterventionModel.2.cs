@@ -24,7 +24,7 @@ namespace ERP.Core.Models
                 int time = ProductGroupProductTypes.Time;
                 // Deleted rows are skipped. A product that appears on several rows is counted
                 // once, because the database count matches distinct product ids.
-                List<int> productIds = Entity.InterventionRows.Where(x => !x.IsDeleted).Select(x => x.ProductId).ToList();
+                List<int> productIds = Entity.InterventionRows.Where(x => !x.IsDeleted && x.ProductId != null).Select(x => x.ProductId.Value).ToList();
 
                 // No live rows means no query is sent and the count is 0.
                 if (!productIds.Any()) return 0;
@@ -41,7 +41,7 @@ namespace ERP.Core.Models
 
         public DateTime Date
         {
-            get => Entity.Date;
+            get => Entity.Date.GetValueOrDefault();
             set
             {
                 if (Entity.Date != value)
@@ -56,7 +56,7 @@ namespace ERP.Core.Models
         
         public DateTime DateDatePart
         {
-            get => Entity.Date;
+            get => Date;
             // Keeps the current time of day and takes only the calendar day from the picker; going
             // through Date raises all three notifications.
             set => Date = new DateTime(value.Year, value.Month, value.Day, Date.Hour, Date.Minute, Date.Second);
@@ -64,7 +64,7 @@ namespace ERP.Core.Models
 
         public DateTime DateTimePart
         {
-            get => Entity.Date;
+            get => Date;
             // Keeps the current day and takes hours, minutes and seconds from the value; its date
             // part is ignored.
             set => Date = new DateTime(Date.Year, Date.Month, Date.Day, value.Hour, value.Minute, value.Second);

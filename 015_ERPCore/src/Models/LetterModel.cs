@@ -9,6 +9,8 @@ using ERP.Database.Authentication;
 using ERP.Domain;
 using ERP.Domain.Components;
 using TomsToolbox.Essentials;
+using ERP.Domain.Utilities.Network;
+using Attachment = System.Net.Mail.Attachment;
 
 namespace ERP.Core.Models
 {
@@ -82,7 +84,7 @@ namespace ERP.Core.Models
                     // A plant has no address book of its own, so the mail targets the first
                     // supplier linked to it; with no link, FirstOrDefault yields 0 as the supplier
                     // id.
-                    var supplierId = databaseContext.SuppliersPlants.Where(x => x.PlantId == Entity.Addresse.Id).Select(x => x.SupplierId).FirstOrDefault();
+                    var supplierId = databaseContext.SuppliersPlants.Where(x => x.PlantId == Entity.Addresse.Id).Select(x => x.SupplierId).FirstOrDefault() ?? 0;
                     return new EmailModel(RecipientType.Supplier, supplierId, AddressBookModel.SupplierOtherTypeId, new Email(to, from, attachment), null, null, "Letter", nameof(Plant), Entity.Id);
                 }
             }
@@ -156,7 +158,7 @@ namespace ERP.Core.Models
                 {
                     // Malformed addresses stay in the list and are only flagged, so the view can
                     // show them instead of hiding them silently.
-                    addressEmail.IsAddressCorrect = MailHelper.CheckEmail(addressEmail.Value);
+                    addressEmail.IsAddressCorrect = NetworkUtilities.IsValidEmail(addressEmail.Value);
                 }
             }
             return results;

@@ -337,6 +337,14 @@ namespace ERP.Core.Models
             }
         }
 
+        public override bool Validate()
+        {
+            if (Validator == null)
+                Validator = new ProductValidator();
+
+            return base.Validate();
+        }
+
         public override Boolean Delete(ErpDatabaseContainer dbContext)
         {
             return Delete(Entity.Id, dbContext);

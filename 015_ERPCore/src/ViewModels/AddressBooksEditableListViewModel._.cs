@@ -13,7 +13,6 @@ using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Queries;
-using ERP.Database.EF_Extensions;
 using System.Data.Entity;
 
 namespace ERP.Core.ViewModels
@@ -50,15 +49,15 @@ namespace ERP.Core.ViewModels
 
                     new SortableField <AddressBook>(
                         entity => entity.CustomerId,
-                        sortDirection: (int) SortDirection.Descending)
+                        direction: (int) SortDirection.Descending)
                 };
 
             var sorter = new Sorter<AddressBook>(fields);
 
             Paginator = new Paginator<AddressBook>(
                         queryBuilder: queryBuilder,
-                        topRecordsPerPage: 15,
-                        navigatorPageShow: 7,
+                        pageSize: 15,
+                        pagesDisplayLimit: 7,
                         sorter: sorter);
         }
 

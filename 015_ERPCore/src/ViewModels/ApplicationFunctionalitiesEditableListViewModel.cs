@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Domain.Common;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
@@ -38,7 +37,7 @@ namespace ERP.Core.ViewModels
             // SortableField as given.
             sortableFields.Add(new SortableField<ApplicationFunctionality>(entity => entity.Name, 1, 0));
 
-            Paginator = new Paginator<ApplicationFunctionality>(queryBuilder, defaultSortableFields: new Sorter<ApplicationFunctionality>(sortableFields));
+            Paginator = new Paginator<ApplicationFunctionality>(queryBuilder, sorter: new Sorter<ApplicationFunctionality>(sortableFields));
 
             // The constructor builds the list synchronously, unlike the filter, paging and sort
             // paths, which use BuildListAsync.

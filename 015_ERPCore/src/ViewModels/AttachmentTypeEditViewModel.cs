@@ -14,7 +14,6 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Components.Sorter.Wpf.DataGrid;
 using ERP.Domain.Interfaces.Sorter;
 using ERP.Core.ViewModels.AttachmentTypeLinkingRules;
 using MaterialDesignThemes.Wpf;

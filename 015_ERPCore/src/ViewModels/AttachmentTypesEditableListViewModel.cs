@@ -15,6 +15,7 @@ using ERP.Domain.Components;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
+using Page = ERP.Domain.Components.Paginator.Page;
 
 namespace ERP.Core.ViewModels
 {

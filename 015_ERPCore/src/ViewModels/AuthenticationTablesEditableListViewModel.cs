@@ -25,7 +25,7 @@ namespace ERP.Core.ViewModels {
 				new(entity => entity.IsVirtualized),
 			});
 
-			Paginator = new(queryBuilder, initialSelectedQuantity: 15, maxButtonLimit: 7, sorter: sorter);
+			Paginator = new Paginator<AuthenticationTable>(queryBuilder, 15, 7, sorter);
 		}
 
 		public override AuthenticationTableModel ModelBuilder(AuthenticationTable entity) => new(entity);

@@ -23,7 +23,7 @@ namespace ERP.Core.ViewModels
             var window = new UserControls.ApplicationFunctionalities.Templates.Windows.AddWindow(new UserControls.CheckListRows.CheckListRowAdd(this, new CheckListRowModel(new CheckListRow())));
             window.MinHeight = 150;
             window.MinWidth = 650;
-            WindowsManager.OpenWindowDialog(window, Window, title: "CheckListRows.CheckListRowAdd.Title.Label");
+            WindowsManager.OpenWindowDialog(window, Window, nameResourceKey: "CheckListRows.CheckListRowAdd.Title.Label");
         }
 
         public override void Delete(CheckListRowModel model)
@@ -35,7 +35,7 @@ namespace ERP.Core.ViewModels
             var window = new UserControls.ApplicationFunctionalities.Templates.Windows.EditWindow(new UserControls.CheckListRows.CheckListRowEdit(this, model));
             window.MinHeight = 150;
             window.MinWidth = 650;
-            WindowsManager.OpenWindowDialog(window, Window, title: "CheckListRows.CheckListRowEdit.Title.Label");
+            WindowsManager.OpenWindowDialog(window, Window, nameResourceKey: "CheckListRows.CheckListRowEdit.Title.Label");
         }
 
         public override CheckListRowModel ModelBuilder(CheckListRow entity)

@@ -1,9 +1,7 @@
 using System.ComponentModel;
-using ERP.Core.Interfaces.ViewModels.Filters;
 using ERP.Core.Models;
 using ERP.Core.UserControls;
 using ERP.Database;
-using ERP.Resources;
 
 namespace ERP.Core.ViewModels
 {

@@ -51,10 +51,10 @@ namespace ERP.Core.ViewModels
             // lower priority value is applied first.
             List<SortableField<CheckList>> sortableFields = new List<SortableField<CheckList>>()
             {
-                new SortableField<CheckList>(entity => entity.Machine.Code , order: 1, priority: 0),
-                new SortableField<CheckList>(entity => entity.MachineSection.Name, order: 1, priority: 1),
-                new SortableField<CheckList>(entity => entity.TypeIdComboBoxItem.Name, order: 2, priority: 2),
-                new SortableField<CheckList>(entity => entity.Description, order: 1, priority: 3),
+                new SortableField<CheckList>(entity => entity.Machine.Code , direction: 1, priority: 0),
+                new SortableField<CheckList>(entity => entity.MachineSection.Name, direction: 1, priority: 1),
+                new SortableField<CheckList>(entity => entity.TypeIdComboBoxItem.Name, direction: 2, priority: 2),
+                new SortableField<CheckList>(entity => entity.Description, direction: 1, priority: 3),
             };
 
             Sorter<CheckList> sorter = new Sorter<CheckList>(sortableFields);
@@ -85,6 +85,16 @@ namespace ERP.Core.ViewModels
         public override void Edit(CheckListModel model)
         {
             WindowsManager.OpenWindow(new EditWindow(new CheckListEdit(this, model.Entity.Id)), "CheckLists.CheckListEdit.Title.Label");
+        }
+
+        /// <summary>
+        /// The deletion the list's command has had confirmed; the list is reloaded once the check
+        /// list is gone.
+        /// </summary>
+        public override void Delete(CheckListModel model)
+        {
+            if (model.Delete(DbContext))
+                Filter();
         }
 
         public override void ReloadEntity(CheckList entity)

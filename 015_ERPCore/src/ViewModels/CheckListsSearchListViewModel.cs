@@ -41,10 +41,10 @@ namespace ERP.Core.ViewModels
             List<SortableField<CheckList>> fields = new List<SortableField<CheckList>>();
             // Same sort order as the editable checklist list, so both screens show checklists in
             // one order.
-            fields.Add(new SortableField<CheckList>(entity => entity.Machine.Code, order: 1, priority: 0));
-            fields.Add(new SortableField<CheckList>(entity => entity.MachineSection.Name, order: 1, priority: 1));
-            fields.Add(new SortableField<CheckList>(entity => entity.TypeIdComboBoxItem.Name, order: 2, priority: 2));
-            fields.Add(new SortableField<CheckList>(entity => entity.Description, order: 1, priority: 3));
+            fields.Add(new SortableField<CheckList>(entity => entity.Machine.Code, direction: 1, priority: 0));
+            fields.Add(new SortableField<CheckList>(entity => entity.MachineSection.Name, direction: 1, priority: 1));
+            fields.Add(new SortableField<CheckList>(entity => entity.TypeIdComboBoxItem.Name, direction: 2, priority: 2));
+            fields.Add(new SortableField<CheckList>(entity => entity.Description, direction: 1, priority: 3));
 
             // Pages of 5 checklists, smaller than the editable list to fit the search window.
             Paginator = new Paginator<CheckList>(builder, 5, 7, new Sorter<CheckList>(fields));

@@ -1,4 +1,3 @@
-using ERP.Core.Interfaces.ViewModels.DialogWindows;
 using ERP.Core.Models;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.Geographics.Cities;
@@ -7,15 +6,11 @@ using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Queries;
-using MahApps.Metro.IconPacks;
 using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using System.Collections.Generic;
-using TomsToolbox.Wpf;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Dialogs;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.Interfaces.Models;
 
 namespace ERP.Core.ViewModels
 {
@@ -49,25 +44,25 @@ namespace ERP.Core.ViewModels
             // ranks two primary fields.
             Sorter<City> sorter = new(new()
             {
-                new SortableField<City>(entity => entity.Code, Order.ASC, OrderPriority.PRIMARY),
+                new SortableField<City>(entity => entity.Code, SortDirection.Ascending),
 
-                new SortableField<City>(entity => entity.Name, Order.ASC, OrderPriority.PRIMARY),
+                new SortableField<City>(entity => entity.Name, SortDirection.Ascending),
 
-                new SortableField<City>(entity => entity.Province.Name, Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<City>(entity => entity.Province.Name, SortDirection.None),
 
-                new SortableField<City>(entity => entity.Province.Region.Name, Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<City>(entity => entity.Province.Region.Name, SortDirection.None),
 
-                new SortableField<City>(entity => entity.Province.Region.Country.Name, Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<City>(entity => entity.Province.Region.Country.Name, SortDirection.None),
 
-                new SortableField<City>(entity => entity.DeliveryDelay, Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<City>(entity => entity.DeliveryDelay, SortDirection.None),
 
-                new SortableField<City>(entity => entity.Distance, Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<City>(entity => entity.Distance, SortDirection.None),
 
-                new SortableField<City>(entity => entity.VehicleType.Description, Order.NONE, OrderPriority.PRIMARY)
+                new SortableField<City>(entity => entity.VehicleType.Description, SortDirection.None)
             });
 
             // Fifteen rows per page and at most seven page buttons.
-            this.Paginator = new(queryBuilder, pageSize: 15, maxVisiblePages: 7, sorter: sorter);
+            this.Paginator = new Paginator<City>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 
             // Not awaited, so the constructor returns before the first page has loaded.
             this.BuildListAsync(this.ModelBuilder);
@@ -140,7 +135,7 @@ namespace ERP.Core.ViewModels
         {
             // Changes the direction for the clicked column, ordered by priority, before the
             // reload.
-            this.Paginator.Sorter.SetSortableFieldsDirection(sortableField, orderByPriority: true);
+            this.Paginator.Sorter.SetSortableFieldsDirection(sortableField, true);
 
             // No page is passed, so the list rebuilds from the paginator's default page.
             this.BuildListAsync(this.ModelBuilder);

@@ -34,7 +34,7 @@ namespace ERP.Core.ViewModels
             var sortableFields = new List<SortableField<Country>>()
             {
                 new SortableField<Country>(entity => entity.Code),
-                new SortableField<Country>(entity => entity.Name, defaultSortDirection: SortDirection.AscendingSort),
+                new SortableField<Country>(entity => entity.Name, direction: SortDirection.AscendingSort),
                 new SortableField<Country>(entity => entity.IsoCode),
                 new SortableField<Country>(entity => entity.PhonePrefix),
                 new SortableField<Country>(entity => entity.DeliveryDelay)

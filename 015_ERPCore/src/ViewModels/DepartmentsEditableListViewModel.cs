@@ -34,8 +34,8 @@ namespace ERP.Core.ViewModels
             // sequence, so it can still order the rows.
             List<SortableField<Department>> sortableFields = new List<SortableField<Department>>()
             {
-                new SortableField<Department>(entity => entity.Code, Domain.Helpers.SorterHelper.SorterDisplayDefinition.TopDown, Domain.Helpers.SorterHelper.SorterOrderDefinition.SequenceOne, SortableField<Department>.DataTypeDefinition.Default),
-                new SortableField<Department>(entity => entity.Description, Domain.Helpers.SorterHelper.SorterDisplayDefinition.Hidden, Domain.Helpers.SorterHelper.SorterOrderDefinition.SequenceOne, SortableField<Department>.DataTypeDefinition.Default),
+                new SortableField<Department>(entity => entity.Code, SortDirection.Ascending),
+                new SortableField<Department>(entity => entity.Description),
             };
             ISorter<Department> sorter = new Sorter<Department>(sortableFields);
 
@@ -101,7 +101,7 @@ namespace ERP.Core.ViewModels
 
             confirmDeletionDialog.DataContext = departmentDeleteViewModel;
 
-            ContentPresenterTemplate contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(confirmDeletionDialog);
+            var contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(confirmDeletionDialog);
 
             ShowDialog(contentPresenterTemplate);
         }
@@ -116,7 +116,7 @@ namespace ERP.Core.ViewModels
 
             DepartmentsEditableList userControl = new DepartmentsEditableList();
 
-            ContentPresenterTemplate contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(userControl);
+            var contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(userControl);
 
             Child child = new Child(contentPresenterTemplate)
             {

@@ -18,8 +18,8 @@ namespace ERP.Core.ViewModels
             // MixedFilterString.
             FilterableFields = new List<FilterableField<Department>>()
             {
-                new FilterableField<Department>(department => department.Code.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Code.Label"), initialSelector: true),
-                new FilterableField<Department>(department => department.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Description.Label"))
+                new FilterableField<Department>(department => department.Code.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Code.Label"), isActive: true),
+                new FilterableField<Department>(department => department.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Description.Label"), isActive: false)
             };
         }
 

@@ -19,7 +19,7 @@ namespace ERP.Core.ViewModels
     {
         public DepartmentsViewListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
         {
-            var globalQueryDefinition = new QueryBuilder<Department>(Domain.BaseModel<Department>.DbSet);
+            var globalQueryDefinition = new QueryBuilder<Department>(Domain.BaseModel<Department, IGenericTable<ITableField>>.DbSet);
 
             // A where clause that matches every row, so the query builder always has at least one
             // default expression.
@@ -32,7 +32,7 @@ namespace ERP.Core.ViewModels
             };
             var sorter = new Sorter<Department>(sortableFields);
 
-            this.Paginator = new Paginator<Department>(globalQueryDefinition: globalQueryDefinition, maxPageSize: 15, pagesPerView: 7, sorter: sorter);
+            this.Paginator = new Paginator<Department>(globalQueryDefinition, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 
             this.BuildList(ModelBuilder);
         }
@@ -79,7 +79,7 @@ namespace ERP.Core.ViewModels
         {
             // Ctrl is always passed as held, so sorting on one field keeps the direction set on
             // the others.
-            Paginator.Sorter.SetSortableFieldsDirection(sortableField, ctrlModifier: true);
+            Paginator.Sorter.SetSortableFieldsDirection(sortableField, resetSortingDirections: false);
             this.BuildListAsync(ModelBuilder);
         }
     }

@@ -8,7 +8,7 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Threading.Tasks;
-using StyleCop;
+using System.Diagnostics.CodeAnalysis;
 
 namespace ERP.Core.ViewModels
 {

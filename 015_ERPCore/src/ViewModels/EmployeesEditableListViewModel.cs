@@ -43,13 +43,13 @@ namespace ERP.Core.ViewModels
                                    
             // Filtering is delegated back to this list's Filter.
             this.FilterViewModel = new EmployeesFilterViewModel(
-                filterDelegate: () => { Filter(); });
+                filter: () => { Filter(); });
 
             List<string> includes = new List<string>();
 
             IQueryBuilder<Employee> defaultQuery = new QueryBuilder<Employee>(
-                dbset: this.DbContext.Employees
-                , includes: Domain.BaseModel<Employee, Database.Authentication.IGenericTable<Database.Authentication.ITableField>>.DefaultComplexInclude
+                dbSet: this.DbContext.Employees
+                , includes: Domain.BaseModel<Employee, IGenericTable<ITableField>>.DefaultComplexInclude
                 );
             // An always-true condition, so by default every employee is returned.
             defaultQuery.DefaultWhereExpressions.Add(entity => true);
@@ -67,8 +67,8 @@ namespace ERP.Core.ViewModels
 
             Paginator = new Domain.Components.Paginator.Paginator<Employee>(
                              defaultQuery
-                           , defaultPageSize: 15
-                           , pagesRange: 7
+                           , pageSize: 15
+                           , pagesDisplayLimit: 7
                            , sorter: sorter);
 
             // The task is not awaited, so the list can still be loading when the constructor

@@ -1,10 +1,10 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database.Authentication;
-using ERP.Domain.BindingModels.Filters.Employees;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
+using ERP.Domain.Interfaces.Queries;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 
@@ -36,10 +36,10 @@ namespace ERP.Core.ViewModels
             // Define the rules for sorting the view model list
             List<SortableField<Employee>> fields = new()
                 {
-                    new(entity => entity.Name, SorterBase.SorterDirectionType.None),
-                    new(entity => entity.Surname, SorterBase.SorterDirectionType.Ascending),
-                    new(entity => entity.PhoneNumber, SorterBase.SorterDirectionType.None),
-                    new(entity => entity.Email, SorterBase.SorterDirectionType.None)
+                    new(entity => entity.Name, SortDirection.None),
+                    new(entity => entity.Surname, SortDirection.Ascending),
+                    new(entity => entity.PhoneNumber, SortDirection.None),
+                    new(entity => entity.Email, SortDirection.None)
                 };
             Sorter<Employee> sorter = new(fields);
 
@@ -47,7 +47,7 @@ namespace ERP.Core.ViewModels
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
 
             // Initializes the paginator with in-line definition, and applies the initial sorter
-            Paginator = new(queryBuilder, 5, 7, sorter: sorter);
+            Paginator = new Paginator<Employee>(queryBuilder, 5, 7, sorter: sorter);
         }
 
         /// <summary>

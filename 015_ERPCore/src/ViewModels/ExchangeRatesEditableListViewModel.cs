@@ -58,9 +58,6 @@ namespace ERP.Core.ViewModels
       NotifyPropertyChanged(nameof(ModelsList));
     }
 
-    /// <summary>
-    /// No page is loaded here, so the list stays empty until it is built elsewhere.
-    /// </summary>
     public ExchangeRatesEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
         {
             // Criar o QueryBuilder
@@ -69,7 +66,7 @@ namespace ERP.Core.ViewModels
             // Criar e adicionar os campos ordenáveis à lista
             var sortableFields = new List<SortableField<ExchangeRate>>
         {
-            new SortableField<ExchangeRate>(entity => entity.Date, SortableField<ExchangeRate>.Direction.Ascending)
+            new SortableField<ExchangeRate>(entity => entity.Date, SortDirection.Ascending)
         };
 
             // Criar o sorter
@@ -77,6 +74,8 @@ namespace ERP.Core.ViewModels
 
             // Criar o paginator
             Paginator = new Paginator<ExchangeRate>(queryBuilder, 15, 7, sorter);
+
+            BuildListAsync(ModelBuilder);
         }
 
     public override ExchangeRateModel ModelBuilder(ExchangeRate entity)
@@ -94,6 +93,13 @@ namespace ERP.Core.ViewModels
             newEx.Date=DateTime.Now.Date;
             ModelsList.Add(ModelBuilder(newEx));
             NotifyPropertyChanged(nameof(ModelsList));
+        }
+
+        /// <summary>
+        /// A rate is edited in its row of the list; there is no screen to open.
+        /// </summary>
+        public override void Edit(ExchangeRateModel model)
+        {
         }
 
         public override void Delete(ExchangeRateModel model)

@@ -31,7 +31,7 @@ namespace ERP.Core.ViewModels
             var window = new UserControls.ApplicationFunctionalities.Templates.Windows.AddWindow(new UserControls.InterventionCheckListRows.InterventionCheckListRowAdd(this, new InterventionCheckListRowModel(new InterventionCheckListRow())));
             window.MinHeight = 150;
             window.MinWidth = 650;
-            WindowsManager.OpenWindowDialog(window, Window, title: "InterventionCheckListRows.InterventionCheckListRowAdd.Title.Label");
+            WindowsManager.OpenWindowDialog(window, Window, nameResourceKey: "InterventionCheckListRows.InterventionCheckListRowAdd.Title.Label");
         }
 
         public override void Delete(InterventionCheckListRowModel model)
@@ -43,7 +43,7 @@ namespace ERP.Core.ViewModels
             var window = new UserControls.ApplicationFunctionalities.Templates.Windows.EditWindow(new UserControls.InterventionCheckListRows.InterventionCheckListRowEdit(this, model));
             window.MinHeight = 150;
             window.MinWidth = 650;
-            WindowsManager.OpenWindowDialog(window, Window, title: "InterventionCheckListRows.InterventionCheckListRowEdit.Title.Label");
+            WindowsManager.OpenWindowDialog(window, Window, nameResourceKey: "InterventionCheckListRows.InterventionCheckListRowEdit.Title.Label");
         }
 
         public override InterventionCheckListRowModel ModelBuilder(InterventionCheckListRow entity)

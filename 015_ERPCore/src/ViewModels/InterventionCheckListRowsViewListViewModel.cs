@@ -125,7 +125,7 @@ namespace ERP.Core.ViewModels
             this.BuildListAsync(InterventionCheckListRow =>
            {
                return new InterventionCheckListRowModel(InterventionCheckListRow);
-           }, page: page, filterExpressions: whereExpressions);
+           }, page: page, whereExpressions: whereExpressions);
             ;
         }
 

@@ -19,9 +19,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_productsSearchListViewModel == null)
                 {
-                    // ProductId is passed straight through here, while the checklist editors use
-                    // GetValueOrDefault.
-                    _productsSearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductId, Window);
+                    _productsSearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductId.GetValueOrDefault(), Window);
                 }
                 return _productsSearchListViewModel;
             }

@@ -25,7 +25,7 @@ namespace ERP.Core.ViewModels
             var window = new UserControls.ApplicationFunctionalities.Templates.Windows.AddWindow(new UserControls.InterventionRows.InterventionRowAdd(this, new InterventionRowModel(new InterventionRow())));
             window.MinHeight = 150;
             window.MinWidth = 650;
-            WindowsManager.OpenWindowDialog(window, Window, title: "InterventionRows.InterventionRowAdd.Title.Label");
+            WindowsManager.OpenWindowDialog(window, Window, nameResourceKey: "InterventionRows.InterventionRowAdd.Title.Label");
         }
 
         public override void Delete(InterventionRowModel model)
@@ -38,7 +38,7 @@ namespace ERP.Core.ViewModels
             window.MinHeight = 150;
             window.MinWidth = 650;
             // Only editing passes the closing action; adding does not trigger OnCollectionChanged.
-            WindowsManager.OpenWindowDialog(window, Window, title: "InterventionRows.InterventionRowEdit.Title.Label", closingAction: OnCollectionChanged);
+            WindowsManager.OpenWindowDialog(window, Window, nameResourceKey: "InterventionRows.InterventionRowEdit.Title.Label", onClosed: OnCollectionChanged);
         }
 
         public override InterventionRowModel ModelBuilder(InterventionRow entity)

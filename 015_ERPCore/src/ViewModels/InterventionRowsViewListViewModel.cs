@@ -51,7 +51,7 @@ namespace ERP.Core.ViewModels
             : base(shouldPaginate)
         {
             // Query Builder
-            var qb = new QueryBuilder<InterventionRow>(base.DbSet);
+            var qb = new QueryBuilder<InterventionRow>(DbSet);
 
             // Basic Sort
             var sortableFields = new List<SortableField<InterventionRow>>{                new SortableField<InterventionRow>(entity => entity.Product.ProductCategory.Description, SortableField<InterventionRow>.OrderBy.Descending, 1),
@@ -109,7 +109,7 @@ namespace ERP.Core.ViewModels
             this.BuildListAsync(InterventionRow =>
            {
                return new InterventionRowModel(InterventionRow);
-           }, page: page, filterExpressions: whereExpressions);
+           }, page: page, whereExpressions: whereExpressions);
         }
 
         public override void View(InterventionRowModel model)

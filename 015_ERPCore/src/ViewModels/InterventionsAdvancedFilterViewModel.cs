@@ -69,7 +69,7 @@ namespace ERP.Core.ViewModels
                     {
                             // The "Role" navigation path is loaded with the users, but only Id and
                             // Username reach the dictionary.
-                            _userComboItems = UserModel.GetEntities(filter: x => !x.isDeleted, navigationPropertyPath: new List<string>(){ "Role" }).Select(x => new KeyValuePair<int, string>(x.Id, x.Username ?? "")).ToDictionary(x => x.Key, x => x.Value);
+                            _userComboItems = UserModel.GetEntities(x => !x.isDeleted, new List<string>(){ "Role" }).Select(x => new KeyValuePair<int, string>(x.Id, x.Username ?? "")).ToDictionary(x => x.Key, x => x.Value);
                     }
                 }
                 return _userComboItems;

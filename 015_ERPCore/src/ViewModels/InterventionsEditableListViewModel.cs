@@ -94,7 +94,7 @@ namespace ERP.Core.ViewModels
             base.UndockEditableList(param);
 
             InterventionsEditableList interventionsEditableList = new InterventionsEditableList();
-            ContentPresenter contentPresenter = ContentPresenterTemplate.BuildContentPresenterTemplate(interventionsEditableList);
+            var contentPresenter = ContentPresenterTemplate.BuildContentPresenterTemplate(interventionsEditableList);
             Child child = new Child(contentPresenter)
             {
                 WindowState = System.Windows.WindowState.Maximized,
@@ -102,6 +102,16 @@ namespace ERP.Core.ViewModels
             };
 
             WindowsManager.OpenWindow(child, "Views.MainWindow.Menu.Items.Interventions.Text");
+        }
+
+        /// <summary>
+        /// The deletion the list's command has had confirmed; the list is reloaded once the
+        /// intervention is gone.
+        /// </summary>
+        public override void Delete(InterventionModel model)
+        {
+            if (model.Delete(DbContext))
+                Filter();
         }
 
         public override void ReloadEntity(Intervention entity)

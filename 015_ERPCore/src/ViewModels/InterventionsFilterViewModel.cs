@@ -10,7 +10,6 @@ using ERP.Core.ViewModels.Base;
 
 namespace ERP.Core.ViewModels
 {
-    using static Constants;
     public class InterventionsFilterViewModel : BaseFilterViewModel<InterventionModel, Intervention>
     {
 

@@ -13,7 +13,6 @@ using ERP.Domain;
 
 namespace ERP.Core.ViewModels
 {
-    using static Constants;
 
     public class InterventionsSearchListViewModel : BaseSearchListViewModel<InterventionModel, Intervention>
     {
@@ -59,6 +58,11 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public Problem Problem;
 
+        /// <summary>
+        /// Rows a page of the search window shows, as in the other search lists.
+        /// </summary>
+        private const int _itemsPerPage = 5;
+
         #region Constructors
 
         public InterventionsSearchListViewModel(int id, DynaWindow dynaWindow = null, Problem problem = null) : base(id, dynaWindow)
@@ -83,7 +87,7 @@ namespace ERP.Core.ViewModels
                 "InterventionRows.PurchaseContractRow",
                 "InterventionCheckList.InterventionCheckListRows.Product",
             };
-            var defaultQueryBuilder = new QueryBuilder<Intervention>(DbSet, includesProperties: includesProperties);
+            var defaultQueryBuilder = new QueryBuilder<Intervention>(DbSet, includes: includesProperties);
             // An always-true base condition: with no other filters every intervention is listed.
             defaultQueryBuilder.DefaultWhereExpressions.Add(entity => true);
 
@@ -91,9 +95,9 @@ namespace ERP.Core.ViewModels
             // values placed last.
             var sorter = new Sorter<Intervention>(new List<SortableField<Intervention>>
             {
-                new SortableField<Intervention>(entity => entity.Title, (int)SortPriority.DESC),
-                new SortableField<Intervention>(entity => entity.ToDoDescription, (int)SortFunctions.NULLSLAST),
-                new SortableField<Intervention>(entity => entity.DoneDescription, (int)SortFunctions.NULLSLAST),
+                new SortableField<Intervention>(entity => entity.Title, (int)SortDirection.Descending),
+                new SortableField<Intervention>(entity => entity.ToDoDescription, (int)SortDirection.Descending),
+                new SortableField<Intervention>(entity => entity.DoneDescription, (int)SortDirection.Descending),
             });
             // Seven is passed to the paginator alongside the page size.
             Paginator = new Paginator<Intervention>(defaultQueryBuilder, _itemsPerPage, 7, sorter);
@@ -114,7 +118,7 @@ namespace ERP.Core.ViewModels
             DynaWindow dynaWindow = null;
             // The editor gets only the id, not the list's entity, and loads the intervention by
             // that id.
-            var interventionEdit = new InterventionEdit(interventionEditableList: null, interventionId: model.Entity.Id);
+            var interventionEdit = new InterventionEdit(editableListViewModel: null, interventionId: model.Entity.Id);
             // The same editor serves both modes; only the window type decides whether saving is
             // possible.
             if (canEdit)
@@ -139,7 +143,7 @@ namespace ERP.Core.ViewModels
 
             // The callback runs after the add window closes; by then Entity.Id is expected to hold
             // the new key, which is used to notify listeners and select the new row.
-            WindowsManager.OpenWindow(new AddWindow(new InterventionAdd(interventionEditableList: null, interventionModel: model)), "Interventions.InterventionAdd.Title.Label", () =>
+            WindowsManager.OpenWindow(new AddWindow(new InterventionAdd(editableListViewModel: null, model: model)), "Interventions.InterventionAdd.Title.Label", () =>
             {
                 AfterAdd?.Invoke(model.Entity.Id);
                 SetSelectedModel(model.Entity.Id);

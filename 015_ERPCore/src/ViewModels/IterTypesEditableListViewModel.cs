@@ -21,7 +21,7 @@ namespace ERP.Core.ViewModels
     {
         public IterTypesEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
         {
-            IQueryBuilder<IterType> QueryBuilder = new QueryBuilder<IterType>(ERP.Database.IterType.DbSet);
+            IQueryBuilder<IterType> QueryBuilder = new QueryBuilder<IterType>(DbSet);
             // An always-true default predicate keeps the default where-list non-empty, so an
             // unfiltered query still returns every row.
             QueryBuilder.DefaultWhereExpressions.Add(entity => true);
@@ -30,9 +30,9 @@ namespace ERP.Core.ViewModels
             // Description the only one given 1.
             var SortableFields = new List<SortableField<IterType>>()
             {
-                new SortableField<IterType>(entity => entity.Code,0,SortingModel.Ascending),
-                new SortableField<IterType>(entity => entity.Description,1,SortingModel.Ascending),
-                new SortableField<IterType>(entity => entity.Table.Name,0,SortingModel.Ascending),
+                new SortableField<IterType>(entity => entity.Code,SortDirection.Ascending,0),
+                new SortableField<IterType>(entity => entity.Description,SortDirection.Ascending,1),
+                new SortableField<IterType>(entity => entity.Table.Name,SortDirection.Ascending,0),
             };
 
             var sorter = new Sorter<IterType>(SortableFields);

@@ -8,14 +8,14 @@ namespace ERP.Core.ViewModels
 {
     public class NoteUsagesFilterViewModel : BaseFilterViewModel<NoteUsageModel, NoteUsage>
     {
-        public NoteUsagesFilterViewModel(Action filter) : base(filter, isAdvanceFilterIncluded: true)
+        public NoteUsagesFilterViewModel(Action filter) : base(filter, shouldLoadAdvancedFilters: true)
         {
         }
         public override void InitializeViewModel(bool shouldLoadAdvancedFilters = true)
         {
             FilterableFields = new List<FilterableField<NoteUsage>>()
             {
-                new FilterableField<NoteUsage>(filterCondition: customer => customer.Name.Contains(MixedFilterString), filterDescription: Core.App.Resources.GetByKey("Entities.Default.Properties.Description.Label")),
+                new FilterableField<NoteUsage>(predicate: customer => customer.Name.Contains(MixedFilterString), fieldDisplayName: Core.App.Resources.GetByKey("Entities.Default.Properties.Description.Label")),
             };
         }
 

@@ -14,6 +14,7 @@ using System;
 using System.Linq.Expressions;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.Components;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.ViewModels
 {

@@ -27,13 +27,13 @@ namespace ERP.Core.ViewModels
             // read their Name.
             List<string> entitiesNameToDeepLoad = new() { "Table", "TypeIdComboBoxItem" };
 
-            IQueryBuilder<PdfTemplate> queryBuilder = new QueryBuilder<PdfTemplate>(DbContext.PdfTemplates, entitiesNameToDeepLoad: entitiesNameToDeepLoad);
+            IQueryBuilder<PdfTemplate> queryBuilder = new QueryBuilder<PdfTemplate>(DbContext.PdfTemplates, includes: entitiesNameToDeepLoad);
             // An always-true condition, so no records are filtered out by default.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
 
             List<SortableField<PdfTemplate>> sortableFields = new()
             {
-                new(entity => entity.Name, isDefault: 1),
+                new(entity => entity.Name, direction: 1),
                 new(entity => entity.Table.Name),
                 new(entity => entity.TypeIdComboBoxItem.Name),
             };
@@ -41,7 +41,7 @@ namespace ERP.Core.ViewModels
             ISorter<PdfTemplate> sorter = new Sorter<PdfTemplate>(sortableFields);
 
             // 15 rows per page; QtyOfPagesCanBeSkipped is set to 7.
-            Paginator = new Paginator<PdfTemplate>(queryBuilder, ItemsPerPage: 15, QtyOfPagesCanBeSkipped: 7, _sorter: sorter);
+            Paginator = new Paginator<PdfTemplate>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 
             // Not awaited, so the constructor returns before the list has loaded.
             BuildListAsync(ModelBuilder);

@@ -93,7 +93,7 @@ namespace ERP.Core.ViewModels
         {
             get
             {
-                return Model.Entity.MachineId;
+                return Model.Entity.MachineId.GetValueOrDefault();
             }
             set
             {

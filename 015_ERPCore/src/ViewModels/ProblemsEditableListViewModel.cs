@@ -42,7 +42,7 @@ namespace ERP.Core.ViewModels
                 new SortableField<Problem>(entity => entity.UserId),
                 new SortableField<Problem>(entity => entity.Title),
                 new SortableField<Problem>(entity => entity.Description),
-                new SortableField<Problem>(entity => entity.Date, ERP.Domain.Interfaces.Sorter.SortDirection.Descending),
+                new SortableField<Problem>(entity => entity.Date, SortDirection.Descending),
                 new SortableField<Problem>(entity => entity.StateIdComboBoxItem.NameResourceKey),
                 new SortableField<Problem>(entity => entity.Machine.Description),
                 new SortableField<Problem>(entity => entity.MachineSection.Name),
@@ -59,7 +59,7 @@ namespace ERP.Core.ViewModels
             base.UndockEditableList(param);
 
             ProblemsEditableList userControl = new ProblemsEditableList();
-            UserControl childUserControl = ApplicationFunctionalities.ContentPresenterTemplate.BuildContentPresenterTemplate(userControl);
+            UserControl childUserControl = ContentPresenterTemplate.BuildContentPresenterTemplate(userControl);
             WindowsManager.OpenWindow(new ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Child(childUserControl) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual }, "#Problemi");
         }
         public override ProblemModel ModelBuilder(Problem entity)
@@ -74,6 +74,16 @@ namespace ERP.Core.ViewModels
         public override void Edit(ProblemModel model)
         {
             WindowsManager.OpenWindow(new EditWindow(new ProblemEdit(this, model.Entity.Id), false), "Problems.ProblemEdit.Title.Label");
+        }
+
+        /// <summary>
+        /// The deletion the list's command has had confirmed; the list is reloaded once the
+        /// problem is gone.
+        /// </summary>
+        public override void Delete(ProblemModel model)
+        {
+            if (model.Delete(DbContext))
+                Filter();
         }
 
         public override void ReloadEntity(Problem entity)

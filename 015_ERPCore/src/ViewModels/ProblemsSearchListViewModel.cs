@@ -37,16 +37,16 @@ namespace ERP.Core.ViewModels
             // Solution and Intervention are included as well, so their data comes with each
             // problem row.
             var includeExpressions = new List<string> { "Machine", "MachineSection", "Solution", "Intervention" };
-            IQueryBuilder<Problem> queryBuilder = new QueryBuilder<Problem>(DbContext.Problems, includeExpressions: includeExpressions);
+            IQueryBuilder<Problem> queryBuilder = new QueryBuilder<Problem>(DbContext.Problems, includes: includeExpressions);
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
 
             List<SortableField<Problem>> sortableFields = new List<SortableField<Problem>>
             {
-                new SortableField<Problem>(entity => entity.Title, true, 0),
-                new SortableField<Problem>(entity => entity.Description, false),
-                new SortableField<Problem>(entity => entity.Machine.Description, false),
-                new SortableField<Problem>(entity => entity.MachineSection.Name, false),
-                new SortableField<Problem>(entity => entity.UserId.ToString(), false),
+                new SortableField<Problem>(entity => entity.Title, SortDirection.Ascending, 0),
+                new SortableField<Problem>(entity => entity.Description, SortDirection.None),
+                new SortableField<Problem>(entity => entity.Machine.Description, SortDirection.None),
+                new SortableField<Problem>(entity => entity.MachineSection.Name, SortDirection.None),
+                new SortableField<Problem>(entity => entity.UserId.ToString(), SortDirection.None),
             };
             Sorter<Problem> sorter = new Sorter<Problem>(sortableFields);
 

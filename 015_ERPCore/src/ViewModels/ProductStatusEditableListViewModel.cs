@@ -32,15 +32,15 @@ namespace ERP.Core.ViewModels
             List<SortableField<ProductStatus>> defaultSortableFields = new List<SortableField<ProductStatus>>
             {
                 { new SortableField<ProductStatus>(entity => entity.Code) },
-                { new SortableField<ProductStatus>(entity => entity.Description, componentsSorterDirection: Domain.Components.Sorter.SortableField<ProductStatus>.SortDirection.Descending) },
+                { new SortableField<ProductStatus>(entity => entity.Description, direction: SortDirection.Descending) },
                 { new SortableField<ProductStatus>(entity => entity.IsDefault) }
             };
 
             Sorter<ProductStatus> sorter = new Sorter<ProductStatus>(defaultSortableFields);
 
-            Paginator = new Paginator<ProductStatus>(queryBuilder, defaultSortableField: sorter);
+            Paginator = new Paginator<ProductStatus>(queryBuilder, sorter: sorter);
 
-            BuildListAsync(consistencyPredicate: ModelBuilder);
+            BuildListAsync(ModelBuilder);
         }
 
         public override ProductStatusModel ModelBuilder(ProductStatus entity) => new ProductStatusModel(entity);
@@ -83,7 +83,7 @@ namespace ERP.Core.ViewModels
 
             // Rebuilt with the same model factory as the first load, so the rows keep the same
             // type.
-            BuildListAsync(consistencyPredicate: ModelBuilder);
+            BuildListAsync(ModelBuilder);
         }
     }
 }

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels;
 using ERP.Core.Models;
-using ERP.Core.Resources;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.Products;
 using ERP.Database;

@@ -1,6 +1,5 @@
 using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.Repositories;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;

@@ -14,7 +14,7 @@ namespace ERP.Core.ViewModels
         public ProjectRowActualDurationsEditableListViewModel(bool shouldPaginate = true)
             : base(shouldPaginate)
         {
-            var queryBuilder = new QueryBuilder<ProjectRowActualDuration>(modelsDbSet);
+            var queryBuilder = new QueryBuilder<ProjectRowActualDuration>(DbSet);
 
             var sortableFields = new List<SortableField<ProjectRowActualDuration>>
             {

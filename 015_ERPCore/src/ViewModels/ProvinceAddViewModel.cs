@@ -29,7 +29,7 @@ namespace ERP.Core.ViewModels
 				{
 					using (CountryModel countryModel = new CountryModel())
 					{
-						_countryComboItems = countryModel.GetEntities(whereCondition: x => !x.IsDeleted).ToDictionary(x => x.Id, x => x.Name);
+						_countryComboItems = countryModel.GetEntities(x => !x.IsDeleted).ToDictionary(x => x.Id, x => x.Name);
 					}
 				}
 
@@ -63,7 +63,7 @@ namespace ERP.Core.ViewModels
 				{
 					using (RegionModel regionModel = new RegionModel())
 					{
-						_regionComboItems = regionModel.GetEntities(whereCondition: x => !x.IsDeleted && x.CountryId == LoadedCountryId).ToDictionary(x => x.Id, x => x.Name);
+						_regionComboItems = regionModel.GetEntities(x => !x.IsDeleted && x.CountryId == LoadedCountryId).ToDictionary(x => x.Id, x => x.Name);
 					}
 				}
 

@@ -8,9 +8,9 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 
 namespace ERP.Core.ViewModels
 {
-    public class SeriesAddViewModel : BaseAddViewModel<SeriesModel, Series>
+    public class SeriesAddViewModel : BaseAddViewModel<SeriesModel, Database.Series>
     {
-        public SeriesAddViewModel(IEditableListViewModel<SeriesModel, Series> editableListViewModel, SeriesModel entityModel) : base(editableListViewModel, entityModel)
+        public SeriesAddViewModel(IEditableListViewModel<SeriesModel, Database.Series> editableListViewModel, SeriesModel entityModel) : base(editableListViewModel, entityModel)
         {
         }
 
@@ -21,7 +21,7 @@ namespace ERP.Core.ViewModels
         public override async Task<bool> SaveAsync()
         {
 
-            Series p = Model.Save(DbContext);
+            Database.Series p = Model.Save(DbContext);
             if (p != null)
             {
                 return true;

@@ -7,14 +7,14 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 
 namespace ERP.Core.ViewModels
 {
-    public class SeriesEditViewModel : BaseEditViewModel<SeriesModel, Series>
+    public class SeriesEditViewModel : BaseEditViewModel<SeriesModel, Database.Series>
     {
 
         /// <summary>
         /// The model is reloaded by Id from this view model's own DbContext before the view model
         /// is set up.
         /// </summary>
-        public SeriesEditViewModel(IEditableListViewModel<SeriesModel, Series> editableListViewModel, int SeriesId) : base(editableListViewModel, SeriesId)
+        public SeriesEditViewModel(IEditableListViewModel<SeriesModel, Database.Series> editableListViewModel, int SeriesId) : base(editableListViewModel, SeriesId)
         {
             Model = new SeriesModel(SeriesId, DbContext);
 
@@ -23,7 +23,7 @@ namespace ERP.Core.ViewModels
 
         public override async Task<bool> SaveAsync()
         {
-            Series p = Model.Save(DbContext);
+            Database.Series p = Model.Save(DbContext);
             if (p != null)
             {
                 // Window.Enqueue is marshalled to the window's UI thread through the dispatcher.

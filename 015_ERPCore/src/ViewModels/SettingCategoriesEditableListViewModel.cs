@@ -16,7 +16,6 @@ using System;
 using ERP.Domain.Components;
 using ERP.Core.UserControls.Dialogs;
 using System.ComponentModel;
-using ERP.Core.UserControls.Views.MainWindow;
 
 namespace ERP.Core.ViewModels
 {
@@ -238,7 +237,7 @@ namespace ERP.Core.ViewModels
             {
                 this.TreeViewWillSelectItem = category;
 
-                this.ShowDialog(new ConfirmCancelDialog());
+                this.ShowDialog(new ConfirmCancelDialog { DataContext = this });
             }
             else
             {
@@ -255,11 +254,11 @@ namespace ERP.Core.ViewModels
             this.ApplicationFunctionalityString = "TreeViewEditableList";
 
             var queryBuilder = new QueryBuilder<SettingCategory>(
-                DbContext: App.DatabaseContext.SettingCategories,
-                WhereExpressions: null,
-                OrderByExpressions: null,
-                OrderByDescendingExpressions: null,
-                IncludeProperties: new List<string>()
+                App.DatabaseContext.SettingCategories,
+                null,
+                null,
+                null,
+                new List<string>()
                 {
                     "ChildrenSettingCategories",
                     "Settings",

@@ -2,7 +2,6 @@ using System.Linq.Expressions;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Interfaces.Queries;
-using ERP.Domain.Components.KeyedNamedItems;
 using ERP.Domain.Components.Paginator;
 using ERP.Core.Models;
 using ERP.Core.Interfaces.ViewModels.Lists;

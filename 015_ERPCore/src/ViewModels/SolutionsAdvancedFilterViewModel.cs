@@ -3,7 +3,6 @@ using ERP.Database;
 using System.Collections.Generic;
 using System.Linq;
 using LinqKit;
-using ERP.Database.Extensions;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.ViewModels

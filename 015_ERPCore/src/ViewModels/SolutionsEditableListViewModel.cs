@@ -25,18 +25,18 @@ namespace ERP.Core.ViewModels
             FilterViewModel = new SolutionsFilterViewModel(() => Filter());
 
             var includeExpressions = new System.Collections.Generic.List<string> { "Machine", "MachineSection" };
-            IQueryBuilder<Solution> queryBuilder = new QueryBuilder<Solution>(DbContext.Solutions, includeExpressions: includeExpressions);
+            IQueryBuilder<Solution> queryBuilder = new QueryBuilder<Solution>(DbContext.Solutions, includes: includeExpressions);
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
 
             System.Collections.Generic.List<SortableField<Solution>> sortableFields = new System.Collections.Generic.List<SortableField<Solution>>
             {
-                new SortableField<Solution>(entity => entity.Machine.Description, true, 0),
-                new SortableField<Solution>(entity => entity.MachineSection.Name, true, 1),
-                new SortableField<Solution>(entity => entity.Title, true, 2),
-                new SortableField<Solution>(entity => entity.Description, false),
-                new SortableField<Solution>(entity => entity.Date, false),
-                new SortableField<Solution>(entity => null, false),
-                new SortableField<Solution>(entity => entity.UserId, false),
+                new SortableField<Solution>(entity => entity.Machine.Description, SortDirection.Ascending, 0),
+                new SortableField<Solution>(entity => entity.MachineSection.Name, SortDirection.Ascending, 1),
+                new SortableField<Solution>(entity => entity.Title, SortDirection.Ascending, 2),
+                new SortableField<Solution>(entity => entity.Description, SortDirection.None),
+                new SortableField<Solution>(entity => entity.Date, SortDirection.None),
+                new SortableField<Solution>(entity => null, SortDirection.None),
+                new SortableField<Solution>(entity => entity.UserId, SortDirection.None),
             };
             Sorter<Solution> sorter = new Sorter<Solution>(sortableFields);
 
@@ -74,6 +74,16 @@ namespace ERP.Core.ViewModels
         public override void Edit(SolutionModel model)
         {
             WindowsManager.OpenWindow(new EditWindow(new SolutionEdit(this, model.Entity.Id)), "Solutions.SolutionEdit.Title.Label");
+        }
+
+        /// <summary>
+        /// The deletion the list's command has had confirmed; the list is reloaded once the
+        /// solution is gone.
+        /// </summary>
+        public override void Delete(SolutionModel model)
+        {
+            if (model.Delete(DbContext))
+                Filter();
         }
 
         public override void ReloadEntity(Solution entity)

@@ -42,22 +42,22 @@ namespace ERP.Core.ViewModels
                 new FilterableField<Solution>(
                     solution => filterModel.StartDate == null || (filterModel.StartDate != null
                         && solution.Date >= filterModel.StartDate),
-                    App.Resources.GetByKey("Entities.Default.Properties.From.Label"), isExactMatch: true),
+                    App.Resources.GetByKey("Entities.Default.Properties.From.Label"), isAdvanced: true),
                 new FilterableField<Solution>(
                     solution => filterModel.EndDate == null || (filterModel.EndDate != null
                         && solution.Date <= filterModel.EndDate),
-                    App.Resources.GetByKey("Entities.Default.Properties.To.Label"), isExactMatch: true),
+                    App.Resources.GetByKey("Entities.Default.Properties.To.Label"), isAdvanced: true),
                 new FilterableField<Solution>(
                     solution => filterModel.Entity.MachineId == null ||  (
                         filterModel.Entity.MachineId != null && solution.MachineId == filterModel.Entity.MachineId),
-                    App.Resources.GetByKey("Entities.ProductTransaction.Properties.Machine.Label"), isExactMatch: true),
+                    App.Resources.GetByKey("Entities.ProductTransaction.Properties.Machine.Label"), isAdvanced: true),
                 new FilterableField<Solution>(
                     solution => solution.Machine.Description.Contains(MixedFilterString),
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.MachineFilter.Label")),
                  new FilterableField<Solution>(
                      solution => filterModel.Entity.MachineSectionId == null || (
                         filterModel.Entity.MachineSectionId != null && solution.MachineSectionId == filterModel.Entity.MachineSectionId),
-                     App.Resources.GetByKey("Entities.Problem.Properties.MachineSection.Label"), isExactMatch: true),
+                     App.Resources.GetByKey("Entities.Problem.Properties.MachineSection.Label"), isAdvanced: true),
                 new FilterableField<Solution>(
                     solution => solution.MachineSection.Name.Contains(MixedFilterString),
                     App.Resources.GetByKey("Entities.Problem.Properties.MachineSectionName.Label")),

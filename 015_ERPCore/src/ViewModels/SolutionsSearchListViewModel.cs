@@ -86,7 +86,7 @@ namespace ERP.Core.ViewModels
         public override void InitializeViewModel(bool shouldLoadAdvancedFilters = true)
         {
             var includeExpressions = new List<string> { "Machine", "MachineSection" };
-            IQueryBuilder<Solution> queryBuilder = new QueryBuilder<Solution>(DbContext.Solutions, includeExpressions: includeExpressions);
+            IQueryBuilder<Solution> queryBuilder = new QueryBuilder<Solution>(DbContext.Solutions, includes: includeExpressions);
             // An always-true predicate, so the default filter restricts nothing.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
 
@@ -94,11 +94,11 @@ namespace ERP.Core.ViewModels
             // become sortable on demand.
             List<SortableField<Solution>> sortableFields = new List<SortableField<Solution>>
             {
-                new SortableField<Solution>(entity => entity.Title, true, 0),
-                new SortableField<Solution>(entity => entity.Description, false),
-                new SortableField<Solution>(entity => entity.Machine.Description, false),
-                new SortableField<Solution>(entity => entity.MachineSection.Name, false),
-                new SortableField<Solution>(entity => entity.Date.ToString(), false),
+                new SortableField<Solution>(entity => entity.Title, SortDirection.Ascending, 0),
+                new SortableField<Solution>(entity => entity.Description, SortDirection.None),
+                new SortableField<Solution>(entity => entity.Machine.Description, SortDirection.None),
+                new SortableField<Solution>(entity => entity.MachineSection.Name, SortDirection.None),
+                new SortableField<Solution>(entity => entity.Date.ToString(), SortDirection.None),
             };
             Sorter<Solution> sorter = new Sorter<Solution>(sortableFields);
 

@@ -3,12 +3,8 @@ using ERP.Core.Interfaces.ViewModels;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Components.Lists.EditableLists;
-using ERP.Core.UserControls.Components.Lists.EditableLists.DeleteableEditableLists;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.UserControls.Users;
-using ERP.Core.UserControls.Users.UsersAccesses;
-using ERP.Core.UserControls.Users.UsersCounters;
 using ERP.Core.ViewModels.Users;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
@@ -43,8 +39,7 @@ namespace ERP.Core.ViewModels
             
             List<SortableField<UserCounter>> sortableFields = new List<SortableField<UserCounter>>
             {
-                new SortableField<UserCounter>(entity => entity.UserId, 
-                                                (int)UserCounters.Columns.UserName)
+                new SortableField<UserCounter>(entity => entity.UserId)
             };
 
             Sorter<UserCounter> sorter = new Sorter<UserCounter>(sortableFields);

@@ -8,6 +8,7 @@ public enum ErpArpKind
     Other = 0,
     Customer = 1,
     Vendor = 2,
+    Supplier = Vendor,
     Both = 3,
     Personnel = 4
 }

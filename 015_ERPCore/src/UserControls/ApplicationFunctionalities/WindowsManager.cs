@@ -198,6 +198,12 @@ namespace ERP.Core.UserControls.ApplicationFunctionalities
             childWindow.Closing += willCloseEvent;
             childWindow.ShowDialog();
         }
+        public static void OpenWindowDialog(Window childWindow, string nameResourceKey, Action onClosed)
+        {
+            childWindow.Title = App.Resources.GetByKey(nameResourceKey);
+            SetChildWindowEvents(childWindow, onClosed);
+            childWindow.ShowDialog();
+        }
         public static void OpenWindowDialog(Window childWindow, string nameResourceKey, Action onClosed, CancelEventHandler willCloseEvent)
         {
             childWindow.Title = App.Resources.GetByKey(nameResourceKey);

@@ -1,5 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
+using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels;
 using System.Windows.Controls;
 
@@ -19,6 +20,18 @@ namespace ERP.Core.UserControls.CheckLists
 
         public CheckListsSearchList()
         {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Sets the DataContext before InitializeComponent so the bindings see it.
+        /// </summary>
+        public CheckListsSearchList(int checkListId, DynaWindow dynaWindow = null)
+        {
+            // dynaWindow defaults to null and is passed through unchanged; the view model receives
+            // the id it is to search for.
+            DataContext = new CheckListsSearchListViewModel(checkListId, dynaWindow);
+
             InitializeComponent();
         }
     }

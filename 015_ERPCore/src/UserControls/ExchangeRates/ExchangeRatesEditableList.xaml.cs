@@ -12,6 +12,7 @@ namespace ERP.Core.UserControls.ExchangeRates
         /// </summary>
         public ExchangeRatesEditableList()
         {
+            this.DataContext = new ViewModels.ExchangeRatesEditableListViewModel();
             this.InitializeComponent();
         }
     }

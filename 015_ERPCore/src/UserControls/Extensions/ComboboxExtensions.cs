@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ERP.Database;
 using ERP.Domain.Components;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace ERP.Core.UserControls.Extensions
 {

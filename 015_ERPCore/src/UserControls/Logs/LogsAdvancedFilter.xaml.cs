@@ -5,6 +5,7 @@ using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Logs;
 using ERP.Database;
 using MongoDB.Bson;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace ERP.Core.UserControls.Logs
 {

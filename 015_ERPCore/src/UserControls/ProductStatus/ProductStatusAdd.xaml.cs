@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.ProductStatus
 {
-    public partial class ProductStatusAdd : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class ProductStatusAdd : System.Windows.Controls.UserControl, DynaUserControl
     {
         public ProductStatusAdd()
         {

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ERP.Database;
 using ERP.Core.ViewModels.ProductsView;
+using ProductsViewListViewModel = ERP.Core.ViewModels.ProductsView.ProductsViewListViewModel;
 using ERP.Core.Models;
 
 namespace ERP.Core.UserControls.Products

@@ -109,6 +109,13 @@ namespace ERP.Core.UserControls.Selectors
         /// </summary>
         public static Dictionary<string, string> DefaultBindingPaths = new Dictionary<string, string>();
 
+        /// <summary>
+        /// The path the selection binds to when the markup gives none: the one registered for the
+        /// selector's type in DefaultBindingPaths, else none.
+        /// </summary>
+        public virtual string GetDefaultBindingPath() =>
+            DefaultBindingPaths.TryGetValue(GetType().FullName, out var path) ? path : null;
+
 
         #endregion
     } // class

@@ -23,7 +23,7 @@ namespace ERP.Core.UserControls.SensibleUserMenuItems
         public SensibleUserMenuItemAdd(IEditableListViewModel<SensibleUserMenuItemModel, Database.SensibleUserMenuItem> editableListViewModel, SensibleUserMenuItemModel sensibleUserMenuItemModel)
         {
             // Built before InitializeComponent so the XAML binds to this add view model at load.
-            this.DataContext = new ViewModels.SensibleUserMenuItemAddViewModel(editableListViewModel, sensibleUserMenuItemModel);
+            this.DataContext = new ViewModels.SensibleUserMenuItems.SensibleUserMenuItemAddViewModel(editableListViewModel, sensibleUserMenuItemModel);
             InitializeComponent();
         }
     }

@@ -28,5 +28,14 @@ namespace ERP.Core.UserControls.SensibleUserMenuItems
             this.DataContext = new SensibleUserMenuItemsAdvancedViewFilterViewModel(searchViewModel);
             InitializeComponent();
         }
+
+        /// <summary>
+        /// The same filter over the permissions' own list (not the view's).
+        /// </summary>
+        public SensibleUserMenuItemAdvancedFilter(SensibleUserMenuItemsFilterViewModel searchViewModel)
+        {
+            this.DataContext = new SensibleUserMenuItemsAdvancedFilterViewModel(searchViewModel);
+            InitializeComponent();
+        }
     }
 }

@@ -1,4 +1,5 @@
 using ERP.Core.ViewModels;
+using ERP.Core.ViewModels.SensibleUserMenuItems;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.SensibleUserMenuItems

@@ -40,7 +40,7 @@ namespace ERP.Core.ViewModels.AdditionalFieldDefinitions
             // default rows are grouped by table description.
             List<SortableField<AdditionalFieldDefinition>> sortableFields = new List<SortableField<AdditionalFieldDefinition>>()
             {
-                { new SortableField<AdditionalFieldDefinition>(entity => entity.Table.Description, (int) SortOrder.Ascending) },
+                { new SortableField<AdditionalFieldDefinition>(entity => entity.Table.Description, (int) SortDirection.Ascending) },
                 { new SortableField<AdditionalFieldDefinition>(entity => entity.Sequence) },
                 { new SortableField<AdditionalFieldDefinition>(entity => entity.Description) },
                 { new SortableField<AdditionalFieldDefinition>(entity => entity.FieldType) },
@@ -136,10 +136,10 @@ namespace ERP.Core.ViewModels.AdditionalFieldDefinitions
         {
             FilterableFields = new List<FilterableField<AdditionalFieldDefinition>>
             {
-                new FilterableField<AdditionalFieldDefinition>(additionalFieldDefinition => additionalFieldDefinition.Table.Name.Contains(MixedFilterString), Translator.GetTranslation("Entities.AdditionalFieldDefinitions.Properties.TableDescription.Label")),
-                new FilterableField<AdditionalFieldDefinition>(additionalFieldDefinition => additionalFieldDefinition.Description.Contains(MixedFilterString), Translator.GetTranslation("Entities.Default.Properties.Description.Label")),
-                new FilterableField<AdditionalFieldDefinition>(additionalFieldDefinition => additionalFieldDefinition.FieldType.Contains(MixedFilterString), Translator.GetTranslation("Entities.AdditionalFieldDefinitions.Properties.FieldType.Label")),
-                new FilterableField<AdditionalFieldDefinition>(additionalFieldDefinition => additionalFieldDefinition.Name.Contains(MixedFilterString), Translator.GetTranslation("Entities.AdditionalFieldDefinitions.Properties.Name.Label"))
+                new FilterableField<AdditionalFieldDefinition>(additionalFieldDefinition => additionalFieldDefinition.Table.Name.Contains(MixedFilterString), App.Resources.GetByKey("Entities.AdditionalFieldDefinitions.Properties.TableDescription.Label")),
+                new FilterableField<AdditionalFieldDefinition>(additionalFieldDefinition => additionalFieldDefinition.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Description.Label")),
+                new FilterableField<AdditionalFieldDefinition>(additionalFieldDefinition => additionalFieldDefinition.FieldType.Contains(MixedFilterString), App.Resources.GetByKey("Entities.AdditionalFieldDefinitions.Properties.FieldType.Label")),
+                new FilterableField<AdditionalFieldDefinition>(additionalFieldDefinition => additionalFieldDefinition.Name.Contains(MixedFilterString), App.Resources.GetByKey("Entities.AdditionalFieldDefinitions.Properties.Name.Label"))
             };
         }
         #endregion Methods

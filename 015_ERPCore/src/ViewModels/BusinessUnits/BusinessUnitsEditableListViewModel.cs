@@ -7,10 +7,8 @@ using ERP.Database.Views;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Enums.Sorter;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Interfaces.Sorter;
-using ERP.Database.Queries;
 using System.Collections.Generic;
 
 namespace ERP.Core.ViewModels.BusinessUnits
@@ -31,7 +29,7 @@ namespace ERP.Core.ViewModels.BusinessUnits
             ISorter<Database.BusinessUnit> sorter =
                 new Sorter<Database.BusinessUnit>(new List<SortableField<BusinessUnit>>()
                 {
-                    new SortableField<Database.BusinessUnit>(entity => entity.Code, SortableFieldSorter.Ascending),
+                    new SortableField<Database.BusinessUnit>(entity => entity.Code, SortDirection.Ascending),
                     new SortableField<Database.BusinessUnit>(entity => entity.Description),
                     new SortableField<Database.BusinessUnit>(entity => entity.ExternalCode),
                 });
@@ -54,14 +52,14 @@ namespace ERP.Core.ViewModels.BusinessUnits
         public override void Add(object param)
         {
             var window = new AddWindow(
-            new BusinessUnitAdd(editableListViewModel: this, new BusinessUnitModel(new BusinessUnit())), isDialog: false);
+            new BusinessUnitAdd(editableListViewModel: this, new BusinessUnitModel(new BusinessUnit())));
 
             WindowsManager.OpenWindow(window, "BusinessUnits.BusinessUnitAdd.Title.Label");
         }
 
         public override void Edit(BusinessUnitModel model)
         {
-            WindowsManager.OpenWindow(new EditWindow(new BusinessUnitEdit(this, model.Entity.Id), isDialog: false), "BusinessUnits.BusinessUnitEdit.Title.Label");
+            WindowsManager.OpenWindow(new EditWindow(new BusinessUnitEdit(this, model.Entity.Id)), "BusinessUnits.BusinessUnitEdit.Title.Label");
         }
 
         public override void Delete(BusinessUnitModel model)

@@ -19,9 +19,9 @@ namespace ERP.Core.ViewModels.BusinessUnits
             List<FilterableField<BusinessUnit>> filterableFields = new List<FilterableField<BusinessUnit>>();
             // All three fields are shown by default, so one typed string is matched against code,
             // description and external code at once.
-            filterableFields.Add(new FilterableField<BusinessUnit>(x => x.Code.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Code.Label"), isShownByDefault: true));
-            filterableFields.Add(new FilterableField<BusinessUnit>(x => x.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Description.Label"), isShownByDefault: true));
-            filterableFields.Add(new FilterableField<BusinessUnit>(x => x.ExternalCode.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label"), isShownByDefault: true));
+            filterableFields.Add(new FilterableField<BusinessUnit>(x => x.Code.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Code.Label"), isActive: true));
+            filterableFields.Add(new FilterableField<BusinessUnit>(x => x.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Description.Label"), isActive: true));
+            filterableFields.Add(new FilterableField<BusinessUnit>(x => x.ExternalCode.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label"), isActive: true));
             FilterableFields = filterableFields;
         }
     }

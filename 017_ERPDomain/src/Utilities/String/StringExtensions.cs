@@ -7,6 +7,11 @@ namespace ERP.Domain.Utilities.String
   public static class StringExtensions
   {
     /// <summary>
+    /// The text holds something other than white space.
+    /// </summary>
+    public static bool HasValue(this string value) => !string.IsNullOrWhiteSpace(value);
+
+    /// <summary>
     /// Entries are applied in list order, so a value containing "{other}" is replaced by a later
     /// entry. A null value throws on ToString.
     /// </summary>

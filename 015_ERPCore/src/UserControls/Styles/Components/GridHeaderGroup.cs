@@ -7,6 +7,7 @@ using System.Windows.Data;
 
 using ERP.Database;
 using ERP.Domain;
+using ERP.Domain.Utilities.String;
 
 namespace ERP.Core.UserControls.Styles.Components
 {

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ERP.Core.Extensions;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Widgets.Templates;

@@ -1,14 +1,12 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Widgets.Templates;
-using ERP.Core.Widget;
 using ERP.Database;
 using LiveCharts.Wpf;
 using System;
 using System.Data.Entity;
 using System.Windows.Controls;
 using LiveCharts;
-using LiveCharts.Definitions.Charts;
 
 namespace ERP.Core.UserControls.Widgets.Templates
 {

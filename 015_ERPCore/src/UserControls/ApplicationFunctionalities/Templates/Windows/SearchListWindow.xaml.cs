@@ -21,6 +21,12 @@ namespace ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows
 
             this.DataContext = content.DataContext;
             ContentControl.Content = content;
+
+            if (content is BaseSearchList searchList)
+            {
+                MinWidth = searchList.RecommendedMinWidth;
+                MinHeight = searchList.RecommendedMinHeight;
+            }
         }
 
         #region Events
