@@ -19,6 +19,12 @@ namespace ERP.Database
         public BsonDocument NewValues { get; set; }
 
         /// <summary>
+        /// The time of the change on this machine's clock.
+        /// </summary>
+        [BsonIgnore]
+        public DateTime LocalDate => DateTime.ToLocalTime();
+
+        /// <summary>
         /// The table's name in the user's language, set when the audits are listed.
         /// </summary>
         [BsonIgnore]
