@@ -138,6 +138,7 @@ namespace ERP.Database
             CustomerConaiCeilings = new ObservableCollection<CustomerConaiCeiling>();
             CustomerDestinations = new ObservableCollection<CustomerDestination>();
             CustomerMarkUps = new ObservableCollection<CustomerMarkUp>();
+            ProductReferences = new ObservableCollection<ProductCustomerReference>();
             CustomerMinimumMargins = new ObservableCollection<CustomerMinimumMargin>();
             CustomerPalletizations = new ObservableCollection<CustomerPalletization>();
             CustomerPriceAdjustments = new ObservableCollection<CustomerPriceAdjustment>();
@@ -905,6 +906,8 @@ namespace ERP.Database
         public virtual ObservableCollection<CustomerConaiCeiling> CustomerConaiCeilings { get; set; }
         public virtual ObservableCollection<CustomerDestination> CustomerDestinations { get; set; }
         public virtual ObservableCollection<CustomerMarkUp> CustomerMarkUps { get; set; }
+        public virtual ObservableCollection<ProductCustomerReference> ProductReferences { get; set; }
+
         public virtual ObservableCollection<CustomerMinimumMargin> CustomerMinimumMargins { get; set; }
         public virtual ObservableCollection<CustomerPalletization> CustomerPalletizations { get; set; }
         public virtual ObservableCollection<CustomerPriceAdjustment> CustomerPriceAdjustments { get; set; }

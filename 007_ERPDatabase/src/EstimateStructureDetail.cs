@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -24,6 +25,11 @@ namespace ERP.Database
         private string _linkedCostsString;
         private int _sequence;
         private int _typeId;
+
+        public EstimateStructureDetail()
+        {
+            ChildrenEstimateStructureDetails = new ObservableCollection<EstimateStructureDetail>();
+        }
 
         public string Background
         {
@@ -130,6 +136,7 @@ namespace ERP.Database
         public virtual Cost Cost { get; set; }
         public virtual EstimateStructure EstimateStructure { get; set; }
         public virtual EstimateStructureDetail FatherEstimateStructureDetail { get; set; }
+        public virtual ObservableCollection<EstimateStructureDetail> ChildrenEstimateStructureDetails { get; set; }
         public virtual ComboBoxItem DynamicTypeIdComboBoxItem { get; set; }
     }
 }

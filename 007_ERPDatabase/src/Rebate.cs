@@ -12,8 +12,8 @@ namespace ERP.Database
         private int? _customerId;
         private DateTime _effectiveDate;
         private DateTime _expirationDate;
-        private string _rebateRecurringEffectivenessType;
-        private string _type;
+        private RebateRecurringEffectivenessEnum? _rebateRecurringEffectivenessType;
+        private int _type;
 
         public Rebate()
         {
@@ -47,13 +47,13 @@ namespace ERP.Database
             set { SetProperty(ref _expirationDate, value, nameof(ExpirationDate)); }
         }
 
-        public string RebateRecurringEffectivenessType
+        public RebateRecurringEffectivenessEnum? RebateRecurringEffectivenessType
         {
             get { return _rebateRecurringEffectivenessType; }
             set { SetProperty(ref _rebateRecurringEffectivenessType, value, nameof(RebateRecurringEffectivenessType)); }
         }
 
-        public string Type
+        public int Type
         {
             get { return _type; }
             set { SetProperty(ref _type, value, nameof(Type)); }

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.Services;
 using ERP.Core.ViewModels;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
@@ -10,7 +9,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using r = ERP.Core.Resources.Localization.Localization;
 
 namespace ERP.Core
 {

@@ -8,7 +8,7 @@ namespace ERP.Database.Views
     public class LiteOrderRowItem : BaseViewItem
     {
         public override int Id { get; set; }
-        public bool? BomId { get; set; }
+        public int? BomId { get; set; }
         public string ConfirmationNumber { get; set; }
         public int? CurrentStock { get; set; }
         public int CustomerId { get; set; }
@@ -19,14 +19,14 @@ namespace ERP.Database.Views
         public decimal? EstimateAlternativeAmount { get; set; }
         public decimal? EstimateAlternativePricePerUnit { get; set; }
         public decimal? ExchangeRateValue { get; set; }
-        public int? FirstOutboundDate { get; set; }
+        public DateTime? FirstOutboundDate { get; set; }
         public string FormattedCustomerReference { get; set; }
         public string FormattedDocumentNumber { get; set; }
         public bool HasPallets { get; set; }
         public bool? HasStatus { get; set; }
         public string Id2 { get; set; }
         public int Id3 { get; set; }
-        public int? LastOutboundDate { get; set; }
+        public DateTime? LastOutboundDate { get; set; }
         public DateTime OrderDate { get; set; }
         public int? OrderId { get; set; }
         public decimal OrderedQuantity { get; set; }
@@ -45,5 +45,28 @@ namespace ERP.Database.Views
         public int? SheetWidth { get; set; }
         public DateTime? ShippingDate { get; set; }
         public int TypeId { get; set; }
+        public string ProductCustomerReference { get; set; }
+        public int? OrderUserId { get; set; }
+        public int? DestinationId { get; set; }
+        public bool BomIsGeneric { get; set; }
+        public int? RequestQualityId { get; set; }
+        public int? ProductionQualityId { get; set; }
+        public int? FluteDefinitionId { get; set; }
+        public int QualityStock { get; set; }
+        public int? PalletTypeId { get; set; }
+        public int? ProductionQualityOuterlinerColorId { get; set; }
+        public int? VatId { get; set; }
+        public int? BusinessUnitId { get; set; }
+        public int? ProductCategoryId { get; set; }
+        public int SalesAgentId { get; set; }
+        public int SalesAgent2Id { get; set; }
+        public int CommercialId { get; set; }
+        public int Commercial2Id { get; set; }
+        public int Commercial3Id { get; set; }
+        public int? ProductionOrderRowRoutingsModeId { get; set; }
+        public int? SupplierSubContractorId { get; set; }
+        public bool HasConfirmationBeenSent { get; set; }
+        public int BomType { get; set; }
+        public int? SeriesId { get; set; }
     }
 }

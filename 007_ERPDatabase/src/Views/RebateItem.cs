@@ -3,11 +3,16 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// Row of a database view, with the columns its callers use.
+    /// A rebate of the rebates list: its customer, kind, validity and recurrence.
     /// </summary>
     public class RebateItem : BaseViewItem
     {
         public override int Id { get; set; }
         public string CustomerName1 { get; set; }
+        public int? CustomerId { get; set; }
+        public int Type { get; set; }
+        public DateTime EffectiveDate { get; set; }
+        public DateTime ExpirationDate { get; set; }
+        public int? RecurringEffectivenessType { get; set; }
     }
 }

@@ -908,26 +908,32 @@ namespace ERP.Core.Models
             salesOrderRow.IsDeleted = true;
 
             var documentNumber = dbContext.Orders.Where(x => x.Id == productionOrderRow.ProductionOrderId).Select(x => x.DocumentNumber).First();
-            var saveChanges = dbContext.SaveChanges();
-
-            if (shouldDisposeDbContext)
+            try
             {
-                dbContext.Dispose();
-            }
+                var saveChanges = dbContext.SaveChanges();
 
-            if (saveChanges == 1)
-            {
-                // Orders whose document number contains "###" are never written to the sync log,
-                // and the method returns false for them.
-                if (!documentNumber.Contains("###"))
+                if (saveChanges > 0)
                 {
-                    SyncDataLog.Write(dbContext, DrDataTransferClass.WorkOrder, Entity.Id);
+                    // Orders whose document number contains "###" are never written to the sync
+                    // log, and the method returns false for them.
+                    if (!documentNumber.Contains("###"))
+                    {
+                        SyncDataLog.Write(dbContext, DrDataTransferClass.WorkOrder, Entity.Id);
 
-                    return true;
+                        return true;
+                    }
+                }
+
+                return false;
+            }
+            finally
+            {
+                if (shouldDisposeDbContext)
+                {
+                    dbContext.Dispose();
                 }
             }
 
-            return false;
         }
 
         /// <summary>

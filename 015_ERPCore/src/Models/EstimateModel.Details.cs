@@ -39,7 +39,30 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
+        /// The estimate's details as models, each with its share of the total (the structure's first
+        /// row) and of the last total, and its prices per unit, m2 and kg of the lot.
+        /// </summary>
+        public List<EstimateDetailModel> EstimateDetailModels
+        {
+            get
+            {
+                var details = Entity.EstimateDetails.Where(x => !x.IsDeleted).ToList();
+                var bom = Entity.Bom ?? Bom;
+                var totalCost = details.Select(x => x.Price).FirstOrDefault();
+                decimal netCost;
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    var lastTotalId = _getLastTotalId(details, dbContext);
+                    netCost = details.Where(x => x.EstimateStructureDetailId == lastTotalId).Select(x => x.Price).FirstOrDefault();
+                }
+
+                return details.Select(x => new EstimateDetailModel(x, bom, Entity.Quantity, totalCost, netCost)).ToList();
+            }
+        }
+
+        /// <summary>
         /// The estimate's price per unit: that of its last total, the structure's first row when
+
         /// it is a total, else the structure's last row (as the estimates builder marks it); 0
         /// when the estimate has no such detail.
         /// </summary>
@@ -48,12 +71,22 @@ namespace ERP.Core.Models
             var details = Entity.IsNew
                 ? Entity.EstimateDetails.Where(x => !x.IsDeleted).ToList()
                 : dbContext.EstimateDetails.Include(nameof(EstimateDetail.EstimateStructureDetail)).Where(x => x.EstimateId == Entity.Id && !x.IsDeleted).ToList();
-            if (!details.Any())
+            var lastTotalId = _getLastTotalId(details, dbContext);
+            return details.Where(x => x.EstimateStructureDetailId == lastTotalId).Select(x => x.PricePerUnit ?? 0).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The structure row of the details' last total (0 when they have none).
+        /// </summary>
+        private static int _getLastTotalId(List<EstimateDetail> details, ErpDatabaseContainer dbContext)
+        {
+            int structureId = details.Select(x => x.EstimateStructureDetail?.EstimateStructureId ?? 0).FirstOrDefault(x => x != 0);
+            if (structureId == 0)
             {
-                return 0;
+                var structureDetailId = details.Select(x => x.EstimateStructureDetailId).FirstOrDefault();
+                structureId = dbContext.EstimateStructureDetails.Where(x => x.Id == structureDetailId).Select(x => x.EstimateStructureId).FirstOrDefault();
             }
 
-            int structureId = details.Select(x => x.EstimateStructureDetail?.EstimateStructureId ?? 0).FirstOrDefault(x => x != 0);
             var structure = dbContext.EstimateStructureDetails.Where(x => x.EstimateStructureId == structureId && !x.IsDeleted).AsNoTracking().ToList();
             var rows = structure.Where(x => x.FatherEstimateStructureDetailId == null).OrderBy(x => x.Sequence).ToList();
             if (!rows.Any())
@@ -73,8 +106,9 @@ namespace ERP.Core.Models
                 }
             }
 
-            return details.Where(x => x.EstimateStructureDetailId == lastTotal.Id).Select(x => x.PricePerUnit ?? 0).FirstOrDefault();
+            return lastTotal.Id;
         }
+
 
         /// <summary>
         /// The product groups of the materials of the BOM's routing steps (the rows the estimate

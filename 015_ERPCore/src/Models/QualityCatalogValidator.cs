@@ -86,8 +86,8 @@ namespace ERP.Core.Models
             // DecimalsNumber is required only when a MeasureUnit is set and does not match the
             // quality type: a non-bobbin quality whose unit is not Surface, or a bobbin quality
             // whose unit is not Linear.
-            When(qualityCatalogModel => ((qualityCatalogModel as QualityCatalogModel).MeasureUnit is not null && ((qualityCatalogModel.Entity.Type != QualityType.Bobbin && (qualityCatalogModel as QualityCatalogModel).MeasureUnit.Type != MeasureUnitType.Surface)
-            || (qualityCatalogModel.Entity.Type == QualityType.Bobbin && !((qualityCatalogModel as QualityCatalogModel).MeasureUnit.Type == MeasureUnitType.Linear)))), () =>
+            When(qualityCatalogModel => ((qualityCatalogModel as QualityCatalogModel).MeasureUnit is not null && ((qualityCatalogModel.Entity.Type != QualityType.Bobbin && (qualityCatalogModel as QualityCatalogModel).MeasureUnit.Type != (int)Domain.Enums.MeasureUnitType.Surface)
+            || (qualityCatalogModel.Entity.Type == QualityType.Bobbin && !((qualityCatalogModel as QualityCatalogModel).MeasureUnit.Type == (int)Domain.Enums.MeasureUnitType.Linear)))), () =>
             {
                 RuleFor(qualityCatalogModel => qualityCatalogModel.Entity.DecimalsNumber).NotNull().WithName(App.Resources.GetByKey("Entities.ProductGroup.Properties.DecimalsNumber.Label"));
             });

@@ -147,6 +147,26 @@ namespace ERP.Core.Models
 
         public bool? HasLeadTimeWarningError { set; get; }
 
+        /// <summary>
+        /// The days the row takes from production to delivery: the customer's lead time, that of
+        /// the product's group and the lead time of the row's first delivery (its destination's
+        /// delays).
+        /// </summary>
+        public int LeadTimes
+        {
+            get
+            {
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    var customerId = CustomerId;
+                    var customerLeadTime = dbContext.Customers.Where(x => x.Id == customerId).Select(x => x.LeadTime).FirstOrDefault() ?? 0;
+                    var productGroupLeadTime = dbContext.Products.Where(x => x.Id == Entity.ProductId).Select(x => (int?)x.ProductGroup.LeadTime).FirstOrDefault() ?? 0;
+                    return customerLeadTime + productGroupLeadTime + (int)(FirstDelivery?.Entity.LeadTime ?? 0);
+                }
+            }
+        }
+
+
         public int PalletNumber
         {
             get

@@ -75,7 +75,7 @@ namespace ERP.Core.Models
 
                     // When the order row is missing, the default currency and product id 0 are
                     // used instead.
-                    return CurrencyModel.GetCurrencyDecimals(salesOrderRow?.CurrencyId ?? CurrencyModel.GetDefaultCurrency().Id, salesOrderRow?.ProductId ?? 0, dbContext: dbContext);
+                    return CurrencyModel.GetCurrencyDecimals(salesOrderRow?.CurrencyId ?? CurrencyModel.GetDefaultCurrency().Id, salesOrderRow?.ProductId ?? 0, sourceDbContext: dbContext);
                 }
             }
         }

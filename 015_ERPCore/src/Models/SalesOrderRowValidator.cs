@@ -196,7 +196,7 @@ namespace ERP.Core.Models
            // and only when a non-zero rate is present, so a missing rate never divides by zero.
            if(!ERP.Core.Components.CustomizedCode.IsPapelera()&& !salesOrderRow.ExchangeRateValue.IsNullOrZero())
             {
-             salesOrderRowPriceAmount=salesOrderRowPriceAmount/=salesOrderRow.ExchangeRateValue.Value;
+             salesOrderRowPriceAmount=salesOrderRowPriceAmount/=salesOrderRow.ExchangeRateValue;
             }
            // A zero per-piece price skips both messages and also keeps the percentage division
            // below from dividing by zero.

@@ -152,7 +152,7 @@ namespace ERP.Core.Models
                             // gets no price check.
                             if (quality != null && salesOrderRowModel.Entity.Quantity > 0)
                             {
-                                if (bomDetail.Bom.Type == BomTypeEnum.Bill)
+                                if (bomDetail.Bom.Type == (int)BomType.Box)
                                 {
                                     // Bill and Sheet BOMs are checked against different minimum
                                     // square-metre prices from the same quality.
@@ -162,7 +162,7 @@ namespace ERP.Core.Models
                                     }
                                 }
 
-                                if (bomDetail.Bom.Type == BomTypeEnum.Sheet)
+                                if (bomDetail.Bom.Type == (int)BomType.SHEET)
                                 {
                                     if (salesOrderRowModel.PriceMQ < quality.MinimumSheetsFinishedGoodM2Price)
                                     {

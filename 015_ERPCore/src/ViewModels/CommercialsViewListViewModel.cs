@@ -17,7 +17,7 @@ namespace ERP.Core.ViewModels
     {
         public CommercialsViewListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
         {
-            var globalQueryDefinition = new QueryBuilder<Commercial>(Domain.BaseModel<Commercial>.DbSet);
+            var globalQueryDefinition = new QueryBuilder<Commercial>(Domain.BaseModel<Commercial, IGenericTable<ITableField>>.DbSet);
 
             // A where clause that matches every row, so the query builder always has at least one
             // default expression.
@@ -30,7 +30,7 @@ namespace ERP.Core.ViewModels
             };
             var sorter = new Sorter<Commercial>(sortableFields);
 
-            this.Paginator = new Paginator<Commercial>(globalQueryDefinition: globalQueryDefinition, maxPageSize: 15, pagesPerView: 7, sorter: sorter);
+            this.Paginator = new Paginator<Commercial>(globalQueryDefinition, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 
             this.BuildList(ModelBuilder);
         }
@@ -78,7 +78,7 @@ namespace ERP.Core.ViewModels
         {
             // Ctrl is always passed as held, so sorting on one field keeps the direction set on
             // the others.
-            Paginator.Sorter.SetSortableFieldsDirection(sortableField, ctrlModifier: true);
+            Paginator.Sorter.SetSortableFieldsDirection(sortableField, resetSortingDirections: false);
             this.BuildListAsync(ModelBuilder);
         }
     }

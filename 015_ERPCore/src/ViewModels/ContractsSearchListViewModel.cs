@@ -40,7 +40,7 @@ namespace ERP.Core.ViewModels
 
 			FilterViewModel = new ContractsFilterViewModel(Filter);
 			var navigationPropertyPaths = new List<string> { nameof(Customer) };
-			IQueryBuilder<Contract> queryBuilder = new QueryBuilder<Contract>(DbContext.Contracts, defaultIncludes: navigationPropertyPaths);
+			IQueryBuilder<Contract> queryBuilder = new QueryBuilder<Contract>(DbContext.Contracts, includes: navigationPropertyPaths);
 
 			// An always-true default predicate, so the base list is every contract.
 			queryBuilder.DefaultWhereExpressions.Add(entity => true);

@@ -2,16 +2,6 @@ using ERP.Core.Interfaces.ViewModels;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Countries;
-using ERP.Core.ViewModels.Customers.CustomersStatisticalGroups;
-using ERP.Core.ViewModels.Lists;
-using ERP.Core.ViewModels.Sales.Commercials;
-using ERP.Core.ViewModels.Sales.CompanyCarriageTypes;
-using ERP.Core.ViewModels.Sales.CompanyPaymentMethods;
-using ERP.Core.ViewModels.Sales.Deadlines;
-using ERP.Core.ViewModels.Sales.SalesAgents;
-using ERP.Core.ViewModels.Sales.TransactionTypes;
-using ERP.Core.ViewModels.Shipping.ShippingServices.CarriageTypes;
-using ERP.Core.ViewModels.Shipping.Transporter;
 using ERP.Database;
 using ERP.Domain.Components;
 

@@ -22,7 +22,7 @@ namespace ERP.Core.ViewModels
             // paging and sorting on top of it.
             var queryBuilder = new QueryBuilder<CustomerDestination>
             (
-                BaseModel<CustomerDestination>.DbSet
+                BaseModel<CustomerDestination, IGenericTable<ITableField>>.DbSet
             );
 
             // Fifteen rows per page with at most seven page links. Rows are ordered by CustomerId
@@ -30,13 +30,13 @@ namespace ERP.Core.ViewModels
             Paginator = new Paginator<CustomerDestination>
             (
                 queryBuilder,
-                itemsLimit: 15,
-                pageLimit: 7,
+                pageSize: 15,
+                pagesDisplayLimit: 7,
                 sorter: new Sorter<CustomerDestination>
                 (
                     new List<SortableField<CustomerDestination>>()
                     {
-                        new SortableField<CustomerDestination>(entity => entity.CustomerId, ascendingOrder: 1, descendingOrder: 0)
+                        new SortableField<CustomerDestination>(entity => entity.CustomerId, SortDirection.Ascending)
                     }
                 )
             );

@@ -23,15 +23,15 @@ namespace ERP.Core.ViewModels
             // language changes.
             PalletServicesComboBoxViewModel = new ComboBoxItemsListViewModel("PalletServices", "Name");
 
-            var globalQueryDefinition = new QueryBuilder<CustomerDestination>(Domain.BaseModel<CustomerDestination>.DbSet);
+            var globalQueryDefinition = new QueryBuilder<CustomerDestination>(Domain.BaseModel<CustomerDestination, IGenericTable<ITableField>>.DbSet);
 
             var sortableFields = new List<SortableField<CustomerDestination>>()
             {
-                new SortableField<CustomerDestination>(entity => entity.CustomerId, SortableField<CustomerDestination>.Descending),
+                new SortableField<CustomerDestination>(entity => entity.CustomerId, SortDirection.Descending),
             };
             var sorter = new Sorter<CustomerDestination>(sortableFields);
 
-            this.Paginator = new Paginator<CustomerDestination>(globalQueryDefinition: globalQueryDefinition, maxPageSize: 15, pagesPerView: 7, sorter: sorter);
+            this.Paginator = new Paginator<CustomerDestination>(globalQueryDefinition, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
         }
 
         public override CustomerDestinationModel ModelBuilder(CustomerDestination entity) => new CustomerDestinationModel(entity);

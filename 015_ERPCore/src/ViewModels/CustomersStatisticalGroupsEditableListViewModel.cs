@@ -29,7 +29,7 @@ namespace ERP.Core.ViewModels
                 "FatherCustomersStatisticalGroup",
             };
 
-            var queryBuilder = new QueryBuilder<CustomersStatisticalGroup>(DbContext.CustomersStatisticalGroups, includesNames: includes);
+            var queryBuilder = new QueryBuilder<CustomersStatisticalGroup>(DbContext.CustomersStatisticalGroups, includes: includes);
 
             // An always-true default condition, so there is a where expression before filters are
             // added.
@@ -39,7 +39,7 @@ namespace ERP.Core.ViewModels
             var sortableFields = new List<SortableField<CustomersStatisticalGroup>>()
             {
                 new SortableField<CustomersStatisticalGroup>(entity => entity.Code),
-                new SortableField<CustomersStatisticalGroup>(entity => entity.Description,defaultSortDirection: SortDirection.AscendingSort),
+                new SortableField<CustomersStatisticalGroup>(entity => entity.Description, SortDirection.Ascending),
                 new SortableField<CustomersStatisticalGroup>(entity => entity.FatherCustomersStatisticalGroup.Description),
             };
             Sorter<CustomersStatisticalGroup> sorter = new Sorter<CustomersStatisticalGroup>(sortableFields);

@@ -57,7 +57,15 @@ namespace ERP.Core.ViewModels
       this.NotifyPropertyChanged(nameof(this.ModelsList));
     }
 
+    /// <summary>
+    /// The rows are edited in place in the list.
+    /// </summary>
+    public override void Edit(DestinationTimetableModel model)
+    {
+    }
+
     public override void Delete(DestinationTimetableModel model)
+
     {
       this.ModelsList.Remove(model);
       this.NotifyPropertyChanged(nameof(this.ModelsList));

@@ -1,10 +1,7 @@
-using ERP.Core.Interfaces.ViewModels.Buttons;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Godod;
 using ERP.Database;
-using ERP.Domain.Views.RemoteRepositories;
 using System.Data.Entity;
 using System.Threading.Tasks;
 

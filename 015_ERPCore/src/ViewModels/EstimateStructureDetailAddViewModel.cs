@@ -5,7 +5,6 @@ using ERP.Domain.Components;
 using System.Windows;
 using System.Threading.Tasks;
 using System;
-using ERP.Core.Services;
 
 namespace ERP.Core.ViewModels
 {

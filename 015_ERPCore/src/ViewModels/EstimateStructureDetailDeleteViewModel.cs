@@ -3,7 +3,6 @@ using ERP.Database;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using System.Linq;
 using System.Windows;
-using ERP.Core.Services;
 using ERP.Domain.Components;
 
 namespace ERP.Core.ViewModels

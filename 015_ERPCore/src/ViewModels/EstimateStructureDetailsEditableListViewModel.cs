@@ -3,7 +3,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.EstimateStructureDetails;
-using ERP.Core.UserControls.ApplicationFunctionalities.FiltersTemplate;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components.Paginator;

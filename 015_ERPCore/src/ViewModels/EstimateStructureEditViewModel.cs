@@ -1,9 +1,6 @@
-using ERP.Core.Commands;
-using ERP.Core.Interfaces.ViewModels.Buttons;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
-using ERP.Core.UserControls.BaseProductions;
 using ERP.Database;
 using ERP.Domain;
 using System.Threading.Tasks;

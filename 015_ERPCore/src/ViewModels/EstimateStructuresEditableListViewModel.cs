@@ -2,8 +2,6 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.EstimateStructures;
-using ERP.Core.UserControls.BaseProductions;
-using ERP.Core.UserControls.ApplicationFunctionalities.FiltersTemplate;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components.Paginator;

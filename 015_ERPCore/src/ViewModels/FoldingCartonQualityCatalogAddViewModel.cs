@@ -5,7 +5,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Enums;
-using ERP.Domain.EqualityComparers;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
@@ -71,7 +70,7 @@ namespace ERP.Core.ViewModels
                 if (_measureUnitComboItems == null)
                 {
                     using (MeasureUnitModel materialModel = new MeasureUnitModel())
-                        _measureUnitComboItems = materialModel.GetEntities(x => !x.IsDeleted && (x.Type == MeasureUnitType.Weight || x.Type == MeasureUnitType.Caliper)).Select(x => new { key = x.Id, value = x.Description }).ToDictionary(x => x.key, y => y.value);
+                        _measureUnitComboItems = materialModel.GetEntities(x => !x.IsDeleted && (x.Type == (int)MeasureUnitType.Weight || x.Type == (int)MeasureUnitType.Caliper)).Select(x => new { key = x.Id, value = x.Description }).ToDictionary(x => x.key, y => y.value);
                 }
                 return _measureUnitComboItems;
             }
@@ -100,7 +99,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Looks up the unit type in the database on each read; an unknown id yields
                     // the enum default.
-                    MeasureUnitType measureUnit = DbContext.MeasureUnits.Where(x => x.Id == this.MeasureUnitId).Select(x => x.Type).FirstOrDefault();
+                    var measureUnit = (MeasureUnitType)DbContext.MeasureUnits.Where(x => x.Id == this.MeasureUnitId).Select(x => x.Type).FirstOrDefault();
                     if (measureUnit == MeasureUnitType.Caliper)
                         Model.Entity.DecimalsNumber = null;
                     return measureUnit != MeasureUnitType.Caliper;

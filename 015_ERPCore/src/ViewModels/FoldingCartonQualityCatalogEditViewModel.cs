@@ -70,7 +70,7 @@ namespace ERP.Core.ViewModels
                 if (_measureUnitComboItems == null)
                 {
                     using (MeasureUnitModel materialModel = new MeasureUnitModel())
-                        _measureUnitComboItems = materialModel.GetEntities(x => !x.IsDeleted && (x.Type == Domain.Enums.MeasureUnitType.Weight || x.Type == Domain.Enums.MeasureUnitType.Caliper)).Select(x => new { key = x.Id, value = x.Description }).ToDictionary(x => x.key, y => y.value);
+                        _measureUnitComboItems = materialModel.GetEntities(x => !x.IsDeleted && (x.Type == (int)Domain.Enums.MeasureUnitType.Weight || x.Type == (int)Domain.Enums.MeasureUnitType.Caliper)).Select(x => new { key = x.Id, value = x.Description }).ToDictionary(x => x.key, y => y.value);
                 }
                 return _measureUnitComboItems;
             }
@@ -102,7 +102,7 @@ namespace ERP.Core.ViewModels
             {
                 if (!MathExtensions.IsNullOrZero(Model.Entity.MeasureUnitId))
                 {
-                    Domain.Enums.MeasureUnitType measureUnit = DbContext.MeasureUnits.Where(x => x.Id == this.MeasureUnitId).Select(x => x.Type).FirstOrDefault();
+                    var measureUnit = (Domain.Enums.MeasureUnitType)DbContext.MeasureUnits.Where(x => x.Id == this.MeasureUnitId).Select(x => x.Type).FirstOrDefault();
                     if (measureUnit == Domain.Enums.MeasureUnitType.Caliper)
                         Model.Entity.DecimalsNumber = null;
                     return measureUnit != Domain.Enums.MeasureUnitType.Caliper;

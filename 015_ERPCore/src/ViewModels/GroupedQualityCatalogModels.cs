@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.Models.FileExport;
 using ERP.Database;
 using ERP.Domain.Helpers;
 using System.Collections.ObjectModel;

@@ -45,57 +45,57 @@ namespace ERP.Core.ViewModels
             new FilterableViewField<LiteOrderRowItem>(() => !string.IsNullOrEmpty(MixedFilterString), OrderRow => OrderRow.DocumentNumber.Contains(MixedFilterString), App.Resources.GetByKey("Entities.ProductTransaction.Properties.DocumentNumber.Label"), true),
             new FilterableViewField<LiteOrderRowItem>(() => !string.IsNullOrEmpty(MixedFilterString), OrderRow => OrderRow.CustomerName1.Contains(MixedFilterString) || OrderRow.CustomerName2.Contains(MixedFilterString) || OrderRow.CustomerName3.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Customer.Properties.Name1.Label"), true),
             new FilterableViewField<LiteOrderRowItem>(() => !string.IsNullOrEmpty(MixedFilterString), OrderRow => OrderRow.ProductCode.Contains(MixedFilterString) || OrderRow.ProductDescription1.Contains(MixedFilterString) || OrderRow.ProductDescription2.Contains(MixedFilterString) || OrderRow.ProductDescription3.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Bom.ProductFilter.Label"), true),
-            new FilterableViewField<LiteOrderRowItem>(() => !string.IsNullOrEmpty(ProductCustomerReference), OrderRow => OrderRow.ProductCustomerReference.Contains(ProductCustomerReference), Resources.Entities_Order_Properties_ProductCustomerReference_Label, isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(() => !CustomerId.IsNullOrZero(), OrderRow => OrderRow.CustomerId == CustomerId && CustomerId != null,  Resources.Entities_Default_Properties_Customer_Label, isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(() => StartDate.HasValue, OrderRow => OrderRow.OrderDate >= StartDate,  Resources.Entities_Default_Properties_From_Label, isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(() => EndDate.HasValue, OrderRow => OrderRow.OrderDate <= EndDate, Resources.Entities_Default_Properties_To_Label, isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(() => !ProductId.IsNullOrZero(), OrderRow => OrderRow.ProductId == ProductId, Resources.Entities_ProductionOrderRow_Properties_Product_Label, isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(_getIsClosedExpression(), Resources.Entities_Order_Properties_OnlyShow_Label, isActive: true, isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(() => !UserId.IsNullOrZero(), OrderRow => OrderRow.OrderUserId == UserId,  Resources.Entities_Lock_Properties_User_Label, isNonActivingOnClean: true),
+            new FilterableViewField<LiteOrderRowItem>(() => !string.IsNullOrEmpty(ProductCustomerReference), OrderRow => OrderRow.ProductCustomerReference.Contains(ProductCustomerReference), Resources.Entities_Order_Properties_ProductCustomerReference_Label),
+            new FilterableViewField<LiteOrderRowItem>(() => !CustomerId.IsNullOrZero(), OrderRow => OrderRow.CustomerId == CustomerId && CustomerId != null,  Resources.Entities_Default_Properties_Customer_Label),
+            new FilterableViewField<LiteOrderRowItem>(() => StartDate.HasValue, OrderRow => OrderRow.OrderDate >= StartDate,  Resources.Entities_Default_Properties_From_Label),
+            new FilterableViewField<LiteOrderRowItem>(() => EndDate.HasValue, OrderRow => OrderRow.OrderDate <= EndDate, Resources.Entities_Default_Properties_To_Label),
+            new FilterableViewField<LiteOrderRowItem>(() => !ProductId.IsNullOrZero(), OrderRow => OrderRow.ProductId == ProductId, Resources.Entities_ProductionOrderRow_Properties_Product_Label),
+            new FilterableViewField<LiteOrderRowItem>(_getIsClosedExpression(), Resources.Entities_Order_Properties_OnlyShow_Label, isActive: true),
+            new FilterableViewField<LiteOrderRowItem>(() => !UserId.IsNullOrZero(), OrderRow => OrderRow.OrderUserId == UserId,  Resources.Entities_Lock_Properties_User_Label),
             new FilterableViewField<LiteOrderRowItem>(() => !string.IsNullOrEmpty(MixedFilterString), OrderRow => OrderRow.ConfirmationNumber.Contains(MixedFilterString), Resources.Orders_ConfirmationNumber_Properties_Label, true),
-            new FilterableViewField<LiteOrderRowItem>(() => !OrdersTypeId.IsNullOrZero(), OrderRow => OrderRow.TypeId == OrdersTypeId,  Resources.Entities_CheckList_Properties_CheckListType_Label, isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(() => !DestinationId.IsNullOrZero(), OrderRow => OrderRow.DestinationId != null && OrderRow.DestinationId == DestinationId,  App.Resources.GetByKey("Entities.Customer.Properties.Destinations.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.BomIsGeneric, Resources.Entities_Bom_Properties_ShowOnlyGeneric_Label, isNonActivingOnClean: true),
+            new FilterableViewField<LiteOrderRowItem>(() => !OrdersTypeId.IsNullOrZero(), OrderRow => OrderRow.TypeId == OrdersTypeId,  Resources.Entities_CheckList_Properties_CheckListType_Label),
+            new FilterableViewField<LiteOrderRowItem>(() => !DestinationId.IsNullOrZero(), OrderRow => OrderRow.DestinationId != null && OrderRow.DestinationId == DestinationId,  App.Resources.GetByKey("Entities.Customer.Properties.Destinations.Label")),
+            new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.BomIsGeneric, Resources.Entities_Bom_Properties_ShowOnlyGeneric_Label),
             new FilterableViewField<LiteOrderRowItem>(() => !string.IsNullOrEmpty(MixedFilterString), OrderRow => OrderRow.FormattedCustomerReference.Contains(MixedFilterString), Resources.Entities_Order_Properties_CustomerReference_Label, true),
-            new FilterableViewField<LiteOrderRowItem>(() => !RequestQualityId.IsNullOrZero(), OrderRow => OrderRow.RequestQualityId == RequestQualityId,  App.Resources.GetByKey("Entities.BomDetail.Properties.RequestQuality.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(() => !ProductionQualityId.IsNullOrZero(), OrderRow => OrderRow.ProductionQualityId == ProductionQualityId,  App.Resources.GetByKey("Entities.Quality.Properties.IsProductionQuality.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(LiteOrderRowItem => FluteDefinitionSelectionViewModel.SelectedIds.Contains(LiteOrderRowItem.FluteDefinitionId.Value) || FluteDefinitionSelectionViewModel.SelectedIds.Count == 0, App.Resources.GetByKey("Entities.FluteDefinition.Properties.Flute.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(GetDimensionsExpression(), isActive: false, displayName: App.Resources.GetByKey("AdvancedFilter.Default.FinderByDimensions.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(GetDimensionsExpressionMinMax(), isActive: false, displayName: App.Resources.GetByKey("AdvancedFilter.Default.FinderByDimensionsMinMax.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(GetStartShippingDateExpression(), isActive: false, displayName: App.Resources.GetByKey("Entities.Default.Properties.DeliveryFrom.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(GetEndShippingDateExpression(), isActive: false, displayName: App.Resources.GetByKey("Entities.Default.Properties.DeliveryTo.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.QualityStock > 0, displayName: App.Resources.GetByKey("Entities.OrderRows.Filter.ShowOnlyInQualityStock.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.CurrentStock > 0, displayName: App.Resources.GetByKey("Entities.OrderRows.Filter.ShowOnlyInStock.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(OrderRow => PalletTypeId == null || PalletTypeId != null && OrderRow.PalletTypeId == PalletTypeId, displayName: App.Resources.GetByKey("Entities.Product.Properties.PalletType.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(_getShowDeliveryOnTimeOrNotTypePredicate(), isActive: false, displayName: App.Resources.GetByKey("AvailableDeliveriesChecks.Filters.ShowDeliveries.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.ProductionQualityOuterlinerColorId == ColorId && ColorId != null || ColorId == null, displayName: App.Resources.GetByKey("Entities.PurchaseQuality.Properties.OuterlinerColor.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.VatId == VatId && VatId != null || VatId == null, displayName: App.Resources.GetByKey("Entities.Costs.Properties.VAT.Label"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.BusinessUnitId == BusinessUnitId && BusinessUnitId != null || BusinessUnitId == null, displayName: App.Resources.GetByKey("Entities.BomDetail.Properties.BusinessUnit"), isNonActivingOnClean: true, name: "BusinessUnit"),
-            new FilterableViewField<LiteOrderRowItem>(()=> !ProductCategoryId.IsNullOrZero(), OrderRow => OrderRow.ProductCategoryId == ProductCategoryId, displayName: App.Resources.GetByKey("Entities.Product.Properties.CommodityCategory.Label"), isNonActivingOnClean: true),
+            new FilterableViewField<LiteOrderRowItem>(() => !RequestQualityId.IsNullOrZero(), OrderRow => OrderRow.RequestQualityId == RequestQualityId,  App.Resources.GetByKey("Entities.BomDetail.Properties.RequestQuality.Label")),
+            new FilterableViewField<LiteOrderRowItem>(() => !ProductionQualityId.IsNullOrZero(), OrderRow => OrderRow.ProductionQualityId == ProductionQualityId,  App.Resources.GetByKey("Entities.Quality.Properties.IsProductionQuality.Label")),
+            new FilterableViewField<LiteOrderRowItem>(LiteOrderRowItem => FluteDefinitionSelectionViewModel.SelectedIds.Contains(LiteOrderRowItem.FluteDefinitionId.Value) || FluteDefinitionSelectionViewModel.SelectedIds.Count == 0, App.Resources.GetByKey("Entities.FluteDefinition.Properties.Flute.Label")),
+            new FilterableViewField<LiteOrderRowItem>(GetDimensionsExpression(), isActive: false, fieldDisplayName: App.Resources.GetByKey("AdvancedFilter.Default.FinderByDimensions.Label")),
+            new FilterableViewField<LiteOrderRowItem>(GetDimensionsExpressionMinMax(), isActive: false, fieldDisplayName: App.Resources.GetByKey("AdvancedFilter.Default.FinderByDimensionsMinMax.Label")),
+            new FilterableViewField<LiteOrderRowItem>(GetStartShippingDateExpression(), isActive: false, fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.DeliveryFrom.Label")),
+            new FilterableViewField<LiteOrderRowItem>(GetEndShippingDateExpression(), isActive: false, fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.DeliveryTo.Label")),
+            new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.QualityStock > 0, fieldDisplayName: App.Resources.GetByKey("Entities.OrderRows.Filter.ShowOnlyInQualityStock.Label")),
+            new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.CurrentStock > 0, fieldDisplayName: App.Resources.GetByKey("Entities.OrderRows.Filter.ShowOnlyInStock.Label")),
+            new FilterableViewField<LiteOrderRowItem>(OrderRow => PalletTypeId == null || PalletTypeId != null && OrderRow.PalletTypeId == PalletTypeId, fieldDisplayName: App.Resources.GetByKey("Entities.Product.Properties.PalletType.Label")),
+            new FilterableViewField<LiteOrderRowItem>(_getShowDeliveryOnTimeOrNotTypePredicate(), isActive: false, fieldDisplayName: App.Resources.GetByKey("AvailableDeliveriesChecks.Filters.ShowDeliveries.Label")),
+            new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.ProductionQualityOuterlinerColorId == ColorId && ColorId != null || ColorId == null, fieldDisplayName: App.Resources.GetByKey("Entities.PurchaseQuality.Properties.OuterlinerColor.Label")),
+            new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.VatId == VatId && VatId != null || VatId == null, fieldDisplayName: App.Resources.GetByKey("Entities.Costs.Properties.VAT.Label")),
+            new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.BusinessUnitId == BusinessUnitId && BusinessUnitId != null || BusinessUnitId == null, fieldDisplayName: App.Resources.GetByKey("Entities.BomDetail.Properties.BusinessUnit"), group: "BusinessUnit"),
+            new FilterableViewField<LiteOrderRowItem>(()=> !ProductCategoryId.IsNullOrZero(), OrderRow => OrderRow.ProductCategoryId == ProductCategoryId, fieldDisplayName: App.Resources.GetByKey("Entities.Product.Properties.CommodityCategory.Label")),
             new FilterableViewField<LiteOrderRowItem>(LiteOrderRowItem =>
               SalesAgentSelectionViewModel.SelectedIds.Contains(LiteOrderRowItem.SalesAgentId) ||
               SalesAgentSelectionViewModel.SelectedIds.Contains(LiteOrderRowItem.SalesAgent2Id) ||
-              SalesAgentSelectionViewModel.SelectedIds.Count == 0, displayName: App.Resources.GetByKey("EntityTypes.SalesAgent.Label"), isNonActivingOnClean: true),
+              SalesAgentSelectionViewModel.SelectedIds.Count == 0, fieldDisplayName: App.Resources.GetByKey("EntityTypes.SalesAgent.Label")),
             new FilterableViewField<LiteOrderRowItem>(LiteOrderRowItem =>
               CommercialSelectionViewModel.SelectedIds.Contains(LiteOrderRowItem.CommercialId) ||
               CommercialSelectionViewModel.SelectedIds.Contains(LiteOrderRowItem.Commercial2Id) ||
               CommercialSelectionViewModel.SelectedIds.Contains(LiteOrderRowItem.Commercial3Id) ||
-              CommercialSelectionViewModel.SelectedIds.Count == 0, displayName: App.Resources.GetByKey("EntityTypes.Commercial.Label"), isNonActivingOnClean: true),
+              CommercialSelectionViewModel.SelectedIds.Count == 0, fieldDisplayName: App.Resources.GetByKey("EntityTypes.Commercial.Label")),
             new FilterableViewField<LiteOrderRowItem>(LiteOrderRowItem => LiteOrderRowItem.ProductionOrderRowRoutingsModeId == ProductionOrderRowRoutingsModeId && ProductionOrderRowRoutingsModeId != null ||
-              ProductionOrderRowRoutingsModeId == null, displayName: Resources.Entities_OrderRowsFilter_ProductionOrderRowRoutingsMode_Label, isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(()=>!SupplierSubContractorId.IsNullOrZero(), OrderRow => OrderRow.SupplierSubContractorId != null && OrderRow.SupplierSubContractorId == SupplierSubContractorId, displayName:  App.Resources.GetByKey("Views.MainWindow.Menu.Items.TrayAssemblyReport.Text"), isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(item => item.ProductionOrderRowShouldSync ?? false, displayName: App.Resources.GetByKey("Entities.Orders.Properties.ShowOnlyShouldSync.Label"), name: "ShouldSync"),
-            new FilterableViewField<LiteOrderRowItem>(item => !item.ProductionOrderRowShouldSync ?? false, displayName: App.Resources.GetByKey("Entities.Orders.Properties.ShowOnlyShouldNotSync.Label"), name: "ShouldSync"),
-            new FilterableViewField<LiteOrderRowItem>(orderRow => orderRow.HasConfirmationBeenSent, displayName: App.Resources.GetByKey("OrderRowsViewFilter.HasConfirmationBeenSent.Label"), isActive: true, isNonActivingOnClean: true),
-            new FilterableViewField<LiteOrderRowItem>(orderRow => !orderRow.HasConfirmationBeenSent, displayName: App.Resources.GetByKey("OrderRowsViewFilter.NotHasConfirmationBeenSent.Label"), isActive: true, isNonActivingOnClean: true),
+              ProductionOrderRowRoutingsModeId == null, fieldDisplayName: Resources.Entities_OrderRowsFilter_ProductionOrderRowRoutingsMode_Label),
+            new FilterableViewField<LiteOrderRowItem>(()=>!SupplierSubContractorId.IsNullOrZero(), OrderRow => OrderRow.SupplierSubContractorId != null && OrderRow.SupplierSubContractorId == SupplierSubContractorId, fieldDisplayName:  App.Resources.GetByKey("Views.MainWindow.Menu.Items.TrayAssemblyReport.Text")),
+            new FilterableViewField<LiteOrderRowItem>(item => item.ProductionOrderRowShouldSync ?? false, fieldDisplayName: App.Resources.GetByKey("Entities.Orders.Properties.ShowOnlyShouldSync.Label"), group: "ShouldSync"),
+            new FilterableViewField<LiteOrderRowItem>(item => !item.ProductionOrderRowShouldSync ?? false, fieldDisplayName: App.Resources.GetByKey("Entities.Orders.Properties.ShowOnlyShouldNotSync.Label"), group: "ShouldSync"),
+            new FilterableViewField<LiteOrderRowItem>(orderRow => orderRow.HasConfirmationBeenSent, fieldDisplayName: App.Resources.GetByKey("OrderRowsViewFilter.HasConfirmationBeenSent.Label"), isActive: true),
+            new FilterableViewField<LiteOrderRowItem>(orderRow => !orderRow.HasConfirmationBeenSent, fieldDisplayName: App.Resources.GetByKey("OrderRowsViewFilter.NotHasConfirmationBeenSent.Label"), isActive: true),
           };
 
           // Factory-specific BOM type filters all share the name "BomType". They are appended
           // after the fixed list, so the fixed indices stay valid.
           if(ERP.Domain.Utilities.InstallationUtils.IsIntegratedFactory())
           {
-            _filterableFields.Add(new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.BomType == 0, App.Resources.GetByKey("Entities.Order.Properties.ShowBoxOrders.Label"), isActive: true, name: "BomType"));
-            _filterableFields.Add(new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.BomType == 1, App.Resources.GetByKey("Entities.Order.Properties.ShowSheetsOrders.Label"), name: "BomType"));
+            _filterableFields.Add(new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.BomType == 0, App.Resources.GetByKey("Entities.Order.Properties.ShowBoxOrders.Label"), isActive: true, group: "BomType"));
+            _filterableFields.Add(new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.BomType == 1, App.Resources.GetByKey("Entities.Order.Properties.ShowSheetsOrders.Label"), group: "BomType"));
           }
 
           // The bag filter appears only when the installation is a bag factory that is also at
@@ -106,12 +106,12 @@ namespace ERP.Core.ViewModels
             ERP.Domain.Utilities.InstallationUtils.IsIntegratedFactory() ||
             ERP.Domain.Utilities.InstallationUtils.IsSheetsFactory()))
           {
-            _filterableFields.Add(new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.BomType == 2, App.Resources.GetByKey("Entities.Order.Properties.ShowBagOrders.Label"), isActive: true, name: "BomType"));
+            _filterableFields.Add(new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.BomType == 2, App.Resources.GetByKey("Entities.Order.Properties.ShowBagOrders.Label"), isActive: true, group: "BomType"));
           }
 
           if(ERP.Domain.Utilities.InstallationUtils.IsRollsFactory())
           {
-            _filterableFields.Add(new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.BomType == 5, App.Resources.GetByKey("Entities.Order.Properties.ShowRollCutOrders.Label"), isActive: true, name: "BomType"));
+            _filterableFields.Add(new FilterableViewField<LiteOrderRowItem>(OrderRow => OrderRow.BomType == 5, App.Resources.GetByKey("Entities.Order.Properties.ShowRollCutOrders.Label"), isActive: true, group: "BomType"));
           }
 
           // Every field whose predicate text mentions MixedFilterString shares the free-text box,
@@ -128,7 +128,7 @@ namespace ERP.Core.ViewModels
             SeriesHelpers.IterateSeries(series =>
             {
               // Rows with no series never match a series filter.
-              _filterableFields.Add(new FilterableViewField<LiteOrderRowItem>(item => item.SeriesId != null && item.SeriesId == series.Id, series.Description, name: "Series"));
+              _filterableFields.Add(new FilterableViewField<LiteOrderRowItem>(item => item.SeriesId != null && item.SeriesId == series.Id, series.Description, group: "Series"));
             });
           }
         }

@@ -1,8 +1,6 @@
 #nullable enable
 
 using ERP.Core.Components;
-using ERP.Core.Components.Dyna.DynaOutboundProductTransactions.PickingOperations;
-using ERP.Core.Components.Dyna.DynaOutboundProductTransactions.PickingOperations.PickingAdd;
 using ERP.Core.Interfaces;
 using ERP.Core.Properties;
 using ERP.Core.UserControls;
@@ -49,8 +47,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DynaConnect.WebOrd;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.CasesOrders;
-using ERP.Core.ViewModels.SheetsOrders;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation.Results;
 using Application = System.Windows.Application;
@@ -736,13 +732,13 @@ namespace ERP.Core.ViewModels
                     {
                         alreadyProduced = await ToleranceHelper.GetProductionOrderRowProduced(salesRowItem.Model.Entity, dbContext);
                         var flatSalesOrderRowToleranceWarning = ToleranceHelper.GetSalesOrderRowToleranceWarning(salesRowItem.Model.Entity, alreadyProduced.GetValueOrDefault(), dbContext);
-                        errors += Environment.NewLine + Resources.Entities_Delivery_Properties_ProductedOutTolerance_Label + ". " + String.Format(Resources.Entities_Delivery_Properties_PermittedToleranceWarning_Label, flatSalesOrderRowToleranceWarning.TolerancePercentage.ToString("N2"), flatSalesOrderRowToleranceWarning.CurrentPercentage.ToString("N2"));
+                        errors += Environment.NewLine + Properties.Resources.Entities_Delivery_Properties_ProductedOutTolerance_Label + ". " + String.Format(Properties.Resources.Entities_Delivery_Properties_PermittedToleranceWarning_Label, flatSalesOrderRowToleranceWarning.TolerancePercentage.ToString("N2"), flatSalesOrderRowToleranceWarning.CurrentPercentage.ToString("N2"));
                     }
                     decimal alreadyScheduled = await ToleranceHelper.GetSalesOrderRowScheduledToSend(salesRowItem.Model.Entity, dbContext);
                     if (ToleranceHelper.HasSalesOrderRowToleranceWarning(salesRowItem.Model.Entity, alreadyScheduled, dbContext))
                     {
                         var salesOrderRowToleranceWarning = ToleranceHelper.GetSalesOrderRowToleranceWarning(salesRowItem.Model.Entity, alreadyScheduled, dbContext);
-                        errors += Environment.NewLine + Resources.Entities_Delivery_Properties_PlannedOutTolerance_Label + ". " + String.Format(Resources.Entities_Delivery_Properties_PermittedToleranceWarning_Label, salesOrderRowToleranceWarning.TolerancePercentage.ToString("N2"), salesOrderRowToleranceWarning.CurrentPercentage.ToString("N2"));
+                        errors += Environment.NewLine + Properties.Resources.Entities_Delivery_Properties_PlannedOutTolerance_Label + ". " + String.Format(Properties.Resources.Entities_Delivery_Properties_PermittedToleranceWarning_Label, salesOrderRowToleranceWarning.TolerancePercentage.ToString("N2"), salesOrderRowToleranceWarning.CurrentPercentage.ToString("N2"));
                     }
                 }
             }
@@ -872,7 +868,7 @@ namespace ERP.Core.ViewModels
 
         private void OpenBomShippedRecap(int id)
         {
-            var window = new Child(new BomShippedRecap(id));
+            var window = new Child(new UserControls.BomShippedRecap.BomShippedRecap(id));
 
             WindowsManager.OpenWindow(window, "Views.MainWindow.Menu.Items.Shippeds.Text");
         }
@@ -886,9 +882,9 @@ namespace ERP.Core.ViewModels
         {
             // The notes window is given the order entity, but the model is disposed as soon as the
             // window is opened.
-            using (var orderModel = new OrderModel(orderRowItem.OrderId, DbContext, OrderModel.DefaultIncludes))
+            using (var orderModel = new OrderModel(orderRowItem.OrderId.GetValueOrDefault(), DbContext, OrderModel.DefaultIncludes))
             {
-                var window = new Child(new OrderNotesSummary(orderModel.Entity, DbContext, orderRowItem.ProductionOrderRowId, orderRowItem.SalesOrderRowId));
+                var window = new Child(new UserControls.CasesOrders.OrderNotesSummary(orderModel.Entity, DbContext, orderRowItem.ProductionOrderRowId, orderRowItem.SalesOrderRowId));
 
                 WindowsManager.OpenWindow(window, "Entities.Bom.Properties.NotesSummary.Label");
             }
@@ -1082,7 +1078,7 @@ namespace ERP.Core.ViewModels
             window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             window.WindowState = WindowState.Normal;
 
-            WindowsManager.OpenWindowDialog(window, Window!, Resources.Views_MainWindow_Menu_Items_FinishedGoodOrderTransfers_Text ?? "", () =>
+            WindowsManager.OpenWindowDialog(window, Window!, Properties.Resources.Views_MainWindow_Menu_Items_FinishedGoodOrderTransfers_Text ?? "", () =>
             {
                 // Both contexts are dropped after the transfer dialog closes, so the rebuilt list
                 // reads fresh data instead of entities cached before the transfers.
@@ -1137,7 +1133,7 @@ namespace ERP.Core.ViewModels
                     var template = DbContext.PdfTemplates.FirstOrDefault(x => x.TypeIdComboBoxItem.Name == "OrderStatus");
                     var pdfTemplateModel = new PdfTemplateModel(template);
 
-                    var generatedFilePath = await Exporter.ExportTask(pdfExporter, pdfTemplateModel, showDialogAfterExport: false, printOnDefaultPrinter: true);
+                    var generatedFilePath = await Exporter.ExportTask(pdfExporter, pdfTemplateModel);
 
                     // The loader closes before the PDF is opened, so the progress dialog does not
                     // cover it. An exception after this point closes the loader a second time in

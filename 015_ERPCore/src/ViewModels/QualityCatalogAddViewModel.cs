@@ -5,10 +5,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Obsolete.CrossWindow;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Details.WrapperForViewModels;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Details.WrapperForViewModels.InnerEditableListUserControl.InnerEditableListViewModelBase;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Details.WrapperForViewModels.InnerEditableListUserControl.InnerEditableViewModelBase;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.SuppliersView;
 using ERP.Database;
@@ -90,7 +86,7 @@ namespace ERP.Core.ViewModels
                         // Only non-deleted units of type Base or Unidad are offered. The result is
                         // cached for the life of the view model, so units created while the screen
                         // is open do not appear.
-                        _measureUnitComboItems = measureUnitModel.GetEntities(x => !x.IsDeleted && (x.Type == MeasureUnitTypes.Base || x.Type == MeasureUnitTypes.Unidad)).Select(x => new KeyValuePair<int, string>(x.Id, x.Description)).ToDictionary(x => x.Key, x => x.Value);
+                        _measureUnitComboItems = measureUnitModel.GetEntities(x => !x.IsDeleted && (x.Type == MeasureUnitTypes.Area || x.Type == MeasureUnitTypes.Unidad)).Select(x => new KeyValuePair<int, string>(x.Id, x.Description)).ToDictionary(x => x.Key, x => x.Value);
                     }
                 }
                 return _measureUnitComboItems;

@@ -5,10 +5,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Obsolete.CrossWindow;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Details.WrapperForViewModels;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Details.WrapperForViewModels.InnerEditableListUserControl.InnerEditableListViewModelBase;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Details.WrapperForViewModels.InnerEditableListUserControl.InnerEditableViewModelBase;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.ViewModels.CustomersView;
@@ -99,7 +95,7 @@ namespace ERP.Core.ViewModels
                     {
                         // Same filter and caching as on the add screen: non-deleted Base or Unidad
                         // units only, read once per view model.
-                        _measureUnitComboItems = measureUnitModel.GetEntities(x => !x.IsDeleted && (x.Type == MeasureUnitTypes.Base || x.Type == MeasureUnitTypes.Unidad)).Select(x => new KeyValuePair<int, string>(x.Id, x.Description)).ToDictionary(x => x.Key, x => x.Value);
+                        _measureUnitComboItems = measureUnitModel.GetEntities(x => !x.IsDeleted && (x.Type == MeasureUnitTypes.Area || x.Type == MeasureUnitTypes.Unidad)).Select(x => new KeyValuePair<int, string>(x.Id, x.Description)).ToDictionary(x => x.Key, x => x.Value);
                     }
                 }
                 return _measureUnitComboItems;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using EntityState = ERP.Database.EntityState;
 
 namespace ERP.Core.ViewModels
 {

@@ -20,7 +20,7 @@ namespace ERP.Core.ViewModels
             // The single filter matches the text anywhere in the product's Description1, although
             // its label is the code label.
             FilterableFields = new List<FilterableField<QuoteRow>>{
-                new FilterableField<QuoteRow>(quoteRow => quoteRow.Product.Description1.Contains(this.MixedFilterString),  App.Resources.GetByKey("Entities.Default.Properties.Code.Label"), filterByDefault: true)
+                new FilterableField<QuoteRow>(quoteRow => quoteRow.Product.Description1.Contains(this.MixedFilterString),  App.Resources.GetByKey("Entities.Default.Properties.Code.Label"), isActive: true)
             };
         }
 

@@ -75,11 +75,11 @@ namespace ERP.Core.ViewModels
             {
                 new SortableField<Quote>(entity => entity.DocumentNumber, 2, 1),
                 new SortableField<Quote>(entity => entity.Date, 2, 0),
-                new SortableField<Quote>(entity => entity.Customer.Name1, default, default),
-                new SortableField<Quote>(entity => entity.PaymentMethod.Description, default, default),
-                new SortableField<Quote>(entity => entity.CarriageType.Description, default, default),
-                new SortableField<Quote>(entity => entity.TransportType.Description, default, default),
-                new SortableField<Quote>(entity => entity.Discount1.ToString(), default, default),
+                new SortableField<Quote>(entity => entity.Customer.Name1),
+                new SortableField<Quote>(entity => entity.PaymentMethod.Description),
+                new SortableField<Quote>(entity => entity.CarriageType.Description),
+                new SortableField<Quote>(entity => entity.TransportType.Description),
+                new SortableField<Quote>(entity => entity.Discount1.ToString()),
             };
 
             Sorter<Quote> sorter = new Sorter<Quote>(fields);

@@ -3,8 +3,6 @@ using ERP.Core.Helpers;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.Repositories.Rebates;
-using ERP.Core.Services.Rebates;
 using ERP.Database;
 using System;
 using System.Collections.Generic;
@@ -44,7 +42,7 @@ namespace ERP.Core.ViewModels
                 if (_customersSearchListViewModel == null)
                 {
                     // Seeded with the model's CustomerId when first read.
-                    _customersSearchListViewModel = new CustomersSearchListViewModel(Model.Entity.CustomerId, Window);
+                    _customersSearchListViewModel = new CustomersSearchListViewModel(Model.Entity.CustomerId ?? 0, Window);
                 }
                 return _customersSearchListViewModel;
             }

@@ -1,11 +1,9 @@
 using ERP.Core.Exceptions;
 using ERP.Core.Helpers;
-using ERP.Core.Helpers.Reports;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.Services.Rebates;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
@@ -53,7 +51,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Seeded with the current CustomerId, so it must be read after Model is
                     // loaded.
-                    _customersSearchListViewModel = new CustomersSearchListViewModel(Model.Entity.CustomerId, Window);
+                    _customersSearchListViewModel = new CustomersSearchListViewModel(Model.Entity.CustomerId ?? 0, Window);
                 }
                 return _customersSearchListViewModel;
             }

@@ -66,7 +66,7 @@ namespace ERP.Core.ViewModels
                 SourceInnerEditableListViewModel.FatherCollection.Add(Model.Entity);
             }
             // The parent list is refreshed by raising its change notification.
-            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(ModelsList));
+            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(RebateRows.RebateRowsInnerEditableListViewModel.ModelsList));
             return true;
         }
 

@@ -53,7 +53,7 @@ namespace ERP.Core.ViewModels
         {
             // Field edits already live on the tracked entity, so this only refreshes the parent
             // list.
-            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(ModelsList));
+            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(RebateRows.RebateRowsInnerEditableListViewModel.ModelsList));
             return true;
         }
 
@@ -79,7 +79,7 @@ namespace ERP.Core.ViewModels
             {
                 SourceInnerEditableListViewModel.DbContext.RebateRows.Remove(Model.Entity);
             }
-            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(ModelsList));
+            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(RebateRows.RebateRowsInnerEditableListViewModel.ModelsList));
         }
 
         protected override void Dispose(bool disposing)

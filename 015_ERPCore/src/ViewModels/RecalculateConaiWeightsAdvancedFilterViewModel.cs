@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.ViewModels.ApplicationFunctionalities;
 using ERP.Core.ViewModels.RecalculateConaiWeights;
 using ERP.Database;
 using ERP.Domain.Components;

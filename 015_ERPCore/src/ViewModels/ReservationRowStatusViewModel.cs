@@ -121,9 +121,9 @@ namespace ERP.Core.ViewModels
 			// --- The sortable fields. ---
 			List<SortableField<ReservationRow>> sortableFields = new List<SortableField<ReservationRow>>()
 			{
-				new SortableField<ReservationRow>(expression: entity => entity.Reservation.DocumentDate, sortOrder: SortOrders.Descending, sortIndexPriority: 0),
-				new SortableField<ReservationRow>(expression: entity => entity.Reservation.DocumentNumber, sortOrder: SortOrders.Descending, sortIndexPriority: 1),
-				new SortableField<ReservationRow>(expression: entity => entity.RowNumber.ToString(), sortOrder: SortOrders.Descending, sortIndexPriority: 2),
+				new SortableField<ReservationRow>(entity => entity.Reservation.DocumentDate, SortDirection.Descending, 0),
+				new SortableField<ReservationRow>(entity => entity.Reservation.DocumentNumber, SortDirection.Descending, 1),
+				new SortableField<ReservationRow>(entity => entity.RowNumber.ToString(), SortDirection.Descending, 2),
 			};
 
 			ISorter<ReservationRow> sorter = new Sorter<ReservationRow>(sortableFields: sortableFields);
@@ -135,7 +135,7 @@ namespace ERP.Core.ViewModels
 			}
 
 			// Pages hold 15 rows, and the navigator shows up to 7 page links.
-			this.Paginator = new Paginator<ReservationRow>(queryBuilder: queryBuilder, pageSize: 15, numOfNavPages: 7, sorter: sorter);
+			this.Paginator = new Paginator<ReservationRow>(queryBuilder: queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 		}
 
 		public override ReservationRowModel ModelBuilder(ReservationRow entity)

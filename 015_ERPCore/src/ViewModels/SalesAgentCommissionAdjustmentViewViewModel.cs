@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces.ViewModels;
-using ERP.Core.Interfaces.ViewModels.AddViewModels;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.SalesAgentCommissionAdjustments;

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.SalesAgentSalesCatalogRowCommissionAdjustments;
 using ERP.Database;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;

@@ -105,7 +105,7 @@ namespace ERP.Core.ViewModels
         {
             // The deletion view model holds this list so it can refresh it after removing the
             // entity.
-            ContentControl content = new ConfirmDeletionDialog()
+            var content = new ConfirmDeletionDialog()
             {
                 DataContext = new SalesAgentDeleteViewModel(this, model)
             };

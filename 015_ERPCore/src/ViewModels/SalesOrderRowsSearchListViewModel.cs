@@ -56,7 +56,7 @@ namespace ERP.Core.ViewModels
                 "Product",
             };
 
-            var queryBuilder = new Domain.Components.Queries.QueryBuilder<SalesOrderRow>(DbContext.SalesOrderRows, includePaths: includePaths);
+            var queryBuilder = new Domain.Components.Queries.QueryBuilder<SalesOrderRow>(DbContext.SalesOrderRows, includes: includePaths);
             // Always-true base condition; filtering alone narrows the rows.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
             // Only the order document number starts with direction 2; numbers, dates and
@@ -70,7 +70,7 @@ namespace ERP.Core.ViewModels
                 new SortableField<SalesOrderRow>(entity => entity.Product.Code                , 0),
                 new SortableField<SalesOrderRow>(entity => entity.Quantity.ToString()                           , 0),
             });
-            Paginator = new Domain.Components.Paginator.Paginator<SalesOrderRow>(queryBuilder, rowsPerPage: 5, pagesPerSection: 7, sorter: sorter);
+            Paginator = new Domain.Components.Paginator.Paginator<SalesOrderRow>(queryBuilder, pageSize: 5, pagesDisplayLimit: 7, sorter: sorter);
         }
 
         public override SalesOrderRowModel ModelBuilder(SalesOrderRow entity)

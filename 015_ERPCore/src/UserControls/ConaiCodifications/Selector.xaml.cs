@@ -15,7 +15,7 @@ namespace ERP.Core.UserControls.ConaiCodifications
     {
       // This resolves to "Model.Entity.ConaiId". nameof keeps the path in step if that property is
       // renamed.
-      return $"Model.Entity.{nameof(Domain.Entities.Ventas.Conai.ConaiId)}";
+      return $"Model.Entity.{nameof(Database.Product.ConaiId)}";
     }
 
     #endregion

@@ -5,7 +5,7 @@ using Application = System.Windows.Application;
 
 namespace ERP.Core.UserControls.Contracts
 {
-    public partial class ContractsSearchList : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class ContractsSearchList : System.Windows.Controls.UserControl, DynaUserControl
     {
         /// <summary>
         /// No DataContext is set here, so the search list binds to whatever context it inherits or

@@ -5,7 +5,7 @@ using Application = System.Windows.Application;
 
 namespace ERP.Core.UserControls.Contracts
 {
-    public partial class Selector : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class Selector : UserControl, DynaUserControl
     {
         /// <summary>
         /// Sets no DataContext; the picker binds to the inherited or assigned context.

@@ -4,7 +4,7 @@ using ERP.Database;
 
 namespace ERP.Core.UserControls.CustomersDestinations
 {
-    public partial class CustomersDestinationsEditableList : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class CustomersDestinationsEditableList : UserControl, DynaUserControl
     {
         public CustomersDestinationsEditableList()
         {
@@ -17,7 +17,7 @@ namespace ERP.Core.UserControls.CustomersDestinations
         /// </summary>
         private void CitiesCombo_DropDownOpened(object sender, EventArgs e)
         {
-            var comboBox = (ComboBox)sender;
+            var comboBox = (System.Windows.Controls.ComboBox)sender;
             comboBox.IsDropDownOpen = false;
         }
     }

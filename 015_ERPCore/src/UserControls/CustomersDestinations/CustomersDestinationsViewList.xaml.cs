@@ -4,7 +4,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 
 namespace ERP.Core.UserControls.CustomersDestinations
 {
-    public partial class CustomersDestinationsViewList : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class CustomersDestinationsViewList : UserControl, DynaUserControl
     {
         /// <summary>
         /// Sets no DataContext; the view list relies on the inherited or assigned context.

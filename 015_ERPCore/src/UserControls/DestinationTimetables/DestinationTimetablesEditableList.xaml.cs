@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces;
-using ERP.Core.UserControls.EntityTimetables;
 using ERP.Core.ViewModels;
 using System.Windows.Controls;
 

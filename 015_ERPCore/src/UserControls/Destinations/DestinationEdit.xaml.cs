@@ -1,4 +1,3 @@
-using ERP.Core.Constants;
 using ERP.Core.ViewModels;
 using Microsoft.Maps.MapControl.WPF;
 using System.Data.SqlClient;

@@ -11,7 +11,7 @@ namespace ERP.Core.UserControls.Orders
         {
             // Both the assignable and repacking details are requested, so this list loads the same
             // extra data as the general order rows list.
-            DataContext = new OrderRowsViewListViewModel(bringAssignableDetails: true,bringRepackingDetails:true);
+            DataContext = new OrderRowsViewListViewModel();
             InitializeComponent();
         }
     }

@@ -1,9 +1,4 @@
-using ERP.Core.Extentions;
-using ERP.Core.Services.Interfaces;
-using ERP.Core.Settings;
-using ERP.Core.Tools;
 using ERP.Core.ViewModels.OrdersCheck;
-using ERP.Core.Winforms;
 using ERP.Database;
 using System;
 using System.Data;

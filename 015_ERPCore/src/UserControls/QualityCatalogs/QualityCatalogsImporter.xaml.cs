@@ -1,9 +1,6 @@
-using ERP.Core.Extensions;
 using ERP.Core.UserControls.Styles.Components.Grids;
 using ERP.Core.ViewModels.QualityCatalogs;
 using ERP.Database;
-using ERP.Domain.Managers;
-using ERP.Domain.Managers.Constants;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.QualityCatalogs

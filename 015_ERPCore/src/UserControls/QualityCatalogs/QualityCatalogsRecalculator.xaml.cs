@@ -1,6 +1,5 @@
 using ERP.Core.ViewModels.QualityCatalogs;
 using ERP.Database;
-using ERP.Domain.Managers;
 using System;
 using System.Windows;
 using System.Windows.Controls;

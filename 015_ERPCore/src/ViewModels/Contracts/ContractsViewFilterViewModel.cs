@@ -53,8 +53,8 @@ namespace ERP.Core.ViewModels.Contracts
                         new FilterableViewField<ContractItem>(Contract => Contract.CustomerCode.Contains(MixedFilterString), ERP.Core.Properties.Resources.Entities_Customer_Properties_CustomerCode_Label,true),
                         new FilterableViewField<ContractItem>(Contract => Contract.CustomerName1.Contains(MixedFilterString), ERP.Core.Properties.Resources.Entities_Customer_Properties_Name1_Label,true),
 
-                        new FilterableViewField<ContractItem>(Contract =>Contract.ReferenceId == salesReference, ERP.Core.Properties.Resources.Entities_ContractView_Properties_ShowSalesContracts_Label, false, false, filterGroupId: "Reference"),
-                        new FilterableViewField<ContractItem>(Contract => Contract.ReferenceId != salesReference, ERP.Core.Properties.Resources.Entities_ContractView_Properties_ShowProdContracts_Label, false, false, filterGroupId: "Reference"),
+                        new FilterableViewField<ContractItem>(Contract =>Contract.ReferenceId == salesReference, ERP.Core.Properties.Resources.Entities_ContractView_Properties_ShowSalesContracts_Label, false, false, group: "Reference"),
+                        new FilterableViewField<ContractItem>(Contract => Contract.ReferenceId != salesReference, ERP.Core.Properties.Resources.Entities_ContractView_Properties_ShowProdContracts_Label, false, false, group: "Reference"),
 
                         new FilterableViewField<ContractItem>(Contract => (ProductId == null) || (ProductId != null && Contract.ContractRowItems.Any(x => x.ProductId == ProductId )) , ERP.Core.Properties.Resources.Entities_Product_Properties_Product_Label, false, true),
                         

@@ -7,7 +7,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Domain;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Enums.Sorter;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -98,7 +97,7 @@ namespace ERP.Core.ViewModels.CustomersStatisticalGroups
             var window = new AddWindow(new CustomersStatisticalGroupAdd(editableListViewModel: null, new CustomersStatisticalGroupModel(new Database.CustomersStatisticalGroup() 
             {
                 FatherCustomerStatisticalGroupId = param?.CustomersStatisticalGroupItem.Id,
-            })), isDialog: false);
+            })), false);
 
             // After the window closes, only the affected branch is reloaded: the parent's
             // children, or the whole root list for a root add.
@@ -142,7 +141,7 @@ namespace ERP.Core.ViewModels.CustomersStatisticalGroups
 
         public void Edit(CustomerStatisticaGroupItemWrapper item)
         {
-            var window = new EditWindow(new CustomersStatisticalGroupEdit(editableListViewModel: null, item.CustomersStatisticalGroupItem.Id), isDialog: false);
+            var window = new EditWindow(new CustomersStatisticalGroupEdit(editableListViewModel: null, item.CustomersStatisticalGroupItem.Id), false);
 
             // After the edit window closes the item is re-read; a null entity means the group was
             // deleted, so it is removed from its parent or from the roots.

@@ -9,6 +9,7 @@ using ERP.Core.Models;
 using ERP.Core.Models.Export;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.UserControls.DynaEstimates.CostsEditParams;
 using ERP.Core.UserControls.DynaEstimates.QuotesManagement;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.DynaEstimates.Builder;
@@ -39,6 +40,8 @@ namespace ERP.Core.ViewModels.DynaEstimates
         private DelegateCommand _exportCommand;
 
         private DelegateCommand _manageQuotesCommand;
+
+        private DelegateCommand _editCostParamsCommand;
 
         private bool _disposedValue;
 
@@ -148,6 +151,21 @@ namespace ERP.Core.ViewModels.DynaEstimates
         public DelegateCommand ExportCommand => _exportCommand ??= new DelegateCommand(async param => await Export(), param => CanExport());
 
         public DelegateCommand ManageQuotesCommand => _manageQuotesCommand ??= new DelegateCommand(ManageQuotes, param => CanManageQuotes());
+
+        /// <summary>
+        /// Opens the parameters editor of a structure row's cost; once they are saved, the details
+        /// of every lot are built again with them.
+        /// </summary>
+        public DelegateCommand EditCostParamsCommand => _editCostParamsCommand ??= new DelegateCommand(
+            param => EditCostParams((DynaEstimateStructureDetailModel)param),
+            param => (param as DynaEstimateStructureDetailModel)?.CostClass?.CanEditParams == true);
+
+        private void EditCostParams(DynaEstimateStructureDetailModel estimateStructureDetailModel)
+        {
+            var window = new EditParamsWindow(estimateStructureDetailModel.CostClass.GetEditParamsUserControl(changedModels => EstimatesBuilder.CreateEstimatesDetails()));
+            WindowsManager.OpenWindowDialog(window, Window, estimateStructureDetailModel.Entity.Description);
+        }
+
 
         private EstimateCollectionItemViewModel AddLot(EstimateModel estimateModel)
         {

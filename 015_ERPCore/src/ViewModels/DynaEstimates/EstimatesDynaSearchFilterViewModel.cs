@@ -3,7 +3,6 @@ using ERP.Database.DynaSearchs;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using App = ERP.Core.Helpers.Application;
 
 namespace ERP.Core.ViewModels.DynaEstimates
 {

@@ -12,8 +12,8 @@ using ERP.Core.Models;
 using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Database.Views;
+using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Components.Colors;
 using ERP.Domain.Components.Notification;
 using ERP.Domain.Utilities.MathExtensions;
 

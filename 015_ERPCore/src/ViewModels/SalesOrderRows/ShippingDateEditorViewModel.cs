@@ -11,9 +11,6 @@ using ERP.Domain.Utilities.MathExtensions;
 using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.Services.Interfaces;
-using ERP.Domain.Services.Interfaces;
-using ERP.Core.Services.Implementations;
 
 namespace ERP.Core.ViewModels.SalesOrderRows
 {

@@ -27,7 +27,7 @@ namespace ERP.Core.ViewModels.SheetsOrderRows
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 // Copied into a local so the query can use it as a plain parameter value.
-                int finishedGood = ComboBoxItems.ProductGroupProductTypes.FinishedGood;
+                int finishedGood = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood;
                 // When ShouldUseSalesRollSize is set, the format match uses the sales roll size
                 // instead of the sheet width. A missing roll size becomes 0, so only formats
                 // stored with width 0 can match.

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 
@@ -13,6 +14,80 @@ namespace ERP.Core.ViewModels.SheetsOrderRows
 {
     public partial class SheetsPriceSelectionViewModel : BaseViewModel
     {
+        private CancellationTokenSource _cancellationTokenSource;
+        private CancellationToken _currentCancellationToken;
+        private bool _filterOrdersByCustomer = true;
+        private bool _filterQuotesByCustomer = true;
+        private bool _showExpiredQuoteRows;
+        private bool _showExpiredSheetsCatalogRows;
+        private bool _showFutureSheetsCatalogRows;
+
+        /// <summary>
+        /// The prices to choose from for a sheet of the customer, date, qualities, size,
+        /// certification and declaration given: past orders, quotes and the sheets catalogues.
+        /// </summary>
+        public SheetsPriceSelectionViewModel(int customerId, DateTime date, int productionQualityId, int requestQualityId, int? salesRollSize,
+            int sheetWidth, int sheetLength, int comparisonSheetLength, int? certificationId, int? declarationId) : base(true)
+        {
+            CustomerId = customerId;
+            Date = date;
+            ProductionQualityId = productionQualityId;
+            RequestQualityId = requestQualityId;
+            SalesRollSize = salesRollSize;
+            SheetWidth = sheetWidth;
+            SheetLength = sheetLength;
+            ComparisonSheetLength = comparisonSheetLength;
+            CertificationId = certificationId;
+            DeclarationId = declarationId;
+            BuildLists();
+        }
+
+        public int CustomerId { get; }
+        public DateTime Date { get; }
+        public int ProductionQualityId { get; }
+        public int RequestQualityId { get; }
+        public int? SalesRollSize { get; }
+        public int SheetWidth { get; }
+        public int SheetLength { get; }
+        public int ComparisonSheetLength { get; }
+        public int? CertificationId { get; }
+        public int? DeclarationId { get; }
+
+        public bool FilterOrdersByCustomer { get => _filterOrdersByCustomer; set { _filterOrdersByCustomer = value; BuildLists(); } }
+        public bool FilterQuotesByCustomer { get => _filterQuotesByCustomer; set { _filterQuotesByCustomer = value; BuildLists(); } }
+        public bool ShowExpiredQuoteRows { get => _showExpiredQuoteRows; set { _showExpiredQuoteRows = value; BuildLists(); } }
+        public bool ShowExpiredSheetsCatalogRows { get => _showExpiredSheetsCatalogRows; set { _showExpiredSheetsCatalogRows = value; BuildLists(); } }
+        public bool ShowFutureSheetsCatalogRows { get => _showFutureSheetsCatalogRows; set { _showFutureSheetsCatalogRows = value; BuildLists(); } }
+
+        public List<OrderRowItem> OrdersList { get; private set; }
+        public List<QuoteRowItem> QuotesList { get; private set; }
+        public List<SheetsCatalogRowItem> CatalogsList { get; private set; }
+
+        /// <summary>
+        /// Reads the three lists again; a read still running is cancelled first.
+        /// </summary>
+        private async void BuildLists()
+        {
+            _cancellationTokenSource?.Cancel();
+            _cancellationTokenSource = new CancellationTokenSource();
+            _currentCancellationToken = _cancellationTokenSource.Token;
+            try
+            {
+                OrdersList = await GetOrderedRollItems();
+                QuotesList = await GetQuotesAllAsync();
+                CatalogsList = await GetDataAsync();
+            }
+            catch (OperationCanceledException)
+            {
+                return;
+            }
+
+            NotifyPropertyChanged(nameof(OrdersList));
+            NotifyPropertyChanged(nameof(QuotesList));
+            NotifyPropertyChanged(nameof(CatalogsList));
+        }
+
+
         /// <summary>
         /// Returns earlier non-deleted sales order rows of sheet orders whose sheet BOM detail
         /// matches every current selection, newest document date first. The customer filter applies

@@ -183,6 +183,13 @@ namespace ERP.Domain.Estimates.Classes
         public decimal CostPerUnit { get; set; }
         public int? PurchaseSupplierId { get; set; }
         public List<EstimateMachineMaterialDetailParam> Details { get; set; } = new List<EstimateMachineMaterialDetailParam>();
+
+        /// <summary>
+        /// The estimate's parameters the material belongs to, and whether it is being filled in
+        /// (a copy in progress).
+        /// </summary>
+        public EstimateParams EstimateParams { get; set; }
+        public bool IsInitializing { get; set; }
     }
 
     /// <summary>
@@ -194,6 +201,7 @@ namespace ERP.Domain.Estimates.Classes
         public int Sequence { get; set; }
         public decimal Quantity { get; set; }
         public decimal Amount { get; set; }
+        public EstimateMachineMaterialParam EstimateMachineMaterialParam { get; set; }
     }
 
     /// <summary>

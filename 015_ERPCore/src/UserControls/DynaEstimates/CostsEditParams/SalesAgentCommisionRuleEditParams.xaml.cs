@@ -1,4 +1,3 @@
-using ERP.Core.Handlers;
 using ERP.Core.Models;
 using ERP.Core.Windows;
 using ERP.Core.ViewModels.DynaEstimates.Costs;

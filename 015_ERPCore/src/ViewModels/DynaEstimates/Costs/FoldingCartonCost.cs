@@ -1,9 +1,12 @@
 using ERP.Core.Models;
+using ERP.Core.UserControls.DynaEstimates.CostsEditParams;
 using ERP.Core.ViewModels.DynaEstimates.Builder;
 using ERP.Core.ViewModels.DynaEstimates.Costs.Base;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Controls;
 
 namespace ERP.Core.ViewModels.DynaEstimates.Costs
 {
@@ -57,6 +60,11 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs
             var sheets = BomComponentModel.IterateBomComponentsAndGetQuantities(DbContext, Bom, quantity, true);
             var kg = sheets * Bom.BomDetail.M2Sheet * grammage.Value / 1000M;
             return kg * Params.CostPerKg.Value;
+        }
+
+        public override UserControl GetEditParamsUserControl(Action<List<EstimateModel>> saveCallback)
+        {
+            return new FoldingCartonCostEditParams(this, saveCallback);
         }
     }
 }

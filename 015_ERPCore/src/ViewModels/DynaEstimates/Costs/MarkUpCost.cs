@@ -1,9 +1,12 @@
 using ERP.Core.Models;
+using ERP.Core.UserControls.DynaEstimates.CostsEditParams;
 using ERP.Core.ViewModels.DynaEstimates.Builder;
 using ERP.Core.ViewModels.DynaEstimates.Costs.Base;
 using ERP.Domain.Helpers.CatalogHelpers;
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Controls;
 
 namespace ERP.Core.ViewModels.DynaEstimates.Costs
 {
@@ -56,6 +59,11 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs
             }
 
             return currentTotalCost * (percentage.GetValueOrDefault() / 100);
+        }
+
+        public override UserControl GetEditParamsUserControl(Action<List<EstimateModel>> saveCallback)
+        {
+            return new MarkUpCostEditParams(this, saveCallback);
         }
     }
 }

@@ -152,7 +152,7 @@ namespace ERP.Core.ViewModels.Widgets.Templates
                 {
                     // One query per day; only rows whose order date, with the time dropped, equals
                     // that day are loaded.
-                    var salesOrdersRows = dbContext.SalesOrderRows.Include($"{nameof(SalesOrderRow.Order)}").Include($"{nameof(SalesOrderRow.Order)}.{nameof(Database.SalesOrder.Customer)}")
+                    var salesOrdersRows = dbContext.SalesOrderRows.Include($"{nameof(SalesOrderRow.Order)}").Include($"{nameof(SalesOrderRow.Order)}.{nameof(Database.Order.Customer)}")
                         .Where(x => EntityFunctions.TruncateTime(x.Order.Date) == day.Date
                         && !x.IsDeleted &&
                         !x.Order.Customer.ShouldIgnoreOnStatistics).ToList().Select(x => new Core.Models.SalesOrderRowModel(x)).ToList();

@@ -139,7 +139,7 @@ namespace ERP.Core.ViewModels.Widgets.Templates
 
                 var localSeries = new Dictionary<Customer, double>();
                 var salesOrderRowModels = dbContext.SalesOrderRows.
-                    Include(nameof(SalesOrderRow.Order)).Include($"{nameof(SalesOrderRow.Order)}.{nameof(Database.SalesOrder.Customer)}")
+                    Include(nameof(SalesOrderRow.Order)).Include($"{nameof(SalesOrderRow.Order)}.{nameof(Database.Order.Customer)}")
                     .Where(x => EntityFunctions.TruncateTime(x.Order.Date) >= dayLimit &&
                     !x.Order.Customer.ShouldIgnoreOnStatistics &&
                     x.IsDeleted == false).ToList().Select(x => new Core.Models.SalesOrderRowModel(x)).ToList();

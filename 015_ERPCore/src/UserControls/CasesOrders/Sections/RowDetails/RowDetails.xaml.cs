@@ -1,5 +1,3 @@
-using ERP.Core.ViewModels.CasesOrders.Sections.RowDetails;
-using ERP.Database.Constants;
 using ERP.Core.Components;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,0 +1,16 @@
+namespace ERP.Domain.Enums
+{
+    /// <summary>
+    /// The kinds of measure unit the catalogue screens offer, as stored in MeasureUnit.Type (the
+    /// codes of MeasureUnitTypeEnum: unit 0, metre 2, square metre 4, kilogram 7); a board's
+    /// caliper, which that list lacks, takes the next code.
+    /// </summary>
+    public enum MeasureUnitType
+    {
+        Unit = 0,
+        Linear = 2,
+        Surface = 4,
+        Weight = 7,
+        Caliper = 14
+    }
+}
