@@ -94,5 +94,6 @@ namespace ERP.Database
         public virtual Customer Customer { get; set; }
         public virtual ObservableCollection<SheetsCatalogRow> SheetsCatalogRows { get; set; }
         public virtual MeasureUnit PriceMeasureUnit { get; set; }
+        public virtual MeasureUnit QuantityMeasureUnit { get; set; }
     }
 }

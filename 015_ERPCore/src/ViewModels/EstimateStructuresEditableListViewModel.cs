@@ -96,7 +96,7 @@ namespace ERP.Core.ViewModels
                 page = Page.FirstPage;
             }
 
-            BuildListAsync(ModelBuilder, page, customPredicates: customPredicates);
+            BuildListAsync(ModelBuilder, page, whereExpressions: customPredicates);
         }
 
         public override void ChangePage(Page page)

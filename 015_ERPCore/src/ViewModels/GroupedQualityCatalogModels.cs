@@ -1,3 +1,4 @@
+using ERP.Core.Helpers;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.Helpers;

@@ -868,7 +868,7 @@ namespace ERP.Core.ViewModels
 
         private void OpenBomShippedRecap(int id)
         {
-            var window = new Child(new UserControls.BomShippedRecap.BomShippedRecap(id));
+            var window = new Child(new UserControls.BomShippedRecap.BomShippedRecap(id, false));
 
             WindowsManager.OpenWindow(window, "Views.MainWindow.Menu.Items.Shippeds.Text");
         }

@@ -458,8 +458,7 @@ namespace ERP.Core.ViewModels.OrdersCheck
             deposit.Id,
             null,
             null,
-            OrderCheckItem.Id,
-            exactOrderMatch: true
+            OrderCheckItem.Id
           );
           action(deposit, stock);
         }
@@ -478,8 +477,7 @@ namespace ERP.Core.ViewModels.OrdersCheck
           null,
           null,
           null,
-          OrderCheckItem.Id,
-          exactOrderMatch: true
+          OrderCheckItem.Id
         );
 
         return stock;

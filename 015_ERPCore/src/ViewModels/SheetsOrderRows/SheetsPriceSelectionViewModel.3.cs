@@ -120,8 +120,8 @@ namespace ERP.Core.ViewModels.SheetsOrderRows
                                                                           x.QualityCode,
                                                                           x.QualityDescription,
                                                                           x.Quantity,
-                                                                          x.SheetWidth,
-                                                                          x.SheetLength,
+                                                                          (int)x.SheetWidth,
+                                                                          (int)x.SheetLength,
                                                                           x.Price, 
                                                                           x.DecimalsNumber, 
                                                                           x.PriceDecimalsNumber)).ToList();
