@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// A rebate of the rebates list: its customer, kind, validity and recurrence.
+    /// A rebate in the list: its customer, kind, validity and recurrence.
     /// </summary>
     public class RebateItem : BaseViewItem
     {

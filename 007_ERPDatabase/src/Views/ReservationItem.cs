@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace ERP.Database.Views
 {
     /// <summary>
-    /// A stock reservation of the reservations list: its document and its rows.
+    /// A reservation in the list: its document and its rows.
     /// </summary>
     public class ReservationItem : BaseViewItem
     {
