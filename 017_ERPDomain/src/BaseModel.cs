@@ -322,9 +322,13 @@ namespace ERP.Domain
                     return false;
                 int id = Entity.Id;
                 using (DbContext dbContext = BaseEntity.IsAuthentication<EntityClass>()
-                    ? DatabaseContextManager.GetAuthentication()
+                    ? new ERP.Database.Authentication.AuthenticationDatabaseContainer()
                     : new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
-                    return !dbContext.Set<EntityClass>().AsNoTracking().Any(x => x.Id == id && !x.IsDeleted);
+                {
+                    // Read, then tested: some authentication entities map the flag as isDeleted.
+                    var stored = dbContext.Set<EntityClass>().AsNoTracking().FirstOrDefault(x => x.Id == id);
+                    return stored == null || stored.IsDeleted;
+                }
             }
         }
 

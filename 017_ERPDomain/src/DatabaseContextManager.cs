@@ -118,7 +118,10 @@ namespace ERP.Domain
         {
             lock (_sync)
             {
-                return _authenticationContext ??= new AuthenticationDatabaseContainer();
+                // Some screens dispose the context they are given: a new one is opened then.
+                if (_authenticationContext == null || _authenticationContext.IsDisposed)
+                    _authenticationContext = new AuthenticationDatabaseContainer();
+                return _authenticationContext;
             }
         }
 

@@ -1,8 +1,10 @@
+using ERP.Core.Models;
 using ERP.Core.ViewModels.Windows;
 using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Domain;
 using ERP.Domain.Components;
+using ERP.Domain.Components.Queries;
 using static ERP.Core.Tests.Databases;
 
 namespace ERP.Core.Tests;
@@ -79,10 +81,34 @@ public class SignInTests
     }
 
     [Fact]
-    public void TheUsersListReadsTheAuthenticationDatabase()
+    public void TheUsersListsReadTheAuthenticationDatabaseWithoutRemovedUsers()
     {
         var user = NewUser("Corrugated-42");
+        var removed = NewUser("Corrugated-42", isDeleted: true);
+        var query = new QueryBuilder<User>(BaseModel<User, IGenericTable<ITableField>>.DbSet);
+        // The condition the search lists add on the deleted flag every entity has.
+        query.WhereExpressions.Add(x => !x.IsDeleted);
 
-        Assert.Contains(BaseModel<User, IGenericTable<ITableField>>.DbSet.Where(x => !x.isDeleted), x => x.Id == user.Id);
+        var ids = query.Query.Select(x => x.Id).ToList();
+
+        Assert.Contains(user.Id, ids);
+        Assert.DoesNotContain(removed.Id, ids);
+    }
+
+    [Fact]
+    public void AUserScreenSeesTheUserRemovedMeanwhileAndTheSignedInContextStaysOpen()
+    {
+        var user = NewUser("Corrugated-42");
+        var model = new UserModel(user);
+        Assert.False(model.HasBeenDeleted);
+
+        using (var authentication = new AuthenticationDatabaseContainer())
+        {
+            authentication.Users.Find(user.Id).isDeleted = true;
+            authentication.SaveChanges();
+        }
+
+        Assert.True(model.HasBeenDeleted);
+        Assert.NotNull(DatabaseContextManager.GetAuthentication().Users.Find(user.Id));
     }
 }

@@ -20,6 +20,17 @@ namespace ERP.Database.Authentication
         {
         }
 
+        /// <summary>
+        /// Whether the context has been disposed.
+        /// </summary>
+        public bool IsDisposed { get; private set; }
+
+        protected override void Dispose(bool disposing)
+        {
+            IsDisposed = true;
+            base.Dispose(disposing);
+        }
+
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
             // The model is read from the metadata in the connection string; building one from the

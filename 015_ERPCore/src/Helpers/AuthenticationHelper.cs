@@ -33,7 +33,7 @@ namespace ERP.Core.Helpers
                     var user = CurrentUser;
                     if (user == null)
                         return new List<(string, bool)>();
-                    using (var dbContext = DatabaseContextManager.Get())
+                    using (var dbContext = new ERP.Database.ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
                         var rules = dbContext.UserSecureFields
                             .Where(x => !x.IsDeleted && (x.UserId == user.Id || x.RoleId == user.RoleId))
@@ -61,7 +61,7 @@ namespace ERP.Core.Helpers
                 var databaseId = DatabaseContextManager.GetCurrentDbEntity()?.Id;
                 if (user?.EmployeeId == null || databaseId == null)
                     return new List<int>();
-                using (var authentication = DatabaseContextManager.GetAuthentication())
+                using (var authentication = new AuthenticationDatabaseContainer())
                 {
                     _userProductGroups = authentication.Employees
                         .Where(x => x.Id == user.EmployeeId)

@@ -85,7 +85,7 @@ namespace ERP.Domain.Components.Queries
             foreach (string include in DefaultIncludes.Concat(includes ?? Enumerable.Empty<string>()).Distinct())
                 query = query.Include(include);
             foreach (var where in DefaultWhereExpressions.Concat(whereExpressions ?? Enumerable.Empty<Expression<Func<Entity, bool>>>()))
-                query = query.Where(where);
+                query = query.Where((Expression<Func<Entity, bool>>)new DeletedFlagMapper().Visit(where));
 
             bool first = true;
             foreach (var order in DefaultOrderAscExpressions.Concat(orderAscExpressions ?? Enumerable.Empty<Expression<Func<Entity, object>>>()))
@@ -99,6 +99,19 @@ namespace ERP.Domain.Components.Queries
                 first = false;
             }
             return query;
+        }
+
+        /// <summary>
+        /// The authentication database's users, roles and employees map their deleted flag as
+        /// isDeleted: a condition on the base entity's IsDeleted reads that one.
+        /// </summary>
+        private class DeletedFlagMapper : ExpressionVisitor
+        {
+            protected override Expression VisitMember(MemberExpression node)
+            {
+                var mapped = node.Member.Name == "IsDeleted" ? node.Expression?.Type.GetProperty("isDeleted") : null;
+                return mapped != null ? Expression.Property(Visit(node.Expression), mapped) : base.VisitMember(node);
+            }
         }
 
         private class MemberFinder : ExpressionVisitor
