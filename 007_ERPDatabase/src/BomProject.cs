@@ -14,28 +14,28 @@ namespace ERP.Database
         private int? _boxInternalWidth;
         private int? _boxLength;
         private int? _boxWidth;
-        private string _bundlesPerLayer;
+        private int? _bundlesPerLayer;
         private string _code;
-        private int? _customerId;
+        private int _customerId;
         private string _description1;
         private int? _destinationCityId;
         private bool _isPalletStrapped;
         private bool _isPalletWrapped;
         private bool _isSampleNeeded;
-        private string _layersPerPallet;
-        private decimal _palletOverallHeight;
-        private decimal _palletOverallLength;
-        private decimal _palletOverallWidth;
+        private int? _layersPerPallet;
+        private int? _palletOverallHeight;
+        private int? _palletOverallLength;
+        private int? _palletOverallWidth;
         private string _palletSchema;
         private int? _palletTypeId;
         private int? _productCategoryId;
-        private string _quantityPerBundle;
-        private string _quantityPerPallet;
+        private int? _quantityPerBundle;
+        private int? _quantityPerPallet;
         private string _quoteLotsString;
         private DateTime _requestDate;
         private int? _strappingTypeId;
         private int _typeId;
-        private string _verticalBundlesPerPallet;
+        private int? _verticalBundlesPerPallet;
         private int? _wrappingTypeId;
 
         public BomProject()
@@ -79,7 +79,7 @@ namespace ERP.Database
             set { SetProperty(ref _boxWidth, value, nameof(BoxWidth)); }
         }
 
-        public string BundlesPerLayer
+        public int? BundlesPerLayer
         {
             get { return _bundlesPerLayer; }
             set { SetProperty(ref _bundlesPerLayer, value, nameof(BundlesPerLayer)); }
@@ -91,7 +91,7 @@ namespace ERP.Database
             set { SetProperty(ref _code, value, nameof(Code)); }
         }
 
-        public int? CustomerId
+        public int CustomerId
         {
             get { return _customerId; }
             set { SetProperty(ref _customerId, value, nameof(CustomerId)); }
@@ -127,25 +127,25 @@ namespace ERP.Database
             set { SetProperty(ref _isSampleNeeded, value, nameof(IsSampleNeeded)); }
         }
 
-        public string LayersPerPallet
+        public int? LayersPerPallet
         {
             get { return _layersPerPallet; }
             set { SetProperty(ref _layersPerPallet, value, nameof(LayersPerPallet)); }
         }
 
-        public decimal PalletOverallHeight
+        public int? PalletOverallHeight
         {
             get { return _palletOverallHeight; }
             set { SetProperty(ref _palletOverallHeight, value, nameof(PalletOverallHeight)); }
         }
 
-        public decimal PalletOverallLength
+        public int? PalletOverallLength
         {
             get { return _palletOverallLength; }
             set { SetProperty(ref _palletOverallLength, value, nameof(PalletOverallLength)); }
         }
 
-        public decimal PalletOverallWidth
+        public int? PalletOverallWidth
         {
             get { return _palletOverallWidth; }
             set { SetProperty(ref _palletOverallWidth, value, nameof(PalletOverallWidth)); }
@@ -169,13 +169,13 @@ namespace ERP.Database
             set { SetProperty(ref _productCategoryId, value, nameof(ProductCategoryId)); }
         }
 
-        public string QuantityPerBundle
+        public int? QuantityPerBundle
         {
             get { return _quantityPerBundle; }
             set { SetProperty(ref _quantityPerBundle, value, nameof(QuantityPerBundle)); }
         }
 
-        public string QuantityPerPallet
+        public int? QuantityPerPallet
         {
             get { return _quantityPerPallet; }
             set { SetProperty(ref _quantityPerPallet, value, nameof(QuantityPerPallet)); }
@@ -205,7 +205,7 @@ namespace ERP.Database
             set { SetProperty(ref _typeId, value, nameof(TypeId)); }
         }
 
-        public string VerticalBundlesPerPallet
+        public int? VerticalBundlesPerPallet
         {
             get { return _verticalBundlesPerPallet; }
             set { SetProperty(ref _verticalBundlesPerPallet, value, nameof(VerticalBundlesPerPallet)); }

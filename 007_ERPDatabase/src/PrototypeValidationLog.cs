@@ -11,7 +11,7 @@ namespace ERP.Database
         private int? _noteId;
         private int _prototypeId;
         private int _status;
-        private int? _userId;
+        private int _userId;
 
         public DateTime Date
         {
@@ -37,7 +37,7 @@ namespace ERP.Database
             set { SetProperty(ref _status, value, nameof(Status)); }
         }
 
-        public int? UserId
+        public int UserId
         {
             get { return _userId; }
             set { SetProperty(ref _userId, value, nameof(UserId)); }

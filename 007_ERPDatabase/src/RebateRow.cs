@@ -10,7 +10,7 @@ namespace ERP.Database
         private int _rebateId;
         private decimal? _amount;
         private decimal? _m2Quantity;
-        private decimal? _percentage;
+        private decimal _percentage;
         private decimal? _quantity;
 
         public int RebateId
@@ -31,7 +31,7 @@ namespace ERP.Database
             set { SetProperty(ref _m2Quantity, value, nameof(M2Quantity)); }
         }
 
-        public decimal? Percentage
+        public decimal Percentage
         {
             get { return _percentage; }
             set { SetProperty(ref _percentage, value, nameof(Percentage)); }

@@ -10,7 +10,7 @@ namespace ERP.Database
     {
         private int _costId;
         private int _currencyId;
-        private int? _customerId;
+        private int _customerId;
         private string _description;
         private DateTime _effectiveDate;
         private DateTime _expirationDate;
@@ -37,7 +37,7 @@ namespace ERP.Database
             set { SetProperty(ref _currencyId, value, nameof(CurrencyId)); }
         }
 
-        public int? CustomerId
+        public int CustomerId
         {
             get { return _customerId; }
             set { SetProperty(ref _customerId, value, nameof(CustomerId)); }

@@ -9,7 +9,7 @@ namespace ERP.Database
     public class SheetsCatalogRow : BaseEntity
     {
         private decimal _discount;
-        private DateTime? _effectiveDate;
+        private DateTime _effectiveDate;
         private DateTime _expirationDate;
         private int? _fatherSheetsCatalogRowId;
         private decimal _netPrice;
@@ -17,7 +17,7 @@ namespace ERP.Database
         private decimal _paperCost;
         private decimal _price;
         private int _qualityId;
-        private int _quantity;
+        private decimal _quantity;
         private decimal _rebateCost;
         private int _sheetsCatalogId;
         private decimal _transformationCost;
@@ -34,7 +34,7 @@ namespace ERP.Database
             set { SetProperty(ref _discount, value, nameof(Discount)); }
         }
 
-        public DateTime? EffectiveDate
+        public DateTime EffectiveDate
         {
             get { return _effectiveDate; }
             set { SetProperty(ref _effectiveDate, value, nameof(EffectiveDate)); }
@@ -82,7 +82,7 @@ namespace ERP.Database
             set { SetProperty(ref _qualityId, value, nameof(QualityId)); }
         }
 
-        public int Quantity
+        public decimal Quantity
         {
             get { return _quantity; }
             set { SetProperty(ref _quantity, value, nameof(Quantity)); }

@@ -21,7 +21,7 @@ namespace ERP.Database.Views
         public int BomNumericCode { get; set; }
         public string BomStatusCode { get; set; }
         public string BomStatusDescription { get; set; }
-        public int? BomStatusId { get; set; }
+        public int BomStatusId { get; set; }
         public decimal? BottleBottomDiameter { get; set; }
         public decimal? BottleHeight { get; set; }
         public decimal? BottleNeckDiameter { get; set; }

@@ -8,10 +8,15 @@ namespace ERP.Database.Views
     public class MultiBomItem : BaseViewItem
     {
         public override int Id { get; set; }
-        public int? BomStatusId { get; set; }
+        public int BomStatusId { get; set; }
         public int? BusinessUnitId { get; set; }
         public string Code { get; set; }
+        public string CustomerName { get; set; }
+        public string CustomerReference { get; set; }
         public int? CustomerId { get; set; }
         public int? ProductId { get; set; }
+        public string ProductDescription1 { get; set; }
+        public string ProductDescription2 { get; set; }
+        public string ProductDescription3 { get; set; }
     }
 }

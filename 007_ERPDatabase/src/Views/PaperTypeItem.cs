@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database.Views
 {
@@ -8,7 +9,12 @@ namespace ERP.Database.Views
     public class PaperTypeItem : BaseViewItem
     {
         public override int Id { get; set; }
+        public string Code { get; set; }
+        public string ExternalCode { get; set; }
+        public string Description { get; set; }
+        public int Grammage { get; set; }
+        public int ActualGrammage { get; set; }
         public int? ColorId { get; set; }
-        public string PaperTypeProductRangeItems { get; set; }
+        public virtual ObservableCollection<PaperTypeProductRangeItem> PaperTypeProductRangeItems { get; set; }
     }
 }

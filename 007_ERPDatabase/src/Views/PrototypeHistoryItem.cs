@@ -9,7 +9,7 @@ namespace ERP.Database.Views
     {
         public override int Id { get; set; }
         public int? BomId { get; set; }
-        public string Level { get; set; }
+        public int Level { get; set; }
         public int LevelIndex { get; set; }
         public int? MainFatherPrototypeId { get; set; }
     }

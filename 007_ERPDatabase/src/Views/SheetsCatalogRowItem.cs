@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database.Views
 {
@@ -8,7 +9,7 @@ namespace ERP.Database.Views
     public class SheetsCatalogRowItem : BaseViewItem
     {
         public override int Id { get; set; }
-        public string AmountVa { get; set; }
+        public decimal AmountVa { get; set; }
         public decimal Discount { get; set; }
         public int? FluteDefinitionId { get; set; }
         public decimal FutureDiscount { get; set; }
@@ -19,7 +20,10 @@ namespace ERP.Database.Views
         public decimal OldNetPrice { get; set; }
         public decimal OldPrice { get; set; }
         public decimal Price { get; set; }
+        public decimal Quantity { get; set; }
         public int? QualityId { get; set; }
+        public string QualityCode { get; set; }
         public decimal RebateCost { get; set; }
+        public virtual ObservableCollection<SheetsCatalogRowFormatItem> SheetsCatalogRowFormatItems { get; set; }
     }
 }

@@ -5,6 +5,7 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
+using ERP.Core.ViewModels;
 
 namespace ERP.Core.Models
 {
@@ -24,6 +25,52 @@ namespace ERP.Core.Models
         public int DrProductionOrderRowId { get; set; }
 
         public int DrSalesOrderRowId { get; set; }
+
+        private ProductsSearchListViewModel _productsSearchListViewModel;
+        private bool _detailsAreVisible;
+
+        /// <summary>
+        /// The search the material's product is picked from, created on its current product on first read.
+        /// </summary>
+        public ProductsSearchListViewModel ProductsSearchListViewModel
+        {
+            get => _productsSearchListViewModel ?? (_productsSearchListViewModel = new ProductsSearchListViewModel(Entity.ProductId));
+            set => _productsSearchListViewModel = value;
+        }
+
+        /// <summary>
+        /// The machine of the step the material belongs to.
+        /// </summary>
+        public Machine BomRoutingMachine { get; set; }
+
+        public bool DetailsAreVisible
+        {
+            get => _detailsAreVisible;
+            set
+            {
+                _detailsAreVisible = value;
+                NotifyPropertyChanged(nameof(DetailsAreVisible));
+            }
+        }
+
+        /// <summary>
+        /// The quantity shown in g/m²: the stored quantity times 1000 (0.0025 shows as 2.5).
+        /// </summary>
+        public decimal Quantity_gm2
+        {
+            get => Entity.Quantity * 1000;
+            set
+            {
+                Entity.Quantity = value / 1000;
+                NotifyPropertyChanged(nameof(Quantity_gm2));
+            }
+        }
+
+        public string MainUnit => Entity.Product?.MainMeasureUnit?.Code ?? string.Empty;
+
+        public string StereoInkGramsAsString => Entity.Product?.StereoInkGrams?.ToString() ?? string.Empty;
+
+        public string StereoPrintAreaAsString => Entity.Product?.StereoPrintArea?.ToString() ?? string.Empty;
 
         public static bool IsProcessingMaterial(BomRoutingMaterial bomRoutingMaterial)
         {
@@ -72,11 +119,11 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// The ink laid on (g/m²), kept as the material's quantity.
+        /// The ink laid on in g/m²: the stored quantity (kg/m², as the machine's ink quantity) times 1000.
         /// </summary>
         public decimal GetGrammageQuantity()
         {
-            return Entity.Quantity;
+            return Entity.Quantity * 1000;
         }
 
         /// <summary>

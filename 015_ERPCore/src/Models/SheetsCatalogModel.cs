@@ -12,6 +12,7 @@ using System.Collections.ObjectModel;
 using System.Data.Entity;
 using System.Linq;
 using System.Net.Mail;
+using Attachment = System.Net.Mail.Attachment;
 
 namespace ERP.Core.Models
 {
@@ -58,7 +59,7 @@ namespace ERP.Core.Models
                         Entity.CurrencyId = dbContext.Customers
                             .Where(x => x.Id == Entity.CustomerId)
                             .Select(x => x.CurrencyId)
-                            .First();
+                            .First().GetValueOrDefault();
 
                         // Deleted catalogs are ignored here. The next catalog starts the day after
                         // the latest expiration date for this customer, or today when the customer
@@ -479,9 +480,9 @@ namespace ERP.Core.Models
                                   new Email(subject,
                                             body,
                                             attachments),
-                                  modelType: "SheetsCatalog",
-                                  originType: "SheetsCatalog",
-                                  originId: item.Id);
+                                  pdfTemplateName: "SheetsCatalog",
+                                  fromEntityName: "SheetsCatalog",
+                                  fromTableRecordId: item.Id);
         }
 
         public static List<string> GetEmailRecipients(ErpDatabaseContainer dbContext, int customerId)

@@ -125,9 +125,9 @@ namespace ERP.Core.Models
                             .Select(x => x.Id)
                             .FirstOrDefault();
                         // Returns 0 when the customer is not found.
-                        int currencyId = dbContext.Customers.Where(x => x.Id == this.Entity.SheetsCatalogRow.SheetsCatalog.CustomerId).Select(x => x.CurrencyId).FirstOrDefault();
+                        int currencyId = dbContext.Customers.Where(x => x.Id == this.Entity.SheetsCatalogRow.SheetsCatalog.CustomerId).Select(x => x.CurrencyId).FirstOrDefault().GetValueOrDefault();
 
-                        _parsedPriceDecimalsNumber = CurrencyModel.GetCurrencyDecimals(currencyId, parsedPriceDecimalsNumber: priceDecimalsNumber, dbContext: dbContext);
+                        _parsedPriceDecimalsNumber = CurrencyModel.GetCurrencyDecimals(currencyId, productGroupId: priceDecimalsNumber, sourceDbContext: dbContext);
                     }
                 }
 

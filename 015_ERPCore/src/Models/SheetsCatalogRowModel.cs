@@ -150,11 +150,11 @@ namespace ERP.Core.Models
                         int productGroupId = databaseContext.ProductGroups.Where(x => x.IsDeleted == false && x.Material.ProductTypeId == finishedGood).Select(x => x.Id).FirstOrDefault();
                         // This picks the customer's CurrencyId, not a customer id, and it is
                         // passed as currencyId.
-                        int customerId = databaseContext.Customers.Where(x => x.Id == Entity.SheetsCatalog.CustomerId).Select(x => x.CurrencyId).FirstOrDefault();
+                        int customerId = databaseContext.Customers.Where(x => x.Id == Entity.SheetsCatalog.CustomerId).Select(x => x.CurrencyId).FirstOrDefault().GetValueOrDefault();
 
                         // The result is cached after the first read. Changing the catalog or
                         // customer later does not refresh it.
-                        _parsedPriceDecimalsNumber = CurrencyModel.GetCurrencyDecimals(currencyId: customerId, productGroupId: productGroupId, dbContext: databaseContext);
+                        _parsedPriceDecimalsNumber = CurrencyModel.GetCurrencyDecimals(currencyId: customerId, productGroupId: productGroupId, sourceDbContext: databaseContext);
                     }
                 }
 

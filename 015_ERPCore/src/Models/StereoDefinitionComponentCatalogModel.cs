@@ -8,7 +8,6 @@ using ERP.Domain;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
-using App = ERP.Domain.App;
 
 namespace ERP.Core.Models
 {

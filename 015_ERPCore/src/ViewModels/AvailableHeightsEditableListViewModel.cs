@@ -40,7 +40,7 @@ namespace ERP.Core.ViewModels
             // The default sort is by CombinationHeight.
             sortableFields.Add(new SortableField<AvailableHeight>(entity => entity.CombinationHeight, 1, 0));
 
-            Paginator = new Paginator<AvailableHeight>(queryBuilder, defaultSortableFields: new Sorter<AvailableHeight>(sortableFields));
+            Paginator = new Paginator<AvailableHeight>(queryBuilder, sorter: new Sorter<AvailableHeight>(sortableFields));
 
             // Unlike the application functionalities list, this list is first loaded
             // asynchronously.

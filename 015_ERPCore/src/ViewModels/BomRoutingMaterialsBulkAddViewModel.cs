@@ -76,7 +76,7 @@ namespace ERP.Core.ViewModels
             {
                 Material = new Material
                 {
-                    ProductTypeId = ComboBoxItems.ProductGroupProductTypes.Color
+                    ProductTypeId = Domain.ComboBoxItems.ProductGroupProductTypes.Color
                 }
             }
         };
@@ -90,7 +90,7 @@ namespace ERP.Core.ViewModels
             {
                 Material = new Material
                 {
-                    ProductTypeId = ComboBoxItems.ProductGroupProductTypes.Paint
+                    ProductTypeId = Domain.ComboBoxItems.ProductGroupProductTypes.Paint
                 }
             }
         };
@@ -104,7 +104,7 @@ namespace ERP.Core.ViewModels
             {
                 Material = new Material
                 {
-                    ProductTypeId = ComboBoxItems.ProductGroupProductTypes.Cliche
+                    ProductTypeId = Domain.ComboBoxItems.ProductGroupProductTypes.Cliche
                 }
             }
         };
@@ -202,8 +202,8 @@ namespace ERP.Core.ViewModels
                         var stereo = clicheProduct.StereoDefinitions.FirstOrDefault();
                         if (stereo is object)
                         {
-                            var colorType = ComboBoxItems.ProductGroupProductTypes.Color;
-                            var paintType = ComboBoxItems.ProductGroupProductTypes.Paint;
+                            var colorType = Domain.ComboBoxItems.ProductGroupProductTypes.Color;
+                            var paintType = Domain.ComboBoxItems.ProductGroupProductTypes.Paint;
                             // Inks are ordered by Sequence and matched to ink and paint rows by
                             // the same Sequence number, so a row's Sequence decides which stereo
                             // ink it receives.
@@ -381,7 +381,7 @@ namespace ERP.Core.ViewModels
                 ProductGroup productGroup = App.DatabaseContext.ProductGroups.Where(x => x.Id == productGroupId).FirstOrDefault();
                 if (productGroup is object && productGroup.Material is object)
                 {
-                    result = productGroup.Material.ProductTypeId == ComboBoxItems.ProductGroupProductTypes.Cliche;
+                    result = productGroup.Material.ProductTypeId == Domain.ComboBoxItems.ProductGroupProductTypes.Cliche;
                 }
             }
             return result;

@@ -1,4 +1,3 @@
-using ERP.Core.Extensions;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
@@ -40,7 +39,7 @@ namespace ERP.Core.ViewModels
 
             // Page size and the number of page links shown come from configuration, so every paged
             // list shares them.
-            Paginator = new Paginator<BomRoutingMaterial>(queryBuilder, ConfigurationManager.EntriesPerPage, ConfigurationManager.ShowingPages, sorter);
+            Paginator = new Paginator<BomRoutingMaterial>(queryBuilder, 15, 7, sorter);
         }
         #endregion
         #region IEditableListViewModel Interface

@@ -1,4 +1,3 @@
-using ERP.Core.Interfaces.DataServices;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Domain.Components;

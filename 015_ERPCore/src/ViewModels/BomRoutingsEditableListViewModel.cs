@@ -66,7 +66,7 @@ namespace ERP.Core.ViewModels
                     // Any change on the filter model or on its entity re-runs the filter through
                     // OnFilterCallback.
                     BaseFilterModel.PropertyChanged += OnPropertyChanged;
-                    _filterModel = BaseFilterModel.FilterModel;
+                    _filterModel = BaseFilterModel;
                     _filterModel.Entity.PropertyChanged += OnPropertyChanged;
                     _filterModel.OnFilterCallback = () => Filter();
                 }

@@ -4,7 +4,6 @@ namespace ERP.Core.ViewModels
 	using System.Windows.Forms;
 	using ERP.Core.Interfaces.ViewModels.Lists;
 	using ERP.Core.Models;
-	using ERP.Core.UserControls.Messages;
 	using ERP.Database;
 
 	/// <summary>

@@ -26,7 +26,7 @@ namespace ERP.Core.ViewModels
     {
         public FluteDefinitionsEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
         {
-            var queryBuilder = new QueryBuilder<FluteDefinition>(DbContext.FluteDefinitions, includedNavigationPropertyPaths: new List<string>
+            var queryBuilder = new QueryBuilder<FluteDefinition>(DbContext.FluteDefinitions, includes: new List<string>
             {
                 nameof(FluteDefinition.SheetsOrderFinishedGoodProductGroup)
             });

@@ -20,7 +20,7 @@ namespace ERP.Core.ViewModels
 
         public FluteRecipeRowsEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
         {
-            var queryBuilder = new QueryBuilder<FluteRecipeRow>(this.DbSet);
+            var queryBuilder = new QueryBuilder<FluteRecipeRow>(DbSet);
             // A condition that always holds keeps the default filter list non-empty without
             // restricting any rows.
             queryBuilder.DefaultWhereExpressions.Add(entity => true); // Questa lista di espressioni è utile quando voglio fare delle where di default. Se le si mette a null darà errore. Se non si vogliono where di default va messo semplicemente a default(Expression)
@@ -31,7 +31,7 @@ namespace ERP.Core.ViewModels
                  7,
                  new Sorter<FluteRecipeRow>(new List<SortableField<FluteRecipeRow>>()
                  {
-                    new SortableField<FluteRecipeRow>(entity => entity.Id, 1, (int)ListSortDirection.None),
+                    new SortableField<FluteRecipeRow>(entity => entity.Id, 1, (int)SortDirection.None),
                  })
             );
         }

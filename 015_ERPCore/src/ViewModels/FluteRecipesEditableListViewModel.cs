@@ -40,7 +40,7 @@ namespace ERP.Core.ViewModels
                  7,
                  new Sorter<FluteRecipe>(new List<SortableField<FluteRecipe>>()
                  {
-                    new SortableField<FluteRecipe>(entity => entity.Id, 1, (int)ListSortDirection.None),
+                    new SortableField<FluteRecipe>(entity => entity.Id, 1, (int)SortDirection.None),
                  })
             );
             // The first page is loaded as soon as the list is created.
@@ -71,7 +71,7 @@ namespace ERP.Core.ViewModels
                     new FluteRecipeEdit
                     (
                         this,
-                        entityId: model.Entity.Id
+                        model.Entity.Id
                     )
                 ), "FluteRecipes.FluteRecipeEdit.Title.Label");
         }

@@ -60,7 +60,7 @@ public class FoldingCartonQualityCatalogQualityRowAddViewModel : BaseAddViewMode
                 using (MeasureUnitModel measureUnitModel = new MeasureUnitModel())
                 {
                     // Only confection and hygienic units are offered, keyed by id.
-                    _measureUnitComboItems = measureUnitModel.GetEntities(x => !x.IsDeleted && (x.Type == MeasureUnit.Types.Confection || x.Type == MeasureUnit.Types.Higiaenic))
+                    _measureUnitComboItems = measureUnitModel.GetEntities(x => !x.IsDeleted && (x.Type == Domain.Enums.MeasureUnitType.Confection || x.Type == Domain.Enums.MeasureUnitType.Higiaenic))
                         .Select(x => new { x.Id, x.Description }).ToDictionary(x => x.Id, x => x.Description);
                 }
             }

@@ -70,7 +70,7 @@ namespace ERP.Core.ViewModels
 
                                 if (cloneBom != null)
                                 {
-                                    bomModel.RequestQualityId = cloneBom.BomDetail.RequestQualityId;
+                                    bomModel.RequestQualityId = cloneBom.BomDetail.RequestQualityId ?? 0;
                                     bomModel.ProductionQualityId = cloneBom.BomDetail.ProductionQualityId;
                                     bomModel.SheetWidth = cloneBom.BomDetail.SheetWidth;
                                     bomModel.SheetLength = cloneBom.BomDetail.SheetLength;

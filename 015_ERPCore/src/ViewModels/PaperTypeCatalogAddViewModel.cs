@@ -1,14 +1,9 @@
-using ControlzEx.Standard;
-using IxvoDex.UserControlWizard;
-using ERP.Core.ApplicationService;
 using ERP.Core.Components;
-using ERP.Core.Components.Exceptions;
 using ERP.Core.Interfaces;
+using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.ViewModels.Dialogs;
-using ERP.Core.ViewModels.Helpers;
-using ERP.Core.ViewModels.Wizards;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Utilities.MathExtensions;
@@ -19,7 +14,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using TomsToolbox.Wpf;
 using DocumentFormat.OpenXml.Wordprocessing;
 using MindFusion.Diagramming;
 

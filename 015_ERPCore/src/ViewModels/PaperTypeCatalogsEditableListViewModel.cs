@@ -161,7 +161,7 @@ namespace ERP.Core.ViewModels
             // PaperType is loaded eagerly because both sorting and display read PaperType.Code.
             var foreignKeysToInclude = new List<string>() { nameof(PaperType) };
 
-            var queryBuilder = new QueryBuilder<PaperTypeCatalog>(DbContext.PaperTypeCatalogs, foreignKeysToInclude: foreignKeysToInclude);
+            var queryBuilder = new QueryBuilder<PaperTypeCatalog>(DbContext.PaperTypeCatalogs, includes: foreignKeysToInclude);
 
             // An always-true predicate keeps the default where list non-empty without restricting
             // any rows.

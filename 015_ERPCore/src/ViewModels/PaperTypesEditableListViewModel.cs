@@ -101,7 +101,7 @@ namespace ERP.Core.ViewModels
             base.UndockEditableList(param);
 
             var entitysEditableList = new PaperTypesEditableList();
-            ContentPresenterTemplate undockContent = ContentPresenterTemplate.BuildContentPresenterTemplate(entitysEditableList);
+            var undockContent = ContentPresenterTemplate.BuildContentPresenterTemplate(entitysEditableList);
             var window = new Child(undockContent) { WindowState = System.Windows.WindowState.Maximized, SizeToContent = System.Windows.SizeToContent.Manual };
             WindowsManager.OpenWindow(window, "Views.MainWindow.Menu.Items.PaperTypes.Text");
         }

@@ -1,13 +1,9 @@
-using ERP.Core.Constants.DbModels;
-using ERP.Core.Includes;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.ViewModels.Database.Maintenance;
 using ERP.Core.ViewModels.Users;
 using ERP.Database;
 using ERP.Database.Authentication;
-using ERP.Domain.Classes.JobMachine.Database;
 using MongoDB.Driver;
 using System.Data.Entity;
 

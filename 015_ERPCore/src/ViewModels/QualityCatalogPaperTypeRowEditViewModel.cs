@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Bases;
 using ERP.Database;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using ERP.Domain;
 using ERP.Domain.Components;
 using System.Collections.ObjectModel;
 using System.Linq;
-using EntityState = ERP.Database.EntityState;
 
 namespace ERP.Core.ViewModels
 {

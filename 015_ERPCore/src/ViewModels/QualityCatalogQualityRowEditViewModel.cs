@@ -1,5 +1,5 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Bases;
+using ERP.Domain.Enums;
 using ERP.Core.ViewModels.QualityCatalogRows.QualityCatalogQualityRows;
 using ERP.Core.ViewModels.QualitySuppliers;
 using ERP.Database;

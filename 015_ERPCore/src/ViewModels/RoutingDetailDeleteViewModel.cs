@@ -29,7 +29,7 @@ namespace ERP.Core.ViewModels
             SourceEditableListViewModel.ModelsList.Remove(Model);
             // Removing the last step may allow adding again, so the add command's enabled state is
             // checked again.
-            CloseDialog(Database.Enums.DefaultButton.No);
+            CloseDialog();
 
             (SourceEditableListViewModel as RoutingDetailsEditableListViewModel).AddCommand.RaiseCanExecuteChanged();
         }

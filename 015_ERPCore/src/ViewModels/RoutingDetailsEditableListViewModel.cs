@@ -1,6 +1,4 @@
-using ERP.Core.Interfaces.ViewModels.Forms;
 using ERP.Core.Models;
-using ERP.Core.Models.RoutingDetails;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.UserControls.RoutingDetails;
 using ERP.Domain.Components.Paginator;
@@ -14,17 +12,15 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using System.Windows;
 using System.Linq;
 using System.Windows.Controls;
-using ERP.Domain.Components.Forms;
 using System.ComponentModel.DataAnnotations;
-using ERP.Domain.Attributes.Identity;
-using ERP.Domain.Components.Validations;
-using ERP.Database.IxleToDatabase;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Core.ViewModels.Dialogs;
 using ERP.Domain.Components.Exporter;
+using ERP.Domain.Components;
+using Page = ERP.Domain.Components.Paginator.Page;
 
 namespace ERP.Core.ViewModels
 {
@@ -71,7 +67,7 @@ namespace ERP.Core.ViewModels
 
             List<SortableField<RoutingDetail>> sortableFields = new List<SortableField<RoutingDetail>>
             {
-                new SortableField<RoutingDetail>(entity => entity.Sequence, sortDirection: ListSortDirection.Ascending),
+                new SortableField<RoutingDetail>(entity => entity.Sequence, SortDirection.Ascending),
             };
             Sorter<RoutingDetail> sorter = new Sorter<RoutingDetail>(sortableFields);
             Paginator = new Paginator<RoutingDetail>(queryBuilder, sorter: sorter);

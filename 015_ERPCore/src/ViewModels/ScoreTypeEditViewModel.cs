@@ -127,7 +127,7 @@ namespace ERP.Core.ViewModels
                     _productsSearchListViewModel = new ProductsDynaSearchListViewModel(
                         Model.Entity.ProductId.GetValueOrDefault(),
                         Window,
-                        canFilterResultsInTime: true
+                        true
                     );
                     // Copied into a local so the filter expression captures a plain int.
                     int productTypeId = Domain.ComboBoxItems.ProductGroupProductTypes.Ribbon;

@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.Utilities.EnumUtilities;
 using System;
 using System.Collections.Generic;
 

@@ -12,9 +12,7 @@ using System.Data.Entity;
 using ERP.Domain.Enums;
 using System.Windows;
 using ERP.Domain.Components;
-using ERP.Domain.Utilities.Helpers;
 using ERP.Domain.Utilities;
-using ERP.Core.Resources;
 
 namespace ERP.Core.ViewModels
 {

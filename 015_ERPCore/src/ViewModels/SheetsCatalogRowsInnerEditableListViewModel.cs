@@ -215,7 +215,7 @@ namespace ERP.Core.ViewModels
         {
             int materialsFinishedProductTypeId = Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood;
             int productGroupId = DbContext.ProductGroups.Where(x => !x.IsDeleted && (x.Material.ProductTypeId == materialsFinishedProductTypeId)).Select(x => x.Id).FirstOrDefault();
-            int currencyId = DbContext.Customers.Where(x => x.Id == FatherModel.Entity.CustomerId).Select(x => x.CurrencyId).FirstOrDefault();
+            int currencyId = DbContext.Customers.Where(x => x.Id == FatherModel.Entity.CustomerId).Select(x => x.CurrencyId).FirstOrDefault().GetValueOrDefault();
             // DefaultIfEmpty(0) makes a customer with no rebate rows give 0 instead of Max
             // throwing on an empty sequence.
             decimal highestRebate = DbContext.RebateRows.Where(x => !x.IsDeleted && x.Rebate.CustomerId == FatherModel.Entity.CustomerId).Select(x => x.Percentage).DefaultIfEmpty(0).Max();
@@ -378,7 +378,7 @@ namespace ERP.Core.ViewModels
             // imported, including several quantities of the same quality.
             List<int> existingQualities = FatherCollection.Select(x => x.QualityId).ToList();
 
-            foreach (SheetsCatalogRow row in oldCatalog.SheetsCatalogRows.Where(x => !x.isDeleted))
+            foreach (SheetsCatalogRow row in oldCatalog.SheetsCatalogRows.Where(x => !x.IsDeleted))
             {
                 if (existingQualities.Contains(row.QualityId))
                 {
@@ -403,7 +403,7 @@ namespace ERP.Core.ViewModels
                     ExpirationDate = row.ExpirationDate
                 };
 
-                foreach (SheetsCatalogRowFormat format in row.SheetsCatalogRowFormats.Where(x => !x.isDeleted))
+                foreach (SheetsCatalogRowFormat format in row.SheetsCatalogRowFormats.Where(x => !x.IsDeleted))
                 {
                     SheetsCatalogRowFormat formatEntity = new SheetsCatalogRowFormat()
                     {

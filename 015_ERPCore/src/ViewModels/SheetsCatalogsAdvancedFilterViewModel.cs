@@ -10,7 +10,6 @@ using Microsoft.Win32;
 
 using ERP.Core.UserControls.Customers;
 using System.Data.Entity.Infrastructure;
-using Models = ERP.Database.Models;
 using ERP.Core.ViewModels.Customers;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.Properties;

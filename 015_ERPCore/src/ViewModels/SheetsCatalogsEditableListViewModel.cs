@@ -262,7 +262,7 @@ namespace ERP.Core.ViewModels
                 };
                 Sorter<SheetsCatalog> sorter = new Sorter<SheetsCatalog>(sortableFields);
                 // Each page shows 7 catalogs, and the paginator shows at most 15 page numbers.
-                Paginator = new Paginator<SheetsCatalog>(queryBuilder, maximumPaginatedNumbers: 15, elementsPerPage: 7, sorter: sorter);
+                Paginator = new Paginator<SheetsCatalog>(queryBuilder, 15, 7, sorter);
 
                 // The list is loaded asynchronously, so the page may still be empty when the
                 // constructor returns.
@@ -339,7 +339,7 @@ namespace ERP.Core.ViewModels
         public override void Delete(SheetsCatalogModel model)
         {
             // Build the dialog used for confirmation of deletion
-            ContentPresenterTemplate contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(new UserControls.Dialogs.ConfirmDeletionDialog()
+            var contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(new UserControls.Dialogs.ConfirmDeletionDialog()
             {
                 DataContext = new SheetsCatalogDeleteViewModel(this, model)
             });;

@@ -40,7 +40,7 @@ namespace ERP.Core.ViewModels
 
             ISorter<StereoDefinitionInk> sorter = new Sorter<StereoDefinitionInk>(sortableFields);
 
-            Paginator = new Paginator<StereoDefinitionInk>(queryBuilder, PageSize, DataPagerLength, sorter);
+            Paginator = new Paginator<StereoDefinitionInk>(queryBuilder, 15, 7, sorter);
         }
 
         public override StereoDefinitionInkModel ModelBuilder(StereoDefinitionInk entity)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
-using ERP.Core.DataVirtualization;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;

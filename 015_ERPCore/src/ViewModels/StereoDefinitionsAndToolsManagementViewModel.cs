@@ -2,7 +2,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Extentions;
 using ERP.Domain.Helpers;
 using MongoDB.Bson.Serialization.Attributes;
 using MongoDB.Driver;
@@ -15,7 +14,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.ViewModels
 {

@@ -38,7 +38,7 @@ namespace ERP.Core.ViewModels
 
             ISorter<StereoDefinition> sorter = new Sorter<StereoDefinition>(sortableFields);
 
-            Paginator = new Paginator<StereoDefinition>(queryBuilder, PageSize, DataPagerLength, sorter);
+            Paginator = new Paginator<StereoDefinition>(queryBuilder, 15, 7, sorter);
 
             // Loads the first page synchronously so the list is filled on construction.
             BuildList(ModelBuilder);

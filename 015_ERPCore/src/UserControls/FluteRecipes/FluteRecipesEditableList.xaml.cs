@@ -9,7 +9,7 @@ namespace ERP.Core.UserControls.FluteRecipes
         public FluteRecipesEditableList()
         {
             // The list owns its view model, created with addEditToConditions set to true.
-            this.DataContext = new FluteRecipesEditableListViewModel(addEditToConditions: true);
+            this.DataContext = new FluteRecipesEditableListViewModel(true);
             this.InitializeComponent();
         }
     }

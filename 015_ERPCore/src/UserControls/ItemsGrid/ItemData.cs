@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Controls;
 using ERP.Domain.Components;
-using ERP.Domain.Models.DTOModels.DashboardWidgets;
 namespace ERP.Core.UserControls.ItemsGrid
 {
     /// <summary>

@@ -8,7 +8,7 @@ namespace ERP.Core.UserControls.PaperTypeCatalogs
     /// <summary>
     /// Interaction logic for PaperTypeCatalogAdd.xaml
     /// </summary>
-    public partial class PaperTypeCatalogAdd : UserControl, Styles.Components.DynaUserControl
+    public partial class PaperTypeCatalogAdd : UserControl, DynaUserControl
     {
         public PaperTypeCatalogAdd()
         {

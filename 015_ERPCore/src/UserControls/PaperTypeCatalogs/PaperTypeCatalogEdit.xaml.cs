@@ -8,7 +8,7 @@ namespace ERP.Core.UserControls.PaperTypeCatalogs
     /// <summary>
     /// Interaction logic for PaperTypeCatalogEdit.xaml
     /// </summary>
-    public partial class PaperTypeCatalogEdit : UserControl, Styles.Components.DynaUserControl
+    public partial class PaperTypeCatalogEdit : UserControl, DynaUserControl
     {
         public PaperTypeCatalogEdit() 
         {

@@ -8,7 +8,7 @@ namespace ERP.Core.UserControls.PaperTypeCatalogs
     /// <summary>
     /// Interaction logic for PaperTypeCatalogMassiveAdd.xaml
     /// </summary>
-    public partial class PaperTypeCatalogMassiveAdd : UserControl, Styles.Components.DynaUserControl
+    public partial class PaperTypeCatalogMassiveAdd : UserControl, DynaUserControl
     {
         /// <summary>
         /// afterSaveCallback is optional and defaults to null; it goes to the view model along with

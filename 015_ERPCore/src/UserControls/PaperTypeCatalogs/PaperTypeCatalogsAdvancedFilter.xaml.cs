@@ -8,7 +8,7 @@ namespace ERP.Core.UserControls.PaperTypeCatalogs
     /// <summary>
     /// Interaction logic for PaperTypeCatalogsAdvancedFilter.xaml
     /// </summary>
-    public partial class PaperTypeCatalogsAdvancedFilter : UserControl,Styles.Components.DynaUserControl
+    public partial class PaperTypeCatalogsAdvancedFilter : UserControl, DynaUserControl
     {
         public PaperTypeCatalogsAdvancedFilter()
         {

@@ -8,7 +8,7 @@ namespace ERP.Core.UserControls.PaperTypeCatalogs
     /// <summary>
     /// Interaction logic for PaperTypeCatalogsEditableList.xaml
     /// </summary>
-    public partial class PaperTypeCatalogsEditableList : UserControl, Styles.Components.DynaUserControl
+    public partial class PaperTypeCatalogsEditableList : UserControl, DynaUserControl
     {
         public PaperTypeCatalogsEditableList()
         {

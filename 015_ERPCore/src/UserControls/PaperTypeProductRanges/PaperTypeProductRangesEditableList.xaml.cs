@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using BaseViewModel = ERP.Core.ViewModels.PaperTypeProductRangesEditableListViewModel;
 using BaseModel = ERP.Core.Models.PaperTypeProductRangeModel;
 
 namespace ERP.Core.UserControls.PaperTypeProductRanges

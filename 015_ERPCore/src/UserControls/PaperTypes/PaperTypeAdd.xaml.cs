@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using BaseViewModel = ERP.Core.ViewModels.PaperTypeAddViewModel;
 using BaseModel = ERP.Core.Models.PaperTypeModel;
-using ERP.Core.Managers;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 

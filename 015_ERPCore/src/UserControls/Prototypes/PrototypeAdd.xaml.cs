@@ -3,21 +3,11 @@ using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
 using ERP.Core.ViewModels;
-using ERP.Database.Models;
 using System.Windows;
-using ERP.Core.Utilities;
-using ERP.Core.ViewModels.Views.Commons;
 using MaterialDesignThemes.Wpf;
-using ERP.Core.Dialogs.Messages;
-using ERP.Core.UserControls.Styles.Components.Forms.Fields;
-using ERP.Core.ViewModels.Views;
 using MongoDB.Driver;
 using ERP.Core.Models;
-using ERP.Core.UserControls.SubViews;
-using ERP.Domain.Models;
 using ERP.Core.ViewModels.Prototypes;
-using ERP.Core.ViewModels.SubViews.Prototypes;
-using ERP.Core.Services.Forms;
 
 namespace ERP.Core.UserControls.Prototypes
 {

@@ -12,7 +12,7 @@ namespace ERP.Core.UserControls.Routings
         /// </summary>
         public RoutingsEditableList()
         {
-            DataContext = new RoutingsEditableListViewModel(isDynamicList: true);
+            DataContext = new RoutingsEditableListViewModel(true);
 
             InitializeComponent();
         }

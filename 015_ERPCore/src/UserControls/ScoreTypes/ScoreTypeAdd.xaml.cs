@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using ERP.Core.Models;
-using ERP.Core.Pages;
-using ERP.Core.Resources;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.ScoreTypes

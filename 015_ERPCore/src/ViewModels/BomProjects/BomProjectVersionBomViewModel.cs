@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 using ERP.Core.UserControls.Boms.BomDetails.BomScores;
 using System;
 using System.Windows.Controls;
-using ERP.Core.UserControls.DynaControlsManager;
 using ERP.Core.ViewModels.BomScoreTypes;
 using ERP.Core.UserControls.BomProjects.BomTypes;
 using ERP.Core.Interfaces;
@@ -20,12 +19,11 @@ using ERP.Core.ViewModels.AdditionalFields;
 using System.Threading;
 using System.Windows.Threading;
 using System.Windows;
-using ERP.Core.Models.PrototypeSamples;
 using ERP.Domain.Components;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using System.Transactions;
 using ERP.Core.ViewModels.PalletTypes;
-using ERP.Core.Utilities;
+using ERP.Core.ViewModels.Base;
 
 namespace ERP.Core.ViewModels.BomProjects
 {
@@ -822,10 +820,9 @@ namespace ERP.Core.ViewModels.BomProjects
 
             await Task.Run(() =>
             {
-                // A null FefcoBoxId or PalletTypeId is passed as 0. The quality ids are passed as
-                // they stand.
+                // A null FefcoBoxId, request quality or PalletTypeId is passed as 0.
                 FefcoBoxesSearchListViewModel = new FefcoBoxesSearchListViewModel(BomModel.Entity.BomDetail.FefcoBoxId.GetValueOrDefault());
-                RequestQualitiesSearchListViewModel = new QualitiesSearchListViewModel(BomModel.Entity.BomDetail.RequestQualityId, Window);
+                RequestQualitiesSearchListViewModel = new QualitiesSearchListViewModel(BomModel.Entity.BomDetail.RequestQualityId.GetValueOrDefault(), Window);
                 ProductionQualitiesSearchListViewModel = new QualitiesSearchListViewModel(BomModel.Entity.BomDetail.ProductionQualityId, Window);
                 PalletTypesDynaSearchListViewModel = new PalletTypesDynaSearchListViewModel(BomModel.PalletTypeId.GetValueOrDefault(), Window);
             });

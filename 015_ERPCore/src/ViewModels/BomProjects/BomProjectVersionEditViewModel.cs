@@ -11,6 +11,7 @@ using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Utilities;
+using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation.Results;
 using MahApps.Metro.Controls.Dialogs;
 using MaterialDesignThemes.Wpf;
@@ -185,7 +186,7 @@ namespace ERP.Core.ViewModels.BomProjects
 
             BomProjectModel.NotifyErrors();
 
-            var error = string.Join(Environment.NewLine, BomProjectModel.ValidatorErrors.Select(x => x.ErrorMessage));
+            var error = string.Join(Environment.NewLine, BomProjectModel.Errors.Select(x => x.ErrorMessage));
 
             // When validation fails without any message, a generic save error is shown instead, so
             // the user still sees feedback.
@@ -754,7 +755,7 @@ namespace ERP.Core.ViewModels.BomProjects
         #region Constructors
 
         public BomProjectVersionEditViewModel(ErpDatabaseContainer dbContext, BomProjectModel bomProject,
-             DynaWindow window) : base(enableValidationTick: true)
+             DynaWindow window) : base(true)
         {
             Window = window;
             DbContext = dbContext;

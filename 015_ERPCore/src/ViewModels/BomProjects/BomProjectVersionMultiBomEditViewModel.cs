@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Product;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
 using System;

@@ -704,7 +704,7 @@ namespace ERP.Core.ViewModels.BomsViews
         {
             if (bomItem == null)
                 return false;
-            return BomStatusModel.CanOpenEstimate(bomItem.BomStatusId.GetValueOrDefault());
+            return BomStatusModel.CanOpenEstimate(bomItem.BomStatusId);
         }
 
         /// <summary>

@@ -1,20 +1,16 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Light;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.ColorRecipes.Browsers;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
-using ERP.Domain.Components.Caches;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Extensions;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.HelpManager;
 using Notification.Wpf;
 using System;
 using System.Data.Entity;
@@ -23,9 +19,7 @@ using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Collections.Generic;
-using static ERP.Core.Models.ProductTransactionHelpers;
 using System.Windows.Controls;
-using ERP.Domain.EventArguments;
 
 namespace ERP.Core.ViewModels.ColorRecipes
 {
@@ -118,7 +112,7 @@ namespace ERP.Core.ViewModels.ColorRecipes
                     using (TransactionTypeModel transactionTypeModel = new TransactionTypeModel())
                     {
                         var trasformationTreatmentId = DynaTransactionTypeModel.TransformationTreatmentId;
-                        _transactionTypesComboItems = transactionTypeModel.GetEntities(x => !x.IsDeleted && x.TreatmentId == trasformationTreatmentId && x.AllowedSign == Sign.Outbound, null)
+                        _transactionTypesComboItems = transactionTypeModel.GetEntities(x => !x.IsDeleted && x.TreatmentId == trasformationTreatmentId && x.AllowedSign == TransactionTypeAllowedSign.Negative, null)
                         .Select(x => new { x.Id, Value = $"{x.Code} - {x.Description}" }).ToDictionary(x => x.Id, x => x.Value);
                     }
                 }

@@ -1,4 +1,4 @@
-using Dynapack.io.Interfaces;
+using ERP.Core.Interfaces;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using ERP.Domain.Components.Exporter;

@@ -22,10 +22,10 @@ namespace ERP.Core.ViewModels.Filters
             this.FilterableFields = new List<FilterableField<FluteRecipe>>()
             {
                 new FilterableField<FluteRecipe>(
-                    filterableExpression: fluteRecipe => fluteRecipe.FluteDefinition.Code.Contains(MixedFilterString),
-                    header: App.Resources.GetByKey("Entities.FluteDefinition.Properties.Flute.Label"),
-                    isOnMixedFilter: true,
-                    isOnAdvancedFilter: false)
+                    fluteRecipe => fluteRecipe.FluteDefinition.Code.Contains(MixedFilterString),
+                    App.Resources.GetByKey("Entities.FluteDefinition.Properties.Flute.Label"),
+                    true,
+                    false)
             };
         }
     }

@@ -225,7 +225,7 @@ namespace ERP.Core.ViewModels.MultiBoms
             // The model is disposed when the block ends, after the window has been opened, so the
             // hub only holds the entity and the components and assembly rows loaded through the
             // includes.
-            using (var model = new Models.MultiBomModel(bomItem.Id, DbContext, includes: new List<string> { "MultiBomComponents", "MultiBomAssemblies.MultiBomAssemblyRows" }))
+            using (var model = new Models.MultiBomModel(bomItem.Id, DbContext, defaultIncludes: new List<string> { "MultiBomComponents", "MultiBomAssemblies.MultiBomAssemblyRows" }))
             {
                WindowsManager.OpenWindow(new Templates.Windows.Child(new MultiEstimateHub(model.Entity))
                {

@@ -5,7 +5,6 @@ using ERP.Core.Properties;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Utilities.ExtensionMethods;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
@@ -128,7 +127,7 @@ namespace ERP.Core.ViewModels.PaperTypeCatalogs
             set
             {
                 this._paperTypeCatalogModels = value;
-                this.NotifyPropertyChanged(() => this.PaperTypeCatalogModels);
+                this.NotifyPropertyChanged(nameof(PaperTypeCatalogModels));
             }
         }
 
@@ -157,7 +156,7 @@ namespace ERP.Core.ViewModels.PaperTypeCatalogs
             set
             {
                 this._paperTypeId = value;
-                this.NotifyPropertyChanged(() => this.PaperTypeId);
+                this.NotifyPropertyChanged(nameof(PaperTypeId));
             }
         }
 
@@ -182,7 +181,7 @@ namespace ERP.Core.ViewModels.PaperTypeCatalogs
             set
             {
                 this._costRate = value;
-                this.NotifyPropertyChanged(() => this.CostRate);
+                this.NotifyPropertyChanged(nameof(CostRate));
             }
         }
 
@@ -216,7 +215,7 @@ namespace ERP.Core.ViewModels.PaperTypeCatalogs
                 }
 
                 this._effectiveDate = value;
-                this.NotifyPropertyChanged(() => this.EffectiveDate);
+                this.NotifyPropertyChanged(nameof(EffectiveDate));
             }
         }
 
@@ -248,7 +247,7 @@ namespace ERP.Core.ViewModels.PaperTypeCatalogs
                 }
 
                 this._expirationDate = value;
-                this.NotifyPropertyChanged(() => this.ExpirationDate);
+                this.NotifyPropertyChanged(nameof(ExpirationDate));
             }
         }
 

@@ -23,7 +23,7 @@ namespace ERP.Core.ViewModels.PaperTypesView
                         // Only non-deleted items whose owning combo box is described as
                         // PaperTypeColors are read; the ComboBox navigation is passed for eager
                         // loading because the filter reads its Description.
-                        var items = model.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == nameof(Database.ComboBoxName.PaperTypeColors), new List<string> { nameof(Database.ComboBoxItem.ComboBox) });
+                        var items = model.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "PaperTypeColors", new List<string> { nameof(Database.ComboBoxItem.ComboBox) });
 
                         // Keys are item ids, so duplicates cannot occur; labels are resolved in
                         // the current language.

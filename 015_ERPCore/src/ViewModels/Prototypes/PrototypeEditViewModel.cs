@@ -3,14 +3,12 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Boms;
-using ERP.Core.UserControls.SolmelioEstimates;
 using ERP.Core.UserControls.Estimates;
 using ERP.Core.UserControls.Prototypes;
 using ERP.Core.UserControls.Prototypes.BomTypes;
 using ERP.Core.UserControls.Quotes;
 using ERP.Core.ViewModels.AdditionalFields;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.BomDetails.Bom;
 using ERP.Core.ViewModels.BomScoreTypes;
 using ERP.Core.ViewModels.PalletTypes;
 using ERP.Database;
@@ -251,7 +249,7 @@ namespace ERP.Core.ViewModels.Prototypes
 
                     this._productCategoriesSearchListViewModel.Window = Window;
 
-                    int finishedGoodTypeId = ComboBoxItems.ProductGroupProductTypes.FinishedGood;
+                    int finishedGoodTypeId = Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood;
                     // The categories are limited to those belonging to finished-good product
                     // groups. When none exist, no filter is added and every category is listed.
                     var FinishedGoodProductCategoriesIds = DbContext.ProductGroupsProductCategories.Where(x => x.ProductGroup.Material.ProductTypeId == finishedGoodTypeId && !x.IsDeleted).Select(x => x.ProductCategoryId).ToList();

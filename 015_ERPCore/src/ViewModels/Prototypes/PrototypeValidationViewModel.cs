@@ -111,7 +111,7 @@ namespace ERP.Core.ViewModels.Prototypes
             // the user can try again.
             if (this.PrototypeValidationLog.Note == null || this.PrototypeValidationLog.Note.Length == 0)
             {
-                NotificationAlertManager.Send(message: App.Resources.GetByKey("Default.Messages.NoteIsRequired.Snackbar"));
+                NotificationAlertManager.Send(string.Empty, App.Resources.GetByKey("Default.Messages.NoteIsRequired.Snackbar"));
                 IsSaving = false;
                 return;
             }
@@ -168,10 +168,10 @@ namespace ERP.Core.ViewModels.Prototypes
             // be added before the log is saved.
             using (AttachmentsViewModel<PrototypeValidationLog, PrototypeValidationLogModel> attachmentsViewModel =
                 new AttachmentsViewModel<PrototypeValidationLog, PrototypeValidationLogModel>(
-                    dbContext: DbContext.AttachmentTypes,
-                    dbEntities: DbContext.Attachments,
-                    model: new PrototypeValidationLogModel(PrototypeValidationLog),
-                    isReadOnly: false))
+                    DbContext.AttachmentTypes,
+                    DbContext.Attachments,
+                    new PrototypeValidationLogModel(PrototypeValidationLog),
+                    false))
             {
                 AttachmentsWindow attachmentsWindow = new AttachmentsWindow(attachmentsViewModel);
                 WindowsManager.OpenWindowDialog(attachmentsWindow, Window, App.Resources.GetByKey("Default.Tooltips.Attachments.Text"));

@@ -1,5 +1,3 @@
-using Application.Attributes;
-using ERP.Abstractions.Lookups;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;

@@ -82,13 +82,13 @@ namespace ERP.Core.ViewModels.SheetProducts
                             Resources.Entities_Product_Properties_Description3_Label),
                         new FilterableViewField<SheetProductItem>(
                             sheetProduct => sheetProduct.AdministrativeStock > 0,
-                            Resources.Entities_Deliveries_Properties_ShowOnlyInStock_Label, isDefault: true),
+                            Resources.Entities_Deliveries_Properties_ShowOnlyInStock_Label, isAdvanced: true),
                         new FilterableViewField<SheetProductItem>(
                             sheetProduct => sheetProduct.QualityId == QualityId && QualityId != null || QualityId == null,
-                            Resources.Entities_Product_Properties_Quality_Label, isDefault: true),
+                            Resources.Entities_Product_Properties_Quality_Label, isAdvanced: true),
                         new FilterableViewField<SheetProductItem>(
                             GetDimensionsExpression(),
-                            Resources.AdvancedFilter_Default_FinderByDimensions_Label, isDefault: true)
+                            Resources.AdvancedFilter_Default_FinderByDimensions_Label, isAdvanced: true)
                     };
 
                     // One filter per product group; they share the child group name "ProductGroup"
@@ -98,7 +98,7 @@ namespace ERP.Core.ViewModels.SheetProducts
                             new FilterableViewField<SheetProductItem>(sheetProduct =>
                                     sheetProduct.ProductGroupId == productGroup.Key,
                                 $"{Resources.Entities_Delivery_Properties_AvailabilityType_Label} {productGroup.Value}",
-                                childGroupName: "ProductGroup"));
+                                group: "ProductGroup"));
                 }
 
                 return _filterableFields;
@@ -197,7 +197,7 @@ namespace ERP.Core.ViewModels.SheetProducts
                 {
                     // Only groups that are not deleted and whose material type is corrugated sheet
                     // are offered.
-                    var corrugatedSheetTypeId = ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
+                    var corrugatedSheetTypeId = Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
                     // The model is disposed at once and only the resulting Id and Description
                     // dictionary is kept, loaded once per instance.
                     using (var productGroupModel = new ProductGroupModel())

@@ -329,7 +329,7 @@ namespace ERP.Core.ViewModels.SheetsCatalogs
         /// With this constructor the source id list is empty, so loading only the source lists on
         /// window load finds nothing.
         /// </summary>
-        public SheetsCatalogsRecalculatorViewModel(ObservableCollection<SheetsCatalogModel> sheetsCatalogModel, ErpDatabaseContainer dbContext) : base(silentValidation: true)
+        public SheetsCatalogsRecalculatorViewModel(ObservableCollection<SheetsCatalogModel> sheetsCatalogModel, ErpDatabaseContainer dbContext) : base(true)
         {
             _sourceListIds = new List<int>();
             SheetsCatalogs = sheetsCatalogModel;
@@ -337,7 +337,7 @@ namespace ERP.Core.ViewModels.SheetsCatalogs
         }
 
 
-        public SheetsCatalogsRecalculatorViewModel(List<int> sourceListIds, ErpDatabaseContainer dbContext) : base(silentValidation: true)
+        public SheetsCatalogsRecalculatorViewModel(List<int> sourceListIds, ErpDatabaseContainer dbContext) : base(true)
         {
             _sourceListIds = sourceListIds;
             DbContext = dbContext; 

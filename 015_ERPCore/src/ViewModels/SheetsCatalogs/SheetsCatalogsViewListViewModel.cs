@@ -300,7 +300,7 @@ namespace ERP.Core.ViewModels.SheetsCatalogs
         public override void Export()
         {
             // Makes one export line per catalog row. A catalog with no rows produces no lines.
-            var items = ItemsCollection.SelectMany(x => x.SheetsCatalogRowItems.Select(y => new SheetsCatalogExportItem(x, y))).ToList();
+            var items = ItemsCollection.SelectMany(x => x.SheetsCatalogRowItems.Select(y => new SheetsCatalogExportItem(x, y, null))).ToList();
 
             // Iterates over a snapshot, because items grows inside the loop.
             foreach (var sheetsCatalogRowExportItem in items.ToList())

@@ -1,5 +1,3 @@
-using ERP.Core.Components.Exceptions;
-using ERP.Core.Interfaces.Model;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -29,7 +27,7 @@ namespace ERP.Core.ViewModels.WrappingTypes
             // Code sorts in reverse alphabetical order; the other fields use the default order.
             List<SortableField<WrappingType>> sortableFields = new List<SortableField<WrappingType>>
             {
-                new SortableField<WrappingType>(entity => entity.Code, SortOrder.ReverseAlphabetical),
+                new SortableField<WrappingType>(entity => entity.Code, SortDirection.Descending),
                 new SortableField<WrappingType>(entity => entity.ExternalCode),
                 new SortableField<WrappingType>(entity => entity.Description)
             };
@@ -37,7 +35,7 @@ namespace ERP.Core.ViewModels.WrappingTypes
             Sorter<WrappingType> sorter = new Sorter<WrappingType>(sortableFields);
 
             // Fifteen rows per page, with a window of seven page links.
-            Paginator = new Paginator<WrappingType>(queryBuilder, paginationSize: 15, paginationWindow: 7, sorter);
+            Paginator = new Paginator<WrappingType>(queryBuilder, 15, 7, sorter);
 
             // The list is loaded from the constructor and is not awaited, so rows may arrive after
             // construction returns.

@@ -20,7 +20,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs
         {
             var rebatePercentage = DbContext.RebateRows
                 .Where(x => !x.IsDeleted && x.Rebate.CustomerId == customerId)
-                .Select(x => x.Percentage)
+                .Select(x => (decimal?)x.Percentage)
                 .Max();
             return currentTotalCost * rebatePercentage.GetValueOrDefault() / 100;
         }

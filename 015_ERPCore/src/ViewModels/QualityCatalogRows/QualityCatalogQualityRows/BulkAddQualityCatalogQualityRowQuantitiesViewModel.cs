@@ -172,7 +172,7 @@ namespace ERP.Core.ViewModels.QualityCatalogRows.QualityCatalogQualityRows
                         // Only non-deleted units of the default or quality catalog type are
                         // offered. The list is loaded once and cached for the lifetime of this
                         // view model.
-                        _measureUnitComboItems = measureUnitModel.GetEntities(x => !x.IsDeleted && (x.Type == Database.Utilities.MeasureUnitType.Default || x.Type == Database.Utilities.MeasureUnitType.QualityCatalog)).Select(x => new { x.Id, x.Description }).ToDictionary(x => x.Id, x => x.Description);
+                        _measureUnitComboItems = measureUnitModel.GetEntities(x => !x.IsDeleted && (x.Type == Domain.Enums.MeasureUnitType.Default || x.Type == Domain.Enums.MeasureUnitType.QualityCatalog)).Select(x => new { x.Id, x.Description }).ToDictionary(x => x.Id, x => x.Description);
 
                     }
                 }

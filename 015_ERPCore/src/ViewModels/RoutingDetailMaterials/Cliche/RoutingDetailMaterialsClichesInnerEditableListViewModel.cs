@@ -13,6 +13,7 @@ using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.RoutingDetailMaterials.Color;
+using ERP.Core.ViewModels.RoutingDetails;
 using ERP.Core.ViewModels.RoutingDetailMaterials.Paint;
 using ERP.Core.ViewModels.RoutingDetailMaterials.Material;
 using ERP.Core.ViewModels.Routings;

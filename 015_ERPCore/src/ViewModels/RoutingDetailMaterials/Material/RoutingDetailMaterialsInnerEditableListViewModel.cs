@@ -2,8 +2,6 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels.RoutingDetails;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.Managers.Connection.ConnectionStrings;
-using ERP.Domain.Utilities.Generic;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -116,6 +114,13 @@ namespace ERP.Core.ViewModels.RoutingDetailMaterials.Material
             // Uses the backing field, so RoutingDetailMaterialCollectionItemViewModels must have
             // been read once before Add or this field is null.
             _routingDetailMaterialCollectionItemViewModels.Add(itemViewModel);
+        }
+
+        /// <summary>
+        /// The rows are edited in place, as in the step's other material lists.
+        /// </summary>
+        public override void Edit(RoutingDetailMaterialModel model)
+        {
         }
 
         public override void Delete(RoutingDetailMaterialModel model)

@@ -1,4 +1,3 @@
-using ERP.Abstractions.Lookups;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
@@ -173,7 +172,7 @@ namespace ERP.Core.ViewModels.RoutingDetailMaterials.Paint
                 {
                     using (var model = new ComboBoxItemModel())
                     {
-                        _calculationBasisTypeComboItems = model.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == nameof(ComboBoxes.CalculationBasisTypes), new List<string> { nameof(ComboBox) }).Select(x => new { Key = x.Id, Value = App.Resources.GetByKey(x.NameResourceKey) }).ToDictionary(x => x.Key, x => x.Value);
+                        _calculationBasisTypeComboItems = model.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "CalculationBasisTypes", new List<string> { nameof(ComboBox) }).Select(x => new { Key = x.Id, Value = App.Resources.GetByKey(x.NameResourceKey) }).ToDictionary(x => x.Key, x => x.Value);
                     }
                 }
                 return _calculationBasisTypeComboItems;

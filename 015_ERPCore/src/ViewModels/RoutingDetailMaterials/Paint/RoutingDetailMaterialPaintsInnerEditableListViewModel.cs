@@ -54,8 +54,8 @@ namespace ERP.Core.ViewModels.RoutingDetailMaterials.Paint
             }
         }
         public RoutingDetailMaterialPaintsInnerEditableListViewModel(RoutingDetailCollectionItemViewModel routingDetailCollectionItemViewModel, ObservableCollection<RoutingDetailMaterial> fatherCollection, ErpDatabaseContainer dbContext) : base(fatherCollection, dbContext, x => !x.IsDeleted
-        && x.MaterialTypeId == AppSettings.GetValue<int>($"{nameof(Advanced)}.{nameof(ComboBoxItemsIds)}.{nameof(ComboBoxItemsIds.BomRoutingMaterialMaterialTypes)}:{nameof(ComboBoxItemsIds.BomRoutingMaterialMaterialTypes.Paint)}")
-        && x.TypeId == AppSettings.GetValue<int>($"{nameof(Advanced)}.{nameof(ComboBoxItemsIds)}.{nameof(ComboBoxItemsIds.BomRoutingMaterialTypes)}:{nameof(ComboBoxItemsIds.BomRoutingMaterialTypes.Processing)}"))
+        && x.MaterialTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:Paint")
+        && x.TypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialTypes:Processing"))
         {
             RoutingDetailCollectionItemViewModel = routingDetailCollectionItemViewModel;
         }
@@ -104,7 +104,7 @@ namespace ERP.Core.ViewModels.RoutingDetailMaterials.Paint
             {
                 return new RoutingDetailMaterialModel(FatherCollection.Where(Predicate).First(x => x.Sequence == sequence));
             }
-            var entity = new RoutingDetailMaterial() { Sequence = sequence, MaterialTypeId = AppSettings.GetValue<int>($"{nameof(Advanced)}.{nameof(ComboBoxItemsIds)}.{nameof(ComboBoxItemsIds.BomRoutingMaterialMaterialTypes)}:{nameof(ComboBoxItemsIds.BomRoutingMaterialMaterialTypes.Paint)}"), TypeId = AppSettings.GetValue<int>($"{nameof(Advanced)}.{nameof(ComboBoxItemsIds)}.{nameof(ComboBoxItemsIds.BomRoutingMaterialTypes)}:{nameof(ComboBoxItemsIds.BomRoutingMaterialTypes.Processing)}") };
+            var entity = new RoutingDetailMaterial() { Sequence = sequence, MaterialTypeId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:Paint"), TypeId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialTypes:Processing") };
             FatherCollection.Add(entity);
             return new RoutingDetailMaterialModel(entity);
         }
