@@ -1,10 +1,11 @@
 using System;
 using System.Collections.ObjectModel;
+using System.ComponentModel.DataAnnotations.Schema;
 
 namespace ERP.Database
 {
     /// <summary>
-    /// Database-first entity with the columns and navigations its callers use.
+    /// A kind of attachment: its base folder, the entity it belongs to, and read, write and print rights.
     /// </summary>
     public class AttachmentType : BaseEntity
     {
@@ -23,38 +24,44 @@ namespace ERP.Database
         public string AbsoluteBasePath
         {
             get { return _absoluteBasePath; }
-            set { SetProperty(ref _absoluteBasePath, value, nameof(AbsoluteBasePath)); }
+            set { SetProperty(ref _absoluteBasePath, value); }
         }
 
         public bool? DefaultIsPrintable
         {
             get { return _defaultIsPrintable; }
-            set { SetProperty(ref _defaultIsPrintable, value, nameof(DefaultIsPrintable)); }
+            set { SetProperty(ref _defaultIsPrintable, value); }
         }
 
         public string EntityName
         {
             get { return _entityName; }
-            set { SetProperty(ref _entityName, value, nameof(EntityName)); }
+            set { SetProperty(ref _entityName, value); }
         }
 
         public string Name
         {
             get { return _name; }
-            set { SetProperty(ref _name, value, nameof(Name)); }
+            set { SetProperty(ref _name, value); }
         }
 
         public bool IsReadable
         {
             get { return _isReadable; }
-            set { SetProperty(ref _isReadable, value, nameof(IsReadable)); }
+            set { SetProperty(ref _isReadable, value); }
         }
 
         public bool IsWriteable
         {
             get { return _isWriteable; }
-            set { SetProperty(ref _isWriteable, value, nameof(IsWriteable)); }
+            set { SetProperty(ref _isWriteable, value); }
         }
+
+        /// <summary>
+        /// The Windows account the list screen shows the read and write flags for (not stored).
+        /// </summary>
+        [NotMapped]
+        public string CustomWindowsUsername { get; set; }
 
         public virtual ObservableCollection<AttachmentTypeLinkingRule> AttachmentTypeLinkingRules { get; set; }
     }

@@ -1,20 +1,23 @@
-using ERP.Domain.Helpers;
-
 namespace ERP.Domain.Enums
 {
     /// <summary>
-    /// MeasureUnit.Type codes (those of MeasureUnitTypeEnum) under the names the catalogue screens
-    /// filter their units by.
+    /// The kinds of measure unit the catalogue screens offer, as stored in MeasureUnit.Type (the
+    /// codes of MeasureUnitTypeEnum: unit 0, metre 2, square metre 4, kilogram 7); a board's
+    /// caliper, which that list lacks, takes the next code. The other members are the same kinds
+    /// under the names the quality catalogue rows filter by.
     /// </summary>
-    public static class MeasureUnitType
+    public enum MeasureUnitType
     {
-        public const int Default = (int)MeasureUnitTypeEnum.Unit;
-        public const int UnitMeasure = (int)MeasureUnitTypeEnum.Unit;
-        public const int Confection = (int)MeasureUnitTypeEnum.Unit;
-        public const int Caliper = (int)MeasureUnitTypeEnum.Meter;
-        public const int PurchaseandSalesUnit = (int)MeasureUnitTypeEnum.SquareMeter;
-        public const int QualityCatalog = (int)MeasureUnitTypeEnum.SquareMeter;
-        public const int Weight = (int)MeasureUnitTypeEnum.Kilogram;
-        public const int Higiaenic = (int)MeasureUnitTypeEnum.Kilogram;
+        Unit = 0,
+        Linear = 2,
+        Surface = 4,
+        Weight = 7,
+        Caliper = 14,
+        Default = Unit,
+        UnitMeasure = Unit,
+        Confection = Unit,
+        PurchaseandSalesUnit = Surface,
+        QualityCatalog = Surface,
+        Higiaenic = Weight
     }
 }

@@ -12,8 +12,8 @@ using ERP.Core.Models;
 using ERP.Database;
 using ERP.Database.Authentication;
 using ERP.Database.Views;
+using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.Domain.Components.Colors;
 using ERP.Domain.Components.Notification;
 using ERP.Domain.Utilities.MathExtensions;
 
@@ -458,8 +458,7 @@ namespace ERP.Core.ViewModels.OrdersCheck
             deposit.Id,
             null,
             null,
-            OrderCheckItem.Id,
-            exactOrderMatch: true
+            OrderCheckItem.Id
           );
           action(deposit, stock);
         }
@@ -478,8 +477,7 @@ namespace ERP.Core.ViewModels.OrdersCheck
           null,
           null,
           null,
-          OrderCheckItem.Id,
-          exactOrderMatch: true
+          OrderCheckItem.Id
         );
 
         return stock;
