@@ -48,7 +48,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs
         {
             var rebatePercentage = Params.Percentage ?? DbContext.RebateRows
                 .Where(x => !x.IsDeleted && x.Rebate.CustomerId == customerId)
-                .Select(x => x.Percentage)
+                .Select(x => (decimal?)x.Percentage)
                 .Max();
             return currentTotalCost * rebatePercentage.GetValueOrDefault() / 100;
         }
