@@ -54,10 +54,22 @@ namespace ERP.Core.ViewModels
             : base(new ProjectRowActualDurationsEditableListViewModel(), new ProjectRowActualDurationModel())
         {
             ProjectRowModel = projectRowModel;
+
+            // The row's durations, in the list handed to the base; the running ones tick every
+            // second.
+            _projectRowActualDurationsEditableListViewModel = (ProjectRowActualDurationsEditableListViewModel)SourceEditableListViewModel;
+            int projectRowId = projectRowModel.Entity.Id;
+            _projectRowActualDurationsEditableListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProjectRowId == projectRowId);
+            _projectRowActualDurationsEditableListViewModel.BuildListAsync(_projectRowActualDurationsEditableListViewModel.ModelBuilder);
+
+            LiveTime = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+            LiveTime.Tick += TimerTick;
+            LiveTime.Start();
         }
 
         public override void Close()
         {
+            LiveTime?.Stop();
         }
     }
 }

@@ -43,10 +43,12 @@ namespace ERP.Core.ViewModels
 
         public override void Edit(ProjectRowActualDurationModel model)
         {
+            ShowDialog(UserControls.ApplicationFunctionalities.ContentPresenterTemplate.BuildContentPresenterTemplate(new UserControls.ProjectRowActualDurations.ProjectRowActualDurationEdit { DataContext = new ProjectRowActualDurationEditViewModel(this, model) }), string.Empty);
         }
 
         public override void Delete(ProjectRowActualDurationModel model)
         {
+            ShowDialog(UserControls.ApplicationFunctionalities.ContentPresenterTemplate.BuildContentPresenterTemplate(new UserControls.Dialogs.ConfirmDeletionDialog { DataContext = new ProjectRowActualDurationDeleteViewModel(this, model) }), string.Empty);
         }
 
         public override void Filter()

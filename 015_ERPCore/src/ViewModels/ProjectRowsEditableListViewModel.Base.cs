@@ -247,7 +247,8 @@ namespace ERP.Core.ViewModels
         }
         void ShowHistory(ProjectRowModel model)
         {
-
+            var history = new UserControls.ProjectRowActualDurations.ProjectRowActualDurationView { DataContext = new ProjectRowActualDurationViewViewModel(model) };
+            UserControls.ApplicationFunctionalities.WindowsManager.OpenWindow(new UserControls.ApplicationFunctionalities.Templates.Windows.ViewWindow(history), "ProjectRowActualDurations.ProjectRowActualDurationView.Title.Label");
         }
 
 
