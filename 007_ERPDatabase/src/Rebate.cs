@@ -8,7 +8,6 @@ namespace ERP.Database
     /// </summary>
     public class Rebate : BaseEntity
     {
-        private string _customer;
         private int? _customerId;
         private DateTime _effectiveDate;
         private DateTime _expirationDate;
@@ -21,12 +20,6 @@ namespace ERP.Database
             RebateRows = new ObservableCollection<RebateRow>();
             RebateProductGroups = new ObservableCollection<RebateProductGroup>();
             RebateProductCategories = new ObservableCollection<RebateProductCategory>();
-        }
-
-        public string Customer
-        {
-            get { return _customer; }
-            set { SetProperty(ref _customer, value); }
         }
 
         public int? CustomerId
@@ -59,6 +52,7 @@ namespace ERP.Database
             set { SetProperty(ref _type, value); }
         }
 
+        public virtual Customer Customer { get; set; }
         public virtual ObservableCollection<RebateProductCategory> RebateProductCategories { get; set; }
         public virtual ObservableCollection<RebateProductGroup> RebateProductGroups { get; set; }
         public virtual ObservableCollection<RebateRow> RebateRows { get; set; }

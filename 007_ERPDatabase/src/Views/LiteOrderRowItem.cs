@@ -68,5 +68,37 @@ namespace ERP.Database.Views
         public bool HasConfirmationBeenSent { get; set; }
         public int BomType { get; set; }
         public int? SeriesId { get; set; }
+        public string CustomerCode { get; set; }
+        public string SheetDimensions { get; set; }
+        public string BoxDimensions { get; set; }
+        public string BoxInternalDimensions { get; set; }
+        public string DestinationName1 { get; set; }
+        public string DestinationName2 { get; set; }
+        public string DestinationName3 { get; set; }
+        public DateTime? ProductionDate { get; set; }
+        public DateTime? FirstDeliveryDate { get; set; }
+        public decimal ProducedQuantity { get; set; }
+        public decimal ShippedQuantity { get; set; }
+        public decimal? PalletsCountPrevision { get; set; }
+        public int PalletsCount { get; set; }
+        public int? PalletsStockCount { get; set; }
+        public decimal M2Price { get; set; }
+        public decimal? NumberOut { get; set; }
+        public string RequestQualityDescription { get; set; }
+        public string QuantityPerPallet { get; set; }
+        public DateTime? InStockSince { get; set; }
+        public string ShippedToDeposit { get; set; }
+        public string ShippedToSubcontractor { get; set; }
+        public string ArrivedFromSubcontractor { get; set; }
+        public DateTime? ProducedAt { get; set; }
+        public string CommercialDescription { get; set; }
+        public string ProductionQualityDescription { get; set; }
+        public string SalesQuoteDocumentNumber { get; set; }
+        public DateTime? SalesQuoteDocumentDate { get; set; }
+        public string DeliveryModeCode { get; set; }
+        public string ProductionOrderRowRoutingsModeName { get; set; }
+        public string ProgramNumbers { get; set; }
+        public string SalesAgentDescription { get; set; }
+        public string SalesAgent2Description { get; set; }
     }
 }
