@@ -51,3 +51,54 @@ public class SalesTests
         Assert.Equal(500m / (40m * 0.8m), line.PricePerM2Unit);
     }
 }
+
+/// <summary>
+/// A14: a CONAI codification's price, as its edit screen validates it before a save.
+/// </summary>
+public class ConaiCodificationPriceTests
+{
+    [Fact]
+    public void AConaiPriceTakesAtMostSevenDecimals()
+    {
+        var price = new ConaiCodificationPriceModel(new ConaiCodificationPrice { Date = new DateTime(2024, 1, 1), Price = 12.1234567m });
+        Assert.True(price.Validate());
+
+        price.Entity.Price = 12.12345678m;
+        Assert.False(price.Validate());
+        Assert.Equal("Entity.Price", Assert.Single(price.Errors).PropertyName);
+    }
+}
+
+/// <summary>
+/// A15: a sheets order row's sheet against the cutting machine's size limits.
+/// </summary>
+public class SheetsOrderRowMeasuresTests
+{
+    private static readonly Machine Machine = new() { Description = "Cutter" };
+
+    private static MachineMeasure Measures() => new()
+    {
+        BlockingMinSheetWidth = 300m, BlockingMinSheetLength = 400m, BlockingMaxSheetWidth = 2000m, BlockingMaxSheetLength = 2500m,
+        WarningMinSheetWidth = 350m, WarningMaxSheetLength = 2400m,
+    };
+
+    [Fact]
+    public void ASheetWithinTheBlockingLimitsPassesAndTheWarningLimitsAreCheckedApart()
+    {
+        Assert.Equal(string.Empty, DynaSheetsOrderRowModel.GetMachineMeasuresErrorValidator(Machine, Measures(), 320m, 2450m, isBlocking: true));
+
+        var warning = DynaSheetsOrderRowModel.GetMachineMeasuresErrorValidator(Machine, Measures(), 320m, 2450m, isBlocking: false);
+        Assert.StartsWith("Cutter: ", warning);
+        Assert.EndsWith("(350)", warning);
+    }
+
+    [Fact]
+    public void OnlyTheFirstBrokenLimitIsReportedAndAnUnsetLimitIsNotChecked()
+    {
+        // Too narrow and too long: the width, checked first, is the one reported.
+        Assert.EndsWith("(300)", DynaSheetsOrderRowModel.GetMachineMeasuresErrorValidator(Machine, Measures(), 200m, 3000m, isBlocking: true));
+        // No warning minimum length is set, so a short sheet gives no warning.
+        Assert.Equal(string.Empty, DynaSheetsOrderRowModel.GetMachineMeasuresErrorValidator(Machine, Measures(), 400m, 100m, isBlocking: false));
+        Assert.Equal(string.Empty, DynaSheetsOrderRowModel.GetMachineMeasuresErrorValidator(null, Measures(), 200m, 3000m, isBlocking: true));
+    }
+}
