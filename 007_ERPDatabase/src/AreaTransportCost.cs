@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -7,16 +8,14 @@ namespace ERP.Database
     /// </summary>
     public class AreaTransportCost : BaseEntity
     {
-        private string _areaTransportCostQuantities;
         private int _supplierId;
         private int _transportAreaId;
         private int? _vehicleTypeId;
         private decimal? _costPerM3;
 
-        public string AreaTransportCostQuantities
+        public AreaTransportCost()
         {
-            get { return _areaTransportCostQuantities; }
-            set { SetProperty(ref _areaTransportCostQuantities, value); }
+            AreaTransportCostQuantities = new ObservableCollection<AreaTransportCostQuantity>();
         }
 
         public int SupplierId
@@ -43,6 +42,7 @@ namespace ERP.Database
             set { SetProperty(ref _costPerM3, value); }
         }
 
+        public virtual ObservableCollection<AreaTransportCostQuantity> AreaTransportCostQuantities { get; set; }
         public virtual Supplier Supplier { get; set; }
         public virtual TransportArea TransportArea { get; set; }
         public virtual VehicleType VehicleType { get; set; }

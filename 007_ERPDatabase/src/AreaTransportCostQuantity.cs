@@ -9,7 +9,7 @@ namespace ERP.Database
     {
         private int? _areaTransportCostId;
         private decimal _cost;
-        private string _quantityM3;
+        private decimal _quantityM3;
 
         public int? AreaTransportCostId
         {
@@ -23,10 +23,12 @@ namespace ERP.Database
             set { SetProperty(ref _cost, value); }
         }
 
-        public string QuantityM3
+        public decimal QuantityM3
         {
             get { return _quantityM3; }
             set { SetProperty(ref _quantityM3, value); }
         }
+
+        public virtual AreaTransportCost AreaTransportCost { get; set; }
     }
 }

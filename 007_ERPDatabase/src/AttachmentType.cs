@@ -9,7 +9,7 @@ namespace ERP.Database
     public class AttachmentType : BaseEntity
     {
         private string _absoluteBasePath;
-        private bool? _defaultIsPrintable;
+        private bool _defaultIsPrintable;
         private string _entityName;
         private string _name;
         private bool _isReadable;
@@ -26,7 +26,7 @@ namespace ERP.Database
             set { SetProperty(ref _absoluteBasePath, value); }
         }
 
-        public bool? DefaultIsPrintable
+        public bool DefaultIsPrintable
         {
             get { return _defaultIsPrintable; }
             set { SetProperty(ref _defaultIsPrintable, value); }

@@ -7,10 +7,10 @@ namespace ERP.Database
     /// </summary>
     public class VehicleTypeFluteCapacity : BaseEntity
     {
-        private string _availableM2;
+        private decimal _availableM2;
         private int? _fluteId;
 
-        public string AvailableM2
+        public decimal AvailableM2
         {
             get { return _availableM2; }
             set { SetProperty(ref _availableM2, value); }

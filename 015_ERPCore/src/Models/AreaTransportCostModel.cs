@@ -43,7 +43,7 @@ namespace ERP.Core.Models
         /// Soft-deleted brackets are left out. The entity's AreaTransportCostQuantities must
         /// already be loaded, for example through DefaultIncludes.
         /// </summary>
-        public List<AreaTransportCostQuantityModel> AreaTransportCostQuantityModels => Base.Entity.AreaTransportCostQuantities.Where(x => !x.IsDeleted).ToList().Select(x => new AreaTransportCostQuantityModel(x)).ToList();
+        public List<AreaTransportCostQuantityModel> AreaTransportCostQuantityModels => base.Entity.AreaTransportCostQuantities.Where(x => !x.IsDeleted).ToList().Select(x => new AreaTransportCostQuantityModel(x)).ToList();
 
 
         #endregion Properties

@@ -19,13 +19,13 @@ namespace ERP.Core.Models
         /// Supplier, TransportArea or VehicleType must already be loaded or reachable through lazy
         /// loading.
         /// </summary>
-        public string SupplierName => Base.Entity.AreaTransportCost.Supplier.Name1;
+        public string SupplierName => base.Entity.AreaTransportCost.Supplier.Name1;
 
-        public string SupplierCode => Base.Entity.AreaTransportCost.Supplier.Code;
+        public string SupplierCode => base.Entity.AreaTransportCost.Supplier.Code;
 
-        public string TransportAreaDescription => Base.Entity.AreaTransportCost.TransportArea.Description;
+        public string TransportAreaDescription => base.Entity.AreaTransportCost.TransportArea.Description;
 
-        public string VehicleTypeDescription => Base.Entity.AreaTransportCost.VehicleType.Description;
+        public string VehicleTypeDescription => base.Entity.AreaTransportCost.VehicleType.Description;
 
         #endregion Properties
 

@@ -39,7 +39,7 @@ namespace ERP.Core.ViewModels
                 // thread.
                 Window.Dispatcher.Invoke(() =>
                 {
-                    Window.Enqueue(text: App.Resources.GetByKey("Default.Messages.Save.Label"));
+                    Window.Enqueue(message: App.Resources.GetByKey("Default.Messages.Save.Label"));
                 });
 
                 return true;
@@ -48,7 +48,7 @@ namespace ERP.Core.ViewModels
             {
                 Window.Dispatcher.Invoke(() =>
                 {
-                    Window.Enqueue(text: App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""));
+                    Window.Enqueue(message: App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""));
                 });
 
                 return false;

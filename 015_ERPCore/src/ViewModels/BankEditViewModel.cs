@@ -36,7 +36,7 @@ namespace ERP.Core.ViewModels
                 SourceEditableListViewModel.Filter();
                 Window.Dispatcher.Invoke(() =>
                 {
-                    Window.Enqueue(text: App.Resources.GetByKey("Default.Messages.Save.Label"));
+                    Window.Enqueue(message: App.Resources.GetByKey("Default.Messages.Save.Label"));
                 });
 
                 return true;
@@ -45,7 +45,7 @@ namespace ERP.Core.ViewModels
             {
                 Window.Dispatcher.Invoke(() =>
                 {
-                    Window.Enqueue(text: App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""));
+                    Window.Enqueue(message: App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""));
                 });
 
                 return false;

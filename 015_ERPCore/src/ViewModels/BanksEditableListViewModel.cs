@@ -3,13 +3,10 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Banks;
 using ERP.Database;
-using ERP.Domain.Components.Operators;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Utilities.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.StringExtensions;
 using MaterialDesignThemes.Wpf;
 using System;
 using System.Collections.Generic;
@@ -22,7 +19,6 @@ using ERP.Core.UserControls.Dialogs;
 using ERP.Core.Properties;
 using ERP.Core.ViewModels.Suppliers;
 using System.Windows;
-using RENMERIX.iE.DynaConnect;
 
 namespace ERP.Core.ViewModels
 {
@@ -40,10 +36,10 @@ namespace ERP.Core.ViewModels
             FilterViewModel = new BanksFilterViewModel(() => Filter());
 
             IQueryBuilder<Bank> queryBuilder = new QueryBuilder<Bank>(
-                source: DbContext.Banks,
-                defaultWhereExpressions: null,
-                orderByCollection: null,
-                thenOrderByCollection: null,
+                dbSet: DbContext.Banks,
+                whereExpressions: null,
+                orderAscExpressions: null,
+                orderDescExpressions: null,
                 null
             );
 
@@ -66,10 +62,10 @@ namespace ERP.Core.ViewModels
             // Pages hold 15 rows, and at most 7 page links are shown at once.
             Paginator = new Paginator<Bank>
             (
-                baseQuery: queryBuilder,
+                queryBuilder: queryBuilder,
                 pageSize: 15,
-                maxNumberOfPages: 7,
-                defaultSorter: defaultSorterListing
+                pagesDisplayLimit: 7,
+                sorter: defaultSorterListing
             );
 
             // Builds the first page right away, using the default sorter.

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.UserControls.Common;
 using ERP.Database;
 using System.Collections.Generic;
 

@@ -59,21 +59,21 @@ namespace ERP.Core.ViewModels
 		{
 			WindowsManager.OpenWindow(new AddWindow(
 				new CashRegisterUserAdd(
-					viewModel: this,
-					model: new CashRegisterUserModel(new CashRegisterUser
+					baseInnerEditableListViewModel: this,
+					cashRegisterUserModel: new CashRegisterUserModel(new CashRegisterUser
 					{
 						CashRegisterId = FatherEntity.Id
 					}))),
-				title: "CashRegisterUsers.CashRegisterUserAdd.Title.Label");
+				nameResourceKey: "CashRegisterUsers.CashRegisterUserAdd.Title.Label");
 		}
 
 		public override void Edit(CashRegisterUserModel model)
 		{
 			WindowsManager.OpenWindow(new EditWindow(
 				new CashRegisterUserEdit(
-					viewModel: this,
-					model: model)),
-				title: "CashRegisterUsers.CashRegisterUserEdit.Title.Label");
+					baseInnerEditableListViewModel: this,
+					cashRegisterUserModel: model)),
+				nameResourceKey: "CashRegisterUsers.CashRegisterUserEdit.Title.Label");
 		}
 
 		/// <summary>

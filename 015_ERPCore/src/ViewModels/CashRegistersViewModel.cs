@@ -1,18 +1,12 @@
-using ERP.Core.CachedObjects;
-using ERP.Core.Enums;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Models.CashRegisters;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CashRegisters;
-using ERP.Core.ViewModels.ApplicationFunctionalities.CashRegisters;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.CashRegisters;
-using ERP.Core.ViewModels.CashRegisters.Templates;
 using ERP.Database;
-using ERP.Database.DTOs.Quotes;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
@@ -377,11 +371,11 @@ namespace ERP.Core.ViewModels
                 // =============================================================
 
                 // Checks whether the cash register is locked by another user and if so, informs the current user
-                var isLockedResult = await LockHelpers.IsLocked(cashRegister.Entity.Id, ModuleCodeEnum.CashRegister.ToString(), DbContext);
+                var isLockedResult = await Domain.Helpers.LockHelpers.IsLocked(cashRegister.Entity.Id, nameof(CashRegister), DbContext);
 
                 // Only a lock held by someone else blocks opening; a lock held by the current
                 // user, for example from an earlier selection, lets the user continue.
-                if (isLockedResult.Item1 == LockHelpers.LockStates.LockedByOtherUser)
+                if (isLockedResult.Item1 == Domain.Helpers.LockHelpers.LockStates.LockedByOtherUser)
                 {
                     NotificationAlertManager.Send(Resources.Default_Messages_Warning_Label, $"{App.Resources.GetByKey("Default.Tooltips.CashRegisterHasBeenReferred.Text")}", NotificationType.Warning, "");
                     return;
@@ -401,7 +395,7 @@ namespace ERP.Core.ViewModels
                 SelectedCashRegister.IsSelected = true;
 
                 // Lock this record if it's not already locked by current user.
-                if (isLockedResult.Item1 != LockHelpers.LockStates.LockedByCurrentUser)
+                if (isLockedResult.Item1 != Domain.Helpers.LockHelpers.LockStates.LockedByCurrentUser)
                 {
                     SelectedCashRegister.Lock();
                 }

@@ -35,7 +35,7 @@ namespace ERP.Core.ViewModels
 			var sortableFields = new List<SortableField<ERP.Database.CertificationRule>>();
 			// Credit group is the only field given an explicit ascending direction; the other
 			// columns are sorted by their related entity's description.
-			sortableFields.Add(new SortableField<ERP.Database.CertificationRule>(entity => entity.CreditGroup, SortingAscDesc.Ascending));
+			sortableFields.Add(new SortableField<ERP.Database.CertificationRule>(entity => entity.CreditGroup, SortDirection.Ascending));
 			sortableFields.Add(new SortableField<ERP.Database.CertificationRule>(entity => entity.TransactionType.Description));
 			sortableFields.Add(new SortableField<ERP.Database.CertificationRule>(entity => entity.ProductGroup.Description));
 			sortableFields.Add(new SortableField<ERP.Database.CertificationRule>(entity => entity.HolderDeposit.Description));

@@ -14,27 +14,24 @@ namespace ERP.Core.ViewModels
 
 		public override void InitializeViewModel(Boolean shouldLoadAdvancedFilters = true)
 		{
-			// All three fields are checked and cannot be unchecked, so the free text is matched
-			// against credit group, transaction type and product group together.
+			// All three fields start checked, so the free text is matched against credit group,
+			// transaction type and product group together.
 			FilterableFields = new List<FilterableField<ERP.Database.CertificationRule>>()
 			{
 				new FilterableField<ERP.Database.CertificationRule>(
 					certificationRule => certificationRule.CreditGroup.Contains(MixedFilterString),
 					Resources.Entities_ProductTransaction_Properties_CreditGroup_Label,
-					isChecked: true,
-					isEnabled: false
+					isActive: true
 				),
 				new FilterableField<ERP.Database.CertificationRule>(
 					certificationRule => certificationRule.TransactionType.Description.Contains(MixedFilterString),
 					Resources.Entities_ProductTransaction_Properties_TransactionType_Label,
-					isChecked: true,
-					isEnabled: false
+					isActive: true
 				),
 				new FilterableField<ERP.Database.CertificationRule>(
 					certificationRule => certificationRule.ProductGroup.Description.Contains(MixedFilterString),
 					Resources.Entities_Product_Properties_ProductGroup_Label,
-					isChecked: true,
-					isEnabled: false
+					isActive: true
 				),
 			};
 		}

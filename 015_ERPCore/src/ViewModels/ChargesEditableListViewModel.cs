@@ -138,7 +138,7 @@ namespace ERP.Core.ViewModels
 
             var sorter = new Domain.Components.Sorter.Sorter<Charge>(sortableFields);
             // Pages hold 15 rows, and at most 7 page links are offered.
-            Paginator = new Paginator<Charge>(queryBuilder, defaultPageSize:15, defaultMaxPages:7, sorter: sorter);
+            Paginator = new Paginator<Charge>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 
         }
 

@@ -38,7 +38,7 @@ namespace ERP.Core.ViewModels
             {
                 "PriorityIdComboBoxItem",
             };
-            IQueryBuilder<DeliveryMode> queryBuilder = new QueryBuilder<DeliveryMode>(DbContext.DeliveryModes, includeDependencies: includes);
+            IQueryBuilder<DeliveryMode> queryBuilder = new QueryBuilder<DeliveryMode>(DbContext.DeliveryModes, includes: includes);
             // An always-true filter, so with no user filter every delivery mode is listed.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
 
@@ -55,7 +55,7 @@ namespace ERP.Core.ViewModels
 
             Sorter<DeliveryMode> deliveryModeSorter = new Sorter<DeliveryMode>(deliveryModeSorterList);
             // Fifteen rows per page, with seven page buttons in the paginator bar.
-            Paginator = new Paginator<DeliveryMode>(queryBuilder, defaultItemsPerPage: 15, pageCategoryItemsCount: 7, sorter: deliveryModeSorter);
+            Paginator = new Paginator<DeliveryMode>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: deliveryModeSorter);
             // Not awaited, so the constructor returns before the first page is loaded.
             BuildListAsync(ModelBuilder);
         }

@@ -19,7 +19,7 @@ namespace ERP.Core.ViewModels
             // matches every row.
             FilterableFields = new List<FilterableField<DeliveryMode>>()
             {
-                new FilterableField<DeliveryMode>(deliveryMode => deliveryMode.Code.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Code.Label"), initialSelector: true),
+                new FilterableField<DeliveryMode>(deliveryMode => deliveryMode.Code.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Code.Label"), isActive: true),
                 new FilterableField<DeliveryMode>(deliveryMode => deliveryMode.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Description.Label"))
             };
         }

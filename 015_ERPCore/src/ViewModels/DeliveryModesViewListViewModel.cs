@@ -7,14 +7,14 @@ using System.Windows;
 
 namespace ERP.Core.ViewModels
 {
-    public class DeliveryModesViewListViewModel : BaseViewListViewModel<DeliveryModeItem>
+    public class DeliveryModesViewListViewModel : BaseViewListViewModel<Database.Views.DeliveryModeItem>
     {
         public DeliveryModesViewFilterViewModel _deliveryModesViewFilterViewModel;
         /// <summary>
         /// Lazily creates the concrete filter view model so the base class gets it through the
         /// generic type.
         /// </summary>
-        public override BaseViewFilterViewModel<DeliveryModeItem> FilterViewModel
+        public override BaseViewFilterViewModel<Database.Views.DeliveryModeItem> FilterViewModel
         {
             get
             {
@@ -43,7 +43,7 @@ namespace ERP.Core.ViewModels
         /// <summary>
         /// Only the Id is passed, so the edit window works from that Id rather than this list row.
         /// </summary>
-        public override void Edit(DeliveryModeItem model) => WindowsManager.OpenWindow(new EditWindow(new DeliveryModeEdit(null, model.Id)), "DeliveryModes.DeliveryModeEdit.Title.Label");
+        public override void Edit(Database.Views.DeliveryModeItem model) => WindowsManager.OpenWindow(new EditWindow(new DeliveryModeEdit(null, model.Id)), "DeliveryModes.DeliveryModeEdit.Title.Label");
 
         /// <summary>
         /// The undocked window holds its own new list view, maximised, with manual sizing so

@@ -97,7 +97,7 @@ namespace ERP.Core.ViewModels
         public DistanceTransportCostEditViewModel(IEditableListViewModel<DistanceTransportCostModel, DistanceTransportCost> editableListViewModel, int distanceTransportCostId) : base(editableListViewModel, distanceTransportCostId)
         {
             // The rows are loaded eagerly because the rows view model reads them from the entity.
-            Model = new(distanceTransportCostId, DbContext, deepLoadEntities: new(){"DistanceTransportCostRows"});
+            Model = new(distanceTransportCostId, DbContext, includes: new(){"DistanceTransportCostRows"});
 
 
             InitializeViewModel();

@@ -56,7 +56,7 @@ namespace ERP.Core.ViewModels
             ISorter<MonthlyValue> sorter = new Sorter<MonthlyValue>(fields);
 
             // Pages of 15 rows using the sorter above.
-            Paginator = new Paginator<MonthlyValue>(queryBuilder, currentItemsPerPage: 15, sorter: sorter);
+            Paginator = new Paginator<MonthlyValue>(queryBuilder, pageSize: 15, sorter: sorter);
 
             // Loads the first page as soon as the list is built.
             Filter();

@@ -88,7 +88,7 @@ namespace ERP.Core.ViewModels
 
             Sorter<TransportCost> sorter = new Sorter<TransportCost>(defaultSortableFields);
 
-            Paginator = new Paginator<TransportCost>(queryBuilder, defaultSortableField: sorter);
+            Paginator = new Paginator<TransportCost>(queryBuilder, sorter: sorter);
 
             // The first load starts here without being awaited; ModelsListAsync stays incomplete
             // until it finishes.

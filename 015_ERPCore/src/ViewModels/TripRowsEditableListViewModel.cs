@@ -164,8 +164,8 @@ namespace ERP.Core.ViewModels
             // Sequence is changed.
             Paginator = new Domain.Components.Paginator.Paginator<TripRow>(
                                                                                 queryBuilder: queryBuilder,
-                                                                                itemsPerPage: 15,
-                                                                                maxVisiblePageButtons: 7,
+                                                                                pageSize: 15,
+                                                                                pagesDisplayLimit: 7,
                                                                                 sorter: new Sorter<TripRow>(
                                                                                                             new System.Collections.Generic.List<Domain.Components.Sorter.SortableField<TripRow>>
                                                                                                             {

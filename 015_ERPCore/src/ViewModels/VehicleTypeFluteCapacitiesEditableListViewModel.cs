@@ -34,13 +34,13 @@ namespace ERP.Core.ViewModels
                     // Both sort fields share priority 0, so their order in this list decides which
                     // one sorts first.
                     Expression = entity => entity.FluteId,
-                    Direction = ListSortDirection.Ascending,
+                    Direction = SortDirection.Ascending,
                     Priority = 0
                 },
                 new SortableField<VehicleTypeFluteCapacity>
                 {
                     Expression = entity => entity.AvailableM2,
-                    Direction = ListSortDirection.Descending,
+                    Direction = SortDirection.Descending,
                     Priority = 0
                 },
             });

@@ -38,9 +38,9 @@ namespace ERP.Core.ViewModels
       // Criar e adicionar os campos ordenáveis à lista
       var sortableFields = new List<SortableField<VehicleType>>
         {
-            new SortableField<VehicleType>(entity => entity.Code, SortableField<VehicleType>.Direction.None),
-            new SortableField<VehicleType>(entity => entity.Description, SortableField<VehicleType>.Direction.Ascending),
-            new SortableField<VehicleType>(entity => entity.AvailableM3, SortableField<VehicleType>.Direction.None)
+            new SortableField<VehicleType>(entity => entity.Code, SortDirection.None),
+            new SortableField<VehicleType>(entity => entity.Description, SortDirection.Ascending),
+            new SortableField<VehicleType>(entity => entity.AvailableM3, SortDirection.None)
         };
 
       // Criar o sorter

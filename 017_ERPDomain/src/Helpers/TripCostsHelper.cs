@@ -18,8 +18,8 @@ namespace ERP.Domain.Helpers
     {
         /// <summary>
         /// The cost of carrying an estimate's goods with a carrier (supplier), from the first of its
-        /// catalogues that covers the trip: by transport area (the band of the volume, else the
-        /// cost per m3), by distance (the first band reaching the distance, at least the
+        /// catalogues that covers the trip: by transport area (the cost per m3, else the band of
+        /// the volume), by distance (the first band reaching the distance, at least the
         /// catalogue's minimum), by flute (the cost per m2, for the customer when it has its own),
         /// by the province of the city. The vehicle type asked for narrows the catalogues (any when
         /// 0). The catalogue record matched (the tariff rule its extra-cost adjustments hang on; 0
@@ -43,17 +43,14 @@ namespace ERP.Domain.Helpers
                 {
                     transportCatalogType = TransportCatalogType.Area;
                     estimateCostsRuleId = areaCost.Id;
+                    if (!areaCost.CostPerM3.IsNullOrZero())
+                        return areaCost.CostPerM3.Value * totalM3;
                     var band = dbContext.AreaTransportCostQuantities.AsNoTracking()
-                        .Where(x => !x.IsDeleted && x.AreaTransportCostId == areaCost.Id)
-                        .ToList()
-                        .Select(x => new { Quantity = decimal.TryParse(x.QuantityM3, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out decimal q) ? q : 0, x.Cost })
-                        .Where(x => x.Quantity >= totalM3)
-                        .OrderBy(x => x.Quantity)
+                        .Where(x => !x.IsDeleted && x.AreaTransportCostId == areaCost.Id && x.QuantityM3 >= totalM3)
+                        .OrderBy(x => x.QuantityM3)
                         .FirstOrDefault();
                     if (band != null)
                         return band.Cost;
-                    if (areaCost.CostPerM3.HasValue)
-                        return areaCost.CostPerM3.Value * totalM3;
                 }
             }
 

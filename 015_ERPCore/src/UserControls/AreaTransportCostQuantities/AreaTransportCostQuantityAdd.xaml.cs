@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels.AreaTransportCostQuantities;
-using ERP.Core.ViewModels.Extensions;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.AreaTransportCostQuantities

@@ -5,7 +5,7 @@ namespace ERP.Core.UserControls.CostCenterBudgets
     /// <summary>
     /// Interaction logic for CostCenterBudgetEdit.xaml
     /// </summary>
-    public partial class CostCenterBudgetEdit : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class CostCenterBudgetEdit : System.Windows.Controls.UserControl, DynaUserControl
     {
         public CostCenterBudgetEdit() => InitializeComponent();
         public CostCenterBudgetEdit(int CostCenterBudgetId)

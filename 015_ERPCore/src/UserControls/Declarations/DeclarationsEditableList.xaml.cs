@@ -8,7 +8,7 @@ namespace ERP.Core.UserControls.Declarations
     /// <summary>
     /// Interaction logic for DeclarationsEditableList.xaml
     /// </summary>
-    public partial class DeclarationsEditableList : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class DeclarationsEditableList : UserControl, DynaUserControl
     {
         /// <summary>
         /// Each instance creates its own view model, so open copies of this list share no grid
@@ -18,7 +18,7 @@ namespace ERP.Core.UserControls.Declarations
         {
             // The context is set before InitializeComponent so the XAML bindings resolve against
             // this view model on their first evaluation.
-            DataContext = new DeclarationsEditableListViewModel(isGridInEditMode: true);
+            DataContext = new DeclarationsEditableListViewModel();
             InitializeComponent();
         }
     }

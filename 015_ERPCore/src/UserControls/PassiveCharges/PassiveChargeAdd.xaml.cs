@@ -7,7 +7,7 @@ namespace ERP.Core.UserControls.PassiveCharges
     /// <summary>
     /// Interaction logic for PassiveChargeAdd.xaml
     /// </summary>
-    public partial class PassiveChargeAdd : UserControl, Styles.Components.DynaUserControl
+    public partial class PassiveChargeAdd : UserControl, DynaUserControl
     {
         /// <summary>
         /// Parameterless constructor leaves DataContext unset, so bindings only work if a context

@@ -7,7 +7,7 @@ namespace ERP.Core.UserControls.PassiveCharges
     /// <summary>
     /// Interaction logic for PassiveChargeEdit.xaml
     /// </summary>
-    public partial class PassiveChargeEdit : UserControl, Styles.Components.DynaUserControl
+    public partial class PassiveChargeEdit : UserControl, DynaUserControl
     {
         /// <summary>
         /// The only constructor takes the list view model and the charge being edited, so this

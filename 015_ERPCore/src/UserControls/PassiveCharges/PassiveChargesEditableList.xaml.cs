@@ -8,7 +8,7 @@ namespace ERP.Core.UserControls.PassiveCharges
     /// <summary>
     /// Interaction logic for PassiveChargesEditableList.xaml
     /// </summary>
-    public partial class PassiveChargesEditableList : UserControl, Styles.Components.DynaUserControl
+    public partial class PassiveChargesEditableList : UserControl, DynaUserControl
     {
         /// <summary>
         /// No DataContext is set here, so the control depends on the one inherited from its host.

@@ -5,7 +5,7 @@ namespace ERP.Core.UserControls.ProductCategoryBudgets
     /// <summary>
     /// Interaction logic for ProductGroupBudgetAdd.xaml
     /// </summary>
-    public partial class ProductCategoryBudgetAdd : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class ProductCategoryBudgetAdd : System.Windows.Controls.UserControl, DynaUserControl
     {
         public ProductCategoryBudgetAdd() => InitializeComponent();
         public ProductCategoryBudgetAdd(ERP.Core.Models.ProductCategoryBudgetModel model)

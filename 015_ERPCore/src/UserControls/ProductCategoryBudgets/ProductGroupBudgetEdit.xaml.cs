@@ -5,7 +5,7 @@ namespace ERP.Core.UserControls.ProductCategoryBudgets
     /// <summary>
     /// Interaction logic for ProductGroupBudgetEdit.xaml
     /// </summary>
-    public partial class ProductCategoryBudgetEdit : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class ProductCategoryBudgetEdit : System.Windows.Controls.UserControl, DynaUserControl
     {
         public ProductCategoryBudgetEdit() => InitializeComponent();
         public ProductCategoryBudgetEdit(int ProductCategoryBudgetId)

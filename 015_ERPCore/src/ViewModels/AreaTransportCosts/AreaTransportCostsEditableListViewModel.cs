@@ -31,7 +31,7 @@ namespace ERP.Core.ViewModels.AreaTransportCosts
             List<string> tablesToInclude = new List<string>() { nameof(Supplier), nameof(TransportArea), nameof(AreaTransportCost.AreaTransportCostQuantities), nameof(VehicleType) };
 
             //inner sql query builder
-            IQueryBuilder<AreaTransportCost> query = new QueryBuilder<AreaTransportCost>(this.DbContext.AreaTransportCosts, tablesToInclude: tablesToInclude);
+            IQueryBuilder<AreaTransportCost> query = new QueryBuilder<AreaTransportCost>(this.DbContext.AreaTransportCosts, includes: tablesToInclude);
             // Always-true filter, so the query has a default condition even when no user filter is
             // set.
             query.DefaultWhereExpressions.Add(entity => true);
@@ -39,9 +39,9 @@ namespace ERP.Core.ViewModels.AreaTransportCosts
             //sorter
             List<SortableField<AreaTransportCost>> sortableFields = new List<SortableField<AreaTransportCost>>
             {
-                new SortableField<AreaTransportCost>(entity => entity.Supplier.Name1, SortableField<AreaTransportCost>.SortOrder.ASC),
-                new SortableField<AreaTransportCost>(entity => entity.TransportArea.Description, SortableField<AreaTransportCost>.SortOrder.NONE),
-                new SortableField<AreaTransportCost>(entity => entity.VehicleType.Description, SortableField<AreaTransportCost>.SortOrder.NONE)
+                new SortableField<AreaTransportCost>(entity => entity.Supplier.Name1, SortDirection.Ascending),
+                new SortableField<AreaTransportCost>(entity => entity.TransportArea.Description, SortDirection.None),
+                new SortableField<AreaTransportCost>(entity => entity.VehicleType.Description, SortDirection.None)
             };
 
             ISorter<AreaTransportCost> sorter = new Sorter<AreaTransportCost>(sortableFields);

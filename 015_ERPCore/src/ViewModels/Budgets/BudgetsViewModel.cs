@@ -70,7 +70,7 @@ namespace ERP.Core.ViewModels.Budgets
         public bool CanDeletePermission { get; set; }
         #endregion
 
-        public BudgetsViewModel() : base(autoLoadResources: true) { }
+        public BudgetsViewModel() : base(dynamicCulturePropertyBinding: true) { }
 
         /// <summary>
         /// Stores the flags and then pushes them down to the three sub-lists. Reading the content

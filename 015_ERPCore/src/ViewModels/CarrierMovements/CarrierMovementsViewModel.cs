@@ -9,7 +9,6 @@ using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;
 using MaterialDesignThemes.Wpf;
-using MindFusion.Diagramming;
 using System;
 using System.Collections.ObjectModel;
 using System.Data;

@@ -3,6 +3,7 @@ using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Domain.Utilities;
+using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.ViewModels.AdditionalFields;
 
 using MahApps.Metro.Controls;
@@ -443,7 +444,7 @@ namespace ERP.Core.ViewModels.CashRegisterMovements
 			if (entity.CheckAmount <= 0)
 				CashRegisterMovementModel.OutboundCheck = entity.CheckAmount * -1; //去掉出库金额的负数然后再赋值
 
-			this.AdditionalFieldsViewModel = new AdditionalFieldsViewModel<CashRegisterMovement, CashRegisterMovementModel>(DbContext.AdditionalFieldDefinitions, DbContext.AdditionalFields, CashRegisterMovementModel, isTab: false, window: null ,disableAlwaysShowOnTabs: false);
+			this.AdditionalFieldsViewModel = new AdditionalFieldsViewModel<CashRegisterMovement, CashRegisterMovementModel>(DbContext.AdditionalFieldDefinitions, DbContext.AdditionalFields, CashRegisterMovementModel);
 
 			// Resetting to None marks that no load is in progress, which Dispose and the next
 			// Initialize rely on.
@@ -665,7 +666,7 @@ namespace ERP.Core.ViewModels.CashRegisterMovements
 		private void OpenNotes()
 		{
 			// The notes view model is disposed as soon as OpenWindowDialog returns.
-			using (var viewModel = new NotesViewModel<CashRegisterMovement, CashRegisterMovementModel>(DbContext.NoteUsages, DbContext.Notes, this.CashRegisterMovementModel, isTab:false))
+			using (var viewModel = new NotesViewModel<CashRegisterMovement, CashRegisterMovementModel>(DbContext.NoteUsages, DbContext.Notes, this.CashRegisterMovementModel))
 			{
 				var window = new NotesWindow(viewModel);
 				UserControls.ApplicationFunctionalities.WindowsManager.OpenWindowDialog(window, (System.Windows.Window)this.Window, App.Resources.GetByKey("Default.Tooltips.Notes.Text"));
@@ -678,7 +679,7 @@ namespace ERP.Core.ViewModels.CashRegisterMovements
 		private void OpenAttachments()
 		{
 			// The attachments view model is disposed as soon as OpenWindowDialog returns.
-			using (var viewModel = new AttachmentsViewModel<CashRegisterMovement, CashRegisterMovementModel>(DbContext.AttachmentTypes, DbContext.Attachments, this.CashRegisterMovementModel, isTab:false))
+			using (var viewModel = new AttachmentsViewModel<CashRegisterMovement, CashRegisterMovementModel>(DbContext.AttachmentTypes, DbContext.Attachments, this.CashRegisterMovementModel))
 			{
 				var window = new AttachmentsWindow(viewModel);
 				UserControls.ApplicationFunctionalities.WindowsManager.OpenWindowDialog(window, (System.Windows.Window)this.Window, App.Resources.GetByKey("Default.Tooltips.Attachments.Text"));

@@ -10,6 +10,7 @@ using ERP.Core.ViewModels.TripViews;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
+using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Collections.ObjectModel;

@@ -4,7 +4,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Extensions;
-using ERP.Domain.Utilities.DateTimeExtensions;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;
@@ -308,7 +307,7 @@ namespace ERP.Core.ViewModels.DistanceTransportCosts
 
         #endregion
 
-        public DistanceTransportCostsRecalculatorViewModel() : base(viewMustBeClosed: true)
+        public DistanceTransportCostsRecalculatorViewModel() : base()
         { }
 
         public bool CanGetDistanceTransportCosts()

@@ -34,7 +34,7 @@ namespace ERP.Core.ViewModels.IncidentReasons
 
             // Initialize default queryBuilder
             IQueryBuilder<IncidentReason> queryBuilder = new QueryBuilder<IncidentReason>(dbSet: DbContext.IncidentReasons,
-                                                                                          orderByExpressions: orderByExpressions);
+                                                                                          orderAscExpressions: orderByExpressions);
 
             // Add default where expression to query
             queryBuilder.DefaultWhereExpressions.Add(entity => true); // Can be used to give an initial filter to the queryBuilder
@@ -51,11 +51,11 @@ namespace ERP.Core.ViewModels.IncidentReasons
             // The paginator takes the query builder and sorter, so every page load applies the
             // default where expressions and the current sort.
             Paginator = new Paginator<IncidentReason>(queryBuilder: queryBuilder,
-                                                      elementsPerPage: pageSize,
-                                                      maxDisplayPages: maxDisplayPages,
+                                                      pageSize: 15,
+                                                      pagesDisplayLimit: 7,
                                                       sorter: sorter);
             // Not awaited, so the constructor returns before the first page is loaded.
-            BuildListAsync(modelBuilder: ModelBuilder);
+            BuildListAsync(onResult: ModelBuilder);
         }
 
         /// <summary>
@@ -70,10 +70,10 @@ namespace ERP.Core.ViewModels.IncidentReasons
         {
             // The add window receives a model around a new, unsaved entity, and this list view
             // model, so the child can refresh this list.
-            var addWindow = new AddWindow(child: new IncidentReasonAdd(viewModel: this,
+            var addWindow = new AddWindow(content: new IncidentReasonAdd(editableListViewModel: this,
                                                                model: new IncidentReasonModel(new IncidentReason())));
 
-            WindowsManager.OpenWindow(dynaWindow: addWindow, titleBindingsKeys: "Incidents.IncidentReasonAdd.Title.Label");
+            WindowsManager.OpenWindow(childWindow: addWindow, nameResourceKey: "Incidents.IncidentReasonAdd.Title.Label");
         }
 
         /// <summary>
@@ -84,10 +84,19 @@ namespace ERP.Core.ViewModels.IncidentReasons
         {
             // Only the Id is passed, so the edit window loads the entity itself instead of editing
             // the instance shown in the list.
-            var editWindow = new EditWindow(child: new IncidentReasonEdit(viewModel: this,
-                                                                          entityId: model.Entity.Id));
+            var editWindow = new EditWindow(content: new IncidentReasonEdit(editableList: this,
+                                                                          model: model.Entity.Id));
 
-            WindowsManager.OpenWindow(dynaWindow: editWindow, titleBindingsKeys: "Incidents.IncidentReasonEdit.Title.Label");
+            WindowsManager.OpenWindow(childWindow: editWindow, nameResourceKey: "Incidents.IncidentReasonEdit.Title.Label");
+        }
+
+        /// <summary>
+        /// Deletes the reason and reloads the list without it.
+        /// </summary>
+        public override void Delete(IncidentReasonModel model)
+        {
+            model.Delete(DbContext);
+            BuildListAsync(ModelBuilder);
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace ERP.Core.ViewModels.IncidentReasons
         /// Initiliaze an instance of the <see cref="IncidentReasonsFilterViewModel"/> class
         /// </summary>
         /// <param name="filterAction">Code to run when the filter is evoked</param>
-        public IncidentReasonsFilterViewModel(System.Action filterAction) : base(filterAction: filterAction, loadFilterOnStart: true) { }
+        public IncidentReasonsFilterViewModel(System.Action filterAction) : base(filterAction: filterAction) { }
 
         /// <summary>
         /// Initialize the filters for the <see cref="BaseFilterViewModel"/>

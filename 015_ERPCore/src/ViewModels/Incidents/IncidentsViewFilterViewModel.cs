@@ -29,18 +29,18 @@ namespace ERP.Core.ViewModels.Incidents
                     // build time.
                     _filterableFields = new List<FilterableViewField<IncidentItem>>()
                     {
-                        new FilterableViewField<IncidentItem>(x => x.DocumentNumber.Contains(MixedFilterString), "Entities.Default.Properties.Description.Label".GetGlobalization(), generalSearch: true),
-                        new FilterableViewField<IncidentItem>(x => x.Description.Contains(MixedFilterString), "Entities.Default.Properties.Description.Label".GetGlobalization(), generalSearch: true),
-                        new FilterableViewField<IncidentItem>(() => Date != null, x => x.DocumentDate == null || x.DocumentDate == Date, "Entities.ProductTransaction.Properties.DocumentDate.Label".GetGlobalization()),
-                        new FilterableViewField<IncidentItem>(() => CustomerId.IsNullOrZero() == false, x => x.CustomerId == CustomerId, "Views.MainWindow.Menu.Items.Customers.Text".GetGlobalization()),
-                        new FilterableViewField<IncidentItem>(() => ProductId.IsNullOrZero() == false, x => x.ProductId == ProductId, "Entities.ProductionOrderRow.Properties.Product.Label".GetGlobalization()),
-                        new FilterableViewField<IncidentItem>(() => IncidentReasonId.IsNullOrZero() == false, x => x.IncidentReasonId == IncidentReasonId, "Views.MainWindow.Menu.Items.IncidentReasons.Text".GetGlobalization()),
-                        new FilterableViewField<IncidentItem>(x => x.IsClosed == false, "Entities.Container.Properties.ShowOpen.Label".GetGlobalization(), campoGroup: "IsCLosed"),
-                        new FilterableViewField<IncidentItem>(x => x.IsClosed == true, "Entities.Container.Properties.ShowClosed.Label".GetGlobalization(), campoGroup: "IsCLosed"),
-                        new FilterableViewField<IncidentItem>(() => SupplierId.IsNullOrZero() == false, x => x.SupplierId == SupplierId, "Views.MainWindow.Menu.Items.Suppliers.Text".GetGlobalization()),
-                        new FilterableViewField<IncidentItem>(() => Type.IsNullOrZero() == false, x => x.Type == Type, "Entities.Default.Properties.Type.Label".GetGlobalization()),
-                        new FilterableViewField<IncidentItem>(() => SalesAgentId.IsNullOrZero() == false, x => x.SalesAgentId == SalesAgentId || x.SalesAgent2Id == SalesAgentId, "Entities.Customer.Properties.SalesAgent.Label".GetGlobalization(), generalSearch: true),
-                        new FilterableViewField<IncidentItem>(() => CommercialId.IsNullOrZero() == false, x => x.CommercialId == CommercialId || x.Commercial2Id == CommercialId || x.Commercial3Id == CommercialId, "Entities.Customer.Properties.Commercial.Label".GetGlobalization(), generalSearch: true),
+                        new FilterableViewField<IncidentItem>(x => x.DocumentNumber.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Description.Label")),
+                        new FilterableViewField<IncidentItem>(x => x.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Description.Label")),
+                        new FilterableViewField<IncidentItem>(() => Date != null, x => x.DocumentDate == null || x.DocumentDate == Date, App.Resources.GetByKey("Entities.ProductTransaction.Properties.DocumentDate.Label")),
+                        new FilterableViewField<IncidentItem>(() => CustomerId.IsNullOrZero() == false, x => x.CustomerId == CustomerId, App.Resources.GetByKey("Views.MainWindow.Menu.Items.Customers.Text")),
+                        new FilterableViewField<IncidentItem>(() => ProductId.IsNullOrZero() == false, x => x.ProductId == ProductId, App.Resources.GetByKey("Entities.ProductionOrderRow.Properties.Product.Label")),
+                        new FilterableViewField<IncidentItem>(() => IncidentReasonId.IsNullOrZero() == false, x => x.IncidentReasonId == IncidentReasonId, App.Resources.GetByKey("Views.MainWindow.Menu.Items.IncidentReasons.Text")),
+                        new FilterableViewField<IncidentItem>(x => x.IsClosed == false, App.Resources.GetByKey("Entities.Container.Properties.ShowOpen.Label"), group: "IsCLosed"),
+                        new FilterableViewField<IncidentItem>(x => x.IsClosed == true, App.Resources.GetByKey("Entities.Container.Properties.ShowClosed.Label"), group: "IsCLosed"),
+                        new FilterableViewField<IncidentItem>(() => SupplierId.IsNullOrZero() == false, x => x.SupplierId == SupplierId, App.Resources.GetByKey("Views.MainWindow.Menu.Items.Suppliers.Text")),
+                        new FilterableViewField<IncidentItem>(() => Type.IsNullOrZero() == false, x => x.Type == Type, App.Resources.GetByKey("Entities.Default.Properties.Type.Label")),
+                        new FilterableViewField<IncidentItem>(() => SalesAgentId.IsNullOrZero() == false, x => x.SalesAgentId == SalesAgentId || x.SalesAgent2Id == SalesAgentId, App.Resources.GetByKey("Entities.Customer.Properties.SalesAgent.Label")),
+                        new FilterableViewField<IncidentItem>(() => CommercialId.IsNullOrZero() == false, x => x.CommercialId == CommercialId || x.Commercial2Id == CommercialId || x.Commercial3Id == CommercialId, App.Resources.GetByKey("Entities.Customer.Properties.Commercial.Label")),
                     };
                 }
                 return _filterableFields;
