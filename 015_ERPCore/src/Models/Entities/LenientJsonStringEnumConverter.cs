@@ -1,11 +1,11 @@
-namespace ERP.Core.Models.Entities;
-
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
+namespace ERP.Core.Models.Entities;
+
 /// <summary>
-/// Reads an optional enum from its name (any case) or its number and writes its name; a name or
-/// number the enum does not know is read as null instead of failing the whole object.
+/// Reads an optional enum filter value given by name (any case) or by number; a value that names
+/// no member, or an empty one, reads as null instead of failing the whole filter. Writes the name.
 /// </summary>
 public sealed class LenientJsonStringEnumConverter<TEnum> : JsonConverter<TEnum?>
     where TEnum : struct, Enum
@@ -17,9 +17,20 @@ public sealed class LenientJsonStringEnumConverter<TEnum> : JsonConverter<TEnum?
         switch (reader.TokenType)
         {
             case JsonTokenType.String:
-                return Enum.TryParse(reader.GetString(), true, out TEnum value) && Enum.IsDefined(value) ? value : null;
+                var text = reader.GetString();
+                if (!string.IsNullOrWhiteSpace(text)
+                    && Enum.TryParse(text.Trim(), ignoreCase: true, out TEnum named)
+                    && Enum.IsDefined(named))
+                    return named;
+                return null;
             case JsonTokenType.Number:
-                return reader.TryGetInt32(out int number) && Enum.IsDefined(typeof(TEnum), number) ? (TEnum)Enum.ToObject(typeof(TEnum), number) : null;
+                if (reader.TryGetInt64(out var number))
+                {
+                    var value = (TEnum)Enum.ToObject(typeof(TEnum), number);
+                    if (Enum.IsDefined(value))
+                        return value;
+                }
+                return null;
             default:
                 reader.Skip();
                 return null;
