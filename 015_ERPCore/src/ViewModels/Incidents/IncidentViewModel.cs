@@ -2,6 +2,7 @@ using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain;
+using ERP.Domain.Components;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
