@@ -53,7 +53,7 @@ namespace ERP.Domain.Components
             using (var authentication = new AuthenticationDatabaseContainer())
             {
                 var entities = authentication.AuthenticationEntities.AsNoTracking()
-                    .Where(x => x.UserId == id && !x.IsDeleted).ToList();
+                    .Where(x => x.UserId == id && !x.isDeleted).ToList();
                 return entities.FirstOrDefault(x => x.DatabaseId == databaseId)
                     ?? entities.FirstOrDefault(x => x.DatabaseId == null);
             }
@@ -97,6 +97,21 @@ namespace ERP.Domain.Components
         public static bool IsUserGuest => !(GetUserType() is ERP.Database.Authentication.Employee);
 
         public static bool IsUserSalesAgent => GetUserType() is SalesAgent;
+
+        /// <summary>
+        /// Opens the signed-in user's session: its row is stored, online, in the selected company
+        /// database, so that the record locks and logs of the session name it.
+        /// </summary>
+        public static Session Start(int userId)
+        {
+            using (var erp = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                DateTime now = DateTime.Now;
+                var session = erp.Sessions.Add(new Session { UserId = userId, IsOnline = true, ComputerFullName = Environment.MachineName, CreatedAt = now, UpdatedAt = now });
+                erp.SaveChanges();
+                return CurrentSession = session;
+            }
+        }
 
         /// <summary>
         /// Closes the session: its row goes offline and nobody stays signed in.
