@@ -65,7 +65,7 @@ namespace ERP.Database
         private int? _lastFinancialReportYear;
         private DateTime? _lastReliabilityIndexUpdate;
         private int? _leadTime;
-        private decimal _maxOutboundAmount;
+        private decimal? _maxOutboundAmount;
         private int? _maxPalletsPerProductTransactionRow;
         private int? _maxRowsPerProductTransaction;
         private bool _mustShipSameProduct;
@@ -489,7 +489,7 @@ namespace ERP.Database
             set { SetProperty(ref _leadTime, value); }
         }
 
-        public decimal MaxOutboundAmount
+        public decimal? MaxOutboundAmount
         {
             get { return _maxOutboundAmount; }
             set { SetProperty(ref _maxOutboundAmount, value); }

@@ -64,6 +64,10 @@ namespace ERP.Database
     {
         DocumentDate,
         TransportDateOrIssueDate,
+
+        // The same mode under the names the transaction type screens give it.
+        IssueDateFallsBackToTransportDate = TransportDateOrIssueDate,
+        IssueDateOrTransportDate = TransportDateOrIssueDate,
     }
 
     /// <summary>

@@ -11,7 +11,6 @@ using FluentValidation;
 using System;
 using System.Data.Entity;
 using System.Linq;
-using Label = ERP.Domain.Resources.Label;
 
 namespace ERP.Core.Models
 {

@@ -224,6 +224,13 @@ namespace ERP.Core.Models
         public int _appendicePartNumber;
 
         /// <summary>
+        /// The row's part number in the order documents: its 1-based, two-digit row number (or the
+        /// custom one a predecessor carries), followed by the routing step appended to it, if any.
+        /// </summary>
+        public string PartNumber => $"{_customPartNumber ?? Entity.RowNumber + 1:00}{(_appendicePartNumber > 0 ? _appendicePartNumber.ToString() : string.Empty)}";
+
+
+        /// <summary>
         /// legge la distinta base del prodotto e ne ricava i parametri per il calcolo delle quantitа minime
         /// </summary>
         public BomMinimumQuantityCalculationParams GetBomMinimumQuantityCalculationParams(ErpDatabaseContainer dbContext)

@@ -54,7 +54,7 @@ namespace ERP.Core.Models
         /// Queries the database on every read and returns null when no transaction type matches the
         /// id.
         /// </summary>
-        public Database.TransactionType TransactionType
+        public ERP.Database.TransactionType TransactionType
         {
             get
             {

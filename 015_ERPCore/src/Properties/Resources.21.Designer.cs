@@ -522,6 +522,12 @@ namespace ERP.Core.Properties {
                 return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.QuantityWarning.Label", resourceCulture);
             }
         }
+        
+        internal static string Entities_ProductTransactionRow_Properties_ReferenceMissingAlert_Label {
+            get {
+                return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.ReferenceMissingAlert.Label", resourceCulture);
+            }
+        }
 
         internal static string Entities_ProductTransactionRow_Properties_RemoveFromDocument_Label {
             get {
@@ -532,6 +538,12 @@ namespace ERP.Core.Properties {
         internal static string Entities_ProductTransactionRow_Properties_RevertSplittedPallets_Label {
             get {
                 return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.RevertSplittedPallets.Label", resourceCulture);
+            }
+        }
+        
+        internal static string Entities_ProductTransactionRow_Properties_SalesOrderMissingAlert_Label {
+            get {
+                return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.SalesOrderMissingAlert.Label", resourceCulture);
             }
         }
         
@@ -643,6 +655,12 @@ namespace ERP.Core.Properties {
             }
         }
         
+        internal static string Entities_ProductTransactionRow_Properties_TransactionLinkedProductTransactionRowMissingAlert_Label {
+            get {
+                return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.TransactionLinkedProductTransactionRowMissingAlert.Label", resourceCulture);
+            }
+        }
+        
         internal static string Entities_ProductTransactionRow_Properties_TransactionMachineAlert_Label {
             get {
                 return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.TransactionMachineAlert.Label", resourceCulture);
@@ -655,9 +673,27 @@ namespace ERP.Core.Properties {
             }
         }
         
+        internal static string Entities_ProductTransactionRow_Properties_TransactionMainQuantityNegativeAlert_Label {
+            get {
+                return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.TransactionMainQuantityNegativeAlert.Label", resourceCulture);
+            }
+        }
+        
         internal static string Entities_ProductTransactionRow_Properties_TransactionMainQuantityNotUdcAlert_Label {
             get {
                 return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.TransactionMainQuantityNotUdcAlert.Label", resourceCulture);
+            }
+        }
+        
+        internal static string Entities_ProductTransactionRow_Properties_TransactionMainQuantityPositiveAlert_Label {
+            get {
+                return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.TransactionMainQuantityPositiveAlert.Label", resourceCulture);
+            }
+        }
+        
+        internal static string Entities_ProductTransactionRow_Properties_TransactionMainQuantityProvisionalStockInvalidAlert_Label {
+            get {
+                return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.TransactionMainQuantityProvisionalStockInvalidAlert.Label", resourceCulture);
             }
         }
         
@@ -694,6 +730,12 @@ namespace ERP.Core.Properties {
         internal static string Entities_ProductTransactionRow_Properties_TransactionProductCategoryAlert_Label {
             get {
                 return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.TransactionProductCategoryAlert.Label", resourceCulture);
+            }
+        }
+        
+        internal static string Entities_ProductTransactionRow_Properties_TransactionProductionOrderMissingAlert_Label {
+            get {
+                return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.TransactionProductionOrderMissingAlert.Label", resourceCulture);
             }
         }
         

@@ -19,7 +19,7 @@ namespace ERP.Core.ViewModels
         {
             // This query has no included properties, so related rows for the model come from
             // whatever loading DbSet provides.
-            Paginator = new Paginator<Arrival>(new QueryBuilder<Arrival>(DbSet), pageSize: 15, maxVisiblePages: 7, sorter: new Sorter<Arrival>(new List<SortableField<Arrival>>() {
+            Paginator = new Paginator<Arrival>(new QueryBuilder<Arrival>(DbSet), pageSize: 15, pagesDisplayLimit: 7, sorter: new Sorter<Arrival>(new List<SortableField<Arrival>>() {
                 new SortableField<Arrival>(entity => entity.PurchaseOrderRow.RowNumber),
                 new SortableField<Arrival>(entity => entity.PurchaseOrderRow.PurchaseOrder.DocumentDate),
                 new SortableField<Arrival>(entity => entity.PurchaseOrderRow.Product.Code),

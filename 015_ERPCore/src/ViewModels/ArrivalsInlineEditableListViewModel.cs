@@ -76,7 +76,7 @@ namespace ERP.Core.ViewModels
             // DeliveryMode is loaded eagerly because the sorter orders by its description.
             List<string> includedProperties = new List<string> { "DeliveryMode" };
 
-            Paginator = new Paginator<Arrival>(new QueryBuilder<Arrival>(DbContext.Arrivals, includedProperties: includedProperties), pageSize: 15, maxVisiblePages: 7, sorter: new Sorter<Arrival>(new List<SortableField<Arrival>>() {
+            Paginator = new Paginator<Arrival>(new QueryBuilder<Arrival>(DbContext.Arrivals, includes: includedProperties), pageSize: 15, pagesDisplayLimit: 7, sorter: new Sorter<Arrival>(new List<SortableField<Arrival>>() {
                 new SortableField<Arrival>(entity => entity.Sequence),
                 new SortableField<Arrival>(entity => entity.DeliveryMode.Description),
                 new SortableField<Arrival>(entity => entity.ShippingQuantity),

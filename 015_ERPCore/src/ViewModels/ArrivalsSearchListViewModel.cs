@@ -33,7 +33,7 @@ namespace ERP.Core.ViewModels
             // these navigations.
             List<string> includedProperties = new List<string>() { nameof(PurchaseOrderRow), nameof(PurchaseOrderRow) + "." + nameof(PurchaseOrder), nameof(PurchaseOrderRow) + "." + nameof(Product) };
 
-            Paginator = new Paginator<Arrival>(new QueryBuilder<Arrival>(DbContext.Arrivals, includedProperties: includedProperties), pageSize: 5, maxVisiblePages: 7, sorter: new Sorter<Arrival>(new List<SortableField<Arrival>>() {
+            Paginator = new Paginator<Arrival>(new QueryBuilder<Arrival>(DbContext.Arrivals, includes: includedProperties), pageSize: 5, pagesDisplayLimit: 7, sorter: new Sorter<Arrival>(new List<SortableField<Arrival>>() {
                 new SortableField<Arrival>(entity => entity.PurchaseOrderRow.RowNumber),
                 new SortableField<Arrival>(entity => entity.PurchaseOrderRow.PurchaseOrder.DocumentDate),
                 new SortableField<Arrival>(entity => entity.PurchaseOrderRow.Product.Code),

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using ERP.Core.ViewModels.AddressBooks;
-using ERP.Core.ViewModels.ComboBoxs;
-using ERP.Core.ViewModels.Lists;
 using ERP.Core.ViewModels.Windows;
 using ERP.Database;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Queries;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -187,7 +184,7 @@ namespace ERP.Core.ViewModels
 					// Built once over the entity's own AddressBooks collection and the form's
 					// DbContext, so address changes are tracked in the same context that Save
 					// uses.
-					_addressBooksInnerEditableListViewModel = new Core.ViewModels.AddressBooks.AddressBooksInnerEditableListViewModel(Model.Entity.AddressBooks, DbContext, Enums.EntityName.Deposit.ToString());
+					_addressBooksInnerEditableListViewModel = new Core.ViewModels.AddressBooks.AddressBooksInnerEditableListViewModel(Model.Entity.AddressBooks, DbContext, nameof(Database.Deposit));
 				}
 				return _addressBooksInnerEditableListViewModel;
 			}

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using ERP.Core.ViewModels.AddressBooks;
-using ERP.Core.ViewModels.ComboBoxs;
-using ERP.Core.ViewModels.Lists;
-using ERP.Core.ViewModels.Queries;
 using ERP.Core.ViewModels.Windows;
 using ERP.Database;
 using ERP.Core.Models;
@@ -172,7 +169,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Uses the AddressBooks loaded through the constructor includes, inside the
                     // same DbContext.
-                    _addressBooksInnerEditableListViewModel = new Core.ViewModels.AddressBooks.AddressBooksInnerEditableListViewModel(Model.Entity.AddressBooks, DbContext, Enums.EntityName.Deposit.ToString());
+                    _addressBooksInnerEditableListViewModel = new Core.ViewModels.AddressBooks.AddressBooksInnerEditableListViewModel(Model.Entity.AddressBooks, DbContext, nameof(Database.Deposit));
                 }
                 return _addressBooksInnerEditableListViewModel;
             }

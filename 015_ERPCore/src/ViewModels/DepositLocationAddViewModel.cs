@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Database;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Domain.DatabaseContextManager.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.DatabaseContextManager.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -27,7 +27,7 @@ namespace ERP.Core.ViewModels
             // The includes are needed by the sort fields on Deposit.Description and Machine.Code.
             List<string> includes = new List<string> { nameof(DepositLocation.Deposit), nameof(DepositLocation.Machine) };
 
-            IQueryBuilder<DepositLocation> queryBuilder = new QueryBuilder<DepositLocation>(DbContext.DepositLocations, includesCollection: includes);
+            IQueryBuilder<DepositLocation> queryBuilder = new QueryBuilder<DepositLocation>(DbContext.DepositLocations, includes: includes);
 
             // An always-true default filter, so every location row is listed until the filter
             // narrows it.
@@ -35,11 +35,11 @@ namespace ERP.Core.ViewModels
 
             List<SortableField<DepositLocation>> sortableFields = new List<SortableField<DepositLocation>>()
             {
-                new SortableField<DepositLocation>(entity => entity.Code, Domain.Helpers.SorterHelper.SorterDisplayDefinition.TopDown, Domain.Helpers.SorterHelper.SorterOrderDefinition.SequenceOne, SortableField<DepositLocation>.DataTypeDefinition.Default),
-                new SortableField<DepositLocation>(entity => entity.Description, Domain.Helpers.SorterHelper.SorterDisplayDefinition.Hidden, Domain.Helpers.SorterHelper.SorterOrderDefinition.SequenceOne, SortableField<DepositLocation>.DataTypeDefinition.Default),
-                new SortableField<DepositLocation>(entity => entity.LocationTypeIdComboBoxItem.SortIndex.ToString(), Domain.Helpers.SorterHelper.SorterDisplayDefinition.Hidden),
-                new SortableField<DepositLocation>(entity => entity.Deposit.Description, Domain.Helpers.SorterHelper.SorterDisplayDefinition.Hidden),
-                new SortableField<DepositLocation>(entity => entity.Machine.Code, Domain.Helpers.SorterHelper.SorterDisplayDefinition.Hidden),
+                new SortableField<DepositLocation>(entity => entity.Code, SortDirection.Ascending, 1),
+                new SortableField<DepositLocation>(entity => entity.Description, SortDirection.None, 1),
+                new SortableField<DepositLocation>(entity => entity.LocationTypeIdComboBoxItem.SortIndex.ToString(), SortDirection.None),
+                new SortableField<DepositLocation>(entity => entity.Deposit.Description, SortDirection.None),
+                new SortableField<DepositLocation>(entity => entity.Machine.Code, SortDirection.None),
             };
             ISorter<DepositLocation> sorter = new Sorter<DepositLocation>(sortableFields);
 
@@ -96,7 +96,7 @@ namespace ERP.Core.ViewModels
 
             confirmDeletionDialog.DataContext = depositLocationDeleteViewModel;
 
-            ContentPresenterTemplate contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(confirmDeletionDialog);
+            var contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(confirmDeletionDialog);
 
             ShowDialog(contentPresenterTemplate);
         }
@@ -111,7 +111,7 @@ namespace ERP.Core.ViewModels
 
             DepositLocationsEditableList userControl = new DepositLocationsEditableList();
 
-            ContentPresenterTemplate contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(userControl);
+            var contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(userControl);
 
             Child child = new Child(contentPresenterTemplate)
             {

@@ -18,8 +18,8 @@ namespace ERP.Core.ViewModels
             // string is matched against both fields from the first query.
             FilterableFields = new List<FilterableField<DepositLocation>>()
             {
-                new FilterableField<DepositLocation>(depositLocation => depositLocation.Code.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Code.Label"), initialSelector: true),
-                new FilterableField<DepositLocation>(depositLocation => depositLocation.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Description.Label"), initialSelector: true)
+                new FilterableField<DepositLocation>(depositLocation => depositLocation.Code.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Code.Label"), isActive: true),
+                new FilterableField<DepositLocation>(depositLocation => depositLocation.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Description.Label"), isActive: true)
             };
         }
 

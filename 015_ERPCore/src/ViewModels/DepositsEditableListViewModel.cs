@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using ERP.Core.ViewModels.Queries;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Queries;
 using System.Windows.Controls;
-using ERP.Core.ViewModels.Filter;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.UserControls.Deposits;
 using ERP.Core.UserControls.ApplicationFunctionalities;

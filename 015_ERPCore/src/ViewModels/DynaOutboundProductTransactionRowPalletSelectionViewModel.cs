@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces;
-using ERP.Core.UserControls.ApplicationFunctionalities.Interfaces;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;

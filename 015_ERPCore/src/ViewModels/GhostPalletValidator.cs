@@ -1,4 +1,3 @@
-using ERP.Domain.Models.ExternalModels;
 using FluentValidation;
 
 namespace ERP.Core.ViewModels

@@ -1,9 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls;
-using ERP.Core.UserControls.Logistics.Quantifications;
-using ERP.Core.ViewModels.PlantsManagement;
 using ERP.Database;
-using ERP.Resources;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

@@ -1,7 +1,3 @@
-using ERP.Core.ViewModels.DynaPaperTypes;
-using ERP.Core.ViewModels.UtilityDynaReport.BillsOfLading;
-using ERP.Core.ViewModels.UtilityDynaReport.NoUdcInventory;
-using ERP.Core.ViewModels.UtilityDynaReport.ProductStockPerDeposit;
 using ERP.Database.Views;
 using Microsoft.Win32;
 using ERP.Database;

@@ -1,6 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.WindowsManager;
+using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.UserControls.ProductTransactions.OutboundProductTransactions;
 using ERP.Database;

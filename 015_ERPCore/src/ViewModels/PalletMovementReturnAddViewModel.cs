@@ -14,10 +14,8 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.DynaProductTransactions.DynaInboundProductTransactions;
-using ERP.Core.UserControls.ErpInfo;
 using ERP.Core.UserControls.PalletMovements;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.GenericSearchsList;
 using ERP.Core.ViewModels.ProductTransactions;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
@@ -619,7 +617,7 @@ namespace ERP.Core.ViewModels
 						// Balance is the sum of all live movements for the delivery's destination
 						// and this product; a missing destination uses 0, which matches no
 						// destination row.
-						palletMovementModel.Balance = await dbContext.PalletMovements.Where(x => !x.IsDeleted && x.Subject.TableId == destinationTableId && x.Subject.TableRecordId == (FilteredProductTransaction.DestinationId ?? 0) && x.ProductId == product.Id).Select(x => x.Quantity).DefaultIfEmpty(0).SumAsync();
+						palletMovementModel.Balance = (int)await dbContext.PalletMovements.Where(x => !x.IsDeleted && x.Subject.TableId == destinationTableId && x.Subject.TableRecordId == (FilteredProductTransaction.DestinationId ?? 0) && x.ProductId == product.Id).Select(x => x.Quantity).DefaultIfEmpty(0).SumAsync();
 
 						palletMovementModel.Quantity = 0;
 						palletMovementModel.QuantityToThrowAway = 0;

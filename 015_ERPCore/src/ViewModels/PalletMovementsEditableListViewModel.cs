@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using ERP.Core.Models;
+using ERP.Core.UserControls.ApplicationFunctionalities;
+using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.UserControls.PalletMovements;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
@@ -10,8 +13,8 @@ namespace ERP.Core.ViewModels
 {
     /// <summary>
     /// The pallet movements of a product transaction (its owner adds the transaction's filter and
-    /// builds the list). The movements come from the transaction's rows, so none is entered or
-    /// changed here; one can be deleted.
+    /// builds the list): a movement is added to the transaction or edited in its own window, or
+    /// deleted.
     /// </summary>
     public class PalletMovementsEditableListViewModel : BaseEditableListViewModel<PalletMovementModel, PalletMovement>
     {
@@ -36,10 +39,21 @@ namespace ERP.Core.ViewModels
 
         public override void Add(object param)
         {
+            var model = new PalletMovementModel(new PalletMovement { ProductTransactionId = ProductTransactionModel.Entity.Id });
+            WindowsManager.OpenWindow(new AddWindow(new PalletMovementAdd(this, model), false), "PalletMovements.PalletMovementAdd.Title.Label");
         }
 
         public override void Edit(PalletMovementModel model)
         {
+            WindowsManager.OpenWindow(new EditWindow(new PalletMovementEdit(this, model), false), "PalletMovements.PalletMovementEdit.Title.Label");
+        }
+
+        /// <summary>
+        /// The list has no filter of its own: it is read again with the transaction's filter.
+        /// </summary>
+        public override void Filter()
+        {
+            BuildList(ModelBuilder);
         }
 
         public override void Delete(PalletMovementModel model)

@@ -1,6 +1,5 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Resources;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
@@ -11,7 +10,6 @@ using ERP.Database;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Sorter;
-using ERP.Domain.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

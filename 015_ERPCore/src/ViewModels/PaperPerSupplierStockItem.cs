@@ -1,4 +1,3 @@
-using ERP.Core.ViewModels.UtilityDynaReport.ProductStockPerDeposit;
 using ERP.Database.Views;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using ERP.Core.ViewModels.UtilityDynaReport.ProductStockPerDeposit;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.ProductLines;
 using ERP.Core.Models;

@@ -3,13 +3,11 @@ namespace ERP.Core.ViewModels
     #region Using Directives
 
     using ERP.Core.Interfaces;
-    using ERP.Core.Interfaces.BusinessComponents;
     using ERP.Core.Interfaces.ViewModels.Lists;
     using ERP.Core.Models;
     using ERP.Database;
     using ERP.Domain.Components.Exporter;
     using ERP.Domain.Components.Exporter.FormatExporter;
-    using ERP.Domain.Components.Exporter.PdfTemplate;
     using ERP.Domain.Utilities.MathExtensions;
     using System;
     using System.Collections.Generic;

@@ -159,27 +159,27 @@ namespace ERP.Core.ViewModels
             // sort as text, e.g. "10" before "9".
             List<SortableField<ProductTransaction>> sortableFields = new List<SortableField<ProductTransaction>>
             {
-                new SortableField<ProductTransaction>(entity => entity.TransactionType.Description, OrderDirection.ASC, 0),
-                new SortableField<ProductTransaction>(entity => entity.DocumentNumber, OrderDirection.DESC, 1),
-                new SortableField<ProductTransaction>(entity => entity.DocumentDate, OrderDirection.DESC),
-                new SortableField<ProductTransaction>(entity => entity.Deposit.Description, OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.Supplier.Name1, OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.PaymentMethod.Description, OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.CarriageType.Description, OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.TransportType.Description, OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.Discount1.ToString(), OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.Discount2.ToString(), OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.StateIdComboBoxItem.SortIndex.ToString(), OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.Currency.Code, OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.ExchangeRateValue.ToString(), OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.Customer.Name1, OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.Destination.Name1, OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.InvoiceCustomer.Name1, OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.Carrier.Description, OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.SubCarrier.Description, OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.Deadline.Description, OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.Machine.Description, OrderDirection.ASC),
-                new SortableField<ProductTransaction>(entity => entity.IssueDate, OrderDirection.ASC)
+                new SortableField<ProductTransaction>(entity => entity.TransactionType.Description, SortDirection.ASC, 0),
+                new SortableField<ProductTransaction>(entity => entity.DocumentNumber, SortDirection.DESC, 1),
+                new SortableField<ProductTransaction>(entity => entity.DocumentDate, SortDirection.DESC),
+                new SortableField<ProductTransaction>(entity => entity.Deposit.Description, SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.Supplier.Name1, SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.PaymentMethod.Description, SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.CarriageType.Description, SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.TransportType.Description, SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.Discount1.ToString(), SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.Discount2.ToString(), SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.StateIdComboBoxItem.SortIndex.ToString(), SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.Currency.Code, SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.ExchangeRateValue.ToString(), SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.Customer.Name1, SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.Destination.Name1, SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.InvoiceCustomer.Name1, SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.Carrier.Description, SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.SubCarrier.Description, SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.Deadline.Description, SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.Machine.Description, SortDirection.ASC),
+                new SortableField<ProductTransaction>(entity => entity.IssueDate, SortDirection.ASC)
             };
 
             ISorter<ProductTransaction> sorter = new Sorter<ProductTransaction>(sortableFields);

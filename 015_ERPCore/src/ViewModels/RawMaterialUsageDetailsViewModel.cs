@@ -97,11 +97,11 @@ namespace ERP.Core.ViewModels
         /// <summary>
         /// Field to store the value of <see cref="ScanResult"/>
         /// </summary>
-        ScanResult? _scanResult;
+        InnerEditableListScanResult? _scanResult;
         /// <summary>
         /// Gets or sets the scan result
         /// </summary>
-        public ScanResult? ScanResult
+        public InnerEditableListScanResult? ScanResult
         {
             get => _scanResult;
             // Scans run on a worker thread, so the write and the notification are moved to the UI
@@ -327,7 +327,7 @@ namespace ERP.Core.ViewModels
                 ScannedSscc = null;
                 NotificationAlertManager.Send(ScanResult.Value.IsScanValid() ? App.Resources.GetByKey($"ComboBoxes.States.Items.{StatesComboBoxItems.Done}")
                     : App.Resources.GetByKey($"Entities.Default.Properties.{nameof(StateInformation.Error)}.Label")
-                 , RawMaterialUsagesViewModel.GetErrorResourceKey(ScanResult.Value), ScanResult.Value.IsScanValid() ? NotificationType.Success : NotificationType.Error);
+                 , DynaOutboundProductTransactionRowPalletsInnerEditableListViewModel.GetErrorResourceKey(ScanResult.Value), ScanResult.Value.IsScanValid() ? NotificationType.Success : NotificationType.Error);
             });
         }
         /// <summary>
@@ -335,7 +335,7 @@ namespace ERP.Core.ViewModels
         /// </summary>
         /// <param name="sscc">SSCC value</param>
         /// <param name="dbContext">Database context</param>
-        public ScanResult TryParseScan(string sscc, ErpDatabaseContainer dbContext)
+        public InnerEditableListScanResult TryParseScan(string sscc, ErpDatabaseContainer dbContext)
         {
             _ = RawMaterialUsagesViewModel.FormatSSCC(sscc);
 
@@ -348,14 +348,14 @@ namespace ERP.Core.ViewModels
             {
                 // Prepare for next scan
                 SelectedItem = null;
-                return DynaProductTransactions.DynaTransformationProductTransactions.ScanResult.NotFound;
+                return InnerEditableListScanResult.NotFound;
             }
 
             // Perfect match SSCC / Pallet
             if (result.Count == 1)
             {
                 SelectedItem = result.First();
-                return DynaProductTransactions.DynaTransformationProductTransactions.ScanResult.PerfectMatch;
+                return InnerEditableListScanResult.PerfectMatch;
             }
 
             // Multiple matches SSCC / Pallet
@@ -369,7 +369,7 @@ namespace ERP.Core.ViewModels
                 if (result.Count == 1)
                 {
                     SelectedItem = result.First();
-                    return DynaProductTransactions.DynaTransformationProductTransactions.ScanResult.Match;
+                    return InnerEditableListScanResult.Match;
                 }
 
                 // Multiple results remain.
@@ -378,12 +378,12 @@ namespace ERP.Core.ViewModels
                     // A selection left from an earlier scan is cleared, so a code that cannot tell
                     // pallets apart never leaves an old pallet selected.
                     SelectedItem = null;
-                    return DynaProductTransactions.DynaTransformationProductTransactions.ScanResult.MultipleResults;
+                    return InnerEditableListScanResult.MultipleResults;
                 }
             }
 
             // Prepare for next scan
-            return DynaProductTransactions.DynaTransformationProductTransactions.ScanResult.NotFound;
+            return InnerEditableListScanResult.NotFound;
         }
     }
 }

@@ -104,7 +104,7 @@ namespace ERP.Core.ViewModels
             }
             // Raising the change on the parent list is what refreshes the grid, since the
             // collection itself may not notify.
-            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(ModelsList));
+            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(SourceInnerEditableListViewModel.ModelsList));
             return true;
         }
 

@@ -91,7 +91,7 @@ namespace ERP.Core.ViewModels
         {
             // Edits already change the tracked entity in place, so saving only needs to refresh
             // the parent list; persistence happens with the whole rebate.
-            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(ModelsList));
+            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(SourceInnerEditableListViewModel.ModelsList));
             return true;
         }
 
@@ -118,7 +118,7 @@ namespace ERP.Core.ViewModels
             {
                 SourceInnerEditableListViewModel.DbContext.RebateTransactionTypes.Remove(Model.Entity);
             }
-            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(ModelsList));
+            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(SourceInnerEditableListViewModel.ModelsList));
         }
 
         protected override void Dispose(bool disposing)

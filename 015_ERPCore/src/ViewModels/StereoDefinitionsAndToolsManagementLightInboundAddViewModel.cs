@@ -9,7 +9,6 @@ using ERP.Core.ViewModels.AdditionalFields;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.Utilities.ComboBoxes;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,5 @@
-using ERP.Core.Codifications;
 using ERP.Core.Components;
-using ERP.Core.Components.Extensions;
-using ERP.Core.Components.Formats.DateTime;
 using ERP.Core.Components.ProductsValues;
-using ERP.Core.Extensions;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.Properties;

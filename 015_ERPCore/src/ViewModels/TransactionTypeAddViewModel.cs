@@ -1,9 +1,7 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.UserControls.IEditableListViewModelFoldersImplementation;
 using ERP.Database;
-using ERP.Database.Base;
 using ERP.Domain.Helpers;
 using LinqKit;
 using System;
@@ -360,7 +358,7 @@ namespace ERP.Core.ViewModels
                 if (_linkedProductTransactionAvailableTransactionTypes == null)
                 {
                     // The selection list is built with a null second argument.
-                    _linkedProductTransactionAvailableTransactionTypes = new TransactionTypesSelectionViewModel(Resources.Entities_TransactionTypes_Properties_LinkedProductTransactionRowAvailableTransactionTypes_Label, null);
+                    _linkedProductTransactionAvailableTransactionTypes = new TransactionTypesSelectionViewModel(Resources.Entities_TransactionTypes_Properties_LinkedProductTransactionRowAvailableTransactionTypes_Label, (List<int>)null);
                 }
 
                 return _linkedProductTransactionAvailableTransactionTypes;

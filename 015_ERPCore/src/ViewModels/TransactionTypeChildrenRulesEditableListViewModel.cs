@@ -21,7 +21,7 @@ namespace ERP.Core.ViewModels
     {
         public TransactionTypeChildrenRulesEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
         {
-            var queryBuilder = new QueryBuilder<TransactionTypeChildrenRule>(TransactionTypeChildrenRule.DbSet);
+            var queryBuilder = new QueryBuilder<TransactionTypeChildrenRule>(DbSet);
             // The default filter lets every rule through, so the list starts unfiltered.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
             var sortableFields = new List<SortableField<TransactionTypeChildrenRule>>
@@ -31,7 +31,7 @@ namespace ERP.Core.ViewModels
             ISorter<TransactionTypeChildrenRule> sorter = new Sorter<TransactionTypeChildrenRule>(sortableFields);
             // Each page holds 15 rows and the pager shows at most 7 page links; the sorter is
             // passed in so Sort can change the order later.
-            Paginator = new Paginator<TransactionTypeChildrenRule>(queryBuilder, howManyPerPage: 15, howManyPagesToDisplay: 7, sorter);
+            Paginator = new Paginator<TransactionTypeChildrenRule>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter);
             BuildList(ModelBuilder);
         }
         public override TransactionTypeChildrenRuleModel ModelBuilder(TransactionTypeChildrenRule entity)
@@ -53,7 +53,7 @@ namespace ERP.Core.ViewModels
             {
                 DataContext = new TransactionTypeChildrenRuleDeleteViewModel(this, model)
             };
-            ContentPresenterTemplate contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(confirmDeletionDialog);
+            var contentPresenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(confirmDeletionDialog);
             // Deletion happens only through the confirmation dialog, whose view model gets this
             // list and the model.
             ShowDialog(contentPresenterTemplate, string.Empty);

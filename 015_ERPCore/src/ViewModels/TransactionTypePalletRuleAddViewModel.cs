@@ -82,7 +82,7 @@ namespace ERP.Core.ViewModels
         {
         }
 
-        public TransactionTypePalletRuleAddViewModel(Core.UserControls.ApplicationFunctionalities.Collapsibles.InnerEditableList.BaseInnerEditableListViewModel<TransactionTypePalletRuleModel, TransactionTypePalletRule> innerEditableListViewModel, TransactionTypePalletRuleModel entityModel) : base(innerEditableListViewModel, entityModel)
+        public TransactionTypePalletRuleAddViewModel(BaseInnerEditableListViewModel<TransactionTypePalletRuleModel, TransactionTypePalletRule> innerEditableListViewModel, TransactionTypePalletRuleModel entityModel) : base(innerEditableListViewModel, entityModel)
         {
         }
 

@@ -9,7 +9,7 @@ using System.Windows;
 
 using ERP.Core.Interfaces.ViewModels.Lists;
 
-using ERP.Core.UserControls.ApplicationFunctionalities.ContentPresenterTemplate;
+using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Interfaces.Queries;
@@ -24,6 +24,8 @@ namespace ERP.Core.ViewModels
     /// </summary>
     public class TransactionTypePalletRulesEditableListViewModel : BaseEditableListViewModel<TransactionTypePalletRuleModel, TransactionTypePalletRule>
     {
+        // The list's page size and number of page buttons, the figures of the other lists.
+        private static readonly (int PageSize, int PageMaxButtons) domainSpecificNumerics = (15, 7);
 
         #region CONSTRUCTOR
         public TransactionTypePalletRulesEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)

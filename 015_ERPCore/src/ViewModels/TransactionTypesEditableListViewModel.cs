@@ -1,4 +1,3 @@
-using ERP.Core.Interfaces.ViewModels.DialogWindows;
 using ERP.Core.Models;
 using ERP.Core.UserControls.TransactionTypes;
 using ERP.Domain.Components.Paginator;
@@ -7,12 +6,10 @@ using ERP.Domain.Components.Sorter;
 using ERP.Database;
 using System.Collections.Generic;
 using ERP.Domain.Interfaces.Queries;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Dialogs;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.Dialogs;
 using System.Windows;
-using TomsToolbox.Wpf;
 using System.Windows.Controls;
 
 namespace ERP.Core.ViewModels
@@ -57,34 +54,34 @@ namespace ERP.Core.ViewModels
             // Description is the only field that starts ascending.
             Sorter<TransactionType> sorter = new(new()
             {
-                new SortableField<TransactionType>(entity => entity.Code, Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<TransactionType>(entity => entity.Code, SortDirection.None),
 
-                new SortableField<TransactionType>(entity => entity.Description, Order.ASC, OrderPriority.PRIMARY),
+                new SortableField<TransactionType>(entity => entity.Description, SortDirection.Ascending),
 
-                new SortableField<TransactionType>(entity => entity.TreatmentIdComboBoxItem.SortIndex.ToString(), Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<TransactionType>(entity => entity.TreatmentIdComboBoxItem.SortIndex.ToString(), SortDirection.None),
 
-                new SortableField<TransactionType>(entity => entity.IsFiscalIdComboBoxItem.SortIndex.ToString(), Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<TransactionType>(entity => entity.IsFiscalIdComboBoxItem.SortIndex.ToString(), SortDirection.None),
 
-                new SortableField<TransactionType>(entity => entity.FiscalDescription, Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<TransactionType>(entity => entity.FiscalDescription, SortDirection.None),
 
-                new SortableField<TransactionType>(entity => entity.IsManagementIdComboBoxItem.SortIndex.ToString(), Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<TransactionType>(entity => entity.IsManagementIdComboBoxItem.SortIndex.ToString(), SortDirection.None),
 
-                new SortableField<TransactionType>(entity => entity.InvoicingIdComboBoxItem.SortIndex.ToString(), Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<TransactionType>(entity => entity.InvoicingIdComboBoxItem.SortIndex.ToString(), SortDirection.None),
 
-                new SortableField<TransactionType>(entity => entity.ReferenceIdComboBoxItem.SortIndex.ToString(), Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<TransactionType>(entity => entity.ReferenceIdComboBoxItem.SortIndex.ToString(), SortDirection.None),
 
-                new SortableField<TransactionType>(entity => entity.AccountTypeIdComboBoxItem.SortIndex.ToString(), Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<TransactionType>(entity => entity.AccountTypeIdComboBoxItem.SortIndex.ToString(), SortDirection.None),
 
-                new SortableField<TransactionType>(entity => entity.ShouldBePrinted.ToString(), Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<TransactionType>(entity => entity.ShouldBePrinted.ToString(), SortDirection.None),
 
-                new SortableField<TransactionType>(entity => entity.IsLinkedProductAvailable.ToString(), Order.NONE, OrderPriority.PRIMARY),
+                new SortableField<TransactionType>(entity => entity.IsLinkedProductAvailable.ToString(), SortDirection.None),
 
-                new SortableField<TransactionType>(entity => entity.ExternalCode, Order.NONE, OrderPriority.PRIMARY)
+                new SortableField<TransactionType>(entity => entity.ExternalCode, SortDirection.None)
             }); 
 
             // Fifteen rows per page and at most seven page buttons, the same figures used by the
             // other lists shown here.
-            this.Paginator = new(queryBuilder, pageSize: 15, maxVisiblePages: 7, sorter: sorter);
+            this.Paginator = new Paginator<TransactionType>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 
             // Not awaited, so the constructor returns before the first page has loaded.
             this.BuildListAsync(this.ModelBuilder);

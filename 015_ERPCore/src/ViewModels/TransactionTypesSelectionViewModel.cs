@@ -1,4 +1,3 @@
-using ERP.Core.UserControls.ApplicationFunctionalities.Attributes;
 using ERP.Core.ViewModels.ComboBoxItems;
 using ERP.Database;
 using System;
@@ -51,7 +50,7 @@ namespace ERP.Core.ViewModels
         {
             // The deleted filter is applied before the caller's expression, so a caller's filter
             // can never bring deleted types back into the list.
-            List<IdCodeDescriptionItem<int, string, string>> items = await DbContext.TransactionTypes.Where(x => x.IsDeleted == false).Where(Expressions).Select(x => new IdCodeDescriptionItem<int, string, string>(x.Id, x.Code, x.Description)).ToListAsync();
+            List<IdCodeDescriptionItem<int, string, string>> items = await DbContext.TransactionTypes.Where(x => x.IsDeleted == false).Where(Expressions).Select(x => new IdCodeDescriptionItem<int, string, string> { Id = x.Id, Code = x.Code, Description = x.Description }).ToListAsync();
 
             foreach (IdCodeDescriptionItem<int,string,string> item in items)
             {

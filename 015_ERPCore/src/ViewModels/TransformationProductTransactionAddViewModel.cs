@@ -18,7 +18,6 @@ using ERP.Core.Models;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.MasterDetailsAuxiliaryForms.ERP;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;

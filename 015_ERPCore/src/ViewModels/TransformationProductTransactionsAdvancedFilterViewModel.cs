@@ -1,12 +1,9 @@
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.Utilities.LocalizedResources;
 using MahApps.Metro.Controls;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using ERP.Domain.Enums;
-using ERP.Domain.Utilities.StringExtensions;
 
 namespace ERP.Core.ViewModels
 {

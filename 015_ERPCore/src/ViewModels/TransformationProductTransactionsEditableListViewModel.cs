@@ -248,7 +248,7 @@ namespace ERP.Core.ViewModels
 
         public override void Delete(ProductTransactionModel model)
         {
-            ContentPresenterTemplate responseTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(new ConfirmDeletionDialog
+            var responseTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(new ConfirmDeletionDialog
             {
                 DataContext = new ProductTransactionDeleteViewModel(this, model)
             });

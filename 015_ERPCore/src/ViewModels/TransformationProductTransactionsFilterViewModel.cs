@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.UserControls.ProductRecipes;
 using ERP.Core.UserControls.ProductTransactions;
 using ERP.Database;
 using Humanizer;

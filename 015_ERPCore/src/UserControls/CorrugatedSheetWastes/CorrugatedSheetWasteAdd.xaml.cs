@@ -8,7 +8,7 @@ namespace ERP.Core.UserControls.CorrugatedSheetWastes
     /// <summary>
     /// Interaction logic for CorrugatedSheetWasteAdd.xaml
     /// </summary>
-    public partial class CorrugatedSheetWasteAdd : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class CorrugatedSheetWasteAdd : UserControl, DynaUserControl
     {
         /// <summary>
         /// This parameterless constructor sets no DataContext, so bindings fall back to whatever

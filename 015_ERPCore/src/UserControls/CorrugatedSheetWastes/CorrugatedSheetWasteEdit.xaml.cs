@@ -7,7 +7,7 @@ namespace ERP.Core.UserControls.CorrugatedSheetWastes
     /// <summary>
     /// Interaction logic for CorrugatedSheetWasteEdit.xaml
     /// </summary>
-    public partial class CorrugatedSheetWasteEdit : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class CorrugatedSheetWasteEdit : UserControl, DynaUserControl
     {
         /// <summary>
         /// With no DataContext set here, bindings use the context inherited from the visual tree.

@@ -7,15 +7,11 @@ namespace ERP.Core.UserControls.CorrugatedSheetWastes
     /// <summary>
     /// Interaction logic for CorrugatedSheetWastesEditableList.xaml
     /// </summary>
-    public partial class CorrugatedSheetWastesEditableList : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class CorrugatedSheetWastesEditableList : UserControl, DynaUserControl
     {
-        /// <summary>
-        /// Passing isGridInEditMode true opens the grid in its editable state, not as a read-only
-        /// list.
-        /// </summary>
         public CorrugatedSheetWastesEditableList()
         {
-            DataContext = new CorrugatedSheetWastesEditableListViewModel(isGridInEditMode: true);
+            DataContext = new CorrugatedSheetWastesEditableListViewModel();
             InitializeComponent();
         }
     }

@@ -8,7 +8,7 @@ namespace ERP.Core.UserControls.CustomerConsignmentStocks
     /// <summary>
     /// Interaction logic for CustomerConsignmentStockAdd.xaml
     /// </summary>
-    public partial class CustomerConsignmentStockAdd : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class CustomerConsignmentStockAdd : UserControl, DynaUserControl
     {
         /// <summary>
         /// This is the only constructor, so the add view model always starts with both arguments

@@ -7,12 +7,11 @@ namespace ERP.Core.UserControls.Deposits
     /// <summary>
     /// Interaction logic for DynaDepositsEditableList.xaml
     /// </summary>
-    public partial class DynaDepositsEditableList : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class DynaDepositsEditableList : UserControl, DynaUserControl
     {
         public DynaDepositsEditableList()
         {
-            // Setting isGridInEditMode to true makes the deposits grid editable from the start.
-            DataContext = new DynaDepositsEditableListViewModel(isGridInEditMode: true);
+            DataContext = new DynaDepositsEditableListViewModel();
             InitializeComponent();
         }
     }

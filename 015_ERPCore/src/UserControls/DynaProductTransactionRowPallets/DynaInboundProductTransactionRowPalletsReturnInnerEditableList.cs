@@ -1,5 +1,4 @@
 using ERP.Core.UserControls.Styles.Components.Grids;
-using ERP.Core.ViewModels.DynaProductTransactionRowPallets.Abstract;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.DynaProductTransactionRowPallets;

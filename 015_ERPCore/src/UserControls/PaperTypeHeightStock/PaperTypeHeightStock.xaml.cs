@@ -10,7 +10,7 @@ namespace ERP.Core.UserControls.PaperTypeHeightStock
     /// <summary>
     /// Interaction logic for PaperTypeHeightStock.xaml
     /// </summary>
-    public partial class PaperTypeHeightStock : UserControl, Styles.Components.DynaUserControl
+    public partial class PaperTypeHeightStock : UserControl, DynaUserControl
     {
         /// <summary>
         /// The items list goes straight to the view model, which is set as DataContext before the

@@ -9,7 +9,7 @@ namespace ERP.Core.UserControls.ProductDepositAlarmStocks
     /// <summary>
     /// Interaction logic for ProductDepositAlarmStocksEditableList.xaml
     /// </summary>
-    public partial class ProductDepositAlarmStocksEditableList : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class ProductDepositAlarmStocksEditableList : System.Windows.Controls.UserControl, DynaUserControl
     {
         public ProductDepositAlarmStocksEditableList() => InitializeComponent();
 
@@ -19,7 +19,7 @@ namespace ERP.Core.UserControls.ProductDepositAlarmStocks
         /// </summary>
         private void Combo_DropDownOpened(object sender, System.EventArgs e)
         {
-            ComboBox combo = sender as ComboBox;
+            System.Windows.Controls.ComboBox combo = sender as System.Windows.Controls.ComboBox;
             combo.IsDropDownOpen = false;
         }
     }

@@ -7,7 +7,7 @@ using System.Windows.Media;
 
 namespace ERP.Core.UserControls.ProductTransactionRowPallets
 {
-    public partial class InboundProductTransactionRowPalletsEditableList : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class InboundProductTransactionRowPalletsEditableList : System.Windows.Controls.UserControl, DynaUserControl
     {
         /// <summary>
         /// Remembers the row container whose text box last got focus, so a repeated Tab or click on

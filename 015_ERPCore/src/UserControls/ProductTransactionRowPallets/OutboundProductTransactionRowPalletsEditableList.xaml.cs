@@ -2,7 +2,7 @@ using System.Windows.Input;
 
 namespace ERP.Core.UserControls.ProductTransactionRowPallets
 {
-    public partial class OutboundProductTransactionRowPalletsEditableList : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class OutboundProductTransactionRowPalletsEditableList : System.Windows.Controls.UserControl, DynaUserControl
     {
         public OutboundProductTransactionRowPalletsEditableList()
         {

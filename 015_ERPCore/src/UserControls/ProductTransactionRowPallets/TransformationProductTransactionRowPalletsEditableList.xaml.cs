@@ -8,7 +8,7 @@ namespace ERP.Core.UserControls.ProductTransactionRowPallets
     /// <summary>
     /// Logica di interazione per TransformationProductTransactionRowPalletsEditableList.xaml
     /// </summary>
-    public partial class TransformationProductTransactionRowPalletsEditableList : System.Windows.Controls.UserControl, System.Windows.Controls.DynaUserControl
+    public partial class TransformationProductTransactionRowPalletsEditableList : System.Windows.Controls.UserControl, DynaUserControl
     {
         /// <summary>
         /// Transformation variant of the pallet list, with the same key suppression as the outbound

@@ -1,7 +1,4 @@
 using System.Windows;
-using ERP.Core.Services.System;
-using ERP.Core.Services.Users;
-using ERP.Core.UserControls.FaqSupport;
 using ERP.Core.ViewModels.ProductTransactionStatusManagement;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.RawMaterialUsages
 {
-    public partial class RawMaterialUsageDetails : UserControl, UserControls.Styles.DynaUserControl
+    public partial class RawMaterialUsageDetails : UserControl, DynaUserControl
     {
         /// <summary>
         /// The production order row and product ids are passed straight to the view model that

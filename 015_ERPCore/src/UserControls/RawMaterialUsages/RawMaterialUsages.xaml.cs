@@ -10,7 +10,7 @@ namespace ERP.Core.UserControls.RawMaterialUsages
     /// <summary>
     /// Logica di interazione per RawMaterialUsagesEditableList.xaml
     /// </summary>
-    public partial class RawMaterialUsages : UserControl, UserControls.Styles.DynaUserControl
+    public partial class RawMaterialUsages : UserControl, DynaUserControl
     {
         /// <summary>
         /// Creates its own view model before InitializeComponent so bindings resolve when the XAML

@@ -1,4 +1,3 @@
-using ERP.Core.Constants.Domain;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -21,7 +20,6 @@ using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using static ERP.Domain.Extensions.OrderableExtensions;
 
 namespace ERP.Core.ViewModels.BackInStockManager
 {

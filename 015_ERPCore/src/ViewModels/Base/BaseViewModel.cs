@@ -129,6 +129,11 @@ namespace ERP.Core.ViewModels.Base
             return Task.CompletedTask;
         }
 
+        /// <summary>
+        /// Runs the timer's work once now, without waiting for its first tick.
+        /// </summary>
+        public async void PerformFirstTick() => await OnValidationTickElapsed();
+
         public virtual void OnWindowSet()
         {
         }

@@ -1,10 +1,8 @@
 using ERP.Core.Interfaces;
-using ERP.Core.ViewModels.Documents;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Commands;
 using ERP.Domain.Components;
-using ERP.Domain.Response.Errors;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.ObjectModel;
@@ -13,6 +11,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
+using ERP.Domain;
 
 namespace ERP.Core.ViewModels.ConsignmentStockManager
 {

@@ -1,9 +1,7 @@
 using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.CustomersView;
-using ERP.Core.ViewModels.Documents;
 using ERP.Database;
 using ERP.Database.Views;
-using ERP.Domain.Response.Errors;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;
@@ -12,6 +10,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
+using ERP.Domain;
 
 namespace ERP.Core.ViewModels.ConsignmentStockManager
 {

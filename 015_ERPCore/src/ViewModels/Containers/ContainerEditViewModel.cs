@@ -1,11 +1,8 @@
 using MindFusion.Diagramming;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.Utilities;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Database.DatabaseSettings;
-using ERP.Shared.EventArguments;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

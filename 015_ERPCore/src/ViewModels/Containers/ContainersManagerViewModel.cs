@@ -15,24 +15,15 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Models.Base;
 using ERP.Core.ViewModels.Base;
-using ERP.Domain.Utilities.StringExtensions;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Components;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Core.Config;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using System.Xml.Linq;
-using ERP.Domain.Utilities.ArrayExtensions;
-using ERP.Core.ViewModels.ProductCodifications;
-using ERP.Database.DataModels;
 using System.Collections.Concurrent;
-using ERP.Core.Models.ReportModels;
-using ERP.Database.SharedModels;
-using ERP.Core.Models.SharedModels;
 
 namespace ERP.Core.ViewModels.Containers
 {

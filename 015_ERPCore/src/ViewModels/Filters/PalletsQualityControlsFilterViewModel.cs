@@ -24,7 +24,7 @@ namespace ERP.Core.ViewModels.Filters
     /// </summary>
     public class PalletsQualityControlsFilterViewModel : BaseFilterViewModel<PalletModel, Pallet>
     {
-        public PalletsQualityControlsFilterViewModel(Action filter) : base(filter, handlesCurrentCulture: true)
+        public PalletsQualityControlsFilterViewModel(Action filter) : base(filter)
         {
         }
 
@@ -55,17 +55,17 @@ namespace ERP.Core.ViewModels.Filters
             // production order.
             FilterableFields = new List<FilterableField<Pallet>>
             {
-                new FilterableField<Pallet>(pallet => pallet.Sscc.Contains(MixedFilterString), (string)App.Resources.GetByKey("Entities.Pallet.Properties.Sscc.Label"), isMixedFilter: true),
+                new FilterableField<Pallet>(pallet => pallet.Sscc.Contains(MixedFilterString), (string)App.Resources.GetByKey("Entities.Pallet.Properties.Sscc.Label")),
                 new FilterableField<Pallet>(pallet => pallet.ExternalReference.ToString().Contains(MixedFilterString), (string)App.Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label")),
-                new FilterableField<Pallet>(pallet => pallet.InboundProductTransactionRow.ProductTransaction.DocumentNumber.Contains(MixedFilterString), (string)App.Resources.GetByKey("Entities.ProductTransaction.Properties.DocumentNumber.Label"), isMixedFilter: true),
-                new FilterableField<Pallet>(pallet => filterModel.InboundProductTransactionRowId == null || (filterModel.InboundProductTransactionRowId != null && pallet.InboundProductTransactionRowId == filterModel.InboundProductTransactionRowId), (string)App.Resources.GetByKey("Entities.Pallet.Properties.InboundProductTransactionRow.Label"), isMixedFilter: true, hasDoubleEqualExpression: true),
-                new FilterableField<Pallet>(pallet => filterModel.SupplierId == null || pallet.InboundProductTransactionRow.ProductTransaction.SupplierId == filterModel.SupplierId || pallet.OutboundProductTransactionRow.ProductTransaction.SupplierId == filterModel.SupplierId, (string)App.Resources.GetByKey("Views.MainWindow.Menu.Items.Suppliers.Text"), hasDoubleEqualExpression: true),
-                new FilterableField<Pallet>(pallet => filterModel.CustomerId == null || pallet.InboundProductTransactionRow.ProductTransaction.CustomerId == filterModel.CustomerId || pallet.OutboundProductTransactionRow.ProductTransaction.CustomerId == filterModel.CustomerId || pallet.ProductionOrderRow.Order.CustomerId == filterModel.CustomerId, (string)App.Resources.GetByKey("Views.MainWindow.Menu.Items.Customers.Text"), hasDoubleEqualExpression: true),
-                new FilterableField<Pallet>(pallet => filterModel.CQControlId == null || (filterModel.CQControlId != null && pallet.CQControlId == filterModel.CQControlId), (string)App.Resources.GetByKey("Entities.Pallet.Properties.QualityControl.Label"), isMixedFilter: true, hasDoubleEqualExpression: true),
-                new FilterableField<Pallet>(pallet => filterModel.ProductGroupId == null || (filterModel.ProductGroupId != null && pallet.Product.ProductGroupId == filterModel.ProductGroupId), (string)App.Resources.GetByKey("Views.MainWindow.Menu.Items.ProductGroups.Text"), hasDoubleEqualExpression: true),
-                new FilterableField<Pallet>(pallet => filterModel.ProductId == null || (filterModel.ProductId != null && pallet.ProductId == filterModel.ProductId), (string)App.Resources.GetByKey("Views.MainWindow.Menu.Items.Products.Text"), hasDoubleEqualExpression: true),
-                new FilterableField<Pallet>(pallet => pallet.HasBeenDownloaded == (filterModel.InStockId == producingCustomerTypeNo), (string)App.Resources.GetByKey("Entities.Pallet.Properties.InStock.Label"), hasDoubleEqualExpression: true),
-                new FilterableField<Pallet>(pallet => filterModel.PaperTypeId == null || (filterModel.PaperTypeId != null && pallet.Product.PaperTypeProductRanges.Any(y => y.PaperTypeId == filterModel.PaperTypeId)), (string)App.Resources.GetByKey("Views.MainWindow.Menu.Items.PaperTypes.Text"), hasDoubleEqualExpression: true)
+                new FilterableField<Pallet>(pallet => pallet.InboundProductTransactionRow.ProductTransaction.DocumentNumber.Contains(MixedFilterString), (string)App.Resources.GetByKey("Entities.ProductTransaction.Properties.DocumentNumber.Label")),
+                new FilterableField<Pallet>(pallet => filterModel.InboundProductTransactionRowId == null || (filterModel.InboundProductTransactionRowId != null && pallet.InboundProductTransactionRowId == filterModel.InboundProductTransactionRowId), (string)App.Resources.GetByKey("Entities.Pallet.Properties.InboundProductTransactionRow.Label")),
+                new FilterableField<Pallet>(pallet => filterModel.SupplierId == null || pallet.InboundProductTransactionRow.ProductTransaction.SupplierId == filterModel.SupplierId || pallet.OutboundProductTransactionRow.ProductTransaction.SupplierId == filterModel.SupplierId, (string)App.Resources.GetByKey("Views.MainWindow.Menu.Items.Suppliers.Text")),
+                new FilterableField<Pallet>(pallet => filterModel.CustomerId == null || pallet.InboundProductTransactionRow.ProductTransaction.CustomerId == filterModel.CustomerId || pallet.OutboundProductTransactionRow.ProductTransaction.CustomerId == filterModel.CustomerId || pallet.ProductionOrderRow.Order.CustomerId == filterModel.CustomerId, (string)App.Resources.GetByKey("Views.MainWindow.Menu.Items.Customers.Text")),
+                new FilterableField<Pallet>(pallet => filterModel.CQControlId == null || (filterModel.CQControlId != null && pallet.CQControlId == filterModel.CQControlId), (string)App.Resources.GetByKey("Entities.Pallet.Properties.QualityControl.Label")),
+                new FilterableField<Pallet>(pallet => filterModel.ProductGroupId == null || (filterModel.ProductGroupId != null && pallet.Product.ProductGroupId == filterModel.ProductGroupId), (string)App.Resources.GetByKey("Views.MainWindow.Menu.Items.ProductGroups.Text")),
+                new FilterableField<Pallet>(pallet => filterModel.ProductId == null || (filterModel.ProductId != null && pallet.ProductId == filterModel.ProductId), (string)App.Resources.GetByKey("Views.MainWindow.Menu.Items.Products.Text")),
+                new FilterableField<Pallet>(pallet => pallet.HasBeenDownloaded == (filterModel.InStockId == producingCustomerTypeNo), (string)App.Resources.GetByKey("Entities.Pallet.Properties.InStock.Label")),
+                new FilterableField<Pallet>(pallet => filterModel.PaperTypeId == null || (filterModel.PaperTypeId != null && pallet.Product.PaperTypeProductRanges.Any(y => y.PaperTypeId == filterModel.PaperTypeId)), (string)App.Resources.GetByKey("Views.MainWindow.Menu.Items.PaperTypes.Text"))
             };
 
             // FilterModel is assigned last so it refers to the same instance the predicates

@@ -1,4 +1,3 @@
-using ERP.Core.UserControls.FinishedPalletQualityControl;
 using ERP.Database.Views;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
@@ -129,8 +128,8 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
                             () => !ProductId.IsNullOrZero(),
                             pallet => pallet.ProductId == ProductId,
                             App.Resources.GetByKey("Entities.Product.Properties.Product.Label"),
-                            selected: true,
-                            isSecondary: true
+                            isActive: true,
+                            isAdvanced: true
                         ),
                         new FilterableViewField<PalletItem>(
                             () => !String.IsNullOrEmpty(MixedFilterString),
@@ -148,15 +147,15 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
                             () => !CustomerId.IsNullOrZero(),
                             pallet => pallet.ProductionCustomerId == CustomerId,
                             App.Resources.GetByKey("Entities.Default.Properties.Customer.Label"),
-                            selected: true,
-                            isSecondary: true
+                            isActive: true,
+                            isAdvanced: true
                         ),
                         new FilterableViewField<PalletItem>(
                             () => !ProductionOrderRowId.IsNullOrZero(),
                             pallet => pallet.ProductionOrderRowId == ProductionOrderRowId,
                             App.Resources.GetByKey("EntityTypes.ProductionOrderRow.Label"),
-                            selected: true,
-                            isSecondary: true
+                            isActive: true,
+                            isAdvanced: true
                         ),
                         new FilterableViewField<PalletItem>(
                             () => !String.IsNullOrEmpty(MixedFilterString),
@@ -171,29 +170,29 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
                         new FilterableViewField<PalletItem>(
                             pallet => pallet.HasBeenDownloaded == true,
                             App.Resources.GetByKey("Entities.FinishedPalletQualityControl.Properties.ShowDownloaded.Label"),
-                            selected: true,
-                            isSecondary: true,
+                            isActive: true,
+                            isAdvanced: true,
                             filtersGroup: "Outbound"
                         ),
                         new FilterableViewField<PalletItem>(
                             pallet => pallet.HasBeenDownloaded == false,
                             App.Resources.GetByKey("Entities.FinishedPalletQualityControl.Properties.ShowNotDownloaded.Label"),
-                            selected: true,
-                            isSecondary: true,
+                            isActive: true,
+                            isAdvanced: true,
                             filtersGroup: "Outbound"
                         ),
                         new FilterableViewField<PalletItem>(
                             pallet => pallet.CQControlId != null,
                             App.Resources.GetByKey("Entities.FinishedPalletQualityControl.Properties.ShowValidated.Label"),
-                            selected: true,
-                            isSecondary: true,
+                            isActive: true,
+                            isAdvanced: true,
                             filtersGroup: "Validation"
                         ),
                         new FilterableViewField<PalletItem>(
                             pallet => pallet.CQControlId == null,
                             App.Resources.GetByKey("Entities.FinishedPalletQualityControl.Properties.ShowNotValidated.Label"),
-                            selected: true,
-                            isSecondary: true,
+                            isActive: true,
+                            isAdvanced: true,
                             filtersGroup: "Validation"
                         ),
                         new FilterableViewField<PalletItem>(
@@ -205,15 +204,15 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
                             () => StartDate.HasValue,
                             pallet => StartDate == null || (StartDate != null && pallet.OutboundDocumentDate >= StartDate),
                             App.Resources.GetByKey("Entities.Default.Properties.From.Label"),
-                            selected: true,
-                            isSecondary: true
+                            isActive: true,
+                            isAdvanced: true
                         ),
                         new FilterableViewField<PalletItem>(
                             () => EndDate.HasValue,
                             pallet => EndDate == null || (EndDate != null && pallet.OutboundDocumentDate <= EndDate),
                             App.Resources.GetByKey("Entities.Default.Properties.To.Label"),
-                            selected: true,
-                            isSecondary: true
+                            isActive: true,
+                            isAdvanced: true
                         )
                     };
 

@@ -5,13 +5,9 @@ using ERP.Core.Properties;
 using ERP.Core.ViewModels.AdditionalFields;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.ViewModels.FinishedPalletQualityControl;
-using ERP.Core.Views.InboundProductTransactions;
-using ERP.Core.Views.OutboundProductTransactions;
-using ERP.Core.Views.Pallets;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;
-using ERP.Domain.Classes;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
@@ -31,8 +27,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.FinishedPalletQualityControl;
-using ERP.Database.Models.EntityModels.BaseEntityU;
 
 namespace ERP.Core.ViewModels.FinishedPalletQualityControl
 {

@@ -1,9 +1,3 @@
-using ERP.Core.Interfaces.Commands;
-using ERP.Core.Interfaces.Lists;
-using ERP.Core.Interfaces.Validations;
-using ERP.Database.Extensions;
-using ERP.Domain.DatabaseAccess.Extensions;
-using ERP.Domain.Interfaces.Validators;
 using ERP.Core.Models;
 using ERP.Database;
 using System.Collections.Generic;

@@ -1,10 +1,4 @@
-using ERP.Core.Interfaces.Commands;
-using ERP.Core.Interfaces.Lists;
-using ERP.Core.Interfaces.Validations;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Database.Extensions;
-using ERP.Domain.DatabaseAccess.Extensions;
-using ERP.Domain.Interfaces.Validators;
 using System;
 using ERP.Core.Models;
 using ERP.Database;

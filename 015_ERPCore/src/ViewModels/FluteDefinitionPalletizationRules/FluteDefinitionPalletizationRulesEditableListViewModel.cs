@@ -1,8 +1,5 @@
 using System;
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.Commands;
-using ERP.Core.Interfaces.Lists;
-using ERP.Core.Interfaces.Validations;
 using ERP.Core.Models;
 using ERP.Database;
 using System.Collections.Generic;
@@ -10,7 +7,6 @@ using ERP.Core.UserControls.FluteDefinitionPalletizationRules;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using System.Data.Entity;
 using ERP.Domain.Components.Queries;
-using ERP.Domain.Components.Manager;
 
 namespace ERP.Core.ViewModels.FluteDefinitionPalletizationRules
 {

@@ -24,32 +24,31 @@ namespace ERP.Core.ViewModels.MaterialPickings
 				return _filterableFields ?? (_filterableFields = new List<FilterableViewField<MaterialPickingItem>>
 				{
 					new FilterableViewField<MaterialPickingItem>(
-						isFilterActive: () => !string.IsNullOrEmpty(MixedFilterString),
-						publicExpression: x => x.OrderDocumentNumber.Contains(MixedFilterString),
-						label: Resources.App_Entities_Order_Properties_DocumentNumber_Label,
-						isMixedComponentFilter: true),
+						shouldRun: () => !string.IsNullOrEmpty(MixedFilterString),
+						predicate: x => x.OrderDocumentNumber.Contains(MixedFilterString),
+						fieldDisplayName: Resources.Entities_Order_Properties_DocumentNumber_Label),
 
 					new FilterableViewField<MaterialPickingItem>(
-						publicExpression: x => (x.QualityId == QualityId && QualityId != null) || QualityId == null,
-						label: Resources.Entities_Product_Properties_Quality_Label,
-						isPublicFilter: false),
+						predicate: x => (x.QualityId == QualityId && QualityId != null) || QualityId == null,
+						fieldDisplayName: Resources.Entities_Product_Properties_Quality_Label,
+						isAdvanced: true),
 
 					new FilterableViewField<MaterialPickingItem>(
-						publicExpression: x => (x.FirstMachineId == FirstMachineId && FirstMachineId != null) || FirstMachineId == null,
-						label: Resources.Entities_ProductTransaction_Properties_Machine_Label,
-						isPublicFilter: false),
+						predicate: x => (x.FirstMachineId == FirstMachineId && FirstMachineId != null) || FirstMachineId == null,
+						fieldDisplayName: Resources.Entities_ProductTransaction_Properties_Machine_Label,
+						isAdvanced: true),
 
 					new FilterableViewField<MaterialPickingItem>(
-						isFilterActive: () => StartDate != null,
-						publicExpression: x => x.ProductionDate >= StartDate,
-						label: Resources.Entities_Default_Properties_From_Label,
-						isPublicFilter: false),
+						shouldRun: () => StartDate != null,
+						predicate: x => x.ProductionDate >= StartDate,
+						fieldDisplayName: Resources.Entities_Default_Properties_From_Label,
+						isAdvanced: true),
 
 					new FilterableViewField<MaterialPickingItem>(
-						isFilterActive: () => EndDate != null,
-						publicExpression: x => x.ProductionDate <= EndDate,
-						label: Resources.Entities_Default_Properties_To_Label,
-						isPublicFilter: false),
+						shouldRun: () => EndDate != null,
+						predicate: x => x.ProductionDate <= EndDate,
+						fieldDisplayName: Resources.Entities_Default_Properties_To_Label,
+						isAdvanced: true),
 				});
 			}
 		}

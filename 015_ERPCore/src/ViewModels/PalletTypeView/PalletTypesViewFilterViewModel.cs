@@ -31,9 +31,9 @@ namespace ERP.Core.ViewModels.PalletTypeView
 
                     // Both supplier options carry the same group key "IsFromSupplier", which keeps
                     // them together as two options of one filter.
-                    _filterableFields.Add(new FilterableViewField<PalletTypeItem>(palletType => palletType.IsFromSupplier == true, App.Resources.GetByKey("Entities.Pallet.Properties.ShowFromSupplier.Label"), isSingleChoice: false, isSingleCheckbox: false, "IsFromSupplier"));
+                    _filterableFields.Add(new FilterableViewField<PalletTypeItem>(palletType => palletType.IsFromSupplier == true, App.Resources.GetByKey("Entities.Pallet.Properties.ShowFromSupplier.Label"), group: "IsFromSupplier"));
                     // A null IsFromSupplier satisfies neither option.
-                    _filterableFields.Add(new FilterableViewField<PalletTypeItem>(palletType => palletType.IsFromSupplier == false, App.Resources.GetByKey("Entities.Pallet.Properties.ShowFromCustomer.Label"), isSingleChoice: false, isSingleCheckbox: false, "IsFromSupplier"));
+                    _filterableFields.Add(new FilterableViewField<PalletTypeItem>(palletType => palletType.IsFromSupplier == false, App.Resources.GetByKey("Entities.Pallet.Properties.ShowFromCustomer.Label"), group: "IsFromSupplier"));
                 }
                 return _filterableFields;
             }

@@ -36,30 +36,30 @@ public class PalletsQualityControlsViewFilterViewModel : BaseViewFilterViewModel
 
                 _filterableFields = new List<FilterableViewField<PalletItem>>
                 {
-                    new(shouldDisableFilterControl: () => !string.IsNullOrEmpty(MixedFilterString), pallet => pallet.Sscc.Contains(MixedFilterString), displayName: App.Resources.GetByKey("Entities.Pallet.Properties.Sscc.Label"), isActive: true),
-                    new(shouldDisableFilterControl: () => !string.IsNullOrEmpty(MixedFilterString), pallet => pallet.ExternalReference.ToString().Contains(MixedFilterString), displayName: App.Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label")),
-                    new(shouldDisableFilterControl: () => !string.IsNullOrEmpty(MixedFilterString), pallet => pallet.InboundDocumentNumber.Contains(MixedFilterString), displayName: App.Resources.GetByKey("Entities.ProductTransaction.Properties.DocumentNumber.Label"), isActive: true),
+                    new(() => !string.IsNullOrEmpty(MixedFilterString), pallet => pallet.Sscc.Contains(MixedFilterString), fieldDisplayName: App.Resources.GetByKey("Entities.Pallet.Properties.Sscc.Label"), isActive: true),
+                    new(() => !string.IsNullOrEmpty(MixedFilterString), pallet => pallet.ExternalReference.ToString().Contains(MixedFilterString), fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.ExternalCode.Label")),
+                    new(() => !string.IsNullOrEmpty(MixedFilterString), pallet => pallet.InboundDocumentNumber.Contains(MixedFilterString), fieldDisplayName: App.Resources.GetByKey("Entities.ProductTransaction.Properties.DocumentNumber.Label"), isActive: true),
                     new(pallet => InboundProductTransactionRowId == null ||
                                   (InboundProductTransactionRowId != null &&
-                                   pallet.InboundProductTransactionRowId == InboundProductTransactionRowId), displayName: App.Resources.GetByKey("Entities.Pallet.Properties.InboundProductTransactionRow.Label"), isActive: true, isDynamic: true),
-                    new(pallet => SupplierId == null || pallet.InboundSupplierId == SupplierId || pallet.OutboundSupplierId == SupplierId, displayName: App.Resources.GetByKey("Views.MainWindow.Menu.Items.Suppliers.Text"), isDynamic: true),
+                                   pallet.InboundProductTransactionRowId == InboundProductTransactionRowId), fieldDisplayName: App.Resources.GetByKey("Entities.Pallet.Properties.InboundProductTransactionRow.Label"), isActive: true, isAdvanced: true),
+                    new(pallet => SupplierId == null || pallet.InboundSupplierId == SupplierId || pallet.OutboundSupplierId == SupplierId, fieldDisplayName: App.Resources.GetByKey("Views.MainWindow.Menu.Items.Suppliers.Text"), isActive: false, isAdvanced: true),
                     new(pallet => CustomerId == null ||
-                                  (pallet.InboundCustomerId == CustomerId || pallet.OutboundCustomerId == CustomerId || pallet.ProductionCustomerId == CustomerId), displayName: App.Resources.GetByKey("Views.MainWindow.Menu.Items.Customers.Text"), isDynamic: true),
+                                  (pallet.InboundCustomerId == CustomerId || pallet.OutboundCustomerId == CustomerId || pallet.ProductionCustomerId == CustomerId), fieldDisplayName: App.Resources.GetByKey("Views.MainWindow.Menu.Items.Customers.Text"), isActive: false, isAdvanced: true),
                     new(pallet => CQControlId == null ||
                                   (CQControlId != null &&
-                                   pallet.CQControlId == CQControlId), displayName: App.Resources.GetByKey("Entities.Pallet.Properties.QualityControl.Label"), isActive: true, isDynamic: true),
+                                   pallet.CQControlId == CQControlId), fieldDisplayName: App.Resources.GetByKey("Entities.Pallet.Properties.QualityControl.Label"), isActive: true, isAdvanced: true),
                     new(pallet => ProductGroupId == null ||
                                   (ProductGroupId != null &&
-                                   pallet.ProductGroupId == ProductGroupId), displayName: App.Resources.GetByKey("Views.MainWindow.Menu.Items.ProductGroups.Text"), isDynamic: true),
+                                   pallet.ProductGroupId == ProductGroupId), fieldDisplayName: App.Resources.GetByKey("Views.MainWindow.Menu.Items.ProductGroups.Text"), isActive: false, isAdvanced: true),
                     new(pallet => ProductId == null ||
                                   (ProductId != null &&
-                                   pallet.ProductId == ProductId), displayName: App.Resources.GetByKey("Views.MainWindow.Menu.Items.Products.Text"), isDynamic: true),
+                                   pallet.ProductId == ProductId), fieldDisplayName: App.Resources.GetByKey("Views.MainWindow.Menu.Items.Products.Text"), isActive: false, isAdvanced: true),
                     new(pallet => PaperTypeId == null ||
                                   (PaperTypeId != null &&
-                                   pallet.PaperTypeId == PaperTypeId), displayName: App.Resources.GetByKey("Views.MainWindow.Menu.Items.PaperTypes.Text"), isDynamic: true),
-                    new(pallet => !pallet.HasBeenDownloaded, displayName: App.Resources.GetByKey("Entities.Pallet.Properties.InStock.Label"), isActive: true, isDynamic: true),
-                    new(pallet => pallet.HasBeenDownloaded, displayName: App.Resources.GetByKey("Entities.Pallet.Properties.NotInStock.Label"), isDynamic: true),
-                    new(pallet => pallet.IsInTemporaryDeposit, displayName: App.Resources.GetByKey("PalletsQualityControlsViewFilter.IsInTemporaryDeposit.Text"), isDynamic: true),
+                                   pallet.PaperTypeId == PaperTypeId), fieldDisplayName: App.Resources.GetByKey("Views.MainWindow.Menu.Items.PaperTypes.Text"), isActive: false, isAdvanced: true),
+                    new(pallet => !pallet.HasBeenDownloaded, fieldDisplayName: App.Resources.GetByKey("Entities.Pallet.Properties.InStock.Label"), isActive: true, isAdvanced: true),
+                    new(pallet => pallet.HasBeenDownloaded, fieldDisplayName: App.Resources.GetByKey("Entities.Pallet.Properties.NotInStock.Label"), isActive: false, isAdvanced: true),
+                    new(pallet => pallet.IsInTemporaryDeposit, fieldDisplayName: App.Resources.GetByKey("PalletsQualityControlsViewFilter.IsInTemporaryDeposit.Text"), isActive: false, isAdvanced: true),
                 };
 
                 // Only these three fields get the exclusivity handler; they are matched by

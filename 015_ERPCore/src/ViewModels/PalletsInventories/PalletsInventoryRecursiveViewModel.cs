@@ -1,24 +1,11 @@
 #region Using Directives
 
-using Component.ERP.Context;
-using ERP.Core.ActionsRoutines;
-using ERP.Core.Enums;
-using ERP.Core.Functions;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Bases;
-using ERP.Core.ViewModels.Bases.Grids;
-using ERP.Core.ViewModels.Bases.ListItems;
-using ERP.Core.ViewModels.Bases.Setups;
-using ERP.Core.ViewModels.FullPreview;
 using ERP.Core.ViewModels.Pallets;
 using ERP.Core.ViewModels.Products;
-using ERP.Core.ViewModels.Reports;
-using ERP.Core.ViewModels.Shipments;
-using ERP.Core.ViewModels.Suppliers.Supplier;
 using ERP.Database;
 using ERP.Domain.Utilities;
-using ERP.Domain.Utilities.Models;
 using ERP.Domain.Utilities.Reflection;
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,8 @@
-using ERP.Application.Interfaces;
 using ERP.Core.Helpers;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ProductStocks;
-using ERP.Core.ViewModels.ProductStocks.NestedProducts.UserControls;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;

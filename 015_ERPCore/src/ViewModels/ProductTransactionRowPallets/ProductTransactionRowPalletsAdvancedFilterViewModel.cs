@@ -1,8 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Views.Base;
 using ERP.Database;
-using ERP.Database.QueryBuilder;
 
 namespace ERP.Core.ViewModels.ProductTransactionRowPallets
 {

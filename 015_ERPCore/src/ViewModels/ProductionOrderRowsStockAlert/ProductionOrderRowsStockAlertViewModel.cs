@@ -2,10 +2,8 @@ using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.OrderRecap;
-using ERP.Core.UserControls.OrderRowsView;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.OrderRecap;
-using ERP.Core.ViewModels.ProductionMaterials;
 using ERP.Core.ViewModels.OrderRowsView;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Database;
@@ -17,8 +15,6 @@ using System.Linq;
 using System.Runtime;
 using System.Threading.Tasks;
 using System.Windows;
-using ERP.Core.ViewModels.Deliveries.Views;
-using static ERP.Database.PalletTransactionMovementEvent;
 
 namespace ERP.Core.ViewModels.ProductionOrderRowsStockAlert
 {

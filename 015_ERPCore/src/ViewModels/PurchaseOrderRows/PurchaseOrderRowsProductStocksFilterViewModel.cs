@@ -34,13 +34,13 @@ namespace ERP.Core.ViewModels.PurchaseOrderRows
             FilterableFields = new List<FilterableField<PurchaseOrderRow>>
             {
                 new FilterableField<PurchaseOrderRow>
-                    (purchaseOrderRow => filterModel.StartDate == null || (filterModel.StartDate!=null && purchaseOrderRow.PurchaseOrder.DocumentDate >= filterModel.StartDate), App.Resources.GetByKey("Entities.Default.Properties.From.Label") ,isShownByDefault:true, canBeRemoved:true),
+                    (purchaseOrderRow => filterModel.StartDate == null || (filterModel.StartDate!=null && purchaseOrderRow.PurchaseOrder.DocumentDate >= filterModel.StartDate), App.Resources.GetByKey("Entities.Default.Properties.From.Label") , isActive: true),
 
                 new FilterableField<PurchaseOrderRow>
-                    (purchaseOrderRow => filterModel.EndDate == null || (filterModel.EndDate!=null && purchaseOrderRow.PurchaseOrder.DocumentDate <= filterModel.EndDate), App.Resources.GetByKey("Entities.Default.Properties.To.Label") ,isShownByDefault:true, canBeRemoved:true),
+                    (purchaseOrderRow => filterModel.EndDate == null || (filterModel.EndDate!=null && purchaseOrderRow.PurchaseOrder.DocumentDate <= filterModel.EndDate), App.Resources.GetByKey("Entities.Default.Properties.To.Label") , isActive: true),
 
                 new FilterableField<PurchaseOrderRow>
-                    (purchaseOrderRow => filterModel.ClosedOnly == null ||(filterModel.ClosedOnly != null && filterModel.ClosedOnly == purchaseOrderRow.IsClosed), App.Resources.GetByKey("Entities.Default.Properties.To.Label") ,isShownByDefault:true, canBeRemoved:true)
+                    (purchaseOrderRow => filterModel.ClosedOnly == null ||(filterModel.ClosedOnly != null && filterModel.ClosedOnly == purchaseOrderRow.IsClosed), App.Resources.GetByKey("Entities.Default.Properties.To.Label") , isActive: true)
             };
 
             FilterModel = filterModel;

@@ -340,7 +340,7 @@ namespace ERP.Core.ViewModels.ReturnsManager
 
                 // Materialised first, then projected into ReturnItem in memory, because the query
                 // can only project into an anonymous type.
-                return returnItems.Select(x => new Core.Models.ReturnItem(x.Id, x.ReturnId, x.TransactionTypeCode, x.TransactionTypeDescription, x.DocumentNumber, x.DocumentDate, x.HolderCode, x.HolderName, x.DepositCode, x.DepositDescription, x.ProductCode, x.ProductDescription1, x.MainMeasureUnitCode, x.MainQuantity)).ToList();
+                return returnItems.Select(x => new ReturnItem(x.Id, x.ReturnId, x.TransactionTypeCode, x.TransactionTypeDescription, x.DocumentNumber, x.DocumentDate, x.HolderCode, x.HolderName, x.DepositCode, x.DepositDescription, x.ProductCode, x.ProductDescription1, x.MainMeasureUnitCode, x.MainQuantity)).ToList();
             }
         }
 

@@ -3,7 +3,6 @@ using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.DynaReports.SeriesChangeProductTransactions;
 using ERP.Core.UserControls.Estimates;
 using ERP.Core.UserControls.SeriesChangeProductTransactions;
 using ERP.Core.ViewModels.ProductionOrderRows;

@@ -34,22 +34,22 @@ namespace ERP.Core.ViewModels.WMSInventories
                     // matches only that id once one is set; these are marked as advanced filters.
                     _filterableFields = new List<FilterableViewField<InventoryItem>>
                     {
-                        new FilterableViewField<InventoryItem>(inventory => CustomerId == null || ((CustomerId != null) && inventory.CustomerId == CustomerId), App.Resources.GetByKey("Entities.Default.Properties.Customer.Label"),isFilterEnabled: false, isAdvancedFilter: true),
+                        new FilterableViewField<InventoryItem>(inventory => CustomerId == null || ((CustomerId != null) && inventory.CustomerId == CustomerId), App.Resources.GetByKey("Entities.Default.Properties.Customer.Label"),isActive: false, isAdvanced: true),
                         new FilterableViewField<InventoryItem>(inventory => inventory.CustomerName1.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Customer.Properties.Name1.Label")),
                         new FilterableViewField<InventoryItem>(inventory => inventory.CustomerCode.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Customer.Properties.CustomerCode.Label")),
-                        new FilterableViewField<InventoryItem>(inventory => Status == null || ((Status != null) && inventory.Status == Status), App.Resources.GetByKey("Entities.Default.Properties.Status.Label"),isFilterEnabled: false, isAdvancedFilter: true),
+                        new FilterableViewField<InventoryItem>(inventory => Status == null || ((Status != null) && inventory.Status == Status), App.Resources.GetByKey("Entities.Default.Properties.Status.Label"),isActive: false, isAdvanced: true),
                         new FilterableViewField<InventoryItem>(inventory => inventory.Status != 2, App.Resources.GetByKey("Entities.ProductionOrderRow.Properties.ShowOnlyOpen.Label")),
-                        new FilterableViewField<InventoryItem>(inventory => DepositId == null || ((DepositId != null) && inventory.DepositId == DepositId), App.Resources.GetByKey("ComboBoxes.PalletsInvetoryAddFilterParameters.Deposit.Box"), isAdvancedFilter: true),
+                        new FilterableViewField<InventoryItem>(inventory => DepositId == null || ((DepositId != null) && inventory.DepositId == DepositId), App.Resources.GetByKey("ComboBoxes.PalletsInvetoryAddFilterParameters.Deposit.Box"), isAdvanced: true),
                         new FilterableViewField<InventoryItem>(inventory => inventory.DepositCode.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Pallet.Properties.DepositCode.Label")),
                         new FilterableViewField<InventoryItem>(inventory => inventory.DepositDescription.Contains(MixedFilterString), App.Resources.GetByKey("Entities.ProductTransaction.Properties.DepositFilter.Label")),
-                        new FilterableViewField<InventoryItem>(inventory => DepositLocationId == null || ((DepositLocationId != null) && inventory.DepositLocationId == DepositLocationId), App.Resources.GetByKey("Entities.DepositLocation.Properties.DepositLocation.Label"), isAdvancedFilter: true),
+                        new FilterableViewField<InventoryItem>(inventory => DepositLocationId == null || ((DepositLocationId != null) && inventory.DepositLocationId == DepositLocationId), App.Resources.GetByKey("Entities.DepositLocation.Properties.DepositLocation.Label"), isAdvanced: true),
                         new FilterableViewField<InventoryItem>(inventory => inventory.DepositLocationCode.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Product.Properties.LocationCode.Label")),
                         new FilterableViewField<InventoryItem>(inventory => inventory.DepositLocationDescription.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Product.Properties.LocationDescription.Label")),
-                        new FilterableViewField<InventoryItem>(inventory => ProductionOrderRowId == null || ((ProductionOrderRowId != null) && inventory.ProductionOrderRowId == ProductionOrderRowId), App.Resources.GetByKey("Entities.SalesOrder.Properties.ProductionOrderRow.Label"), isAdvancedFilter: true),
+                        new FilterableViewField<InventoryItem>(inventory => ProductionOrderRowId == null || ((ProductionOrderRowId != null) && inventory.ProductionOrderRowId == ProductionOrderRowId), App.Resources.GetByKey("Entities.SalesOrder.Properties.ProductionOrderRow.Label"), isAdvanced: true),
                         new FilterableViewField<InventoryItem>(inventory => inventory.Order.Contains(MixedFilterString), App.Resources.GetByKey("Entities.SalesOrder.Properties.ProductionOrder.Label")),
                         new FilterableViewField<InventoryItem>(inventory => inventory.ProductCode.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Product.Properties.Code.Label")),
                         new FilterableViewField<InventoryItem>(inventory => inventory.ProductDescription1.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Product.Properties.ProductDescription.Label")),
-                        new FilterableViewField<InventoryItem>(inventory => ProductId == null || ((ProductId != null) && inventory.ProductId == ProductId), App.Resources.GetByKey("Boms.BomNotesSummary.Product"), isAdvancedFilter: true)
+                        new FilterableViewField<InventoryItem>(inventory => ProductId == null || ((ProductId != null) && inventory.ProductId == ProductId), App.Resources.GetByKey("Boms.BomNotesSummary.Product"), isAdvanced: true)
                     };
                 }
 

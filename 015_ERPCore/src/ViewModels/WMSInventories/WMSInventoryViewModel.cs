@@ -15,13 +15,9 @@ using System.Windows;
 using System.Windows.Threading;
 using DynaConnect;
 using DynaConnect.UniversalRollInformations;
-using Dyna.Utilities.Csv;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.SearchExecutionHelpers;
-using ERP.Core.UserControls._Base.Templates.DataGrid;
 using ERP.Core.UserControls.Dialogs;
-using ERP.Core.UserControls.DynaWindows;
 using ERP.Core.UserControls.Inventory;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
@@ -39,18 +35,12 @@ using ERP.Domain.Utilities.String;
 using MahApps.Metro.Controls.Dialogs;
 using MongoDB.Driver;
 using Notification.Wpf;
-using ERP.Core.Services.Dapp.Transaction;
-using ERP.Core.Services.PalletService;
-using ERP.Core.Services.Dapp.Transaction.Model;
-using ERP.Core.Services.Dapp;
-using ERP.Core.Services.Dapp.Transaction.Repository;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using System.Linq.Dynamic.Core.Tokenizer;
 using System.Xml.Serialization;
 using System.ComponentModel.DataAnnotations;
 using ERP.Domain.Utilities.MathExtensions;
 using ProductTransactionRowPalletModel = ERP.Core.Models.DynaOutboundProductTransactionRowPalletModel;
-using ERP.Database.Enums;
 
 
 namespace ERP.Core.ViewModels.WMSInventories

@@ -62,7 +62,7 @@ namespace ERP.Core.UserControls.DynaProductTransactionRows.DynaOutboundProductTr
             // This can be null if the first row's container has not been generated yet;
             // FindVisualChild then returns null and focus is skipped.
             DependencyObject item = this.PalletSelectionItemsDynaGrid.ItemContainerGenerator.ContainerFromIndex(0);
-            TextBox textBox = FindVisualChild<TextBox>(item);
+            System.Windows.Controls.TextBox textBox = FindVisualChild<System.Windows.Controls.TextBox>(item);
             if (textBox != null)
             {
                 textBox.Focus();

@@ -18,6 +18,7 @@ using System.Security.RightsManagement;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
+using ERP.Domain;
 namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransactions
 {
     /// <summary>

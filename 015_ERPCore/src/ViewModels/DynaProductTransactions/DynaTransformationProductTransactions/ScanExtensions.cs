@@ -5,9 +5,9 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductT
         /// <summary>
         /// Only PerfectMatch and Match count as valid; every other scan result is rejected.
         /// </summary>
-        public static bool IsScanValid(this ScanResult scanResult)
+        public static bool IsScanValid(this InnerEditableListScanResult scanResult)
         {
-            return scanResult == ScanResult.PerfectMatch || scanResult == ScanResult.Match;
+            return scanResult == InnerEditableListScanResult.PerfectMatch || scanResult == InnerEditableListScanResult.Match;
         }
     }
 }

@@ -45,11 +45,11 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                     // A null bound means no limit. Both bounds are inclusive and compare the full
                     // DocumentDate value, so an EndDate at midnight leaves out later times on that
                     // same day.
-                    _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => StartDate == null || (StartDate != null && item.DocumentDate >= StartDate), App.Resources.GetByKey("Entities.Default.Properties.From.Label"), defaultSelected: true));
-                    _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => EndDate == null || (EndDate != null && item.DocumentDate <= EndDate), App.Resources.GetByKey("Entities.Default.Properties.To.Label"), defaultSelected: true));
+                    _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => StartDate == null || (StartDate != null && item.DocumentDate >= StartDate), App.Resources.GetByKey("Entities.Default.Properties.From.Label"), isAdvanced: true));
+                    _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => EndDate == null || (EndDate != null && item.DocumentDate <= EndDate), App.Resources.GetByKey("Entities.Default.Properties.To.Label"), isAdvanced: true));
                     // The id filters follow one pattern: a null id lets every row through,
                     // otherwise only equal ids pass.
-                    _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => DepositId == null || (DepositId != null && item.DepositId == DepositId), App.Resources.GetByKey("Entities.Default.Properties.Deposit.Label"), defaultSelected: true));
+                    _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => DepositId == null || (DepositId != null && item.DepositId == DepositId), App.Resources.GetByKey("Entities.Default.Properties.Deposit.Label"), isAdvanced: true));
                     _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => item.DepositDescription.Contains(MixedFilterString), App.Resources.GetByKey("Entities.ProductTransaction.Properties.DepositFilter.Label")));
 
                     // The holder filters depend on the transaction type's account kind. Customer,
@@ -60,7 +60,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                     {
                         if (TransactionTypeModel.IsAccountTypeIdCustomer)
                         {
-                            _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => HolderId == null || (HolderId != null && item.CustomerId == HolderId), App.Resources.GetByKey("Entities.ProductTransaction.Properties.Customer.Label"), defaultSelected: true));
+                            _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => HolderId == null || (HolderId != null && item.CustomerId == HolderId), App.Resources.GetByKey("Entities.ProductTransaction.Properties.Customer.Label"), isAdvanced: true));
                             // Customer, supplier and source searches all match against
                             // HolderName1; only the label differs.
                             _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => item.HolderName1.Contains(MixedFilterString), App.Resources.GetByKey("Entities.ProductTransaction.Properties.CustomerFilter.Label")));
@@ -68,31 +68,31 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                         
                         if (TransactionTypeModel.IsAccountTypeIdSupplier)
                         {
-                            _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => HolderId == null || (HolderId != null && item.SupplierId == HolderId), App.Resources.GetByKey("Entities.ProductTransaction.Properties.Supplier.Label"), defaultSelected: true));
+                            _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => HolderId == null || (HolderId != null && item.SupplierId == HolderId), App.Resources.GetByKey("Entities.ProductTransaction.Properties.Supplier.Label"), isAdvanced: true));
                             _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => item.HolderName1.Contains(MixedFilterString), App.Resources.GetByKey("Entities.PurchaseOrder.SupplierFilter.Label")));
                         }
                         
                         if (TransactionTypeModel.IsAccountTypeIdDeposit)
                         {
-                            _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => HolderId == null || (HolderId != null && item.HolderDepositId == HolderId), App.Resources.GetByKey("Entities.Default.Properties.Source.Label"), defaultSelected: true));
+                            _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => HolderId == null || (HolderId != null && item.HolderDepositId == HolderId), App.Resources.GetByKey("Entities.Default.Properties.Source.Label"), isAdvanced: true));
                             _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => item.HolderName1.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.SourceFilter.Label")));
                         }
                     }
                     
-                    _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => CarrierId == null || (CarrierId != null && item.CarrierId == CarrierId), App.Resources.GetByKey("Entities.ProductTransaction.Properties.Carrier.Label"), defaultSelected: true));
+                    _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => CarrierId == null || (CarrierId != null && item.CarrierId == CarrierId), App.Resources.GetByKey("Entities.ProductTransaction.Properties.Carrier.Label"), isAdvanced: true));
 
                     if (TransactionTypeModel != null && TransactionTypeModel.IsReferenceIdPurchaseOrder)
                     {
                         // A document matches when any of its rows points at the selected purchase
                         // order row, so one document may match several different row ids.
-                        _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => PurchaseOrderRowId == null || (PurchaseOrderRowId != null && item.InboundProductTransactionRowItems.Any(x => x.PurchaseOrderRowId == PurchaseOrderRowId)), App.Resources.GetByKey("Entities.PurchaseOrders.Properties.PurchaseOrderRow.Label"), defaultSelected: true));
+                        _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => PurchaseOrderRowId == null || (PurchaseOrderRowId != null && item.InboundProductTransactionRowItems.Any(x => x.PurchaseOrderRowId == PurchaseOrderRowId)), App.Resources.GetByKey("Entities.PurchaseOrders.Properties.PurchaseOrderRow.Label"), isAdvanced: true));
                         _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => item.InboundProductTransactionRowItems.Any(x => x.PurchaseOrderDocumentNumber.Contains(MixedFilterString)), App.Resources.GetByKey("Entities.ProductTransaction.Properties.PurchaseOrderFilter.Label")));
                     }
                     // The two suspended entries share the filter name "suspended". The first keeps
                     // rows whose IsSuspended is false or null, the second keeps rows where it is
                     // true or null, so a null IsSuspended passes both.
-                    _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => item.IsSuspended != true, App.Resources.GetByKey("Entities.Pallet.Properties.ShowNotSuspended.Label"), filterName: "suspended", defaultSelected: false));
-                    _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => item.IsSuspended != false, App.Resources.GetByKey("Entities.Pallet.Properties.ShowSuspended.Label"), filterName: "suspended", defaultSelected: false));
+                    _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => item.IsSuspended != true, App.Resources.GetByKey("Entities.Pallet.Properties.ShowNotSuspended.Label"), isActive: false, group: "suspended"));
+                    _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => item.IsSuspended != false, App.Resources.GetByKey("Entities.Pallet.Properties.ShowSuspended.Label"), isActive: false, group: "suspended"));
                     _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => item.CarrierDescription.Contains(MixedFilterString), App.Resources.GetByKey("Entities.ProductTransaction.Properties.CarrierFilter.Label")));
                     _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => item.TripDocumentNumber.Contains(MixedFilterString), App.Resources.GetByKey("Entities.ProductTransaction.Properties.TripDocumentNumber.Label")));
 
@@ -103,7 +103,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                             // The lambda captures the series passed to this iteration, so each
                             // entry matches only its own series id. Rows with a null SeriesId
                             // never match any series entry.
-                            _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => item.SeriesId != null && item.SeriesId == series.Id, series.Description, filterName: "Series"));
+                            _filterableFields.Add(new FilterableViewField<InboundProductTransactionItem>(item => item.SeriesId != null && item.SeriesId == series.Id, series.Description, isActive: false, group: "Series"));
                         });
                     }
                    

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Media;
-using ERP.Core.UserControls.CasesOrders.Sections.RowDetails.ProductionOrderRows.Dialogs;
 using ERP.Core.UserControls.Styles.Components.Grids;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.ProductionOrderRowsStockAlert;
@@ -19,7 +18,7 @@ namespace ERP.Core.UserControls.CasesOrders.Sections.RowDetails.ProductionOrderR
     /// <summary>
     /// Logica di interazione per StockAlert.xaml
     /// </summary>
-    public partial class StockAlert : UserControl, Styles.Components.DynaUserControl
+    public partial class StockAlert : UserControl, DynaUserControl
     {
         /// <summary>
         /// Builds one extra grid column for each deposit listed in the settings, showing that
