@@ -84,13 +84,13 @@ namespace ERP.Core.ViewModels
                     var existingRow = dbContext.ProductTransactionRows.FirstOrDefault(x => x.ProductionOrderRowId == this.ProductionOrderRowId &&
                                                                                            x.ProductId == this.ProductId &&
                                                                                            x.MainQuantity > 0 &&
-                                                                                           x.ProductTransaction.TransactionType.TreatmentId == ComboBoxItems.TransactionTypeTreatments.InboundTreatmentId);
+                                                                                           x.ProductTransaction.TransactionType.TreatmentId == Domain.ComboBoxItems.TransactionTypeTreatments.InboundTreatmentId);
 
                     if (existingRow == null)
                     {
                         existingRow = dbContext.ProductTransactionRows.FirstOrDefault(x => x.ProductionOrderRowId == this.ProductionOrderRowId &&
                                                                                            x.ProductId == this.ProductId &&
-                                                                                           x.ProductTransaction.TransactionType.TreatmentId == ComboBoxItems.TransactionTypeTreatments.TransformationTreatmentId &&
+                                                                                           x.ProductTransaction.TransactionType.TreatmentId == Domain.ComboBoxItems.TransactionTypeTreatments.TransformationTreatmentId &&
                                                                                            x.MainQuantity > 0);
                     }
 

@@ -63,7 +63,7 @@ namespace ERP.Core.ViewModels
                 {
                     return false;
                 }
-                int corrugatedSheetId = ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
+                int corrugatedSheetId = Domain.ComboBoxItems.ProductGroupProductTypes.CorrugatedSheet;
                 using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
                 return erpDatabaseContainer.PurchaseOrderRows.Any((PurchaseOrderRow x) => x.ProductionOrderRowId == ProductionOrderRow.Id && !x.IsDeleted && x.Product.ProductGroup.Material.ProductTypeId == corrugatedSheetId);
             }
@@ -81,7 +81,7 @@ namespace ERP.Core.ViewModels
                 {
                     return false;
                 }
-                int finishedGoodId = ComboBoxItems.ProductGroupProductTypes.FinishedGood;
+                int finishedGoodId = Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood;
                 using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
                 return erpDatabaseContainer.PurchaseOrderRows.Any((PurchaseOrderRow x) => x.Product.ProductGroup.Material.ProductTypeId == finishedGoodId && x.ProductionOrderRowId == ProductionOrderRow.Id && !x.IsDeleted);
             }

@@ -1,6 +1,7 @@
 using ERP.Core.Components;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels;
+using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
@@ -13,6 +14,7 @@ using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Interfaces;
 using ERP.Domain.Utilities;
+using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Collections.Generic;

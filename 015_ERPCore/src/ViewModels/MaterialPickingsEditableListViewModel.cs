@@ -6,6 +6,7 @@ using ERP.Core.UserControls.MaterialPickings;
 using ERP.Database;
 using System;
 using System.Collections.ObjectModel;
+using ERP.Domain;
 using ERP.Domain.Components.Sorter;
 using System.Linq;
 using System.Linq.Expressions;

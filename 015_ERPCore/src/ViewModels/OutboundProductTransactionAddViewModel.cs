@@ -1040,7 +1040,7 @@ namespace ERP.Core.ViewModels
         {
             var email = Model.BuildEmail(attachmentPath);
 
-            WindowsManager.OpenWindowDialog(new MailWindow(email), Window, Resources.Emails_EmailSend_Title_Label);
+            WindowsManager.OpenWindowDialog(new MailWindow(email), Window, Properties.Resources.Emails_EmailSend_Title_Label);
         }
 
         private void _onEntityPropertyChanged(object sender, PropertyChangedEventArgs e) 

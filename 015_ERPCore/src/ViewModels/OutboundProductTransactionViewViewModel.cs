@@ -531,7 +531,7 @@ namespace ERP.Core.ViewModels
         {
             EmailModel email = Model.BuildEmail(attachmentPath);
 
-            WindowsManager.OpenWindowDialog(new MailWindow(email), Window, Resources.Emails_EmailSend_Title_Label);
+            WindowsManager.OpenWindowDialog(new MailWindow(email), Window, Properties.Resources.Emails_EmailSend_Title_Label);
         }
 
         #endregion Methods

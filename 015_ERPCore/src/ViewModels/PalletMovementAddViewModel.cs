@@ -36,7 +36,7 @@ namespace ERP.Core.ViewModels
 
         public override async Task CancelAsync()
         {
-            Application.Current.Dispatcher.Invoke((Action)CloseDialog);
+            Application.Current.Dispatcher.Invoke(() => { CloseDialog(); });
         }
     }
 }

@@ -104,7 +104,7 @@ namespace ERP.Core.ViewModels
                 {
                     // New numeration uses the counter of the source document's table for the
                     // current user. If no counter is found, the number stays unset.
-                    CounterModel counterModel = CountersViewModel.GetCounter(Model.Table.Id, SessionHandler.GetUser());
+                    CounterModel counterModel = CountersViewModel.GetCounter(Model.Table.Id, SessionHandler.GetUser(), DbContext);
                     CounterModel counterModelToUse = Model.GetCounterModel(counterModel);
 
                     if (counterModelToUse != null)

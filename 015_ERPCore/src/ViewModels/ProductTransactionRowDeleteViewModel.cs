@@ -118,7 +118,7 @@ namespace ERP.Core.ViewModels
                 (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).Model.Entity.NotifyPropertyChanged("Machine");
             }
 
-            CloseDialog(dialogResult: (int)DialogResult.OK);
+            CloseDialog(dialogResult: (int)System.Windows.Forms.DialogResult.OK);
         }
 
         /// <summary>

@@ -149,7 +149,7 @@ namespace ERP.Core.ViewModels
 
         #region Constructor
 
-        public ProductTransactionRowWasteQuantitiesViewModel(ErpDatabaseContainer dbContext, decimal subcontractorWasteQuantity) : base(loadLists: true)
+        public ProductTransactionRowWasteQuantitiesViewModel(ErpDatabaseContainer dbContext, decimal subcontractorWasteQuantity) : base(true)
         {
             this.SubcontractorWasteQuantity = subcontractorWasteQuantity;
         }

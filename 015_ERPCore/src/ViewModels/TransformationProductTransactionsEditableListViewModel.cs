@@ -237,7 +237,7 @@ namespace ERP.Core.ViewModels
             window.SetStaticDimensions(1300, 800);
 
             WindowsManager.OpenWindow(window, "TransformationProductTransactions.TransformationProductTransactionEdit.Title.Label",
-                            onSaveCallback: OnSaveCallback);
+                            onClosed: OnSaveCallback);
 
             void OnSaveCallback()
             {

@@ -21,7 +21,7 @@ namespace ERP.Domain.Components
         /// <summary>
         /// Raised when the dialog cannot be shown; the picker then returns no file.
         /// </summary>
-        public event Action<Exception> OnOpenException;
+        public Action<Exception> OnOpenException { get; set; }
 
         public void SetExtensions(params string[] extensions)
         {

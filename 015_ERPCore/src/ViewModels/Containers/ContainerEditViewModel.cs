@@ -1,4 +1,5 @@
 using MindFusion.Diagramming;
+using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
@@ -78,14 +79,14 @@ namespace ERP.Core.ViewModels.Containers
                 // thread.
                 Window.Dispatcher.Invoke(() =>
                 {
-                    Window.Enqueue(Translator.GetTranslation("Default.Messages.Save.Label"));
+                    Window.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label"));
                 });
                 return true;
             }
 
             Window.Dispatcher.Invoke(() =>
             {
-                Window.Enqueue(Translator.GetTranslation("Default.Messages.SaveError.Snackbar"));
+                Window.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar"));
             });
             return false;
         }

@@ -329,7 +329,7 @@ namespace ERP.Core.ViewModels.Containers
 		#region Constructos
 
 		public ContainersManagerViewModel(List<ContainerItem> containerItems, ContainerManagementMode mode)
-		: base(enableValidation: true)
+		: base(true)
 		{
 			Mode = mode;
 

@@ -489,7 +489,7 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
                     // this method until the dialog's close callback releases it; saving and the
                     // sibling prompt only run after the window has closed.
                     var signal = new SemaphoreSlim(0, 1);
-                    WindowsManager.OpenWindowDialogNoDispose(additionalFieldsWindow, Resources.AdditionalFields_InlineEditableList_Title_Label, delegate
+                    WindowsManager.OpenWindowDialogNoDispose(additionalFieldsWindow, Properties.Resources.AdditionalFields_InlineEditableList_Title_Label, delegate
                     {
                         signal.Release();
                     });
@@ -508,7 +508,7 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
 
                         if (anyInfeasible)
                         {
-                            MessageDialogResult result = await ((MetroWindow)App.Current.MainWindow).ShowMessageAsync(Resources.Entities_FinishedPalletQualityControl_Properties_UpdatePallets_Label, "",
+                            MessageDialogResult result = await ((MetroWindow)App.Current.MainWindow).ShowMessageAsync(Properties.Resources.Entities_FinishedPalletQualityControl_Properties_UpdatePallets_Label, "",
                                 MessageDialogStyle.AffirmativeAndNegative);
 
                             switch (result)
@@ -519,7 +519,7 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
                                     // The second answer chooses the copy mode: Affirmative
                                     // overwrites siblings that already have fields, Negative
                                     // copies only to siblings with no pallet fields of their own.
-                                    MessageDialogResult subResult = await ((MetroWindow)App.Current.MainWindow).ShowMessageAsync(Resources.Entities_FinishedPalletQualityControl_Properties_OverwritePallets_Label, "", MessageDialogStyle.AffirmativeAndNegative);
+                                    MessageDialogResult subResult = await ((MetroWindow)App.Current.MainWindow).ShowMessageAsync(Properties.Resources.Entities_FinishedPalletQualityControl_Properties_OverwritePallets_Label, "", MessageDialogStyle.AffirmativeAndNegative);
                                     switch (subResult)
                                     {
                                         case MessageDialogResult.Negative:

@@ -58,7 +58,7 @@ namespace ERP.Core.ViewModels.FluteDefinitionPalletizationRules
                     new List<Domain.Components.Sorter.SortableField<FluteDefinitionPalletizationRule>>()
                     { 
                         new Domain.Components.Sorter.SortableField<FluteDefinitionPalletizationRule>(
-                            sortByExp: entity => entity.Id, orderDirection: Domain.Components.Sorter.ListSortDirection.Ascending, sequenceOrder: 0) 
+                            key: entity => entity.Id, direction: Domain.Components.Sorter.SortDirection.Ascending, priority: 0) 
                     }));
 
             BuildList(ModelBuilder);

@@ -77,12 +77,12 @@ namespace ERP.Core.ViewModels.PalletTypePallettizationRules
 
             var sortableFields = new List<SortableField<PalletTypePalletizationRule>>
             {
-                new SortableField<PalletTypePalletizationRule>(entity => entity.Id, canBeOrderedBy: Domain.Interfaces.Sorter.OrderType.Descending, orderPriority: 0)
+                new SortableField<PalletTypePalletizationRule>(entity => entity.Id, direction: SortDirection.Descending, priority: 0)
             };
             var sorter = new Sorter<PalletTypePalletizationRule>(sortableFields);
             // Sorted by Id descending, newest first, 15 per page. Filter, ChangePage and Sort
             // below do nothing, so this order is fixed.
-            Paginator = new Domain.Components.Paginator.Paginator<PalletTypePalletizationRule>(queryBuilder: queryBuilder, pageSize: 15, pagesPerWindow: 7, sorter: sorter);
+            Paginator = new Domain.Components.Paginator.Paginator<PalletTypePalletizationRule>(queryBuilder: queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 
 
             BuildList(ModelBuilder);

@@ -301,7 +301,7 @@ namespace ERP.Core.ViewModels.PalletsQualityControls
 
                     // OpenWindowDialogNoDispose keeps the view model usable inside the callback,
                     // which runs after the window closes.
-                    WindowsManager.OpenWindowDialogNoDispose(window, Resources.AdditionalFields_InlineEditableList_Title_Label, () =>
+                    WindowsManager.OpenWindowDialogNoDispose(window, Properties.Resources.AdditionalFields_InlineEditableList_Title_Label, () =>
                     {
                         // A view model with errors saves nothing and copies nothing.
                         if (!dataContext.HasErrors)
@@ -314,14 +314,14 @@ namespace ERP.Core.ViewModels.PalletsQualityControls
                             // still find no pallets.
                             if (dbContext.Pallets.Any(x => x.ProductionOrderRowId == palletModel.Entity.ProductionOrderRowId && !x.IsDeleted && !x.HasBeenDownloaded))
                             {
-                                var updatePallets = MessageBox.Show(Resources.Entities_FinishedPalletQualityControl_Properties_UpdatePallets_Label, "", MessageBoxButton.YesNo);
+                                var updatePallets = MessageBox.Show(Properties.Resources.Entities_FinishedPalletQualityControl_Properties_UpdatePallets_Label, "", MessageBoxButton.YesNo);
 
                                 if (updatePallets != MessageBoxResult.Yes)
                                 {
                                     return;
                                 }
 
-                                var overwritePallets = MessageBox.Show(Resources.Entities_FinishedPalletQualityControl_Properties_OverwritePallets_Label, "", MessageBoxButton.YesNo);
+                                var overwritePallets = MessageBox.Show(Properties.Resources.Entities_FinishedPalletQualityControl_Properties_OverwritePallets_Label, "", MessageBoxButton.YesNo);
 
                                 // Only Yes and No are handled. Any other result copies nothing,
                                 // though the fields of the edited pallet are already saved.
@@ -470,7 +470,7 @@ namespace ERP.Core.ViewModels.PalletsQualityControls
             WindowsManager.OpenWindowDialog(
                 child: child,
                 owner: Window,
-                title: Resources.PalletsViewList_AddToTransfer_Label,
+                title: Properties.Resources.PalletsViewList_AddToTransfer_Label,
                 callbackMaximized: async () =>
                 {
                     // Rebuilding the list shows changes made by the transfer dialog and resets the

@@ -104,7 +104,7 @@ namespace ERP.Core.ViewModels.PaperRollDowngrade
                     _productsSearchListViewModel = new ProductsDynaSearchListViewModel(ProductId, Window, true);
                     _productsSearchListViewModel.CanAddPermission = false;
 
-                    var paperRollProductTypeId = ComboBoxItems.ProductGroupProductTypes.PaperRoll;
+                    var paperRollProductTypeId = Domain.ComboBoxItems.ProductGroupProductTypes.PaperRoll;
                     _productsSearchListViewModel.DefaultWhereExpressions.Add(x => x.ProductTypeId == paperRollProductTypeId);
                 }
                 return _productsSearchListViewModel;

@@ -293,8 +293,8 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsStockAlert
 
                 var documentNumbers = productionOrderRows.ToDictionary(x => x.Id, y => y.DocumentNumber + "." + y.RowNumber.ToString("00"));
 
-                var outboundTreatmentId = SolmelioTransactionTypeModel.OutboundTreatmentId;
-                var customerAccountTypeId = SolmelioTransactionTypeModel.CustomerAccountTypeId;
+                var outboundTreatmentId = DynaTransactionTypeModel.OutboundTreatmentId;
+                var customerAccountTypeId = DynaTransactionTypeModel.CustomerAccountTypeId;
 
                 foreach (ProductionOrderRowsStockAlertItemViewModel item in _items)
                 {
@@ -372,11 +372,10 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsStockAlert
                         // code and limited to this order row; a missing product id is queried as
                         // 0.
                         item.DepositStocks[deposit.Code] = ProductTransactionHelpers.GetProductCurrentStock(productId: item.Item.ProductId.GetValueOrDefault(0),
-                            offsetMaxDate: null,
+                            date: null,
                             dbContext: dbContext,
-                            accountTypeIds: null,
-                            warehouseId: deposit.Id,
-                            orderRowId: item.ProductionOrderRowId);
+                            depositId: deposit.Id,
+                            productionOrderRowId: item.ProductionOrderRowId);
                     }
                 }
             }

@@ -560,7 +560,7 @@ namespace ERP.Core.ViewModels.SeriesChangeProductTransactions
         }
         private async Task<bool> _generateSeriesLoadProductTransactions(GetSeriesChangeProductTransactionsResult item, string documentNumber, ErpDatabaseContainer dbContext)
         {
-            Series series = null;
+            ERP.Database.Series series = null;
 
             // The target series comes from the row's own series when it has a customer or
             // supplier. Otherwise it comes from the holder deposit's series. The rows that follow

@@ -431,13 +431,13 @@ namespace ERP.Core.ViewModels.WarehouseValuation
                     // thread and are marshalled by the ValuationProgress setter. With stopOnError
                     // false, failures are counted per product rather than ending the run.
                     ValuationResult = await Task.Run(() => WarehouseValuationHelper.Valuate(
-                        valuationDbContext: ValuationDbContext, 
+                        dbContext: ValuationDbContext,
                         mode: mode,
                         productGroupId: productGroupId,
                         productId: productId,
                         productCategoryId: productCategoryId,
-                        reportProgress: progress => ValuationProgress = progress,
-                        stopOnError: false,
+                        progress: progress => ValuationProgress = progress,
+                        throwOnError: false,
                         cancellationToken: cancellationToken), cancellationToken);
 
                     // Partial failures produce a warning notification, not an error; the result is
