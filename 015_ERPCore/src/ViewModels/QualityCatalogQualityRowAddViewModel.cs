@@ -1,5 +1,5 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Bases;
+using ERP.Domain.Enums;
 using ERP.Core.ViewModels.QualityCatalogRows.QualityCatalogQualityRows;
 using ERP.Core.ViewModels.QualitySuppliers;
 using ERP.Database;
@@ -75,7 +75,7 @@ namespace ERP.Core.ViewModels
                 {
                     using MeasureUnitModel measureUnitModel = new();
                     // Only units of the unit-measure or purchase-and-sales type are offered.
-                    _measureUnitComboItems = measureUnitModel.GetEntities(x => !x.IsDeleted && (x.Type == MeasureUnitType.UnitMeasure || x.Type == MeasureUnitType.PurchaseandSalesUnit))
+                    _measureUnitComboItems = measureUnitModel.GetEntities(x => !x.IsDeleted && (x.Type == (int)MeasureUnitType.UnitMeasure || x.Type == (int)MeasureUnitType.PurchaseandSalesUnit))
                         .Select(x => new { Key = x.Id, Value = x.Description })
                         .ToDictionary(x => x.Key, x => x.Value);
                 }
