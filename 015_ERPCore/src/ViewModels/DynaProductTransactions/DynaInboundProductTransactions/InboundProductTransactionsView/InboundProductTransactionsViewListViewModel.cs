@@ -22,7 +22,6 @@ using System.Data.Entity.Validation;
 using System.Data.Entity.Core.Objects;
 using System.Windows;
 using Notification.Wpf;
-using Constants = ERP.Core.Properties.Constants;
 using SpreadsheetLight;
 using System.Data;
 using ERP.Domain.Components;
@@ -143,7 +142,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
             {
                 // A document is listed when at least one of its rows belongs to one of the user's
                 // product groups. Its other rows are removed later in Build.
-                DefaultWhereExpressions.Add(x => x.InboundProductTransactionRowItems.Any(y => userProductGroups.Contains(y.ProductGroupId)));
+                DefaultWhereExpressions.Add(x => x.InboundProductTransactionRowItems.Any(y => userProductGroups.Contains(y.ProductGroupId ?? 0)));
             }
 
             DefaultOrderExpressions.Add(new OrderExpression("DocumentDate", OrderMode.DESC));
@@ -349,11 +348,11 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
             {
                 var metroDialogSettings = new MetroDialogSettings()
                 {
-                    AffirmativeButtonText = (string)this.App.Resources.GetByKey("Default.Actions.Yes.Button.Text"),
-                    NegativeButtonText = (string)this.App.Resources.GetByKey("Default.Actions.No.Button.Text")
+                    AffirmativeButtonText = (string)App.Resources.GetByKey("Default.Actions.Yes.Button.Text"),
+                    NegativeButtonText = (string)App.Resources.GetByKey("Default.Actions.No.Button.Text")
                 };
 
-                MessageDialogResult Msgresult = await window.ShowMessageAsync((string)this.App.Resources.GetByKey("Default.Messages.CancelAdd.Label"),
+                MessageDialogResult Msgresult = await window.ShowMessageAsync((string)App.Resources.GetByKey("Default.Messages.CancelAdd.Label"),
                     "",
                     MessageDialogStyle.AffirmativeAndNegative,
                     metroDialogSettings
@@ -377,11 +376,11 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
             {
                 var metroDialogSettings = new MetroDialogSettings()
                 {
-                    AffirmativeButtonText = (string)this.App.Resources.GetByKey("Default.Actions.Close.Button.Text")
+                    AffirmativeButtonText = (string)App.Resources.GetByKey("Default.Actions.Close.Button.Text")
                 };
 
-                var Msgresult = await window.ShowMessageAsync((string)this.App.Resources.GetByKey("Default.Tooltips.DeleteDisabled.Text"),
-                    (string)this.App.Resources.GetByKey("Default.Tooltips.LaterMovementsFound.Text"),
+                var Msgresult = await window.ShowMessageAsync((string)App.Resources.GetByKey("Default.Tooltips.DeleteDisabled.Text"),
+                    (string)App.Resources.GetByKey("Default.Tooltips.LaterMovementsFound.Text"),
                     MessageDialogStyle.Affirmative,
                     metroDialogSettings);
 
@@ -466,7 +465,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
             using var model = new ERP.Core.Models.DynaInboundProductTransactionModel(item.Id, DbContext, DynaInboundProductTransactionModel.DefaultIncludes);
             // The export uses the undocked window when there is one, otherwise the main window, as
             // the owner of its dialogs.
-            await DynaInboundProductTransactionEditViewModel.TryExport(model, DbContext, Window != null ? Window as MahApps.Metro.Controls.MetroWindow : this.App.MainWindow as MahApps.Metro.Controls.MetroWindow, null, null, true);
+            await DynaInboundProductTransactionEditViewModel.TryExport(model, DbContext, Window != null ? Window as MahApps.Metro.Controls.MetroWindow : System.Windows.Application.Current.MainWindow as MahApps.Metro.Controls.MetroWindow, null, null, true);
         }
         #endregion
         #region MultipleExport
@@ -515,7 +514,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
         public async void PrintSelectedProductTransactions()
         {
             // The progress dialog is indeterminate and cannot be cancelled by the user.
-            ProgressDialogController loader = await DialogManager.ShowProgressAsync(this.App.MainWindow as MahApps.Metro.Controls.MetroWindow, string.Empty, string.Empty, false, null);
+            ProgressDialogController loader = await DialogManager.ShowProgressAsync(System.Windows.Application.Current.MainWindow as MahApps.Metro.Controls.MetroWindow, string.Empty, string.Empty, false, null);
             loader.SetIndeterminate();
 
             try
@@ -528,7 +527,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                     using var model = new ERP.Core.Models.DynaInboundProductTransactionModel(item.Id, DbContext, DynaInboundProductTransactionModel.DefaultIncludes);
                     models.Add(model);
                 }
-                await DynaInboundProductTransactionEditViewModel.TryMultipleExport(models, DbContext, Window != null ? Window as MahApps.Metro.Controls.MetroWindow : this.App.MainWindow as MahApps.Metro.Controls.MetroWindow, null, null);
+                await DynaInboundProductTransactionEditViewModel.TryMultipleExport(models, DbContext, Window != null ? Window as MahApps.Metro.Controls.MetroWindow : System.Windows.Application.Current.MainWindow as MahApps.Metro.Controls.MetroWindow, null, null);
                 await loader.CloseAsync();
 
                 ProcessExtensions.StartAll(filePaths);
@@ -650,7 +649,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                 {
                     foreach (var row in viewItem.InboundProductTransactionRowItems.ToList())
                     {
-                        if (!userProductGroups.Contains(row.ProductGroupId))
+                        if (!userProductGroups.Contains(row.ProductGroupId ?? 0))
                         {
                             viewItem.InboundProductTransactionRowItems.Remove(row);
                         }
