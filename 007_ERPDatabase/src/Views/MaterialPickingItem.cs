@@ -13,5 +13,8 @@ namespace ERP.Database.Views
         public int? ProductionOrderRowId { get; set; }
         public int RowNumber { get; set; }
         public DateTime? StartTime { get; set; }
+        public string OrderDocumentNumber { get; set; }
+        public int? QualityId { get; set; }
+        public DateTime? ProductionDate { get; set; }
     }
 }

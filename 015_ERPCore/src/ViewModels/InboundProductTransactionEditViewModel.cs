@@ -858,7 +858,7 @@ namespace ERP.Core.ViewModels
                     var pdfTemplateModel = new PdfTemplateModel(pdfTemplate);
 
                     var progress = new Progress<int>();
-                    var exporting = Exporter.ExportTask(pdfExporter, pdfTemplateModel, pathDefault: null, fileName: null, progress: progress, openFile: false, launchPrintCommand: true);
+                    var exporting = Exporter.ExportTask(pdfExporter, pdfTemplateModel, basePath: null, fileName: null, progress: progress);
                     string file = await exporting;
                     files.Add(file);
 
@@ -928,7 +928,7 @@ namespace ERP.Core.ViewModels
 
                     var pdfTemplate = App.DatabaseContext.PdfTemplates.FirstOrDefault(x => x.TypeIdComboBoxItem.Name == "InboundProductTransaction");
                     var pdfTemplateModel = new PdfTemplateModel(pdfTemplate);
-                    string file = await Exporter.ExportTask(pdfExporter, pdfTemplateModel, pathDefault: null, fileName: null, progress: null, openFile: false, launchPrintCommand: true);
+                    string file = await Exporter.ExportTask(pdfExporter, pdfTemplateModel, basePath: null, fileName: null, progress: null);
 
                     files.Add(file);
                     return files;
@@ -990,7 +990,7 @@ namespace ERP.Core.ViewModels
                     var pdfTemplateModel = new PdfTemplateModel(pdfTemplate);
 
                     var progress = new Progress<int>();
-                    string file = await Exporter.ExportTask(pdfExporter, pdfTemplateModel, pathDefault: null, fileName: null, progress: progress, openFile: false, launchPrintCommand: true);
+                    string file = await Exporter.ExportTask(pdfExporter, pdfTemplateModel, basePath: null, fileName: null, progress: progress);
                     // An empty or null file name is not queued for printing.
                     if (!string.IsNullOrEmpty(file))
                         toBePrinted.Add(file);

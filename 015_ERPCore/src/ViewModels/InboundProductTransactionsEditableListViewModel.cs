@@ -92,7 +92,7 @@ namespace ERP.Core.ViewModels
         public override void ChangePage(Page page)
         {
             BuildListAsync(
-                modelBuilder: ModelBuilder,
+                onResult: ModelBuilder,
                 page: page
             );
         }
@@ -101,7 +101,7 @@ namespace ERP.Core.ViewModels
         {
             Paginator.Sorter.SetSortableFieldsDirection(sortableField, true);
 
-            BuildListAsync(modelBuilder: ModelBuilder);
+            BuildListAsync(onResult: ModelBuilder);
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ namespace ERP.Core.ViewModels
             // TransactionTypeModel is read here, so the menu lookup happens during construction
             // and needs the main window's menu selection already set.
             FilterViewModel = new InboundProductTransactionsFilterViewModel(
-                filterCallback: () => { Filter(); },
+                filter: () => { Filter(); },
                 transactionTypeModel: TransactionTypeModel
             );
 
@@ -173,22 +173,22 @@ namespace ERP.Core.ViewModels
             };
 
             var queryBuilder = new QueryBuilder<ProductTransaction>(App.DatabaseContext.ProductTransactions, 
-                foreignKeysToEagerLoad: foreignKeysToEagerLoad);
+                includes: foreignKeysToEagerLoad);
 
             // Every query built by this list is limited to the current transaction type; the
             // lambda reads TransactionTypeModel each time the query is built.
             queryBuilder.DefaultWhereExpressions.Add(entity => entity.TransactionTypeId == TransactionTypeModel.Entity.Id);
 
-            IList<SortableField<ProductTransaction>> sortableFields = new List<SortableField<ProductTransaction>>
+            List<SortableField<ProductTransaction>> sortableFields = new List<SortableField<ProductTransaction>>
             {
                 new SortableField<ProductTransaction>(entity => entity.TransactionType.Description),
                 new SortableField<ProductTransaction>(
-                    expression: entity => entity.DocumentNumber, 
+                    key: entity => entity.DocumentNumber, 
                     direction: SortDirection.Descending, 
-                    order: 1
+                    priority: 1
                 ),
                 new SortableField<ProductTransaction>(
-                    expression: entity => entity.DocumentDate, 
+                    key: entity => entity.DocumentDate, 
                     direction: SortDirection.Descending
                 ),
                 new SortableField<ProductTransaction>(entity => entity.Deposit.Description),
@@ -215,7 +215,7 @@ namespace ERP.Core.ViewModels
             // 15 and 7 are passed to the paginator as given; the sorter holds the default order
             // built above.
             Paginator = new Paginator<ProductTransaction>(queryBuilder, 15, 7, sorter);
-            BuildListAsync(modelBuilder: ModelBuilder);
+            BuildListAsync(onResult: ModelBuilder);
         }
 
         public override ProductTransactionModel ModelBuilder(ProductTransaction entity)
@@ -229,15 +229,15 @@ namespace ERP.Core.ViewModels
 
             var inboundProductTransactionAdd = new InboundProductTransactionAdd(this, productTransactionModel);
 
-            var dynaWindow = new AddWindow(inboundProductTransactionAdd, shouldBeMaximized: false);
+            var dynaWindow = new AddWindow(inboundProductTransactionAdd, shouldCenter: false);
             dynaWindow.SetStaticDimensions(width: 1300, height: 800);
 
             // The add window opens as a dialog; after it closes, the add view model is cancelled
             // and any pending changes on the shared context are saved.
             WindowsManager.OpenWindowDialog(
-                window: dynaWindow,
-                title: "InboundProductTransactions.InboundProductTransactionAdd.Title.Label",
-                afterWindowClosed: () =>
+                childWindow: dynaWindow,
+                nameResourceKey: "InboundProductTransactions.InboundProductTransactionAdd.Title.Label",
+                onClosed: () =>
                 {
                     var viewModel = inboundProductTransactionAdd.DataContext as InboundProductTransactionAddViewModel;
                     viewModel.CancelAsync();
@@ -308,7 +308,7 @@ namespace ERP.Core.ViewModels
             {
                 var viewWindow = new ViewWindow(
                     new InboundProductTransactionView(this, model),
-                    shouldBeMaximized: false
+                    shouldCenter: false
                 );
                 viewWindow.SetStaticDimensions(width: 1300, height: 800);
 
@@ -318,14 +318,14 @@ namespace ERP.Core.ViewModels
 
             var inboundProductTransactionEdit = new InboundProductTransactionEdit(this, model);
 
-            var dynaWindow = new EditWindow(inboundProductTransactionEdit, shouldBeMaximized: false);
+            var dynaWindow = new EditWindow(inboundProductTransactionEdit, shouldCenter: false);
             dynaWindow.SetStaticDimensions(width: 1300, height: 800);
 
             // Unlike Add, editing opens a plain window with no closing confirmation.
             WindowsManager.OpenWindow(
-                window: dynaWindow,
-                title: "InboundProductTransactions.InboundProductTransactionEdit.Title.Label",
-                afterWindowClosed: () =>
+                childWindow: dynaWindow,
+                nameResourceKey: "InboundProductTransactions.InboundProductTransactionEdit.Title.Label",
+                onClosed: () =>
                 {
                     var viewModel = inboundProductTransactionEdit.DataContext as InboundProductTransactionEditViewModel;
                     viewModel.CancelAsync();

@@ -26,7 +26,7 @@ namespace ERP.Core.ViewModels
 
 		#region Init
 
-		public InboundProductTransactionsFilterViewModel(Action filter, TransactionTypeModel transactionTypeModel) : base()
+		public InboundProductTransactionsFilterViewModel(Action filter, TransactionTypeModel transactionTypeModel) : base(null)
 		{
 			// This must be assigned before InitializeViewModel, which copies it into the advanced
 			// filter and uses it to choose the extra fields.

@@ -202,7 +202,7 @@ namespace ERP.Core.ViewModels
             get
             {
                 if (_salesAgentsEditableListViewModel == null)
-                    _salesAgentsEditableListViewModel = new SalesAgentsEditableListViewModel(displayOnly: false);
+                    _salesAgentsEditableListViewModel = new SalesAgentsEditableListViewModel(false);
                 return _salesAgentsEditableListViewModel;
             }
         }
@@ -214,7 +214,7 @@ namespace ERP.Core.ViewModels
             get
             {
                 if (_appearancesEditableListViewModel == null)
-                    _appearancesEditableListViewModel = new AppearancesEditableListViewModel(displayOnly: false);
+                    _appearancesEditableListViewModel = new AppearancesEditableListViewModel(false);
                 return _appearancesEditableListViewModel;
             }
         }
@@ -305,7 +305,7 @@ namespace ERP.Core.ViewModels
             get
             {
                 if (_deadlinesEditableListViewModel == null)
-                    _deadlinesEditableListViewModel = new DeadlinesEditableListViewModel(displayOnly: false);
+                    _deadlinesEditableListViewModel = new DeadlinesEditableListViewModel(false);
                 return _deadlinesEditableListViewModel;
             }
             set
@@ -322,7 +322,7 @@ namespace ERP.Core.ViewModels
             get
             {
                 if (_paymentMethodsEditableListViewModel == null)
-                    _paymentMethodsEditableListViewModel = new PaymentMethodsEditableListViewModel(displayOnly: false);
+                    _paymentMethodsEditableListViewModel = new PaymentMethodsEditableListViewModel(false);
                 return _paymentMethodsEditableListViewModel;
             }
             set
@@ -339,7 +339,7 @@ namespace ERP.Core.ViewModels
             get
             {
                 if (_carriageTypesEditableListViewModel == null)
-                    _carriageTypesEditableListViewModel = new CarriageTypesEditableListViewModel(displayOnly: false);
+                    _carriageTypesEditableListViewModel = new CarriageTypesEditableListViewModel(false);
                 return _carriageTypesEditableListViewModel;
             }
             set
@@ -356,7 +356,7 @@ namespace ERP.Core.ViewModels
             get
             {
                 if (_transportTypesEditableListViewModel == null)
-                    _transportTypesEditableListViewModel = new TransportTypesEditableListViewModel(displayOnly: false);
+                    _transportTypesEditableListViewModel = new TransportTypesEditableListViewModel(false);
                 return _transportTypesEditableListViewModel;
             }
             set
@@ -373,7 +373,7 @@ namespace ERP.Core.ViewModels
             get
             {
                 if (_currenciesEditableListViewModel == null)
-                    _currenciesEditableListViewModel = new CurrenciesEditableListViewModel(displayOnly: false);
+                    _currenciesEditableListViewModel = new CurrenciesEditableListViewModel(false);
                 return _currenciesEditableListViewModel;
             }
             set
@@ -816,7 +816,7 @@ namespace ERP.Core.ViewModels
         {
             var noteUsages = App.DatabaseContext.NoteUsages;
             var notes = App.DatabaseContext.Notes;
-            var viewModel = new NotesViewModel<ProductTransaction,ProductTransactionModel> (noteUsages, notes, Model, readOnly: false);
+            var viewModel = new NotesViewModel<ProductTransaction,ProductTransactionModel> (noteUsages, notes, Model, viewMode: false);
 
             var notesWindow = new NotesWindow(viewModel);
             WindowsManager.OpenWindowDialog(notesWindow, Window, App.Resources.GetByKey("Default.Tooltips.Notes.Text"));
@@ -901,7 +901,7 @@ namespace ERP.Core.ViewModels
                 var progressHandler = new Progress<int>();
 
                 var generatedFilePath = await Exporter.ExportTask(pdfExporter, pdfTemplateModel,
-                    default, default, progressHandler, topDownFile: true);
+                    default, default, progressHandler);
 
                 return generatedFilePath;
             }
@@ -1017,7 +1017,7 @@ namespace ERP.Core.ViewModels
                     }
                     else
                     {
-                        var attachment = AttachmentModel.Build(generatedFilePath, attachmentType.Id, removeAfter: true);
+                        var attachment = AttachmentModel.Build(generatedFilePath, attachmentType.Id);
                         Model.AddAttachment(App.DatabaseContext, attachment);
                         await App.DatabaseContext.SaveChangesAsync();
                     }

@@ -277,7 +277,7 @@ namespace ERP.Core.ViewModels
         {
             get
             {
-                _salesAgentsEditableListViewModel ??= new SalesAgentsEditableListViewModel(isCheckEnabled: false);
+                _salesAgentsEditableListViewModel ??= new SalesAgentsEditableListViewModel(false);
                 return _salesAgentsEditableListViewModel;
             }
         }
@@ -286,7 +286,7 @@ namespace ERP.Core.ViewModels
         {
             get
             {
-                _appearancesEditableListViewModel ??= new AppearancesEditableListViewModel(isCheckEnabled: false);
+                _appearancesEditableListViewModel ??= new AppearancesEditableListViewModel(false);
                 return _appearancesEditableListViewModel;
             }
         }
@@ -351,7 +351,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_deadlinesEditableListViewModel == null)
                 {
-                    _deadlinesEditableListViewModel = new DeadlinesEditableListViewModel(isCheckEnabled: false);
+                    _deadlinesEditableListViewModel = new DeadlinesEditableListViewModel(false);
                 }
                 return _deadlinesEditableListViewModel;
             }
@@ -369,7 +369,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_paymentMethodsEditableListViewModel == null)
                 {
-                    _paymentMethodsEditableListViewModel = new PaymentMethodsEditableListViewModel(isCheckEnabled: false);
+                    _paymentMethodsEditableListViewModel = new PaymentMethodsEditableListViewModel(false);
                 }
                 return _paymentMethodsEditableListViewModel;
             }
@@ -387,7 +387,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_carriageTypesEditableListViewModel == null)
                 {
-                    _carriageTypesEditableListViewModel = new CarriageTypesEditableListViewModel(isCheckEnabled: false);
+                    _carriageTypesEditableListViewModel = new CarriageTypesEditableListViewModel(false);
                 }
                 return _carriageTypesEditableListViewModel;
             }
@@ -405,7 +405,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_transportTypesEditableListViewModel == null)
                 {
-                    _transportTypesEditableListViewModel = new TransportTypesEditableListViewModel(isCheckEnabled: false);
+                    _transportTypesEditableListViewModel = new TransportTypesEditableListViewModel(false);
                 }
                 return _transportTypesEditableListViewModel;
             }
@@ -423,7 +423,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_currenciesEditableListViewModel == null)
                 {
-                    _currenciesEditableListViewModel = new CurrenciesEditableListViewModel(isCheckEnabled: false);
+                    _currenciesEditableListViewModel = new CurrenciesEditableListViewModel(false);
                 }
                 return _currenciesEditableListViewModel;
             }
@@ -439,7 +439,7 @@ namespace ERP.Core.ViewModels
         {
             get
             {
-                _carriersEditableListViewModel ??= new CarriersEditableListViewModel(isCheckEnabled: false);
+                _carriersEditableListViewModel ??= new CarriersEditableListViewModel(false);
                 return _carriersEditableListViewModel;
             }
             set

@@ -494,7 +494,7 @@ namespace ERP.Core.ViewModels
                     }
                     else
                     {
-                        var attachment = AttachmentModel.Build(filename: filename, typeId: attachmentType.Id);
+                        var attachment = AttachmentModel.Build(filename, attachmentType.Id);
                         Model.AddAttachment(App.DatabaseContext, attachment);
                         // SaveChangesAsync saves every pending change in the shared context, not
                         // just the attachment, so Close can no longer revert those changes.

@@ -184,7 +184,7 @@ namespace ERP.Core.ViewModels
 
             ISorter<ProductTransaction> sorter = new Sorter<ProductTransaction>(sortableFields);
             // Pages of 15 rows, with 7 numeric page buttons shown.
-            Paginator = new Paginator<ProductTransaction>(queryBuilder, pageSize: 15, numericButtonCount: 7, sorter: sorter);
+            Paginator = new Paginator<ProductTransaction>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 
             // Added after the paginator is built, because the includes go on the paginator's own
             // query builder.
@@ -338,7 +338,7 @@ namespace ERP.Core.ViewModels
             BuildListAsync(ProductTransaction =>
             {
                 return new ProductTransactionModel(ProductTransaction);
-            }, page, predicates: predicate);
+            }, page, whereExpressions: predicate);
         }
 
        
@@ -349,7 +349,7 @@ namespace ERP.Core.ViewModels
 
         public override void Sort(SortableField<ProductTransaction> sortableField)
         {
-            Paginator.Sorter.SetSortableFieldsDirection(sortableField: sortableField, resetDirectionOfOthers: true);
+            Paginator.Sorter.SetSortableFieldsDirection(updatedSortableField: sortableField, resetSortingDirections: true);
 
             BuildListAsync(ModelBuilder);
         }

@@ -193,7 +193,7 @@ namespace ERP.Core.ViewModels.MaterialPickings
 						// The progress object has no handler, so the export reports to nothing.
 						var progress = new Progress<int>();
 
-						string file = await Exporter.ExportTask(dataExporter, pdfTemplateModel, folderPath: null, fileName: null, progress);
+						string file = await Exporter.ExportTask(dataExporter, pdfTemplateModel, basePath: null, fileName: null, progress: progress);
 
 						files.Add(file);
 					}
