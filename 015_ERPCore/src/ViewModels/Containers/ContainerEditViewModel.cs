@@ -1,11 +1,9 @@
 using MindFusion.Diagramming;
+using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.Utilities;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Database.DatabaseSettings;
-using ERP.Shared.EventArguments;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -81,14 +79,14 @@ namespace ERP.Core.ViewModels.Containers
                 // thread.
                 Window.Dispatcher.Invoke(() =>
                 {
-                    Window.Enqueue(Translator.GetTranslation("Default.Messages.Save.Label"));
+                    Window.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label"));
                 });
                 return true;
             }
 
             Window.Dispatcher.Invoke(() =>
             {
-                Window.Enqueue(Translator.GetTranslation("Default.Messages.SaveError.Snackbar"));
+                Window.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar"));
             });
             return false;
         }
