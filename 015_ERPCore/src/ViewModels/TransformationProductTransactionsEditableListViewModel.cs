@@ -237,7 +237,7 @@ namespace ERP.Core.ViewModels
             window.SetStaticDimensions(1300, 800);
 
             WindowsManager.OpenWindow(window, "TransformationProductTransactions.TransformationProductTransactionEdit.Title.Label",
-                            onSaveCallback: OnSaveCallback);
+                            onClosed: OnSaveCallback);
 
             void OnSaveCallback()
             {
@@ -248,7 +248,7 @@ namespace ERP.Core.ViewModels
 
         public override void Delete(ProductTransactionModel model)
         {
-            ContentPresenterTemplate responseTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(new ConfirmDeletionDialog
+            var responseTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(new ConfirmDeletionDialog
             {
                 DataContext = new ProductTransactionDeleteViewModel(this, model)
             });
