@@ -1,5 +1,4 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Localization;
 using ERP.Core.Models;
 using ERP.Database;
 using System.Collections.Generic;

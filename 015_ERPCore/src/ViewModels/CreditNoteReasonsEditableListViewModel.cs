@@ -34,8 +34,8 @@ namespace ERP.Core.ViewModels
 			// 15 reasons per page and 7 page buttons; the list sorts by code ascending and the
 			// description sort starts disabled.
 			Paginator = new Paginator<CreditNoteReason>(query, pageSize: 15, pagesDisplayLimit: 7, sorter: new Sorter<CreditNoteReason>(new System.Collections.Generic.List<SortableField<CreditNoteReason>>() {
-					 new SortableField<CreditNoteReason>(entity => entity.Code, Domain.Enums.Sorter.SortType.Ascending),
-					 new SortableField<CreditNoteReason>(entity => entity.Description, Domain.Enums.Sorter.SortType.Disabled),
+					 new SortableField<CreditNoteReason>(entity => entity.Code, SortDirection.Ascending),
+					 new SortableField<CreditNoteReason>(entity => entity.Description, SortDirection.None),
 			}));
 
 			// The first page is built as soon as the list is created, each entity wrapped by

@@ -1,5 +1,3 @@
-using ERP.Core.Interfaces.ViewModels.Filters;
-using ERP.Core.Localization;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;

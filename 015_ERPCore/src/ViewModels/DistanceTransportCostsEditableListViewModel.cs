@@ -10,9 +10,7 @@ using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Components.Paginator;
 using System.Linq;
-using ERP.Core.UserControls.Controls;
 using ERP.Core.ViewModels.DistanceTransportCosts;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Buttons;
 using System.Collections.Generic;
 
 namespace ERP.Core.ViewModels
@@ -53,7 +51,7 @@ namespace ERP.Core.ViewModels
             // DistanceTransportCostRows for every entity after the query runs.
             string[] includeProperties = new string[2] { "Supplier", "DistanceTransportCostRows.VehicleType" };
 
-            var queryBuilder = new QueryBuilder<DistanceTransportCost>(DbContext.DistanceTransportCosts, includeProperties: new System.Collections.Generic.List<string>(includeProperties));
+            var queryBuilder = new QueryBuilder<DistanceTransportCost>(DbContext.DistanceTransportCosts, includes: new System.Collections.Generic.List<string>(includeProperties));
             // An always-true default predicate keeps the where list non-empty while excluding
             // nothing.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);

@@ -2,7 +2,6 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Dialogs;
-using ERP.Core.UserControls.DynaControls.Templates;
 using ERP.Core.ViewModels.FluteTransportCosts;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
@@ -34,7 +33,7 @@ namespace ERP.Core.ViewModels
                 "FluteDefinition",
             };
 
-            IQueryBuilder<FluteTransportCost> queryBuilder = new QueryBuilder<FluteTransportCost>(DbContext.FluteTransportCosts, includedProperties: includedProperties);
+            IQueryBuilder<FluteTransportCost> queryBuilder = new QueryBuilder<FluteTransportCost>(DbContext.FluteTransportCosts, includes: includedProperties);
 
             // An always-true condition, so with no filter set every record is listed.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);

@@ -36,7 +36,7 @@ namespace ERP.Core.ViewModels
             // Product fields.
             var includes = new List<string> { $"{nameof(MonthlyValue.Product)}.{nameof(MonthlyValue.Product.ProductGroup)}" };
 
-            IQueryBuilder<MonthlyValue> queryBuilder = new QueryBuilder<MonthlyValue>(DbContext.MonthlyValues, includeProperties: includes);
+            IQueryBuilder<MonthlyValue> queryBuilder = new QueryBuilder<MonthlyValue>(DbContext.MonthlyValues, includes: includes);
 
             // A match-all default condition; the real conditions come from the filter view model.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);

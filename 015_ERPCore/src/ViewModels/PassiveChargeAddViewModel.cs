@@ -1,9 +1,5 @@
 using System.Threading.Tasks;
 using System.Windows;
-using ERP.Core.Interfaces.ViewModels.Forms;
-using ERP.Core.Resources;
-using ERP.Core.Resources.Constants;
-using ERP.Core.ViewModels.VariableCharges;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Core.Models;
 using ERP.Database;

@@ -1,6 +1,4 @@
 using System.Threading.Tasks;
-using ERP.Core.Interfaces.ViewModels.Forms;
-using ERP.Core.ViewModels.VariableCharges;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Core.Models;
 using ERP.Database;

@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Database;
-using ERP.Database.Comparison;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

@@ -18,18 +18,11 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using BaseViewModel = ERP.Core.ViewModels.Base.BaseViewModel;
-using ERP.Domain.Interfaces.EDIMilalor;
 using System.Data;
 using ERP.Core.Exceptions;
-using ERP.Core.Models.EDIMilalor;
-using ERP.Database.EDIMilalor;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
-using ERP.Core.UserControls.Database;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.Views;
 using ERP.Domain.Components;
-using ERP.Domain.Components.Logging;
-using ERP.Domain.Components.Logging.Messages.Database.Order;
 
 namespace ERP.Core.ViewModels {
     public class SalesOrderRowsAdvanceInvoicesEditableListViewModel : BaseEditableListViewModel<SalesOrderRowModel, SalesOrderRow> {

@@ -27,7 +27,7 @@ namespace ERP.Core.ViewModels
                 "City"
             };
             // City is loaded with each row because the list displays and sorts by City.Name.
-            var transportAreaQueryBuilder = new QueryBuilder<TransportArea>(dbSet: DbContext.TransportAreas, includesPropertyPaths: includes);
+            var transportAreaQueryBuilder = new QueryBuilder<TransportArea>(dbSet: DbContext.TransportAreas, includes: includes);
             // Where - Defaults
             transportAreaQueryBuilder.DefaultWhereExpressions.Add(entity => true);
             // Sorters
@@ -39,25 +39,25 @@ namespace ERP.Core.ViewModels
                     // Code and the other fields at priority 0 come before Description at priority
                     // 1.
                     Expression = entity => entity.Code,
-                    Direction = ListSortDirection.Ascending,
+                    Direction = SortDirection.Ascending,
                     Priority = 0
                 },
                 new SortableField<TransportArea>
                 {
                     Expression = entity => entity.Description,
-                    Direction = ListSortDirection.Descending,
+                    Direction = SortDirection.Descending,
                     Priority = 1
                 },
                 new SortableField<TransportArea>
                 {
                     Expression = entity => entity.LeadTime,
-                    Direction = ListSortDirection.Ascending,
+                    Direction = SortDirection.Ascending,
                     Priority = 0
                 },
                 new SortableField<TransportArea>
                 {
                     Expression = entity => entity.City.Name,
-                    Direction = ListSortDirection.Ascending,
+                    Direction = SortDirection.Ascending,
                     Priority = 0
                 },
             });

@@ -7,8 +7,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using ERP.Core.Interfaces.Filters;
-using ERP.Core.Interfaces.Filters.Builders;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;

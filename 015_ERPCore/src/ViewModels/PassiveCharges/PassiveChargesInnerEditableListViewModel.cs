@@ -50,7 +50,7 @@ namespace ERP.Core.ViewModels.PassiveCharges
             if (FatherPurchaseOrderRowModel == null)
                 return false;
 
-            int productId = FatherPurchaseOrderRowModel.ProductId;
+            var productId = FatherPurchaseOrderRowModel.ProductId;
             return DbContext.BomComponents
                 .Any(x => !x.IsDeleted &&
                           x.ProductId == productId &&
@@ -64,7 +64,7 @@ namespace ERP.Core.ViewModels.PassiveCharges
             if (FatherPurchaseOrderRowModel == null)
                 return;
 
-            int productId = FatherPurchaseOrderRowModel.ProductId;
+            var productId = FatherPurchaseOrderRowModel.ProductId;
             // Takes the first match only; if several routings qualify, which one is picked depends
             // on database order.
             var subcontractorWorkId = DbContext.BomComponents

@@ -2,7 +2,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
-using ERP.Database.Extensions.Components;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;

@@ -1,6 +1,5 @@
 using ERP.Core.ViewModels.DynaEstimates.Costs;
 using ERP.Core.ViewModels.DynaEstimates.CostsEditParams;
-using ERP.Database.DynaEstimates;
 using System.Windows.Controls;
 using ERP.Core.Models;
 using System;
