@@ -2,10 +2,8 @@ using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.OrderRecap;
-using ERP.Core.UserControls.OrderRowsView;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.OrderRecap;
-using ERP.Core.ViewModels.ProductionMaterials;
 using ERP.Core.ViewModels.OrderRowsView;
 using ERP.Core.ViewModels.OrderRowsViews;
 using ERP.Database;
@@ -17,8 +15,6 @@ using System.Linq;
 using System.Runtime;
 using System.Threading.Tasks;
 using System.Windows;
-using ERP.Core.ViewModels.Deliveries.Views;
-using static ERP.Database.PalletTransactionMovementEvent;
 
 namespace ERP.Core.ViewModels.ProductionOrderRowsStockAlert
 {
@@ -297,8 +293,8 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsStockAlert
 
                 var documentNumbers = productionOrderRows.ToDictionary(x => x.Id, y => y.DocumentNumber + "." + y.RowNumber.ToString("00"));
 
-                var outboundTreatmentId = SolmelioTransactionTypeModel.OutboundTreatmentId;
-                var customerAccountTypeId = SolmelioTransactionTypeModel.CustomerAccountTypeId;
+                var outboundTreatmentId = DynaTransactionTypeModel.OutboundTreatmentId;
+                var customerAccountTypeId = DynaTransactionTypeModel.CustomerAccountTypeId;
 
                 foreach (ProductionOrderRowsStockAlertItemViewModel item in _items)
                 {
@@ -376,11 +372,10 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsStockAlert
                         // code and limited to this order row; a missing product id is queried as
                         // 0.
                         item.DepositStocks[deposit.Code] = ProductTransactionHelpers.GetProductCurrentStock(productId: item.Item.ProductId.GetValueOrDefault(0),
-                            offsetMaxDate: null,
+                            date: null,
                             dbContext: dbContext,
-                            accountTypeIds: null,
-                            warehouseId: deposit.Id,
-                            orderRowId: item.ProductionOrderRowId);
+                            depositId: deposit.Id,
+                            productionOrderRowId: item.ProductionOrderRowId);
                     }
                 }
             }
