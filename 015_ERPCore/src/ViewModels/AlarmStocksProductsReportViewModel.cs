@@ -1,9 +1,7 @@
 using ERP.Core.Exceptions;
 using ERP.Core.Interfaces;
-using ERP.Core.Managers;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.WindowsManager;
 using ERP.Core.UserControls.ProductsReports.DynamicList;
 using ERP.Database;
 using ERP.Domain;

@@ -1,6 +1,5 @@
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Database.Repositories;
 using ERP.Domain.Components.Paginator;
 using System.Collections.Generic;
 using System.Linq.Expressions;

@@ -93,8 +93,7 @@ namespace ERP.Core.ViewModels
                                                                                                                                                                                 () =>
                                                                                                                                                                                 {
                                                                                                                                                                                     return ProductId ?? default(int);
-                                                                                                                                                                                },
-                                                                                                                                                                                chkShowAll: false, chkShowInStock: true, chkShowForMachine: true, enableFilters: true);
+                                                                                                                                                                                });
                 }
 
                 return _productGroupsProductCategoriesViewModel;

@@ -213,6 +213,11 @@ namespace ERP.Core.ViewModels {
         } = true;
         #endregion
 
+        /// <summary>
+        /// The table functionality of the report's own screen, where the report names one.
+        /// </summary>
+        public TableApplicationFunctionality CustomTableApplicationFunctionality { get; set; }
+
         #region Construtor
         /// <summary>
         /// Permissions all default to true until SetPermissions is called.

@@ -2,7 +2,6 @@ using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Database.QueryModels;
 using ERP.Domain.Components.Paginator;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -5,19 +5,12 @@ using System.Threading.Tasks;
 using System.Windows;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Reporting.Grids;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.BomRoutings.DynamicLists;
-using ERP.Core.UserControls.BomRoutings.Lists;
 using ERP.Core.UserControls.BomRoutingMaterials.DynamicLists;
-using ERP.Core.UserControls.BomRoutingMaterials.Lists;
-using ERP.Core.UserControls.Boms.ComboBoxes;
-using ERP.Core.UserControls.Customers.Lists;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.IxdadorExtensions;
 
 namespace ERP.Core.ViewModels
 {

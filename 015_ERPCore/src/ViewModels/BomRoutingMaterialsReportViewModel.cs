@@ -1,5 +1,4 @@
 using ERP.Core.DynaReports.BomRoutingMaterialsReports;
-using ERP.Core.Enums;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels;
 using ERP.Core.Models;

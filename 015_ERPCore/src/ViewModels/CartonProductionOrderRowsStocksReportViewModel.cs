@@ -7,11 +7,11 @@ using System.Threading.Tasks;
 using System.Windows;
 using System;
 using System.Linq;
-using ERP.Database.Queries.ComboBoxItems;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using ERP.Core.Interfaces;
 using ZetaLongPaths;
+using ERP.Domain;
 
 namespace ERP.Core.ViewModels
 {

@@ -6,7 +6,6 @@ using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Core.ViewModels.Base;
-using ERP.Database.Comparison;
 using ERP.Core.Properties;
 using System.Collections.ObjectModel;
 

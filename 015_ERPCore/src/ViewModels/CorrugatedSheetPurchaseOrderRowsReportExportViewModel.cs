@@ -3,11 +3,8 @@ using System.Collections.ObjectModel;
 using System.Linq.Expressions;
 using ERP.Core.Properties;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.ItemsRows;
 using ERP.Database;
 using ERP.Domain.Components;
-using ERP.Domain.Enums.BusinessLogicEnums;
-using ERP.Domain.Enums.UserInterfaceEnums;
 
 namespace ERP.Core.ViewModels
 {

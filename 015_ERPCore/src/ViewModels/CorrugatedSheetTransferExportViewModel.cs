@@ -1,11 +1,7 @@
-using DynaExport;
-using ERP.Core.Utilities.ApplicationFunctionalities;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Utilities.Export;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components.Paginator;
-using ERP.Domain.Interfaces.DynaExport;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,6 +1,4 @@
-using ERP.Core.Data.Manager;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.UtilityDynaReport.InvoiceCheckProductTransactionRowsReport;
 using System.Collections.ObjectModel;
 using System.Data.Common;
 

@@ -11,7 +11,6 @@ using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.WindowsManager;
 using ERP.Core.UserControls.ProductTransactionRowsReports.DynamicLists;
 using ERP.Database;
 using ERP.Domain;

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.Templates;
 using ERP.Core.UserControls.UtilityDynaReport.InvoicePaymentsCheckReport;
 using ERP.Core.ViewModels.SalesAgents;
 using ERP.Database;

@@ -6,15 +6,8 @@ using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
-using ERP.Core.Commands.Reports;
-using ERP.Core.Communicators.Messages.Report;
-using ERP.Core.Services.Factories.Reports;
-using ERP.Core.Services.Factories.Reports.Interfaces;
-using ERP.Database.Dapper.Models;
-using ERP.Domain.ReportViews;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.ViewModels;
 using ERP.Core.Properties;
 
 namespace ERP.Core.ViewModels

@@ -1,6 +1,5 @@
 #region Using Directives
 
-using ERP.Core.DynaReports.WholesaleSalesReport;
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -9,6 +8,7 @@ using ERP.Core.ViewModels.Commercials;
 using ERP.Core.ViewModels.SalesAgents;
 using ERP.Database;
 using ERP.Domain.Components.Exporter;
+using Resources = ERP.Core.Properties.Resources;
 using ERP.Domain.Utilities.MathExtensions;
 using FluentValidation;
 using System;
@@ -18,9 +18,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using ERP.Core.DynaReports.Base;
-using ERP.Core.DynaReports.ConsumptionReport;
 using ERP.Core.DynaReports.OnTimeInFullReport;
-using ERP.Core.Factories.Validations.DynaReports;
 using ERP.Domain.Services;
 using ZetaLongPaths;
 

@@ -6,8 +6,8 @@ namespace ERP.Core.ViewModels
     using ERP.Core.Models;
     using ERP.Core.UserControls.ApplicationFunctionalities;
     using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-    using ERP.Core.UserControls.OrdersReports.DynamicLists;
     using ERP.Database;
+    using ERP.Domain;
     using ERP.Domain.Components;
     using ERP.Domain.Components.Exporter;
     using ERP.Domain.Components.Exporter.FormatExporter;

@@ -1,6 +1,7 @@
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Database;
 using ERP.Domain.Utilities;
+using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Text;
 

@@ -13,7 +13,6 @@ using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ProductTransactionsReport.DynamicList;
 using ERP.Core.ViewModels.Deadlines;
 using ERP.Core.ViewModels.ProductTransactions.OutboundProductTransactions;
 using ERP.Database;

@@ -9,7 +9,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using DynaExporter;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.Properties;

@@ -3,10 +3,7 @@ using ERP.Core.Models;
 using ERP.Database;
 using ERP.Core.Helpers;
 using ERP.Core.Properties;
-using ERP.Core.Views;
 using ERP.Core.ViewModels.Base;
-using ERP.Domain.Components.ExtensionMethods.Queryable;
-using ERP.Domain.Components.ExtensionMethods.String;
 using ERP.Domain.Components.Paginator;
 using LinqKit;
 

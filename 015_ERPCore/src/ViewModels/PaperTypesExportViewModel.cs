@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 
-using ERP.Core.Localization;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;

@@ -1,14 +1,9 @@
 using ERP.Core.DynaReports.Base;
-using ERP.Core.DynaReports.DeliveryNoteReport;
-using ERP.Core.DynaReports.Helpers;
-using ERP.Core.DynaReports.InventoryValuation;
 using ERP.Core.DynaReports.ProductTransactionRowsReport;
-using ERP.Core.Extensions;
 using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Lists;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ProductTransactionRowsReports.DynamicLists;
@@ -32,12 +27,11 @@ using System.Windows.Input;
 using ERP.Domain.Components;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using ERP.Core.DynaReports.ProductStockReport;
-using ERP.Core.DynaReports.ProductStockReport.Crystals;
 using ERP.Core.Components;
 using ERP.Core.Components.ProductsValues;
 using ERP.Core.UserControls.ProductTransactionRowsReports;
 using ERP.Domain.Components.Exporter;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.ViewModels
 {

@@ -5,7 +5,6 @@ using ERP.Core.Properties;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Domain.ValueConverters;
 using ERP.Domain.Components.Paginator;
 
 namespace ERP.Core.ViewModels

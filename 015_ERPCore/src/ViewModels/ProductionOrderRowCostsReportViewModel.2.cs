@@ -7,10 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Domain.BillOfMaterialNS.OutputModels;
-using ERP.Domain.ProductNS.OutputModels;
-using ERP.Domain.ShopNS.OutputModels;
-using ERP.Domain.UserNS.OutputModels;
 
 namespace ERP.Core.ViewModels
 {

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using ERP.Core.Managers.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Services.Interfaces;
 using ERP.Database;
-using ERP.UI.Windows.ViewModels;
 
 namespace ERP.Core.ViewModels
 {

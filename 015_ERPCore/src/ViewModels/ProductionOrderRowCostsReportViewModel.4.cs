@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
-using ERP.Core.Models.Reports;
 using ERP.Core.Properties;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components.Paginator;
-using ERP.Domain.Validation;
 
 namespace ERP.Core.ViewModels
 {

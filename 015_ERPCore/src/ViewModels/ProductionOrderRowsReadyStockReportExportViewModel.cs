@@ -6,15 +6,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using ERP.Core.Components;
-using ERP.Core.Components.ApplicationFunctionality;
 using ERP.Core.Interfaces;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.MainWindowStocks.ProductionOrderRows;
 using ERP.Core.ViewModels.Base;
-using ERP.Database.LogicalViews;
-using ERP.Domain.BusinessLayers;
-using ERP.Domain.BusinessLayers.FiltersData;
 using ERP.Domain.Components.Paginator;
 
 namespace ERP.Core.ViewModels

@@ -208,7 +208,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Selecting a product in the group and category tree writes ProductId, and the
                     // tree reads a missing product as 0.
-                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel((ProductCategory)null,
+                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(null,
                                                                                                            null,
                                                                                                            null,
                                                                                                            null,

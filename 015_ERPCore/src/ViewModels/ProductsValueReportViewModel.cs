@@ -23,34 +23,30 @@ namespace ERP.Core.ViewModels
                     // The selector reads and writes this model's properties through these
                     // delegates, so a choice made in it sets the matching filter here.
                     _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(
-                        setProductGroupAction: (value) =>
+                        (value) =>
                         {
                             ProductGroupId = value;
                         },
-                        getProductGroupIdFunc: () =>
+                        () =>
                         {
                             return ProductGroupId;
                         },
-                        setProductCategoryAction: (value) =>
+                        (value) =>
                         {
                             ProductCategoryId = value;
                         },
-                        getProductCategoryIdFunc: () =>
+                        () =>
                         {
                             return ProductCategoryId;
                         },
-                        setProductAction: (value) =>
+                        (value) =>
                         {
                             ProductId = value;
                         },
-                        getProductIdFunc: () =>
+                        () =>
                         {
                             return ProductId;
-                        },
-                        canAddViewModelsPermission: false,
-                        defaultSendEmptyIfAll: true,
-                        sendGroupOnly: true,
-                        sendCategoryAndGroup: true);
+                        });
                 }
                 return _productGroupsProductCategoriesViewModel;
             }

@@ -1,9 +1,7 @@
 using CrystalDecisions.CrystalReports.Engine;
-using ERP.Core.DynaReports.RebatesReport;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.UtilityDynaReport.RebatesReport;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.Wrappers;
 using ERP.Core.ViewModels.UtilityDynaReport.RebatesReport;
 using ERP.Database;
 using ERP.Domain;

@@ -1,13 +1,10 @@
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.ViewModels.CustomerDeliveriesView.CustomerDeliveryEditViewDetails;
 using ERP.Core.ViewModels.DynaDeposits;
-using ERP.Core.ViewModels.ProductionView;
 using ERP.Core.ViewModels.SuppliersView;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
 using ERP.Domain.Utilities.MathExtensions;
-using Notification.Wpf.Utils;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

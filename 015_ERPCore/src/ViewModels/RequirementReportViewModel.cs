@@ -56,11 +56,7 @@ namespace ERP.Core.ViewModels
                         () => ProductGroupId,
                         null, null,
                         value => ProductId = value,
-                        () => ProductId,
-                        useNewProductCategory: false,
-                        showGroupWithinCategory: true,
-                        showCategoriesWithinGroup: true,
-                        showAll: true);
+                        () => ProductId);
                 }
 
                 return _productGroupsProductCategoriesViewModel;

@@ -3,21 +3,13 @@ using System.Linq;
 using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Database;
-using ERP.Core.Validation;
 using ERP.Core.ViewModels;
 using ERP.Core.Models;
 using System.Windows;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using ERP.Domain.Components.Paginator;
-using ERP.Database.Comparison;
 using System.Linq.Expressions;
-using ERP.Database.Mappings;
-using ERP.Domain.Rules;
-using ERP.Core.Util;
-using ERP.Core.Models.Base;
-using ERP.Core.Services;
-using ERP.Domain.Exceptions;
 using System.Windows.Documents;
 
 namespace ERP.Core.ViewModels

@@ -696,7 +696,7 @@ namespace ERP.Core.ViewModels
                     {
                         if (!model.Entity.ExchangeRateValue.IsNullOrZero())
                         {
-                            price /= model.Entity.ExchangeRateValue.Value;
+                            price /= model.Entity.ExchangeRateValue;
                         }
                     }
 

@@ -16,8 +16,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Diagnostics;
-using ERP.Database.Properties.View;
-using ERP.Database.Extensions;
 using System.Linq.Expressions;
 using System.Data.Entity;
 using ERP.Core.UserControls.ProductTransactionRowsReports.DynamicLists;

@@ -25,6 +25,7 @@ using ZetaLongPaths;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.UserControls.TripsReports.Filters;
 using ERP.Domain.Components.Exporter;
+using Resources = ERP.Core.Properties.Resources;
 using System;
 using ERP.Core.UserControls.TripsReports.DynamicLists;
 

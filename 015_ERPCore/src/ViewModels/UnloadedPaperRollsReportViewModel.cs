@@ -1,9 +1,7 @@
 using ERP.Core.Components;
-using ERP.Core.DynaReports.UnloadedPalletProductTransactionRowsReport;
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ComboItems.PaperTypes;
 using ERP.Database.DynaSearchs;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;

@@ -10,14 +10,12 @@ namespace ERP.Core.ViewModels
 
     using ERP.Core.Properties;
     using ERP.Core.ViewModels.CustomersView;
-    using ERP.Core.ViewModels.HolidaysView;
     using ERP.Database;
     using ERP.Domain;
     using ERP.Domain.Utilities.MathExtensions;
 
     using ERP.Core.UserControls.ApplicationFunctionalities;
     using ZetaLongPaths;
-    using ERP.Core.DynaReports.WMSReport;
     using ERP.Core.Models;
 
     /// <summary>

@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Reports.ProductReports;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using System.Collections.Generic;

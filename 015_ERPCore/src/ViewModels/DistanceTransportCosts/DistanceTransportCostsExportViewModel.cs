@@ -6,8 +6,6 @@ using ERP.Domain.Components.Paginator;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Database.Views;
-using ERP.Core.ViewModels.BomsView;
-using ERP.Core.ViewModels.BomsRows;
 using ERP.Core.Properties;
 
 namespace ERP.Core.ViewModels.DistanceTransportCosts

@@ -1,7 +1,5 @@
 using ERP.Core.ViewModels.Base;
 using ERP.Database.Views;
-using ERP.Domain.Models;
-using ERP.Domain.Utilities.ObservableCollectionExtensions;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;
 

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.MachineCatalogs.MachineCatalogsEditableListViewModel;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
-using ERP.Core.ViewModels.Reports.ReportsMultitable;
 
 namespace ERP.Core.ViewModels.MachineCatalogs;
 

@@ -1,7 +1,6 @@
 using ERP.Core.Components;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.OrdersCheck;
-using ERP.Domain.Utilities.ExtensionMethods;
 using System.Collections.ObjectModel;
 using System.Windows;
 

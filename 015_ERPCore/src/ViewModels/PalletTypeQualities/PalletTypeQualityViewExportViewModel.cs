@@ -1,6 +1,5 @@
 using ERP.Core.Models;
 using ERP.Core.Properties;
-using ERP.Core.UserControls.Travels;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Database.Views;

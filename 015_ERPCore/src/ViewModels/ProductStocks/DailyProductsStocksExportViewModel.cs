@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.Properties;
 
-using ERP.Core.ViewModels.ProductStocks.ExportableFields;
 using ERP.Domain.Components.Paginator;
 using ERP.Database;
 using System.Collections;

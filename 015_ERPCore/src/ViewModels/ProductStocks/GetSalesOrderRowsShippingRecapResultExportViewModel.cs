@@ -18,7 +18,7 @@ namespace ERP.Core.ViewModels.ProductStocks
         /// The parameterless constructor loads no saved column choices, unlike the one that takes
         /// items.
         /// </summary>
-        public GetSalesOrderRowsShippingRecapResultExportViewModel()
+        public GetSalesOrderRowsShippingRecapResultExportViewModel() : base(null)
         {
         }
 

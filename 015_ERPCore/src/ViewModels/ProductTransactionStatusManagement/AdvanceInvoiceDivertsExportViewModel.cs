@@ -6,13 +6,11 @@ using System.Windows.Threading;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Data.Entity.Validation;
-using ERP.Utilities.Extensions;
 using System.Data.Entity.Infrastructure;
 using System.Windows.Controls;
 using MaterialDesignThemes.Wpf;
 using System.Linq.Expressions;
 using System.Windows.Input.StylusPlugIns;
-using ERP.Core.ViewModels.SharedCollections;
 using ERP.Core.ViewModels.AdvanceInvoiceDivertsReport;
 using ERP.Core.ViewModels.Base;
 

@@ -6,7 +6,6 @@ using ERP.Core.Properties;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
-using TomsToolbox.Wpf;
 
 namespace ERP.Core.ViewModels.Requirements
 {

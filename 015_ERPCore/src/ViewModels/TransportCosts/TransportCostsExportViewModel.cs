@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Collections.ObjectModel;
 using ERP.Core.Models;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Upload;
 using System.Collections;
 using System.Windows;
 using System.ComponentModel;

@@ -15,15 +15,12 @@ using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.UtilityDynaReport.TrayAssemblyBulkSenderReport;
 using ERP.Core.ViewModels.CustomersView;
-using ERP.Core.ViewModels.OutboundView;
-using ERP.Core.ViewModels.ProductView;
 using ERP.Core.ViewModels.SuppliersView;
 using ERP.Database;
+using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
-using ERP.Domain.MongoDBModels;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.ViewModels.TrayAssemblyBulkSenderReport

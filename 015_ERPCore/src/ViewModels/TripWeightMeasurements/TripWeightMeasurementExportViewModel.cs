@@ -1,5 +1,4 @@
 using ERP.Core.ViewModels.Base;
-using ERP.Resources;
 using System.Collections.ObjectModel;
 
 namespace ERP.Core.ViewModels.TripWeightMeasurements

@@ -1,22 +1,16 @@
 using DocumentFormat.OpenXml.Wordprocessing;
-using ERP.Core.EntitiesExportSheetStructure;
-using ERP.Core.Extensions;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Forms;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Reports;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using Newtonsoft.Json.Bson;
 using Notification.Wpf;
 using SpreadsheetLight;
-using SpreadsheetLight.Drawing;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
 using System.Windows;
 using System.Windows.Controls;
-using static ERP.Core.ViewModels.Base.MainDocumentViewModel;
 using System.ComponentModel;
 
 namespace ERP.Core.ViewModels.Trips

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using ERP.Database;
 using System.Collections.ObjectModel;
 using ERP.Core.Models;
-using ERP.Core.Bootstrappers;
 
 namespace ERP.Core.UserControls.PalletMovementsReports.DynamicLists
 {

@@ -2,7 +2,6 @@
 
 using System.ComponentModel.DataAnnotations;
 using System.Windows.Controls;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Filters;
 using ERP.Core.ViewModels;
 
 #endregion
