@@ -1,5 +1,5 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Bases;
+using ERP.Domain.Enums;
 using ERP.Core.ViewModels.QualityCatalogRows.QualityCatalogQualityRows;
 using ERP.Core.ViewModels.QualitySuppliers;
 using ERP.Database;
@@ -70,7 +70,7 @@ namespace ERP.Core.ViewModels
                     using MeasureUnitModel measureUnitModel = new();
                     // Same unit filter as the add form: unit-measure and purchase-and-sales units
                     // only.
-                    _measureUnitComboItems = measureUnitModel.GetEntities(x => !x.IsDeleted && (x.Type == MeasureUnitType.UnitMeasure || x.Type == MeasureUnitType.PurchaseandSalesUnit))
+                    _measureUnitComboItems = measureUnitModel.GetEntities(x => !x.IsDeleted && (x.Type == (int)MeasureUnitType.UnitMeasure || x.Type == (int)MeasureUnitType.PurchaseandSalesUnit))
                         .Select(x => new { Key = x.Id, Value = x.Description })
                         .ToDictionary(x => x.Key, x => x.Value);
                 }
