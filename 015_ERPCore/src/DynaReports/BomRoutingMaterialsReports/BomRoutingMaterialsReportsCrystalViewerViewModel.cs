@@ -5,7 +5,6 @@ using System.IO;
 using CrystalDecisions.CrystalReports.Engine;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Database.Models.Utility;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Utilities.MathExtensions;
 using Notification.Wpf;

@@ -6,7 +6,6 @@ using System.Linq;
 using CrystalDecisions.CrystalReports.Engine;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
-using ERP.Database.Models.Utility;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Utilities.MathExtensions;
 using Notification.Wpf;

@@ -1,13 +1,5 @@
-using ERP.Core.History;
-using ERP.Core.History.Tables;
 using ERP.Core.ViewModels.Base;
-using ERP.DependencyInjection;
-using ERP.Domain.Common.Configurations;
-using ERP.Domain.Common.Data;
 using ERP.Domain.Components.Exporter;
-using ERP.Domain.Interfaces.Configurations;
-using ERP.Domain.Interfaces.Data;
-using ERP.Domain.Models.Files;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Collections.Generic;
 using System.Linq;

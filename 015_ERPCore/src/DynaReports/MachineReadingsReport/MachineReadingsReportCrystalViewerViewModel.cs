@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CrystalDecisions.CrystalReports.Engine;
-using ERP.Core.Views.Base;
 using System.Windows;
 
 

@@ -8,6 +8,7 @@ using CrystalDecisions.CrystalReports.Engine;
 using System.IO;
 using ERP.Domain.Components.Exporter;
 using ERP.Core.Models;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.DynaReports.ProductionOrderRowsStocksReport
 {

@@ -12,9 +12,9 @@ using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.ReportAppServer.DataDefModel;
 using ERP.Core.Properties;
 using ERP.Domain.Utilities;
-using IsolationLevel = CrystalDecisions.ReportAppServer.DataDefModel.IsolationLevel;
 using System.Data;
 using System.IO;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.DynaReports.ProductionOrderRowsStocksReport
 {
@@ -259,14 +259,14 @@ namespace ERP.Core.DynaReports.ProductionOrderRowsStocksReport
             PropertyBag propertyBag4 = propertyBag3;
             PropertyBag propertyBag5 = new PropertyBag();
             // SQLOLEDB needs the provider name in front of the SqlClient connection string.
-            propertyBag5.Add("Connection String", "Provider=SQLOLEDB.1;" + new SqlConnectionStringBuilder(ConnectionsProvider.DatabaseConnectionString).ConnectionString);
+            propertyBag5.Add("Connection String", "Provider=SQLOLEDB.1;" + new SqlConnectionStringBuilder(DatabaseConnectionString).ConnectionString);
             propertyBag4.Add("OLE DB", propertyBag5);
             propertyBag1.Add("PrivateData1", propertyBag3);
             propertyBag2.Add("Database DLL", "crdb_adoplus.dll");
             propertyBag2.Add("QE_DatabaseType", "OLE DB (ADO)");
             PropertyBag propertyBag6 = propertyBag3;
             PropertyBag propertyBag7 = new PropertyBag();
-            propertyBag7.Add("Connection String", "Provider=SQLOLEDB.1;" + new SqlConnectionStringBuilder(ConnectionsProvider.DatabaseConnectionString).ConnectionString);
+            propertyBag7.Add("Connection String", "Provider=SQLOLEDB.1;" + new SqlConnectionStringBuilder(DatabaseConnectionString).ConnectionString);
             propertyBag6.Add("OLE DB", propertyBag7);
             propertyBag2.Add("PrivateData1", propertyBag3);
             CommandTable table1 = report.ReportClientDocument.DatabaseController.Database.Tables[0] as CommandTable;

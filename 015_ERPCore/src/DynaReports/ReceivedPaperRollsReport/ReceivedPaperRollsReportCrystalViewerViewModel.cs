@@ -1,15 +1,11 @@
 using System;
 using ERP.Core.ViewModels.Base;
-using ERP.Domain.Components.Logging;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.ReportAppServer.DataDefModel;
 using System.IO;
 using System.Windows;
-using ERP.Core.Views;
 using ERP.Core.Models;
-using ERP.Domain.Components.Crystal;
 using ERP.Domain.Components.Exporter;
-using ERP.Domain.Utilities.DatabaseExtensions;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.DynaReports.ReceivedPaperRollsReport

@@ -4,7 +4,6 @@ using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Enums;
-using ERP.Domain.SalesModule;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -18,6 +18,10 @@ namespace ERP.Core.DynaReports.ShippedReport
         /// <summary>
         /// Defines the Date.
         /// </summary>
-        Date
+        Date,
+        /// <summary>
+        /// Defines the CustomerDestination.
+        /// </summary>
+        CustomerDestination
     }
 }

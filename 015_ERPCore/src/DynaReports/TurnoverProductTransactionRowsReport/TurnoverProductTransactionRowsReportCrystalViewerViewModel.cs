@@ -5,10 +5,8 @@ using System.Linq;
 using CrystalDecisions.CrystalReports.Engine;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
-using ERP.Domain.Entities;
 using ERP.Domain.Utilities.MathExtensions;
 using Infralution.Localization.Wpf;
-using TomsToolbox.Wpf;
 using CrystalDecisions.ReportAppServer.DataDefModel;
 using System.IO;
 

@@ -53,7 +53,7 @@ namespace ERP.Core.SolmelioReports.AgingReport
             if (TemplatePath.IndexOf("GroupedByOrder") != -1)
                 fileName = "ProductionOrderRowAgingReport.sql";
 
-            var commandText = File.ReadAllText($"{SolmelioAssetsManager.GetClientCrystalTemplatesPath()}\\AgingReport\\{fileName}");
+            var commandText = File.ReadAllText($"{DynaAssetsManager.GetClientCrystalTemplatesPath()}\\AgingReport\\{fileName}");
 
             // The script must contain exactly "SET @DaysInStock = 20". DaysInStock is a
             // non-nullable decimal, so the NULL fallback never applies, and its text follows the

@@ -82,7 +82,7 @@ namespace ERP.Core.SolmelioReports.PalletMovementsReport
             {
                 var report = new ReportDocument();
 
-                report.Load($"{SolmelioAssetsManager.GetClientCrystalTemplatesPath()}\\PalletMovementsReport\\PalletMovementsCrystal.rpt");
+                report.Load($"{DynaAssetsManager.GetClientCrystalTemplatesPath()}\\PalletMovementsReport\\PalletMovementsCrystal.rpt");
 
                 ConfigureCrystalReports(report);
 
@@ -113,7 +113,7 @@ namespace ERP.Core.SolmelioReports.PalletMovementsReport
 
         public string GetCommandText()
         {
-            string commandText = File.ReadAllText($"{SolmelioAssetsManager.GetClientCrystalTemplatesPath()}\\PalletMovementsReport\\PalletMovementsReport.sql");
+            string commandText = File.ReadAllText($"{DynaAssetsManager.GetClientCrystalTemplatesPath()}\\PalletMovementsReport\\PalletMovementsReport.sql");
 
             // Each filter works by text replacement of an exact "SET @Name = NULL" line in the
             // template script; if the script's spacing or default differs, the replace finds

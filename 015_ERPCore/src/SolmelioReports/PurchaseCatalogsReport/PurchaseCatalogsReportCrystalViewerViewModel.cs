@@ -5,6 +5,7 @@ using ERP.Database;
 using ERP.Core.ViewModels.Base;
 using ERP.Domain.Components.Exporter;
 using CrystalDecisions.CrystalReports.Engine;
+using ERP.Core.DynaReports.PurchaseCatalogsReport;
 
 namespace ERP.Core.SolmelioReports.PurchaseCatalogsReport
 {
@@ -40,12 +41,12 @@ namespace ERP.Core.SolmelioReports.PurchaseCatalogsReport
             ProductCategoryId = productCategoryId;
             PurchaseCatalogStatusType = purchaseCatalogStatusType;
             // True only for GroupBy.SUPPLIER. Every other grouping becomes false.
-            GroupBy = groupBy == ERP.Core.SolmelioReports.PurchaseCatalogsReport.GroupBy.SUPPLIER;
+            GroupBy = groupBy == ERP.Core.DynaReports.PurchaseCatalogsReport.GroupBy.SUPPLIER;
         }
 
         public string GetCommandText()
         {
-            var text = File.ReadAllText(SolmelioAssetsManager.GetClientCrystalTemplatesPath() + @"\PurchaseCatalogsReport\PurchaseCatalogsReport.sql");
+            var text = File.ReadAllText(DynaAssetsManager.GetClientCrystalTemplatesPath() + @"\PurchaseCatalogsReport\PurchaseCatalogsReport.sql");
 
             // Each replace needs the exact "SET @X = NULL" text in the SQL file. A missing id
             // writes SQL NULL.
@@ -93,7 +94,7 @@ namespace ERP.Core.SolmelioReports.PurchaseCatalogsReport
             try
             {
                 ReportDocument report = new ReportDocument();
-                report.Load(SolmelioAssetsManager.GetClientCrystalTemplatesPath() + @"\PurchaseCatalogsReport\PurchaseCatalogsReportCrystal.rpt");
+                report.Load(DynaAssetsManager.GetClientCrystalTemplatesPath() + @"\PurchaseCatalogsReport\PurchaseCatalogsReportCrystal.rpt");
 
                 ConfigureCrystalReports(report);
                 SetSqlQuery(report);

@@ -29,7 +29,7 @@ namespace ERP.Core.SolmelioReports.RebatesReport
             try
             {
                 ReportDocument report = new ReportDocument();
-                report.Load(SolmelioAssetsManager.GetClientCrystalTemplatesPath() + @"\RebatesReport\RebatesCrystal.rpt");
+                report.Load(DynaAssetsManager.GetClientCrystalTemplatesPath() + @"\RebatesReport\RebatesCrystal.rpt");
 
                 ConfigureCrystalReports(report);
                 SetSqlQuery(report);
@@ -75,7 +75,7 @@ namespace ERP.Core.SolmelioReports.RebatesReport
         /// </summary>
         public string GetCommandText()
         {
-            var text = File.ReadAllText(SolmelioAssetsManager.GetClientCrystalTemplatesPath() + @"\RebatesReport\RebatesReport.sql");
+            var text = File.ReadAllText(DynaAssetsManager.GetClientCrystalTemplatesPath() + @"\RebatesReport\RebatesReport.sql");
 
             if (StartDate.HasValue)
             {

@@ -65,7 +65,7 @@ namespace ERP.Core.SolmelioReports.SheetsCatalogs
             try
             {
                 ReportDocument report = new ReportDocument();
-                report.Load(SolmelioAssetsManager.GetClientCrystalTemplatesPath() + @"\SheetsCatalogs\SheetsCatalogsCrystal.rpt");
+                report.Load(DynaAssetsManager.GetClientCrystalTemplatesPath() + @"\SheetsCatalogs\SheetsCatalogsCrystal.rpt");
 
                 ConfigureCrystalReports(report);
                 SetSqlQuery(report);
@@ -105,7 +105,7 @@ namespace ERP.Core.SolmelioReports.SheetsCatalogs
         /// </summary>
         public string GetCommandText()
         {
-            var text = File.ReadAllText(SolmelioAssetsManager.GetClientCrystalTemplatesPath() + @"\SheetsCatalogs\SheetsCatalogMainReportQuery.sql");
+            var text = File.ReadAllText(DynaAssetsManager.GetClientCrystalTemplatesPath() + @"\SheetsCatalogs\SheetsCatalogMainReportQuery.sql");
 
             return text;
         }

@@ -6,6 +6,7 @@ using ERP.Database;
 using ERP.Core.ViewModels.Base;
 using ERP.Domain.Components.Exporter;
 using CrystalDecisions.CrystalReports.Engine;
+using ERP.Core.DynaReports.ShippedReport;
 
 namespace ERP.Core.SolmelioReports.ShippedReport
 {
@@ -181,7 +182,7 @@ namespace ERP.Core.SolmelioReports.ShippedReport
 
         private string GetCommandText()
         {
-            var text = File.ReadAllText(SolmelioAssetsManager.GetClientCrystalTemplatesPath() + @"\ShippedsReport\ShippedReport.sql");
+            var text = File.ReadAllText(DynaAssetsManager.GetClientCrystalTemplatesPath() + @"\ShippedsReport\ShippedReport.sql");
 
             // Dates are written as dd-MM-yyyy and read with CONVERT style 105, so 5 March 2024
             // becomes '05-03-2024'.

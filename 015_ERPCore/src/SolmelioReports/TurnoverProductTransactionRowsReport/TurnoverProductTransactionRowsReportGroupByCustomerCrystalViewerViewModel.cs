@@ -1,6 +1,5 @@
 using ERP.Core.ViewModels.Base;
 using CrystalDecisions.CrystalReports.Engine;
-using ERP.Core.SolmelioReports.SalePlanReport;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using System;
@@ -9,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using CrystalDecisions.ReportAppServer.DataDefModel;
+using ERP.Core.DynaReports.TurnoverProductTransactionRowsReport;
 
 namespace ERP.Core.SolmelioReports.TurnoverProductTransactionRowsReport
 {
@@ -347,7 +347,7 @@ namespace ERP.Core.SolmelioReports.TurnoverProductTransactionRowsReport
         /// </summary>
         public string GetCommandText()
         {
-            var commandText = File.ReadAllText(SolmelioAssetsManager.GetClientCrystalTemplatesPath() +
+            var commandText = File.ReadAllText(DynaAssetsManager.GetClientCrystalTemplatesPath() +
                                                "\\TurnoverProductTransactionRowsReport\\TurnoverProductTransactionRowsGroupByCustomerReport.sql");
 
             // Style 105 is dd-mm-yyyy, so the string must be formatted as dd-MM-yyyy to match.

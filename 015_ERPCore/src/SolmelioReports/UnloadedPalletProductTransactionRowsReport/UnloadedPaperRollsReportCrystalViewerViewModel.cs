@@ -114,7 +114,7 @@ namespace ERP.Core.SolmelioReports.UnloadedPalletProductTransactionRowsReport
                 var cr = new ReportDocument();
 
 
-                cr.Load(SolmelioAssetsManager.GetClientCrystalTemplatesPath() + @"\UnloadedPaperRollsReport\UnloadedPaperRollsCrystal.rpt");
+                cr.Load(DynaAssetsManager.GetClientCrystalTemplatesPath() + @"\UnloadedPaperRollsReport\UnloadedPaperRollsCrystal.rpt");
 
                 // Set before ConfigureCrystalReports so the base configuration runs on the already
                 // filtered report.

@@ -36,7 +36,7 @@ namespace ERP.Core.SolmelioReports.WMSReport
         /// </summary>
         public string GetCommandText()
         {
-            var commandText = File.ReadAllText($"{SolmelioAssetsManager.GetClientCrystalTemplatesPath()}\\WMSReport\\WMSReport.sql");
+            var commandText = File.ReadAllText($"{DynaAssetsManager.GetClientCrystalTemplatesPath()}\\WMSReport\\WMSReport.sql");
 
             commandText = commandText.Replace("SET @OrderId = NULL", "SET @OrderId = " + (OrderId?.ToString() ?? "NULL"));
             commandText = commandText.Replace("SET @UserId = NULL", "SET @UserId = " + (UserId?.ToString() ?? "NULL"));
@@ -80,7 +80,7 @@ namespace ERP.Core.SolmelioReports.WMSReport
             {
                 var cr = new ReportDocument();
 
-                cr.Load(SolmelioAssetsManager.GetClientCrystalTemplatesPath() + @"\WMSReport\WMSReportCrystal.rpt");
+                cr.Load(DynaAssetsManager.GetClientCrystalTemplatesPath() + @"\WMSReport\WMSReportCrystal.rpt");
 
                 this.ConfigureCrystalReports(cr);
                 // Must follow configuration and come before the parameter loop, so permissions are

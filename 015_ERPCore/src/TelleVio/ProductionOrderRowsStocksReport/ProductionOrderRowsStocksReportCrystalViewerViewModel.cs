@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.TelleVio.ProductionOrderRowsStocksReport
 {

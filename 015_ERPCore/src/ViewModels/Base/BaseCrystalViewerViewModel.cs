@@ -65,6 +65,12 @@ namespace ERP.Core.ViewModels.Base
         }
 
         /// <summary>
+        /// The SQL Server connection string of the selected database, for reports that set their
+        /// command's connection themselves.
+        /// </summary>
+        protected static string DatabaseConnectionString => _selectedSqlConnection()?.ConnectionString;
+
+        /// <summary>
         /// The SQL Server connection inside the selected entity connection string.
         /// </summary>
         private static SqlConnectionStringBuilder _selectedSqlConnection()

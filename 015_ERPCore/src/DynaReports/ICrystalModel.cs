@@ -1,0 +1,9 @@
+namespace ERP.Core.DynaReports
+{
+    /// <summary>
+    /// A model a Crystal report is built on.
+    /// </summary>
+    public interface ICrystalModel
+    {
+    }
+}
