@@ -51,7 +51,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Only weight and caliper units are offered; deleted units are left out.
                     using (MeasureUnitModel materialModel = new MeasureUnitModel())
-                        _measureUnitComboItems = materialModel.GetEntities(x => !x.IsDeleted && (x.Type == Domain.Enums.MeasureUnitType.Weight || x.Type == Domain.Enums.MeasureUnitType.Caliper)).Select(x => new { key = x.Id, value = x.Description }).ToDictionary(x => x.key, y => y.value);
+                        _measureUnitComboItems = materialModel.GetEntities(x => !x.IsDeleted && (x.Type == (int)Domain.Enums.MeasureUnitType.Weight || x.Type == (int)Domain.Enums.MeasureUnitType.Caliper)).Select(x => new { key = x.Id, value = x.Description }).ToDictionary(x => x.key, y => y.value);
                 }
                 return _measureUnitComboItems;
             }

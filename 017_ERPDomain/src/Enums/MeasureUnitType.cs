@@ -3,7 +3,8 @@ namespace ERP.Domain.Enums
     /// <summary>
     /// The kinds of measure unit the catalogue screens offer, as stored in MeasureUnit.Type (the
     /// codes of MeasureUnitTypeEnum: unit 0, metre 2, square metre 4, kilogram 7); a board's
-    /// caliper, which that list lacks, takes the next code.
+    /// caliper, which that list lacks, takes the next code. The other members are the same kinds
+    /// under the names the quality catalogue rows filter by.
     /// </summary>
     public enum MeasureUnitType
     {
@@ -11,6 +12,12 @@ namespace ERP.Domain.Enums
         Linear = 2,
         Surface = 4,
         Weight = 7,
-        Caliper = 14
+        Caliper = 14,
+        Default = Unit,
+        UnitMeasure = Unit,
+        Confection = Unit,
+        PurchaseandSalesUnit = Surface,
+        QualityCatalog = Surface,
+        Higiaenic = Weight
     }
 }
