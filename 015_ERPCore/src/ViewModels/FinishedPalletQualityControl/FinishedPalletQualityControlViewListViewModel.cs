@@ -5,13 +5,9 @@ using ERP.Core.Properties;
 using ERP.Core.ViewModels.AdditionalFields;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.ViewModels.FinishedPalletQualityControl;
-using ERP.Core.Views.InboundProductTransactions;
-using ERP.Core.Views.OutboundProductTransactions;
-using ERP.Core.Views.Pallets;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;
-using ERP.Domain.Classes;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
@@ -31,8 +27,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.FinishedPalletQualityControl;
-using ERP.Database.Models.EntityModels.BaseEntityU;
 
 namespace ERP.Core.ViewModels.FinishedPalletQualityControl
 {
@@ -495,7 +489,7 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
                     // this method until the dialog's close callback releases it; saving and the
                     // sibling prompt only run after the window has closed.
                     var signal = new SemaphoreSlim(0, 1);
-                    WindowsManager.OpenWindowDialogNoDispose(additionalFieldsWindow, Resources.AdditionalFields_InlineEditableList_Title_Label, delegate
+                    WindowsManager.OpenWindowDialogNoDispose(additionalFieldsWindow, Properties.Resources.AdditionalFields_InlineEditableList_Title_Label, delegate
                     {
                         signal.Release();
                     });
@@ -514,7 +508,7 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
 
                         if (anyInfeasible)
                         {
-                            MessageDialogResult result = await ((MetroWindow)App.Current.MainWindow).ShowMessageAsync(Resources.Entities_FinishedPalletQualityControl_Properties_UpdatePallets_Label, "",
+                            MessageDialogResult result = await ((MetroWindow)App.Current.MainWindow).ShowMessageAsync(Properties.Resources.Entities_FinishedPalletQualityControl_Properties_UpdatePallets_Label, "",
                                 MessageDialogStyle.AffirmativeAndNegative);
 
                             switch (result)
@@ -525,7 +519,7 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
                                     // The second answer chooses the copy mode: Affirmative
                                     // overwrites siblings that already have fields, Negative
                                     // copies only to siblings with no pallet fields of their own.
-                                    MessageDialogResult subResult = await ((MetroWindow)App.Current.MainWindow).ShowMessageAsync(Resources.Entities_FinishedPalletQualityControl_Properties_OverwritePallets_Label, "", MessageDialogStyle.AffirmativeAndNegative);
+                                    MessageDialogResult subResult = await ((MetroWindow)App.Current.MainWindow).ShowMessageAsync(Properties.Resources.Entities_FinishedPalletQualityControl_Properties_OverwritePallets_Label, "", MessageDialogStyle.AffirmativeAndNegative);
                                     switch (subResult)
                                     {
                                         case MessageDialogResult.Negative:
