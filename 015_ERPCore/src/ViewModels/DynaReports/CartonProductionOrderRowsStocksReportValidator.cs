@@ -17,7 +17,7 @@ namespace ERP.Core.ViewModels.DynaReports
                 // At least one handling mode must be chosen; both together pass.
                 if (!report.IsFiscal && !report.IsManagement)
                 {
-                    _ = context.AddFailure(Resources.Validation_ValidationRules_Custom_MustSelectHandling_Label);
+                    context.AddFailure(Resources.Validation_ValidationRules_Custom_MustSelectHandling_Label);
                 }
             });
         }

@@ -19,6 +19,7 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
 using ZetaLongPaths;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.ViewModels.DynaReports
 {

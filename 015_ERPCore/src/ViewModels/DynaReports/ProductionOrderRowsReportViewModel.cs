@@ -1,7 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.Models.ProductComponents;
-using ERP.Core.Utilities;
-using ERP.Core.ViewModels.CustomerComponents;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Database.DynaSearchs;
 using ERP.Domain.Components;

@@ -1,13 +1,10 @@
 using ERP.Core.DynaReports.Base;
 using ERP.Core.DynaReports.PurchaseOrderRowsReport;
-using ERP.Core.Extensions;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.Templates;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.DynaReports;
-using ERP.Core.Utilities;
 using ERP.Core.ViewModels.CostCenters;
 using ERP.Core.ViewModels.SuppliersView;
 using ERP.Database;

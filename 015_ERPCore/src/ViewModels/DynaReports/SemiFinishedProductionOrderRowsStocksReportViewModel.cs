@@ -7,31 +7,16 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Threading;
-using ERP.Core.Annotations;
-using ERP.Core.Controls;
-using ERP.Core.DynaReports.StockReport;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
-using ERP.Core.ReturnLists;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.ApplicationFunctionalities.WindowsManager;
-using ERP.Core.ViewModels.ApplicationFunctionalities;
+using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
 using ERP.Domain;
-using ERP.Domain.Components.AppSettingsUtilities;
-using ERP.Domain.Components.DrawingManagement;
 using ERP.Domain.Components.Exporter;
-using ERP.Domain.Components.Mailer;
-using ERP.Domain.ComponentsExtensions;
-using ERP.Domain.DynaWrapper;
-using ERP.Domain.FixedDataManagement;
 using FluentValidation;
-using ERP.Domain.Components.ExceptionUtilities;
-using ERP.Domain.Components.UAC;
 using Humanizer;
-using ERP.Domain.FixedDataManagement.Models;
-using ERP.Domain.Sales;
 using ERP.Domain.Components;
 using ERP.Core.DynaReports.ProductionOrderRowsStocksReport;
 using ZetaLongPaths;
@@ -182,15 +167,14 @@ namespace ERP.Core.ViewModels.DynaReports
             {
                 if (_productGroupsProductCategoriesViewModel == null)
                 {
-                    var semiFinishedPieces = ComboBoxItems.ProductGroupProductTypes.SemifinishedPieces;
-                    var semiFinishedPrintedSheets = ComboBoxItems.ProductGroupProductTypes.SemifinishedPrintedSheets;
-                    var semiFinishedSheets = ComboBoxItems.ProductGroupProductTypes.SemifinishedSheets;
-                    var pairedSemiFinished = ComboBoxItems.ProductGroupProductTypes.PairedSemifinished;
+                    var semiFinishedPieces = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.SemifinishedPieces;
+                    var semiFinishedPrintedSheets = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.SemifinishedPrintedSheets;
+                    var semiFinishedSheets = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.SemifinishedSheets;
+                    var pairedSemiFinished = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.PairedSemifinished;
                     // The getter and setter pairs route the nested selection into this view
                     // model's group, category and product ids.
                     _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(value => ProductGroupId = value, () => ProductGroupId, value => ProductCategoryId = value,
-                        () => ProductCategoryId, value => ProductId = value, () => ProductId, multipleProductCategoriesSelectable: false, canAddNewProductCategory: true,
-                       editableCategory: true, showOnlySelectedProductGroupsAndProducts: true);
+                        () => ProductCategoryId, value => ProductId = value, () => ProductId);
                     _productGroupsProductCategoriesViewModel.ProductGroupsSearchListViewModel
                         .DefaultWhereExpressions.Add(x =>x.ProductTypeId == semiFinishedPieces || x.ProductTypeId == semiFinishedPrintedSheets
                         || x.ProductTypeId == semiFinishedSheets || x.ProductTypeId == pairedSemiFinished);
@@ -528,8 +512,8 @@ namespace ERP.Core.ViewModels.DynaReports
                 IsFiscal,
                 IsManagement,
                 ProductionOrderRowId,
-                all: true,CustomerId,DepositId,DepositTypeId,DecreasePercentage,
-                ProductCategoryModels.Where(x => x.IsChecked).Select(x => x.Entity.Id).ToList(), SalesAgentId, CommercialId);
+                useSalesOrderRowPrice: true,CustomerId,DepositId,DepositTypeId,DecreasePercentage,
+                ProductCategoryModels.Where(x => x.IsChecked).Select(x => x.Entity.Id).ToList(), CommercialId, SalesAgentId);
 
             var window =
                   new CrystalViewerWindow(viewModel)

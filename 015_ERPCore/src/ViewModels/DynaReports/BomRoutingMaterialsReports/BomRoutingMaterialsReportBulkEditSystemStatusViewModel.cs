@@ -8,15 +8,12 @@ using ERP.Domain.Extensions;
 using System.Collections.ObjectModel;
 using ERP.Core.Properties;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Database.Models;
-using ERP.Domain.MVVM;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core;
 using ERP.Database.Views;
 using System.Threading;
 using ERP.Core.Models;
-using ERP.Core.Interfaces.ProductionManagement;
 using System.Windows;
 using ERP.Domain;
 

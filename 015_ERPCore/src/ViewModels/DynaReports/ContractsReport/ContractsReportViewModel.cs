@@ -75,9 +75,7 @@ namespace ERP.Core.ViewModels.DynaReports.ContractsReport
                         () => ProductCategoryId.GetValueOrDefault(),
 
                         value => ProductId = value,
-                        () => ProductId.GetValueOrDefault(),
-
-                        hasAll: false);
+                        () => ProductId.GetValueOrDefault());
                 }
                 return _productGroupsProductCategoriesViewModel;
             }

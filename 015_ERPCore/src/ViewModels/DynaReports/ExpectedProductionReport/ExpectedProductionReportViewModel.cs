@@ -62,9 +62,7 @@ namespace ERP.Core.ViewModels.DynaReports.ExpectedProductionReport
                         () => ProductCategoryId,
 
                         value => ProductId = value,
-                        () => ProductId,
-
-                        hasAll: false);
+                        () => ProductId);
                 }
                 return _productGroupsProductCategoriesViewModel;
             }

@@ -185,10 +185,9 @@ namespace ERP.Core.ViewModels.DynaReports.InventoryReport
                                     () => ProductCategoryId ?? default(int), 
                                     value => ProductId = value, 
                                     () => ProductId ?? default, 
-                                    isMultipleSelect: false, 
-                                    canSelectProductGroup: true, 
-                                    canSelectProductCategory: true,
-                                    canSelectProduct: true);
+                                    productGroupEnabled: true, 
+                                    productCategoryEnabled: true,
+                                    productEnabled: true);
                     // The nested search lists are reached only after construction, so disabling
                     // "add" has to follow the constructor call.
                     _productGroupsProductCategoriesViewModel.ProductCategoriesSearchListViewModel.CanAddPermission = false;
@@ -237,7 +236,7 @@ namespace ERP.Core.ViewModels.DynaReports.InventoryReport
             {
                 if (_depositTypesSelectionViewModel == null)
                 {
-                    _depositTypesSelectionViewModel = new ComboBoxItemSelectionViewModel(Properties.Resources.Entities_Deposit_Properties_DepositType_Label, "DepositTypes", isMultiselect: false);
+                    _depositTypesSelectionViewModel = new ComboBoxItemSelectionViewModel(Properties.Resources.Entities_Deposit_Properties_DepositType_Label, "DepositTypes");
                 }
                 return _depositTypesSelectionViewModel;
             }

@@ -83,10 +83,9 @@ namespace ERP.Core.ViewModels.DynaReports.PalletProductStockReport
                                     () => ProductCategoryId ?? default, 
                                     value => ProductId = value, 
                                     () => ProductId ?? default, 
-                                    isMultipleSelect: false, 
-                                    canSelectProductGroup: true, 
-                                    canSelectProductCategory: true,
-                                    canSelectProduct: true);
+                                    productGroupEnabled: true, 
+                                    productCategoryEnabled: true,
+                                    productEnabled: true);
                 }
 
                 return _productGroupsProductCategoriesViewModel;
@@ -100,7 +99,7 @@ namespace ERP.Core.ViewModels.DynaReports.PalletProductStockReport
             {
                 if (_depositTypesSelectionViewModel == null)
                 {
-                    _depositTypesSelectionViewModel = new ComboBoxItemSelectionViewModel(Properties.Resources.Entities_Deposit_Properties_DepositType_Label, "DepositTypes", isMultiselect: false);
+                    _depositTypesSelectionViewModel = new ComboBoxItemSelectionViewModel(Properties.Resources.Entities_Deposit_Properties_DepositType_Label, "DepositTypes");
                 }
                 return _depositTypesSelectionViewModel;
             }

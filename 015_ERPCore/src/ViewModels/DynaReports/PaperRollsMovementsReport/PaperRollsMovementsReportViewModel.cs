@@ -50,10 +50,7 @@ namespace ERP.Core.ViewModels.DynaReports.PaperRollsMovementsReport
                         null,
                         null,
                         value => ProductId = value,
-                        () => ProductId.GetValueOrDefault(),
-                        clearFilter: false,
-                        canStore: true,
-                        printOnlyExpression: true)
+                        () => ProductId.GetValueOrDefault())
                     {
                     };
 

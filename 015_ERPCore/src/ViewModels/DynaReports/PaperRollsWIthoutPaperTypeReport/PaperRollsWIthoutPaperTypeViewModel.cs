@@ -30,10 +30,7 @@ namespace ERP.Core.ViewModels.DynaReports.PaperRollsWIthoutPaperTypeReport
                         null,
                         null,
                         value => ProductId = value,
-                        () => ProductId.GetValueOrDefault(),
-                        clearFilter: false,
-                        canStore: true,
-                        printOnlyExpression: true)
+                        () => ProductId.GetValueOrDefault())
                     {
                     };
 

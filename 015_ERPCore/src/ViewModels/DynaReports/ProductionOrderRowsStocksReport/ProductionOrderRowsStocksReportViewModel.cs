@@ -21,6 +21,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.Properties;
 using ZetaLongPaths;
+using ERP.Core.TelleVio.ProductionOrderRowsStocksReport;
 
 namespace ERP.Core.ViewModels.DynaReports.ProductionOrderRowsStocksReport
 {

@@ -8,7 +8,6 @@ using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.DynaReports.ShippedReport;
-using ERP.Core.UserControls.DynaReports.ShippedReport.PalletTypeShippedsReport;
 using ERP.Core.ViewModels.DynaReports.ShippedReport;
 using ERP.Domain.Components.Exporter;
 using FluentValidation;
@@ -20,6 +19,8 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
 using ZetaLongPaths;
+using Resources = ERP.Core.Properties.Resources;
+using ERP.Core.SolmelioReports.ShippedReport;
 
 namespace ERP.Core.ViewModels.DynaReports.ShippedReport
 {

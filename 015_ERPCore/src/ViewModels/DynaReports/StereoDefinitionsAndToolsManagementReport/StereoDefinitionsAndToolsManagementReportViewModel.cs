@@ -15,7 +15,9 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
 using ZetaLongPaths;
-using static ERP.Domain.ComboBoxItems;
+using Resources = ERP.Core.Properties.Resources;
+using FluentValidation;
+using ERP.Domain.ComboBoxItems;
 
 namespace ERP.Core.ViewModels.DynaReports.StereoDefinitionsAndToolsManagementReport
 {

@@ -5,6 +5,7 @@ using ERP.Domain.Components.Exporter;
 using FluentValidation;
 using System.Windows;
 using ERP.Core.Properties;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.ViewModels.DynaReports.TurnoverProductTransactionRowsReport
 {

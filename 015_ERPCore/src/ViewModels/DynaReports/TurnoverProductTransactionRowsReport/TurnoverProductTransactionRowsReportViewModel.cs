@@ -8,7 +8,6 @@ using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
-using ERP.Domain.Enums.Commissions;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.Dictionary;
@@ -19,6 +18,7 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
+using ERP.Core.SolmelioReports.TurnoverProductTransactionRowsReport;
 
 namespace ERP.Core.ViewModels.DynaReports.TurnoverProductTransactionRowsReport
 {
@@ -1174,7 +1174,7 @@ namespace ERP.Core.ViewModels.DynaReports.TurnoverProductTransactionRowsReport
 
             // Null and zero are both treated as "no filter", so an identifier of 0 can never be
             // passed to the query; the same rule holds for every IsNullOrZero check below.
-            if (!MathExtensions.MathExtensions.IsNullOrZero(ProductTransactionRowsProductFilterId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(ProductTransactionRowsProductFilterId))
             {
                 rawSQL.Replace("@ProductTransactionRowsProductFilterId = NULL", "@ProductTransactionRowsProductFilterId = " + ProductTransactionRowsProductFilterId);
             }
@@ -1223,32 +1223,32 @@ namespace ERP.Core.ViewModels.DynaReports.TurnoverProductTransactionRowsReport
                 rawSQL.Replace("@EndInvoicePaymentDate = NULL", "@EndInvoicePaymentDate = " + end);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(CustomerId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(CustomerId))
             {
                 rawSQL.Replace("@CustomerId = NULL", "@CustomerId = " + CustomerId);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(SalesAgentId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(SalesAgentId))
             {
                 rawSQL.Replace("@SalesAgentId = NULL", "@SalesAgentId = " + SalesAgentId);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(ProductCategoryId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(ProductCategoryId))
             {
                 rawSQL.Replace("@ProductCategoryId = NULL", "@ProductCategoryId = " + ProductCategoryId);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(ProductId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(ProductId))
             {
                 rawSQL.Replace("@ProductId = NULL", "@ProductId = " + ProductId);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(ProductGroupId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(ProductGroupId))
             {
                 rawSQL.Replace("@ProductGroupId = NULL", "@ProductGroupId = " + ProductGroupId);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(CutterId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(CutterId))
             {
                 rawSQL.Replace("@CutterId = NULL", "@CutterId = " + CutterId);
             }
@@ -1266,47 +1266,47 @@ namespace ERP.Core.ViewModels.DynaReports.TurnoverProductTransactionRowsReport
                 rawSQL.Replace("--INSERT INTO @ProductTransactionStateIds(Id) VALUES ()", "INSERT INTO @ProductTransactionStateIds(Id) VALUES " + ids);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(CommercialId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(CommercialId))
             {
                 rawSQL.Replace("@CommercialId = NULL", "@CommercialId = " + CommercialId);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(CityId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(CityId))
             {
                 rawSQL.Replace("@CityId = NULL", "@CityId = " + CityId);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(TransportAreaId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(TransportAreaId))
             {
                 rawSQL.Replace("@TransportAreaId = NULL", "@TransportAreaId = " + TransportAreaId);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(VatId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(VatId))
             {
                 rawSQL.Replace("@VatId = NULL", "@VatId = " + VatId);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(CertificationId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(CertificationId))
             {
                 rawSQL.Replace("@CertificationId = NULL", "@CertificationId = " + CertificationId);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(ConaiCodificationId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(ConaiCodificationId))
             {
                 rawSQL.Replace("@ConaiCodificationId = NULL", "@ConaiCodificationId = " + ConaiCodificationId);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(SeriesId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(SeriesId))
             {
                 rawSQL.Replace("@SeriesId = NULL", "@SeriesId = " + SeriesId);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(CustomerIssueDateState))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(CustomerIssueDateState))
             {
                 rawSQL.Replace("@CustomerIssueDateState = NULL", "@CustomerIssueDateState = " + CustomerIssueDateState);
             }
 
-            if (!MathExtensions.MathExtensions.IsNullOrZero(CarrierId))
+            if (!ERP.Domain.Utilities.MathExtensions.MathExtensions.IsNullOrZero(CarrierId))
             {
                 rawSQL.Replace("@CarrierId = NULL", "@CarrierId = " + CarrierId);
             }
