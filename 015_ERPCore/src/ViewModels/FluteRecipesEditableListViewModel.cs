@@ -3,6 +3,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.UserControls.FluteRecipes;
+using ERP.Core.ViewModels.Filters;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
