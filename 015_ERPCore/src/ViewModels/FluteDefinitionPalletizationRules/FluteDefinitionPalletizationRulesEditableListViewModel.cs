@@ -1,8 +1,5 @@
 using System;
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.Commands;
-using ERP.Core.Interfaces.Lists;
-using ERP.Core.Interfaces.Validations;
 using ERP.Core.Models;
 using ERP.Database;
 using System.Collections.Generic;
@@ -10,7 +7,6 @@ using ERP.Core.UserControls.FluteDefinitionPalletizationRules;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using System.Data.Entity;
 using ERP.Domain.Components.Queries;
-using ERP.Domain.Components.Manager;
 
 namespace ERP.Core.ViewModels.FluteDefinitionPalletizationRules
 {
@@ -62,7 +58,7 @@ namespace ERP.Core.ViewModels.FluteDefinitionPalletizationRules
                     new List<Domain.Components.Sorter.SortableField<FluteDefinitionPalletizationRule>>()
                     { 
                         new Domain.Components.Sorter.SortableField<FluteDefinitionPalletizationRule>(
-                            sortByExp: entity => entity.Id, orderDirection: Domain.Components.Sorter.ListSortDirection.Ascending, sequenceOrder: 0) 
+                            key: entity => entity.Id, direction: Domain.Components.Sorter.SortDirection.Ascending, priority: 0) 
                     }));
 
             BuildList(ModelBuilder);
