@@ -18,6 +18,9 @@ public class SheetsCatalogTests
     {
         DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = NewCompanyDatabase();
         using var erp = Erp();
+        // The rebates' customers are not what is tested: their rows, with all they need, are left out.
+        erp.Database.Connection.Open();
+        erp.Database.ExecuteSqlCommand(System.Data.Entity.TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
         var rebate = new Rebate { CustomerId = 7, EffectiveDate = DateTime.Today, ExpirationDate = DateTime.Today.AddYears(1), CreatedAt = DateTime.Now, UpdatedAt = DateTime.Now };
         var other = new Rebate { CustomerId = 8, EffectiveDate = DateTime.Today, ExpirationDate = DateTime.Today, CreatedAt = DateTime.Now, UpdatedAt = DateTime.Now };
         foreach (var (owner, percentage) in new[] { (rebate, 2m), (rebate, 4m), (other, 50m) })
