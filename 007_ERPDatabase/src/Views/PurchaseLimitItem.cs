@@ -19,5 +19,12 @@ namespace ERP.Database.Views
         public decimal? TotalPercentage { get; set; }
         public int? UserId { get; set; }
         public string Username { get; set; }
+        public int Type { get; set; }
+        public decimal? Limit { get; set; }
+
+        /// <summary>
+        /// The limit's period (PurchaseLimitType) in the current UI culture.
+        /// </summary>
+        public string TypeString => Infralution.Localization.Wpf.Properties.Resources.ResourceManager.GetString("PurchaseLimitType." + Enum.GetName(typeof(PurchaseLimitType), this.Type));
     }
 }

@@ -44,7 +44,7 @@ namespace ERP.Core.Models
 
         public int DatabaseId
         {
-            get { return Entity.DatabaseId; }
+            get { return Entity.DatabaseId ?? 0; }
             set
             {
                 Entity.DatabaseId = value;

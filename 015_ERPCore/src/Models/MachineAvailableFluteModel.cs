@@ -10,5 +10,11 @@ namespace ERP.Core.Models
         public MachineAvailableFluteModel(MachineAvailableFlute entity) : base(entity ?? new MachineAvailableFlute()) { }
         public MachineAvailableFluteModel(int id, ErpDatabaseContainer dbContext) : base(id, dbContext) { }
         public MachineAvailableFluteModel(int id, ErpDatabaseContainer dbContext, List<string> includes) : base(id, dbContext, includes) { }
+
+        public override bool Validate()
+        {
+            Validator ??= new MachineAvailableFluteValidator();
+            return base.Validate();
+        }
     }
 }

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ERP.Database;
 using ERP.Domain;
+using FluentValidation;
 
 namespace ERP.Core.Models
 {

@@ -112,7 +112,7 @@ namespace ERP.Core.Models
             DifferenceEct = ((Entity.Ect) - QualityModel.GetEtc(productionQualityId)).GetValueOrDefault();
             // productionQuality is null when the id is missing or deleted, and this line then
             // throws.
-            DifferenceThickness = Entity.Thickness - (decimal)productionQuality.FluteDefinition.Thickness;
+            DifferenceThickness = (Entity.Thickness - (decimal)productionQuality.FluteDefinition.Thickness).GetValueOrDefault();
         }
 
         public TableModel TableModel

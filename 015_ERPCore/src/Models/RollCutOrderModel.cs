@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Net.Mail;
+using Attachment = System.Net.Mail.Attachment;
 
 namespace ERP.Core.Models
 {
@@ -82,10 +83,10 @@ namespace ERP.Core.Models
 		/// </summary>
 		public void Initialize()
 		{
-			// New roll cut orders default to today, the current session user (null without a
+			// New roll cut orders default to today, the current session user (0 without a
 			// session), the roll cut type, and the locked state.
 			Entity.Date = DateTime.Today;
-			Entity.UserId = SessionHandler.CurrentSession?.UserId;
+			Entity.UserId = SessionHandler.CurrentSession?.UserId ?? 0;
 			Entity.TypeId = OrderModel.RollCutOrderId;
 			Entity.IsLocked = true;
 		}

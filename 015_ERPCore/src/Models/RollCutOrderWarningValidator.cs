@@ -13,7 +13,7 @@ namespace ERP.Core.Models
 
         public RollCutOrderWarningValidator()
         {
-            Custom(RuleFor(orderModel => orderModel), (orderModel, context) =>
+            RuleFor(orderModel => orderModel).Custom((orderModel, context) =>
             {
                 using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {

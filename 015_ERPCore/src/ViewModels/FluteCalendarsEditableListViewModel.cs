@@ -36,7 +36,7 @@ namespace ERP.Core.ViewModels
             // direction of 1.
             var paginator = new Paginator<FluteCalendar>(
                 queryBuilder,
-                infinite: 7, perPage: 15,
+                pageSize: 15, pagesDisplayLimit: 7,
                 sorter: new Domain.Components.Sorter.Sorter<FluteCalendar>(
                     new List<Domain.Components.Sorter.SortableField<FluteCalendar>>() {
                         new Domain.Components.Sorter.SortableField<

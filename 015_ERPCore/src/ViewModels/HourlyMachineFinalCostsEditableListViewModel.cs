@@ -30,13 +30,6 @@ namespace ERP.Core.ViewModels
         {
             FilterViewModel = new HourlyMachineFinalCosts.HourlyMachineFinalCostsFilterViewModel(() => Filter());
 
-            // Property names listed here are left out of the includes the query builder would
-            // otherwise add.
-            var ignoredIncludePropertiesInQuery = new List<string>()
-            {
-                "Machine"
-            };
-
             // Sorting
             var sortableFields = new List<SortableField<HourlyMachineFinalCost>>()
             {
@@ -47,7 +40,7 @@ namespace ERP.Core.ViewModels
             var sorter = new Sorter<HourlyMachineFinalCost>(sortableFields);
             // Queries go through the shared DbContext of the base list, not the short-lived
             // contexts used by the year duplication below.
-            IQueryBuilder<HourlyMachineFinalCost> queryBuilder = new QueryBuilder<HourlyMachineFinalCost>(DbContext.HourlyMachineFinalCosts, ignoredIncludePropertiesInQuery: ignoredIncludePropertiesInQuery);
+            IQueryBuilder<HourlyMachineFinalCost> queryBuilder = new QueryBuilder<HourlyMachineFinalCost>(DbContext.HourlyMachineFinalCosts);
 
             // An always-true predicate, so the default query applies no restriction.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
@@ -66,7 +59,7 @@ namespace ERP.Core.ViewModels
             // The add form gets a model wrapping a new, unsaved entity and a reference to this
             // list.
             WindowsManager.OpenWindow(
-                new AddWindow(new HourlyMachineFinalCostAdd(this, new HourlyMachineFinalCostModel(new HourlyMachineFinalCost())), shouldClose: false), "HourlyMachineFinalCosts.HourlyMachineFinalCostAdd.Title.Label"
+                new AddWindow(new HourlyMachineFinalCostAdd(this, new HourlyMachineFinalCostModel(new HourlyMachineFinalCost()))), "HourlyMachineFinalCosts.HourlyMachineFinalCostAdd.Title.Label"
             );
         }
 
@@ -75,7 +68,7 @@ namespace ERP.Core.ViewModels
             // The edit form receives only the id and loads the record itself through its own
             // model.
             WindowsManager.OpenWindow(
-                new EditWindow(new HourlyMachineFinalCostEdit(this, model.Entity.Id), shouldClose: false), "HourlyMachineFinalCosts.HourlyMachineFinalCostEdit.Title.Label"
+                new EditWindow(new HourlyMachineFinalCostEdit(this, model.Entity.Id)), "HourlyMachineFinalCosts.HourlyMachineFinalCostEdit.Title.Label"
             );
         }
 

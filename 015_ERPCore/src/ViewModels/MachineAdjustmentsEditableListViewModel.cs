@@ -84,8 +84,8 @@ namespace ERP.Core.ViewModels
             && entity.MachineId == this.Machine.Id);
             
             // Sorted by Id for a stable page order; 15 items per page.
-            Paginator = new Paginator<MachineAdjustment>(queryBuilder, itemsPerPage: 15,
-                maxVisiblePageControls: 7, sorter: new Sorter<MachineAdjustment>(new List<SortableField<MachineAdjustment>>() 
+            Paginator = new Paginator<MachineAdjustment>(queryBuilder, pageSize: 15,
+                pagesDisplayLimit: 7, sorter: new Sorter<MachineAdjustment>(new List<SortableField<MachineAdjustment>>() 
                     { new SortableField<MachineAdjustment>(entity => entity.Id) }));
 
             this.BuildList(ModelBuilder);

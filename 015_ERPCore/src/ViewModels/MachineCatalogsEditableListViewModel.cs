@@ -30,7 +30,7 @@ namespace ERP.Core.ViewModels
         {
             FilterViewModel = new MachineCatalogs.MachineCatalogsFilterViewModel(Filter);
             var navigationPropertyPaths = new List<string> { "Machine" };
-            IQueryBuilder<MachineCatalog> queryBuilder = new QueryBuilder<MachineCatalog>(DbContext.MachineCatalogs, defaultIncludes: navigationPropertyPaths);
+            IQueryBuilder<MachineCatalog> queryBuilder = new QueryBuilder<MachineCatalog>(DbContext.MachineCatalogs, includes: navigationPropertyPaths);
 
             // An always-true predicate, so the default filter keeps every catalog and only the
             // user filter narrows the query.
@@ -45,9 +45,9 @@ namespace ERP.Core.ViewModels
             var sorter = new Sorter<MachineCatalog>(sortableFields);
 
             Paginator = new Domain.Components.Paginator.Paginator<MachineCatalog>(queryBuilder,
-                itemsPerPage: 15,
-                maxPageNumbers: 7,
-                sorter);
+                pageSize: 15,
+                pagesDisplayLimit: 7,
+                sorter: sorter);
 
             CanExportExcelPermission = true;
 

@@ -15,16 +15,16 @@ namespace ERP.Core.ViewModels
 	{
 		public MachineReadingsViewListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
 		{
-			QueryBuilder<MachineReading> mainQuery = new(MachineReading.DbSet);
+			QueryBuilder<MachineReading> mainQuery = new(DbContext.MachineReadings);
 
 			List<SortableField<MachineReading>> defaultOrder = new()
 			{
-				new(entity => entity.Date.ToString(), (int)SortableField<MachineReading>.SortDirection.DESC, SortableField<MachineReading>.DefaultSortGroupPriority)
+				new(entity => entity.Date.ToString(), (int)SortDirection.DESC, 0)
 			};
 
 			Sorter<MachineReading> fieldsSorter = new(defaultOrder);
 
-			Paginator = new(mainQuery, 15, 7, fieldsSorter);
+			Paginator = new Paginator<MachineReading>(mainQuery, 15, 7, fieldsSorter);
 		}
 
 

@@ -128,7 +128,7 @@ namespace ERP.Core.ViewModels
             this.Machine = machine;
 
             IQueryBuilder<MachineSection> defaultQuery = new QueryBuilder<MachineSection>(
-               dbset: Domain.BaseModel<MachineSection, Database.IGenericTable<Database.ITableField>>.DbSet
+               dbSet: Domain.BaseModel<MachineSection, Database.IGenericTable<Database.ITableField>>.DbSet
                     );
             if (selectOnlyMainLevel)
             {
@@ -152,7 +152,7 @@ namespace ERP.Core.ViewModels
 
             // Fifteen rows per page, with up to seven page links shown.
             this.Paginator = new Domain.Components.Paginator.Paginator<MachineSection>
-                    (defaultQuery, defaultPageSize: 15, pagesRange: 7, sorter: sorter);
+                    (defaultQuery, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 
             this.BuildList(ModelBuilder);
         }
@@ -218,7 +218,7 @@ namespace ERP.Core.ViewModels
 
             // Deletion waits for confirmation in the dialog, which gets this list and the wrapped
             // section.
-            this.ShowDialog(param: ContentPresenterTemplate.BuildContentPresenterTemplate(new ConfirmDeletionDialog() { DataContext = new MachineSectionDeleteViewModel(this, model) }));
+            this.ShowDialog(contentPresenterTemplate: ContentPresenterTemplate.BuildContentPresenterTemplate(new ConfirmDeletionDialog() { DataContext = new MachineSectionDeleteViewModel(this, model) }));
         }
 
         public override void Add(object param)

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.Services;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
@@ -51,15 +50,15 @@ namespace ERP.Core.ViewModels
 
             // Sorting is by material description, then by the movement treatment's sort index,
             // both ascending, with 15 rows per page.
-            IQueryBuilder<MachineMaterial> queryBuilder = new QueryBuilder<MachineMaterial>(source: BaseEntitySet);
+            IQueryBuilder<MachineMaterial> queryBuilder = new QueryBuilder<MachineMaterial>(DbContext.MachinesMaterials);
 
             List<SortableField<MachineMaterial>> SortableFields = new List<SortableField<MachineMaterial>>
             {
-                new SortableField<MachineMaterial>(entity => entity.Material.Description, 1, ListSortDirection.Ascending),
-                new SortableField<MachineMaterial>(entity => entity.MovementTreatmentIdComboBoxItem.SortIndex, 1, ListSortDirection.Ascending)
+                new SortableField<MachineMaterial>(entity => entity.Material.Description, 1),
+                new SortableField<MachineMaterial>(entity => entity.MovementTreatmentIdComboBoxItem.SortIndex, 1)
             };
             var sorter = new Sorter<MachineMaterial>(SortableFields);
-            Paginator = new Paginator<MachineMaterial>(queryBuilder, itemsPerPage: 15, numberOfAdjacentPagesToShow: 7, sorter: sorter);
+            Paginator = new Paginator<MachineMaterial>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 
             #endregion  
         }
@@ -95,7 +94,7 @@ namespace ERP.Core.ViewModels
         {
             // Deletion only opens the confirmation dialog. Removing the row is left to the delete
             // view model.
-            ContentPresenter contentPresenter = UserControls.ApplicationFunctionalities.ContentPresenterTemplate.BuildContentPresenterTemplate
+            var contentPresenter = UserControls.ApplicationFunctionalities.ContentPresenterTemplate.BuildContentPresenterTemplate
                 (new ERP.Core.UserControls.Dialogs.ConfirmDeletionDialog()
                 {
                     DataContext = new ERP.Core.ViewModels.MachineMaterialDeleteViewModel(this, model)

@@ -1,6 +1,4 @@
-using ERP.Core.Interfaces.ViewModels.Forms;
 using ERP.Core.Models;
-using ERP.Core.Models.PaperAdditionalCosts;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Dialogs;
@@ -11,11 +9,7 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using ERP.Domain.Components.Paginator;
 using System.Windows.Controls;
-using ERP.Domain.Components.Forms;
 using System.ComponentModel.DataAnnotations;
-using ERP.Domain.Attributes.Identity;
-using ERP.Domain.Components.Validations;
-using ERP.Database.IxleToDatabase;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
@@ -45,7 +39,7 @@ namespace ERP.Core.ViewModels
                 "FluteDefinition"
             };
 
-            IQueryBuilder<PaperAdditionalCost> queryBuilder = new QueryBuilder<PaperAdditionalCost>(DbContext.PaperAdditionalCosts, includedRelatedProperties: includedProperties);
+            IQueryBuilder<PaperAdditionalCost> queryBuilder = new QueryBuilder<PaperAdditionalCost>(DbContext.PaperAdditionalCosts, includes: includedProperties);
             // An always-true condition, so by default every cost row is listed with no
             // restriction.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
@@ -54,7 +48,7 @@ namespace ERP.Core.ViewModels
             // the cost and percent columns are sortable only when chosen.
             List<SortableField<PaperAdditionalCost>> sortableFields = new List<SortableField<PaperAdditionalCost>>
             {
-                new SortableField<PaperAdditionalCost>(entity => entity.FluteDefinition.Code, sortDirection: ListSortDirection.Ascending, sortPriority: 0),
+                new SortableField<PaperAdditionalCost>(entity => entity.FluteDefinition.Code, SortDirection.Ascending, 0),
                 new SortableField<PaperAdditionalCost>(entity => entity.TrimCost),
                 new SortableField<PaperAdditionalCost>(entity => entity.TrimPercent),
                 new SortableField<PaperAdditionalCost>(entity => entity.TubeCost),

@@ -22,39 +22,39 @@ namespace ERP.Core.ViewModels
 
                 new FilterableField<PaperAdditionalCost>
                 (
-                    filterExpression:   paperAdditionalCost => paperAdditionalCost.FluteDefinition.Code.Contains(MixedFilterString),
-                    displayName:        App.Resources.GetByKey("Entities.FluteDefinition.Properties.Flute.Label"),
-                    value:              true
+                    predicate:          paperAdditionalCost => paperAdditionalCost.FluteDefinition.Code.Contains(MixedFilterString),
+                    fieldDisplayName:   App.Resources.GetByKey("Entities.FluteDefinition.Properties.Flute.Label"),
+                    isActive:           true
                 ),
                 new FilterableField<PaperAdditionalCost>
                 (
-                    filterExpression:   paperAdditionalCost => paperAdditionalCost.TrimCost.ToString().Contains(MixedFilterString),
-                    displayName:        App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.TrimCost.Label")
+                    predicate:          paperAdditionalCost => paperAdditionalCost.TrimCost.ToString().Contains(MixedFilterString),
+                    fieldDisplayName:   App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.TrimCost.Label")
                 ),
                 new FilterableField<PaperAdditionalCost>
                 (
-                    filterExpression:   paperAdditionalCost => paperAdditionalCost.TrimPercent.ToString().Contains(MixedFilterString),
-                    displayName:        App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.TrimPercent.Label")
+                    predicate:          paperAdditionalCost => paperAdditionalCost.TrimPercent.ToString().Contains(MixedFilterString),
+                    fieldDisplayName:   App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.TrimPercent.Label")
                 ),
                 new FilterableField<PaperAdditionalCost>
                 (
-                    filterExpression:   paperAdditionalCost => paperAdditionalCost.StarchCost.ToString().Contains(MixedFilterString),
-                    displayName:        App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.StarchCost.Label")
+                    predicate:          paperAdditionalCost => paperAdditionalCost.StarchCost.ToString().Contains(MixedFilterString),
+                    fieldDisplayName:   App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.StarchCost.Label")
                 ),
                 new FilterableField<PaperAdditionalCost>
                 (
-                    filterExpression:   paperAdditionalCost => paperAdditionalCost.StarchPercent.ToString().Contains(MixedFilterString),
-                    displayName:        App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.StarchPercent.Label")
+                    predicate:          paperAdditionalCost => paperAdditionalCost.StarchPercent.ToString().Contains(MixedFilterString),
+                    fieldDisplayName:   App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.StarchPercent.Label")
                 ),
                 new FilterableField<PaperAdditionalCost>
                 (
-                    filterExpression:   paperAdditionalCost => paperAdditionalCost.TubeCost.ToString().Contains(MixedFilterString),
-                    displayName:        App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.TubeCost.Label")
+                    predicate:          paperAdditionalCost => paperAdditionalCost.TubeCost.ToString().Contains(MixedFilterString),
+                    fieldDisplayName:   App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.TubeCost.Label")
                 ),
                 new FilterableField<PaperAdditionalCost>
                 (
-                    filterExpression:   paperAdditionalCost => paperAdditionalCost.TubePercent.ToString().Contains(MixedFilterString),
-                    displayName:        App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.TubePercent.Label")
+                    predicate:          paperAdditionalCost => paperAdditionalCost.TubePercent.ToString().Contains(MixedFilterString),
+                    fieldDisplayName:   App.Resources.GetByKey("Entities.PaperAdditionalCost.Properties.TubePercent.Label")
                 )
 
             };

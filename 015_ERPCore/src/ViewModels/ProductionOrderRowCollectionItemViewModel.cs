@@ -24,6 +24,20 @@ namespace ERP.Core.ViewModels
             }
         }
 
+        private Product _product;
+        /// <summary>
+        /// The row's product, read from the editor's context when the row carries only its id.
+        /// </summary>
+        public Product Product
+        {
+            get
+            {
+                if (_product == null || _product.Id != Model.Entity.ProductId)
+                    _product = Model.Entity.Product ?? DbContext.Products.FirstOrDefault(x => x.Id == Model.Entity.ProductId);
+                return _product;
+            }
+        }
+
         public bool ShouldSync
         {
             get => Model.Entity.ShouldSync;

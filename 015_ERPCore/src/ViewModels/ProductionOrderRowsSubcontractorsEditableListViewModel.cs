@@ -3,6 +3,7 @@ using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities;
+using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ProductionOrderRows;
 using ERP.Core.UserControls.ProductTransactionRows;
 using ERP.Database;
@@ -11,10 +12,8 @@ using ERP.Domain.Components;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Components.Sorter.Enums;
 using ERP.Domain.Interfaces.Models;
 using ERP.Domain.Utilities.MathExtensions;
-using ERP.Domain.Utilities.StringExtensions;
 using MahApps.Metro.Controls.Dialogs;
 using MaterialDesignThemes.Wpf;
 using System;
@@ -413,9 +412,9 @@ namespace ERP.Core.ViewModels
         /// <param name="sortableField"></param>
         public override void Sort(SortableField<ProductionOrderRow> sortableField)
         {
-            // Toggles the direction of the chosen field with case-sensitive matching, then
-            // rebuilds from the first page.
-            Paginator.Sorter.SetSortableFieldsDirection(sortableField, caseSensitive: true);
+            // Toggles the direction of the chosen field, clearing the others, then rebuilds from
+            // the first page.
+            Paginator.Sorter.SetSortableFieldsDirection(sortableField, resetSortingDirections: true);
             BuildListAsync(ModelBuilder);
         }
     }

@@ -1,30 +1,16 @@
-using ERP.Core.AppResources.Languages;
 using ERP.Core.Interfaces.ViewModels.Commands;
-using ERP.Core.Interfaces.ViewModels.Lookups;
-using ERP.Core.Interfaces.ViewModels.Templates;
 using ERP.Core.Interfaces.ViewModels;
-using ERP.Core.Models.Fields;
-using ERP.Core.Models.Fields;
 using ERP.Core.Models;
-using ERP.Core.UserControls.Controls.ComboBoxes;
-using ERP.Core.UserControls.Controls.Fields;
-using ERP.Core.UserControls.Media.Icons;
-using ERP.Core.UserControls.Windows.Modals;
 using ERP.Core.UserControls;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Modals;
-using ERP.Core.ViewModels.Templates.CustomControls;
 using ERP.Database;
-using ERP.Domain.Components.Contexts;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
-using ERP.Domain.Interfaces.Exporter.FormatExporter;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Interfaces.Sorter;
 using MaterialDesignThemes.Wpf;
-using Microsoft.Xaml.Behaviors.Core;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 
@@ -61,7 +47,7 @@ namespace ERP.Core.ViewModels
 			SortableField<PurchaseCatalogRow> defaultSortableField = new SortableField<PurchaseCatalogRow>(entity => entity.Quantity.ToString(), 1, 0);
 			Sorter<PurchaseCatalogRow> sorter = new Sorter<PurchaseCatalogRow>(new List<SortableField<PurchaseCatalogRow>> { defaultSortableField });
 			// Pages hold 15 rows and the page selector shows at most 7 page buttons at a time.
-			Paginator = new Paginator<PurchaseCatalogRow>(queryBuilder, pageSize: 15, visiblePagesSize: 7, sorter: sorter);
+			Paginator = new Paginator<PurchaseCatalogRow>(queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: sorter);
 		}
 
 		#endregion

@@ -1,5 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
+using ERP.Core.Properties;
 using ERP.Database;
 using Infralution.Localization.Wpf;
 using System.Collections.Generic;

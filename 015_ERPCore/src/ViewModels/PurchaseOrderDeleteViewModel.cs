@@ -47,11 +47,10 @@ namespace ERP.Core.ViewModels
                 dbContext.Configuration.LazyLoadingEnabled = false;
 
                 // Rows and their arrivals are included so the context tracks them along with the
-                // order. The First() inside nameof is never run; it only supplies property names.
-                // First() throws if the order is already gone.
+                // order. First() throws if the order is already gone.
                 PurchaseOrder dbModel =
-                    dbContext.PurchaseOrders.Include(nameof(dbContext.PurchaseOrders.First().PurchaseOrderRows))
-                        .Include($"{nameof(dbContext.PurchaseOrders.First().PurchaseOrderRows)}.{nameof(dbContext.PurchaseOrders.First().PurchaseOrderRows.First().Arrivals)}")
+                    dbContext.PurchaseOrders.Include(nameof(PurchaseOrder.PurchaseOrderRows))
+                        .Include($"{nameof(PurchaseOrder.PurchaseOrderRows)}.{nameof(PurchaseOrderRow.Arrivals)}")
                         .Where(x => x.Id == Model.Entity.Id).First();
 
                 dbContext.PurchaseOrders.Remove(dbModel);

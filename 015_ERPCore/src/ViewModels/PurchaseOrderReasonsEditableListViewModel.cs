@@ -27,7 +27,7 @@ namespace ERP.Core.ViewModels
 
             // Pages of 15 rows with at most 7 page links; the sorter holds one field per sortable
             // column, and IsDefault sorts as text.
-            Paginator = new Paginator<PurchaseOrderReason>(new QueryBuilder<PurchaseOrderReason>(DbContext.PurchaseOrderReasons), pageSize: 15, maxVisiblePages: 7, sorter: new Sorter<PurchaseOrderReason>(new List<SortableField<PurchaseOrderReason>>() {
+            Paginator = new Paginator<PurchaseOrderReason>(new QueryBuilder<PurchaseOrderReason>(DbContext.PurchaseOrderReasons), pageSize: 15, pagesDisplayLimit: 7, sorter: new Sorter<PurchaseOrderReason>(new List<SortableField<PurchaseOrderReason>>() {
                 new SortableField<PurchaseOrderReason>(entity => entity.Code),
                 new SortableField<PurchaseOrderReason>(entity => entity.Description),
                 new SortableField<PurchaseOrderReason>(entity => entity.IsDefault.ToString()),

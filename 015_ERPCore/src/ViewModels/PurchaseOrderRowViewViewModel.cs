@@ -1,13 +1,8 @@
-using ERP.Core.Configs;
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.ViewModels.Configs;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.Products;
-using ERP.Core.UserControls.SearchResultsPage;
 using ERP.Database;
-using ERP.Database.Context;
-using ERP.Database.Validation;
 using ERP.Domain;
 using System;
 using System.Collections.Generic;
@@ -76,7 +71,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Starts preselected on the row's current product; Model must be set before
                     // the first read.
-                    _productSearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductId, window: this.Window);
+                    _productSearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductId, dynaWindow: this.Window);
                 }
                 return _productSearchListViewModel;
             }

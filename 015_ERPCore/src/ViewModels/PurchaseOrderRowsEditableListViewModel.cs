@@ -76,7 +76,7 @@ public class PurchaseOrderRowsEditableListViewModel : BaseEditableListViewModel<
       if (_filterModel == null)
       {
         BaseFilterModel.PropertyChanged += OnPropertyChanged;
-        _filterModel = BaseFilterModel.FilterModel;
+        _filterModel = BaseFilterModel;
 
       }
       return _filterModel;
@@ -249,7 +249,7 @@ public class PurchaseOrderRowsEditableListViewModel : BaseEditableListViewModel<
     List<SortableField<PurchaseOrderRow>> sortableFields = new()
     {
       new SortableField<PurchaseOrderRow>(entity => entity.Product.Description1),
-      new(entity => entity.Description1, IsDefaultSorting: true),
+      new(entity => entity.Description1, SortDirection.Ascending),
       new(entity => entity.Description2),
       new(entity => entity.Description3),
       new(entity => entity.Dimension1),
@@ -294,7 +294,7 @@ public class PurchaseOrderRowsEditableListViewModel : BaseEditableListViewModel<
     if (firstSupplier != null)
       model.Entity.Discount1 = firstSupplier.Discount1.GetValueOrDefault();
 
-    model.PurchaseOrderModel = PurchaseOrderModel;
+    model.Entity.PurchaseOrder = PurchaseOrderModel.Entity;
     model.Entity.RowNumber = ModelsList.Count + 1;
 
     WindowsManager.OpenWindow(new AddWindow(new PurchaseOrderRowAdd(this, model)),

@@ -10,7 +10,6 @@ using System.Linq.Expressions;
 using ERP.Domain.Components.Queries;
 using ERP.Domain.Interfaces.Models;
 using System.Data.Entity.Core.Objects;
-using ERP.Core.Tools.Session;
 using ERP.Core.Interfaces;
 using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Sorter;

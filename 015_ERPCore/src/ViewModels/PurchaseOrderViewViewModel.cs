@@ -49,7 +49,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Preselects the first customer destination linked to the order's destination;
                     // with no destination, or none linked to it, 0 is passed as the id.
-                    _customersDestinationsSearchListViewModel = new CustomersDestinationsSearchListViewModel(Model.Entity.Destination?.CustomerDestinations.FirstOrDefault()?.Id ?? 0, Window);
+                    _customersDestinationsSearchListViewModel = new CustomersDestinationsSearchListViewModel(Model.Destination?.CustomerDestinations.FirstOrDefault()?.Id ?? 0, Window);
                 }
                 return _customersDestinationsSearchListViewModel;
             }

@@ -152,10 +152,10 @@ namespace ERP.Core.ViewModels
             };
 
             IQueryBuilder<PurchaseOrder> queryBuilder = new QueryBuilder<PurchaseOrder>(
-                source: DbContext.PurchaseOrders,
-                defaultWhereExpressions: null,
-                orderByCollection: null,
-                thenOrderByCollection: null,
+                dbSet: DbContext.PurchaseOrders,
+                whereExpressions: null,
+                orderAscExpressions: null,
+                orderDescExpressions: null,
                 includes: includes
             );
 
@@ -188,10 +188,10 @@ namespace ERP.Core.ViewModels
             // Pages hold 15 rows, and at most 7 page links are shown at once.
             Paginator = new Domain.Components.Paginator.Paginator<PurchaseOrder>
             (
-                baseQuery: queryBuilder,
+                queryBuilder: queryBuilder,
                 pageSize: 15,
-                maxNumberOfPages: 7,
-                defaultSorter: defaultSorterListing
+                pagesDisplayLimit: 7,
+                sorter: defaultSorterListing
             );
 
             // Loads the first page as soon as the view model is built.
@@ -243,7 +243,7 @@ namespace ERP.Core.ViewModels
 
             MahApps.Metro.Controls.Dialogs.MessageDialogResult result = await MahApps.Metro.Controls.Dialogs.DialogManager.ShowMessageAsync
             (
-                metroWindow: window,
+                owner: window,
                 title: App.Resources.GetByKey("Default.Messages.CancelAdd.Label"),
                 message: "",
                 style: MahApps.Metro.Controls.Dialogs.MessageDialogStyle.AffirmativeAndNegative,

@@ -97,7 +97,7 @@ namespace ERP.Core.ViewModels
             };
 
             var sorter = new Sorter<PurchaseQuality>(sortableFields);
-            Paginator = new Paginator<PurchaseQuality>(queryBuilder, SELECT_BY_PAGE_QUERY_COLUMNS_COUNT, SELECT_BY_PAGE_QUERY_ROWS_COUNT, sorter);
+            Paginator = new Paginator<PurchaseQuality>(queryBuilder, 5, 7, sorter);
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using ERP.Core.Models;
-using ERP.Core.ViewModels.Items;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
 using System;

@@ -7,7 +7,6 @@ using ERP.Core.ViewModels.ProductCategories;
 using ERP.Core.ViewModels.SubcontractorWorkMachines;
 using ERP.Database;
 using static ERP.Domain.DatabaseContextManager;
-using ERP.Domain.Interfaces.Repositories;
 using ERP.Domain.Interfaces.Queries;
 using ERP.Domain.Interfaces.Sorter;
 using ERP.Domain.Utilities.MathExtensions;

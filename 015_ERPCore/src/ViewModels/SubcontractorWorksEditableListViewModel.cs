@@ -9,7 +9,6 @@ using ERP.Domain.Components.Paginator;
 using ERP.Domain.Components.Sorter;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using ERP.Domain.Interfaces.Repositories;
 using ERP.Core.UserControls.SubcontractorWorks;
 
 namespace ERP.Core.ViewModels

@@ -1,7 +1,6 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
-using ERP.Resources.Strings;
 
 namespace ERP.Core.ViewModels
 {

@@ -8,15 +8,8 @@ using ERP.Domain.Components.Queries;
 using ERP.Domain.Components.Sorter;
 using ERP.Domain.Interfaces.Queries;
 using System.Runtime.CompilerServices;
-using ERP.Domain.Extensions.StringExtensions;
-using ERP.Core.Settings;
-using ERP.Core.Services.ImportExportService;
-using ERP.Core.Services.TemplateService;
-using ERP.Core.Services.TemplateService.ExportBuilders.BarcodeExportBuilder;
-using ERP.Core.Services.TemplateService.TemplateDetails.BarcodeDetails.Enums;
 using System.Linq.Expressions;
 using System.Linq;
-using ERP.Core.TemplateFinders;
 
 namespace ERP.Core.ViewModels
 {

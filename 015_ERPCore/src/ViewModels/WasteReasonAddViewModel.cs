@@ -4,10 +4,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 
-using ERP.Core.Enums;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Utilities.Entities;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.WasteReasons;
 using ERP.Database;

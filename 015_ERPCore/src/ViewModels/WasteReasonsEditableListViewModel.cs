@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ERP.Core.Enums;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;

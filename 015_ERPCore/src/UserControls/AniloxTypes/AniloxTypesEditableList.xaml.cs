@@ -1,5 +1,4 @@
 using ERP.Core.ViewModels.AniloxTypes;
-using ERP.Core.ViewModels.Extensions;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.AniloxTypes

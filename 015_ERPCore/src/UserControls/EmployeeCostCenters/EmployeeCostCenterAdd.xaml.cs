@@ -8,7 +8,7 @@ namespace ERP.Core.UserControls.EmployeeCostCenters
     /// <summary>
     /// Interaction logic for EmployeeCostCenterAdd.xaml
     /// </summary>
-    public partial class EmployeeCostCenterAdd : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class EmployeeCostCenterAdd : UserControl, DynaUserControl
     {
         /// <summary>
         /// The list view model argument is not used here and no DataContext is assigned, so

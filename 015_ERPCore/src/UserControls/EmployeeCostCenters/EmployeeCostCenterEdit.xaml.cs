@@ -9,7 +9,7 @@ namespace ERP.Core.UserControls.EmployeeCostCenters
     /// <summary>
     /// Interaction logic for EmployeeCostCenterEdit.xaml
     /// </summary>
-    public partial class EmployeeCostCenterEdit : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class EmployeeCostCenterEdit : UserControl, DynaUserControl
     {
         /// <summary>
         /// Both add and edit receive a model object rather than an id, so the edit view model

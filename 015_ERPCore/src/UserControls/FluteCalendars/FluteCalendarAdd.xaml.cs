@@ -8,7 +8,7 @@ namespace ERP.Core.UserControls.FluteCalendars
     /// <summary>
     /// Interaction logic for FluteCalendarAdd.xaml
     /// </summary>
-    public partial class FluteCalendarAdd : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class FluteCalendarAdd : UserControl, DynaUserControl
     {
         /// <summary>
         /// Bindings resolve against the inherited context, because this overload assigns no view

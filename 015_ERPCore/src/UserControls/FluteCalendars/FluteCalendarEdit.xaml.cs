@@ -7,7 +7,7 @@ namespace ERP.Core.UserControls.FluteCalendars
     /// <summary>
     /// Interaction logic for FluteCalendarEdit.xaml
     /// </summary>
-    public partial class FluteCalendarEdit : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class FluteCalendarEdit : UserControl, DynaUserControl
     {
         /// <summary>
         /// This overload leaves DataContext unset and relies on the parent's context.

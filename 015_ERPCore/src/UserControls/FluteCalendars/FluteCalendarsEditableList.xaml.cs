@@ -7,12 +7,11 @@ namespace ERP.Core.UserControls.FluteCalendars
     /// <summary>
     /// Interaction logic for FluteCalendarsEditableList.xaml
     /// </summary>
-    public partial class FluteCalendarsEditableList : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class FluteCalendarsEditableList : UserControl, DynaUserControl
     {
         public FluteCalendarsEditableList()
         {
-            // The grid is created in edit mode so rows can be changed in place.
-            DataContext = new FluteCalendarsEditableListViewModel(isGridInEditMode: true);
+            DataContext = new FluteCalendarsEditableListViewModel(true);
             InitializeComponent();
         }
     }

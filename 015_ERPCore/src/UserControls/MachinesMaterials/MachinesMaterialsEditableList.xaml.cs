@@ -32,7 +32,7 @@ namespace ERP.Core.UserControls.MachinesMaterials
         private void CitiesCombo_DropDownOpened(object sender, EventArgs e)
         {
             // A null cast result, when the sender is not a ComboBox, would throw on the next line.
-            var combo = sender as ComboBox;
+            var combo = sender as System.Windows.Controls.ComboBox;
 
             combo.IsDropDownOpen = false;
         }

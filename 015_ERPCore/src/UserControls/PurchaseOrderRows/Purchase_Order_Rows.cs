@@ -8,7 +8,7 @@ using ERP.Core.Models;
 
 namespace ERP.Core.UserControls.PurchaseOrderRows
 {
-    public partial class PurchaseOrderRowsViewList : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class PurchaseOrderRowsViewList : UserControl, DynaUserControl
     {
         /// <summary>
         /// Parameterless constructor that only loads the XAML; DataContext is not set here, so it
@@ -25,7 +25,7 @@ namespace ERP.Core.UserControls.PurchaseOrderRows
 
 namespace ERP.Core.UserControls.PurchaseOrderRows
 {
-    public partial class PurchaseOrderRowView : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class PurchaseOrderRowView : UserControl, DynaUserControl
     {
         public PurchaseOrderRowView()
         {

@@ -33,7 +33,7 @@ namespace ERP.Core.ViewModels.AniloxTypesMachines
 
         public override void Add(object param)
         {
-            var window = new AddWindow(new AniloxTypesMachineAdd(this, new AniloxTypeMachineModel(new AniloxTypeMachine())), shouldAskConfirmationOnClosing: false);
+            var window = new AddWindow(new AniloxTypesMachineAdd(this, new AniloxTypeMachineModel(new AniloxTypeMachine())));
             // The dialog is capped at the screen's work area height and set to 70% of its width,
             // e.g. 1344 px on a 1920 px work area.
             window.MaxHeight = SystemParameters.WorkArea.Height;
@@ -55,7 +55,7 @@ namespace ERP.Core.ViewModels.AniloxTypesMachines
 
         public override void Edit(AniloxTypeMachineModel model)
         {
-            var window = new EditWindow(new AniloxTypesMachineEdit(this, model), shouldAskConfirmationOnClosing: false);
+            var window = new EditWindow(new AniloxTypesMachineEdit(this, model));
             window.MaxHeight = SystemParameters.WorkArea.Height;
             window.Width = SystemParameters.WorkArea.Width * 0.7;
             WindowsManager.OpenWindowDialog(window, Window, "AniloxTypesMachine.AniloxTypesMachineEdit.Title.Text");

@@ -42,9 +42,9 @@ namespace ERP.Core.ViewModels.CostCenters
             // 17–23.
             Paginator = new Paginator<CostCenter>(
                 query,
-                itemsPerPage: 15,
-                pagesPerView: 7,
-                defaultSorter);
+                pageSize: 15,
+                pagesDisplayLimit: 7,
+                sorter: defaultSorter);
 
             // Not awaited: the constructor returns before the first page has loaded, so the list
             // fills in asynchronously.

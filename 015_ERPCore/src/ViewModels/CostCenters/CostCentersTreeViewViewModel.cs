@@ -217,7 +217,7 @@ namespace ERP.Core.ViewModels.CostCenters
         public void Undock(object param)
         {
             CostCentersTreeView costCentersTreeView = new CostCentersTreeView();
-            ContentPresenterTemplate presenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(costCentersTreeView);
+            var presenterTemplate = ContentPresenterTemplate.BuildContentPresenterTemplate(costCentersTreeView);
             ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Child child = new ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Child(presenterTemplate);
             child.WindowState = WindowState.Maximized;
             child.SizeToContent = SizeToContent.Manual;

@@ -99,7 +99,7 @@ namespace ERP.Core.ViewModels.Estimates
             int purchaseSupplierId = this.EstimateMachineMaterialParam.PurchaseSupplierId ?? 0;
             // The quality is worked out from the material's product. The price dialog is filtered
             // by that quality and by the current supplier.
-            int qualityId = RequirementHelper.GetCartonQuality(this.EstimateMachineMaterialParam.ProductId);
+            int qualityId = RequirementHelper.GetCartonQuality(this.EstimateMachineMaterialParam.ProductId, DbContext).GetValueOrDefault();
 
             RequirementPriceSelection priceSelectionUC =
                 new RequirementPriceSelection

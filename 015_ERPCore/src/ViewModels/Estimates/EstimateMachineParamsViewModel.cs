@@ -79,7 +79,7 @@ namespace ERP.Core.ViewModels.Estimates
                         DbContext.QualityCatalogs
                                  .Where(x => !x.IsDeleted
                                              && x.SupplierId != null
-                                             && x.Type == QualityTypeCodes.CARTON_NUMERICAL)
+                                             && x.Type == QualityType.FoldingCarton)
                                  .Select(x => x.SupplierId.Value)
                                  .Distinct()
                                  .ToList();

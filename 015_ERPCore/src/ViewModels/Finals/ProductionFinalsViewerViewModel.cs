@@ -1,22 +1,17 @@
+using ERP.Core.ViewModels.Finals.Builder;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using ERP.Core.Enums;
 using ERP.Core.Helpers;
-using ERP.Core.Methods;
 using ERP.Core.Models;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.Views;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Behaviors;
-using ERP.Core.ViewModels.Finals.Builder;
-using ERP.Core.ViewModels.PageViewers;
 using ERP.Core.Windows;
 using ERP.Core.UserControls.Finals;
 using ERP.Database;
 using LiveCharts.Wpf;
 using MindFusion.Diagramming;
-using ERP.Core.AppFunctions;
 
 namespace ERP.Core.ViewModels.Finals
 {

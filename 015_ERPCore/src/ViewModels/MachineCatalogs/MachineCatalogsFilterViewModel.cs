@@ -12,20 +12,20 @@ public class MachineCatalogsFilterViewModel : BaseFilterViewModel<MachineCatalog
 
     public override void InitializeViewModel(bool shouldLoadAdvancedFilters = true)
     {
-        // Both fields search the machine by the same mixed string with a substring match, and each
-        // disables the advanced filter; neither is checked by default.
+        // Both fields search the machine by the same mixed string with a substring match; neither
+        // is checked by default.
         FilterableFields = new List<FilterableField<MachineCatalog>>
         {
             new FilterableField<MachineCatalog>(
-                expression: machineCatalog => 
+                predicate: machineCatalog =>
                     machineCatalog.Machine.Code.Contains(MixedFilterString),
-                displayName: App.Resources.GetByKey("Entities.Machine.Properties.Code.Label"),
-                disablesAdvancedFilter: true, shouldCheck: false, filter: null),
+                fieldDisplayName: App.Resources.GetByKey("Entities.Machine.Properties.Code.Label"),
+                isActive: false),
             new FilterableField<MachineCatalog>(
-                expression: machineCatalog =>
+                predicate: machineCatalog =>
                     machineCatalog.Machine.Description.Contains(MixedFilterString),
-                displayName: App.Resources.GetByKey("Entities.Machine.Properties.Description.Label"),
-                disablesAdvancedFilter: true, shouldCheck: false, filter: null),
+                fieldDisplayName: App.Resources.GetByKey("Entities.Machine.Properties.Description.Label"),
+                isActive: false),
         };
     }
 

@@ -9,11 +9,9 @@ using System.Linq.Expressions;
 using System.Windows;
 using ERP.Database.DynaSearchs;
 using ERP.Domain.Utilities.MathExtensions;
-using static ERP.Core.ViewModels.AssistiveSelectors.EmployeeAssistiveSelectorViewModel;
 using MaterialDesignThemes.Wpf;
 using System.Windows.Threading;
 using ERP.Core.ViewModels.DynaProductTransactionRows;
-using ERP.Core.ViewModels.DynaProducts;
 
 namespace ERP.Core.ViewModels.PreProductionCosts
 {

@@ -401,7 +401,7 @@ namespace ERP.Core.ViewModels.PreProductionCosts
                 childWindow.SetStaticDimensions(650, 600);
                 childWindow.WindowStartupLocation = WindowStartupLocation.CenterScreen;
 
-                ApplicationFunctionalities.WindowsManager.OpenWindow(childWindow, "Entities.PreProductionCost.PreProductionCostHistory.Label");
+                WindowsManager.OpenWindow(childWindow, "Entities.PreProductionCost.PreProductionCostHistory.Label");
             }
         }
 
@@ -424,7 +424,7 @@ namespace ERP.Core.ViewModels.PreProductionCosts
             window.SetStaticDimensions(600, 500);
             window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
 
-            ApplicationFunctionalities.WindowsManager.OpenWindow(window, "Entities.PreProductionCost.PreProductionCostEdit.Label", () =>
+            WindowsManager.OpenWindow(window, "Entities.PreProductionCost.PreProductionCostEdit.Label", () =>
             {
                 // Reloads the history after the edit window closes. The call is not awaited, so
                 // the window's DataContext refreshes in place.
@@ -448,7 +448,7 @@ namespace ERP.Core.ViewModels.PreProductionCosts
                 window.SetStaticDimensions(600, 500);
                 window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
 
-                ApplicationFunctionalities.WindowsManager.OpenWindow(window, "Entities.PreProductionCost.PreProductionCostAdd.Label", () =>
+                WindowsManager.OpenWindow(window, "Entities.PreProductionCost.PreProductionCostAdd.Label", () =>
                 {
                     // Reloads the whole main list after an add, because the new cost can change a
                     // tool's availability and so whether its row appears at all.
@@ -639,7 +639,7 @@ namespace ERP.Core.ViewModels.PreProductionCosts
                                                                  x.First().BomLists
                                                                         .Select(y => new BomListItem(
                                                                             y.BomId,
-                                                                            y.CustomerId,
+                                                                            y.CustomerId.GetValueOrDefault(),
                                                                             y.BomType,
                                                                             y.BomCode,
                                                                             y.Description1,

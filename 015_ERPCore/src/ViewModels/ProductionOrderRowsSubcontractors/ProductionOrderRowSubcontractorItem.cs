@@ -151,7 +151,7 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsSubcontractors
                             var purchaseOrderRow = db.PurchaseOrderRows.Include("Requirement").Where(x => !x.IsDeleted && x.Id == transactionRow.PurchaseOrderRowId).FirstOrDefault();
                             if (!(purchaseOrderRow.RequirementId.IsNullOrZero()) && !(purchaseOrderRow.Requirement.NumberIn.IsNullOrZero()))
                             {
-                                return (purchaseOrderRow.Requirement.NumberIn.Value);
+                                return (int)(purchaseOrderRow.Requirement.NumberIn.Value);
                             }
                         }
 
@@ -159,7 +159,7 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsSubcontractors
                             && x.SubcontractorWorkId != null).AsNoTracking().FirstOrDefault();
                         if (requirement != null && !requirement.NumberIn.IsNullOrZero()) 
                         {
-                            return (requirement.NumberIn.Value);
+                            return (int)(requirement.NumberIn.Value);
                         }
 
                         var bomComponent = db.BomComponents.Include(x => x.BomRouting)

@@ -1,4 +1,3 @@
-using ERP.Core.Resources;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.PurchaseLimits;
 using ERP.Core.ViewModels.Base;
@@ -6,6 +5,7 @@ using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.Interfaces;
 using ERP.Database;
 using ERP.Database.Views;
+using ERP.Core.Helpers;
 using ERP.Domain.Helpers;
 using System;
 using System.Linq;

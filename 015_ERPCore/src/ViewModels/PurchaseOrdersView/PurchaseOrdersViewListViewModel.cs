@@ -2,17 +2,14 @@ using ERP.Core.Components;
 using ERP.Core.Helpers;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.ViewModels.PrintsAndExports;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.PurchaseOrders;
 using ERP.Core.UserControls.PurchaseOrdersView;
-using ERP.Core.UserControls.ApplicationFunctionalities.ContentPresenter;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;
-using ERP.Domain.PurchaseOrdersModule;
 using ERP.Domain.Utilities.MathExtensions;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
@@ -308,7 +305,7 @@ namespace ERP.Core.ViewModels.PurchaseOrdersView
                     ((PurchaseOrderEditViewModel)purchaseOrderEdit.DataContext).CanViewSwitchMode = true;
                 }
 
-                DynaWindow purchaseOrderViewWindow = new ViewWindow(purchaseOrderEdit, hasMenu: false)
+                DynaWindow purchaseOrderViewWindow = new ViewWindow(purchaseOrderEdit)
                 {
                     WindowState = WindowState.Maximized,
                     SizeToContent = SizeToContent.Manual,
@@ -337,7 +334,7 @@ namespace ERP.Core.ViewModels.PurchaseOrdersView
             if (viewItem.StateId != DynaOutboundProductTransactionModel.EditingStateId)
             {
                 ((PurchaseOrderEditViewModel)purchaseOrderEdit.DataContext).CanViewSwitchMode = true;
-                DynaWindow purchaseOrderViewWindow = new ViewWindow(purchaseOrderEdit, hasMenu: false)
+                DynaWindow purchaseOrderViewWindow = new ViewWindow(purchaseOrderEdit)
                 {
                     WindowState = WindowState.Maximized,
                     SizeToContent = SizeToContent.Manual,
@@ -347,7 +344,7 @@ namespace ERP.Core.ViewModels.PurchaseOrdersView
             }
             else
             {
-                DynaWindow purchaseOrderEditWindow = new EditWindow(purchaseOrderEdit, hasMenu: false)
+                DynaWindow purchaseOrderEditWindow = new EditWindow(purchaseOrderEdit)
                 {
                     WindowState = WindowState.Maximized,
                     SizeToContent = SizeToContent.Manual,
@@ -365,7 +362,7 @@ namespace ERP.Core.ViewModels.PurchaseOrdersView
             ((PurchaseOrderEditViewModel)purchaseOrderEdit.DataContext).IsOpenedInView = true;
             ((PurchaseOrderEditViewModel)purchaseOrderEdit.DataContext).PurchaseOrderRowsInnerEditableListViewModel.IsOpenedInView = true;
 
-            ViewWindow viewWindow = new ViewWindow(purchaseOrderEdit, hasMenu: false)
+            ViewWindow viewWindow = new ViewWindow(purchaseOrderEdit)
             {
                 WindowState = WindowState.Maximized,
                 SizeToContent = SizeToContent.Manual,

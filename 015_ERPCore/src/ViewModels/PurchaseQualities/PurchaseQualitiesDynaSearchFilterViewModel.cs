@@ -10,14 +10,11 @@ using ERP.Core.UserControls.PurchaseQualities;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Database.DynaSearchs;
-using ERP.Database.Extensions;
 using ERP.Domain;
 using ERP.Domain.Components;
-using ERP.EDIMilalor.XMLEntities.Documents;
 using System.Data.Entity;
 using System.Linq;
 using ERP.Core.UserControls;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Tabs;
 using ERP.Database.Views;
 using Infralution.Localization.Wpf;
 

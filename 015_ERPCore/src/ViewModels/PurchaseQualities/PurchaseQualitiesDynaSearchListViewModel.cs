@@ -1,4 +1,3 @@
-using ERP.Core.Interfaces.ProductionPlanning;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.PurchaseQualities;

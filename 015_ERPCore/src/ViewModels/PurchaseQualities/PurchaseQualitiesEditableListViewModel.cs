@@ -71,15 +71,15 @@ namespace ERP.Core.ViewModels.PurchaseQualities
         /// <summary>
         /// Opened non-modal, so the list stays usable while the add window is open.
         /// </summary>
-        public override void Add(object param) => WindowsManager.OpenWindow(new AddWindow(new PurchaseQualityAdd(this, new PurchaseQualityModel(new PurchaseQuality())), modal: false),
-                                                                            title: "PurchaseQualities.PurchaseQualityAdd.Title.Label");
+        public override void Add(object param) => WindowsManager.OpenWindow(new AddWindow(new PurchaseQualityAdd(this, new PurchaseQualityModel(new PurchaseQuality()))),
+                                                                            "PurchaseQualities.PurchaseQualityAdd.Title.Label");
 
         /// <summary>
         /// Passes only the id, so the editor loads its own copy of the entity rather than reusing
         /// the list's instance.
         /// </summary>
-        public override void Edit(PurchaseQualityModel model) => WindowsManager.OpenWindow(new EditWindow(new PurchaseQualityEdit(this, model.Entity.Id), modal: false),
-                                                                                           title: "PurchaseQualities.PurchaseQualityEdit.Title.Label");
+        public override void Edit(PurchaseQualityModel model) => WindowsManager.OpenWindow(new EditWindow(new PurchaseQualityEdit(this, model.Entity.Id)),
+                                                                                           "PurchaseQualities.PurchaseQualityEdit.Title.Label");
         public override void Delete(PurchaseQualityModel model)
         {
         }

@@ -32,11 +32,11 @@ namespace ERP.Core.ViewModels.PurchaseQualities
             // default.
             FilterableFields = new List<FilterableField<PurchaseQuality>>()
             {
-                new FilterableField<PurchaseQuality>(expression: (x => x.Code.Contains(MixedFilterString)),
-                                                       name: App.Resources.GetByKey("Entities.Default.Properties.Code.Label"), isSelected: true),
+                new FilterableField<PurchaseQuality>(predicate: (x => x.Code.Contains(MixedFilterString)),
+                                                       fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Code.Label"), isActive: true),
 
-                   new FilterableField<PurchaseQuality>(expression: (x => x.Description.Contains(MixedFilterString)),
-                                                       name: App.Resources.GetByKey("Entities.Default.Properties.Description.Label"), isSelected: true),
+                   new FilterableField<PurchaseQuality>(predicate: (x => x.Description.Contains(MixedFilterString)),
+                                                       fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Description.Label"), isActive: true),
 
             };
         }

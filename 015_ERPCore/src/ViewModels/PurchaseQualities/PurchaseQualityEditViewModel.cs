@@ -24,7 +24,7 @@ namespace ERP.Core.ViewModels.PurchaseQualities
         /// the entity has at that moment; a later change to the entity's supplier does not rebuild
         /// it.
         /// </summary>
-        public SuppliersSearchListViewModel SuppliersSearchListViewModel => _suppliersSearchListViewModel ??= new SuppliersSearchListViewModel(Model.Entity.SupplierId, Window);
+        public SuppliersSearchListViewModel SuppliersSearchListViewModel => _suppliersSearchListViewModel ??= new SuppliersSearchListViewModel(Model.Entity.SupplierId ?? 0, Window);
 
         public Dictionary<int, string> InnerlinerColorsComboItems
         {
@@ -36,7 +36,7 @@ namespace ERP.Core.ViewModels.PurchaseQualities
                     // description equals the name PaperTypeColors, excluding soft-deleted ones,
                     // labelled from the resource key with the stored name as fallback.
                     _innerlinerColorsComboItems = DbContext.ComboBoxItems.Include("ComboBox")
-                                                                                       .Where(x => !x.IsDeleted && x.ComboBox.Description == nameof(PaperTypeColors))
+                                                                                       .Where(x => !x.IsDeleted && x.ComboBox.Description == "PaperTypeColors")
                                                                                        .ToDictionary(x => x.Id, x => App.Resources.GetByKey(x.NameResourceKey, x.Name));
                 }
 
@@ -53,7 +53,7 @@ namespace ERP.Core.ViewModels.PurchaseQualities
                     // Same query as the inner liner list but a separate dictionary instance, so
                     // the two combo boxes never share one collection.
                     _outerlinerColorsComboItems = DbContext.ComboBoxItems.Include("ComboBox")
-                                                                                        .Where(x => !x.IsDeleted && x.ComboBox.Description == nameof(PaperTypeColors))
+                                                                                        .Where(x => !x.IsDeleted && x.ComboBox.Description == "PaperTypeColors")
                                                                                         .ToDictionary(x => x.Id, x => App.Resources.GetByKey(x.NameResourceKey, x.Name));
                 }
 

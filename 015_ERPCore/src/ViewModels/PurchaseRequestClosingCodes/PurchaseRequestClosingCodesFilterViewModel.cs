@@ -1,6 +1,5 @@
 using ERP.Core.UserControls.PurchaseRequestClosingCodes;
 using ERP.Database;
-using ERP.Database.Enums;
 using ERP.Database.Views;
 using System.Collections.Generic;
 
@@ -20,14 +19,14 @@ namespace ERP.Core.ViewModels.PurchaseRequestClosingCodes
 				if (_filterableFields == null)
 				{
 					// The last two entries share the group name "PurchaseRequestType" and each
-					// matches one enum value, Cases or Consumption, so together they offer a
+					// matches one request kind, cases (Request) or Consumption, so together they offer a
 					// choice between the two types.
 					_filterableFields = new List<FilterableViewField<PurchaseRequestClosingCodeItem>>
 					{
 						new FilterableViewField<PurchaseRequestClosingCodeItem>(PurchaseRequestClosingCode => PurchaseRequestClosingCode.Code.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Code.Label"), true),
 						new FilterableViewField<PurchaseRequestClosingCodeItem>(PurchaseRequestClosingCode => PurchaseRequestClosingCode.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Default.Properties.Description.Label"), true),
-						new FilterableViewField<PurchaseRequestClosingCodeItem>(item => item.Type == PurchaseRequestClosingCodeTypeEnum.Cases, App.Resources.GetByKey("Entities.Widget.LogisticWidget.Cases.Label"), false, false, "PurchaseRequestType"),
-						new FilterableViewField<PurchaseRequestClosingCodeItem>(item => item.Type == PurchaseRequestClosingCodeTypeEnum.Consumption, App.Resources.GetByKey("Entities.ProductTransaction.Properties.Consumption.Label"), false, false, "PurchaseRequestType"),
+						new FilterableViewField<PurchaseRequestClosingCodeItem>(item => item.Type == (int)PurchaseRequestType.Request, App.Resources.GetByKey("Entities.Widget.LogisticWidget.Cases.Label"), false, false, "PurchaseRequestType"),
+						new FilterableViewField<PurchaseRequestClosingCodeItem>(item => item.Type == (int)PurchaseRequestType.Consumption, App.Resources.GetByKey("Entities.ProductTransaction.Properties.Consumption.Label"), false, false, "PurchaseRequestType"),
 					};
 				}
 				return _filterableFields;

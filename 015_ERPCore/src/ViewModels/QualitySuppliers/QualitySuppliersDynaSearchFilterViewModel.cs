@@ -37,12 +37,12 @@ namespace ERP.Core.ViewModels.QualitySuppliers
                             Domain.Utilities.InstallationUtils.IsFoldingCartonFactory())
                         {
                             // Both fields share the group "TypeFilter". The first keeps every type
-                            // except DocumentPackaging, and the second keeps only
-                            // DocumentPackaging.
-                            _filterableFields.Add(new FilterableDynaSearchField<QualitySupplierDynaSearchItem>(quality => quality.QualityType != (int)ERP.Domain.Maestros.Quality.QualityType.DocumentPackaging,
+                            // except bag qualities, and the second keeps only
+                            // bag qualities.
+                            _filterableFields.Add(new FilterableDynaSearchField<QualitySupplierDynaSearchItem>(quality => quality.QualityType != (int)ERP.Database.QualityType.Bag,
                                 App.Resources.GetByKey("Entities.Quality.Properties.ShowBoxQuality.Label"), false, false, "TypeFilter"));
 
-                            _filterableFields.Add(new FilterableDynaSearchField<QualitySupplierDynaSearchItem>(quality => quality.QualityType == (int) ERP.Domain.Maestros.Quality.QualityType.DocumentPackaging,
+                            _filterableFields.Add(new FilterableDynaSearchField<QualitySupplierDynaSearchItem>(quality => quality.QualityType == (int)ERP.Database.QualityType.Bag,
                                 App.Resources.GetByKey("Entities.Quality.Properties.ShowBagQuality.Label"), false, false, "TypeFilter"));
                         }
                     }

@@ -1,16 +1,12 @@
 using ERP.Core.Interfaces.ViewModels;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Models.Authentication;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CasesOrders;
-using ERP.Core.UserControls.ProductionOrders;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.Customers;
-using ERP.Core.ViewModels.Product;
 using ERP.Core.ViewModels.ProductionOrderRows;
-using ERP.Core.ViewModels.ProductionOrderRows.ScheduledComponents;
 using ERP.Core.ViewModels.Users;
 using ERP.Core.ViewModels.RollCutProductionOrderRows;
 using ERP.Database;

@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
-using ERP.Core.UserControls.ApplicationFunctionalities.Templates.DataGrids;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.CasesOrders;
 using ERP.Core.UserControls.CasesOrders.Sections.RowDetails.SalesOrderRows;

@@ -1,15 +1,12 @@
-using ERP.Core.Bootstrap.LanguageResources;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Utilities;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Entities.Enums;
 using ERP.Domain.Estimates;
 using ERP.Domain.Extensions;
 using System;

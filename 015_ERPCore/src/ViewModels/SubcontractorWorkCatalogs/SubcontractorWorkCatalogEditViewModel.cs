@@ -9,7 +9,6 @@ using ERP.Database;
 using ERP.Core.ViewModels.SubcontractorWorkCatalogAdjustments;
 using ERP.Core.ViewModels.SuppliersView;
 using System.Collections.Generic;
-using ERP.Domain.Enums;
 
 namespace ERP.Core.ViewModels.SubcontractorWorkCatalogs
 {

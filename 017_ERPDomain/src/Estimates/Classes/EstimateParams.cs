@@ -126,6 +126,15 @@ namespace ERP.Domain.Estimates.Classes
         public bool IsStockRawMaterialMachine { get; set; }
 
         public decimal UnitQuantity { get; set; }
+
+        /// <summary>
+        /// The quantity the step works (the estimate's quantity), and the speed it runs at, in
+        /// the machine's speed unit.
+        /// </summary>
+        public decimal MachineQuantity { get; set; }
+        public decimal ProductionSpeed { get; set; }
+        public int ProductionSpeedMeasureUnitId { get; set; }
+        public string ProductionSpeedMeasureUnit { get; set; }
         public decimal OutputM2Unit { get; set; }
         public decimal RunningHours { get; set; }
         public decimal SetupHours { get; set; }
@@ -227,9 +236,9 @@ namespace ERP.Domain.Estimates.Classes
     public class EstimateFoldingCartonParam
     {
         public Func<EstimateParams> GetEstimateParams { get; set; }
-        public int? ProductId { get; set; }
-        public int? QualityId { get; set; }
-        public int? SupplierId { get; set; }
+        public int? StockProductId { get; set; }
+        public int? ProductionQualityId { get; set; }
+        public int? PurchaseSupplierId { get; set; }
         public decimal SheetWidth { get; set; }
         public decimal SheetLength { get; set; }
         public decimal CostPerKg { get; set; }

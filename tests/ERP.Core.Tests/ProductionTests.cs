@@ -1,0 +1,96 @@
+using ERP.Core.Models;
+using ERP.Database;
+
+namespace ERP.Core.Tests;
+
+/// <summary>
+/// The rules the machines, production and purchasing screens run before a save: an hourly machine
+/// final cost, a roll-cut production row with its sales twin, and a purchase quality.
+/// </summary>
+public class ProductionTests
+{
+    private static IEnumerable<string> Failed(Domain.BaseModel<HourlyMachineFinalCost, IGenericTable<ITableField>> model) =>
+        model.Validate() ? Enumerable.Empty<string>() : model.Errors.Select(x => x.PropertyName).Distinct();
+
+    private static HourlyMachineFinalCostModel HourlyCost(int? machineId = 3, int month = 5, decimal fixCost = 12.5m) =>
+        new(new HourlyMachineFinalCost { MachineId = machineId, Year = 2024, Month = month, FixCost = fixCost, VariableCost = 4m, AmortizationCost = 1.25m });
+
+    [Fact]
+    public void AnHourlyMachineFinalCostNeedsAMachineAndAMonthOfTheYear()
+    {
+        Assert.Empty(Failed(HourlyCost()));
+        Assert.Equal(new[] { "Entity.MachineId" }, Failed(HourlyCost(machineId: 0)));
+        Assert.Equal(new[] { "Entity.MachineId" }, Failed(HourlyCost(machineId: null)));
+        Assert.Equal(new[] { "Entity.Month" }, Failed(HourlyCost(month: 13)));
+        Assert.Equal(new[] { "Entity.Month" }, Failed(HourlyCost(month: 0)));
+    }
+
+    [Fact]
+    public void AnHourlyCostTakesAtMostSevenDecimals()
+    {
+        Assert.Empty(Failed(HourlyCost(fixCost: 1.1234567m)));
+        Assert.Equal(new[] { "Entity.FixCost" }, Failed(HourlyCost(fixCost: 1.12345678m)));
+    }
+
+    private static RollCutProductionOrderRowModel RollCutRow(decimal quantity = 10m, int? paymentMethodId = 2) =>
+        new(new ProductionOrderRow { Quantity = quantity, ProductionDate = new DateTime(2024, 3, 4) })
+        {
+            SalesOrderRow = new SalesOrderRow
+            {
+                ShippingDate = new DateTime(2024, 3, 8),
+                PaymentMethodId = paymentMethodId,
+                DeadlineId = 1,
+                CurrencyId = 1,
+                CarriageTypeId = 1,
+                TransportTypeId = 1,
+                MeasureUnitId = 1,
+                ExchangeRateValue = 1m,
+            }
+        };
+
+    [Fact]
+    public void ARollCutProductionRowIsValidatedWithItsSalesRow()
+    {
+        var valid = RollCutRow();
+        var invalid = RollCutRow(quantity: 0m, paymentMethodId: 0);
+
+        Assert.True(valid.Validate());
+        Assert.False(invalid.Validate());
+        Assert.Equal(new[] { "Entity.Quantity", "SalesOrderRow.PaymentMethodId" },
+            invalid.Errors.Select(x => x.PropertyName).Distinct().OrderBy(x => x));
+    }
+
+    [Fact]
+    public void ARollCutProductionRowWithoutAProductionOrShippingDateIsRefused()
+    {
+        var model = RollCutRow();
+        model.Entity.ProductionDate = DateTime.MinValue;
+        model.SalesOrderRow.ShippingDate = DateTime.MinValue;
+
+        Assert.False(model.Validate());
+        Assert.Equal(new[] { "Entity.ProductionDate", "SalesOrderRow.ShippingDate" },
+            model.Errors.Select(x => x.PropertyName).Distinct().OrderBy(x => x));
+    }
+
+    private static PurchaseQualityModel PurchaseQuality(string code = "KR125", int? supplierId = 7, decimal price = 0.42m) =>
+        new(new PurchaseQuality { Code = code, Description = "Kraft 125", Ect = 4.5m, Grammage = 125m, Thickness = 3.2m, SupplierId = supplierId, Price = price });
+
+    [Fact]
+    public void APurchaseQualityNeedsACodeOfAtMostTwentyAndASupplier()
+    {
+        Assert.True(PurchaseQuality().Validate());
+
+        var model = PurchaseQuality(code: new string('K', 21), supplierId: 0);
+        Assert.False(model.Validate());
+        Assert.Equal(new[] { "Entity.Code", "Entity.SupplierId" }, model.Errors.Select(x => x.PropertyName).Distinct().OrderBy(x => x));
+    }
+
+    [Fact]
+    public void APurchaseQualityPriceTakesAtMostSevenDecimals()
+    {
+        Assert.True(PurchaseQuality(price: 0.1234567m).Validate());
+        var model = PurchaseQuality(price: 0.12345678m);
+        Assert.False(model.Validate());
+        Assert.Equal("Entity.Price", Assert.Single(model.Errors).PropertyName);
+    }
+}
