@@ -1,11 +1,24 @@
 namespace ERP.Core.ViewModels
 {
     /// <summary>
-    /// The positions of the columns of the view lists whose layout the user settings keep, one
-    /// enum per list, in the order the columns are shown.
+    /// The column indexes of the lists whose exports keep each user's column choices, in the order
+    /// of the list's columns.
     /// </summary>
     public static class ColumnsUserSettingsDefinitions
     {
+        public enum CronJobsViewLists
+        {
+            Name,
+            LogEventId,
+            ExecutionTime,
+            ExecutablePath,
+            ExecutableArguments,
+            InternalCronJobId,
+            MaxRepetitions,
+            ExecutedRepetitions,
+            LastRun
+        }
+
         public enum PurchaseLimitsViewLists
         {
             Code,

@@ -218,7 +218,7 @@ namespace ERP.Core.ViewModels
 
             // Deletion waits for confirmation in the dialog, which gets this list and the wrapped
             // section.
-            this.ShowDialog(contentPresenterTemplate: ContentPresenterTemplate.BuildContentPresenterTemplate(new ConfirmDeletionDialog() { DataContext = new MachineSectionDeleteViewModel(this, model) }));
+            this.ShowDialog(ContentPresenterTemplate.BuildContentPresenterTemplate(new ConfirmDeletionDialog() { DataContext = new MachineSectionDeleteViewModel(this, model) }));
         }
 
         public override void Add(object param)
