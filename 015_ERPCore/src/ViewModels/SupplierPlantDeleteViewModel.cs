@@ -1,7 +1,6 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Database;
-using DynaMultilang = ERP.Resources.Strings.Strings;
 
 namespace ERP.Core.ViewModels
 {

@@ -10,21 +10,19 @@ namespace ERP.Core.ViewModels
     /// </summary>
     public class SuppliersStatisticalGroupsFilterViewModel : BaseFilterViewModel<SuppliersStatisticalGroupModel, SuppliersStatisticalGroup>
     {
-        public SuppliersStatisticalGroupsFilterViewModel(System.Action filter) : base(filter, isAdvancedSearchEnabled: true)
+        public SuppliersStatisticalGroupsFilterViewModel(System.Action filter) : base(filter, shouldLoadAdvancedFilters: true)
         {
         }
 
         public override void InitializeViewModel(bool shouldLoadAdvancedFilters = true)
         {
-            // Code takes part in fast search; Description is matched only in the full filter. Both
-            // use Contains on MixedFilterString, so an empty string matches every row.
+            // Both use Contains on MixedFilterString, so an empty string matches every row.
             FilterableFields = new List<FilterableField<SuppliersStatisticalGroup>>
             {
-                new FilterableField<SuppliersStatisticalGroup>(expresion: suppliersStatisticalGroup => (suppliersStatisticalGroup.Code.Contains(MixedFilterString)),
-                    name: App.Resources.GetByKey("Entities.Default.Properties.Code.Label"),
-                    isUsedOnFastSearch: true),
-                new FilterableField<SuppliersStatisticalGroup>(expresion: suppliersStatisticalGroup => (suppliersStatisticalGroup.Description.Contains(MixedFilterString)),
-                    name: App.Resources.GetByKey("Entities.Default.Properties.Description.Label"))
+                new FilterableField<SuppliersStatisticalGroup>(predicate: suppliersStatisticalGroup => (suppliersStatisticalGroup.Code.Contains(MixedFilterString)),
+                    fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Code.Label")),
+                new FilterableField<SuppliersStatisticalGroup>(predicate: suppliersStatisticalGroup => (suppliersStatisticalGroup.Description.Contains(MixedFilterString)),
+                    fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Description.Label"))
             };
         }
 

@@ -42,9 +42,9 @@ namespace ERP.Core.ViewModels
             // picks them.
             List<SortableField<WasteReason>> sortableFields = new List<SortableField<WasteReason>>
             {
-                new SortableField<WasteReason>(entity => entity.Description, (int)FieldSortType.Asc),
-                new SortableField<WasteReason>(entity => entity.Code, (int)FieldSortType.None),
-                new SortableField<WasteReason>(entity => entity.ExternalCode, (int)FieldSortType.None)
+                new SortableField<WasteReason>(entity => entity.Description, (int)SortDirection.Asc),
+                new SortableField<WasteReason>(entity => entity.Code, (int)SortDirection.None),
+                new SortableField<WasteReason>(entity => entity.ExternalCode, (int)SortDirection.None)
             };
 
             var sorter = new Sorter<WasteReason>(sortableFields);
