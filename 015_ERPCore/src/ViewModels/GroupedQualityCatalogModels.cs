@@ -1,5 +1,5 @@
+using ERP.Core.Helpers;
 using ERP.Core.Models;
-using ERP.Core.Models.FileExport;
 using ERP.Database;
 using ERP.Domain.Helpers;
 using System.Collections.ObjectModel;
