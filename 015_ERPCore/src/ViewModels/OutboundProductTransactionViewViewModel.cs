@@ -1,24 +1,19 @@
 using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.Models;
 using ERP.Core.Interfaces.ViewModels;
 using ERP.Core.Interfaces.ViewModels.Lists;
-using ERP.Core.Managers;
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.Validations;
 using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
 using ERP.Domain.Components.Exporter.FormatExporter;
-using ERP.Domain.Constants;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Domain.Utilities.Pdf;
-using ERP.EDISaeco;
 using FluentValidation;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
@@ -499,7 +494,7 @@ namespace ERP.Core.ViewModels
                     }
                     else
                     {
-                        var attachment = AttachmentModel.Build(filename: filename, typeId: attachmentType.Id);
+                        var attachment = AttachmentModel.Build(filename, attachmentType.Id);
                         Model.AddAttachment(App.DatabaseContext, attachment);
                         // SaveChangesAsync saves every pending change in the shared context, not
                         // just the attachment, so Close can no longer revert those changes.
@@ -536,7 +531,7 @@ namespace ERP.Core.ViewModels
         {
             EmailModel email = Model.BuildEmail(attachmentPath);
 
-            WindowsManager.OpenWindowDialog(new MailWindow(email), Window, Resources.Emails_EmailSend_Title_Label);
+            WindowsManager.OpenWindowDialog(new MailWindow(email), Window, Properties.Resources.Emails_EmailSend_Title_Label);
         }
 
         #endregion Methods

@@ -3,7 +3,6 @@ using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.DynaReports.SeriesChangeProductTransactions;
 using ERP.Core.UserControls.Estimates;
 using ERP.Core.UserControls.SeriesChangeProductTransactions;
 using ERP.Core.ViewModels.ProductionOrderRows;
@@ -561,7 +560,7 @@ namespace ERP.Core.ViewModels.SeriesChangeProductTransactions
         }
         private async Task<bool> _generateSeriesLoadProductTransactions(GetSeriesChangeProductTransactionsResult item, string documentNumber, ErpDatabaseContainer dbContext)
         {
-            Series series = null;
+            ERP.Database.Series series = null;
 
             // The target series comes from the row's own series when it has a customer or
             // supplier. Otherwise it comes from the holder deposit's series. The rows that follow
