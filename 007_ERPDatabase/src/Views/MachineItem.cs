@@ -11,5 +11,14 @@ namespace ERP.Database.Views
         public string GluingUnits { get; set; }
         public string PaintingUnits { get; set; }
         public string PrintingUnits { get; set; }
+        public string Code { get; set; }
+        public string Description { get; set; }
+        public string CommercialDescription { get; set; }
+        public string MachineGroupNameResourceKey { get; set; }
+        public string CuttingModeNameResourceKey { get; set; }
+        public bool? CanInfeederRotate { get; set; }
+        public bool SkipFeed { get; set; }
+        public int LeadTime { get; set; }
+        public bool IsActive { get; set; }
     }
 }
