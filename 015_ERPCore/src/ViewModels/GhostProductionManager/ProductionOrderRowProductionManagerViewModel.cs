@@ -121,7 +121,7 @@ namespace ERP.Core.ViewModels.GhostProductionManager
         /// <summary>
         /// Constructor for ProductionManager ViewModel
         /// </summary>
-        public ProductionOrderRowProductionManagerViewModel(int productionOrderRowId, bool loadPallets = true) : base(enableTickEvent: true)
+        public ProductionOrderRowProductionManagerViewModel(int productionOrderRowId, bool loadPallets = true) : base(true)
         {
             ProductionOrderRowId = productionOrderRowId;
 

@@ -6,7 +6,7 @@ namespace ERP.Core.UserControls.CasesOrders.Sections.RowDetails.ProductionOrderR
     /// <summary>
     /// Logica di interazione per ProductionConditions.xaml
     /// </summary>
-    public partial class ProductionConditions : UserControl, Styles.Components.DynaUserControl
+    public partial class ProductionConditions : UserControl, DynaUserControl
     {
         /// <summary>
         /// No DataContext is set here; bindings use the one inherited from the parent.
