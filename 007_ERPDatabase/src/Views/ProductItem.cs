@@ -44,6 +44,8 @@ namespace ERP.Database.Views
         public string StatusDescription { get; set; }
         public int? StatusId { get; set; }
         public string SupplierIds { get; set; }
+        public string SupplierReference { get; set; }
+        public string DepositLocationCode { get; set; }
         public string VatDescription { get; set; }
     }
 }

@@ -5,8 +5,9 @@ using ERP.Domain;
 namespace ERP.Core.Models
 {
     /// <summary>
-    /// Criteria of the stock movements' list: customer, supplier, machine, payment method,
-    /// document date range and the production order a row refers to.
+    /// Criteria of the stock movements' list: customer, supplier, machine, payment method, deposit,
+    /// holder deposit, carrier, document date range and the production order (or order row) a row
+    /// refers to.
     /// </summary>
     public class ProductTransactionFilterModel : BaseFilterModel<ProductTransaction, IGenericTable<ITableField>>
     {
@@ -17,6 +18,10 @@ namespace ERP.Core.Models
         private DateTime? _startDate;
         private DateTime? _endDate;
         private string _productionOrderCode;
+        private int? _depositId;
+        private int? _holderDepositId;
+        private int? _carrierId;
+        private int? _productionOrderRowId;
 
         public int? CustomerId
         {
@@ -85,6 +90,46 @@ namespace ERP.Core.Models
             {
                 _productionOrderCode = value;
                 NotifyPropertyChanged(nameof(ProductionOrderCode));
+            }
+        }
+
+        public int? DepositId
+        {
+            get => _depositId;
+            set
+            {
+                _depositId = value;
+                NotifyPropertyChanged(nameof(DepositId));
+            }
+        }
+
+        public int? HolderDepositId
+        {
+            get => _holderDepositId;
+            set
+            {
+                _holderDepositId = value;
+                NotifyPropertyChanged(nameof(HolderDepositId));
+            }
+        }
+
+        public int? CarrierId
+        {
+            get => _carrierId;
+            set
+            {
+                _carrierId = value;
+                NotifyPropertyChanged(nameof(CarrierId));
+            }
+        }
+
+        public int? ProductionOrderRowId
+        {
+            get => _productionOrderRowId;
+            set
+            {
+                _productionOrderRowId = value;
+                NotifyPropertyChanged(nameof(ProductionOrderRowId));
             }
         }
 

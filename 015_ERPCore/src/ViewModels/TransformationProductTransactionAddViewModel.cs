@@ -324,7 +324,7 @@ namespace ERP.Core.ViewModels
                                 select x.Id).First();
 
                             var counter = CountersViewModel.GetCounter(Model.Table.Id, counterTableField,
-                                Model.Entity.TransactionTypeId.ToString());
+                                Model.Entity.TransactionTypeId.ToString(), App.DatabaseContext);
                             var mainCounter = Model.GetCounterModel(counter);
 
                             if (mainCounter != null)
@@ -512,7 +512,7 @@ namespace ERP.Core.ViewModels
                         Components.CustomizedCode.GetProductTransactionRowPalletCustomizedPdfType(
                             productTransactionRowModels[index].Entity.ProductionOrderRowId,
                             productTransactionRowModels[index].Entity.ProductId),
-                        saveFileAction: filename =>
+                        callback: filename =>
                         {
                             Process.Start(filename);
                             // The PDF is built from the transformation pallet list, but the
@@ -579,7 +579,7 @@ namespace ERP.Core.ViewModels
                 .Export(
                     exporter,
                     typeof(ProductTransactionRowPallet).Name,
-                    saveFileAction: filename =>
+                    callback: filename =>
                     {
                         Process.Start(filename);
                         foreach (var rowpallet in productTransactionRowPalletModels)

@@ -484,7 +484,7 @@ namespace ERP.Core.ViewModels
                 {
                     var counterId = App.DatabaseContext.TableFields.Where(x => x.TableId == Model.Table.Id && x.Name == "TransactionTypeId").Select(x => x.Id).First();
 
-                    var counter = CountersViewModel.GetCounter(Model.Table.Id, counterId, Model.Entity.TransactionTypeId.ToString());
+                    var counter = CountersViewModel.GetCounter(Model.Table.Id, counterId, Model.Entity.TransactionTypeId.ToString(), App.DatabaseContext);
 
                     var counterModel = Model.GetCounterModel(counter);
                     if (counterModel != null)
@@ -521,7 +521,7 @@ namespace ERP.Core.ViewModels
                 // splits made since the last save.
                 foreach (var productTransactionRow in Model.ProductTransactionRowsEditableListViewModel.ModelsList.Where(x => !x.Entity.IsDeleted))
                 foreach (var rowPallet in productTransactionRow.OutboundProductTransactionRowPalletsEditableListViewModel.ModelsList
-                             .Where(x => x.HasBeenSplitted))
+                             .Where(x => x.HasJustBeenSplitted))
                     rowPallet.HasJustBeenSplitted = false;
 
                 // This second save persists the document number, the state and the generated SSCC

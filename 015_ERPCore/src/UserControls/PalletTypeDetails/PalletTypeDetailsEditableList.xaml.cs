@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using BaseViewModel = ERP.Core.ViewModels.PalletTypeDetailsEditableListViewModel;
 using BaseModel = ERP.Core.Models.PalletTypeDetailModel;
 
 namespace ERP.Core.UserControls.PalletTypeDetails

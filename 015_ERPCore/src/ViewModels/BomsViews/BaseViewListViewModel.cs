@@ -137,6 +137,36 @@ namespace ERP.Core.ViewModels.BomsViews {
         }
         #endregion        
         #region
+        /// <summary>
+        /// Whether the additional fields of the record with the row's id can be opened; lists whose
+        /// records carry additional fields override it.
+        /// </summary>
+        public virtual bool CanOpenAdditionalFields(int? id)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Opens the additional fields of the record with the row's id.
+        /// </summary>
+        public virtual void OpenAdditionalFieldsCommandAction(int? id)
+        {
+        }
+
+        private DelegateCommand _openAdditionalFieldsCommand;
+        public DelegateCommand OpenAdditionalFieldsCommand {
+            get {
+                if (_openAdditionalFieldsCommand == null) {
+                    _openAdditionalFieldsCommand = new DelegateCommand(
+                        (object param) => OpenAdditionalFieldsCommandAction((int?)param),
+                        (object param) => CanOpenAdditionalFields((int?)param)
+                    );
+                }
+                return _openAdditionalFieldsCommand;
+            }
+        }
+        #endregion
+        #region
         public bool IsUndockable { get; set; } = true;
         #endregion
         #region

@@ -74,7 +74,7 @@ public class ConsignmentStockManagerGroupingViewModel : BaseConsignmentStockMana
 
 		try
 		{
-			int customerId = outboundProductTransactionItems.First().OutboundProductTransactionItem.CustomerId;
+			int customerId = outboundProductTransactionItems.First().OutboundProductTransactionItem.CustomerId.GetValueOrDefault();
 
 			using (var customerModel = new CustomerModel(customerId, DbContext))
 			{

@@ -172,28 +172,28 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
                             App.Resources.GetByKey("Entities.FinishedPalletQualityControl.Properties.ShowDownloaded.Label"),
                             isActive: true,
                             isAdvanced: true,
-                            filtersGroup: "Outbound"
+                            group: "Outbound"
                         ),
                         new FilterableViewField<PalletItem>(
                             pallet => pallet.HasBeenDownloaded == false,
                             App.Resources.GetByKey("Entities.FinishedPalletQualityControl.Properties.ShowNotDownloaded.Label"),
                             isActive: true,
                             isAdvanced: true,
-                            filtersGroup: "Outbound"
+                            group: "Outbound"
                         ),
                         new FilterableViewField<PalletItem>(
                             pallet => pallet.CQControlId != null,
                             App.Resources.GetByKey("Entities.FinishedPalletQualityControl.Properties.ShowValidated.Label"),
                             isActive: true,
                             isAdvanced: true,
-                            filtersGroup: "Validation"
+                            group: "Validation"
                         ),
                         new FilterableViewField<PalletItem>(
                             pallet => pallet.CQControlId == null,
                             App.Resources.GetByKey("Entities.FinishedPalletQualityControl.Properties.ShowNotValidated.Label"),
                             isActive: true,
                             isAdvanced: true,
-                            filtersGroup: "Validation"
+                            group: "Validation"
                         ),
                         new FilterableViewField<PalletItem>(
                             () => !String.IsNullOrEmpty(MixedFilterString),

@@ -295,7 +295,7 @@ namespace ERP.Core.ViewModels.PalletsQualityControls
                     // include, which limits the fields to that group.
                     var includeRelatedEntities = palletModel.Product.ProductGroup.Code;
 
-                    var dataContext = new AdditionalFieldsViewModel<Pallet, PalletModel>(dbContext.AdditionalFieldDefinitions, dbContext.AdditionalFields, palletModel, includeRelatedEntities: includeRelatedEntities);
+                    var dataContext = new AdditionalFieldsViewModel<Pallet, PalletModel>(dbContext.AdditionalFieldDefinitions, dbContext.AdditionalFields, palletModel, customPrefix: includeRelatedEntities);
 
                     var window = new AdditionalFieldsWindow(dataContext) { Width = 350, WindowStartupLocation = WindowStartupLocation.CenterScreen };
 
@@ -522,7 +522,7 @@ namespace ERP.Core.ViewModels.PalletsQualityControls
                 {
                     // The save folder comes from the OutboundProductTransaction attachment type.
                     // If that type is missing, a null base path goes to the exporter.
-                    var attachmentTypeInfo = sourceDbContext.AttachmentTypes.FirstOrDefault(x => x.Name == nameof(OutboundProductTransaction));
+                    var attachmentTypeInfo = sourceDbContext.AttachmentTypes.FirstOrDefault(x => x.Name == "OutboundProductTransaction");
 
                     fileCreated = await Exporter.ExportTask(qualityDocumentGenericExporter, pdfTemplateModel, attachmentTypeInfo?.AbsoluteBasePath, null, new Progress<int>(), false, true);
 

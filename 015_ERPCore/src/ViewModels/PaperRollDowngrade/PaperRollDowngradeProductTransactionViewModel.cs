@@ -258,8 +258,8 @@ namespace ERP.Core.ViewModels.PaperRollDowngrade
 
             // Only palletIds is filtered; every other criterion is null. The result is exactly the
             // rolls chosen when the screen was opened.
-            var results = await DbContext.GetPaperRollDowngradeResultAsync(productType: null, productCategory: null, productCode: null, depositId: null, machineId: null,
-                                                            vatid: null, grammage: null, fromDate: null, toDate: null, palletIds: _palletIds);
+            var results = await DbContext.GetPaperRollDowngradeResultAsync(sscc: null, externalReference: null, inboundProductTransactionId: null, inboundProductTransactionRowId: null,
+                                                            purchaseOrderRowId: null, supplierId: null, depositId: null, inboundDateFrom: null, inboundDateTo: null, palletIds: _palletIds);
 
             foreach (var result in results)
             {
