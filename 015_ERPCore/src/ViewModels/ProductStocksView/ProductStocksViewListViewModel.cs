@@ -4,6 +4,7 @@ using ERP.Core.Helpers;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ProductStocks;
+using ERP.Core.UserControls.ProductStocksView;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Database.Views;

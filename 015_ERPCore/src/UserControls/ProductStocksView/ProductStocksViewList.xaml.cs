@@ -1,6 +1,6 @@
 using ERP.Core.ViewModels.ProductStocksView;
 
-namespace ERP.Core.UserControls.ProductStocks
+namespace ERP.Core.UserControls.ProductStocksView
 {
     /// <summary>
     /// Interaction logic for ProductStocksViewList.xaml
