@@ -7,7 +7,6 @@ using System.Windows;
 using ERP.Core.Enums;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Utilities.Entities;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.WasteReasons;
 using ERP.Database;
