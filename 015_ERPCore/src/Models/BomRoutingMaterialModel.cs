@@ -26,6 +26,56 @@ namespace ERP.Core.Models
 
         public int DrSalesOrderRowId { get; set; }
 
+        /// <summary>
+        /// The BOM the material's routing serves: the BOM of the routing's first component, as the
+        /// cutter and cliche location reports filter and sort by it.
+        /// </summary>
+        public Bom CutterBom => Entity.BomRouting?.BomComponents.FirstOrDefault()?.Bom;
+
+        public Bom ClicheBom => CutterBom;
+
+        /// <summary>
+        /// The cliche of the material: its product, else its stereo product, whichever is of the
+        /// cliche product type.
+        /// </summary>
+        public Product ClicheProduct => Entity.Product?.ProductGroup?.Material?.ProductTypeId == ProductGroupProductTypes.Cliche
+            ? Entity.Product
+            : Entity.StereoProduct;
+
+        /// <summary>
+        /// The last production order row that made the product of the routing's BOM (with its
+        /// order); null when none did.
+        /// </summary>
+        public ProductionOrderRow CutterLastProductionOrderRow => GetLastProductionOrderRow(CutterBom);
+
+        public ProductionOrderRow ClicheLastProductionOrderRow => GetLastProductionOrderRow(ClicheBom);
+
+        private static ProductionOrderRow GetLastProductionOrderRow(Bom bom)
+        {
+            if (bom == null)
+                return null;
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                return dbContext.ProductionOrderRows.Include(x => x.Order)
+                    .Where(x => !x.IsDeleted && x.ProductId == bom.ProductId)
+                    .OrderByDescending(x => x.ProductionDate)
+                    .FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// Where the cutter is kept: its product's deposit location (code and description); null
+        /// when it has none.
+        /// </summary>
+        public string CutterDepositLocationName
+        {
+            get
+            {
+                DepositLocation location = Entity.Product?.DepositLocation;
+                return location == null ? null : $"{location.Code} - {location.Description}";
+            }
+        }
+
         private ProductsSearchListViewModel _productsSearchListViewModel;
         private bool _detailsAreVisible;
 

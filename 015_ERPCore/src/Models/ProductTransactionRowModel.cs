@@ -266,8 +266,8 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// The quantity the row loads into, or unloads from, the given deposit (type), as
-        /// IsSignPositive tells the direction.
+        /// The quantity the row loads into, or unloads from, the given deposit (type), in the main and
+        /// in the alternative unit, as IsSignPositive tells the direction.
         /// </summary>
         public decimal LoadedQuantity => _loadedQuantity.GetValueOrDefault();
 
@@ -276,12 +276,14 @@ namespace ERP.Core.Models
         public void LoadLoadedQuantity(bool ignorePositive, bool isFiscal, int? depositTypeId, int? depositId)
         {
             _loadedQuantity = IsSignPositive(depositTypeId.GetValueOrDefault(), depositId) ? Math.Abs(Entity.MainQuantity) : decimal.Zero;
+            _loadedAlternativeQuantity = IsSignPositive(depositTypeId.GetValueOrDefault(), depositId) ? Math.Abs(Entity.AlternativeQuantity) : decimal.Zero;
             NotifyPropertyChanged(nameof(LoadedQuantity));
         }
 
         public void LoadUnloadedQuantity(bool ignorePositive, bool isFiscal, int? depositTypeId, int? depositId)
         {
             _unloadedQuantity = IsSignPositive(depositTypeId.GetValueOrDefault(), depositId) ? decimal.Zero : Math.Abs(Entity.MainQuantity);
+            _unloadedAlternativeQuantity = IsSignPositive(depositTypeId.GetValueOrDefault(), depositId) ? decimal.Zero : Math.Abs(Entity.AlternativeQuantity);
             NotifyPropertyChanged(nameof(UnloadedQuantity));
         }
 

@@ -10,6 +10,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.BomRoutingMaterials.DynamicLists;
 using ERP.Database;
 using ERP.Domain;
+using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Utilities.MathExtensions;
 
 namespace ERP.Core.ViewModels
@@ -133,7 +134,7 @@ namespace ERP.Core.ViewModels
                 // and does not offer the previous result.
                 ModelsList = new List<BomRoutingMaterialModel>();
                 using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString)) {
-                    var clicheProductTypeId = ComboBoxItems.ProductGroupProductTypes.Cliche;
+                    var clicheProductTypeId = ProductGroupProductTypes.Cliche;
                     // A row qualifies when either its product or its stereo product belongs to the
                     // cliché product type, so one matching side is enough.
                     var items = context.BomRoutingMaterials.Include("Product.ProductGroup.Material").Include("Product.DepositLocation.Deposit")

@@ -181,7 +181,7 @@ namespace ERP.Core.ViewModels
 
                 new DynaExportableField<ProductTransactionRow, ProductTransactionRowModel>(
                     Resources.Entities_SalesOrderRow_Properties_RowDiscounts_Label,
-                    x => x.TotalRowDiscount,
+                    x => x.DiscountString,
                     24),
 
                 new DynaExportableField<ProductTransactionRow, ProductTransactionRowModel>(

@@ -44,16 +44,12 @@ namespace ERP.Core.ViewModels
                 if (_productGroupsProductCategoriesViewModel == null)
                 {
                     _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(
-                        groupId: null,
-                        categoryId: null,
-                        categorySetterAction: value => ProductCategoryId = value,
-                        categoryGetterFunc: () => ProductCategoryId,
-                        productSetterAction: value => ProductId = value,
-                        productGetterFunc: () => ProductId,
-                        forceCanAddProductCategory: false,
-                        forceCanEditProductCategory: true,
-                        forceCanAddProduct: true,
-                        forceCanEditProduct: true);
+                        null,
+                        null,
+                        value => ProductCategoryId = value,
+                        () => ProductCategoryId,
+                        value => ProductId = value,
+                        () => ProductId);
 
                     _productGroupsProductCategoriesViewModel.ProductsSearchListViewModel.CanAddPermission = false;
                     // Only finished goods can be chosen as the product, and neither products nor

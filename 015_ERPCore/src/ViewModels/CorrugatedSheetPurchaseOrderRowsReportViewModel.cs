@@ -201,7 +201,7 @@ namespace ERP.Core.ViewModels
                     if (DetailsMode)
                     {
                         PurchaseOrderRows.AddRange(purchaseOrderRowsModels
-                        .Select(x => new CorrugatedSheetPurchaseOrderRowModel(x.Entity.PurchaseOrder.DocumentNumber, x.Entity.PurchaseOrder.DocumentDate, x.Entity.DeliveryDate, x.Entity.PurchaseOrder.Supplier, x.Entity.Product, x.Quality, x.Entity.MainQuantity, x.Entity.InvoiceQuantity, x.Entity.ValuePerUnit, x.Entity.InvoiceValuePerUnit, x.Amount)));
+                        .Select(x => new CorrugatedSheetPurchaseOrderRowModel(x.Entity.PurchaseOrder.DocumentNumber, x.Entity.PurchaseOrder.DocumentDate, x.Entity.DeliveryDate, x.Entity.PurchaseOrder.Supplier, x.Entity.Product, x.Quality, x.Entity.MainQuantity, x.Entity.InvoiceQuantity, x.Entity.ValuePerUnit.GetValueOrDefault(), x.Entity.InvoiceValuePerUnit.GetValueOrDefault(), x.Amount)));
                     }
                     else
                     {

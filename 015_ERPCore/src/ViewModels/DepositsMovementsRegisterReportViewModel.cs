@@ -164,8 +164,7 @@ public class DepositsMovementsRegisterReportViewModel : BaseDynaReportViewModel
 				_productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(value => ProductGroupId = value, () => ProductGroupId ?? 0,
 					null, null, value => ProductId = value,
 					() => ProductId ?? 0,
-					false, true,
-					isExportVisible: true, isImportVisible: true);
+					false, true);
 			}
 
 			return _productGroupsProductCategoriesViewModel;

@@ -71,7 +71,7 @@ namespace ERP.Core.ViewModels
                     using (var context = new ProductGroupModel())
                     {
                         _productGroupComboItems = context
-                            .GetEntities(expression: x => x.IsDeleted == false)
+                            .GetEntities(x => x.IsDeleted == false)
                             .Select(x => new { x.Id, Value = $"{x.Code} - {x.Description}" })
                             .ToDictionary(x => x.Id, x => x.Value);
                     }
@@ -89,7 +89,7 @@ namespace ERP.Core.ViewModels
                     using (var context = new ComboBoxItemModel())
                     {
                         _partyTreatmentComboItems = context
-                            .GetEntities(expression: x => x.IsDeleted == false && x.ComboBox.Description == "PartyTreatment", includeProperties: new List<string> { nameof(ComboBoxItem.ComboBox) })
+                            .GetEntities(x => x.IsDeleted == false && x.ComboBox.Description == "PartyTreatment", new List<string> { nameof(ComboBoxItem.ComboBox) })
                             .ToDictionary(x => x.Id, x => App.Resources.GetByKey(x.NameResourceKey));
                     }
                 }
@@ -105,10 +105,9 @@ namespace ERP.Core.ViewModels
                 {
                     // Category accessors are passed as null, so the shared control works here on
                     // group and product only. Its getters map a null id to 0.
-                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(setProductGroupId: value => ProductGroupId = value, getProductGroupId: () => ProductGroupId.GetValueOrDefault(),
-                        setProductCategoryId: null, getProductCategoryId: null,
-                        setProductId: value => ProductId = value, getProductId: () => ProductId.GetValueOrDefault(),
-                        shouldSeeFiscalProductCategoriesOnly: false, shouldSeeAll: true, hasCreateNewProductButton: true, hasUpdateProductButton: true);
+                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(value => ProductGroupId = value, () => ProductGroupId.GetValueOrDefault(),
+                        null, null,
+                        value => ProductId = value, () => ProductId.GetValueOrDefault());
                 }
                 return _productGroupsProductCategoriesViewModel;
             }

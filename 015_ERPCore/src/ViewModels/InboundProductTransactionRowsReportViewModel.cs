@@ -754,7 +754,7 @@ namespace ERP.Core.ViewModels
                     null,
                     null,
                     null,
-                    TransactionTypeModels);
+                    TransactionTypeModels, null, null);
 
             WindowsManager.OpenWindow(
                 new CrystalViewerWindow(viewModel)

@@ -156,11 +156,10 @@ namespace ERP.Core.ViewModels
                     // The category picker writes the selected product into ProductId and reads it
                     // back as 0 when nothing is selected.
                     _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(null, null, null, null,
-                    productIdSetterAction: value =>
+                    value =>
                     {
                         ProductId = value;
-                    }, productIdGetterAction: () => ProductId ?? 0,
-                    tabIndex: false, warehouse: true, nullStock: true, onlyStock: true);
+                    }, () => ProductId ?? 0);
                 }
 
                 return _productGroupsProductCategoriesViewModel;
@@ -662,7 +661,7 @@ namespace ERP.Core.ViewModels
         public override async void ExportExcel()
         {
             DynaExportWindow window = new DynaExportWindow(new ProductionOrderRowsReportExportViewModel(ProductionOrderRowModels));
-            Core.UserControls.ApplicationFunctionalities.WindowsManager.OpenWindowDialog(window, Window, title: "EXPORT EXCEL");
+            Core.UserControls.ApplicationFunctionalities.WindowsManager.OpenWindowDialog(window, Window, "EXPORT EXCEL");
         }
         public override bool CanExportPdf()
         {

@@ -160,7 +160,7 @@ namespace ERP.Core.ViewModels
                 {
                     using (SeriesModel seriesModel = new SeriesModel())
                     {
-                        _seriesComboItems = seriesModel.GetEntities(x => !x.IsDeleted).Select((Series x) => new
+                        _seriesComboItems = seriesModel.GetEntities(x => !x.IsDeleted).Select((ERP.Database.Series x) => new
                         {
                             Key = x.Id,
                             Value = x.Code + " - " + x.Description

@@ -180,7 +180,7 @@ namespace ERP.Core.ViewModels
                     // The tree reads the group and product ids through these getters with
                     // GetValueOrDefault, so an unset id appears to it as 0. Its selections write
                     // back through the setters above, which applies the same side effects.
-                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel((value) => ProductGroupId = value, () => ProductGroupId.GetValueOrDefault(), isSingleSelectionMode: null, isSingleSelectionModeChecked: null, productIdSetter: (value) => ProductId = value, productIdGetter: () => ProductId.GetValueOrDefault(), isProductCategoryVisible: false, isProductGroupsCheckBoxVisible: true, isProductsLoadOnDemand: true, isProductsCheckBoxVisible: true);
+                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel((value) => ProductGroupId = value, () => ProductGroupId.GetValueOrDefault(), null, null, (value) => ProductId = value, () => ProductId.GetValueOrDefault());
                 }
 
                 return _productGroupsProductCategoriesViewModel;
