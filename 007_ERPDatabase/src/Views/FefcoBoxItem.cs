@@ -12,5 +12,7 @@ namespace ERP.Database.Views
         public string Code { get; set; }
         public string Description { get; set; }
         public string ExternalCode { get; set; }
+        public string Flap { get; set; }
+        public string FormatChangeOption { get; set; }
     }
 }

@@ -18,5 +18,11 @@ namespace ERP.Database.Views
         public string ProductDescription1 { get; set; }
         public string ProductDescription2 { get; set; }
         public string ProductDescription3 { get; set; }
+        public string BomStatus { get; set; }
+        public int AssemblyType { get; set; }
+        public string PalletType { get; set; }
+        public int? QuantityPerPallet { get; set; }
+        public string PalletDimensions { get; set; }
+        public string Machine { get; set; }
     }
 }

@@ -16,5 +16,7 @@ namespace ERP.Database.Views
         public int ActualGrammage { get; set; }
         public int? ColorId { get; set; }
         public virtual ObservableCollection<PaperTypeProductRangeItem> PaperTypeProductRangeItems { get; set; }
+        public decimal Sct { get; set; }
+        public string TranslatedColor { get; set; }
     }
 }

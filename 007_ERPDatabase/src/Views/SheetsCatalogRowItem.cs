@@ -25,5 +25,8 @@ namespace ERP.Database.Views
         public string QualityCode { get; set; }
         public decimal RebateCost { get; set; }
         public virtual ObservableCollection<SheetsCatalogRowFormatItem> SheetsCatalogRowFormatItems { get; set; }
+        public DateTime EffectiveDate { get; set; }
+        public DateTime ExpirationDate { get; set; }
+        public string QualityDescription { get; set; }
     }
 }

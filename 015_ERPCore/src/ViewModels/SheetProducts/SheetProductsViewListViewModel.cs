@@ -38,19 +38,19 @@ namespace ERP.Core.ViewModels.SheetProducts
         {
             // async void: if the window fails to open, the exception is not observed by any
             // caller.
-            var addWindow = await ProductsViewListViewModel.GetAddWindow(Application.Current.MainWindow as MetroWindow, "ProductSheetDetailAdd");
+            var addWindow = await ProductsView.ProductsViewListViewModel.GetAddWindow(Application.Current.MainWindow as MetroWindow, "ProductSheetDetailAdd");
             WindowsManager.OpenWindow(addWindow, "Products.ProductAdd.Title.Label");
         }
 
         public override void Edit(SheetProductItem viewItem)
         {
-            var editWindow = ProductsViewListViewModel.GetEditWindow(viewItem.Id);
+            var editWindow = ProductsView.ProductsViewListViewModel.GetEditWindow(viewItem.Id);
             WindowsManager.OpenWindow(editWindow, "Products.ProductEdit.Title.Label");
         }
 
         public override void View(SheetProductItem viewItem)
         {
-            var viewWindow = ProductsViewListViewModel.GetViewWindow(viewItem.Id);
+            var viewWindow = ProductsView.ProductsViewListViewModel.GetViewWindow(viewItem.Id);
             WindowsManager.OpenWindow(viewWindow, "Products.ProductView.Title.Text");
         }
 
