@@ -181,6 +181,19 @@ namespace ERP.Core.Helpers
         /// nearest. A branch whose product category, product group or cost center filter does not
         /// match the item is not followed; an empty list when no branch holds the applicant.
         /// </summary>
+        /// <summary>
+        /// The user's purchase limits with the documents and amounts already counted against each
+        /// (stored procedure GetUserCurrentSituation).
+        /// </summary>
+        public static async Task<List<GetUserCurrentSituation_Result>> GetCurrentSituation(int? userId)
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                return await dbContext.Database.SqlQuery<GetUserCurrentSituation_Result>("EXEC dbo.GetUserCurrentSituation @UserId",
+                    new System.Data.SqlClient.SqlParameter("@UserId", (object)userId ?? DBNull.Value)).ToListAsync();
+            }
+        }
+
         public static async Task<List<ParsedPurchaseValidationRule>> GetValidationSequence(int applicantUserId, int? productCategoryId, int? productGroupId, int? costCenterId, CancellationToken cancellationToken)
         {
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))

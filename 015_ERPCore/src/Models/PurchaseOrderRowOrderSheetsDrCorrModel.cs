@@ -98,7 +98,7 @@ namespace ERP.Core.Models
                         .Select(x => x.ValuePerUnit)
                         .FirstOrDefault();
 
-                    return val;
+                    return val ?? 0;
                 }
             }
         }

@@ -687,6 +687,24 @@ namespace ERP.Core.Properties {
             }
         }
         
+        internal static string PurchaseLimitType_Daily {
+            get {
+                return ResourceManager.GetString("PurchaseLimitType.Daily", resourceCulture);
+            }
+        }
+
+        internal static string PurchaseLimitType_Monthly {
+            get {
+                return ResourceManager.GetString("PurchaseLimitType.Monthly", resourceCulture);
+            }
+        }
+
+        internal static string PurchaseLimitType_Yearly {
+            get {
+                return ResourceManager.GetString("PurchaseLimitType.Yearly", resourceCulture);
+            }
+        }
+
         internal static string PurchaseCatalogs_Properties_M2Increment_Label {
             get {
                 return ResourceManager.GetString("PurchaseCatalogs.Properties.M2Increment.Label", resourceCulture);

@@ -24,7 +24,7 @@ namespace ERP.Core.UserControls.PurchaseOrderStatuses
         {
             // No list view model is passed here; the add view model is built with a null
             // editableListViewModel.
-            DataContext = new PurchaseOrderStatusAddViewModel(editableListViewModel: null , model: model);
+            DataContext = new PurchaseOrderStatusAddViewModel(editableListViewModel: null , entityModel: model);
             InitializeComponent();
         }
     }

@@ -7,7 +7,6 @@ using ERP.Database.DynaSearchs;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Database.Views;
-using Parameters = ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Parameters;
 
 namespace ERP.Core.ViewModels.PurchaseQualities
 {

@@ -26,15 +26,14 @@ namespace ERP.Core.ViewModels.RollCutProductions
             set
             {
                 Pallet.Quantity = value;
-                // The callback runs before the change notification and must not be null, or
-                // setting a quantity throws.
-                QuantityCallBack.Invoke();
+                // The callback, when given, runs before the change notification.
+                QuantityCallBack?.Invoke();
                 NotifyPropertyChanged(nameof(Quantity));
             }
         }
         public Action QuantityCallBack { get; set; }
 
-        public RollCutPalletViewModel(Pallet pallet,Action quantityCallBack) : base(true)
+        public RollCutPalletViewModel(Pallet pallet,Action quantityCallBack = null) : base(true)
         {
             Pallet = pallet;
             QuantityCallBack = quantityCallBack;

@@ -187,7 +187,7 @@ namespace ERP.Core.ViewModels.RollCutProductions
                     using (var transactionTypeModel = new TransactionTypeModel())
                     {
                         var dynaTransformationTreatmentId = DynaTransactionTypeModel.TransformationTreatmentId;
-                        _transactionTypesComboItems = transactionTypeModel.GetEntities(x => x.IsUdcHandled && !x.IsDeleted && x.TreatmentId == dynaTransformationTreatmentId && x.AllowedSign == TransactionSign.Credit).Select(x => new Tuple<int, string>(x.Id, x.Code + " - " + x.Description)).ToDictionary(x => x.Item1, x => x.Item2);
+                        _transactionTypesComboItems = transactionTypeModel.GetEntities(x => x.IsUdcHandled && !x.IsDeleted && x.TreatmentId == dynaTransformationTreatmentId && x.AllowedSign == TransactionTypeAllowedSign.Positive).Select(x => new Tuple<int, string>(x.Id, x.Code + " - " + x.Description)).ToDictionary(x => x.Item1, x => x.Item2);
                     }
                 }
 

@@ -319,7 +319,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PurchaseOrdersCheckStatus
 
             if (!hasSaved)
             {
-                NotificationAlertManager.Send(messageLabel: Resources.Default_Messages_SaveSuccess_Snackbar, type: Notification.Wpf.NotificationType.Warning);
+                NotificationAlertManager.Send(Resources.Default_Messages_SaveSuccess_Snackbar, string.Empty, Notification.Wpf.NotificationType.Warning);
                 IsLoading = false;
                 return;
             }
@@ -333,7 +333,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PurchaseOrdersCheckStatus
             }
 
             IsLoading = false;
-            NotificationAlertManager.Send(messageLabel: Resources.Default_Messages_SaveSuccess_Snackbar, type: Notification.Wpf.NotificationType.Notification);
+            NotificationAlertManager.Send(Resources.Default_Messages_SaveSuccess_Snackbar, string.Empty, Notification.Wpf.NotificationType.Notification);
         }
 
         public bool CanViewPurchaseOrder() => !IsLoading;
@@ -342,7 +342,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PurchaseOrdersCheckStatus
         {
             // An empty list of user product groups means no product group restriction is applied.
             List<int> userProductGroups = AuthenticationHelper.GetUserProductGroups();
-            UserControl purchaseOrderEdit = new UserControls.PurchaseOrders.PurchaseOrderEdit(null, viewItem.Id, isNew: false, productGroupIds: userProductGroups);
+            UserControl purchaseOrderEdit = new UserControls.PurchaseOrders.PurchaseOrderEdit(null, viewItem.Id, userProductGroups: userProductGroups);
             List<int> purchaseOrderProductGroups = DbContext.PurchaseOrderRows.Include(x => x.Product).Where(x => !x.IsDeleted && x.PurchaseOrderId == viewItem.Id).Select(x => x.Product.ProductGroupId).ToList();
             // If the order has a row in a product group the user is not assigned to, the order is
             // opened read-only in a view window.
@@ -354,7 +354,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PurchaseOrdersCheckStatus
                 {
                     ((PurchaseOrderEditViewModel)purchaseOrderEdit.DataContext).CanViewSwitchMode = true;
                 }
-                CoreUserControls.DynaWindow purchaseOrderView = new CoreUserControls.ViewWindow(purchaseOrderEdit, hidePermissonObs: false) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
+                CoreUserControls.DynaWindow purchaseOrderView = new CoreUserControls.ViewWindow(purchaseOrderEdit) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
                 string windowTitle = App.Resources.GetByKey("PurchaseOrders.PurchaseOrderView.Title.Label");
                 Windows.OpenWindow(purchaseOrderView, windowTitle);
             }
@@ -364,7 +364,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PurchaseOrdersCheckStatus
                 {
                     // Without IsQualeTro every accessible order opens for editing, and the edit
                     // control is built without a product group restriction.
-                    Windows.OpenWindow(new CoreUserControls.EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, viewItem.Id, isNew: false, null), hidePermissonObs: false) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual }, "PurchaseOrders.PurchaseOrderEdit.Title.Label");
+                    Windows.OpenWindow(new CoreUserControls.EditWindow(new UserControls.PurchaseOrders.PurchaseOrderEdit(null, viewItem.Id)) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual }, "PurchaseOrders.PurchaseOrderEdit.Title.Label");
                 }
                 else
                 {
@@ -373,13 +373,13 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PurchaseOrdersCheckStatus
                     if (viewItem.StateId != DynaOutboundProductTransactionModel.EditingStateId)
                     {
                         ((PurchaseOrderEditViewModel)purchaseOrderEdit.DataContext).CanViewSwitchMode = true;
-                        CoreUserControls.DynaWindow purchaseOrderView = new CoreUserControls.ViewWindow(purchaseOrderEdit, hidePermissonObs: false) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
+                        CoreUserControls.DynaWindow purchaseOrderView = new CoreUserControls.ViewWindow(purchaseOrderEdit) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
                         string windowTitle = App.Resources.GetByKey("PurchaseOrders.PurchaseOrderView.Title.Label");
                         Windows.OpenWindow(purchaseOrderView, windowTitle);
                     }
                     else
                     {
-                        CoreUserControls.DynaWindow purchaseOrderEditWindow = new CoreUserControls.EditWindow(purchaseOrderEdit, hidePermissonObs: false) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
+                        CoreUserControls.DynaWindow purchaseOrderEditWindow = new CoreUserControls.EditWindow(purchaseOrderEdit) { WindowState = WindowState.Maximized, SizeToContent = SizeToContent.Manual };
                         string windowTitle = App.Resources.GetByKey("PurchaseOrders.PurchaseOrderEdit.Title.Label");
                         Windows.OpenWindow(purchaseOrderEditWindow, windowTitle);
                     }
