@@ -1,4 +1,3 @@
-using ERP.Core.ViewModels.Finals.Builder;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
@@ -7,6 +6,7 @@ using ERP.Core.Models;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.Views;
 using ERP.Core.ViewModels.Base;
+using ERP.Core.ViewModels.Finals.Builder;
 using ERP.Core.Windows;
 using ERP.Core.UserControls.Finals;
 using ERP.Database;
