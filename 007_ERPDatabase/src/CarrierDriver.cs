@@ -23,5 +23,6 @@ namespace ERP.Database
         }
 
         public virtual Carrier Carrier { get; set; }
+        public virtual Driver Driver { get; set; }
     }
 }

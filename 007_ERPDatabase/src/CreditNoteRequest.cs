@@ -9,22 +9,22 @@ namespace ERP.Database
     {
         private int? _conaiCodificationId;
         private int? _conaiId;
-        private DateTime? _conaiPriceDate;
+        private DateTime _conaiPriceDate;
         private decimal? _conaiWeight;
-        private int? _currencyId;
-        private int? _customerId;
+        private int _currencyId;
+        private int _customerId;
         private int? _grantingUserId;
         private int? _invoiceMeasureUnitId;
-        private decimal? _invoiceQuantity;
-        private decimal? _invoiceValuePerUnit;
+        private decimal _invoiceQuantity;
+        private decimal _invoiceValuePerUnit;
         private int? _linkedProductId;
         private int _mainMeasureUnitId;
         private decimal _mainQuantity;
         private int? _productCategoryId;
         private int? _productId;
         private int _returnProductTransactionRowId;
-        private decimal? _valuePerUnit;
-        private int? _applicantUserId;
+        private decimal _valuePerUnit;
+        private int _applicantUserId;
         private int? _creditNoteReasonId;
 
         public int? ConaiCodificationId
@@ -39,7 +39,7 @@ namespace ERP.Database
             set { SetProperty(ref _conaiId, value); }
         }
 
-        public DateTime? ConaiPriceDate
+        public DateTime ConaiPriceDate
         {
             get { return _conaiPriceDate; }
             set { SetProperty(ref _conaiPriceDate, value); }
@@ -51,13 +51,13 @@ namespace ERP.Database
             set { SetProperty(ref _conaiWeight, value); }
         }
 
-        public int? CurrencyId
+        public int CurrencyId
         {
             get { return _currencyId; }
             set { SetProperty(ref _currencyId, value); }
         }
 
-        public int? CustomerId
+        public int CustomerId
         {
             get { return _customerId; }
             set { SetProperty(ref _customerId, value); }
@@ -75,13 +75,13 @@ namespace ERP.Database
             set { SetProperty(ref _invoiceMeasureUnitId, value); }
         }
 
-        public decimal? InvoiceQuantity
+        public decimal InvoiceQuantity
         {
             get { return _invoiceQuantity; }
             set { SetProperty(ref _invoiceQuantity, value); }
         }
 
-        public decimal? InvoiceValuePerUnit
+        public decimal InvoiceValuePerUnit
         {
             get { return _invoiceValuePerUnit; }
             set { SetProperty(ref _invoiceValuePerUnit, value); }
@@ -123,13 +123,13 @@ namespace ERP.Database
             set { SetProperty(ref _returnProductTransactionRowId, value); }
         }
 
-        public decimal? ValuePerUnit
+        public decimal ValuePerUnit
         {
             get { return _valuePerUnit; }
             set { SetProperty(ref _valuePerUnit, value); }
         }
 
-        public int? ApplicantUserId
+        public int ApplicantUserId
         {
             get { return _applicantUserId; }
             set { SetProperty(ref _applicantUserId, value); }

@@ -10,7 +10,7 @@ namespace ERP.Database
     {
         private int? _currencyId;
         private int _customerId;
-        private int? _deadlineId;
+        private int _deadlineId;
         private int? _depositId;
         private DateTime _documentDate;
         private string _documentNumber;
@@ -36,7 +36,7 @@ namespace ERP.Database
             set { SetProperty(ref _customerId, value); }
         }
 
-        public int? DeadlineId
+        public int DeadlineId
         {
             get { return _deadlineId; }
             set { SetProperty(ref _deadlineId, value); }

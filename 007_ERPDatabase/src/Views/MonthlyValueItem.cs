@@ -8,10 +8,12 @@ namespace ERP.Database.Views
     public class MonthlyValueItem : BaseViewItem
     {
         public override int Id { get; set; }
-        public int? Month { get; set; }
+        public int Month { get; set; }
         public int? ProductCategoryId { get; set; }
         public int? ProductGroupId { get; set; }
         public int? ProductId { get; set; }
-        public int? Year { get; set; }
+        public string ProductCode { get; set; }
+        public string Description { get; set; }
+        public int Year { get; set; }
     }
 }

@@ -5,5 +5,8 @@ namespace ERP.Database.Views
     public class ProductGroupBudgetItem : BaseViewItem
     {
         public override int Id { get; set; }
+        public string Code { get; set; }
+        public string Description { get; set; }
+        public decimal Budget { get; set; }
     }
 }

@@ -2,6 +2,7 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Dialogs;
+using ERP.Core.ViewModels.Filters;
 using ERP.Core.ViewModels.FluteTransportCosts;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;

@@ -274,7 +274,7 @@ namespace ERP.Core.ViewModels {
             // There are seven sortable columns, and the last three use a null key, which gives
             // them no meaningful ordering.
             Paginator = new Paginator<SalesOrderRow>(queryBuilder: queryBuilder, pageSize: 15, pagesDisplayLimit: 7, sorter: new Sorter<SalesOrderRow>(new List<SortableField<SalesOrderRow>>(){
-                new SortableField<SalesOrderRow>((entity)=>entity.Order.DocumentNumber,  dataOrderByDescending:2),
+                new SortableField<SalesOrderRow>((entity)=>entity.Order.DocumentNumber, 2),
                 new SortableField<SalesOrderRow>((entity)=>entity.Product.Code),
                 new SortableField<SalesOrderRow>((entity)=>entity.Order.Customer.Name1),
                 new SortableField<SalesOrderRow>((entity)=>entity.Quantity),

@@ -11,7 +11,7 @@ namespace ERP.Core.ViewModels
 {
     public class SalesOrderRowsAdvanceInvoicesFilterViewModel : BaseFilterViewModel<SalesOrderRowModel, SalesOrderRow>
     {
-        public SalesOrderRowsAdvanceInvoicesFilterViewModel(Action filter) : base(filter, shouldRegisterOnCultureChanges: true)
+        public SalesOrderRowsAdvanceInvoicesFilterViewModel(Action filter) : base(filter, true)
         {
         }
         #region Initialization
@@ -29,24 +29,24 @@ namespace ERP.Core.ViewModels
             FilterableFields = new List<FilterableField<SalesOrderRow>>()
             {
                 new FilterableField<SalesOrderRow>(salesOrderRow => salesOrderRow.Order.DocumentNumber
-                        .Contains(MixedFilterString), App.Resources.GetByKey("Entities.Order.Properties.DocumentNumber.Label"), isMixedFilterable: true),
+                        .Contains(MixedFilterString), App.Resources.GetByKey("Entities.Order.Properties.DocumentNumber.Label")),
                 new FilterableField<SalesOrderRow>(salesOrderRow =>
 
                     (salesOrderRow.Order.CustomerId == filterModel.CustomerId
                     && filterModel.CustomerId != null)
-                    || filterModel.CustomerId == null, App.Resources.GetByKey("Views.MainWindow.Menu.Items.Customers.Text"), isMixedFilterable: false, includeOnInnerKeys: true),
+                    || filterModel.CustomerId == null, App.Resources.GetByKey("Views.MainWindow.Menu.Items.Customers.Text"), isAdvanced: true),
 
                 new FilterableField<SalesOrderRow>(salesOrderRow =>
 
                     (salesOrderRow.ProductId == filterModel.ProductId
                     && filterModel.ProductId != null)
-                    || filterModel.ProductId == null, App.Resources.GetByKey("Views.MainWindow.Menu.Items.Products.Text"), isMixedFilterable: false, includeOnInnerKeys: true),
+                    || filterModel.ProductId == null, App.Resources.GetByKey("Views.MainWindow.Menu.Items.Products.Text"), isAdvanced: true),
 
                 new FilterableField<SalesOrderRow>(salesOrderRow =>
 
                     (salesOrderRow.AdvanceInvoiceTypeId == filterModel.AdvanceInvoiceTypeId
                     && filterModel.AdvanceInvoiceTypeId != null)
-                    || filterModel.AdvanceInvoiceTypeId == null, App.Resources.GetByKey("ComboBoxes.AdvanceInvoiceTypes.Title.Label"), isMixedFilterable: false, includeOnInnerKeys: true)
+                    || filterModel.AdvanceInvoiceTypeId == null, App.Resources.GetByKey("ComboBoxes.AdvanceInvoiceTypes.Title.Label"), isAdvanced: true)
             };
 
             // FilterModel is assigned only after the fields are built, and it is the same instance

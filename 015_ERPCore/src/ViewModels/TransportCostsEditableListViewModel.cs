@@ -5,6 +5,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Core.UserControls.TransportCosts;
 using ERP.Core.ViewModels.Base;
+using ERP.Core.ViewModels.TransportCosts;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components.Paginator;
@@ -77,7 +78,7 @@ namespace ERP.Core.ViewModels
             List<SortableField<TransportCost>> defaultSortableFields = new List<SortableField<TransportCost>>
             {
                 { new SortableField<TransportCost>(entity => entity.Cost) },
-                { new SortableField<TransportCost>(entity => entity.Province.Name, componentsSorterDirection: Domain.Components.Sorter.SortableField<TransportCost>.SortDirection.Descending) },
+                { new SortableField<TransportCost>(entity => entity.Province.Name, SortDirection.Descending) },
                 { new SortableField<TransportCost>(entity => entity.Supplier.Name1) },
                 { new SortableField<TransportCost>(entity => entity.VehicleType.Description) }
             };
@@ -88,7 +89,7 @@ namespace ERP.Core.ViewModels
 
             // The first load starts here without being awaited; ModelsListAsync stays incomplete
             // until it finishes.
-            BuildListAsync(consistencyPredicate: ModelBuilder);
+            BuildListAsync(ModelBuilder);
         }
 
         public override TransportCostModel ModelBuilder(TransportCost entity) => new TransportCostModel(entity);
@@ -181,7 +182,7 @@ namespace ERP.Core.ViewModels
                 };
 
                 string message = App.Resources.GetByKey("Dialogs.ConfirmDuplicateSelectedCostsDialog.Message.Text") + " (" + App.Resources.GetByKey("Entities.Default.Properties.Supplier.Label") + " " + supplier.Name1 + ")";
-                MessageDialogResult dialogResult = await this.CurrentWindow.ShowMessageAsync(message, string.Empty, MessageDialogStyle.AffirmativeAndNegative, dialogResultSettings);
+                MessageDialogResult dialogResult = await CurrentWindow.ShowMessageAsync(message, string.Empty, MessageDialogStyle.AffirmativeAndNegative, dialogResultSettings);
                 if (dialogResult == MessageDialogResult.Affirmative)
                 {
                     // The selection is copied into a list first, so the loop does not depend on

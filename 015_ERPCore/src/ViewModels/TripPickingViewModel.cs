@@ -24,6 +24,7 @@ using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
+using Resources = ERP.Core.Properties.Resources;
 using ERP.Domain.Components.Exporter.FormatExporter;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Utilities.MathExtensions;
@@ -323,7 +324,7 @@ namespace ERP.Core.ViewModels
                     // The lambda reads Model.Entity.CarrierId each time the query runs. The driver
                     // list therefore follows the carrier currently set on the trip and shows only
                     // its non-deleted drivers.
-                    _driversSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(expressionResult => expressionResult.CarriersDrivers.Any(x => x.CarrierId == this.Model.Entity.CarrierId && x.Driver.IsDeleted == false));
+                    _driversSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(expressionResult => expressionResult.CarrierDrivers.Any(x => x.CarrierId == this.Model.Entity.CarrierId && x.Driver.IsDeleted == false));
 
                     _driversSearchListViewModel.AfterAdd = new Action<int>((insertedId) =>
                     {

@@ -23,6 +23,7 @@ using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Components;
 using ERP.Domain.Components.Exporter;
+using Resources = ERP.Core.Properties.Resources;
 using ERP.Domain.Components.NotificationAlert;
 using static ERP.Domain.DatabaseContextManager;
 using ERP.Domain.Helpers;

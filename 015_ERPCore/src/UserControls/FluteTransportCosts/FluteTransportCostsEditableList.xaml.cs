@@ -8,9 +8,9 @@ namespace ERP.Core.UserControls.FluteTransportCosts
     {
         public FluteTransportCostsEditableList()
         {
-            // addEditToConditions is true here; the list view model owns and creates the add and
+            // The list view model owns and creates the add and
             // edit screens.
-            this.DataContext = new FluteTransportCostsEditableListViewModel(addEditToConditions: true);
+            this.DataContext = new FluteTransportCostsEditableListViewModel(true);
             this.InitializeComponent();
         }
     }

@@ -95,11 +95,10 @@ namespace ERP.Core.ViewModels.BackInStockManager
                         null,
                         null,
                         value => LinkedProductId = value.GetValueOrDefault(),
-                        valueFactory: () => LinkedProductId,
-                        canSelectProduct: true,
-                        canSelectProductCategories: true,
-                        canSelectProductGroup: true,
-                        isReadOnlyProductGroup: true);
+                        () => LinkedProductId,
+                        productGroupEnabled: false,
+                        productCategoryEnabled: true,
+                        productEnabled: true);
                     // The group id is read again here and inside the filter, and each read opens a
                     // database context and queries it; the filter captures the property, so it is
                     // evaluated whenever the search runs.

@@ -328,7 +328,7 @@ namespace ERP.Core.ViewModels.CreditNoteRequests
             {
                 // The holder is the first of customer, supplier, machine or deposit that is set on
                 // the return document. If none is set, code and name are empty strings.
-                var result = (await dbContext.CreditNoteRequests
+                var result = await (dbContext.CreditNoteRequests
                     .Where(x => !x.IsDeleted)
                     .Where(x => x.GrantingUserId == null)
                     .Where(x => CustomerId != null ? x.CustomerId == CustomerId : true)

@@ -22,15 +22,15 @@ namespace ERP.Core.ViewModels.Filters
             this.FilterableFields = new List<FilterableField<FluteTransportCost>>()
             {
                 new FilterableField<FluteTransportCost>(
-                    filterableExpression: fluteTransportCost => fluteTransportCost.FluteDefinition.Code.Contains(MixedFilterString),
-                    header: App.Resources.GetByKey("Entities.FluteDefinition.Properties.FluteDefinition.Label"),
-                    isOnMixedFilter: true,
-                    isOnAdvancedFilter: false),
+                    predicate: fluteTransportCost => fluteTransportCost.FluteDefinition.Code.Contains(MixedFilterString),
+                    fieldDisplayName: App.Resources.GetByKey("Entities.FluteDefinition.Properties.FluteDefinition.Label"),
+                    isActive: true,
+                    isAdvanced: false),
                 new FilterableField<FluteTransportCost>(
-                    filterableExpression: fluteTransportCost => fluteTransportCost.Customer.Name1.Contains(MixedFilterString),
-                    header: App.Resources.GetByKey("Entities.Default.Properties.Customer.Label"),
-                    isOnMixedFilter: false,
-                    isOnAdvancedFilter: false),
+                    predicate: fluteTransportCost => fluteTransportCost.Customer.Name1.Contains(MixedFilterString),
+                    fieldDisplayName: App.Resources.GetByKey("Entities.Default.Properties.Customer.Label"),
+                    isActive: false,
+                    isAdvanced: false),
             };
         }
 

@@ -24,22 +24,22 @@ namespace ERP.Core.ViewModels.InvoicesView
 
                         new FilterableViewField<InvoiceItem>(item => item.FiscalNumber.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Invoice.Properties.FiscalNumber.Label")),
 
-                        new FilterableViewField<InvoiceItem>(item => (CustomerId == null ||  (CustomerId != null && item.CustomerId == CustomerId)) , App.Resources.GetByKey("Entities.ProductStock.Properties.Holder.Label"),showInDropDown:true),
+                        new FilterableViewField<InvoiceItem>(item => (CustomerId == null ||  (CustomerId != null && item.CustomerId == CustomerId)) , App.Resources.GetByKey("Entities.ProductStock.Properties.Holder.Label"), isAdvanced: true),
 
-                        new FilterableViewField<InvoiceItem>(item => ProductId == null || ProductId != null && item.InvoiceRowItems.Where(x=> x.ProductId == ProductId).Any() , App.Resources.GetByKey("Entities.Product.Properties.Product.Label"),showInDropDown:true),
+                        new FilterableViewField<InvoiceItem>(item => ProductId == null || ProductId != null && item.InvoiceRowItems.Where(x=> x.ProductId == ProductId).Any() , App.Resources.GetByKey("Entities.Product.Properties.Product.Label"), isAdvanced: true),
 
-                        new FilterableViewField<InvoiceItem>(item => (DepositId == null ||  (DepositId != null && item.DepositId == DepositId)) , App.Resources.GetByKey("Entities.ProductTransaction.Properties.Deposit.Label"),showInDropDown:true),
+                        new FilterableViewField<InvoiceItem>(item => (DepositId == null ||  (DepositId != null && item.DepositId == DepositId)) , App.Resources.GetByKey("Entities.ProductTransaction.Properties.Deposit.Label"), isAdvanced: true),
 
-                        new FilterableViewField<InvoiceItem>(item => (StartDate == null ||  (StartDate != null && item.DocumentDate >= StartDate)) , App.Resources.GetByKey("Entities.Default.Properties.From.Label"),showInDropDown:true),
+                        new FilterableViewField<InvoiceItem>(item => (StartDate == null ||  (StartDate != null && item.DocumentDate >= StartDate)) , App.Resources.GetByKey("Entities.Default.Properties.From.Label"), isAdvanced: true),
 
-                        new FilterableViewField<InvoiceItem>(item => (EndDate == null ||  (EndDate != null && item.DocumentDate <= EndDate)) , App.Resources.GetByKey("Entities.Default.Properties.To.Label"),showInDropDown:true),
+                        new FilterableViewField<InvoiceItem>(item => (EndDate == null ||  (EndDate != null && item.DocumentDate <= EndDate)) , App.Resources.GetByKey("Entities.Default.Properties.To.Label"), isAdvanced: true),
 
                         new FilterableViewField<InvoiceItem>(item => item.DepositDescription.Contains(MixedFilterString) , App.Resources.GetByKey("Entities.ProductTransaction.Properties.DepositFilter.Label")),
 
-                        new FilterableViewField<InvoiceItem>(item => (PaymentMethodId == null ||  (PaymentMethodId != null && item.PaymentMethodId == PaymentMethodId)) , App.Resources.GetByKey("Entities.Customer.Properties.PaymentMethod.Label"),showInDropDown:true),
+                        new FilterableViewField<InvoiceItem>(item => (PaymentMethodId == null ||  (PaymentMethodId != null && item.PaymentMethodId == PaymentMethodId)) , App.Resources.GetByKey("Entities.Customer.Properties.PaymentMethod.Label"), isAdvanced: true),
 
-                        new FilterableViewField<InvoiceItem>(item => (DeadLineId == null ||  (DeadLineId != null && item.DeadlineId == DeadLineId)), App.Resources.GetByKey("Entities.Default.Properties.Deadline.Label"), showInDropDown: true),
-                        new FilterableViewField<InvoiceItem>(item => (CurrencyId == null ||  (CurrencyId != null && item.CurrencyId == CurrencyId)) , App.Resources.GetByKey("Entities.Default.Properties.Currency.Label"),showInDropDown:true),
+                        new FilterableViewField<InvoiceItem>(item => (DeadLineId == null ||  (DeadLineId != null && item.DeadlineId == DeadLineId)), App.Resources.GetByKey("Entities.Default.Properties.Deadline.Label"), isAdvanced: true),
+                        new FilterableViewField<InvoiceItem>(item => (CurrencyId == null ||  (CurrencyId != null && item.CurrencyId == CurrencyId)) , App.Resources.GetByKey("Entities.Default.Properties.Currency.Label"), isAdvanced: true),
                     };
                 }
                 return _filterableFields;

@@ -5,6 +5,7 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.ProductsView;
 using ERP.Database;
+using ERP.Domain;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Helpers;
@@ -857,14 +858,14 @@ namespace ERP.Core.ViewModels.SalesOrderRows
 				// For tray assembly, the quantity is what went to the subcontractor minus what was
 				// already invoiced in advance. For example, 40 shipped and 30 invoiced gives 10.
 				quantity = advanceInvoiceItem.SubcontractorQuantity - advanceInvoiceItem.AdvanceInvoicedQuantity;
-				var salesPrice = await TrayAssemblyHelper.GetSalesPriceAsync(DbContext, productTransactionRow);
+				var salesPrice = await ERP.Core.Helpers.TrayAssemblyHelper.GetSalesPriceAsync(DbContext, productTransactionRow);
 				price = salesPrice;
 			}
 			else if (advanceInvoiceItem.AdvanceInvoiceTypeId == SalesOrderRowModel.TrayAssemblyNotAssembledOutboundAdvanceInvoiceTypeId)
 			{
 				quantity = advanceInvoiceItem.SubcontractorQuantity - advanceInvoiceItem.AdvanceInvoicedQuantity;
-				var salesPrice = await TrayAssemblyHelper.GetSalesPriceAsync(DbContext, productTransactionRow);
-				var assemblyPrice = await TrayAssemblyHelper.GetAssemblyPriceAsync(DbContext, advanceInvoiceItem.SubcontractorSupplierId, productTransactionRow.ProductTransaction.CustomerId, product.Code, productTransactionRow.ProductTransaction.IssueDate ?? productTransactionRow.ProductTransaction.DocumentDate, true);
+				var salesPrice = await ERP.Core.Helpers.TrayAssemblyHelper.GetSalesPriceAsync(DbContext, productTransactionRow);
+				var assemblyPrice = await ERP.Core.Helpers.TrayAssemblyHelper.GetAssemblyPriceAsync(DbContext, advanceInvoiceItem.SubcontractorSupplierId, productTransactionRow.ProductTransaction.CustomerId, product.Code, productTransactionRow.ProductTransaction.IssueDate ?? productTransactionRow.ProductTransaction.DocumentDate, true);
 				// For not-assembled trays, the assembly price for the subcontractor, customer,
 				// product and date is subtracted from the sales price. For example, 5.00 minus
 				// 1.20 gives 3.80.

@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using static ERP.Core.ViewModels.Base.BaseEditableListViewModel<ERP.Core.Models.ProductModel, ERP.Database.Product>;
+using static ERP.Core.ViewModels.BaseEditableListViewModel<ERP.Core.Models.ProductModel, ERP.Database.Product>;
 
 namespace ERP.Core.ViewModels.TripRows
 {
