@@ -109,6 +109,56 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
+        /// The alternative quantity received so far on the row: its live stock movement rows.
+        /// </summary>
+        public decimal AlternativeDelivered
+        {
+            get
+            {
+                if (!Entity.Id.IsNullOrZero())
+                {
+                    using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                    _alternativeDelivered = dbContext.ProductTransactionRows.Where(x => x.PurchaseOrderRowId == Entity.Id && !x.IsDeleted && !x.ProductTransaction.IsDeleted).Select(x => x.AlternativeQuantity).DefaultIfEmpty(decimal.Zero).Sum();
+                }
+
+                return _alternativeDelivered;
+            }
+        }
+
+        public int RowNumber => Entity.RowNumber;
+
+        /// <summary>
+        /// A row is reminded once a reminder has been sent to the supplier for it.
+        /// </summary>
+        public bool HasBeenReminded
+        {
+            get
+            {
+                if (Entity.Id.IsNullOrZero())
+                {
+                    return false;
+                }
+
+                using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                return dbContext.PurchaseOrderRowReminders.Any(x => x.PurchaseOrderRowId == Entity.Id && !x.IsDeleted);
+            }
+        }
+
+        public string CostCenterFullName
+        {
+            get
+            {
+                if (Entity.CostCenterId.IsNullOrZero())
+                {
+                    return null;
+                }
+
+                using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                return dbContext.CostCenters.Where(x => x.Id == Entity.CostCenterId).Select(x => x.Code + " - " + x.Description).FirstOrDefault();
+            }
+        }
+
+        /// <summary>
         /// A row is late when its delivery date has passed and part of it is still to deliver.
         /// </summary>
         public bool IsLate => Entity.DeliveryDate.HasValue && Entity.DeliveryDate.Value.Date < DateTime.Today && ToDeliverQuantity > decimal.Zero;

@@ -1,6 +1,7 @@
 using ERP.Core.Exceptions;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
+using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ProductsReports.DynamicList;
 using ERP.Database;

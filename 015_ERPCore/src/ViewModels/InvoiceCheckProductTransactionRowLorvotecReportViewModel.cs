@@ -1,6 +1,7 @@
 using Meziantou.Framework.Win32;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
+using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Database;
 using ERP.Domain;

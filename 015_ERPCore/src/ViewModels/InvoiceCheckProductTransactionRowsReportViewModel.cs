@@ -10,6 +10,7 @@ using System.Windows.Input;
 using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
+using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ProductTransactionRowsReports.DynamicLists;
 using ERP.Database;

@@ -584,7 +584,7 @@ namespace ERP.Core.ViewModels
 
 			DynaExportWindow machineReadingDynaExportWindow = new DynaExportWindow(machineReadingsReportExportViewModel);
 
-			machineReadingDynaExportWindow.OpenWindowDialog(Window, "EXPORT EXCEL");
+			WindowsManager.OpenWindowDialog(machineReadingDynaExportWindow, Window, "EXPORT EXCEL");
 
 
 
@@ -665,7 +665,7 @@ namespace ERP.Core.ViewModels
 	        {
 		        // Every reading in the list is assumed to share one product id, so the id of the
 		        // first stands for all.
-		        int productId = MachineReadingModels.First().Entity.ProductId;
+		        int? productId = MachineReadingModels.First().Entity.ProductId;
 
 		        // A product that is soft-deleted leaves Product null, even though its readings are
 		        // still listed.

@@ -1216,8 +1216,8 @@ namespace ERP.Core.ViewModels
                                             {
                                                 result = !MathExtensions.IsNullOrZero(monthlyValue.Quantity)
                                                     ? productTransactionRowModel.Balance *
-                                                      (monthlyValue.Value /
-                                                       monthlyValue.Quantity)
+                                                      (monthlyValue.Value.GetValueOrDefault() /
+                                                       monthlyValue.Quantity.Value)
                                                     : 0m;
                                             }
                                         }
@@ -1341,8 +1341,8 @@ namespace ERP.Core.ViewModels
                                             {
                                                 result = !MathExtensions.IsNullOrZero(monthlyValue.Quantity)
                                                     ? productTransactionRowModel.Balance *
-                                                      (monthlyValue.Value /
-                                                       monthlyValue.Quantity)
+                                                      (monthlyValue.Value.GetValueOrDefault() /
+                                                       monthlyValue.Quantity.Value)
                                                     : 0m;
                                             }
                                         }

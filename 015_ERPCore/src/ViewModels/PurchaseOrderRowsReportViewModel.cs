@@ -14,6 +14,7 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.PurchaseOrderRowsReports.DynamicLists;
+using ERP.Core.ViewModels.DynaReports;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;

@@ -292,7 +292,7 @@ namespace ERP.Core.ViewModels
                                                                                                                                  startDate: StartDate,
                                                                                                                                  endDate: EndDate);
 
-            ApplicationFunctionalities.WindowsManager.OpenWindow(new CrystalViewerWindow(crystalViewModel)
+            WindowsManager.OpenWindow(new CrystalViewerWindow(crystalViewModel)
                                                                  {
                                                                      SizeToContent = SizeToContent.Manual,
                                                                      WindowStartupLocation = WindowStartupLocation.CenterScreen,

@@ -250,7 +250,7 @@ namespace ERP.Core.ViewModels
                                                                                                                                       endDate: EndDate,
                                                                                                                                       productId: ProductId);
             
-            ApplicationFunctionalities.WindowsManager.OpenWindow(new CrystalViewerWindow(crystalViewModel)
+            WindowsManager.OpenWindow(new CrystalViewerWindow(crystalViewModel)
                                                                  {
                                                                      SizeToContent = SizeToContent.Manual,
                                                                      WindowStartupLocation = WindowStartupLocation.CenterScreen,

@@ -14,7 +14,7 @@ using ERP.Core.UserControls.Styles.Components.Grids;
 
 namespace ERP.Core.UserControls.ProductTransactionsReport
 {
-    public partial class ProductTransactionTypeChangeReport : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class ProductTransactionTypeChangeReport : UserControl, DynaUserControl
     {
         /// <summary>
         /// Only loads the XAML; the report's DataContext is expected from its host.

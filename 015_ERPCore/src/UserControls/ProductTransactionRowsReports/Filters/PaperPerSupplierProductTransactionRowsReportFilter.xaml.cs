@@ -2,7 +2,7 @@ using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.ProductTransactionRowsReports.Filters
 {
-	public partial class PaperPerSupplierProductTransactionRowsReportFilter : UserControl, System.Windows.Controls.DynaUserControl
+	public partial class PaperPerSupplierProductTransactionRowsReportFilter : UserControl, DynaUserControl
 	{
 		public PaperPerSupplierProductTransactionRowsReportFilter()
 		{

@@ -15,7 +15,7 @@ namespace ERP.Core.UserControls.UtilityDynaReport.PurchaseOrdersCheckStatus
     /// <summary>
     /// Interaction logic for PurchaseOrdersCheckStatus.xaml
     /// </summary>
-    public partial class PurchaseOrdersCheckStatus : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class PurchaseOrdersCheckStatus : UserControl, DynaUserControl
     {
         /// <summary>
         /// The view model is assigned before InitializeComponent so the XAML bindings resolve

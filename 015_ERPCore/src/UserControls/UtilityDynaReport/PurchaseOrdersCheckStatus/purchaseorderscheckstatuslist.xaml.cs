@@ -14,7 +14,7 @@ namespace ERP.Core.UserControls.UtilityDynaReport.PurchaseOrdersCheckStatus
     /// <summary>
     /// Interaction logic for PurchaseOrdersCheckStatusList.xaml
     /// </summary>
-    public partial class PurchaseOrdersCheckStatusList : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class PurchaseOrdersCheckStatusList : UserControl, DynaUserControl
     {
         public PurchaseOrdersCheckStatusList()
         {

@@ -13,7 +13,7 @@ namespace ERP.Core.UserControls.UtilityDynaReport.QualitySuppliersCatalogsReport
     /// <summary>
     /// Interaction logic for QualitySuppliersCatalogsReport.xaml
     /// </summary>
-    public partial class QualitySuppliersCatalogsReport : UserControl, System.Windows.Controls.DynaUserControl
+    public partial class QualitySuppliersCatalogsReport : UserControl, DynaUserControl
     {
         /// <summary>
         /// The view model is assigned before InitializeComponent so bindings find it when the XAML
