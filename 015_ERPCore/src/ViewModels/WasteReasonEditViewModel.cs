@@ -6,7 +6,6 @@ using System.Windows;
 using ERP.Core.Enums;
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
-using ERP.Core.Utilities.Entities;
 using ERP.Database;
 using ERP.Domain.Utilities.Enums;
 
