@@ -14,5 +14,7 @@ namespace ERP.Database.DynaSearchs
         /// The quality's kind (QualityType).
         /// </summary>
         public int QualityType { get; set; }
+        public int QualityId { get; set; }
+        public int SupplierId { get; set; }
     }
 }
