@@ -30,7 +30,7 @@ namespace ERP.Core.ViewModels
         public FluteMachineCatalogCostsEditableListViewModel(bool shouldPaginate = true) : base(shouldPaginate)
         {
             // Create a query builder
-            IQueryBuilder<FluteMachineCatalogCost> queryBuilder = new QueryBuilder<FluteMachineCatalogCost>(_dbSet);
+            IQueryBuilder<FluteMachineCatalogCost> queryBuilder = new QueryBuilder<FluteMachineCatalogCost>(DbContext.FluteMachineCatalogCosts);
 
             // Set the default where expression to filter all entities
             queryBuilder.DefaultWhereExpressions.Add(entity => true);

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using static ERP.Core.CoreEnums;
 
 namespace ERP.Core.ViewModels.FluteCalendars
 {
