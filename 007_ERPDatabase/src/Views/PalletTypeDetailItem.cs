@@ -34,6 +34,11 @@ namespace ERP.Database.Views
             set { _quantity = value; }
         }
 
+        /// <summary>
+        /// The quantity as the export shows it; empty on a pallet type's line without a component.
+        /// </summary>
+        public string Quantity_Export => ProductCode == null ? string.Empty : string.Format("{0:0.##}", Quantity);
+
         public string ProductCode
         {
             get { return _productCode; }

@@ -68,6 +68,11 @@ namespace ERP.Database.Views
             set { _isFromSupplier = value; }
         }
 
+        /// <summary>
+        /// The supplier flag as the localised yes or no text the export shows.
+        /// </summary>
+        public string IsFromSupplier_Export => IsFromSupplier ? Infralution.Localization.Wpf.Properties.Resources.ResourceManager.GetString("Default.Actions.Yes.Button.Text") : Infralution.Localization.Wpf.Properties.Resources.ResourceManager.GetString("Default.Actions.No.Button.Text");
+
         public int? PalletTypeQualityId
         {
             get { return _palletTypeQualityId; }

@@ -46,6 +46,21 @@ namespace ERP.Database.Views
         public string SupplierIds { get; set; }
         public string SupplierReference { get; set; }
         public string DepositLocationCode { get; set; }
+        public decimal? AvailableStock { get; set; }
+        public decimal? ImmediateAvailableStock { get; set; }
+        public decimal? PalletQuantity { get; set; }
+        public decimal? PurchaseOrderedStock { get; set; }
+        public decimal? ReservedStock { get; set; }
+        public decimal? FiscalStock { get; set; }
+        public decimal? InternalDepositStock { get; set; }
+        public decimal? ExternalDepositStock { get; set; }
+        public decimal? QualityDepositStock { get; set; }
+        public decimal? SubcontractorWorkDepositStock { get; set; }
+        public decimal? ProductAlarmStock { get; set; }
+        public decimal? ProductMinimumStock { get; set; }
+        public int? PalletNumber { get; set; }
+        public string CertificationDescription { get; set; }
+        public string DeclarationDescription { get; set; }
         public string VatDescription { get; set; }
     }
 }

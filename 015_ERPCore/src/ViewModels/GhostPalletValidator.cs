@@ -1,3 +1,4 @@
+using ERP.Core.Models;
 using FluentValidation;
 
 namespace ERP.Core.ViewModels

@@ -244,7 +244,7 @@ namespace ERP.Core.ViewModels
 
                     App.DatabaseContext.SaveChanges();
                 },
-                closingMethod: onClosing
+                willCloseEvent: onClosing
             );
         }
 

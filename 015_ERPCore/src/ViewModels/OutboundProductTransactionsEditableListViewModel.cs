@@ -135,8 +135,8 @@ namespace ERP.Core.ViewModels
             // date first, then highest number within a date.
             List<Domain.Components.Sorter.SortableField<ProductTransaction>> sortableFields = new List<Domain.Components.Sorter.SortableField<ProductTransaction>>();
             sortableFields.Add(new Domain.Components.Sorter.SortableField<ProductTransaction>(entity => entity.TransactionType.Description));
-            sortableFields.Add(new Domain.Components.Sorter.SortableField<ProductTransaction>(entity => entity.DocumentNumber, Domain.Enums.SortableAttributes.SortDirection.Descending, 1));
-            sortableFields.Add(new Domain.Components.Sorter.SortableField<ProductTransaction>(entity => entity.DocumentDate, Domain.Enums.SortableAttributes.SortDirection.Descending, 0));
+            sortableFields.Add(new Domain.Components.Sorter.SortableField<ProductTransaction>(entity => entity.DocumentNumber, Domain.Components.Sorter.SortDirection.Descending, 1));
+            sortableFields.Add(new Domain.Components.Sorter.SortableField<ProductTransaction>(entity => entity.DocumentDate, Domain.Components.Sorter.SortDirection.Descending, 0));
             sortableFields.Add(new Domain.Components.Sorter.SortableField<ProductTransaction>(entity => entity.Deposit.Description));
             sortableFields.Add(new Domain.Components.Sorter.SortableField<ProductTransaction>(entity => entity.Supplier.Name1));
             sortableFields.Add(new Domain.Components.Sorter.SortableField<ProductTransaction>(entity => entity.PaymentMethod.Description));

@@ -167,9 +167,9 @@ namespace ERP.Core.ViewModels.Base
         /// Closes the dialog opened with <see cref="ShowDialog"/>; the value given is the dialog's
         /// result.
         /// </summary>
-        public void CloseDialog(object result = null)
+        public void CloseDialog(object dialogResult = null)
         {
-            DialogHost.CloseDialogCommand.Execute(result, null);
+            DialogHost.CloseDialogCommand.Execute(dialogResult, null);
         }
 
         /// <summary>
