@@ -27,6 +27,9 @@ namespace ERP.Database
         private int? _truckloadM3;
         private int? _garbageCollectionId;
         private bool _isGroupage;
+        private decimal? _grossWeight;
+        private decimal? _tareWeight;
+        private decimal? _netWeight;
 
         public Trip()
         {
@@ -117,6 +120,24 @@ namespace ERP.Database
         {
             get { return _trailerLicensePlate; }
             set { SetProperty(ref _trailerLicensePlate, value); }
+        }
+
+        public decimal? GrossWeight
+        {
+            get { return _grossWeight; }
+            set { SetProperty(ref _grossWeight, value); }
+        }
+
+        public decimal? TareWeight
+        {
+            get { return _tareWeight; }
+            set { SetProperty(ref _tareWeight, value); }
+        }
+
+        public decimal? NetWeight
+        {
+            get { return _netWeight; }
+            set { SetProperty(ref _netWeight, value); }
         }
 
         public decimal? TransportCost

@@ -8,8 +8,8 @@ namespace ERP.Core.Tests;
 
 /// <summary>
 /// A20/A21: a carrier's transport cost from its area and distance catalogues, a vehicle type's
-/// capacity for a flute, a trip's transport cost from its cash register movements, and an edited
-/// trip taking its document's carrier data.
+/// capacity for a flute, a trip's transport cost from its cash register movements, an edited trip
+/// taking its document's carrier data, and a trip's weighing.
 /// </summary>
 [Collection(nameof(Databases))]
 public class LogisticsTests
@@ -101,5 +101,20 @@ public class LogisticsTests
         using var stored = Erp();
         var saved = stored.Trips.Single();
         Assert.Equal(("CC222CC", 1, 1), (saved.LicensePlate, saved.CarrierId, saved.DriverId));
+    }
+
+    [Fact]
+    public void AWeighedTripsNetIsItsGrossLessItsTareAndAnEditedNetMovesTheGross()
+    {
+        var trip = new Trip();
+        int saves = 0;
+        TripWeightMeasurementHelper.SetWeightAndUpdateOthers(trip, "TareWeight", 14000, () => saves++);
+        Assert.Null(trip.NetWeight);
+        TripWeightMeasurementHelper.SetWeightAndUpdateOthers(trip, "GrossWeight", 26500, () => saves++);
+        Assert.Equal(12500, trip.NetWeight);
+        TripWeightMeasurementHelper.SetWeightAndUpdateOthers(trip, "NetWeight", 12000, () => saves++);
+        Assert.Equal((26000m, 3), (trip.GrossWeight.Value, saves));
+        TripWeightMeasurementHelper.SetWeightAndUpdateOthers(trip, "Plate", 1, () => saves++);
+        Assert.Equal(3, saves);
     }
 }

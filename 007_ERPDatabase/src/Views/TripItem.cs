@@ -194,6 +194,27 @@ namespace ERP.Database.Views
             }
         }
 
+        /// <summary>
+        /// The weighed net weight less the weight of the loaded pallets (each row's pallet type
+        /// weight times its loaded pallets); null until the trip is weighed.
+        /// </summary>
+        public decimal? GoodsNetWeight => NetWeight - TripRowItems.Sum(x => x.PalletTypeWeight.GetValueOrDefault() * x.RealUdcNumber.GetValueOrDefault());
+
+        /// <summary>
+        /// How far the weighed goods are from the weight loaded by the rows.
+        /// </summary>
+        public decimal? GoodsNetWeightDelta => GoodsNetWeight - LoadedKG;
+
+        /// <summary>
+        /// How far the weighed net weight is from the planned one.
+        /// </summary>
+        public decimal? TheoricWeightDelta => NetWeight - TheoricKG;
+
+        /// <summary>
+        /// How far the weighed net weight is from the rows' real weights.
+        /// </summary>
+        public decimal? RealWeightDelta => NetWeight - RealWeightSum;
+
         public bool HasRows
         {
             get

@@ -292,6 +292,8 @@ namespace ERP.Database.Views
         public string PalletDimensions { get => _palletDimensions; set { _palletDimensions = value; } }
         private decimal? _realWeight;
         public decimal? RealWeight { get => _realWeight; set { _realWeight = value; } }
+        private decimal? _palletTypeWeight;
+        public decimal? PalletTypeWeight { get => _palletTypeWeight; set { _palletTypeWeight = value; } }
 
         /// <summary>
         /// Virtual so Entity Framework can proxy and lazy-load the navigation properties.
