@@ -1,7 +1,6 @@
 using ERP.Core.ViewModels.Base;
 using ERP.Database.Views;
 using ERP.Domain;
-using ERP.Domain.Components.NotificationAlert;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
 using System.Linq;
@@ -11,8 +10,7 @@ namespace ERP.Core.ViewModels.Invoices
 {
     /// <summary>
     /// The outbound rows of the invoice's customer not yet in an invoice, from which the invoice
-    /// builder takes its rows. The rows of one invoice share one VAT: the first row picked sets
-    /// it, and the builder clears it when its last row is removed.
+    /// builder takes its rows.
     /// </summary>
     public class InvoiceOutboundManagerViewModel : BaseViewModel
     {
@@ -46,22 +44,6 @@ namespace ERP.Core.ViewModels.Invoices
                     OutboundProductTransactionRowItems.Add(row);
                 }
             }
-        }
-
-        /// <summary>
-        /// Hands the row to the invoice builder when its VAT is the invoice's.
-        /// </summary>
-        public void AddToInvoice(OutboundProductTransactionRowItem outboundProductTransactionRowItem)
-        {
-            if (!IsFirstSelectedOutBound && outboundProductTransactionRowItem.VatId != VatId)
-            {
-                NotificationAlertManager.Send(string.Empty, App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.Vat.Label"), Notification.Wpf.NotificationType.Error);
-                return;
-            }
-
-            VatId = outboundProductTransactionRowItem.VatId;
-            IsFirstSelectedOutBound = false;
-            _invoiceBuilderViewModel.AddInvoiceRow(outboundProductTransactionRowItem);
         }
     }
 }
