@@ -1,5 +1,7 @@
 using ERP.Core.Models;
 using ERP.Database;
+using ERP.Domain;
+using ERP.Domain.Components;
 
 namespace ERP.Core.Tests;
 
@@ -92,5 +94,63 @@ public class ProductionTests
         var model = PurchaseQuality(price: 0.12345678m);
         Assert.False(model.Validate());
         Assert.Equal("Entity.Price", Assert.Single(model.Errors).PropertyName);
+    }
+}
+
+/// <summary>
+/// A roll-cut order's customer blocks: a blocked customer refuses the order, and a customer whose
+/// risk blocks are bypassed only warns; a production block holds back new production rows alone.
+/// </summary>
+[Collection(nameof(Databases))]
+public class RollCutOrderCustomerBlockTests : IDisposable
+{
+    private const int Blocked = 1, OrdersBlock = 2, ProductionOrdersBlock = 3;
+
+    public RollCutOrderCustomerBlockTests()
+    {
+        var ids = new Dictionary<string, int> { ["Blocked"] = Blocked, ["OrdersBlock"] = OrdersBlock, ["ProductionOrdersBlock"] = ProductionOrdersBlock };
+        AppSettings.Load(ids.Select(x => new GetSettingsResult { Path = "Root.Advanced.ComboBoxItemsIds.CustomerBlocks:" + x.Key, Key = x.Key, Value = x.Value.ToString() }));
+        DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = Databases.NewCompanyDatabase();
+    }
+
+    public void Dispose() => AppSettings.ClearCache();
+
+    private static RollCutOrderModel Order(int? blockId, bool bypass, bool withNewRow = false)
+    {
+        int customerId;
+        using (var erp = Databases.Erp())
+        {
+            erp.Configuration.ValidateOnSaveEnabled = false;
+            erp.Database.Connection.Open();
+            erp.Database.ExecuteSqlCommand(System.Data.Entity.TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
+            var customer = erp.Customers.Add(new Customer { Code = "C1", Name1 = "Cartiera", BlockId = blockId, IsRiskBlockingsBypassActive = bypass });
+            erp.SaveChanges();
+            customerId = customer.Id;
+        }
+        var order = new Order { CustomerId = customerId, Date = new DateTime(2024, 3, 4), DocumentNumber = "RC-1" };
+        if (withNewRow)
+            order.ProductionOrderRows.Add(new ProductionOrderRow { Quantity = 10m });
+        return new RollCutOrderModel(order);
+    }
+
+    [Fact]
+    public void ABlockedCustomerRefusesTheOrderUnlessItsBlocksAreBypassedThenItWarns()
+    {
+        var refused = Order(Blocked, bypass: false);
+        Assert.False(refused.Validate());
+        Assert.Empty(refused.Warnings);
+
+        var warned = Order(OrdersBlock, bypass: true);
+        Assert.True(warned.Validate());
+        Assert.Single(warned.Warnings);
+
+        Assert.True(Order(null, bypass: false).Validate());
+    }
+
+    [Fact]
+    public void AProductionBlockRefusesOnlyAnOrderWithNewProductionRows()
+    {
+        Assert.True(Order(ProductionOrdersBlock, bypass: false).Validate());
+        Assert.False(Order(ProductionOrdersBlock, bypass: false, withNewRow: true).Validate());
     }
 }

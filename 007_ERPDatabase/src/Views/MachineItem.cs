@@ -20,5 +20,9 @@ namespace ERP.Database.Views
         public bool SkipFeed { get; set; }
         public int LeadTime { get; set; }
         public bool IsActive { get; set; }
+
+        public string TranslatedMachineGroup => MachineGroupNameResourceKey != null ? Infralution.Localization.Wpf.Properties.Resources.ResourceManager.GetString(MachineGroupNameResourceKey) : string.Empty;
+        public string TranslateMachineCuttingType => CuttingModeNameResourceKey != null ? Infralution.Localization.Wpf.Properties.Resources.ResourceManager.GetString(CuttingModeNameResourceKey) : string.Empty;
+        public string CanInfeederRotate_Export => CanInfeederRotate == true ? Infralution.Localization.Wpf.Properties.Resources.ResourceManager.GetString("Default.Actions.Yes.Button.Text") : Infralution.Localization.Wpf.Properties.Resources.ResourceManager.GetString("Default.Actions.No.Button.Text");
     }
 }

@@ -4,7 +4,8 @@ namespace ERP.Domain.Enums
     /// The kinds of measure unit the catalogue screens offer, as stored in MeasureUnit.Type (the
     /// codes of MeasureUnitTypeEnum: unit 0, metre 2, square metre 4, kilogram 7); a board's
     /// caliper, which that list lacks, takes the next code. The other members are the same kinds
-    /// under the names the quality catalogue rows filter by.
+    /// under the names the quality catalogue rows filter by, and the piece and square-metre kinds a
+    /// subcontractor work catalogue is priced in.
     /// </summary>
     public enum MeasureUnitType
     {
@@ -18,6 +19,8 @@ namespace ERP.Domain.Enums
         Confection = Unit,
         PurchaseandSalesUnit = Surface,
         QualityCatalog = Surface,
-        Higiaenic = Weight
+        Higiaenic = Weight,
+        Piece = Unit,
+        General = Surface
     }
 }

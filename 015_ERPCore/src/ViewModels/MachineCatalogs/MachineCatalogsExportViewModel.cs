@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain.Components.Paginator;
+using MachineCatalogItem = ERP.Core.ViewModels.MachineCatalogsEditableListViewModel.MachineCatalogItem;
 
 namespace ERP.Core.ViewModels.MachineCatalogs;
 
@@ -38,14 +39,14 @@ public class MachineCatalogsExportViewModel : DynaExportViewModel<MachineCatalog
         base.LoadExportableFields();
         var fields = new ObservableCollection<DynaExportableField<MachineCatalog, MachineCatalogItem>>
             {
-                new(displayName: App.Resources.GetByKey("Entities.Machine.Properties.Code.Label"), getValue: x => x.Machine.Code, order: 0),
-                new(displayName: App.Resources.GetByKey("Entities.Machine.Properties.Description.Label"), getValue: x => x.Machine.Description, order: 1),
-                new(displayName: App.Resources.GetByKey("Entities.Default.Properties.Type.Label"), getValue: x => x.CatalogType, order: 2),
-                new(displayName: App.Resources.GetByKey("Entities.BomDetail.Properties.Adjustments.Label"), getValue: x => x.Parameter, order: 3),
-                new(displayName: App.Resources.GetByKey("Entities.ProductValues.Properties.Cost.Label"), getValue: x => x.Cost, order: 4),
-                new(displayName: App.Resources.GetByKey("Entities.MachineCatalog.Properties.FixCost.Label"), getValue: x => x.FixCost, order: 5),
-                new(displayName: App.Resources.GetByKey("Entities.MachineCatalog.Properties.VariableCost.Label"), getValue: x => x.VariableCost, order: 6),
-                new(displayName: App.Resources.GetByKey("Entities.MachineCatalog.Properties.AmortizationCost.Label"), getValue: x => x.AmortizationCost, order: 7),
+                new(header: App.Resources.GetByKey("Entities.Machine.Properties.Code.Label"), value: x => x.Machine.Code, order: 0),
+                new(header: App.Resources.GetByKey("Entities.Machine.Properties.Description.Label"), value: x => x.Machine.Description, order: 1),
+                new(header: App.Resources.GetByKey("Entities.Default.Properties.Type.Label"), value: x => x.CatalogType, order: 2),
+                new(header: App.Resources.GetByKey("Entities.BomDetail.Properties.Adjustments.Label"), value: x => x.Parameter, order: 3),
+                new(header: App.Resources.GetByKey("Entities.ProductValues.Properties.Cost.Label"), value: x => x.Cost, order: 4),
+                new(header: App.Resources.GetByKey("Entities.MachineCatalog.Properties.FixCost.Label"), value: x => x.FixCost, order: 5),
+                new(header: App.Resources.GetByKey("Entities.MachineCatalog.Properties.VariableCost.Label"), value: x => x.VariableCost, order: 6),
+                new(header: App.Resources.GetByKey("Entities.MachineCatalog.Properties.AmortizationCost.Label"), value: x => x.AmortizationCost, order: 7),
             };
 
         ExportableFields = fields;

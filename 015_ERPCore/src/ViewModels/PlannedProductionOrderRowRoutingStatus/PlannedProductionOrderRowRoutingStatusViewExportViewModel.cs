@@ -6,7 +6,7 @@ namespace ERP.Core.ViewModels.PlannedProductionOrderRowRoutingStatus
 {
     public class PlannedProductionOrderRowRoutingStatusViewExportViewModel : BaseViewExportViewModel<PlannedProductionOrderRowRoutingStatusItem>
     {
-        public PlannedProductionOrderRowRoutingStatusViewExportViewModel(ObservableCollection<PlannedProductionOrderRowRoutingStatusItem> itemsCollection)
+        public PlannedProductionOrderRowRoutingStatusViewExportViewModel(ObservableCollection<PlannedProductionOrderRowRoutingStatusItem> itemsCollection) : base(itemsCollection)
         {
             // Order matters: the field definitions must exist before the user's saved selection is
             // applied to them.

@@ -3,6 +3,7 @@ using ERP.Core.Models;
 using ERP.Core.ViewModels.SubcontractorWorkCatalogAdjustments;
 using ERP.Core.ViewModels.SuppliersView;
 using ERP.Database;
+using ERP.Domain.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,6 +6,7 @@ using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
+using ERP.Domain.Enums;
 using ERP.Core.ViewModels.SubcontractorWorkCatalogAdjustments;
 using ERP.Core.ViewModels.SuppliersView;
 using System.Collections.Generic;
