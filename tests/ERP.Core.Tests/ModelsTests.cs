@@ -47,3 +47,22 @@ public class ModelsTests
         Assert.Equal(Enumerable.Range(0, 14), items.Keys);
     }
 }
+
+/// <summary>
+/// The JSON tree of the masters' components: each key a node, containers shown by their size.
+/// </summary>
+public class TreeNodeTests
+{
+    [Fact]
+    public void AJsonObjectBecomesNodesNamedByKeyAndArraysByIndex()
+    {
+        var tree = Components.TreeNode.CreateTree("{\"code\":\"A1\",\"sizes\":[300,{\"w\":2}],\"empty\":null}");
+
+        Assert.Equal(new[] { "code", "sizes", "empty" }, tree.Children.Select(x => x.Name));
+        Assert.Equal(new[] { "A1", "[2]", "null" }, tree.Children.Select(x => x.Value));
+        var sizes = tree.Children[1];
+        Assert.Equal(new[] { "[0]", "[1]" }, sizes.Children.Select(x => x.Name));
+        Assert.Equal("w", Assert.Single(sizes.Children[1].Children).Name);
+        Assert.ThrowsAny<Exception>(() => Components.TreeNode.CreateTree("[1,2]"));
+    }
+}

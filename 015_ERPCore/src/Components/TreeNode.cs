@@ -1,7 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Web.Script.Serialization;
+using System.Linq;
+using System.Text.Json;
 
 
 namespace ERP.Core.Components
@@ -18,11 +19,14 @@ namespace ERP.Core.Components
 
         public static TreeNode CreateTree(object obj)
         {
-            JavaScriptSerializer js = new JavaScriptSerializer();
             var json = obj.ToString();
             // Throws if the JSON top level is not an object, since it must deserialize to a
             // dictionary.
-            var dict = js.Deserialize<Dictionary<string, object>>(json);
+            Dictionary<string, object> dict;
+            using (var document = JsonDocument.Parse(json))
+            {
+                dict = (Dictionary<string, object>)ToObject(document.RootElement);
+            }
             TreeNode tree = new TreeNode();
             tree.Name = "Root";
             BuildTree(dict, tree);
@@ -69,6 +73,34 @@ namespace ERP.Core.Components
                     // name.
                     BuildTree(kvp, node);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Reads a JSON element into dictionaries (objects), ArrayLists (arrays) and plain values.
+        /// </summary>
+        private static object ToObject(JsonElement element)
+        {
+            switch (element.ValueKind)
+            {
+                case JsonValueKind.Object:
+                    return element.EnumerateObject().ToDictionary(p => p.Name, p => ToObject(p.Value));
+                case JsonValueKind.Array:
+                    return new ArrayList(element.EnumerateArray().Select(ToObject).ToList());
+                case JsonValueKind.String:
+                    return element.GetString();
+                case JsonValueKind.Number:
+                    if (element.TryGetInt32(out var intValue))
+                    {
+                        return intValue;
+                    }
+                    return element.TryGetInt64(out var longValue) ? (object)longValue : element.GetDecimal();
+                case JsonValueKind.True:
+                    return true;
+                case JsonValueKind.False:
+                    return false;
+                default:
+                    return null;
             }
         }
 

@@ -254,7 +254,7 @@ namespace ERP.Core.ViewModels
 
             // Definzione dell'oggetto Paginator
 
-            var queryBuilder = new QueryBuilder<Database.Delivery>(Database.Delivery.DbSet, null, null, null, new List<string>() { "Destination" });
+            var queryBuilder = new QueryBuilder<Database.Delivery>(DeliveryModel.DbSet, null, null, null, new List<string>() { "Destination" });
             // An always-true default leaves the base query unrestricted.
             queryBuilder.DefaultWhereExpressions.Add(entity => true);
 
@@ -386,6 +386,14 @@ namespace ERP.Core.ViewModels
         public override void Delete(DeliveryModel model)
         {
             ModelsList.Remove(model);
+        }
+
+        /// <summary>
+        /// The entries hang on the sales order row's entity and are saved with the row.
+        /// </summary>
+        public override bool Save(object param)
+        {
+            return true;
         }
 
         public override void Filter()

@@ -14,12 +14,12 @@ namespace ERP.Core.UserControls.Trips
         }
 
         /// <summary>
-        /// The trip plan is identified by entityId and shown in an edit view model tied to the
-        /// given trips list.
+        /// The trip plan is identified by entityId and shown in the trip's edit view model, with no
+        /// list, as the trip edit screen does.
         /// </summary>
         public TripPlanningEdit(ViewModels.TripViews.TripsViewListViewModel tripsViewListViewModel, int entityId)
         {
-            DataContext = new TripPlanningEditViewModel(tripsViewListViewModel, entityId);
+            DataContext = new TripEditViewModel(editableListViewModel: null, entityId);
             InitializeComponent();
         }
     }

@@ -3,6 +3,7 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.Boms;
+using ERP.Core.UserControls.DynaEstimates;
 using ERP.Core.UserControls.Estimates;
 using ERP.Core.UserControls.Prototypes;
 using ERP.Core.UserControls.Prototypes.BomTypes;
@@ -57,7 +58,7 @@ namespace ERP.Core.ViewModels.Prototypes
         private FefcoBoxesSearchListViewModel _fefcoBoxesSearchListViewModel;
         private QualitiesSearchListViewModel _requestQualitiesSearchListViewModel;
         private QualitiesSearchListViewModel _productionQualitiesSearchListViewModel;
-        private PalletTypesSolmelioSearchListViewModel _palletTypesSolmelioSearchListViewModel;
+        private PalletTypesDynaSearchListViewModel _palletTypesSolmelioSearchListViewModel;
 
         private Dictionary<int, string> _speedMeasureUnitsComboItems;
         private Dictionary<int, string> _businessUnitsComboItems;
@@ -103,7 +104,7 @@ namespace ERP.Core.ViewModels.Prototypes
 
         #region Validators
         public PrototypePrototypeValidator PrototypePrototypeValidator;
-        public PrototypeBomValidator PrototypeBomValidator;
+        public BomValidator PrototypeBomValidator;
         public PrototypeBomWarningValidator PrototypeBomWarningValidator;
         public AdditionalFieldModel.AdditionalFieldValidator AdditionalFieldValidator;
         #endregion Validators
@@ -326,7 +327,7 @@ namespace ERP.Core.ViewModels.Prototypes
                 });
             }
         }
-        public PalletTypesSolmelioSearchListViewModel PalletTypesSolmelioSearchListViewModel
+        public PalletTypesDynaSearchListViewModel PalletTypesSolmelioSearchListViewModel
         {
             get
             {
@@ -1330,7 +1331,7 @@ namespace ERP.Core.ViewModels.Prototypes
                 this.FefcoBoxesSearchListViewModel = new FefcoBoxesSearchListViewModel(bom.BomDetail.FefcoBoxId.GetValueOrDefault());
                 this.RequestQualitiesSearchListViewModel = new QualitiesSearchListViewModel(prototype.QualityId.GetValueOrDefault(), this.Window);
                 this.ProductionQualitiesSearchListViewModel = new QualitiesSearchListViewModel(prototype.ProductionQualityId.GetValueOrDefault(), this.Window);
-                this.PalletTypesSolmelioSearchListViewModel = new PalletTypesSolmelioSearchListViewModel(this.PrototypeModel.Entity.PalletTypeId.GetValueOrDefault(), this.Window);
+                this.PalletTypesSolmelioSearchListViewModel = new PalletTypesDynaSearchListViewModel(this.PrototypeModel.Entity.PalletTypeId.GetValueOrDefault(), this.Window);
             });
 
             // Without a main window, command states are not refreshed and IsLoading stays true.
@@ -1415,7 +1416,7 @@ namespace ERP.Core.ViewModels.Prototypes
 
             if (this.PrototypeBomValidator == null)
             {
-                this.PrototypeBomValidator = new PrototypeBomValidator();
+                this.PrototypeBomValidator = new BomValidator();
             }
 
             if (this.PrototypeBomWarningValidator == null)
@@ -1559,7 +1560,7 @@ namespace ERP.Core.ViewModels.Prototypes
         {
             bool exportExternalBom = false;
 
-            if (ZetaLongPaths.ZlpIOHelper.FileExists(SolmelioAssetsManager.GetClientPdfTemplatesPath() + @"\ExternalBom\Model\Body.xml"))
+            if (ZetaLongPaths.ZlpIOHelper.FileExists(DynaAssetsManager.GetClientPdfTemplatesPath() + @"\ExternalBom\Model\Body.xml"))
             {
                 var dialogSettings = new MetroDialogSettings
                 {

@@ -1,10 +1,14 @@
 using ERP.Core.Models;
+using ERP.Core.UserControls.DynaEstimates.CostsEditParams;
+using ERP.Core.UserControls.DynaEstimates.CostsInfos;
 using ERP.Core.ViewModels.DynaEstimates.Builder;
 using ERP.Core.ViewModels.DynaEstimates.Costs.Base;
 using ERP.Database;
 using ERP.Domain.Helpers;
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Controls;
 
 namespace ERP.Core.ViewModels.DynaEstimates.Costs
 {
@@ -36,6 +40,8 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs
         public TransportCostParams Params => _params ??= new TransportCostParams();
 
         public override bool CanEditParams => true;
+
+        public override bool CanOpenInfos => true;
 
         public TransportCost(EstimatesBuilder estimatesBuilder) : base(estimatesBuilder)
         {
@@ -69,5 +75,9 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs
 
             return amount.GetValueOrDefault();
         }
+
+        public override UserControl GetEditParamsUserControl(Action<List<EstimateModel>> saveCallback) => new TransportCostEditParams(this, saveCallback);
+
+        public override UserControl GetInfosUserControl() => new TransportCostInfos(this);
     }
 }

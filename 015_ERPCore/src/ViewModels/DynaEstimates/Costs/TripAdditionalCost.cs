@@ -1,6 +1,10 @@
+using ERP.Core.Models;
+using ERP.Core.UserControls.DynaEstimates.CostsEditParams;
 using ERP.Core.ViewModels.DynaEstimates.Builder;
 using ERP.Core.ViewModels.DynaEstimates.Costs.Base;
 using System;
+using System.Collections.Generic;
+using System.Windows.Controls;
 
 namespace ERP.Core.ViewModels.DynaEstimates.Costs
 {
@@ -42,5 +46,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs
         {
             return Params.AdditionalCost.GetValueOrDefault();
         }
+
+        public override UserControl GetEditParamsUserControl(Action<List<EstimateModel>> saveCallback) => new TripAdditionalCostEditParams(this, saveCallback);
     }
 }

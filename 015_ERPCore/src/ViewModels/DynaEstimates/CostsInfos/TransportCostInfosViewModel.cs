@@ -6,6 +6,7 @@ using ERP.Core.ViewModels.DynaEstimates.Costs;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
+using TransportCost = ERP.Core.ViewModels.DynaEstimates.Costs.TransportCost;
 
 namespace ERP.Core.ViewModels.DynaEstimates.CostsInfos;
 
