@@ -487,5 +487,40 @@ namespace ERP.Core.Models
 
             return products;
         }
+    
+
+        /// <summary>
+        /// The quantity on the product's pallets still in stock: received, not shipped, not
+        /// downloaded and not deleted.
+        /// </summary>
+        public decimal PalletStock
+        {
+            get
+            {
+                using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return StockPallets(context).Select(x => x.Quantity).DefaultIfEmpty(0).Sum();
+                }
+            }
+        }
+
+        /// <summary>
+        /// How many of the product's pallets are still in stock.
+        /// </summary>
+        public int PalletStockNumber
+        {
+            get
+            {
+                using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return StockPallets(context).Count();
+                }
+            }
+        }
+
+        private IQueryable<Pallet> StockPallets(ErpDatabaseContainer context)
+        {
+            return context.Pallets.Where(x => x.ProductId == Entity.Id && x.InboundProductTransactionRowId != null && x.OutboundProductTransactionRowId == null && !x.HasBeenDownloaded && !x.IsDeleted);
+        }
     }
 }

@@ -358,6 +358,32 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
+        /// Pallets put into or taken out of the inbound pallets list take or drop the handlers
+        /// that carry their quantities to the row, and the pallets' total is recomputed.
+        /// </summary>
+        public void OnInboundCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            foreach (ProductTransactionRowPalletModel productTransactionRowPalletModel in e.OldItems?.OfType<ProductTransactionRowPalletModel>() ?? Enumerable.Empty<ProductTransactionRowPalletModel>())
+            {
+                if (productTransactionRowPalletModel.Entity.Pallet != null)
+                {
+                    productTransactionRowPalletModel.Entity.Pallet.PropertyChanged -= OnPalletPropertyChanged;
+                }
+                productTransactionRowPalletModel.Entity.PropertyChanged -= OnProductTransactionRowPalletPropertyChanged;
+            }
+            foreach (ProductTransactionRowPalletModel productTransactionRowPalletModel in e.NewItems?.OfType<ProductTransactionRowPalletModel>() ?? Enumerable.Empty<ProductTransactionRowPalletModel>())
+            {
+                if (productTransactionRowPalletModel.Entity.Pallet != null)
+                {
+                    productTransactionRowPalletModel.Entity.Pallet.PropertyChanged += OnPalletPropertyChanged;
+                }
+                productTransactionRowPalletModel.Entity.PropertyChanged += OnProductTransactionRowPalletPropertyChanged;
+            }
+
+            UpdateTotalPalletQuantity();
+        }
+
+        /// <summary>
         /// Empties the external references of the row's pallets.
         /// </summary>
         public void ClearExternalCodes()

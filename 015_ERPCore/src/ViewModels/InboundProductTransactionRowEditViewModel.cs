@@ -619,6 +619,7 @@ namespace ERP.Core.ViewModels
                     model.Entity.Pallet.PropertyChanged += Model.OnPalletPropertyChanged;
                     model.Entity.PropertyChanged += Model.OnProductTransactionRowPalletPropertyChanged;
                 }
+                Model.InboundProductTransactionRowPalletsEditableListViewModel.ModelsList.CollectionChanged += Model.OnInboundCollectionChanged;
 
                 // The row's deposit location is taken from its first pallet.
                 // AssignDepositLocationId is turned off first, so that setting it here is not

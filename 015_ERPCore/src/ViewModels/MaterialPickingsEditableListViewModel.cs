@@ -461,7 +461,7 @@ namespace ERP.Core.ViewModels
             FilterModel = null;
             IsFiltering = false;
             NotifyPropertyChanged(nameof(FilterModel));
-            NotifyPropertyChanged(nameof(BaseFilterModel));
+            NotifyPropertyChanged("BaseFilterModel");
         }
     }
 }

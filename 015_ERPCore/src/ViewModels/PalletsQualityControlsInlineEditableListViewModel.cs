@@ -5,6 +5,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.PalletsQualityControls;
 using ERP.Core.ViewModels;
+using ERP.Core.ViewModels.Filters;
 using ERP.Core.ViewModels.Pallets;
 using ERP.Database;
 using ERP.Domain.Components.Queries;

@@ -46,6 +46,13 @@ namespace ERP.Core.ViewModels
         private DelegateCommand _saveExportableFieldsCommand;
         public DelegateCommand SaveExportableFieldsCommand => _saveExportableFieldsCommand ?? (_saveExportableFieldsCommand = new DelegateCommand(param => SaveUserBaseViewExportableFields()));
 
+        /// <summary>
+        /// For the exports that declare their columns before they are given the items.
+        /// </summary>
+        public BaseViewExportViewModel() : this(null)
+        {
+        }
+
         public BaseViewExportViewModel(IEnumerable<ViewItem> itemsCollection) : base(true)
         {
             ApplicationFunctionalityString = "Export";

@@ -35,7 +35,8 @@ namespace ERP.Core.ViewModels.Base
         /// The name a user's saved choice is matched by: the selector's text, which stays the same
         /// while the header follows the culture.
         /// </summary>
-        public string Name => Value?.Body.ToString();
+        public string Name => _name ?? Value?.Body.ToString();
+        private string _name;
 
         /// <summary>
         /// The position is the order given (or, as some screens name it, the sort index or the
@@ -49,6 +50,16 @@ namespace ERP.Core.ViewModels.Base
 
             Sequence = SortIndex ?? FieldGroupSequence ?? order;
             IsVisible = !hidden && exportable && DefaultValue;
+        }
+
+        /// <summary>
+        /// A column read through a property path of the item written as text (an entry of a
+        /// dictionary column, for the fields a user adds), matched by the name given.
+        /// </summary>
+        public BaseViewExportableField(string label, string path, string name, int order = 0)
+            : this(label, System.Linq.Dynamic.Core.DynamicExpressionParser.ParseLambda<ViewItem, object>(System.Linq.Dynamic.Core.ParsingConfig.Default, false, path), order)
+        {
+            _name = name;
         }
 
         /// <summary>

@@ -468,10 +468,10 @@ namespace ERP.Core.ViewModels.PalletsQualityControls
             child.WindowState = WindowState.Normal;
 
             WindowsManager.OpenWindowDialog(
-                child: child,
+                childWindow: child,
                 owner: Window,
-                title: Properties.Resources.PalletsViewList_AddToTransfer_Label,
-                callbackMaximized: async () =>
+                nameResourceKey: Properties.Resources.PalletsViewList_AddToTransfer_Label,
+                onClosed: async () =>
                 {
                     // Rebuilding the list shows changes made by the transfer dialog and resets the
                     // loaded items and their selection.

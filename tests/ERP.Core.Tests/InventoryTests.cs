@@ -1,0 +1,103 @@
+using ERP.Core.Models;
+using ERP.Database;
+using ERP.Domain;
+using ERP.Domain.Components;
+using static ERP.Core.Tests.Databases;
+
+namespace ERP.Core.Tests;
+
+/// <summary>
+/// A18/A19: a pallet type's palletization rules for a sheet, and a consignment pallet's days in
+/// stock.
+/// </summary>
+[Collection(nameof(Databases))]
+public class InventoryTests : IDisposable
+{
+    private const int Inbound = 1, Outbound = 2, Internal = 5;
+    private const int Equal = 7, LessOrEqual = 8, GreaterOrEqual = 9, ByCustomer = 10, ByWidth = 11;
+
+    public InventoryTests()
+    {
+        var ids = new Dictionary<string, int>
+        {
+            ["MachineAdjustmentsRelations:="] = Equal, ["MachineAdjustmentsRelations:<="] = LessOrEqual,
+            ["MachineAdjustmentsRelations:>="] = GreaterOrEqual, ["PalletTypePalletizationRulesConditions:Customer"] = ByCustomer,
+            ["PalletTypePalletizationRulesConditions:Width"] = ByWidth, ["PalletTypePalletizationRulesConditions:Flute"] = 12,
+            ["PalletTypePalletizationRulesConditions:Length"] = 13, ["PalletTypePalletizationRulesConditions:IsSheetsOrder"] = 14,
+            ["PalletTypePalletizationRulesConditions:IsBoxesOrder"] = 15,
+        };
+        AppSettings.Load(ids.Select(x => new GetSettingsResult { Path = "Root.Advanced.ComboBoxItemsIds." + x.Key, Key = x.Key, Value = x.Value.ToString() }));
+    }
+
+    public void Dispose() => AppSettings.ClearCache();
+
+    private static ErpDatabaseContainer NewErp()
+    {
+        DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = NewCompanyDatabase();
+        var erp = Erp();
+        // Only the rows a rule reads are written, so the links are not enforced on this connection.
+        erp.Configuration.ValidateOnSaveEnabled = false;
+        erp.Database.Connection.Open();
+        erp.Database.ExecuteSqlCommand(System.Data.Entity.TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
+        return erp;
+    }
+
+    private static ProductTransaction Document(int treatmentId, Deposit deposit, DateTime date) => new()
+    {
+        TransactionType = new TransactionType { TreatmentId = treatmentId },
+        Deposit = deposit,
+        DocumentDate = date
+    };
+
+    [Fact]
+    public void ASheetTakesTheDeepestMatchingPalletizationRuleElseNone()
+    {
+        using var erp = NewErp();
+        var customer = erp.Customers.Add(new Customer { Code = "C1" });
+        var other = erp.Customers.Add(new Customer { Code = "C2" });
+        var narrow = erp.PalletTypePalletizationRules.Add(new PalletTypePalletizationRule
+        {
+            PalletTypeId = 1, RuleConditionId = ByWidth, RuleRelationId = LessOrEqual, RuleRelationValue = "1200", PalletNumBundleWidth = 2, PalletNumBundleLength = 3
+        });
+        erp.SaveChanges();
+        erp.PalletTypePalletizationRules.Add(new PalletTypePalletizationRule
+        {
+            PalletTypeId = 1, FatherPalletizationRuleId = narrow.Id, RuleConditionId = ByCustomer, RuleRelationId = Equal, RuleRelationValue = "C1", PalletNumBundleWidth = 4, PalletNumBundleLength = 5
+        });
+        erp.PalletTypePalletizationRules.Add(new PalletTypePalletizationRule
+        {
+            PalletTypeId = 1, RuleConditionId = ByWidth, RuleRelationId = GreaterOrEqual, RuleRelationValue = "1500", PalletNumBundleWidth = 6, PalletNumBundleLength = 7, IsDeleted = true
+        });
+        erp.SaveChanges();
+
+        Assert.True(PalletTypePalletizationRuleModel.TryGetSheetsPalletNumBundle(1, 1200, 800, customer.Id, 0, true, out int width, out int length));
+        Assert.Equal((4, 5), (width, length));
+        Assert.True(PalletTypePalletizationRuleModel.TryGetSheetsPalletNumBundle(1, 1000, 800, other.Id, 0, true, out width, out length));
+        Assert.Equal((2, 3), (width, length));
+        Assert.False(PalletTypePalletizationRuleModel.TryGetSheetsPalletNumBundle(1, 1600, 800, customer.Id, 0, true, out width, out length));
+        Assert.Equal((0, 0), (width, length));
+    }
+
+    [Fact]
+    public void AConsignmentPalletCountsItsDaysFromItsIssueUntilTodayOrUntilItsOutboundDocument()
+    {
+        using var erp = NewErp();
+        var deposit = erp.Deposits.Add(new Deposit { DepositTypeId = Internal });
+        var inbound = Document(Inbound, deposit, DateTime.Today.AddDays(-30));
+        inbound.IssueDate = DateTime.Today.AddDays(-20);
+        var inboundRow = new ProductTransactionRow { Product = new Product() };
+        inbound.ProductTransactionRows.Add(inboundRow);
+        var outbound = Document(Outbound, deposit, DateTime.Today.AddDays(-5));
+        var outboundRow = new ProductTransactionRow { Product = inboundRow.Product };
+        outbound.ProductTransactionRows.Add(outboundRow);
+        erp.ProductTransactions.Add(inbound);
+        erp.ProductTransactions.Add(outbound);
+        erp.SaveChanges();
+
+        var inStock = new ConsignmentStockModel(new Pallet { InboundProductTransactionRowId = inboundRow.Id });
+        var shipped = new ConsignmentStockModel(new Pallet { InboundProductTransactionRowId = inboundRow.Id, OutboundProductTransactionRowId = outboundRow.Id, OutboundProductTransactionRow = outboundRow });
+
+        Assert.Equal(20, inStock.DaysInStock);
+        Assert.Equal(15, shipped.DaysInStock);
+    }
+}
