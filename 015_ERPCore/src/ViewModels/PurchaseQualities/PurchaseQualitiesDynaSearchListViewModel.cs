@@ -1,4 +1,3 @@
-using ERP.Core.Interfaces.ProductionPlanning;
 using ERP.Core.UserControls;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.PurchaseQualities;
@@ -8,7 +7,6 @@ using ERP.Database.DynaSearchs;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Database.Views;
-using Parameters = ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows.Parameters;
 
 namespace ERP.Core.ViewModels.PurchaseQualities
 {

@@ -1,15 +1,12 @@
-using ERP.Core.Bootstrap.LanguageResources;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.ViewModels.Base;
-using ERP.Core.ViewModels.Utilities;
 using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain;
 using ERP.Domain.ComboBoxItems;
 using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
-using ERP.Domain.Entities.Enums;
 using ERP.Domain.Estimates;
 using ERP.Domain.Extensions;
 using System;
@@ -190,7 +187,7 @@ namespace ERP.Core.ViewModels.RollCutProductions
                     using (var transactionTypeModel = new TransactionTypeModel())
                     {
                         var dynaTransformationTreatmentId = DynaTransactionTypeModel.TransformationTreatmentId;
-                        _transactionTypesComboItems = transactionTypeModel.GetEntities(x => x.IsUdcHandled && !x.IsDeleted && x.TreatmentId == dynaTransformationTreatmentId && x.AllowedSign == TransactionSign.Credit).Select(x => new Tuple<int, string>(x.Id, x.Code + " - " + x.Description)).ToDictionary(x => x.Item1, x => x.Item2);
+                        _transactionTypesComboItems = transactionTypeModel.GetEntities(x => x.IsUdcHandled && !x.IsDeleted && x.TreatmentId == dynaTransformationTreatmentId && x.AllowedSign == TransactionTypeAllowedSign.Positive).Select(x => new Tuple<int, string>(x.Id, x.Code + " - " + x.Description)).ToDictionary(x => x.Item1, x => x.Item2);
                     }
                 }
 
