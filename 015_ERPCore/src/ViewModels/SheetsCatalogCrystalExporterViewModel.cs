@@ -1,31 +1,21 @@
-using ERP.Core.ViewModels.Resources;
-using ERP.Core.Utils.Windows;
 using ERP.Database;
-using ERP.Domain.FileGenerator.Excel;
-using ERP.Domain.Language.Files.Schemes;
-using ERP.Domain.Statics.Builders.Files.ZipFile;
 using ERP.Domain.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows;
-using ERP.Core.Controls.DialogsAndAlerts;
-using ERP.Core.DynaReports.SheetsCatalogs;
+using ERP.Core.SolmelioReports.SheetsCatalogs;
 using ERP.Core.Interfaces;
 using ERP.Core.Interfaces.ViewModels;
-using ERP.Core.Language.Files.Resources;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.EDIMilalor.Filters;
-using ERP.EDIMilalor.Services;
 using System.IO.Compression;
 using Newtonsoft.Json;
 using System.Windows.Controls;
 using Decimal = System.Decimal;
 using String = System.String;
-using ERP.Core.ViewModels.MailClient;
 using ERP.Core.ViewModels.Base;
 
 namespace ERP.Core.ViewModels

@@ -116,8 +116,8 @@ namespace ERP.Core.ViewModels.DynaReports
                     {
                         _purchaseOrderRowsEditableListFilterComboItems = comboBoxItemModel.GetEntities
                         (
-                            whereExpression: x => x.IsDeleted == false && x.ComboBox.Description == "PurchaseOrderRowsEditableListFilters",
-                            includes: new List<string>() { nameof(ERP.Database.ComboBoxItem.ComboBox) }
+                            x => x.IsDeleted == false && x.ComboBox.Description == "PurchaseOrderRowsEditableListFilters",
+                            new List<string>() { nameof(ERP.Database.ComboBoxItem.ComboBox) }
                         )
                         .Select(x => new
                         {
@@ -144,8 +144,8 @@ namespace ERP.Core.ViewModels.DynaReports
                     {
                         _userComboItems = userModel.GetEntities
                         (
-                            whereExpression: x => x.isDeleted == false,
-                            includes: new List<string>() { nameof(ERP.Database.Authentication.User.Role) }
+                            x => x.isDeleted == false,
+                            new List<string>() { nameof(ERP.Database.Authentication.User.Role) }
                         )
                         .Select(x => new
                         {
@@ -169,18 +169,7 @@ namespace ERP.Core.ViewModels.DynaReports
             {
                 if (_productGroupsProductCategoriesViewModel is null)
                 {
-                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel
-                    (
-                        productGroupId: null,
-                        productSubGroupId: null,
-                        productTypeId: null,
-                        productCategoryId: null,
-                        productIdSetter: value => ProductId = value,
-                        productIdGetter: ()    => ProductId,
-                        fillRequiredComboValues: false,
-                        fillProductsDeletedSourceComboBoxItemsByProductGroupId: true,
-                        fillProductsDeletedSourceComboBoxItemsByProductSubGroupId: true
-                    );
+                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(null, null, null, null, value => ProductId = value, () => ProductId);
                 }
 
                 return _productGroupsProductCategoriesViewModel;

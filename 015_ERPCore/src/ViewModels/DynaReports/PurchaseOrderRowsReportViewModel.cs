@@ -109,7 +109,7 @@ namespace ERP.Core.ViewModels.DynaReports
                     // The getter and setter pairs connect the selector to ProductGroupId,
                     // ProductCategoryId and ProductId. Choices made in the selector therefore feed
                     // the query filters directly.
-                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel((i) => ProductGroupId = i, () => ProductGroupId, (i) => ProductCategoryId = i, () => ProductCategoryId, (i) => ProductId = i, () => ProductId, enabled: false, showActive: true, showProduct: true , multiselection: true);
+                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel((i) => ProductGroupId = i, () => ProductGroupId, (i) => ProductCategoryId = i, () => ProductCategoryId, (i) => ProductId = i, () => ProductId);
                 }
                 return _productGroupsProductCategoriesViewModel;
             }
@@ -121,7 +121,7 @@ namespace ERP.Core.ViewModels.DynaReports
             {
                 if (_costCentersDynaSearchListViewModel == null)
                 {
-                    _costCentersDynaSearchListViewModel = new CostCentersDynaSearchListViewModel(_dialogWindow: Window);
+                    _costCentersDynaSearchListViewModel = new CostCentersDynaSearchListViewModel(Window);
                 }
                 return _costCentersDynaSearchListViewModel;
             }
@@ -180,7 +180,7 @@ namespace ERP.Core.ViewModels.DynaReports
                     using ComboBoxItemModel comboBoxItemModel = new();
                     // The option labels come from resource keys, so their text follows the current
                     // resources.
-                    _purchaseOrderRowsEditableListFilterComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == nameof(ComboBoxes.PurchaseOrderRowsEditableListFilters), new List<string> { nameof(ComboBoxItem.ComboBox) }).Select(x => new { x.Id, Name = App.Resources.GetByKey(x.NameResourceKey) }).ToDictionary(i => i.Id, i => i.Name);
+                    _purchaseOrderRowsEditableListFilterComboItems = comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "PurchaseOrderRowsEditableListFilters", new List<string> { nameof(ComboBoxItem.ComboBox) }).Select(x => new { x.Id, Name = App.Resources.GetByKey(x.NameResourceKey) }).ToDictionary(i => i.Id, i => i.Name);
                 }
                 return _purchaseOrderRowsEditableListFilterComboItems;
             }
@@ -456,7 +456,7 @@ namespace ERP.Core.ViewModels.DynaReports
             {
                 if (_exportRemindCommand == null)
                 {
-                    _exportRemindCommand = new DelegateCommand(o => ExportRemind(), canExecuteMethod: ExportRemindCommand => CanExportRemind());
+                    _exportRemindCommand = new DelegateCommand(o => ExportRemind(), canExecute: o => CanExportRemind());
                 }
                 return _exportRemindCommand;
             }
@@ -468,7 +468,7 @@ namespace ERP.Core.ViewModels.DynaReports
             {
                 if (_editShippingDateCommand == null)
                 {
-                    _editShippingDateCommand = new DelegateCommand(o => EditShippingDate(), canExecuteMethod: EditDeliveryDateCommand => CanEditShippingDate());
+                    _editShippingDateCommand = new DelegateCommand(o => EditShippingDate(), canExecute: o => CanEditShippingDate());
                 }
                 return _editShippingDateCommand;
             }
@@ -712,7 +712,7 @@ namespace ERP.Core.ViewModels.DynaReports
                         // for every supplier group.
                         using (var pdfTemplateModel = new PdfTemplateModel())
                         {
-                            pdfTemplate = pdfTemplateModel.GetEntities(x => x.TypeIdComboBoxItem.Name == nameof(PdfTemplates.PurchaseOrderRemind), new List<string>() { nameof(PdfTemplate.TypeIdComboBoxItem) }).FirstOrDefault();
+                            pdfTemplate = pdfTemplateModel.GetEntities(x => x.TypeIdComboBoxItem.Name == "PurchaseOrderRemind", new List<string>() { nameof(PdfTemplate.TypeIdComboBoxItem) }).FirstOrDefault();
                         }
 
                         var filePath = await Exporter.ExportTask(exporter, new PdfTemplateModel(pdfTemplate), null, null, new Progress<int>(), false, true);

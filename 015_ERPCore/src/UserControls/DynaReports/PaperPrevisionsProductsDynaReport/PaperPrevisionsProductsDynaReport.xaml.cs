@@ -1,6 +1,5 @@
 using MaterialDesignThemes.Wpf;
 using System.Windows.Controls;
-using ERP.Core.UserControls.Warnings;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.DynaReports.PaperPrevisionsProductsDynaReport

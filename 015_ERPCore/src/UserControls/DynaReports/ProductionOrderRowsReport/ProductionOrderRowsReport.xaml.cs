@@ -18,7 +18,7 @@ namespace ERP.Core.UserControls.DynaReports.ProductionOrderRowsReport
         {
             // Assigned before InitializeComponent so every filter control binds to this view model
             // when the XAML loads.
-            this.DataContext = new ProductionOrderRowsReportViewModel("BB91");
+            this.DataContext = new ERP.Core.ViewModels.DynaReports.ProductionOrderRowsReportViewModel("BB91");
 
             InitializeComponent();
         }

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ERP.Core.UserControls.Warnings;
 using ERP.Core.ViewModels;
 
 namespace ERP.Core.UserControls.DynaReports.PurchaseCatalogsReport

@@ -35,7 +35,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.ProductStockPerDeposit
             {
                 // A notification is sent only when a file path comes back; an empty path sends
                 // nothing.
-                Send(string.Empty, App.Resources.GetByKey("Default.Messages.FileGenerated.Snackbar"), type: Notification.Wpf.NotificationType.Warning, token: "MainWindowArea");
+                Send(string.Empty, App.Resources.GetByKey("Default.Messages.FileGenerated.Snackbar"), notificationType: Notification.Wpf.NotificationType.Warning, areaName: "MainWindowArea");
             }
         }
 

@@ -5,7 +5,7 @@ using ERP.Core.Properties;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.DynaReports;
 using ERP.Database;
-using ERP.Domain.Components.NotificationAlert.NotificationAlertManager;
+using ERP.Domain.Components.NotificationAlert;
 using System.Data;
 using System;
 using System.Linq;
