@@ -330,6 +330,17 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
+        /// The administrative and purchase-ordered stock as the report reads them: in the report's
+        /// deposit (purchase orders due by ReportPurchaseOrdersUntilDate) when it has one, else
+        /// over all deposits.
+        /// </summary>
+        public decimal ParsedAdministrativeStock => DepositId.HasValue ? _getDepositStock(DepositId.Value) : AdministrativeStock;
+
+        public decimal ParsedPurchaseOrderedStock => DepositId.HasValue
+            ? GetPurchaseOrderedStockByDeposit(Entity.Id, DepositId.Value, ReportPurchaseOrdersUntilDate)
+            : PurchaseOrderedStock.GetValueOrDefault();
+
+        /// <summary>
         /// Under the alarm level of the report's deposit (its ProductDepositAlarmStock), or of the
         /// product without a deposit; stock at the level counts as under it.
         /// </summary>

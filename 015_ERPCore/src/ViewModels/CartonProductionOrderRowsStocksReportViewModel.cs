@@ -643,6 +643,14 @@ namespace ERP.Core.ViewModels
             return false;
         }
 
+        /// <summary>
+        /// The report is printed through its crystal template, as the semi-finished stocks report
+        /// is; there is no list to build.
+        /// </summary>
+        public override void CreateReport()
+        {
+        }
+
         public override async void ExportCrystal()
         {
             try
@@ -664,7 +672,9 @@ namespace ERP.Core.ViewModels
                                                                            DepositTypeId,
                                                                            DecreasePercentage,
                                                                            GroupType,
-                                                                           ProductCategoryModels.Where(x => x.IsChecked).Select(x => x.Entity.Id).ToList());
+                                                                           ProductCategoryModels.Where(x => x.IsChecked).Select(x => x.Entity.Id).ToList(),
+                                                                           null,
+                                                                           null);
 
                 WindowsManager.OpenWindow(new CrystalViewerWindow(cartonProductionOrderRowsStocksReportCrystalViewerViewModel)
                 {

@@ -15,6 +15,7 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Deadlines;
 using ERP.Core.ViewModels.ProductTransactions.OutboundProductTransactions;
+using ERP.Core.UserControls.ProductTransactions.OutboundProductTransactions;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
@@ -146,7 +147,7 @@ namespace ERP.Core.ViewModels
                     
                     if (CustomizedCode.IsFENLELIO())
                     {
-                        var actionType = (int)TransactionType.Enums.TrayAssemblyActionTypes.InvoiceShouldBeSent;
+                        var actionType = (int)TrayAssemblyActionType.InvoiceShouldBeSent;
                         // Under FENLELIO, active-invoicing types start checked, except those whose
                         // TrayAssemblyActionType is InvoiceShouldBeSent. The treatment setter
                         // below checks every active type without that exception.

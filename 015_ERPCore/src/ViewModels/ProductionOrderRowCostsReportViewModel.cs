@@ -4,11 +4,15 @@ using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.ProductionOrderRowsReports.DynamicLists;
 using ERP.Database;
+using ERP.Domain;
 using ERP.Domain.Components;
 using static ERP.Domain.DatabaseContextManager;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Data.Entity;
+using System.Linq;
+using ERP.Domain.ComboBoxItems;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
@@ -210,6 +214,56 @@ namespace ERP.Core.ViewModels
             });
         }
 
+        /// <summary>
+        /// One cost line per production order row the filters keep: its produced quantity, the
+        /// corrugated sheets it used (their quantity and amount), what subcontractors produced for
+        /// it, and the sales amount of all it produced at its sales order row's price.
+        /// </summary>
+        private IEnumerable<ProductionOrderRowCostModel> _performQuery(ErpDatabaseContainer context, List<Expression<Func<ProductionOrderRow, bool>>> expressions)
+        {
+            IQueryable<ProductionOrderRow> query = context.ProductionOrderRows.Include(x => x.Order.Customer).Include(x => x.Product);
+            foreach (var expression in expressions)
+            {
+                query = query.Where(expression);
+            }
+
+            int corrugatedSheetId = ProductGroupProductTypes.CorrugatedSheet;
+            int subcontractorProductionId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeSubcontractorTreatments:SubContractorProduction");
+
+            var rows = query.Select(x => new
+            {
+                ProductionOrderRow = x,
+                SheetRowIds = x.ProductTransactionRows
+                    .Where(p => !p.IsDeleted && !p.ProductTransaction.IsDeleted && p.MainQuantity < 0 && p.Product.ProductGroup.Material.ProductTypeId == corrugatedSheetId)
+                    .Select(p => p.Id),
+                ExternalRowIds = x.ProductTransactionRows
+                    .Where(p => !p.IsDeleted && !p.ProductTransaction.IsDeleted && p.ProductId == x.ProductId && p.ProductTransaction.TransactionType.SubcontractorTreatmentId == subcontractorProductionId)
+                    .Select(p => p.Id),
+                Price = context.SalesOrderRows.Where(s => !s.IsDeleted && s.SalesOrderId == x.ProductionOrderId && s.RowNumber == x.RowNumber).Select(s => (decimal?)s.Price).FirstOrDefault()
+            }).ToList();
+
+            foreach (var row in rows.OrderBy(x => x.ProductionOrderRow.Order?.Customer?.Code))
+            {
+                var sheetRows = context.ProductTransactionRows.Where(p => row.SheetRowIds.Contains(p.Id)).ToList();
+                var externalRows = context.ProductTransactionRows.Where(p => row.ExternalRowIds.Contains(p.Id)).ToList();
+                decimal externalQuantity = externalRows.Sum(p => Math.Abs(p.MainQuantity));
+                ProductionOrderRow productionOrderRow = row.ProductionOrderRow;
+
+                yield return new ProductionOrderRowCostModel(
+                    productionOrderRow.Order,
+                    productionOrderRow,
+                    productionOrderRow.Product,
+                    productionOrderRow.Order?.Customer,
+                    context.BomDetails.FirstOrDefault(x => x.Bom.ProductId == productionOrderRow.ProductId && !x.Bom.IsDeleted),
+                    productionOrderRow.ProducedQuantity,
+                    sheetRows.Sum(p => Math.Abs(ProductTransactionHelpers.GetRowAmount(p.Id, context))),
+                    sheetRows.Sum(p => Math.Abs(p.MainQuantity)),
+                    (productionOrderRow.ProducedQuantity + externalQuantity) * row.Price.GetValueOrDefault(),
+                    externalRows.Sum(p => Math.Abs(ProductTransactionHelpers.GetRowAmount(p.Id, context))),
+                    externalQuantity);
+            }
+        }
+
         public override bool CanExportExcel()
         {
             // Export is allowed only once a report has produced at least one row; before the first
@@ -225,5 +279,83 @@ namespace ERP.Core.ViewModels
 
         #endregion Metodi *****************************************************************************************
 
+    }
+
+    public class ProductionOrderRowCostModel : BaseModel<ProductionOrderRow, IGenericTable<ITableField>>
+    {
+        public ProductionOrderRow ProductionOrderRow { get; set; }
+        public Product Product { get; set; }
+        public Order Order { get; set; }
+        public Customer Customer { get; set; }
+        public BomDetail BomDetail { get; set; }
+        public decimal ProducedQuantity { get; set; }
+        public decimal NetSheetsAmount { get; set; }
+        public decimal SheetsQuantity { get; set; }
+        public decimal SalesPrice { get; set; }
+        public decimal ExternalProducedNetAmount { get; set; }
+        public decimal ExternalProducedQuantity { get; set; }
+
+        /// <summary>
+        /// Label priority is the order number, then the product code, then the customer name. When
+        /// order and product are both null, Customer must not be null or this throws.
+        /// </summary>
+        public string Description
+        {
+            get
+            {
+                if (this.Order == null && this.Product == null) return this.Customer.Name1;
+                if (this.Order != null) return this.FormattedDocumentNumber;
+                if (this.Product != null) return this.Product.Code;
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// The row number is shown one-based with two digits, for example document "123" and
+        /// RowNumber 4 give "123.05". If either part is null, it renders as empty.
+        /// </summary>
+        public string FormattedDocumentNumber
+        {
+            get
+            {
+                return string.Format("{0}.{1:00}", this.Order?.DocumentNumber, this.ProductionOrderRow?.RowNumber + 1);
+            }
+        }
+
+        public ProductionOrderRowCostModel()
+        {
+                
+        }
+
+        /// <summary>
+        /// The argument order differs from the assignment order, so product comes before customer.
+        /// Call sites must follow the parameter list.
+        /// </summary>
+        public ProductionOrderRowCostModel(
+            Order order,
+            ProductionOrderRow productionOrderRow,
+            Product product,
+            Customer customer,
+            BomDetail bomDetail,
+            decimal producedQuantity,
+            decimal netSheetsAmount,
+            decimal sheetsQuantity,
+            decimal salesPrice,
+            decimal externalProducedNetAmount,
+            decimal externalProducedQuantity
+        )
+        {
+            this.Order = order;
+            this.ProductionOrderRow = productionOrderRow;
+            this.Customer = customer;
+            this.Product = product;
+            this.BomDetail = bomDetail;
+            this.ProducedQuantity = producedQuantity;
+            this.NetSheetsAmount = netSheetsAmount;
+            this.SheetsQuantity = sheetsQuantity;
+            this.SalesPrice = salesPrice;
+            this.ExternalProducedNetAmount = externalProducedNetAmount;
+            this.ExternalProducedQuantity = externalProducedQuantity;
+        }
     }
 }

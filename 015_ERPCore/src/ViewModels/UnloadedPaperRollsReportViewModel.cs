@@ -13,6 +13,7 @@ using System.Text;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Domain.Utilities.MathExtensions;
 using ZetaLongPaths;
+using ERP.Core.SolmelioReports.UnloadedPalletProductTransactionRowsReport;
 
 namespace ERP.Core.ViewModels
 {

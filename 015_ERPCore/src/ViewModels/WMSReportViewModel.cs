@@ -17,6 +17,7 @@ namespace ERP.Core.ViewModels
     using ERP.Core.UserControls.ApplicationFunctionalities;
     using ZetaLongPaths;
     using ERP.Core.Models;
+    using ERP.Core.SolmelioReports.WMSReport;
 
     /// <summary>
     /// Warehouse-movement report. Its filters are written into the report's SQL text by replacing

@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using ERP.Core.ViewModels.AdvanceInvoiceDivertsReport;
+using ERP.Core.ViewModels.ProductionOrderRowsReports;
 
 namespace ERP.Core.UserControls.ProductionOrderRowsPaperFinalReport
 {
