@@ -434,7 +434,7 @@ namespace ERP.Core.ViewModels
                     requirement.AlternativeMeasureUnitId = productModel.Entity.AlternativeMeasureUnitId;
                     if (requirement.MainMeasureUnitId == requirement.AlternativeMeasureUnitId)
                     {
-                        requirement.InvoiceMeasureUnitId = requirement.MainMeasureUnitId;
+                        requirement.InvoiceMeasureUnitId = requirement.MainMeasureUnitId.GetValueOrDefault();
                     }
                     else
                     {
@@ -478,8 +478,8 @@ namespace ERP.Core.ViewModels
                     {
                         requirement.ValuePerUnit = dbContext.PurchaseCatalogRows.Where(x => x.PurchaseCatalog.ProductId == productModel.Entity.Id && x.PurchaseCatalog.SupplierId == requirement.SupplierId && x.Quantity > productModel.Entity.ReOrderQuantity).First(x => x.Quantity == dbContext.PurchaseCatalogRows.Where(xx => xx.PurchaseCatalog.ProductId == productModel.Entity.Id && xx.PurchaseCatalog.SupplierId == requirement.SupplierId && xx.Quantity > productModel.Entity.ReOrderQuantity).Select(xxx => xxx.Quantity).Min()).ValuePerUnit;
                     }
-                    requirement.Discount1 = null;
-                    requirement.Discount2 = null;
+                    requirement.Discount1 = 0;
+                    requirement.Discount2 = 0;
                     requirement.Type = RequirementTypeEnum.EXTERNAL;
 
                     var productTypeId = dbContext.ProductGroups.Where(x => x.Id == productModel.Entity.ProductGroupId).Select(x => x.Material.ProductTypeId).FirstOrDefault();

@@ -6,6 +6,7 @@ namespace ERP.Core.ViewModels
     using ERP.Core.Models;
     using ERP.Core.UserControls.ApplicationFunctionalities;
     using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+    using ERP.Core.UserControls.OrdersReports.DynamicLists;
     using ERP.Database;
     using ERP.Domain;
     using ERP.Domain.Components;
@@ -106,11 +107,11 @@ namespace ERP.Core.ViewModels
                     {
                         // A field grants its templates only when it is visible and not read-only.
                         // The ContainsKey checks keep repeated rows from adding a key twice.
-                        foreach (var field in userFields)
+                        foreach (var userField in userFields)
                         {
-                            if (field.IsVisible && !field.IsReadOnly)
+                            if (userField.IsVisible && !userField.IsReadOnly)
                             {
-                                if (field.SecureField.Name == "PrintOrderConfirmation")
+                                if (userField.SecureField.Name == "PrintOrderConfirmation")
                                 {
                                     // The confirmation permission grants both the normal and the
                                     // internal confirmation template.
@@ -122,7 +123,7 @@ namespace ERP.Core.ViewModels
                                     }
                                 }
 
-                                if (field.SecureField.Name == "PrintOrderProFormaInvoice")
+                                if (userField.SecureField.Name == "PrintOrderProFormaInvoice")
                                 {
                                     if (!this._templateExporters.ContainsKey((int)OrderConfirmationTemplates.Proforma))
                                     {

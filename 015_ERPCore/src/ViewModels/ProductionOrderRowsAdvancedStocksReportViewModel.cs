@@ -254,14 +254,13 @@ namespace ERP.Core.ViewModels
                         () => ProductCategoryId.GetValueOrDefault(),
                         value => ProductId = value,
                         () => ProductId.GetValueOrDefault(),
-                        readOnlyProductGroup: false,
-                        readOnlyProductCategory: true,
-                        readOnlyProduct: true,
-                        shouldUpdateOnlyOnSelected: true);
+                        productGroupEnabled: true,
+                        productCategoryEnabled: false,
+                        productEnabled: false);
 
                     // Only groups of finished goods are offered. The where expression must be
                     // added before BuildList so that the first list already applies it.
-                    int finishedGoodId = ComboBoxItems.ProductGroupProductTypes.FinishedGood;
+                    int finishedGoodId = ERP.Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood;
                     _productGroupsProductCategoriesViewModel.ProductGroupsSearchListViewModel.DefaultWhereExpressions
                         .Add(x => x.ProductTypeId == finishedGoodId);
 

@@ -37,12 +37,12 @@ namespace ERP.Core.ViewModels
                     // Built on first access. The callbacks let the group, category and product
                     // combos write straight into the search properties below. The getter callbacks
                     // return 0 when a property is null.
-                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(productGroupIdSetAction: (value) => { ProductGroupId = value; },
-                                                                                                           productGroupIdGetFunc: () => ProductGroupId.GetValueOrDefault(),
-                                                                                                           productCategoryIdSetAction: (value) => { ProductCategoryId = value; },
-                                                                                                           productCategoryIdGetFunc: () => ProductCategoryId.GetValueOrDefault(),
-                                                                                                           productIdSetAction: (value) => { ProductId = value; },
-                                                                                                           productIdGetFunc: () => ProductId.GetValueOrDefault());
+                    _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(setProductGroupId: (value) => { ProductGroupId = value; },
+                                                                                                           getProductGroupId: () => ProductGroupId.GetValueOrDefault(),
+                                                                                                           setProductCategoryId: (value) => { ProductCategoryId = value; },
+                                                                                                           getProductCategoryId: () => ProductCategoryId.GetValueOrDefault(),
+                                                                                                           setProductId: (value) => { ProductId = value; },
+                                                                                                           getProductId: () => ProductId.GetValueOrDefault());
                 }
 
                 return _productGroupsProductCategoriesViewModel;
@@ -92,7 +92,7 @@ namespace ERP.Core.ViewModels
                         // Loaded once and cached for the life of the view model, with deleted
                         // paper types left out. ToDictionary runs inside the using block, so the
                         // rows are read before the model is disposed.
-                        _paperTypeComboItems = paperTypeModel.GetEntities(expression: (x => !x.IsDeleted))
+                        _paperTypeComboItems = paperTypeModel.GetEntities(x => !x.IsDeleted)
                                                .Select(x => new { Key = x.Id, Value = x.Code })
                                                .ToDictionary(x => x.Key, x => x.Value);
                     }
