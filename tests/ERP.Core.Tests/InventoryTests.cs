@@ -1,4 +1,5 @@
 using ERP.Core.Models;
+using ERP.Core.ViewModels.PaperRollDowngrade;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
@@ -7,8 +8,8 @@ using static ERP.Core.Tests.Databases;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A18/A19: a pallet type's palletization rules for a sheet, and a consignment pallet's days in
-/// stock.
+/// A18/A19: a pallet type's palletization rules for a sheet, a consignment pallet's days in stock
+/// and a paper roll downgrade's group of rolls.
 /// </summary>
 [Collection(nameof(Databases))]
 public class InventoryTests : IDisposable
@@ -99,5 +100,20 @@ public class InventoryTests : IDisposable
 
         Assert.Equal(20, inStock.DaysInStock);
         Assert.Equal(15, shipped.DaysInStock);
+    }
+
+    [Fact]
+    public void ADowngradedGroupOfRollsSumsTheirQuantitiesAndTakesTheDiscountOffItsValuePerUnit()
+    {
+        var group = new PaperRollDowngradeProductTransactionItemViewModel(new List<GetPaperRollDowngradeResult>
+        {
+            new() { ProductId = 3, Quantity = 1200m, InvoiceValuePerUnit = 0.7333m },
+            new() { ProductId = 3, Quantity = 800m, InvoiceValuePerUnit = 0.7333m },
+        });
+
+        group.Discount = 15m;
+
+        Assert.Equal((3, 2000m, 2), (group.ProductId, group.MainQuantity, group.UdcNumber));
+        Assert.Equal(0.6233m, group.DiscountedInvoiceValuePerUnit);
     }
 }
