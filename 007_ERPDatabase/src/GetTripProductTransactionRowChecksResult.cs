@@ -64,6 +64,11 @@ namespace ERP.Database
         public string OutboundFullAddress { get; set; }
         public string OutboundParsedFullAddress { get; set; }
         public decimal OutboundDistance { get; set; }
+        /// <summary>
+        /// The document's transport cost as its estimates give it, and as the trip finally costs it.
+        /// </summary>
+        public decimal? OutboundEstimatedCost { get; set; }
+        public decimal? OutboundRealCost { get; set; }
         public int? OutboundTransportAreaId { get; set; }
         public int ReturnJourneys { get; set; }
         public int TripTotalDestinations { get; set; }
@@ -119,6 +124,16 @@ namespace ERP.Database
         /// </summary>
         public decimal NewCost { get; set; }
         public decimal NewExtraCost { get; set; }
+
+        /// <summary>
+        /// Empties the costs entered by hand once they are written to the trip.
+        /// </summary>
+        public void ClearNewCosts()
+        {
+            NewCost = 0;
+            NewExtraCost = 0;
+        }
+
         public bool IsEditOpen { get; set; } = false;
         public List<TripExtraCostAdjustmentWrapper> ExtraCostItems { get; set; }
 

@@ -1088,9 +1088,8 @@ namespace ERP.Core.ViewModels
 
                     // The number counter comes from the transaction type, or from the deposit when
                     // the type has none.
-                    Counter counter = await dbContext.TransactionTypes
-                        .Where(x => x.Id == transactionType.Id)
-                        .Select(x => x.Counter)
+                    Counter counter = await dbContext.Counters
+                        .Where(x => x.Id == transactionType.CounterId)
                         .FirstOrDefaultAsync();
 
                     if (counter == null)

@@ -109,12 +109,13 @@ namespace ERP.Domain.Helpers
         /// A trip's transport cost and extra cost, from its carrier's catalogues and the trip's
         /// rows: the farthest row's customer, city, area and quality, the rows' m2 and m3, the
         /// drop-off points (destination, else customer) and holder deposits. (0, 0) when the trip
-        /// has no carrier or no rows.
+        /// has no carrier or no rows. The applied adjustments of the extra charge are given back too
+        /// (null when none).
         /// </summary>
-        public static async Task<(decimal Transport, decimal Extras)> GetCosts(int tripId, ErpDatabaseContainer dbContext)
+        public static async Task<(decimal Transport, decimal Extras, ObservableCollection<TripExtraCostAdjustment> Adjustments)> GetCosts(int tripId, ErpDatabaseContainer dbContext)
         {
             var trip = await dbContext.Trips.Include(x => x.Carrier.VehicleType).Include(x => x.TripRows).FirstOrDefaultAsync(x => x.Id == tripId);
-            if (trip?.Carrier == null) return (0, 0);
+            if (trip?.Carrier == null) return (0, 0, null);
 
             var tripRowIds = trip.TripRows.Where(x => !x.IsDeleted).Select(x => x.Id).ToList();
             List<TripRowItem> tripRowItems;
@@ -122,7 +123,7 @@ namespace ERP.Domain.Helpers
             {
                 tripRowItems = await viewsDbContext.TripRowsEditableList.Where(x => tripRowIds.Contains(x.Id)).ToListAsync();
             }
-            if (!tripRowItems.Any()) return (0, 0);
+            if (!tripRowItems.Any()) return (0, 0, null);
 
             decimal distance = tripRowItems.Max(x => x.Distance);
             var farthest = tripRowItems.First(x => x.Distance == distance);
@@ -131,13 +132,19 @@ namespace ERP.Domain.Helpers
             decimal transport = GetEstimateCosts(farthest.CustomerId, trip.Carrier.SupplierId ?? 0, trip.Carrier.VehicleTypeId, distance, farthest.CityId,
                 farthest.TransportAreaId ?? 0, tripRowItems.Sum(x => x.ScheduledM2.GetValueOrDefault()), tripRowItems.Sum(x => x.ScheduledM3), fluteId,
                 dbContext, out int estimateCostsRuleId, out TransportCatalogType transportCatalogType) ?? 0;
-            if (estimateCostsRuleId == 0) return (transport, 0);
+            if (estimateCostsRuleId == 0) return (transport, 0, null);
 
             int totalDestination = tripRowItems.Select(x => x.DestinationId.HasValue ? "D" + x.DestinationId : "C" + x.CustomerId).Distinct().Count();
             int distinctDepositsCount = tripRowItems.Select(x => x.HolderDepositId).Distinct().Count();
             var extraCost = GetExtraCost(estimateCostsRuleId, transport, totalDestination, 0, distinctDepositsCount, trip.Carrier.VehicleType?.Code, transportCatalogType, dbContext);
-            return (transport, extraCost.ExtraCostAmount);
+            return (transport, extraCost.ExtraCostAmount, extraCost.ExtraCostAdjustmentList);
         }
+
+        /// <summary>
+        /// The costs of the trip that the given check rows are on.
+        /// </summary>
+        public static Task<(decimal Transport, decimal Extras, ObservableCollection<TripExtraCostAdjustment> Adjustments)> GetCosts(List<GetTripProductTransactionRowChecksResult> tripRows, ErpDatabaseContainer dbContext) =>
+            GetCosts(tripRows.First().TripId, dbContext);
 
         /// <summary>
         /// The extra charge of a trip priced by a catalogue record (<paramref name="estimateCostsRuleId"/>,
