@@ -330,6 +330,17 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
+        /// The administrative and purchase-ordered stock as the report reads them: in the report's
+        /// deposit (purchase orders due by ReportPurchaseOrdersUntilDate) when it has one, else
+        /// over all deposits.
+        /// </summary>
+        public decimal ParsedAdministrativeStock => DepositId.HasValue ? _getDepositStock(DepositId.Value) : AdministrativeStock;
+
+        public decimal ParsedPurchaseOrderedStock => DepositId.HasValue
+            ? GetPurchaseOrderedStockByDeposit(Entity.Id, DepositId.Value, ReportPurchaseOrdersUntilDate)
+            : PurchaseOrderedStock.GetValueOrDefault();
+
+        /// <summary>
         /// Under the alarm level of the report's deposit (its ProductDepositAlarmStock), or of the
         /// product without a deposit; stock at the level counts as under it.
         /// </summary>
@@ -486,6 +497,41 @@ namespace ERP.Core.Models
             }
 
             return products;
+        }
+    
+
+        /// <summary>
+        /// The quantity on the product's pallets still in stock: received, not shipped, not
+        /// downloaded and not deleted.
+        /// </summary>
+        public decimal PalletStock
+        {
+            get
+            {
+                using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return StockPallets(context).Select(x => x.Quantity).DefaultIfEmpty(0).Sum();
+                }
+            }
+        }
+
+        /// <summary>
+        /// How many of the product's pallets are still in stock.
+        /// </summary>
+        public int PalletStockNumber
+        {
+            get
+            {
+                using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return StockPallets(context).Count();
+                }
+            }
+        }
+
+        private IQueryable<Pallet> StockPallets(ErpDatabaseContainer context)
+        {
+            return context.Pallets.Where(x => x.ProductId == Entity.Id && x.InboundProductTransactionRowId != null && x.OutboundProductTransactionRowId == null && !x.HasBeenDownloaded && !x.IsDeleted);
         }
     }
 }
