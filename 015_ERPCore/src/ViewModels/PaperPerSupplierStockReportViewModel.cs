@@ -15,7 +15,6 @@ using ERP.Core.DynaReports.Base;
 using ERP.Core.DynaReports.PaperPerSupplierReport;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
-using ERP.Core.UserControls.UtilityDynaReport.ProductStockPerDeposit;
 using ERP.Core.ViewModels.UtilityDynaReport.ProductStockPerDeposit;
 
 namespace ERP.Core.ViewModels
@@ -238,6 +237,14 @@ namespace ERP.Core.ViewModels
             PaperPerSupplierStockReportList orderListControl = new PaperPerSupplierStockReportList();
             orderListControl.SetDynamicColumns(heights); 
             return orderListControl;
+        }
+
+        /// <summary>
+        /// The list with one column per height of the rows already loaded.
+        /// </summary>
+        public override UserControl GetDynamicList()
+        {
+            return GetDynamicList(Items.SelectMany(x => x.StockPerHeight).Select(x => x.Key).Distinct().ToList());
         }
 
         public override Task OnCompleted()

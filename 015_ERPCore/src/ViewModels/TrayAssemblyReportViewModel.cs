@@ -199,7 +199,7 @@ namespace ERP.Core.ViewModels
                     result.TrayAssemblyCost =
                         await TrayAssemblyHelper.GetAssemblyPriceAsync(dbContext,
                             result.SupplierId.GetValueOrDefault(), result.CustomerId, result.ProductCode,
-                            result.ProductTransactionDocumentDate, true);
+                            result.OutboundDocDate, true);
 
                     // This is an exact comparison, so both values must be null or hold the same
                     // amount to count as equal.

@@ -15,6 +15,7 @@ using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.UserControls.UtilityDynaReport.TrayAssemblyBulkSenderReport;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.SuppliersView;
 using ERP.Database;
@@ -114,7 +115,7 @@ namespace ERP.Core.ViewModels.TrayAssemblyBulkSenderReport
                         // Loaded once on first access and cached for the life of the view model,
                         // keyed by id and shown as "code - description". Deleted records are left
                         // out.
-                        _seriesComboItems = model.GetEntities(search: x => !x.IsDeleted).Select(x => new { x.Id, Description = $"{x.Code} - {x.Description}" }).ToDictionary(x => x.Id, x => x.Description);
+                        _seriesComboItems = model.GetEntities(predicate: x => !x.IsDeleted).Select(x => new { x.Id, Description = $"{x.Code} - {x.Description}" }).ToDictionary(x => x.Id, x => x.Description);
                     }
                 }
 
@@ -132,7 +133,7 @@ namespace ERP.Core.ViewModels.TrayAssemblyBulkSenderReport
                 {
                     using (var model = new DepositModel())
                     {
-                        _depositsComboItems = model.GetEntities(search: x => !x.IsDeleted).Select(x => new { x.Id, Description = $"{x.Code} - {x.Description}" }).ToDictionary(x => x.Id, x => x.Description);
+                        _depositsComboItems = model.GetEntities(predicate: x => !x.IsDeleted).Select(x => new { x.Id, Description = $"{x.Code} - {x.Description}" }).ToDictionary(x => x.Id, x => x.Description);
                     }
                 }
 
@@ -148,7 +149,7 @@ namespace ERP.Core.ViewModels.TrayAssemblyBulkSenderReport
                 {
                     using (var model = new MachineModel())
                     {
-                        _machinesComboItems = model.GetEntities(search: x => !x.IsDeleted).Select(x => new { x.Id, Description = $"{x.Code} - {x.Description}" }).ToDictionary(x => x.Id, x => x.Description);
+                        _machinesComboItems = model.GetEntities(predicate: x => !x.IsDeleted).Select(x => new { x.Id, Description = $"{x.Code} - {x.Description}" }).ToDictionary(x => x.Id, x => x.Description);
                     }
                 }
 
@@ -370,8 +371,8 @@ namespace ERP.Core.ViewModels.TrayAssemblyBulkSenderReport
             // Nothing opens when the list is empty.
             if (await _buildExcelExportItems() is var items && items != null && items.Any())
             {
-                var exportWindow = new BaseViewExportWindow(viewModel: new TrayAssemblyBulkSenderReportExportViewModel(items));
-                WindowsManager.OpenWindowDialog(exportWindow, owner: Window, title: "EXPORT EXCEL");
+                var exportWindow = new BaseViewExportWindow(new TrayAssemblyBulkSenderReportExportViewModel(items));
+                WindowsManager.OpenWindowDialog(exportWindow, Window, "EXPORT EXCEL");
             }
         }
 
@@ -633,7 +634,7 @@ namespace ERP.Core.ViewModels.TrayAssemblyBulkSenderReport
             // first row because every row of a group shares the same transaction. The result keeps
             // the date/number order of the query, since GroupBy preserves the order in which keys
             // first appear.
-            return results.GroupBy(x => x.Id).Select(x => new TrayAssemblyBulkSenderItem(selectionChangedCallback: () =>
+            return results.GroupBy(x => x.Id).Select(x => new TrayAssemblyBulkSenderItem(() =>
             {
                 NotifyPropertyChanged(nameof(AreAllItemsSelected));
                 SendCommand.RaiseCanExecuteChanged();
@@ -776,7 +777,7 @@ namespace ERP.Core.ViewModels.TrayAssemblyBulkSenderReport
                 {
                     if (ERP.Domain.Helpers.TrayAssemblyHelper.CanSend(item.TrayAssemblyActionType))
                     {
-                        if (string.IsNullOrWhiteSpace(await ERP.Core.Helpers.TrayAssemblyHelper.SendAndNotifyError(id: item.Id, shouldShow: false)))
+                        if (string.IsNullOrWhiteSpace(await ERP.Core.Helpers.TrayAssemblyHelper.SendAndNotifyError(item.Id, true)))
                         {
                             item.Unselect();
                         }

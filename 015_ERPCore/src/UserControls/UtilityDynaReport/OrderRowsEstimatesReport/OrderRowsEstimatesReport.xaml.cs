@@ -12,7 +12,7 @@ namespace ERP.Core.UserControls.UtilityDynaReport.OrderRowsEstimatesReport
         {
             // Set before InitializeComponent so bindings resolve against the report view model as
             // soon as the markup loads.
-            DataContext = new ERP.Core.ViewModels.OrderRowsEstimatesReportViewModel();
+            DataContext = new ERP.Core.ViewModels.SalesOrderRowsEstimatesReportViewModel();
             InitializeComponent();
         }
     }

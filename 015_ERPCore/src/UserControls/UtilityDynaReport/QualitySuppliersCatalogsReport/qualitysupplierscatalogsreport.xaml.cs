@@ -1,5 +1,4 @@
 using ERP.Core.Properties;
-using ERP.Core.Style;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.Base;
 using Infralution.Localization.Wpf;
