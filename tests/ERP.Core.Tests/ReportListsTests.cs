@@ -1,6 +1,7 @@
 using ClosedXML.Excel;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
+using ERP.Core.ViewModels.UtilityDynaReport.RebatesReport;
 using ERP.Database;
 using ERP.Domain.Components;
 
@@ -134,5 +135,60 @@ public class ReportListsTests : IDisposable
             Assert.True(sheet.Cell(4, 5).IsEmpty() && sheet.Cell(4, 6).IsEmpty());
             Assert.Equal(("REF-1", "Box 1", "PZ"), (sheet.Cell(2, 2).GetString(), sheet.Cell(2, 3).GetString(), sheet.Cell(2, 4).GetString()));
         }
+    }
+
+    private static RebateGroupItem Rebate(int type, params (decimal Amount, decimal Percentage)[] lots) => new RebateGroupItem
+    {
+        Type = type,
+        TotalAmount = 7000m,
+        TotalQuantity = 300m,
+        Rebates = lots.Select(x => new RebateItem { Amount = x.Amount, Percentage = x.Percentage }).ToList()
+    };
+
+    [Fact]
+    public void ARebateGivesTheHighestLotReachedOrTheBestOneOnTheWholeTurnover()
+    {
+        var lots = Rebate(0, (1000m, 2m), (5000m, 3m), (10000m, 5m));
+        lots.CalculateRebates();
+        Assert.Equal(new[] { false, true, false }, lots.RebateExcelItems.Select(x => x.IsActive));
+        var applied = Assert.Single(lots.RebateCrystalItems);
+        Assert.Equal((7000m, 3m, 210m), (applied.Amount, applied.Percentage, applied.RebateAmount));
+
+        var best = Rebate(2, (1000m, 4m), (5000m, 3m));
+        best.CalculateRebates();
+        Assert.Equal((7000m, 4m), (Assert.Single(best.RebateCrystalItems).Amount, best.RebateCrystalItems[0].Percentage));
+
+        var byQuantity = Rebate(0);
+        byQuantity.Rebates = new List<RebateItem> { new() { Quantity = 500m, Percentage = 2m } };
+        byQuantity.CalculateRebates();
+        Assert.Empty(byQuantity.RebateCrystalItems);
+    }
+
+    [Fact]
+    public void AProgressiveRebateGivesEachLotsPercentageOnTheTurnoverUpToTheNextLot()
+    {
+        var progressive = Rebate(1, (1000m, 2m), (5000m, 3m), (10000m, 5m));
+        progressive.CalculateRebates();
+
+        Assert.Equal(new[] { (4000m, 80m), (2000m, 60m), (0m, 0m) }, progressive.RebateExcelItems.Select(x => (x.Amount, x.RebateAmount)));
+        Assert.Equal(171.4286m, Math.Round(progressive.RebateExcelItems[0].Quantity, 4));
+    }
+
+    [Fact]
+    public void TheDeliveryAvailabilityTakesEachWeeksDeliveriesFromTheStockAndTheFirstWeekTheLateOnes()
+    {
+        DateTime monday = new DateTime(2026, 3, 2);
+        var products = new[] { (new Product { Id = 1, Code = "B1", Description1 = "Box" }, 100m), (new Product { Id = 2, Code = "B2" }, 10m) };
+        var toDeliver = new[] { (1, monday.AddDays(-3), 30m), (1, monday.AddDays(6), 20m), (1, monday.AddDays(7), 60m), (2, monday.AddDays(15), 5m) };
+
+        using var stream = new MemoryStream();
+        ProductionOrderRowModel.WriteDeliveryAvailability(stream, products, toDeliver, monday, 3);
+        stream.Position = 0;
+        using var book = new XLWorkbook(stream);
+        IXLWorksheet sheet = book.Worksheet(1);
+
+        Assert.Equal(3 + 2 * 3, sheet.LastColumnUsed().ColumnNumber());
+        Assert.Equal(new[] { 100m, 50m, 50m, 60m, -10m, 0m, -10m }, Enumerable.Range(3, 7).Select(x => sheet.Cell(2, x).GetValue<decimal>()));
+        Assert.Equal(new[] { 10m, 0m, 10m, 0m, 10m, 5m, 5m }, Enumerable.Range(3, 7).Select(x => sheet.Cell(3, x).GetValue<decimal>()));
     }
 }

@@ -8,7 +8,7 @@ namespace ERP.Core.UserControls.ProductTransactionRowsReports.Filters
 		{
 			// DataContext is set before InitializeComponent, so bindings resolve against the
 			// report view model as soon as they are created.
-			DataContext = new ViewModels.PaperPerSupplierProductTransactionRowsReportViewModel();
+			DataContext = new ViewModels.PaperRollsInventoryReportViewModel("BB20");
 			InitializeComponent();
 		}
 	}
