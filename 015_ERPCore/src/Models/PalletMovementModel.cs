@@ -237,12 +237,12 @@ namespace ERP.Core.Models
         /// <summary>
         /// Adds to the transaction, for a pallet line of the movements report, the movements its
         /// type's pallet rules give: the line's balance leaves the rule's "from" subject and
-        /// reaches its "to" subject.
+        /// reaches its "to" subject. With quantity given, that quantity moves instead of the balance.
         /// </summary>
-        public static void CreateConsumptionPalletMovements(ProductTransactionModel productTransactionModel, List<TransactionTypePalletRule> transactionTypeRules, GetPalletMovementsReportResult palletMovement, ErpDatabaseContainer dbContext)
+        public static void CreateConsumptionPalletMovements(ProductTransactionModel productTransactionModel, List<TransactionTypePalletRule> transactionTypeRules, GetPalletMovementsReportResult palletMovement, ErpDatabaseContainer dbContext, decimal? quantityToMove = null)
         {
             var productTransaction = productTransactionModel.Entity;
-            decimal quantity = Math.Abs(palletMovement.Balance);
+            decimal quantity = quantityToMove ?? Math.Abs(palletMovement.Balance);
             if (quantity == 0)
                 return;
             foreach (var rule in transactionTypeRules)
@@ -266,17 +266,18 @@ namespace ERP.Core.Models
 
         /// <summary>
         /// One row per pallet product of the report lines consumed: the sum of their balances
-        /// leaves stock (a negative quantity).
+        /// leaves stock (a negative quantity); with quantityOf given, the sum of what it gives.
         /// </summary>
-        public static void CreateConsumptionProductTransactionRows(ProductTransaction productTransaction, List<GetPalletMovementsReportResult> palletMovementsToConsume, ErpDatabaseContainer dbContext)
+        public static void CreateConsumptionProductTransactionRows(ProductTransaction productTransaction, List<GetPalletMovementsReportResult> palletMovementsToConsume, ErpDatabaseContainer dbContext, Func<GetPalletMovementsReportResult, decimal> quantityOf = null)
         {
+            quantityOf ??= x => Math.Abs(x.Balance);
             int rowNumber = productTransaction.ProductTransactionRows.Select(x => x.RowNumber).DefaultIfEmpty(0).Max() + 1;
             foreach (var group in palletMovementsToConsume.GroupBy(x => x.ProductId))
             {
                 var product = dbContext.Products.Include(x => x.ProductGroup).FirstOrDefault(x => x.Id == group.Key);
                 if (product == null)
                     continue;
-                decimal quantity = group.Sum(x => Math.Abs(x.Balance));
+                decimal quantity = group.Sum(quantityOf);
                 productTransaction.ProductTransactionRows.Add(new ProductTransactionRow
                 {
                     RowNumber = rowNumber++,
@@ -295,6 +296,51 @@ namespace ERP.Core.Models
                     UpdatedAt = DateTime.Now,
                 });
             }
+        }
+
+        /// <summary>
+        /// The invoice of the pallets chosen on the movements report for one subject: a document of
+        /// the given type in the editing state, dated on the invoice date, its header taken from the
+        /// document of the subject's last movement; one row per pallet product for the quantities to
+        /// invoice, and the movements the type's pallet rules give for them. Lines with nothing to
+        /// invoice are left out; with none left, no document. Nothing is saved.
+        /// </summary>
+        public static ProductTransaction CreateInvoiceProductTransaction(List<GetPalletMovementsReportResult> subjectLines, TransactionType transactionType, int editingStateId, DateTime invoiceDate, ErpDatabaseContainer dbContext)
+        {
+            var linesToInvoice = subjectLines.Where(x => x.ToInvoiceQuantity > 0).ToList();
+            if (!linesToInvoice.Any())
+                return null;
+
+            int subjectId = linesToInvoice.First().SubjectId;
+            var lastProductTransaction = dbContext.PalletMovements.Where(x => x.SubjectId == subjectId && !x.IsDeleted)
+                .OrderByDescending(x => x.Id).Select(x => x.ProductTransaction).FirstOrDefault();
+
+            var productTransaction = new ProductTransaction
+            {
+                DocumentNumber = string.Empty,
+                DocumentDate = invoiceDate,
+                IssueDate = invoiceDate.Date,
+                IssueDateTime = DateTime.Now,
+                TransactionTypeId = transactionType.Id,
+                StateId = editingStateId,
+                DepositId = lastProductTransaction?.DepositId ?? 0,
+                CustomerId = lastProductTransaction?.CustomerId,
+                DestinationId = lastProductTransaction?.DestinationId,
+                SupplierId = lastProductTransaction?.SupplierId,
+                PlantId = lastProductTransaction?.PlantId,
+                PaymentMethodId = lastProductTransaction?.PaymentMethodId,
+                DeadlineId = lastProductTransaction?.DeadlineId,
+                CurrencyId = lastProductTransaction?.CurrencyId,
+                CreatedAt = DateTime.Now,
+                UpdatedAt = DateTime.Now,
+            };
+
+            var transactionTypeRules = dbContext.TransactionTypePalletRules.Where(x => x.TransactionTypeId == transactionType.Id && !x.IsDeleted).OrderBy(x => x.Sequence).ToList();
+            foreach (var line in linesToInvoice)
+                CreateConsumptionPalletMovements(new ProductTransactionModel(productTransaction), transactionTypeRules, line, dbContext, line.ToInvoiceQuantity);
+            CreateConsumptionProductTransactionRows(productTransaction, linesToInvoice, dbContext, x => x.ToInvoiceQuantity);
+
+            return productTransaction;
         }
 
         #endregion

@@ -14,7 +14,7 @@ namespace ERP.Core.UserControls.PalletMovementsReports.Filters
         {
             // Each filter instance gets its own report view model, set before the XAML loads so
             // bindings resolve on first load.
-            this.DataContext = new ERP.Core.ViewModels.PalletMovementsReportViewModel();
+            this.DataContext = new ERP.Core.ViewModels.UtilityDynaReport.PalletMovements.PalletMovementsUtilityDynaReportViewModel();
             InitializeComponent();
         }
 

@@ -1,4 +1,4 @@
-using ERP.Core.ViewModels;
+using ERP.Core.ViewModels.DynaReports.TurnoverProductTransactionRowsReport;
 using System.Windows.Controls;
 
 namespace ERP.Core.UserControls.ProductTransactionRowsReports.Filters
@@ -12,7 +12,7 @@ namespace ERP.Core.UserControls.ProductTransactionRowsReports.Filters
         {
             // DataContext is set before InitializeComponent, so bindings created while the XAML
             // loads resolve against this view model from the start.
-            DataContext = new TurnoverProductTransactionRowsReportViewModel();
+            DataContext = new TurnoverProductTransactionRowsReportViewModel("XXX");
             InitializeComponent();
         }
 

@@ -2,7 +2,7 @@
 
 using System.ComponentModel.DataAnnotations;
 using System.Windows.Controls;
-using ERP.Core.ViewModels;
+using ERP.Core.ViewModels.DynaReports.ProductionOrderRowsStocksReport;
 
 #endregion
 
@@ -14,7 +14,7 @@ namespace ERP.Core.UserControls.ProductionOrderRowsReports.Filters
         {
             // DataContext comes before InitializeComponent so bindings in the XAML resolve against
             // this view model from the start.
-            DataContext = new ProductionOrderRowsStocksReportViewModel();
+            DataContext = new ProductionOrderRowsStocksReportViewModel("GPC");
             InitializeComponent();
         }
     }

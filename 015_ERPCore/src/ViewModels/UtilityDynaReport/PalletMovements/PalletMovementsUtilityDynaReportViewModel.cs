@@ -1,6 +1,4 @@
-using ERP.Core.DynaReports.PalletMovementsReport;
 using ERP.Core.Interfaces;
-using ERP.Core.Interfaces.Structures;
 using ERP.Core.Models;
 using ERP.Core.Properties;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -10,8 +8,8 @@ using System.Data.Entity;
 using ERP.Core.UserControls.PalletMovementsReports.Filters;
 using ERP.Core.UserControls.UtilityDynaReport.PalletMovementsUtility;
 using ERP.Core.ViewModels.CustomersView;
-using ERP.Core.ViewModels.LayoutControls;
 using ERP.Core.ViewModels.ProductsView;
+using ERP.Core.SolmelioReports.PalletMovementsReport;
 using ERP.Core.ViewModels.SuppliersView;
 using ERP.Database;
 using ERP.Database.Views;
@@ -32,8 +30,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Interactivity;
 using System.Windows.Threading;
+using Attachment = System.Net.Mail.Attachment;
+using Resources = ERP.Core.Properties.Resources;
 
 namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
 {
@@ -604,10 +603,10 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
             CarriersSearchListViewModel = new(Window);
             ProductsDynaSearchListViewModel = new(Window);
             DestinationSelectionViewModel = new(Resources.Views_MainWindow_Menu_Items_Destination_Text, _getCustomer);
-            PalletMovementsFiltersSelectionViewModel = new(Resources.Entities_Order_Properties_Show_Label, dataListFilterKey: "PalletMovementsEditableListFilters", shouldIncludeEmptyItem: false);
-            PalletServiceSelectionViewModel = new(Resources.Entities_Default_Properties_PalletService_Label, dataListFilterKey: "PalletServices", shouldIncludeEmptyItem: false);
+            PalletMovementsFiltersSelectionViewModel = new(Resources.Entities_Order_Properties_Show_Label, "PalletMovementsEditableListFilters");
+            PalletServiceSelectionViewModel = new(Resources.Entities_Default_Properties_PalletService_Label, "PalletServices");
             PlantSelectionViewModel = new(Resources.EntityTypes_SupplierPlant_Label, _getSupplier);
-            ProductGroupsProductCategoriesViewModel = new(productId: value => ProductId = value, productIdResolver: () => ProductId);
+            ProductGroupsProductCategoriesViewModel = new(null, null, null, null, value => ProductId = value, () => ProductId);
         }
         /// <summary>
         /// The list control must match the query shape: detailed rows or summary rows.
@@ -784,7 +783,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
             var carrierId = CarrierId;
             var productId = ProductId;
             var palletMovementsFilterIds = await _getPalletMovementsFilterValues();
-            var viewModel = new PalletMovementsReportCrystalViewerViewModel(startDate, endDate, customerId, supplierId, depositId, destinationIdsList, carrierId, productId, palletMovementsFilterIds, MinBalance, SalesAgentId, CommercialId, StartTransportDateTime, EndTransportDateTime, groupBySubject: GroupBySubject, shouldSeeDetails: ShouldSeeDetails);
+            var viewModel = new PalletMovementsReportCrystalViewerViewModel(startDate, endDate, customerId, supplierId, depositId, destinationIdsList, carrierId, productId, palletMovementsFilterIds, MinBalance, SalesAgentId, CommercialId, StartTransportDateTime, EndTransportDateTime, null, groupBySubject: GroupBySubject, shouldSeeDetails: ShouldSeeDetails);
 
             var window = new CrystalViewerWindow(viewModel) { SizeToContent = SizeToContent.Manual, WindowStartupLocation = WindowStartupLocation.CenterScreen, WindowState = WindowState.Maximized };
             WindowsManager.OpenWindow(window, "Pallet Movements Report");
@@ -928,7 +927,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
                             DataSource = palletMovementsToRemind
                         };
 
-                        var filePath = await Exporter.ExportTask(excelExporter, template, resultProgress: new());
+                        var filePath = await Exporter.ExportTask(excelExporter, template, progress: new Progress<int>());
 
                         // An empty path means the export produced no file. The chain ends here
                         // without sending to the remaining subjects.
@@ -1001,18 +1000,18 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
 
             if (firstItem.TypeId == PalletMovementModel.DestinationsTableId)
             {
-                return new EmailModel(RecipientType.Destination, firstItem.TableRecordId, AddressBookModel.CustomerPalletRemindTypeId, new Email(emailSubject, emailBody, attachments), tableName: "PalletMovement", columnName: "PalletMovement", recordId: firstItem.PalletMovementId ?? -1);
+                return new EmailModel(RecipientType.Destination, firstItem.TableRecordId, AddressBookModel.CustomerPalletRemindTypeId, new Email(emailSubject, emailBody, attachments), pdfTemplateName: "PalletMovement", fromEntityName: "PalletMovement", fromTableRecordId: firstItem.PalletMovementId ?? -1);
             }
             if (firstItem.TypeId == PalletMovementModel.CustomersTableId)
             {
-                return new EmailModel(RecipientType.Customer, firstItem.TableRecordId, AddressBookModel.CustomerPalletRemindTypeId, new Email(emailSubject, emailBody, attachments), tableName: "PalletMovement", columnName: "PalletMovement", recordId: firstItem.PalletMovementId ?? -1);
+                return new EmailModel(RecipientType.Customer, firstItem.TableRecordId, AddressBookModel.CustomerPalletRemindTypeId, new Email(emailSubject, emailBody, attachments), pdfTemplateName: "PalletMovement", fromEntityName: "PalletMovement", fromTableRecordId: firstItem.PalletMovementId ?? -1);
             }
             if (firstItem.TypeId == PalletMovementModel.SuppliersTableId || firstItem.TypeId == PalletMovementModel.PlantsTableId)
             {
-                return new EmailModel(RecipientType.Supplier, firstItem.OwnerSupplierId.Value, AddressBookModel.SupplierPalletRemindTypeId, new Email(emailSubject, emailBody, attachments), tableName: "PalletMovement", columnName: "PalletMovement", recordId: firstItem.PalletMovementId ?? -1);
+                return new EmailModel(RecipientType.Supplier, firstItem.OwnerSupplierId.Value, AddressBookModel.SupplierPalletRemindTypeId, new Email(emailSubject, emailBody, attachments), pdfTemplateName: "PalletMovement", fromEntityName: "PalletMovement", fromTableRecordId: firstItem.PalletMovementId ?? -1);
             }
 
-            return new EmailModel(new Email(emailSubject, emailBody, attachments), tableName: "PalletMovement", columnName: "PalletMovement", recordId: firstItem.PalletMovementId ?? -1);
+            return new EmailModel(new Email(emailSubject, emailBody, attachments), pdfTemplateName: "PalletMovement", fromEntityName: "PalletMovement", fromTableRecordId: firstItem.PalletMovementId ?? -1);
         }
         /// <summary>
         /// Works like _printReminder but groups by owner customer. Detailed rows are re-queried
@@ -1072,7 +1071,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
                             DataSource = palletMovementsToRemind
                         };
 
-                        var filePath = await Exporter.ExportTask(excelExporter, template, resultProgress: new());
+                        var filePath = await Exporter.ExportTask(excelExporter, template, progress: new Progress<int>());
                         
                         if (string.IsNullOrWhiteSpace(filePath))
                         {
@@ -1145,7 +1144,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
             _isPerformingAction = true;
 
             Child window = new Child(new PalletMovementUtilityInvoiceDateSelector() { DataContext = this });
-            WindowsManager.OpenWindowDialogNoDispose(window, App.Resources.GetByKey("Entities.Default.Properties.InvoiceDate.Label"), null);
+            WindowsManager.OpenWindowDialogNoDispose(window, App.Resources.GetByKey("Entities.Default.Properties.InvoiceDate.Label"));
 
             // The date selector window has this view model as its DataContext and writes
             // InvoiceDate directly. A null date or DateTime.MinValue counts as cancelled, so
@@ -1157,7 +1156,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
                     var itemsToInvoice = Items.Where(x => x.IsSelected).ToList();
                     Child secondWindow = new Child(new PalletMovementInvoiceQuantitySelect(itemsToInvoice, InvoiceDate));
                     secondWindow.SetStaticDimensions(1000, 550);
-                    WindowsManager.OpenWindowDialogNoDispose(secondWindow, App.Resources.GetByKey("Entities.Pallet.Properties.ToInvoiceQuantity.Label"), null);
+                    WindowsManager.OpenWindowDialogNoDispose(secondWindow, App.Resources.GetByKey("Entities.Pallet.Properties.ToInvoiceQuantity.Label"));
                     // InvoiceDate is reset so the next invoice run asks for a date again instead
                     // of reusing this one. The report is then rebuilt so balances show the new
                     // invoices.
