@@ -2,6 +2,7 @@ using ClosedXML.Excel;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using ERP.Database;
+using ERP.Domain;
 using ERP.Domain.Components;
 
 namespace ERP.Core.Tests;
@@ -14,7 +15,7 @@ namespace ERP.Core.Tests;
 [Collection(nameof(Databases))]
 public class ReportListsTests : IDisposable
 {
-    private const int Inbound = 1, Outbound = 2;
+    private const int Inbound = 1, Outbound = 2, CustomerSubject = 21, DepositSubject = 25;
 
     public ReportListsTests()
     {
@@ -26,6 +27,8 @@ public class ReportListsTests : IDisposable
             ["TransactionTypeSubcontractorTreatments:SubContractorProduction"] = 8, ["TransactionTypeAccountTypes:Customer"] = 9,
             ["TransactionTypeAccountTypes:Supplier"] = 10, ["TransactionTypeAccountTypes:Machine"] = 11, ["TransactionTypeAccountTypes:Deposit"] = 12,
             ["DepositTypes:Internal"] = 13, ["DepositTypes:Extern"] = 14, ["DepositTypes:Quality"] = 15, ["DepositTypes:SubcontractorWork"] = 16,
+            ["SubjectTypes:Customer"] = CustomerSubject, ["SubjectTypes:Destination"] = 22, ["SubjectTypes:Supplier"] = 23, ["SubjectTypes:Plant"] = 24,
+            ["SubjectTypes:Deposit"] = DepositSubject, ["SubjectTypes:Carrier"] = 26,
         };
         AppSettings.Load(ids.Select(x => new GetSettingsResult { Path = "Root.Advanced.ComboBoxItemsIds." + x.Key, Key = x.Key, Value = x.Value.ToString() }));
     }
@@ -134,5 +137,81 @@ public class ReportListsTests : IDisposable
             Assert.True(sheet.Cell(4, 5).IsEmpty() && sheet.Cell(4, 6).IsEmpty());
             Assert.Equal(("REF-1", "Box 1", "PZ"), (sheet.Cell(2, 2).GetString(), sheet.Cell(2, 3).GetString(), sheet.Cell(2, 4).GetString()));
         }
+    }
+
+    [Fact]
+    public void APalletInvoiceBillsEachLinesQuantityAtMostItsBalanceAndMovesItFromTheSubject()
+    {
+        DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = Databases.NewCompanyDatabase();
+        using var erp = Databases.Erp();
+        erp.Configuration.ValidateOnSaveEnabled = false;
+        erp.Database.Connection.Open();
+        erp.Database.ExecuteSqlCommand(System.Data.Entity.TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
+        erp.Tables.Add(new Table { Name = "Deposits", EntityName = "Deposit" });
+        var pallet = erp.Products.Add(new Product { Code = "EPAL", Description1 = "Euro pallet", ProductGroup = new ProductGroup { Code = "PAL" }, MainMeasureUnitId = 1, AlternativeMeasureUnitId = 1 });
+        var invoiceType = erp.TransactionTypes.Add(new TransactionType { Code = "FTP" });
+        erp.SaveChanges();
+        erp.TransactionTypePalletRules.Add(new TransactionTypePalletRule { TransactionTypeId = invoiceType.Id, FromSubjectTypeId = CustomerSubject, ToSubjectTypeId = DepositSubject });
+        var delivery = erp.ProductTransactions.Add(new ProductTransaction { DocumentNumber = "DDT-1", DepositId = 3, CustomerId = 4, DocumentDate = new DateTime(2026, 2, 1) });
+        delivery.PalletMovements.Add(new PalletMovement { SubjectId = 7, ProductId = pallet.Id, Quantity = 12 });
+        erp.SaveChanges();
+
+        var lines = new List<GetPalletMovementsReportResult>
+        {
+            new() { SubjectId = 7, TypeId = CustomerSubject, ProductId = pallet.Id, Balance = 12, ToInvoiceQuantity = 20 },
+            new() { SubjectId = 7, TypeId = CustomerSubject, ProductId = pallet.Id + 1, Balance = 5, ToInvoiceQuantity = 0 },
+        };
+        var invoice = PalletMovementModel.CreateInvoiceProductTransaction(lines, invoiceType, 9, new DateTime(2026, 3, 31), erp);
+
+        Assert.Equal((new DateTime(2026, 3, 31), 3, 4, 9), (invoice.DocumentDate, invoice.DepositId, invoice.CustomerId, invoice.StateId));
+        var row = Assert.Single(invoice.ProductTransactionRows);
+        Assert.Equal((pallet.Id, -12m), (row.ProductId, row.MainQuantity));
+        int depositSubjectId = erp.Subjects.Local.Single(x => x.TypeId == DepositSubject && x.TableRecordId == 3).Id;
+        Assert.Equal(new[] { (7, -12m), (depositSubjectId, 12m) }, invoice.PalletMovements.Select(x => (x.SubjectId, x.Quantity)));
+        Assert.Null(PalletMovementModel.CreateInvoiceProductTransaction(lines.Skip(1).ToList(), invoiceType, 9, DateTime.Today, erp));
+    }
+
+    [Fact]
+    public void TheCleanerReportTakesTheLiveRowsOfTheNumberProductCustomerAndPeriodGiven()
+    {
+        ProductTransactionRow Row(int id, string number, DateTime date, int customerId, int productId, int groupId, bool rowDeleted = false, bool documentDeleted = false) => new()
+        {
+            Id = id, IsDeleted = rowDeleted, ProductId = productId, Product = new Product { Id = productId, ProductGroupId = groupId },
+            ProductTransaction = new ProductTransaction { DocumentNumber = number, DocumentDate = date, CustomerId = customerId, IsDeleted = documentDeleted }
+        };
+        DateTime march = new DateTime(2026, 3, 1);
+        var rows = new[]
+        {
+            Row(1, "DDT-100", march, 1, 10, 5), Row(2, "DDT-101", march.AddDays(9).AddHours(18), 1, 11, 5), Row(3, "DDT-200", march.AddDays(10), 2, 10, 5),
+            Row(4, "DDT-102", march, 1, 12, 6), Row(5, "DDT-103", march, 1, 10, 5, rowDeleted: true), Row(6, "DDT-104", march, 1, 10, 5, documentDeleted: true),
+        }.AsQueryable();
+        int[] Ids(string number, int? groupId, int? productId, int? customerId, DateTime? from, DateTime? to) =>
+            ProductTransactionRowModel.WhereCleanerReport(rows, number, groupId, productId, customerId, from, to).Select(x => x.Id).ToArray();
+
+        Assert.Equal(new[] { 1, 2, 3, 4 }, Ids(null, null, null, null, null, null));
+        Assert.Equal(new[] { 1, 2, 4 }, Ids(" DDT-1 ", null, null, null, null, null));
+        Assert.Equal(new[] { 1, 2 }, Ids(null, 5, null, 1, null, null));
+        Assert.Equal(new[] { 1, 3 }, Ids(null, 6, 10, null, null, null));
+        Assert.Equal(new[] { 2 }, Ids(null, null, null, null, march.AddDays(1), march.AddDays(9)));
+    }
+
+    [Fact]
+    public void TheTransactionTypeChangeMovesTheLiveDocumentsOfTheTypeInThePeriod()
+    {
+        DateTime march = new DateTime(2026, 3, 1);
+        var documents = new[]
+        {
+            new ProductTransaction { Id = 1, TransactionTypeId = 1, DocumentDate = march },
+            new ProductTransaction { Id = 2, TransactionTypeId = 1, DocumentDate = march.AddDays(5).AddHours(12) },
+            new ProductTransaction { Id = 3, TransactionTypeId = 1, DocumentDate = march.AddDays(6) },
+            new ProductTransaction { Id = 4, TransactionTypeId = 2, DocumentDate = march },
+            new ProductTransaction { Id = 5, TransactionTypeId = 1, DocumentDate = march, IsDeleted = true },
+        };
+
+        var found = ProductTransactionModel.WhereTransactionTypeChangeReport(documents.AsQueryable(), 1, march, march.AddDays(5)).ToList();
+        Assert.Equal(new[] { 1, 2 }, found.Select(x => x.Id));
+
+        Assert.Equal(2, ProductTransactionModel.ChangeTransactionType(found.Append(documents[3]).Append(documents[4]), 2));
+        Assert.Equal(new[] { 2, 2, 1, 2, 1 }, documents.Select(x => x.TransactionTypeId));
     }
 }

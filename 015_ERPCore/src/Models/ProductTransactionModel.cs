@@ -2084,6 +2084,42 @@ namespace ERP.Core.Models
         public ProductTransactionModel()
         { }
 
+        /// <summary>
+        /// The documents of the transaction type change report: the live documents of the type,
+        /// dated in the period (an open bound takes all, the end day counts whole).
+        /// </summary>
+        public static IQueryable<ProductTransaction> WhereTransactionTypeChangeReport(IQueryable<ProductTransaction> documents, int transactionTypeId, DateTime? startDate, DateTime? endDate)
+        {
+            documents = documents.Where(x => !x.IsDeleted && x.TransactionTypeId == transactionTypeId);
+            if (startDate.HasValue)
+            {
+                var from = startDate.Value.Date;
+                documents = documents.Where(x => x.DocumentDate >= from);
+            }
+            if (endDate.HasValue)
+            {
+                var to = endDate.Value.Date.AddDays(1);
+                documents = documents.Where(x => x.DocumentDate < to);
+            }
+            return documents;
+        }
+
+        /// <summary>
+        /// Moves the documents to the transaction type; deleted ones and those already of it stay
+        /// as they are. Returns how many moved; nothing is saved.
+        /// </summary>
+        public static int ChangeTransactionType(IEnumerable<ProductTransaction> documents, int transactionTypeId)
+        {
+            int changed = 0;
+            foreach (var document in documents.Where(x => !x.IsDeleted && x.TransactionTypeId != transactionTypeId))
+            {
+                document.TransactionTypeId = transactionTypeId;
+                document.UpdatedAt = DateTime.Now;
+                changed++;
+            }
+            return changed;
+        }
+
         public ProductTransactionModel(int productTransactionId, ErpDatabaseContainer dbContext) : base(productTransactionId, dbContext)
         { }
 

@@ -983,5 +983,38 @@ namespace ERP.Core.Models
                 return collection;
             }
         }
+    
+
+        /// <summary>
+        /// The rows of the cleaner report: the live rows of the live documents whose number holds
+        /// the one given, of the product (else of the group), of the customer and dated in the
+        /// period given; a filter left empty takes every row, the end day counts whole.
+        /// </summary>
+        public static IQueryable<ProductTransactionRow> WhereCleanerReport(IQueryable<ProductTransactionRow> rows, string documentNumber, int? productGroupId, int? productId, int? customerId, DateTime? startDate, DateTime? endDate)
+        {
+            rows = rows.Where(x => !x.IsDeleted && !x.ProductTransaction.IsDeleted);
+            if (!string.IsNullOrWhiteSpace(documentNumber))
+            {
+                var number = documentNumber.Trim();
+                rows = rows.Where(x => x.ProductTransaction.DocumentNumber.Contains(number));
+            }
+            if (!MathExtensions.IsNullOrZero(productId))
+                rows = rows.Where(x => x.ProductId == productId);
+            else if (!MathExtensions.IsNullOrZero(productGroupId))
+                rows = rows.Where(x => x.Product.ProductGroupId == productGroupId);
+            if (!MathExtensions.IsNullOrZero(customerId))
+                rows = rows.Where(x => x.ProductTransaction.CustomerId == customerId);
+            if (startDate.HasValue)
+            {
+                var from = startDate.Value.Date;
+                rows = rows.Where(x => x.ProductTransaction.DocumentDate >= from);
+            }
+            if (endDate.HasValue)
+            {
+                var to = endDate.Value.Date.AddDays(1);
+                rows = rows.Where(x => x.ProductTransaction.DocumentDate < to);
+            }
+            return rows;
+        }
     }
 }
