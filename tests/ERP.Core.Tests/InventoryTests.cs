@@ -1,5 +1,7 @@
 using ERP.Core.Models;
+using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.PaperRollDowngrade;
+using ERP.Core.ViewModels.UtilityDynaReport.NoUdcInventory;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
@@ -8,8 +10,9 @@ using static ERP.Core.Tests.Databases;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A18/A19: a pallet type's palletization rules for a sheet, a consignment pallet's days in stock
-/// and a paper roll downgrade's group of rolls.
+/// A18/A19: a pallet type's palletization rules for a sheet, a consignment pallet's days in stock,
+/// a paper roll downgrade's group of rolls, a corrugated sheet transfer's rows and a no-UDC
+/// inventory's counts taken from a file.
 /// </summary>
 [Collection(nameof(Databases))]
 public class InventoryTests : IDisposable
@@ -115,5 +118,60 @@ public class InventoryTests : IDisposable
 
         Assert.Equal((3, 2000m, 2), (group.ProductId, group.MainQuantity, group.UdcNumber));
         Assert.Equal(0.6233m, group.DiscountedInvoiceValuePerUnit);
+    }
+    [Fact]
+    public void ASheetTransferUnloadsEachChosenRowAndLoadsTheTargetRowAtTheSourcesValue()
+    {
+        using var erp = NewErp();
+        var sheet = erp.Products.Add(new Product { Code = "S1" });
+        var box = erp.Products.Add(new Product { Code = "B1" });
+        var source = erp.ProductionOrderRows.Add(new ProductionOrderRow { Product = box });
+        var target = erp.ProductionOrderRows.Add(new ProductionOrderRow { Product = box });
+        erp.SaveChanges();
+        var transfer = new ProductTransaction();
+
+        CorrugatedSheetOrderTransfersViewModel.AddTransferRows(transfer, target.Id, new[] { (source.Id, sheet.Id, 40m, 0.5m) });
+
+        Assert.Equal(new[] { (1, source.Id, sheet.Id, -40m, (decimal?)null), (2, target.Id, sheet.Id, 40m, (decimal?)0.5m) },
+            transfer.ProductTransactionRows.Select(x => (x.RowNumber, x.ProductionOrderRowId.Value, x.ProductId, x.MainQuantity, x.ValuePerUnit)));
+    }
+
+    private static NoUdcInventoryItem Counted(int productId, decimal stock) => new(new GetStockPerDepositResult { ProductId = productId, Stock = stock });
+
+    private static string Sheet(params object[][] lines)
+    {
+        string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+        MiniExcelLibs.MiniExcel.SaveAs(path, lines.Select(x => new Dictionary<string, object> { ["Code"] = x[0], ["Quantity"] = x[1] }));
+        return path;
+    }
+
+    [Fact]
+    public void AnInventoryFileSetsTheCountedStockOfEachRowItNamesAndMarksTheOthers()
+    {
+        var lines = ExcelToNoUdcInventoryViewModel.ReadLines(Sheet(new object[] { "P1", 120 }, new object[] { "P2", 5 }, new object[] { "P2", 3 }, new object[] { "PX", 1 }));
+        var items = new[] { Counted(1, 100m), Counted(2, 10m), Counted(3, 7m) };
+
+        var notImported = ExcelToNoUdcInventoryViewModel.Apply(lines, new Dictionary<string, int> { ["P1"] = 1, ["P2"] = 2, ["P3"] = 3 }, items);
+
+        Assert.Equal(new[] { "PX" }, notImported);
+        Assert.Equal(new[] { 120m, 8m, 7m }, items.Select(x => x.CurrentStock));
+        Assert.Equal(new[] { 20m, -2m, 0m }, items.Select(x => x.StockDifference));
+        Assert.Equal(new bool?[] { true, false, null }, items.Select(x => x.CurrentStockSign));
+        Assert.Equal(new ExcelToNoUdcInventoryViewModel.NoUdcInventoryImportResults?[] { ExcelToNoUdcInventoryViewModel.NoUdcInventoryImportResults.Imported,
+            ExcelToNoUdcInventoryViewModel.NoUdcInventoryImportResults.Imported, ExcelToNoUdcInventoryViewModel.NoUdcInventoryImportResults.NotInFile }, items.Select(x => x.ImportResult));
+    }
+
+    [Fact]
+    public void AnInventoryFileLeavesBlankOrUnreadableLinesAndProductsOnSeveralRowsAlone()
+    {
+        var lines = ExcelToNoUdcInventoryViewModel.ReadLines(Sheet(new object[] { "", 4 }, new object[] { "P1", "n/a" }, new object[] { "P2", 6 }));
+        string csv = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+        File.WriteAllLines(csv, new[] { "Code;Quantity", "P1;9" });
+        var items = new[] { Counted(1, 5m), Counted(2, 1m), Counted(2, 2m) };
+
+        Assert.Equal(new[] { ("P2", 6m) }, lines);
+        Assert.Equal(new[] { ("P1", 9m) }, ExcelToNoUdcInventoryViewModel.ReadLines(csv));
+        Assert.Equal(new[] { "P2" }, ExcelToNoUdcInventoryViewModel.Apply(lines, new Dictionary<string, int> { ["P1"] = 1, ["P2"] = 2 }, items));
+        Assert.Equal(new[] { 5m, 1m, 2m }, items.Select(x => x.CurrentStock));
     }
 }

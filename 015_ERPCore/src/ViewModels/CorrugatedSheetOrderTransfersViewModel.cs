@@ -1,6 +1,11 @@
+using ERP.Core.Interfaces;
+using ERP.Core.Models;
+using ERP.Core.UserControls.ApplicationFunctionalities;
+using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;
+using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -52,6 +57,104 @@ namespace ERP.Core.ViewModels
                                   .Where(x => x.ProductionOrderRowId != null && x.ProductionOrderRowId != ProductionOrderRowId && x.Stock > 0)
                                   .ToList();
         }
+
+        #region Transfer to this row
+
+        private CorrugatedSheetTransferViewModel _viewModel;
+        private List<CorrugatedSheetTransferViewModel> _productionOrderRows;
+        private DelegateCommand _saveCommand;
+        private DelegateCommand _exportCommand;
+
+        /// <summary>The production order row the sheets go to, with its product's board.</summary>
+        public CorrugatedSheetTransferViewModel ViewModel => _viewModel ??= new CorrugatedSheetTransferViewModel(ProductionOrderRowId, ProductId, 0);
+
+        /// <summary>
+        /// A certified product takes only sheets of its own certification; any sheet will do for a
+        /// product without one.
+        /// </summary>
+        public bool IsCertificationIdMandatory => !ViewModel.Product.CertificationId.IsNullOrZero();
+
+        /// <summary>The other production order rows holding such sheets, one per row and sheet, with their stock.</summary>
+        public List<CorrugatedSheetTransferViewModel> ProductionOrderRows => _productionOrderRows ??= (QueryResults ?? new List<GetStockPerDepositResult>())
+            .GroupBy(x => new { ProductionOrderRowId = x.ProductionOrderRowId.Value, x.ProductId })
+            .Select(x => new CorrugatedSheetTransferViewModel(this, x.Key.ProductionOrderRowId, x.Key.ProductId, x.Sum(y => y.Stock)))
+            .ToList();
+
+        /// <summary>The rows a quantity was chosen from.</summary>
+        public List<CorrugatedSheetTransferViewModel> SelectedProductionOrderRows => ProductionOrderRows.Where(x => x.SelectedQuantity > 0).ToList();
+
+        /// <summary>What the chosen quantities add up to, on this row's sheet.</summary>
+        public CorrugatedSheetTransferRecapViewModel Recap => new CorrugatedSheetTransferRecapViewModel
+        {
+            CorrugatedSheetTransferViewModels = SelectedProductionOrderRows,
+            SheetWidth = ViewModel.Product.Dimension1 ?? 0,
+            SheetLength = ViewModel.Product.Dimension2 ?? 0,
+            QualityId = ViewModel.Quality?.Id ?? 0,
+            CertificationId = ViewModel.Product.CertificationId
+        };
+
+        public DelegateCommand SaveCommand => _saveCommand ??= new DelegateCommand(param => Save(), param => CanSave());
+
+        public DelegateCommand ExportCommand => _exportCommand ??= new DelegateCommand(param => Export(), param => ProductionOrderRows.Any());
+
+        public bool CanSave()
+        {
+            return SelectedProductionOrderRows.Any() && !CorrugatedSheetHelpers.TransferTransactionTypeId.IsNullOrZero();
+        }
+
+        /// <summary>
+        /// Saves one transfer document on the transfer deposit: for each chosen row, the quantity
+        /// unloaded from it and loaded onto this one.
+        /// </summary>
+        public void Save()
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                var productTransaction = new ProductTransaction
+                {
+                    TransactionTypeId = CorrugatedSheetHelpers.TransferTransactionTypeId,
+                    MachineId = CorrugatedSheetHelpers.TransferMachineId,
+                    DepositId = CorrugatedSheetHelpers.TransferDepositId,
+                    DocumentDate = DateTime.Today,
+                    StateId = DynaTransformationProductTransactionModel.EditingStateId
+                };
+                dbContext.ProductTransactions.Add(productTransaction);
+                AddTransferRows(productTransaction, ProductionOrderRowId, SelectedProductionOrderRows.Select(x => (x.ProductionOrderRowId, x.ProductId, x.SelectedQuantity, x.ValuePerUnit)));
+                new DynaTransformationProductTransactionModel(productTransaction).Save(dbContext);
+            }
+            Window?.Close();
+        }
+
+        /// <summary>
+        /// Adds two rows per source to a transfer document: the sheets unloaded from the source
+        /// production order row, then the same sheets loaded onto the target one at the source's
+        /// value per unit.
+        /// </summary>
+        public static void AddTransferRows(ProductTransaction productTransaction, int targetProductionOrderRowId, IEnumerable<(int ProductionOrderRowId, int ProductId, decimal Quantity, decimal ValuePerUnit)> sources)
+        {
+            foreach (var source in sources)
+            {
+                foreach (var (productionOrderRowId, isModeLoad) in new[] { (source.ProductionOrderRowId, false), (targetProductionOrderRowId, true) })
+                {
+                    var productTransactionRow = new ProductTransactionRow { ProductTransaction = productTransaction, RowNumber = productTransaction.ProductTransactionRows.Count + 1 };
+                    var productTransactionRowModel = new DynaTransformationProductTransactionRowModel(productTransactionRow);
+                    productTransactionRowModel.IsModeLoad = isModeLoad;
+                    productTransactionRowModel.ProductionOrderRowId = productionOrderRowId;
+                    productTransactionRowModel.ProductId = source.ProductId;
+                    productTransactionRowModel.AbsoluteMainQuantity = source.Quantity;
+                    if (isModeLoad) productTransactionRowModel.ValuePerUnit = source.ValuePerUnit;
+                    productTransaction.ProductTransactionRows.Add(productTransactionRow);
+                }
+            }
+        }
+
+        public void Export()
+        {
+            var exportViewModel = new CorrugatedSheetTransferExportViewModel(ProductionOrderRows.Select(x => new CorrugatedSheetTransferExportModel(x)));
+            WindowsManager.OpenWindowDialog(new DynaExportWindow(exportViewModel), Window, "EXPORT EXCEL");
+        }
+
+        #endregion
 
         protected override void Dispose(bool disposing)
         {

@@ -125,10 +125,7 @@ namespace ERP.Core.ViewModels
             set
             {
                 // The value is taken as absolute first and then capped at Balance, e.g. -40 with a
-                // balance of 25 becomes 25. A negative input is compared to Balance before
-                // Math.Abs, so the cap still applies because Balance is checked against the
-                // original value only when it is positive; -40 passes the first check and then 40
-                // is not compared, leaving 40.
+                // balance of 25 becomes 25.
                 _selectedQuantity = value;
 
                 if (value < 0)
@@ -136,7 +133,7 @@ namespace ERP.Core.ViewModels
                     _selectedQuantity = Math.Abs(value);
                 }
 
-                if (value > Balance)
+                if (_selectedQuantity > Balance)
                 {
                     _selectedQuantity = Balance;
                 }

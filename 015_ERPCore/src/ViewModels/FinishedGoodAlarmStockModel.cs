@@ -265,21 +265,16 @@ namespace ERP.Core.ViewModels
                                 FinishedGoodStock = xx.FinishedGoodStock ?? 0
                             }).ToList();
 
-                            // Production rows carry sheet stock as Awaiting and net finished stock
-                            // as Stock. The shipped, planned, missing and overplanned figures are
-                            // fixed at zero for this kind of row.
+                            // Production rows carry their sheet stock and their net finished stock;
+                            // their requirement and purchase order figures stay zero.
                             var productionOrderModels = newRows.Select(res => new FinishedGoodAlarmStockInnerModel(res.Customer,
                                                                                                                     res.Order,
                                                                                                                     res.ProductionOrderRow,
                                                                                                                     res.SalesOrderRow,
                                                                                                                     res.FirstDelivery,
                                                                                                                     res.FirstUpcomingDelivery,
-                                                                                                                    ShippedQuantity: 0,
-                                                                                                                    Planned: 0,
-                                                                                                                    Awaiting: res.CorrugatedSheetStock,
-                                                                                                                    Missing: 0,
-                                                                                                                    Overplanned: 0,
-                                                                                                                    Stock: res.FinishedGoodStock
+                                                                                                                    corrugatedSheetStock: res.CorrugatedSheetStock ?? 0,
+                                                                                                                    finishedGoodStock: res.FinishedGoodStock
                                                                                                                     )).ToList();
 
                             // Sales rows with no production row, kept only while the sales row is

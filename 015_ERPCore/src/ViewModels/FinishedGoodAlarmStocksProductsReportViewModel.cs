@@ -603,7 +603,7 @@ namespace ERP.Core.ViewModels
             #region Query
             if (FilterCustomers.Any())
             {
-                var customerIds = FilterCustomers.Select(x => x.Id);
+                var customerIds = FilterCustomers.Select(x => (int?)x.Id);
                 // Only the first non-deleted BOM decides the product's customer. The Any check
                 // makes sure such a BOM exists before its CustomerId is compared.
                 expressions.Add(x => x.Boms.Any(b => !b.IsDeleted) && customerIds.Contains(x.Boms.FirstOrDefault(b => !b.IsDeleted).CustomerId));

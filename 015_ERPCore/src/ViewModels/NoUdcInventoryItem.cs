@@ -1,6 +1,7 @@
 using ERP.Database.Views;
 using Microsoft.Win32;
 using ERP.Database;
+using ERP.Core.ViewModels.UtilityDynaReport.NoUdcInventory;
 
 namespace ERP.Core.ViewModels
 {

@@ -1,5 +1,6 @@
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.ProductLines;
+using ERP.Core.ViewModels.UtilityDynaReport.ProductStockPerDeposit;
 using ERP.Core.Models;
 using ERP.Database;
 using ERP.Database.Views;

@@ -7,7 +7,7 @@ using System.Windows.Data;
 using System.Windows.Media;
 using ERP.Database;
 using ERP.Domain;
-using ERP.Resources;
+using ProductStockPerDepositQueryResult = ERP.Database.GetAdvancedStockPerDepositResult;
 
 namespace ERP.Core.UserControls.UtilityDynaReport.ProductStockPerDeposit
 {
@@ -304,8 +304,8 @@ namespace ERP.Core.UserControls.UtilityDynaReport.ProductStockPerDeposit
                     {
                         Header =
                             $"{ERP.Core.Properties.Resources.Entities_DepositLocation_Properties_DepositLocation_Label}",
-                        CellTemplate = _getCellTemplate(nameof(ProductStockPerDepositQueryResult.JoinedDepositLocationCode)),
-                        SortMemberPath = nameof(ProductStockPerDepositQueryResult.JoinedDepositLocationCode)
+                        CellTemplate = _getCellTemplate(nameof(ViewModels.AdvancedStockPerDepositItem.JoinedDepositLocationCode)),
+                        SortMemberPath = nameof(ViewModels.AdvancedStockPerDepositItem.JoinedDepositLocationCode)
                     }
                 );
 
@@ -380,9 +380,9 @@ namespace ERP.Core.UserControls.UtilityDynaReport.ProductStockPerDeposit
                         Header = $"{depositDescription}",
                         CellTemplate = _getDepositCellTemplate(
                             depositDescription,
-                            nameof(ProductStockPerDepositQueryResult.StockPerDeposit)
+                            nameof(ViewModels.AdvancedStockPerDepositItem.StockPerDeposit)
                         ),
-                        SortMemberPath = $"{nameof(ProductStockPerDepositQueryResult.StockPerDeposit)}[{depositDescription}]"
+                        SortMemberPath = $"{nameof(ViewModels.AdvancedStockPerDepositItem.StockPerDeposit)}[{depositDescription}]"
                     }
                 );
             }
@@ -404,9 +404,9 @@ namespace ERP.Core.UserControls.UtilityDynaReport.ProductStockPerDeposit
                             Header = App.Resources.GetByKey(resourceKey),
                             CellTemplate = _getDepositCellTemplate(
                                 depositTypeName,
-                                nameof(ProductStockPerDepositQueryResult.StockPerDepositType)
+                                nameof(ViewModels.AdvancedStockPerDepositItem.StockPerDepositType)
                             ),
-                            SortMemberPath = $"{nameof(ProductStockPerDepositQueryResult.StockPerDepositType)}[{depositTypeName}]"
+                            SortMemberPath = $"{nameof(ViewModels.AdvancedStockPerDepositItem.StockPerDepositType)}[{depositTypeName}]"
                         }
                     );
                 }
@@ -419,10 +419,10 @@ namespace ERP.Core.UserControls.UtilityDynaReport.ProductStockPerDeposit
                 {
                     Header = App.Resources.GetByKey("Entities.ProductValues.Properties.Stock.Label"),
                     CellTemplate = _getCellTemplate(
-                        $"{nameof(ProductStockPerDepositQueryResult.Stock)}",
+                        $"{nameof(ViewModels.AdvancedStockPerDepositItem.Stock)}",
                         true
                     ),
-                    SortMemberPath = $"{nameof(ProductStockPerDepositQueryResult.Stock)}"
+                    SortMemberPath = $"{nameof(ViewModels.AdvancedStockPerDepositItem.Stock)}"
                 }
             );
         }

@@ -5,9 +5,12 @@ using ERP.Database;
 using ERP.Domain.Components;
 using ERP.Domain.Helpers;
 using ERP.Domain.Utilities.MathExtensions;
+using ERP.Core.UserControls.DynaEstimates.CostsEditParams;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Windows.Controls;
 
 namespace ERP.Core.ViewModels.DynaEstimates.Costs
 {
@@ -80,6 +83,11 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs
 
         public CorrugatedSheetCost(EstimatesBuilder estimatesBuilder) : base(estimatesBuilder)
         {
+        }
+
+        public override UserControl GetEditParamsUserControl(Action<List<EstimateModel>> saveCallback)
+        {
+            return new CorrugatedSheetCostEditParams(this, saveCallback);
         }
 
         /// <summary>
