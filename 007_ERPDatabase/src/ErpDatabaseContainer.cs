@@ -77,6 +77,7 @@ namespace ERP.Database
         public DbSet<ProductTransactionRowInventoryMovement> ProductTransactionRowInventoryMovements { get; set; }
         public DbSet<ProductTransactionRowLink> ProductTransactionRowLinks { get; set; }
         public DbSet<ProductTransactionRowPackingList> ProductTransactionRowPackingLists { get; set; }
+        public DbSet<Stereo> Stereos { get; set; }
         public DbSet<ProductTransactionContainer> ProductTransactionsContainers { get; set; }
         public DbSet<ProductionOrderRowLot> ProductionOrderRowLots { get; set; }
         public DbSet<PrototypeType> PrototypeTypes { get; set; }

@@ -44,6 +44,10 @@ namespace ERP.Database
         private bool _isUdcHandled;
         public bool IsUdcHandled { get { return _isUdcHandled; } set { SetProperty(ref _isUdcHandled, value); } }
 
+        private bool _isProvisionalStockHandled;
+        /// <summary>Whether an outbound row of the group may not take more than the stock it finds.</summary>
+        public bool IsProvisionalStockHandled { get { return _isProvisionalStockHandled; } set { SetProperty(ref _isProvisionalStockHandled, value); } }
+
         private int _mainMeasureUnitId;
         /// <summary>
         /// MainMeasureUnitId and AlternativeMeasureUnitId are both non-nullable, so a saved group

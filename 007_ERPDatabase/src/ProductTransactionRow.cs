@@ -317,6 +317,14 @@ namespace ERP.Database
             set { SetProperty(ref _batchId, value, nameof(BatchId)); }
         }
 
+        private decimal? _batchAvailableStock;
+        /// <summary>The stock of the row's batch that was available to it; null when none is known.</summary>
+        public decimal? BatchAvailableStock
+        {
+            get { return _batchAvailableStock; }
+            set { SetProperty(ref _batchAvailableStock, value, nameof(BatchAvailableStock)); }
+        }
+
         public int? OriginalProductionOrderRowId
         {
             get { return _originalProductionOrderRowId; }

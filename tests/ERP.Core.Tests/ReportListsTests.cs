@@ -136,3 +136,33 @@ public class ReportListsTests : IDisposable
         }
     }
 }
+
+/// <summary>
+/// A23: a finished good's place in the finished good alarm stocks report, against its alarm and
+/// minimum stock levels.
+/// </summary>
+public class FinishedGoodAlarmStocksTests
+{
+    private static (bool UnderAlarm, bool UnderMinimum, bool Unavailable) Flags(FinishedGoodAlarmStockModel model) =>
+        (model.IsUnderAlarmStock, model.IsUnderMinimumStock, model.IsUnavailable);
+
+    [Fact]
+    public void AFinishedGoodIsShortOnceItsStockFallsToItsAlarmOrItsMinimumLevel()
+    {
+        var product = new Product { AlarmStock = 10m, MinimumStock = 20m };
+
+        Assert.Equal((true, true, false), Flags(new FinishedGoodAlarmStockModel(product, "C1", 10m)));
+        Assert.Equal((false, true, false), Flags(new FinishedGoodAlarmStockModel(product, "C1", 20m)));
+        Assert.Equal((false, false, false), Flags(new FinishedGoodAlarmStockModel(product, "C1", 21m)));
+    }
+
+    [Fact]
+    public void WithoutLevelsAFinishedGoodIsNeverShortButIsUnavailableWithoutStock()
+    {
+        var product = new Product { AlarmStock = 0m, MinimumStock = null };
+
+        Assert.Equal((false, false, true), Flags(new FinishedGoodAlarmStockModel(product, null, 0m)));
+        Assert.Equal((false, false, true), Flags(new FinishedGoodAlarmStockModel(product, null, -5m)));
+        Assert.Equal((false, false, false), Flags(new FinishedGoodAlarmStockModel(product, null, 3m)));
+    }
+}

@@ -150,11 +150,11 @@ namespace ERP.Database.Views
         public decimal? PurchaseOrdersTotal { get; set; }
         public int QualityStock { get; set; }
         public string QuantityPerPallet { get; set; }
-        public string RawMaterialStock { get; set; }
+        public decimal? RawMaterialStock { get; set; }
         public string RequestQualityCode { get; set; }
         public string RequestQualityDescription { get; set; }
         public int? RequestQualityId { get; set; }
-        public string ReturnedFromCustomer { get; set; }
+        public decimal? ReturnedFromCustomer { get; set; }
         public string RoutingCycle { get; set; }
         public DateTime? RoutingStatusPlanningDate { get; set; }
         public DateTime? RoutingStatusProductionDate { get; set; }
@@ -176,8 +176,8 @@ namespace ERP.Database.Views
         public DateTime? SalesQuoteDocumentDate { get; set; }
         public string SalesQuoteDocumentNumber { get; set; }
         public string SalesRollSize { get; set; }
-        public string SemiFinishedPiecesStock { get; set; }
-        public string SemiFinishedSheetsStock { get; set; }
+        public decimal? SemiFinishedPiecesStock { get; set; }
+        public decimal? SemiFinishedSheetsStock { get; set; }
         public string SeriesDescription { get; set; }
         public int SeriesId { get; set; }
         public string SheetDimensions { get; set; }

@@ -46,6 +46,12 @@ namespace ERP.Core.Models
             set => Entity.LinkedProductId = value;
         }
 
+        public decimal? BatchAvailableStock
+        {
+            get => Entity.BatchAvailableStock;
+            set => Entity.BatchAvailableStock = value;
+        }
+
         #endregion
 
         public override bool Delete(ErpDatabaseContainer dbContext)

@@ -68,6 +68,20 @@ namespace ERP.Core.Models
                 }
             }
         }
+
+        /// <summary>
+        /// The model of the product's group, read afresh like ProductGroup; a group without values
+        /// for a row without product.
+        /// </summary>
+        public ProductGroupModel ProductGroupModel => new ProductGroupModel(ProductGroup);
+
+        public override bool Validate()
+        {
+            // The validator is created on first use and reused afterwards.
+            Validator ??= new DynaOutboundProductTransactionRowValidator();
+
+            return base.Validate();
+        }
         public ProductCategory ProductCategory
         {
             get

@@ -1078,7 +1078,7 @@ namespace ERP.Core.Models
                                 || productTransactionRowModel.Entity.Dimension2 == 0
                                 || productTransactionRowModel.Entity.Dimension3 == 0)
                             {
-                                context.AddFailure(Label.Entities_ProductTransactionRow_Properties_DimensionWarning_Label);
+                                context.AddFailure(Resources.Entities_ProductTransactionRow_Properties_DimensionWarning_Label);
                             }
                         });
                 });

@@ -91,6 +91,16 @@ namespace ERP.Core.Models
       }
     }
 
+    public bool IsProvisionalStockHandled
+    {
+      get => Entity.IsProvisionalStockHandled;
+      set
+      {
+        Entity.IsProvisionalStockHandled = value;
+        NotifyPropertyChanged(nameof(IsProvisionalStockHandled));
+      }
+    }
+
     public override IGenericTable<ITableField> Table
     {
       get

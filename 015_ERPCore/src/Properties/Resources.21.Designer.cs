@@ -217,6 +217,12 @@ namespace ERP.Core.Properties {
             }
         }
         
+        internal static string Entities_ProductTransactionRow_Properties_DimensionWarning_Label {
+            get {
+                return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.DimensionWarning.Label", resourceCulture);
+            }
+        }
+        
         internal static string Entities_ProductTransactionRow_Properties_DiscountAmount_Label {
             get {
                 return ResourceManager.GetString("Entities.ProductTransactionRow.Properties.DiscountAmount.Label", resourceCulture);

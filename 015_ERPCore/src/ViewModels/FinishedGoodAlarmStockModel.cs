@@ -316,7 +316,7 @@ namespace ERP.Core.ViewModels
                                                                                                         res.FirstDelivery,
                                                                                                         res.FirstUpcomingDelivery,
                                                                                                         res.Planned,
-                                                                                                        res.Evaded
+                                                                                                        res.Evaded ?? 0
                                                                                                             )).ToList();
                             // Production rows come first and sales-only rows follow, in the order
                             // the queries returned them.
