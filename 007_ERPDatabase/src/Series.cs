@@ -3,7 +3,7 @@ using System;
 namespace ERP.Database
 {
     /// <summary>
-    /// A document series with its code and customer.
+    /// A document series with its code, customer and supplier.
     /// </summary>
     public class Series : BaseEntity
     {
@@ -11,6 +11,7 @@ namespace ERP.Database
         private string _description;
         private int? _customerId;
         private string _externalCode;
+        private int? _supplierId;
 
         public string Code
         {
@@ -34,6 +35,12 @@ namespace ERP.Database
         {
             get { return _externalCode; }
             set { SetProperty(ref _externalCode, value); }
+        }
+
+        public int? SupplierId
+        {
+            get { return _supplierId; }
+            set { SetProperty(ref _supplierId, value); }
         }
     }
 }

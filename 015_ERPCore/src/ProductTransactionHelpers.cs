@@ -1206,7 +1206,11 @@ namespace ERP.Core
             return (stock >= (delivery.SalesOrderRow.Quantity * tresholdPercentage));
         }
 
-        public static Dictionary<int, string> GetUserAvailableDeposits(int currentDepositId = 0, bool? hideOrShowSubContractorDeposits = null, System.Linq.Expressions.Expression<Func<Deposit, bool>> additionalExpression = null)
+        /// <summary>
+        /// With allowExternalDeposits the deposits outside the user's employee deposits are listed
+        /// too, as a filter over documents of every deposit needs.
+        /// </summary>
+        public static Dictionary<int, string> GetUserAvailableDeposits(int currentDepositId = 0, bool? hideOrShowSubContractorDeposits = null, System.Linq.Expressions.Expression<Func<Deposit, bool>> additionalExpression = null, bool allowExternalDeposits = false)
         {
             using (ErpDatabaseContainer dbContext =
                     new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
@@ -1248,7 +1252,7 @@ namespace ERP.Core
                               && !x.IsVisible
                               && !x.IsDeleted);
 
-                if (executionConstrainOnProductTransactionsCreationIsActive)
+                if (executionConstrainOnProductTransactionsCreationIsActive && !allowExternalDeposits)
                 {
                     using (AuthenticationDatabaseContainer dbContextAuthentication =
                         new AuthenticationDatabaseContainer())

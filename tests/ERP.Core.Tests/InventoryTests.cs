@@ -8,8 +8,8 @@ using static ERP.Core.Tests.Databases;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A18/A19: a pallet type's palletization rules for a sheet, a consignment pallet's days in stock
-/// and a paper roll downgrade's group of rolls.
+/// A18/A19: a pallet type's palletization rules for a sheet, a consigned product's quantity to
+/// invoice, a consignment pallet's days in stock and a paper roll downgrade's group of rolls.
 /// </summary>
 [Collection(nameof(Databases))]
 public class InventoryTests : IDisposable
@@ -77,6 +77,26 @@ public class InventoryTests : IDisposable
         Assert.Equal((2, 3), (width, length));
         Assert.False(PalletTypePalletizationRuleModel.TryGetSheetsPalletNumBundle(1, 1600, 800, customer.Id, 0, true, out width, out length));
         Assert.Equal((0, 0), (width, length));
+    }
+
+    [Fact]
+    public void AConsignedProductsQuantityToInvoiceFillsItsRowsInOrderUpToWhatIsStillOpen()
+    {
+        var product = new CustomerConsignmentStockModel(new Product { ProductGroup = new ProductGroup { DecimalsNumber = 2 } });
+        product.ProductTransactionRows.Add(new CustomerConsignmentStockProductTransactionRowModel(new ProductTransactionRow { MainQuantity = 5 }));
+        product.ProductTransactionRows.Add(new CustomerConsignmentStockProductTransactionRowModel(new ProductTransactionRow { MainQuantity = 6 }) { InvoicedQuantity = 2 });
+        product.ProductTransactionRows.ForEach(x => x.CallBack = product.RecalcToInvoiceQuantity);
+
+        product.ToInvoiceQuantity = 7;
+        Assert.Equal(new[] { 5m, 2m }, product.ProductTransactionRows.Select(x => x.ToInvoiceQuantity));
+        Assert.True(product.IsQuantityPartiallyEvaded);
+
+        product.ToInvoiceQuantity = 20;
+        Assert.Equal((9m, true), (product.ToInvoiceQuantity, product.IsQuantityFullyEvaded));
+        Assert.Equal(new[] { 5m, 4m }, product.ProductTransactionRows.Select(x => x.ToInvoiceQuantity));
+
+        product.ProductTransactionRows[1].ToInvoiceQuantity = 1;
+        Assert.Equal((6m, true), (product.ToInvoiceQuantity, product.IsChecked));
     }
 
     [Fact]

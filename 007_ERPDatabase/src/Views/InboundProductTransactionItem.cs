@@ -31,5 +31,24 @@ namespace ERP.Database.Views
         public string TripDocumentNumber { get; set; }
         public int? SeriesId { get; set; }
         public bool? IsSuspended { get; set; }
+
+        public string CurrencyCode { get; set; }
+        public string DeadlineDescription { get; set; }
+        public decimal? Discount1 { get; set; }
+        public decimal? Discount2 { get; set; }
+        public decimal? ExchangeRateValue { get; set; }
+        public DateTime? InvoiceDate { get; set; }
+        public string InvoiceNumber { get; set; }
+        public DateTime? IssueDate { get; set; }
+        public string PaymentMethodDescription { get; set; }
+        public string SeriesDescription { get; set; }
+        public string StateDescription { get; set; }
+        public string TransportTypeDescription { get; set; }
+        public string Username { get; set; }
+
+        /// <summary>
+        /// The state's resource key translated to the current language.
+        /// </summary>
+        public string TranslatedState => StateDescription == null ? null : Infralution.Localization.Wpf.Properties.Resources.ResourceManager.GetString(StateDescription);
     }
 }

@@ -34,5 +34,47 @@ namespace ERP.Database.Views
         public int? TransportTypeId { get; set; }
         public int? TripId { get; set; }
         public DateTime? TransportDateTime { get; set; }
+
+        public int? SeriesId { get; set; }
+        public decimal? Amount { get; set; }
+        public string CarriageTypeDescription { get; set; }
+        public string CarrierDescription { get; set; }
+        public string CarrierPhoneNumber { get; set; }
+        public string CarrierSupplierName1 { get; set; }
+        public string CurrencyCode { get; set; }
+        public string DeadlineDescription { get; set; }
+        public string DepositDescription { get; set; }
+        public string DestinationCity { get; set; }
+        public decimal? Distance { get; set; }
+        public string DriverName1 { get; set; }
+        public string DriverPhoneNumber { get; set; }
+        public string ExternalDocumentNumber { get; set; }
+        public string HolderCode { get; set; }
+        public string HolderDestinationName1 { get; set; }
+        public string HolderName1 { get; set; }
+        public string InvoiceCustomerName1 { get; set; }
+        public DateTime? InvoiceDate { get; set; }
+        public string InvoiceNumber { get; set; }
+        public decimal? Kg { get; set; }
+        public string LicensePlate { get; set; }
+        public DateTime? LocalTimeCreatedAt { get; set; }
+        public decimal? M2 { get; set; }
+        public decimal? NetAmount { get; set; }
+        public string PaymentMethodDescription { get; set; }
+        public string SalesAgentDescription { get; set; }
+        public string SeriesDescription { get; set; }
+        public string StateDescription { get; set; }
+        public string SubCarrierDescription { get; set; }
+        public string TransportArea { get; set; }
+        public string TransportTypeDescription { get; set; }
+        public decimal? TripCost { get; set; }
+        public string TripDocumentNumber { get; set; }
+        public decimal? TripExtraCost { get; set; }
+        public string Username { get; set; }
+        public string VehicleTypeDescription { get; set; }
+        /// <summary>
+        /// The state's resource key translated to the current language.
+        /// </summary>
+        public string TransplatedState => StateDescription == null ? null : Infralution.Localization.Wpf.Properties.Resources.ResourceManager.GetString(StateDescription);
     }
 }

@@ -54,6 +54,20 @@ namespace ERP.Database.Views
             set { _productionOrderNumber = value; }
         }
 
+        private decimal _kg;
+        public decimal Kg
+        {
+            get { return _kg; }
+            set { _kg = value; }
+        }
+
+        private decimal? _realWeight;
+        public decimal? RealWeight
+        {
+            get { return _realWeight; }
+            set { _realWeight = value; }
+        }
+
         /// <summary>
         /// Virtual back-reference for Entity Framework lazy loading.
         /// </summary>

@@ -635,6 +635,13 @@ namespace ERP.Database.Views
             set { _realWeight = value; }
         }
 
+        private decimal? _bct;
+        public decimal? Bct
+        {
+            get { return _bct; }
+            set { _bct = value; }
+        }
+
         /// <summary>
         /// Source items for FinishedPalletQualityAdditionalFields. The property is virtual so
         /// Entity Framework can load it.

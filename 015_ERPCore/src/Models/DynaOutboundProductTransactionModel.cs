@@ -554,6 +554,46 @@ namespace ERP.Core.Models
             }
         }
 
+        /// <summary>
+        /// Gives the document the next free number of its counter, as SetDocumentNumber() does;
+        /// with saveCounter the counter's advance is saved at once. False when the document has
+        /// no counter or that save fails.
+        /// </summary>
+        public bool SetDocumentNumber(bool saveCounter)
+        {
+            using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+            using (var counterCopy = CountersViewModel.GetCounter(Table.Id, SessionHandler.GetUser(), dbContext))
+            using (var counterModel = GetCounterModel(counterCopy, dbContext))
+            {
+                if (counterModel == null)
+                {
+                    return false;
+                }
+
+                _isDocumentNumberAlreadyUsed(counterModel, dbContext);
+                return !saveCounter || dbContext.SaveChanges() != -1;
+            }
+        }
+
+        /// <summary>
+        /// Gives the document its external number from the counter of the ExternalDocumentNumber
+        /// field, as a customer gets its external code; without such a counter the number stays.
+        /// </summary>
+        public void SetExternalDocumentNumber(ErpDatabaseContainer dbContext)
+        {
+            int? fieldId = dbContext.TableFields.Where(x => x.Name == "ExternalDocumentNumber" && x.TableId == Table.Id).Select(x => (int?)x.Id).FirstOrDefault();
+            if (fieldId == null)
+            {
+                return;
+            }
+
+            CounterModel counterModel = CountersViewModel.GetCounter(Table.Id, fieldId.Value, null, dbContext);
+            if (counterModel != null)
+            {
+                Entity.ExternalDocumentNumber = counterModel.GetNextAvailableCodeAndId(out _, baseEntity: Entity);
+            }
+        }
+
         #endregion
 
         #region Add properties

@@ -1,5 +1,13 @@
 using ERP.Core.Interfaces.ViewModels.Lists;
 using ERP.Core.Models;
+using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransactions;
+using ERP.Domain.Components.NotificationAlert;
+using ERP.Domain.Utilities;
+using ERP.Domain.Utilities.MathExtensions;
+using MahApps.Metro.Controls;
+using MahApps.Metro.Controls.Dialogs;
+using Notification.Wpf;
 using ERP.Database;
 using ERP.Domain.Components;
 using System;
@@ -47,6 +55,89 @@ namespace ERP.Core.ViewModels
             }
 
             notify?.Invoke(model);
+        }
+
+        private DynaInboundProductTransactionRowsInnerEditableListViewModel _inboundProductTransactionRowsInnerEditableListViewModel;
+        /// <summary>
+        /// The document's rows other than pallet movements, as the add screen lists them.
+        /// </summary>
+        public DynaInboundProductTransactionRowsInnerEditableListViewModel InboundProductTransactionRowsInnerEditableListViewModel
+        {
+            get
+            {
+                if (_inboundProductTransactionRowsInnerEditableListViewModel == null)
+                {
+                    _inboundProductTransactionRowsInnerEditableListViewModel = new DynaInboundProductTransactionRowsInnerEditableListViewModel(Model.Entity.ProductTransactionRows, DbContext, Model, null)
+                    {
+                        Predicate = x => !x.IsPalletMovement && !x.IsDeleted,
+                    };
+                }
+                return _inboundProductTransactionRowsInnerEditableListViewModel;
+            }
+        }
+
+        /// <summary>
+        /// Prints a saved document again: its recap, its labels and its transaction type's
+        /// template, as the add screen does on the first save, and opens the files. The dialogs
+        /// it asks belong to window.
+        /// </summary>
+        public static async Task Export(MetroWindow window, DynaInboundProductTransactionModel model, ErpDatabaseContainer sourceDbContext)
+        {
+            var files = new List<string>();
+            using (var addViewModel = new DynaInboundProductTransactionAddViewModel(null, model) { Window = window as DynaWindow })
+            {
+                files.AddRange(await addViewModel.ExportRecap(false));
+                files.AddRange(await addViewModel.Export());
+                if (!model.TransactionTypeModel.Entity.PdfTemplateId.IsNullOrZero())
+                {
+                    files.AddRange(await addViewModel.ExportTransactionTypeTemplate());
+                }
+            }
+
+            files.StartAll();
+        }
+
+        /// <summary>
+        /// Export with up to three retries, as the outbound document's print: each failure is
+        /// reported and nothing is thrown. With shouldShowLoader a progress dialog covers it.
+        /// </summary>
+        public static async Task TryExport(DynaInboundProductTransactionModel model, ErpDatabaseContainer sourceDbContext, MetroWindow window, DynaInboundProductTransactionAddViewModel addViewModel, DynaInboundProductTransactionEditViewModel editViewModel, bool shouldShowLoader)
+        {
+            ProgressDialogController loader = null;
+            if (shouldShowLoader)
+            {
+                loader = await DialogManager.ShowProgressAsync(window, string.Empty, string.Empty);
+                loader.SetIndeterminate();
+            }
+
+            for (int attempts = 0; attempts <= 3; attempts++)
+            {
+                try
+                {
+                    await Export(window, model, sourceDbContext);
+                    break;
+                }
+                catch (Exception)
+                {
+                    NotificationAlertManager.Send(App.Resources.GetByKey("Entities.Default.Properties.Error.Label"), App.Resources.GetByKey("Default.Messages.ExportCancelled.Snackbar"), NotificationType.Error, "");
+                }
+            }
+
+            if (loader != null)
+            {
+                await loader.CloseAsync();
+            }
+        }
+
+        /// <summary>
+        /// Prints each of the documents in turn, as TryExport does for one.
+        /// </summary>
+        public static async Task TryMultipleExport(List<DynaInboundProductTransactionModel> models, ErpDatabaseContainer sourceDbContext, MetroWindow window, DynaInboundProductTransactionAddViewModel addViewModel, DynaInboundProductTransactionEditViewModel editViewModel)
+        {
+            foreach (var model in models)
+            {
+                await TryExport(model, sourceDbContext, window, addViewModel, editViewModel, false);
+            }
         }
 
         /// <summary>

@@ -1,4 +1,8 @@
 using ERP.Core.Interfaces;
+using ERP.Core.Models;
+using ERP.Core.UserControls.ApplicationFunctionalities;
+using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.ViewModels.AdditionalFields;
 using ERP.Core.ViewModels.CustomersView;
 using ERP.Database;
 using ERP.Database.Views;
@@ -94,6 +98,25 @@ namespace ERP.Core.ViewModels.ConsignmentStockManager
                 return _filterCommand;
             }
         }
+
+        private DelegateCommand _openAdditionalFieldsCommand;
+        /// <summary>
+        /// Shows the additional fields of the selected row's outbound document; available once
+        /// loading has finished and a row is selected.
+        /// </summary>
+        public DelegateCommand OpenAdditionalFieldsCommand
+        {
+            get
+            {
+                if (_openAdditionalFieldsCommand == null)
+                {
+                    _openAdditionalFieldsCommand = new DelegateCommand(
+                        param => OpenAdditionalFields(),
+                        param => !IsLoading && SelectedOutboundProductTransactionItem != null);
+                }
+                return _openAdditionalFieldsCommand;
+            }
+        }
         #endregion members
 
         #region constructors
@@ -145,6 +168,16 @@ namespace ERP.Core.ViewModels.ConsignmentStockManager
                     IsLoading = false;
                 })
                 );
+        }
+
+        private void OpenAdditionalFields()
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            using (var model = new DynaOutboundProductTransactionModel(SelectedOutboundProductTransactionItem.ProductTransactionId, dbContext))
+            {
+                var additionalFieldsViewModel = new AdditionalFieldsViewModel<ProductTransaction, DynaOutboundProductTransactionModel>(dbContext.AdditionalFieldDefinitions, dbContext.AdditionalFields, model, true);
+                WindowsManager.OpenWindowDialog(new AdditionalFieldsWindow(additionalFieldsViewModel), Window, Properties.Resources.AdditionalFields_InlineEditableList_Title_Label);
+            }
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Controls;
+using ERP.Core.UserControls.FinishedPalletQualityControl;
 
 namespace ERP.Core.ViewModels.FinishedPalletQualityControl
 {

@@ -27,6 +27,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.UserControls.FinishedPalletQualityControl;
 
 namespace ERP.Core.ViewModels.FinishedPalletQualityControl
 {
@@ -456,9 +457,7 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
                         dbContext.AdditionalFieldDefinitions,
                         dbContext.AdditionalFields,
                         palletModel,
-                        isCopy: false,
-                        code: productGroupCode,
-                        canDeleteOldValuesIfTypeSpecific: false
+                        customPrefix: productGroupCode
                     );
 
                     // Bom fields whose definition name contains "Especificacion" are appended to
@@ -469,10 +468,7 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
                         var dataContextResistance = new AdditionalFieldsViewModel<Bom, BomModel>(
                             dbContext.AdditionalFieldDefinitions,
                             dbContext.AdditionalFields,
-                            palletModel.ProductionOrderRowModel.BomModel,
-                            isCopy: false,
-                            code: null,
-                            canDeleteOldValuesIfTypeSpecific: false
+                            palletModel.ProductionOrderRowModel.BomModel
                         );
 
                         foreach (var additionalField in dataContextResistance.AdditionalFields)
@@ -489,7 +485,7 @@ namespace ERP.Core.ViewModels.FinishedPalletQualityControl
                     // this method until the dialog's close callback releases it; saving and the
                     // sibling prompt only run after the window has closed.
                     var signal = new SemaphoreSlim(0, 1);
-                    WindowsManager.OpenWindowDialogNoDispose(additionalFieldsWindow, Properties.Resources.AdditionalFields_InlineEditableList_Title_Label, delegate
+                    WindowsManager.OpenWindowDialogNoDispose(additionalFieldsWindow, Properties.Resources.AdditionalFields_InlineEditableList_Title_Label, () =>
                     {
                         signal.Release();
                     });

@@ -60,7 +60,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                 return _transactionTypeModel;
             }
 
-            set { }
+            set { _transactionTypeModel = value; }
         }
 
         public InboundProductTransactionsViewFilterViewModel _filterViewModel;
