@@ -10,9 +10,9 @@ using static ERP.Core.Tests.Databases;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A18/A19: a pallet type's palletization rules for a sheet, a consignment pallet's days in stock,
-/// a paper roll downgrade's group of rolls, a corrugated sheet transfer's rows and a no-UDC
-/// inventory's counts taken from a file.
+/// A18/A19: a pallet type's palletization rules for a sheet, a consigned product's quantity to
+/// invoice, a consignment pallet's days in stock, a paper roll downgrade's group of rolls, a corrugated
+/// sheet transfer's rows and a no-UDC inventory's counts taken from a file.
 /// </summary>
 [Collection(nameof(Databases))]
 public class InventoryTests : IDisposable
@@ -80,6 +80,26 @@ public class InventoryTests : IDisposable
         Assert.Equal((2, 3), (width, length));
         Assert.False(PalletTypePalletizationRuleModel.TryGetSheetsPalletNumBundle(1, 1600, 800, customer.Id, 0, true, out width, out length));
         Assert.Equal((0, 0), (width, length));
+    }
+
+    [Fact]
+    public void AConsignedProductsQuantityToInvoiceFillsItsRowsInOrderUpToWhatIsStillOpen()
+    {
+        var product = new CustomerConsignmentStockModel(new Product { ProductGroup = new ProductGroup { DecimalsNumber = 2 } });
+        product.ProductTransactionRows.Add(new CustomerConsignmentStockProductTransactionRowModel(new ProductTransactionRow { MainQuantity = 5 }));
+        product.ProductTransactionRows.Add(new CustomerConsignmentStockProductTransactionRowModel(new ProductTransactionRow { MainQuantity = 6 }) { InvoicedQuantity = 2 });
+        product.ProductTransactionRows.ForEach(x => x.CallBack = product.RecalcToInvoiceQuantity);
+
+        product.ToInvoiceQuantity = 7;
+        Assert.Equal(new[] { 5m, 2m }, product.ProductTransactionRows.Select(x => x.ToInvoiceQuantity));
+        Assert.True(product.IsQuantityPartiallyEvaded);
+
+        product.ToInvoiceQuantity = 20;
+        Assert.Equal((9m, true), (product.ToInvoiceQuantity, product.IsQuantityFullyEvaded));
+        Assert.Equal(new[] { 5m, 4m }, product.ProductTransactionRows.Select(x => x.ToInvoiceQuantity));
+
+        product.ProductTransactionRows[1].ToInvoiceQuantity = 1;
+        Assert.Equal((6m, true), (product.ToInvoiceQuantity, product.IsChecked));
     }
 
     [Fact]
