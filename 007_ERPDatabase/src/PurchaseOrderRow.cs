@@ -326,5 +326,6 @@ namespace ERP.Database
         public virtual ObservableCollection<PurchaseOrderRowReminder> PurchaseOrderRowReminders { get; set; }
         public virtual SubcontractorWork SubContractorWork { get; set; }
         public virtual QualitySupplier QualitySupplier { get; set; }
+        public virtual CostCenter CostCenters { get; set; }
     }
 }

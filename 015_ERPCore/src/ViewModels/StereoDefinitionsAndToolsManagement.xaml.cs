@@ -29,7 +29,6 @@ using ERP.Core.UserControls.StereoDefinitionsAndToolsManagement;
 using System.Linq.Dynamic.Core;
 using SpreadsheetLight;
 using ERP.Core.Models;
-using static ERP.Core.UserControls.ApplicationFunctionalities.RestSharpManager.RestSharpManager;
 using MahApps.Metro.Controls;
 using System.Windows.Controls.Primitives;
 using System.Xml.Serialization;

@@ -254,7 +254,7 @@ public class StereoDefinitionsAndToolsManagementEnqueuePurchaseOrderViewModel : 
                             CurrencyId = purchaseOrderEntity.CurrencyId,
                             ExchangeRateValue = purchaseOrderEntity.ExchangeRateValue,
                             PurchaseOrderReasonId = purchaseOrderEntity.PurchaseOrderReasonId,
-                            ProductId = purchaseOrderRow.ProductId,
+                            ProductId = purchaseOrderRow.Entity.ProductId,
                             MainMeasureUnitId = purchaseOrderRow.MainMeasureUnitId,
                             MainQuantity = purchaseOrderRow.MainQuantity,
                             InvoiceMeasureUnitId = purchaseOrderRow.AlternativeMeasureUnitId,

@@ -451,7 +451,7 @@ namespace ERP.Core.ViewModels
         /// new StereoDefinitionsAndToolsManagementLightInboundAddViewModel();
         /// </example>
         public StereoDefinitionsAndToolsManagementLightInboundAddViewModel(
-            ObservableCollection<PendantPurchaseOrderRow> purchaseOrderRows, ErpDatabaseContainer dbContext) : base(isAdmin: true)
+            ObservableCollection<PendantPurchaseOrderRow> purchaseOrderRows, ErpDatabaseContainer dbContext) : base(true)
         {
             PurchaseOrderRows = purchaseOrderRows;
             DbContext = dbContext;
@@ -497,7 +497,7 @@ namespace ERP.Core.ViewModels
                         DbContext.AdditionalFieldDefinitions,
                         DbContext.AdditionalFields,
                         new ToolModel(toolId.Value, DbContext),
-                        isInlineEditable: false);
+                        viewMode: true);
 
                 AdditionalFieldsWindow windowAdditionalFields = new AdditionalFieldsWindow(viewModelAdditionalFields);
                 WindowsManager.OpenWindowDialog(windowAdditionalFields, Window, Resources.AdditionalFields_InlineEditableList_Title_Label);
@@ -513,7 +513,7 @@ namespace ERP.Core.ViewModels
                         DbContext.AdditionalFieldDefinitions,
                         DbContext.AdditionalFields,
                         new StereoDefinitionModel(stereoDefinitionId.Value, DbContext),
-                        isInlineEditable: false);
+                        viewMode: true);
 
                 AdditionalFieldsWindow windowAdditionalFields = new AdditionalFieldsWindow(viewModelAdditionalFields);
                 WindowsManager.OpenWindowDialog(windowAdditionalFields, Window, Resources.AdditionalFields_InlineEditableList_Title_Label);

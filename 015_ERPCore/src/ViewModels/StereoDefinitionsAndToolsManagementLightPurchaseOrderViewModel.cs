@@ -54,7 +54,7 @@ namespace ERP.Core.ViewModels
                 {
                     _purchaseOrderModel = new PurchaseOrderModel(new PurchaseOrder());
 
-                    _purchaseOrderModel.InitializeProperties(shouldResetSelectedEntity: false);
+                    _purchaseOrderModel.InitializeProperties(false);
 
                     var defaultPurchaseOrderReason =
                         AppSettings.GetValue<string>(
@@ -299,7 +299,7 @@ namespace ERP.Core.ViewModels
                             CurrencyId = this.PurchaseOrderModel.Entity.CurrencyId,
                             ExchangeRateValue = this.PurchaseOrderModel.Entity.ExchangeRateValue,
                             PurchaseOrderReasonId = this.PurchaseOrderModel.Entity.PurchaseOrderReasonId,
-                            ProductId = purchaseOrderRowModel.ProductId,
+                            ProductId = purchaseOrderRowModel.Entity.ProductId,
                             MainMeasureUnitId = purchaseOrderRowModel.MainMeasureUnitId,
                             MainQuantity = purchaseOrderRowModel.MainQuantity,
                             InvoiceMeasureUnitId = purchaseOrderRowModel.AlternativeMeasureUnitId,
@@ -371,7 +371,7 @@ namespace ERP.Core.ViewModels
                 // The id and state are read before closing, because closing may dispose this view
                 // model and its order model.
                 this.Window.Close();
-                PurchaseOrdersEditableListViewModel.Edit(purchaseOrderId, stateId);
+                PurchaseOrdersEditableListViewModel.Edit(purchaseOrderId, stateId, null);
             }
             catch (Exception exception)
             {

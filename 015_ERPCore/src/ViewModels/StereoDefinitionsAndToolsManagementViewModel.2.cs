@@ -25,7 +25,7 @@ public partial class StereoDefinitionsAndToolsManagementViewModel : BaseViewMode
     /// in and 2 out gives false. When a product has both a tool and a plate, the tool is used for
     /// the extra-field and status flags. A row with neither reports no status and "not available".
     /// </summary>
-    private async Task<List<PendantPurchaseOrderRow>> LoadEntitiesAsync(int id, PurchaseOrderRowState state, List<int> systemStatusIds, List<int> bomStatusIds, int days)
+    private async Task<List<PendantPurchaseOrderRow>> LoadEntitiesAsync(int id, StereoDefinitionsAndToolsOrderState state, List<int> systemStatusIds, List<int> bomStatusIds, int days)
     {
         // The context lives only for this call, so everything must be read into memory before it
         // is disposed; the rows that come back cannot load more data lazily.
@@ -53,8 +53,8 @@ public partial class StereoDefinitionsAndToolsManagementViewModel : BaseViewMode
             var query = dbContext.PurchaseOrderRows
                 .Where(x => !x.IsDeleted)
                 .Where(x => id == 0 || (id != 0 && id == x.Id))
-                .Where(x => state == PurchaseOrderRowState.Open ? !x.IsClosed : true)
-                .Where(x => state == PurchaseOrderRowState.Closed ? x.IsClosed : true)
+                .Where(x => state == StereoDefinitionsAndToolsOrderState.Open ? !x.IsClosed : true)
+                .Where(x => state == StereoDefinitionsAndToolsOrderState.Closed ? x.IsClosed : true)
                 .Where(x => x.PurchaseOrder.DocumentDate >= maxDate)
                 .Where(x => x.Product.Tools.Any(t => !t.IsDeleted && (systemStatusIds.Any() ? systemStatusIds.Contains(t.SystemStatusId ?? 0) : true))
                             || x.Product.StereoDefinitions.Any(s => !s.IsDeleted && (systemStatusIds.Any() ? systemStatusIds.Contains(s.SystemStatusId ?? 0) : true))
@@ -164,7 +164,7 @@ public partial class StereoDefinitionsAndToolsManagementViewModel : BaseViewMode
             // The query runs once on the server; only the document label is built in memory,
             // because string formatting like ToString("00") cannot be translated by Entity
             // Framework. Row 3 of order 1205 gives "1205.03"; row 120 gives "1205.120".
-            return (await query.ToListAsync(_currentCancellationToken))
+            return (await query.ToListAsync(_pendantPurchaseOrderRowsCurrentCancellationToken))
                 .Select(x => new PendantPurchaseOrderRow(
                                 x.Id,
                                 x.PurchaseOrderId,

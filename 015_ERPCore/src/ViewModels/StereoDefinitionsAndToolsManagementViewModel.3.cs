@@ -86,7 +86,7 @@ namespace ERP.Core.ViewModels
                                          .Select(bc => bc.BomId ?? bc.BomAlternativeCycle.BomId)
                                          .ToList()
                                  })
-                    .ToListAsync(_currentCancellationToken);
+                    .ToListAsync(_unavailableStereoDefinitionsAndToolsCurrentCancellationToken);
 
                 // ActiveBomIds is not narrowed by UnavailableBomStatusIds, unlike the filter
                 // above, so its first entry can be a BOM outside the chosen statuses. Both lists
@@ -109,6 +109,10 @@ namespace ERP.Core.ViewModels
                     )
                     .ToList()
                     .Select(x =>
+                            {
+                                // Reads the BOM fields and production order rows of this product's active BOM.
+                                _loadBom(dbContext, x.ActiveBomId);
+                                return
                                 new
                                 {
                                     x.Id,
@@ -135,7 +139,8 @@ namespace ERP.Core.ViewModels
                                     x.ProductPriceDecimals,
                                     x.ActiveBomIds,
                                     x.BomIds
-                                }
+                                };
+                            }
                     )
                     .ToList()
                     .Select(x =>
@@ -160,8 +165,7 @@ namespace ERP.Core.ViewModels
                 // Each production order row is labelled document number, a dot, and the zero-based
                 // row number plus one padded to two digits; document "PO15" with RowNumber 2
                 // becomes "PO15.03". Row numbers of 99 or more print three digits. The BOM fields
-                // and production order rows come from instance fields, so every product in the
-                // result carries the same values.
+                // and production order rows are read per product, from its active BOM.
                 return result;
             }
         }

@@ -1,6 +1,8 @@
+using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
+using ERP.Domain.Components;
 using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Helpers;
 using MongoDB.Bson.Serialization.Attributes;
