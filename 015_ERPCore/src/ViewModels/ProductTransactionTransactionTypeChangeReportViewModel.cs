@@ -132,7 +132,7 @@ namespace ERP.Core.ViewModels
         }
 
         private bool CanChangeTransactionType()
-            => NewTransactionTypeId.HasValue && ProductTransactionModels != null && ProductTransactionModels.Any(x => x.IsSelected);
+            => NewTransactionTypeId.HasValue && ProductTransactionModels != null && ProductTransactionModels.Any();
 
         /// <summary>
         /// After a confirmation, the selected documents move to the new type and the report is
@@ -140,6 +140,9 @@ namespace ERP.Core.ViewModels
         /// </summary>
         private async void ChangeTransactionType()
         {
+            if (!ProductTransactionModels.Any(x => x.IsSelected))
+                return;
+
             var settings = new MetroDialogSettings { AffirmativeButtonText = App.Resources.GetByKey("Default.Actions.Yes.Button.Text"), NegativeButtonText = App.Resources.GetByKey("Default.Actions.No.Button.Text"), DialogResultOnCancel = MessageDialogResult.Negative };
             var answer = await DialogManager.ShowMessageAsync(Application.Current.MainWindow as MetroWindow, Properties.Resources.Dialogs_AreYouSure_Message_Text, string.Empty, MessageDialogStyle.AffirmativeAndNegative, settings);
             if (answer != MessageDialogResult.Affirmative)

@@ -32,10 +32,11 @@ namespace ERP.Core.ViewModels.PalletMovements
             {
                 _invoiceDate = value;
                 NotifyPropertyChanged();
+                ConfirmCommand.RaiseCanExecuteChanged();
             }
         }
 
-        public DelegateCommand ConfirmCommand => _confirmCommand ??= new DelegateCommand(_ => Confirm(), _ => InvoiceDate.HasValue && Items.Any(x => x.ToInvoiceQuantity > 0));
+        public DelegateCommand ConfirmCommand => _confirmCommand ??= new DelegateCommand(_ => Confirm(), _ => InvoiceDate.HasValue && Items != null && Items.Any());
         public DelegateCommand CancelCommand => _cancelCommand ??= new DelegateCommand(_ => Window?.Close());
 
         public PalletMovementInvoiceQuantitySelectViewModel(List<GetPalletMovementsReportResult> getPalletMovementsReportResults, DateTime? invoiceDate) : base(true)
