@@ -1,3 +1,4 @@
+using ERP.Core.UserControls.Prototypes;
 using ERP.Core.ViewModels.Base;
 using System;
 using System.Threading.Tasks;
@@ -25,9 +26,24 @@ namespace ERP.Core.ViewModels.Prototypes
             }
         }
 
+        /// <summary>
+        /// A new prototype opens on the add form, which hands over to the editor once saved; an
+        /// existing one opens on the editor.
+        /// </summary>
         public PrototypeHistoryViewModel(int id) : base(true)
         {
             PrototypeId = id;
+
+            if (id == 0)
+            {
+                PrototypeAddViewModel prototypeAddViewModel = null;
+                prototypeAddViewModel = new PrototypeAddViewModel(async () => DetailContent = new PrototypeEdit(prototypeAddViewModel.PrototypeModel.Entity.Id, null), true);
+                DetailContent = new PrototypeAdd(prototypeAddViewModel);
+            }
+            else
+            {
+                DetailContent = new PrototypeEdit(id, null);
+            }
         }
 
         /// <summary>
