@@ -9,7 +9,8 @@ namespace ERP.Core.Tests;
 
 /// <summary>
 /// A18/A19: a pallet type's palletization rules for a sheet, a consigned product's quantity to
-/// invoice, a consignment pallet's days in stock and a paper roll downgrade's group of rolls.
+/// invoice and its document's external number, a consignment pallet's days in stock and a paper
+/// roll downgrade's group of rolls.
 /// </summary>
 [Collection(nameof(Databases))]
 public class InventoryTests : IDisposable
@@ -97,6 +98,27 @@ public class InventoryTests : IDisposable
 
         product.ProductTransactionRows[1].ToInvoiceQuantity = 1;
         Assert.Equal((6m, true), (product.ToInvoiceQuantity, product.IsChecked));
+    }
+
+    [Fact]
+    public void AConsignmentDocumentTakesItsExternalNumberFromTheCounterOnThatFieldElseKeepsIt()
+    {
+        using var erp = NewErp();
+        var table = erp.Tables.Add(new Table { Name = "ProductTransactions", EntityName = nameof(ProductTransaction), CreatedAt = DateTime.Now, UpdatedAt = DateTime.Now });
+        var transactionType = erp.TransactionTypes.Add(new TransactionType { Code = "CS" });
+        erp.SaveChanges();
+        var document = new DynaOutboundProductTransactionModel(new ProductTransaction { ExternalDocumentNumber = "X1", TransactionTypeId = transactionType.Id });
+
+        document.SetExternalDocumentNumber(erp);
+        Assert.Equal("X1", document.Entity.ExternalDocumentNumber);
+
+        var field = erp.TableFields.Add(new TableField { Name = "ExternalDocumentNumber", TableId = table.Id });
+        erp.SaveChanges();
+        erp.Counters.Add(new Counter { Code = "EXT", Prefix = "C-", NextAvailableNumber = 12, Padding = 3, TableId = table.Id, ConditionTableFieldId = field.Id });
+        erp.SaveChanges();
+
+        document.SetExternalDocumentNumber(erp);
+        Assert.Equal("C-012", document.Entity.ExternalDocumentNumber);
     }
 
     [Fact]

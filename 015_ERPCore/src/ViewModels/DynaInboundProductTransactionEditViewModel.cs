@@ -84,7 +84,8 @@ namespace ERP.Core.ViewModels
         public static async Task Export(MetroWindow window, DynaInboundProductTransactionModel model, ErpDatabaseContainer sourceDbContext)
         {
             var files = new List<string>();
-            using (var addViewModel = new DynaInboundProductTransactionAddViewModel(null, model) { Window = window as DynaWindow })
+            var addViewModel = new DynaInboundProductTransactionAddViewModel(null, model) { Window = window as DynaWindow };
+            try
             {
                 files.AddRange(await addViewModel.ExportRecap(false));
                 files.AddRange(await addViewModel.Export());
@@ -92,6 +93,12 @@ namespace ERP.Core.ViewModels
                 {
                     files.AddRange(await addViewModel.ExportTransactionTypeTemplate());
                 }
+            }
+            finally
+            {
+                // The document stays the caller's: it is taken back before the screen is disposed.
+                addViewModel.Model = null;
+                addViewModel.Dispose();
             }
 
             files.StartAll();
