@@ -8,8 +8,7 @@ namespace ERP.Database
     public class BackInStockPallet : BaseEntity
     {
         private bool _managed;
-        private int? _outboundProductTransactionRowId;
-        private string _pallet;
+        private int _outboundProductTransactionRowId;
         private int _palletId;
         private int _depositId;
         private int _transactionTypeId;
@@ -20,16 +19,10 @@ namespace ERP.Database
             set { SetProperty(ref _managed, value); }
         }
 
-        public int? OutboundProductTransactionRowId
+        public int OutboundProductTransactionRowId
         {
             get { return _outboundProductTransactionRowId; }
             set { SetProperty(ref _outboundProductTransactionRowId, value); }
-        }
-
-        public string Pallet
-        {
-            get { return _pallet; }
-            set { SetProperty(ref _pallet, value); }
         }
 
         public int PalletId
@@ -51,5 +44,6 @@ namespace ERP.Database
         }
 
         public virtual ProductTransactionRow OutboundProductTransactionRow { get; set; }
+        public virtual Pallet Pallet { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace ERP.Database
 {
@@ -7,7 +8,6 @@ namespace ERP.Database
     /// </summary>
     public class Inventory : BaseEntity
     {
-        private string _inventoryReads;
         private int _status;
         private int? _depositLocationId;
         private bool _isClosed;
@@ -18,12 +18,6 @@ namespace ERP.Database
         private int? _productId;
         private int? _productionOrderRowId;
         private int _startingUserId;
-
-        public string InventoryReads
-        {
-            get { return _inventoryReads; }
-            set { SetProperty(ref _inventoryReads, value); }
-        }
 
         public int Status
         {
@@ -84,5 +78,12 @@ namespace ERP.Database
             get { return _startingUserId; }
             set { SetProperty(ref _startingUserId, value); }
         }
+
+        public Inventory()
+        {
+            InventoryReads = new ObservableCollection<InventoryRead>();
+        }
+
+        public virtual ObservableCollection<InventoryRead> InventoryReads { get; set; }
     }
 }

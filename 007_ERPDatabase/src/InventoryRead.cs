@@ -8,7 +8,7 @@ namespace ERP.Database
     public class InventoryRead : BaseEntity
     {
         private int? _palletId;
-        private decimal _quantity;
+        private decimal? _quantity;
         private string _sscc;
         private int _status;
         private int _inventoryId;
@@ -19,7 +19,7 @@ namespace ERP.Database
             set { SetProperty(ref _palletId, value); }
         }
 
-        public decimal Quantity
+        public decimal? Quantity
         {
             get { return _quantity; }
             set { SetProperty(ref _quantity, value); }

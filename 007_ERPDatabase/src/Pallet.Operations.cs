@@ -33,6 +33,18 @@ namespace ERP.Database
         }
 
         /// <summary>
+        /// Takes the pallet off the outbound row it left on, as off a transformation row; with
+        /// <paramref name="deleteEmptyRow"/>, a row left with no pallet is deleted from its document.
+        /// Nothing is saved here.
+        /// </summary>
+        public void RemoveFromOutbound(ErpDatabaseContainer dbContext, ProductTransactionRow productTransactionRow, bool deleteEmptyRow)
+        {
+            RemoveFromTransformation(productTransactionRow, dbContext);
+            if (deleteEmptyRow && productTransactionRow != null && productTransactionRow.ProductTransactionRowPallets.All(x => x.IsDeleted))
+                productTransactionRow.IsDeleted = true;
+        }
+
+        /// <summary>
         /// Takes the pallet off the transformation (or outbound) row it left through: its link is
         /// marked deleted, the row loses its quantity and unit load, and the pallet is in stock
         /// again. Nothing happens when the pallet is not on that row.

@@ -13,7 +13,7 @@ namespace ERP.Database
         private int? _certificationId;
         private int? _declarationId;
         private int? _depositLocationId;
-        private int _driveInIndex;
+        private int? _driveInIndex;
         private string _externalReference;
         private int? _fatherPalletId;
         private int _ghostFatherPalletId;
@@ -72,7 +72,7 @@ namespace ERP.Database
             set { SetProperty(ref _depositLocationId, value); }
         }
 
-        public int DriveInIndex
+        public int? DriveInIndex
         {
             get { return _driveInIndex; }
             set { SetProperty(ref _driveInIndex, value); }

@@ -3,13 +3,14 @@ using ERP.Core.ViewModels.PaperRollDowngrade;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
+using System.Data.Entity;
 using static ERP.Core.Tests.Databases;
 
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A18/A19: a pallet type's palletization rules for a sheet, a consignment pallet's days in stock
-/// and a paper roll downgrade's group of rolls.
+/// A18/A19: a pallet type's palletization rules for a sheet, a consignment pallet's days in stock,
+/// a paper roll downgrade's group of rolls and the return of pallets back in stock.
 /// </summary>
 [Collection(nameof(Databases))]
 public class InventoryTests : IDisposable
@@ -115,5 +116,43 @@ public class InventoryTests : IDisposable
 
         Assert.Equal((3, 2000m, 2), (group.ProductId, group.MainQuantity, group.UdcNumber));
         Assert.Equal(0.6233m, group.DiscountedInvoiceValuePerUnit);
+    }
+
+    [Fact]
+    public async Task PalletsBackInStockComeInOnOneReturnPerOutboundDocumentIntoTheDepositsFirstLocation()
+    {
+        using var erp = NewErp();
+        var unit = erp.MeasureUnits.Add(new MeasureUnit());
+        var product = erp.Products.Add(new Product { MainMeasureUnit = unit, AlternativeMeasureUnit = unit });
+        var customer = erp.Customers.Add(new Customer { Code = "C1" });
+        var deposit = erp.Deposits.Add(new Deposit { DepositTypeId = Internal });
+        erp.DepositLocations.Add(new DepositLocation { Deposit = deposit, Code = "B" });
+        var first = erp.DepositLocations.Add(new DepositLocation { Deposit = deposit, Code = "A" });
+        var returnType = erp.TransactionTypes.Add(new TransactionType { TreatmentId = Inbound });
+        var outbound = Document(Outbound, deposit, DateTime.Today.AddDays(-3));
+        outbound.Customer = customer;
+        var outboundRow = new ProductTransactionRow { Product = product, MainMeasureUnit = unit, AlternativeMeasureUnit = unit };
+        outbound.ProductTransactionRows.Add(outboundRow);
+        erp.ProductTransactions.Add(outbound);
+        var backInStock = new[] { 100m, 50m, 70m }.Select(quantity => erp.BackInStockPallets.Add(new BackInStockPallet
+        {
+            Pallet = new Pallet { Product = product, Quantity = quantity, OutboundProductTransactionRow = outboundRow },
+            OutboundProductTransactionRow = outboundRow
+        })).ToList();
+        backInStock[2].Managed = true;
+        erp.SaveChanges();
+        backInStock.ForEach(x => (x.DepositId, x.TransactionTypeId) = (deposit.Id, returnType.Id));
+        erp.SaveChanges();
+
+        await ERP.Domain.Extensions.ProductTransactionExtensions.BuildReturnsFrom(backInStock.Select(x => x.Id).ToList());
+
+        using var saved = Erp();
+        var returned = Assert.Single(saved.ProductTransactions.Include(x => x.ProductTransactionRows).Where(x => x.TransactionTypeId == returnType.Id).ToList());
+        Assert.Equal((deposit.Id, (int?)customer.Id), (returned.DepositId, returned.CustomerId));
+        var row = Assert.Single(returned.ProductTransactionRows);
+        Assert.Equal((150m, 2), (row.MainQuantity, row.UdcNumber));
+        var palletIds = backInStock.Take(2).Select(x => x.PalletId).ToList();
+        Assert.All(saved.Pallets.Where(x => palletIds.Contains(x.Id)).ToList(), x => Assert.Equal((row.Id, (int?)first.Id), (x.InboundProductTransactionRowId.GetValueOrDefault(), x.DepositLocationId)));
+        Assert.All(saved.BackInStockPallets.ToList(), x => Assert.True(x.Managed));
     }
 }

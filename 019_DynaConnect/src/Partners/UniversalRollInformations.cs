@@ -15,11 +15,47 @@ namespace DynaConnect.UniversalRollInformations
     public static class UniversalRollInformations
     {
         /// <summary>
+        /// The live inbound document of universal rolls (transaction type of the
+        /// InboundTransactionTypeId setting) from the supplier into the deposit on the date, with its
+        /// rows; null when there is none.
+        /// </summary>
+        public static Task<ProductTransaction> GetProductTransaction(ErpDatabaseContainer dbContext, int supplierId, int? depositId, DateTime documentDate)
+        {
+            int transactionTypeId = ERP.Domain.Components.AppSettings.GetValue<int>("DynaConnect.UniversalRollInformations.InboundTransactionTypeId");
+            return dbContext.ProductTransactions
+                .Include(x => x.ProductTransactionRows)
+                .Where(x => !x.IsDeleted && x.TransactionTypeId == transactionTypeId && x.SupplierId == supplierId && x.DepositId == depositId && x.DocumentDate == documentDate)
+                .FirstOrDefaultAsync();
+        }
+
+        /// <summary>
+        /// A new inbound document of universal rolls from the supplier into the deposit, numbered and
+        /// dated as given, of the InboundTransactionTypeId setting's transaction type; the caller adds
+        /// it to the context.
+        /// </summary>
+        public static async Task<ProductTransaction> AddProductTransaction(ErpDatabaseContainer dbContext, int supplierId, int? depositId, string documentNumber, DateTime documentDate)
+        {
+            int transactionTypeId = ERP.Domain.Components.AppSettings.GetValue<int>("DynaConnect.UniversalRollInformations.InboundTransactionTypeId");
+            var supplier = await dbContext.Suppliers.FirstAsync(x => x.Id == supplierId);
+            return new ProductTransaction
+            {
+                TransactionTypeId = transactionTypeId,
+                SupplierId = supplier.Id,
+                Supplier = supplier,
+                DepositId = depositId.GetValueOrDefault(),
+                DocumentNumber = documentNumber,
+                DocumentDate = documentDate,
+                CreatedAt = DateTime.Now,
+                UpdatedAt = DateTime.Now
+            };
+        }
+
+        /// <summary>
         /// The document's live row for the product (and purchase order row); when there is none, a
         /// new empty row for it, numbered after the last one, in the product's units and at the
         /// purchase order row's price, added to the document.
         /// </summary>
-        public static async Task<ProductTransactionRow> GetProductTransactionRow(ProductTransaction productTransaction, int productId, ErpDatabaseContainer dbContext, int? purchaseOrderRowId)
+        public static async Task<ProductTransactionRow> GetProductTransactionRow(ProductTransaction productTransaction, int productId, ErpDatabaseContainer dbContext, int? purchaseOrderRowId = null)
         {
             var productTransactionRow = productTransaction.ProductTransactionRows
                 .FirstOrDefault(x => !x.IsDeleted && x.ProductId == productId && x.PurchaseOrderRowId == purchaseOrderRowId);

@@ -470,10 +470,9 @@ namespace ERP.Core.ViewModels.BackInStockManager
 
                 int result = await dbContext.SaveChangesAsync();
 
-                // The follow-up steps run only when the save reports exactly one written entity.
-                // Otherwise the loader is closed, the pallets stay unmanaged and nothing is
-                // re-sent.
-                if (result == 1)
+                // The follow-up steps run only when the save wrote something. Otherwise the loader
+                // is closed, the pallets stay unmanaged and nothing is re-sent.
+                if (result >= 1)
                 {
                     foreach (var backInStockPallet in backInStockPallets)
                     {
@@ -506,7 +505,7 @@ namespace ERP.Core.ViewModels.BackInStockManager
             {
                 using (DynaOutboundProductTransactionModel dynaOutboundProductTransactionModel = new DynaOutboundProductTransactionModel(id, dbContext, DynaOutboundProductTransactionModel.DefaultIncludes))
                 {
-                    await DynaOutboundProductTransactionEditViewModel.Send(dynaOutboundProductTransactionModel, dbContext, Application.Current.MainWindow as MetroWindow);
+                    await DynaOutboundProductTransactionEditViewModel.Send(dynaOutboundProductTransactionModel, dbContext, Application.Current.MainWindow as MetroWindow, null, null);
                 }
             }
         }
