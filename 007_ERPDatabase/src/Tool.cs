@@ -48,6 +48,14 @@ namespace ERP.Database
         private bool? _isToolOrientationStraight;
         private int? _toolFamilyId;
         private int? _toolDetailId;
+        private int? _adjustmentSize1;
+        private int? _adjustmentSize2;
+        private int? _adjustmentSize3;
+        private int? _processedSheets;
+        private DateTime? _arrivalDate;
+        private DateTime? _customerOkDate;
+        private DateTime? _outOfOrderDate;
+        private DateTime? _previousErpLastUse;
 
         public Tool()
         {
@@ -298,6 +306,54 @@ namespace ERP.Database
             set { SetProperty(ref _toolDetailId, value); }
         }
 
+        public int? AdjustmentSize1
+        {
+            get { return _adjustmentSize1; }
+            set { SetProperty(ref _adjustmentSize1, value); }
+        }
+
+        public int? AdjustmentSize2
+        {
+            get { return _adjustmentSize2; }
+            set { SetProperty(ref _adjustmentSize2, value); }
+        }
+
+        public int? AdjustmentSize3
+        {
+            get { return _adjustmentSize3; }
+            set { SetProperty(ref _adjustmentSize3, value); }
+        }
+
+        public int? ProcessedSheets
+        {
+            get { return _processedSheets; }
+            set { SetProperty(ref _processedSheets, value); }
+        }
+
+        public DateTime? ArrivalDate
+        {
+            get { return _arrivalDate; }
+            set { SetProperty(ref _arrivalDate, value); }
+        }
+
+        public DateTime? CustomerOkDate
+        {
+            get { return _customerOkDate; }
+            set { SetProperty(ref _customerOkDate, value); }
+        }
+
+        public DateTime? OutOfOrderDate
+        {
+            get { return _outOfOrderDate; }
+            set { SetProperty(ref _outOfOrderDate, value); }
+        }
+
+        public DateTime? PreviousErpLastUse
+        {
+            get { return _previousErpLastUse; }
+            set { SetProperty(ref _previousErpLastUse, value); }
+        }
+
         public virtual Product Product { get; set; }
         public virtual SystemStatus SystemStatus { get; set; }
         public virtual ObservableCollection<AlternativeTool> AlternativeTools { get; set; }
@@ -305,5 +361,6 @@ namespace ERP.Database
         public virtual ObservableCollection<ToolRoutingMaterial> ToolRoutingMaterials { get; set; }
         public virtual ObservableCollection<ToolComponent> ToolComponents { get; set; }
         public virtual ToolDetail ToolDetail { get; set; }
+        public virtual FluteDefinition FluteDefinition { get; set; }
     }
 }

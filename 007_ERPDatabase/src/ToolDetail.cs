@@ -23,6 +23,12 @@ namespace ERP.Database
         private int? _hivesPerBox;
         private int? _objectTypeId;
         private int? _topClosureId;
+        private int? _clampPositionId;
+        private int? _guillotineId;
+        private int? _objectDispositionId;
+        private decimal? _objectLength;
+        private decimal? _objectWidth;
+        private decimal? _objectHeight;
 
         public decimal? BladeLength
         {
@@ -118,6 +124,42 @@ namespace ERP.Database
         {
             get { return _topClosureId; }
             set { SetProperty(ref _topClosureId, value); }
+        }
+
+        public int? ClampPositionId
+        {
+            get { return _clampPositionId; }
+            set { SetProperty(ref _clampPositionId, value); }
+        }
+
+        public int? GuillotineId
+        {
+            get { return _guillotineId; }
+            set { SetProperty(ref _guillotineId, value); }
+        }
+
+        public int? ObjectDispositionId
+        {
+            get { return _objectDispositionId; }
+            set { SetProperty(ref _objectDispositionId, value); }
+        }
+
+        public decimal? ObjectLength
+        {
+            get { return _objectLength; }
+            set { SetProperty(ref _objectLength, value); }
+        }
+
+        public decimal? ObjectWidth
+        {
+            get { return _objectWidth; }
+            set { SetProperty(ref _objectWidth, value); }
+        }
+
+        public decimal? ObjectHeight
+        {
+            get { return _objectHeight; }
+            set { SetProperty(ref _objectHeight, value); }
         }
     }
 }

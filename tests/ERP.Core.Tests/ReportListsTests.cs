@@ -301,3 +301,27 @@ public class FinishedGoodAlarmStocksTests
         Assert.Equal((false, false, false), Flags(new FinishedGoodAlarmStockModel(product, null, 3m)));
     }
 }
+
+/// <summary>
+/// A23: the tools the tool finder's filter finds.
+/// </summary>
+public class ToolFinderTests
+{
+    [Fact]
+    public void TheToolFinderFindsTheLiveToolsWithinEverySizeRangeAndChoiceGiven()
+    {
+        Tool Tool(int id, string code, int width, int length, decimal bottleHeight, int clampPositionId, bool deleted = false) => new()
+        {
+            Id = id, Code = code, Description1 = "Die " + code, Description2 = "", Description3 = "", IsDeleted = deleted, SheetGrossSize1 = width, SheetGrossSize2 = length,
+            ToolDetail = new ToolDetail { BottleHeight = bottleHeight, ClampPositionId = clampPositionId }
+        };
+        var tools = new[] { Tool(1, "F-100", 800, 1200, 250m, 7), Tool(2, "F-101", 900, 1200, 310m, 8), Tool(3, "F-200", 800, 1500, 250m, 7), Tool(4, "F-102", 800, 1200, 250m, 7, deleted: true) }.AsQueryable();
+        int[] Ids(ToolFinderFilter filter) => filter.Apply(tools).Select(x => x.Id).ToArray();
+
+        Assert.Equal(new[] { 1, 2, 3 }, Ids(new ToolFinderFilter()));
+        Assert.Equal(new[] { 1, 2 }, Ids(new ToolFinderFilter { Code = " F-1 " }));
+        Assert.Equal(new[] { 1, 3 }, Ids(new ToolFinderFilter { MaxSheetGrossWidth = 800 }));
+        Assert.Equal(new[] { 3 }, Ids(new ToolFinderFilter { MinSheetGrossWidth = 800, MinSheetGrossLength = 1300 }));
+        Assert.Equal(new[] { 2 }, Ids(new ToolFinderFilter { BottleHeightMin = 300m, ClampPositionId = 8 }));
+    }
+}
