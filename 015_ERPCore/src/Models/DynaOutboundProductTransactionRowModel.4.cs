@@ -223,6 +223,15 @@ public partial class DynaOutboundProductTransactionRowModel : BaseModel<ProductT
 	}
 
 	/// <summary>
+	/// Fills the row from a delivery not saved yet, through its sales order row (product, units,
+	/// VAT and price, as choosing the order row does).
+	/// </summary>
+	public void SetDeliveryidWithSalesOrderRow(Delivery delivery, ErpDatabaseContainer dbContext)
+	{
+		SalesOrderRowId = delivery.SalesOrderRow?.Id ?? delivery.SalesOrderRowId;
+	}
+
+	/// <summary>
 	/// Sets the backing field without loading the order row or raising notifications, for assigning
 	/// an id without refilling the line.
 	/// </summary>

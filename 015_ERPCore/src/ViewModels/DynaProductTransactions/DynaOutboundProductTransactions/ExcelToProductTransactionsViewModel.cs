@@ -44,9 +44,9 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
             {
                 if (_depositsComboItems == null)
                 {
-                    // Loaded once and cached. It lists only outbound deposits available to the
-                    // user that are not UDC-handled.
-                    _depositsComboItems = ProductTransactionHelpers.GetUserAvailableDeposits(transactionType: 0, isOutbound: true, predicate: x => !x.IsUdcHandled);
+                    // Loaded once and cached. It lists the active deposits that are not
+                    // UDC-handled.
+                    _depositsComboItems = ProductTransactionHelpers.GetUserAvailableDeposits(additionalExpression: x => !x.IsUdcHandled);
                 }
                 return _depositsComboItems;
             }
@@ -291,7 +291,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
             (o.DataContext as OutboundProductTransactionsViewListViewModel).BuildList();
             WindowsManager.OpenWindow(new Child(ContentPresenterTemplate.BuildContentPresenterTemplate(o)) { WindowState = System.Windows.WindowState.Maximized, SizeToContent = System.Windows.SizeToContent.Manual },
                 transactionTypeModel.Entity.Description,
-                onWindowClosedCallback: () =>
+                onClosed: () =>
                 {
                     // Closing the result window also closes this import window.
                     Window.Close();
