@@ -9,7 +9,7 @@ namespace ERP.Database
     {
         private int _displayValueIndex;
         private string _entityType;
-        private int _foreignKeyTableId;
+        private int? _foreignKeyTableId;
         private string _name;
         private string _nameResourceKey;
         private string _navigationPropertyValue;
@@ -35,7 +35,7 @@ namespace ERP.Database
             set { SetProperty(ref _entityType, value); }
         }
 
-        public int ForeignKeyTableId
+        public int? ForeignKeyTableId
         {
             get { return _foreignKeyTableId; }
             set { SetProperty(ref _foreignKeyTableId, value); }

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using BaseViewModel = ERP.Core.ViewModels.PalletsInventoryAddActionsViewModel;
+using BaseViewModel = ERP.Core.ViewModels.PalletsInventoryAddViewModel;
 using BaseModel = ERP.Core.Models.PalletModel;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
