@@ -5,6 +5,7 @@ using ERP.Core.ViewModels.UtilityDynaReport.NoUdcInventory;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
+using ERP.Domain.Helpers;
 using System.Data.Entity;
 using static ERP.Core.Tests.Databases;
 
@@ -14,26 +15,32 @@ namespace ERP.Core.Tests;
 /// A18/A19: a pallet type's palletization rules for a sheet, a consigned product's quantity to
 /// invoice and its document's external number, a consignment pallet's days in stock, a paper roll
 /// downgrade's group of rolls, a corrugated sheet transfer's rows, a no-UDC inventory's counts
-/// taken from a file and the return of pallets back in stock.
+/// taken from a file, the return of pallets back in stock, and the pallet movements a transaction
+/// type's pallet rules give a document, a pallet return and its write-off, with a subject's balance.
 /// </summary>
 [Collection(nameof(Databases))]
 public class InventoryTests : IDisposable
 {
     private const int Inbound = 1, Outbound = 2, Internal = 5;
     private const int Equal = 7, LessOrEqual = 8, GreaterOrEqual = 9, ByCustomer = 10, ByWidth = 11;
+    private const int CustomerSubject = 21, DepositSubject = 25, PalletProductType = 30, ByProduct = 31, ByBom = 32, ByQuantity = 33, ByUdc = 34;
 
-    public InventoryTests()
+    private static readonly Dictionary<string, int> Ids = new()
     {
-        var ids = new Dictionary<string, int>
-        {
-            ["MachineAdjustmentsRelations:="] = Equal, ["MachineAdjustmentsRelations:<="] = LessOrEqual,
-            ["MachineAdjustmentsRelations:>="] = GreaterOrEqual, ["PalletTypePalletizationRulesConditions:Customer"] = ByCustomer,
-            ["PalletTypePalletizationRulesConditions:Width"] = ByWidth, ["PalletTypePalletizationRulesConditions:Flute"] = 12,
-            ["PalletTypePalletizationRulesConditions:Length"] = 13, ["PalletTypePalletizationRulesConditions:IsSheetsOrder"] = 14,
-            ["PalletTypePalletizationRulesConditions:IsBoxesOrder"] = 15,
-        };
+        ["MachineAdjustmentsRelations:="] = Equal, ["MachineAdjustmentsRelations:<="] = LessOrEqual,
+        ["MachineAdjustmentsRelations:>="] = GreaterOrEqual, ["PalletTypePalletizationRulesConditions:Customer"] = ByCustomer,
+        ["PalletTypePalletizationRulesConditions:Width"] = ByWidth, ["PalletTypePalletizationRulesConditions:Flute"] = 12,
+        ["PalletTypePalletizationRulesConditions:Length"] = 13, ["PalletTypePalletizationRulesConditions:IsSheetsOrder"] = 14,
+        ["PalletTypePalletizationRulesConditions:IsBoxesOrder"] = 15,
+        ["SubjectTypes:Customer"] = CustomerSubject, ["SubjectTypes:Destination"] = 22, ["SubjectTypes:Supplier"] = 23, ["SubjectTypes:Plant"] = 24,
+        ["SubjectTypes:Deposit"] = DepositSubject, ["SubjectTypes:Carrier"] = 26, ["ProductGroupProductTypes:Pallet"] = PalletProductType,
+        ["PalletRuleProductTypes:Bom"] = ByBom, ["PalletRuleQuantityTypes:Udc"] = ByUdc, ["PalletServices:Invoice"] = 40, ["PalletServices:Loss"] = 41,
+    };
+
+    public InventoryTests() => Load(Ids);
+
+    private static void Load(Dictionary<string, int> ids) =>
         AppSettings.Load(ids.Select(x => new GetSettingsResult { Path = "Root.Advanced.ComboBoxItemsIds." + x.Key, Key = x.Key, Value = x.Value.ToString() }));
-    }
 
     public void Dispose() => AppSettings.ClearCache();
 
@@ -254,5 +261,109 @@ public class InventoryTests : IDisposable
         var palletIds = backInStock.Take(2).Select(x => x.PalletId).ToList();
         Assert.All(saved.Pallets.Where(x => palletIds.Contains(x.Id)).ToList(), x => Assert.Equal((row.Id, (int?)first.Id), (x.InboundProductTransactionRowId.GetValueOrDefault(), x.DepositLocationId)));
         Assert.All(saved.BackInStockPallets.ToList(), x => Assert.True(x.Managed));
+    }
+
+    private static int SubjectOf(ErpDatabaseContainer erp, int typeId, int recordId) => erp.Subjects.Single(x => x.TypeId == typeId && x.TableRecordId == recordId).Id;
+
+    [Fact]
+    public void ADocumentsPalletRulesMoveItsPalletRowsFromOneSubjectToTheNextAndTheDepositsShareBecomesItsPalletStockRow()
+    {
+        using var erp = NewErp();
+        erp.Tables.Add(new Table { Name = "Deposits", EntityName = nameof(Deposit) });
+        erp.Tables.Add(new Table { Name = "Customers", EntityName = nameof(Customer) });
+        var pallet = erp.Products.Add(new Product { Code = "EPAL", ProductGroup = new ProductGroup { Material = new Material { ProductTypeId = PalletProductType } } });
+        var box = erp.Products.Add(new Product { Code = "B1", ProductGroup = new ProductGroup { Material = new Material() } });
+        var type = erp.TransactionTypes.Add(new TransactionType { TreatmentId = Outbound });
+        erp.SaveChanges();
+        erp.TransactionTypePalletRules.Add(new TransactionTypePalletRule { TransactionTypeId = type.Id, Sequence = 1, FromSubjectTypeId = DepositSubject, ToSubjectTypeId = CustomerSubject, ProductTypeId = ByProduct, QuantityTypeId = ByQuantity });
+        var delivery = erp.ProductTransactions.Add(new ProductTransaction { TransactionTypeId = type.Id, DepositId = 3, CustomerId = 4 });
+        delivery.ProductTransactionRows.Add(new ProductTransactionRow { RowNumber = 1, ProductId = pallet.Id, MainQuantity = -10m, UdcNumber = 1 });
+        delivery.ProductTransactionRows.Add(new ProductTransactionRow { RowNumber = 2, ProductId = box.Id, MainQuantity = -500m, UdcNumber = 1 });
+        var earlier = new PalletMovement { ProductId = pallet.Id, SubjectId = 99, Quantity = 6m };
+        delivery.PalletMovements.Add(earlier);
+        erp.SaveChanges();
+
+        PalletMovementHelper.Build(delivery.Id, erp);
+        erp.SaveChanges();
+        PalletMovementHelper.BuildStockMovement(erp, delivery.Id);
+
+        Assert.True(earlier.IsDeleted);
+        Assert.Equal(new[] { (SubjectOf(erp, DepositSubject, 3), -10m), (SubjectOf(erp, CustomerSubject, 4), 10m) },
+            delivery.PalletMovements.Where(x => !x.IsDeleted).Select(x => (x.SubjectId, x.Quantity)));
+        var stockRow = Assert.Single(delivery.ProductTransactionRows, x => x.IsPalletMovement);
+        Assert.Equal((-1, pallet.Id, -10m), (stockRow.RowNumber, stockRow.ProductId, stockRow.MainQuantity));
+    }
+
+    [Fact]
+    public void ABomPalletRuleMovesThePalletTypesProductsPerUnitLoadUnlessTheCustomersServiceLosesOrBillsThem()
+    {
+        using var erp = NewErp();
+        erp.Tables.Add(new Table { Name = "Customers", EntityName = nameof(Customer) });
+        var lost = erp.ComboBoxItems.Add(new ComboBoxItem { Name = "Loss" });
+        var billed = erp.ComboBoxItems.Add(new ComboBoxItem { Name = "Invoice" });
+        erp.SaveChanges();
+        Load(new Dictionary<string, int>(Ids) { ["PalletServices:Loss"] = lost.Id, ["PalletServices:Invoice"] = billed.Id });
+        var pallet = erp.Products.Add(new Product { Code = "EPAL" });
+        var cover = erp.Products.Add(new Product { Code = "COVER" });
+        var customer = erp.Customers.Add(new Customer { Code = "C1" });
+        var type = erp.TransactionTypes.Add(new TransactionType { TreatmentId = Outbound });
+        var palletType = erp.PalletTypes.Add(new PalletType());
+        var orderRow = erp.ProductionOrderRows.Add(new ProductionOrderRow { Product = new Product { Code = "B1" } });
+        erp.SaveChanges();
+        erp.ProductionOrderRowRoutings.Add(new ProductionOrderRowRouting { ProductionOrderRowId = orderRow.Id, Sequence = 1, PalletTypeId = palletType.Id });
+        erp.PalletTypeDetails.Add(new PalletTypeDetail { PalletTypeId = palletType.Id, ProductId = pallet.Id, Quantity = 1m });
+        erp.PalletTypeDetails.Add(new PalletTypeDetail { PalletTypeId = palletType.Id, ProductId = cover.Id, Quantity = 2m });
+        erp.PalletMovementCustomRules.Add(new PalletMovementCustomRule { CustomerId = customer.Id, ProductId = cover.Id, PalletServiceId = lost.Id });
+        erp.TransactionTypePalletRules.Add(new TransactionTypePalletRule { TransactionTypeId = type.Id, Sequence = 1, ToSubjectTypeId = CustomerSubject, ProductTypeId = ByBom, QuantityTypeId = ByUdc });
+        var delivery = erp.ProductTransactions.Add(new ProductTransaction { TransactionTypeId = type.Id, CustomerId = customer.Id });
+        delivery.ProductTransactionRows.Add(new ProductTransactionRow { RowNumber = 1, ProductionOrderRowId = orderRow.Id, MainQuantity = -400m, UdcNumber = 4 });
+        erp.SaveChanges();
+
+        PalletMovementHelper.Build(delivery.Id, erp);
+
+        Assert.Equal(new[] { (pallet.Id, SubjectOf(erp, CustomerSubject, customer.Id), 4m) },
+            delivery.PalletMovements.Where(x => !x.IsDeleted).Select(x => (x.ProductId, x.SubjectId, x.Quantity)));
+
+        customer.PalletServiceId = billed.Id;
+        erp.SaveChanges();
+        PalletMovementHelper.Build(delivery.Id, erp);
+
+        Assert.All(delivery.PalletMovements, x => Assert.True(x.IsDeleted));
+    }
+
+    [Fact]
+    public void APalletReturnMovesEachLineFromTheCustomerIntoTheDepositAndItsWriteOffUnloadsTheBrokenPallets()
+    {
+        using var erp = NewErp();
+        erp.Tables.Add(new Table { Name = "Deposits", EntityName = nameof(Deposit) });
+        erp.Tables.Add(new Table { Name = "Customers", EntityName = nameof(Customer) });
+        var pallet = erp.Products.Add(new Product { Code = "EPAL", ProductGroup = new ProductGroup() });
+        var palletReturn = erp.ProductTransactions.Add(new ProductTransaction { DepositId = 3, CustomerId = 4 });
+        erp.SaveChanges();
+        var rules = new List<TransactionTypePalletRule> { new() { Sequence = 1, FromSubjectTypeId = CustomerSubject, ToSubjectTypeId = DepositSubject } };
+
+        PalletMovementHelper.ForceBuildPalletMovements(palletReturn, rules, new PalletMovement { ProductId = pallet.Id, Quantity = 7m }, erp);
+        var writeOff = new ProductTransaction();
+        PalletMovementHelper.ForceBuildPalletMovementRows(writeOff, new List<(int, decimal)> { (pallet.Id, 2m) }, erp);
+
+        Assert.Equal(new[] { (SubjectOf(erp, CustomerSubject, 4), -7m), (SubjectOf(erp, DepositSubject, 3), 7m) },
+            palletReturn.PalletMovements.Select(x => (x.SubjectId, x.Quantity)));
+        var row = Assert.Single(writeOff.ProductTransactionRows);
+        Assert.Equal((-1, pallet.Id, -2m, true), (row.RowNumber, row.ProductId, row.MainQuantity, row.IsPalletMovement));
+    }
+
+    [Fact]
+    public void ASubjectsPalletBalanceSumsItsLiveMovementsOfThatPalletOnly()
+    {
+        using var erp = NewErp();
+        var document = erp.ProductTransactions.Add(new ProductTransaction());
+        document.PalletMovements.Add(new PalletMovement { SubjectId = 7, ProductId = 1, Quantity = 12m });
+        document.PalletMovements.Add(new PalletMovement { SubjectId = 7, ProductId = 1, Quantity = -5m });
+        document.PalletMovements.Add(new PalletMovement { SubjectId = 7, ProductId = 1, Quantity = 3m, IsDeleted = true });
+        document.PalletMovements.Add(new PalletMovement { SubjectId = 8, ProductId = 1, Quantity = 4m });
+        document.PalletMovements.Add(new PalletMovement { SubjectId = 7, ProductId = 2, Quantity = 9m });
+        erp.SaveChanges();
+
+        Assert.Equal(7, PalletMovementModel.GetBalance(7, 1));
     }
 }
