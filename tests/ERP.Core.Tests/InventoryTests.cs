@@ -16,7 +16,8 @@ namespace ERP.Core.Tests;
 /// invoice and its document's external number, a consignment pallet's days in stock, a paper roll
 /// downgrade's group of rolls, a corrugated sheet transfer's rows, a no-UDC inventory's counts
 /// taken from a file, the return of pallets back in stock, and the pallet movements a transaction
-/// type's pallet rules give a document, a pallet return and its write-off, with a subject's balance.
+/// type's pallet rules give a document, a pallet return and its write-off, and a delivery's pallet
+/// lines with the balance of their last subject.
 /// </summary>
 [Collection(nameof(Databases))]
 public class InventoryTests : IDisposable
@@ -353,17 +354,24 @@ public class InventoryTests : IDisposable
     }
 
     [Fact]
-    public void ASubjectsPalletBalanceSumsItsLiveMovementsOfThatPalletOnly()
+    public void ADeliveryListsEachPalletItMovesOnceWithItsLastSubjectsBalanceOfLiveMovementsInThatPallet()
     {
         using var erp = NewErp();
-        var document = erp.ProductTransactions.Add(new ProductTransaction());
-        document.PalletMovements.Add(new PalletMovement { SubjectId = 7, ProductId = 1, Quantity = 12m });
-        document.PalletMovements.Add(new PalletMovement { SubjectId = 7, ProductId = 1, Quantity = -5m });
-        document.PalletMovements.Add(new PalletMovement { SubjectId = 7, ProductId = 1, Quantity = 3m, IsDeleted = true });
-        document.PalletMovements.Add(new PalletMovement { SubjectId = 8, ProductId = 1, Quantity = 4m });
-        document.PalletMovements.Add(new PalletMovement { SubjectId = 7, ProductId = 2, Quantity = 9m });
+        var deposit = erp.Subjects.Add(new Subject { TypeId = DepositSubject, TableRecordId = 3 });
+        var customer = erp.Subjects.Add(new Subject { TypeId = CustomerSubject, TableRecordId = 4 });
+        var earlier = erp.ProductTransactions.Add(new ProductTransaction());
+        var delivery = erp.ProductTransactions.Add(new ProductTransaction());
+        erp.SaveChanges();
+        earlier.PalletMovements.Add(new PalletMovement { Subject = customer, ProductId = 1, Quantity = 3m });
+        earlier.PalletMovements.Add(new PalletMovement { Subject = customer, ProductId = 2, Quantity = 9m });
+        erp.SaveChanges();
+        delivery.PalletMovements.Add(new PalletMovement { Subject = deposit, ProductId = 1, Quantity = -10m });
+        delivery.PalletMovements.Add(new PalletMovement { Subject = customer, ProductId = 1, Quantity = 10m });
+        delivery.PalletMovements.Add(new PalletMovement { Subject = customer, ProductId = 1, Quantity = 5m, IsDeleted = true });
         erp.SaveChanges();
 
-        Assert.Equal(7, PalletMovementModel.GetBalance(7, 1));
+        var line = Assert.Single(new DynaOutboundProductTransactionModel(delivery).ParsedModelsList);
+
+        Assert.Equal((1, 10m, 13), (line.Entity.ProductId, line.AbsoluteQuantity, line.Balance));
     }
 }
