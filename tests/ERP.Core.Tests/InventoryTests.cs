@@ -1,6 +1,7 @@
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
 using ERP.Core.ViewModels.PaperRollDowngrade;
+using ERP.Core.ViewModels.ProductionOrderRowsStockCleaner;
 using ERP.Core.ViewModels.UtilityDynaReport.NoUdcInventory;
 using ERP.Database;
 using ERP.Domain;
@@ -13,14 +14,15 @@ namespace ERP.Core.Tests;
 /// <summary>
 /// A18/A19: a pallet type's palletization rules for a sheet, a consigned product's quantity to
 /// invoice and its document's external number, a consignment pallet's days in stock, a paper roll
-/// downgrade's group of rolls, a corrugated sheet transfer's rows, a no-UDC inventory's counts
-/// taken from a file and the return of pallets back in stock.
+/// downgrade's group of rolls, a corrugated sheet transfer's rows, the stock sheet the production
+/// order rows stock cleaner moves a sheet to, a no-UDC inventory's counts taken from a file and the
+/// return of pallets back in stock.
 /// </summary>
 [Collection(nameof(Databases))]
 public class InventoryTests : IDisposable
 {
     private const int Inbound = 1, Outbound = 2, Internal = 5;
-    private const int Equal = 7, LessOrEqual = 8, GreaterOrEqual = 9, ByCustomer = 10, ByWidth = 11;
+    private const int Equal = 7, LessOrEqual = 8, GreaterOrEqual = 9, ByCustomer = 10, ByWidth = 11, Stock = 16;
 
     public InventoryTests()
     {
@@ -30,7 +32,7 @@ public class InventoryTests : IDisposable
             ["MachineAdjustmentsRelations:>="] = GreaterOrEqual, ["PalletTypePalletizationRulesConditions:Customer"] = ByCustomer,
             ["PalletTypePalletizationRulesConditions:Width"] = ByWidth, ["PalletTypePalletizationRulesConditions:Flute"] = 12,
             ["PalletTypePalletizationRulesConditions:Length"] = 13, ["PalletTypePalletizationRulesConditions:IsSheetsOrder"] = 14,
-            ["PalletTypePalletizationRulesConditions:IsBoxesOrder"] = 15,
+            ["PalletTypePalletizationRulesConditions:IsBoxesOrder"] = 15, ["ProductGroupTreatments:Stock"] = Stock,
         };
         AppSettings.Load(ids.Select(x => new GetSettingsResult { Path = "Root.Advanced.ComboBoxItemsIds." + x.Key, Key = x.Key, Value = x.Value.ToString() }));
     }
@@ -177,6 +179,33 @@ public class InventoryTests : IDisposable
 
         Assert.Equal(new[] { (1, source.Id, sheet.Id, -40m, (decimal?)null), (2, target.Id, sheet.Id, 40m, (decimal?)0.5m) },
             transfer.ProductTransactionRows.Select(x => (x.RowNumber, x.ProductionOrderRowId.Value, x.ProductId, x.MainQuantity, x.ValuePerUnit)));
+    }
+
+    [Fact]
+    public void AStockCleanersTransferLoadsAStockGroupsSheetItselfElseTheLiveSheetOfItsSizeQualityAndScores()
+    {
+        using var erp = NewErp();
+        var stockGroup = new ProductGroup { TreatmentId = Stock };
+        var stockSheet = erp.Products.Add(new Product { Code = "ST", ProductGroup = stockGroup });
+        var orderSheet = erp.Products.Add(new Product { Code = "OS", ProductGroup = new ProductGroup(), Dimension1 = 1200, Dimension2 = 800 });
+        var boxBom = erp.Boms.Add(new Bom { Product = new Product { Code = "BOX", ProductGroup = new ProductGroup() } });
+        erp.SaveChanges();
+        boxBom.BomDetail = erp.BomDetails.Add(new BomDetail { BomId = boxBom.Id, ProductionQualityId = 4 });
+        erp.BomComponents.Add(new BomComponent { Product = orderSheet, BomId = boxBom.Id });
+        ProductSheetDetail Sheet(string code, int qualityId, bool isDeleted = false, ProductSheetDetailScoreType score = null)
+        {
+            var detail = erp.ProductSheetDetails.Add(new ProductSheetDetail { Product = new Product { Code = code, ProductGroup = stockGroup }, SheetWidth = 1200, SheetLength = 800, QualityId = qualityId, IsDeleted = isDeleted });
+            if (score != null) detail.ProductSheetDetailScoreTypes.Add(score);
+            return detail;
+        }
+        Sheet("SCORED", 4, score: new ProductSheetDetailScoreType { ScoreTypeId = 1, Value = 100 });
+        Sheet("DELETED", 4, isDeleted: true);
+        Sheet("OTHER QUALITY", 5);
+        var plain = Sheet("PLAIN", 4, score: new ProductSheetDetailScoreType { ScoreTypeId = 1, Value = 100, IsDeleted = true });
+        erp.SaveChanges();
+
+        Assert.Equal(stockSheet.Id, ProductionOrderRowsStockCleanerViewModel.GetStockProduct(stockSheet.Id, erp));
+        Assert.Equal(plain.ProductId, ProductionOrderRowsStockCleanerViewModel.GetStockProduct(orderSheet.Id, erp));
     }
 
     private static NoUdcInventoryItem Counted(int productId, decimal stock) => new(new GetStockPerDepositResult { ProductId = productId, Stock = stock });

@@ -128,7 +128,7 @@ namespace ERP.Core.Helpers
         /// and size. Returns (null, 0) when the quality-change product group setting has no
         /// matching group that is not deleted.
         /// </summary>
-        private static async Task<(ProductModel newProduct, int bomId)>
+        internal static async Task<(ProductModel newProduct, int bomId)>
             _quickBuildForQualityChange(
                 ErpDatabaseContainer dbContext,
                 int productId,

@@ -1,3 +1,4 @@
+using ERP.Core.Helpers;
 using ERP.Core.Interfaces;
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
@@ -5,10 +6,14 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.ViewModels.Base;
 using ERP.Database;
 using ERP.Domain;
+using ERP.Domain.Components.Exporter;
+using ERP.Domain.Components.Exporter.FormatExporter;
+using ERP.Domain.Utilities;
 using ERP.Domain.Utilities.MathExtensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace ERP.Core.ViewModels
 {
@@ -152,6 +157,65 @@ namespace ERP.Core.ViewModels
         {
             var exportViewModel = new CorrugatedSheetTransferExportViewModel(ProductionOrderRows.Select(x => new CorrugatedSheetTransferExportModel(x)));
             WindowsManager.OpenWindowDialog(new DynaExportWindow(exportViewModel), Window, "EXPORT EXCEL");
+        }
+
+        /// <summary>
+        /// Queues the order sheets of the production order rows a transfer moved sheets from, as a
+        /// transformation document queues its rows' production order rows: only while order sheets
+        /// are enabled, and only for rows still open.
+        /// </summary>
+        public static void ManageOrderSheets(List<int> productionOrderRowIds, ErpDatabaseContainer dbContext)
+        {
+            if (!DRUtils.IsOrderSheetsEnabled)
+            {
+                return;
+            }
+
+            foreach (var productionOrderRowId in productionOrderRowIds.Distinct())
+            {
+                var isClosed = dbContext.ProductionOrderRows.Where(x => x.Id == productionOrderRowId).Select(x => x.IsClosed).FirstOrDefault();
+                if (!isClosed)
+                {
+                    SyncDataLog.Write(dbContext, DrDataTransferClass.ProductionOrderRows, productionOrderRowId, null);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The labels of a saved transfer document, on the corrugated sheet transfer PDF template.
+        /// </summary>
+        public static async Task<List<string>> ExportTransactionTypeTemplate(DynaTransformationProductTransactionModel model)
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                var exporter = new PdfExporter<ProductTransaction> { DataSource = model };
+                var pdfTemplateEntity = dbContext.PdfTemplates.FirstOrDefault(x => x.TypeIdComboBoxItem.Name == "CorrugatedSheetTransfer");
+
+                return new List<string> { await Exporter.ExportTask(exporter, new PdfTemplateModel(pdfTemplateEntity), null, null, null, false, true) };
+            }
+        }
+
+        /// <summary>
+        /// Saves a new stock sheet of the product's size, quality, scores and certification, built
+        /// as a quality change builds one (in the group its setting names), and returns its id; 0
+        /// when that group is not found.
+        /// </summary>
+        public static int CreateNewStockProduct(int productId)
+        {
+            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                var product = dbContext.Products.First(x => x.Id == productId);
+                var qualityId = CorrugatedSheetTransferViewModel.CartonQuality(productId, dbContext);
+                var (newProduct, _) = ProductSheetDetailsHelper._quickBuildForQualityChange(dbContext, productId, 0, qualityId, (int)(product.Dimension1 ?? 0), (int)(product.Dimension2 ?? 0), null).GetAwaiter().GetResult();
+                if (newProduct == null)
+                {
+                    return 0;
+                }
+
+                newProduct.Entity.CertificationId = product.CertificationId;
+                newProduct.Save(dbContext);
+                return newProduct.Entity.Id;
+            }
         }
 
         #endregion

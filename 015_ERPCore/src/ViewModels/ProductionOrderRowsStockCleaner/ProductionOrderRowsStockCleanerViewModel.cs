@@ -23,7 +23,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Interop;
 using System.Xml.Linq;
-using ProductionOrderMaterialsWindow = ERP.Core.ViewModels.OrderRowsView.ProductionOrderMaterialsWindow;
 
 namespace ERP.Core.ViewModels.ProductionOrderRowsStockCleaner
 {
@@ -66,7 +65,7 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsStockCleaner
         private bool _selectAll;
         #endregion
         #region Basic constructors
-        public ProductionOrderRowsStockCleanerViewModel() : base(isGraphical: true)
+        public ProductionOrderRowsStockCleanerViewModel() : base(true)
         {
             #region Set default deposit
             // The screen opens on the configured transfer deposit and loads at once. If that id is
@@ -585,7 +584,7 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsStockCleaner
 
             var labels = await CreateTransfer(param);
 
-            labels.StartAll();
+            labels?.StartAll();
 
             await loader.CloseAsync();
         }
