@@ -119,6 +119,20 @@ namespace ERP.Core.ViewModels
             }
         }
 
+        private DelegateCommand _excelToTransactionCommand;
+        /// <summary>
+        /// Opens the import of this transaction type's documents from Excel files.
+        /// </summary>
+        public DelegateCommand ExcelToTransactionCommand => _excelToTransactionCommand ??
+            (_excelToTransactionCommand = new DelegateCommand(param => WindowsManager.OpenWindow(new Child(new ExcelToProductTransactions(TransactionTypeModel.Entity.Id)), TransactionTypeModel.Entity.Description)));
+
+        private DelegateCommand _importOutBoundsCommand;
+        /// <summary>
+        /// Opens the importer of this transaction type's outbound documents.
+        /// </summary>
+        public DelegateCommand ImportOutBoundsCommand => _importOutBoundsCommand ??
+            (_importOutBoundsCommand = new DelegateCommand(param => WindowsManager.OpenWindow(new Child(new DynaOutboundProductTransactionsImporter(TransactionTypeModel)), TransactionTypeModel.Entity.Description)));
+
         /// <summary>
         /// With shouldBuildList the list is loaded at once, as the other lists do on construction.
         /// </summary>

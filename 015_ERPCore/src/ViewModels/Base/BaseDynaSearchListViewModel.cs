@@ -14,6 +14,7 @@ using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates;
 using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.UserControls.Styles.Components;
 using ERP.Core.ViewModels.Base;
 using ERP.Core.ViewModels.BomsViews;
 using ERP.Database;
@@ -28,7 +29,7 @@ namespace ERP.Core.ViewModels
     /// picked (<see cref="SelectedModel"/>), and the row can be opened, or a new one added, as the
     /// user's menu rights allow.
     /// </summary>
-    public abstract class BaseDynaSearchListViewModel<DynaSearchItem> : BaseViewModel, IDynaSearch
+    public abstract class BaseDynaSearchListViewModel<DynaSearchItem> : DynaSearchViewModel
         where DynaSearchItem : BaseDynaSearchItem
     {
         private SensibleUserMenuItem _sensibleUserMenuItem;
@@ -153,7 +154,7 @@ namespace ERP.Core.ViewModels
 
         #region Constructors
 
-        protected BaseDynaSearchListViewModel(DynaWindow dynaWindow = null, bool autoLoad = false) : base(true)
+        protected BaseDynaSearchListViewModel(DynaWindow dynaWindow = null, bool autoLoad = false)
         {
             ApplicationFunctionalityString = "SearchList";
             Window = dynaWindow;
