@@ -73,7 +73,7 @@ namespace ERP.Core.ViewModels
             {
                 // A negative answer cancels the whole save; pallets that are already saved are not
                 // asked about, since only new pallet rows count here.
-                if (!await _usePalletsLoadedOnTrips(metroDialogSettings)) return false;
+                if (!await _usePalletsLoadedOnTrips(metroDialogSettings, OutboundProductTransactionRowPalletsInnerEditableListViewModel, DbContext, Window)) return false;
             }
 
             if (CustomizedCode.IsFENLELIO() && Model.IsEdited(DbContext))
@@ -96,7 +96,7 @@ namespace ERP.Core.ViewModels
 
             // Runs after the trip and edit dialogs, so cancelling here leaves any trip pallet rows
             // already marked deleted in the context, not yet saved.
-            if (!await _checkWholePallets()) return false;
+            if (!await _checkWholePallets(Model, OutboundProductTransactionRowPalletsInnerEditableListViewModel, DbContext, Window)) return false;
 
             // Reads the previous status before Model.Save so a change can be detected afterwards;
             // when the product has both a tool and a stereo definition, the stereo status wins
@@ -132,7 +132,7 @@ namespace ERP.Core.ViewModels
                 {
                     if (productModel.BomsRecapModels.Any())
                     {
-                        await _promptLinkedBoms(productModel);
+                        await _promptLinkedBoms(productModel, Window);
                     }
                 }
 
@@ -184,16 +184,19 @@ namespace ERP.Core.ViewModels
             return true;
         }
 
-        private async Task<bool> _checkWholePallets()
+        /// <summary>
+        /// The add screen of an outbound row runs the same checks.
+        /// </summary>
+        internal static async Task<bool> _checkWholePallets(Models.DynaOutboundProductTransactionRowModel model, DynaOutboundProductTransactionRowPalletsInnerEditableListViewModel pallets, ErpDatabaseContainer dbContext, DynaWindow owner)
         {
-            if (Model.OutboundProductTransactionModel.Customer != null && Model.OutboundProductTransactionModel.Customer.OnlyUseBomQuantityPerPallet)
+            if (model.OutboundProductTransactionModel.Customer != null && model.OutboundProductTransactionModel.Customer.OnlyUseBomQuantityPerPallet)
             {
-                var palletList = OutboundProductTransactionRowPalletsInnerEditableListViewModel.OutboundProductTransactionRowPalletCollectionItemViewModels.Where(x => x.IsChecked).ToList();
+                var palletList = pallets.OutboundProductTransactionRowPalletCollectionItemViewModels.Where(x => x.IsChecked).ToList();
                 var error = string.Empty;
                 // Takes the quantity per pallet from the routing with the highest sequence, that
                 // is the last routing step, among non-deleted components of the row's product;
                 // null or zero skips the check.
-                var quantityPerPallet = await DbContext.BomComponents.Where(x => x.BomRouting != null && !x.IsDeleted && x.Bom.ProductId == Model.Entity.ProductId).OrderByDescending(x => x.BomRouting.Sequence).Select(x => x.BomRouting.QuantityPerPallet).FirstOrDefaultAsync();
+                var quantityPerPallet = await dbContext.BomComponents.Where(x => x.BomRouting != null && !x.IsDeleted && x.Bom.ProductId == model.Entity.ProductId).OrderByDescending(x => x.BomRouting.Sequence).Select(x => x.BomRouting.QuantityPerPallet).FirstOrDefaultAsync();
                 if (!quantityPerPallet.IsNullOrZero())
                 {
                     // Pallets are listed in sequence order so the warning reads in loading order.
@@ -218,7 +221,7 @@ namespace ERP.Core.ViewModels
 
                         // All non-whole pallets are shown in one dialog; answering no cancels the
                         // save, yes saves anyway.
-                        if (await DialogManager.ShowMessageAsync(Window, App.Resources.GetByKey("Default.Messages.WarningContinue.Label"), error, MessageDialogStyle.AffirmativeAndNegative, metroDialogSettings) == MessageDialogResult.Negative)
+                        if (await DialogManager.ShowMessageAsync(owner, App.Resources.GetByKey("Default.Messages.WarningContinue.Label"), error, MessageDialogStyle.AffirmativeAndNegative, metroDialogSettings) == MessageDialogResult.Negative)
                         {
                             return false;
                         }
@@ -228,25 +231,25 @@ namespace ERP.Core.ViewModels
             return true;
         }
 
-        private async Task<bool> _usePalletsLoadedOnTrips(MetroDialogSettings metroDialogSettings)
+        internal static async Task<bool> _usePalletsLoadedOnTrips(MetroDialogSettings metroDialogSettings, DynaOutboundProductTransactionRowPalletsInnerEditableListViewModel pallets, ErpDatabaseContainer dbContext, DynaWindow owner)
         {
-            if (await DialogManager.ShowMessageAsync(Window, Properties.Resources.Default_Messages_Warning_Label, string.Format(Properties.Resources.Entities_ProductTransactionRow_Properties_UsingTripPalletAlert_Label, Environment.NewLine, Environment.NewLine), MessageDialogStyle.AffirmativeAndNegative, metroDialogSettings) == MessageDialogResult.Negative) return false;
+            if (await DialogManager.ShowMessageAsync(owner, Properties.Resources.Default_Messages_Warning_Label, string.Format(Properties.Resources.Entities_ProductTransactionRow_Properties_UsingTripPalletAlert_Label, Environment.NewLine, Environment.NewLine), MessageDialogStyle.AffirmativeAndNegative, metroDialogSettings) == MessageDialogResult.Negative) return false;
 
-            foreach (var palletId in OutboundProductTransactionRowPalletsInnerEditableListViewModel.OutboundProductTransactionRowPalletCollectionItemViewModels.Where(x => x.IsChecked && x.Model.IsUsedInTrips && x.Model.Entity.IsNew).Select(x => x.Model.Entity.PalletId))
+            foreach (var palletId in pallets.OutboundProductTransactionRowPalletCollectionItemViewModels.Where(x => x.IsChecked && x.Model.IsUsedInTrips && x.Model.Entity.IsNew).Select(x => x.Model.Entity.PalletId))
             {
                 // Only trip pallets on trips that are not closed are soft-deleted; rows on closed
                 // trips keep the pallet, and every matching non-deleted row for the pallet is
                 // marked, not just one.
-                await DbContext.TripRowPallets.Where(x => x.TripRow.Trip.StatusId != TripModel.ClosedStatusId && x.PalletId == palletId && !x.IsDeleted).ForEachAsync(x => x.IsDeleted = true);
+                await dbContext.TripRowPallets.Where(x => x.TripRow.Trip.StatusId != TripModel.ClosedStatusId && x.PalletId == palletId && !x.IsDeleted).ForEachAsync(x => x.IsDeleted = true);
             }
 
             // Clears the trip flag on every new pallet row that was used in trips, checked or not,
             // so the save check above does not ask again for the same pallets.
-            OutboundProductTransactionRowPalletsInnerEditableListViewModel.OutboundProductTransactionRowPalletCollectionItemViewModels.Where(x => x.Model.IsUsedInTrips && x.Model.Entity.IsNew).ToList().ForEach(x => x.Model.IsUsedInTrips = false);
+            pallets.OutboundProductTransactionRowPalletCollectionItemViewModels.Where(x => x.Model.IsUsedInTrips && x.Model.Entity.IsNew).ToList().ForEach(x => x.Model.IsUsedInTrips = false);
             return true;
         }
 
-        private async Task _promptLinkedBoms(ProductModel productModel)
+        internal static async Task _promptLinkedBoms(ProductModel productModel, DynaWindow owner)
         {
             // Starts at zero with a maximum of one, so WaitAsync blocks until the recap window is
             // closed and a single Release is allowed.
@@ -272,7 +275,7 @@ namespace ERP.Core.ViewModels
                 // below waiting however the dialog is shown.
                 window.Closed += (o, e) => { signal.Release(); };
 
-                WindowsManager.OpenWindowDialog(window, Window, "Products.ProductBomsRecap.Title.Label");
+                WindowsManager.OpenWindowDialog(window, owner, "Products.ProductBomsRecap.Title.Label");
             });
 
             await signal.WaitAsync();

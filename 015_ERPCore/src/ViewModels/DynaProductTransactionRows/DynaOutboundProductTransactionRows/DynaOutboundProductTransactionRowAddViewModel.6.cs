@@ -77,13 +77,13 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTran
             // row. Pallets that were saved earlier do not prompt again.
             if (OutboundProductTransactionRowPalletsInnerEditableListViewModel.OutboundProductTransactionRowPalletCollectionItemViewModels.Any(x => x.IsChecked && x.Model.IsUsedInTrips && x.Model.Entity.IsNew))
             {
-                if (!await _usePalletsLoadedOnTrips(dialogSettings)) 
+                if (!await DynaOutboundProductTransactionRowEditViewModel._usePalletsLoadedOnTrips(dialogSettings, OutboundProductTransactionRowPalletsInnerEditableListViewModel, DbContext, Window)) 
                 {
                     return false;
                 }
             }
 
-            if (!await _checkWholePallets()) 
+            if (!await DynaOutboundProductTransactionRowEditViewModel._checkWholePallets(Model, OutboundProductTransactionRowPalletsInnerEditableListViewModel, DbContext, Window)) 
             {
                 return false;
             }
@@ -300,7 +300,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTran
                 {
                     if (productModel.BomsRecapModels.Any())
                     {
-                        await _promptLinkedBoms(productModel);
+                        await DynaOutboundProductTransactionRowEditViewModel._promptLinkedBoms(productModel, Window);
                     }
                 }
             }

@@ -4,24 +4,18 @@ using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
 using ERP.Core.UserControls.DynaOutboundProductTransactionRows;
 using ERP.Core.UserControls.DynaProductTransactionRows;
 using ERP.Core.UserControls.ProductTransactionRowPackingLists;
-using ERP.Core.UserControls.ProductBomsRecap;
-using ERP.Core.ViewModels.ProductBomsRecap;
 using ERP.Database;
 using ERP.Domain.Utilities.MathExtensions;
-using MahApps.Metro.Controls.Dialogs;
 using System;
-using System.Data.Entity;
 using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
 using System.Windows;
 
 namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTransactionRows
 {
     /// <summary>
-    /// The pallet selection, closing and save checks the add screen shares with the edit screen
-    /// of an outbound row (DynaOutboundProductTransactionRowEditViewModel), which the add screen
-    /// calls under the same names.
+    /// The pallet selection and closing check of the add screen, as the edit screen of an outbound
+    /// row (DynaOutboundProductTransactionRowEditViewModel) has them on its own base; its save
+    /// checks are the edit screen's.
     /// </summary>
     public partial class DynaOutboundProductTransactionRowAddViewModel : BaseAddViewModel<DynaOutboundProductTransactionRowModel, ProductTransactionRow>
     {
@@ -72,100 +66,6 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTran
                 Model.Entity.IsClosed = isClosed.Value;
                 NotifyPropertyChanged(nameof(IsClosed));
             }
-        }
-
-        private async Task<bool> _checkWholePallets()
-        {
-            if (Model.OutboundProductTransactionModel.Customer != null && Model.OutboundProductTransactionModel.Customer.OnlyUseBomQuantityPerPallet)
-            {
-                var palletList = OutboundProductTransactionRowPalletsInnerEditableListViewModel.OutboundProductTransactionRowPalletCollectionItemViewModels.Where(x => x.IsChecked).ToList();
-                var error = string.Empty;
-                // Takes the quantity per pallet from the routing with the highest sequence, that
-                // is the last routing step, among non-deleted components of the row's product;
-                // null or zero skips the check.
-                var quantityPerPallet = await DbContext.BomComponents.Where(x => x.BomRouting != null && !x.IsDeleted && x.Bom.ProductId == Model.Entity.ProductId).OrderByDescending(x => x.BomRouting.Sequence).Select(x => x.BomRouting.QuantityPerPallet).FirstOrDefaultAsync();
-                if (!quantityPerPallet.IsNullOrZero())
-                {
-                    // Pallets are listed in sequence order so the warning reads in loading order.
-                    foreach (var pallet in palletList.OrderBy(x => x.Model.Pallet.Sequence).Select(x => x.Model.Pallet))
-                    {
-                        var quantity = pallet.Quantity;
-                        // Example: with 120 per pallet, a pallet of 240 passes and one of 250 is
-                        // listed, since 250 % 120 is 10.
-                        if (quantity % quantityPerPallet != 0)
-                        {
-                            error += $" {pallet.Sscc}:{pallet.Sequence:00} : {Properties.Resources.Entities_Product_Properties_PalletQuantity_Label} " + $@"({pallet.Quantity:N0}) {Properties.Resources.TripPickingsViewModel_PalletQuantityDifferentFromLastBomRouting_Label} ({quantityPerPallet:N0})" + Environment.NewLine;
-                        }
-                    }
-
-                    if (!string.IsNullOrEmpty(error))
-                    {
-                        var metroDialogSettings = new MetroDialogSettings()
-                        {
-                            AffirmativeButtonText = App.Resources.GetByKey("Default.Actions.Yes.Button.Text"),
-                            NegativeButtonText = App.Resources.GetByKey("Default.Actions.No.Button.Text")
-                        };
-
-                        // All non-whole pallets are shown in one dialog; answering no cancels the
-                        // save, yes saves anyway.
-                        if (await DialogManager.ShowMessageAsync(Window, App.Resources.GetByKey("Default.Messages.WarningContinue.Label"), error, MessageDialogStyle.AffirmativeAndNegative, metroDialogSettings) == MessageDialogResult.Negative)
-                        {
-                            return false;
-                        }
-                    }
-                }
-            }
-            return true;
-        }
-
-        private async Task<bool> _usePalletsLoadedOnTrips(MetroDialogSettings metroDialogSettings)
-        {
-            if (await DialogManager.ShowMessageAsync(Window, Properties.Resources.Default_Messages_Warning_Label, string.Format(Properties.Resources.Entities_ProductTransactionRow_Properties_UsingTripPalletAlert_Label, Environment.NewLine, Environment.NewLine), MessageDialogStyle.AffirmativeAndNegative, metroDialogSettings) == MessageDialogResult.Negative) return false;
-
-            foreach (var palletId in OutboundProductTransactionRowPalletsInnerEditableListViewModel.OutboundProductTransactionRowPalletCollectionItemViewModels.Where(x => x.IsChecked && x.Model.IsUsedInTrips && x.Model.Entity.IsNew).Select(x => x.Model.Entity.PalletId))
-            {
-                // Only trip pallets on trips that are not closed are soft-deleted; rows on closed
-                // trips keep the pallet, and every matching non-deleted row for the pallet is
-                // marked, not just one.
-                await DbContext.TripRowPallets.Where(x => x.TripRow.Trip.StatusId != TripModel.ClosedStatusId && x.PalletId == palletId && !x.IsDeleted).ForEachAsync(x => x.IsDeleted = true);
-            }
-
-            // Clears the trip flag on every new pallet row that was used in trips, checked or not,
-            // so the save check above does not ask again for the same pallets.
-            OutboundProductTransactionRowPalletsInnerEditableListViewModel.OutboundProductTransactionRowPalletCollectionItemViewModels.Where(x => x.Model.IsUsedInTrips && x.Model.Entity.IsNew).ToList().ForEach(x => x.Model.IsUsedInTrips = false);
-            return true;
-        }
-
-        private async Task _promptLinkedBoms(ProductModel productModel)
-        {
-            // Starts at zero with a maximum of one, so WaitAsync blocks until the recap window is
-            // closed and a single Release is allowed.
-            var signal = new SemaphoreSlim(0, 1);
-
-            // The window is built on the UI dispatcher because WPF windows need the thread that
-            // owns the application.
-            await Application.Current.Dispatcher.InvokeAsync(() =>
-            {
-                var productBomsRecapViewModel = new ProductBomsRecapViewModel(productModel.BomsRecapModels);
-
-                var window = new Child(new ProductBomsRecapView()
-                {
-                    DataContext = productBomsRecapViewModel
-                });
-
-                window.ShowMaxRestoreButton = false;
-                window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
-                window.WindowState = System.Windows.WindowState.Normal;
-                window.SetStaticDimensions(800, 800);
-
-                // Releasing on Closed, rather than after OpenWindowDialog returns, keeps the await
-                // below waiting however the dialog is shown.
-                window.Closed += (o, e) => { signal.Release(); };
-
-                WindowsManager.OpenWindowDialog(window, Window, "Products.ProductBomsRecap.Title.Label");
-            });
-
-            await signal.WaitAsync();
         }
 
         /// <summary>
