@@ -192,11 +192,11 @@ namespace ERP.Domain.Helpers
         }
 
         /// <summary>
-        /// The distances of the product's scores joined by "+" ("100+300+100"); empty when it has
-        /// none.
+        /// The distances of the product's scores joined by "-" ("100-300-100"), as a sheet's stock
+        /// sheet is matched on them; empty when it has none.
         /// </summary>
         public static string GetProductScoresString(ErpDatabaseContainer dbContext, int? productId) =>
-            string.Join("+", GetProductScores(dbContext, productId).Select(x => x.value));
+            string.Join("-", GetProductScores(dbContext, productId).Select(x => x.value));
 
         /// <summary>
         /// The box compression strength the BOM must reach to hold the boxes stacked on it: the

@@ -32,7 +32,7 @@ namespace ERP.Domain.Helpers
         }
 
         /// <summary>
-        /// The product's scores joined by "+", read in a context of its own.
+        /// The product's scores joined by "-", read in a context of its own.
         /// </summary>
         public static string GetCartonScores(int? productId)
         {
