@@ -26,6 +26,7 @@ namespace ERP.Sales.Admin.UI.WPF
             // the sales service of the licence that signed in.
             UOW = AppHelper.App.UOWGenerator.Create();
             VM = new SynchronizationViewModel(UOW, AppHelper.App.CreateSalesModel(), new SalesSettings(AppHelper.App.AppSettingsService), AppHelper.App.Settings.CodDispositivo, System.Threading.SynchronizationContext.Current);
+            VM.Messaging = new MessagingService(MainWindow.Current.prog);
         }
 
         /// <summary>
