@@ -30,4 +30,12 @@ public class MenuRightsTests
 
         Assert.Null(SensibleMenuItemHelper.Resolve(new[] { deleted }, 7));
     }
+
+    [Fact]
+    public void ARoleWithOnlyItsFallbackRowHasTheFallbacksRights()
+    {
+        var fallback = new SensibleUserMenuItem { RoleId = 3, CanView = true, CanExportExcel = true };
+
+        Assert.Same(fallback, SensibleMenuItemHelper.Resolve(new[] { fallback }, 7));
+    }
 }

@@ -9,8 +9,9 @@ namespace ERP.Core.Models
 {
     /// <summary>
     /// The menu rights of the signed-in user (rows of <c>SensibleUserMenuItems</c>). The user's own
-    /// rows win over those of the user's role; among them the row of the menu item counts. No row
-    /// means no restriction.
+    /// rows win over those of the user's role; among them the row of the menu item counts, else the
+    /// fallback row (no menu item; a role's with add, edit and list off, a user's with add, view and
+    /// edit off). No row means no restriction.
     /// </summary>
     public static class SensibleMenuItemHelper
     {
@@ -31,7 +32,9 @@ namespace ERP.Core.Models
         /// </summary>
         public static SensibleUserMenuItem Resolve(IEnumerable<SensibleUserMenuItem> rows, int menuItemId)
         {
-            return rows.FirstOrDefault(x => !x.IsDeleted && x.MenuItemId == menuItemId);
+            var list = rows.Where(x => !x.IsDeleted).ToList();
+            return list.FirstOrDefault(x => x.MenuItemId == menuItemId)
+                ?? list.FirstOrDefault(x => x.MenuItemId == null && !x.CanAdd && !x.CanEdit && (x.UserId != null ? !x.CanView : !x.CanSeeList));
         }
 
         /// <summary>
@@ -74,7 +77,7 @@ namespace ERP.Core.Models
                 if (row != null)
                     return row;
             }
-            return null;
+            return menuItemIds.Any() ? Resolve(rows, menuItemIds.First()) : null;
         }
     }
 }
