@@ -9,7 +9,7 @@ namespace ERP.Core.Tests;
 /// <summary>
 /// A20/A21: a carrier's transport cost from its area and distance catalogues, a vehicle type's
 /// capacity for a flute, a trip's transport cost from its cash register movements, an edited trip
-/// taking its document's carrier data, and a trip's weighing.
+/// keeping the carrier data it was saved with, and a trip's weighing.
 /// </summary>
 [Collection(nameof(Databases))]
 public class LogisticsTests
@@ -86,21 +86,20 @@ public class LogisticsTests
     }
 
     [Fact]
-    public void AnEditedTripTakesTheCarrierDataOfItsLatestDocument()
+    public void AnEditedTripKeepsTheCarrierDataItWasSavedWith()
     {
         using var erp = NewErp();
-        var trip = erp.Trips.Add(new Trip { LicensePlate = "AA000AA" });
+        var time = new DateTime(2024, 5, 6, 7, 30, 0);
+        var trip = erp.Trips.Add(new Trip { CarrierId = 2, DriverId = 2, LicensePlate = "AA000AA", TrailerLicensePlate = "XA000AA", TransportDateTime = time });
         erp.SaveChanges();
-        erp.ProductTransactions.Add(new ProductTransaction { TripId = trip.Id, LicensePlate = "BB111BB" });
-        erp.ProductTransactions.Add(new ProductTransaction { TripId = trip.Id, CarrierId = 1, DriverId = 1, LicensePlate = "CC222CC" });
-        erp.ProductTransactions.Add(new ProductTransaction { TripId = trip.Id, LicensePlate = "DD333DD", IsDeleted = true });
+        erp.ProductTransactions.Add(new ProductTransaction { TripId = trip.Id, CarrierId = 1, DriverId = 1, LicensePlate = "CC222CC", TrailerLicensePlate = "XC222CC", TransportDateTime = time.AddDays(-1) });
         erp.SaveChanges();
 
         TripsHelper.UpdateTripData(erp, trip.Id);
 
         using var stored = Erp();
         var saved = stored.Trips.Single();
-        Assert.Equal(("CC222CC", 1, 1), (saved.LicensePlate, saved.CarrierId, saved.DriverId));
+        Assert.Equal(("AA000AA", "XA000AA", 2, 2, time), (saved.LicensePlate, saved.TrailerLicensePlate, saved.CarrierId, saved.DriverId, saved.TransportDateTime));
     }
 
     [Fact]

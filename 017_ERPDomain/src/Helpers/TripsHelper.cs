@@ -52,11 +52,10 @@ namespace ERP.Domain.Helpers
         /// <summary>
         /// After the trip's outbound document is saved, the trip takes the carrier, driver, plates
         /// and transport time the document was saved with, so the two stay alike. Without a
-        /// document (an edited trip), the trip's latest document is the one it takes them from.
+        /// document (an edited trip), the trip keeps those it was saved with.
         /// </summary>
         public static void UpdateTripData(ErpDatabaseContainer dbContext, int tripId, ProductTransaction productTransaction = null)
         {
-            productTransaction ??= dbContext.ProductTransactions.Where(x => x.TripId == tripId && !x.IsDeleted).OrderByDescending(x => x.Id).FirstOrDefault();
             if (productTransaction == null)
                 return;
             var trip = dbContext.Trips.FirstOrDefault(x => x.Id == tripId);
