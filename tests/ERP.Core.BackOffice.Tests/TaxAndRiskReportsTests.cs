@@ -41,7 +41,7 @@ namespace ERP.Core.BackOffice.Tests
             Assert.Equal(13, Cell(sheet, 2, "Tipo Identificación del beneficiario").GetValue<int>());
             Assert.Equal("79123456", Cell(sheet, 2, "Número de Identificación del beneficiario").GetString());
             Assert.Equal("05", Cell(sheet, 2, "Departamento del beneficiario").GetString());
-            Assert.Equal("05001", Cell(sheet, 2, "Municipio del beneficiario").GetString());
+            Assert.Equal("001", Cell(sheet, 2, "Municipio del beneficiario").GetString());
             Assert.Equal(1, Cell(sheet, 2, "Entidad Informante").GetValue<int>());
         }
 

@@ -53,7 +53,7 @@ namespace ERP.Core.IntegrationIO
                 ono = t.nombre2,
                 dir = t.direccion,
                 dpto = t.deptoID,
-                mun = t.ciudadID,
+                mun = t.ciudadID?.Substring(2),
                 pais = Convert.ToInt32(t.paisID),
                 pasa = t.VrPagSalOEmolEcl ?? 0,
                 paec = 0,
