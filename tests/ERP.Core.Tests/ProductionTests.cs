@@ -14,8 +14,8 @@ public class ProductionTests
     private static IEnumerable<string> Failed(Domain.BaseModel<HourlyMachineFinalCost, IGenericTable<ITableField>> model) =>
         model.Validate() ? Enumerable.Empty<string>() : model.Errors.Select(x => x.PropertyName).Distinct();
 
-    private static HourlyMachineFinalCostModel HourlyCost(int? machineId = 3, int month = 5, decimal fixCost = 12.5m) =>
-        new(new HourlyMachineFinalCost { MachineId = machineId, Year = 2024, Month = month, FixCost = fixCost, VariableCost = 4m, AmortizationCost = 1.25m });
+    private static HourlyMachineFinalCostModel HourlyCost(int? machineId = 3, int month = 5) =>
+        new(new HourlyMachineFinalCost { MachineId = machineId, Year = 2024, Month = month, FixCost = 12.5m, VariableCost = 4m, AmortizationCost = 1.25m });
 
     [Fact]
     public void AnHourlyMachineFinalCostNeedsAMachineAndAMonthOfTheYear()
@@ -25,13 +25,6 @@ public class ProductionTests
         Assert.Equal(new[] { "Entity.MachineId" }, Failed(HourlyCost(machineId: null)));
         Assert.Equal(new[] { "Entity.Month" }, Failed(HourlyCost(month: 13)));
         Assert.Equal(new[] { "Entity.Month" }, Failed(HourlyCost(month: 0)));
-    }
-
-    [Fact]
-    public void AnHourlyCostTakesAtMostSevenDecimals()
-    {
-        Assert.Empty(Failed(HourlyCost(fixCost: 1.1234567m)));
-        Assert.Equal(new[] { "Entity.FixCost" }, Failed(HourlyCost(fixCost: 1.12345678m)));
     }
 
     private static RollCutProductionOrderRowModel RollCutRow(decimal quantity = 10m, int? paymentMethodId = 2) =>

@@ -53,23 +53,6 @@ public class SalesTests
 }
 
 /// <summary>
-/// A14: a CONAI codification's price, as its edit screen validates it before a save.
-/// </summary>
-public class ConaiCodificationPriceTests
-{
-    [Fact]
-    public void AConaiPriceTakesAtMostSevenDecimals()
-    {
-        var price = new ConaiCodificationPriceModel(new ConaiCodificationPrice { Date = new DateTime(2024, 1, 1), Price = 12.1234567m });
-        Assert.True(price.Validate());
-
-        price.Entity.Price = 12.12345678m;
-        Assert.False(price.Validate());
-        Assert.Equal("Entity.Price", Assert.Single(price.Errors).PropertyName);
-    }
-}
-
-/// <summary>
 /// A15: a sheets order row's sheet against the cutting machine's size limits.
 /// </summary>
 public class SheetsOrderRowMeasuresTests

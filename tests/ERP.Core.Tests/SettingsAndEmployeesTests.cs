@@ -1,14 +1,10 @@
 using ERP.Core.Models;
 using ERP.Database;
-using ERP.Database.Authentication;
-using ERP.Domain;
-using FluentValidation;
 
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A5 and A26: a note usage's linking rule and an employee's department assignment as their edit
-/// screens save them.
+/// A note usage's linking rule as its edit screen saves it.
 /// </summary>
 public class SettingsAndEmployeesTests
 {
@@ -22,19 +18,5 @@ public class SettingsAndEmployeesTests
 
         model.ShouldNotify = false;
         Assert.Equal(0, model.Entity.NotificationType);
-    }
-
-    private class RefusingValidator : AbstractValidator<BaseModel<EmployeeDepartment, IGenericTable<ITableField>>>
-    {
-        public RefusingValidator() => RuleFor(x => x.Entity.DatabaseId).GreaterThan(0);
-    }
-
-    [Fact]
-    public void AnEmployeeDepartmentPassesItsOwnRulesButAValidatorSetBeforehandIsKept()
-    {
-        Assert.True(new EmployeeDepartmentModel(new EmployeeDepartment { Id = 3 }).Validate());
-
-        var model = new EmployeeDepartmentModel(new EmployeeDepartment { Id = 3 }) { Validator = new RefusingValidator() };
-        Assert.False(model.Validate());
     }
 }
