@@ -57,6 +57,15 @@ namespace ERP.Core
                 ValorSaldoDeuda = d.saldodeuda ?? 0,
                 CiudadCorrespondencia = d.nomciudad,
                 DireccionDeCorrespondencia = d.direccion,
+                Novedad = d.novedad,
+                ValorDisponible = Math.Round(d.cupodisponible ?? 0),
+                ValorCuotaMensual = d.vrcuota ?? 0,
+                FechaLimiteDePago = d.fechaven?.AddDays(-1).ToString("yyyyMMdd"),
+                EdadDeMora = Convert.ToInt32(d.edadmora),
+                FormaDePago = Convert.ToInt32(d.formapago),
+                EstadoDeCuenta = d.estado,
+                Responsable = d.responsable ?? "00",
+                Adjetivo = d.adjetivo ?? "00",
             }).ToList();
 
             using var stream = new MemoryStream();

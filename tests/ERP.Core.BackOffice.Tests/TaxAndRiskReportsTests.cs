@@ -1,7 +1,9 @@
 using ClosedXML.Excel;
+using ERP.Core.ExportImportData.InfoRiesgo.DataCredito;
 using ERP.Core.IntegrationIO;
 using ERP.Entities;
 using ERP.Entities.Results;
+using Fennetix.Common.DataIO.Excel;
 
 namespace ERP.Core.BackOffice.Tests
 {
@@ -86,7 +88,9 @@ namespace ERP.Core.BackOffice.Tests
             {
                 uow.TerceroRepo.Add(new tercero { id = "800700100", claseter = "N", nombre = "Tienda La Esquina", tipoctabanco = "A" });
                 var report = new inforiesgo { fecha = new DateTime(2024, 3, 31), nombre = "Marzo" };
-                report.inforiesgodets.Add(new inforiesgodet { reporta = true, terceroID = "800700100", nomter = "Tienda La Esquina", fechaapertura = new DateTime(2023, 1, 15), saldodeuda = 1500000m });
+                report.inforiesgodets.Add(new inforiesgodet { reporta = true, terceroID = "800700100", nomter = "Tienda La Esquina", numexterno = "1", fechaapertura = new DateTime(2023, 1, 15), saldodeuda = 1500000m,
+                    fechaven = new DateTime(2024, 3, 1), fechapago = new DateTime(2024, 3, 10), fechacorte = new DateTime(2024, 3, 31), nomciudad = "Medellin", direccion = "Calle 10 # 20-30",
+                    novedad = "9", edadmora = "120", formapago = "0", estado = "2", cupodisponible = 250000m });
                 report.inforiesgodets.Add(new inforiesgodet { reporta = false, terceroID = "800700100", nomter = "Tienda La Esquina", numexterno = "2" });
                 uow.InfoRiesgoRepo.Add(report);
                 uow.Save();
@@ -108,6 +112,16 @@ namespace ERP.Core.BackOffice.Tests
                 Assert.Equal("20230115", Cell(sheet, 2, "Fecha Apertura").GetString());
                 Assert.Equal(1500000m, Cell(sheet, 2, "Valor Saldo Deuda").GetValue<decimal>());
                 Assert.Equal("00", Cell(sheet, 2, "Responsable").GetString());
+                Assert.Equal("9", Cell(sheet, 2, "Novedad").GetString());
+                Assert.Equal(120, Cell(sheet, 2, "Edad De Mora").GetValue<int>());
+                Assert.Equal(250000m, Cell(sheet, 2, "Valor Disponible").GetValue<decimal>());
+                Assert.Equal("20240229", Cell(sheet, 2, "Fecha Limite De Pago").GetString());
+
+                // Read back against its layout, only the columns no report line holds are empty.
+                var problems = new Dictionary<string, string>();
+                await new ExcelFileManager(new MemoryStream(uow.InfoRiesgoRepo.GetById(id).informe)).Read<InfoRiesgoDataCreditoExcel>(problems);
+                Assert.Equal(new[] { "El campo 'Celular' no puede estar vacío.", "El campo 'Correo Electronico' no puede estar vacío.", "El campo 'Fecha Estado Origen' no puede estar vacío." },
+                    problems.Values.OrderBy(p => p));
             }
         }
     }

@@ -90,7 +90,7 @@ namespace ERP.Core.ExportImportData.InfoRiesgo.DataCredito
         public decimal ValorDisponible { get; set; }
 
         /// <summary>
-        /// This column is left at the decimal default of 0.
+        /// This column is left at the decimal default of 0 when the report line holds no installment.
         /// </summary>
         [Description("Valor Cuota Mensual")]
         [ExcelFileIntegrationNotNull]
