@@ -196,7 +196,7 @@ public class ReportListsTests : IDisposable
     }
 
     [Fact]
-    public void APalletInvoiceBillsEachLinesQuantityAtMostItsBalanceAndMovesItFromTheSubject()
+    public void APalletInvoiceIsNumberedByItsTypesCounterAndBillsEachLinesQuantityAtMostItsBalanceAndMovesItFromTheSubject()
     {
         DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = Databases.NewCompanyDatabase();
         using var erp = Databases.Erp();
@@ -206,7 +206,11 @@ public class ReportListsTests : IDisposable
         erp.Tables.Add(new Table { Name = "Deposits", EntityName = "Deposit" });
         var pallet = erp.Products.Add(new Product { Code = "EPAL", Description1 = "Euro pallet", ProductGroup = new ProductGroup { Code = "PAL" }, MainMeasureUnitId = 1, AlternativeMeasureUnitId = 1 });
         var invoiceType = erp.TransactionTypes.Add(new TransactionType { Code = "FTP" });
+        var productTransactions = erp.Tables.Add(new Table { Name = "ProductTransactions", EntityName = "ProductTransaction" });
         erp.SaveChanges();
+        var typeField = erp.TableFields.Add(new TableField { Name = "TransactionTypeId", TableId = productTransactions.Id });
+        erp.SaveChanges();
+        var counter = erp.Counters.Add(new Counter { Code = "FTP", Prefix = "PF-", NextAvailableNumber = 5, Padding = 3, TableId = typeField.TableId, ConditionTableFieldId = typeField.Id, TableFieldValueConditions = invoiceType.Id.ToString() });
         erp.TransactionTypePalletRules.Add(new TransactionTypePalletRule { TransactionTypeId = invoiceType.Id, FromSubjectTypeId = CustomerSubject, ToSubjectTypeId = DepositSubject });
         var delivery = erp.ProductTransactions.Add(new ProductTransaction { DocumentNumber = "DDT-1", DepositId = 3, CustomerId = 4, DocumentDate = new DateTime(2026, 2, 1) });
         delivery.PalletMovements.Add(new PalletMovement { SubjectId = 7, ProductId = pallet.Id, Quantity = 12 });
@@ -220,6 +224,7 @@ public class ReportListsTests : IDisposable
         var invoice = PalletMovementModel.CreateInvoiceProductTransaction(lines, invoiceType, 9, new DateTime(2026, 3, 31), erp);
 
         Assert.Equal((new DateTime(2026, 3, 31), 3, 4, 9), (invoice.DocumentDate, invoice.DepositId, invoice.CustomerId, invoice.StateId));
+        Assert.Equal(("PF-005", (int?)counter.Id), (invoice.DocumentNumber, invoice.DocumentNumberCounterId));
         var row = Assert.Single(invoice.ProductTransactionRows);
         Assert.Equal((pallet.Id, -12m), (row.ProductId, row.MainQuantity));
         int depositSubjectId = erp.Subjects.Local.Single(x => x.TypeId == DepositSubject && x.TableRecordId == 3).Id;

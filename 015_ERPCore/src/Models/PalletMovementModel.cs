@@ -300,10 +300,11 @@ namespace ERP.Core.Models
 
         /// <summary>
         /// The invoice of the pallets chosen on the movements report for one subject: a document of
-        /// the given type in the editing state, dated on the invoice date, its header taken from the
-        /// document of the subject's last movement; one row per pallet product for the quantities to
-        /// invoice, and the movements the type's pallet rules give for them. Lines with nothing to
-        /// invoice are left out; with none left, no document. Nothing is saved.
+        /// the given type in the editing state, dated on the invoice date, numbered by the counter of
+        /// its type, its header taken from the document of the subject's last movement; one row per
+        /// pallet product for the quantities to invoice, and the movements the type's pallet rules
+        /// give for them. Lines with nothing to invoice are left out; with none left, no document.
+        /// Nothing is saved.
         /// </summary>
         public static ProductTransaction CreateInvoiceProductTransaction(List<GetPalletMovementsReportResult> subjectLines, TransactionType transactionType, int editingStateId, DateTime invoiceDate, ErpDatabaseContainer dbContext)
         {
@@ -334,6 +335,13 @@ namespace ERP.Core.Models
                 CreatedAt = DateTime.Now,
                 UpdatedAt = DateTime.Now,
             };
+
+            var counterModel = DynaTransformationProductTransactionModel.GetCounterModel(productTransaction, transactionType, null, dbContext);
+            if (counterModel is not null)
+            {
+                productTransaction.DocumentNumber = counterModel.GetNextAvailableCodeAndId(out var counterId);
+                productTransaction.DocumentNumberCounterId = counterId;
+            }
 
             var transactionTypeRules = dbContext.TransactionTypePalletRules.Where(x => x.TransactionTypeId == transactionType.Id && !x.IsDeleted).OrderBy(x => x.Sequence).ToList();
             foreach (var line in linesToInvoice)
