@@ -1,5 +1,7 @@
 using ERP.Core.Models;
 using ERP.Core.UserControls.ApplicationFunctionalities;
+using ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows;
+using ERP.Core.UserControls.Requirements;
 using ERP.Core.ViewModels.RequirementsViews;
 using ERP.Database;
 using ERP.Domain.Components;
@@ -43,12 +45,9 @@ namespace ERP.Core.ViewModels
             return new RequirementModel(entity);
         }
 
-        /// <summary>
-        /// Requirements come from the builders and the order screens, as in the requirements view,
-        /// so this list adds none itself.
-        /// </summary>
         public override void Add(object param)
         {
+            WindowsManager.OpenWindow(new AddWindow(new RequirementAdd(this, new RequirementModel(new Requirement())), false), "Requirements.RequirementAdd.Title.Label");
         }
 
         public override void Edit(RequirementModel model)
