@@ -68,6 +68,8 @@ namespace ERP.Core.ViewModels
 
         public override void Delete(MultiBomModel model)
         {
+            if (model.Delete(DbContext))
+                Filter();
         }
     }
 }
