@@ -239,10 +239,13 @@ namespace ERP.Core.ViewModels
 
         /// <summary>
         /// Model must be set before the two initializers, since both read Model.Table or
-        /// Model.Entity from it.
+        /// Model.Entity from it. A given context is the screen's from the start, so the entity,
+        /// its additional fields and attachments are in the context it saves.
         /// </summary>
-        public BaseAddViewModel(EntityModel model) : this()
+        public BaseAddViewModel(EntityModel model, ErpDatabaseContainer dbContext = null) : this()
         {
+            if (dbContext != null)
+                DbContext = dbContext;
             Model = model;
             // A new entity is added to the screen's context, so that the model's Save finds it
             // added (the authentication database's entities are saved in their own context).
@@ -254,7 +257,7 @@ namespace ERP.Core.ViewModels
             InitializeAttachments();
         }
 
-        public BaseAddViewModel(IEditableListViewModel<EntityModel, Entity> editableListViewModel, EntityModel model) : this(model)
+        public BaseAddViewModel(IEditableListViewModel<EntityModel, Entity> editableListViewModel, EntityModel model, ErpDatabaseContainer dbContext = null) : this(model, dbContext)
         {
             SourceEditableListViewModel = editableListViewModel;
         }

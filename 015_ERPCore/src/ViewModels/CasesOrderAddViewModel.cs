@@ -707,7 +707,7 @@ namespace ERP.Core.ViewModels
         /// set, the series is taken from the deposit the employee has for the database that is
         /// currently selected.
         /// </summary>
-        public CasesOrderAddViewModel(IEditableListViewModel<OrderModel, Order> editableListViewModel, OrderModel entityModel, int typeId = 0) : base(editableListViewModel, entityModel)
+        public CasesOrderAddViewModel(IEditableListViewModel<OrderModel, Order> editableListViewModel, OrderModel entityModel, int typeId = 0, ErpDatabaseContainer dbContext = null) : base(editableListViewModel, entityModel, dbContext)
         {
             WindowActions = new CasesOrderWindowActions
             {

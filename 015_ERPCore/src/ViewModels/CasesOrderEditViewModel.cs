@@ -30,9 +30,8 @@ namespace ERP.Core.ViewModels
         }
 
         private CasesOrderEditViewModel(IEditableListViewModel<OrderModel, Order> editableListViewModel, ErpDatabaseContainer dbContext, OrderModel model, bool isView)
-            : base(editableListViewModel, model, model.Entity.TypeId)
+            : base(editableListViewModel, model, model.Entity.TypeId, dbContext)
         {
-            DbContext = dbContext;
             // The add screen gives a new order to the current user: the saved order keeps its own.
             var userId = dbContext.Entry(Model.Entity).Property(x => x.UserId);
             userId.CurrentValue = userId.OriginalValue;
