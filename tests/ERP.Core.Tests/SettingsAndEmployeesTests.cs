@@ -4,7 +4,8 @@ using ERP.Database;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A note usage's linking rule as its edit screen saves it.
+/// A5 and A26: a note usage's linking rule, and a deposit shown on the warehouse terminals only
+/// while it handles containers, as their edit screens save them.
 /// </summary>
 public class SettingsAndEmployeesTests
 {
@@ -18,5 +19,20 @@ public class SettingsAndEmployeesTests
 
         model.ShouldNotify = false;
         Assert.Equal(0, model.Entity.NotificationType);
+    }
+
+    [Fact]
+    public void ADepositIsShownOnTheTerminalsOnlyWhileItHandlesContainers()
+    {
+        var model = new DepositModel(new Deposit { Id = 6 });
+
+        model.ShowOnWMS = true;
+        Assert.False(model.Entity.ShowOnWMS);
+
+        model.IsUdcHandled = true;
+        model.ShowOnWMS = true;
+        Assert.True(model.Entity.ShowOnWMS);
+        model.IsUdcHandled = false;
+        Assert.False(model.Entity.ShowOnWMS);
     }
 }
