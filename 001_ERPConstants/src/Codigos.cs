@@ -27,6 +27,7 @@ public sealed class ClaseNomiAplicaConcepto
         // accepts only these.
         Coleccion.Add(Nomina);
         Coleccion.Add(Contrato);
+        Coleccion.Add(General);
     }
     public static CodNomCollec Coleccion => _Coleccion;
     public static CodNom Nomina => _Nomina;
