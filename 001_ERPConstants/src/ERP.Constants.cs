@@ -201,6 +201,7 @@ namespace ERP.Constants
             _ColeccionClases.Add(_OrdenDeCompra);
 
             _OrdenDeServicio = new ClaseComprobante("COMPRAS", "C1", "OS", "ORDEN DE SERVICIO", "facompraV2", "facompraV2", "", ensamblaFormsBNET, "Gest.Gestion.frmOServic", ClaseComprobanteEnum.OrdenDeServicio, "BNETEmpresarial", false, false, false, false);
+            _ColeccionClases.Add(_OrdenDeServicio);
 
             _PedidoDeCompra = new ClaseComprobante("COMPRAS", "C1", "PT", "PEDIDO DE COMPRA DE SERVICIOS/ARTS", "pedicompra", "facompraV2", "", ensamblaFormsBNET, "Gest.Gestion.frmFaCompra", ClaseComprobanteEnum.PedidoDeCompra, "BNETEmpresarial", false, false, false, false);
             _ColeccionClases.Add(_PedidoDeCompra);
