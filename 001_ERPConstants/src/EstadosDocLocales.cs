@@ -65,6 +65,7 @@ namespace ERP.Constants
             Coleccion.Add(NoProcesadoEnServidor);
             Coleccion.Add(NoEmitidoElectronicamente);
             Coleccion.Add(AprobacionCompletada);
+            Coleccion.Add(AdjuntosNoEnviados);
         }
     }
 }
