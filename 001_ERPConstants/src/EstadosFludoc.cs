@@ -408,6 +408,7 @@ namespace ERP.Constants
             Coleccion.Add(PedidoRechazado);
             Coleccion.Add(EnRutado);
             Coleccion.Add(ReDespacho);
+            Coleccion.Add(Pendiente);
             Coleccion.Add(EntradaRecibidaFisica);
             Coleccion.Add(LegalizacionEnCurso);
             Coleccion.Add(LegalizacionFinalizada);
