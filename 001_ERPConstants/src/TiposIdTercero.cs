@@ -105,6 +105,7 @@ namespace ERP.Constants
             Coleccion.Add(NITDeOtroPais);
             Coleccion.Add(PermisoProteccionTemporal);
             Coleccion.Add(RegistroCivilNacimiento);
+            Coleccion.Add(SalvoConductoPermanencia);
             Coleccion.Add(SinIdentificacionDelExtNiNacional);
         }
 
