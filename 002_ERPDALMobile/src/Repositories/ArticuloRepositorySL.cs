@@ -98,7 +98,7 @@ namespace ERP.DAL.Mobile.Repositories
                                                 FROM (
                                                 SELECT articuloID, cantidad, bodegaID from saldosart
                                                 UNION ALL
-                                                SELECT articuloID, cantidadpres*-1, it.bodegaID FROM itart it INNER JOIN documento d ON it.documentID=d.id 
+                                                SELECT articuloID, (it.cantidadpres*it.factorpres)*-1, it.bodegaID FROM itart it INNER JOIN documento d ON it.documentID=d.id 
 								                                                INNER JOIN tipodoc td ON d.tipo=td.codigo
                                                 WHERE td.clasedoc='FV' AND d.anulado=0 ) tsaldo 
                                                 GROUP BY tsaldo.bodegaID, tsaldo.articuloID ) as sart ON sart.articuloID=a.codigo AND sart.bodegaID=@bodegaID ");
@@ -111,7 +111,7 @@ namespace ERP.DAL.Mobile.Repositories
                                                 FROM (
                                                 SELECT articuloID, cantidad, bodegaID from saldosart
                                                 UNION ALL
-                                                SELECT articuloID, cantidadpres*-1, it.bodegaID FROM itart it INNER JOIN documento d ON it.documentID=d.id 
+                                                SELECT articuloID, (it.cantidadpres*it.factorpres)*-1, it.bodegaID FROM itart it INNER JOIN documento d ON it.documentID=d.id 
 								                                                INNER JOIN tipodoc td ON d.tipo=td.codigo
                                                 WHERE td.clasedoc='FV' AND d.anulado=0 ) tsaldo 
                                                 GROUP BY tsaldo.bodegaID, tsaldo.articuloID ) sart ON sart.articuloID=a.codigo ");
@@ -368,20 +368,20 @@ namespace ERP.DAL.Mobile.Repositories
                         // 100 with a factor of 0.05 gives 105.
                         total = total * (1m + UOW.terceroRep.GetFactorPrecioPorcenVendedorParaVenta(vendedorID));
                     }
+                }
 
-                    //Verificar si el precio es 0 y existe el artículo maestro
-                    //Aplica la regla de que si no hay estructura, toca ampliar la búsqueda al maestro, buscando preferencia en lista Base
-                    if (total == 0 && !string.IsNullOrEmpty(articulomaestroID))
+                //Verificar si el precio es 0 y existe el artículo maestro
+                //Aplica la regla de que si no hay estructura, toca ampliar la búsqueda al maestro, buscando preferencia en lista Base
+                if (total == 0 && !string.IsNullOrEmpty(articulomaestroID))
+                {
+                    // This still uses the presentation filter. The master's base price must
+                    // therefore match the same presentation, or its absence of one.
+                    var queryprecbase = preciosquery2
+                        .Where(p => p.articuloid == articulomaestroID && p.listprecio.esprebase).FirstOrDefault();
+
+                    if (queryprecbase != null)
                     {
-                        // This still uses the presentation filter. The master's base price must
-                        // therefore match the same presentation, or its absence of one.
-                        var queryprecbase = preciosquery2
-                            .Where(p => p.articuloid == articulomaestroID && p.listprecio.esprebase).FirstOrDefault();
-
-                        if (queryprecbase != null)
-                        {
-                            total = Convert.ToDecimal(listaPos ? queryprecbase.valormiva : queryprecbase.valor);
-                        }
+                        total = Convert.ToDecimal(listaPos ? queryprecbase.valormiva : queryprecbase.valor);
                     }
                 }
             }
@@ -504,7 +504,7 @@ namespace ERP.DAL.Mobile.Repositories
                         LEFT JOIN (
             	            SELECT  it.articuloID, it.bodegaID, SUM((it.cantidadpres*it.factorpres)*-1) as cantsalida
             	            FROM documento d inner join tipodoc td on td.codigo=d.tipo INNER JOIN itart it on it.documentID=d.id
-            	            WHERE td.clasedoc IN('FV','CT')  GROUP BY it.articuloID, it.bodegaID
+            	            WHERE td.clasedoc IN('FV','CT') AND d.anulado=0  GROUP BY it.articuloID, it.bodegaID
             	            ) salidas ON saldoinicial.articuloID=salidas.articuloID and saldoinicial.bodegaID=salidas.bodegaID
                         WHERE (@articuloID IS NULL OR saldoinicial.articuloID=@articuloID ) AND  
                                 (@bodegaID IS NULL OR saldoinicial.bodegaID=@bodegaID)
