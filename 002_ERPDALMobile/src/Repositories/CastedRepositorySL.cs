@@ -82,9 +82,8 @@ namespace ERP.DAL.Mobile.Repositories
 
         public void Add(IEnumerable<TEntity> items)
         {
-            // A direct cast of the sequence. It succeeds only if the runtime collection already
-            // implements IEnumerable<TEntityOrigin>; there is no per-item conversion.
-            InnerRepository.Add((IEnumerable<TEntityOrigin>)items);
+            // Each item of the sequence is converted to TEntityOrigin individually.
+            InnerRepository.Add(items.Select(i => (TEntityOrigin)(object)i).ToList());
         }
 
         public void Remove(TEntity item)
@@ -94,7 +93,7 @@ namespace ERP.DAL.Mobile.Repositories
 
         public void Remove(IEnumerable<TEntity> items)
         {
-            InnerRepository.Remove((IEnumerable<TEntityOrigin>)items);
+            InnerRepository.Remove(items.Select(i => (TEntityOrigin)(object)i).ToList());
         }
 
         public Task<int> DeleteAsync(Expression<Func<TEntity, bool>> whereExpr = null)
@@ -110,7 +109,7 @@ namespace ERP.DAL.Mobile.Repositories
 
         public void Update(IEnumerable<TEntity> items)
         {
-            InnerRepository.Update((IEnumerable<TEntityOrigin>)items);
+            InnerRepository.Update(items.Select(i => (TEntityOrigin)(object)i).ToList());
         }
 
         public void Attach(TEntity item, RepositoryEntityState state)
