@@ -428,13 +428,14 @@ namespace ERP.DAL.Mobile.Repositories
         protected virtual void PerformBeforeToInsert()
         {
             if (EntityName == typeof(itart).Name ||
+                EntityName == typeof(itartimpto).Name ||
                 EntityName == typeof(itfpago).Name ||
                 EntityName == typeof(itcontab).Name ||
                 EntityName == typeof(itimptorete).Name)
             {
                 var docRepo = this.UOW.GetRepositorySL<documento>();
-                // Line items, payments, accounting lines and tax withholdings all need their
-                // documento inserted first.
+                // Line items, item taxes, payments, accounting lines and tax withholdings all need
+                // their documento inserted first.
                 if (!docRepo.InsertsPerformed) docRepo.PerformInserts();
 
                 if(EntityName == typeof(itfpago).Name)
