@@ -128,7 +128,7 @@ namespace ERP.DAL.Mobile.Repositories
     																											        and (@sucursalID is null or sdoc.sucursalID=@sucursalID)
     																											        And sdoc.areadatosID = @areadatosID
     																											        UNION ALL
-    																											        SELECT CAST(-1 as INTEGER) as id,  d.tipo, d.numero, documentID = d.id, itf.num as cuota,  
+    																											        SELECT CAST(-1 as INTEGER) as id,  d.tipo, d.numero, d.id as docrelaID, itf.num as cuota,  
     																												        d.vrtotal as saldo, d.fecha as fechadoc, itf.fechaven, itf.plazo, itf.plazo * -1 as mora, fp.cuentaID,
     																											            @clientecontabID as terceroID, ter.nombrecompleto as nomtercero, d.vendedorID,
     																												        d.vrtotal,
