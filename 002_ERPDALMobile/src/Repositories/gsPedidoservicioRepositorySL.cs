@@ -39,7 +39,7 @@ namespace ERP.DAL.Mobile.Repositories
             foreach (gsitpedidoservicio it in UOW.gsitpedidoservicioRep.GetQuery(i => i.pedidoservicioID == pedserv.id).ToList<gsitpedidoservicio>())
             {
                 pedserv.gsitpedidoservicios.Add(it);
-                foreach (var docuref in UOW.docurefRep.GetQuery(t => t.refid == it.id).ToList<ERP.Entities.Mobile.docuref>())
+                foreach (var docuref in UOW.docurefRep.GetQuery(t => t.refid == it.id && t.reftabla == 287).ToList<ERP.Entities.Mobile.docuref>())
                 {
                     it.docusref.Add(docuref);
                 }
@@ -235,15 +235,23 @@ namespace ERP.DAL.Mobile.Repositories
             // in gsitpedidoservicio, and removing the lines first would leave those attachments
             // behind. Lines and repair steps are removed before the header.
             await UOW.DB.AsyncConnection.ExecuteAsync("begin;");
-            // Only attachments whose reftabla is 287 and whose refid is a line of this order are
-            // removed. The single argument binds to @documentID.
-            int res = await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM docuref WHERE reftabla=287 AND refid IN(SELECT id FROM gsitpedidoservicio WHERE gsitpedidoservicio.pedidoservicioID=@documentID);", id);
-            res += await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM gsitpedidoservicio WHERE pedidoservicioID=@documentID;", id);
-            res += await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM gsitreparapedidoservicio WHERE pedidoservicioID=@documentID;", id);
-            res += await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM gspedidoservicio WHERE id=@documentID;", id);
-            // If any statement throws, this commit is not reached and the transaction is left open
-            // on the shared connection.
-            await UOW.DB.AsyncConnection.ExecuteAsync("commit;");
+            int res = 0;
+            try
+            {
+                // Only attachments whose reftabla is 287 and whose refid is a line of this order are
+                // removed. The single argument binds to @documentID.
+                res = await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM docuref WHERE reftabla=287 AND refid IN(SELECT id FROM gsitpedidoservicio WHERE gsitpedidoservicio.pedidoservicioID=@documentID);", id);
+                res += await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM gsitpedidoservicio WHERE pedidoservicioID=@documentID;", id);
+                res += await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM gsitreparapedidoservicio WHERE pedidoservicioID=@documentID;", id);
+                res += await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM gspedidoservicio WHERE id=@documentID;", id);
+                // If any statement throws, the transaction is rolled back and the error is rethrown.
+                await UOW.DB.AsyncConnection.ExecuteAsync("commit;");
+            }
+            catch
+            {
+                await UOW.DB.AsyncConnection.ExecuteAsync("rollback;");
+                throw;
+            }
             // The result is the total rows removed across all four tables. For example, 2
             // attachments, 3 lines, 1 repair step and 1 order return 7. An id that does not exist
             // returns 0.
@@ -253,13 +261,22 @@ namespace ERP.DAL.Mobile.Repositories
         public async Task<int> DeleteAllWithDetailsAsync()
         {
             await UOW.DB.AsyncConnection.ExecuteAsync("begin;");
-            // This clears every attachment row, whatever its reftabla, not only those tied to
-            // service orders.
-            int res = await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM docuref;");
-            res += await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM gsitpedidoservicio;");
-            res += await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM gsitreparapedidoservicio;");
-            res += await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM gspedidoservicio;");
-            await UOW.DB.AsyncConnection.ExecuteAsync("commit;");
+            int res = 0;
+            try
+            {
+                // This clears every attachment row, whatever its reftabla, not only those tied to
+                // service orders.
+                res = await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM docuref;");
+                res += await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM gsitpedidoservicio;");
+                res += await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM gsitreparapedidoservicio;");
+                res += await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM gspedidoservicio;");
+                await UOW.DB.AsyncConnection.ExecuteAsync("commit;");
+            }
+            catch
+            {
+                await UOW.DB.AsyncConnection.ExecuteAsync("rollback;");
+                throw;
+            }
             return res;
         }
 
