@@ -804,9 +804,9 @@ DROP TABLE tmp_cliente;";
                                         , [antiguedadcli] int NOT NULL
                                         , [dptoID] nvarchar(5) NULL
                                         , [bonificarespeciecomodto] bit NOT NULL
-                                        , [bonificararticulousado] bit NOT NULL
                                         , [dtocomovalor] bit NOT NULL DEFAULT 0
                                         , [articulobasevarianteID] int NOT NULL DEFAULT 0
+                                        , [bonificararticulousado] bit NOT NULL
                                         , CONSTRAINT [PK_condicionpromo] PRIMARY KEY ([id])
                                         );
                                         CREATE TABLE [artspromo] (
@@ -1231,7 +1231,6 @@ DROP TABLE tmp_cliente;";
 	                                        , [numero] nvarchar(10) NOT NULL
 	                                        , [fecha] datetime NOT NULL
 	                                        , [anulado] bit NOT NULL
-	                                        , [revisado] bit NOT NULL
 	                                        , [observac] nvarchar(4000) NULL
 	                                        , [numexterno] nvarchar(20) NULL
 	                                        , [vendedorID] nvarchar(20) NULL
@@ -1279,6 +1278,7 @@ DROP TABLE tmp_cliente;";
 	                                        , [areadatosID] int DEFAULT 0 NOT NULL
 	                                        , [empresaID] int DEFAULT 0 NOT NULL
 	                                        , [estadolocal] nchar(1) NOT NULL
+	                                        , [revisado] bit NOT NULL
 	                                        , [listprecioID] nvarchar(6) NULL
 	                                        , [vrdtoglobal] numeric(15,2) DEFAULT 0 NOT NULL
 	                                        , [alertresponse] text NULL
@@ -1796,7 +1796,8 @@ DROP TABLE tmp_cliente;";
                                         INSERT INTO presentacion SELECT * FROM tmp_presentacion;
                                         INSERT INTO precio SELECT * FROM tmp_precio;
                                         INSERT INTO itart SELECT * FROM tmp_itart;
-                                        INSERT INTO condicionpromo SELECT * FROM tmp_condicionpromo;
+                                        INSERT INTO condicionpromo (id, promocionID, empleados, tarjetahabientes, cumpleanoscli, clienteID, vendedorID, grupoterID, fpagoID, tipodocID, vrveneficio, tipodocgrupoID, excluir, ciudadID, soloartspromo, montomayoi, montocant, montovalor, articuloID, exigirtodos, limitecada, orden, limitecadainf, paraembalaje, antiguedadcli, dptoID, bonificarespeciecomodto, bonificararticulousado, descuentoabsoluto, dtocomovalor, articulobasevarianteID)
+                                        SELECT id, promocionID, empleados, tarjetahabientes, cumpleanoscli, clienteID, vendedorID, grupoterID, fpagoID, tipodocID, vrveneficio, tipodocgrupoID, excluir, ciudadID, soloartspromo, montomayoi, montocant, montovalor, articuloID, exigirtodos, limitecada, orden, limitecadainf, paraembalaje, antiguedadcli, dptoID, bonificarespeciecomodto, bonificararticulousado, descuentoabsoluto, dtocomovalor, articulobasevarianteID FROM tmp_condicionpromo;
                                         INSERT INTO artspromo SELECT * FROM tmp_artspromo;
                                         INSERT INTO artkit SELECT * FROM tmp_artkit;
                                         INSERT INTO articulorelacion SELECT * FROM tmp_articulorelacion;
