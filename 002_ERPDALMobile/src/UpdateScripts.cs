@@ -353,8 +353,8 @@ namespace ERP.DAL.Mobile
 
         /// <summary>
         /// Existing documents get revisado = 0. Version 42 rebuilds documento and places revisado
-        /// right after anulado. That rebuild copies with SELECT *, so its declared order must match
-        /// the order produced here.
+        /// right after anulado. That rebuild copies documento by column name, so its declared order
+        /// need not match the order produced here.
         /// </summary>
         public const string ScriptV21 =
         @"ALTER TABLE [documento] ADD [revisado] bit NOT NULL DEFAULT 0;";
@@ -587,7 +587,7 @@ namespace ERP.DAL.Mobile
         /// <summary>
         /// bonificararticulousado is added as the last column here. The version-38 rebuild declares
         /// it right after bonificarespeciecomodto, before dtocomovalor and articulobasevarianteID.
-        /// The positional copy in version 38 moves values by column order, not by name.
+        /// The copy in version 38 selects the old columns by name, so each value keeps its column.
         /// </summary>
         public const string ScriptV37 =
         @"ALTER TABLE [condicionpromo] ADD [bonificararticulousado] bit NOT NULL DEFAULT 0;";
@@ -595,9 +595,10 @@ namespace ERP.DAL.Mobile
         /// <summary>
         /// Every table holding an article code is rebuilt, to widen articuloID to 25 characters.
         /// All 14 renames come first, then all creates, then all copies, then all drops. A create
-        /// can therefore never collide with the old table's name. Each INSERT uses SELECT * by
-        /// position, so every tmp_ table must have exactly the column count and order declared for
-        /// its new table. For example, itart must have its 52 columns ending in tareterentaID.
+        /// can therefore never collide with the old table's name. condicionpromo is copied by
+        /// column name. Every other INSERT uses SELECT * by position, so every other tmp_ table must
+        /// have exactly the column count and order declared for its new table. For example, itart
+        /// must have its 52 columns ending in tareterentaID.
         /// saldosart keeps its composite key (articuloid, bodegaID), so any duplicate pair in the
         /// old data makes the copy fail.
         /// </summary>
@@ -846,7 +847,7 @@ namespace ERP.DAL.Mobile
                                         INSERT INTO presentacion SELECT * FROM tmp_presentacion;
                                         INSERT INTO precio SELECT * FROM tmp_precio;
                                         INSERT INTO itart SELECT * FROM tmp_itart;
-                                        INSERT INTO condicionpromo SELECT * FROM tmp_condicionpromo;
+                                        INSERT INTO condicionpromo SELECT id, promocionID, empleados, tarjetahabientes, cumpleanoscli, clienteID, vendedorID, grupoterID, fpagoID, tipodocID, vrveneficio, tipodocgrupoID, excluir, ciudadID, soloartspromo, montomayoi, montocant, montovalor, articuloID, exigirtodos, limitecada, orden, limitecadainf, paraembalaje, antiguedadcli, dptoID, bonificarespeciecomodto, bonificararticulousado, dtocomovalor, articulobasevarianteID FROM tmp_condicionpromo;
                                         INSERT INTO artspromo SELECT * FROM tmp_artspromo;
                                         INSERT INTO artkit SELECT * FROM tmp_artkit;
                                         INSERT INTO codbar SELECT * FROM tmp_codbar;
@@ -871,7 +872,7 @@ namespace ERP.DAL.Mobile
 
         /// <summary>
         /// descuentoabsoluto is added as the last condicionpromo column. Version 44 declares it
-        /// between bonificararticulousado and dtocomovalor while still copying by position.
+        /// between bonificararticulousado and dtocomovalor and copies the columns by name.
         /// </summary>
         public const string ScriptV39 =
         @"ALTER TABLE [condicionpromo] ADD [descuentoabsoluto] bit NOT NULL DEFAULT 0;";
@@ -879,7 +880,7 @@ namespace ERP.DAL.Mobile
         /// <summary>
         /// The two documento columns are added first and become the last two columns. The
         /// version-42 documento rebuild declares them last, as alertresponse then iscediproblems,
-        /// to line up with its SELECT *. tarete is rebuilt with the same rename, create, copy and
+        /// and copies them by name. tarete is rebuilt with the same rename, create, copy and
         /// drop pattern. The copy needs tmp_tarete to have these 7 columns in this order.
         /// </summary>
         public const string ScriptV40 =
@@ -1031,8 +1032,9 @@ namespace ERP.DAL.Mobile
         /// run in this order. The child rows are copied into _no_fk tables without constraints, and
         /// the children are dropped. Then documento is rebuilt and copied. Then the children are
         /// recreated with foreign keys to the new documento, and their rows are copied back.
-        /// Finally the _no_fk tables are dropped. Every copy is a positional SELECT *, so each
-        /// _no_fk table must mirror its source's column order exactly.
+        /// Finally the _no_fk tables are dropped. documento is copied by column name. The other
+        /// copies are positional SELECT *, so each _no_fk table must mirror its source's column
+        /// order exactly.
         /// </summary>
         public const string ScriptV42 =
         @"
@@ -1227,7 +1229,12 @@ namespace ERP.DAL.Mobile
 	                                        , FOREIGN KEY ([taricaID]) REFERENCES [tarica] ([codigo]) ON DELETE NO ACTION ON UPDATE NO ACTION
                                         );
 
-                                        INSERT INTO documento SELECT * FROM tmp_documento;
+                                        INSERT INTO documento SELECT id, tipo, numero, fecha, anulado, revisado, observac, numexterno, vendedorID, cobradorID, terceroID1,
+                                            vrsubtotal, vrtotal, vrtotalextranjero, vriva, vrretef, vrretei, vrreteic, vrretecree, vripocon, pretefte, preteiva, preteica,
+                                            vrexcento, vrgravado, vrdto, vrbomberil, docrela1ID, logusucreo, logfecreo, logpcname, logusumodi, logfemodi, ccostoID, bodegaID,
+                                            bodega2ID, taricaID, tareteID, tarete_ivaID, taretecreeID, fecharecibe, fechaentrega, fechaconfirma, observac2, logfecreopkt,
+                                            fecha1, fecha2, msjreqaprobcomer, numimpre, geocoordenadas, areadatosID, empresaID, estadolocal, listprecioID, vrdtoglobal,
+                                            alertresponse, iscediproblems FROM tmp_documento;
 
                                         DROP TABLE tmp_documento;
 
@@ -1432,13 +1439,11 @@ namespace ERP.DAL.Mobile
         /// <summary>
         /// This widens every article code column to 35 characters, the same way as version 38. It
         /// adds articulorelacion, gsitpedidoservicio and articulobase to the list, 17 tables in
-        /// all. Everything is renamed first, then created, copied, and finally dropped. In
-        /// condicionpromo, the declared order must match the old table position by position for the
-        /// SELECT * copy. That old order is bonificararticulousado and then descuentoabsoluto,
-        /// following dtocomovalor and articulobasevarianteID. The new definition instead lists
-        /// bonificararticulousado, descuentoabsoluto, dtocomovalor, articulobasevarianteID. Values
-        /// move by position, not by name, so any change to this list must be checked against the
-        /// columns actually present.
+        /// all. Everything is renamed first, then created, copied, and finally dropped. The old
+        /// condicionpromo order differs from the new definition, which lists
+        /// bonificararticulousado, descuentoabsoluto, dtocomovalor, articulobasevarianteID, so that
+        /// table is copied by column name. The other copies move values by position, not by name,
+        /// so any change to those lists must be checked against the columns actually present.
         /// </summary>
         public const string ScriptV44 =
         @"
@@ -1736,7 +1741,7 @@ namespace ERP.DAL.Mobile
                                         INSERT INTO presentacion SELECT * FROM tmp_presentacion;
                                         INSERT INTO precio SELECT * FROM tmp_precio;
                                         INSERT INTO itart SELECT * FROM tmp_itart;
-                                        INSERT INTO condicionpromo SELECT * FROM tmp_condicionpromo;
+                                        INSERT INTO condicionpromo SELECT id, promocionID, empleados, tarjetahabientes, cumpleanoscli, clienteID, vendedorID, grupoterID, fpagoID, tipodocID, vrveneficio, tipodocgrupoID, excluir, ciudadID, soloartspromo, montomayoi, montocant, montovalor, articuloID, exigirtodos, limitecada, orden, limitecadainf, paraembalaje, antiguedadcli, dptoID, bonificarespeciecomodto, bonificararticulousado, descuentoabsoluto, dtocomovalor, articulobasevarianteID FROM tmp_condicionpromo;
                                         INSERT INTO artspromo SELECT * FROM tmp_artspromo;
                                         INSERT INTO artkit SELECT * FROM tmp_artkit;
                                         INSERT INTO articulorelacion SELECT * FROM tmp_articulorelacion;
