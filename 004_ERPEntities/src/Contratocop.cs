@@ -237,12 +237,12 @@ namespace ERP.Entities
                 this.consservicios = new HashSet<consservicio>();
         }
         /// <summary>
-        /// Reads copropiedad and tercero through their lazy getters and dereferences both without a
-        /// null check, so each must resolve to an entity; e.g. "5 - Torre Norte - Ana Ruiz".
+        /// Reads copropiedad and tercero through their lazy getters; a part that does not resolve
+        /// to an entity is left empty; e.g. "5 - Torre Norte - Ana Ruiz".
         /// </summary>
         public override string ToString()
         {
-            return (this.id).ToString()+" - " + this.copropiedad.nombre+" - " + this.tercero.nombrecompleto;
+            return (this.id).ToString()+" - " + this.copropiedad?.nombre+" - " + this.tercero?.nombrecompleto;
         }
     }
 
