@@ -1005,11 +1005,11 @@ namespace ERP.Entities
 
         public override string ToString()
         {
-            // tipo must not be null here, or ToLower throws a NullReferenceException. The match is
+            // A null tipo takes the nombreamigable branch. The match is
             // case-insensitive, so "Naturaleza" and "NATURALEZA" both take the valor branch. For
             // example, id 7 with tipo "naturaleza" and valor "D" gives "7 - D". Any other tipo
             // shows nombreamigable instead.
-            if (this.tipo.ToLower() == "naturaleza")
+            if (this.tipo?.ToLower() == "naturaleza")
                 return this.id.ToString() + " - " + this.valor;
             else
                 return this.id.ToString() + " - " + this.nombreamigable;
