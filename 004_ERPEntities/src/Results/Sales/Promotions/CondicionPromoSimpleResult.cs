@@ -6,8 +6,8 @@ namespace ERP.Entities.Results.Sales.Promotions
 {
     /// <summary>
     /// Condition of a promotion; excluir selects whether it grants the benefit or blocks the
-    /// promotion. ToString and HayCondiciones cache their results and every property change marks
-    /// both caches stale.
+    /// promotion. ToString caches its result and every property change marks it stale;
+    /// HayCondiciones evaluates the fields on every call.
     /// </summary>
     public class CondicionPromoSimpleResult : BindableBase
     {
@@ -212,7 +212,8 @@ namespace ERP.Entities.Results.Sales.Promotions
         {
             if (debeReconstruirHayCondiciones)
             {
-                debeReconstruirHayCondiciones = false;
+                // Auto-properties raise no change event, so the fields are evaluated on every call.
+                debeReconstruirHayCondiciones = true;
                 _HayCondiciones = false;
 
                 if (empleados) { _HayCondiciones = true; }
