@@ -212,6 +212,7 @@ namespace ERP.Entities.Results.Sales.Promotions
         {
             actualizarCondiciones = true;
             _StrArtspromo = null;
+            actualizarArtspromo = true;
         }
 
         /// <summary>
