@@ -109,6 +109,7 @@ public class artsmodelopre: Fennetix.Common.Core.BindableBase
 			set
 			{
 				this._articuloID= value;
+				this.debeReconstruirTodosArts = true;
 				this.OnPropertyChanged("articuloID");
 			}
 	}
@@ -119,6 +120,7 @@ public class artsmodelopre: Fennetix.Common.Core.BindableBase
 			set
 			{
 				this._grupoID= value;
+				this.debeReconstruirTodosArts = true;
 				this.OnPropertyChanged("grupoID");
 			}
 	}
@@ -129,6 +131,7 @@ public class artsmodelopre: Fennetix.Common.Core.BindableBase
 			set
 			{
 				this._lineaID= value;
+				this.debeReconstruirTodosArts = true;
 				this.OnPropertyChanged("lineaID");
 			}
 	}
@@ -139,6 +142,7 @@ public class artsmodelopre: Fennetix.Common.Core.BindableBase
 			set
 			{
 				this._marcaID= value;
+				this.debeReconstruirTodosArts = true;
 				this.OnPropertyChanged("marcaID");
 			}
 	}
@@ -149,6 +153,7 @@ public class artsmodelopre: Fennetix.Common.Core.BindableBase
 			set
 			{
 				this._bodegaID= value;
+				this.debeReconstruirTodosArts = true;
 				this.OnPropertyChanged("bodegaID");
 			}
 	}
@@ -265,7 +270,7 @@ public class artsmodelopre: Fennetix.Common.Core.BindableBase
 	public bool TodosLosArts()
 	{
 		// The result is cached in _TodosLosArts and recomputed only while debeReconstruirTodosArts
-		// is true. This class does not override OnPropertyChanged, so nothing shown sets the flag
+		// is true. The setters of lineaID, grupoID, marcaID, articuloID and bodegaID set the flag
 		// back to true.
 		if (debeReconstruirTodosArts)
 		{
