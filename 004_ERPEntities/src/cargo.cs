@@ -149,14 +149,15 @@ namespace ERP.Entities
         }
 
         /// <summary>
-        /// Reads riesgo.nombre and riesgo.porcen_empleador, so riesgo must resolve to a non-null
-        /// value or this call throws.
+        /// Reads riesgo.nombre and riesgo.porcen_empleador; when riesgo resolves to null, both
+        /// parts print empty.
         /// </summary>
         public override string ToString()
         {
             // porcen_empleador is divided by 100 as a decimal. For example, 250 prints as 2.5,
             // using the current culture's decimal separator.
-            return codigo + " - " + nombre + " - Riesgo: " + riesgo.nombre + " - % Riesgo : " + (riesgo.porcen_empleador / 100m).ToString();
+            var r = riesgo;
+            return codigo + " - " + nombre + " - Riesgo: " + r?.nombre + " - % Riesgo : " + (r?.porcen_empleador / 100m).ToString();
         }
     }
 }
