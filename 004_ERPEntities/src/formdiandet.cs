@@ -164,9 +164,9 @@ namespace ERP.Entities
 		}
 		public override string ToString()
 		{
-			// Reads columna and naturaleza, which may go through the loader; a null in either one
-			// throws here.
-			return this.columna.id.ToString() + "-" + this.columna.nombreamigable + " - " + this.naturaleza + "-" + this.naturaleza.valor;
+			// Reads columna and naturaleza, which may go through the loader; either one may be
+			// null and then shows as empty.
+			return this.columna?.id.ToString() + "-" + this.columna?.nombreamigable + " - " + this.naturaleza + "-" + this.naturaleza?.valor;
 		}
 	}
 }
