@@ -221,7 +221,7 @@ namespace ERP.Entities.Mobile.Results.Sales.Promotions
 
                 if (!EsNull(articuloID))
                 {
-                    cads.Add($"Producto bonificado: '{ArticuloResult.ToString()}', Variante: '{this.ArticulobaseVarianteResult.nombrebusqueda}'");
+                    cads.Add($"Producto bonificado: '{ArticuloResult.ToString()}', Variante: '{this.ArticulobaseVarianteResult?.nombrebusqueda}'");
                 }
             }
             if (cads.Any())
