@@ -366,9 +366,9 @@ namespace ERP.Entities.Mobile.Results.Sales.Promotions
                     {
                         bodegas.Add(item.BodegaResult.nombre);
                     }
-                    // This tests the ID, not the lookup, so ListprecioResult must be loaded
-                    // whenever listprecioID is non-null. An empty ID still enters this branch.
-                    if (item.listprecioID != null)
+                    // This checks the loaded lookup rather than the ID, so a set listprecioID
+                    // without a loaded ListprecioResult is left out of the summary.
+                    if (item.ListprecioResult != null)
                     {
                         listprecios.Add(item.ListprecioResult.nombre);
                     }
