@@ -34,11 +34,11 @@ namespace ERP.Entities.Mobile
 			}
 		}
 		/// <summary>
-		/// articuloID and bodegaID both carry PrimaryKey; SQLite-net maps only one column as the
-		/// object's key, so lookups by key use one column, not the pair.
+		/// articuloID and bodegaID together form a unique composite index; SQLite-net maps only
+		/// single-column keys, so the pair is enforced through that index rather than a key.
 		/// </summary>
 		private string m_articuloID;
-		[MaxLength(35), PrimaryKey, NotNull]
+		[MaxLength(35), Indexed("saldosart_articulo_bodega", 1, Unique = true), NotNull]
 		public string articuloID
 		{
 			get { return m_articuloID; }
@@ -60,7 +60,7 @@ namespace ERP.Entities.Mobile
 			}
 		}
 		private string m_bodegaID;
-		[MaxLength(6), NotNull, PrimaryKey]
+		[MaxLength(6), NotNull, Indexed("saldosart_articulo_bodega", 2, Unique = true)]
 		public string bodegaID
 		{
 			get { return m_bodegaID; }
