@@ -301,10 +301,10 @@ namespace ERP.Database
                         .Average( x => x.ToSendProductPercentage );
                 }
 
-                // Nothing left to send returns zero rather than dividing by zero.
+                // Nothing left to send counts as complete rather than dividing by zero.
                 if ( ToSendProductQuantity == decimal.Zero )
                 {
-                    return decimal.Zero;
+                    return 100;
                 }
 
                 // Capped at 100, e.g. stock 150 against need 100 gives 150 but returns 100.

@@ -39,7 +39,7 @@ public class SubcontractorsHubTests
         Assert.Equal(0m, row.ToSendProductQuantity);
         Assert.Equal(5m, row.ToSendStockQuantity);
         Assert.True(row.HasEnoughQuantity);
-        Assert.Equal(0m, row.ToSendProductPercentage);
+        Assert.Equal(100m, row.ToSendProductPercentage);
     }
 
     [Fact]
