@@ -112,8 +112,8 @@ namespace ERP.Database
                 return 0;
             }
 
-            // Throws if Stock is null while the ratio is set.
-            return Math.Min(quantity / this.ToSendOutputRatio.Value, this.Stock.Value);
+            // A null Stock means no movement and counts as zero stock.
+            return Math.Min(quantity / this.ToSendOutputRatio.Value, this.Stock ?? 0);
         }
 
         /// <summary>
