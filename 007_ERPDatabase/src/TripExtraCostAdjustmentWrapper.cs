@@ -25,11 +25,16 @@ namespace ERP.Database
         public TripExtraCostAdjustment TripExtraCostAdjustment
         {
             get { return this._tripExtraCostAdjustment; }
-            // Raises change events for every label, but the cached values are not cleared. The
-            // labels keep showing the previous adjustment.
+            // Raises change events for every label after clearing the cached values. The
+            // labels then show the new adjustment.
             set
             {
                 this._tripExtraCostAdjustment = value;
+                this._adjustmentType = null;
+                this._adjustmentRelation = null;
+                this._adjustmentRelationValue = null;
+                this._adjustmentValue = null;
+                this._adjustmentConditionResx = null;
                 NotifyPropertyChanged("TripExtraCostAdjustment");
                 
                 NotifyPropertyChanged("AdjustmentType");
