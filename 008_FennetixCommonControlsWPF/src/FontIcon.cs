@@ -234,6 +234,9 @@ namespace Fennetix.Common.Controls.WPF
         {
             FontIcon fontIcon = d as FontIcon;
 
+            // SpinCoerceValue reads SpinDuration, so Spin must be coerced again here.
+            d.CoerceValue(FontIcon.SpinProperty);
+
             // Only a running spin is restarted, so the new duration is used. An unchanged value
             // does nothing.
             if (fontIcon == null || !fontIcon.Spin || !(e.NewValue is double) || e.NewValue.Equals(e.OldValue))
@@ -384,7 +387,7 @@ namespace Fennetix.Common.Controls.WPF
 
             // Runs only when Glyph, FontFamily or Foreground actually changes. Default values
             // raise no callback, so Source stays unset until one of them is set.
-            _fontIcon.SetValue(Image.SourceProperty, CreateImageSource(_fontIcon.Glyph, _fontIcon.CurrentTypeface, _fontIcon.Foreground, 100d));
+            _fontIcon.SetValue(Image.SourceProperty, CreateImageSource(_fontIcon.Glyph ?? String.Empty, _fontIcon.CurrentTypeface, _fontIcon.Foreground, 100d));
             
         }
 
