@@ -65,8 +65,8 @@ namespace Fennetix.Common.Controls.WPF {
 
 		private static void CommandChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
 			TextBox2 txt = (TextBox2)d;
-			// Before the template is applied there is no button to update. OnApplyTemplate does
-			// not copy Command onto the button, so a value set before that never reaches it.
+			// Before the template is applied there is no button to update. OnApplyTemplate copies
+			// Command onto the button, so a value set before that still reaches it.
 			if (txt.btn == null) {
 				return;
 			}
@@ -121,6 +121,8 @@ namespace Fennetix.Common.Controls.WPF {
 			// The handler is attached on each template application; a template applied again to
 			// the same button would attach it a second time.
 			this.btn.Click += new RoutedEventHandler(this.btn_Click);
+			this.btn.Command = this.Command;
+			this.btn.CommandParameter = this.CommandParameter;
 
 			this.icon = this.GetTemplateChild("PART_Icon") as SymbolIcon;
 			if (this.icon == null) {
