@@ -75,11 +75,11 @@ namespace ERP.DAL.Core
         public static string GetAsString(this IDataRecord record, string name, string defaultValue = null)
         {
             var value = record[name];
-            // DBNull and empty strings both come back as null; a non-string value throws on the
+            // DBNull and empty strings both come back as defaultValue; a non-string value throws on the
             // cast below.
             if (Convert.IsDBNull(value) || (value is string && string.IsNullOrEmpty((string)value)))
             {
-                value = null;
+                return defaultValue;
             }
 
             return (string)value;
@@ -88,10 +88,10 @@ namespace ERP.DAL.Core
         public static string GetAsTrimmedString(this IDataRecord record, string name, string defaultValue = null)
         {
             var value = record[name];
-            // Whitespace-only text also maps to null: "  " gives null and " ab " gives "ab".
+            // Whitespace-only text also maps to defaultValue: "  " gives defaultValue and " ab " gives "ab".
             if (Convert.IsDBNull(value) || (value is string && string.IsNullOrWhiteSpace((string)value)))
             {
-                value = null;
+                return defaultValue;
             }
 
             return ((string)value)?.Trim();
