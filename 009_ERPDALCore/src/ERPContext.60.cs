@@ -195,10 +195,9 @@ namespace ERP.DAL.Core
                 dynamicResults = BuildDbSetQueryDynamic(typeEntity, WhereSQL, Selects, OrderBy, Top0, Include);
 
                 //Se convierte a lista
-                _results = await typeof(System.Linq.Enumerable).GetMethod(nameof(System.Linq.Enumerable.ToList))
+                _results = await (dynamic)typeof(EntityFrameworkQueryableExtensions).GetMethod(nameof(EntityFrameworkQueryableExtensions.ToListAsync))
                                                                                     .MakeGenericMethod(typeEntity)
-                                                                                    .Invoke(dynamicResults, new object[] { dynamicResults })
-                                                                                    .ToListAsync();
+                                                                                    .Invoke(null, new object[] { dynamicResults, System.Threading.CancellationToken.None });
                 return _results;
             }
             catch (Exception ex)
