@@ -11,7 +11,7 @@ namespace ERP.DAL.Core.Mapping
         /// <summary>
         /// Same shape as the base-article table, but keyed by articulobasemaestroID. The composite
         /// index leads with empresaID, then article, attribute and value, so it serves lookups that
-        /// filter by company first. It is not unique, so the same combination can be stored twice.
+        /// filter by company first. It is unique, so the same combination cannot be stored twice.
         /// </summary>
         public void Configure(EntityTypeBuilder<artvaloratributoarticulomaestro> builder)
         {
@@ -44,7 +44,7 @@ namespace ERP.DAL.Core.Mapping
             builder.HasOne(a => a.empresa).WithMany(b => b.artvaloratributoarticulomaestros).HasForeignKey(c => new { c.empresaID }).OnDelete(DeleteBehavior.ClientSetNull).HasConstraintName("FK_artvaloratributoarticulomaestro_empresa");
 
             // Indexes
-            builder.HasIndex(x => new { x.empresaID, x.articulobasemaestroID, x.atributoID, x.valorID }).HasName("IXU_artvaloratributoarticulomaestro_valorID");
+            builder.HasIndex(x => new { x.empresaID, x.articulobasemaestroID, x.atributoID, x.valorID }).IsUnique().HasName("IXU_artvaloratributoarticulomaestro_valorID");
         }
     }
 }
