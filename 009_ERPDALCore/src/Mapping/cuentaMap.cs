@@ -165,13 +165,13 @@ namespace ERP.DAL.Core.Mapping
                 .HasColumnType("numeric(15,2)")
                 .IsRequired(false);
 
-            // As with codigopadre, EF reads the stored value back after each save instead of
-            // relying on the one set in code.
+            // Left null on insert, the database default applies and EF reads it back; a value set
+            // in code is saved on insert and update.
             builder.Property(x => x.tiposaldo)
                 .HasColumnName("tiposaldo")
                 .HasColumnType("int")
                 .IsRequired(false)
-                .ValueGeneratedOnAddOrUpdate(); // Permite default
+                .ValueGeneratedOnAdd(); // Permite default
 
             builder.Property(x => x.flujoefectivo)
                 .HasColumnName("flujoefectivo")
