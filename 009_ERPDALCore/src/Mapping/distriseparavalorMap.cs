@@ -16,7 +16,7 @@ namespace ERP.DAL.Core.Mapping
             // The key is never generated. The caller must set id before insert, and a repeated id
             // breaks the primary key.
             builder.Property(x => x.id).HasColumnName("id").HasColumnType("int").IsRequired().ValueGeneratedNever();
-            builder.Property(x => x.distriactividadID).HasColumnName("distriactividadID").HasColumnType("int").IsRequired().ValueGeneratedOnAdd().UseIdentityColumn(1, 1);
+            builder.Property(x => x.distriactividadID).HasColumnName("distriactividadID").HasColumnType("int").IsRequired();
             builder.Property(x => x.ubicacion).HasColumnName("ubicacion").HasColumnType("nvarchar(20)").IsRequired(false).HasMaxLength(20);
             // numeric(8,2) holds up to 999999.99. meta uses the same precision but may be null.
             builder.Property(x => x.valor).HasColumnName("valor").HasColumnType("numeric(8,2)").IsRequired();
