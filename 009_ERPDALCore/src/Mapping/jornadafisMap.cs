@@ -56,10 +56,10 @@ namespace ERP.DAL.Core.Mapping
                 .HasConstraintName("FK_jornadafis_empresa")
                 .OnDelete(DeleteBehavior.ClientSetNull);
 
-            // The unique index covers fecha alone, so a second row for the same date is rejected
-            // whatever its empresaID.
+            // The unique index covers fecha and empresaID, so each company holds at most one row
+            // per date.
             builder
-                .HasIndex(x => x.fecha
+                .HasIndex(x => new { x.fecha, x.empresaID }
                 , "IX_fecha")
                 .IsUnique();
         }
