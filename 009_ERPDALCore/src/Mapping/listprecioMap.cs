@@ -41,9 +41,9 @@ namespace ERP.DAL.Core.Mapping
 		    builder.HasOne(a => a.listpresust).WithMany(b => b.listprecios).HasForeignKey(c => c.listpresustID).HasConstraintName("FK_listprecio_listpresustituta").OnDelete(DeleteBehavior.ClientSetNull);
         builder.HasOne(a => a.modeloprecio).WithMany(b => b.listprecios).HasForeignKey(c => c.modeloprecioID).HasConstraintName("FK_listprecio_modeloprecio").OnDelete(DeleteBehavior.ClientSetNull);
 		
-				// esprebase is a bit, so each company can hold at most one list per value, true or
-				// false.
-				builder.HasIndex(x => new { x.empresaID,x.esprebase }).IsUnique().HasName("IX_listprecio_esprebase");
+				// Each company can hold at most one base list (esprebase true); non-base lists are
+				// not limited.
+				builder.HasIndex(x => new { x.empresaID,x.esprebase }).IsUnique().HasFilter("esprebase = 'true'").HasName("IX_listprecio_esprebase");
 				// Names are unique across all companies, not per company.
 				builder.HasIndex(x => x.nombre).IsUnique().HasName("IX_listprecio_nombre");
 
