@@ -34,8 +34,8 @@ namespace ERP.DAL.Core.Mapping
                    .ValueGeneratedOnAdd()
                    .UseIdentityColumn(1L, 1);
 
-            // The unique index covers menuitemID, roleID and usuarioID but not empresaID, so each
-            // combination can exist only once across all companies.
+            // The unique index covers menuitemID, roleID, usuarioID and empresaID, so each
+            // combination can exist only once per company.
             builder.Property(x => x.menuitemID)
                    .HasColumnName("menuitemID")
                    .HasColumnType("nvarchar(100)")
@@ -100,7 +100,7 @@ namespace ERP.DAL.Core.Mapping
 
             // Indexes
 
-            builder.HasIndex(x => new { x.menuitemID, x.roleID, x.usuarioID })
+            builder.HasIndex(x => new { x.menuitemID, x.roleID, x.usuarioID, x.empresaID })
                    .HasName("IX_permisoapp")
                    .IsUnique(true);
 
