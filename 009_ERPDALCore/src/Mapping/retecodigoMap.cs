@@ -69,11 +69,10 @@ namespace ERP.DAL.Core.Mapping
 
             
 
-            // The unique index covers codigo alone, not codigo together with empresaID. A code can
-            // therefore exist only once across all companies, and a second row with the same
-            // codigo fails on save.
+            // The unique index covers codigo together with empresaID. A code can exist only once
+            // per company, and a second row with the same codigo in the same company fails on save.
             builder
-                .HasIndex(x => x.codigo)
+                .HasIndex(x => new { x.empresaID, x.codigo })
                 .HasName("IX_retecodigo_codigo")
                 .IsUnique();
 
