@@ -20,8 +20,8 @@ namespace ERP.DAL.Core.Mapping
             // decimal(12,5) allows 7 integer digits and 5 decimals, so the maximum is
             // 9999999.99999. A rate like 0.000123 is stored rounded to 0.00012.
             builder.Property(x => x.factor).HasColumnType("decimal(12,5)").HasColumnName(@"factor").IsRequired();
-            // The unique index below covers only the two currency codes, so each pair can appear
-            // only once in the whole table, whichever company owns it.
+            // The unique index below covers the company and the two currency codes, so each pair
+            // can appear only once per company.
             builder.Property(x => x.empresaID).HasColumnType("int").HasColumnName(@"empresaID").IsRequired();
 
 
@@ -29,7 +29,7 @@ namespace ERP.DAL.Core.Mapping
             builder.HasOne<ERP.Entities.empresa>(a => a.empresa).WithMany(b => b.tasacambiopares).HasForeignKey(c => c.empresaID).OnDelete(DeleteBehavior.ClientSetNull).HasConstraintName("FK_tasacambiopar_empresa");
 
             // Indexes
-            builder.HasIndex(x => new { x.monedaext, x.monedaloc }).HasName("IX_tasacambiopar").IsUnique();
+            builder.HasIndex(x => new { x.empresaID, x.monedaext, x.monedaloc }).HasName("IX_tasacambiopar").IsUnique();
         }
     }
 }
