@@ -7,7 +7,7 @@ namespace ERP.DAL.Core.Migrations
 {
     [DbContext(typeof(ERPContext))]
     [Migration("20220829202726_InitialCreate")]
-    public class InitialCreate : Migration
+    public partial class InitialCreate : Migration
     {
         #region InitialCreate
         protected override void Up(MigrationBuilder migrationBuilder)
