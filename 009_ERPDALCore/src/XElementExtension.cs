@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Xml.Linq;
 
 namespace ERP.DAL.Core
@@ -31,8 +33,8 @@ namespace ERP.DAL.Core
             // Si el valor a retornar es un booleano, pero lo que tiene es un 1, entonces nos lo formatea
             var value = (object)xValue.Value;
             // Only "1" gives true; "0", "true" and any other text give false. Applies only when
-            // defaultValue is a non-null bool.
-            if (defaultValue is bool && value is string)
+            // defaultValue is a non-null bool or T is a nullable bool.
+            if ((defaultValue is bool || typeof(T) == typeof(bool?)) && value is string)
             {
                 // Todos los valores a false
                 // Limpiamos para saber si es solo tiene un 0 -> Es un false y si es 1 retornamos el true
@@ -49,9 +51,9 @@ namespace ERP.DAL.Core
                 return (T)retValueBooleano;
             }
 
-            // Here value is always a string, so only a string or object T succeeds; an int T
-            // throws InvalidCastException.
-            return (T)value;
+            // Here value is always a string; it is converted to T (or its underlying type when nullable).
+            var targetType = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+            return (T)Convert.ChangeType(value, targetType, CultureInfo.InvariantCulture);
         }
     }
 }
