@@ -102,11 +102,11 @@ namespace ERP.Serialization.MelsaNex.Parsers
                     // from the caller.
                     using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
-                        int? defaultProductGroupInIdEF = (dbContext.ProductGroups.Where(x => !x.IsDeleted && x.Code == defaultProductGroupIN)).Select(x => x.Id).FirstOrDefault();
+                        int? defaultProductGroupInIdEF = (dbContext.ProductGroups.Where(x => !x.IsDeleted && x.Code == defaultProductGroupIN)).Select(x => (int?)x.Id).FirstOrDefault();
                         bomRouting.ProductGroupIdIn = defaultProductGroupInIdEF ?? bomRouting.ProductGroupIdIn;
 
-                        int? defaultProductGroupOutIdEF = (dbContext.ProductGroups.Where(x => !x.IsDeleted && x.Code == defaultProductGroupOUT)).Select(x => x.Id).FirstOrDefault();
-                        bomRouting.ProductGroupIdOut = defaultProductGroupOutIdEF ?? bomRouting.ProductGroupIdIn;
+                        int? defaultProductGroupOutIdEF = (dbContext.ProductGroups.Where(x => !x.IsDeleted && x.Code == defaultProductGroupOUT)).Select(x => (int?)x.Id).FirstOrDefault();
+                        bomRouting.ProductGroupIdOut = defaultProductGroupOutIdEF ?? bomRouting.ProductGroupIdOut;
                     }
                 }
 
