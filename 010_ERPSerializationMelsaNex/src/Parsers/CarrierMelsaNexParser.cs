@@ -55,9 +55,9 @@ namespace ERP.Serialization.MelsaNex.Parsers
             if (entities == null || !entities.Any())
             { return null; }
 
-            // The projection runs inside the IQueryable, so VehicleTypeMelsaNexParser.Encode must be
-            // translatable by the query provider.
-            return entities.Select(x =>
+            // The projection runs in memory after the query is read, so VehicleTypeMelsaNexParser.Encode
+            // need not be translatable by the query provider.
+            return entities.AsEnumerable().Select(x =>
                     new CarrierObjectModel()
                     {
                         description = x.Description,
