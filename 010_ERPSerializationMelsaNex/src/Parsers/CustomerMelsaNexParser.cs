@@ -86,6 +86,10 @@ namespace ERP.Serialization.MelsaNex.Parsers
         public static Customer DecodeForAssembly(CustomerObjectModel customerObjectModel)
         {
             Customer decode = CustomerMelsaNexParser.Decode(customerObjectModel);
+            if (decode == null)
+            {
+                return null;
+            }
 
             // Takes the customer-level distance, the entry with no destination, measured from the
             // tray assembly supplier. With no match the decimal default is 0, so a missing entry
@@ -190,6 +194,7 @@ namespace ERP.Serialization.MelsaNex.Parsers
                     shouldPrintQualityOnQuotes = entity.ShouldPrintQualityOnQuotes,
                     mustShipSameProduct = entity.MustShipSameProduct,
                     salesAgent = SalesAgentMelsaNexParser.Encode(entity.SalesAgent),
+                    salesAgent2 = SalesAgentMelsaNexParser.Encode(entity.SalesAgent2),
                     commercial = CommercialMelsaNexParser.Encode(entity.Commercial),
                     destinations = entity.CustomerDestinations.Where(x => !x.IsDeleted).ToList().Select(x => DestinationMelsaNexParser.Encode(x)).ToList(),
                     distances = entity.Distances.Where(x => !x.IsDeleted).ToList().Select(x => DistanceMelsaNexParser.Encode(x)).ToList(),
@@ -247,6 +252,7 @@ namespace ERP.Serialization.MelsaNex.Parsers
                 shouldPrintQualityOnQuotes = entity.ShouldPrintQualityOnQuotes,
                 mustShipSameProduct = entity.MustShipSameProduct,
                 salesAgent = SalesAgentMelsaNexParser.Encode(entity.SalesAgent),
+                salesAgent2 = SalesAgentMelsaNexParser.Encode(entity.SalesAgent2),
                 commercial = CommercialMelsaNexParser.Encode(entity.Commercial),
                 invoiceCustomer = CustomerMelsaNexParser.Encode(entity.InvoiceCustomer),
             };
