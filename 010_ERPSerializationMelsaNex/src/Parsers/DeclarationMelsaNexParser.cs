@@ -69,10 +69,10 @@ namespace ERP.Serialization.MelsaNex.Parsers
 
                 existingDeclaration.Description = receivedDeclaration.Description;
                 // The type is looked up and never created; with no match TypeId becomes 0.
-                // TypeIdComboBoxItem and its ComboBox must both be set, since their names are read
-                // in the query.
-                existingDeclaration.TypeId = dbContext.ComboBoxItems
-                    .Where(x => x.Name == receivedDeclaration.TypeIdComboBoxItem.Name && !x.IsDeleted && x.ComboBox.Description == receivedDeclaration.TypeIdComboBoxItem.ComboBox.Description)
+                // When TypeIdComboBoxItem or its ComboBox is missing, TypeId also becomes 0.
+                var receivedType = receivedDeclaration.TypeIdComboBoxItem;
+                existingDeclaration.TypeId = receivedType?.ComboBox == null ? 0 : dbContext.ComboBoxItems
+                    .Where(x => x.Name == receivedType.Name && !x.IsDeleted && x.ComboBox.Description == receivedType.ComboBox.Description)
                     .Select(x => x.Id)
                     .FirstOrDefault();
 
