@@ -74,11 +74,13 @@ namespace ERP.Serialization.MelsaNex.Parsers
                 return 0;
             // Only deliveries tied to a sales order row can be matched here, so a production order
             // row always yields 0. A stored delivery counts only if it is at the same destination
-            // code and no non-deleted trip row or product transaction row refers to it.
+            // code (no destination matches a delivery without one) and no non-deleted trip row or
+            // product transaction row refers to it.
+            var destinationCode = destination?.Code;
             if (receivedDelivery.SalesOrderRow != null)
                 return dbContext.Deliveries.FirstOrDefault(x => 
                     !x.IsDeleted &&
-                    x.Destination.Code == destination.Code &&
+                    x.Destination.Code == destinationCode &&
                     x.SalesOrderRow.RowNumber == receivedDelivery.SalesOrderRow.RowNumber &&
                     x.SalesOrderRow.Order.DocumentNumber == receivedDelivery.SalesOrderRow.Order.DocumentNumber &&
                     !dbContext.TripRows.Any(y => y.DeliveryId == x.Id && !y.IsDeleted) &&
