@@ -19,7 +19,7 @@ namespace ERP.Serialization.MelsaNex.Parsers
             return new Distance
             {
                 Supplier = SupplierMelsaNexParser.Decode(distanceObjectModel.supplier),
-                Destination = DestinationMelsaNexParser.Decode(distanceObjectModel.destination).Destination,
+                Destination = DestinationMelsaNexParser.Decode(distanceObjectModel.destination)?.Destination,
                 DistanceKm = distanceObjectModel.distance
             };
         }
