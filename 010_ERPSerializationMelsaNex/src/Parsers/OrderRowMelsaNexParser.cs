@@ -51,7 +51,8 @@ namespace ERP.Serialization.MelsaNex.Parsers
                 dbContext.Configuration.LazyLoadingEnabled = true;
 
                 associatedDeliveries = dbContext.Deliveries
-                    .Where(x => x.SalesOrderRowId == entity.SalesOrderRowId
+                    .Where(x => entity.SalesOrderRowId != null
+                        && x.SalesOrderRowId == entity.SalesOrderRowId
                         && !x.IsDeleted)
                     .ToList();
 
@@ -135,7 +136,8 @@ namespace ERP.Serialization.MelsaNex.Parsers
                     stockQuantity = entity.CurrentStock.GetValueOrDefault(),
                     firstProductionLoad = PlainProductTransactionRowMelsaNexParser.Encode(
                         dbContext.ProductTransactionRows
-                            .Where(x => x.ProductionOrderRowId == entity.ProductionOrderRowId
+                            .Where(x => entity.ProductionOrderRowId != null
+                                && x.ProductionOrderRowId == entity.ProductionOrderRowId
                                 && !x.IsDeleted)
                             .FirstOrDefault()),
                     udcNumber = entity.PalletsCount,
