@@ -62,7 +62,7 @@ namespace ERP.Serialization.MelsaNex.Parsers {
                     Code = receivedPaperType.Code,
                     ExternalCode = receivedPaperType.ExternalCode ?? receivedPaperType.Code,
                     Description = receivedPaperType.Description,
-                    ColorId = dbContext.ComboBoxItems
+                    ColorId = receivedPaperType.ColorIdComboBoxItem == null ? 0 : dbContext.ComboBoxItems
                         .Where(x => x.Name == receivedPaperType.ColorIdComboBoxItem.Name &&
                                     !x.IsDeleted &&
                                     x.ComboBox.Description == receivedPaperType.ColorIdComboBoxItem.ComboBox.Description)
