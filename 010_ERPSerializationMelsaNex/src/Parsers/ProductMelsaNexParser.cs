@@ -92,9 +92,11 @@ namespace ERP.Serialization.MelsaNex.Parsers
                 dbContext.Configuration.LazyLoadingEnabled = true;
                 // The match reads receivedProduct.ProductGroup.Code, so a received product with no
                 // group cannot be matched by this query.
+                var receivedGroupCode = receivedProduct.ProductGroup?.Code;
                 var product = dbContext.Products.Where(x => 
                                                             x.Code == receivedProduct.Code && 
-                                                            x.ProductGroup.Code == receivedProduct.ProductGroup.Code && 
+                                                            receivedGroupCode != null &&
+                                                            x.ProductGroup.Code == receivedGroupCode && 
                                                             !x.IsDeleted).FirstOrDefault();
                 if (product == null)
                 {
