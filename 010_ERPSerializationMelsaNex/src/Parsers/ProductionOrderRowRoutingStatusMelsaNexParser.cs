@@ -34,12 +34,12 @@ namespace ERP.Serialization.MelsaNex.Parsers
                 return null;
             }
 
-            // Planned time is read from EndTime, and production time and produced quantity come
+            // Planned time is read from StartTime, and production time and produced quantity come
             // from the first non-deleted child; with no children they are null and 0.
             var ProductionOrderRowRoutingStatusObjectModel = new ProductionOrderRowRoutingStatusObjectModel
             {
                 sequence = entity.Sequence,
-                plannedTime = entity.EndTime,
+                plannedTime = entity.StartTime,
                 productionTime = entity.ChildrenProductionOrderRowRoutingStatus.Where(x => !x.IsDeleted).Any() ? entity.ChildrenProductionOrderRowRoutingStatus.Where(x => !x.IsDeleted).First().EndTime : default(DateTime?),
                 plannedQuantity = entity.Quantity,
                 producedQuantity = entity.ChildrenProductionOrderRowRoutingStatus.Where(x => !x.IsDeleted).Any() ? entity.ChildrenProductionOrderRowRoutingStatus.Where(x => !x.IsDeleted).First().Quantity : 0
