@@ -127,6 +127,7 @@ namespace ERP.Serialization.MelsaNex.Parsers
             newSupplier.CarriageTypeId = CarriageTypeMelsaNexParser.GetId(receivedSupplier.CarriageType, dbContext);
             newSupplier.TransportTypeId = TransportTypeMelsaNexParser.GetId(receivedSupplier.TransportType, dbContext);
             newSupplier.CurrencyId = CurrencyMelsaNexParser.GetId(receivedSupplier.Currency, dbContext);
+            newSupplier.VatId = VatMelsaNexParser.TryGetId(receivedSupplier.Vat, dbContext);
             newSupplier.VatNumber = receivedSupplier.VatNumber;
             newSupplier.FiscalCode = receivedSupplier.FiscalCode;
 
