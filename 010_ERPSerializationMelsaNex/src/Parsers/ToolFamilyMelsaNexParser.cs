@@ -69,7 +69,8 @@ namespace ERP.Serialization.MelsaNex.Parsers
         }
 
         /// <summary>
-        /// Returns the id of a non-deleted family with the received id; otherwise saves a copy
+        /// Returns the id of a non-deleted family with the received id, or with the received code
+        /// when the id is zero; otherwise saves a copy
         /// holding only code, description and deletion flag, and returns its new id.
         /// </summary>
         public static int GetId(ToolFamily receivedToolFamily, ErpDatabaseContainer dbContext)
@@ -78,7 +79,7 @@ namespace ERP.Serialization.MelsaNex.Parsers
             {
                 return 0;
             }
-            int toolFamilyId = dbContext.ToolFamilies.Where(x => x.Id == receivedToolFamily.Id && !x.IsDeleted).Select(x => x.Id).FirstOrDefault();
+            int toolFamilyId = dbContext.ToolFamilies.Where(x => (receivedToolFamily.Id != 0 ? x.Id == receivedToolFamily.Id : x.Code == receivedToolFamily.Code) && !x.IsDeleted).Select(x => x.Id).FirstOrDefault();
 
             if (!MathExtensions.IsNullOrZero(toolFamilyId))
             {
