@@ -46,6 +46,8 @@ namespace ERP.Sales.Mobile.DataBinding
 
             try
             {
+                // A failing data action reaches the caller, so a value that could not be written
+                // into the view-model is not taken as written.
                 if (way == BindWay.Data)
                 {
                     if (UpdateDataAction != null)
@@ -53,10 +55,13 @@ namespace ERP.Sales.Mobile.DataBinding
                 }
 
                 // After a data push the UI is refreshed too, so the screen shows any value the
-                // view-model normalised. Exceptions from either action are swallowed.
-                UpdateUIAction();
+                // view-model normalised. Exceptions from the UI refresh are swallowed.
+                try
+                {
+                    UpdateUIAction();
+                }
+                catch (Exception) { }
             }
-            catch (Exception) { }
             finally
             {
                 updating = false;
