@@ -117,10 +117,12 @@ namespace ERP.Sales.Mobile
                 {
                     try
                     {
-                        await MarcarDocumento(doclocal, MarcasDocLocal.Enviado);
                         // The generated id is returned only if marking as sent succeeded. If the
                         // save fails, the caller sees no id.
-                        stringResponse[2] = documentoGeneradoID;
+                        if (await MarcarDocumento(doclocal, MarcasDocLocal.Enviado) == EstadosDocLocales.Enviado.Codigo)
+                        {
+                            stringResponse[2] = documentoGeneradoID;
+                        }
                     }
                     catch(Exception ex)
                     {
@@ -299,12 +301,12 @@ namespace ERP.Sales.Mobile
         }
         /// <summary>
         /// Maps a mark to a local state code, saves the document and returns the code. If saving
-        /// throws, the error is swallowed and the computed code is still returned even though it
-        /// may not be persisted.
+        /// throws, the error is swallowed and the state before marking is restored and returned.
         /// </summary>
         public async Task<string> MarcarDocumento(documento doclocal, MarcasDocLocal Marca, string approvalProblems = null, bool isCediProblems=false)
         {
             var est = doclocal.estadolocal;
+            var estAnterior = est;
             try
             {
                 switch (Marca)
@@ -350,6 +352,8 @@ namespace ERP.Sales.Mobile
             }
             catch (Exception ex)
             {
+                doclocal.estadolocal = estAnterior;
+                est = estAnterior;
             }
 
             return est;
