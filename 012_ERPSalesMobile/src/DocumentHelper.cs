@@ -135,6 +135,10 @@ namespace ERP.Sales.Mobile
 
             SalesDoc.Documento.observac2 = docDTO.observac2;
 
+            // The copy log lists the items left out so that the omission is visible in the remark.
+            if (NumArticlesWithoutPrice > 0)
+                SalesDoc.Documento.observac = SalesDoc.Documento.observac + System.Environment.NewLine + strlogcopia;
+
             if (saveCopiedDocument)
                 await SalesDoc.SaveAsync(false);
 
