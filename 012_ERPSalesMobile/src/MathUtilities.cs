@@ -35,7 +35,10 @@ namespace ERP.Sales.Mobile
             }
             else if (formula == FormulasRedondeo.Redondear_menos.Codigo)
             {
-                rt = Math.Round(rt, factor);
+                decimal unidad = 1m;
+                for (int i = 0; i < factor; i++)
+                    unidad /= 10;
+                rt -= rt % unidad;
             }
             else if (formula == FormulasRedondeo.Redondmult.Codigo)
             {
