@@ -192,17 +192,17 @@ namespace ERP.Sales.Mobile
         }                          //* Enviar una cadena de texto a la impresora
 
         /// <summary>
-        /// Sends a fixed CPCL label with placeholder text and no line breaks between commands. It
+        /// Sends a fixed CPCL label with placeholder text, each command ending in CR LF. It
         /// does not depend on CurrentPrinterLanguage.
         /// </summary>
         public void ImprimirCodigoBarras()
         {
-            PrintSocket.Write("! 0 200 200 102 1");
-            PrintSocket.Write("T 7 0 10 0 line1");
-            PrintSocket.Write("B 128 1 1 29 10 26 barcode1");
-            PrintSocket.Write("T 7 0 10 58 line2");
-            PrintSocket.Write("T 7 0 10 78 line3");
-            PrintSocket.Write("PRINT");
+            PrintSocket.Write("! 0 200 200 102 1\r\n");
+            PrintSocket.Write("T 7 0 10 0 line1\r\n");
+            PrintSocket.Write("B 128 1 1 29 10 26 barcode1\r\n");
+            PrintSocket.Write("T 7 0 10 58 line2\r\n");
+            PrintSocket.Write("T 7 0 10 78 line3\r\n");
+            PrintSocket.Write("PRINT\r\n");
         }
 
         /// <summary>
@@ -529,20 +529,20 @@ namespace ERP.Sales.Mobile
                         // AltoLetra.
                         byte[] data2 = { ESC, M, tipoLetra, ESC, n, (byte)AltoLetra, ESC, n, (byte)AltoLetraGrande, ESC, n, (byte)AnchoLetraGrande, ESC, n, (byte)AltoLetra };
 
-                        // The large sequences drop the final ESC !, so the last value sent is 0x20
-                        // (double width), which leaves out the double height sent just before it.
+                        // The large sequences end with one ESC ! that combines double height
+                        // (0x10) and double width (0x20), so both stay in force.
                         if(tamanoFuente == "Grande")
                         {
                             AltoLetraGrande = 0x10;
                             AnchoLetraGrande = 0x20;
-                            byte[] data3 = { ESC, M, tipoLetra, ESC, n, (byte)AltoLetra, ESC, n, (byte)AltoLetraGrande, ESC, n, (byte)AnchoLetraGrande };
+                            byte[] data3 = { ESC, M, tipoLetra, ESC, n, (byte)AltoLetra, ESC, n, (byte)AltoLetraGrande, ESC, n, (byte)(AltoLetraGrande | AnchoLetraGrande) };
                             data2 = data3;
                         }
                         else if (ActivarTotalGrande && doubleSize != DoubleSize.No)
                         {
                             AltoLetraGrande = 0x10;
                             AnchoLetraGrande = 0x20;
-                            byte[] data3 = { ESC, M, tipoLetra, ESC, n, (byte)AltoLetra, ESC, n, (byte)AltoLetraGrande, ESC, n, (byte)AnchoLetraGrande };
+                            byte[] data3 = { ESC, M, tipoLetra, ESC, n, (byte)AltoLetra, ESC, n, (byte)AltoLetraGrande, ESC, n, (byte)(AltoLetraGrande | AnchoLetraGrande) };
                             data2 = data3;
                         }
 
