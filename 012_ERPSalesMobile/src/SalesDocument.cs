@@ -541,7 +541,7 @@ namespace ERP.Sales.Mobile
 
         public bool PuedeCambiarCliente()
         {
-            return (SalesCompanySett.NoPermitirCambiarClienteEnVentas.Value);
+            return (!SalesCompanySett.NoPermitirCambiarClienteEnVentas.Value);
         }
 
         public bool ContainsArt(string artID)
@@ -658,7 +658,7 @@ namespace ERP.Sales.Mobile
         {
             if (serv == null) { throw new ArgumentNullException(nameof(serv), "No se especificó un servicio para agregarlo al documento"); }
             if (serv.tipo != TiposArticulo.Servicio.Codigo) { throw new ValidationException("No se especificó un articulo de tipo servicio"); }
-            var it = CreateItart(serv, cant, ordenpadre);
+            var it = CreateItart(serv, valorprecio, cant, ordenpadre);
             SetVrUnit(Math.Round(valorprecio, 2), it, false);
             AddItart(it, validarRepetidos);
             return it;
@@ -1299,10 +1299,10 @@ namespace ERP.Sales.Mobile
                 string artKitBaseID = null;
 
                 // A missing ref1 or ref2 on a standalone item is priced through the parent base
-                // article. Any other item is looked up as a kit component.
-                if ((string.IsNullOrEmpty(it.ref1) || string.IsNullOrEmpty(it.ref2)) && it.ordenpadre == null)
+                // article. An item with a kit parent is looked up as a kit component.
+                if (it.ordenpadre == null)
                 {
-                    if (it.articulo.articulobase.articulobasepadreID != null)
+                    if ((string.IsNullOrEmpty(it.ref1) || string.IsNullOrEmpty(it.ref2)) && it.articulo.articulobase.articulobasepadreID != null)
                     {
                         artKitBaseID = it.articulo.articulobase.articulobasepadre.codigo;
                     }
@@ -1310,8 +1310,7 @@ namespace ERP.Sales.Mobile
                 else
                 {
 
-                    // Single throws when no item has this item's ordenpadre, which includes a
-                    // standalone item that has both refs set.
+                    // Single throws when no item has this item's ordenpadre.
                     kit = Itarts.Single(t => t.orden == it.ordenpadre).articulo;
                     var kitID = kit.codigo;
                     var artcomponeID = it.articuloID;
@@ -1628,8 +1627,8 @@ namespace ERP.Sales.Mobile
                 RemoveItImptoRete(it, false);
             }
 
-            // Cliente is dereferenced, so the per-item extension requires a client.
-            if (this.ParametrosFiscales.ExtensionParaCalculoRetencionRentaPorItemActivada.Value && Cliente.retefte)
+            // The per-item extension applies only when there is a client.
+            if (this.ParametrosFiscales.ExtensionParaCalculoRetencionRentaPorItemActivada.Value && Cliente != null && Cliente.retefte)
             {
                 foreach (var item in Documento.itarts)
                 {
@@ -2471,9 +2470,9 @@ namespace ERP.Sales.Mobile
 
             if (condiprom.antiguedadcli > 0)
             {
-                // clien is dereferenced without a null check. Client age is measured in 30-day
+                // A missing client fails. Client age is measured in 30-day
                 // months: 95 days gives 3, so antiguedadcli 4 fails.
-                if (!clien.fcreo.HasValue) { return res; }
+                if (clien == null || !clien.fcreo.HasValue) { return res; }
                 if (condiprom.antiguedadcli > (doc.fecha - clien.fcreo.Value).Days / 30) { return res; }
             }
 
@@ -2773,12 +2772,15 @@ namespace ERP.Sales.Mobile
                         vr_veneficio += pacom.VrVeneficioDefinitivo;
 
                     // A discount above either the promotion cap or the client maximum is
-                    // overwritten with the promotion cap, but only when both flags allow it.
-                    if (it.pdto > vr_veneficio || it.pdto > SalesCompanySett.PDtoMaxCliente.Value)
+                    // overwritten with the lower of the two, but only when both flags allow it.
+                    // A client maximum of 0 means no cap, as in EsDescuentoValido.
+                    var pdtoMaxCliente = SalesCompanySett.PDtoMaxCliente.Value;
+                    var pdtoTope = (pdtoMaxCliente != 0) ? Math.Min(vr_veneficio, pdtoMaxCliente) : vr_veneficio;
+                    if (it.pdto > pdtoTope)
                     {
                         if (DenegadoSuperarDtoMaximo && SobreescribirDtomanualAlSuperarTope)
                         {
-                            SetPdto(vr_veneficio, it);
+                            SetPdto(pdtoTope, it);
                         }
                     }
                 }
@@ -2881,7 +2883,7 @@ namespace ERP.Sales.Mobile
                     // Before discounts are applied, the item's VAT rate is reset to the article's
                     // rate unless the document is VAT-free, undoing any regional rate that was set
                     // earlier.
-                    if (it.piva != it.articulo.tariva.piva && DocNoCalcIva == false)
+                    if (it.articulo.tariva != null && it.piva != it.articulo.tariva.piva && DocNoCalcIva == false)
                     {
                         SetpIva(it.articulo.tariva.piva, it, totalizar: true);
                     }
