@@ -206,7 +206,7 @@ namespace ERP.Sales.Mobile
      
         public Task<List<codbar>> GetBarcodesByArticlesID(List<string> articulosID)
         {
-            var uri = $"api/MobileSales/GetBarCodesByArticlesID/?articulosID={articulosID}";
+            var uri = $"api/MobileSales/GetBarCodesByArticlesID/?articulosID={string.Join("&articulosID=", articulosID)}";
             return this.GetAsync<List<codbar>>(uri);
         }
 
@@ -717,9 +717,8 @@ namespace ERP.Sales.Mobile
         /// </summary>
         public Task<List<VentappSeguimientoRuta_Result>> GetSeguimientoRuta(DateTime perini, DateTime perfin, string vendedorID = null, string clienteID = null)
         {
-            // The dates here are interpolated directly, so they use DateTime.ToString with the
-            // current culture instead of ToStringFC.
-            var uri = $"api/MobileSales/GetSeguimientoRuta/?perini={perini}&perfin={perfin}&vendedorID={vendedorID}&clienteID={clienteID}";
+            // The dates use the ToStringFC format and are escaped for the query string.
+            var uri = $"api/MobileSales/GetSeguimientoRuta/?perini={Uri.EscapeDataString(perini.ToStringFC())}&perfin={Uri.EscapeDataString(perfin.ToStringFC())}&vendedorID={vendedorID}&clienteID={clienteID}";
             return GetAsync<List<VentappSeguimientoRuta_Result>>(uri);
         }
 
