@@ -283,10 +283,10 @@ namespace ERP.Sales.Mobile
             }
             set
             {
-                // Writes only to the current key and leaves the old key as it was. If the
-                // dictionary saved here is empty, the next read falls back to the old key again
-                // and can bring back the drafts stored there.
+                // Writes to the current key and empties the old key, so an empty dictionary saved
+                // here does not bring back the drafts once stored under the old key.
                 SetValue(TempDocuments_Str, value);
+                SetValue(TempDocuments_StrOld, new Dictionary<Guid, string>());
             }
         }
 
