@@ -25,9 +25,8 @@ namespace ERP.Sales.Mobile.Synchronization
 
 		protected override saldosart GetLocalEntity(saldosart entRemota, UnitOfWorkSL dc)
 		{
-			// The key is article ID concatenated with warehouse ID, so different pairs that join
-			// to the same text collide, e.g. "A1"+"2" and "A"+"12".
-			return dc.saldosartRep.GetTableQuery().Where(o => (o.articuloID + o.bodegaID).Equals(entRemota.articuloID+entRemota.bodegaID)).FirstOrDefault();
+			// The key is article ID together with warehouse ID, each compared on its own.
+			return dc.saldosartRep.GetTableQuery().Where(o => o.articuloID == entRemota.articuloID && o.bodegaID == entRemota.bodegaID).FirstOrDefault();
 		}
 
 		protected override bool ShouldDelete(saldosart ent)
