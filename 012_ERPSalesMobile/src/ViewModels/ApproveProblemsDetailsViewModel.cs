@@ -43,8 +43,8 @@ namespace ERP.Sales.Mobile.ViewModels
 
             if (doc!= null && doc.AlertResponse != null)
             {
-                // A JSON "null" deserializes to null and would make this foreach throw.
-                foreach (var logItem in JsonConvert.DeserializeObject<List<logapprovaldocDTO>>(doc.AlertResponse))
+                // A JSON "null" or an empty string deserializes to null and is treated as an empty list.
+                foreach (var logItem in JsonConvert.DeserializeObject<List<logapprovaldocDTO>>(doc.AlertResponse) ?? new List<logapprovaldocDTO>())
                 {
                     LogItems.Add(logItem);
                 }
