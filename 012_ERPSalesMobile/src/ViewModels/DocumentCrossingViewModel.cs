@@ -135,9 +135,9 @@ namespace ERP.Sales.Mobile.ViewModels
                             var reduction = creditNoteSettlements.Sum(itc => itc.Valor);
                             // Credit balances are negative, so the absolute value is reduced; e.g.
                             // saldo -100 with 30 already applied becomes -70.
-                            var remainingCreditNoteBalance = Math.Abs(item.saldo) - reduction;
-                            // The result is forced negative, so over-applying also yields a
-                            // negative balance, e.g. -100 with 130 applied gives -30.
+                            var remainingCreditNoteBalance = Math.Max(Math.Abs(item.saldo) - reduction, 0);
+                            // The result is forced negative, and over-applying leaves a zero
+                            // balance, e.g. -100 with 130 applied gives 0.
                             item.saldo = -Math.Abs(remainingCreditNoteBalance);
                         }
                         CreditNoteSource.Add(item);
