@@ -90,46 +90,51 @@ namespace ERP.Sales.Mobile.ViewModels
         public async Task ExportDocumentLog(string documentsPath)
         {
             Messaging.ShowLoading("Exportando...");
-
-            List<string> tipoNumDoc = new List<string>();
-            List<string> arrDocLogs = new List<string>();
-            TimeSpan tsInitial = new TimeSpan(0, 0, 0);
-            // Extends the end date to 23:59:59 so documents from the whole last selected day are
-            // included; e.g. range 1 to 1 covers 00:00:00 to 23:59:59 of that day.
-            TimeSpan tsFinal = new TimeSpan(23, 59, 59);
-
-            foreach (var logd in logRep.GetAllDTOs().Where( d => d.fecha >= (SelectedInitialDate + tsInitial) && d.fecha <= (SelectedEndDate + tsFinal)))
+            try
             {
-                var logdoc = logRep.Getlocdoc(logd.id);
+                List<string> tipoNumDoc = new List<string>();
+                List<string> arrDocLogs = new List<string>();
+                TimeSpan tsInitial = new TimeSpan(0, 0, 0);
+                // Extends the end date to 23:59:59 so documents from the whole last selected day are
+                // included; e.g. range 1 to 1 covers 00:00:00 to 23:59:59 of that day.
+                TimeSpan tsFinal = new TimeSpan(23, 59, 59);
 
-                // Log data is stored GZip compressed; each entry is exported as its decompressed
-                // text.
-                var logdocStr = GZipCompression.DecompressAsString(logdoc.data);
+                foreach (var logd in logRep.GetAllDTOs().Where( d => d.fecha >= (SelectedInitialDate + tsInitial) && d.fecha <= (SelectedEndDate + tsFinal)))
+                {
+                    var logdoc = logRep.Getlocdoc(logd.id);
 
-                arrDocLogs.Add(logdocStr);
-                tipoNumDoc.Add($"\n {logd.tipo} - {logd.numero}");
+                    // Log data is stored GZip compressed; each entry is exported as its decompressed
+                    // text.
+                    var logdocStr = GZipCompression.DecompressAsString(logdoc.data);
+
+                    arrDocLogs.Add(logdocStr);
+                    tipoNumDoc.Add($"\n {logd.tipo} - {logd.numero}");
+                }
+
+                // The file holds one JSON array of strings, each string a serialized document, not
+                // nested objects.
+                var logdocsString = JsonConvert.SerializeObject(arrDocLogs);
+
+                string filename = "DOCUMENTSLOGVENTAPP.txt";
+                string path = Path.Combine(documentsPath, filename);
+
+                // CreateText overwrites any earlier export with the same fixed file name.
+                using (var writer = File.CreateText(path))
+                {
+                    await writer.WriteLineAsync(logdocsString);
+                }
+                var msg = new System.Text.StringBuilder();
+                msg.Append($"Se ha exportado el Log de Documentos con éxito en: \n\n{path}\n\nSe exportaron {arrDocLogs.Count} documentos:\n");
+                foreach (var tipomDoc in tipoNumDoc)
+                {
+                    msg.Append(tipomDoc);
+                }
+                Messaging.ShowMsgBox(msg.ToString(), "Completado");
             }
-
-            // The file holds one JSON array of strings, each string a serialized document, not
-            // nested objects.
-            var logdocsString = JsonConvert.SerializeObject(arrDocLogs);
-
-            string filename = "DOCUMENTSLOGVENTAPP.txt";
-            string path = Path.Combine(documentsPath, filename);
-
-            // CreateText overwrites any earlier export with the same fixed file name.
-            using (var writer = File.CreateText(path))
+            finally
             {
-                await writer.WriteLineAsync(logdocsString);
+                Messaging.HideLoading();
             }
-            var msg = new System.Text.StringBuilder();
-            msg.Append($"Se ha exportado el Log de Documentos con éxito en: \n\n{path}\n\nSe exportaron {arrDocLogs.Count} documentos:\n");
-            foreach (var tipomDoc in tipoNumDoc)
-            {
-                msg.Append(tipomDoc);
-            }
-            Messaging.ShowMsgBox(msg.ToString(), "Completado");
-            Messaging.HideLoading();
         }
 
         public void SelectMenuItem(logdocDTO it, Action<string> copyAction)
