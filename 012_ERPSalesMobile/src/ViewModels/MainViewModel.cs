@@ -396,12 +396,14 @@ namespace ERP.Sales.Mobile.ViewModels
 
                             foreach (var item in documents)
                             {
-                                // Deserialization sits outside the inner try, so a malformed entry
-                                // ends the whole import instead of being counted as an error.
-                                documento doc = DocumentSerialization.DeSerializeDocument(item);
+                                // Deserialization sits inside the inner try, so a malformed entry
+                                // is counted as an error instead of ending the whole import.
+                                documento doc = null;
 
                                 try
                                 {
+                                    doc = DocumentSerialization.DeSerializeDocument(item);
+
                                     // Each document gets its own unit of work, so a failed insert
                                     // (for example a duplicate) does not roll back those already
                                     // saved.
@@ -424,7 +426,7 @@ namespace ERP.Sales.Mobile.ViewModels
                                 catch (Exception)
                                 {
                                     countDocsErr++;
-                                    tipoNumDoc.Add($"\n {doc.tipo} - {doc.numero}");
+                                    tipoNumDoc.Add($"\n {doc?.tipo} - {doc?.numero}");
                                 }
                             }
 
