@@ -147,12 +147,12 @@ namespace ERP.Sales.Mobile.ViewModels
 
 
         /// <summary>
-        /// Only the net amount is checked against the balance, not the gross amount. A net of 900
-        /// on a balance of 1000 passes even when withholdings and discount push the gross to 1050.
+        /// The gross amount is checked against the balance. A net of 900 on a balance of 1000
+        /// fails when withholdings and discount push the gross to 1050.
         /// </summary>
         public void Validar()
         {
-            if (VrPagoneto > saldodoc.saldo)
+            if (VrPagoReal > saldodoc.saldo)
                 throw new ValidationException("El valor afectado es mayor que el saldo del comprobante");
 
             // .Value throws if the cash settings leave this limit unset. The limit is a
