@@ -60,8 +60,8 @@ namespace ERP.Sales.Mobile.ViewModels
       var rutasDelDia = routesRepo.GetRoutesByDay(SelectedDate);
       var primeraRuta = rutasDelDia.FirstOrDefault();
 
-      // Clears the current list first, so a day with no routes ends with an empty list.
-      RoutesDetail.Clear(); 
+      // Replaces the current list with an empty one first, so a day with no routes ends with an empty list.
+      RoutesDetail = new List<rutavenprogramaciondia>(); 
       if (primeraRuta!=null) {
 
           // A new list is assigned so the setter raises the change; routes are shown in visit
