@@ -245,9 +245,9 @@ namespace ERP.Sales.Mobile.ViewModels
                 // The placeholder is matched by reference, as with fpago.
                 if (value == bancoNull)
                 {
-                    // Only the navigation is cleared; bancotransacbancariaID keeps its previous
-                    // value.
+                    // Both the navigation and bancotransacbancariaID are cleared.
                     itfp.bancotransacbancaria = null;
+                    itfp.bancotransacbancariaID = null;
                 }
                 else
                 {
@@ -328,9 +328,10 @@ namespace ERP.Sales.Mobile.ViewModels
                 {
                     if (value == bancoNull)
                     {
-                        // As with the transfer bank, bancoID is left as it was when the
+                        // As with the transfer bank, bancoID is cleared when the
                         // placeholder is chosen.
                         itfp.cheque.banco = null;
+                        itfp.cheque.bancoID = null;
                     }
                     else
                     {
