@@ -179,10 +179,10 @@ namespace ERP.Sales.Mobile
             // COALESCE makes an empty result return 0 instead of NULL, so ExecuteScalar<decimal>
             // always gets a number.
             sb.AppendLine(@"SELECT COALESCE(SUM(d.vrtotal),0) as vrtotal
-                                FROM documento d INNER JOIN itfpago itf ON d.id=itf.documentID
-	                            INNER JOIN fpago fp ON itf.fpagoID=fp.codigo
+                                FROM documento d
 	                            INNER JOIN tipodoc td ON d.tipo=td.codigo
-                            WHERE 0=0 AND d.anulado=0 ");
+                            WHERE 0=0 AND d.anulado=0
+                            AND EXISTS(SELECT 1 FROM itfpago itf INNER JOIN fpago fp ON itf.fpagoID=fp.codigo WHERE itf.documentID=d.id) ");
             sb.AppendLine("AND td.clasedoc IN('RC') ");
 
             if (fecharango != null)
