@@ -16,8 +16,8 @@ namespace Fennetix.Common.Desktop
 
         public Task FlushSocket()
         {
-            // Returns null rather than a completed task, so awaiting this throws.
-            return null;
+            // Returns a completed task; there is nothing to flush.
+            return Task.FromResult(0);
         }
 
         public void Write(string data)
