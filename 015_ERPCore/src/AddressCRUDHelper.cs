@@ -140,12 +140,14 @@ namespace ERP.Core
 			return dirpost;
 		}
 		/// <summary>
-		/// pedidoR is never used here; only the third-party link is made, and the order's shipping
-		/// address is not set.
+		/// Makes the third-party link and sets the address as the order's shipping
+		/// address.
 		/// </summary>
 		public direccionpostal CreatePostalAddressRelatingThirdAndSalesOrder(ERP.Entities.Integration.DireccionPostal direccion, tercero terceroR, documento pedidoR)
 		{
 			direccionpostal dirpost = CreatePostalAddressRelatingThird(direccion, terceroR);
+
+			pedidoR.direccionpostalenvio = dirpost;
 
 			return dirpost;
 		}
