@@ -4,6 +4,7 @@ using ERP.Constants;
 using ERP.Core.AuthorizedOperations;
 using ERP.DAL.Repositories;
 using Microsoft.EntityFrameworkCore.Storage;
+using System;
 using System.Threading.Tasks;
 
 namespace ERP.Core.AuthorizedOperations
@@ -107,9 +108,12 @@ namespace ERP.Core.AuthorizedOperations
             // operation's changes and the Confirmed status are committed together.
             using (IDbContextTransaction tran = UOW.BeginTransaction())
             {
-                // The bool result of Execute is not checked; the request is marked Confirmed
-                // whatever it returns.
-                await Execute();
+                // The request must be approved and Execute must succeed before it is marked
+                // Confirmed; otherwise the transaction is not committed.
+                if (!CanExecute() || !await Execute())
+                {
+                    throw new InvalidOperationException("La operacion autorizada no pudo ejecutarse.");
+                }
                 solicitud.estado = (short)ERP.Constants.RequestApprovalOperationStatus.ApprovedAndExecuted;
                 solicitud.usuarioautoriza = UOW.DC.CurrentUser;
                 await UOW.SaveAsync();
