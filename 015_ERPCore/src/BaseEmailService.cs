@@ -13,8 +13,8 @@ using Microsoft.EntityFrameworkCore;
 namespace ERP.Core
 {
     /// <summary>
-    /// Message is created once per instance, and each send adds recipients to it. Reusing an
-    /// instance keeps the earlier To and Cc entries.
+    /// Message is replaced with a new one after each send, so To and Cc entries do not carry
+    /// over to the next send on the same instance.
     /// </summary>
     public class BaseEmailService
     {
@@ -75,7 +75,14 @@ namespace ERP.Core
                 foreach (EmailAddress cc in ccRecipients)
                     Message.AddCc(cc.Email, cc.Name);
             }
-            await Client.SendEmailAsync(Message);
+            try
+            {
+                await Client.SendEmailAsync(Message);
+            }
+            finally
+            {
+                Message = new SendGridMessage();
+            }
         }
         /// <summary>
         /// Envía un correo electrónico indicando remitente, destinatarios, asunto y mensaje
