@@ -72,12 +72,12 @@ namespace ERP.Core
 				throw new ApplicationException("La marca padre " + mar.marcapadreID + ", no existe en el sistema");
 			}
 
-			// marcapadreID is checked above but not copied to the new brand, so the parent is not
-			// stored on create.
+			// marcapadreID is checked above and copied to the new brand.
 			marca marNew = new marca
 			{
 				codigo = mar.codigo,
 				nombre = mar.nombre,
+				marcapadreID = mar.marcapadreID,
 				observacion = mar.observacion,
 			};
 
@@ -101,14 +101,12 @@ namespace ERP.Core
 			}
 
 			var searchMarca = await this.UoW.MarcaRepo.GetQuery().SingleOrDefaultAsync(t => t.codigo == mar.codigo);
-			// The parent check runs only when the marcapadre navigation is set, yet it tests
-			// marcapadreID. When only the ID is sent, the check is skipped and the ID is still
-			// assigned.
-			if (mar.marcapadre != null)
+			// The parent check runs whenever marcapadreID is set.
+			if (mar.marcapadreID != null)
 			{
 				if (!OC.marca.Where(t => t.codigo == mar.marcapadreID).Any())
 				{
-					throw new ApplicationException($"La marca padre {mar.marcapadre} no existe en el sistema ");
+					throw new ApplicationException($"La marca padre {mar.marcapadreID} no existe en el sistema ");
 				}
 			}
 
