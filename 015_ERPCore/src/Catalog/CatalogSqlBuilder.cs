@@ -126,11 +126,11 @@ public static class CatalogSqlBuilder
                 }
                 break;
             case CatalogParamKind.DateTime:
-                // RoundtripKind keeps the offset or Z marker of the input as the DateTime's Kind
-                // instead of converting it to local time.
+                // AdjustToUniversal turns an input with an offset or Z marker into UTC instead of
+                // converting it to local time; input without either stays unspecified.
                 if (element.ValueKind == JsonValueKind.String &&
                     DateTime.TryParse(element.GetString(), CultureInfo.InvariantCulture,
-                        DateTimeStyles.RoundtripKind, out var dateTime))
+                        DateTimeStyles.AdjustToUniversal, out var dateTime))
                 {
                     return ErpSqlParameter.Of(name, dateTime, System.Data.DbType.DateTime2);
                 }
