@@ -471,10 +471,10 @@ namespace ERP.Core.Components
                         // characters. For example, a 45-character Description2 with a 12-character
                         // overflow gives 60, so 10 characters are removed before the ellipsis is
                         // added.
-                        if (description2Length > 50)
+                        if (description2Length > 50 && !string.IsNullOrEmpty(productTransactionRow.Description2))
                         {
                             var reductionSize = description2Length - 50;
-                            productTransactionRow.Description2 = productTransactionRow.Description2.Substring(0, (productTransactionRow.Description2?.Length - reductionSize - 3) ?? 0) + "...";
+                            productTransactionRow.Description2 = productTransactionRow.Description2.Substring(0, Math.Max(0, productTransactionRow.Description2.Length - reductionSize - 3)) + "...";
                         }
 
                         // With no existing Description2, the overflow is stored on its own,
