@@ -50,15 +50,15 @@ namespace ERP.Core.Components
                 node.Children.Add(child);
                 BuildTree(kvp.Value, child);
             }
-            else if (item is ArrayList)
+            else if (item is IList)
             {
-                var arrayList = (ArrayList)item;
+                var arrayList = (IList)item;
                 int i = 0;
                 foreach (var val in arrayList)
                 {
                     var child = new TreeNode();
                     child.Name = $"[{i}]";
-                    child.Value = "";
+                    child.Value = GetValueAsString(val);
                     node.Children.Add(child);
                     BuildTree(val, child);
                     i++;
