@@ -22,7 +22,7 @@ namespace ERP.Core.Converters
             {
                 QualityDynaSearchItem itemField = values[0] as QualityDynaSearchItem;
 
-                if (values[1] != DependencyProperty.UnsetValue && values[1] != null)
+                if (itemField != null && values[1] != DependencyProperty.UnsetValue && values[1] != null)
                 {
                     QualityDynaSearchItem boundedField = values[1] as QualityDynaSearchItem;
 
