@@ -22,7 +22,7 @@ namespace ERP.Core.Converters
             {
                 QualityModel itemField = values[0] as QualityModel;
 
-                if (values[1] != DependencyProperty.UnsetValue && values[1] != null)
+                if (itemField != null && values[1] != DependencyProperty.UnsetValue && values[1] != null)
                 {
                     QualityModel boundedField = values[1] as QualityModel;
 
