@@ -99,6 +99,26 @@ namespace ERP.Core.Converters
             }
         }
 
+        private void _onElementUnloaded(object sender, RoutedEventArgs e)
+        {
+            _dependencyObjects.Remove(sender.GetHashCode());
+        }
+
+        private void _onElementLoaded(object sender, RoutedEventArgs e)
+        {
+            var dependencyObject = (DependencyObject)sender;
+            var dependencyObjectHashCode = dependencyObject.GetHashCode();
+            if (!_dependencyObjects.ContainsKey(dependencyObjectHashCode))
+            {
+                _dependencyObjects.Add(dependencyObjectHashCode, dependencyObject);
+
+                foreach (var multiBindingExpression in _getMultiBindingExpressions(dependencyObject))
+                {
+                    multiBindingExpression.UpdateTarget();
+                }
+            }
+        }
+
         #endregion
 
         #region IMultiValueConverter
@@ -136,6 +156,14 @@ namespace ERP.Core.Converters
                 if (!_dependencyObjects.ContainsKey(dependencyObjectHashCode))
                 {
                     _dependencyObjects.Add(dependencyObjectHashCode, dependencyObject);
+
+                    if (dependencyObject is FrameworkElement frameworkElement)
+                    {
+                        frameworkElement.Unloaded -= _onElementUnloaded;
+                        frameworkElement.Unloaded += _onElementUnloaded;
+                        frameworkElement.Loaded -= _onElementLoaded;
+                        frameworkElement.Loaded += _onElementLoaded;
+                    }
                 }
             }
 
