@@ -767,18 +767,18 @@ namespace ERP.Core
             // costs that carry VAT.
             baseSubtotIva += vrotroscostosgravados;
 
-            // Documento.vripocon still holds the value from the previous totalling here. It is
-            // overwritten with the new special tax sum a few lines further down.
+            // The special tax summed from the lines in this pass is used here. Documento.vripocon
+            // is set to the same sum a few lines further down.
             var sumaOtrosCostosBaseRetencion =
                 Documento.tercero != null && Documento.tercero.sumaricobaseretfte == true
-                    ? Documento.vripocon
+                    ? vrico
                     : 0;
 
 
-            // Documento.vrfletes passed here is also the previous value, since it is reassigned
-            // from the other costs only after this call.
+            // The other costs summed in this pass are passed here, rounded as Documento.vrfletes
+            // is after this call.
             CalcularRetefuente(baseSubtotIva + sumaOtrosCostosBaseRetencion,
-                Documento.vrfletes);
+                Math.Round(vrcostosinimp, 2));
 
             CalcularReteICa(baseSubtotIva);
             CalcularReteCREE(baseSubtotIva);
@@ -1266,7 +1266,7 @@ namespace ERP.Core
                             {
                                 Trace.TraceInformation(
                                     $"Se corrige la cantidad del artículo '{sald.articuloID}-{sald.nomarticulo}'. Id item: {it.id}, cantidad actual: {it.cantidad}, cantidad corregida: {it.cantidadoriginal ?? 0}");
-                                SetCantidadPres(it.cantidadoriginal ?? 0, it, true);
+                                SetCantidadPres((it.cantidadoriginal ?? 0) / it.factorpres, it, true);
                             }
 
                             invtotal = invtotal - it.cantidad.Value;
@@ -1298,9 +1298,12 @@ namespace ERP.Core
         /// </summary>
         public void CalcularVrImptoUltraPro(itart itsel)
         {
+            var fechaDoc = Documento.fecha.Date;
             var visuimptos = (from t in OC.grupoimptodetalle
                               join imptoval in OC.imptovalorimpuesto on t.imptoimpuestoID equals imptoval.impuestoID
                               where t.grupoimptoID == itsel.grupoimptoID
+                                    && imptoval.fechadesde <= fechaDoc
+                                    && imptoval.fechahasta >= fechaDoc
                               select new
                               {
                                   t.imptoimpuestoID,
