@@ -174,8 +174,8 @@ namespace ERP.Core
         //------------------------------------------------------------------------------------
         public override async Task Validate(Boolean isCopied = false)
         {
-            // isCopied is not forwarded; the base validation always runs as a non-copied document.
-            await base.Validate(false);
+            // isCopied is forwarded so the base validation applies the copy-specific rules.
+            await base.Validate(isCopied);
             
             Boolean todosItemsConBodega = TipDoc.bodegaitem;
             
