@@ -87,14 +87,17 @@ namespace ERP.Core
 
         /// <summary>
         /// Property lists are cached per type in a static dictionary shared by all instances and
-        /// not locked, so concurrent first use of a type could add the same key twice.
+        /// locked on each access.
         /// </summary>
         static Dictionary<Type, List<JsonProperty>> Props { get; } = new Dictionary<Type, List<JsonProperty>>();
 
         protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization)
         {
-            if (Props.ContainsKey(type))
-                return Props[type];
+            lock (Props)
+            {
+                if (Props.ContainsKey(type))
+                    return Props[type];
+            }
 
             var props = base.CreateProperties(type, memberSerialization).ToList();
 
@@ -112,7 +115,8 @@ namespace ERP.Core
             {
                 Type tstring = typeof(string);
                 props = props.Where(p => p.PropertyType == tstring || p.PropertyType.IsValueType).ToList();
-                Props.Add(type, props);
+                lock (Props)
+                    Props[type] = props;
                 return props;
             }
         }
