@@ -128,7 +128,7 @@ namespace ERP.Core.DynaReports.BomRoutingMaterialsReports
                 var ntf = new NotificationManager();
 
                 ntf.Show("Atención", "No se puede establecer la nueva fuente de datos",
-                    NotificationType.Warning, expirationTime: new TimeSpan(2500));
+                    NotificationType.Warning, expirationTime: TimeSpan.FromMilliseconds(2500));
             }
         }
 
@@ -170,7 +170,7 @@ namespace ERP.Core.DynaReports.BomRoutingMaterialsReports
                 // source is left unset.
                 var ntf = new NotificationManager();
                 ntf.Show("Atención", "Hubo un error al cargar los datos del reporte", NotificationType.Warning,
-                    areaName: "WindowArea", expirationTime: new TimeSpan(2500));
+                    areaName: "WindowArea", expirationTime: TimeSpan.FromMilliseconds(2500));
             }
         }
     }
