@@ -96,7 +96,7 @@ namespace ERP.Core.DynaReports.CertificationsReport
                         if (SeriesId.HasValue)
                         {
                             // Throws if no series matches SeriesId, because Description is read
-                            // from a null result; the outer catch then swallows it and no report
+                            // from a null result; the outer catch then reports it and no report
                             // is shown.
                             report.SetParameterValue("Series",
                                 DbContext.Series.FirstOrDefault(x => x.Id == SeriesId.Value).Description);
@@ -116,6 +116,8 @@ namespace ERP.Core.DynaReports.CertificationsReport
             }
             catch (Exception exc)
             {
+                var ntf = new NotificationManager();
+                ntf.Show("Error", exc.Message, NotificationType.Error);
             }
         }
 
@@ -218,9 +220,9 @@ namespace ERP.Core.DynaReports.CertificationsReport
             catch (Exception exc)
             {
                 var ntf = new NotificationManager();
-                // TimeSpan(2500) is 2500 ticks, which is 0.25 ms, not 2.5 seconds.
+                // The warning stays visible for 2.5 seconds.
                 ntf.Show("Atención", "No se puede establecer la nueva fuente de datos", 
-                    NotificationType.Warning, expirationTime: new TimeSpan(2500));
+                    NotificationType.Warning, expirationTime: TimeSpan.FromMilliseconds(2500));
             }
         }
     }
