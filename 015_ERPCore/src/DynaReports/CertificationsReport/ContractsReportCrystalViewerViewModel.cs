@@ -84,9 +84,9 @@ namespace ERP.Core.DynaReports.CertificationsReport
                 CrystalReportsViewer.ViewerCore.ReportSource = report;
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
@@ -168,7 +168,7 @@ namespace ERP.Core.DynaReports.CertificationsReport
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
     }
