@@ -66,7 +66,7 @@ namespace ERP.Core.DynaReports.DeclarationsReport
                 // Set the re port source
                 CrystalReportsViewer.ViewerCore.ReportSource = reportDocument;
             }
-            catch (Exception) { }
+            catch (Exception ex) { System.Windows.MessageBox.Show(ex.Message); }
         }
 
         public string GetCommandText()
@@ -135,7 +135,7 @@ namespace ERP.Core.DynaReports.DeclarationsReport
             {
                 report.ReportClientDocument.DatabaseController.SetTableLocationEx(oldTable, newTable);
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
 
         #endregion
