@@ -65,7 +65,7 @@ namespace ERP.Core.DynaReports.DeliveriesReport
             //Location Search
             if (cityModels.Any(x => x.IsChecked) || provinceModels.Any(x => x.IsChecked) || regionModels.Any(x => x.IsChecked) || countryModels.Any(x => x.IsChecked))
             {
-                RecordSelectionFormula.Add("NOT ISNULL({DeliveriesReport.DestinationId})");
+                RecordSelectionFormula.Add("(NOT ISNULL({DeliveriesReport.DestinationId}) OR NOT ISNULL({DeliveriesReport.PlantId}))");
                 List<int> cityIds = cityModels.Where(x => x.IsChecked).Select(y => y.Entity.Id).ToList();
                 // Only the most specific checked level is used: cities win over provinces,
                 // provinces over regions, and regions over countries.
