@@ -82,7 +82,7 @@ namespace ERP.Core.DynaReports.DepositsMovementsRegisterReport
             CommandTable commandTable = report.ReportClientDocument.DatabaseController.Database.Tables[0].Clone(true) as CommandTable;
             commandTable.CommandText = commandText;
 
-            // Failures here are swallowed, so the report keeps the command stored in the template.
+            // Failures here are passed on to the caller, so a report with the template command is not shown.
             try
             {
                 report.ReportClientDocument.DatabaseController.SetTableLocationEx(oldCommandTable, commandTable);
@@ -90,6 +90,7 @@ namespace ERP.Core.DynaReports.DepositsMovementsRegisterReport
             }
             catch (Exception)
             {
+                throw;
             }
         }
         public override void InitializeViewModel()
@@ -139,11 +140,12 @@ namespace ERP.Core.DynaReports.DepositsMovementsRegisterReport
                     CheckUserPermissions(parameter, report);
                 }
 
-                // All failures in loading or setup are swallowed; the viewer then shows no report.
+                // Any failure in loading or setup is shown to the user; the viewer then shows no report.
                 CrystalReportsViewer.ViewerCore.ReportSource = report;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
     }
