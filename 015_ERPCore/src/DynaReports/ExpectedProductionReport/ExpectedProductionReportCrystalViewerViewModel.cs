@@ -72,9 +72,10 @@ namespace ERP.Core.DynaReports.ExpectedProductionReport
         /// </summary>
         public string InitializeExportViewModel(bool isExportLocal = false, string baseExportPath = "")
         {
+            ReportDocument report = null;
             try
             {
-                ReportDocument report = new ReportDocument();
+                report = new ReportDocument();
 
                 report.Load(DynaAssetsManager.GetClientCrystalTemplatesPath() + @"\ExpectedProductionReport\ExpectedProductionReportCrystal.rpt");
 
@@ -109,13 +110,23 @@ namespace ERP.Core.DynaReports.ExpectedProductionReport
 
                     report.ExportToDisk(ExportFormatType.PortableDocFormat, filePath);
 
+                    report.Close();
+                    report.Dispose();
+
                     return filePath;
                 }
 
                 return string.Empty;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                report?.Close();
+                report?.Dispose();
+                if (!isExportLocal)
+                {
+                    System.Windows.MessageBox.Show(ex.Message);
+                }
+
                 return string.Empty;
             }
         }
@@ -161,7 +172,7 @@ namespace ERP.Core.DynaReports.ExpectedProductionReport
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
     }
