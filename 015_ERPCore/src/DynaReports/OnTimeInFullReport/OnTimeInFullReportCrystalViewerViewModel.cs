@@ -94,7 +94,7 @@ namespace ERP.Core.DynaReports.OnTimeInFullReport
 
         /// <summary>
         /// Swaps the command text of table 0 for the built query by means of a deep copy. Errors
-        /// are swallowed, and the template's stored command then stays in use.
+        /// are passed on to the caller.
         /// </summary>
         public void SetSqlQuery(CrystalDecisions.CrystalReports.Engine.ReportDocument report)
         {
@@ -113,6 +113,7 @@ namespace ERP.Core.DynaReports.OnTimeInFullReport
             catch (Exception ex)
             {
                 // just in case..
+                throw;
             }
         }
 
@@ -139,6 +140,7 @@ namespace ERP.Core.DynaReports.OnTimeInFullReport
             }
             catch(Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
     }
