@@ -141,7 +141,7 @@ namespace ERP.Core.DynaReports.PaperPerSupplierReport
 
                 CrystalReportsViewer.ViewerCore.ReportSource = report;
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { System.Windows.MessageBox.Show(ex.Message); }
         }
 
         /// <summary>
@@ -201,6 +201,7 @@ namespace ERP.Core.DynaReports.PaperPerSupplierReport
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
     }
