@@ -110,7 +110,7 @@ namespace ERP.Core.DynaReports.PaperPrevisionsProductsDynaReport
         }
         /// <summary>
         /// Same swap as the other screens: a deep copy of command table 0 gets the new text and
-        /// replaces the original. Errors are ignored.
+        /// replaces the original. Errors are passed on to the caller.
         /// </summary>
         public void SetSqlQuery(CrystalDecisions.CrystalReports.Engine.ReportDocument report)
         {
@@ -129,6 +129,7 @@ namespace ERP.Core.DynaReports.PaperPrevisionsProductsDynaReport
             catch (Exception ex)
             {
                 // just in case..
+                throw;
             }
         }
 
@@ -155,6 +156,7 @@ namespace ERP.Core.DynaReports.PaperPrevisionsProductsDynaReport
             }
             catch(Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
 
         }
