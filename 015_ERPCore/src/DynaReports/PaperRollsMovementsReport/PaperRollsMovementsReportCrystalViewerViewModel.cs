@@ -75,8 +75,8 @@ namespace ERP.Core.DynaReports.PaperRollsMovementsReport
             CrystalDecisions.ReportAppServer.DataDefModel.CommandTable copyTable = report.ReportClientDocument.DatabaseController.Database.Tables[0].Clone(true) as CrystalDecisions.ReportAppServer.DataDefModel.CommandTable;
 
             copyTable.CommandText = sqlQuery;
-            // Any failure here is swallowed, so the viewer opens the report with whatever command
-            // the template held before.
+            // Any failure here is passed on to the caller, so the viewer never opens the report with
+            // whatever command the template held before.
             try
             {
                 report.ReportClientDocument.DatabaseController.SetTableLocationEx(originalCommandTable, copyTable);
@@ -84,7 +84,7 @@ namespace ERP.Core.DynaReports.PaperRollsMovementsReport
             }
             catch (Exception ex)
             {
-                // just in case..
+                throw;
             }
         }
     }
