@@ -152,8 +152,9 @@ namespace ERP.Core.DynaReports.ProductTransactionRowsReport
 
                 CrystalReportsViewer.ViewerCore.ReportSource = crystalReport;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
                 
             }
         }
@@ -236,6 +237,7 @@ namespace ERP.Core.DynaReports.ProductTransactionRowsReport
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
