@@ -175,7 +175,7 @@ namespace ERP.Core.DynaReports.ProductionOrderRowsAdvancedStocksReport
 
                 CrystalReportsViewer.ViewerCore.ReportSource = report;
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { System.Windows.MessageBox.Show(ex.Message); }
         }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace ERP.Core.DynaReports.ProductionOrderRowsAdvancedStocksReport
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
     }
