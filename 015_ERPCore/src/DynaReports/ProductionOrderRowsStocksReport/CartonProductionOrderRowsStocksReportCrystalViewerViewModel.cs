@@ -258,7 +258,7 @@ namespace ERP.Core.DynaReports.ProductionOrderRowsStocksReport
             }
             catch (Exception ex)
             {
-
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
@@ -325,7 +325,7 @@ namespace ERP.Core.DynaReports.ProductionOrderRowsStocksReport
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
     }
