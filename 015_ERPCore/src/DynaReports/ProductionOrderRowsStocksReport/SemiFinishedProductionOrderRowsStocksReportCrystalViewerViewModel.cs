@@ -170,7 +170,7 @@ namespace ERP.Core.DynaReports.ProductionOrderRowsStocksReport
             }
             catch (Exception e)
             {
-                return;
+                System.Windows.MessageBox.Show(e.Message);
             }
         }
         public string GetCommandText()
@@ -278,13 +278,14 @@ namespace ERP.Core.DynaReports.ProductionOrderRowsStocksReport
             table1.Attributes = propertyBag1;
             try
             {
-                // Any error from relocating or verifying is swallowed, and the report then keeps
-                // its template query and connection.
+                // Any error from relocating or verifying is passed on to the caller, so the
+                // report is not shown with its template query and connection.
                 report.ReportClientDocument.DatabaseController.SetTableLocationEx(table1, table2);
                 report.VerifyDatabase();
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
     }
