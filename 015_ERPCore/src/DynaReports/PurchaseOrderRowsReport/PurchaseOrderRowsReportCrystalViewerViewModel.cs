@@ -123,8 +123,8 @@ namespace ERP.Core.DynaReports.PurchaseOrderRowsReport
 
         /// <summary>
         /// Replaces the command text of the report's first table with the filtered SQL. Any failure
-        /// while applying or verifying it is swallowed, and the report then runs with its saved
-        /// command.
+        /// while applying or verifying it is passed on to the caller, so the report does not run
+        /// with its saved command.
         /// </summary>
         public void SetSqlQuery(ReportDocument report)
         {
@@ -147,6 +147,7 @@ namespace ERP.Core.DynaReports.PurchaseOrderRowsReport
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -174,8 +175,9 @@ namespace ERP.Core.DynaReports.PurchaseOrderRowsReport
                 this.CrystalReportsViewer.ViewerCore.ReportSource = rpt;
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
         #endregion
