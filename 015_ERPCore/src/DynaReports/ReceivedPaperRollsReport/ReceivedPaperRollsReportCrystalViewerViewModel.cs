@@ -90,7 +90,7 @@ namespace ERP.Core.DynaReports.ReceivedPaperRollsReport
 
         /// <summary>
         /// Swaps the filtered SQL into the first command table and verifies it. Errors are
-        /// swallowed, so the report then keeps its saved command.
+        /// passed on to the caller.
         /// </summary>
         public void SetSqlQuery(ReportDocument report)
         {
@@ -111,6 +111,7 @@ namespace ERP.Core.DynaReports.ReceivedPaperRollsReport
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -136,8 +137,9 @@ namespace ERP.Core.DynaReports.ReceivedPaperRollsReport
                 this.CrystalReportsViewer.ViewerCore.ReportSource = rpt;
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
         #endregion
