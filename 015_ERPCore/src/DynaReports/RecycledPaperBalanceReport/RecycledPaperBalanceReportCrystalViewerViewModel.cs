@@ -80,8 +80,8 @@ namespace ERP.Core.DynaReports.RecycledPaperBalanceReport
         }
 
         /// <summary>
-        /// Replaces the first table's command with the built SQL; errors are swallowed and the
-        /// stored command is kept.
+        /// Replaces the first table's command with the built SQL; errors are passed on to the
+        /// caller.
         /// </summary>
         public void SetSqlQuery(ReportDocument report)
         {
@@ -99,6 +99,7 @@ namespace ERP.Core.DynaReports.RecycledPaperBalanceReport
             }
             catch (Exception)
             {
+                throw;
             }
         }
         public override void InitializeViewModel()
@@ -121,8 +122,9 @@ namespace ERP.Core.DynaReports.RecycledPaperBalanceReport
                 // Any failure above leaves the viewer without a report.
                 CrystalReportsViewer.ViewerCore.ReportSource = report;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
     }
