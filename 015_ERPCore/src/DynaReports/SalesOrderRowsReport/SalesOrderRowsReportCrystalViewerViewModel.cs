@@ -310,7 +310,7 @@ namespace ERP.Core.DynaReports.SalesOrderRowsReport
                 this.EndDateTime = endDate;
                 this.DocumentNumber = documentNumber;
                 this.OrdersFilterId = ordersFilterId;
-                this.HideOrdersWithoutBom = true;
+                this.HideOrdersWithoutBom = hideOrdersWithoutBom;
                 this.DestinationModels = destinationModels;
                 this.BusinessUnitIds = businessUnitIds;
                 return;
