@@ -89,8 +89,9 @@ namespace ERP.Core.DynaReports.SubcontractorProductTransactionRowsReport
 
                 CrystalReportsViewer.ViewerCore.ReportSource = visualizadorCrystalReportsGlobalizado;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
@@ -153,6 +154,7 @@ namespace ERP.Core.DynaReports.SubcontractorProductTransactionRowsReport
             }
             catch (System.Exception)
             {
+                throw;
             }
 
         }
