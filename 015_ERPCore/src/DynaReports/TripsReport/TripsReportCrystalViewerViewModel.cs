@@ -114,8 +114,9 @@ namespace ERP.Core.DynaReports.TripsReport
 
                 CrystalReportsViewer.ViewerCore.ReportSource = visualizadorCrystalReportsGlobalizado;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
     }
