@@ -533,9 +533,9 @@ namespace ERP.Core.DynaReports.TurnoverProductTransactionRowsReport
 
                 CrystalReportsViewer.ViewerCore.ReportSource = report;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-               
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
     }
