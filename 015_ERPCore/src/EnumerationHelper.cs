@@ -180,7 +180,7 @@ namespace ERP.Core
                 {
                     idtexto = item.Codigo,
                     descripcion = item.Nombre,
-                    tipoenum = typeof(ClasesComprobante).Name
+                    tipoenum = typeof(SubClaseConceptoNomina).Name
                 };
                 UoW.enumeracionRepo.Add(enumeration);
             }
