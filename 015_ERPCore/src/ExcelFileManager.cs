@@ -119,15 +119,20 @@ namespace ERP.Core.IntegrationIO
 
                     var customAttributes = field.CustomAttributes;
                     // A field with no attributes uses its own name as header; a field that has
-                    // attributes but no DescriptionAttribute gets a null header.
+                    // attributes but no DescriptionAttribute also uses its own name.
                     if (customAttributes.Any())
                     {
                         var nameDescriptionAttributes = field.GetCustomAttributes(
-                            typeof(DescriptionAttribute), true);
+                            typeof(DescriptionAttribute), true)
+                            .Where(a => !(a is ExcelFileIntegrationCommentAttribute)).ToArray();
                         if (nameDescriptionAttributes.Any())
                         {
                             fieldInfo.NameDescription = ((DescriptionAttribute)nameDescriptionAttributes[0])
                                 .Description;
+                        }
+                        else
+                        {
+                            fieldInfo.NameDescription = field.Name;
                         }
 
                         var commentAttributes = field.GetCustomAttributes(
@@ -178,10 +183,10 @@ namespace ERP.Core.IntegrationIO
 
         public void Write(List<T> data, XLWorkbook pBook = null, IXLWorksheet pSheet = null)
         {
-            XLWorkbook wb = new XLWorkbook();
+            XLWorkbook wb = pBook ?? new XLWorkbook();
             IXLWorksheet ws = (pSheet != null) ? ws = pSheet : ws = wb.Worksheets.Add(DefaultSheetName);
             if (pSheet != null)
-                wb = pBook;
+                wb = pBook ?? pSheet.Workbook;
 
             try
             {
