@@ -269,7 +269,6 @@ namespace ERP.Core.ExportImportData.TaxReports.Colombia.ExogenousInformation
         /// contract applies. The other int fields fall back to 0 when unset, so a missing value
         /// there cannot be told apart from a real 0.
         /// </summary>
-        [ExcelFileIntegrationNotNull]
         [Description("Tipo documento participante en contrato de colaboración")]
         [ExcelFileIntegrationComment("Entero  2 De acuerdo a los definidos por resolución. Si es una operación reportada por un Contrato de Colaboración se debe diligenciar.")]
         public int? tdocpcc;
@@ -278,7 +277,6 @@ namespace ERP.Core.ExportImportData.TaxReports.Colombia.ExogenousInformation
         /// This identifies the participant in a collaboration contract. It pairs with the document
         /// type in tdocpcc.
         /// </summary>
-        [ExcelFileIntegrationNotNull]
         [Description("Identificación participante en contrato colaboración")]
         [ExcelFileIntegrationComment("Alfanumérico 20 Diligenciar sin guiones, puntos, comas o espacios  en blanco. Si es una operación reportada por un Contrato de Colaboración se debe diligenciar.")]
         public string nitpcc;
