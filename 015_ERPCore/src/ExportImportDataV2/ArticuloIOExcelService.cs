@@ -75,7 +75,7 @@ namespace ERP.Core.ExportImportDataV2
                     MarcaNombre= art.marca.nombre,
                     GrupoID = art.grupoID,
                     GrupoNombre = art.grupo == null ? null : grupoList.First(g => g.Id == art.grupoID).Nombre,
-                    GrupoImptoID = art.grupoimptoID.Value,
+                    GrupoImptoID = art.grupoimptoID ?? 0,
                     GrupoImptoNombre = art.grupoimpto == null ? null : art.grupoimpto.nombre,
                     vrunitibua = art.vrunitibua,
                     VrUltCosto = art.ultcosto,
@@ -348,7 +348,7 @@ namespace ERP.Core.ExportImportDataV2
                 MarcaNombre = art.marca.nombre,
                 GrupoID = art.grupoID,
                 GrupoNombre = art.grupo == null ? null : grupoList.First(g => g.Id == art.grupoID).Nombre,
-                GrupoImptoID = art.grupoimptoID.Value,
+                GrupoImptoID = art.grupoimptoID ?? 0,
                 GrupoImptoNombre = art.grupoimpto == null ? null : art.grupoimpto.nombre,
                 vrunitibua = art.vrunitibua,
                 UltCosto = art.ultcosto,
@@ -356,26 +356,26 @@ namespace ERP.Core.ExportImportDataV2
                 Profundidad = art.profundidad,
                 Ancho = art.ancho,
                 Alto = art.alto,
-                clasepremio = art.clasepremio == null ? 0 : listAtriClasePremio.FirstOrDefault(l => l.Id == art.clasepremio).Id,
+                clasepremio = art.clasepremio == null ? 0 : listAtriClasePremio.FirstOrDefault(l => l.Id == art.clasepremio)?.Id ?? 0,
                 AtributoClasePremioNombre = art.clasepremio == null ? null : listAtriClasePremio.FirstOrDefault(l => l.Id == art.clasepremio.Value)?.Nombre,
 
-                AtributoColorID = art.atributocolor == null ? 0 : listAtributosColor.FirstOrDefault(l => l.Nombre == art.atributocolor).Id,
-                AtributoColor = art.atributocolor == null ? null : listAtributosColor.FirstOrDefault(l => l.Nombre== art.atributocolor).Nombre,
+                AtributoColorID = art.atributocolor == null ? 0 : listAtributosColor.FirstOrDefault(l => l.Nombre == art.atributocolor)?.Id ?? 0,
+                AtributoColor = art.atributocolor == null ? null : listAtributosColor.FirstOrDefault(l => l.Nombre== art.atributocolor)?.Nombre,
 
-                AtributoGeneroID = art.atributogenero == null ? 0 : listAtributoGenero.FirstOrDefault(g => g.Nombre == art.atributogenero).Id,
-                AtributoGenero = art.atributogenero == null ? null : listAtributoGenero.FirstOrDefault(g => g.Nombre == art.atributogenero).Nombre,
-                AtributoMangaID = art.atrinutomanga == null ? 0 : listAtributoManga.FirstOrDefault(m => m.Nombre == art.atrinutomanga).Id,
-                AtributoManga = art.atrinutomanga == null ? null : listAtributoManga.FirstOrDefault(m => m.Nombre == art.atrinutomanga).Nombre,
-                AtributoMarcaID = art.atributomarca == null ? 0 : listAtributoMarca.FirstOrDefault(m => m.Nombre == art.atributomarca).Id,
-                AtributoMarca = art.atributomarca == null ? null : listAtributoMarca.FirstOrDefault(m => m.Nombre == art.atributomarca).Nombre,
-                AtributoOpcionID = art.atributoopcion == null ? 0 : listAtributoOpcion.FirstOrDefault(o => o.Nombre == art.atributoopcion).Id,
-                AtributoOpcion = art.atributoopcion == null ? null : listAtributoOpcion.FirstOrDefault(o => o.Nombre == art.atributoopcion).Nombre,
-                AtributoOtrosID = art.atributootros == null ? 0 : listAtributoOtros.FirstOrDefault(o => o.Nombre == art.atributootros).Id,
-                AtributoOtros = art.atributootros == null ? null : listAtributoOtros.FirstOrDefault(o => o.Nombre == art.atributootros).Nombre,
-                AtributoTallaID = art.atributotalla == null ? 0 : listAtributoTalla.FirstOrDefault(t => t.Nombre == art.atributotalla).Id,
-                AtributoTalla = art.atributotalla == null ? null : listAtributoTalla.FirstOrDefault(t => t.Nombre == art.atributotalla).Nombre,
-                AtributoTipoID = art.atributotipo == null ? 0 : listAtributoTipo.FirstOrDefault(t => t.Nombre == art.atributotipo).Id,
-                AtributoTipo = art.atributotipo == null ? null : listAtributoTipo.FirstOrDefault(t => t.Nombre == art.atributotipo).Nombre,
+                AtributoGeneroID = art.atributogenero == null ? 0 : listAtributoGenero.FirstOrDefault(g => g.Nombre == art.atributogenero)?.Id ?? 0,
+                AtributoGenero = art.atributogenero == null ? null : listAtributoGenero.FirstOrDefault(g => g.Nombre == art.atributogenero)?.Nombre,
+                AtributoMangaID = art.atrinutomanga == null ? 0 : listAtributoManga.FirstOrDefault(m => m.Nombre == art.atrinutomanga)?.Id ?? 0,
+                AtributoManga = art.atrinutomanga == null ? null : listAtributoManga.FirstOrDefault(m => m.Nombre == art.atrinutomanga)?.Nombre,
+                AtributoMarcaID = art.atributomarca == null ? 0 : listAtributoMarca.FirstOrDefault(m => m.Nombre == art.atributomarca)?.Id ?? 0,
+                AtributoMarca = art.atributomarca == null ? null : listAtributoMarca.FirstOrDefault(m => m.Nombre == art.atributomarca)?.Nombre,
+                AtributoOpcionID = art.atributoopcion == null ? 0 : listAtributoOpcion.FirstOrDefault(o => o.Nombre == art.atributoopcion)?.Id ?? 0,
+                AtributoOpcion = art.atributoopcion == null ? null : listAtributoOpcion.FirstOrDefault(o => o.Nombre == art.atributoopcion)?.Nombre,
+                AtributoOtrosID = art.atributootros == null ? 0 : listAtributoOtros.FirstOrDefault(o => o.Nombre == art.atributootros)?.Id ?? 0,
+                AtributoOtros = art.atributootros == null ? null : listAtributoOtros.FirstOrDefault(o => o.Nombre == art.atributootros)?.Nombre,
+                AtributoTallaID = art.atributotalla == null ? 0 : listAtributoTalla.FirstOrDefault(t => t.Nombre == art.atributotalla)?.Id ?? 0,
+                AtributoTalla = art.atributotalla == null ? null : listAtributoTalla.FirstOrDefault(t => t.Nombre == art.atributotalla)?.Nombre,
+                AtributoTipoID = art.atributotipo == null ? 0 : listAtributoTipo.FirstOrDefault(t => t.Nombre == art.atributotipo)?.Id ?? 0,
+                AtributoTipo = art.atributotipo == null ? null : listAtributoTipo.FirstOrDefault(t => t.Nombre == art.atributotipo)?.Nombre,
             }).OrderBy(a => a.Codigo).ToList();
 
             var clasesGrupoCtas = new string[] { ClaseGrupoCtas.MercanciasNoFabricadasEmpresa.Codigo, ClaseGrupoCtas.MateriasPrimas.Codigo,
@@ -629,7 +629,7 @@ namespace ERP.Core.ExportImportDataV2
                         artdb.atributoopcion = artExcel.AtributoOpcionID == 0 ? null : artdb.atributoopcion;  
                         artdb.atributootros = artExcel.AtributoOtrosID == 0 ? null :artdb.atributootros;
                         artdb.atributotalla = artExcel.AtributoTallaID == 0 ? null :artdb.atributotalla;
-                        artdb.atrinutomanga = artExcel.AtributoMangaID == 0 ? null : artdb.atrinutomanga;
+                        artdb.atrinutomanga = artExcel.AtributoMangaID == 0 ? null : artExcel.AtributoManga;
                         // The VAT rate is set after mapping, so the value from the tax group is
                         // the one that gets saved.
                         artdb.tarivaID = idTarIva;
