@@ -181,6 +181,11 @@ namespace ERP.Core.ExportImportDataV2
 					_erpUnitOfWork.CuentaRepo.Add(rank6Accounts);
 					res = await _erpUnitOfWork.DC.SaveChangesAsync();
 				}
+
+				if (!cuentasToAdd.Any())
+				{
+					res = await _erpUnitOfWork.DC.SaveChangesAsync();
+				}
 			}
 			return (problems, res);
 
