@@ -203,7 +203,7 @@ public class PreciosIOExcelService
 
                 // obtenemos todos los codigos de los articulos que existen o se van a crear en el excel
                 // esto es con el fin de obtener todos los precios existentes de dichos articulos
-                var codigosArticulos = preciosImportados.Select(t => t.Codigo).Distinct().ToList();
+                var codigosArticulos = preciosImportados.Select(t => t.Codigo.Trim()).Distinct().ToList();
                 // This loads every stored price of the imported articles once, so the loop matches
                 // rows in memory and makes no query per row.
                 var preciosArticulosEmpresa = _erpUnitOfWork.PrecioRepo.GetQuery() // todos los precios de la empresa
@@ -244,6 +244,10 @@ public class PreciosIOExcelService
                         // validation and still match here.
                         q = q.Where(pre => pre.listprecioID == lispreId);
                     }
+                    else
+                    {
+                        q = q.Where(pre => string.IsNullOrEmpty(pre.listprecioID));
+                    }
                     if (prenuevo.PresentacionID != null)
                     {
                         q = q.Where(pre => pre.presentacionID == prenuevo.PresentacionID);
@@ -255,9 +259,8 @@ public class PreciosIOExcelService
                         q = q.Where(pre => pre.presentacionID == null);
                     }
 
-                    // Single throws if more than one stored price matches. An empty list id adds
-                    // no list filter, so an article with prices in several lists and the same
-                    // presentation makes this throw.
+                    // Single throws if more than one stored price matches. An empty list id only
+                    // matches prices stored without a list.
                     if (q.Any())
                     {
                         // obtengo el precio a modificar
