@@ -66,17 +66,19 @@ namespace ERP.Core.ExportImportDataV2
                     .ToListAsync();
 
             // Sample row used only when no assignments exist, so the sheet still shows its layout.
-            // First() throws when there are no customers or no salespeople.
-            var template = new TerVendExcelTemplate
+            // It is left out when there are no customers or no salespeople.
+            if (terVendList.Any() == false && clienteList.Any() && vendedorList.Any())
             {
-                ClienteId = clienteList.First().Id,
-                ClienteNombre = clienteList.First().Nombre,
-                VendedorID = vendedorList.First().Id,
-                VendedorNombre = vendedorList.First().Nombre,
-                Predet = true
-            };
-
-            if (terVendList.Any() == false) { terVendList.Insert(0, template); }
+                var template = new TerVendExcelTemplate
+                {
+                    ClienteId = clienteList.First().Id,
+                    ClienteNombre = clienteList.First().Nombre,
+                    VendedorID = vendedorList.First().Id,
+                    VendedorNombre = vendedorList.First().Nombre,
+                    Predet = true
+                };
+                terVendList.Insert(0, template);
+            }
             using (var fileStream = new FileStream(RutaArchivo, mode: FileMode.Create))
             {
                 using (var exFileMang = new ExcelFileManager(fileStream, "Asesores", 1))
@@ -108,6 +110,7 @@ namespace ERP.Core.ExportImportDataV2
             int res = 0;
             if (!problems.Any())
             {
+                var addedPairs = new HashSet<string>();
                 foreach (TerVendExcelTemplate terVendExcel in resultsTerVend)
                 {
                     var terceroPre = await _erpUnitOfWork.TerceroRepo.GetByIdAsync(terVendExcel.ClienteId);
@@ -116,12 +119,14 @@ namespace ERP.Core.ExportImportDataV2
                     if (terceroPre == null) problems[terVendExcel.ClienteId] = $"El cliente con ID '{terVendExcel.ClienteId}' no existe en la base de datos.";
                     else
                     {
-                        // Only pairs already saved in the database are caught here; two identical
-                        // rows in the same file both get added.
+                        // Pairs already saved in the database are caught here; a pair repeated
+                        // in the same file is added only once.
                         var tervendPre = await _erpUnitOfWork.TerVendRepo.GetTerVendByClienteVendedorAsync(terceroPre.id, terVendExcel.VendedorID);
                         if (tervendPre != null) problems[$"{terVendExcel.VendedorID}-{terVendExcel.ClienteId}"] = $"La relación entre vendedor '{terVendExcel.VendedorNombre} - {terVendExcel.VendedorID}' y cliente '{terVendExcel.ClienteNombre} - {terVendExcel.ClienteId}' ya existe.";
                         else if (terVendExcel.Predet && resultsTerVend.Where(x => x.ClienteId == terVendExcel.ClienteId && x.Predet).Count() > 1)
                             problems["Predet-" + terVendExcel.ClienteId] = $"El cliente '{terVendExcel.ClienteNombre}' tiene más de un vendedor predeterminado.";
+                        else if (!addedPairs.Add($"{terVendExcel.VendedorID}-{terVendExcel.ClienteId}"))
+                            problems[$"{terVendExcel.VendedorID}-{terVendExcel.ClienteId}"] = $"La relación entre vendedor '{terVendExcel.VendedorNombre} - {terVendExcel.VendedorID}' y cliente '{terVendExcel.ClienteNombre} - {terVendExcel.ClienteId}' ya existe.";
                         else
                         {
                             var terVend = _mapper.Map<tervend>(terVendExcel);
