@@ -157,7 +157,8 @@ namespace ERP.Core.Fonts
             }
 
             // 5. Famiglia non registrata: prova PlatformFontResolver di sistema (es. Calibri)
-            return PlatformFontResolver.ResolveTypeface("Calibri", bold, italic);
+            return PlatformFontResolver.ResolveTypeface(familyName, bold, italic)
+                ?? PlatformFontResolver.ResolveTypeface("Calibri", bold, italic);
         }
 
         /// <summary>
