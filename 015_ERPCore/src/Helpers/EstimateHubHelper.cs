@@ -75,7 +75,7 @@ namespace ERP.Core.Helpers
                     await newEstimate.Inizialize();
                 }
 
-                var estimate = await newEstimate.EstimateHub.AddLotAsync(newEstimate.EstimateParams).ConfigureAwait(false);
+                var estimate = await newEstimate.EstimateHub.AddLotAsync(newEstimate.EstimateParams);
                 if (estimate == null)
                 {
                     // Entries with no estimate are skipped, and their rows keep the EstimateId
