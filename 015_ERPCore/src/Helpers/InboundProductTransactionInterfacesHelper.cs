@@ -53,7 +53,7 @@ namespace ERP.Core.Helpers
                     // A record counts as already queued unless its status is Error, so a failed
                     // transfer can be queued again but a pending or done one is not duplicated.
                     var exists = dbContext.SyncData.Any(x => x.StatusId != SyncData.Error && x.DrDataTransferClass == DrDataTransferClass.IntegratedOrderSheets.ToString() && x.TableRecordId == inboundProductTransactionRow.Id);
-                    if (!exists)
+                    if (isCancel || !exists)
                     {
                         _writeIntegratedOrderSheets(inboundProductTransactionRow, dbContext, isCancel);
                     }
