@@ -45,7 +45,7 @@ namespace ERP.Core.Helpers
 
             // For a multi-BOM order, every line other than the assembled product ships at the
             // assembled product's production date with the fixed assembly delay.
-            if( !order.MultiBomId.IsNullOrZero() )
+            if( null != order && !order.MultiBomId.IsNullOrZero() )
             {
                 if( order.MultiBomProductId.IsNullOrZero() )
                 {
@@ -60,7 +60,7 @@ namespace ERP.Core.Helpers
                     if( salesOrderRow.ProductId != order.MultiBomProductId )
                     {
                         var deliveryDelay         = (decimal)MultiBomAssemblyDelay;
-                        var minimumShippingdate = order.ProductionOrderRows.Where( x => x.ProductId == order.MultiBomProductId && !x.IsDeleted ).Select( x => x.ProductionDate ).FirstOrDefault();
+                        var minimumShippingdate = order.ProductionOrderRows.Where( x => x.ProductId == order.MultiBomProductId && !x.IsDeleted ).Select( x => (DateTime?)x.ProductionDate ).FirstOrDefault();
 
                         // A waiver zeroes only the applied delay; the third value still reports
                         // the full assembly delay.
