@@ -30,7 +30,8 @@ namespace ERP.Core.Helpers
         public static async Task<string> GetPdfsPath(MetroWindow CurrentWindow, string filter, bool isFromOrderRows = false)
         {
             //find paths
-            var paths = Directory.GetDirectories(DynaAssetsManager.GetClientPdfTemplatesPath() ?? "", filter, SearchOption.TopDirectoryOnly);
+            var templatesRoot = DynaAssetsManager.GetClientPdfTemplatesPath();
+            var paths = string.IsNullOrEmpty(templatesRoot) || !Directory.Exists(templatesRoot) ? new string[0] : Directory.GetDirectories(templatesRoot, filter, SearchOption.TopDirectoryOnly);
 
             //in orders it is not supported the summary, neither the assistant page, so removing it from templates
             if (isFromOrderRows)
@@ -68,7 +69,7 @@ namespace ERP.Core.Helpers
                     if (ZlpIOHelper.FileExists(DynaAssetsManager.GetClientPdfTemplatesPath() + "\\" + dirName + "\\Model\\Body.xml"))
                     {
                         //add path
-                        pdfTemplates.Add(path);
+                        pdfTemplates.Add(dirName);
                     }
                 }
             }
