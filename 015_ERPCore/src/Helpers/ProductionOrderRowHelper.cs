@@ -124,6 +124,7 @@ namespace ERP.Core.Helpers
                             foundOne = true;
                             break;
                         }
+                        continue;
                     }
 
                     //machine codes is a particular case, it is an array and could return more than one record
