@@ -117,9 +117,8 @@ namespace ERP.Core.Helpers
             }
             var finiteProduct = productionOrderRow.Product;
             var productionOrderProduct = dbContext.Products.Where(x => x.Id == productTransactionRow.ProductId).AsNoTracking().First();
-            // This BOM lookup does not filter out deleted BOMs, unlike the integrated check, so it
-            // may pick up a deleted one.
-            var bom = dbContext.Boms.Where(x => x.ProductId == finiteProduct.Id).Include(x => x.BomComponents.Select(y => y.BomRouting)).AsNoTracking().FirstOrDefault();
+            // This BOM lookup filters out deleted BOMs, like the integrated check.
+            var bom = dbContext.Boms.Where(x => x.ProductId == finiteProduct.Id && !x.IsDeleted).Include(x => x.BomComponents.Select(y => y.BomRouting)).AsNoTracking().FirstOrDefault();
 
             if (bom is not null)
             {
