@@ -180,9 +180,9 @@ namespace ERP.Core.Helpers
 					if (productTransactionRow.Delivery.ProductionOrderRowId.IsNullOrZero() == false)
 					{
 						OrderObjectModel orderObjectModel = await Task.Run(() => OrderMelsaNexParser.EncodeForAssembly(productTransactionRow.Delivery.ProductionOrderRow.Order));
-						// These order requests are keyed by the order row id, while the production
-						// order request above is keyed by the order id.
-						OrderObjectModel trayOrderObject = await DynaConnect.CDM.Requests.Api.TryCreateOrder(productTransactionRow.Delivery.ProductionOrderRowId.Value, orderObjectModel);
+						// These order requests are keyed by the order id, like the production
+						// order request above.
+						OrderObjectModel trayOrderObject = await DynaConnect.CDM.Requests.Api.TryCreateOrder(productTransactionRow.Delivery.ProductionOrderRow.Order.Id, orderObjectModel);
 
 						if (trayOrderObject == null)
 							return TrayAssemblySyncResult.OrderFail;
@@ -191,7 +191,7 @@ namespace ERP.Core.Helpers
 					if (productTransactionRow.Delivery.SalesOrderRowId.IsNullOrZero() == false)
 					{
 						OrderObjectModel orderObjectModel = await Task.Run(() => OrderMelsaNexParser.EncodeForAssembly(productTransactionRow.Delivery.SalesOrderRow.Order));
-						OrderObjectModel trayOrderObject = await DynaConnect.CDM.Requests.Api.TryCreateOrder(productTransactionRow.Delivery.SalesOrderRowId.Value, orderObjectModel);
+						OrderObjectModel trayOrderObject = await DynaConnect.CDM.Requests.Api.TryCreateOrder(productTransactionRow.Delivery.SalesOrderRow.Order.Id, orderObjectModel);
 
 						if (trayOrderObject == null)
 							return TrayAssemblySyncResult.OrderFail;
