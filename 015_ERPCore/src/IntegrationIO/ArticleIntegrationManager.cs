@@ -149,8 +149,8 @@ namespace ERP.Core.IntegrationIO
             foreach (var artGroup in ArticuloPreciosImportGroups)
             {
 
-                // Reference codes are checked only for items that will be created. Existing items
-                // are not checked here even when their fields are updated later.
+                // Reference codes are checked for items that will be created. For existing items
+                // only the tax rate is checked, and only when their fields are updated later.
                 if (!string.IsNullOrEmpty(artGroup.codigo))
                 {
                     var existeArticulo = ArticulosExistentes.SingleOrDefault(t => t.codigo.ToLower() == artGroup.codigo.ToLower().Trim());
@@ -182,6 +182,10 @@ namespace ERP.Core.IntegrationIO
                             OnMessageErrorValidation($"Código de tarifa de IVA {artImport.tarivaID} no existe para el articulo {artGroup.codigo}, ingrese la nueva tariva de IVA en la tabla tariva");
                         }
                     }
+                    else if (this.ActualizarCamposDeArticuloExistente && !tarivas.Any(t => t.codigo.ToLower() == artGroup.Group.First().tarivaID?.ToLower()))
+                    {
+                        OnMessageErrorValidation($"Código de tarifa de IVA {artGroup.Group.First().tarivaID} no existe para el articulo {artGroup.codigo}, ingrese la nueva tariva de IVA en la tabla tariva");
+                    }
                 }
             }
 
@@ -204,16 +208,19 @@ namespace ERP.Core.IntegrationIO
 
                     // The date order is checked only when both dates are given. A missing date
                     // later becomes an open end of the range.
-                    if (artProvImport.provartFechaInicioVigencia != null && artProvImport.provartFechaFinalVigencia != null && artProvImport.provartFechaFinalVigencia < artProvImport.provartFechaInicioVigencia)
+                    foreach (var fila in artProvImportGroup.Group)
                     {
-                        OnMessageErrorValidation($"Costos por proveedor: La fecha de vigencia final es inferior a la fecha inicio. Articulo: {artProvImport.codigo}, Id de proveedor: {artProvImport.provartProveedorID}");
-                    }
+                        if (fila.provartFechaInicioVigencia != null && fila.provartFechaFinalVigencia != null && fila.provartFechaFinalVigencia < fila.provartFechaInicioVigencia)
+                        {
+                            OnMessageErrorValidation($"Costos por proveedor: La fecha de vigencia final es inferior a la fecha inicio. Articulo: {fila.codigo}, Id de proveedor: {fila.provartProveedorID}");
+                        }
 
-                    // The city is optional. When given, it has to be among the cities named in the
-                    // file that exist in the table.
-                    if (!string.IsNullOrEmpty(artProvImport.provartCiudadID) && !ciudades.Any(ciud => ciud.codigo == artProvImport.provartCiudadID))
-                    {
-                        OnMessageErrorValidation($"Costos por proveedor: La ciudad {artProvImport.provartCiudadID} no existe para el id de proveedor: {artProvImport.provartProveedorID}");
+                        // The city is optional. When given, it has to be among the cities named in the
+                        // file that exist in the table.
+                        if (!string.IsNullOrEmpty(fila.provartCiudadID) && !ciudades.Any(ciud => ciud.codigo == fila.provartCiudadID))
+                        {
+                            OnMessageErrorValidation($"Costos por proveedor: La ciudad {fila.provartCiudadID} no existe para el id de proveedor: {fila.provartProveedorID}");
+                        }
                     }
                 }
             }
@@ -242,7 +249,7 @@ namespace ERP.Core.IntegrationIO
                 {
                     // New items are created only after validation, so every reference code
                     // assigned below has been checked.
-                    var articulo = ArticulosExistentes.SingleOrDefault(t => t.codigo == artImport.codigo);
+                    var articulo = ArticulosExistentes.SingleOrDefault(t => t.codigo.ToLower() == artImport.codigo.ToLower().Trim());
                     if (articulo == null)
                     {
                         articulo = new articulo
@@ -253,6 +260,7 @@ namespace ERP.Core.IntegrationIO
                         // The imported values are assigned after this call, so they override
                         // whatever it sets on the new item.
                         UoW.ArticuloRepo.GetNewArticle(articulo);
+                        articulo.grupoID = artImport.grupoID;
                         articulo.esbonovalor = artImport.esBonoValor;
                         articulo.alto = artImport.alto;
                         articulo.ancho = artImport.ancho;
@@ -320,9 +328,9 @@ namespace ERP.Core.IntegrationIO
                 if (artProvImport != null && !string.IsNullOrEmpty(artProvImport.provartProveedorID))
                 {
                     provart provArtExistente = null;
-                    if (ArticulosExistentes.Any(t => t.codigo == artProvImport.codigo))
+                    if (ArticulosExistentes.Any(t => t.codigo.ToLower() == artProvImport.codigo.ToLower().Trim()))
                     {
-                        provArtExistente = provArtsExistentes.SingleOrDefault(t => t.articuloID == artProvImport.codigo && t.proveedorID == artProvImport.provartProveedorID);
+                        provArtExistente = provArtsExistentes.SingleOrDefault(t => t.articuloID.ToLower() == artProvImport.codigo.ToLower().Trim() && t.proveedorID == artProvImport.provartProveedorID);
                     }
 
                     // Se carga nuevo costo por proveedor
@@ -429,11 +437,11 @@ namespace ERP.Core.IntegrationIO
 
                 // Existing items take their stored tax rate, and new items take the rate from the
                 // file, which was validated above.
-                if (ArticulosExistentes.Any(t => t.codigo == artPreGroup.codigo))
+                if (ArticulosExistentes.Any(t => t.codigo.ToLower() == artPreGroup.codigo.ToLower().Trim()))
                 {
-                    var articulo = ArticulosExistentes.Single(t => t.codigo == artPreGroup.codigo);
+                    var articulo = ArticulosExistentes.Single(t => t.codigo.ToLower() == artPreGroup.codigo.ToLower().Trim());
                     tarivaID = articulo.tarivaID;
-                    precioExistente = preciosExistentes.SingleOrDefault(t => t.articuloID == artPreGroup.codigo && t.listprecioID == artPreGroup.precioListprecioID);
+                    precioExistente = preciosExistentes.SingleOrDefault(t => t.articuloID.ToLower() == artPreGroup.codigo.ToLower().Trim() && t.listprecioID == artPreGroup.precioListprecioID);
                 }
                 else
                 {
@@ -460,10 +468,10 @@ namespace ERP.Core.IntegrationIO
                     precioExistente.valor = precioValor;
                 }
 
-                // Single requires exactly one tax rate with this code. Unlike the validation
-                // above, this lookup is case-sensitive.
+                // Single requires exactly one tax rate with this code. Like the validation
+                // above, this lookup ignores case.
                 var tarifaIva = tarivas
-                    .Single(t => t.codigo == tarivaID);
+                    .Single(t => t.codigo.ToLower() == tarivaID?.ToLower());
 
 
                 // The price with tax is always recomputed from the rounded value and the rate
