@@ -45,6 +45,7 @@ namespace ERP.Core.IntegrationIO
             // Fixed concepts are loaded first because the filter on the reader's concepts below
             // excludes extra-hour concepts that are fixed.
             ConceptosfijosDTO = UoW.ConceptoFijoRepo.GetConceptosFijosDTO();
+            GetContratosVigentes();
             IOExcelPayRollNovelty<NovedadCFijoExcel> reader = new IOExcelPayRollNovelty<NovedadCFijoExcel>(excelFileOpened, null)
             { ContratosVigentesDTO = ContratosVigentesDTO };
             reader.Conceptos = ConceptosnomiDTO.Where(EsHoraExtraNoFija).Select(t => new ConceptoNominaExcel() { Codigo = t.codigo, Nombre = t.nombre }).ToList();
@@ -208,7 +209,9 @@ namespace ERP.Core.IntegrationIO
             }
             catch (Exception e)
             {
-                // Only the inner exception is raised so the caller sees the database error.
+                // The inner exception, when present, is raised so the caller sees the database error.
+                if (e.InnerException == null)
+                    throw;
                 throw e.InnerException;
             }
 
