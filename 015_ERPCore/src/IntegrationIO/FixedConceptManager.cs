@@ -89,16 +89,15 @@ namespace ERP.Core.IntegrationIO
 
                 foreach (var cnovImport in conceptosFijos)
                 {
-                    // An existing item matches only if every listed field is equal, including
-                    // value, credit value, note and frequency; a row differing in any of these is
-                    // not treated as a match and goes on to be added as a new item.
+                    // An existing item matches if company, contract, work centre, concept, credit
+                    // value, note and frequency are equal (the fields of the table's unique index);
+                    // the fixed value is then updated from the row.
                     var cnov = novedades
                         .Where(t => t.empresaID == cnovImport.empresaID
                             && t.contratoID == cnovImport.contratoID
                             && t.nominaID == cnovImport.nominaID
                             && t.conceptonominaID == cnovImport.conceptonominaID
 
-                            && t.valorfijo == cnovImport.valorfijo
                             && t.valorcredito == cnovImport.valorcredito
 
                             && t.nota == cnovImport.nota
