@@ -154,6 +154,7 @@ namespace ERP.Core.IntegrationIO
                 IXLColumn col = null;
 
                 // Aqui vamos a crear encabezados automaticos, para incluir el concepto
+                Fields.RemoveAll(t => t.PropInfo == null);
                 
                 if (dataHorizontal != null)
                 {
@@ -696,7 +697,7 @@ namespace ERP.Core.IntegrationIO
 
                                     // The contract must be in ContratosVigentesDTO, because its
                                     // shift hours turn days into hours.
-                                    var HorasTurno = ContratosVigentesDTO.FirstOrDefault(t => t.id == (int)contratoID1).HorasTurnoLaboral;
+                                    var HorasTurno = ContratosVigentesDTO.FirstOrDefault(t => t.id == Convert.ToInt32(contratoID1)).HorasTurnoLaboral;
 
                                     if (celdadnov != null && !row.Cell(celdadnov.Address.ColumnNumber).IsEmpty())
                                     {
@@ -833,14 +834,14 @@ namespace ERP.Core.IntegrationIO
         }
 
         /// <summary>
-        /// Sheets are processed in parallel. Every sheet appends to the shared DataImport and
+        /// Sheets are processed one after another. Every sheet appends to the shared DataImport and
         /// ErrorValidationsStr lists.
         /// </summary>
         public async Task<(bool valid, List<string> errores)> Read()
         {
             var book = new XLWorkbook(ExcelFileIOStream);
             #region NEW_VERSION
-            Parallel.ForEach(book.Worksheets, sheet =>
+            foreach (var sheet in book.Worksheets)
             {
 
                 string debugcell = null;
@@ -1125,7 +1126,7 @@ namespace ERP.Core.IntegrationIO
                     // other sheets still run.
                     ErrorValidationsStr.Add(messageex);
                 }
-            });
+            }
             #endregion
 
 
