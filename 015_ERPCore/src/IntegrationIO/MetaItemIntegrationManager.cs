@@ -50,7 +50,7 @@ namespace ERP.Core.IntegrationIO
             // Ids are de-duplicated, so an unknown id is reported once, not once per row. Blank
             // group, brand and item ids are skipped because some target types leave them empty.
             var metasIdParaValidarIds = metasExcel.Select(t => t.MetaID).Distinct().ToList();
-            var vendedoresMetasParaValidarIds = metasExcel.Select(t => t.VendedorID).Distinct().ToList();
+            var vendedoresMetasParaValidarIds = metasExcel.Where(t => !string.IsNullOrEmpty(t.VendedorID)).Select(t => t.VendedorID).Distinct().ToList();
             var gruposParaValidarIds = metasExcel.Where(t => !string.IsNullOrEmpty(t.GrupoID)).Select(t => t.GrupoID).Distinct().ToList();
             var marcasParavalidarIds = metasExcel.Where(t => !string.IsNullOrEmpty(t.MarcaID)).Select(t => t.MarcaID).Distinct().ToList();
             var articulosParaValidarIds = metasExcel.Where(t => !string.IsNullOrEmpty(t.ArticuloID)).Select(t => t.ArticuloID).Distinct().ToList();
