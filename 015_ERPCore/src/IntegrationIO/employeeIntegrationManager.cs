@@ -108,14 +108,14 @@ namespace ERP.Core.IntegrationIO
                     {
                         var empImport = empGroup.Group.First();
 
-                        // The stored code is lowercased, but the imported value is compared as it
-                        // is. A code therefore matches only when the spreadsheet writes it in
-                        // lowercase. A missing city ID never matches and is reported as an error.
-                        if (!Ciudades.Any(t => t.codigo.ToLower() == empImport.ciudadnacimientoID))
+                        // The stored code and the imported value are both lowercased, so the
+                        // comparison ignores case.
+                        // A missing city ID never matches and is reported as an error.
+                        if (!Ciudades.Any(t => t.codigo.ToLower() == empImport.ciudadnacimientoID?.ToLower()))
                         {
                             base.OnMessageErrorValidation($"la ciudad de nacimiento ciudadnacimientoID {empImport.ciudadnacimientoID} no existe para el empleado {empGroup.id}, ingrese la ciudad correcta y que exista en la base de datos del sistema");
                         }
-                        if (!Ciudades.Any(t => t.codigo.ToLower() == empImport.expedicioncedulaID))
+                        if (!Ciudades.Any(t => t.codigo.ToLower() == empImport.expedicioncedulaID?.ToLower()))
                         {
                             base.OnMessageErrorValidation($"la ciudad de expedición de documento expedicioncedulaID {empImport.expedicioncedulaID} no existe para el empleado {empGroup.id}, ingrese la ciudad correcta y que exista en la base de datos del sistema");
                         }
