@@ -100,7 +100,7 @@ namespace ERP.Core
         public void SetArticulo(articulo art, itart it)
         {
             it.articulo = art;
-            it.articuloID = art.codigo;
+            it.articuloID = art?.codigo;
             ProcesarArticulo(it, true);
         }
 
@@ -368,12 +368,12 @@ namespace ERP.Core
             {
                 var cantpres = it.cantidadpres;
                 // When the quantity is edited, the cost total takes the sign of the presentation
-                // quantity, and unit cost is cost total divided by that quantity; a zero quantity
-                // divides by 1 and the cost is kept non-negative.
+                // quantity, and unit cost is cost total divided by the individual quantity (presentation
+                // quantity times factor); a zero quantity divides by 1 and the cost is kept non-negative.
                 if ((cantpres < 0 && it.vrcostototal > 0) || (cantpres > 0 && it.vrcostototal < 0))
                     it.vrcostototal = it.vrcostototal * -1;
 
-                var vrcosto = it.vrcostototal / (cantpres != 0 ? cantpres : 1);
+                var vrcosto = it.vrcostototal / (cantidad != 0 ? cantidad : 1);
                 if (cantpres == 0 && vrcosto < 0)
                     vrcosto = vrcosto * -1;
 
