@@ -297,7 +297,7 @@ namespace ERP.Core
             {
                 if (!_ValorMinimoVenta.IsLoaded)
                 {
-                    _FaseSegmentacionPedidos.Load();
+                    _ValorMinimoVenta.Load();
                 }
                 return _ValorMinimoVenta;
             }
