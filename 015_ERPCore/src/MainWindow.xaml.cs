@@ -41,9 +41,9 @@ namespace ERP.Core
                     .FirstOrDefault(database => DatabaseContextManager.BuildConnectionString(database) == connString);
 
                 var comapnyString = string.Empty;
-                if (dbElement != null)
+                if (dbElement != null && dbElement.CompanyDatabases.Any())
                 {
-                    // First throws if the matched database has no company link.
+                    // Skipped when the matched database has no company link.
                     comapnyString = dbElement.CompanyDatabases.First().Company.Name + ": ";
                 }
 
