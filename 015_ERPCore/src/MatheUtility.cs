@@ -53,7 +53,7 @@ namespace ERP.Core
             {
                 if (factor == 0)
                 {
-                    return ven;
+                    return flagConsNeg ? -ven : ven;
                 }
                 ven = decimal.Round(ven / factor, 0) * factor;
             }
@@ -61,7 +61,7 @@ namespace ERP.Core
             {
                 if (factor == 0)
                 {
-                    return ven;
+                    return flagConsNeg ? -ven : ven;
                 }
                 resRedondMult = ven % factor;
                 if (resRedondMult != 0)
@@ -73,7 +73,7 @@ namespace ERP.Core
             {
                 if (factor == 0)
                 {
-                    return ven;
+                    return flagConsNeg ? -ven : ven;
                 }
                 resRedondMult = ven % factor;
                 if (resRedondMult != 0)
