@@ -320,14 +320,19 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// Save adds the entity when this context does not track it. Entities returned by GetEntity
-        /// or GetEntities are loaded with AsNoTracking, so they reach this method detached and go
-        /// through Add.
+        /// Save adds a new entity when this context does not track it, and attaches an existing one
+        /// as modified. Entities returned by GetEntity or GetEntities are loaded with AsNoTracking,
+        /// so they reach this method detached and are attached as modified.
         /// </summary>
         public override AdditionalFieldDefinition Save(ErpDatabaseContainer dbContext)
         {
             if (dbContext.Entry(Entity).State == EntityState.Detached)
-                dbContext.AdditionalFieldDefinitions.Add(Entity);
+            {
+                if (Entity.IsNew)
+                    dbContext.AdditionalFieldDefinitions.Add(Entity);
+                else
+                    dbContext.Entry(Entity).State = EntityState.Modified;
+            }
 
             int nbsaved = dbContext.SaveChanges();
 
