@@ -162,6 +162,12 @@ namespace ERP.Core.Models
                 {
                     AdditionalFieldDefinitionModel additionalFieldDefinitionModel = additionalFieldModel.FieldDefinition;
 
+                    if (additionalFieldDefinitionModel == null)
+                    {
+                        context.AddFailure("Entity.AdditionalFieldDefinitionId", new LanguageManager().GetString("NotNullValidator", CultureManager.UICulture).Replace("{PropertyName}", nameof(AdditionalField.AdditionalFieldDefinitionId)));
+                        return;
+                    }
+
                     // A required field fails on null or empty text. An empty definition
                     // description still yields a message.
                     if (additionalFieldDefinitionModel.Entity.IsRequired && string.IsNullOrEmpty(additionalFieldModel.Entity.Value))
@@ -178,6 +184,11 @@ namespace ERP.Core.Models
                     {
                         var languageManager = new LanguageManager();
                         AdditionalFieldDefinitionModel additionalFieldDefinitionModel = additionalFieldModel.FieldDefinition;
+
+                        if (additionalFieldDefinitionModel == null)
+                        {
+                            return;
+                        }
 
                         // Checks the text against the SQL type the definition declares. Types not
                         // listed here are accepted unchecked.
@@ -197,7 +208,7 @@ namespace ERP.Core.Models
                                 {
                                     // The sign is dropped so it does not count as a digit.
                                     string absoluteDecimalString = decimalValue.ToString().Replace("-", "");
-                                    int decimalSeparatorIndex = absoluteDecimalString.IndexOf(CultureManager.UICulture.NumberFormat.NumberDecimalSeparator);
+                                    int decimalSeparatorIndex = absoluteDecimalString.IndexOf(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
 
                                     // Precision counts all digits and scale counts the digits
                                     // after the separator. For example, "-12.345" becomes
