@@ -120,9 +120,9 @@ namespace ERP.Core.Models
             if (dbContext.Entry(Entity).State == EntityState.Detached)
                 dbContext.AreaTransportCosts.Add(Entity);
 
-            // Success means exactly one row changed. Saving a header together with new brackets
-            // writes several rows and therefore returns null even if it succeeds.
-            if (dbContext.SaveChanges() == 1)
+            // Success means at least one row changed. Saving a header together with new brackets
+            // writes several rows.
+            if (dbContext.SaveChanges() > 0)
                 return Entity;
             else
                 return null;
@@ -146,14 +146,14 @@ namespace ERP.Core.Models
 
             dbContext.AreaTransportCosts.Remove(areaTransportCost);
             // Removing a header together with loaded brackets usually changes more than one row,
-            // so the result is true only when no brackets are loaded.
+            // so any positive count means success.
             var contCode = dbContext.SaveChanges();
 
             // A context passed in by the caller stays open; only one created here is disposed.
             if (useNewContext)
                 dbContext.Dispose();
 
-            if (contCode == 1)
+            if (contCode > 0)
                 return true;
             else
                 return false;
