@@ -152,7 +152,7 @@ namespace ERP.Core.Models
 
             // This dereferences AttachmentType, so it throws when the type cannot be loaded. A
             // rooted path outside the current base path counts as old.
-            return Path.IsPathRooted(path) && !path.StartsWith(Entity.AttachmentType.AbsoluteBasePath);
+            return Path.IsPathRooted(path) && !_isInFolder(path, Entity.AttachmentType.AbsoluteBasePath);
         }
 
         public string GetFolderPathToOpen()
@@ -207,7 +207,7 @@ namespace ERP.Core.Models
             string rootFolder = downloadsDirectory.FullName;
             string nestedFolder = _attachmentLink.Directory.FullName;
 
-            if (nestedFolder.StartsWith(rootFolder))
+            if (_isInFolder(nestedFolder, rootFolder))
             {
                 var relativePath = nestedFolder.Substring(rootFolder.Length);
                 return _trimUnwantedFolderSeparators(relativePath);
@@ -216,6 +216,11 @@ namespace ERP.Core.Models
             // A folder outside the root is returned as its full absolute path. IsOldAbsolutePath
             // later detects this case.
             return nestedFolder;
+        }
+
+        private static bool _isInFolder(string path, string folder)
+        {
+            return path.StartsWith(folder) && (path.Length == folder.Length || folder.Length == 0 || folder.EndsWith(Path.DirectorySeparatorChar.ToString()) || path[folder.Length] == Path.DirectorySeparatorChar);
         }
 
         public AttachmentModel() { }
@@ -266,7 +271,7 @@ namespace ERP.Core.Models
         {
             // A file already under the base path is used where it is, without copying or the
             // duplicate check.
-            if (!path.StartsWith(absolutePath))
+            if (!_isInFolder(path, absolutePath))
             {
                 string fileAbsolutePath = ZlpPathHelper.Combine(absolutePath, ZlpPathHelper.GetFileNameFromFilePath(path));
 
@@ -308,7 +313,7 @@ namespace ERP.Core.Models
             string rootFolder = downloadsDirectory.FullName;
             string nestedFolder = attachmentFile.Directory.FullName;
 
-            if (nestedFolder.StartsWith(rootFolder))
+            if (_isInFolder(nestedFolder, rootFolder))
             {
                 var relativePath = nestedFolder.Substring(rootFolder.Length);
 
