@@ -52,7 +52,7 @@ namespace ERP.Core.Models
 
         public override AttachmentTypeLinkingRule Save(ErpDatabaseContainer dbContext)
         {
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached && Entity.Id == 0))
                 dbContext.AttachmentTypeLinkingRules.Add(Entity);
 
             // Exactly one changed row counts as success. Any other count returns null.
