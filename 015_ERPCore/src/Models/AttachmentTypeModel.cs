@@ -104,12 +104,12 @@ namespace ERP.Core.Models
             }
         }
         /// <summary>
-        /// Only entities the given context marks as Added are inserted; otherwise the context saves
+        /// Only new entities not yet attached to the given context are inserted; otherwise the context saves
         /// whatever changes it already tracks.
         /// </summary>
         public override AttachmentType Save(ErpDatabaseContainer dbContext)
         {
-            if (dbContext.Entry(this.Entity).State == System.Data.Entity.EntityState.Added)
+            if (dbContext.Entry(this.Entity).State == System.Data.Entity.EntityState.Detached && this.Entity.Id == 0)
             {
                 dbContext.AttachmentTypes.Add(this.Entity);
             }
@@ -148,9 +148,9 @@ namespace ERP.Core.Models
             {
                 dbContext.Dispose();
             }
-            // True only when exactly one row was affected, so removing related linking rules in
-            // the same save makes this false.
-            if (result == 1)
+            // True when at least one row was affected, including related linking rules removed in
+            // the same save.
+            if (result >= 1)
             {
                 return true;
             }
