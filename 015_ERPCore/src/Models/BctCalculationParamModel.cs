@@ -104,7 +104,7 @@ namespace ERP.Core.Models
         public override BctCalculationParam Save(ErpDatabaseContainer dbContext)
         {
             // Only a detached entity is added. Child values attached to it are saved in the same
-            // call, so a count above one returns null even on success.
+            // call, so any positive count means the save succeeded.
             if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
             {
                 dbContext.BctCalculationParams.Add(Entity);
@@ -112,7 +112,7 @@ namespace ERP.Core.Models
 
             int result = dbContext.SaveChanges();
 
-            if (result == 1)
+            if (result > 0)
             {
                 return Entity;
             }
