@@ -26,10 +26,10 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// Sequences are 1-based and assume no gaps; with three routings the next one gets 4. After
-        /// a middle routing is removed this can repeat a sequence still in use.
+        /// Sequences are 1-based; the next one follows the highest sequence in use, so gaps left by
+        /// removed routings are not reused.
         /// </summary>
-        public int NextSequenceNumber => 1 + BomRoutings.Count;
+        public int NextSequenceNumber => 1 + BomRoutings.Select(x => (int)x.Sequence).DefaultIfEmpty(0).Max();
 
         /// <summary>
         /// The chain starts at the component with no routing, which holds the input product of the
