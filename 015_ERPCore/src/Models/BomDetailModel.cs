@@ -216,7 +216,7 @@ namespace ERP.Core.Models
                         Quality quality = App.DatabaseContext.Qualities.Where(x => x.Id == Entity.ProductionQualityId).FirstOrDefault();
                         if (quality != null)
                         {
-                            decimal fields = 0;
+                            decimal fields = QualityModel.GetGrammage(Entity.ProductionQualityId, null);
 
                             // di solito si calcola al metro quadro ma se non è richiesto si può calcolare al pezzo
                             decimal conaiWeight;
