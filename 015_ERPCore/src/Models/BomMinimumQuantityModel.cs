@@ -241,9 +241,9 @@ namespace ERP.Core.Models
             // caller stays open.
             if (dispose)
                 dbContext.Dispose();
-            // Reports success only when exactly one row was written, so removing a parent that
-            // affects its loaded children also returns false.
-            return result == 1 ? true : false;
+            // Reports success when at least one row was written, including rows of loaded
+            // children affected by removing the parent.
+            return result > 0 ? true : false;
         }
 
         public override bool Validate()
