@@ -44,6 +44,7 @@ namespace ERP.Core.Models
                 bom.UserId = SessionHandler.CurrentSession.UserId;
             }
 
+            var populateProduct = false;
             // A bill with neither a product id nor a product object gets the shared
             // "DynaPrototype" placeholder. It is reused when it exists and built otherwise.
             if (bom.ProductId.IsNullOrZero() && bom.Product == null)
@@ -82,7 +83,7 @@ namespace ERP.Core.Models
                 // project and the bill details.
                 if (bom.Product.Code != "DynaPrototype")
                 {
-                    await _popuplateProductInfos(dbContext, bom, bom.Product, bomProject);
+                    populateProduct = true;
                 }
             }
 
@@ -167,6 +168,11 @@ namespace ERP.Core.Models
                 // earlier on the bill reads CurrentSession without a null check.
                 bom.BomDetail.ChangeStatus(bomStatus, SessionHandler.CurrentSession?.UserId ?? 0);
                 Entity.Bom = bom;
+            }
+
+            if (populateProduct)
+            {
+                await _popuplateProductInfos(dbContext, bom, bom.Product, bomProject);
             }
         }
 
@@ -327,17 +333,17 @@ namespace ERP.Core.Models
 
         public override BomProjectVersion Save(ErpDatabaseContainer dbContext)
         {
-            // Add is only called for entities the context already sees as Added. Otherwise
+            // Add is only called for new entities the context does not track yet. Otherwise
             // SaveChanges saves whatever changes the context is tracking.
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached && Entity.Id == 0)
             {
                 dbContext.BomProjectVersions.Add(Entity);
             }
 
             var num = dbContext.SaveChanges();
-            // Success means exactly one row was written. Saving related rows along with the
-            // version also returns null, even though the changes were committed.
-            if (num == 1)
+            // Success means at least one row was written, including related rows saved along
+            // with the version.
+            if (num >= 1)
                 return Entity;
 
             return null;
@@ -371,7 +377,7 @@ namespace ERP.Core.Models
             if (needDispose)
                 dbContext.Dispose();
 
-            // As in Save, only a single affected row counts as a successful delete.
+            // Only a single affected row counts as a successful delete.
             if (num == 1)
                 return true;
 
