@@ -302,7 +302,7 @@ namespace ERP.Core.Models
                 int? bomId = dbContext.BomComponents
                     .Where(x => !x.IsDeleted && x.BomRoutingId == Entity.Id)
                     .Select(x => x.BomId).FirstOrDefault();
-                if (bomId != 0)
+                if (bomId.HasValue && bomId != 0)
                 {
                     IQueryable<BomRouting> bomRoutings = dbContext.BomComponents.Include(x => x.BomRouting).Where(x => !x.IsDeleted && x.BomId == bomId && x.BomRoutingId != null && x.BomRoutingId != Entity.Id).Select(x => x.BomRouting);
                     if (bomRoutings.Select(x => x.MachineId).Contains(Entity.MachineId))
@@ -363,7 +363,7 @@ namespace ERP.Core.Models
             {
                 using ErpDatabaseContainer dbContext = new(ConnectionStringsManager.SelectedConnectionString);
                 int? bomId = dbContext.BomComponents.Where(x => !x.IsDeleted && x.BomRoutingId == Entity.Id).Select(x => x.BomId).FirstOrDefault();
-                if (bomId != 0)
+                if (bomId.HasValue && bomId != 0)
                 {
                     decimal m2Unit = dbContext.Boms.Where(x => x.Id == bomId).Include(x => x.BomDetail).Select(x => x.BomDetail.M2Unit).First();
                     Machine machine = dbContext.Machines.Where(x => x.Id == Entity.MachineId).First();
@@ -399,7 +399,7 @@ namespace ERP.Core.Models
             {
                 using ErpDatabaseContainer dbContext = new(ConnectionStringsManager.SelectedConnectionString);
                 int? bomId = dbContext.BomComponents.Where(x => !x.IsDeleted && x.BomRoutingId == Entity.Id).Select(x => x.BomId).FirstOrDefault();
-                if (bomId != 0)
+                if (bomId.HasValue && bomId != 0)
                 {
                     decimal m2Unit = dbContext.Boms.Where(x => x.Id == bomId).Include(x => x.BomDetail).Select(x => x.BomDetail.M2Unit).First();
                     Machine machine = dbContext.Machines.Where(x => x.Id == Entity.MachineId).First();
