@@ -130,10 +130,13 @@ namespace ERP.Core.Models
         }
 
         public override BusinessUnit Save(ErpDatabaseContainer dbContext) {
-            // Only a detached entity is added, so an entity already tracked by this context is
-            // updated rather than inserted twice.
+            // A detached entity with an id is attached as modified and one without an id is added,
+            // so an existing row is updated rather than inserted twice.
             if(dbContext.Entry(Entity).State == EntityState.Detached) {
-                dbContext.BusinessUnits.Add(Entity);
+                if(Entity.Id > 0)
+                    dbContext.Entry(Entity).State = EntityState.Modified;
+                else
+                    dbContext.BusinessUnits.Add(Entity);
             }
 
             // SaveChanges counts every changed row in the context, so other pending changes make
