@@ -113,12 +113,14 @@ namespace ERP.Core.Models
         }
         
         /// <summary>
-        /// The caller owns the context and its lifetime. Only an entity in the Added state is
-        /// attached to the set here; any other state is saved as already tracked.
+        /// The caller owns the context and its lifetime. Only an entity in the Added state, or a
+        /// detached one with no id yet, is attached to the set here; any other state is saved as
+        /// already tracked.
         /// </summary>
         public override CarrierDriver Save(ErpDatabaseContainer dbContext)
         {
-            if (dbContext.Entry(Entity).State == EntityState.Added)
+            var state = dbContext.Entry(Entity).State;
+            if (state == EntityState.Added || (state == EntityState.Detached && Entity.Id == 0))
                 dbContext.CarriersDrivers.Add(Entity);
 
             var affectedRows = dbContext.SaveChanges();
