@@ -254,7 +254,7 @@ namespace ERP.Sales.Mobile
             else if(response.StatusCode == HttpStatusCode.Accepted)
             {
                 var json = await response.Content.ReadAsStringAsync();
-                problems = JsonConvert.DeserializeObject<List<logapprovaldocDTO>>(json);
+                problems = JsonConvert.DeserializeObject<List<logapprovaldocDTO>>(json) ?? problems;
                 await MarcarDocumento(doclocal, MarcasDocLocal.AprobacionCompletada, json, true);
                 return (false, problems, null);
             }
