@@ -132,7 +132,7 @@ namespace ERP.Core.Helpers
                 var inboundProduct = dbContext.Products.Where(x => x.Id == productTransactionRow.ProductId).AsNoTracking().First();
 
                 var finiteBom = dbContext.Boms
-                    .Where(x => x.ProductId == finiteProduct.Id)
+                    .Where(x => x.ProductId == finiteProduct.Id && !x.IsDeleted)
                     .Include(x => x.BomComponents.Select(b => b.BomRouting))
                     .AsNoTracking().FirstOrDefault();
 
