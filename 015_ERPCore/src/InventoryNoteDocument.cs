@@ -496,7 +496,7 @@ namespace ERP.Core
 
         public override async Task Validate(bool isCopied = false)
         {
-            await base.Validate();
+            await base.Validate(isCopied);
             // When no first third party is set, the salesperson is used.
             if (string.IsNullOrEmpty(Documento.terceroID1))
                 Documento.terceroID1 = Documento.vendedorID;
