@@ -524,7 +524,7 @@ namespace ERP.Core.Models
                                     // checked against FieldTypeLength1 for digits and
                                     // FieldTypeLength2 for decimals.
                                     string valueString = decimalVal.ToString().Replace("-", "");
-                                    int decimalSeparatorIndex = valueString.IndexOf(CultureManager.UICulture.NumberFormat.NumberDecimalSeparator);
+                                    int decimalSeparatorIndex = valueString.IndexOf(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                                     int digitsLength = valueString.Length - (decimalSeparatorIndex >= 0 ? 1 : 0);
                                     // When no separator is found, the value is treated as having 0
                                     // decimals, and every character counts as a digit.
