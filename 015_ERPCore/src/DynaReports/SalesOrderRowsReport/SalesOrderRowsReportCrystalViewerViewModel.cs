@@ -717,8 +717,7 @@ namespace ERP.Core.DynaReports.SalesOrderRowsReport
 
             // The first table's command is cloned so the new table keeps the existing connection
             // settings; only the text is swapped. VerifyDatabase then refreshes the report's field
-            // list against the new command. Any exception here is dropped and the report keeps the
-            // command it was loaded with.
+            // list against the new command. Any exception here is passed on to the caller.
             var tableLocation = report.Database.Tables[0].Name;
             var oldCommandTable = report.ReportClientDocument.DatabaseController.Database.Tables[0] as CrystalDecisions.ReportAppServer.DataDefModel.CommandTable;
             var newCommandTable = report.ReportClientDocument.DatabaseController.Database.Tables[0].Clone(true) as CrystalDecisions.ReportAppServer.DataDefModel.CommandTable;
@@ -730,6 +729,7 @@ namespace ERP.Core.DynaReports.SalesOrderRowsReport
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -751,9 +751,10 @@ namespace ERP.Core.DynaReports.SalesOrderRowsReport
         /// </returns>
         public string InitializeExportViewModel(bool isExportLocal = false, string baseExportPath = "")
         {
+            ReportDocument report = null;
             try
             {
-                var report = new ReportDocument();
+                report = new ReportDocument();
                 report.Load(this.TemplatePath);
                 // This installation filters in SQL only. Other installations get the formula built
                 // in the constructor.
@@ -931,14 +932,23 @@ namespace ERP.Core.DynaReports.SalesOrderRowsReport
                     filePath = filePath.MakeValidFileName();
                     filePath = baseExportPath + "\\" + filePath + ".pdf";
                     report.ExportToDisk(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, filePath);
+                    report.Close();
+                    report.Dispose();
                     return filePath;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // Any failure while loading or exporting returns an empty path. The viewer path
                 // also returns an empty string, so a non-empty result only ever means a PDF was
                 // written.
+                report?.Close();
+                report?.Dispose();
+                if (!isExportLocal)
+                {
+                    System.Windows.MessageBox.Show(ex.Message);
+                }
+
                 return string.Empty;
             }
 
