@@ -295,20 +295,27 @@ namespace ERP.DAL.Mobile.Repositories
             // The explicit begin/commit makes the deletes land together. Order matters: detail
             // rows go before the documento row that owns them.
             await UOW.DB.AsyncConnection.ExecuteAsync("begin;");
+            try
+            {
+                // Cheques go first because the subquery reads their ids from itfpago; once the itfpago
+                // rows are gone it finds nothing. The single positional argument binds to @documentID.
+                await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM cheque WHERE chequeID In(Select chequeID FROM itfpago WHERE documentID=@documentID);", id);
 
-            // Cheques go first because the subquery reads their ids from itfpago; once the itfpago
-            // rows are gone it finds nothing. The single positional argument binds to @documentID.
-            await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM cheque WHERE chequeID In(Select chequeID FROM itfpago WHERE documentID=@documentID);", id);
+                await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM itfpago WHERE documentID=@documentID;", id);
 
-            await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM itfpago WHERE documentID=@documentID;", id);
+                await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM itart WHERE documentID=@documentID", id);
 
-            await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM itart WHERE documentID=@documentID", id);
+                await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM itcontab Where documentID =@documentID;", id);
 
-            await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM itcontab Where documentID =@documentID;", id);
+                await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM documento WHERE id=@documentID;", id);
 
-            await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM documento WHERE id=@documentID;", id);
-
-            await UOW.DB.AsyncConnection.ExecuteAsync("commit;");
+                await UOW.DB.AsyncConnection.ExecuteAsync("commit;");
+            }
+            catch
+            {
+                await UOW.DB.AsyncConnection.ExecuteAsync("rollback;");
+                throw;
+            }
 
             return 0;
         }
@@ -316,20 +323,27 @@ namespace ERP.DAL.Mobile.Repositories
         public async Task<int> DeleteAllWithDetailsAsync()
         {
             await UOW.DB.AsyncConnection.ExecuteAsync("begin;");
+            try
+            {
+                // Children are deleted before documento, inside the same begin/commit pair as the
+                // per-document delete.
+                await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM cheque;");
 
-            // Children are deleted before documento, inside the same begin/commit pair as the
-            // per-document delete.
-            await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM cheque;");
+                await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM itfpago;");
 
-            await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM itfpago;");
+                await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM itart;");
 
-            await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM itart;");
+                await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM itcontab;");
 
-            await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM itcontab;");
+                await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM documento;");
 
-            await UOW.DB.AsyncConnection.ExecuteAsync("DELETE FROM documento;");
-
-            await UOW.DB.AsyncConnection.ExecuteAsync("commit;");
+                await UOW.DB.AsyncConnection.ExecuteAsync("commit;");
+            }
+            catch
+            {
+                await UOW.DB.AsyncConnection.ExecuteAsync("rollback;");
+                throw;
+            }
 
             return 0;
         }
