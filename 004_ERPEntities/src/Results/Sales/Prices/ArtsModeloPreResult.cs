@@ -30,14 +30,14 @@ namespace ERP.Entities.Results.Sales.Prices
 
         /// <summary>
         /// True when no line, group, brand or article filter is set, meaning the rule covers every
-        /// article. The list price ID does not count. The result is computed on the first call and
-        /// cached, so later changes to those IDs are not reflected.
+        /// article. The list price ID does not count. The IDs are evaluated on every call.
         /// </summary>
         public bool TodosLosArts()
         {
             if (debeReconstruirTodosArts)
             {
-                debeReconstruirTodosArts = false;
+                // Auto-properties raise no change event, so the IDs are evaluated on every call.
+                debeReconstruirTodosArts = true;
                 _TodosLosArts = true;
 
                 if (!string.IsNullOrEmpty(lineaID))
