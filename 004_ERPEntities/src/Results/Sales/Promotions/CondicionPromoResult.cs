@@ -253,14 +253,14 @@ namespace ERP.Entities.Results.Sales.Promotions
         bool _HayCondiciones;
         /// <summary>
         /// True when any customer, document, location, seniority or amount condition is set.
-        /// excluir and the bonus article are not counted. The result is cached until a property
-        /// change is notified.
+        /// excluir and the bonus article are not counted. The fields are evaluated on every call.
         /// </summary>
         public bool HayCondiciones()
         {
             if (debeReconstruirHayCondiciones)
             {
-                debeReconstruirHayCondiciones = false;
+                // Auto-properties raise no change event, so the fields are evaluated on every call.
+                debeReconstruirHayCondiciones = true;
                 _HayCondiciones = false;
                 if (empleados)
                 {
