@@ -393,23 +393,23 @@ public class artspromo: Fennetix.Common.Core.BindableBase
 		if (EsNull(lineaID) == false)
 		{
 			// Reading the name goes through the navigation property, which may call the lazy
-			// loader. This requires the related record to exist.
-			list.Add("Linea: '" + this.linea.nombre + "'");
+			// loader. A related record that is not loaded shows as empty.
+			list.Add("Linea: '" + this.linea?.nombre + "'");
 		}
 		if (EsNull(grupoID) == false)
 		{
-			list.Add("Grupo: '" + this.grupo.nombre + "'");
+			list.Add("Grupo: '" + this.grupo?.nombre + "'");
 		}
 		if (EsNull(marcaID) == false)
 		{
-			list.Add("Marca: '" + this.marca.nombre + "'");
+			list.Add("Marca: '" + this.marca?.nombre + "'");
 		}
 		if (EsNull(articuloID) == false)
 		{
-			list.Add("Articulo: '" + this.articulo.ToString() + "'");
+			list.Add("Articulo: '" + this.articulo?.ToString() + "'");
 			// An article filter also lists its variant, because Validar matches both codigo and
 			// articulobasevarianteID.
-			list.Add("Variante: '" + this.articulobase.nombrebusqueda + "'");
+			list.Add("Variante: '" + this.articulobase?.nombrebusqueda + "'");
 		}
 		if (EsNull(proveedorID) == false)
 		{
@@ -418,11 +418,11 @@ public class artspromo: Fennetix.Common.Core.BindableBase
 		}
 		if (EsNull(bodegaID) == false)
 		{
-			list.Add("Bodega: '" + this.bodega.nombre + "'");
+			list.Add("Bodega: '" + this.bodega?.nombre + "'");
 		}
 		if (EsNull(listprecioID) == false)
 		{
-			list.Add("Lista de precios: '" + this.listprecio.nombre + "'");
+			list.Add("Lista de precios: '" + this.listprecio?.nombre + "'");
 		}
 		if (list.Any())
 		{
