@@ -60,11 +60,12 @@ namespace ERP.Serialization.MelsaNex.Parsers
                 }
                 certification.Description = receivedCertification.Description;
                 // The type is found by item name and combo box description among live items, and
-                // falls back to 0 when none match. TypeIdComboBoxItem and its ComboBox must not be
-                // null.
-                certification.TypeId = dbContext.ComboBoxItems
-                    .Where(x => x.Name == receivedCertification.TypeIdComboBoxItem.Name && !x.IsDeleted &&
-                                x.ComboBox.Description == receivedCertification.TypeIdComboBoxItem.ComboBox.Description)
+                // falls back to 0 when none match, or when TypeIdComboBoxItem or its ComboBox is
+                // missing.
+                var receivedType = receivedCertification.TypeIdComboBoxItem;
+                certification.TypeId = receivedType?.ComboBox == null ? 0 : dbContext.ComboBoxItems
+                    .Where(x => x.Name == receivedType.Name && !x.IsDeleted &&
+                                x.ComboBox.Description == receivedType.ComboBox.Description)
                     .Select(x => x.Id)
                     .FirstOrDefault();
                 dbContext.SaveChanges();
