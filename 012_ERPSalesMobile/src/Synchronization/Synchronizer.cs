@@ -393,7 +393,7 @@ namespace ERP.Sales.Mobile.Synchronization
 			}
 			else if (this.LocalType.Name == typeof(rutavenprogramaciondia).Name)
 			{
-				remoteDataTable = await service.GetRutavenProgramacionDia(ConfigX.PDA_VendedorID(UOW), DateTime.Now.ToString("yyyy/MM/dd"), DateTime.Now.AddDays(5).ToString("yyyy/MM/dd"));
+				remoteDataTable = await service.GetRutavenProgramacionDia(ConfigX.PDA_VendedorID(UOW), DateTime.Now.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture), DateTime.Now.AddDays(5).ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture));
 			}
 			else if (this.LocalType.Name == typeof(fpago).Name)
 			{
