@@ -63,8 +63,8 @@ namespace ERP.Core.DynaReports.SubContractorDepositsMovementsRegisterReport
         }
 
         /// <summary>
-        /// Swaps the command of the first report table for the built SQL; errors are ignored and
-        /// the template's stored command remains.
+        /// Swaps the command of the first report table for the built SQL; errors are passed on to
+        /// the caller.
         /// </summary>
         public void SetSqlQuery(ReportDocument report)
         {
@@ -82,6 +82,7 @@ namespace ERP.Core.DynaReports.SubContractorDepositsMovementsRegisterReport
             }
             catch (Exception)
             {
+                throw;
             }
         }
         public override void InitializeViewModel()
@@ -120,8 +121,9 @@ namespace ERP.Core.DynaReports.SubContractorDepositsMovementsRegisterReport
                 // Any exception above leaves the viewer without a report source.
                 CrystalReportsViewer.ViewerCore.ReportSource = report;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
     }
