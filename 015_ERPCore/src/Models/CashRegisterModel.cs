@@ -172,12 +172,12 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// Adds the entity only when the context already marks it Added, then saves every pending
-        /// change in the context.
+        /// Adds a new entity, whether or not the context already marks it Added, then saves every
+        /// pending change in the context.
         /// </summary>
         public override CashRegister Save(ErpDatabaseContainer dbContext)
         {
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
             {
                 dbContext.CashRegisters.Add(Entity);
             }
