@@ -130,7 +130,7 @@ namespace ERP.Core.Models
             // A new entity must be added to the set before SaveChanges, otherwise the context
             // would not insert it; an entity in any other state is saved through the change
             // tracking of the context passed in.
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
                 dbContext.Certifications.Add(Entity);
 
             var result = dbContext.SaveChanges();
