@@ -424,7 +424,7 @@ namespace ERP.Core.Models
         /// </summary>
         public override Pallet Save(ErpDatabaseContainer dbContext)
         {
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
             {
                 dbContext.Pallets.Add(Entity);
             }
