@@ -397,7 +397,7 @@ namespace ERP.Core.Models
         public override Contract Save(ErpDatabaseContainer dbContext)
         {
             // Only newly added contracts get a counter code; an existing contract keeps its code.
-            if (dbContext.Entry(this.Entity).State == System.Data.Entity.EntityState.Added)
+            if (dbContext.Entry(this.Entity).State == System.Data.Entity.EntityState.Added || this.Entity.IsNew)
             {
                 // The placeholder is replaced only if the user left it untouched; a typed code is
                 // kept.
