@@ -93,7 +93,7 @@ namespace ERP.Core.Models
 
             var numberOfImpactedLines = dbContext.SaveChanges();
 
-            if (numberOfImpactedLines == 1)
+            if (numberOfImpactedLines > 0)
                 return Entity;
 
             return null;
@@ -144,15 +144,13 @@ namespace ERP.Core.Models
 
             dbContext.Rebates.Remove(entity);
 
-            // Counts child rows too, so a rebate with any children makes this more than one and
-            // the method returns false although the delete succeeded.
             var numberOfImpactedLines = dbContext.SaveChanges();
 
             if (disposeContext)
                 dbContext.Dispose();
 
-            // True only for a rebate that had no children.
-            if (numberOfImpactedLines == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (numberOfImpactedLines > 0)
                 return true;
 
             return false;
