@@ -474,7 +474,7 @@ namespace ERP.Core.Models
         {
             // A new entity is attached through Add; entities already tracked by the context are
             // saved just as they are.
-            if (dbContext.Entry(this.Entity).State == EntityState.Added)
+            if (dbContext.Entry(this.Entity).State == EntityState.Added || this.Entity.IsNew)
             {
                 dbContext.Counters.Add(this.Entity);
             }
