@@ -274,7 +274,7 @@ namespace ERP.Core.Models
         /// </returns>
         public override Currency Save(ErpDatabaseContainer dbContext)
         {
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
                 dbContext.Currencies.Add(Entity);
 
             if (dbContext.SaveChanges() == 1)
