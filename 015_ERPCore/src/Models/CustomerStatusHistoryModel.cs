@@ -118,9 +118,8 @@ namespace ERP.Core.Models
 
         public override CustomerStatusHistory Save(ErpDatabaseContainer dbContext)
         {
-            // Only an entity the context already tracks as Added is added again; a detached entity
-            // is neither added nor attached here, so SaveChanges will not write it.
-            if(dbContext.Entry(Entity).State == EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if(dbContext.Entry(Entity).State == EntityState.Added || Entity.IsNew)
             {
                 dbContext.CustomerStatusesHistory.Add(Entity);
             }
