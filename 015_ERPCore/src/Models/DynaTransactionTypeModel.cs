@@ -180,9 +180,8 @@ namespace ERP.Core.Models
 
             saveResult = dbContext.SaveChanges();
 
-            // Success means exactly one row was written. If the save also touches related rows,
-            // the count is higher and this returns null.
-            if (saveResult == 1)
+            // Any positive count means success: child rows saved with it count too.
+            if (saveResult > 0)
                 return Entity;
 
             return null;
@@ -219,9 +218,8 @@ namespace ERP.Core.Models
             if (localContext)
                 dbContext.Dispose();
 
-            // Any related rows removed with the type add to the count, so in that case this
-            // returns false even though the delete succeeded.
-            return deleteResult == 1 ? true : false;
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            return deleteResult > 0 ? true : false;
         }
 
         public override bool Validate()
