@@ -118,9 +118,8 @@ namespace ERP.Core.Models
 
         public EmployeeCostCenter Save(AuthenticationDatabaseContainer dbContext)
         {
-            // Only an entity in the Added state is attached for insert; a tracked, changed entity
-            // is written by SaveChanges alone.
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
             {
                 dbContext.EmployeesCostCenters.Add(Entity);
             }
