@@ -170,9 +170,8 @@ namespace ERP.Core.Models
         /// </returns>
         public override ExchangeRate Save(ErpDatabaseContainer dbContext)
         {
-            // Calling Add marks the whole graph as Added. A detached entity is reported as
-            // Detached rather than Added, so it is not attached by this method.
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
                 dbContext.ExchangeRates.Add(Entity);
 
             // Success means exactly one row changed. When related rows are written in the same
