@@ -164,9 +164,8 @@ namespace ERP.Core.Models
         /// <returns></returns>
         public override FefcoBoxFluteDefinitionAdjustment Save(ErpDatabaseContainer dbContext)
         {
-            // Only an entity in the Added state is attached here; modified entities must already
-            // be tracked by this context.
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
                 dbContext.FefcoBoxesFluteDefinitionAdjustments.Add(Entity);
             // Success means exactly one row written; any other count, including zero, returns
             // null.
