@@ -193,9 +193,8 @@ namespace ERP.Core.Models
                 dbContext.FefcoBoxes.Add(Entity);
 
             var result = dbContext.SaveChanges();
-            // Returns null unless exactly one row was written. Changes to formulas or flute
-            // adjustments in the same save push the count above 1 and also give null.
-            return result == 1
+            // Any positive count means success: child rows saved with it count too.
+            return result > 0
                        ? Entity
                        : null;
         }
@@ -229,9 +228,8 @@ namespace ERP.Core.Models
             if(changeContext)
                 dbContext.Dispose();
 
-            // True only when exactly one row was deleted. Removing any loaded children makes the
-            // count larger, so this returns false.
-            return result == 1;
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            return result > 0;
         }
 
         public override FefcoBox Duplicate(ErpDatabaseContainer dbContext)
