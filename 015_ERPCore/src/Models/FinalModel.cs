@@ -549,10 +549,8 @@ namespace ERP.Core.Models
 
             var insertedEntries = dbContext.SaveChanges();
 
-            // SaveChanges counts every written row, including details. A final saved together with
-            // details returns more than one, and the result is then null even though the save
-            // succeeded.
-            if (insertedEntries == 1)
+            // Any positive count means success: child rows saved with it count too.
+            if (insertedEntries > 0)
                 return Entity;
 
             return null;
@@ -585,9 +583,8 @@ namespace ERP.Core.Models
             if (mustDisposeDbcontext)
                 dbContext.Dispose();
 
-            // The removed row count includes the loaded details, so a final that has any details
-            // returns false even after it has been deleted.
-            if (removedEntries == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (removedEntries > 0)
                 return true;
 
             return false;
