@@ -127,9 +127,8 @@ namespace ERP.Core.Models {
         }
 
         public override FluteMachineCatalog Save(ErpDatabaseContainer dbContext) {
-            // The entity is added only when the context already reports it as Added. Other states
-            // are saved as the context tracks them.
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added) {
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew) {
                 dbContext.FluteMachineCatalogs.Add(Entity);
             }
 
