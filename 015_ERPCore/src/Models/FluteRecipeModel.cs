@@ -121,8 +121,8 @@ namespace ERP.Core.Models
             
             var result = dbContext.SaveChanges();
 
-            // Any change count other than one, including extra rows saved alongside, yields null.
-            return result == 1 ? this.Entity : null;
+            // Any positive count means success: child rows saved with it count too.
+            return result > 0 ? this.Entity : null;
         }
         public override bool Delete(ErpDatabaseContainer dbContext) { return this.Delete(this.Entity.Id, dbContext); }
         public override bool Delete(int id, ErpDatabaseContainer dbContext = null)
@@ -148,9 +148,8 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // With rows loaded, SaveChanges may count more than one deleted entity, in which case
-            // this returns false even though the delete went through.
-            return result == 1 ? true : false;
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            return result > 0 ? true : false;
         }
 
         public override bool Validate()
