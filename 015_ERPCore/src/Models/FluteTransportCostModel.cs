@@ -152,7 +152,7 @@ namespace ERP.Core.Models
 
             var result = dbContext.SaveChanges();
 
-            return result == 1 ? this.Entity : null;
+            return result > 0 ? this.Entity : null;
         }
         public override bool Delete(ErpDatabaseContainer dbContext) { return this.Delete(this.Entity.Id, dbContext); }
         public override bool Delete(int id, ErpDatabaseContainer dbContext = null)
@@ -177,9 +177,8 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // With distance rows removed as well, the change count exceeds one and this returns
-            // false.
-            return result == 1 ? true : false;
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            return result > 0 ? true : false;
         }
         
         public override bool Validate()
