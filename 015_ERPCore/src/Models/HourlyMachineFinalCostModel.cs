@@ -70,11 +70,11 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// Only an entity in the Added state is attached to the set; the caller owns the context.
+        /// Only a new entity is attached to the set; the caller owns the context.
         /// </summary>
         public override HourlyMachineFinalCost Save(ErpDatabaseContainer dbContext)
         {
-            if (dbContext.Entry(Entity).State == EntityState.Added)
+            if (dbContext.Entry(Entity).State == EntityState.Added || Entity.IsNew)
                 dbContext.HourlyMachineFinalCosts.Add(Entity);
 
             var affectedRows = dbContext.SaveChanges();
