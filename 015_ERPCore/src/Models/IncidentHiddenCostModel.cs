@@ -105,10 +105,8 @@ namespace ERP.Core.Models
 
         public override IncidentHiddenCost Save(ErpDatabaseContainer dbContext)
         {
-            // Only an entity the context already tracks as Added is attached here; a detached
-            // entity is not attached, so its changes are saved only if the caller's context tracks
-            // it.
-            if(dbContext.Entry(Entity).State == EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if(dbContext.Entry(Entity).State == EntityState.Added || Entity.IsNew)
             {
                 dbContext.IncidentHiddenCosts.Add(Entity);
             }
