@@ -321,9 +321,8 @@ namespace ERP.Core.Models
 				SetIncidentDocumentNumber(dbContext);
 			}
 			int count = dbContext.SaveChanges();
-			// One incident row is expected, so a save that also writes link rows returns null even
-			// on success.
-			if (count == 1)
+			// Any positive count means success: child rows saved with it count too.
+			if (count > 0)
 			{
 				return this.Entity;
 			}
@@ -356,9 +355,8 @@ namespace ERP.Core.Models
 			dbContext.Incidents.Remove(item);
 			int count = dbContext.SaveChanges();
 			if (contextCreated) dbContext.Dispose();
-			// The count covers the removed link rows too, so an incident with any link rows
-			// returns false even though it was deleted.
-			if (count == 1)
+			// Any positive count means success: loaded child rows removed or changed with it count too.
+			if (count > 0)
 			{
 				return true;
 			}
