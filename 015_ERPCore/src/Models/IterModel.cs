@@ -153,8 +153,7 @@ namespace ERP.Core.Models
 
         /// <summary>
         /// A detached workflow is added as new; otherwise its tracked changes are saved. Returns
-        /// the entity only when exactly one row changed, so saving related rows along with it
-        /// yields null.
+        /// the entity when any row changed, related rows saved along with it included.
         /// </summary>
         public override Iter Save(ErpDatabaseContainer dbContext)
         {
@@ -165,7 +164,7 @@ namespace ERP.Core.Models
 
             int changes = dbContext.SaveChanges();
 
-            return changes == 1 ? Entity : null;
+            return changes > 0 ? Entity : null;
         }
 
         public override bool Delete(ErpDatabaseContainer dbContext)
@@ -200,9 +199,8 @@ namespace ERP.Core.Models
             if (createContext)
                 dbContext.Dispose();
 
-            // True only when exactly one row was deleted, so a workflow deleted together with any
-            // activities returns false.
-            return changes == 1 ? true : false;
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            return changes > 0 ? true : false;
         }
 
 
