@@ -232,9 +232,8 @@ namespace ERP.Core.Models
 
             var savedChangesCount = dbContext.SaveChanges();
 
-            // Success means exactly one row changed; an entity that saves with its children or
-            // other pending changes counts as a failure.
-            if (savedChangesCount == 1)
+            // Any positive count means success: child rows saved with it count too.
+            if (savedChangesCount > 0)
                 return Entity;
 
             return null;
@@ -269,9 +268,8 @@ namespace ERP.Core.Models
             if (isContextSupplied)
                 dbContext.Dispose();
 
-            // Any count other than one, including a delete that also touches loaded children,
-            // reports false.
-            if (savedChangesCount == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (savedChangesCount > 0)
                 return true;
 
             return false;
