@@ -1596,8 +1596,8 @@ namespace ERP.Core.Models
 
         /// <summary>
         /// Adds the entity only when the context is not yet tracking it. The save commits every
-        /// pending change in the context. The entity is returned only when exactly one row was
-        /// written; otherwise the result is null.
+        /// pending change in the context. The entity is returned when any row was written;
+        /// otherwise the result is null.
         /// </summary>
         public override Machine Save(ErpDatabaseContainer dbContext)
         {
@@ -1608,7 +1608,7 @@ namespace ERP.Core.Models
 
             var rowsUpdated = dbContext.SaveChanges();
 
-            if (rowsUpdated == 1)
+            if (rowsUpdated > 0)
             {
                 return this.Entity;
             }
@@ -1658,8 +1658,8 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // Returns true only when the save changed exactly one row.
-            if (rowsUpdated == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (rowsUpdated > 0)
             {
                 return true;
             }
