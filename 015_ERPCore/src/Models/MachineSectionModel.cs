@@ -138,18 +138,16 @@ public class MachineSectionModel : BaseModel<MachineSection, IGenericTable<ITabl
 
 	public override MachineSection Save(ErpDatabaseContainer dbContext)
 	{
-		// Only an entity in the Added state is added to the set; any other state relies on the
-		// caller's context already tracking it.
-		if (dbContext.Entry(this.Entity).State == EntityState.Added)
+		// A new entity is added whether the context tracks it as Added or not yet at all.
+		if (dbContext.Entry(this.Entity).State == EntityState.Added || this.Entity.IsNew)
 		{
 			dbContext.MachineSections.Add(this.Entity);
 		}
 
 		int modifiedEntities = dbContext.SaveChanges();
 
-		// Success means exactly one row written, so a save that also writes related rows reports
-		// null even though it committed.
-		if (modifiedEntities == 1)
+		// Any positive count means success: child rows saved with it count too.
+		if (modifiedEntities > 0)
 		{
 			return this.Entity;
 		}
@@ -188,9 +186,8 @@ public class MachineSectionModel : BaseModel<MachineSection, IGenericTable<ITabl
 			dbContext.Dispose();
 		}
 
-		// With children loaded, SaveChanges can count more than one row, in which case false is
-		// returned even though the delete committed.
-		if (modifiedEntities == 1)
+		// Any positive count means success: loaded child rows removed or changed with it count too.
+		if (modifiedEntities > 0)
 		{
 			return true;
 		}
