@@ -122,9 +122,8 @@ namespace ERP.Core.Models
 
             var saveResult = dbContext.SaveChanges();
 
-            // Success means exactly one row was affected. A save that writes related rows as well
-            // counts more than one and returns null.
-            if (saveResult == 1)
+            // Any positive count means success: child rows saved with it count too.
+            if (saveResult > 0)
             {
                 return Entity;
             }
@@ -163,9 +162,8 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // Returns true only when exactly one row changed. Removing linked ProductGroups makes
-            // the count higher, and then this returns false.
-            if (saveResult == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (saveResult > 0)
             {
                 return true;
             }
