@@ -145,12 +145,12 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// The entity is added only when the context already marks it Added. Any other state is
-        /// saved as the context tracks it.
+        /// The entity is added only when it is new. Any other state is saved as the context tracks
+        /// it.
         /// </summary>
         public override MultiBomAssembly Save(ErpDatabaseContainer dbContext)
         {
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
                 dbContext.MultiBomAssemblies.Add(Entity);
             // Returns the entity only when exactly one row changed. Saving nothing, or saving
             // several rows, returns null even if the save worked.
