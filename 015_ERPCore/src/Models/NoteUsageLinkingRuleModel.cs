@@ -93,7 +93,7 @@ namespace ERP.Core.Models
         {
             // A new entity has to be attached to the set before saving; an entity that is already
             // tracked is saved as it is.
-            if (dbContext.Entry(Entity).State == EntityState.Added)
+            if (dbContext.Entry(Entity).State == EntityState.Added || Entity.IsNew)
             {
                 dbContext.NoteUsageLinkingRules.Add(Entity);
             }
