@@ -73,9 +73,8 @@ namespace ERP.Core.Models
 
         public override PalletTypeQuality Save(ErpDatabaseContainer dbContext)
         {
-            // Only an entity already tracked as Added is added; a detached one is not written by
-            // this call.
-            if(dbContext.Entry(Entity).State == EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if(dbContext.Entry(Entity).State == EntityState.Added || Entity.IsNew)
             {
                 dbContext.PalletTypeQualities.Add(Entity);
             }
