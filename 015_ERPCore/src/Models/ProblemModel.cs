@@ -213,9 +213,8 @@ namespace ERP.Core.Models
 
         public override Problem Save(ErpDatabaseContainer dbContext)
         {
-            // Only entities tracked as Added are attached through Add. Modified ones are written
-            // through change tracking.
-            if (dbContext.Entry(Entity).State == EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if (dbContext.Entry(Entity).State == EntityState.Added || Entity.IsNew)
             {
                 dbContext.Problems.Add(Entity);
             }
