@@ -28,7 +28,7 @@ namespace ERP.Core.Models
 
         public override ProductGroupBudget Save(ErpDatabaseContainer dbContext)
         {
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
             {
                 dbContext.ProductGroupBudgets.Add(Entity);
             }
