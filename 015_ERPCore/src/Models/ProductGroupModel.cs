@@ -246,9 +246,8 @@ namespace ERP.Core.Models
 
     public override ProductGroup Save(ErpDatabaseContainer dbContext)
     {
-      // Entities already attached as Added are added to the set again so EF picks them up; other
-      // states rely on change tracking.
-      if (dbContext.Entry(Entity).State == EntityState.Added)
+      // A new entity is added whether the context tracks it as Added or not yet at all.
+      if (dbContext.Entry(Entity).State == EntityState.Added || Entity.IsNew)
       {
         dbContext.ProductGroups.Add(Entity);
       }
