@@ -182,9 +182,8 @@ namespace ERP.Core.Models
 
             var rowCount = dbContext.SaveChanges();
 
-            // Any count other than exactly one changed row returns null, including saves that also
-            // write related score rows.
-            if (rowCount == 1)
+            // Any positive count means success: child rows saved with it count too.
+            if (rowCount > 0)
                 return Entity;
 
             return null;
@@ -285,9 +284,8 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // Deleting the detail together with any loaded scores changes more than one row, which
-            // returns false.
-            if (rowCount == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (rowCount > 0)
                 return true;
 
             return false;
