@@ -66,9 +66,8 @@ namespace ERP.Core.Models
 
         public override ProductTransactionReason Save(ErpDatabaseContainer dbContext)
         {
-            // Only an entity already marked Added is attached here; a detached entity is not
-            // added, so SaveChanges may write nothing and the method returns null.
-            if (dbContext.Entry(Entity).State == EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if (dbContext.Entry(Entity).State == EntityState.Added || Entity.IsNew)
                 dbContext.ProductTransactionReasons.Add(Entity);
 
             int savedEntities = dbContext.SaveChanges();
