@@ -427,7 +427,7 @@ namespace ERP.Core.Models
 
         var product = dbContext.Products.Where(x => x.Id == productTransactionRow.ProductId).AsNoTracking().First();
 
-        var boMdb = dbContext.Boms.Where(x => x.ProductId == finiteProduct.Id)
+        var boMdb = dbContext.Boms.Where(x => x.ProductId == finiteProduct.Id && !x.IsDeleted)
           .Include(x => x.BomComponents.Select(y => y.BomRouting))
           .AsNoTracking().FirstOrDefault();
 
