@@ -54,9 +54,8 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// Inserts when the context does not track the entity and otherwise saves its changes. Only
-        /// a count of exactly one row counts as success, so a save that also writes related rows
-        /// returns null.
+        /// Inserts when the context does not track the entity and otherwise saves its changes. Any
+        /// positive count is success, related rows written in the same save included.
         /// </summary>
         public override PrototypeValidation Save(ErpDatabaseContainer dbContext)
         {
@@ -65,7 +64,7 @@ namespace ERP.Core.Models
                 dbContext.PrototypeValidations.Add(Entity);
             }
             int result = dbContext.SaveChanges();
-            if(result == 1)
+            if(result > 0)
             {
                 return Entity;
             }
@@ -96,7 +95,7 @@ namespace ERP.Core.Models
             int result = dbContext.SaveChanges();
             if(createdContext)
                 dbContext.Dispose();
-            if(result == 1)
+            if(result > 0)
                 return true;
             return false;
         }
