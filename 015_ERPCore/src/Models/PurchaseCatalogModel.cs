@@ -293,9 +293,8 @@ namespace ERP.Core.Models
 
             //Save to database
             var result = dbContext.SaveChanges();
-            // Returns the entity only when exactly one record was written, and null for any other
-            // count.
-            return (result == 1) ? Entity : null;
+            // Any positive count means success: child rows saved with it count too.
+            return (result > 0) ? Entity : null;
         }
 
         public override bool Delete(ErpDatabaseContainer dbContext)
@@ -322,8 +321,8 @@ namespace ERP.Core.Models
             if (disposeContext)
                 dbContext.Dispose();
 
-            // Success means exactly one record changed.
-            return result == 1 ? true : false;
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            return result > 0 ? true : false;
         }
 
         public override PurchaseCatalog Duplicate(ErpDatabaseContainer dbContext)
