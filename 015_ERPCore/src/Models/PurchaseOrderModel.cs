@@ -1525,8 +1525,6 @@ namespace ERP.Core.Models
 
             dbContext.PurchaseOrders.Remove(entity);
 
-            // A save that writes more than one entity, for example the rows together with the
-            // order, does not count as success: true is returned only for a count of exactly 1.
             var deletedCount = dbContext.SaveChanges();
 
             if (internalDbContextManagement)
@@ -1534,7 +1532,7 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            if (deletedCount == 1)
+            if (deletedCount > 0)
             {
                 return true;
             }
