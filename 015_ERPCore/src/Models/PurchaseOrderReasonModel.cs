@@ -89,9 +89,8 @@ namespace ERP.Core.Models
 			if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
 				dbContext.PurchaseOrderReasons.Add(Entity);
 			var result = dbContext.SaveChanges();
-			// Only a count of one is success; a save that touches more rows returns null although
-			// committed.
-			return result == 1 ? Entity : null;
+			// Any positive count means success: child rows saved with it count too.
+			return result > 0 ? Entity : null;
 		}
 
 		/// <summary>
@@ -130,9 +129,8 @@ namespace ERP.Core.Models
 			var result = dbContext.SaveChanges();
 			if (newContext)
 				dbContext.Dispose();
-			// A reason that had links deletes more than one row, so this returns false even when
-			// the delete succeeded; only a reason with no links returns true.
-			if (result == 1)
+			// Any positive count means success: loaded child rows removed or changed with it count too.
+			if (result > 0)
 				return true;
 			else
 				return false;
