@@ -282,9 +282,8 @@ namespace ERP.Core.Models
 
             var returnValue = dbContext.SaveChanges();
 
-            // Returns the entity only when SaveChanges reports exactly one affected entry, and
-            // null otherwise.
-            if (returnValue == 1)
+            // Any positive count means success: child rows saved with it count too.
+            if (returnValue > 0)
                 return Entity;
             else
                 return null;
@@ -320,9 +319,8 @@ namespace ERP.Core.Models
             if (dispose)
                 dbContext.Dispose();
 
-            // Returns true only when SaveChanges reports exactly one affected entry, and the count
-            // includes the removed rows.
-            if (returnValue == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (returnValue > 0)
                 return true;
             else
                 return false;
