@@ -38,7 +38,7 @@ namespace ERP.Core.Models
 
         public override PurchaseValidationRule Save(ErpDatabaseContainer dbContext)
         {
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
             {
                 dbContext.PurchaseValidationRules.Add(Entity);
             }
