@@ -116,9 +116,8 @@ namespace ERP.Core.Models
 
         public override QualityCatalogFluteDefinitionRow Save(ErpDatabaseContainer dbContext)
         {
-            // The entity is only added when the caller's context already reports it as Added.
-            // Otherwise the context's existing tracking decides what SaveChanges writes.
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
                 dbContext.QualityCatalogFluteDefinitionRows.Add(Entity);
 
             var result = dbContext.SaveChanges();
