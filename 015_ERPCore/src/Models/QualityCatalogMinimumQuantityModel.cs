@@ -176,9 +176,8 @@ namespace ERP.Core.Models
 
         public override QualityCatalogMinimumQuantity Save(ErpDatabaseContainer dbContext)
         {
-            // Only entities tracked as Added are attached; for any other state the caller's
-            // context must already be tracking the entity.
-            if (dbContext.Entry(Entity).State == EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if (dbContext.Entry(Entity).State == EntityState.Added || Entity.IsNew)
             {
                 dbContext.QualityCatalogMinimumQuantities.Add(Entity);
             }
