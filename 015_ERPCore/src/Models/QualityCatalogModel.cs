@@ -470,9 +470,8 @@ namespace ERP.Core.Models
                 dbContext.QualityCatalogs.Add(Entity);
 
             var saved = dbContext.SaveChanges();
-            // Success means exactly one row written; a save that also writes child rows returns a
-            // higher count and therefore yields null.
-            if (saved == 1)
+            // Any positive count means success: child rows saved with it count too.
+            if (saved > 0)
                 return Entity;
 
             return null;
@@ -509,9 +508,8 @@ namespace ERP.Core.Models
             if (_isInternal)
                 dbContext.Dispose();
 
-            // As with Save, the result counts every deleted row, so a catalog that had child rows
-            // makes this return false even after a successful delete.
-            if (result == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (result > 0)
             {
                 return true;
             }
