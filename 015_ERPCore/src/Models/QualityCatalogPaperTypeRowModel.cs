@@ -212,7 +212,7 @@ public class QualityCatalogPaperTypeRowModel : BaseModel<QualityCatalogPaperType
 	{
 		// Only newly added entities are attached here; modified ones must already be tracked by
 		// the caller's context.
-		if (dbContext.Entry(this.Entity).State == EntityState.Added)
+		if (dbContext.Entry(this.Entity).State == EntityState.Added || this.Entity.IsNew)
 		{
 			dbContext.QualityCatalogPaperTypeRows.Add(this.Entity);
 		}
