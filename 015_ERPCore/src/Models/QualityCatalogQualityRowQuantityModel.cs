@@ -117,9 +117,8 @@ namespace ERP.Core.Models
         /// <param name="dbContext"></param>
         public override QualityCatalogQualityRowQuantity Save(ErpDatabaseContainer dbContext)
         {
-            // Only an entity the context already marks as Added is added to the set; a detached
-            // entity is not attached here.
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
             {
                 dbContext.QualityCatalogQualityRowQuantities.Add(Entity);
             }
