@@ -66,12 +66,12 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// Adds only entities the context already reports as Added; any other pending changes in
-        /// the same context are saved too.
+        /// Adds a new entity, whether or not the context already reports it as Added; any other
+        /// pending changes in the same context are saved too.
         /// </summary>
         public override QualitySupplierSpecification Save(ErpDatabaseContainer dbContext)
         {
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
             {
                 dbContext.QualitySupplierSpecifications.Add(Entity);
             }
