@@ -724,13 +724,12 @@ namespace ERP.Core.Models
             // removed. First throws for an unknown id.
             var entity = dbContext.Quotes.Include("QuoteRows").Where(x => x.Id == id).First();
             dbContext.Quotes.Remove(entity);
-            // A deletion is reported only when SaveChanges returns exactly 1.
             var result = dbContext.SaveChanges();
             if (disposeContext)
                 dbContext.Dispose();
 
             //DynaConnect => Only quote rows
-            if (result == 1)
+            if (result > 0)
             {
                 DynaConnectivityHelper.Request(dbContext, SessionHandler.CurrentSession?.UserId ?? 0, "JalvovikIO", "QuoteRows", Entity.Id);
                 return true;
