@@ -110,9 +110,8 @@ namespace ERP.Core.Models
         /// <param name="dbContext"></param>
         public override Rate Save(ErpDatabaseContainer dbContext)
         {
-            // Only an entity the context already marks as Added is added; other states are saved
-            // as they are tracked.
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
             {
                 dbContext.Rates.Add(Entity);
             }
