@@ -189,8 +189,8 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // True only when exactly one entry is affected.
-            if (deleteResult == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (deleteResult > 0)
             {
                 return true;
             }
