@@ -149,7 +149,7 @@ namespace ERP.Core.Models
         /// </summary>
         public RoleCostCenter Save(AuthenticationDatabaseContainer dbContext)
         {
-            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added)
+            if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Added || Entity.IsNew)
                 dbContext.RoleCostCenters.Add(Entity);
             int rowsAffected = dbContext.SaveChanges();
             if (rowsAffected == 1)
