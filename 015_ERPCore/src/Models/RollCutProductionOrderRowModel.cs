@@ -495,9 +495,8 @@ namespace ERP.Core.Models
       {
         dbContext.Dispose();
       }
-      // Success means exactly one entity was saved. Cascaded routing deletions raise the count, so
-      // a row with routings returns false and is not logged.
-      if (result == 1)
+      // Any positive count means success: loaded child rows removed or changed with it count too.
+      if (result > 0)
       {
         // The log entry uses this model's Entity id, not the id argument.
         SyncDataLog.Write(dbContext, DrDataTransferClass.ProductionOrderRow, Entity.Id, Entity.ProductionOrderId, true);
