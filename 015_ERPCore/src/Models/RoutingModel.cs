@@ -150,9 +150,8 @@ namespace ERP.Core.Models
             };
             _sanitizeRoutingDetailMaterials(dbContext);
             int result = dbContext.SaveChanges();
-            // SaveChanges counts every affected row, so saving a routing along with its steps
-            // gives more than 1 and returns null even though it succeeded.
-            return (result == 1 ? Entity : null);
+            // Any positive count means success: child rows saved with it count too.
+            return (result > 0 ? Entity : null);
         }
 
         /// <summary>
@@ -204,8 +203,6 @@ namespace ERP.Core.Models
             // if the id does not exist.
             var entity = dbContext.Routings.Include("RoutingDetails").Where(x => x.Id == id).First();
             dbContext.Routings.Remove(entity);
-            // As in Save, only exactly one affected row counts as success, so removing steps as
-            // well gives false.
             int result = dbContext.SaveChanges();
             // Only a context created here is disposed; a context passed in by the caller stays
             // open.
@@ -213,7 +210,7 @@ namespace ERP.Core.Models
             {
                 dbContext.Dispose();
             }
-            return (result == 1 ? true : false);
+            return (result > 0 ? true : false);
         }
 
         public override bool Validate()
