@@ -551,9 +551,8 @@ namespace ERP.Core.Models
             }
 
             int recordsAffected = dbContext.SaveChanges();
-            // Success requires exactly one written record. If the save also writes related rows,
-            // the count is higher and null is returned even though the changes were stored.
-            if (recordsAffected == 1)
+            // Any positive count means success: child rows saved with it count too.
+            if (recordsAffected > 0)
                 return Entity;
 
             return null;
@@ -589,9 +588,8 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // Success requires exactly one affected record, so when rows or formats are also
-            // removed, false is returned even though they were deleted.
-            if (recordsAffected == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (recordsAffected > 0)
                 return true;
 
             return false;
