@@ -68,7 +68,7 @@ namespace ERP.Core.Models
                 dbContext.SheetsCatalogRows.Add(Entity);
             int recordsAffected = dbContext.SaveChanges();
 
-            if (recordsAffected == 1)
+            if (recordsAffected > 0)
                 return Entity;
             else
                 return null;
@@ -100,9 +100,8 @@ namespace ERP.Core.Models
             if (useTempContext)
                 dbContext.Dispose();
 
-            // The affected count includes every removed format, so a row with two formats reports
-            // three and returns false even though all were deleted.
-            if (recordsAffected == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (recordsAffected > 0)
                 return true;
             else
                 return false;
