@@ -474,9 +474,8 @@ namespace ERP.Core.Models
 
             int result = dbContext.SaveChanges();
 
-            // Any count other than exactly 1 returns null, including saves that also write related
-            // rows.
-            if (result == 1)
+            // Any positive count means success: child rows saved with it count too.
+            if (result > 0)
             {
                 return Entity;
             }
@@ -516,9 +515,8 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // The formats are saved with the row, so deleting a row that has formats reports false
-            // even when it succeeds.
-            if (result == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (result > 0)
             {
                 return true;
             }
