@@ -97,9 +97,8 @@ namespace ERP.Core.Models
 
         public override Solution Save(ErpDatabaseContainer dbContext)
         {
-            // Add is only called for entities the context already tracks as Added. Existing
-            // entities are saved through change tracking.
-            if (dbContext.Entry(Entity).State == EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if (dbContext.Entry(Entity).State == EntityState.Added || Entity.IsNew)
             {
                 dbContext.Solutions.Add(Entity);
             }
