@@ -107,8 +107,8 @@ namespace ERP.Core.Models
 
             int result = dbContext.SaveChanges();
 
-            // Any count other than one returns null, including saves that also write related rows.
-            return result == 1 ? Entity : null;
+            // Any positive count means success: child rows saved with it count too.
+            return result > 0 ? Entity : null;
         }
 
         public override bool Delete(ErpDatabaseContainer dbContext)
@@ -143,9 +143,8 @@ namespace ERP.Core.Models
             if (selfDbContext)
                 dbContext.Dispose();
 
-            // True only when exactly one row is written, so a cascade that also removes child rows
-            // reports false.
-            return result == 1 ? true : false;
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            return result > 0 ? true : false;
         }
 
         /// <summary>
