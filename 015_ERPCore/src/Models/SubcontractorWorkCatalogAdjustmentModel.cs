@@ -238,9 +238,8 @@ namespace ERP.Core.Models
                 dbContext.SubcontractorWorkCatalogAdjustments.Add(Entity);
             }
             var result = dbContext.SaveChanges();
-            // Success means exactly one row was written. A save that also writes related rows
-            // returns a higher count, so it reports null even though the changes were stored.
-            if (result == 1)
+            // Any positive count means success: child rows saved with it count too.
+            if (result > 0)
             {
                 return Entity;
             }
@@ -275,9 +274,8 @@ namespace ERP.Core.Models
             {
                 dbContext.Dispose();
             }
-            // As with Save, only a count of exactly one counts as success, so removals that touch
-            // child rows return false.
-            if (query == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (query > 0)
             {
                 return true;
             }
