@@ -124,9 +124,8 @@ namespace ERP.Core.Models
 
 			var _saveResult = dbContext.SaveChanges();
 
-			// Success means exactly one row written, so a save that also touches adjustment rows
-			// returns null even though it committed.
-			if (_saveResult == 1)
+			// Any positive count means success: child rows saved with it count too.
+			if (_saveResult > 0)
 			{
 				return Entity;
 			}
@@ -164,9 +163,8 @@ namespace ERP.Core.Models
 				dbContext.Dispose();
 			}
 
-			// The count includes removed adjustment rows, so a catalog with any adjustments
-			// reports false although it was deleted.
-			if (_saveResult == 1)
+			// Any positive count means success: loaded child rows removed or changed with it count too.
+			if (_saveResult > 0)
 			{
 				return true;
 			}
