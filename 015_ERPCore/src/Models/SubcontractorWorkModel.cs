@@ -103,8 +103,8 @@ namespace ERP.Core.Models
 
             var numberOfImpactedLines = dbContext.SaveChanges();
 
-            // Any count other than one, including zero for no change, yields null.
-            if (numberOfImpactedLines == 1)
+            // Any positive count means success: child rows saved with it count too.
+            if (numberOfImpactedLines > 0)
                 return Entity;
 
             return null;
@@ -130,15 +130,13 @@ namespace ERP.Core.Models
 
             dbContext.SubcontractorWorks.Remove(entity);
 
-            // If machines are deleted with the parent, the count exceeds one and the method
-            // returns false.
             var numberOfImpactedLines = dbContext.SaveChanges();
 
             // Only a context created here is disposed; an exception from SaveChanges skips this.
             if (disposeContext)
                 dbContext.Dispose();
 
-            if (numberOfImpactedLines == 1)
+            if (numberOfImpactedLines > 0)
                 return true;
 
             return false;
