@@ -697,7 +697,7 @@ namespace ERP.Core.Models
             if (shouldDispose)
                 dbContext.Dispose();
 
-            if (result == 1)
+            if (result > 0)
                 return true;
 
             return false;
