@@ -822,7 +822,7 @@ namespace ERP.Core.Models
         /// Tool ID
         /// </param>
         /// <returns>
-        /// True if exactly one row was affected
+        /// True if any row was affected
         /// </returns>
         public override bool Delete(int id, ErpDatabaseContainer dbContext = null)
         {
@@ -846,9 +846,8 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // SaveChanges counts every affected row, so a tool whose dependents are also deleted
-            // reports a count above 1 and returns false.
-            return result == 1;
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            return result > 0;
 
         }
 
