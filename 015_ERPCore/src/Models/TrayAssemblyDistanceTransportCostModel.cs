@@ -98,9 +98,8 @@ namespace ERP.Core.Models
 
         public override TrayAssemblyDistanceTransportCost Save(ErpDatabaseContainer dbContext)
         {
-            // The entity is added to the set only when the context already tracks it as Added;
-            // otherwise SaveChanges writes whatever state it has.
-            if (dbContext.Entry(Entity).State == EntityState.Added)
+            // A new entity is added whether the context tracks it as Added or not yet at all.
+            if (dbContext.Entry(Entity).State == EntityState.Added || Entity.IsNew)
             {
                 dbContext.TrayAssemblyDistanceTransportCosts.Add(Entity);
             }
