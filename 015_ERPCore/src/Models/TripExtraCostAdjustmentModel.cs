@@ -109,12 +109,12 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// Same rule as the other models: an entity not already marked Added is not attached, and
-        /// any save count other than one gives null.
+        /// Same rule as the other models: a new entity is added, and any save count other than one
+        /// gives null.
         /// </summary>
         public override TripExtraCostAdjustment Save(ErpDatabaseContainer dbContext)
         {
-            if (dbContext.Entry(Entity).State == EntityState.Added)
+            if (dbContext.Entry(Entity).State == EntityState.Added || Entity.IsNew)
                 dbContext.TripExtraCostAdjustments.Add(Entity);
 
             int savedEntities = dbContext.SaveChanges();
