@@ -111,9 +111,8 @@ namespace ERP.Core.Models
             }
 
             var affectedRows = dbContext.SaveChanges();
-            // Exactly one affected row counts as success; zero rows or changes to other entities
-            // in the same context give null.
-            if (affectedRows != 1)
+            // Any positive count means success: child rows saved with it count too.
+            if (affectedRows < 1)
             {
                 return null;
             }
@@ -149,9 +148,8 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // Success means exactly one row was affected, so any extra rows deleted with the
-            // vehicle type make this return false.
-            if (affectedRows == 1)
+            // Any positive count means success: loaded child rows removed or changed with it count too.
+            if (affectedRows > 0)
             {
                 return true;
             }
