@@ -84,6 +84,7 @@ namespace ERP.Core.SolmelioReports.AgingReport
             }
             catch(Exception e)
             {
+                throw;
             }
         }
 
@@ -116,6 +117,7 @@ namespace ERP.Core.SolmelioReports.AgingReport
             }
             catch (Exception e)
             {
+                System.Windows.MessageBox.Show(e.Message);
             }
         }
     }
