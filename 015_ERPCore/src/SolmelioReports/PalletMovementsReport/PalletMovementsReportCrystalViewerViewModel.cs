@@ -76,8 +76,8 @@ namespace ERP.Core.SolmelioReports.PalletMovementsReport
 
         public override void InitializeViewModel()
         {
-            // Any failure while loading or filling the report is swallowed, leaving the viewer
-            // without a report source.
+            // Any failure while loading or filling the report is shown to the user, leaving the
+            // viewer without a report source.
             try
             {
                 var report = new ReportDocument();
@@ -108,7 +108,7 @@ namespace ERP.Core.SolmelioReports.PalletMovementsReport
                 // place.
                 CrystalReportsViewer.ViewerCore.ReportSource = report;
             }
-            catch(Exception) { }
+            catch(Exception ex) { System.Windows.MessageBox.Show(ex.Message); }
         }
 
         public string GetCommandText()
@@ -181,7 +181,7 @@ namespace ERP.Core.SolmelioReports.PalletMovementsReport
             {
                 report.ReportClientDocument.DatabaseController.SetTableLocationEx(crTable, crTableClone);
             }
-            catch(Exception) { }
+            catch(Exception) { throw; }
         }
     }
 }
