@@ -81,11 +81,12 @@ namespace ERP.Core.SolmelioReports.PurchaseCatalogsReport
             try
             {
                 report.ReportClientDocument.DatabaseController.SetTableLocationEx(rptTable, tableTemp);
-                // Failures here are swallowed, and the template keeps its original command.
+                // Failures here are passed on to the caller.
                 report.VerifyDatabase();
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -118,6 +119,7 @@ namespace ERP.Core.SolmelioReports.PurchaseCatalogsReport
             }
             catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
     }
