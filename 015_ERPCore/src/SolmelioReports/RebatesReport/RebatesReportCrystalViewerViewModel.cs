@@ -66,6 +66,7 @@ namespace ERP.Core.SolmelioReports.RebatesReport
             }
             catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
@@ -108,11 +109,12 @@ namespace ERP.Core.SolmelioReports.RebatesReport
             try
             {
                 report.ReportClientDocument.DatabaseController.SetTableLocationEx(rptTable, tableTemp);
-                // Errors from the swap or verification are caught and ignored.
+                // Errors from the swap or verification are passed on to the caller.
                 report.VerifyDatabase();
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
