@@ -97,6 +97,7 @@ namespace ERP.Core.SolmelioReports.SheetsCatalogs
             }
             catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
@@ -128,6 +129,7 @@ namespace ERP.Core.SolmelioReports.SheetsCatalogs
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
