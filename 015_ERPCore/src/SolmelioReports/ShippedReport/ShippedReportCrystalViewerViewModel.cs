@@ -65,7 +65,7 @@ namespace ERP.Core.SolmelioReports.ShippedReport
         }
 
         /// <summary>
-        /// Any failure while loading or filling the report is caught and dropped, so the viewer
+        /// Any failure while loading or filling the report is caught and shown, so the viewer
         /// simply gets no report source.
         /// </summary>
         public override void InitializeViewModel()
@@ -153,6 +153,7 @@ namespace ERP.Core.SolmelioReports.ShippedReport
             }
             catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
@@ -170,13 +171,13 @@ namespace ERP.Core.SolmelioReports.ShippedReport
             tableTemp.CommandText = commandText;
             try
             {
-                // Exceptions from the table swap or verification are swallowed, and the report
-                // keeps whichever command it ended up with.
+                // Exceptions from the table swap or verification are passed on to the caller.
                 report.ReportClientDocument.DatabaseController.SetTableLocationEx(rptTable, tableTemp);
                 report.VerifyDatabase();
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
