@@ -240,8 +240,8 @@ namespace ERP.Core.SolmelioReports.TurnoverProductTransactionRowsReport
         }
         public override void InitializeViewModel()
         {
-            // Any failure in loading, the SQL swap or parameters is swallowed, and the viewer
-            // source is then never set.
+            // Any failure in loading, the SQL swap or parameters is shown to the user, and the
+            // viewer source is then never set.
             try
             {
                 var report = new ReportDocument();
@@ -336,7 +336,7 @@ namespace ERP.Core.SolmelioReports.TurnoverProductTransactionRowsReport
             }
             catch (Exception ex)
             {
-
+                System.Windows.MessageBox.Show(ex.Message);
             }
 
         }
@@ -443,13 +443,12 @@ namespace ERP.Core.SolmelioReports.TurnoverProductTransactionRowsReport
             {
                 report.ReportClientDocument.DatabaseController.SetTableLocationEx(ct, ctSwap);
                 // VerifyDatabase makes the report refresh its field list against the new command
-                // text. Any failure here or in the swap is swallowed, and the report keeps the
-                // template's stored command.
+                // text. Any failure here or in the swap is passed on to the caller.
                 report.VerifyDatabase();
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
     }
