@@ -65,12 +65,13 @@ namespace ERP.Core.SolmelioReports.WMSReport
             try
             {
                 report.ReportClientDocument.DatabaseController.SetTableLocationEx(oldTable, clonedTable);
-                // Checks the report against the new command; on failure the template keeps its
-                // original query.
+                // Checks the report against the new command; a failure is passed on to the
+                // caller.
                 report.VerifyDatabase();
             }
             catch (Exception e)
             {
+                throw;
             }
         }
 
@@ -98,6 +99,7 @@ namespace ERP.Core.SolmelioReports.WMSReport
             }
             catch (Exception e)
             {
+                System.Windows.MessageBox.Show(e.Message);
             }
         }
     }
