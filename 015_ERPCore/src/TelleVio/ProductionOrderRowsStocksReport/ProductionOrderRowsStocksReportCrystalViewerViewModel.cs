@@ -205,8 +205,8 @@ namespace ERP.Core.TelleVio.ProductionOrderRowsStocksReport
 
         public override void InitializeViewModel()
         {
-            // Any failure while loading or filling the report is swallowed, and the viewer is then
-            // left without a new report source.
+            // Any failure while loading or filling the report is shown to the user, and the viewer
+            // is then left without a new report source.
             try
             {
                 var report = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
@@ -301,9 +301,9 @@ namespace ERP.Core.TelleVio.ProductionOrderRowsStocksReport
 
                 CrystalReportsViewer.ViewerCore.ReportSource = report;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
@@ -378,8 +378,7 @@ namespace ERP.Core.TelleVio.ProductionOrderRowsStocksReport
 
             CT.CommandText = codeSql;
 
-            // A failed table swap or verify is swallowed here, and the report then runs with
-            // whatever command text it already had.
+            // A failed table swap or verify is passed on to the caller.
             try
             {
                 report.ReportClientDocument.DatabaseController.SetTableLocationEx(commandTable, CT);
@@ -387,6 +386,7 @@ namespace ERP.Core.TelleVio.ProductionOrderRowsStocksReport
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
