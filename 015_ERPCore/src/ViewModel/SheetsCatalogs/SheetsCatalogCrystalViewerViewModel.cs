@@ -64,6 +64,7 @@ namespace ERP.Core.ViewModel.SheetsCatalogs
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -75,8 +76,9 @@ namespace ERP.Core.ViewModel.SheetsCatalogs
 
                 CrystalReportsViewer.ViewerCore.ReportSource = report;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
