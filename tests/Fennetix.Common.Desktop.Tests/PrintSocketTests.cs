@@ -5,10 +5,10 @@ namespace Fennetix.Common.Desktop.Tests;
 public class PrintSocketTests
 {
     [Fact]
-    public async Task FlushingTheDesktopPrintSocketCompletes()
+    public void FlushingTheDesktopPrintSocketCompletes()
     {
         using var socket = new PrintSocketWindowsDesktop();
 
-        await socket.FlushSocket();
+        Assert.True(socket.FlushSocket().IsCompletedSuccessfully);
     }
 }
