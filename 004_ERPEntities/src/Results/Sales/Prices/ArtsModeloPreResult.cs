@@ -36,8 +36,8 @@ namespace ERP.Entities.Results.Sales.Prices
         {
             if (debeReconstruirTodosArts)
             {
-                // Auto-properties raise no change event, so the IDs are evaluated on every call.
-                debeReconstruirTodosArts = true;
+                // Auto-properties raise no change event, so the flag stays set and the IDs are
+                // evaluated on every call.
                 _TodosLosArts = true;
 
                 if (!string.IsNullOrEmpty(lineaID))

@@ -259,8 +259,8 @@ namespace ERP.Entities.Results.Sales.Promotions
         {
             if (debeReconstruirHayCondiciones)
             {
-                // Auto-properties raise no change event, so the fields are evaluated on every call.
-                debeReconstruirHayCondiciones = true;
+                // Auto-properties raise no change event, so the flag stays set and the fields are
+                // evaluated on every call.
                 _HayCondiciones = false;
                 if (empleados)
                 {
