@@ -434,8 +434,9 @@ namespace ERP.Core.ViewModels
                 }, "Views.MainWindow.Menu.Items.PalletProductTransactionRows.Text");
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
 
         }

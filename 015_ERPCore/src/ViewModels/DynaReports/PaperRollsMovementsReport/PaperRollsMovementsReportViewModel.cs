@@ -172,7 +172,7 @@ namespace ERP.Core.ViewModels.DynaReports.PaperRollsMovementsReport
             try
             {
                 // StartDate.Value and EndDate.Value throw when a date is null; the surrounding
-                // catch swallows it, so no viewer opens.
+                // catch shows it, and no viewer opens.
                 var paperRollsMovementsReportCrystalViewerViewModel = new PaperRollsMovementsReportCrystalViewerViewModel(StartDate.Value, EndDate.Value, ProductGroupId, ProductId);
                 WindowsManager.OpenWindow(new CrystalViewerWindow(paperRollsMovementsReportCrystalViewerViewModel)
                 {
@@ -182,9 +182,9 @@ namespace ERP.Core.ViewModels.DynaReports.PaperRollsMovementsReport
                 }, "Views.MainWindow.Menu.Items.PalletProductTransactionRows.Text");
             }
 
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
     }
