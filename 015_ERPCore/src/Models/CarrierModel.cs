@@ -118,11 +118,11 @@ namespace ERP.Core.Models
                 using (var entityDbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
                 {
                     // The carrier is read again from the database, so the name reflects saved
-                    // data, not unsaved edits in Entity; a carrier not yet saved yields null here
-                    // and the next line throws.
+                    // data, not unsaved edits in Entity; a carrier not yet saved yields an empty name.
                     var carrierData = entityDbContext.Carriers.Include(x => x.VehicleType)
                                                      .Where(x => x.Id == Entity.Id).AsNoTracking()
                                                      .FirstOrDefault();
+                    if (carrierData == null) return string.Empty;
 
                     // Vehicle type description is read without a null check, so a carrier with no
                     // vehicle type throws; the other parts may be null.
@@ -153,9 +153,8 @@ namespace ERP.Core.Models
 
             var result = dbContext.SaveChanges();
 
-            // Exactly one affected row counts as success, so a save that also writes related rows
-            // returns null even when it succeeded.
-            return result == 1 ? Entity : null;
+            // Any affected row counts as success, including saves that also write related rows.
+            return result > 0 ? Entity : null;
         }
 
         public override bool Delete(ErpDatabaseContainer dbContext)
