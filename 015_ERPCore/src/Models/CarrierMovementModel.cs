@@ -143,6 +143,7 @@ namespace ERP.Core.Models
             set
             {
                 Entity.Trip = value;
+                Entity.TripId = value?.Id;
                 NotifyPropertyChanged("Trip");
             }
         }
