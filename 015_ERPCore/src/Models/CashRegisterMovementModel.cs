@@ -179,8 +179,7 @@ namespace ERP.Core.Models
                     var movementsAfterLastClosure = new List<decimal>();
                     movementsAfterLastClosure = databaseContext.CashRegisterMovements
                         .Where(x => !x.IsDeleted && x.CashRegisterId == Entity.CashRegisterId)
-                        .Where(x => x.CashRegister.CashRegisterClosures.Where(y => !y.IsDeleted).OrderByDescending(y => y.TimeStamp)
-                            .Select(y => y.TimeStamp).FirstOrDefault() < x.TimeStamp)
+                        .Where(x => !x.CashRegister.CashRegisterClosures.Any(y => !y.IsDeleted && y.TimeStamp >= x.TimeStamp))
                         .Select(x => x.CashAmount)
                         .ToList();
                     // The balance is the cash amount of the latest closure plus every cash
@@ -420,7 +419,7 @@ namespace ERP.Core.Models
             {
                 // This runs on a fresh context after the delete has been saved, so the flagged
                 // movement is left out of the trip cost sum.
-                UpdateTripCost();
+                new CashRegisterMovementModel(entity).UpdateTripCost();
             }
 
             if (disposeContext)
