@@ -446,13 +446,13 @@ namespace ERP.Core.Models
             get
             {
                 TransactionType transactionType;
-                // The guard tests ProductId, but the query looks up TransactionTypeId. First
-                // throws when a product is set and the transaction type id has no match.
+                // The guard tests ProductId, but the query looks up TransactionTypeId. Null is
+                // returned when a product is set and the transaction type id has no match.
                 if (this.Entity.ProductId != 0)
                 {
                     using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
-                        transactionType = dbContext.TransactionTypes.Where(x => x.Id == this.Entity.TransactionTypeId).AsNoTracking().First();
+                        transactionType = dbContext.TransactionTypes.Where(x => x.Id == this.Entity.TransactionTypeId).AsNoTracking().FirstOrDefault();
                     }
                 }
                 else
@@ -1051,10 +1051,8 @@ namespace ERP.Core.Models
 
                 var res = dbContext.SaveChanges();
 
-                // Renumbering happens only when SaveChanges reports exactly one affected entity.
-                // With more rows, headers or closed charges, the count is higher and false is
-                // returned even though the data was saved.
-                if (res == 1)
+                // Renumbering happens only when SaveChanges reports at least one affected entity.
+                if (res > 0)
                 {
                     var productTransactionIds = productTransactionRowModels.Select(x => x.Entity.ProductTransactionId).Distinct().ToList();
                     var productTransactions = dbContext.ProductTransactions.Where(x => productTransactionIds.Contains(x.Id)).ToList();
@@ -1085,13 +1083,10 @@ namespace ERP.Core.Models
                         dbContext.SaveChanges();
                     }
 
-                    // Returns true only when this last save touches exactly one entity. Earlier
-                    // per-document saves already wrote the renumbering.
+                    // Earlier per-document saves already wrote the renumbering, so this last save
+                    // may touch nothing.
                     res = dbContext.SaveChanges();
-                    if (res == 1)
-                    {
-                        return true;
-                    }
+                    return true;
                 }
 
                 return false;
