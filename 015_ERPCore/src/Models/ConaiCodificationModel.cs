@@ -118,9 +118,9 @@ namespace ERP.Core.Models
 
             var rowsAffected = dbContext.SaveChanges();
 
-            // Null is returned unless exactly one row changed, so a save that also writes price
-            // rows counts as failed.
-            return rowsAffected == 1 ? Entity : null;
+            // Null is returned when no row changed; a save that also writes price rows still
+            // counts as successful.
+            return rowsAffected >= 1 ? Entity : null;
         }
 
         public override bool Delete(ErpDatabaseContainer dbContext)
