@@ -66,13 +66,14 @@ namespace ERP.Core.Models
                     using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
                         // ToList runs the query before the context is disposed; the Select that
-                        // wraps each child runs in memory afterwards. Children read here are not
+                        // wraps each child runs in memory afterwards. Children read here are
                         // filtered on IsDeleted.
                         return new ObservableCollection<CostCenterModel>
                         (
                             dbContext.CostCenters
                                                 .Where(x => x.Id == Entity.Id)
                                                 .SelectMany(x => x.ChildrenCostCenters)
+                                                .Where(x => !x.IsDeleted)
                                                 .ToList()
                                                 .Select(x => new CostCenterModel(x))
                         );
@@ -196,9 +197,9 @@ namespace ERP.Core.Models
             if (withDispose)
                 dbContext.Dispose();
 
-            // Any cost centre that had sub-centres removes more than one row, so the result is
-            // false even when the delete succeeded.
-            if (deleteResult == 1)
+            // Any cost centre that had sub-centres removes more than one row, so any positive
+            // count means the delete succeeded.
+            if (deleteResult >= 1)
                 return true;
             else
                 return false;
