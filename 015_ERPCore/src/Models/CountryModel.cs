@@ -72,7 +72,7 @@ namespace ERP.Core.Models
                 }
 
                 // AsNoTracking returns a detached entity, so a later Save on another context sees
-                // it as Detached and calls Add; returns null when no row has this id.
+                // it as Detached and marks it Modified; returns null when no row has this id.
                 return result.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
             }
         }
@@ -96,11 +96,18 @@ namespace ERP.Core.Models
         }
         public override Country Save(ErpDatabaseContainer dbContext)
         {
-            // Only a detached entity is attached with Add; an entity already tracked by this
-            // context is saved through its current state.
+            // A detached new entity is attached with Add and a detached existing one is marked
+            // Modified; an entity already tracked by this context is saved through its current state.
             if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
             {
-                dbContext.Countries.Add(Entity);
+                if (Entity.Id == 0)
+                {
+                    dbContext.Countries.Add(Entity);
+                }
+                else
+                {
+                    dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
+                }
             }
             var result = dbContext.SaveChanges();
             // Success means exactly one row was written; if related rows are also saved in the
