@@ -87,8 +87,8 @@ namespace ERP.Core.Models
                     }
                 }
 
-                // AsNoTracking returns a detached entity, so Save will add it as a new row rather
-                // than update it.
+                // AsNoTracking returns a detached entity; Save attaches it as modified unless it
+                // is new.
                 return entities.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
             }
         }
@@ -115,11 +115,14 @@ namespace ERP.Core.Models
 
         public override CronJob Save(ErpDatabaseContainer dbContext)
         {
-            // A detached entity is treated as new and added; an attached one is saved with
-            // whatever changes the context tracks.
+            // A detached entity is added when new and attached as modified otherwise; an attached
+            // one is saved with whatever changes the context tracks.
             if (dbContext.Entry(Entity).State == EntityState.Detached)
             {
-                dbContext.CronJobs.Add(Entity);
+                if (Entity.IsNew)
+                    dbContext.CronJobs.Add(Entity);
+                else
+                    dbContext.Entry(Entity).State = EntityState.Modified;
             }
 
             int executionCheck = dbContext.SaveChanges();
