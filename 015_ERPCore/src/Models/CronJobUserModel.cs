@@ -73,8 +73,8 @@ namespace ERP.Core.Models
                 if (defaultIncludes != null)
                     foreach (string include in defaultIncludes)
                         query = query.Include(include);
-                // AsNoTracking means the returned entity is detached; Save treats a detached
-                // entity as new and adds it.
+                // AsNoTracking means the returned entity is detached; Save attaches a detached
+                // entity with an Id as modified.
                 return query.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
             }
         }
@@ -97,10 +97,15 @@ namespace ERP.Core.Models
 
         public override CronJobUser Save(ErpDatabaseContainer dbContext)
         {
-            // Only detached entities are added; an attached one is saved with whatever state the
-            // context already tracks.
+            // Detached entities without an Id are added and those with an Id are attached as
+            // modified; an attached one is saved with whatever state the context already tracks.
             if (dbContext.Entry(this.Entity).State == EntityState.Detached)
-                dbContext.CronJobUsers.Add(this.Entity);
+            {
+                if (this.Entity.Id == 0)
+                    dbContext.CronJobUsers.Add(this.Entity);
+                else
+                    dbContext.Entry(this.Entity).State = EntityState.Modified;
+            }
 
             var affectedRows = dbContext.SaveChanges();
 
