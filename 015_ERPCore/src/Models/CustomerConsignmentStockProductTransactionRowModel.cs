@@ -78,7 +78,7 @@ namespace ERP.Core.Models
             {
                 // The setter works as a toggle: when the row is checked, any assignment unchecks
                 // it and clears the quantity; when it is not checked, the value assigned is stored
-                // and the full open quantity is selected.
+                // and, if it is true, the full open quantity is selected.
                 if (_isChecked)
                 {
                     _isChecked = false;
@@ -87,7 +87,7 @@ namespace ERP.Core.Models
                 else
                 {
                     _isChecked = value;
-                    _toInvoiceQuantity = Entity.MainQuantity - InvoicedQuantity;
+                    _toInvoiceQuantity = value ? Entity.MainQuantity - InvoicedQuantity : 0;
                 }
 
                 CallBack?.Invoke();
