@@ -100,7 +100,7 @@ namespace ERP.Core.Models
                     }
                 }
 
-                // AsNoTracking returns a detached entity, so Save adds it to the context it is
+                // AsNoTracking returns a detached entity, so Save attaches it to the context it is
                 // given.
                 return queryBase.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
             }
@@ -126,17 +126,19 @@ namespace ERP.Core.Models
 
         public override CustomerMarkUp Save(ErpDatabaseContainer dbContext)
         {
-            // Only detached entities are added, so an entity already tracked by this context is
-            // saved as an update instead of being inserted twice.
+            // Only detached new entities are added; a detached existing entity is attached as
+            // modified, and one already tracked by this context is saved as an update.
             if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
             {
-                dbContext.CustomerMarkUps.Add(Entity);
+                if (Entity.Id == 0)
+                    dbContext.CustomerMarkUps.Add(Entity);
+                else
+                    dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
             }
 
             var numChanges = dbContext.SaveChanges();
-            // Success means exactly one row changed; any other count, including zero or several,
-            // returns null even though the changes may already be saved.
-            if (numChanges == 1)
+            // Success means at least one row changed; zero changes returns null.
+            if (numChanges > 0)
             {
                 return Entity;
             }
