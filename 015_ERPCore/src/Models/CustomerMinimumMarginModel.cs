@@ -88,7 +88,7 @@ namespace ERP.Core.Models
                     }
                 }
 
-                // AsNoTracking returns a detached entity, so Save adds it to the context it is
+                // AsNoTracking returns a detached entity, so Save attaches it to the context it is
                 // given.
                 return queryBase.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
             }
@@ -114,11 +114,20 @@ namespace ERP.Core.Models
 
         public override CustomerMinimumMargin Save(ErpDatabaseContainer dbContext)
         {
-            // Only detached entities are added, so an entity this context already tracks is saved
-            // as an update rather than inserted again.
+            // Detached entities without an id are added and detached entities with an id are
+            // attached as modified, so an existing rule is saved as an update rather than
+            // inserted again.
             if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
             {
-                dbContext.CustomerMinimumMargins.Add(Entity);
+                if (Entity.Id == 0)
+                {
+                    dbContext.CustomerMinimumMargins.Add(Entity);
+                }
+                else
+                {
+                    dbContext.CustomerMinimumMargins.Attach(Entity);
+                    dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
+                }
             }
 
             var numChanges = dbContext.SaveChanges();
