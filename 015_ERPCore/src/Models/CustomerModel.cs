@@ -1044,10 +1044,11 @@ namespace ERP.Core.Models
             // customer.
             BomModel.ManageLabelTypes(dbContext, Entity.StandardLabelType, Entity.CustomLabelType);
 
-            // The entity is returned, and the external sync runs, only when exactly one row was
-            // written. Any other count returns null and skips SyncCustomer.
+            // The entity is returned, and the external sync runs, when any row was written,
+            // including rows written with the customer. No row written returns null and skips
+            // SyncCustomer.
             int entities = dbContext.SaveChanges();
-            if (entities == 1)
+            if (entities > 0)
             {
                 Helpers.CustomerInterfacesHelper.SyncCustomer(dbContext, this);
                 return Entity;
@@ -1092,11 +1093,11 @@ namespace ERP.Core.Models
                     dbContext.AddressBookDetails.Remove(detail);
                 }
 
-                // The count includes this customer's own link when it is not deleted. A count
+                // The count always includes this customer's own link, deleted or not. A count
                 // above one means another customer also points at the same Destination, so only
                 // the link is removed and the shared Destination stays. Example: two customers
                 // share destination 7, so the count is 2 and destination 7 is kept.
-                var customerDestinations = dbContext.CustomersDestinations.Where(x => !x.IsDeleted && x.DestinationId == customerDestination.DestinationId).ToList();
+                var customerDestinations = dbContext.CustomersDestinations.Where(x => (!x.IsDeleted || x.Id == customerDestination.Id) && x.DestinationId == customerDestination.DestinationId).ToList();
                 if (customerDestinations.Count() > 1)
                 {
                     dbContext.CustomersDestinations.Remove(customerDestination);
@@ -1139,18 +1140,17 @@ namespace ERP.Core.Models
 
             int entities = dbContext.SaveChanges();
 
+            if (entities > 0)
+            {
+                DynaConnect.DynaConnectivityHelper.Request(dbContext, SessionHandler.CurrentSession?.UserId ?? 0, "JalvovikIO", "Customers", id);
+            }
+
             if (dbContextCreatedHere)
             {
                 dbContext.Dispose();
             }
 
-            if (entities == 1)
-            {
-                DynaConnect.DynaConnectivityHelper.Request(dbContext, SessionHandler.CurrentSession?.UserId ?? 0, "JalvovikIO", "Customers", Entity.Id);
-                return true;
-            }
-
-            return false;
+            return entities > 0;
         }
 
         public string GetBlockedCustomerInfos()
