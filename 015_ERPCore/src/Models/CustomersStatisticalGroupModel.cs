@@ -55,10 +55,10 @@ namespace ERP.Core.Models
 				}
 
 				// Reached when no loaded child is active, so the children are read again from the
-				// database, and this query does not filter on IsDeleted.
+				// database, keeping only those that are not deleted.
 				using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 				{
-					return new ObservableCollection<CustomersStatisticalGroupModel>(dbContext.CustomersStatisticalGroups.Where(x => x.Id == Entity.Id).SelectMany(x => x.ChildrenCustomersStatisticalGroups).ToList().Select(x => new CustomersStatisticalGroupModel(x)));
+					return new ObservableCollection<CustomersStatisticalGroupModel>(dbContext.CustomersStatisticalGroups.Where(x => x.Id == Entity.Id).SelectMany(x => x.ChildrenCustomersStatisticalGroups).Where(x => x.IsDeleted != true).ToList().Select(x => new CustomersStatisticalGroupModel(x)));
 				}
 			}
 		}
