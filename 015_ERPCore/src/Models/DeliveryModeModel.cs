@@ -32,7 +32,7 @@ namespace ERP.Core.Models
                     using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
                         dbContext.Configuration.LazyLoadingEnabled = false;
-                        _table = dbContext.Tables.Where(x => x.EntityName == "Customer").First();
+                        _table = dbContext.Tables.Where(x => x.EntityName == nameof(DeliveryMode)).First();
                     }
                 }
                 return _table;
