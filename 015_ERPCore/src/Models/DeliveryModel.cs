@@ -1974,10 +1974,19 @@ namespace ERP.Core.Models
 
     public override Delivery Save(ErpDatabaseContainer dbContext)
     {
-      // A detached entity is treated as new and added. An attached one is saved as modified.
+      // A detached new entity is added, while a detached existing one is attached as modified. An
+      // attached one is saved as modified.
       if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
       {
-        dbContext.Deliveries.Add(Entity);
+        if (Entity.Id == 0)
+        {
+          dbContext.Deliveries.Add(Entity);
+        }
+        else
+        {
+          dbContext.Deliveries.Attach(Entity);
+          dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
+        }
       }
 
       int changes = dbContext.SaveChanges();
@@ -2101,7 +2110,7 @@ namespace ERP.Core.Models
           // The destination's valid sales agents are always copied to the sales order row. The
           // delivery receives them only when the inherit setting is on. This method therefore also
           // changes the passed-in salesOrderRow.
-          if (SalesAgentHelper.IsValidSalesAgent(destination.SalesAgent))
+          if (destination != null && SalesAgentHelper.IsValidSalesAgent(destination.SalesAgent))
           {
             salesOrderRow.SalesAgentId = destination.SalesAgentId;
             if (ShouldInheritSalesAgentsFromDestination)
@@ -2109,7 +2118,7 @@ namespace ERP.Core.Models
               delivery.SalesAgentId = destination.SalesAgentId;
             }
           }
-          if (SalesAgentHelper.IsValidSalesAgent(destination.SalesAgent2))
+          if (destination != null && SalesAgentHelper.IsValidSalesAgent(destination.SalesAgent2))
           {
             salesOrderRow.SalesAgent2Id = destination.SalesAgent2Id;
             if (ShouldInheritSalesAgentsFromDestination)
