@@ -141,18 +141,22 @@ namespace ERP.Core.Models
         public override DepositLoadingZone Save(ErpDatabaseContainer dbContext)
         {
 
-            // A detached entity is treated as new and added; an entity the context already tracks
+            // A detached entity without an id is treated as new and added, a detached entity with an
+            // id is attached as modified; an entity the context already tracks
             // is saved with whatever changes it holds.
             if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
             {
-                dbContext.DepositLoadingZones.Add(Entity);
+                if (Entity.Id == 0)
+                    dbContext.DepositLoadingZones.Add(Entity);
+                else
+                    dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
             }
 
-            // The count covers every pending change in the context, so with other edits pending
-            // the method returns null even when the save worked.
+            // The count covers every pending change in the context, so any positive count
+            // means the save worked.
             var result = dbContext.SaveChanges();
 
-            if (result == 1)
+            if (result > 0)
             {
                 return Entity;
             }
