@@ -186,9 +186,9 @@ namespace ERP.Core.Models
             }
             int numSaved = dbContext.SaveChanges();
 
-            // Only a save that wrote exactly one row moves on; any other count, including added
-            // child rows, returns null.
-            if(numSaved == 1)
+            // SaveChanges throws on failure, so any row count, including none or added child
+            // rows, moves on.
+            if(numSaved >= 0)
             {
                 if(defaultInboundLocation is not null)
                 {
@@ -198,7 +198,7 @@ namespace ERP.Core.Models
                     deposit.DefaultInboundLocation = defaultInboundLocation;
                     numSaved = dbContext.SaveChanges();
 
-                    if(numSaved == 1)
+                    if(numSaved >= 1)
                     {
                         return Entity;
                     }
@@ -250,9 +250,9 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // Returns true only when exactly one row changed, so a warehouse with locations, which
-            // updates several rows, reports false.
-            if (numSaved == 1)
+            // Returns true when at least one row changed, including a warehouse with locations,
+            // which updates several rows.
+            if (numSaved >= 1)
             {
                 return true;
             }
