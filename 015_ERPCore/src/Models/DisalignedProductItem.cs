@@ -49,7 +49,7 @@ namespace ERP.Core.Models
                             .Include("ProductTransaction.HolderDeposit")
                             .Include("ProductTransaction.Deposit")
                             .Include("ProductionOrderRow.Order")
-                            .Include("Delivery.SalesOrderRow.Order.ProductionOrderRows")
+                            .Include("Delivery.SalesOrderRow.Order.ProductionOrderRows.Order")
                             .Include("Delivery.ProductionOrderRow.Order")
                             .Where(x => x.Id == ProductTransactionRowId)
                             .AsNoTracking()
