@@ -94,7 +94,7 @@ namespace ERP.Core.Models.DrCorrPartials
 
 					var res = context.ReservationRows
 						.Where(x => x.ProductionOrderRowId == Entity.Id && x.Product.ProductGroup.Material.ProductTypeId == foldingCartonId && !x.IsClosed && !x.IsDeleted)
-						.Select(x => x.Product).First();
+						.Select(x => x.Product).FirstOrDefault();
 
 					if (res == null)
 					{
@@ -102,7 +102,7 @@ namespace ERP.Core.Models.DrCorrPartials
 
 						res = context.Requirements
 						.Where(x => x.ProductionOrderRowId == Entity.Id && x.Product.ProductGroup.Material.ProductTypeId == foldingCartonId && x.StatusId == requestMadeId && !x.IsDeleted)
-						.Select(x => x.Product).First();
+						.Select(x => x.Product).FirstOrDefault();
 					}
 
 					return res;
@@ -536,8 +536,8 @@ namespace ERP.Core.Models.DrCorrPartials
 
 		/// <summary>
 		/// Production rows take the earliest live delivery's deposit code, otherwise its plant
-		/// code. Sales rows take the destination code. On a locked order, the production lookup
-		/// runs first and falls back to the sales row.
+		/// code. Sales rows take the destination code. On a locked order, a production row with no
+		/// such delivery falls back to the sales row.
 		/// </summary>
 		public string ShippingAddressCode
 		{
@@ -550,7 +550,7 @@ namespace ERP.Core.Models.DrCorrPartials
 
 				using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 				{
-					if (Order.IsLocked || IsProduction)
+					if (IsProduction)
 					{
 						var productionOrderRow = context.ProductionOrderRows
 							.Where(x => x.Id == Entity.Id)
@@ -669,7 +669,7 @@ namespace ERP.Core.Models.DrCorrPartials
 
 				using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 				{
-					if (Order.IsLocked || IsProduction)
+					if (IsProduction)
 					{
 						var productionOrderRow = context.ProductionOrderRows
 							.Where(x => x.Id == Entity.Id)
@@ -792,7 +792,7 @@ namespace ERP.Core.Models.DrCorrPartials
 			{
 				using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 				{
-					if (Order.IsLocked || IsProduction)
+					if (IsProduction)
 					{
 						var productionOrderRow = context.ProductionOrderRows
 							.Where(x => x.Id == Entity.Id)
@@ -917,7 +917,7 @@ namespace ERP.Core.Models.DrCorrPartials
 					return null;
 				}
 
-				if (!FirstDeliveryMode.IsDefault || FirstDeliveryMode.IsBlocking)
+				if (FirstDeliveryMode != null && (!FirstDeliveryMode.IsDefault || FirstDeliveryMode.IsBlocking))
 				{
 					return FirstDeliveryMode;
 				}
@@ -1181,7 +1181,7 @@ namespace ERP.Core.Models.DrCorrPartials
 					return null;
 				}
 
-				return _containerOuts;
+				return _fullContainerOuts;
 			}
 		}
 
