@@ -141,7 +141,7 @@ namespace ERP.Core.Models
                     foreach (var include in defaultIncludes)
                         drivers = drivers.Include(include);
 
-                // AsNoTracking returns a detached entity, which Save later re-adds through the
+                // AsNoTracking returns a detached entity, which Save later attaches through the
                 // Detached check.
                 return drivers.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
             }
@@ -165,11 +165,14 @@ namespace ERP.Core.Models
 
         public override Driver Save(ErpDatabaseContainer dbContext)
         {
-            // Only a detached entity is added as new; an already attached one is saved with
-            // whatever changes the context tracks.
+            // A detached entity without an id is added as new, one with an id is attached as
+            // modified; an already attached one is saved with whatever changes the context tracks.
             if (dbContext.Entry(Entity).State == EntityState.Detached)
             {
-                dbContext.Drivers.Add(Entity);
+                if (Entity.Id == 0)
+                    dbContext.Drivers.Add(Entity);
+                else
+                    dbContext.Entry(Entity).State = EntityState.Modified;
             }
 
             var result = dbContext.SaveChanges();
