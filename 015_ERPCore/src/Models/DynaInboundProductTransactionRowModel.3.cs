@@ -201,17 +201,14 @@ namespace ERP.Core.Models
                     var quantityValue = unitValue * Entity.Discount2 ?? 0;
                     totalValue = totalValue - quantityValue;
                 }
-                // temp keeps the value from before DiscountAmount is taken off.
-                var temp = totalValue;
                 totalValue -= Entity.DiscountAmount ?? 0;
-                // When a document Discount1 is set, it is computed from temp and replaces
-                // totalValue, so the DiscountAmount subtracted just above no longer counts. It
-                // only affects the result when the document Discount1 is null or zero.
+                // When a document Discount1 is set, it is computed from the value left after
+                // DiscountAmount is taken off.
                 if (!Entity.ProductTransaction.Discount1.IsNullOrZero())
                 {
-                    unitValue = temp / quantity;
+                    unitValue = totalValue / quantity;
                     var quantityValue = unitValue * Entity.ProductTransaction.Discount1;
-                    totalValue = temp - quantityValue;
+                    totalValue = totalValue - quantityValue;
                 }
                 if (!Entity.ProductTransaction.Discount2.IsNullOrZero())
                 {
@@ -221,7 +218,7 @@ namespace ERP.Core.Models
                 }
                 // PaymentMethod may not be loaded on the entity, so it is fetched by id in a
                 // short-lived context. First throws if the id has no matching row.
-                if (Entity.ProductTransaction.PaymentMethodId.HasValue)
+                if (!Entity.ProductTransaction.PaymentMethodId.IsNullOrZero())
                 {
                     var paymentMethod = Entity.ProductTransaction.PaymentMethod;
                     if (paymentMethod == null)
@@ -282,13 +279,12 @@ namespace ERP.Core.Models
                     var quantityValue = unitValue * Entity.Discount2 ?? 0;
                     totalValue = totalValue - quantityValue;
                 }
-                var temp = totalValue;
                 totalValue -= Entity.DiscountAmount ?? 0;
                 if (!Entity.ProductTransaction.Discount1.IsNullOrZero())
                 {
-                    unitValue = temp / quantity;
+                    unitValue = totalValue / quantity;
                     var quantityValue = unitValue * Entity.ProductTransaction.Discount1;
-                    totalValue = temp - quantityValue;
+                    totalValue = totalValue - quantityValue;
                 }
                 if (!Entity.ProductTransaction.Discount2.IsNullOrZero())
                 {
@@ -296,7 +292,7 @@ namespace ERP.Core.Models
                     var quantityValue = unitValue * Entity.ProductTransaction.Discount2;
                     totalValue -= quantityValue;
                 }
-                if (Entity.ProductTransaction.PaymentMethodId.HasValue)
+                if (!Entity.ProductTransaction.PaymentMethodId.IsNullOrZero())
                 {
                     var paymentMethod = Entity.ProductTransaction.PaymentMethod;
                     if (paymentMethod == null)
