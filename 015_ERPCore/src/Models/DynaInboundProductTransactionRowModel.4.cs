@@ -291,7 +291,7 @@ namespace ERP.Core.Models
             {
                 // Days until the sales order's shipping date, counted from today, so it is
                 // negative once that date has passed, e.g. shipping two days ago gives -2.
-                if (ProductionOrderRowModel.SalesOrderRowModelAsync != null)
+                if (ProductionOrderRowModel?.SalesOrderRowModelAsync != null)
                     return (ProductionOrderRowModel.SalesOrderRowModelAsync.Entity.ShippingDate - DateTime.Today).Days;
 
                 return null;
