@@ -164,9 +164,9 @@ namespace ERP.Core.Models
                     amount -= (amount / 100 * Entity.ProductTransaction.Discount2) ?? 0;
                 }
 
-                // Unlike PaymentMethod, this test is HasValue only. A zero id still reaches the
-                // lookup, and First throws when no row has that id.
-                if (Entity.ProductTransaction.PaymentMethodId.HasValue)
+                // As in PaymentMethod, a null or zero id skips the lookup, and First throws when
+                // no row has that id.
+                if (!Entity.ProductTransaction.PaymentMethodId.IsNullOrZero())
                 {
                     var paymentMethod = Entity.ProductTransaction.PaymentMethod;
 
@@ -333,7 +333,7 @@ namespace ERP.Core.Models
 
         public decimal UdcTotal { get; set; }
 
-        public decimal RowTotal { get { return RecapDiscountedAmount + ExpenseValue; } }
+        public decimal RowTotal { get { return RecapDiscountedAmount; } }
 
         public decimal RowsTotal { get; set; }
 
