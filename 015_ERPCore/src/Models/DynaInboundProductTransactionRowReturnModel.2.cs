@@ -63,7 +63,7 @@ namespace ERP.Core.Models
                     // The status is applied only when this receipt is the latest for the product,
                     // by document date and then by id; an older receipt saved later leaves the
                     // current status alone.
-                    if (prodTransLastRealWithStartDate.DocumentDate <= Entity.ProductTransaction.DocumentDate && prodTransLastRealWithStartDate.Id < Entity.ProductTransactionId)
+                    if (prodTransLastRealWithStartDate.DocumentDate < Entity.ProductTransaction.DocumentDate || (prodTransLastRealWithStartDate.DocumentDate == Entity.ProductTransaction.DocumentDate && prodTransLastRealWithStartDate.Id < Entity.ProductTransactionId))
                     {
                         ProductModel.UpdateSystemStatusAndSendMaterialAvailability(Entity.ProductId, dbContext, Entity.SystemStatusId.Value);
                     }
@@ -161,7 +161,7 @@ namespace ERP.Core.Models
             }
 
             // Partners are synced only after the deletion has been saved.
-            InboundProductTransactionInterfacesHelper.SyncInboundProductTransactionRow(dbContext, Entity, true);
+            InboundProductTransactionInterfacesHelper.SyncInboundProductTransactionRow(dbContext, productTransactionRow, true);
             return true;
         }
 
