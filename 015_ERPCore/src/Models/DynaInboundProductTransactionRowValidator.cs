@@ -477,7 +477,7 @@ namespace ERP.Core.Models
 
                     // Each distinct code is checked once against the database. Pallets belonging
                     // to this row, by Id, are excluded so saving the same row again does not flag
-                    // its own codes. The query matches only pallets that have a FatherPalletId.
+                    // its own codes. The query matches only root pallets, without a FatherPalletId.
                     if (groupedSccs.Any())
                     {
                         using (var databaseContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
@@ -485,7 +485,7 @@ namespace ERP.Core.Models
                             foreach (var sscc in groupedSccs.Select(x => x.Key))
                             {
                                 if (databaseContext.Pallets.Any(x =>
-                                        !x.IsDeleted && x.FatherPalletId != null &&
+                                        !x.IsDeleted && x.FatherPalletId == null &&
                                         x.InboundProductTransactionRowId != productTransactionRowModel.Entity.Id &&
                                         x.Sscc == sscc))
                                 {
