@@ -62,17 +62,16 @@ namespace ERP.Core.Models
 							// 2024 do not clash.
 							var productTransactionsList = databaseContext.ProductTransactions.Where(x => x.IsDeleted == false && x.DocumentNumber == productTransactionModel.Entity.DocumentNumber && x.DocumentDate.Year == productTransactionModel.Entity.DocumentDate.Year && x.TransactionType.TreatmentId == DynaTransactionTypeModel.InboundTreatmentId);
 
-							// First() throws if TransactionTypeId matches no row, so this needs a
-							// stored transaction type. The zero check on TransactionTypeId does
-							// not stop this lambda from running.
-							var transactionType = databaseContext.TransactionTypes.Where(x => x.Id == productTransactionModel.Entity.TransactionTypeId).First();
+							// An unknown TransactionTypeId, e.g. zero before a type is chosen, filters by
+							// neither customer nor supplier.
+							var transactionType = databaseContext.TransactionTypes.Where(x => x.Id == productTransactionModel.Entity.TransactionTypeId).FirstOrDefault();
 
 							// Verificar se já existem encomendas/entradas-saidas(fornecedores, clientes) no transactionList
-							if (transactionType.AccountTypeId == DynaTransactionTypeModel.CustomerAccountTypeId)
+							if (transactionType?.AccountTypeId == DynaTransactionTypeModel.CustomerAccountTypeId)
 							{
 								productTransactionsList = productTransactionsList.Where(x => x.CustomerId == productTransactionModel.Entity.CustomerId);
 							}
-							if (transactionType.AccountTypeId == DynaTransactionTypeModel.SupplierAccountTypeId)
+							if (transactionType?.AccountTypeId == DynaTransactionTypeModel.SupplierAccountTypeId)
 							{
 								productTransactionsList = productTransactionsList.Where(x => x.SupplierId == productTransactionModel.Entity.SupplierId);
 							}
@@ -119,9 +118,9 @@ namespace ERP.Core.Models
 			;
 
 			// These account-type branches cast the model to DynaInboundProductTransactionModel and
-			// read TransactionTypeModel.Entity, so both must be set before validation.
+			// read TransactionTypeModel.Entity; with no transaction type chosen none of them applies.
 			When(
-				productTransactionModel => productTransactionModel != null && (productTransactionModel as DynaInboundProductTransactionModel).TransactionTypeModel.Entity.AccountTypeId == DynaTransactionTypeModel.SupplierAccountTypeId, () =>
+				productTransactionModel => productTransactionModel != null && (productTransactionModel as DynaInboundProductTransactionModel).TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.SupplierAccountTypeId, () =>
 				{
 					RuleFor(productTransactionModel => productTransactionModel.Entity.SupplierId)
 					.NotNull()
@@ -139,7 +138,7 @@ namespace ERP.Core.Models
 			;
 
 			When(
-				productTransactionModel => productTransactionModel != null && (productTransactionModel as DynaInboundProductTransactionModel).TransactionTypeModel.Entity.AccountTypeId == DynaTransactionTypeModel.CustomerAccountTypeId, () =>
+				productTransactionModel => productTransactionModel != null && (productTransactionModel as DynaInboundProductTransactionModel).TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.CustomerAccountTypeId, () =>
 				{
 					RuleFor(productTransactionModel => productTransactionModel.Entity.CustomerId)
 						.NotNull()
@@ -155,7 +154,7 @@ namespace ERP.Core.Models
 			;
 
 			When(
-				productTransactionModel => productTransactionModel != null && (productTransactionModel as DynaInboundProductTransactionModel).TransactionTypeModel.Entity.AccountTypeId == DynaTransactionTypeModel.DepositAccountTypeId, () =>
+				productTransactionModel => productTransactionModel != null && (productTransactionModel as DynaInboundProductTransactionModel).TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.DepositAccountTypeId, () =>
 				{
 					RuleFor(productTransactionModel => productTransactionModel.Entity.HolderDepositId)
 						.NotNull()
@@ -185,7 +184,7 @@ namespace ERP.Core.Models
 				{
 					var transactionTypeId = productTransactionModel.Entity.TransactionTypeId;
 
-					if ((productTransactionModel as DynaInboundProductTransactionModel).TransactionTypeModel.Entity.AccountTypeId == DynaTransactionTypeModel.DepositAccountTypeId)
+					if ((productTransactionModel as DynaInboundProductTransactionModel).TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.DepositAccountTypeId)
 					{
 						if (productTransactionModel.Entity.DepositId != default(int))
 						{
@@ -199,15 +198,15 @@ namespace ERP.Core.Models
 			});
 
 			// This rule opens its own context and reads the transaction type from the database,
-			// not from TransactionTypeModel. First() throws when the type id or the holder deposit
-			// id has no non-deleted row.
+			// not from TransactionTypeModel. An unknown type id skips the rule; First() throws when
+			// the holder deposit id has no non-deleted row.
 			RuleFor(productTransactionModel => productTransactionModel).Custom((productTransactionModel, context) =>
 			{
 				using (var databaseContext = new ERP.Database.ErpDatabaseContainer(ERP.Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 				{
-					var transactionType = databaseContext.TransactionTypes.Where(x => x.Id == productTransactionModel.Entity.TransactionTypeId).First();
+					var transactionType = databaseContext.TransactionTypes.Where(x => x.Id == productTransactionModel.Entity.TransactionTypeId).FirstOrDefault();
 
-					if (transactionType.AccountTypeId == DynaTransactionTypeModel.DepositAccountTypeId)
+					if (transactionType != null && transactionType.AccountTypeId == DynaTransactionTypeModel.DepositAccountTypeId)
 					{
 						if (!productTransactionModel.Entity.HolderDepositId.IsNullOrZero())
 						{
@@ -229,7 +228,7 @@ namespace ERP.Core.Models
 			// from the receiving deposit.
 			RuleFor(productTransactionModel => productTransactionModel).Custom((productTransactionModel, context) =>
 			{
-				if ((productTransactionModel as DynaInboundProductTransactionModel).TransactionTypeModel.Entity.AccountTypeId == DynaTransactionTypeModel.SupplierAccountTypeId)
+				if ((productTransactionModel as DynaInboundProductTransactionModel).TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.SupplierAccountTypeId)
 				{
 					var subcontractorId = (productTransactionModel as DynaInboundProductTransactionModel).TransactionTypeModel.Entity.SubcontractorTreatmentId;
 
@@ -277,7 +276,7 @@ namespace ERP.Core.Models
 
 			// Deposit transfers have no commercial terms, so state, carriage, transport, deadline,
 			// payment method and currency are required only for the other account types.
-			When(productTransactionModel => (productTransactionModel as DynaInboundProductTransactionModel).TransactionTypeModel.Entity.AccountTypeId != DynaTransactionTypeModel.DepositAccountTypeId, () =>
+			When(productTransactionModel => (productTransactionModel as DynaInboundProductTransactionModel).TransactionTypeModel.Entity?.AccountTypeId != DynaTransactionTypeModel.DepositAccountTypeId, () =>
 			{
 				RuleFor(productTransactionModel => productTransactionModel.Entity.StateId)
 				.NotNull()
