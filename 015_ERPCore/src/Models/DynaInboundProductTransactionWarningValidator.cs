@@ -25,6 +25,7 @@ namespace ERP.Core.Models
                 // validation time.
                 RuleFor(model => model.Entity.TransportDateTime)
                        .GreaterThanOrEqualTo(DateTime.Today)
+                       .WithSeverity(Severity.Warning)
                        .LessThanOrEqualTo(DateTime.Today.AddDays(31d))
                        .WithSeverity(Severity.Warning)
                        .WithName(Resources.Entities_ProductTransaction_Properties_TransportDate_Label);
@@ -48,7 +49,7 @@ namespace ERP.Core.Models
                   if (productTransactionModel is null)
                       return;
 
-                  if (productTransactionModel?.TransactionTypeModel != null && productTransactionModel.TransactionTypeModel.Entity.ShouldWarnMissingPalletMovements)
+                  if (productTransactionModel?.TransactionTypeModel?.Entity != null && productTransactionModel.TransactionTypeModel.Entity.ShouldWarnMissingPalletMovements)
                   {
                       int? palletServiceId;
 
