@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Media.Imaging;
 using ERP.Database;
 using ERP.Core.Properties;
@@ -24,6 +25,10 @@ namespace ERP.Core.Models
 {
     public partial class DynaOutboundProductTransactionModel : BaseModel<ProductTransaction, IGenericTable<ITableField>>
     {
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         #region Public
 
         #region DateTime
@@ -182,7 +187,7 @@ namespace ERP.Core.Models
                             if (dbContext.UsersCounters.Any(x => x.CounterId == counter.Id && x.IsDeleted == false))
                             {
                                 // verifico se ho una imposizione da parte dell'utente
-                                var userCounter = dbContext.UsersCounters.Where(x => x.CounterId == counter.Id && x.UserId == userId).FirstOrDefault();
+                                var userCounter = dbContext.UsersCounters.Where(x => x.IsDeleted == false && x.CounterId == counter.Id && x.UserId == userId).FirstOrDefault();
                                 if (userCounter != null)
                                     counterModel = new CounterModel(counter);
                             }
@@ -383,7 +388,10 @@ namespace ERP.Core.Models
                 var urinetestDrawing = writer.Write(barcodeValue);
 
                 // converto e prepare il Drawing.Bitmap > BitmaoImageper poterla visualizzare:
-                var urineTest = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(urinetestDrawing.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                IntPtr hBitmap = urinetestDrawing.GetHbitmap();
+                var urineTest = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject(hBitmap);
+                urinetestDrawing.Dispose();
                 // The "base64:" prefix marks the string as inline image data and not a file path,
                 // even though the property name says path.
                 string urineTestFileName = @"base64:" + Images.ConvertToBase64(urineTest);
@@ -411,7 +419,10 @@ namespace ERP.Core.Models
                 var urinetestDrawing = writer.Write(barcodeValue);
 
                 // converto e prepare il Drawing.Bitmap > BitmaoImageper poterla visualizzare:
-                var urineTest = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(urinetestDrawing.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                IntPtr hBitmap = urinetestDrawing.GetHbitmap();
+                var urineTest = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject(hBitmap);
+                urinetestDrawing.Dispose();
 
                 // The same 800x200 image turned 90 degrees becomes 200 wide by 800 high, for a
                 // vertical placement on the printout.
