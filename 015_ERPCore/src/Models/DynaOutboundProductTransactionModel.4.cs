@@ -151,10 +151,10 @@ namespace ERP.Core.Models
                     dbContext.Configuration.LazyLoadingEnabled = false;
 
                     var PalletServiceComboBoxId = dbContext.ComboBoxes.Where(x => x.Description == "PalletServices").First().Id;
-                    // The immediate-invoice item is matched here by the name "Fatturazione
-                    // Immediata" alone, within the PalletServices combo box. First() throws if no
-                    // item has that name.
-                    var PalletServiceImmediateInvoicePalletServiceComboBoxItemId = dbContext.ComboBoxItems.Where(x => x.Name == "Fatturazione Immediata" && x.ComboBoxId == PalletServiceComboBoxId).First().Id;
+                    // The immediate-invoice item is matched by either of its two stored names,
+                    // "Fatturazione Immediata" or "Facturacion Inmediata", within the
+                    // PalletServices combo box. First() throws if neither name exists there.
+                    var PalletServiceImmediateInvoicePalletServiceComboBoxItemId = dbContext.ComboBoxItems.Where(x => (x.Name == "Fatturazione Immediata" || x.Name == "Facturacion Inmediata") && x.ComboBoxId == PalletServiceComboBoxId).First().Id;
 
                     if (IsCustomerRelated)
                     {
