@@ -205,7 +205,7 @@ namespace ERP.Core.Models
 
             // This runs after SaveChanges, so the sync reads the state that has already been
             // persisted.
-            OutboundProductTransactionInterfacesHelper.SyncDrCorrRecordProductions(dbContext, Entity.Id, false);
+            OutboundProductTransactionInterfacesHelper.SyncDrCorrRecordProductions(dbContext, productTransaction.Id, false);
 
             #endregion
 
