@@ -46,7 +46,7 @@ namespace ERP.Core.Models
                             .FirstOrDefault()
                     })
                     .FirstOrDefault();
-                if (orderResult == null)
+                if ((orderResult == null) || (orderResult.MultiBom == null))
                     return 1;
                 else
                 {
@@ -76,23 +76,28 @@ namespace ERP.Core.Models
                         if (productTransactionRows.Select(x => x.ProductId).ContainsAllItems(orderResult.Components.Select(x => x.ProductId)))
                         {
                             decimal quantity = default(decimal);
+                            bool quantitySet = false;
                             foreach (var item in productTransactionRows)
                             {
+                                if (!orderResult.Components.Any(x => x.ProductId == item.ProductId))
+                                    continue;
                                 // Component rows are zero-valued here, whether or not a kit row
                                 // ends up being added.
                                 item.InvoiceValuePerUnit = default(decimal);
-                                // First() cannot fail here, because the ContainsAllItems check
-                                // above guarantees every component product has a row in the list.
+                                // First() cannot fail here, because rows whose product is not a
+                                // component were skipped above.
                                 var ratio = orderResult.Components.Where(x => x.ProductId == item.ProductId).Select(x => x.Ratio).First();
                                 // Each component row caps how many complete kits can be invoiced;
                                 // with a ratio of 3 and 10 shipped units it allows 3 kits, and the
                                 // smallest cap over all rows wins.
-                                var tempQuantity = Math.Floor(item.MainQuantity / ratio);
-                                // Zero doubles as "not yet set", so after a row that allows zero
-                                // kits, the next row's count replaces it rather than keeping the
-                                // minimum.
-                                if ((quantity == decimal.Zero) || (tempQuantity < quantity))
+                                var tempQuantity = ratio == decimal.Zero ? decimal.Zero : Math.Floor(item.MainQuantity / ratio);
+                                // The first component row sets the count; every later row keeps
+                                // the minimum, including a zero.
+                                if (!quantitySet || (tempQuantity < quantity))
+                                {
                                     quantity = tempQuantity;
+                                    quantitySet = true;
+                                }
                             }
                             // A zero kit count means at least one component is short of a full
                             // kit, so the component rows stay zero-valued and no kit row is added.
