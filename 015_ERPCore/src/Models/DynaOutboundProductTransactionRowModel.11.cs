@@ -61,6 +61,14 @@ namespace ERP.Core.Models
 
         public override bool Delete(int id, ErpDatabaseContainer dbContext = null)
         {
+            if (dbContext == null)
+            {
+                using (var ownContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return Delete(id, ownContext);
+                }
+            }
+
             #region Undo dbContext changes
             // Pending changes to rows, row pallets and pallets are rolled back first, so the
             // SaveChanges at the end commits only the deletion below and no half-finished edits
@@ -117,7 +125,7 @@ namespace ERP.Core.Models
             {
                 var delivery = dbContext.Deliveries.Include(x => x.SalesOrderRow.Charges.Select(p => p.Product.ProductGroup.Material))
                                                    .Include(x => x.SalesOrderRow.Deliveries.Select(y => y.ProductTransactionRows))
-                                                   .First(x => x.Id == Entity.DeliveryId);
+                                                   .First(x => x.Id == productTransactionRow.DeliveryId);
                 // Under an advance-invoice document the delivery itself is soft-deleted. Otherwise
                 // only the closed state of its sales order row is touched.
                 if (productTransactionRow.ProductTransaction.TransactionType.IsAdvanceInvoiceDocument)
