@@ -84,8 +84,8 @@ namespace ERP.Core.Models
                                 // are the same. Otherwise it stays null until the user chooses
                                 // one.
                                 Entity.InvoiceMeasureUnitId = Entity.MainMeasureUnitId == Entity.AlternativeMeasureUnitId ? Entity.MainMeasureUnitId : (int?)null;
-                                Entity.InvoiceQuantity = Entity.InvoiceMeasureUnitId ?? 0;
-                                Entity.InvoiceValuePerUnit = Entity.InvoiceMeasureUnitId ?? 0;
+                                Entity.InvoiceQuantity = Entity.InvoiceMeasureUnitId != null ? Entity.MainQuantity : 0;
+                                Entity.InvoiceValuePerUnit = Entity.InvoiceMeasureUnitId != null ? Entity.ValuePerUnit ?? 0 : 0;
                             }
                         }
                         else
@@ -94,8 +94,8 @@ namespace ERP.Core.Models
                             Entity.Description2 = product.Description2;
                             Entity.Description3 = product.Description3;
                             Entity.InvoiceMeasureUnitId = Entity.MainMeasureUnitId == Entity.AlternativeMeasureUnitId ? Entity.MainMeasureUnitId : (int?)null;
-                            Entity.InvoiceQuantity = Entity.InvoiceMeasureUnitId ?? 0;
-                            Entity.InvoiceValuePerUnit = Entity.InvoiceMeasureUnitId ?? 0;
+                            Entity.InvoiceQuantity = Entity.InvoiceMeasureUnitId != null ? Entity.MainQuantity : 0;
+                            Entity.InvoiceValuePerUnit = Entity.InvoiceMeasureUnitId != null ? Entity.ValuePerUnit ?? 0 : 0;
                         }
 
                         if (CustomizedCode.IsElrorio() && !MathExtensions.IsNullOrZero(product.ProductGroup.MaterialId) && product.ProductGroup.MaterialId == 8 && product.StandardPrice != 0)
