@@ -296,10 +296,10 @@ public partial class DynaOutboundProductTransactionRowModel : BaseModel<ProductT
 		{
 			if (BomDetail != null)
 			{
-				// Takes the pallet type of the last routing step by sequence. Last throws when
-				// components exist but none has a routing.
+				// Takes the pallet type of the last routing step by sequence. Components without
+				// any routing give an empty string.
 				return BomDetail.Bom.BomComponents?.Where(x => x.BomRoutingId.HasValue).OrderBy(x => x.BomRouting.Sequence)
-					.Last()?.BomRouting?.PalletType?.Description1 ?? string.Empty;
+					.LastOrDefault()?.BomRouting?.PalletType?.Description1 ?? string.Empty;
 			}
 
 			return string.Empty;
