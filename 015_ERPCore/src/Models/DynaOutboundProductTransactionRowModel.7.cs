@@ -268,15 +268,18 @@ namespace ERP.Core.Models
 
             if (existingDivertedDocumentProductTransactionRow != null)
             {
-                // First() throws when no delivery matches. Entity.DeliveryId.Value throws when
-                // DeliveryId is null, which can happen for a row that carries only a charge.
-                var delivery = (dbContext.Deliveries as DbQuery<Delivery>)
+                // First() throws when no delivery matches. A row that carries only a charge has
+                // no delivery, so its charge supplies the order row instead.
+                var delivery = Entity.DeliveryId.IsNullOrZero() ? null : (dbContext.Deliveries as DbQuery<Delivery>)
                     .Include("SalesOrderRow.Order.Customer")
                     .First(x => x.Id == Entity.DeliveryId.Value);
+                var charge = delivery != null ? null : dbContext.Charges
+                    .Include(x => x.SalesOrderRow.Order.Customer)
+                    .First(x => x.Id == Entity.ChargeId.Value);
 
                 var onCustomerProductId = SalesOrderRowModel.ValueOnCustomerProductAdvanceInvoiceTypeId;
 
-                return _createAdvancedInvoiceDivert(amount, delivery.SalesOrderRow, delivery, null, onCustomerProductId, dbContext);
+                return _createAdvancedInvoiceDivert(amount, delivery?.SalesOrderRow ?? charge.SalesOrderRow, delivery, charge, onCustomerProductId, dbContext);
             }
 
             return new Tuple<int, decimal, List<ProductTransactionRow>>(0, amount, new List<ProductTransactionRow>());
@@ -317,13 +320,16 @@ namespace ERP.Core.Models
 
             if (existingDivertedDocumentProductTransactionRow != null)
             {
-                var delivery = (dbContext.Deliveries as DbQuery<Delivery>)
+                var delivery = Entity.DeliveryId.IsNullOrZero() ? null : (dbContext.Deliveries as DbQuery<Delivery>)
                     .Include("SalesOrderRow.Order.Customer")
                     .First(x => x.Id == Entity.DeliveryId.Value);
+                var charge = delivery != null ? null : dbContext.Charges
+                    .Include(x => x.SalesOrderRow.Order.Customer)
+                    .First(x => x.Id == Entity.ChargeId.Value);
 
                 var onCustomerId = SalesOrderRowModel.ValueOnCustomerAdvanceInvoiceTypeId;
 
-                return _createAdvancedInvoiceDivert(amount, delivery.SalesOrderRow, delivery, null, onCustomerId, dbContext);
+                return _createAdvancedInvoiceDivert(amount, delivery?.SalesOrderRow ?? charge.SalesOrderRow, delivery, charge, onCustomerId, dbContext);
             }
             return new Tuple<int, decimal, List<ProductTransactionRow>>(0, amount, new List<ProductTransactionRow>());
         }
