@@ -181,9 +181,9 @@ namespace ERP.Core.Models
         public static int CreateOrUpdateAdvanceInvoiceCreditNote(SalesOrderRow salesOrderRow, bool excludeCreditNotes, ErpDatabaseContainer dbContext, int? advanceInvoiceId)
         {
             var advanceInvoicesUnevadedAmount = GetAdvanceInvoicesUnevadedAmount(salesOrderRow, SalesOrderRowModel.OnOrderAdvanceInvoiceTypeId, dbContext, excludeCreditNotes, advanceInvoiceId);
-            // Only advance invoices with a positive open amount are visited, so an existing credit
-            // note whose amount dropped to zero is never reached here.
-            foreach (var advanceInvoicePerUnevadedAmount in advanceInvoicesUnevadedAmount.Where(x => x.Value > decimal.Zero))
+            // Advance invoices with a positive or zero open amount are visited, so an existing credit
+            // note whose amount dropped to zero is reached here and deleted.
+            foreach (var advanceInvoicePerUnevadedAmount in advanceInvoicesUnevadedAmount.Where(x => x.Value >= decimal.Zero))
             {
                 var isNew = false;
                 var isUpdated = false;
