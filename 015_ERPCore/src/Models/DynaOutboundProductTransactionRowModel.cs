@@ -143,7 +143,7 @@ namespace ERP.Core.Models {
                     amount -= (amount / 100) * Entity.ProductTransaction.Discount2.Value;
                 }
 
-                if (Entity.ProductTransaction.PaymentMethodId.HasValue) {
+                if (Entity.ProductTransaction.PaymentMethodId.IsNullOrZero() == false) {
                     PaymentMethod paymentMethod = Entity.ProductTransaction.PaymentMethod;
                     if (paymentMethod == null) {
                         using (var dbContext = new ERP.Database.ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString)) {
@@ -466,6 +466,7 @@ namespace ERP.Core.Models {
                 using (var dbContext = new ERP.Database.ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString)) {
                     return dbContext.Deliveries.
                         Include("SalesOrderRow.Product").Include("SalesOrderRow.Order.Customer").Include("SalesOrderRow.Order.ProductionOrderRows").
+                        Include("ProductionOrderRow.Order").
                         Where(x => x.Id == Entity.DeliveryId).AsNoTracking().FirstOrDefault();
                 }
             }
