@@ -175,7 +175,7 @@ namespace ERP.Core.Models
 			{
 				using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 				{
-					return PalletModel.GetFirstAncestor(Entity.Id, velrefen);
+					return PalletModel.GetFirstAncestor(Pallet.Id, velrefen);
 				}
 			}
 		}
