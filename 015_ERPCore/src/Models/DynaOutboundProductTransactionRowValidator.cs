@@ -361,7 +361,7 @@ namespace ERP.Core.Models
                                 // this row's delivery. A mismatch ends the rule, so the
                                 // customer-reference checks do not add a second message.
                                 if (customerModel.IsOrderAdmissionIdSameOrder
-                                    && firstOutboundDelivery.SalesOrderRow.SalesOrderId != currentOutboundDelivery.SalesOrderRow.SalesOrderId)
+                                    && firstOutboundDelivery.SalesOrderRow?.SalesOrderId != currentOutboundDelivery.SalesOrderRow?.SalesOrderId)
                                 {
                                     context.AddFailure(App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionOrderAdmissionSameOrderAlert.Label"));
                                     return;
@@ -790,7 +790,7 @@ namespace ERP.Core.Models
                                 if (delivery?.SalesOrderRow != null && !((int?)delivery.SalesOrderRow.SalesOrderId).IsNullOrZero() && delivery.SalesOrderRow.Order.IsLocked)
                                 {
                                     var productionOrderRow = erpDatabaseContainer.ProductionOrderRows.Where(x => x.ProductionOrderId == delivery.SalesOrderRow.SalesOrderId && x.RowNumber == delivery.SalesOrderRow.RowNumber && !x.IsDeleted).FirstOrDefault();
-                                    if (!productionOrderRow.IsClosed)
+                                    if (productionOrderRow != null && !productionOrderRow.IsClosed)
                                     {
                                         context.AddFailure(App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.ProductionOrderNotCompleted.Label"));
                                     }
