@@ -53,7 +53,7 @@ namespace ERP.Core.Models {
                                     // and the sales order row number, so both numberings must line
                                     // up.
                                     Boolean isProductionOrderRowClosed = Db.ProductionOrderRows.FirstOrDefault(x => x.ProductionOrderId == delivery.SalesOrderRow.SalesOrderId &&
-                                        x.RowNumber == delivery.SalesOrderRow.RowNumber && !x.IsDeleted).IsClosed;
+                                        x.RowNumber == delivery.SalesOrderRow.RowNumber && !x.IsDeleted)?.IsClosed ?? true;
                                     if (!isProductionOrderRowClosed) {
                                         context.AddFailure(App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.ProductionOrderNotCompleted.Label"));
                                     }
@@ -117,10 +117,10 @@ namespace ERP.Core.Models {
                     // Runs only when the row has a certification.
                     if (!productTransactionRowModel.Entity.CertificationId.IsNullOrZero()) {
                         // Flags any live pallet whose certification is empty or differs from
-                        // PalletModel.ToCheckCQControlId; deleted pallets and pallet links without
+                        // the row's certification; deleted pallets and pallet links without
                         // a pallet are ignored.
                         if (productTransactionRowModel.Entity.ProductTransactionRowPallets.ToList().Any(x =>
-                            !x.IsDeleted && x.Pallet != null && (x.Pallet.CertificationId == null || x.Pallet.CertificationId != PalletModel.ToCheckCQControlId))) {
+                            !x.IsDeleted && x.Pallet != null && (x.Pallet.CertificationId == null || x.Pallet.CertificationId != productTransactionRowModel.Entity.CertificationId))) {
                             context.AddFailure(App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionCertificationAlert.Label"));
                         }
                     }
