@@ -109,7 +109,7 @@ namespace ERP.Core.Models
             // Each account type makes its own party field mandatory: supplier, customer or
             // deposit. The Otherwise branches still reject 0, so an unused party must be left null
             // rather than set to 0.
-            When(productTransactionModel => ((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity.AccountTypeId == DynaTransactionTypeModel.SupplierAccountTypeId, () =>
+            When(productTransactionModel => ((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.SupplierAccountTypeId, () =>
             {
                 RuleFor(productTransactionModel => productTransactionModel.Entity.SupplierId)
                     .NotNull()
@@ -123,7 +123,7 @@ namespace ERP.Core.Models
                 .WithName(App.Resources.GetByKey("Entities.ProductTransaction.Properties.Supplier.Label"));
             });
 
-            When(productTransactionModel => ((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity.AccountTypeId == DynaTransactionTypeModel.CustomerAccountTypeId, () =>
+            When(productTransactionModel => ((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.CustomerAccountTypeId, () =>
             {
                 RuleFor(productTransactionModel => productTransactionModel.Entity.CustomerId)
                     .NotNull()
@@ -165,7 +165,7 @@ namespace ERP.Core.Models
                     .WithName(App.Resources.GetByKey("Entities.Default.Properties.Customer.Label"));
             });
 
-            When(productTransactionModel => ((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity.AccountTypeId == DynaTransactionTypeModel.DepositAccountTypeId, () =>
+            When(productTransactionModel => ((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.DepositAccountTypeId, () =>
             {
                 RuleFor(productTransactionModel => productTransactionModel.Entity.HolderDepositId)
                     .NotNull()
@@ -188,7 +188,7 @@ namespace ERP.Core.Models
             RuleFor(productTransactionModel => ((DynaOutboundProductTransactionModel)productTransactionModel))
                 .Custom((productTransactionModel, context) =>
                 {
-                    if (productTransactionModel.TransactionTypeModel.Entity.AccountTypeId == DynaTransactionTypeModel.DepositAccountTypeId
+                    if (productTransactionModel.TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.DepositAccountTypeId
                         && productTransactionModel.Entity.DepositId != 0
                         && productTransactionModel.Entity.HolderDepositId == productTransactionModel.Entity.DepositId)
                     {
@@ -201,7 +201,7 @@ namespace ERP.Core.Models
                 {
                     // Subcontractor loads repeat the same-deposit check for the supplier account
                     // type.
-                    if (((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity.AccountTypeId == DynaTransactionTypeModel.SupplierAccountTypeId)
+                    if (((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.SupplierAccountTypeId)
                     {
                         if (((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity.SubcontractorTreatmentId == DynaTransactionTypeModel.SubcontractorLoadId)
                         {
@@ -225,7 +225,7 @@ namespace ERP.Core.Models
             {
                 using (new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
-                    return !(((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity.AccountTypeId == DynaTransactionTypeModel.DepositAccountTypeId);
+                    return !(((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.DepositAccountTypeId);
                 }
             }, () =>
             {
@@ -434,7 +434,7 @@ namespace ERP.Core.Models
                                 var destination = erpDatabaseContainer.Destinations.Include("VehicleType").Where(x => x.Id == productTransactionModel.Entity.DestinationId).First();
                                 if (!destination.VehicleTypeId.IsNullOrZero())
                                 {
-                                    if (destination.VehicleType.AvailableM3 < carrierVehicleTypeId)
+                                    if (destination.VehicleTypeId != carrierVehicleTypeId)
                                     {
                                         context.AddFailure(Properties.Resources.Entities_ProductTransactionRow_Properties_VehicleTypeDifferentFromDestination_Label);
                                     }
@@ -445,7 +445,7 @@ namespace ERP.Core.Models
                             if (!productTransactionModel.Entity.CustomerId.IsNullOrZero())
                             {
                                 var customer = erpDatabaseContainer.Customers.Include("VehicleType").Where(x => x.Id == productTransactionModel.Entity.CustomerId).First();
-                                if (!customer.VehicleTypeId.IsNullOrZero() && customer.VehicleType.AvailableM3 < carrierVehicleTypeId)
+                                if (!customer.VehicleTypeId.IsNullOrZero() && customer.VehicleTypeId != carrierVehicleTypeId)
                                 {
                                     context.AddFailure(Properties.Resources.Entities_ProductTransactionRow_Properties_VehicleTypeDifferentFromCustomer_Label);
                                 }
@@ -455,7 +455,7 @@ namespace ERP.Core.Models
                 });
 
             // In the Obnora setup, sales orders need a sales agent and a destination.
-            When(productTransactionModel => CustomizedCode.IsObnora() && ((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity.ReferenceId == DynaTransactionTypeModel.SalesOrderReferenceId, () =>
+            When(productTransactionModel => CustomizedCode.IsObnora() && ((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity?.ReferenceId == DynaTransactionTypeModel.SalesOrderReferenceId, () =>
             {
                 RuleFor(model => model.Entity.SalesAgentId).NotEqual(0).NotNull().WithName(App.Resources.GetByKey("Entities.Customer.Properties.SalesAgent.Label"));
                 RuleFor(model => model.Entity.DestinationId).NotEqual(0).NotNull().WithName(App.Resources.GetByKey("Entities.Default.Properties.Destination.Label"));
