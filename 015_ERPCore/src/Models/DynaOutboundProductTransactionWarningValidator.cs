@@ -39,7 +39,7 @@ namespace ERP.Core.Models
 						return;
 					}
 
-					if (productTransactionModel.TransactionTypeModel != null && productTransactionModel.TransactionTypeModel.Entity.ShouldWarnMissingPalletMovements)
+					if (productTransactionModel.TransactionTypeModel?.Entity != null && productTransactionModel.TransactionTypeModel.Entity.ShouldWarnMissingPalletMovements)
 					{
 						int? palletServiceId;
 						// For customer accounts the destination's pallet service wins over the
@@ -273,9 +273,9 @@ namespace ERP.Core.Models
 					}
 				});
 
-			// The cast yields null for other model types, and the condition then throws on
-			// TransactionTypeModel.
-			When(productTransactionModel => (productTransactionModel as DynaOutboundProductTransactionModel).TransactionTypeModel.Entity.AccountTypeId == DynaTransactionTypeModel.CustomerAccountTypeId, () =>
+			// The cast yields null for other model types, and the condition is then false, as
+			// it is when no transaction type is set.
+			When(productTransactionModel => (productTransactionModel as DynaOutboundProductTransactionModel)?.TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.CustomerAccountTypeId, () =>
 			{
 
 				//Controlli per intestatario cliente:
