@@ -300,13 +300,12 @@ namespace ERP.Core.Models
                         var counter = dbContext.Counters.FirstOrDefault(x => x.Id == transactionType.CounterId);
                         if (counter != null)
                         {
-                            // The existence check ignores deleted rows, but the per-user lookup
-                            // below does not filter on IsDeleted, so a deleted row for this user
-                            // still grants access once another live assignment exists.
+                            // The existence check and the per-user lookup below both ignore
+                            // deleted rows.
                             if (dbContext.UsersCounters.Any(x => x.CounterId == counter.Id && !x.IsDeleted))
                             {
                                 var userCounter = dbContext.UsersCounters.Where(x => x.CounterId == counter.Id &&
-                                    x.UserId == userId).FirstOrDefault();
+                                    x.UserId == userId && !x.IsDeleted).FirstOrDefault();
                                 if (userCounter != null)
                                 {
                                     counterModel = new CounterModel(counter);
@@ -338,7 +337,7 @@ namespace ERP.Core.Models
                             if (dbContext.UsersCounters.Any(x => x.CounterId == counter.Id && !x.IsDeleted))
                             {
                                 var userCounter = dbContext.UsersCounters.Where(x => x.CounterId == counter.Id &&
-                                    x.UserId == userId).FirstOrDefault();
+                                    x.UserId == userId && !x.IsDeleted).FirstOrDefault();
                                 if (userCounter != null)
                                 {
                                     counterModel = new CounterModel(counter);
