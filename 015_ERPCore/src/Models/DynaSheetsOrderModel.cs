@@ -303,10 +303,9 @@ namespace ERP.Core.Models
             var affectedRows = dbContext.SaveChanges();
 
             // SaveChanges here returns the total of all written entries, so the sync queue and the
-            // returned entity are reached only when exactly one entry was written; saving the
-            // order together with closed quote rows or other changed rows gives more than one and
-            // returns null.
-            if (affectedRows == 1)
+            // returned entity are reached whenever at least one entry was written, including the
+            // order together with closed quote rows or other changed rows.
+            if (affectedRows > 0)
             {
                 // Only orders newer than the last imported one are queued, so imported orders are
                 // not sent back.
