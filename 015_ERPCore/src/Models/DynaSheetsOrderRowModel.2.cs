@@ -201,12 +201,16 @@ namespace ERP.Core.Models
                         {
                             case 4:
                                 price = PricePerM2;
+                                SalesOrderRow.Price = price;
+                                MeasureUnitId = measureUnit.Id;
                                 break;
                             case 7:
                                 // Price per tonne from the weight per thousand units. For example,
                                 // with Quantity 1000, PricePerUnit 0.5 and ConaiWeight 250, the
                                 // result is 500 / 250 = 2.
                                 price = Quantity * PricePerUnit / (Quantity * BomModel.ConaiWeight / 1000M);
+                                SalesOrderRow.Price = price;
+                                MeasureUnitId = measureUnit.Id;
                                 break;
                             default:
                                 SalesOrderRow.Price = price;
@@ -266,9 +270,13 @@ namespace ERP.Core.Models
                     {
                         case 4:
                             price = PricePerM2;
+                            SalesOrderRow.Price = price;
+                            MeasureUnitId = measureUnit.Id;
                             break;
                         case 7:
                             price = Quantity * PricePerUnit / (Quantity * BomModel.ConaiWeight / 1000M);
+                            SalesOrderRow.Price = price;
+                            MeasureUnitId = measureUnit.Id;
                             break;
                         default:
                             SalesOrderRow.Price = price;
@@ -346,7 +354,7 @@ namespace ERP.Core.Models
 
         /// <summary>
         /// Writes the row's current price back to the customer's sheets catalog at the most
-        /// specific missing level. It returns true only when exactly one entity is saved.
+        /// specific missing level. It returns true when the save succeeds.
         /// </summary>
         public bool CreateOrUpdateSalesCatalog(int customerId)
         {
@@ -452,7 +460,7 @@ namespace ERP.Core.Models
 
                         dbContext.SheetsCatalogRowFormats.Add(newSheetsCatalogRowFormat);
 
-                        return dbContext.SaveChanges() == 1;
+                        return dbContext.SaveChanges() > 0;
                     }
                 }
                 else if (sheetsCatalog == null)
@@ -504,9 +512,8 @@ namespace ERP.Core.Models
                         dbContext.SheetsCatalogRowFormats.Add(newSheetsCatalogRowFormat);
 
                         // Saving the format also inserts its new row and catalog, so more than one
-                        // entity may be saved here. The method then returns false even when the
-                        // save succeeded.
-                        return dbContext.SaveChanges() == 1;
+                        // entity is saved here.
+                        return dbContext.SaveChanges() > 0;
                     }
                 }
             }
