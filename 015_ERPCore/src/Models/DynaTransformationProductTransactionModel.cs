@@ -854,10 +854,10 @@ namespace ERP.Core.Models
                             {
                                 // A counter with no user assignments is open to everyone; once any
                                 // assignment exists, only assigned users may use it. The user
-                                // lookup does not filter on IsDeleted, unlike the existence check.
+                                // lookup filters on IsDeleted, like the existence check.
                                 if (dbContext.UsersCounters.Any(x => x.CounterId == counter.Id && !x.IsDeleted))
                                 {
-                                    if (dbContext.UsersCounters.Where(x => x.CounterId == counter.Id && x.UserId == userId).FirstOrDefault() != null)
+                                    if (dbContext.UsersCounters.Where(x => x.CounterId == counter.Id && x.UserId == userId && !x.IsDeleted).FirstOrDefault() != null)
                                     {
                                         counterModel = new CounterModel(counter);
                                     }
@@ -885,7 +885,7 @@ namespace ERP.Core.Models
                             {
                                 if (dbContext.UsersCounters.Any(x => x.CounterId == counter.Id && !x.IsDeleted))
                                 {
-                                    if (dbContext.UsersCounters.Where(x => x.CounterId == counter.Id && x.UserId == userId).FirstOrDefault() != null)
+                                    if (dbContext.UsersCounters.Where(x => x.CounterId == counter.Id && x.UserId == userId && !x.IsDeleted).FirstOrDefault() != null)
                                     {
                                         counterModel = new CounterModel(counter);
                                     }
@@ -1049,11 +1049,16 @@ namespace ERP.Core.Models
                 return null;
             }
 
-            // Numbering runs after the state changes above, so a successful call resets the state
-            // to Printed even when the Zaldaren branch set WaitingForAccounting.
+            // Numbering runs after the state changes above and a successful call resets the state
+            // to Printed, so for Zaldaren WaitingForAccounting is set again afterwards.
             if (!SetDocumentNumber(this.Entity, this.TransactionTypeModel.Entity))
             {
                 return null;
+            }
+
+            if (CustomizedCode.IsZaldaren() && IsStateIdPrinted)
+            {
+                this.Entity.StateId = WaitingForAccountingStateId;
             }
 
             result = dbContext.SaveChanges();
