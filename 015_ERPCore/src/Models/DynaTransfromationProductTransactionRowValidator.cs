@@ -84,7 +84,7 @@ namespace ERP.Core.Models
                // product. UDC rows are checked through their pallets, and loads raise stock rather
                // than consume it.
                if (transformationProductTransactionRowModel.IsUdcHandled ||
-               transformationProductTransactionRowModel.IsModeLoad.Value ||
+               transformationProductTransactionRowModel.IsModeLoad == true ||
                ((int?)transformationProductTransactionRowModel.Entity.ProductId).IsNullOrZero() ||
                               transformationProductTransactionRowModel.Product.ProductGroup.Material.ProductTypeId == descriptiveProductType)
                {
@@ -170,7 +170,7 @@ namespace ERP.Core.Models
                var transformationProductTransactionRowModel = productTransactionRowModel as DynaTransformationProductTransactionRowModel;
 
                // In load mode, UDC rows also need a storage location.
-               if (transformationProductTransactionRowModel.IsModeLoad.Value)
+               if (transformationProductTransactionRowModel.IsModeLoad == true)
                {
                    if (transformationProductTransactionRowModel.IsUdcHandled && ((int?)transformationProductTransactionRowModel.DepositLocationId).IsNullOrZero())
                    {
@@ -276,7 +276,7 @@ namespace ERP.Core.Models
 
                var allowedMachineMaterials = database.MachinesMaterials
                .Where(x => x.MachineId == transfromationProductTransactionRowModel.TransformationProductTransactionModel.MachineId && x.IsInputMaterial && !x.IsDeleted)
-               .Select(x => x.Id)
+               .Select(x => x.MaterialId)
                .ToList();
 
                // When the machine has no input materials configured, any material is accepted.
