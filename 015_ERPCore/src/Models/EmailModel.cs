@@ -293,7 +293,7 @@ namespace ERP.Core.Models
                 // even when several ids are given.
                 Customer customerMail = dbContext.Customers.Where(x => customerIds.Contains(x.Id)).FirstOrDefault();
 
-                if (!string.IsNullOrEmpty(customerMail.Email))
+                if (customerMail != null && !string.IsNullOrEmpty(customerMail.Email))
                 {
                     addressBookDetails.Add(new AddressBookDetail { Value = customerMail.Email.Trim(), AddressBook = new() { Name = customerMail.Name1 } });
                 }
