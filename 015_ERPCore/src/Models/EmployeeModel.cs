@@ -138,9 +138,9 @@ namespace ERP.Core.Models
             }
             dbContext.Employees.Remove(entity);
             var response = dbContext.SaveChanges();
-            // SaveChanges counts every row it affects, so an employee that still had department or
-            // deposit links returns false even when the delete succeeded.
-            if (response == 1)
+            // SaveChanges counts every row it affects, including removed department or deposit
+            // links, so any positive count means the delete succeeded.
+            if (response > 0)
             {
                 return true;
             }
