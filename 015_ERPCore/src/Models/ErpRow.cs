@@ -36,7 +36,7 @@ public sealed class ErpRow : IReadOnlyDictionary<string, object?>
         if (raw is T typed) return typed;
         // Invariant culture keeps "1.5" parsing the same on every machine; an unconvertible value
         // throws.
-        return (T)Convert.ChangeType(raw, typeof(T), CultureInfo.InvariantCulture);
+        return (T)Convert.ChangeType(raw, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T), CultureInfo.InvariantCulture);
     }
 
     public IEnumerator<KeyValuePair<string, object?>> GetEnumerator() => _cells.GetEnumerator();
