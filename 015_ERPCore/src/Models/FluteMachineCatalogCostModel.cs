@@ -51,6 +51,8 @@ namespace ERP.Core.Models
                     // the stored Name is used only when no resource is found.
                     var item = dbContext.ComboBoxItems.FirstOrDefault(x => x.Id == Entity.CostId);
 
+                    if (item == null) return null;
+
                     return App.Resources.GetByKey(item.NameResourceKey) ?? item.Name;
                 }
             }
@@ -64,13 +66,13 @@ namespace ERP.Core.Models
         {
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
-                DbSet<FluteMachineCatalogCost> query = dbContext.FluteMachineCatalogCosts;
+                IQueryable<FluteMachineCatalogCost> query = dbContext.FluteMachineCatalogCosts;
 
                 if (defaultIncludes != null)
                 {
                     foreach (var includeProperty in defaultIncludes)
                     {
-                        query.Include(includeProperty);
+                        query = query.Include(includeProperty);
                     }
                 }
 
@@ -84,13 +86,13 @@ namespace ERP.Core.Models
         {
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
-                DbSet<FluteMachineCatalogCost> query = dbContext.FluteMachineCatalogCosts;
+                IQueryable<FluteMachineCatalogCost> query = dbContext.FluteMachineCatalogCosts;
 
                 if (defaultIncludes != null)
                 {
                     foreach (var includeProperty in defaultIncludes)
                     {
-                        query.Include(includeProperty);
+                        query = query.Include(includeProperty);
                     }
                 }
 
