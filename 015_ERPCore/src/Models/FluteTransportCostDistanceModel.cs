@@ -37,8 +37,8 @@ namespace ERP.Core.Models
                     foreach (var include in defaultIncludes)
                         queryable = queryable.Include(include);
 
-                // AsNoTracking means the returned entity is detached; Save will therefore Add it
-                // again rather than update it.
+                // AsNoTracking means the returned entity is detached; Save attaches it to the
+                // caller's context as modified to update it.
                 return queryable.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
             }
         }
@@ -60,10 +60,15 @@ namespace ERP.Core.Models
 
         public override FluteTransportCostDistance Save(ErpDatabaseContainer dbContext)
         {
-            // Only a detached entity is added; one already tracked by this context is saved in its
-            // current state.
+            // A detached entity is added when new and attached as modified when it already has an
+            // id; one already tracked by this context is saved in its current state.
             if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
-                dbContext.FluteTransportCostDistances.Add(Entity);
+            {
+                if (Entity.Id == 0)
+                    dbContext.FluteTransportCostDistances.Add(Entity);
+                else
+                    dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
+            }
 
             var changes = dbContext.SaveChanges();
             // Exactly one affected row counts as success; any other count, including zero when
