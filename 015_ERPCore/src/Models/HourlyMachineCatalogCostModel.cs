@@ -4,6 +4,7 @@ using FluentValidation;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
 using System.Linq;
 using System.Linq.Expressions;
 using Table = ERP.Database.Table;
@@ -85,13 +86,13 @@ namespace ERP.Core.Models
         {
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
-                DbSet<HourlyMachineCatalogCost> query = dbContext.HourlyMachineCatalogCosts;
+                DbQuery<HourlyMachineCatalogCost> query = dbContext.HourlyMachineCatalogCosts;
 
                 if (defaultIncludes != null)
                 {
                     foreach (var includeProperty in defaultIncludes)
                     {
-                        query.Include(includeProperty);
+                        query = query.Include(includeProperty);
                     }
                 }
 
@@ -104,13 +105,13 @@ namespace ERP.Core.Models
         {
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
-                DbSet<HourlyMachineCatalogCost> query = dbContext.HourlyMachineCatalogCosts;
+                DbQuery<HourlyMachineCatalogCost> query = dbContext.HourlyMachineCatalogCosts;
 
                 if (defaultIncludes != null)
                 {
                     foreach (var includeProperty in defaultIncludes)
                     {
-                        query.Include(includeProperty);
+                        query = query.Include(includeProperty);
                     }
                 }
 
