@@ -50,7 +50,7 @@ namespace ERP.Core.Models
 			// IncidentReason in the base call.
 			if (Entity != null && Entity.IsNew)
 				using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
-					Entity = entity;
+					Entity = entity ?? Entity;
 		}
 
 		#endregion IncidentReasonModels IncidentReasonModels
