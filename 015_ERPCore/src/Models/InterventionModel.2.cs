@@ -293,10 +293,9 @@ namespace ERP.Core.Models
 
             int saveChangesResult = dbContext.SaveChanges();
 
-            // Success is one written row; an intervention saved together with its check list or
-            // rows writes more than one, and then null is returned even though the changes were
-            // stored.
-            if (saveChangesResult == 1)
+            // Success is at least one written row; an intervention saved together with its check
+            // list or rows writes more than one.
+            if (saveChangesResult > 0)
             {
                 return Entity;
             }
