@@ -249,8 +249,11 @@ namespace ERP.Core.Models
 
             // Expense share is proportional to the invoiced quantity. For example, an expense of
             // 100 on an order row of 40 units, with 10 units invoiced, gives 100 / 40 * 10 =
-            // 25.00, rounded to 2 decimals. If no live order quantity was found, the divisor stays
-            // 0 and decimal division throws DivideByZeroException.
+            // 25.00, rounded to 2 decimals. If no live order quantity was found, nothing is
+            // charged.
+            if (originalOrderRowQuantity == 0)
+                return 0;
+
             var calculatedOrderExpense = Math.Round(orderExpense.Expense / originalOrderRowQuantity * quantity, 2);
 
             // Caps the running total at the original expense. Say 90 of 100 was already booked and
@@ -288,10 +291,8 @@ namespace ERP.Core.Models
 
             var result = dbContext.SaveChanges();
 
-            // Returns null unless exactly one row was written. Any extra tracked change in the
-            // same context makes the count differ, so the return is null even when the save
-            // succeeded.
-            return result == 1 ? Entity : null;
+            // Returns null when nothing was written.
+            return result > 0 ? Entity : null;
         }
 
         public override bool Delete(ErpDatabaseContainer dbContext)
@@ -328,15 +329,14 @@ namespace ERP.Core.Models
             }
 
             dbContext.Invoices.Remove(currentModel);
-            // The result is true only when the count is exactly 1. Deleting any invoice rows
-            // raises the count, so an invoice with rows reports false even when it was removed.
+            // The result is true when at least one row was deleted.
             var result = dbContext.SaveChanges();
 
             // A context passed in by the caller is left for the caller to dispose.
             if (contextCreated)
                 dbContext.Dispose();
 
-            if (result == 1)
+            if (result > 0)
                 return true;
             else
                 return false;
@@ -405,8 +405,7 @@ namespace ERP.Core.Models
                     foreach (var attachment in attachments)
                     {
                         // Only transaction attachments are checked for duplicates. The Concat
-                        // calls below add without checking, so the same attachment can appear more
-                        // than once.
+                        // calls below add without checking; repeats are removed before returning.
                         if (!inheritedAttachments.Any(x => x.Id == attachment.Id))
                         {
                             inheritedAttachments.Add(attachment);
@@ -486,7 +485,7 @@ namespace ERP.Core.Models
                 }
             }
 
-            return inheritedAttachments;
+            return inheritedAttachments.GroupBy(x => x.Id).Select(x => x.First()).ToList();
         }
 
         public override bool Validate()
