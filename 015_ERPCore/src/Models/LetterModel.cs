@@ -112,9 +112,10 @@ namespace ERP.Core.Models
 
             public LetterModelAddressBookDetail(AddressBookDetail addressBookDetail)
             {
-                // The source's AddressTypeId is copied into AddressBookId here, not into
-                // AddressTypeId, so the copy's AddressTypeId keeps its default value.
-                AddressBookId = addressBookDetail.AddressTypeId;
+                // The source's AddressBookId and AddressTypeId are copied into the matching
+                // properties of the copy.
+                AddressBookId = addressBookDetail.AddressBookId;
+                AddressTypeId = addressBookDetail.AddressTypeId;
                 DocumentTypeId = addressBookDetail.DocumentTypeId;
                 Value = addressBookDetail.Value;
                 IsDeleted = addressBookDetail.IsDeleted;
