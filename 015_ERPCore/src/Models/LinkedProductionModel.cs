@@ -190,7 +190,7 @@ namespace ERP.Core.Models
 
 				}
 
-        		// AsNoTracking means the result is detached, so Save will insert it as new.
+        		// AsNoTracking means the result is detached, so Save attaches it for update.
         		return baseQuery.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
 
 			}
@@ -236,12 +236,19 @@ namespace ERP.Core.Models
 
 		{
 
-			// A detached entity is added, so it is inserted rather than updated.
+			// A detached entity without a key is inserted; one with a key is attached and updated.
 			if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
 
 			{
 
-			    dbContext.LinkedProductions.Add(Entity);
+			    if (Entity.Id == 0)
+			    {
+			        dbContext.LinkedProductions.Add(Entity);
+			    }
+			    else
+			    {
+			        dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
+			    }
 
 			}
 
