@@ -17,6 +17,8 @@ namespace ERP.Core.Models {
                 if (_startDateTime != value) {
                     _startDateTime = value;
                     NotifyPropertyChanged(nameof(StartDateTime));
+                    NotifyPropertyChanged(nameof(StartDate));
+                    NotifyPropertyChanged(nameof(StartTime));
                 }
             }
         }
@@ -86,7 +88,7 @@ namespace ERP.Core.Models {
                 if (value == null) {
                     this.EndDateTime = null;
                 } else {
-                    this.EndDateTime = (this.EndDateTime == null) ? new DateTime(DateTime.Today.AddMonths(-1).Year, DateTime.Today.AddMonths(-1).Month, DateTime.Today.AddMonths(-1).Day, value.Value.Hour, value.Value.Minute, value.Value.Second) : new DateTime(this.EndDateTime.Value.Year, this.EndDateTime.Value.Month, this.EndDateTime.Value.Day, value.Value.Hour, value.Value.Minute, value.Value.Second);
+                    this.EndDateTime = (this.EndDateTime == null) ? new DateTime(DateTime.Today.AddDays(1).Year, DateTime.Today.AddDays(1).Month, DateTime.Today.AddDays(1).Day, value.Value.Hour, value.Value.Minute, value.Value.Second) : new DateTime(this.EndDateTime.Value.Year, this.EndDateTime.Value.Month, this.EndDateTime.Value.Day, value.Value.Hour, value.Value.Minute, value.Value.Second);
                 }
                 NotifyPropertyChanged(nameof(EndDateTime));
             }
