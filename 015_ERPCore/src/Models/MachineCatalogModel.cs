@@ -165,9 +165,9 @@ namespace ERP.Core.Models
 
         if (!existMachine)
         {
-          // Unlike the flute lookup, this one does not filter out deleted rows. A null
+          // Like the flute lookup, this one filters out deleted rows. A null
           // machineProcessingId matches according to Entity Framework's null comparison setting.
-          var machineCatalogCost = dbContext.HourlyMachineCatalogCosts.Where(x => x.CostId == currentCostId && x.MachineProcessingId == machineProcessingId && x.MachineCatalogId == machineCatalog.Id).FirstOrDefault();
+          var machineCatalogCost = dbContext.HourlyMachineCatalogCosts.Where(x => x.CostId == currentCostId && x.MachineProcessingId == machineProcessingId && x.MachineCatalogId == machineCatalog.Id && !x.IsDeleted).FirstOrDefault();
           if (machineCatalogCost != null)
           {
             if (costType == CostTypes.Fix)
