@@ -125,11 +125,18 @@ namespace ERP.Core.Models
 
         public override MachineMaterial Save(ErpDatabaseContainer dbContext)
         {
-            // Only a detached entity is added as new; a tracked one is saved with its current
-            // state.
+            // A detached entity without an id is added as new, a detached one with an id is
+            // attached as modified; a tracked one is saved with its current state.
             if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
             {
-                dbContext.MachinesMaterials.Add(Entity);
+                if (Entity.Id == 0)
+                {
+                    dbContext.MachinesMaterials.Add(Entity);
+                }
+                else
+                {
+                    dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
+                }
             }
             var result = dbContext.SaveChanges();
             // Exactly one affected row counts as success; other counts return null after the
