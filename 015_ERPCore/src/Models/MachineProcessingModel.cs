@@ -53,8 +53,8 @@ namespace ERP.Core.Models
                     foreach (var include in defaultIncludes)
                         queryable = queryable.Include(include);
 
-                // AsNoTracking means the returned entity is detached; Save will therefore Add it
-                // again rather than update it.
+                // AsNoTracking means the returned entity is detached; Save attaches it as modified
+                // when it already has an id.
                 return queryable.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
             }
         }
@@ -92,15 +92,19 @@ namespace ERP.Core.Models
 
         public override MachineProcessing Save(ErpDatabaseContainer dbContext)
         {
-            // Only a detached entity is added; one already tracked by this context is saved in its
-            // current state.
+            // A detached entity is added when new and attached as modified when it already has an
+            // id; one already tracked by this context is saved in its current state.
             if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
-                dbContext.MachineProcessings.Add(Entity);
+            {
+                if (Entity.Id == 0)
+                    dbContext.MachineProcessings.Add(Entity);
+                else
+                    dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
+            }
 
             var changes = dbContext.SaveChanges();
-            // Exactly one affected row counts as success; saving a new measure alongside the step
-            // writes two rows and so returns null.
-            if (changes == 1)
+            // Any positive count means success: a new measure saved with the step counts too.
+            if (changes > 0)
                 return Entity;
 
             return null;
