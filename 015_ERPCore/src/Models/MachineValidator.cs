@@ -56,10 +56,6 @@ namespace ERP.Core.Models
                 .NotNull()
                 .WithName(App.Resources.GetByKey("Entities.Machine.Properties.RequirementsWastePercent.Label"));
 
-            RuleFor(machineModel => machineModel.Entity.EstimatesWaste)
-                .NotNull()
-                .WithName(App.Resources.GetByKey("Entities.Machine.Properties.RequirementsWaste.Label"));
-
             // ScalePrecision(7, 15) allows at most 7 decimal places and 15 digits in total, which
             // leaves 8 digits before the point. For example, 12345678.1234567 passes, while
             // 123456789.1 fails because it has 9 integer digits.
