@@ -41,8 +41,8 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// Returns the entity only when SaveChanges reports exactly one affected row; any other
-        /// count, including zero or a multi-row save, yields null.
+        /// Returns the entity when SaveChanges reports any affected row, the checklist's rows
+        /// included; zero yields null.
         /// </summary>
         public override CheckList Save(ErpDatabaseContainer dbContext)
         {
@@ -55,7 +55,7 @@ namespace ERP.Core.Models
 
             var operationResult = dbContext.SaveChanges();
 
-            if (operationResult == 1)
+            if (operationResult > 0)
                 return Entity;
             else
                 return null;
@@ -71,6 +71,14 @@ namespace ERP.Core.Models
         /// </summary>
         public override bool Delete(int id, ErpDatabaseContainer dbContext = null)
         {
+            if (dbContext == null)
+            {
+                using (var ownContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    return Delete(id, ownContext);
+                }
+            }
+
             // The rows are loaded with the checklist so the context tracks them when the parent is
             // removed.
             var checkList = dbContext.CheckLists
