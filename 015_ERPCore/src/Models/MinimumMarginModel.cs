@@ -65,8 +65,7 @@ namespace ERP.Core.Models
                         set = set.Include(include);
                     }
                 }
-                // AsNoTracking returns a detached entity, so Save must attach it again through Add
-                // or a tracked copy.
+                // AsNoTracking returns a detached entity, so Save must attach it again.
                 return set.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
             }
         }
@@ -90,11 +89,19 @@ namespace ERP.Core.Models
 
         public override MinimumMargin Save(ErpDatabaseContainer dbContext)
         {
-            // Only a detached entity is added as new; an entity already tracked by this context is
-            // saved with its current state.
+            // A detached entity without an id is added as new and one with an id is attached as
+            // modified; an entity already tracked by this context is saved with its current state.
             if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
             {
-                dbContext.MinimumMargins.Add(Entity);
+                if (Entity.Id == 0)
+                {
+                    dbContext.MinimumMargins.Add(Entity);
+                }
+                else
+                {
+                    dbContext.MinimumMargins.Attach(Entity);
+                    dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
+                }
             }
             var result = dbContext.SaveChanges();
             // Exactly one affected row counts as success; any other count returns null even though
