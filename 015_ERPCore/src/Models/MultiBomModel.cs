@@ -376,9 +376,9 @@ namespace ERP.Core.Models
             multiBomProductTransactionRow.RowNumber = multiBomProductTransactionModel.Entity.ProductTransactionRows.IndexOf(multiBomProductTransactionRow) + 1;
             dbContext.ProductTransactions.Add(multiBomProductTransactionModel.Entity);
             var result = dbContext.SaveChanges();
-            // The assembly continues only when the first save reports exactly one affected entry.
+            // The assembly continues only when the first save reports at least one affected entry.
             // The method returns true only if the second save does too.
-            if (result == 1)
+            if (result > 0)
             {
                 foreach (var multiBomAssemblerProductTransactionRow in multiBomProductTransactionModel.Entity.ProductTransactionRows)
                 {
@@ -422,7 +422,7 @@ namespace ERP.Core.Models
                 }
 
                 result = dbContext.SaveChanges();
-                if (result == 1)
+                if (result > 0)
                 {
                     return true;
                 }
@@ -927,9 +927,9 @@ namespace ERP.Core.Models
             }
 
             var result = dbContext.SaveChanges();
-            // Returns the entity only when SaveChanges reports exactly one affected entry,
+            // Returns the entity only when SaveChanges reports at least one affected entry,
             // otherwise null.
-            if (result == 1)
+            if (result > 0)
             {
                 return Entity;
             }
@@ -1419,7 +1419,23 @@ namespace ERP.Core.Models
         /// </summary>
         public override MultiBom Duplicate(int id, ErpDatabaseContainer dbContext = null)
         {
-            var entity = dbContext.MultiBoms.Where(x => x.Id == id).Include(x => x.MultiBomComponents).Include(x => x.MultiBomAssemblies.Select(y => y.MultiBomAssemblyRows)).AsNoTracking().First();
+            var isANewDbContext = dbContext == null;
+            if (isANewDbContext)
+            {
+                dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+            }
+            MultiBom entity;
+            try
+            {
+                entity = dbContext.MultiBoms.Where(x => x.Id == id).Include(x => x.MultiBomComponents).Include(x => x.MultiBomAssemblies.Select(y => y.MultiBomAssemblyRows)).AsNoTracking().First();
+            }
+            finally
+            {
+                if (isANewDbContext)
+                {
+                    dbContext.Dispose();
+                }
+            }
             // Ids are zeroed so the copy is inserted as new rows. Component products are cleared,
             // and the old assembly Id is kept in OldId.
             entity.Id = 0;
