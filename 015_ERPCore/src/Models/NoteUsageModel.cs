@@ -50,14 +50,14 @@ namespace ERP.Core.Models
             get
             {
                 // The lookup runs once per model and is then cached. The table is always the
-                // "Customer" row, whatever EntityName the note has.
+                // "NoteUsage" row, whatever EntityName the note has.
                 if (_table == null)
                 {
                     using (var db = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
                         db.Configuration.LazyLoadingEnabled = false;
-                        // First throws if no table row has EntityName "Customer".
-                        _table = db.Tables.Where(x => x.EntityName == "Customer").First();
+                        // First throws if no table row has EntityName "NoteUsage".
+                        _table = db.Tables.Where(x => x.EntityName == nameof(NoteUsage)).First();
                     }
                 }
 
