@@ -173,10 +173,10 @@ namespace ERP.Core.Models
             List<ProductionOrderRow> productionOrderRows = Entity.ProductionOrderRows.Where(x => x.IsNew).ToList();
 
             var rowsAffected = dbContext.SaveChanges();
-            // After-save work only runs when SaveChanges reports exactly one affected row. Any
-            // other count, including several rows for the order and its child rows, returns a pair
-            // of nulls and skips requirements, sync, notifications and customer blocking.
-            if (rowsAffected == 1)
+            // After-save work runs when SaveChanges reports at least one affected row, including
+            // several rows for the order and its child rows. A count of zero returns a pair of
+            // nulls and skips requirements, sync, notifications and customer blocking.
+            if (rowsAffected > 0)
             {
                 if (!excludeAfterSave)
                 {
