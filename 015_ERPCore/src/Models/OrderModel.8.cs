@@ -111,8 +111,7 @@ namespace ERP.Core.Models
                                 && x.IsDeleted == false
                             select new
                             {
-                                // Ratio is read but not used: the new order takes the production
-                                // row's full quantity.
+                                // Ratio scales the production row's quantity for the new order, rounded up.
                                 BomId = x.LinkedBomId,
                                 x.Ratio
                             }
@@ -127,7 +126,7 @@ namespace ERP.Core.Models
                                 continue;
                             // No quote is passed, so these orders get no quote terms and no
                             // QuoteRowId.
-                            OrderModel newOrderModel = await Task.Run(() => new OrderModel(null, linkedProduction.BomId, productionOrderRow.Quantity));
+                            OrderModel newOrderModel = await Task.Run(() => new OrderModel(null, linkedProduction.BomId, Math.Ceiling(productionOrderRow.Quantity * linkedProduction.Ratio)));
                             newOrders.Add(newOrderModel);
                         }
                     }
