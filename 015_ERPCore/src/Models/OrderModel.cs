@@ -619,7 +619,7 @@ namespace ERP.Core.Models {
                         this._salesOrderRowModel.Entity.RowDiscount1 = _afterSales?.Discount1 ?? 0;
 
                         // Default destination
-                        int _destinationId = databaseContext.CustomersDestinations.FirstOrDefault(x => x.CustomerId == this.Entity.CustomerId && !x.IsDeleted && x.IsDefault) != null ? databaseContext.CustomersDestinations.FirstOrDefault(x => x.CustomerId == this.Entity.CustomerId && !x.IsDeleted && x.IsDefault).DestinationId : databaseContext.CustomersDestinations.FirstOrDefault(x => x.CustomerId == this.Entity.CustomerId && !x.IsDeleted).DestinationId;
+                        int _destinationId = databaseContext.CustomersDestinations.FirstOrDefault(x => x.CustomerId == this.Entity.CustomerId && !x.IsDeleted && x.IsDefault) != null ? databaseContext.CustomersDestinations.FirstOrDefault(x => x.CustomerId == this.Entity.CustomerId && !x.IsDeleted && x.IsDefault).DestinationId : (databaseContext.CustomersDestinations.FirstOrDefault(x => x.CustomerId == this.Entity.CustomerId && !x.IsDeleted)?.DestinationId ?? 0);
 
                         // Default delivery mode
                         int _deliveryModeId = databaseContext.DeliveryModes.FirstOrDefault(x => !x.IsDeleted && x.IsDefault) == null ? (databaseContext.DeliveryModes.FirstOrDefault(x => !x.IsDeleted)?.Id ?? 0) : databaseContext.DeliveryModes.FirstOrDefault(x => !x.IsDeleted && x.IsDefault).Id;
