@@ -59,11 +59,11 @@ namespace ERP.Core.Models
                                         }
                                     }
 
-                                    // Only the first structure found for the product is used, and
-                                    // deleted structures are not filtered out here. Components and
+                                    // Only the first non-deleted structure found for the product
+                                    // is used. Components and
                                     // their routings are loaded eagerly because ParseDimensions
                                     // reads them.
-                                    Bom bom = dc.Boms.Include(x => x.BomDetail).Include(x => x.BomComponents.Select(y => y.BomRouting)).Where(x => x.ProductId == firstPor.ProductId).FirstOrDefault();
+                                    Bom bom = dc.Boms.Include(x => x.BomDetail).Include(x => x.BomComponents.Select(y => y.BomRouting)).Where(x => x.ProductId == firstPor.ProductId && !x.IsDeleted).FirstOrDefault();
                                     if (bom != null)
                                     {
                                         BomModel.ParseDimensions(dc, context, bom, false, $"{job.Key:00}: ");
