@@ -188,7 +188,7 @@ namespace ERP.Core.Models
       {
         // Nothing is cached while no component exists at the next sequence, so each read repeats
         // the query.
-        if (this._nextBomComponent == null && this.BomComponent != null)
+        if (this._nextBomComponent == null && this.BomComponent != null && this.BomComponent.BomRouting != null)
         {
           using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
           // The next step is the routing sequence one higher than this component's, within the
@@ -203,12 +203,12 @@ namespace ERP.Core.Models
 
     public string? ThisMachineCode
     {
-      get => this.BomComponent != null ? this.BomComponent?.BomRouting.Machine.Code : (string) null;
+      get => this.BomComponent != null ? this.BomComponent?.BomRouting?.Machine.Code : (string) null;
     }
 
     public string? ThisMachineName
     {
-      get => this.BomComponent != null ? this.BomComponent.BomRouting.Machine.Description : (string) null;
+      get => this.BomComponent != null ? this.BomComponent.BomRouting?.Machine.Description : (string) null;
     }
 
     public string? NextMachineCode
