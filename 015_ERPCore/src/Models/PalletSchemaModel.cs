@@ -64,8 +64,8 @@ namespace ERP.Core.Models
             get
             {
                 // Calculated once and then cached. Zero marks "not yet calculated", so the
-                // dimensions and layers must be set before the first read. Nothing in this class
-                // clears the cache, including RefreshDrawing.
+                // dimensions and layers must be set before the first read. RefreshDrawing
+                // clears the cache.
                 if (_scale == decimal.Zero)
                 {
                     // The scale has to fit whichever is larger, the pallet plus its maximum
@@ -162,9 +162,8 @@ namespace ERP.Core.Models
         {
             get
             {
-                // This cache and the ones below hold their first result. RefreshDrawing clears
-                // only the oversize type and the image, so Piles, Score, Coverage, Overlayability
-                // and Duability keep their values after the layout changes.
+                // This cache and the ones below hold their result until RefreshDrawing clears
+                // them.
                 if (!_oversizeType.HasValue)
                 {
                     _oversizeType = GetOversizes();
@@ -363,7 +362,13 @@ namespace ERP.Core.Models
         /// </summary>
         public void RefreshDrawing()
         {
+            _scale = decimal.Zero;
             _oversizeType = null;
+            _piles = null;
+            _score = null;
+            _coverage = null;
+            _overlayability = null;
+            _duability = null;
 
             _schemaImage = null;
             NotifyPropertyChanged("SchemaImage");
