@@ -18,7 +18,7 @@ namespace ERP.Core.Models
 
         private IGenericTable<ITableField> _table;
 
-        public IGenericTable<ITableField> Table
+        public override IGenericTable<ITableField> Table
         {
             get
             {
