@@ -587,13 +587,13 @@ namespace ERP.Core.Models
         {
             using (var ctx = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
-                var query = ctx.PaperTypeCatalogs;
+                IQueryable<PaperTypeCatalog> query = ctx.PaperTypeCatalogs;
 
                 if (defaultIncludes != null)
                 {
                     foreach (var include in defaultIncludes)
                     {
-                        query.Include(include);
+                        query = query.Include(include);
                     }
                 }
 
@@ -607,13 +607,13 @@ namespace ERP.Core.Models
         {
             using (var ctx = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
-                var query = ctx.PaperTypeCatalogs;
+                IQueryable<PaperTypeCatalog> query = ctx.PaperTypeCatalogs;
 
                 if (defaultIncludes != null)
                 {
                     foreach (var include in defaultIncludes)
                     {
-                        query.Include(include);
+                        query = query.Include(include);
                     }
                 }
 
