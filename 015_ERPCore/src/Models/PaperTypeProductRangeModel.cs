@@ -21,8 +21,8 @@ namespace ERP.Core.Models
 
         /// <summary>
         /// Setting a non-zero id loads the product at once on a fresh context and raises the
-        /// description change. FirstOrDefault yields null for an unknown id, which the next read of
-        /// Description1 does not guard.
+        /// description change. FirstOrDefault yields null for an unknown id, and the description is
+        /// then set to null.
         /// </summary>
         public int ProductId
         {
@@ -39,7 +39,7 @@ namespace ERP.Core.Models
                         product = erpDatabaseContainer.Products.Where(x => x.Id == Entity.ProductId).AsNoTracking().FirstOrDefault();
                     }
 
-                    ProductDescription = product.Description1;
+                    ProductDescription = product?.Description1;
                 }
 
                 base.NotifyPropertyChanged("ProductId");
