@@ -120,11 +120,18 @@ namespace ERP.Core.Models
 
         public override PreProductionCost Save(ErpDatabaseContainer dbContext)
         {
-            // A detached entity has never been attached to this context, so it is added as new; an
+            // A detached new entity is added; a detached saved entity is attached as modified. An
             // entity already tracked is left in its current state and saved as is.
             if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
             {
-                dbContext.PreProductionCosts.Add(Entity);
+                if (Entity.IsNew)
+                {
+                    dbContext.PreProductionCosts.Add(Entity);
+                }
+                else
+                {
+                    dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
+                }
             }
 
             // The status set on the cost record is copied to the linked tool and stereo definition
