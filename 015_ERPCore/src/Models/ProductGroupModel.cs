@@ -252,10 +252,10 @@ namespace ERP.Core.Models
         dbContext.ProductGroups.Add(Entity);
       }
 
-      // Success means exactly one row written. Saving alongside other pending changes in the same
-      // context returns null even though they were saved.
+      // Success means at least one row written, counting the category links saved with the
+      // group.
       int result = dbContext.SaveChanges();
-      if (result == 1)
+      if (result > 0)
       {
         return Entity;
       }
@@ -278,16 +278,16 @@ namespace ERP.Core.Models
       }
 
       // First() throws when no group has this id.
-      var productGroupDb = dbContext.ProductGroups.Where(x => x.Id == id).First();
+      var productGroupDb = dbContext.ProductGroups.Include(nameof(ProductGroup.ProductGroupProductCategories)).Where(x => x.Id == id).First();
 
-      // Category links are removed from the model's loaded Entity, not from the group just read by
-      // id, so Entity must hold the same group with its ProductGroupProductCategories loaded.
-      dbContext.ProductGroupsProductCategories.RemoveRange(Entity.ProductGroupProductCategories);
+      // Category links are loaded with the group read by id and removed with it.
+      var productGroupCategories = productGroupDb.ProductGroupProductCategories.ToList();
+      dbContext.ProductGroupsProductCategories.RemoveRange(productGroupCategories);
 
       dbContext.ProductGroups.Remove(productGroupDb);
 
-      // SaveChanges counts every affected row, including the removed category links. A group with
-      // any category link therefore reports false even though the delete was saved.
+      // SaveChanges counts every affected row, including the removed category links, so they are
+      // counted along with the group.
       int result = dbContext.SaveChanges();
 
       // Only a context created here is disposed; a context passed in stays owned by the caller.
@@ -296,7 +296,7 @@ namespace ERP.Core.Models
         dbContext.Dispose();
       }
 
-      if (result == 1)
+      if (result == productGroupCategories.Count + 1)
       {
         return true;
       }
