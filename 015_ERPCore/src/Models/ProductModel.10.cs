@@ -284,7 +284,7 @@ namespace ERP.Core.Models
                                 if (disalignedProductItem.IsLoadHolderDeposit.Value)
                                 {
                                     slDocument.SetCellValue(row, column, disalignedProductItem.ProductTransactionRow.MainQuantity);
-                                    if (disalignedProductItem.IsHolderDepositUDCHandled.Value && Math.Abs(disalignedProductItem.ProductTransactionRow.MainQuantity) != disalignedProductItem.UDCQuantity)
+                                    if (disalignedProductItem.IsHolderDepositUDCHandled.Value && Math.Abs(disalignedProductItem.ProductTransactionRow.MainQuantity) != disalignedProductItem.HolderUDCQuantity)
                                         slDocument.SetCellStyle(row, column, mismatchStyle);
                                     column += 2;
                                 }
@@ -298,7 +298,7 @@ namespace ERP.Core.Models
                                     if (disalignedProductItem.ProductTransactionRow.ProductTransaction.TransactionType.TreatmentId != DynaTransactionTypeModel.InboundTreatmentId || disalignedProductItem.ProductTransactionRow.ReturnType.GetValueOrDefault() == ReturnType.IntelligentInventoryCountSn)
                                     {
                                         slDocument.SetCellValue(row, column, Math.Abs(disalignedProductItem.ProductTransactionRow.MainQuantity));
-                                        if (disalignedProductItem.IsHolderDepositUDCHandled.Value && Math.Abs(disalignedProductItem.ProductTransactionRow.MainQuantity) != disalignedProductItem.UDCQuantity)
+                                        if (disalignedProductItem.IsHolderDepositUDCHandled.Value && Math.Abs(disalignedProductItem.ProductTransactionRow.MainQuantity) != disalignedProductItem.HolderUDCQuantity)
                                             slDocument.SetCellStyle(row, column, mismatchStyle);
                                     }
                                     ++column;
@@ -336,16 +336,16 @@ namespace ERP.Core.Models
                                 {
                                     if (disalignedProductItem.IsLoadHolderDeposit.Value)
                                     {
-                                        slDocument.SetCellValue(row, column, disalignedProductItem.UDCQuantity);
-                                        if (Math.Abs(disalignedProductItem.ProductTransactionRow.MainQuantity) != disalignedProductItem.UDCQuantity)
+                                        slDocument.SetCellValue(row, column, disalignedProductItem.HolderUDCQuantity);
+                                        if (Math.Abs(disalignedProductItem.ProductTransactionRow.MainQuantity) != disalignedProductItem.HolderUDCQuantity)
                                             slDocument.SetCellStyle(row, column, mismatchStyle);
                                         column += 2;
                                     }
                                     else
                                     {
                                         ++column;
-                                        slDocument.SetCellValue(row, column, disalignedProductItem.UDCQuantity);
-                                        if (Math.Abs(disalignedProductItem.ProductTransactionRow.MainQuantity) != disalignedProductItem.UDCQuantity)
+                                        slDocument.SetCellValue(row, column, disalignedProductItem.HolderUDCQuantity);
+                                        if (Math.Abs(disalignedProductItem.ProductTransactionRow.MainQuantity) != disalignedProductItem.HolderUDCQuantity)
                                             slDocument.SetCellStyle(row, column, mismatchStyle);
                                         ++column;
                                     }
@@ -558,8 +558,8 @@ namespace ERP.Core.Models
                         slDocument.SetCellStyle(row, firstDepositColumn + deposits.Count<Deposit>() * 2, matchStyle);
                     }
                     // Draws the right border of the block by walking upward from the grand total
-                    // row, a fixed count of results + 8 rows.
-                    for (int index = 0; index < results + 8; ++index)
+                    // row, covering the listed movements plus the fixed rows of this product's block.
+                    for (int index = 0; index < Math.Min(items.Count<DisalignedProductItem>(), results) + (items.Count<DisalignedProductItem>() >= results ? 8 : 7); ++index)
                         slDocument.SetCellStyle(row - index, firstDepositColumn - 1 + deposits.Count<Deposit>() * 4, rightBorderStyle);
                     ++row;
                     // The bottom border goes on the grand total row (row - 1 after the increment),
