@@ -304,14 +304,14 @@ namespace ERP.Core.Models
                     if (Entity.ProductGroup.Material.ProductTypeId == clicheId)
                     {
 
-                        // FirstOrDefault followed by a member access throws if the product has no
-                        // live stereo definition. The same applies to tools below.
-                        return Entity.StereoDefinitions.Where(x => !x.IsDeleted).FirstOrDefault().SystemStatus.Description;
+                        // A product with no live stereo definition gives an empty status. The same
+                        // applies to tools below.
+                        return Entity.StereoDefinitions.Where(x => !x.IsDeleted).FirstOrDefault()?.SystemStatus.Description ?? string.Empty;
 
                     }
                     else if (Entity.ProductGroup.Material.ProductTypeId == cutterId)
                     {
-                        return Entity.Tools.Where(x => !x.IsDeleted).FirstOrDefault().SystemStatus.Description;
+                        return Entity.Tools.Where(x => !x.IsDeleted).FirstOrDefault()?.SystemStatus.Description ?? string.Empty;
                     }
 
                     // A product type that is neither cliche nor cutter gives an empty status.
