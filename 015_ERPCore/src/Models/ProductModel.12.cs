@@ -30,7 +30,7 @@ namespace ERP.Core.Models
                     {
                         // Only the first matching BOM is used. Components without a routing are
                         // dropped, and the rest are ordered by routing sequence.
-                        var bomRoutings = dbContext.Boms.First(x => !x.IsDeleted && x.ProductId == Entity.Id).BomComponents
+                        var bomRoutings = dbContext.Boms.Include($"{nameof(Bom.BomComponents)}.BomRouting").First(x => !x.IsDeleted && x.ProductId == Entity.Id).BomComponents
                             .Where(x => x.BomRoutingId != null)
                             .OrderBy(x => x.BomRouting.Sequence)
                             .Select(x => new BomRoutingModel(x.BomRouting));
