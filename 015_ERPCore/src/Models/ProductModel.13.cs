@@ -139,13 +139,13 @@ namespace ERP.Core.Models
                     bool isUsedInContractRow = dbContext.ContractRows.Any(x => !x.IsDeleted && x.ProductId == Entity.Id);
 
                     bool isUsedInStereoDefinition = false;
-                    // This assumes the group and its material exist. The null checks used in
-                    // InitializeModel are not applied here.
+                    // A missing group or material means the product is not treated as a cutter,
+                    // matching the null checks used in InitializeModel.
                     ProductGroup productGroup = dbContext.ProductGroups.Include(nameof(ProductGroup.Material)).Where(x => x.Id == Entity.ProductGroupId).FirstOrDefault();
                     int productTypeCutterId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductGroupProductTypes:Cutter");
                     // Stereo definitions point to a cutter through CutterId, so only cutter-type
                     // products are checked for that link.
-                    if (productGroup.Material.ProductTypeId == productTypeCutterId)
+                    if (productGroup?.Material?.ProductTypeId == productTypeCutterId)
                     {
                         isUsedInStereoDefinition = dbContext.StereoDefinitions.Any(x => !x.IsDeleted && !x.Product.IsDeleted && x.CutterId == Entity.Id);
                     }
