@@ -71,7 +71,7 @@ namespace ERP.Core.Models
                 }
                 else
                 {
-                    existingCodeNumbers = getProductCodeNumbers(staticPrefix, staticSuffix);
+                    existingCodeNumbers = getProductCodeNumbers(staticSuffix, staticPrefix);
                 }
 
                 // Gaps are filled before the range is extended. With existing numbers {1,2,4}, the
@@ -289,7 +289,10 @@ namespace ERP.Core.Models
                 var temp = product.Code.Truncate(DefaultCode.Length);
                 temp = temp.Replace(staticPrefix, string.Empty);
                 var temp2 = new string(temp.Where(char.IsDigit).ToArray());
-                expectedCodeNumbers.Add(int.Parse(temp2));
+                if (!string.IsNullOrEmpty(temp2))
+                {
+                    expectedCodeNumbers.Add(int.Parse(temp2));
+                }
             }
 
             return expectedCodeNumbers;
@@ -437,8 +440,8 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // Returns true only when SaveChanges reports exactly one affected row.
-            if (rowsEffected == 1)
+            // Returns true only when SaveChanges reports at least one affected row.
+            if (rowsEffected > 0)
             {
                 return true;
             }
@@ -460,8 +463,20 @@ namespace ERP.Core.Models
         {
             // The product is loaded untracked, so setting Id to 0 turns it into a new entity when
             // it is added.
+            var newDbContext = false;
+            if (ReferenceEquals(dbContext, null))
+            {
+                dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                newDbContext = true;
+            }
+
             var product = dbContext.Products.Where(x => x.Id == id).Include("ProductCustomerReferences")
                                   .Include("ProductSupplierReferences").AsNoTracking().FirstOrDefault();
+
+            if (newDbContext)
+            {
+                dbContext.Dispose();
+            }
 
             product.Id = 0;
             product.Code = string.Empty;
