@@ -122,12 +122,11 @@ namespace ERP.Core.Models
             }
 
             #region Save Changes
-            // Save returns the entity only when SaveChanges reports exactly one affected row. Any
-            // other count, including zero, makes it return null after the changes have been
-            // written.
+            // Save returns the entity only when SaveChanges reports at least one affected row. A
+            // count of zero makes it return null.
             int count = dbContext.SaveChanges();
 
-            if (count == 1)
+            if (count > 0)
             {
                 if (updateStatus)
                 {
