@@ -1542,14 +1542,14 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// The first row is taken in whatever order the database returns it, deleted rows included.
+        /// The first non-deleted row by RowNumber is taken.
         /// A document with no rows passes null to the row model.
         /// </summary>
         public ProductTransactionRowModel FirstProductTransactionRowModel
         {
             get
             {
-                var productTransactionRow = App.DatabaseContext.ProductTransactionRows.FirstOrDefault(x => x.ProductTransactionId == Entity.Id);
+                var productTransactionRow = App.DatabaseContext.ProductTransactionRows.Where(x => x.ProductTransactionId == Entity.Id && !x.IsDeleted).OrderBy(x => x.RowNumber).FirstOrDefault();
                 return new ProductTransactionRowModel(productTransactionRow);
             }
         }
@@ -1883,6 +1883,7 @@ namespace ERP.Core.Models
                                 if (oldItemModel.Entity.IsNew)
                                 {
                                     Entity.ProductTransactionRows.Remove(oldItemModel.Entity);
+                                    App.DatabaseContext.Entry(oldItemModel.Entity).State = System.Data.Entity.EntityState.Detached;
                                 }
                             }
                         }
@@ -2782,7 +2783,7 @@ namespace ERP.Core.Models
                             {
                                 if (dbContext.UsersCounters.Any(x => x.CounterId == transactionCounter.Id && !x.IsDeleted))
                                 {
-                                    var usercounter = dbContext.UsersCounters.Where(x => x.CounterId == transactionCounter.Id && x.UserId == userId).FirstOrDefault();
+                                    var usercounter = dbContext.UsersCounters.Where(x => x.CounterId == transactionCounter.Id && x.UserId == userId && !x.IsDeleted).FirstOrDefault();
                                     if (usercounter != null)
                                     {
                                         counterModel = new CounterModel(transactionCounter);
@@ -2814,7 +2815,7 @@ namespace ERP.Core.Models
                             {
                                 if (dbContext.UsersCounters.Any(x => x.CounterId == transactionCounter.Id && !x.IsDeleted))
                                 {
-                                    var usercounter = dbContext.UsersCounters.Where(x => x.CounterId == transactionCounter.Id && x.UserId == userId).FirstOrDefault();
+                                    var usercounter = dbContext.UsersCounters.Where(x => x.CounterId == transactionCounter.Id && x.UserId == userId && !x.IsDeleted).FirstOrDefault();
                                     if (usercounter != null)
                                     {
                                         counterModel = new CounterModel(transactionCounter);
