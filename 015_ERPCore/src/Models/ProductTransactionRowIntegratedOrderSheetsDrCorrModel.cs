@@ -66,7 +66,7 @@ namespace ERP.Core.Models
         /// </summary>
         public int OrderFinished => !Entity.IsClosed ? 2 : 1;
 
-        public string IsPallet => bool.TrueString.ToLower();
+        public string IsPallet => bool.FalseString.ToLower();
 
         public string PrintLabel => !Entity.Product.ProductGroup.IsExternalLabelPrinting ? bool.FalseString.ToLower() : bool.TrueString.ToLower();
 
