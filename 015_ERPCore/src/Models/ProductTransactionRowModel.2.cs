@@ -85,6 +85,10 @@ namespace ERP.Core.Models
                 {
                     return Math.Floor(Entity.MainQuantity + pallet_weight);
                 }
+                else if (Entity.MainMeasureUnit.Code == "T" || Entity.MainMeasureUnit.Code == "TON" || Entity.MainMeasureUnit.Code == "TN")
+                {
+                    return Math.Floor((Entity.MainQuantity * 1000) + pallet_weight);
+                }
                 else
                 {
                     // This is the same precedence as NetWeight: the row weight is used when it is
