@@ -51,10 +51,10 @@ namespace ERP.Core.Models
         {
             get
             {
-                if (Entity.DeliveryId != null)
+                if (!Entity.DeliveryId.IsNullOrZero())
                 {
-                    // DeliveryModel is null if DeliveryId is zero, so the non-null check here does
-                    // not guard a zero id.
+                    // DeliveryModel is null if DeliveryId is zero, so a zero id is treated here
+                    // as no delivery.
                     return DeliveryModel.DeliveriesFullName;
                 }
                 else if (Entity.ChargeId != null)
