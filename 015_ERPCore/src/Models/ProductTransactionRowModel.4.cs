@@ -604,9 +604,9 @@ namespace ERP.Core.Models
                 ? dbContext.Deliveries
                     .Where(x => !x.IsDeleted && x.SalesOrderRowId == salesOrderRowModel.Entity.Id)
                     .OrderBy(x => x.ShippingDate).AsNoTracking()
-                    .First()
+                    .FirstOrDefault()
                 : null;
-            int deliveryId = 0;
+            int? deliveryId = null;
             // Setting Id to 0 makes Entity Framework insert a copy instead of touching the
             // original delivery. The copy is saved first so that its generated id can be stored on
             // the new row.
@@ -621,9 +621,8 @@ namespace ERP.Core.Models
                 // the affected-row count can exceed one.
                 int rowsAffected = dbContext.SaveChanges(); // save delivery
 
-                // The id is kept only when exactly one row was written. Otherwise DeliveryId stays
-                // 0.
-                if (rowsAffected == 1)
+                // The id is kept once the copy is written. Otherwise DeliveryId stays empty.
+                if (rowsAffected > 0)
                 {
                     deliveryId = deliveryModel.Entity.Id;
                 }
