@@ -375,6 +375,10 @@ namespace ERP.Core.Models
                 }
             }
             (dbContext ?? App.DatabaseContext).SaveChanges();
+            if (dbContext != null && dbContext != App.DatabaseContext)
+            {
+                App.DatabaseContext.SaveChanges();
+            }
 
             if (IsInbound)
             {
