@@ -109,7 +109,7 @@ namespace ERP.Core.Models
             }
 
             // Note: we have to do another time because of the lazy loading bug
-            var palletsActuallyLocalList = App.DatabaseContext.Pallets.Local.Where(x => x.ProductId == Entity.ProductTransaction.ProductId &&
+            var palletsActuallyLocalList = App.DatabaseContext.Pallets.Local.Where(x => x.ProductId == Entity.ProductId &&
                 x.HasBeenDownloaded == false &&
                 x.IsDeleted == false &&
                 x.OutboundProductTransactionRowId == null &&
@@ -133,9 +133,9 @@ namespace ERP.Core.Models
                 }
                 else
                 {
-                    // Unlike the database branch, the local branch here drops every production
-                    // pallet.
-                    palletsActuallyLocalList = palletsActuallyLocalList.Where(x => x.ProductionOrderRow == null);
+                    // As in the database branch, only free pallets or pallets of unlocked
+                    // production orders are kept.
+                    palletsActuallyLocalList = palletsActuallyLocalList.Where(x => x.ProductionOrderRow == null || (x.ProductionOrderRow != null && !x.ProductionOrderRow.Order.IsLocked));
                 }
             }
 
