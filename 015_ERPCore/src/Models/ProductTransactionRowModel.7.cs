@@ -151,10 +151,11 @@ namespace ERP.Core.Models
     {
       get
       {
-        if (this.TotalAmountVA != decimal.Zero)
+        var totalMQ = this.TotalMQ;
+        if (this.TotalAmountVA != decimal.Zero && totalMQ != decimal.Zero)
         {
-          // TotalMQ can be zero while TotalAmountVA is not, and the division then throws.
-          return Math.Round(this.TotalAmountVA / this.TotalMQ, 4);
+          // TotalMQ can be zero while TotalAmountVA is not, and then zero is returned.
+          return Math.Round(this.TotalAmountVA / totalMQ, 4);
         }
 
         return decimal.Zero;
@@ -237,17 +238,15 @@ namespace ERP.Core.Models
           {
             if (measureUnit.Code == "MQ")
             {
-              // For an MQ invoice unit this returns the total value, quantity times value per
-              // unit, rather than a price per square metre.
-              return Entity.InvoiceValuePerUnit.GetValueOrDefault() * Entity.InvoiceQuantity.GetValueOrDefault();
+              // For an MQ invoice unit the value per unit is already a price per square metre.
+              return Entity.InvoiceValuePerUnit.GetValueOrDefault();
             }
 
             if (this.UnitMQ > decimal.Zero)
             {
               // The invoice quantity cancels out, leaving the value per unit divided by square
-              // metres per unit: 12 per piece at 0.5 m2 per piece gives 24 per m2. A zero invoice
-              // quantity makes the divisor zero and throws.
-              var priceMq = (Entity.InvoiceValuePerUnit.GetValueOrDefault() * Entity.InvoiceQuantity.GetValueOrDefault()) / (this.UnitMQ * Entity.InvoiceQuantity.GetValueOrDefault());
+              // metres per unit: 12 per piece at 0.5 m2 per piece gives 24 per m2.
+              var priceMq = Entity.InvoiceValuePerUnit.GetValueOrDefault() / this.UnitMQ;
               return priceMq;
             }
           }
