@@ -601,7 +601,7 @@ namespace ERP.Core.Models
                 // database round trips through Product and BomDetail.
                 if (qualityFromProduct == null && CustomizedCode.IsRennebex() && Product.ProductGroup.Material.ProductTypeId == ProductGroupProductTypes.FinishedGood)
                 {
-                    return BomDetail.ProductionQuality;
+                    return BomDetail?.ProductionQuality;
                 }
 
                 return qualityFromProduct;
