@@ -48,13 +48,13 @@ namespace ERP.Core.Models {
 
                     IQueryable<ProductTransaction> _productTransactions;
 
-                    // Throws if the type id has no row. Validation therefore assumes the selected
-                    // type exists in the database.
+                    // A type id with no row, such as a type not yet selected, matches no
+                    // treatment below, so the number counts as free.
                     TransactionType? _transactionType = _context.TransactionTypes
                                                                              .Where(x => x.Id == productTransactionModel.Entity.TransactionTypeId)
-                                                                             .First();
+                                                                             .FirstOrDefault();
 
-                    if (_transactionType.TreatmentId == _inboundId) {
+                    if (_transactionType?.TreatmentId == _inboundId) {
                         // Inbound numbers are scoped by partner. The same number may repeat across
                         // customers, or across suppliers, within a year. With no partner, it must
                         // be unique among all inbound documents of that year.
@@ -97,7 +97,7 @@ namespace ERP.Core.Models {
                         }
                         return !_productTransactions.Any();
                     }
-                    else if (_transactionType.TreatmentId == _outboundId) {
+                    else if (_transactionType?.TreatmentId == _outboundId) {
                         // Outbound numbers are unique per calendar year among live outbound
                         // documents, regardless of customer or supplier.
                         _productTransactions = _context
@@ -111,7 +111,7 @@ namespace ERP.Core.Models {
                         }
                         return !_productTransactions.Any();
                     }
-                    else if (_transactionType.TreatmentId == _transformationId) {
+                    else if (_transactionType?.TreatmentId == _transformationId) {
                         // Transformations are unique across all years: unlike inbound and
                         // outbound, this filter has no DocumentDate.Year term. Number 15 in one
                         // year clashes with number 15 in any other year.
@@ -180,16 +180,16 @@ namespace ERP.Core.Models {
                 .WithName(App.Resources.GetByKey("Entities.ProductTransaction.Properties.Deposit.Label"));
 
             // Each of these account-type conditions reloads the transaction type with
-            // AsNoTracking. First() throws if TransactionTypeId matches no row, so the
-            // TransactionTypeId rule above does not stop that lookup from running.
+            // AsNoTracking. When TransactionTypeId matches no row, the condition is false and
+            // the TransactionTypeId rule above reports the missing type.
             When(productTransactionModel => {
                 using ERP.Database.ErpDatabaseContainer _context = new(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
 
                 var _transactionType = _context.TransactionTypes
                                                .Where(x => x.Id == productTransactionModel.Entity.TransactionTypeId).AsNoTracking()
-                                               .First();
+                                               .FirstOrDefault();
 
-                return _transactionType.AccountTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Supplier");
+                return _transactionType?.AccountTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Supplier");
             }, () => {
 
                 // The party field that matches the type's account type becomes required. In every
@@ -212,9 +212,9 @@ namespace ERP.Core.Models {
 
                 var _transactionType = _context.TransactionTypes
                                                .Where(x => x.Id == productTransactionModel.Entity.TransactionTypeId).AsNoTracking()
-                                               .First();
+                                               .FirstOrDefault();
 
-                return _transactionType.AccountTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Customer");
+                return _transactionType?.AccountTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Customer");
             }, () => {
 
                 RuleFor(productTransactionModel => productTransactionModel.Entity.CustomerId)
@@ -235,9 +235,9 @@ namespace ERP.Core.Models {
 
                 var _transactionType = _context.TransactionTypes
                                                .Where(x => x.Id == productTransactionModel.Entity.TransactionTypeId).AsNoTracking()
-                                               .First();
+                                               .FirstOrDefault();
 
-                return _transactionType.AccountTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Machine");
+                return _transactionType?.AccountTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Machine");
             }, () => {
 
                 RuleFor(productTransactionModel => productTransactionModel.Entity.MachineId)
@@ -258,9 +258,9 @@ namespace ERP.Core.Models {
 
                 var _transactionType = _context.TransactionTypes
                                                .Where(x => x.Id == productTransactionModel.Entity.TransactionTypeId).AsNoTracking()
-                                               .First();
+                                               .FirstOrDefault();
 
-                return _transactionType.AccountTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Deposit");
+                return _transactionType?.AccountTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Deposit");
             }, () => {
 
                 // Source and destination depots must differ. Moving stock from a depot to itself
@@ -296,11 +296,11 @@ namespace ERP.Core.Models {
 
                 var _transactionTypeTreatmentId = _context.TransactionTypes
                                                .Where(x => x.Id == productTransactionModel.Entity.TransactionTypeId).AsNoTracking()
-                                               .First().TreatmentId;
+                                               .FirstOrDefault()?.TreatmentId;
 
                 var _transactionTypeAccountTypeId = _context.TransactionTypes
                                                .Where(x => x.Id == productTransactionModel.Entity.TransactionTypeId).AsNoTracking()
-                                               .First().AccountTypeId;
+                                               .FirstOrDefault()?.AccountTypeId;
 
                 return _transactionTypeAccountTypeId != AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeAccountTypes:Deposit")
                        && (_transactionTypeTreatmentId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeTreatments:Inbound")
