@@ -17,7 +17,7 @@ namespace ERP.Core.Models
             // Accepts dates from today through 31 days ahead, both ends inclusive, reported as
             // warnings; e.g. today plus 32 days gives a warning.
             RuleFor(model => model.Entity.TransportDateTime)
-                .GreaterThanOrEqualTo(DateTime.Today)
+                .GreaterThanOrEqualTo(DateTime.Today).WithSeverity(Severity.Warning)
                 .LessThanOrEqualTo(DateTime.Today.AddDays(31)).WithSeverity(Severity.Warning).WithName(EntityResources.Entities_ProductTransaction_Properties_TransportDate_Label);
         }
     }
