@@ -93,7 +93,7 @@ namespace ERP.Core.Models
             }
             set
             {
-                _productionTransactionsUntilDate = null;
+                _productionTransactionsUntilDate = value;
                 NotifyPropertyChanged(nameof(ProductionTransactionsUntilDate));
             }
         }
