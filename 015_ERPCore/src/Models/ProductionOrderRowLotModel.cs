@@ -115,11 +115,19 @@ namespace ERP.Core.Models
 
         public override ProductionOrderRowLot Save(ErpDatabaseContainer dbContext)
         {
-            // Only a detached entity is added, so one loaded or attached in this context is
-            // updated rather than inserted twice.
+            // A detached entity is added when new and attached as modified when it already has an
+            // id, so an existing row is updated rather than inserted twice.
             if (dbContext.Entry(Entity).State == EntityState.Detached)
             {
-                dbContext.ProductionOrderRowLots.Add(Entity);
+                if (Entity.Id == 0)
+                {
+                    dbContext.ProductionOrderRowLots.Add(Entity);
+                }
+                else
+                {
+                    dbContext.ProductionOrderRowLots.Attach(Entity);
+                    dbContext.Entry(Entity).State = EntityState.Modified;
+                }
             }
 
             int result = dbContext.SaveChanges();
