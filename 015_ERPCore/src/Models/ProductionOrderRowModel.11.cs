@@ -407,7 +407,7 @@ public partial class ProductionOrderRowModel : BaseModel<ProductionOrderRow, IGe
                             machine.Workers = 1;
                         }
 
-                        var peopleCount = (int) Math.Ceiling((minutes + setupTime) / machine.HourEfficiency ?? 480);
+                        var peopleCount = (int) Math.Ceiling((minutes + setupTime) / (machine.HourEfficiency ?? 480));
 
                         var mainProductionRowMachine = new MachineProductionSpeed
                         {
