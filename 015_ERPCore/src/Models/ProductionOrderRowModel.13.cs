@@ -84,7 +84,7 @@ namespace ERP.Core.Models
                     // reporting the product.
                     if (reservationRows.Any(x => x.Product.ProductCategoryId == null))
                     {
-                        var products = reservationRows.Where(x => x.Product.ProductCategoryId == null).ToList().Select(x => x.Product).ToList();
+                        var products = reservationRows.Where(x => x.Product.ProductCategoryId == null).ToList().Select(x => x.Product).Distinct().ToList();
                         foreach (var product in products)
                         {
                             notification.Add(App.Resources.GetByKey("ComboBoxes.PaperPrevisionsProductsReportFilter.Product.Box", null) + " " + product.Code + " - " + product.ProductGroup.Description + " : " + App.Resources.GetByKey("Entities.Product.Properties.CommodityCategory.Label", null) + " " + App.Resources.GetByKey("Default.Messages.Missing.Label", null), NotificationType.Error);
