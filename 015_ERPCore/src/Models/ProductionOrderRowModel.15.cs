@@ -208,7 +208,7 @@ namespace ERP.Core.Models
                                 var kgWeight = 0m;
                                 if (!product.ConaiWeight.IsNullOrZero())
                                 {
-                                    kgWeight = product.ConaiWeight.Value;
+                                    kgWeight = product.ConaiWeight.Value / 1000;
                                 }
                                 else if (!product.Dimension1.IsNullOrZero() &&
                                          !product.Dimension2.IsNullOrZero() &&
@@ -221,10 +221,10 @@ namespace ERP.Core.Models
                                     kgWeight = product.Dimension1.GetValueOrDefault() * product.Dimension2.GetValueOrDefault() / 1000 / 1000 * product.Grammage.GetValueOrDefault() / 1000;
                                 }
 
-                                // kgWeight is divided by 1000 again before it scales the price. If
+                                // kgWeight is already in kilograms when it scales the price. If
                                 // neither the weight nor all three sizes are set, kgWeight stays 0
                                 // and the result is 0.
-                                return salesOrderRow.Quantity * kgWeight / 1000 * price / salesOrderRow.Quantity;
+                                return salesOrderRow.Quantity * kgWeight * price / salesOrderRow.Quantity;
                         }
                     }
                 }
