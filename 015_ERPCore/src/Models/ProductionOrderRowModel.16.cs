@@ -25,11 +25,11 @@ namespace ERP.Core.Models
                     {
                         // Opening balance is the net loaded minus unloaded quantity of this row's
                         // own movements dated strictly before SituationFromDate. Delivery-linked
-                        // movements are not included here. Without a from date the balance is 0.
+                        // movements on a locked sales order are included as well. Without a from date the balance is 0.
                         var productTransactionRowIds = context.ProductTransactionRows.Where(x => !x.IsDeleted
                             && !x.ProductTransaction.IsDeleted
                             && x.ProductId == Entity.ProductId
-                            && x.ProductionOrderRowId == Entity.Id)
+                            && (x.ProductionOrderRowId == Entity.Id || (x.DeliveryId != null && x.Delivery.SalesOrderRow.Order.IsLocked &&  x.Delivery.SalesOrderRow.Order.ProductionOrderRows.Any(xx => xx.RowNumber == x.Delivery.SalesOrderRow.RowNumber && xx.Id == Entity.Id))))
                             .Select(x => x.Id).ToList();
 
                         var productTransactionRowModels = new List<ProductTransactionRowModel>();
@@ -344,9 +344,9 @@ namespace ERP.Core.Models
         {
             get
             {
-                // This throws when the row has no PDF attachments, because the dictionary is
-                // empty.
-                return AttachmentBase64s.First();
+                // This returns the default pair when the row has no PDF attachments, because the
+                // dictionary is empty.
+                return AttachmentBase64s.FirstOrDefault();
             }
         }
 
