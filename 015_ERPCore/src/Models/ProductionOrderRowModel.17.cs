@@ -119,9 +119,9 @@ public partial class ProductionOrderRowModel : BaseModel<ERP.Database.Production
             dbContext.Dispose();
         }
 
-        // SaveChanges counts every changed entity. A row with any delivery or routing therefore
-        // returns false even when the save succeeded.
-        return dbResult == 1;
+        // SaveChanges counts every changed entity, so any positive count means the save
+        // succeeded.
+        return dbResult > 0;
     }
 
     /// <summary>
