@@ -33,6 +33,7 @@ namespace ERP.Core.Models
                 // picking transactions are booked against that row's Id, not against this row.
                 var firstProductionOrderRow = context
                     .ProductionOrderRows
+                    .Include("Product.ProductRouting.WorkPhases.MachineCuttingMode")
                     .Where(x => x.ProductionOrderId == this.Entity.ProductionOrderId && x.JobNumber == this.Entity.JobNumber && !x.IsDeleted)
                     .OrderBy(x => x.RowNumber)
                     .AsNoTracking()
@@ -121,6 +122,7 @@ namespace ERP.Core.Models
 
                 var firstProductionOrderRow = context
                     .ProductionOrderRows
+                    .Include("Product.ProductRouting.WorkPhases.MachineCuttingMode")
                     .Where(x => x.ProductionOrderId == this.Entity.ProductionOrderId && x.JobNumber == this.Entity.JobNumber && !x.IsDeleted)
                     .OrderBy(x => x.RowNumber)
                     .AsNoTracking()
