@@ -222,7 +222,7 @@ namespace ERP.Core.Models
             {
                 if (_stocksReportOnStockQuantity == null)
                 {
-                    _stocksReportOnStockQuantity = StocksReportProducedQuantity - (ShippingQuantity ?? 0);
+                    _stocksReportOnStockQuantity = StocksReportProducedQuantity - (StocksReportShippingQuantity ?? 0);
                 }
                 return _stocksReportOnStockQuantity;
             }
