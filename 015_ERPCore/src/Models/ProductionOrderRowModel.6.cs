@@ -146,11 +146,11 @@ namespace ERP.Core.Models
         /// sheet, folding carton or finished good. An empty string means no such product.
         /// </summary>
         public string ReservationQualityFullName =>
-            Entity.ReservationRows.Any(x => !x.IsDeleted) && Entity.ReservationRows
+            Entity.ReservationRows.Any(x => !x.IsDeleted) && (Entity.ReservationRows
                 .Where(x => (x.Product.ProductGroup.Material.ProductTypeId == _corrugatedSheet ||
                              x.Product.ProductGroup.Material.ProductTypeId == _foldingCarton ||
-                             x.Product.ProductGroup.Material.ProductTypeId == _finishedGood) && !x.IsDeleted).First()
-                .Product
+                             x.Product.ProductGroup.Material.ProductTypeId == _finishedGood) && !x.IsDeleted).FirstOrDefault()
+                ?.Product)
                 .IsNotNull()
                 ? new ProductModel(Entity.ReservationRows.Where(x =>
                         (x.Product.ProductGroup.Material.ProductTypeId == _corrugatedSheet ||
@@ -216,8 +216,9 @@ namespace ERP.Core.Models
                 var product = container.Products.Where(x => x.Id == Entity.ProductId).FirstOrDefault();
                 if (product is not null)
                 {
+                    var measureUnitId = SalesOrderRowModelAsync?.Entity.MeasureUnitId;
                     var measureUnit = container.MeasureUnits.Where(x =>
-                        x.Id == SalesOrderRowModelAsync.Entity.MeasureUnitId).FirstOrDefault();
+                        x.Id == measureUnitId).FirstOrDefault();
                     if (measureUnit is not null)
                     {
                         // When the sales row is already priced per square metre ("MQ"), its price
@@ -234,7 +235,7 @@ namespace ERP.Core.Models
 
                             // This converts a per-piece price into a per-m² price. For example, a
                             // price of 10 with UnitMQ 0.5 gives 20 per m².
-                            var priceMq = price * Entity.Quantity / (UnitMQ * Entity.Quantity);
+                            var priceMq = price / UnitMQ;
 
                             return priceMq;
                         }
