@@ -189,11 +189,11 @@ namespace ERP.Core.Models
               unloadRowModel.Entity.ValuePerUnitDiscount = new decimal?();
               unloadRowModel.Entity.CreationDate = new System.DateTime?(System.DateTime.Now);
               context.ProductTransactionRows.Add(unloadRowModel.Entity);
-              // The method returns false unless SaveChanges reports exactly one affected entry.
-              // Any other count ends the whole method early, and documents already saved in
+              // The method returns false if SaveChanges reports no affected entry.
+              // That ends the whole method early, and documents already saved in
               // earlier iterations stay in the database.
               result = context.SaveChanges();
-              if (result != 1)
+              if (result < 1)
               {
                 return false;
               }
@@ -262,10 +262,8 @@ namespace ERP.Core.Models
           }
         }
         result = context.SaveChanges();
-        // This succeeds only if the final SaveChanges affects exactly one entry. When several
-        // links or waste entries are written in the same save, this reports false even though they
-        // were saved.
-        if (result == 1)
+        // This succeeds only if the final SaveChanges affects at least one entry.
+        if (result >= 1)
         {
           Result = true;
         }
