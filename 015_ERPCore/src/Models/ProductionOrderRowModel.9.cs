@@ -455,13 +455,17 @@ namespace ERP.Core.Models
                         using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                         {
 
-                            // productionOrderRow may be null if no live row matches. The BOM query
-                            // then dereferences it.
+                            // productionOrderRow may be null if no live row matches. Nothing is
+                            // computed then.
                             var productionOrderRow = context.ProductionOrderRows.Where(x => x.ProductionOrderId == Entity.ProductionOrderId && x.JobNumber == Entity.JobNumber && !x.IsDeleted).FirstOrDefault();
+                            if (productionOrderRow == null)
+                                return _requirementQuantity;
                             var bom = context.Boms.Include("BomDetail").Include("BomComponents").Include("BomComponents.BomRouting").Include("BomComponents.BomRouting.Machine")
                                 .Where(x => x.ProductId == productionOrderRow.ProductId && !x.IsDeleted).FirstOrDefault();
                             var productionOrder = context.Orders.Include("ProductionOrderRows")
                                 .Where(x => x.Id == Entity.ProductionOrderId).FirstOrDefault();
+                            if (productionOrder == null)
+                                return _requirementQuantity;
                             // The production order is loaded with its rows so the job's quantities
                             // can be summed in memory; the order's CustomerId is passed along for
                             // customer-specific BOM handling.
