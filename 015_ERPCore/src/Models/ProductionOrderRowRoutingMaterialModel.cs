@@ -28,7 +28,7 @@ namespace ERP.Core.Models
         private ProductsSearchListViewModel _productsSearchListViewModel;
         public ProductsSearchListViewModel ProductsSearchListViewModel
         {
-            get { return _productsSearchListViewModel; }
+            get { _productsSearchListViewModel = _productsSearchListViewModel ?? new ProductsSearchListViewModel(); return _productsSearchListViewModel; }
             set
             {
                 _productsSearchListViewModel = value;
