@@ -139,13 +139,14 @@ namespace ERP.Core.Models
         /// This queries the database on every read.
         /// </summary>
         public bool HasHistory { get => App.DatabaseContext.ProjectRowActualDurations.Any(x => x.ProjectRowId == Entity.Id); }
+        private Dictionary<ProjectRow, ProjectRowModel> _previousProjectRowModelsCache = new Dictionary<ProjectRow, ProjectRowModel>();
         public List<ProjectRowModel> PreviousProjectRowModels
         {
             get
             {
                 List<ProjectRowModel> _models = new List<ProjectRowModel>();
                 // Each hierarchy entry leads to one father row, which is loaded on demand. Each
-                // read builds new model instances.
+                // father row gets one model instance, reused across reads.
                 foreach (ProjectRowHierarchy projectRowHierarchy in Entity.ProjectRowHierarchies)
                 {
                     if (projectRowHierarchy.FatherProjectRow == null)
@@ -153,7 +154,13 @@ namespace ERP.Core.Models
                         projectRowHierarchy.FatherProjectRow = App.DatabaseContext.ProjectRows
                             .Where(x => x.Id == projectRowHierarchy.FatherProjectRowId).First();
                     }
-                    _models.Add(new ProjectRowModel(projectRowHierarchy.FatherProjectRow));
+                    ProjectRowModel fatherModel;
+                    if (!_previousProjectRowModelsCache.TryGetValue(projectRowHierarchy.FatherProjectRow, out fatherModel))
+                    {
+                        fatherModel = new ProjectRowModel(projectRowHierarchy.FatherProjectRow);
+                        _previousProjectRowModelsCache.Add(projectRowHierarchy.FatherProjectRow, fatherModel);
+                    }
+                    _models.Add(fatherModel);
                 }
                 return _models;
             }
