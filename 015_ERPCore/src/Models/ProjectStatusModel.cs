@@ -33,9 +33,9 @@ namespace ERP.Core.Models
                     {
                         dbContext.Configuration.LazyLoadingEnabled = false;
 
-                        // The cached table metadata is looked up by the entity name "Customer";
+                        // The cached table metadata is looked up by the entity name "ProjectStatus";
                         // First() throws if no such table row exists.
-                        _table = dbContext.Tables.Where(x => x.EntityName == "Customer").First();
+                        _table = dbContext.Tables.Where(x => x.EntityName == "ProjectStatus").First();
                     }
                 }
 
@@ -110,11 +110,18 @@ namespace ERP.Core.Models
 
         public override ProjectStatus Save(ErpDatabaseContainer dbContext)
         {
-            // Detached entities, including those loaded by GetEntity, are added as new rows;
-            // attached ones are saved as updates.
+            // Detached entities without a key are added as new rows, detached ones with a key
+            // (such as those loaded by GetEntity) are attached as modified; attached ones are saved as updates.
             if (dbContext.Entry(Entity).State == EntityState.Detached)
             {
-                dbContext.ProjectStatus.Add(Entity);
+                if (Entity.Id == 0)
+                {
+                    dbContext.ProjectStatus.Add(Entity);
+                }
+                else
+                {
+                    dbContext.Entry(Entity).State = EntityState.Modified;
+                }
             }
 
             int rowsModified = dbContext.SaveChanges();
