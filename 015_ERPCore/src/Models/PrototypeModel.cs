@@ -503,8 +503,8 @@ namespace ERP.Core.Models
 
         /// <summary>
         /// Adds a detached prototype to the context so the first SaveChanges inserts it and assigns
-        /// its Id. Callers get the saved entity back, or null when that first save does not report
-        /// exactly one written row.
+        /// its Id. Callers get the saved entity back, or null when that first save reports no
+        /// written row.
         /// </summary>
         public async Task<Prototype> Save(ErpDatabaseContainer dbContext)
         {
@@ -545,7 +545,7 @@ namespace ERP.Core.Models
             }
 
             var result = dbContext.SaveChanges();
-            if (result == 1)
+            if (result > 0)
             {
                 // After SetBomCode the code may have changed, so the product code is copied again
                 // below and saved a second time.
