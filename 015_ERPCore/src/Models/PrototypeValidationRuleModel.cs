@@ -62,7 +62,7 @@ namespace ERP.Core.Models
             // Logs are fetched into a mutable list because the sequence walk below consumes them
             // one by one.
             var prototypeValidationLogs = await dbContext.PrototypeValidationLogs.AsNoTracking().Where(x => x.PrototypeId == prototypeId && !x.IsDeleted).ToListAsync();
-            var prototypeValidationRules = await dbContext.PrototypeValidationRules.AsNoTracking().Where(x => x.PrototypeValidationId == prototypeValiadtionId.Value && !x.IsDeleted).ToListAsync();
+            var prototypeValidationRules = await dbContext.PrototypeValidationRules.AsNoTracking().Where(x => x.PrototypeValidationId == prototypeValiadtionId.Value && !x.IsDeleted).OrderBy(x => x.Sequence).ToListAsync();
 
             // A user with no step in this workflow is refused before any order check.
             if(!prototypeValidationRules.Any(x => x.UserId == userId))
@@ -72,8 +72,8 @@ namespace ERP.Core.Models
             if(prototypeValidationLogs.Count(x => x.UserId == userId) == prototypeValidationRules.Count(x => x.UserId == userId))
                 return (false, Resources.Prototypes_ValidationProcess_AlreadyValidated);
 
-            // Groups are visited in order of first appearance in the query result, not sorted by
-            // Sequence, so the order check relies on the rows coming back in sequence order.
+            // Groups are visited in order of first appearance in the query result, which is sorted
+            // by Sequence, so the groups are checked in sequence order.
             foreach (var sequencePrototypeValidationRules in prototypeValidationRules.GroupBy(x => x.Sequence))
             {
                 // One log from any member of a sequence group satisfies the whole group. Removing
