@@ -214,7 +214,7 @@ namespace ERP.Core.Models
                                         .Where(x => !x.IsDeleted && x.Id == requirement.FatherRequirement.ProductId)
                                         .FirstOrDefault();
 
-                                    if (fatherProductCustomerReference.ProductCustomerReferences.Where(x => !x.IsDeleted).FirstOrDefault() != null)
+                                    if (fatherProductCustomerReference != null && fatherProductCustomerReference.ProductCustomerReferences.Where(x => !x.IsDeleted).FirstOrDefault() != null)
                                     {
                                         return fatherProductCustomerReference.ProductCustomerReferences.Where(x => !x.IsDeleted).Select(x => x.Reference).FirstOrDefault();
                                     }
@@ -268,7 +268,7 @@ namespace ERP.Core.Models
                                         .Where(x => !x.IsDeleted && x.Id == requirement.FatherRequirement.ProductId)
                                         .FirstOrDefault();
 
-                                    if (fatherProductCustomerReference.ProductSupplierReferences.Where(x => !x.IsDeleted).FirstOrDefault() != null)
+                                    if (fatherProductCustomerReference != null && fatherProductCustomerReference.ProductSupplierReferences.Where(x => !x.IsDeleted).FirstOrDefault() != null)
                                     {
                                         return fatherProductCustomerReference.ProductSupplierReferences.Where(x => !x.IsDeleted).Select(x => x.Reference).FirstOrDefault();
                                     }
