@@ -96,12 +96,8 @@ namespace ERP.Core.Models
         public static int UnloadThirdPartyTreatmentId => AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeThirdPartyTreatments:ThirdPartyUnload");
 
         public bool IsThirdPartyTreatmentIdInvoice => Entity.ThirdPartyTreatmentId == InvoiceThirdPartyTreatmentId;
-        /// <summary>
-        /// Unlike the Invoice flag above, this one and the next compare InvoicingId, not
-        /// ThirdPartyTreatmentId.
-        /// </summary>
-        public bool IsThirdPartyTreatmentIdLoad => Entity.InvoicingId == LoadThirdPartyTreatmentId;
-        public bool IsThirdPartyTreatmentIdUnload => Entity.InvoicingId == UnloadThirdPartyTreatmentId;
+        public bool IsThirdPartyTreatmentIdLoad => Entity.ThirdPartyTreatmentId == LoadThirdPartyTreatmentId;
+        public bool IsThirdPartyTreatmentIdUnload => Entity.ThirdPartyTreatmentId == UnloadThirdPartyTreatmentId;
 
         /// <summary>
         /// Settings read on each access, with no caching.
