@@ -125,12 +125,12 @@ namespace ERP.Core.Models
         {
             using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
             {
-                // Include returns a new query, so this loop leaves the table unchanged and the
-                // lookup loads no related data.
-                var table = dbContext.FefcoBoxesFluteDefinitionAdjustments;
+                // Include returns a new query, so each one is assigned back and the lookup loads
+                // the related data.
+                IQueryable<FefcoBoxFluteDefinitionAdjustment> table = dbContext.FefcoBoxesFluteDefinitionAdjustments;
                 if (defaultIncludes != null)
                     foreach (string include in defaultIncludes)
-                        table.Include(include);
+                        table = table.Include(include);
                 // Returns null when no row has this id.
                 return table.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
             }
@@ -146,11 +146,11 @@ namespace ERP.Core.Models
         {
             using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
             {
-                var table = dbContext.FefcoBoxesFluteDefinitionAdjustments;
-                // As in GetEntity, the results of Include are discarded here.
+                IQueryable<FefcoBoxFluteDefinitionAdjustment> table = dbContext.FefcoBoxesFluteDefinitionAdjustments;
+                // As in GetEntity, the results of Include are assigned back to the query here.
                 if (defaultIncludes != null)
                     foreach (string include in defaultIncludes)
-                        table.Include(include);
+                        table = table.Include(include);
                 // Materialized with ToList before the context is disposed; deferring the query
                 // past the using block would throw.
                 return table.Where(predicate).AsNoTracking().ToList().AsEnumerable();
