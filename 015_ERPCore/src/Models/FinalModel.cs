@@ -289,17 +289,14 @@ namespace ERP.Core.Models
 
                         if (estimateStructureDetailModel.IsDynamicTypeFather)
                         {
-                            // This loop selects children that are not dynamic, and each detail
-                            // takes the father's own FinalDynamicTableRecordId rather than the
-                            // child's.
-                            foreach (var childEstimateStructureDetailModel in estimateStructureDetailModels.Where(x => x.Entity.FatherEstimateStructureDetailId == estimateStructureDetailModel.Entity.Id && !x.IsDynamicTypeChildren).ToList())
+                            foreach (var childEstimateStructureDetailModel in estimateStructureDetailModels.Where(x => x.Entity.FatherEstimateStructureDetailId == estimateStructureDetailModel.Entity.Id && x.IsDynamicTypeChildren).ToList())
                             {
                                 var childFinalDetail = new FinalDetail()
                                 {
                                     Final = Entity,
                                     EstimateStructureDetailId = estimateStructureDetailModel.Entity.Id,
                                     Price = 0,
-                                    DynamicTableRecordId = estimateStructureDetailModel.FinalDynamicTableRecordId
+                                    DynamicTableRecordId = childEstimateStructureDetailModel.FinalDynamicTableRecordId
                                 };
 
                                 Entity.FinalDetails.Add(childFinalDetail);
@@ -311,7 +308,6 @@ namespace ERP.Core.Models
 
             foreach (var estimateStructureDetailModel in estimateStructureDetailModels)
             {
-                var finalDetailIndex = estimateStructureDetailModels.IndexOf(estimateStructureDetailModel);
                 // The second pass runs only after all the lines exist, so that a margin can add up
                 // children that come after it in the structure.
                 if (estimateStructureDetailModel.IsMargin && estimateStructureDetailModel.HasChildren)
@@ -321,12 +317,9 @@ namespace ERP.Core.Models
                     // Only the main detail of each child is summed. Details that carry a
                     // DynamicTableRecordId are left out so the same cost is not counted twice.
                     var marginFinal = Entity.FinalDetails.Where(x => childrenStructureDetailIds.Contains(x.EstimateStructureDetailId) && !x.DynamicTableRecordId.HasValue).Select(x => x.Price).DefaultIfEmpty(0).Sum();
-                    // FinalDetails is indexed by the position of the structure line, so this
-                    // relies on the first pass adding exactly one detail per line, in the same
-                    // order, before any dynamic child details. If a line earlier than this margin
-                    // adds extra dynamic details, or adds none, this index points at another
-                    // detail.
-                    Entity.FinalDetails[finalDetailIndex].Price = marginFinal;
+                    // The margin's own detail is found by its structure line, not by position:
+                    // dynamic details of earlier lines shift the positions.
+                    Entity.FinalDetails.First(x => x.EstimateStructureDetailId == estimateStructureDetailModel.Entity.Id && !x.DynamicTableRecordId.HasValue).Price = marginFinal;
                 }
             }
 
@@ -440,10 +433,9 @@ namespace ERP.Core.Models
                                     };
 
                                     tempFinalDetails.Add(childFinalDetail);
-                                    // The mergedChildPrice is added even when several finals keep
-                                    // the unscaled childPrice. In that case the father's price can
-                                    // differ from the sum of the child details stored beside it.
-                                    childSumPrice += mergedChildPrice;
+                                    // The price stored on the child detail is added, so the
+                                    // father's price matches the sum of its child details.
+                                    childSumPrice += childFinalDetail.Price;
                                 }
                                 finalDetail.Price = childSumPrice;
                             }
