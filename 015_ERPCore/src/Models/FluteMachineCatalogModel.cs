@@ -47,7 +47,7 @@ namespace ERP.Core.Models {
         public string FluteDefinition {
             get {
                 using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString)) {
-                    return context.FluteDefinitions.FirstOrDefault(x => x.Id == Entity.FluteId).Code;
+                    return context.FluteDefinitions.FirstOrDefault(x => x.Id == Entity.FluteId)?.Code;
                 }
             }
         }
