@@ -75,9 +75,8 @@ namespace ERP.Core.Models
             var fluteTransportCost = dbContext.FluteTransportCosts.Include("FluteTransportCostDistances").FirstOrDefault(x => x.CustomerId == customerId && x.FluteId == fluteId && x.IsDeleted == false);
             if (fluteTransportCost == null)
             {
-                // The fallback filters only on flute, so it can match another customer's record as
-                // well as a general one; the result depends on the order the database returns.
-                fluteTransportCost = dbContext.FluteTransportCosts.Include("FluteTransportCostDistances").FirstOrDefault(x => x.FluteId == fluteId && x.IsDeleted == false);
+                // The fallback takes the general record for this flute, which has no customer.
+                fluteTransportCost = dbContext.FluteTransportCosts.Include("FluteTransportCostDistances").FirstOrDefault(x => x.CustomerId == null && x.FluteId == fluteId && x.IsDeleted == false);
             }
 
             if (fluteTransportCost == null)
