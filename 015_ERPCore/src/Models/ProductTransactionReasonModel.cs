@@ -130,7 +130,7 @@ namespace ERP.Core.Models
                     }
                 }
                 return query
-                        .Include(r => "DepositTypeComboBoxItem")
+                        .Include("DepositTypeComboBoxItem")
                         .Where(x => x.Id == id)
                         .AsNoTracking()
                         .FirstOrDefault();
@@ -156,7 +156,7 @@ namespace ERP.Core.Models
                 }
                 return query
                         .Where(predicate)
-                        .Include(r => "DepositTypeComboBoxItem")
+                        .Include("DepositTypeComboBoxItem")
                         .AsNoTracking()
                         .ToList()
                         .AsEnumerable();
