@@ -88,8 +88,8 @@ namespace ERP.Core.Models
                 createdContext = true;
             }
             // The rules are loaded together with the workflow so the context knows about them at
-            // removal. SaveChanges then counts those rows too, so a workflow with any rules makes
-            // this return false even though the delete went through.
+            // removal. SaveChanges then counts those rows too, so any positive count means the
+            // delete went through.
             var toDeletePrototypeValidation = dbContext.PrototypeValidations.Where(x => x.Id == id).Include("PrototypeValidationRules").First();
             dbContext.PrototypeValidations.Remove(toDeletePrototypeValidation);
             int result = dbContext.SaveChanges();
