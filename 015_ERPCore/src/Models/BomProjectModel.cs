@@ -137,7 +137,7 @@ namespace ERP.Core.Models
 
         /// <summary>
         /// Unlike the alternative definition model, this save commits at once and returns null
-        /// unless exactly one row was affected.
+        /// when no row was affected; versions edited in the same context are saved with it.
         /// </summary>
         public override BomProject Save(ErpDatabaseContainer dbContext)
         {
@@ -146,7 +146,7 @@ namespace ERP.Core.Models
 
             int affectedRowsCount = dbContext.SaveChanges();
 
-            if (affectedRowsCount == 1)
+            if (affectedRowsCount >= 1)
             {
                 // The packaging service is told only after a successful save, so it always
                 // receives the generated Id. The user id falls back to 0 with no current session.
