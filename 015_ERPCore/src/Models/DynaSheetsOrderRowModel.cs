@@ -819,9 +819,10 @@ namespace ERP.Core.Models
             var shouldSendAdvancedInvoiceNotifications = _shouldSendAdvancedInvoiceNotifications(SalesOrderRow);
             var saveChanges = dbContext.SaveChanges();
 
-            // Price history, notifications and estimates run only when SaveChanges reports exactly
-            // one affected entry. Any other count returns null.
-            if (saveChanges == 1)
+            // Price history, notifications and estimates run when SaveChanges reports any affected
+            // entry, since the production row is saved with its sales row and routings. Zero
+            // returns null.
+            if (saveChanges > 0)
             {
                 UpdatePriceHistory(dbContext, SalesOrderRow, Price);
 
