@@ -414,9 +414,9 @@ namespace ERP.Core.Models
                 dbContext.Contracts.Add(this.Entity);
             }
 
-            // A save that writes more than one row, such as a contract with its rows, returns null
-            // here.
-            if (dbContext.SaveChanges() == 1)
+            // A save may write more than one row, such as a contract with its rows, and still
+            // succeed.
+            if (dbContext.SaveChanges() >= 1)
             {
                 return this.Entity;
             }
