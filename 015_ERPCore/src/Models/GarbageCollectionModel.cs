@@ -329,10 +329,10 @@ namespace ERP.Core.Models
             int affected = dbContext.SaveChanges();
 
             // The Save() went well...
-            if (affected == 1)
+            if (affected >= 1)
             {
-                // Exactly one affected row counts as success. If the counter step also writes to
-                // this context, the count goes above 1 and a successful save returns null.
+                // Any affected row counts as success; the rows and the counter step may write to
+                // this context too.
                 return this.Entity;
             }
 
