@@ -114,9 +114,9 @@ namespace ERP.Core.Models
                 dbContext.AttachmentTypes.Add(this.Entity);
             }
             int result = dbContext.SaveChanges();
-            // Succeeds only if exactly one row was written, so a save that also changes related
-            // rows or writes nothing returns null.
-            if (result == 1)
+            // Succeeds when any row was written, including a save that also writes the linking
+            // rules; a save that writes nothing returns null.
+            if (result >= 1)
             {
                 return this.Entity;
             }
