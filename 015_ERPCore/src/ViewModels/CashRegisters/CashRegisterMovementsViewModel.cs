@@ -327,9 +327,8 @@ namespace ERP.Core.ViewModels.CashRegisters
             using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 // A movement is listed only if it is later than the newest non-deleted closing of
-                // this register. With no closing the subquery yields the default time, so every
-                // movement counts.
-                return context.CashRegisterMovements.Where(x => !x.IsDeleted && x.CashRegisterId == SelectedCashRegister.Entity.Id).Where(x => x.CashRegister.CashRegisterClosures.Where(y => !y.IsDeleted).OrderByDescending(y => y.TimeStamp).Select(y => y.TimeStamp).FirstOrDefault() < x.TimeStamp).ToList().Select(x => new CashRegisterMovementModel(x)).ToList();
+                // this register. With no closing every movement counts.
+                return context.CashRegisterMovements.Where(x => !x.IsDeleted && x.CashRegisterId == SelectedCashRegister.Entity.Id).Where(x => !x.CashRegister.CashRegisterClosures.Any(y => !y.IsDeleted) || x.CashRegister.CashRegisterClosures.Where(y => !y.IsDeleted).OrderByDescending(y => y.TimeStamp).Select(y => y.TimeStamp).FirstOrDefault() < x.TimeStamp).ToList().Select(x => new CashRegisterMovementModel(x)).ToList();
             }
         }
 
