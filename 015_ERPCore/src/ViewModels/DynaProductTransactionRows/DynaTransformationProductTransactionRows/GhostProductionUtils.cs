@@ -492,9 +492,8 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaTransformationProdu
 
             ghostInbound.AlternativeQuantity = Math.Round(MeasureUnitModel.ConvertTo(ghostInbound.ProductId, ghostInbound.MainMeasureUnitId, ghostInbound.AlternativeMeasureUnitId, ghostInbound.Dimension1, ghostInbound.Dimension2, ghostInbound.Grammage ?? 0, ghostInbound.MainQuantity, 0), decimalPlacesNumber);
 
-            // Returns true only when exactly one row was written, even though this save usually
-            // writes several entities.
-            return dbContext.SaveChanges() == 1;
+            // Returns true when any row was written; this save usually writes several entities.
+            return dbContext.SaveChanges() > 0;
         }
     }
 }
