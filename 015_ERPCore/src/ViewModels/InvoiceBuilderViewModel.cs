@@ -997,13 +997,13 @@ namespace ERP.Core.ViewModels
                 }
             }
 
-            // Success is read as exactly one changed entry. A save that writes several entries,
-            // such as new rows together with the header, takes the failure branch below.
+            // Success is read as at least one changed entry, since a save may write several
+            // entries, such as new rows together with the header.
             var saveResult = DbContext.SaveChanges();
 
             // Existing extra costs of the invoice are soft-deleted first, and then each live row
             // recalculates its own, so costs are rebuilt rather than added on top of the old ones.
-            if (saveResult == 1)
+            if (saveResult >= 1)
             {
                 var orderExpenses = await DbContext.OrderExpenses.Where(x => x.InvoiceRow.InvoiceId == Model.Entity.Id && !x.IsDeleted).ToListAsync();
 
