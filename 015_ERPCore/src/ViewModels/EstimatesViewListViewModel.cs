@@ -640,10 +640,9 @@ namespace ERP.Core.ViewModels
                 }
             }
             DbContext.Estimates.Add(estimate);
-            // SaveChanges returns the number of rows written, so a count other than 1 is treated
-            // as a failure; with children or details the save writes more than one row, so a
-            // multi-estimate duplicate reaches this branch even though its rows were written.
-            if (((System.Data.Entity.DbContext)DbContext).SaveChanges() != 1)
+            // SaveChanges returns the number of rows written, so no written row is treated as a
+            // failure; with children or details the save writes more than one row.
+            if (((System.Data.Entity.DbContext)DbContext).SaveChanges() < 1)
             {
                 NotificationAlertManager.Send("", Properties.Resources.Default_Messages_SaveError_Snackbar, NotificationType.Error, "");
                 return;
