@@ -685,9 +685,10 @@ namespace ERP.Core.ViewModels
                 MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label"));
             }));
 
-            // Printing only runs when SaveChangesAsync reports exactly one written entry. Any
-            // other count, including zero, skips the exports and ends in the error snackbar.
-            if (returnStatus == 1)
+            // Printing runs when SaveChangesAsync reports any written entry, as the state and
+            // several pallet codes may be written together. Zero skips the exports and ends in the
+            // error snackbar.
+            if (returnStatus >= 1)
             {
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
