@@ -34,9 +34,8 @@ namespace ERP.Core
 
             var saveResult = await dbContext.SaveChangesAsync();
 
-            // Counts as success only when exactly one entry was written; several changed rows
-            // therefore return false even though they were saved.
-            return saveResult == 1;
+            // Any written entry counts as success; several priced rows are saved together.
+            return saveResult > 0;
         }
 
         private static async Task<KeyValuePair<bool, List<ConfirmTransferInheritPriceDialogViewModel.TransferInheritPriceItem>>> _canInheritTransferPrices(ProductTransaction productTransaction, ErpDatabaseContainer dbContext)
