@@ -693,9 +693,9 @@ namespace ERP.Core.Models
                 dbContext.Quotes.Add(Entity);
 
             var result = dbContext.SaveChanges();
-            // Syncing runs only when exactly one record was written. A save that also touches rows
-            // or charges returns more than 1, which returns null and skips the sync.
-            if (result == 1)
+            // Syncing runs when the save wrote anything; rows, charges and the counter written
+            // with the quote count too.
+            if (result > 0)
             {
                 #region Quote interface
                 QuoteInterfacesHelper.SyncQuote(dbContext, this);
