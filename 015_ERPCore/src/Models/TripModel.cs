@@ -1491,10 +1491,9 @@ namespace ERP.Core.Models
             }
 
             var result = dbContext.SaveChanges();
-            // Success means exactly one affected row. A save that also writes trip rows, pallets
-            // or deliveries returns a larger count, so this returns null and skips the sync log
-            // even though data was written.
-            if (result == 1)
+            // Success means at least one affected row; trip rows, pallets or deliveries written
+            // with the trip count too.
+            if (result > 0)
             {
                 // TripRows re-reads rows from the database, so it sees the state after
                 // SaveChanges, including newly assigned row ids. The log entries are written
@@ -1586,10 +1585,9 @@ namespace ERP.Core.Models
             int result = dbContext.SaveChanges();
             if (externalContext)
                 dbContext.Dispose();
-            // With any trip rows or adjustments the affected count exceeds one, so this returns
-            // false even though the delete was stored. Only a trip with nothing attached reports
-            // true.
-            if (result == 1)
+            // Trip rows and adjustments flagged with the trip raise the count, which still counts
+            // as a successful delete.
+            if (result > 0)
                 return true;
             else
                 return false;
