@@ -1782,9 +1782,8 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
             dbContext.Dispose();
         }
 
-        // With pallets linked, SaveChanges affects more than one row, so this returns false even
-        // though the delete was saved.
-        if (result == 1)
+        // Linked pallets flagged with the row raise the count, which still counts as success.
+        if (result > 0)
         {
             return true;
         }
