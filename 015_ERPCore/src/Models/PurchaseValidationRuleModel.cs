@@ -83,9 +83,8 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // Success needs exactly one affected row, so deleting a rule that has children reports
-            // false even though every row was flagged.
-            if (result == 1)
+            // Children flagged with the rule raise the count, which still counts as success.
+            if (result > 0)
             {
                 return true;
             }
