@@ -231,9 +231,9 @@ namespace ERP.Core.Models
             }
 
             var changes = dbContext.SaveChanges();
-            // The menu entry is only managed when exactly one row was written. A save that also
-            // writes related rows returns null and adds no menu entry.
-            if (changes == 1)
+            // The menu entry is managed when the save wrote anything; related rows written with
+            // the type count too.
+            if (changes > 0)
             {
                 ManageMenuItem(dbContext, Entity);
                 return this.Entity;
