@@ -134,9 +134,10 @@ namespace ERP.Core.Models
 
             var saveResult = dbContext.SaveChanges();
 
-            // Order sheets are written only when SaveChanges reports exactly one affected entry,
-            // and only for rows not marked deleted. Otherwise null is returned.
-            if (saveResult == 1)
+            // Order sheets are written when SaveChanges reports any affected entry, rows saved with
+            // the reservation included, and only for rows not marked deleted. Otherwise null is
+            // returned.
+            if (saveResult > 0)
             {
                 var reservationRows = Entity.ReservationRows.Where(x => x.IsDeleted == false);
                 foreach (var reservationRow in reservationRows)
