@@ -1195,8 +1195,7 @@ namespace ERP.Core.Models
 
         /// <summary>
         /// Adds the entity when it is not yet tracked, then numbers, saves and runs the follow-up
-        /// linking. Returns the entity, or null when the first save did not write exactly one
-        /// entity.
+        /// linking. Returns the entity, or null when the first save wrote nothing.
         /// </summary>
         public override PurchaseOrder Save(ErpDatabaseContainer dbContext)
         {
@@ -1212,9 +1211,9 @@ namespace ERP.Core.Models
             this.SetDocumentNumber(dbContext);
 
             var createdCount = dbContext.SaveChanges();
-            // The rest of the save runs only when SaveChanges reports exactly one written entity;
-            // any other count returns null even though changes may already be stored.
-            if (createdCount == 1)
+            // The rest of the save runs when SaveChanges wrote anything; rows and the counter
+            // written with the order count too.
+            if (createdCount > 0)
             {
                 // Saves again with the order stamp raised to the newest row or arrival stamp.
                 this.SetFatherUpdatedAt(dbContext);
