@@ -159,7 +159,7 @@ namespace ERP.Core.Models
                         // Both documents of the group and all their rows are written in this one
                         // call.
                         crudResult = erpDatabaseContainer.SaveChanges();
-                        if (crudResult != 1)
+                        if (crudResult == 0)
                         {
                             return false;
                         }
