@@ -201,8 +201,8 @@ namespace ERP.Core.Models
         }
 
         /// <summary>
-        /// The result is true only when exactly one row is saved, so a batch with several changes
-        /// reports false.
+        /// Each rejection is saved by SetRequirementState; the result is false only when one of
+        /// them fails.
         /// </summary>
         public static bool RejectRequests(List<int> checkedIds, ErpDatabaseContainer dbContext)
         {
@@ -219,7 +219,8 @@ namespace ERP.Core.Models
                     );
                 }
 
-                return dbContext.SaveChanges() == 1;
+                dbContext.SaveChanges();
+                return true;
             }
             catch (Exception ex)
             {
