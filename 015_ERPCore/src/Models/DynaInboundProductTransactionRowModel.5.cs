@@ -105,8 +105,8 @@ namespace ERP.Core.Models
 
                 // A later dated, or same dated but higher id, transaction already set the tool
                 // status, so an older receipt must not overwrite it.
-                if (lastToday == null || lastToday.DocumentDate <= Entity.ProductTransaction.DocumentDate &&
-                    lastToday.Id < Entity.ProductTransactionId)
+                if (lastToday == null || lastToday.DocumentDate < Entity.ProductTransaction.DocumentDate ||
+                    lastToday.DocumentDate == Entity.ProductTransaction.DocumentDate && lastToday.Id < Entity.ProductTransactionId)
                 {
                     ProductModel.UpdateSystemStatusAndSendMaterialAvailability(Entity.ProductId, dbContext,
                         (int) Entity.SystemStatusId, true, true);
