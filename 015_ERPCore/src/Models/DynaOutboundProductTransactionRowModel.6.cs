@@ -343,9 +343,9 @@ namespace ERP.Core.Models
 
                 if (maxProductTransaction != null)
                 {
-                    // Both conditions must hold: the latest other document is not dated after this
-                    // one, and it has a lower Id.
-                    if (maxProductTransaction.DocumentDate <= Entity.ProductTransaction.DocumentDate && maxProductTransaction.Id < Entity.ProductTransactionId)
+                    // The latest other document is dated before this one, or on the same day with a
+                    // lower Id.
+                    if (maxProductTransaction.DocumentDate < Entity.ProductTransaction.DocumentDate || (maxProductTransaction.DocumentDate == Entity.ProductTransaction.DocumentDate && maxProductTransaction.Id < Entity.ProductTransactionId))
                     {
                         ProductModel.UpdateSystemStatusAndSendMaterialAvailability(Entity.ProductId, dbContext, (int)Entity.SystemStatusId);
                     }
