@@ -46,7 +46,7 @@ public sealed class ErpFieldBag : IReadOnlyCollection<KeyValuePair<string, ErpFi
         // way on every machine; a value that cannot convert throws.
         return value.Value is T typed
             ? typed
-            : (T)Convert.ChangeType(value.Value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+            : (T)Convert.ChangeType(value.Value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T), System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public bool Remove(string key) => _items.Remove(key);
