@@ -86,10 +86,8 @@ namespace ERP.Core.Models
                             }
                             else if (UnitMQ > 0)
                             {
-                                // Quantity cancels out, so this equals Price / UnitMQ, e.g. 12 /
-                                // 0.5 = 24 per square metre. A zero Quantity throws
-                                // DivideByZeroException even though UnitMQ > 0.
-                                var totalPrice = ((Entity.Price * Entity.Quantity) / (UnitMQ * Entity.Quantity));
+                                // Price / UnitMQ, e.g. 12 / 0.5 = 24 per square metre.
+                                var totalPrice = Entity.Price / UnitMQ;
                                 return totalPrice;
                             }
                         }
