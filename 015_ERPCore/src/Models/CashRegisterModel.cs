@@ -80,7 +80,7 @@ namespace ERP.Core.Models
                     .CashRegisterMovements
                     .Where(x => !x.IsDeleted)
                     .Where(x => x.CashRegisterId == Entity.Id)
-                    .Where(x => x.CashRegister.CashRegisterClosures.Where(y => !y.IsDeleted).OrderByDescending(y => y.TimeStamp).Select(y => y.TimeStamp).FirstOrDefault() < x.TimeStamp)
+                    .Where(x => !x.CashRegister.CashRegisterClosures.Any(y => !y.IsDeleted && y.TimeStamp >= x.TimeStamp))
                     .Select(x => x.CashAmount)
                     .ToList();
 
