@@ -295,9 +295,7 @@ namespace ERP.Core.Models
         public string GetNextAvailableCode(string format = null, BaseEntity baseEntity = null)
         {
             // Adds the DP, TT and SZ placeholders for stock transactions before the prefix is
-            // resolved. Each call appends them again, so later duplicates stay in the list, but
-            // only the first match of each is used because its text is replaced before the copies
-            // are reached.
+            // resolved. Each call replaces the entries added by an earlier call.
             this.AddEntityCodes(baseEntity);
 
             var dynamicPrefix = this._getDynamicPrefix(baseEntity);
@@ -597,6 +595,7 @@ namespace ERP.Core.Models
             // CounterTable runs a query on every call.
             if (this.CounterTable.EntityName == "ProductTransaction")
             {
+                this.Codes.RemoveAll(x => x.Code == "DP" || x.Code == "TT" || x.Code == "SZ");
                 if (baseEntity != null)
                 {
                     using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
