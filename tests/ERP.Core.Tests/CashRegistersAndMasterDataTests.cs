@@ -13,16 +13,6 @@ namespace ERP.Core.Tests;
 [Collection(nameof(Databases))]
 public class CashRegistersAndMasterDataTests
 {
-    private static ErpDatabaseContainer NewErp()
-    {
-        DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = NewCompanyDatabase();
-        var erp = Erp();
-        erp.Configuration.ValidateOnSaveEnabled = false;
-        erp.Database.Connection.Open();
-        erp.Database.ExecuteSqlCommand(TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
-        return erp;
-    }
-
     [Fact]
     public void ARegisterNeverClosedHasTheSumOfItsMovements()
     {

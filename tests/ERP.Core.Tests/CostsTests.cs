@@ -14,21 +14,6 @@ namespace ERP.Core.Tests;
 [Collection(nameof(Databases))]
 public class CostsTests
 {
-    internal static ErpDatabaseContainer NewErp()
-    {
-        DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = NewCompanyDatabase();
-        return OpenErp();
-    }
-
-    internal static ErpDatabaseContainer OpenErp()
-    {
-        var erp = Erp();
-        erp.Configuration.ValidateOnSaveEnabled = false;
-        erp.Database.Connection.Open();
-        erp.Database.ExecuteSqlCommand(TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
-        return erp;
-    }
-
     [Fact]
     public void ACustomerWithoutItsOwnFluteCostPaysTheGeneralCostNotAnotherCustomers()
     {
@@ -87,14 +72,14 @@ public class MinimumMarginSaveTests
     public void AnEditedMarginIsUpdatedNotSavedAsASecondRow()
     {
         int id;
-        using (var erp = CostsTests.NewErp())
+        using (var erp = NewErp())
         {
             id = new MinimumMarginModel(new MinimumMargin { EstimateStructureDetailId = 1, MinMarginPercentA = 5m }).Save(erp).Id;
         }
 
         var margin = new MinimumMarginModel().GetEntity(id);
         margin.MinMarginPercentA = 8m;
-        using (var erp = CostsTests.OpenErp())
+        using (var erp = OpenErp())
         {
             Assert.NotNull(new MinimumMarginModel(margin).Save(erp));
         }

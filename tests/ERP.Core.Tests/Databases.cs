@@ -74,4 +74,26 @@ public class Databases
     /// The selected company database's context, as the program opens one.
     /// </summary>
     public static ErpDatabaseContainer Erp() => new(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+
+    /// <summary>
+    /// A context on the selected company database for tests that write only the rows a rule
+    /// reads: the links they leave out are not enforced on its connection, nor validated on save.
+    /// </summary>
+    public static ErpDatabaseContainer OpenErp()
+    {
+        var erp = Erp();
+        erp.Configuration.ValidateOnSaveEnabled = false;
+        erp.Database.Connection.Open();
+        erp.Database.ExecuteSqlCommand(System.Data.Entity.TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
+        return erp;
+    }
+
+    /// <summary>
+    /// A new company database, selected, and such a context on it.
+    /// </summary>
+    public static ErpDatabaseContainer NewErp()
+    {
+        DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = NewCompanyDatabase();
+        return OpenErp();
+    }
 }

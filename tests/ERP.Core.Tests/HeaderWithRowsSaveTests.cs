@@ -12,16 +12,6 @@ namespace ERP.Core.Tests;
 [Collection(nameof(Databases))]
 public class HeaderWithRowsSaveTests
 {
-    private static ErpDatabaseContainer NewErp()
-    {
-        DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = NewCompanyDatabase();
-        var erp = Erp();
-        erp.Configuration.ValidateOnSaveEnabled = false;
-        erp.Database.Connection.Open();
-        erp.Database.ExecuteSqlCommand(System.Data.Entity.TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
-        return erp;
-    }
-
     [Fact]
     public void AGarbageCollectionSavedWithItsRowsIsReturned()
     {

@@ -47,17 +47,6 @@ public class InventoryTests : IDisposable
 
     public void Dispose() => AppSettings.ClearCache();
 
-    private static ErpDatabaseContainer NewErp()
-    {
-        DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = NewCompanyDatabase();
-        var erp = Erp();
-        // Only the rows a rule reads are written, so the links are not enforced on this connection.
-        erp.Configuration.ValidateOnSaveEnabled = false;
-        erp.Database.Connection.Open();
-        erp.Database.ExecuteSqlCommand(System.Data.Entity.TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
-        return erp;
-    }
-
     private static ProductTransaction Document(int treatmentId, Deposit deposit, DateTime date) => new()
     {
         TransactionType = new TransactionType { TreatmentId = treatmentId },

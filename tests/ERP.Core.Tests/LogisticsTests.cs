@@ -14,18 +14,6 @@ namespace ERP.Core.Tests;
 [Collection(nameof(Databases))]
 public class LogisticsTests
 {
-    private static ErpDatabaseContainer NewErp()
-    {
-        DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = NewCompanyDatabase();
-        var erp = Erp();
-        // Only the rows a rule reads are written: the catalogues, suppliers and users they name
-        // are left out, so the links are not enforced on this connection.
-        erp.Configuration.ValidateOnSaveEnabled = false;
-        erp.Database.Connection.Open();
-        erp.Database.ExecuteSqlCommand(System.Data.Entity.TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
-        return erp;
-    }
-
     [Fact]
     public void TransportCostComesFromTheAreaBandElseTheDistanceRowAtLeastTheMinimum()
     {

@@ -20,21 +20,6 @@ public class MasterDataSaveTests : IDisposable
 
     public void Dispose() => AppSettings.ClearCache();
 
-    private static ErpDatabaseContainer OpenErp()
-    {
-        var erp = Erp();
-        erp.Configuration.ValidateOnSaveEnabled = false;
-        erp.Database.Connection.Open();
-        erp.Database.ExecuteSqlCommand(TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
-        return erp;
-    }
-
-    private static ErpDatabaseContainer NewErp()
-    {
-        DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = NewCompanyDatabase();
-        return OpenErp();
-    }
-
     [Fact]
     public void AProductGroupWithCategoryLinksIsSavedAndDeletedAsASuccess()
     {

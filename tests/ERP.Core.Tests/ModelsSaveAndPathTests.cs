@@ -38,16 +38,6 @@ public class ModelsSequenceAndPathTests
 [Collection(nameof(Databases))]
 public class ModelsSaveTests
 {
-    private static ErpDatabaseContainer NewErp()
-    {
-        DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = NewCompanyDatabase();
-        var erp = Erp();
-        erp.Configuration.ValidateOnSaveEnabled = false;
-        erp.Database.Connection.Open();
-        erp.Database.ExecuteSqlCommand(System.Data.Entity.TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
-        return erp;
-    }
-
     [Fact]
     public void ANewLinkingRuleNotYetInTheContextIsInserted()
     {

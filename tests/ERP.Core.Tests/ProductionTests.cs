@@ -111,11 +111,8 @@ public class RollCutOrderCustomerBlockTests : IDisposable
     private static RollCutOrderModel Order(int? blockId, bool bypass, bool withNewRow = false)
     {
         int customerId;
-        using (var erp = Databases.Erp())
+        using (var erp = Databases.OpenErp())
         {
-            erp.Configuration.ValidateOnSaveEnabled = false;
-            erp.Database.Connection.Open();
-            erp.Database.ExecuteSqlCommand(System.Data.Entity.TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
             var customer = erp.Customers.Add(new Customer { Code = "C1", Name1 = "Cartiera", BlockId = blockId, IsRiskBlockingsBypassActive = bypass });
             erp.SaveChanges();
             customerId = customer.Id;

@@ -198,11 +198,7 @@ public class ReportListsTests : IDisposable
     [Fact]
     public void APalletInvoiceIsNumberedByItsTypesCounterAndBillsEachLinesQuantityAtMostItsBalanceAndMovesItFromTheSubject()
     {
-        DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = Databases.NewCompanyDatabase();
-        using var erp = Databases.Erp();
-        erp.Configuration.ValidateOnSaveEnabled = false;
-        erp.Database.Connection.Open();
-        erp.Database.ExecuteSqlCommand(System.Data.Entity.TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
+        using var erp = Databases.NewErp();
         erp.Tables.Add(new Table { Name = "Deposits", EntityName = "Deposit" });
         var pallet = erp.Products.Add(new Product { Code = "EPAL", Description1 = "Euro pallet", ProductGroup = new ProductGroup { Code = "PAL" }, MainMeasureUnitId = 1, AlternativeMeasureUnitId = 1 });
         var invoiceType = erp.TransactionTypes.Add(new TransactionType { Code = "FTP" });

@@ -34,17 +34,6 @@ public class StockAndProductionRowsTests : IDisposable
 
     public void Dispose() => AppSettings.ClearCache();
 
-    private static ErpDatabaseContainer NewErp()
-    {
-        DatabaseContextManager.ConnectionStringsManager.SelectedDatabase = NewCompanyDatabase();
-        var erp = Erp();
-        // Only the rows a job reads are written, so the links are not enforced on this connection.
-        erp.Configuration.ValidateOnSaveEnabled = false;
-        erp.Database.Connection.Open();
-        erp.Database.ExecuteSqlCommand(TransactionalBehavior.DoNotEnsureTransaction, "PRAGMA foreign_keys = OFF");
-        return erp;
-    }
-
     [Fact]
     public void ARowInvoicedPerSquareMetreKeepsItsValuePerUnitAsItsPricePerSquareMetre()
     {
