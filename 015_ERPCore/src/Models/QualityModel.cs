@@ -416,7 +416,7 @@ namespace ERP.Core.Models
                             switch (fluteDefinition.Position)
                             {
                                 case 1:
-                                    enabledFlutes.Add("OuterLiner", true);
+                                    enabledFlutes.Add("Outerliner", true);
                                     enabledFlutes.Add("Flute1", true);
                                     enabledFlutes.Add("Innerliner1", true);
                                     enabledFlutes.Add("Flute2", false);
@@ -425,7 +425,7 @@ namespace ERP.Core.Models
                                     enabledFlutes.Add("Innerliner3", false);
                                     break;
                                 case 2:
-                                    enabledFlutes.Add("OuterLiner", true);
+                                    enabledFlutes.Add("Outerliner", true);
                                     enabledFlutes.Add("Flute1", false);
                                     enabledFlutes.Add("Innerliner1", false);
                                     enabledFlutes.Add("Flute2", true);
@@ -435,7 +435,7 @@ namespace ERP.Core.Models
 
                                     break;
                                 case 3:
-                                    enabledFlutes.Add("OuterLiner", true);
+                                    enabledFlutes.Add("Outerliner", true);
                                     enabledFlutes.Add("Flute1", false);
                                     enabledFlutes.Add("Innerliner1", false);
                                     enabledFlutes.Add("Flute2", false);
