@@ -725,16 +725,15 @@ namespace ERP.Core.Models
             var entity = dbContext.Quotes.Include("QuoteRows").Where(x => x.Id == id).First();
             dbContext.Quotes.Remove(entity);
             var result = dbContext.SaveChanges();
-            if (disposeContext)
-                dbContext.Dispose();
 
             //DynaConnect => Only quote rows
             if (result > 0)
             {
-                DynaConnectivityHelper.Request(dbContext, SessionHandler.CurrentSession?.UserId ?? 0, "JalvovikIO", "QuoteRows", Entity.Id);
-                return true;
+                DynaConnectivityHelper.Request(dbContext, SessionHandler.CurrentSession?.UserId ?? 0, "JalvovikIO", "QuoteRows", id);
             }
-            return false;
+            if (disposeContext)
+                dbContext.Dispose();
+            return result > 0;
         }
 
         public override Quote Duplicate(int id, ErpDatabaseContainer dbContext = null)
