@@ -1630,9 +1630,8 @@ namespace ERP.Core.Models
     }
 
     /// <summary>
-    /// Returns the entity only when SaveChanges writes exactly one row. Any tracked changes to
-    /// other entities in the same context make the count differ and give null even though the save
-    /// succeeded.
+    /// Returns the entity when SaveChanges writes at least one row, including tracked changes to
+    /// other entities in the same context; otherwise null.
     /// </summary>
     public override QuoteRow Save(ErpDatabaseContainer dbContext)
     {
@@ -1642,7 +1641,7 @@ namespace ERP.Core.Models
       }
 
       var changedSuccessfully = dbContext.SaveChanges();
-      if (changedSuccessfully == 1)
+      if (changedSuccessfully >= 1)
       {
         return this.Entity;
       }
