@@ -86,11 +86,15 @@ namespace ERP.Core.Models
                         {
                             using (ErpDatabaseContainer db = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                             {
-                                // This query has no estimate filter, so it returns the
-                                // lowest-sequence top-level structure detail among all undeleted
-                                // structures, and First throws when none exist.
+                                // This query is limited to the structure details used by the
+                                // estimate's undeleted lines, so it returns the lowest-sequence
+                                // top-level one among them, and First throws when none exist.
+                                var estimateStructureDetailIds = quoteRow.Estimate.EstimateDetails.Where(x => !x.IsDeleted)
+                                                                                                  .Select(x => x.EstimateStructureDetailId)
+                                                                                                  .ToList();
                                 EstimateStructureDetail estimateStructureDetail = db.EstimateStructureDetails
                                                                                     .Where(x=>!x.IsDeleted)
+                                                                                    .Where(x => estimateStructureDetailIds.Contains(x.Id))
                                                                                     .Where(x => !x.EstimateStructure.IsDeleted)
                                                                                     .Where(x=>x.FatherEstimateStructureDetailId == null)
                                                                                     .OrderBy(x=>x.Sequence).First();
