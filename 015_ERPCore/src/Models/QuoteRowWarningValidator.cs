@@ -61,8 +61,13 @@ namespace ERP.Core.Models
 					{
 						using (var db = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
 						{
+							var estimateStructureDetailIds = quoteRow.Estimate.EstimateDetails.Where(x => !x.IsDeleted)
+																	  .Select(x => (int?)x.EstimateStructureDetailId)
+																	  .ToList();
+
 							var estimateStructureDetail = db.EstimateStructureDetails
-															.Where(x => !x.IsDeleted && !x.EstimateStructure.IsDeleted && x.FatherEstimateStructureDetailId == null)
+															.Where(x => !x.IsDeleted && !x.EstimateStructure.IsDeleted && x.FatherEstimateStructureDetailId == null
+																		&& estimateStructureDetailIds.Contains((int?)x.Id))
 															.OrderBy(x => x.Sequence)
 															.First();
 
