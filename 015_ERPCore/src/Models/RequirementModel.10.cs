@@ -184,9 +184,11 @@ namespace ERP.Core.Models
                         }
                         else
                         {
-                            // The smallest rest wins. On an equal rest, the height fitting more
-                            // combinations wins, so fewer passes are needed.
-                            if (rest < minimumRest.Value)
+                            // A height fitting at least one combination beats one fitting none.
+                            // Otherwise the smallest rest wins. On an equal rest, the height fitting
+                            // more combinations wins, so fewer passes are needed.
+                            if ((combinations > 0 && minimumPasses.Value == 0)
+                                || (rest < minimumRest.Value && (combinations > 0 || minimumPasses.Value == 0)))
                             {
                                 minimumRest = rest;
                                 minimumPasses = combinations;
