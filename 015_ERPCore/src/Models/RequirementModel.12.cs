@@ -196,10 +196,10 @@ namespace ERP.Core.Models
                                         if (!quantityPerBundle.IsNullOrZero())
                                         {
                                             decimal layerQuantity = (_quantity / quantityPerBundle).GetValueOrDefault();
-                                            // A null BundlesPerLayer turns the result into 0. For
+                                            // A null or zero BundlesPerLayer turns the result into 0. For
                                             // example, 1000 pieces / 50 per packet = 20 packets,
                                             // and 20 / 4 bundles per layer = 5 layers.
-                                            layerQuantity = (layerQuantity / bomComponents[i].BomRouting.BundlesPerLayer).GetValueOrDefault();
+                                            layerQuantity = bomComponents[i].BomRouting.BundlesPerLayer.IsNullOrZero() ? decimal.Zero : (layerQuantity / bomComponents[i].BomRouting.BundlesPerLayer).GetValueOrDefault();
                                             
                                             parameters.Add("ProductId", bomRoutingMaterial.ProductId);
                                             parameters.Add("Quantity", (bomRoutingMaterial.Quantity * layerQuantity).RoundByProductGroup(bomRoutingMaterial.ProductId));
