@@ -62,7 +62,7 @@ namespace ERP.Core.Models
                 var purchaseOrderStatus = dbContext.PurchaseOrderStatuses.FirstOrDefault(x => x.IsDeleted == false && x.IsDefault).Id;
                 foreach (var supplier in suppliers)
                 {
-                    var rowsBySupplier = new ObservableCollection<RequirementModel>(checkedModels.Where(x => x.Entity.Supplier.Id == supplier.Id));
+                    var rowsBySupplier = new ObservableCollection<RequirementModel>(checkedModels.Where(x => x.Entity.SupplierId == supplier.Id));
 
                     string documentNumber = string.Empty;
                     int counterId = 0;
@@ -178,7 +178,7 @@ namespace ERP.Core.Models
                         purchaseOrderRow.Arrivals.Add(arrival);
                         // The requirement is marked accepted before saving, and it is persisted
                         // with the same SaveChanges as the orders.
-                        SetRequirementState(rowModel.Entity.Id, AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:AcceptedRequest"), SessionHandler.CurrentSession.UserId);
+                        SetRequirementState(rowModel.Entity.Id, AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:AcceptedRequest"), SessionHandler.CurrentSession?.UserId ?? 1);
                         dbContext.Set<Requirement>().AddOrUpdate(rowModel.Entity);
                         purchaseOrder.PurchaseOrderRows.Add(purchaseOrderRow);
                     }
@@ -387,7 +387,7 @@ namespace ERP.Core.Models
                             // A single SaveChanges writes every order of the batch, together with
                             // its rows, at once.
                             var numberOfRows = dbContext.SaveChanges();
-                            if (numberOfRows == 1)
+                            if (numberOfRows > 0)
                             {
                                 // Requirements are marked accepted only after the orders have been
                                 // saved. Without a session, user 1 is recorded.
