@@ -199,7 +199,7 @@ namespace ERP.Core.Models
 
                         if (MathExtensions.IsNullOrZero(semifinishedSheetProductId))
                         {
-                            var semifinishedPieces = ProductGroupProductTypes.SemifinishedSheets;
+                            var semifinishedPieces = ProductGroupProductTypes.SemifinishedPieces;
 
                             semifinishedSheetProductId = dbContext.Products.Where(x => x.Code == product.Code).Where(x => !x.IsDeleted).Where(x => x.ProductGroup.Material.ProductTypeId == semifinishedPieces).Select(x => x.Id).FirstOrDefault();
                         }
