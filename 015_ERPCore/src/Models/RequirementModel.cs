@@ -548,9 +548,9 @@ namespace ERP.Core.Models
                         // delivery date, so the date returns to its value without any supplier
                         // offset. Example: a base of the 10th with an old lead time of 5 is stored
                         // as the 15th; this line brings it back to the 10th. An unknown or missing
-                        // previous supplier subtracts 0. DeliveryDate must already have a value
-                        // here, or .Value throws.
-                        Entity.DeliveryDate = Entity.DeliveryDate.Value.AddDays((prevSupplier?.LeadTime ?? 0) * -1);
+                        // previous supplier subtracts 0. A DeliveryDate that is not set yet stays
+                        // unset.
+                        Entity.DeliveryDate = Entity.DeliveryDate?.AddDays((prevSupplier?.LeadTime ?? 0) * -1);
                         
                     }
                     Entity.SupplierId = value;
@@ -570,7 +570,7 @@ namespace ERP.Core.Models
                     // Continuing the example, a new lead time of 3 gives the 13th. Clearing the
                     // supplier (value null) adds 0 and leaves the base date. Discount1 is likewise
                     // reset to the new supplier's discount, or 0 when there is none.
-                    Entity.DeliveryDate = Entity.DeliveryDate.Value.AddDays(supplier?.LeadTime ?? 0);
+                    Entity.DeliveryDate = Entity.DeliveryDate?.AddDays(supplier?.LeadTime ?? 0);
                     // A quality-supplier link that belongs to a different supplier is dropped, so
                     // the requirement never keeps a quality from the old supplier. First() throws
                     // if the stored id has no row.
