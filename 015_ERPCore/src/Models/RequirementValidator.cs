@@ -138,7 +138,7 @@ namespace ERP.Core.Models
                                  (x.ProductGroup.Material.ProductTypeId == corrugatedSheet ||
                                   x.ProductGroup.Material.ProductTypeId == foldingCarton));
 
-                        if (product != null)
+                        if (product != null && supplier != null)
                         {
                             // Each of the four limits is applied only when set; a null or zero
                             // limit means no bound on that side.
