@@ -83,7 +83,7 @@ namespace ERP.Core.Models
                             // type ids are checked. Any other product gives null and the rule adds
                             // nothing.
                             Product product = dbContext.Products.Where(x => x.Id == requirement.ProductId && (x.ProductGroup.Material.ProductTypeId == _corrugatedSheet || x.ProductGroup.Material.ProductTypeId == _foldingCarton)).FirstOrDefault();
-                            if (product != null)
+                            if (product != null && supplier != null)
                             {
 
                                 // Dimension1 is compared with the width limits and Dimension2 with
