@@ -32,7 +32,7 @@ namespace ERP.Core.Models
 
                 // Other product types take the highest routing sequence, e.g. sequences 1, 2 and 3
                 // give suffix "3".
-                return $"{productionOrderRow.ProductionOrderRowRoutings.Select(x => x.RoutingSequence).DefaultIfEmpty(0).Max()}";
+                return $"{productionOrderRow.ProductionOrderRowRoutings.Where(x => x.IsDeleted == false).Select(x => x.RoutingSequence).DefaultIfEmpty(0).Max()}";
             }
 
             // An empty string means the part number is used unchanged.
