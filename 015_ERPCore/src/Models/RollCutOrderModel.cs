@@ -155,11 +155,15 @@ namespace ERP.Core.Models
 		/// <returns>Order.</returns>
 		public override Order Save(ErpDatabaseContainer dbContext)
 		{
-			// A model built from a loaded or new entity arrives detached, so it is attached as an
-			// addition. An entity that is already tracked keeps its state.
+			// A model built from a loaded or new entity arrives detached. A new entity is attached
+			// as an addition and a loaded one as a modification. An entity that is already
+			// tracked keeps its state.
 			if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
 			{
-				dbContext.Orders.Add(Entity);
+				if (Entity.Id == 0)
+					dbContext.Orders.Add(Entity);
+				else
+					dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
 			}
 
 			// A document number is only assigned once, on the first save. An explicit counter
@@ -187,9 +191,9 @@ namespace ERP.Core.Models
 
 			var saved = dbContext.SaveChanges();
 
-			// Success is only reported when exactly one row was written. A save that also writes
-			// child rows returns a larger count, so it skips the sync and returns null.
-			if (saved == 1)
+			// Success is reported when at least one row was written, including saves that also
+			// write child rows.
+			if (saved > 0)
 			{
 				OrderInterfacesHelper.SyncOrder(Entity, productionOrderRowsIds, salesOrderRowsIds);
 				return Entity;
@@ -227,9 +231,8 @@ namespace ERP.Core.Models
 			// This throws if no order has the given id. First is used rather than FirstOrDefault.
 			var entity = dbContext.Orders.Where(x => x.Id == id).Include("ProductionOrderRows").First();
 
-			// The rows iterated here come from the model's Entity, not from the freshly loaded
-			// entity, so the two can differ when an id other than Entity.Id is passed.
-			foreach (var productionOrderRow in Entity.ProductionOrderRows.Where(x => !x.IsDeleted).ToList().Select(x => new RollCutProductionOrderRowModel(x)))
+			// The rows iterated here come from the freshly loaded entity for the given id.
+			foreach (var productionOrderRow in entity.ProductionOrderRows.Where(x => !x.IsDeleted).ToList().Select(x => new RollCutProductionOrderRowModel(x)))
 				productionOrderRow.Delete(dbContext);
 
 			// This is a soft delete: the order row stays in the database and is only flagged.
