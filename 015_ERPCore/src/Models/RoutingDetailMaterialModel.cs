@@ -233,7 +233,7 @@ namespace ERP.Core.Models
                     {
                         // The product is loaded by a context that is then disposed, so navigation
                         // properties not loaded here are not available later.
-                        rdmEntity.Product = erpDatabaseContainer.Products.FirstOrDefault(x => x.Id == rdmEntity.ProductId);
+                        rdmEntity.Product = erpDatabaseContainer.Products.Include(x => x.MainMeasureUnit).Include(x => x.ProductGroup.Material).FirstOrDefault(x => x.Id == rdmEntity.ProductId);
                     }
                 }
             }
@@ -248,7 +248,7 @@ namespace ERP.Core.Models
             int clicheId = ProductGroupProductTypes.Cliche;
             // Cliches show only the product code; other materials list code and descriptions one
             // per line.
-            if (this.Entity.Product?.ProductGroup.Material.ProductTypeId == clicheId)
+            if (this.Entity.Product?.ProductGroup?.Material?.ProductTypeId == clicheId)
             {
                 return this.Entity.Product.Code;
             }
