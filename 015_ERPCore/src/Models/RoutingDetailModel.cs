@@ -669,10 +669,9 @@ namespace ERP.Core.Models
 
             var result = dbContext.SaveChanges();
 
-            // Success means exactly one row was written. Saving related rows in the same call
-            // makes the count higher than one and returns null, even though the changes were
-            // stored.
-            if (result == 1)
+            // Success means at least one row was written, including related rows saved in the
+            // same call.
+            if (result >= 1)
             {
                 return Entity;
             }
