@@ -483,7 +483,7 @@ namespace ERP.Core.Models
                         query = query.Include(include);
                     }
                 }
-                // AsNoTracking returns a detached entity; Save attaches it again through Add.
+                // AsNoTracking returns a detached entity; Save attaches it again as modified.
                 return query.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
             }
         }
@@ -522,9 +522,12 @@ namespace ERP.Core.Models
             //  If it's a new object I attach it to the context
             if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
             {
-                // Only detached entities are added, so an entity already tracked by this context
-                // is saved as an update.
-                dbContext.SalesAgentCommissionAdjustments.Add(Entity);
+                // Only detached new entities are added; a detached existing one is attached as
+                // modified, and one already tracked by this context is saved as an update.
+                if (Entity.Id == 0)
+                    dbContext.SalesAgentCommissionAdjustments.Add(Entity);
+                else
+                    dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
             }
 
             //  Save changes
