@@ -889,14 +889,14 @@ namespace ERP.Core.Models
                     dbContext.SalesCatalogRows.Add(salesCatalogRow);
                 }
 
-                // The lot searched for here is the one with the sentinel quantity, 999999999 or 1
-                // depending on the setting, that new rows are built with. First throws if an
+                // The lot searched for here is the one with a sentinel quantity, 999999999, 999999
+                // or 99999 in "up to" mode and 1 otherwise, that rows are built with. First throws if an
                 // existing row has no such lot, for example when its bands were entered by hand
                 // with other quantities.
                 var salesCatalogRowLotFound = new SalesCatalogRowLot();
 
                 if (!shouldHandleSalesCatalogRowLotsQuantityFromTo)
-                    salesCatalogRowLotFound = salesCatalogRow.SalesCatalogRowLots.First(x => x.Quantity == 999999999);
+                    salesCatalogRowLotFound = salesCatalogRow.SalesCatalogRowLots.First(x => x.Quantity == 999999999 || x.Quantity == 999999 || x.Quantity == 99999);
                 else
                     salesCatalogRowLotFound = salesCatalogRow.SalesCatalogRowLots.First(x => x.Quantity == 1);
 
@@ -978,9 +978,8 @@ namespace ERP.Core.Models
                 using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     // Only the first id is taken from rows that are valid on effectiveDate for the
-                    // product and customer. Currency is not part of the match, so a row in another
-                    // currency can be updated with this price.
-                    var salesCatalogRowIds = dbContext.SalesCatalogRows.Where(x => !x.IsDeleted && x.ProductId == productId && x.CustomerId == customerId && DbFunctions.TruncateTime(x.EffectiveDate) <= DbFunctions.TruncateTime(effectiveDate) && DbFunctions.TruncateTime(x.ExpirationDate) >= DbFunctions.TruncateTime(effectiveDate)).Select(x => x.Id).FirstOrDefault();
+                    // product, customer and currency.
+                    var salesCatalogRowIds = dbContext.SalesCatalogRows.Where(x => !x.IsDeleted && x.ProductId == productId && x.CustomerId == customerId && x.CurrencyId == currencyId && DbFunctions.TruncateTime(x.EffectiveDate) <= DbFunctions.TruncateTime(effectiveDate) && DbFunctions.TruncateTime(x.ExpirationDate) >= DbFunctions.TruncateTime(effectiveDate)).Select(x => x.Id).FirstOrDefault();
 
                     if (!salesCatalogRowIds.IsNullOrZero())
                     {
@@ -1015,11 +1014,10 @@ namespace ERP.Core.Models
                             }
                             else
                             {
-                                // These open-ended quantities (99999 here, 999999 for new rows
-                                // below) are lower than the 999999999 used by the order builders.
-                                // The lookups that expect 999999999 will not find these lots.
+                                // This open-ended quantity matches the 999999999 used by the order
+                                // builders; new rows below use 999999.
                                 if (!shouldHandleSalesCatalogRowLotsQuantityFromTo)
-                                    salesCatalogRowModel.Entity.SalesCatalogRowLots.Add(new SalesCatalogRowLot { Price = price, Quantity = 99999, Estimate = null });
+                                    salesCatalogRowModel.Entity.SalesCatalogRowLots.Add(new SalesCatalogRowLot { Price = price, Quantity = 999999999, Estimate = null });
                                 else
                                     salesCatalogRowModel.Entity.SalesCatalogRowLots.Add(new SalesCatalogRowLot { Price = price, Quantity = 1, Estimate = null });
                             }
@@ -1158,10 +1156,10 @@ namespace ERP.Core.Models
                         salesCatalogRowModel.Entity.Description3 = product.Description3;
                     }
 
-                    salesCatalogRowModel.CurrencyId = currencyId;
-                    // Setting CustomerId through the property reloads the customer's currency and
-                    // overwrites the currencyId set just above. The customer's currency wins.
+                    // Setting CustomerId through the property reloads the customer's currency, so
+                    // currencyId is set after it and the chosen currency wins.
                     salesCatalogRowModel.CustomerId = customerId;
+                    salesCatalogRowModel.CurrencyId = currencyId;
                     salesCatalogRowModel.Entity.EffectiveDate = effectiveDate;
                     salesCatalogRowModel.Entity.ExpirationDate = expirationDate;
 
