@@ -159,10 +159,10 @@ namespace ERP.Core.Models
             RuleFor(SalesCatalogRowUpdateModel => SalesCatalogRowUpdateModel.Entity.Description1).NotEmpty().WithName(App.Resources.GetByKey("Entities.Product.Properties.Description.Label")).MaximumLength(50);
             RuleFor(SalesCatalogRowUpdateModel => SalesCatalogRowUpdateModel.Entity.Description2).NotEmpty().WithName(App.Resources.GetByKey("Entities.Product.Properties.Description2.Label")).MaximumLength(50);
             RuleFor(SalesCatalogRowUpdateModel => SalesCatalogRowUpdateModel.Entity.Description3).NotEmpty().WithName(App.Resources.GetByKey("Entities.Product.Properties.Description3.Label")).MaximumLength(100);
-            // NotEmpty rejects the default value, so a zero percentage fails. ScalePrecision(7, 4)
+            // NotEmpty rejects the default value, so a zero percentage fails. ScalePrecision(4, 7)
             // allows up to 7 digits with at most 4 decimals; for example, 123.4567 passes and
             // 1234.5678 fails.
-            RuleFor(SalesCatalogRowUpdateModel => SalesCatalogRowUpdateModel.Entity.IncrementPercentage).NotEmpty().WithName(App.Resources.GetByKey("Entities.SalesCatalogRowUpdate.Properties.IncrementPercentage.Label")).ScalePrecision(7, 4);
+            RuleFor(SalesCatalogRowUpdateModel => SalesCatalogRowUpdateModel.Entity.IncrementPercentage).NotEmpty().WithName(App.Resources.GetByKey("Entities.SalesCatalogRowUpdate.Properties.IncrementPercentage.Label")).ScalePrecision(4, 7);
             // NotEmpty also rejects the default date and a default user id.
             RuleFor(SalesCatalogRowUpdateModel => SalesCatalogRowUpdateModel.Entity.Date).NotEmpty().WithName(App.Resources.GetByKey("Entities.SalesCatalogRowUpdate.Properties.Date.Label"));
             RuleFor(SalesCatalogRowUpdateModel => SalesCatalogRowUpdateModel.Entity.UserId).NotEmpty().WithName(App.Resources.GetByKey("Entities.Lock.Properties.User.Label"));
