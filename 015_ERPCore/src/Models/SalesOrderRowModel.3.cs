@@ -207,7 +207,7 @@ namespace ERP.Core.Models
                 // Text that is not numeric is ignored, and no notification is raised.
                 if (int.TryParse(value, out temp))
                 {
-                    Entity.RowNumber = temp;
+                    Entity.RowNumber = temp - 1;
                     NotifyPropertyChanged("RowNumber");
                 }
             }
@@ -233,7 +233,7 @@ namespace ERP.Core.Models
                             ProductTransaction productTransaction = erpDatabaseContainer.ProductTransactions.FirstOrDefault(y => y.Id == x.ProductTransactionId);
                             // Each entry maps a warehouse row's main quantity to the document date
                             // of its transaction.
-                            result.Add(x.MainQuantity, productTransaction.DocumentDate);
+                            result[x.MainQuantity] = productTransaction.DocumentDate;
                         });
                     }
                 }
@@ -415,7 +415,8 @@ namespace ERP.Core.Models
                             break;
 
                         case 7: //kg
-                            Price = Quantity * (Product?.ConaiWeight ?? 0) / 1000 * temp / Quantity;
+                            if ((Product?.ConaiWeight ?? 0) != 0)
+                                Price = temp * 1000 / (Product?.ConaiWeight ?? 0);
                             break;
 
                         default:
