@@ -468,7 +468,7 @@ namespace ERP.Core.Models
         {
             get
             {
-                if (UnitMQ > decimal.Zero)
+                if (UnitMQ > decimal.Zero && Entity.Quantity != decimal.Zero)
                 {
                     var result = AmountVA / (UnitMQ * Entity.Quantity);
                     return result;
@@ -543,14 +543,14 @@ namespace ERP.Core.Models
                 // A ceiling valid on the shipping date for this codification overrides the
                 // customer's general ceiling. Without either, the full 100% applies. Example: 50
                 // at ceiling 40 gives 20.
-                var customerConaiCeiling = customer.CustomerConaiCeilings.Where(x => !x.IsDeleted && x.ConaiCodificationId == product.ConaiId && x.EffectiveDate <= Entity.ShippingDate && x.ExpirationDate >= Entity.ShippingDate).FirstOrDefault();
+                var customerConaiCeiling = customer?.CustomerConaiCeilings.Where(x => !x.IsDeleted && x.ConaiCodificationId == product.ConaiId && x.EffectiveDate <= Entity.ShippingDate && x.ExpirationDate >= Entity.ShippingDate).FirstOrDefault();
                 if (customerConaiCeiling != null)
                 {
                     result = (result / 100) * customerConaiCeiling.ConaiCeiling;
                 }
                 else
                 {
-                    result = (result / 100) * (customer.ConaiCeiling ?? 100);
+                    result = (result / 100) * (customer?.ConaiCeiling ?? 100);
                 }
 
                 return result;
