@@ -30,7 +30,7 @@ public partial class SalesOrderRowModel : BaseModel<SalesOrderRow, IGenericTable
             using (ErpDatabaseContainer db = new(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 // First throws if the sales order is missing, and productionOrderRow may be null
-                // here, in which case reading its Id in the pallet queries fails.
+                // here, in which case the count is estimated from the routing.
                 var order = db.Orders.Include($"ProductionOrderRows").First(x => x.Id == Entity.SalesOrderId);
 
                 var productionOrderRow = order.ProductionOrderRows.Where(x => x.RowNumber == Entity.RowNumber && !x.IsDeleted).FirstOrDefault();
@@ -38,7 +38,7 @@ public partial class SalesOrderRowModel : BaseModel<SalesOrderRow, IGenericTable
                 // When no pallet of this product has been received for the production row, the
                 // count is estimated from the routing's pallet size; otherwise the pallets still
                 // in stock are counted.
-                if (db.Pallets.Where(x => x.ProductId == Entity.ProductId && x.InboundProductTransactionRowId != null && !x.IsDeleted && x.ProductionOrderRowId == productionOrderRow.Id).Count() == 0)
+                if (productionOrderRow == null || db.Pallets.Where(x => x.ProductId == Entity.ProductId && x.InboundProductTransactionRowId != null && !x.IsDeleted && x.ProductionOrderRowId == productionOrderRow.Id).Count() == 0)
                 {
                     var productId = 0;
 
@@ -54,7 +54,7 @@ public partial class SalesOrderRowModel : BaseModel<SalesOrderRow, IGenericTable
 
                     if (bomComponentForProduct != null)
                     {
-                        if (bomComponentForProduct.BomRouting.QuantityPerPallet.IsNullOrZero()) return 0;
+                        if (bomComponentForProduct.BomRouting == null || bomComponentForProduct.BomRouting.QuantityPerPallet.IsNullOrZero()) return 0;
 
                         // Rounds up so a partial pallet still counts as one: 1050 ordered at 500
                         // per pallet gives ceil(2.1) = 3 pallets.
