@@ -54,10 +54,10 @@ namespace ERP.Core.Models
                                     .FirstOrDefault();
                             }
 
+                            return null;
                         }
 
-                        // Reached with a stored first delivery, or when the in-memory fallback had
-                        // no destination id; in the latter case firstDelivery is null here.
+                        // Reached only with a stored first delivery.
                         return container.Destinations.Include(target => target.City.Province.Region.Country)
                                     .Include(target => target.VehicleType)
                                     .Include(x => x.DestinationTimetables)
@@ -477,13 +477,18 @@ namespace ERP.Core.Models
                 using (ErpDatabaseContainer container = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     // The stored earliest delivery can be null when deliveries exist only in
-                    // memory; a null delivery here throws.
+                    // memory; a null delivery here gives an empty string.
                     if (Entity.Deliveries.Where(x => !x.IsDeleted).Any())
                     {
                         var delivery = container.Deliveries
                             .Where(x => !x.IsDeleted && x.SalesOrderRowId == Entity.Id)
                             .OrderBy(x => x.ShippingDate)
                             .FirstOrDefault();
+
+                        if (delivery == null)
+                        {
+                            return string.Empty;
+                        }
 
                         var destination = container.Destinations.Include(x => x.City.Province).Where(x => !x.IsDeleted && x.Id == delivery.DestinationId).FirstOrDefault();
 
