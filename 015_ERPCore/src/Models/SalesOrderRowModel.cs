@@ -818,9 +818,9 @@ namespace ERP.Core.Models
                                     else if (!product.Dimension1.IsNullOrZero() && !product.Dimension2.IsNullOrZero() && !product.Grammage.IsNullOrZero())
                                     {
                                         // Sheet weight from dimensions and grammage: 1000 x 800 mm
-                                        // at 250 gives 1000*800/1000/1000*250/1000 = 0.2, used as
+                                        // at 250 gives 1000*800/1000/1000*250 = 200 grams, used as
                                         // the per-unit weight before the further /1000 below.
-                                        weight = (product.Dimension1.GetValueOrDefault() * product.Dimension2.GetValueOrDefault() / 1000 / 1000 * product.Grammage.GetValueOrDefault()) / 1000;
+                                        weight = product.Dimension1.GetValueOrDefault() * product.Dimension2.GetValueOrDefault() / 1000 / 1000 * product.Grammage.GetValueOrDefault();
                                     }
                                     // Quantity cancels out, so this equals weight / 1000 * Price;
                                     // a zero Quantity is already excluded by the guard above, and
