@@ -85,7 +85,7 @@ namespace ERP.Core.Models
                     var menu = erpDatabaseContainer.Menus.Where(x => x.Id == menuItem.MenuId).AsNoTracking().FirstOrDefault();
                     // Items under the menu named "Settings" get the grey label; all others get the
                     // blue label.
-                    return menu.Name == "Settings" ? App.Resources.GetByKey("EntityTypes.MenuType.Grey.Label") : App.Resources.GetByKey("EntityTypes.MenuType.Blue.Label");
+                    return menu != null && menu.Name == "Settings" ? App.Resources.GetByKey("EntityTypes.MenuType.Grey.Label") : App.Resources.GetByKey("EntityTypes.MenuType.Blue.Label");
                 }
             }
         }
