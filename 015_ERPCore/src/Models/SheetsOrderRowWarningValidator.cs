@@ -109,7 +109,7 @@ namespace ERP.Core.Models
                     // The empty-reference test sits inside the query, so a row without a customer
                     // reference matches nothing. The row's own Id is excluded so that saving an
                     // existing row does not report itself.
-                    var salesOrderRows = dbContext.SalesOrderRows.Where(x => !string.IsNullOrEmpty(sheetsOrderRowModel.Entity.CustomerReference) && x.Id != sheetsOrderRowModel.Entity.Id && x.CustomerReference == sheetsOrderRowModel.Entity.CustomerReference).Include("Order").Include("Order.Customer").ToList();
+                    var salesOrderRows = dbContext.SalesOrderRows.Where(x => !string.IsNullOrEmpty(sheetsOrderRowModel.Entity.CustomerReference) && x.Id != sheetsOrderRowModel.SalesOrderRow.Id && x.CustomerReference == sheetsOrderRowModel.Entity.CustomerReference).Include("Order").Include("Order.Customer").ToList();
 
                     if (salesOrderRows.Count > 0)
                     {
