@@ -90,8 +90,8 @@ namespace ERP.Core.Models
                     }
                 }
 
-                // The result is untracked, so saving it relies on Save treating detached entities
-                // as new.
+                // The result is untracked, so saving it relies on Save attaching detached entities
+                // that already have an id.
                 return queryable.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
             }
         }
@@ -118,11 +118,14 @@ namespace ERP.Core.Models
 
         public override StereoDefinitionComponentCatalog Save(ErpDatabaseContainer dbContext)
         {
-            // Detached means new here, so the entity is added and inserted; tracked entities are
-            // only updated.
+            // A detached entity without an id is added and inserted; a detached one with an id is
+            // attached as modified; tracked entities are only updated.
             if (dbContext.Entry(Entity).State == EntityState.Detached)
             {
-                dbContext.StereoDefinitionComponentCatalogs.Add(Entity);
+                if (Entity.Id == 0)
+                    dbContext.StereoDefinitionComponentCatalogs.Add(Entity);
+                else
+                    dbContext.Entry(Entity).State = EntityState.Modified;
             }
 
             int affected = dbContext.SaveChanges();
