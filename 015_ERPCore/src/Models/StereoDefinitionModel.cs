@@ -49,14 +49,17 @@ namespace ERP.Core.Models
                 {
                     using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
-                        // Throws if no live tool exists for this product id, since tool is then
-                        // null.
+                        // When no live tool exists for this product id, the sizes stay as they are
+                        // and remain editable.
                         var tool = dbContext.Tools.FirstOrDefault(x => x.ProductId == Entity.CutterId && x.IsDeleted == false);
                         // Piece sizes are written straight to the entity, so M2Paint and M2Ink are
                         // not recomputed here.
-                        Entity.PieceWidth = tool.PieceSize1;
-                        Entity.PieceLength = tool.PieceSize2;
-                        CanEditPieceSizes = false;
+                        if (tool != null)
+                        {
+                            Entity.PieceWidth = tool.PieceSize1;
+                            Entity.PieceLength = tool.PieceSize2;
+                        }
+                        CanEditPieceSizes = tool == null;
                     }
                 }
                 else
