@@ -132,6 +132,10 @@ namespace ERP.Core.Models
                 {
                     // Transaction types marked IsDeleted are left out of the lookup.
                     var transactionType = ctx.TransactionTypes.FirstOrDefault(x => x.Id == Entity.GeneratedTransactionTypeId && !x.IsDeleted);
+                    if (transactionType == null)
+                    {
+                        return "";
+                    }
                     // The label has the form "Code - Description", for example "INV - Invoice".
                     return $"{transactionType.Code} - {transactionType.Description}";
                 }
