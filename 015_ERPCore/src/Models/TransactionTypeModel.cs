@@ -348,6 +348,7 @@ namespace ERP.Core.Models
             menuItem.Options = "<Style><Icon></Icon><IconVisibility>Hidden</IconVisibility><Image></Image><ImageVisibility>Collapsed</ImageVisibility></Style>";
             menuItem.UserControlFullName = "ERP.Core.UserControls.ProductTransactions." + MainMenuName + "EditableList";
             App.DatabaseContext.MenuItems.Add(menuItem);
+            App.DatabaseContext.SaveChanges();
             var linked = new MenuItemTableApplicationFunctionality()
             {
                 MenuItemId = menuItem.Id,
