@@ -314,7 +314,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
             var result = string.Empty;
             using (var container = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
-                if (DeliveryModel.Entity.SalesOrderRow.Order.IsLocked)
+                if (DeliveryModel.Entity.SalesOrderRow != null && DeliveryModel.Entity.SalesOrderRow.Order.IsLocked)
                 {
                     // The production order row is matched by row number and by a ProductionOrderId
                     // equal to the sales order id, the same pairing used in
@@ -1001,7 +1001,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
                                 !x.ProductTransactionRowPallets.Any(xx => !xx.IsDeleted && xx.ProductTransactionRow.ProductTransaction.DocumentDate > DateTime.Now)
                     ).ToList();
 
-            if (DeliveryModel.Entity.SalesOrderRowId != null)
+            if (DeliveryModel?.Entity.SalesOrderRowId != null)
             {
                 if (DeliveryModel.Entity.SalesOrderRow.Order.IsLocked)
                 {
@@ -1025,7 +1025,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
                     palletsToLoad.AddRange(others);
                 }
             }
-            else if (DeliveryModel.Entity.ProductionOrderRowId != null)
+            else if (DeliveryModel?.Entity.ProductionOrderRowId != null)
             {
                 var others = pallets.Where(x =>
                     x.ProductionOrderRow != null &&
@@ -1033,7 +1033,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
                 palletsToLoad.AddRange(others);
             }
 
-            if (DeliveryModel.Entity.SalesOrderRowId == null && DeliveryModel.Entity.ProductionOrderRowId == null &&
+            if (DeliveryModel?.Entity.SalesOrderRowId == null && DeliveryModel?.Entity.ProductionOrderRowId == null &&
                 HolderDepositId != null)
             {
                 var others = pallets.Where(x => x.ProductionOrderRow == null).ToList();
@@ -1525,7 +1525,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
                 if (orderAdmission == null || orderAdmission != CustomerModel.SameCustomerReferenceOrderAdmissionId)
                     return null;
 
-                return TripRow.Delivery.CustomerReference != "" ? TripRow.Delivery.CustomerReference : TripRow.Delivery.SalesOrderRow.CustomerReference != "" ? TripRow.Delivery.SalesOrderRow.CustomerReference : TripRow.Delivery.SalesOrderRow.Order.CustomerReference != ""
+                return !string.IsNullOrEmpty(TripRow.Delivery.CustomerReference) ? TripRow.Delivery.CustomerReference : !string.IsNullOrEmpty(TripRow.Delivery.SalesOrderRow.CustomerReference) ? TripRow.Delivery.SalesOrderRow.CustomerReference : !string.IsNullOrEmpty(TripRow.Delivery.SalesOrderRow.Order.CustomerReference)
                             ? TripRow.Delivery.SalesOrderRow.Order.CustomerReference : null;
             }
         }
@@ -1591,12 +1591,12 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
     }
 
     /// <summary>
-    /// Returns null when no delivery can be loaded; the cached load data is reused after the first
-    /// successful load.
+    /// Returns null when no delivery can be loaded; the cached load data is reused while the
+    /// delivery stays the same.
     /// </summary>
     public ERP.Core.ViewModels.TripPlannings.TripPlanningRowsViewModel.TripPlanningRowTruckLoadInfo GetTruckloadM3FormulaElems()
     {
-        if (_delivery == null)
+        if (_delivery == null || _delivery.Id != Entity.DeliveryId)
         {
             _prePopulateVarsForTruckloadM3();
             if (_delivery == null)
@@ -1684,7 +1684,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
     /// </summary>
     public async Task CalculateTruckloadM3()
     {
-        if (_delivery == null)
+        if (_delivery == null || _delivery.Id != Entity.DeliveryId)
         {
             _prePopulateVarsForTruckloadM3();
             if (_delivery == null)
