@@ -212,7 +212,7 @@ namespace ERP.Core.Models
             if (!tripRow.TripRowPallets.Contains(Entity))
             {
                 tripRow.TripRowPallets.Add(Entity);
-                var pallet = dbContext.Pallets.FirstOrDefault(x => x.Id == Entity.PalletId);
+                var pallet = dbContext.Pallets.FirstOrDefault(x => x.Id == Entity.PalletId) ?? Entity.Pallet;
                 // The pallet stays in its current deposit location; only the trip row it is tied
                 // to changes, which records that it is now on this trip.
                 pallet.CreatePalletLocation(pallet.DepositLocationId, AuthenticationHelper.CurrentUser.Id, tripRow.Id, dbContext);
@@ -223,7 +223,7 @@ namespace ERP.Core.Models
         {
             tripRow.TripRowPallets.Remove(Entity);
 
-            var pallet = dbContext.Pallets.FirstOrDefault(x => x.Id == Entity.PalletId);
+            var pallet = dbContext.Pallets.FirstOrDefault(x => x.Id == Entity.PalletId) ?? Entity.Pallet;
             // Unloading writes a new location entry in the same deposit location with no trip row,
             // which detaches the pallet from the trip.
             pallet.CreatePalletLocation(pallet.DepositLocationId, AuthenticationHelper.CurrentUser.Id, null, dbContext);
