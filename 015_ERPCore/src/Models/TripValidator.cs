@@ -60,7 +60,7 @@ namespace ERP.Core.Models
                     }
                 }
 
-                List<IGrouping<int , TripRow>> deliveriesGroup = tripRows.Where(x => !x.IsDeleted).GroupBy(x => x.DeliveryId).ToList();
+                List<IGrouping<int , TripRow>> deliveriesGroup = tripRows.Where(x => !x.IsDeleted && x.DeliveryId != 0).GroupBy(x => x.DeliveryId).ToList();
 
                 foreach (IGrouping<int, TripRow> group in deliveriesGroup)
                 {
