@@ -1000,8 +1000,8 @@ namespace ERP.Core.Models
                         if (authenticationEntity.DatabaseId.HasValue)
                         {
                             CompanyModel selectedCompany = this.AvailableCompanies
-                            .Where(x => x.Entity.Id == authenticationEntity.Database.CompanyDatabases.First().CompanyId)
-                            .First();
+                            .Where(x => x.Entity.Id == authenticationEntity.Database.CompanyDatabases.FirstOrDefault()?.CompanyId)
+                            .FirstOrDefault();
                             if (selectedCompany != null) {
                                return authenticationDatabase.CompaniesDatabases
                                     .Where(x => x.CompanyId == selectedCompany.Entity.Id && x.DatabaseId == authenticationEntity.DatabaseId)
@@ -1058,7 +1058,7 @@ namespace ERP.Core.Models
                     this.IsSalesAgentRadioButtonEnabled = false;
                     this.IsCommercialRadioButtonEnabled = false;
 
-                    var availableCompanies = authenticationDatabase.CompaniesAuthenticationEntities.Where(x => x.AuthenticationEntity.UserId == this.Entity.Id);
+                    var availableCompanies = authenticationDatabase.CompaniesAuthenticationEntities.Where(x => x.AuthenticationEntity.UserId == this.Entity.Id && !x.isDeleted);
                     // Companies the user is linked to are ticked in the session user's list.
                     // Companies not in that list cannot be ticked.
                     foreach (CompanyModel company in this.AvailableCompanies)
@@ -1280,7 +1280,7 @@ namespace ERP.Core.Models
             // A link with no database id is treated as an employee link, so the employee record is
             // deleted first. If that reports false, this method returns before removing any link,
             // entity or user.
-            if (entity.DatabaseId == null)
+            if (entity != null && entity.DatabaseId == null)
             {
                 EmployeeModel employeeModel = new EmployeeModel(entity.TableRecordId.Value, dbContext);
                 bool resultEmployee = employeeModel.Delete(dbContext);
@@ -1292,12 +1292,15 @@ namespace ERP.Core.Models
 
             // The links are copied with ToList because removing them changes the navigation
             // collection while it is being enumerated.
-            foreach (CompanyAuthenticationEntity companyAuthenticationEntity in entity.CompanyAuthenticationEntities.ToList())
+            foreach (CompanyAuthenticationEntity companyAuthenticationEntity in entity?.CompanyAuthenticationEntities.ToList() ?? new List<CompanyAuthenticationEntity>())
             {
                 dbContext.CompaniesAuthenticationEntities.Remove(companyAuthenticationEntity);
             }
 
-            dbContext.AuthenticationEntities.Remove(entity);
+            if (entity != null)
+            {
+                dbContext.AuthenticationEntities.Remove(entity);
+            }
             dbContext.Users.Remove(user);
 
             // The link rows, the authentication entity and the user are removed in one
