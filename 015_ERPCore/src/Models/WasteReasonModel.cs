@@ -81,8 +81,12 @@ namespace ERP.Core.Models
 
 		public override WasteReason Save(ErpDatabaseContainer dbContext)
 		{
-			// Only a detached entity is added, so a tracked one is saved as an update.
-			if (dbContext.Entry(Entity).State == EntityState.Detached) dbContext.WasteReasons.Add(Entity);
+			// A detached entity is added when new and attached as modified otherwise, so a tracked one is saved as an update.
+			if (dbContext.Entry(Entity).State == EntityState.Detached)
+			{
+				if (Entity.Id == 0) dbContext.WasteReasons.Add(Entity);
+				else dbContext.Entry(Entity).State = EntityState.Modified;
+			}
 			int result = dbContext.SaveChanges();
 
 			// A change count other than one is reported as null.
