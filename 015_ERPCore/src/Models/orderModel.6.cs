@@ -21,6 +21,10 @@ namespace ERP.Core.Models
         /// </summary>
         public Tuple<Order, string> DuplicateAndReturnUnmatched(ErpDatabaseContainer dbContext = null)
         {
+            if (dbContext == null)
+                using (var ownContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    return DuplicateAndReturnUnmatched(ownContext);
+
             // Tarea 2266: Las líneas con estado de boms distinto de fichado, no deben pasar
             // a la nueva orden. Que no sean válido significa que no cumplen los criterios
             // de empresa para ser ordenadas (por si en el segundo paso ha cambiado el estado
