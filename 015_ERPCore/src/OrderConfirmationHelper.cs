@@ -121,7 +121,7 @@ namespace ERP.Core
 
             // The internal confirmation never consumes a confirmation number; every other template
             // does, and it is assigned before export so the PDF can show it.
-            if (pdfTemplateModel.Entity.Name != "OrderConfirmationInternal")
+            if (pdfTemplateModel.Entity.TypeIdComboBoxItem.Name != "OrderConfirmationInternal")
                 await SetConfirmationNumber(dbContext, orderModel);
 
             var toRet = new PdfExporter<Order>
