@@ -104,7 +104,7 @@ namespace ERP.Core
                         // minus what the customer already holds, net of returns. For example, 100
                         // ordered, 30 shipping now, 50 shipped and 5 returned gives 100 - 30 - (50
                         // - 5) = 25.
-                        deliveryNeededQuantity = delivery.SalesOrderRow.Quantity - mainQuantity - (stock.ShippedToCustomer.GetValueOrDefault(0) - stock.ReturnedFromCustomer.GetValueOrDefault(0));
+                        deliveryNeededQuantity = delivery.SalesOrderRow.Quantity - mainQuantity - ((stock?.ShippedToCustomer).GetValueOrDefault(0) - (stock?.ReturnedFromCustomer).GetValueOrDefault(0));
                     }
                     else
                     {
