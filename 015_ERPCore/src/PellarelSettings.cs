@@ -123,9 +123,8 @@ namespace ERP.Core
 
 
 		/// <summary>
-		/// FiltrarSku and FiltrarId are never passed to CreateSetting in the constructor, and the
-		/// same holds for ArticuloIDServicioEnvio and ArticuloIDGenerico. Their getters run on
-		/// fields that stay null.
+		/// FiltrarSku and FiltrarId are passed to CreateSetting in the constructor, and the
+		/// same holds for ArticuloIDServicioEnvio and ArticuloIDGenerico.
 		/// </summary>
 		CompanySetting<string> _FiltrarSku;
 		public CompanySetting<string> FiltrarSku
@@ -191,6 +190,10 @@ namespace ERP.Core
 			_PrecioMayorACero = CreateSetting<bool>("PrecioMayorACero", false, UOW, serializedCurrentValues);
             _SoloCambios = CreateSetting<bool>("SoloCambios", true, UOW, serializedCurrentValues);
             _RepararAtributos = CreateSetting<bool>("RepararAtributos", false, UOW, serializedCurrentValues);
+            _FiltrarSku = CreateSetting<string>("FiltrarSku", string.Empty, UOW, serializedCurrentValues);
+            _FiltrarId = CreateSetting<int>("FiltrarId", default(int), UOW, serializedCurrentValues);
+            _ArticuloIDServicioEnvio = CreateSetting<string>("ArticuloIDServicioEnvio", string.Empty, UOW, serializedCurrentValues);
+            _ArticuloIDGenerico = CreateSetting<string>("ArticuloIDGenerico", string.Empty, UOW, serializedCurrentValues);
             _DireccionPedido = CreateSetting<string>("DireccionPedidos", string.Empty, UOW, serializedCurrentValues);
             _ConfiguracionWoocommerce = CreateSetting<string>("ConfiguracionWoocommerce", string.Empty, UOW, serializedCurrentValues);
             LoadAllSettings();
