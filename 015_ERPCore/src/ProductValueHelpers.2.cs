@@ -88,7 +88,11 @@ namespace ERP.Core
 
                     // Within a day, load rows come before other rows, so same-day receipts are
                     // counted before issues draw on them.
-                    var productTransactionsNewCost = productTransactionRows.Where(x => (x.ProductTransaction.IssueDate?.Date ?? x.ProductTransaction.DocumentDate) > lastDate).
+                    var monthStart = new DateTime(currentMonth.Year, currentMonth.Month, 1);
+                    var monthEnd = monthStart.AddMonths(1);
+                    var productTransactionsNewCost = productTransactionRows.Where(x => (x.ProductTransaction.IssueDate?.Date ?? x.ProductTransaction.DocumentDate) > lastDate
+                            && (x.ProductTransaction.IssueDate?.Date ?? x.ProductTransaction.DocumentDate) < monthEnd
+                            && (i == 0 || (x.ProductTransaction.IssueDate?.Date ?? x.ProductTransaction.DocumentDate) >= monthStart)).
                         OrderBy(x => x.ProductTransaction.IssueDate?.Date ?? x.ProductTransaction.DocumentDate).
                         ThenByDescending(x => x.ProductTransaction.TransactionType.ValueModeId == loadValueModeId);
 
@@ -116,7 +120,7 @@ namespace ERP.Core
                         {
                             // Average at the moment of the issue, e.g. value 100 over quantity 4
                             // gives 25 per unit.
-                            ptr.CostPerUnit = pe / cpe;
+                            ptr.CostPerUnit = cpe == 0 ? 0 : pe / cpe;
                             cpe = cpe - Math.Abs(ptr.MainQuantity);
                             // Value is rebuilt from remaining quantity times unit cost: 4 units
                             // less 1 at 25 leaves 3 units worth 75.
