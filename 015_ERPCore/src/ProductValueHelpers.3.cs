@@ -12,7 +12,7 @@ namespace ERP.Core
 	/// Builds a per-product monthly value report through the two callbacks and returns the products
 	/// it could not process.
 	/// </summary>
-	public static class ProductValueHelpers
+	public static partial class ProductValueHelpers
 	{
 		public static async Task<List<ProductValueError>> PopulateProductMonthlyValuesAsync(
 			       Func<Product, int, int, decimal, decimal, MonthlyValue, ProductValueReportItem> firstCallBack,
@@ -123,10 +123,10 @@ namespace ERP.Core
 						{
 							const int adjustDays = 15;
 							int afterMonthsCount = loop + 1;
-							// Month index loop counts back from the current month. Index 0 is the
+							// Month index afterMonthsCount counts back from the current month. Index 0 is the
 							// current month, which was already reported above with the final
 							// values.
-							DateTime datum = lastDate.AddMonths(-loop);
+							DateTime datum = lastDate.AddMonths(-afterMonthsCount);
 							// The sale window starts 15 days before the 1st of the month. For
 							// datum 10 March this gives 14 February to 29 March (14 Feb + 1 month
 							// + 15 days).
