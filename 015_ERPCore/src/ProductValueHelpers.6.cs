@@ -63,6 +63,13 @@ namespace ERP.Core
                 x.ProductTransaction.TransactionType.ValueModeId == loadValueModeId ||
                 x.ProductTransaction.TransactionType.ValueModeId == unloadValueModeId;
 
+            // Loads in a month that the loop below closes are added there, not in the first cost base.
+            Func<ProductTransactionRow, bool> isLoadInProcessedMonth = x =>
+            {
+                var monthOffset = (x.ProductTransaction.DocumentDate.Year - lastDate.Year) * 12 + x.ProductTransaction.DocumentDate.Month - lastDate.Month;
+                return x.ProductTransaction.TransactionType.ValueModeId == loadValueModeId && monthOffset >= 1 && monthOffset <= monthsDifference + 1;
+            };
+
             MonthlyValue previousMonthValue = null;
             MonthlyValue monthValue = null;
             MonthlyValue currentMonthValue = null;
@@ -87,7 +94,7 @@ namespace ERP.Core
 
                 // Priced movements dated after the starting date are added on top of the opening
                 // balance to form the first cost base.
-                foreach (var productTransactionRowCurrent in productTransactionRows.Where(productTransactionRowsCostChange).Where(x => x.ProductTransaction.DocumentDate > lastDate))
+                foreach (var productTransactionRowCurrent in productTransactionRows.Where(productTransactionRowsCostChange).Where(x => x.ProductTransaction.DocumentDate > lastDate && !isLoadInProcessedMonth(x)))
                 {
                     previousMonthTotalCost += productTransactionRowCurrent.MainQuantity;
 
@@ -110,7 +117,7 @@ namespace ERP.Core
                 previousMonthTotalCost = previousMonthQuantity;
                 previousMonthValue_ = fmTemp?.Value ?? 0;
 
-                foreach (var productTransactionRowCurrent in productTransactionRows.Where(productTransactionRowsCostChange).Where(x => x.ProductTransaction.DocumentDate > lastDate))
+                foreach (var productTransactionRowCurrent in productTransactionRows.Where(productTransactionRowsCostChange).Where(x => x.ProductTransaction.DocumentDate > lastDate && !isLoadInProcessedMonth(x)))
                 {
                     previousMonthTotalCost += productTransactionRowCurrent.MainQuantity;
 
@@ -239,6 +246,8 @@ namespace ERP.Core
                 {
                     return false;
                 }
+
+                currentMonthValue = await dbContext.MonthlyValues.FirstOrDefaultAsync(x => !x.IsDeleted && x.ProductId == product.Id && x.Year == currentMonth.Year && x.Month == currentMonth.Month);
 
                 if (currentMonthValue != null)
                 {
