@@ -52,6 +52,8 @@ namespace ERP.Core
                 // product, whether it was recalculated or skipped.
                 firstCallBack?.Invoke(products.Count);
 
+                var hasFailedCalculations = false;
+
                 // The foreach enumerates the list that existed when the loop started. Reassigning
                 // or adding to products below creates or changes a different list, so products
                 // added back after a failed calculation are never revisited in this loop.
@@ -77,11 +79,15 @@ namespace ERP.Core
                     }
 
                     // Delete all monthly values & all product value report items from date
-                    product.MonthlyValues.RemoveAll(x => x.Year >= lastDate.Year && x.Month >= lastDate.Month);
+                    dbContext.MonthlyValues.RemoveRange(product.MonthlyValues.Where(x => x.Year > lastDate.Year ||
+                        (x.Year == lastDate.Year && x.Month >= lastDate.Month)).ToList());
+                    product.MonthlyValues.RemoveAll(x => x.Year > lastDate.Year ||
+                        (x.Year == lastDate.Year && x.Month >= lastDate.Month));
                     // ToList runs the query before RemoveRange, so the rows are removed while
                     // tracked and are only deleted when the context is saved.
                     dbContext.ProductValueReportItems.RemoveRange(dbContext.ProductValueReportItems
-                        .Where(x => x.ProductId == product.Id && (x.Year >= lastDate.Year && x.Month >= lastDate.Month))
+                        .Where(x => x.ProductId == product.Id && (x.Year > lastDate.Year ||
+                                                                  (x.Year == lastDate.Year && x.Month >= lastDate.Month)))
                         .ToList());
 
                     // Makes sure the removals above are registered in the context before the
@@ -113,6 +119,7 @@ namespace ERP.Core
                                 // A product whose calculation failed is added back to the list,
                                 // but the loop does not pick it up again.
                                 products.Add(product);
+                                hasFailedCalculations = true;
                             }
 
                             break;
@@ -136,6 +143,7 @@ namespace ERP.Core
                             if (!detailedMethodResult)
                             {
                                 products.Add(product);
+                                hasFailedCalculations = true;
                             }
 
                             break;
@@ -153,7 +161,7 @@ namespace ERP.Core
                 // stays unchanged.
                 var errors = await GetErrors(dbContext, lastDate, DateTime.Now.Date,
                     cancellationToken).ConfigureAwait(false);
-                if (errors.Count > 0)
+                if (errors.Count > 0 || hasFailedCalculations)
                 {
                     thirdCallBack?.Invoke(false);
                     return;
@@ -253,6 +261,7 @@ namespace ERP.Core
             var products = dbContext.Products.Where(x => x.ProductGroup.Id == productGroup.Id).ToList();
             foreach (var product in products)
             {
+                dateTimeIndex = new DateTime(previousDateTime.AddMonths(-2).Year, previousDateTime.AddMonths(-2).Month, 1);
                 // Value modes are read for every product. First throws if no Adjustment or Load
                 // mode exists.
                 var valueModes = dbContext.ValueModes.ToList();
@@ -343,14 +352,13 @@ namespace ERP.Core
                                     // case it carries that month's value per unit into the yearly
                                     // calculation.
                                     decimal? pom = null; // prev year last month value per unit
-                                    // In December the previous year is taken as the current year;
-                                    // in any other month it is last year.
-                                    int previousYear = DateTime.Today.Year - (DateTime.Today.Month < 12 ? 1 : 0);
+                                    // The previous year is the year before the checked month.
+                                    int previousYear = currentMonth.Year - 1;
 
                                     if (firstTransactions != null)
                                     {
                                         // In the year of the product's first transaction, rows are
-                                        // taken from the current year up to the checked month. In
+                                        // taken from the checked year up to the checked month. In
                                         // later years only the checked month is used.
                                         if (currentMonth.Year == firstTransactions.DocumentDate.Year)
                                         {
@@ -360,10 +368,10 @@ namespace ERP.Core
                                                 {
                                                     return x.ProductTransaction.IssueDate.HasValue
                                                         ? x.ProductTransaction.IssueDate.Value.Date.Year ==
-                                                          DateTime.Today.Year &&
+                                                          currentMonth.Year &&
                                                           x.ProductTransaction.IssueDate.Value.Date.Month <=
                                                           dateTimeIndex.Month
-                                                        : x.ProductTransaction.DocumentDate.Year == DateTime.Today.Year &&
+                                                        : x.ProductTransaction.DocumentDate.Year == currentMonth.Year &&
                                                           x.ProductTransaction.DocumentDate.Month <= dateTimeIndex.Month;
                                                 }).ToList();
                                         }
@@ -400,13 +408,15 @@ namespace ERP.Core
                                                         x.ProductTransaction.DocumentDate;
 
                                                     var isWithinYearToCurrentMonth =
-                                                        transactionDate.Year == DateTime.Today.Year &&
+                                                        transactionDate.Year == currentMonth.Year &&
                                                         transactionDate.Month <= dateTimeIndex.Month;
 
-                                                    // Only the month is compared with the first monthly
-                                                    // value, not the year.
+                                                    // The year and month are compared with the first
+                                                    // monthly value.
                                                     var isAfterFirstMonthlyValue = firstMonthlyValueEver == null ||
-                                                        transactionDate.Month > firstMonthlyValueEver.Month;
+                                                        transactionDate.Year > firstMonthlyValueEver.Year ||
+                                                        (transactionDate.Year == firstMonthlyValueEver.Year &&
+                                                         transactionDate.Month > firstMonthlyValueEver.Month);
                                                         
                                                     return isWithinYearToCurrentMonth && isAfterFirstMonthlyValue;
                                                 }).ToList();
@@ -542,24 +552,22 @@ namespace ERP.Core
 
                                             if (index == 0)
                                             {
-                                                // First() throws InvalidOperationException when no
-                                                // error has been recorded yet for this group. The
-                                                // window runs from the first error's date to the
-                                                // last day of that error's month. Example: an error
-                                                // dated on day 10 of a 30-day month gives days 10 to
-                                                // 30.
+                                                // The window runs from the first transaction date to
+                                                // the last day of that month. Example: a first
+                                                // transaction on day 10 of a 30-day month gives days
+                                                // 10 to 30.
                                                 averageStockValueCalculationDates = dates.Where(x =>
-                                                    x >= productValueErrors.First().Date
-                                                    && x.Date <= productValueErrors.First().Date.Date
-                                                    .AddDays(DateTime.DaysInMonth(productValueErrors.First().Date
-                                                        .Year, productValueErrors.First().Date.Month) -
-                                                             productValueErrors.First().Date.Day)).Distinct().ToList();
+                                                    x >= date
+                                                    && x.Date <= date.Date
+                                                    .AddDays(DateTime.DaysInMonth(date
+                                                        .Year, date.Month) -
+                                                             date.Day)).Distinct().ToList();
                                             }
                                             else
                                             {
                                                 averageStockValueCalculationDates = dates.Where(x =>
                                                     x.Date >= date &&
-                                                    x.Date < date.AddDays(DateTime.DaysInMonth(date.Year, date.Month) -
+                                                    x.Date <= date.AddDays(DateTime.DaysInMonth(date.Year, date.Month) -
                                                                           date.Day)).Distinct().ToList();
                                             }
 
