@@ -36,14 +36,15 @@ public partial class PurchaseOrderManagement
 
         // Loads every purchase-to-sales link for the chosen lines in one query up front, so the
         // loop filters in memory instead of querying once per line.
-        var itOrdeCompra = DC.itordcomprarelaitpedido.Where(t => ItartIdsToChange.Contains(t.itordcompraID)).Select(t => new { t.itordcompraID, t.itpedID }).ToList();
+        var itartDbIdsToChange = ordenCompra.itarts.Where(t => ItartIdsToChange.Contains(t.orden)).Select(t => t.id).ToList();
+        var itOrdeCompra = DC.itordcomprarelaitpedido.Where(t => itartDbIdsToChange.Contains(t.itordcompraID)).Select(t => new { t.itordcompraID, t.itpedID }).ToList();
         foreach (var it in ordenCompra.itarts.Where(t => ItartIdsToChange.Contains(t.orden)).ToList())
         {
             var changeStatusItart = await WorkFlowHelper.ChangeStatusItart(DC, ordenCompra, it, nuevoEstadodoc, DC.CurrentUser, null, DC.GetDateTimeWithElapsedTime(-1), true);
 
             // A purchase line may feed several sales order lines; all of them get the new status
             // together in one entry.
-            var itartsPedidoVentaIds = itOrdeCompra.Where(t => t.itordcompraID == it.orden).Select(t => t.itpedID).ToList();
+            var itartsPedidoVentaIds = itOrdeCompra.Where(t => t.itordcompraID == it.id).Select(t => t.itpedID).ToList();
             // Lines with no linked sales order line add no entry, so an empty list means nothing
             // is passed on to sales orders.
             if (itartsPedidoVentaIds.Any())
