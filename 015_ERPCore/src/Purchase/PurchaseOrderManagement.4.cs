@@ -64,10 +64,10 @@ namespace ERP.Core.Purchase
                 {
                     var itordcomprarelaitpedidos = DC.itordcomprarelaitpedido.Where(t => t.itordcompraID == itCompra.id).ToList();
 
-                    // Lines are matched on article alone, and the first line with that article
-                    // receives the quantity. For example, 5 units plus 3 units of the same article
+                    // Lines are matched on article and the other-costs flag, and the first matching
+                    // line receives the quantity. For example, 5 units plus 3 units of the same article
                     // become one line of 8.
-                    itart itOrdenCompraAnt = ocManager.Documento.itarts.FirstOrDefault(t => t.articuloID == itCompra.articuloID);
+                    itart itOrdenCompraAnt = ocManager.Documento.itarts.FirstOrDefault(t => t.articuloID == itCompra.articuloID && t.otroscostos == itCompra.otroscostos);
                     if (itOrdenCompraAnt != null)
                     {
                         var cantidadAnterior = itOrdenCompraAnt.cantidadpres;
@@ -127,6 +127,8 @@ namespace ERP.Core.Purchase
                             );
                             var itPedRelaDocCedi = await UoW.ItPedRelaDocCediRepo.GetOrCreateItPedRelaDocCediAsync(relaPedido.itpedID);
                             itPedRelaDocCedi.itordcompra = itnuevoart;
+                            itCompra.itordcomprarelaitpedidos_itordcompraID.Remove(relaPedido);//desvincula la relación de la order de compra antigua
+                            DC.itordcomprarelaitpedido.Remove(relaPedido);
                         }
                     }
                 }
