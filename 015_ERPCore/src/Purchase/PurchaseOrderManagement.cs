@@ -72,7 +72,7 @@ namespace ERP.Core.Purchase
 
         public async Task<List<OrdenCompraResult>> GetOrdenes(EstadoDocumento[] estados, DateTime fechaDesde, string claseDoc, bool modalidadDirectas, bool orderByDescendingNumExterno, List<int> comprasIds = null)
         {
-            return await UoW.ItartRepo.GetOrdenesAEditar(new EstadoDocumento[] { EstadoDocumento.Solicitado, EstadoDocumento.AvalRequerido, EstadoDocumento.Aprobado, EstadoDocumento.Autorizado },
+            return await UoW.ItartRepo.GetOrdenesAEditar(estados,
                                                         fechaDesde,
                                                         ParametrosInventario.ValidarUsuarioArea,
                                                         claseDoc,
