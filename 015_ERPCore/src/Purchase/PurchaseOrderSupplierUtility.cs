@@ -377,6 +377,7 @@ namespace ERP.Core.Purchase
                 // The cheapest general agreement is added only if its cost is above 0; a cost of 0
                 // means no current price.
                 provart bestPrice = r.Group
+                     .Where(t => t.vrcosto > 0)
                      .OrderBy(t => t.vrcosto)
                      .FirstOrDefault();
 
