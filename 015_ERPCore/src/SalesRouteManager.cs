@@ -65,6 +65,8 @@ namespace ERP.Core
                 // Every recurring rule stops at month end. For example, fechaDesde 10 March gives
                 // visits only up to 31 March.
                 var dtEnding = fechaDesde.FechaUltimoDia();
+                if (currentRutaVentDet.fechafin < dtEnding)
+                    dtEnding = (DateTime)currentRutaVentDet.fechafin;
 
                 var recurrenceParse = Dates.Recurring.Recurs.Starting(dtStarting).Every(currentRutaVentDet.cada);
                 Dates.Recurring.Type.IRecurring recurrence = null;
@@ -291,6 +293,7 @@ namespace ERP.Core
             // Uses the line's own start date so every visit of the line is checked and removed,
             // not just future ones.
             await RemoveRutaVenProgramacion(rutaVenDetResultToDelete.id, rutaVenDetResultToDelete.fechainicio);
+            await UoW.RutaVenProgramacionRepo.RemoveByRutaVenDet(rutaVenDetResultToDelete.id, rutaVenDetResultToDelete.fechainicio);
 
             await UoW.RutaVenDetRepo.RemoveByID(rutaVenDetResultToDelete.id);
         }
