@@ -132,7 +132,7 @@ namespace ERP.Core
             }
 
             // Si el formato es diferente, actualizar todas las celdas de la columna
-            if (oWorksheet.Column(PositionColumn).Style.NumberFormat.Format != formatToUse)
+            if ((fieldData != null || (int)formatToApply != (int)FormatColumn.None) && oWorksheet.Column(PositionColumn).Style.NumberFormat.Format != formatToUse)
                 oWorksheet.Column(PositionColumn).Style.NumberFormat.Format = formatToUse;
 
             if (writeHeader)
