@@ -4,6 +4,7 @@ using CrystalDecisions.Shared;
 using ERP.Core.ViewModels.Base;
 using ERP.Domain.Components.Exporter;
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace ERP.Core.SolmelioReports.WMSReport
@@ -40,10 +41,10 @@ namespace ERP.Core.SolmelioReports.WMSReport
 
             commandText = commandText.Replace("SET @OrderId = NULL", "SET @OrderId = " + (OrderId?.ToString() ?? "NULL"));
             commandText = commandText.Replace("SET @UserId = NULL", "SET @UserId = " + (UserId?.ToString() ?? "NULL"));
-            // Style 105 reads dd-mm-yyyy. DateTime.ToString() follows the current culture and adds
-            // a time, so the text must match that style for CONVERT to succeed. With no date the
+            // Style 105 reads dd-mm-yyyy. The date is written in exactly that form, without a time
+            // and independent of the current culture, so CONVERT succeeds. With no date the
             // filter starts one month back.
-            commandText = commandText.Replace("SET @DateMovement = NULL", "SET @DateMovement = CONVERT(date, '" + (DateMovement?.ToString() ?? DateTime.Today.AddMonths(-1).ToString()) + "', 105)");
+            commandText = commandText.Replace("SET @DateMovement = NULL", "SET @DateMovement = CONVERT(date, '" + (DateMovement?.ToString("dd-MM-yyyy", CultureInfo.InvariantCulture) ?? DateTime.Today.AddMonths(-1).ToString("dd-MM-yyyy", CultureInfo.InvariantCulture)) + "', 105)");
             // Single quotes are doubled so the SSCC stays one SQL string literal; a null SSCC
             // gives ''.
             commandText = commandText.Replace("SET @Sscc = ''", "SET @Sscc = '" + Sscc?.Replace("'", "''") + "'");
