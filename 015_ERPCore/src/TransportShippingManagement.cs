@@ -142,9 +142,8 @@ namespace ERP.Core
 
 
 
-        // The volume is taken per unit and is not multiplied by the quantity, unlike the real
-        // weight below.
-        var volumenCubico = item.ArticuloPesoVolumen.alto * item.ArticuloPesoVolumen.ancho * item.ArticuloPesoVolumen.profundidad;
+        // The volume is the unit volume times the line quantity, like the real weight below.
+        var volumenCubico = item.ArticuloPesoVolumen.alto * item.ArticuloPesoVolumen.ancho * item.ArticuloPesoVolumen.profundidad * (item.cantidad.GetValueOrDefault());
 
         // BonoValor lines get no weight calculation, so their weights stay at their default
         // values.
