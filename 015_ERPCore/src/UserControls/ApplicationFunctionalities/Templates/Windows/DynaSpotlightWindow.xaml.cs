@@ -1,5 +1,6 @@
 using ERP.Core.ViewModels.Windows;
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 
@@ -25,14 +26,21 @@ namespace ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows
         }
 
         /// <summary>
-        /// Clicking away closes the window; isClosing prevents a second Close when the Escape close
-        /// itself deactivates the window.
+        /// Clicking away closes the window; isClosing prevents a second Close when a close already
+        /// under way itself deactivates the window.
         /// </summary>
         protected override void OnDeactivated(EventArgs e)
         {
             base.OnDeactivated(e);
             if (!isClosing)
                 Close();
+        }
+
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            if (!e.Cancel)
+                isClosing = true;
         }
 
         public override void HandleEsc(object sender, KeyEventArgs e)
