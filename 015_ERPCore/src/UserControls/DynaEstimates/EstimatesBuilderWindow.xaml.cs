@@ -51,7 +51,7 @@ namespace ERP.Core.UserControls.DynaEstimates
         /// </summary>
         private async void DynaWindow_Closing(object sender, CancelEventArgs e)
         {
-            if (!(DataContext as BaseViewModel).CanCloseWindow())
+            if ((DataContext as BaseViewModel)?.CanCloseWindow() == false)
             {
                 e.Cancel = true;
                 MetroDialogSettings settings = new MetroDialogSettings()
