@@ -36,7 +36,7 @@ namespace ERP.Core.UserControls.DynaReports
                 // The key column is matched by either its display name or its database name. It is
                 // swapped for an empty collapsed column, so it stays in the data but is never
                 // shown.
-                if (e.Column.Header == _dataContext.KeyField.Name || e.Column.Header == _dataContext.KeyField.DatabaseName)
+                if (e.Column.Header?.ToString() == _dataContext.KeyField.Name || e.Column.Header?.ToString() == _dataContext.KeyField.DatabaseName)
                 {
                     
                     var column = new DataGridTemplateColumn()
