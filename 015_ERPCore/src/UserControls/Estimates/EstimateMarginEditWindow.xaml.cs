@@ -20,8 +20,8 @@ namespace ERP.Core.UserControls.Estimates
         private string _toFocusField;
 
         /// <summary>
-        /// Set true on Escape so the deactivation that follows the close does not call Close a
-        /// second time.
+        /// Set true once a close starts so the deactivation that follows the close does not call
+        /// Close a second time.
         /// </summary>
         public bool isClosing = false;
 
@@ -100,8 +100,8 @@ namespace ERP.Core.UserControls.Estimates
         }
 
         /// <summary>
-        /// Losing activation closes the popup, e.g. clicking another window, unless Escape has
-        /// already started a close.
+        /// Losing activation closes the popup, e.g. clicking another window, unless a close has
+        /// already started.
         /// </summary>
         protected override void OnDeactivated(EventArgs e)
         {
@@ -109,6 +109,14 @@ namespace ERP.Core.UserControls.Estimates
 
             if (isClosing == false)
                 this.Close();
+        }
+
+        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+        {
+            base.OnClosing(e);
+
+            if (!e.Cancel)
+                isClosing = true;
         }
 
         /// <summary>
