@@ -280,8 +280,7 @@ namespace ERP.Core.UserControls.ItemsGrid
         
         public override int GetHashCode()
         {
-            // The hash covers every public property, including Width, Height and Translated, so it
-            // changes with size or language and differs between objects that Equals calls equal.
+            // The hash covers only Id, Row and Column, the same properties that Equals compares.
             StringBuilder sb = new StringBuilder();
             Type type = GetType();
             PropertyInfo[] propInfos = type.GetProperties();
@@ -289,6 +288,8 @@ namespace ERP.Core.UserControls.ItemsGrid
             foreach (PropertyInfo propInfo in propInfos)
             {
                 string name = propInfo.Name;
+                if (name != "Id" && name != "Row" && name != "Column")
+                    continue;
                 object value = propInfo.GetValue(this);
                 string valueStr = value != null ? value.ToString() : string.Empty;
                 if (i > 0)
