@@ -140,7 +140,7 @@ namespace ERP.Core.UserControls.ItemsGrid
         {
             // Stored even without a child, so OnMouseMove uses it once a widget is placed.
             this.canEdit = canEdit;
-            if (this.Child != null)
+            if (this.Child is ItemCell)
             {
                 ItemCell itemCell = (ItemCell)this.Child;
                 itemCell.SetEditState(canEdit);
@@ -148,7 +148,7 @@ namespace ERP.Core.UserControls.ItemsGrid
         }
         public void SetCellEditMode(bool? cellEditMode) 
         {
-            if (this.Child != null)
+            if (this.Child is ItemCell)
             {
                 ItemCell itemCell = (ItemCell)this.Child;
                 // A null mode counts as false, so switching between null and false does not
