@@ -18,11 +18,11 @@ namespace ERP.Core.UserControls.ProductTransactionRows.InboundProductTransaction
         }
 
         /// <summary>
-        /// This overload ignores both arguments and sets no DataContext, so the view relies on
-        /// whatever DataContext it inherits from its parent.
+        /// This overload builds the row view model from the inner editable list and the row model.
         /// </summary>
         public InboundProductTransactionRowView(ProductTransactionRowsInnerEditableListViewModel editableListViewModel,ProductTransactionRowModel model)
         {
+            DataContext = new InboundProductTransactionRowViewViewModel(editableListViewModel, model);
             InitializeComponent();
         }
         /// <summary>
