@@ -291,6 +291,10 @@ namespace ERP.Core.UserControls.Styles.Components
         private ControlTemplate GetControlTemplate()
         {
             ControlTemplate template = new ControlTemplate();
+            if (GetType(this) == null)
+            {
+                return template;
+            }
             // The checkbox is assigned to VisualTree first and then replaced by the grid. In the
             // end, the grid holds the right-aligned checkbox with the hint label on its left.
             if (GetType(this).Contains("bit"))
@@ -603,9 +607,9 @@ namespace ERP.Core.UserControls.Styles.Components
                             separator.SetValue(VerticalAlignmentProperty, VerticalAlignment.Center);
                             separator.SetValue(TextBlock.TextAlignmentProperty, TextAlignment.Center);
                             separator.SetValue(TextBlock.FontSizeProperty, 13.0);
-                            // This needs _setting, which is loaded only by the branch that
-                            // requires SettingId.
-                            separator.SetValue(TextBlock.TextProperty, _setting.Value);
+                            // This reads _setting, which is loaded only by the branch that
+                            // requires SettingId. Without it, the separator has no text.
+                            separator.SetValue(TextBlock.TextProperty, _setting?.Value);
                             separator.SetValue(DockPanel.DockProperty, Dock.Left);
                             dockPanel.AppendChild(separator);
 
