@@ -981,7 +981,11 @@ namespace ERP.Core.UserControls.Styles.Components
                     }
                 }
                 columnsChanged = true;
-                DatabaseContextManager.Get().SaveChanges();
+                // While editing, the reorder is written with the other edits when F2 saves.
+                if (!isEditing)
+                {
+                    DatabaseContextManager.Get().SaveChanges();
+                }
                 // The groups are replaced by a copy sorted by the saved SortIndex so the list
                 // order matches the columns.
                 DataContext.GetType().GetProperty("GridHeaderGroups").SetValue(DataContext, new ObservableCollection<GridHeaderGroup>(gridHeaderGroups.OrderBy(x => x.UserTableFieldApplicationFunctionality.SortIndex)));
