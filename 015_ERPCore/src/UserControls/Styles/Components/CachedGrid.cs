@@ -47,18 +47,20 @@ namespace ERP.Core.UserControls.Styles.Components
         /// </summary>
         private void _setUpCollection()
         {
-            // Every item already in the collection is added again, so children must not already be
-            // present from an earlier call.
+            // Items already present from an earlier call are not added again.
             var currentSubGrids = GetCachedCollection(this);
             if (currentSubGrids != null)
             {
                 foreach (var item in currentSubGrids)
                 {
-                    this._addChild(item);
+                    if (!this.Children.Contains(item as ContentPresenterTemplate))
+                    {
+                        this._addChild(item);
+                    }
                 }
 
-                // The handler is attached on each setup; repeated setups on the same collection
-                // make every change apply more than once.
+                // The handler is detached first so repeated setups keep a single subscription.
+                currentSubGrids.CollectionChanged -= this.OnCachedCollectionChanged;
                 currentSubGrids.CollectionChanged += this.OnCachedCollectionChanged;
             }
         }
@@ -93,14 +95,28 @@ namespace ERP.Core.UserControls.Styles.Components
         }
 
         /// <summary>
-        /// The base implementation is not called, so nothing done by Grid's OnPropertyChanged runs
-        /// for this grid.
+        /// The base implementation runs first, then the cached collection is kept in step.
         /// </summary>
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
-            if (e.Property.Name == "CachedCollection" && this.IsVisible)
+            base.OnPropertyChanged(e);
+
+            if (e.Property.Name == "CachedCollection")
             {
-                this._setUpCollection();
+                var oldSubGrids = e.OldValue as ObservableCollection<ContentPresenterTemplate>;
+                if (oldSubGrids != null)
+                {
+                    oldSubGrids.CollectionChanged -= this.OnCachedCollectionChanged;
+                    foreach (var item in oldSubGrids)
+                    {
+                        this._removeChild(item);
+                    }
+                }
+
+                if (this.IsVisible)
+                {
+                    this._setUpCollection();
+                }
             }
 
             // A collection assigned while hidden gets attached when the grid first turns visible.
