@@ -280,6 +280,13 @@ namespace ERP.Core.UserControls.Styles.Components
             this.AddHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler(OnBaseSearchListTextChanged));
             this.SelectionChanged += OnBaseSearchListSelectionChanged;
             this.Unloaded += OnBaseSearchListUnloaded;
+            this.Loaded += OnBaseSearchListLoaded;
+        }
+
+        private void OnBaseSearchListLoaded(object sender, RoutedEventArgs e)
+        {
+            this.SelectionChanged -= OnBaseSearchListSelectionChanged;
+            this.SelectionChanged += OnBaseSearchListSelectionChanged;
         }
 
         private void OnBaseSearchListTextChanged(object sender, TextChangedEventArgs e)
@@ -314,7 +321,7 @@ namespace ERP.Core.UserControls.Styles.Components
 
                 // Text that no longer matches the selected item's display text drops the selection
                 // but keeps what the user typed.
-                if ((sender as BaseSearchList).Text != result.ToString() && (sender as BaseSearchList).Text != null)
+                if ((sender as BaseSearchList).Text != (result?.ToString() ?? string.Empty) && (sender as BaseSearchList).Text != null)
                 {
                     string newText = (sender as BaseSearchList).Text;
                     (sender as BaseSearchList).SelectedItem = null;
