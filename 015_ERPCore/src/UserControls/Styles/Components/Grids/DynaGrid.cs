@@ -225,8 +225,9 @@ namespace ERP.Core.UserControls.Styles.Components.Grids
 
             var collection = database.GetCollection<DynaGridTemplateDocument>("DynaGrids");
 
-            // Dereferences CurrentSession, so a session is required. The newest DateTime wins when
+            // Without a session there is no stored layout to look up. The newest DateTime wins when
             // several documents match. Grids sharing a Name share one layout per user.
+            if (SessionHandler.CurrentSession == null) return null;
             var lastUpdate = collection.Find(x => x.UserId == SessionHandler.CurrentSession.UserId && x.DynaGridName == Name).SortByDescending(x => x.DateTime).FirstOrDefault();
 
             return lastUpdate;
@@ -411,11 +412,12 @@ namespace ERP.Core.UserControls.Styles.Components.Grids
         }
 
         /// <summary>
-        /// Requires ReloadDynaGrid to have run, since its first call fills _originalColumns with
-        /// the declared order.
+        /// Uses _originalColumns, filled with the declared order by the first ReloadDynaGrid or,
+        /// if that never ran, here.
         /// </summary>
         public async Task RestoreOriginalColumns()
         {
+            if (_originalColumns == null) _originalColumns = Columns.Select(x => (x as IDynaGridColumn).Name).ToList();
             var currentDataGridColumns = Columns.ToList();
             
             // Clear the listview for resetting the properties and recreate all columns 
