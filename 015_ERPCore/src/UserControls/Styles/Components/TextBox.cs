@@ -137,6 +137,8 @@ namespace ERP.Core.UserControls.Styles.Components
         /// property's type name from whichever box loaded last.
         /// </summary>
         private static string _typeName { get; set; }
+        private static readonly DependencyProperty BoundTypeNameProperty =
+            DependencyProperty.RegisterAttached("BoundTypeName", typeof(string), typeof(TextBox));
         private static void StringFormatPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             if (d is System.Windows.Controls.TextBox)
@@ -217,6 +219,7 @@ namespace ERP.Core.UserControls.Styles.Components
                                 {
                                     _typeName = Nullable.GetUnderlyingType(propInfo.GetMethod.ReturnType).Name;
                                 }
+                                textBox.SetValue(BoundTypeNameProperty, _typeName);
                             }
                         }
 
@@ -263,7 +266,7 @@ namespace ERP.Core.UserControls.Styles.Components
 
             // When the bound property maps to SQL int, the format is forced to zero decimals while
             // keeping its letter. For example, N2 becomes N0 and F3 becomes F0.
-            if (!string.IsNullOrEmpty(_typeName) && ERP.Database.TypesMapping.GetFrameworkType(_typeName) == ERP.Database.TypesMapping.Map[System.Data.SqlDbType.Int])
+            if (!string.IsNullOrEmpty((string)textBox.GetValue(BoundTypeNameProperty)) && ERP.Database.TypesMapping.GetFrameworkType((string)textBox.GetValue(BoundTypeNameProperty)) == ERP.Database.TypesMapping.Map[System.Data.SqlDbType.Int])
             {
                 CustomStringFormat? a = GetCustomStringFormat((System.Windows.Controls.TextBox)textBox);
                 char[] val = a.ToString().ToCharArray();
