@@ -51,15 +51,8 @@ namespace ERP.Core.UserControls.TripPlannings {
             DataTemplate _returnedValue = new DataTemplate();
 
             var _grid = new FrameworkElementFactory(typeof(Grid));
-            var _row1 = new FrameworkElementFactory(typeof(RowDefinition));
-            var _row2 = new FrameworkElementFactory(typeof(RowDefinition));
-            var _row3 = new FrameworkElementFactory(typeof(RowDefinition));
-            _row1.SetValue(RowDefinition.HeightProperty, new GridLength(1d, GridUnitType.Auto));
-            _row2.SetValue(RowDefinition.HeightProperty, new GridLength(1d, GridUnitType.Auto));
-            _row3.SetValue(RowDefinition.HeightProperty, new GridLength(1d, GridUnitType.Auto));
-            _grid.AppendChild(_row1);
-            _grid.AppendChild(_row2);
-            _grid.AppendChild(_row3);
+            // Row definitions are not visual children, so they are added when each cell grid loads.
+            _grid.AddHandler(FrameworkElement.LoadedEvent, new RoutedEventHandler(this._addCellRows));
 
             var _stocks = new FrameworkElementFactory(typeof(TextBlock));
             // The binding path indexes the stock dictionaries by deposit code, so they must be
@@ -91,6 +84,14 @@ namespace ERP.Core.UserControls.TripPlannings {
             _returnedValue.VisualTree = _grid;
 
             return _returnedValue;
+        }
+
+        private void _addCellRows(object sender, RoutedEventArgs e) {
+            var _cellGrid = sender as Grid;
+            if (_cellGrid == null || _cellGrid.RowDefinitions.Count > 0)
+                return;
+            for (int i = 0; i < 3; i++)
+                _cellGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
         }
 
         /// <summary>
