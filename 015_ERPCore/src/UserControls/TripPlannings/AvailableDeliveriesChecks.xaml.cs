@@ -39,7 +39,7 @@ namespace ERP.Core.UserControls.TripPlannings {
                 this.AvailableDeliveriesCheckDynaGrid.ScrollIntoView(_item);
 
                 foreach (var currentItem in _availableDeliveriesCheck) {
-                    (this.DataContext as AvailableDeliveriesViewModel).LastUpdatedDeliveryIdStock = currentItem.DeliveryItem.Id;
+                    (this.DataContext as AvailableDeliveriesChecksViewModel).AvailableDeliveriesViewModel.LastUpdatedDeliveryIdStock = currentItem.DeliveryItem.Id;
                     // No completion action is passed, so zero-stock deliveries stay in this list.
                     await currentItem.LoadStocks((this.DataContext as AvailableDeliveriesChecksViewModel).AvailableDeliveriesViewModel.AvailableDeposits, () => { });
                     await currentItem.LoadProductionOrderRowsStocks();
