@@ -24,9 +24,9 @@ namespace ERP.Core.UserControls.UtilityDynaReport.QualitySuppliersCatalogsReport
         private void GroupedQualityCatalogsDynaGrid_AutoGeneratingColumn(object sender, DataGridAutoGeneratingColumnEventArgs e)
         {
             DataTemplate tmpDataTemplate = null;
-            // The cast makes this a reference comparison, so it matches only when the header is
-            // the same string instance as the resource.
-            if (e.Column.Header == (object)Properties.Resources.ComboBoxes_DepositTypes_Items_Quality)
+            // The header is compared by string value, so it matches any string equal to the
+            // resource text.
+            if (e.Column.Header as string == Properties.Resources.ComboBoxes_DepositTypes_Items_Quality)
             {
                 tmpDataTemplate = (DataTemplate)TestGrid.Resources["QualityBaseTemplate"];
             }
