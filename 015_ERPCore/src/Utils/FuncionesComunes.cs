@@ -41,6 +41,11 @@ namespace ERP.Core.Utils
                 xDiafin = 30.0M;
             }
 
+            if (xDiaIni > 30.0M && xDifMes != 0.0M)
+            {
+                xDiaIni = 30.0M;
+            }
+
             decimal xDifDias = xDiafin - xDiaIni;
 
 
