@@ -28,7 +28,7 @@ namespace ERP.Core
                 return DateOverlapType.Range2WrongDates;
             }
 
-            if (endRange2 != null && endRange1 != null)
+            if (endRange2 != null || endRange1 != null)
             {
                 if ((initRange1 > endRange2) || (initRange2 > endRange1))
                 {
