@@ -62,7 +62,8 @@ namespace ERP.Core.ViewModels
             // unit value, then 0.
             if (productTransactionRow.ProductionOrderRow?.Order?.IsLocked == true)
             {
-                return productTransactionRow.ProductionOrderRow.Order.SalesOrderRows.FirstOrDefault(x => x.RowNumber == productTransactionRow.ProductionOrderRow.RowNumber).Price;
+                return productTransactionRow.ProductionOrderRow.Order.SalesOrderRows.FirstOrDefault(x => x.RowNumber == productTransactionRow.ProductionOrderRow.RowNumber)?.Price
+                    ?? productTransactionRow.InvoiceValuePerUnit ?? productTransactionRow.ValuePerUnit ?? default(decimal);
             }
             else
             {
