@@ -31,7 +31,16 @@ namespace ERP.Core.ViewModels
             // with it.
             App.DatabaseContext.Activities.Add(Model.Entity);
 
-            int rows = await App.DatabaseContext.SaveChangesAsync();
+            int rows;
+            try
+            {
+                rows = await App.DatabaseContext.SaveChangesAsync();
+            }
+            catch
+            {
+                App.DatabaseContext.Activities.Remove(Model.Entity);
+                throw;
+            }
 
             SourceEditableListViewModel.Filter();
 
