@@ -16,6 +16,8 @@ namespace ERP.Core.ViewModels
 		#region Private Members
 		private Dictionary<string, string> _additionalFieldDefinitionsTypesComboItems;
 		private TablesSearchListViewModel _tablesSearchListViewModel;
+		private int _originalTableId;
+		private int _originalSequence;
 		#endregion
 
 		#region Public Getters And Setters
@@ -28,10 +30,13 @@ namespace ERP.Core.ViewModels
 			set
 			{
 				Model.Entity.TableId = value;
-				// Choosing a table again gives a new sequence, even when the same table is picked
-				// again. The definition's own row is counted, so its sequence moves up; for
-				// example, its own 2 being the highest gives 3.
-				if (Model.Entity.TableId != 0)
+				// Choosing another table gives a new sequence; picking the original table again
+				// keeps the definition's original sequence.
+				if (Model.Entity.TableId == _originalTableId)
+				{
+					Model.Entity.Sequence = _originalSequence;
+				}
+				else if (Model.Entity.TableId != 0)
 				{
 					int highestSequence = DbContext.AdditionalFieldDefinitions
 						.Where(x => x.TableId == Model.Entity.TableId && !x.IsDeleted)
@@ -89,6 +94,8 @@ namespace ERP.Core.ViewModels
 			// initialized only after Model is set, because the base constructor runs first.
 			var includes = new List<string> { "Table", "AdditionalFields" };
 			Model = new AdditionalFieldDefinitionModel(additionalFieldDefinitionId, DbContext, includes);
+			_originalTableId = Model.Entity.TableId;
+			_originalSequence = Model.Entity.Sequence;
 			InitializeViewModel();
 		}
 		#endregion
