@@ -71,12 +71,11 @@ namespace ERP.Core.ViewModels.AdditionalFields
 
 					if (string.IsNullOrEmpty(CustomPrefix))
 					{
-						// Each index is looked up as a definition Sequence, so this expects
-						// sequences numbered 0 to ElementsNumber-1. If a sequence is missing,
-						// First throws.
-						for (var i = 0; i < ElementsNumber; i++)
+						// Each loaded definition is looked up by its Sequence, in sequence
+						// order, so only the definitions kept in the loaded list are shown.
+						foreach (var loadedAdditionalFieldDefinition in loadedAdditionalFieldDefinitions.OrderBy(x => x.Sequence))
 						{
-							_additionalFields.Add(_getAdditionalFieldModel(i));
+							_additionalFields.Add(_getAdditionalFieldModel(loadedAdditionalFieldDefinition.Sequence));
 						}
 					}
 					else
