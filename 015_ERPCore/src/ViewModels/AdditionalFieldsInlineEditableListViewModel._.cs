@@ -173,6 +173,8 @@ namespace ERP.Core.ViewModels
                 }
                 additionalFields.Add(new AdditionalFieldModel(additionalField));
             }
+            ModelsList = additionalFields;
+            NotifyPropertyChanged(nameof(ModelsList));
         }
     }
 }
