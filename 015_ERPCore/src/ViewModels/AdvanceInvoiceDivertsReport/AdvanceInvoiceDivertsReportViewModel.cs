@@ -305,6 +305,11 @@ public class AdvanceInvoiceDivertsReportViewModel : BaseUtilityDynaReportViewMod
     /// </summary>
     private bool CanGenerateCreditNotes()
     {
+        if (IsLoading)
+        {
+            return false;
+        }
+
         if (Items.Any(x => x.IsSelected))
         {
             return Items.Any(x => x.IsSelected && x.Balance > 0);
@@ -328,25 +333,30 @@ public class AdvanceInvoiceDivertsReportViewModel : BaseUtilityDynaReportViewMod
         var loader = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MahApps.Metro.Controls.MetroWindow,
                 string.Empty, string.Empty);
 
-        loader.SetIndeterminate();
-
-        await Task.Delay(200);
-
-        // Uses the same filter as CanGenerateCreditNotes, so selected rows without a positive
-        // balance are skipped silently.
-        List<GetAdvanceInvoiceDivertsStatusResult> selectedItems = Items.Where(x => x.IsSelected && x.Balance > 0)
-                                                                        .Select(x => x.AdvanceInvoice)
-                                                                        .ToList();
-
-        await _generateCreditNotes(selectedItems);
-
-        await loader.CloseAsync();
-
-        Dispatcher.CurrentDispatcher.Invoke(() =>
+        try
         {
-            IsLoading = false;
-            GenerateCreditNotesCommand.RaiseCanExecuteChanged();
-        });
+            loader.SetIndeterminate();
+
+            await Task.Delay(200);
+
+            // Uses the same filter as CanGenerateCreditNotes, so selected rows without a positive
+            // balance are skipped silently.
+            List<GetAdvanceInvoiceDivertsStatusResult> selectedItems = Items.Where(x => x.IsSelected && x.Balance > 0)
+                                                                            .Select(x => x.AdvanceInvoice)
+                                                                            .ToList();
+
+            await _generateCreditNotes(selectedItems);
+        }
+        finally
+        {
+            await loader.CloseAsync();
+
+            Dispatcher.CurrentDispatcher.Invoke(() =>
+            {
+                IsLoading = false;
+                GenerateCreditNotesCommand.RaiseCanExecuteChanged();
+            });
+        }
     }
 
     /// <summary>
@@ -382,6 +392,7 @@ public class AdvanceInvoiceDivertsReportViewModel : BaseUtilityDynaReportViewMod
         StartDate = null;
         EndDate = null;
         CustomerId = null;
+        SalesOrderRowId = null;
         // Deselects every item before the list is cleared, firing each item's callback.
         AreAllItemsSelected = false;
 
