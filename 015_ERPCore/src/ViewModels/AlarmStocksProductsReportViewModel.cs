@@ -384,7 +384,16 @@ namespace ERP.Core.ViewModels
                     Mouse.OverrideCursor = null;
                 }
                 ));
-            });
+            }).ContinueWith(t =>
+            {
+                StopReport();
+                Application.Current.Dispatcher.Invoke(new Action(() =>
+                {
+                    Mouse.OverrideCursor = null;
+                    MainWindow.Snackbar.MessageQueue.Enqueue(t.Exception?.GetBaseException().Message);
+                }
+                ));
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         #endregion
