@@ -75,9 +75,8 @@ namespace ERP.Core.ViewModels
 
         /// <summary>
         /// Resetting both backing fields to null makes the next FilterModel read build a fresh
-        /// ProductFilterModel and hook it up again. The callback is reached through the field, so
-        /// the getter must already have rebuilt it by then, which the NotifyPropertyChanged calls
-        /// above are expected to cause.
+        /// ProductFilterModel and hook it up again. The callback is reached through the property,
+        /// so the getter rebuilds it if no observer has done so yet.
         /// </summary>
         public override void ClearFilter(object param)
         {
@@ -86,7 +85,7 @@ namespace ERP.Core.ViewModels
             IsFiltering = false;
             NotifyPropertyChanged(nameof(FilterModel));
             NotifyPropertyChanged(nameof(BaseFilterModel));
-            _filterModel.OnFilterCallback();
+            FilterModel.OnFilterCallback();
             BaseFilterModel.PropertyChanged += OnPropertyChanged;
         }
 
