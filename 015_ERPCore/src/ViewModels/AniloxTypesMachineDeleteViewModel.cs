@@ -17,7 +17,7 @@ namespace ERP.Core.ViewModels
         {
             base.Delete();
             // Refilters the source list after the delete so the removed row drops out of view.
-            SourceEditableListViewModel.Filter();
+            SourceEditableListViewModel?.Filter();
         }
         #endregion
     }
