@@ -438,6 +438,8 @@ namespace ERP.Core.ViewModels
 
         private bool CanOpenDocument(Attachment attachment)
         {
+            if (attachment == null)
+                return false;
             // Html attachments are treated as always openable and FileName is passed straight to
             // the shell instead of a file path on disk.
             if(attachment.Extension == ".html")
