@@ -301,15 +301,18 @@ namespace ERP.Core.ViewModels
                 IsLoading = true;
             });
 
-            // Short pause before taking the new token so a quick series of filter changes starts
-            // fewer queries.
-            await Task.Delay(200);
+            var token = CancellationTokenSource.Token;
+            _currentCancellationToken = token;
 
-            _currentCancellationToken = CancellationTokenSource.Token;
+            // Short pause after taking the new token, so a load replaced during the pause is
+            // cancelled before its query starts.
+            await Task.Delay(200);
 
             try
             {
-                var results = await _loadAudits(_currentCancellationToken);
+                var results = await _loadAudits(token);
+                if (token.IsCancellationRequested)
+                    return;
                  
                 foreach (var result in results)
                     AuditList.Add(result);
