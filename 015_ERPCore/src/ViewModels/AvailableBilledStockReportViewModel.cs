@@ -223,9 +223,9 @@ namespace ERP.Core.ViewModels
             {
                 // The lot key is the row's own production order row. Failing that, a delivery on a
                 // locked sales order maps to the non-deleted production order row with the same
-                // row number. All other rows share lot 0. First throws if the locked order has no
-                // such row.
-                var lotGroup = studentGroup.GroupBy(x => x.ProductionOrderRowId != null ? x.ProductionOrderRowId : x.DeliveryId != null && x.Delivery.SalesOrderRow.Order.IsLocked ? x.Delivery.SalesOrderRow.Order.ProductionOrderRows.First(xx => xx.RowNumber == x.Delivery.SalesOrderRow.RowNumber && !xx.IsDeleted).Id : 0);
+                // row number. All other rows, and deliveries whose locked order has no such row,
+                // share lot 0.
+                var lotGroup = studentGroup.GroupBy(x => x.ProductionOrderRowId != null ? x.ProductionOrderRowId : x.DeliveryId != null && x.Delivery.SalesOrderRow.Order.IsLocked ? (x.Delivery.SalesOrderRow.Order.ProductionOrderRows.FirstOrDefault(xx => xx.RowNumber == x.Delivery.SalesOrderRow.RowNumber && !xx.IsDeleted)?.Id ?? 0) : 0);
 
                 foreach (var lot in lotGroup)
                 {
@@ -239,11 +239,11 @@ namespace ERP.Core.ViewModels
                     var KG = DbContext.MeasureUnits.First(x => x.Code == "KG");
                     var M2 = DbContext.MeasureUnits.First(x => x.Code == "MQ" || x.Code == "M2" || x.Code == "SQM");
 
-                    // The opening stock includes movements dated on the start date itself, and
-                    // Load and Unload also include that date, so movements on the start date are
-                    // counted in both. With no start date the opening stock is 0. Example: a load
+                    // The opening stock covers movements dated before the start date, while Load
+                    // and Unload include that date, so each movement is counted once.
+                    // With no start date the opening stock is 0. Example: a load
                     // of 100 and an unload of 30, both before the start date, give 70.
-                    model.InitialStock = lot.Where(x => StartDate != null && x.ProductTransaction.DocumentDate <= StartDate).Sum(x => x.ProductTransaction.TransactionType.ThirdPartyTreatmentId == tpLoadId ? Math.Abs(x.MainQuantity) : -Math.Abs(x.MainQuantity));
+                    model.InitialStock = lot.Where(x => StartDate != null && x.ProductTransaction.DocumentDate < StartDate).Sum(x => x.ProductTransaction.TransactionType.ThirdPartyTreatmentId == tpLoadId ? Math.Abs(x.MainQuantity) : -Math.Abs(x.MainQuantity));
                     model.InitialStockKG = MeasureUnitModel.Convert(model.Entity.MainMeasureUnit, KG, model.Entity.Product, model.InitialStock);
                     model.InitialStockM2 = MeasureUnitModel.Convert(model.Entity.MainMeasureUnit, M2, model.Entity.Product, model.InitialStock);
 
