@@ -1491,7 +1491,7 @@ namespace ERP.Core.ViewModels
                 }
                 
                 BomScoreTypesInnerViewModel.HorizontalBomScoreTypesInnerEditableListViewModel.CalculateScoresVisualValue();
-                BomScoreTypesInnerViewModel.HorizontalBomScoreTypesInnerEditableListViewModel.CalculateScoresVisualValue();
+                BomScoreTypesInnerViewModel.VerticalBomScoreTypesInnerEditableListViewModel.CalculateScoresVisualValue();
                 // The routing linked to the box is added only when CanAddRouting allows it. When
                 // the box has no routing, id 0 is passed.
                 if (BomComponentsInnerViewModel.CanAddRouting(Model.FefcoBox.RoutingId.GetValueOrDefault()))
@@ -2104,7 +2104,12 @@ namespace ERP.Core.ViewModels
                 _isCreatingOrder = false;
                 return;
             }
-            await SaveAsync();
+            bool isSaved = await SaveAsync();
+            if (!isSaved)
+            {
+                _isCreatingOrder = false;
+                return;
+            }
 
             using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(
                 Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
