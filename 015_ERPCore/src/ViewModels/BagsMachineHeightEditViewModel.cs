@@ -50,7 +50,8 @@ namespace ERP.Core.ViewModels
 
             // Reload throws away unsaved changes the dialog made to the tracked entity; it queries
             // the store, so it needs a row that exists there.
-            DbContext.Entry(Model.Entity).Reload();
+            var entry = DbContext.Entry(Model.Entity);
+            if (entry.State != System.Data.Entity.EntityState.Added && entry.State != System.Data.Entity.EntityState.Detached) entry.Reload();
         }
 
         public override void Delete()
