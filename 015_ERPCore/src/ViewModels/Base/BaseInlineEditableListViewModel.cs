@@ -59,7 +59,7 @@ namespace ERP.Core.ViewModels
         #region Public Methods
 
         /// <summary>
-        /// As written, this always returns false, so the save command stays disabled. Its side
+        /// Returns true when a row is selected or could be selected, enabling the save command. Its side
         /// effect is to select the first row when nothing is selected and the list is not empty.
         /// </summary>
         public virtual bool CanSave(object param)
@@ -75,7 +75,7 @@ namespace ERP.Core.ViewModels
                 SelectedModel = ModelsList.First(); // Selected first model.
             }
 
-            return false;
+            return true;
         }
 
         // Command-called save method: Gets called on save button pressed.
