@@ -139,8 +139,9 @@ namespace ERP.Core.ViewModels.Base
                 // A notification is raised by hand because ModelsList is an auto-property.
                 NotifyPropertyChanged(nameof(ModelsList));
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
