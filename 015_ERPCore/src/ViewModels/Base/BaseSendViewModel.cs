@@ -20,6 +20,7 @@ namespace ERP.Core.ViewModels
         private DelegateCommand _cancelCommand;
         private DelegateCommand _openPdfCommand;
         private bool _canSendErrorVisibility;
+        private DispatcherTimer _sendTimer;
 
         #endregion Attributes
 
@@ -84,13 +85,22 @@ namespace ERP.Core.ViewModels
 
             // Every two seconds the timer makes the send button ask CanSend again. This picks up
             // changes to the email setting without a user action. The timer is started here and
-            // never stopped in this class.
-            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(2) };
-            timer.Tick += (s, ev) => { SendCommand.RaiseCanExecuteChanged(); };
-            timer.Start();
+            // stopped when this view model is disposed.
+            _sendTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(2) };
+            _sendTimer.Tick += (s, ev) => { SendCommand.RaiseCanExecuteChanged(); };
+            _sendTimer.Start();
         }
 
         #endregion Constructors
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _sendTimer?.Stop();
+            }
+            base.Dispose(disposing);
+        }
 
         public abstract void Send();
 
