@@ -316,9 +316,10 @@ namespace ERP.Core.ViewModels
 
         public async Task<bool> Validate()
         {
-            // All checks run off the UI thread. Each one is evaluated before the results are
-            // combined, so Model.NotifyErrors reports every failing area, not just the first.
-            bool teste1 = await Task.Run(() =>
+            // All checks run on the UI thread, which also owns the shared context. Each one is
+            // evaluated before the results are combined, so Model.NotifyErrors reports every
+            // failing area, not just the first.
+            bool teste1 = await Application.Current.Dispatcher.InvokeAsync(() =>
             {
                 var teste2 = CustomValidation();
                 var teste3 = Model.Validate();
@@ -484,6 +485,10 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public override async Task OnValidationTickElapsed()
         {
+            // A tick during a save is skipped, so the checks never query the context the save is
+            // using.
+            if (CurrentTask != null && !CurrentTask.IsCompleted) return;
+
             // Run validations asynchronously
             IsValid = await Validate();
 
