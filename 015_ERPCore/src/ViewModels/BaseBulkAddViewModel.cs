@@ -149,10 +149,16 @@ namespace ERP.Core.ViewModels
             var canCreateModelsTimer = new System.Windows.Threading.DispatcherTimer();
             // Every 2 seconds the Save command is asked to re-evaluate CanSave, so the button
             // follows model changes that raise no command event. The timer is started here and
-            // never stopped in this class.
+            // stops itself once this view model is no longer referenced.
             canCreateModelsTimer.Interval = TimeSpan.FromSeconds(2);
+            var weakSelf = new WeakReference<BaseBulkAddViewModel<EntityModel, Entity>>(this);
             canCreateModelsTimer.Tick += (sender, e) => {
-                SaveCommand.RaiseCanExecuteChanged();
+                BaseBulkAddViewModel<EntityModel, Entity> self;
+                if (weakSelf.TryGetTarget(out self)) {
+                    self.SaveCommand.RaiseCanExecuteChanged();
+                } else {
+                    ((System.Windows.Threading.DispatcherTimer)sender).Stop();
+                }
             };
             canCreateModelsTimer.Start();
         }
