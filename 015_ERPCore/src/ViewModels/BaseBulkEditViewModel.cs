@@ -159,12 +159,20 @@ namespace ERP.Core.ViewModels
             // not raise the command's can-execute change on its own.
             DispatcherTimer refreshSaveTimer = new DispatcherTimer();
             refreshSaveTimer.Interval = TimeSpan.FromSeconds(2);
+            WeakReference<BaseBulkEditViewModel<EntityModel, Entity>> weakViewModel = new WeakReference<BaseBulkEditViewModel<EntityModel, Entity>>(this);
             refreshSaveTimer.Tick += (sender, e) =>
             {
-                SaveCommand.RaiseCanExecuteChanged();
+                if (weakViewModel.TryGetTarget(out BaseBulkEditViewModel<EntityModel, Entity> viewModel))
+                {
+                    viewModel.SaveCommand.RaiseCanExecuteChanged();
+                }
+                else
+                {
+                    ((DispatcherTimer)sender).Stop();
+                }
             };
-            // The timer keeps running for as long as the view model is alive; it is never stopped
-            // here.
+            // The timer keeps running for as long as the view model is alive and stops itself once
+            // the view model has been collected.
             refreshSaveTimer.Start();
         }
 
