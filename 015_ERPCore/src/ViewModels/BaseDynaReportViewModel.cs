@@ -613,34 +613,44 @@ namespace ERP.Core.ViewModels
         public async Task BuildDataTable()
         {
             // The loading flag is set through the dispatcher because this method may be invoked
-            // off the UI thread. If the query throws, IsLoading stays true, since nothing resets
-            // it on failure.
+            // off the UI thread. If the query throws, the error is shown and IsLoading is reset.
             Application.Current.Dispatcher.Invoke(() =>
             {
                 return IsLoading = true;
             });
 
-            DynamicList = null;
-
-            SelectedItems.Clear();
-
-            // The query and fill run off the UI thread. GetCustomQuery and ManageQueryParams are
-            // the override points subclasses use to adjust the SQL and its parameters.
-            DataTable = await Task.Run(() =>
+            try
             {
-                string query = GetCustomQuery(DynaReportsManager.GetQueryFromTemplate(SelectedTemplate));
-                return DynaReportsManager.GetDataTableFromTemplate(query, ManageQueryParams, DbContext.Database.Connection.ConnectionString, SelectedTemplate, IsSelectable);
-            });
+                DynamicList = null;
 
-            DynamicList = new DynaReportGrid
-            {
-                DataContext = this
-            };
+                SelectedItems.Clear();
 
-            Application.Current.Dispatcher.Invoke(() =>
+                // The query and fill run off the UI thread. GetCustomQuery and ManageQueryParams are
+                // the override points subclasses use to adjust the SQL and its parameters.
+                DataTable = await Task.Run(() =>
+                {
+                    string query = GetCustomQuery(DynaReportsManager.GetQueryFromTemplate(SelectedTemplate));
+                    return DynaReportsManager.GetDataTableFromTemplate(query, ManageQueryParams, DbContext.Database.Connection.ConnectionString, SelectedTemplate, IsSelectable);
+                });
+
+                DynamicList = new DynaReportGrid
+                {
+                    DataContext = this
+                };
+            }
+            catch (Exception ex)
             {
-                return IsLoading = false;
-            });
+                NotificationAlertManager.Send(string.Empty, ex.Message, 10,
+                    Notification.Wpf.NotificationType.Error, "MainWindowArea");
+                throw;
+            }
+            finally
+            {
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    return IsLoading = false;
+                });
+            }
         }
 
         private void DataTable_ColumnChanged(object sender, DataColumnChangeEventArgs e)
