@@ -126,9 +126,16 @@ namespace ERP.Core.ViewModels
             get
             {
                 if (_saveAsyncCommand == null)
-                    _saveAsyncCommand = new DelegateCommand((param) =>
+                    _saveAsyncCommand = new DelegateCommand(async (param) =>
                     {
-                        SaveAsyncCommandAction();
+                        try
+                        {
+                            await SaveAsyncCommandAction();
+                        }
+                        catch (Exception exception)
+                        {
+                            await ExceptionHandler.ShowAsync(exception);
+                        }
                     },
                 (param) =>
                 {
@@ -147,9 +154,16 @@ namespace ERP.Core.ViewModels
             get
             {
                 if (_saveAndCloseAsyncCommand == null)
-                    _saveAndCloseAsyncCommand = new DelegateCommand((param) =>
+                    _saveAndCloseAsyncCommand = new DelegateCommand(async (param) =>
                     {
-                        SaveAndCloseAsyncCommandAction();
+                        try
+                        {
+                            await SaveAndCloseAsyncCommandAction();
+                        }
+                        catch (Exception exception)
+                        {
+                            await ExceptionHandler.ShowAsync(exception);
+                        }
                     },
                 (param) =>
                 {
@@ -169,9 +183,16 @@ namespace ERP.Core.ViewModels
             get
             {
                 if (_saveAndNewAsyncCommand == null)
-                    _saveAndNewAsyncCommand = new DelegateCommand((param) =>
+                    _saveAndNewAsyncCommand = new DelegateCommand(async (param) =>
                     {
-                        SaveAndNewAsyncCommandAction();
+                        try
+                        {
+                            await SaveAndNewAsyncCommandAction();
+                        }
+                        catch (Exception exception)
+                        {
+                            await ExceptionHandler.ShowAsync(exception);
+                        }
                     },
                 (param) =>
                 {
@@ -530,9 +551,15 @@ namespace ERP.Core.ViewModels
             // Runs the query on a worker thread using the screen's context; nothing else may touch
             // DbContext while it runs. Only live notes whose usage is flagged as popup and that
             // belong to this exact record are shown.
-            List<Note> popupNotes = await Task.Run(() => DbContext.Notes.Include("NoteUsage")
-                .Where(x => !x.IsDeleted && x.NoteUsage.ShouldShowPopup && x.NoteUsage.EntityName == Model.EntityName && x.TableRecordId == Model.Entity.Id)
-                .ToList());
+            List<Note> popupNotes = await Task.Run(() =>
+            {
+                lock (_dbContextLock)
+                {
+                    return DbContext.Notes.Include("NoteUsage")
+                        .Where(x => !x.IsDeleted && x.NoteUsage.ShouldShowPopup && x.NoteUsage.EntityName == Model.EntityName && x.TableRecordId == Model.Entity.Id)
+                        .ToList();
+                }
+            });
 
             if (popupNotes.Any())
             {
@@ -629,6 +656,8 @@ namespace ERP.Core.ViewModels
 
         #region Validation
 
+        private readonly object _dbContextLock = new object();
+
         private bool _isValid;
         public bool IsValid
         {
@@ -656,6 +685,7 @@ namespace ERP.Core.ViewModels
         {
             var isValidTask = await Task.Run(() =>
             {
+                lock (_dbContextLock)
                 if (Model != null)
                 {
                     var customValidation = CustomValidation();
