@@ -735,8 +735,9 @@ namespace ERP.Core.ViewModels
 				NotifyPropertyChanged(nameof(ModelsList));
 				NotifyPropertyChanged(nameof(Paginator));
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				ERP.Domain.Components.NotificationAlert.NotificationAlertManager.Send(string.Empty, ex.Message, global::Notification.Wpf.NotificationType.Error);
 			}
 		}
 
@@ -781,14 +782,15 @@ namespace ERP.Core.ViewModels
 					Collection.Add(onResult(entity));
 				}
 
-				// An exception in the try block returns whatever was collected so far. The load
-				// then still reports success.
+				// An exception in the try block is shown to the user, and whatever was collected
+				// so far is returned.
 				NotifyPropertyChanged("Paginator");
 
 				return Collection;
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				ERP.Domain.Components.NotificationAlert.NotificationAlertManager.Send(string.Empty, ex.Message, global::Notification.Wpf.NotificationType.Error);
 			}
 			return Collection;
 		}
