@@ -239,6 +239,7 @@ namespace ERP.Core.ViewModels
                 // the next read rebuilds the exporter from the current DynamicContent.
                 _exporter = null;
                 NotifyPropertyChanged("Exporter");
+                NotifyPropertyChanged("IsExportButtonEnabled");
             }
         }
 
@@ -345,10 +346,11 @@ namespace ERP.Core.ViewModels
             {
                 // Building the exporter
                 Exporter.ColumnDimensions = ColumnDimensions;
+                NotifyPropertyChanged("IsExportButtonEnabled");
 
-                // Fields are appended to the cached exporter. Because that cache is cleared only
-                // in the completion callback, a second Export before completion would add the same
-                // fields again.
+                // Fields are appended to the cached exporter. That cache is cleared only in the
+                // completion callback, so the export button stays disabled until then; a second
+                // Export before completion would add the same fields again.
                 foreach (var field in ExportableFields)
                 {
                     Exporter.DynamicTableFields.Add(field);
@@ -401,6 +403,8 @@ namespace ERP.Core.ViewModels
             catch (Exception e)
             {
                 Console.WriteLine("Export exception: {0}", e.Message);
+                ERP.Domain.Components.NotificationAlert.NotificationAlertManager.Send(string.Empty, e.Message, global::Notification.Wpf.NotificationType.Error);
+                Exporter = default;
             }
         }
 
