@@ -251,6 +251,7 @@ namespace ERP.Core.ViewModels
         {
             ApplicationFunctionalityString = "SearchList";
             Window = owner;
+            MenuItems = menuItems;
 
             InitializeViewModel(shouldLoadAdvancedFilters);
             _sensibleUserMenuItem = SensibleMenuItemHelper.GetSensibleUserMenuItem(MenuItems, DbContext);
@@ -260,6 +261,7 @@ namespace ERP.Core.ViewModels
         {
             ApplicationFunctionalityString = "SearchList";
             Window = owner;
+            MenuItems = menuItems;
 
             InitializeViewModel(shouldLoadAdvancedFilters);
 
@@ -282,6 +284,7 @@ namespace ERP.Core.ViewModels
             ApplicationFunctionalityString = "SearchList";
             Window = owner;
             DbContext = dbContext;
+            MenuItems = menuItems;
 
             InitializeViewModel(shouldLoadAdvancedFilters);
 
@@ -747,8 +750,8 @@ namespace ERP.Core.ViewModels
 
             await _buildModelsListAsync(ModelBuilder, Page.FirstPage, whereExpressions);
 
-            // ModelsList is set by the build or earlier. If it has never been set, this throws.
-            if (ModelsList.Count == 1)
+            // ModelsList is set by the build or earlier. If it has never been set, no row is selected.
+            if (ModelsList?.Count == 1)
             {
                 SelectedModel = ModelsList.First();
                 NotifyPropertyChanged("SelectedModel");
