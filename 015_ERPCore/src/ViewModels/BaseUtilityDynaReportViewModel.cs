@@ -495,7 +495,8 @@ namespace ERP.Core.ViewModels
 
             // The token is read after the old source has been replaced, so it belongs only to this
             // run.
-            _currentCancellationToken = this.CancellationTokenSource.Token;
+            var cancellationToken = this.CancellationTokenSource.Token;
+            _currentCancellationToken = cancellationToken;
             try
             {
                 var items = await this.GetQueryResults(_currentCancellationToken);
@@ -506,7 +507,15 @@ namespace ERP.Core.ViewModels
                     // Rows are added one at a time with a 1 ms yield each, which keeps the UI
                     // responsive. For example, 1000 rows take at least about a second.
                     await Task.Delay(1);
+                    if (cancellationToken.IsCancellationRequested)
+                    {
+                        return;
+                    }
                     this.Items.Add(item);
+                }
+                if (cancellationToken.IsCancellationRequested)
+                {
+                    return;
                 }
                 // Marks the build as finished, so the next build does not cancel anything.
                 _currentCancellationToken = CancellationToken.None;
@@ -522,8 +531,12 @@ namespace ERP.Core.ViewModels
             }
             catch (Exception)
             {
-                // Any failure, including a cancellation, stops the loading state. The rows that
-                // were already added stay in place.
+                // A build cancelled by a newer one leaves the loading state to that build. Any
+                // other failure stops it. The rows that were already added stay in place.
+                if (cancellationToken.IsCancellationRequested)
+                {
+                    return;
+                }
                 Dispatcher.CurrentDispatcher.Invoke(delegate
                 {
                     ExportExcelCommand.RaiseCanExecuteChanged();
