@@ -578,10 +578,10 @@ namespace ERP.Core.ViewModels.BomComponents
                 }
             }
 
-            // First() throws unless the machine has a non-deleted output material. MachineList
+            // productGroups is null unless the machine has a non-deleted output material. MachineList
             // only makes sure some output material has product groups, and it does not check
             // IsDeleted there.
-            var productGroups = selectedMachine.MachineMaterials.Where(x => !x.IsDeleted && !x.IsInputMaterial).Select(x => x.Material).First().ProductGroups.ToList();
+            var productGroups = selectedMachine.MachineMaterials.Where(x => !x.IsDeleted && !x.IsInputMaterial).Select(x => x.Material).FirstOrDefault()?.ProductGroups.ToList();
 
             BomComponent entity = new BomComponent()
             {
@@ -830,11 +830,11 @@ namespace ERP.Core.ViewModels.BomComponents
             //Change productGroup selected
             using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
-                // First() throws when ProductGroupIdIn points to no product group, for example 0
+                // The material id is 0 when ProductGroupIdIn points to no product group, for example 0
                 // as set by _setRawMaterialInput. The machine list is then filtered again on the
                 // material of the removed step's input, so only machines that can continue the
                 // chain are offered.
-                var materialIdSelected = context.ProductGroups.Where(x => x.Id == bomRoutingEditViewModel.ProductGroupIdIn).First().MaterialId;
+                var materialIdSelected = context.ProductGroups.Where(x => x.Id == bomRoutingEditViewModel.ProductGroupIdIn).Select(x => x.MaterialId).FirstOrDefault();
                 FilterMachines(materialIdSelected);
             }
 
@@ -907,9 +907,9 @@ namespace ERP.Core.ViewModels.BomComponents
             if (MachineBusinessUnits != null && MachineBusinessUnits.Any())
             {
                 // Business-unit entries and group entries are both read from the same selection.
-                // Group entries also carry a business unit id, so selecting a group adds the whole
-                // business unit of its first machine as well.
-                businessitems = MachineBusinessUnits.Where(x => x.IsSelected).Select(x => x.BusinessUnitId).ToList();
+                // Group entries also carry a business unit id, so business units are taken only
+                // from entries without a machine group.
+                businessitems = MachineBusinessUnits.Where(x => x.IsSelected && !x.MachineGroupId.HasValue).Select(x => x.BusinessUnitId).ToList();
                 machinegroupitems = MachineBusinessUnits.Where(x => x.IsSelected).Select(x => x.MachineGroupId).ToList();
             }
 
