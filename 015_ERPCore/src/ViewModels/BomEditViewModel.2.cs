@@ -222,20 +222,24 @@ namespace ERP.Core.ViewModels
                 if (FefcoBoxesSearchListViewModel.SelectedModel != null)
                 {
                     // With a box style chosen, the production lookup is narrowed to the request
-                    // quality's flute only. Clear also drops the IsProductionQuality and prototype
-                    // filters the getter added.
+                    // quality's flute. The IsProductionQuality and prototype filters are re-added
+                    // after Clear.
                     ProductionQualitiesSearchListViewModel.CompareQualityItem = RequestQualitiesSearchListViewModel.SelectedModel;
                     ProductionQualitiesSearchListViewModel.DefaultWhereExpressions.Clear();
+                    ProductionQualitiesSearchListViewModel.DefaultWhereExpressions.Add(x => x.IsProductionQuality);
+                    ProductionQualitiesSearchListViewModel.DefaultWhereExpressions.Add(x => x.QualityType != (int)QualityItemType.Prototype);
                     // RequestQualitiesSearchListViewModel.SelectedModel is read when the query
                     // runs, not when this filter is added.
                     ProductionQualitiesSearchListViewModel.DefaultWhereExpressions.Add(x => x.FluteId == RequestQualitiesSearchListViewModel.SelectedModel.FluteId);
                 }
                 else
                 {
-                    // Clearing the box style removes every production quality filter and the
-                    // comparison item.
+                    // Clearing the box style drops the other filters and the comparison item;
+                    // the IsProductionQuality and prototype filters are re-added.
                     ProductionQualitiesSearchListViewModel.CompareQualityItem = null;
                     ProductionQualitiesSearchListViewModel.DefaultWhereExpressions.Clear();
+                    ProductionQualitiesSearchListViewModel.DefaultWhereExpressions.Add(x => x.IsProductionQuality);
+                    ProductionQualitiesSearchListViewModel.DefaultWhereExpressions.Add(x => x.QualityType != (int)QualityItemType.Prototype);
                 }
             }
 
