@@ -548,8 +548,12 @@ namespace ERP.Core.ViewModels
                     using (ErpDatabaseContainer db = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
                         // The prototype is reloaded by id and must not be deleted. If no live
-                        // match is found, the lines below receive null.
+                        // match is found, the summary is empty.
                         Prototype prototype = db.Prototypes.Include("FluteDefinition").Include("LastInnerliner").Include("Outerliner").FirstOrDefault(x => !x.IsDeleted && x.Id == this.LinkedPrototype.Id);
+                        if (prototype == null)
+                        {
+                            return string.Empty;
+                        }
                         // Each line is added only when its foreign key is set and not zero, so the
                         // navigation property read inside is expected to be loaded.
                         if (!MathExtensions.IsNullOrZero(prototype.FluteDefinitionId))
