@@ -109,16 +109,16 @@ namespace ERP.Core.ViewModels
         {
             // The old sheet size is read untracked and before Model.Save, because after the save
             // the context would return the new values and the comparison below could never detect
-            // a change. If the BOM has no detail row yet, FirstOrDefault returns null and the next
-            // line throws.
+            // a change. If the BOM has no detail row yet, FirstOrDefault returns null and no size
+            // comparison is made.
             var oldBomDetail = DbContext.BomDetails.AsNoTracking().FirstOrDefault(x => x.BomId == Model.Entity.Id);
-            int oldWidth = oldBomDetail.SheetWidth;
-            int oldLength = oldBomDetail.SheetLength;
+            int oldWidth = oldBomDetail?.SheetWidth ?? 0;
+            int oldLength = oldBomDetail?.SheetLength ?? 0;
 
             if (Model.Save(DbContext) != null)
             {
                 // Consideramos que esto es un código a modificar para todos los clientes, para que al pulsar el guardar, se regeneren las necesidades con los nuevos valores de sizing
-                if (!CustomizedCode.IsLandebex() && (oldWidth != Model.Entity.BomDetail.SheetWidth || oldLength != Model.Entity.BomDetail.SheetLength))
+                if (!CustomizedCode.IsLandebex() && oldBomDetail != null && (oldWidth != Model.Entity.BomDetail.SheetWidth || oldLength != Model.Entity.BomDetail.SheetLength))
                 {
                     // The progress dialog casts Window to MetroWindow, so this path requires the
                     // hosting window to be a MahApps MetroWindow.
