@@ -52,12 +52,18 @@ namespace ERP.Core.ViewModels
             var fieldPathArray = fieldPath.Split('.');
 
             // Each pass resolves one placeholder and replaces every occurrence of it, so the loop
-            // ends once no "{" is left. A "{" with no "}" after it makes IndexOf return -1, and
-            // Substring then throws.
+            // ends once no "{" is left. A "{" with no "}" after it queues the wrong-expression
+            // message and adds no score.
             while (finalExpression.Contains("{"))
             {
                 Int32 startIndex = finalExpression.IndexOf("{") + "{".Length;
-                Int32 endIndex = finalExpression.IndexOf("}");
+                Int32 endIndex = finalExpression.IndexOf("}", startIndex);
+                if (endIndex < 0)
+                {
+                    var unclosedMessageText = App.Resources.GetByKey("BomDetails.Tooltip.WrongScoreExpression.Text");
+                    Window.Enqueue(string.Format(unclosedMessageText, fieldModel.Translated, (field.Id == horizontalScoreId ? Model.HorizontalScores.Count() : Model.VerticalScores.Count()) + 1));
+                    return;
+                }
                 String propertyName = finalExpression.Substring(startIndex, endIndex - startIndex);
 
                 // The match uses Contains, not equality. The first property item whose name
