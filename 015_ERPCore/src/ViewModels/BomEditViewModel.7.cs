@@ -278,7 +278,7 @@ namespace ERP.Core.ViewModels
             {
                 var bom = new Bom
                 {
-                    VersionNumber = Model.Entity.Versions.Count(x => !x.IsDeleted) + 1,
+                    VersionNumber = Model.Entity.Versions.Where(x => !x.IsDeleted).Select(x => x.VersionNumber).DefaultIfEmpty(0).Max() + 1,
                     IsEnabled = true,
                     MainFatherBom = Model.Entity,
                     CreationCustomerId = Model.Entity.CreationCustomerId
