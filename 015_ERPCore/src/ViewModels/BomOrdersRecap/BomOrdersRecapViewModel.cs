@@ -46,7 +46,7 @@ namespace ERP.Core.ViewModels.BomOrdersRecap
                 if (_checkAndLoadCombinationsCommand == null && !CanDispose)
                 {
                     _checkAndLoadCombinationsCommand = new DelegateCommand(param => CheckAndLoadCombinations(param as SalesOrderRowModel)
-                        , param => CanCheckAndLoadCombinations());
+                        , param => CanCheckAndLoadCombinations() && HasLinkedProductionOrderRow(param as SalesOrderRowModel));
                 }
                 return _checkAndLoadCombinationsCommand;
             }
@@ -124,6 +124,10 @@ namespace ERP.Core.ViewModels.BomOrdersRecap
         {
             // Opens a maximized window showing the finals of the production order row linked to
             // this sales order row. It needs ProductionOrderRowModel and its entity to be present.
+            if (!HasLinkedProductionOrderRow(model))
+            {
+                return;
+            }
             Child child = new Child(new UserControls.ProductionOrderRowFinals.ProductionOrderRowFinals(model.ProductionOrderRowModel.Entity.Id))
             {
                 WindowStartupLocation = WindowStartupLocation.CenterScreen,
@@ -131,6 +135,11 @@ namespace ERP.Core.ViewModels.BomOrdersRecap
                 SizeToContent = SizeToContent.Manual
             };
             WindowsManager.OpenWindow(child, Resources.BomCorrugatorHistory_BomCorrugatorHistory_Label);
+        }
+
+        private static bool HasLinkedProductionOrderRow(SalesOrderRowModel model)
+        {
+            return model != null && model.ProductionOrderRowModel != null && model.ProductionOrderRowModel.Entity != null;
         }
     }
 }
