@@ -82,7 +82,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         // Height is the pallet base plus LayersPerPallet × QuantityForBundle ×
                         // DIM3V. For example, a 150 base with 10 layers of 4 bundles at 12.5 gives
                         // 150 + 500 = 650.
-                        Height = (int)((DIM3V * LayersPerPallet * QuantityForBundle) + PalletType.PalletHeight).GetValueOrDefault();
+                        Height = (int)((DIM3V * LayersPerPallet * QuantityForBundle) + _palletHeight);
 
                         // Si altezza impostata e superata con i parametri generali DALTEDOR
                         if (IsMaxHeightSet && _height > (MaxHeight + CurrentCompressionTolerance))
@@ -220,7 +220,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     {
                         // The formula is the same as in QuantityForBundle: base + layers × bundles
                         // × DIM3V.
-                        Height = (int)((DIM3V * LayersPerPallet * QuantityForBundle) + PalletType.PalletHeight).GetValueOrDefault();
+                        Height = (int)((DIM3V * LayersPerPallet * QuantityForBundle) + _palletHeight);
 
                         // Provo a ricalcolare le bande per reintegrare nel pallet oppure provo a ricalcolare gli strati 
                         if (IsMaxHeightSet && _height > (MaxHeight + CurrentCompressionTolerance))
@@ -685,7 +685,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
             BomRouting.LayersPerPallet = LayersPerPallet;
             // Above MaxHeight the tolerance is subtracted again. This uses the raw
             // CompressionTolerance, not the doubled overlap value.
-            BomRouting.PalletOverallHeight = Height > MaxHeight ? (Height - CompressionTolerance) : Height; // Oltre igual altezza CT
+            BomRouting.PalletOverallHeight = IsMaxHeightSet && Height > MaxHeight ? (Height - CompressionTolerance) : Height; // Oltre igual altezza CT
             BomRouting.PalletSchema = SelectedItem.Model.Entity.Code;
             
             return true;
