@@ -181,9 +181,8 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                     {
                         // Total height is box height times bundles per layer times units per
                         // bundle, plus the pallet's own height. For example, 10 × 5 × 4 + 150 =
-                        // 350. A null pallet height makes the sum null, and GetValueOrDefault then
-                        // turns it into 0.
-                        Height = decimal.ToInt32((DIM3V * BundlesPerLayer * QuantityForBundle + PalletType.PalletHeight).GetValueOrDefault());
+                        // 350. A null pallet height counts as 0.
+                        Height = decimal.ToInt32(DIM3V * BundlesPerLayer * QuantityForBundle + _palletHeight);
                         if (IsMaxHeightSet && _height > _maxHeight)
                         {
                             // When the result passes the maximum, bundles per layer is cut to what
@@ -239,7 +238,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                         // Both counts are known, so the height is recomputed from them. The two
                         // setters assign each other, so a change on one side can run the other's
                         // derivation before control returns here.
-                        Height = decimal.ToInt32((DIM3V * BundlesPerLayer * QuantityForBundle + PalletType.PalletHeight).GetValueOrDefault());
+                        Height = decimal.ToInt32(DIM3V * BundlesPerLayer * QuantityForBundle + _palletHeight);
                         if (IsMaxHeightSet && _height > _maxHeight)
                         {
                             // Over the maximum, units per bundle is reduced instead of bundles per
