@@ -390,11 +390,11 @@ namespace ERP.Core.ViewModels.BomProjects
             // untouched.
             if (result == null) return false;
 
-            if (result is PrototypeHistoryItem)
+            if (result is BomProjectVersion)
             {
-                // The result arrives as a PrototypeHistoryItem and its validation fields are
-                // copied onto the version. Property change events are raised by hand so that bound
-                // views refresh, and the command states are re-evaluated.
+                // The result arrives as the dialog's BomProjectVersion and its validation fields
+                // are copied onto the version. Property change events are raised by hand so that
+                // bound views refresh, and the command states are re-evaluated.
                 var prototypeHistoryItem = result as BomProjectVersion;
 
                 Dispatcher.CurrentDispatcher.Invoke(() =>
