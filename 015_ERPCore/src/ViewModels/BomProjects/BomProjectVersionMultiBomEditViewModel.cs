@@ -111,9 +111,12 @@ namespace ERP.Core.ViewModels.BomProjects
         }
         public void AddBomComponent(object param)
         {
+            var index = MultiBom.MultiBomComponents.Where(x => !x.IsDeleted).Count() + 1;
+            while (MultiBom.MultiBomComponents.Any(x => !x.IsDeleted && x.Bom != null && x.Bom.Code == _buildComponentBomCode(index)))
+                index++;
             var bom = new Database.Bom()
             {
-                Code = _buildComponentBomCode(MultiBom.MultiBomComponents.Where(x => !x.IsDeleted).Count() + 1),
+                Code = _buildComponentBomCode(index),
             };
             var multiBomComponent = new Database.MultiBomComponent
             {
