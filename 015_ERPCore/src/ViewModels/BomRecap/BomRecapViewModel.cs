@@ -97,9 +97,9 @@ namespace ERP.Core.ViewModels.BomRecap
 
         /// <summary>
         /// Reads CustomerCurrency, a second query; a customer without a currency yields null and
-        /// CustomerCurrency.Id then throws.
+        /// the product group's PriceDecimalsNumber is returned instead.
         /// </summary>
-        public int ParsedPriceDecimalsNumber { get { using (var db = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString)) { var productId = db.Products.Where(x => !x.IsDeleted && x.Id == SourceBomModel.Entity.ProductId).Select(x => x.Id).FirstOrDefault(); return CurrencyModel.GetCurrencyDecimals(CustomerCurrency.Id, productId, null, db); } } }
+        public int ParsedPriceDecimalsNumber { get { var customerCurrency = CustomerCurrency; if (customerCurrency == null) { return PriceDecimalsNumber; } using (var db = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString)) { var productId = db.Products.Where(x => !x.IsDeleted && x.Id == SourceBomModel.Entity.ProductId).Select(x => x.Id).FirstOrDefault(); return CurrencyModel.GetCurrencyDecimals(customerCurrency.Id, productId, null, db); } } }
 
         private List<DynaInboundProductTransactionRowModel> _lastCartonPrices;
         public List<DynaInboundProductTransactionRowModel> LastCartonPrices { get => _lastCartonPrices; set { _lastCartonPrices = value; NotifyPropertyChanged(); } }
