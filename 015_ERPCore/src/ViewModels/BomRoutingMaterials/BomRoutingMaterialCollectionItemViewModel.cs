@@ -325,6 +325,7 @@ namespace ERP.Core.ViewModels.BomRoutingMaterials
 			set 
 			{ 
 			            _productGroupId = value;
+			            _productGroupDecimalsNumber = 0;
 			            // A non-zero group re-runs the product filter. Setting 0 only raises
 			            // change notifications, so the list keeps its last filter until it is
 			            // refreshed elsewhere.
@@ -550,9 +551,9 @@ namespace ERP.Core.ViewModels.BomRoutingMaterials
 						// block exists, the bill's own values are kept.
 						var allPermittedByBom = !((bomModel.CanEditPieceDimensions ?? false) &&
 												  (bomModel.CanEditSheetDimensions ?? false)) || hasAnyBlocks;
-						// First() takes the first tool that is not deleted. It expects every
-						// cutter product to have one.
-						var cutterTool = product.Tools.First(x => x.IsDeleted == false);
+						// FirstOrDefault() takes the first tool that is not deleted, or null when
+						// the cutter product has none.
+						var cutterTool = product.Tools.FirstOrDefault(x => x.IsDeleted == false);
 						if (!allPermittedByBom)
 						{
 							// Zero or null dimensions are skipped, so an empty value on the
