@@ -65,7 +65,8 @@ namespace ERP.Core.ViewModels.BomRoutingMaterials
                 if (_productGroupId != 0)
                 {
                     ProductsSearchListViewModel.DefaultWhereExpressions.Clear();
-                    ProductsSearchListViewModel.DefaultWhereExpressions.Add(x => x.ProductGroupId == _productGroupId);
+                    var productGroupId = _productGroupId;
+                    ProductsSearchListViewModel.DefaultWhereExpressions.Add(x => x.ProductGroupId == productGroupId);
                     ProductsSearchListViewModel.Filter(false);
                 }
                 else
