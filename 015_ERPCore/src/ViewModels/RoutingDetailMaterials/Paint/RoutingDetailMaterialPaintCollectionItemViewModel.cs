@@ -60,7 +60,8 @@ namespace ERP.Core.ViewModels.RoutingDetailMaterials.Paint
                 if (_productGroupId != 0)
                 {
                     ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Clear();
-                    ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroupId == _productGroupId);
+                    var productGroupId = _productGroupId;
+                    ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroupId == productGroupId);
                     ProductsSearchListViewModel.Filter();
                     return;
                 }
