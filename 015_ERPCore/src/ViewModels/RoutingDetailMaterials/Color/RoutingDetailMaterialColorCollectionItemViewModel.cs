@@ -186,7 +186,8 @@ namespace ERP.Core.ViewModels.RoutingDetailMaterials.Color
                     // Selecting a group replaces the ink-only condition with a group condition, so
                     // inks of other material types can appear afterwards.
                     ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Clear();
-                    ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroupId == _productGroupId && !x.IsDeleted);
+                    var productGroupId = _productGroupId;
+                    ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroupId == productGroupId && !x.IsDeleted);
                     ProductsSearchListViewModel.Filter();
                 }
                 else
