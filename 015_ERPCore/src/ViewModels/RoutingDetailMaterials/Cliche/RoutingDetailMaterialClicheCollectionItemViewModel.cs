@@ -57,7 +57,8 @@ namespace ERP.Core.ViewModels.RoutingDetailMaterials.Cliche
 
 
                     ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Clear();
-                    ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroupId == _productGroupId);
+                    var productGroupId = _productGroupId;
+                    ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroupId == productGroupId);
                     ProductsSearchListViewModel.Filter();
                 }
                 else
