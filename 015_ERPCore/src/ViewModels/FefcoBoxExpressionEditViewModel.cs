@@ -229,9 +229,12 @@ namespace ERP.Core.ViewModels
                     while (originalExpression.Contains("{"))
                     {
                         int startIndex = originalExpression.IndexOf("{") + "{".Length;
-                        // Takes the first '}' anywhere, so a '}' before the first '{' gives a
-                        // negative length and Substring throws.
-                        int endIndex = originalExpression.IndexOf("}");
+                        // Takes the first '}' after the '{'; with none, parsing stops there.
+                        int endIndex = originalExpression.IndexOf("}", startIndex);
+                        if (endIndex < 0)
+                        {
+                            break;
+                        }
 
                         string parameterName = originalExpression.Substring(startIndex, endIndex - startIndex);
                         Regex rgx = new Regex(Regex.Escape("{" + parameterName + "}"));
