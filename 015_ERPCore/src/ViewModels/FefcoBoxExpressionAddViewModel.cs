@@ -249,7 +249,11 @@ namespace ERP.Core.ViewModels
           while (workingRawExpression.Contains("{"))
           {
             int leftBracketIndex = workingRawExpression.IndexOf("{") + "{".Length;
-            int rightBracketIndex = workingRawExpression.IndexOf("}");
+            int rightBracketIndex = workingRawExpression.IndexOf("}", leftBracketIndex);
+            if (rightBracketIndex < 0)
+            {
+              break;
+            }
 
             string parameterName = workingRawExpression.Substring(leftBracketIndex, rightBracketIndex - leftBracketIndex);
             // Escaped, because the braces and the name would otherwise be read as regex syntax.
