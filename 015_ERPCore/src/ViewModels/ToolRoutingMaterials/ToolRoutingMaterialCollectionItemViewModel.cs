@@ -82,6 +82,7 @@ namespace ERP.Core.ViewModels.ToolRoutingMaterials
             set
             {
                 _productGroupId = value;
+                _productGroupDecimalsNumber = 0;
                 NotifyPropertyChanged( "ProductGroupId" );
             }
         }
