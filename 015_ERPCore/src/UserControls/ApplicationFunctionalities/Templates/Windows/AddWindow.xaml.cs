@@ -43,8 +43,8 @@ namespace ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows
         /// </summary>
         public async void DynaWindow_Closing(object sender, CancelEventArgs e)
         {
-            // Throws if DataContext is not a BaseViewModel, including when it is null.
-            if (!(DataContext as ViewModels.Base.BaseViewModel).CanCloseWindow())
+            // Without a BaseViewModel there is nothing to check, so the close goes ahead.
+            if ((DataContext as ViewModels.Base.BaseViewModel)?.CanCloseWindow() == false)
             {
                 // Cancel is set before the await because the close decision is taken when the
                 // handler returns.
