@@ -128,14 +128,9 @@ namespace ERP.Core.UserControls.SalesCatalogRowsView
                 Converter = new NullableToVisibilityConverter()
             };
 
-            var row0 = new FrameworkElementFactory(typeof(RowDefinition));
-            var row1 = new FrameworkElementFactory(typeof(RowDefinition));
-
-            row0.SetValue(RowDefinition.HeightProperty, new GridLength(1, GridUnitType.Auto));
-            row1.SetValue(RowDefinition.HeightProperty, new GridLength(1, GridUnitType.Auto));
-
-            grid.AppendChild(row0);
-            grid.AppendChild(row1);
+            // Row definitions are not visual children, so they are added when each price grid
+            // loads.
+            grid.AddHandler(FrameworkElement.LoadedEvent, new RoutedEventHandler(_addPriceRows));
 
             var stackPanel0 = new FrameworkElementFactory(typeof(StackPanel));
             stackPanel0.SetValue(HorizontalAlignmentProperty, HorizontalAlignment.Right);
@@ -210,6 +205,15 @@ namespace ERP.Core.UserControls.SalesCatalogRowsView
             grid.AppendChild(stackPanel1);
 
             return grid;
+        }
+
+        private void _addPriceRows(object sender, RoutedEventArgs e)
+        {
+            var priceGrid = sender as Grid;
+            if (priceGrid == null || priceGrid.RowDefinitions.Count > 0)
+                return;
+            priceGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            priceGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
         }
     }
 
