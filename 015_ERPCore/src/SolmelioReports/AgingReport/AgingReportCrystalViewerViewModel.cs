@@ -56,9 +56,9 @@ namespace ERP.Core.SolmelioReports.AgingReport
             var commandText = File.ReadAllText($"{DynaAssetsManager.GetClientCrystalTemplatesPath()}\\AgingReport\\{fileName}");
 
             // The script must contain exactly "SET @DaysInStock = 20". DaysInStock is a
-            // non-nullable decimal, so the NULL fallback never applies, and its text follows the
-            // current culture, e.g. 12.5 may be written as "12,5".
-            commandText = commandText.Replace("SET @DaysInStock = 20", "SET @DaysInStock = " + (DaysInStock.ToString() ?? "NULL"));
+            // non-nullable decimal, so the NULL fallback never applies, and its text does not
+            // follow the current culture, e.g. 12.5 is always written as "12.5".
+            commandText = commandText.Replace("SET @DaysInStock = 20", "SET @DaysInStock = " + (DaysInStock.ToString(System.Globalization.CultureInfo.InvariantCulture) ?? "NULL"));
             // Null ids become SQL NULL, which the script is expected to treat as no filter.
             commandText = commandText.Replace("SET @ProductCategoryId = NULL", "SET @ProductCategoryId = " + (ProductCategoryId?.ToString() ?? "NULL"));
             commandText = commandText.Replace("SET @ProductGroupId = NULL", "SET @ProductGroupId = " + (ProductGroupId?.ToString() ?? "NULL"));
