@@ -157,13 +157,8 @@ namespace ERP.Core.SolmelioReports.TurnoverProductTransactionRowsReport
                 selectionFormula.Add("{Comando.CustomerId} =  " + customerId);
             }
 
-            if (salesAgentId.HasValue)
-            {
-                // Together with the subreport step, when SalesAgentId is set the formula ANDs
-                // "SalesAgentId = x" with the either-agent clause, so rows that match only
-                // SalesAgent2Id are still dropped.
-                selectionFormula.Add("{Comando.SalesAgentId} =  " + salesAgentId);
-            }
+            // The sales agent clause is added per subreport in InitializeViewModel, where a
+            // SalesAgent2Id field widens it to match either agent.
 
             if (productGroupId.HasValue)
             {
@@ -317,14 +312,14 @@ namespace ERP.Core.SolmelioReports.TurnoverProductTransactionRowsReport
                                     // so with two subreports the agent clause is appended twice. A
                                     // matching field in an earlier subreport also widens the
                                     // formula seen by later ones.
-                                    RecordSelectionFormula = RecordSelectionFormula + " AND ({Comando.SalesAgentId} =  "
+                                    RecordSelectionFormula = (string.IsNullOrEmpty(RecordSelectionFormula) ? "" : RecordSelectionFormula + " AND ") + "({Comando.SalesAgentId} =  "
                                                              + SalesAgentId.ToString() + " OR {Comando.SalesAgent2Id} = " + SalesAgentId.ToString() + ")";
                                     agentRequired = true;
                                 }
                             }
                             if (!agentRequired)
                             {
-                                RecordSelectionFormula = RecordSelectionFormula + " AND {Comando.SalesAgentId} =  " + SalesAgentId.ToString();
+                                RecordSelectionFormula = (string.IsNullOrEmpty(RecordSelectionFormula) ? "" : RecordSelectionFormula + " AND ") + "{Comando.SalesAgentId} =  " + SalesAgentId.ToString();
                             }
                             
                         }
