@@ -491,18 +491,17 @@ namespace ERP.Core.Models
         .Where(x => x.Id == id).First();
       dbContext.ProductionOrderRows.Remove(productProductionOrderRow);
       int result = dbContext.SaveChanges();
-      if (newDbContextCreated)
-      {
-        dbContext.Dispose();
-      }
       // Any positive count means success: loaded child rows removed or changed with it count too.
       if (result > 0)
       {
         // The log entry uses this model's Entity id, not the id argument.
         SyncDataLog.Write(dbContext, DrDataTransferClass.ProductionOrderRow, Entity.Id, Entity.ProductionOrderId, true);
-        return true;
       }
-      return false;
+      if (newDbContextCreated)
+      {
+        dbContext.Dispose();
+      }
+      return result > 0;
     }
 
     public override bool Validate()
