@@ -92,7 +92,7 @@ namespace ERP.Core.Models
                         table = table.Include(include);
                     }
                 }
-                // AsNoTracking returns a detached entity, so Save sees it as Detached and adds it
+                // AsNoTracking returns a detached entity, so Save sees it as Detached and attaches it
                 // to the context.
                 var entity = table
                     .Where(x => x.Id == id)
@@ -142,11 +142,14 @@ namespace ERP.Core.Models
 
         public override Routing Save(ErpDatabaseContainer dbContext)
         {
-            // A new or detached routing is added before sanitizing, so the material removals below
-            // happen on a context that already knows the graph.
+            // A new routing is added, and a detached existing one attached, before sanitizing, so the
+            // material removals below happen on a context that already knows the graph.
             if (dbContext.Entry(Entity).State == EntityState.Detached)
             {
-                dbContext.Routings.Add(Entity);
+                if (Entity.Id == 0)
+                    dbContext.Routings.Add(Entity);
+                else
+                    dbContext.Entry(Entity).State = EntityState.Modified;
             };
             _sanitizeRoutingDetailMaterials(dbContext);
             int result = dbContext.SaveChanges();
