@@ -660,11 +660,14 @@ namespace ERP.Core.Models
         /// <returns><see cref="RoutingDetail"/></returns>
         public override RoutingDetail Save(ErpDatabaseContainer dbContext)
         {
-            // A detached entity is added as new, so an entity loaded untracked through GetEntity
-            // is inserted again rather than updated.
+            // A detached new entity is added, and a detached existing one, such as one loaded
+            // untracked through GetEntity, is attached as modified.
             if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
             {
-                dbContext.RoutingDetails.Add(Entity);
+                if (Entity.Id == 0)
+                    dbContext.RoutingDetails.Add(Entity);
+                else
+                    dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
             }
 
             var result = dbContext.SaveChanges();
@@ -717,9 +720,8 @@ namespace ERP.Core.Models
                 dbContext.Dispose();
             }
 
-            // This is true only when exactly one row was removed. Cascaded deletes of related rows
-            // raise the count and give false.
-            return result == 1;
+            // Any removed row means success, including cascaded deletes of related rows.
+            return result > 0;
         }
 
         /// <summary>
