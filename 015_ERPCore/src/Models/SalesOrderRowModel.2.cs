@@ -384,10 +384,9 @@ namespace ERP.Core.Models
                         }
 
                         var component = db.BomComponents.Include("BomRouting").Where(x => x.ProductId == productId && !x.IsDeleted).AsNoTracking().FirstOrDefault();
-                        if (component != null)
+                        if (component != null && component.BomRouting != null)
                         {
-                            // Unlike UdcNumber, this does not check BomRouting for null before
-                            // reading it.
+                            // Like UdcNumber, this checks BomRouting for null before reading it.
                             return component.BomRouting.QuantityPerPallet.GetValueOrDefault();
                         }
                     }
