@@ -204,10 +204,10 @@ namespace ERP.Core.Models
                         }
                         else if (!MathExtensions.IsNullOrZero(salesOrderRow.Product.Dimension1) && !MathExtensions.IsNullOrZero(salesOrderRow.Product.Dimension2) && !MathExtensions.IsNullOrZero(salesOrderRow.Product.Grammage))
                         {
-                            // Example: 1000 × 500 / 1000 / 1000 = 0.5, times grammage 300 = 150,
-                            // divided by 1000 gives 0.15.
+                            // Example: 1000 × 500 / 1000 / 1000 = 0.5, times grammage 300 = 150
+                            // grams, as ConaiWeight is given.
                             weight = salesOrderRow.Product.Dimension1.GetValueOrDefault() * salesOrderRow.Product.Dimension2.GetValueOrDefault()
-                            / 1000 / 1000 * (decimal)salesOrderRow.Product.Grammage.GetValueOrDefault() / 1000;
+                            / 1000 / 1000 * (decimal)salesOrderRow.Product.Grammage.GetValueOrDefault();
                         }
 
                         return salesOrderRow.Quantity * weight / 1000 * salesOrderRow.Price / salesOrderRow.Quantity;
