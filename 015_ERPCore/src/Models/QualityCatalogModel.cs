@@ -464,10 +464,15 @@ namespace ERP.Core.Models
                 base.Entity.ExternalCode = base.Entity.Code;
             }
 
-            // Only a detached entity is added, so an entity already tracked by this context is
-            // updated instead of inserted twice.
+            // A detached new entity is added and a detached stored one is attached as modified,
+            // so an existing catalog is updated instead of inserted twice.
             if (dbContext.Entry(Entity).State == System.Data.Entity.EntityState.Detached)
-                dbContext.QualityCatalogs.Add(Entity);
+            {
+                if (Entity.IsNew)
+                    dbContext.QualityCatalogs.Add(Entity);
+                else
+                    dbContext.Entry(Entity).State = System.Data.Entity.EntityState.Modified;
+            }
 
             var saved = dbContext.SaveChanges();
             // Any positive count means success: child rows saved with it count too.
@@ -549,9 +554,14 @@ namespace ERP.Core.Models
         /// <returns>The duplicated quality catalog</returns>
         public override QualityCatalog Duplicate(int id, ErpDatabaseContainer dbContext = null)
         {
-            // The context is used without a null check, so despite the default this overload needs
-            // a context. AsNoTracking gives a detached graph that can be added as new rows.
+            // Without a context one is created here and disposed after the read. AsNoTracking
+            // gives a detached graph that can be added as new rows.
+            bool isInternalContext = dbContext == null;
+            if (isInternalContext)
+                dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
             var dupEntity = dbContext.QualityCatalogs.Where(x => x.Id == id).Include("QualityCatalogFluteDefinitionRows").Include("QualityCatalogPaperTypeRows").Include("QualityCatalogQualityRows").AsNoTracking().First();
+            if (isInternalContext)
+                dbContext.Dispose();
             // Zeroing the ids of the catalog and of every row, and the rows' foreign keys, lets
             // saving the graph insert copies instead of updating the source records. The returned
             // entity is not saved here.
