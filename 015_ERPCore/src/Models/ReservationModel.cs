@@ -224,7 +224,7 @@ namespace ERP.Core.Models
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
 
