@@ -364,11 +364,11 @@ namespace ERP.Core.Models
                                                                 x.FatherRequirementId == requirement.FatherRequirementId).FirstOrDefault();
                 if (sibling is not null)
                 {
-                    // True only when this child is not accepted and its sibling is accepted. In
+                    // True only when this child is accepted and its sibling is not accepted. In
                     // that case only, the sibling is deleted and the parent goes back to
                     // RequestMade. In every other case with a live sibling, nothing changes.
-                    bool requirementWasAccepted = requirement.StatusId !=
-                        AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:AcceptedRequest") && sibling.StatusId ==
+                    bool requirementWasAccepted = requirement.StatusId ==
+                        AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:AcceptedRequest") && sibling.StatusId !=
                                                   AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:AcceptedRequest");
                     if (requirementWasAccepted)
                     {
