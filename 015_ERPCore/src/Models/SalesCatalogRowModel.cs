@@ -662,9 +662,13 @@ namespace ERP.Core.Models
         public override SalesCatalogRow Duplicate(int id, ErpDatabaseContainer dbContext = null)
         {
             // This returns an untracked copy with zeroed row and lot ids, so adding it inserts new
-            // rows. Nothing is saved here, and dbContext must not be null despite its default
-            // value.
+            // rows. Nothing is saved here; without a context one is created for the read and disposed.
+            bool isInternalContext = dbContext == null;
+            if (isInternalContext)
+                dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
             var entity = dbContext.SalesCatalogRows.AsNoTracking().Include( "SalesCatalogRowLots").Where(x => x.Id == id).First();
+            if (isInternalContext)
+                dbContext.Dispose();
             entity.Id = 0;
 
             foreach (var salesCatalogRowLot in entity.SalesCatalogRowLots)
