@@ -585,7 +585,7 @@ namespace ERP.Core.ViewModels
         public override void CreateReport()
         {
             DynamicList = null;
-            // The wait cursor is cleared only on the dispatcher callback after the query finishes.
+            // The wait cursor is cleared on the dispatcher after the query finishes or fails.
             Mouse.OverrideCursor = Cursors.Wait;
             StartReport();
             // A local copy keeps the enum value a constant inside the expression tree that Entity
@@ -661,7 +661,15 @@ namespace ERP.Core.ViewModels
                     );
                 }
             }
-            );
+            ).ContinueWith(t =>
+            {
+                StopReport();
+                System.Windows.Application.Current.Dispatcher.Invoke(() =>
+                {
+                    Mouse.OverrideCursor = null;
+                    MainWindow.Snackbar.MessageQueue.Enqueue(t.Exception?.GetBaseException().Message);
+                });
+            }, TaskContinuationOptions.OnlyOnFaulted);
             #endregion Query
         }
 
