@@ -23,7 +23,7 @@ namespace ERP.Core.ViewModels.DynaDepositLoadingZones
         {
             base.Delete();
 
-            SourceEditableListViewModel.Filter();
+            SourceEditableListViewModel?.Filter();
         }
 
         #endregion
