@@ -18,7 +18,7 @@ namespace ERP.Core.ViewModels
             // removed row.
             base.Delete();
 
-            SourceEditableListViewModel.Filter();
+            SourceEditableListViewModel?.Filter();
         }
     }
 }
