@@ -18,7 +18,7 @@ namespace ERP.Core.ViewModels
 		{
 			base.Delete();
 			// The list is filtered again after the base delete so the removed row disappears.
-			SourceEditableListViewModel.Filter();
+			SourceEditableListViewModel?.Filter();
 		}
 	}
 }
