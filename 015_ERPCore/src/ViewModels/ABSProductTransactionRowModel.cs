@@ -28,8 +28,9 @@ namespace ERP.Core.ViewModels
                 // the lot key.
                 if (!Entity.DeliveryId.IsNullOrZero() && Entity.Delivery.SalesOrderRow.Order.IsLocked)
                 {
-                    var productionOrderRow = Entity.Delivery.SalesOrderRow.Order.ProductionOrderRows.First(xx => xx.RowNumber == Entity.Delivery.SalesOrderRow.RowNumber && !xx.IsDeleted);
-                    return productionOrderRow.Order.DocumentNumber + "." + (productionOrderRow.RowNumber + 1).ToString("00");
+                    var productionOrderRow = Entity.Delivery.SalesOrderRow.Order.ProductionOrderRows.FirstOrDefault(xx => xx.RowNumber == Entity.Delivery.SalesOrderRow.RowNumber && !xx.IsDeleted);
+                    if (productionOrderRow != null)
+                        return productionOrderRow.Order.DocumentNumber + "." + (productionOrderRow.RowNumber + 1).ToString("00");
                 }
                 return string.Empty;
             }
