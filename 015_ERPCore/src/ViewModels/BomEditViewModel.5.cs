@@ -256,7 +256,7 @@ namespace ERP.Core.ViewModels
                     }
                 }
                 BomScoreTypesInnerViewModel.HorizontalBomScoreTypesInnerEditableListViewModel.CalculateScoresVisualValue();
-                BomScoreTypesInnerViewModel.HorizontalBomScoreTypesInnerEditableListViewModel.CalculateScoresVisualValue();
+                BomScoreTypesInnerViewModel.VerticalBomScoreTypesInnerEditableListViewModel.CalculateScoresVisualValue();
                 if (BomComponentsInnerViewModel.CanAddRouting(Model.FefcoBox.RoutingId ?? 0))
                     BomComponentsInnerViewModel.AddRouting(Model.FefcoBox.RoutingId ?? 0);
                 Model.BomDetailModel.IsCalculatingAfterFefcoBox = false;
