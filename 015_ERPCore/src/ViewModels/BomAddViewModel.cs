@@ -2219,8 +2219,12 @@ namespace ERP.Core.ViewModels
             }
 
             // The BOM is saved before the order is built, so the order refers to the stored BOM.
-            // The result of the save is not checked.
-            await SaveAsync();
+            bool isSaved = await SaveAsync();
+            if (!isSaved)
+            {
+                _isCreatingOrder = false;
+                return;
+            }
 
             using (ErpDatabaseContainer container = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
             {
@@ -2546,7 +2550,7 @@ namespace ERP.Core.ViewModels
                 }
 
                 BomScoreTypesInnerViewModel.HorizontalBomScoreTypesInnerEditableListViewModel.CalculateScoresVisualValue(false);
-                BomScoreTypesInnerViewModel.HorizontalBomScoreTypesInnerEditableListViewModel.CalculateScoresVisualValue(false);
+                BomScoreTypesInnerViewModel.VerticalBomScoreTypesInnerEditableListViewModel.CalculateScoresVisualValue(false);
 
                 // A null argument is treated as true, so the box's routing is added unless false
                 // is passed.
