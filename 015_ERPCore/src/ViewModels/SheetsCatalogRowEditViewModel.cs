@@ -106,10 +106,11 @@ namespace ERP.Core.ViewModels
         public override async Task CancelAsync()
         {
             // The dialog closes before the reload so the UI does not show values snapping back.
-            // The reload then discards unsaved scalar edits to the entity from the database.
+            // The reload then discards unsaved scalar edits to a stored entity from the database.
             Application.Current.Dispatcher.Invoke(() => CloseDialog());
 
-            DbContext.Entry(Model.Entity).Reload();
+            var entry = DbContext.Entry(Model.Entity);
+            if (entry.State != EntityState.Added && entry.State != EntityState.Detached) entry.Reload();
         }
 
         public override void Delete()
