@@ -46,7 +46,16 @@ namespace ERP.Core.ViewModels
             Application.Current.Dispatcher.Invoke(new System.Action(() => CloseDialog()));
 
             App.DatabaseContext.ProjectResults.Add(Model.Entity);
-            int result = await App.DatabaseContext.SaveChangesAsync();
+            int result;
+            try
+            {
+                result = await App.DatabaseContext.SaveChangesAsync();
+            }
+            catch
+            {
+                App.DatabaseContext.ProjectResults.Remove(Model.Entity);
+                throw;
+            }
 
             // Reloads the source list whatever the save result.
             SourceEditableListViewModel.Filter();
