@@ -26,7 +26,16 @@ namespace ERP.Core.ViewModels
             App.DatabaseContext.IterTypes.Add(Model.Entity);
 
             // The result is the number of rows written; a single inserted entity gives 1.
-            var result = await App.DatabaseContext.SaveChangesAsync();
+            int result;
+            try
+            {
+                result = await App.DatabaseContext.SaveChangesAsync();
+            }
+            catch
+            {
+                App.DatabaseContext.IterTypes.Remove(Model.Entity);
+                throw;
+            }
 
             // Reload runs whether or not the save succeeded.
             SourceEditableListViewModel.Filter();
