@@ -36,7 +36,13 @@ namespace ERP.Core.ViewModels {
 			App.DatabaseContext.Requirements.Add(Model.Entity);
 
 			// Database save operation
-			var quantity = await App.DatabaseContext.SaveChangesAsync();
+			int quantity;
+			try {
+				quantity = await App.DatabaseContext.SaveChangesAsync();
+			} catch {
+				App.DatabaseContext.Requirements.Remove(Model.Entity);
+				throw;
+			}
 
 			// Reload the source list
 			SourceEditableListViewModel.Filter();
