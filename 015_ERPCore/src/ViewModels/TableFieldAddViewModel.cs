@@ -25,8 +25,13 @@ namespace ERP.Core.ViewModels {
         CloseDialog();
       });
       App.DatabaseContext.TableFields.Add(Model.Entity);
-      var task = await App.DatabaseContext.SaveChangesAsync();
-      int result = task;
+      int result;
+      try {
+        result = await App.DatabaseContext.SaveChangesAsync();
+      } catch {
+        App.DatabaseContext.TableFields.Remove(Model.Entity);
+        throw;
+      }
       SourceEditableListViewModel.Filter();
 
       // Success means exactly one row written; any other count is reported as a save error, even
