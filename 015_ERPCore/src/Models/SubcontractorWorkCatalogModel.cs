@@ -152,8 +152,8 @@ namespace ERP.Core.Models
 			var _entity = dbContext.SubcontractorWorkCatalogs.Include("SubcontractorWorkCatalogAdjustments").Where(x => x.Id == id).First();
 
 			// Adjustments are removed before the catalog, starting from those with no father
-			// adjustment; the query uses Entity.Id, not the id argument.
-			this._deleteChild(null, dbContext);
+			// adjustment, for the catalog of the id argument.
+			this._deleteChild(null, id, dbContext);
 			dbContext.SubcontractorWorkCatalogs.Remove(_entity);
 
 			var _saveResult = dbContext.SaveChanges();
@@ -173,17 +173,17 @@ namespace ERP.Core.Models
 		}
 
 		/// <summary>
-		/// Recursively removes the adjustments under fatherAdj for this catalog, children first, so
+		/// Recursively removes the adjustments under fatherAdj for the catalog catalogId, children first, so
 		/// a parent is never marked for removal before its descendants.
 		/// </summary>
-		private void _deleteChild(int? fatherAdj, ErpDatabaseContainer dbContext)
+		private void _deleteChild(int? fatherAdj, int catalogId, ErpDatabaseContainer dbContext)
 		{
-			var items = dbContext.SubcontractorWorkCatalogAdjustments.Include("ChildrenSubcontractorWorkCatalogAdjustments").Where(x => x.FatherAdjustmentId == fatherAdj && x.SubcontractorWorkCatalogId == Entity.Id).ToList();
+			var items = dbContext.SubcontractorWorkCatalogAdjustments.Include("ChildrenSubcontractorWorkCatalogAdjustments").Where(x => x.FatherAdjustmentId == fatherAdj && x.SubcontractorWorkCatalogId == catalogId).ToList();
 			foreach (var itemToDelete in items.ToList())
 			{
 				if (itemToDelete.ChildrenSubcontractorWorkCatalogAdjustments.Any())
 				{
-					this._deleteChild(itemToDelete.Id, dbContext);
+					this._deleteChild(itemToDelete.Id, catalogId, dbContext);
 				}
 
 				dbContext.SubcontractorWorkCatalogAdjustments.Remove(itemToDelete);
