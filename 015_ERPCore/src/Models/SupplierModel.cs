@@ -157,6 +157,7 @@ namespace ERP.Core.Models
 
                     // Save transaction
                     dbContext.ProductTransactions.Add(subcontractorLoadProductTransactionModel.Entity);
+                    dbContext.SaveChanges();
 
                     foreach (ProductTransactionRowModel subcontractorLoadModel in subcontractorLoadModels)
                     {
@@ -177,7 +178,7 @@ namespace ERP.Core.Models
                         // quantity of 10 becomes -10.
                         subcontractorLoadProductTransactionRowModel.Entity.MainQuantity = subcontractorLoadModel.Entity.MainQuantity * -1;
                         subcontractorLoadProductTransactionRowModel.Entity.AlternativeQuantity = subcontractorLoadModel.Entity.AlternativeQuantity * -1;
-                        subcontractorLoadProductTransactionRowModel.Entity.InvoiceQuantity = subcontractorLoadModel.Entity.AlternativeQuantity * -1;
+                        subcontractorLoadProductTransactionRowModel.Entity.InvoiceQuantity = subcontractorLoadModel.Entity.InvoiceQuantity * -1;
                         // Values, unit counts and discounts are cleared, so the copies carry
                         // quantities only.
                         subcontractorLoadProductTransactionRowModel.Entity.ValuePerUnit = 0;
@@ -237,7 +238,7 @@ namespace ERP.Core.Models
                     }
 
                     result = dbContext.SaveChanges();
-                    return result == 1;
+                    return true;
                 }
             }
         }
