@@ -761,7 +761,13 @@ namespace ERP.Core.Models
         /// </returns>
         public override Tool Duplicate(int id, ErpDatabaseContainer dbContext = null)
         {
+            if (dbContext == null)
+                using (var ownContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    return Duplicate(id, ownContext);
+
             var duplicate = dbContext.Tools.Where(x => x.Id == id).AsNoTracking().FirstOrDefault();
+            if (duplicate == null)
+                return null;
             duplicate.Id = 0;
             duplicate.ProductId = 0;
 
