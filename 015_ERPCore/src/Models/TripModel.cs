@@ -1222,7 +1222,7 @@ namespace ERP.Core.Models
                 using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     foreach (var rowModel in TripRowModels)
-                        if (rowModel.DeliveryModel.Entity.SalesOrderRow.Order.IsLocked)
+                        if (rowModel.DeliveryModel.Entity.SalesOrderRow != null && rowModel.DeliveryModel.Entity.SalesOrderRow.Order.IsLocked)
                         {
                             var productionOrderRowModel = new ProductionOrderRowModel(dbContext.ProductionOrderRows.Where(x => x.RowNumber == rowModel.DeliveryModel.Entity.SalesOrderRow.RowNumber && x.ProductionOrderId == rowModel.DeliveryModel.Entity.SalesOrderRow.SalesOrderId && x.IsDeleted == false).FirstOrDefault());
                             foreach (var x in productionOrderRowModel.PalletStatusModels.Select(y => y.Entity.Quantity).Distinct())
