@@ -456,13 +456,19 @@ namespace ERP.Core.Models
 
         public override StereoDefinition Duplicate(int id, ErpDatabaseContainer dbContext = null)
         {
-            // Throws on a null context, and the key resets below fail when no live definition has
-            // this id.
+            // Without a context a private one is opened for this read only; no live definition
+            // with this id gives null.
+            if (dbContext == null)
+                using (var ownContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    return Duplicate(id, ownContext);
+
             var entity = dbContext.StereoDefinitions.Include(nameof(StereoDefinition.StereoDefinitionInks))
                       .Include(nameof(StereoDefinition.StereoDefinitionComponents))
                       .Include(nameof(StereoDefinition.AlternativeStereoDefinitions))
                       .Where(x => x.Id == id && x.IsDeleted == false)
                       .AsNoTracking().FirstOrDefault();
+            if (entity == null)
+                return null;
 
             // Zeroing the keys makes the no-tracking copy save as new rows: the definition, its
             // inks, live components and live alternatives all get fresh ids and are linked to the
