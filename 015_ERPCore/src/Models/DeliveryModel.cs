@@ -1965,8 +1965,12 @@ namespace ERP.Core.Models
 
     public override Delivery Duplicate(int id, ErpDatabaseContainer dbContext = null)
     {
-      // Requires a non-null dbContext despite the default. The copy is untracked with Id reset to
-      // 0, so adding and saving it creates a new row.
+      // Without a context a private one is opened for this read only. The copy is untracked with
+      // Id reset to 0, so adding and saving it creates a new row.
+      if (dbContext == null)
+        using (var ownContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+          return Duplicate(id, ownContext);
+
       var delivery = dbContext.Deliveries.Where(x => x.Id == id).AsNoTracking().First();
       delivery.Id = 0;
       return delivery;
