@@ -338,7 +338,11 @@ namespace ERP.Core.Models
         public override PurchaseCatalog Duplicate(int id, ErpDatabaseContainer dbContext = null)
         {
             // The copy is loaded untracked and its ids are reset, so it is inserted as a new list
-            // only when it is saved. This method requires a context and throws when none is given.
+            // only when it is saved. Without a context a private one is opened for this read only.
+            if (dbContext == null)
+                using (var ownContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    return Duplicate(id, ownContext);
+
             var dto = dbContext.PurchaseCatalogs.Where(x => x.Id == id).Include("PurchaseCatalogRows").AsNoTracking().First();
             dto.Id = 0;
 
