@@ -1556,8 +1556,11 @@ namespace ERP.Core.Models
         /// </summary>
         public override PurchaseOrder Duplicate(int id, ErpDatabaseContainer dbContext = null)
         {
-            // Reads dbContext without a null check, so the default null context cannot be used by
-            // this overload.
+            // Without a context a private one is opened for this read only.
+            if (dbContext == null)
+                using (var ownContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    return Duplicate(id, ownContext);
+
             var purchaseOrder = dbContext.PurchaseOrders.Where(x => x.Id == id).Include("PurchaseOrderRows.Arrivals").AsNoTracking().First();
             purchaseOrder.Id = 0;
             purchaseOrder.PurchaseRequestReference = null;
