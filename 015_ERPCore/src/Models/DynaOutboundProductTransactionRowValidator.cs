@@ -370,21 +370,20 @@ namespace ERP.Core.Models
                                 if (customerModel.IsOrderAdmissionIdSameCustomerReference)
                                 {
                                     // The reference falls back from delivery to sales order row to
-                                    // order only when a level is exactly "". A null value is not
-                                    // "", so it is taken as the reference and stops the fallback.
-                                    var firstCustomerReference = firstOutboundDelivery.CustomerReference != ""
+                                    // order when a level is null or empty.
+                                    var firstCustomerReference = !string.IsNullOrEmpty(firstOutboundDelivery.CustomerReference)
                                         ? firstOutboundDelivery.CustomerReference
-                                        : firstOutboundDelivery.SalesOrderRow.CustomerReference != ""
+                                        : !string.IsNullOrEmpty(firstOutboundDelivery.SalesOrderRow.CustomerReference)
                                             ? firstOutboundDelivery.SalesOrderRow.CustomerReference
-                                            : firstOutboundDelivery.SalesOrderRow.Order.CustomerReference != ""
+                                            : !string.IsNullOrEmpty(firstOutboundDelivery.SalesOrderRow.Order.CustomerReference)
                                                 ? firstOutboundDelivery.SalesOrderRow.Order.CustomerReference
                                                 : "";
 
-                                    var currentCustomerReference = currentOutboundDelivery.CustomerReference != ""
+                                    var currentCustomerReference = !string.IsNullOrEmpty(currentOutboundDelivery.CustomerReference)
                                         ? currentOutboundDelivery.CustomerReference
-                                        : currentOutboundDelivery.SalesOrderRow.CustomerReference != ""
+                                        : !string.IsNullOrEmpty(currentOutboundDelivery.SalesOrderRow.CustomerReference)
                                             ? currentOutboundDelivery.SalesOrderRow.CustomerReference
-                                            : currentOutboundDelivery.SalesOrderRow.Order.CustomerReference != ""
+                                            : !string.IsNullOrEmpty(currentOutboundDelivery.SalesOrderRow.Order.CustomerReference)
                                                 ? currentOutboundDelivery.SalesOrderRow.Order.CustomerReference
                                                 : "";
 
