@@ -54,7 +54,17 @@ namespace ERP.Core.ViewModels
 
                 if (_saveAsyncCommand == null)
                     _saveAsyncCommand = new DelegateCommand(
-                        (param) => { SaveAsyncCommandAction(); },
+                        async (param) =>
+                        {
+                            try
+                            {
+                                await SaveAsyncCommandAction();
+                            }
+                            catch (Exception exception)
+                            {
+                                await ExceptionHandler.ShowAsync(exception);
+                            }
+                        },
                         (param) => CanSave()
                     );
                 return _saveAsyncCommand;
@@ -73,7 +83,17 @@ namespace ERP.Core.ViewModels
 
                 if (_saveAndCloseAsyncCommand == null)
                     _saveAndCloseAsyncCommand = new DelegateCommand(
-                        (param) => { SaveAndCloseAsyncCommandAction(); },
+                        async (param) =>
+                        {
+                            try
+                            {
+                                await SaveAndCloseAsyncCommandAction();
+                            }
+                            catch (Exception exception)
+                            {
+                                await ExceptionHandler.ShowAsync(exception);
+                            }
+                        },
                         (param) => CanSave()
                     );
                 return _saveAndCloseAsyncCommand;
@@ -92,7 +112,17 @@ namespace ERP.Core.ViewModels
 
                 if (_saveAndNewAsyncCommand == null)
                     _saveAndNewAsyncCommand = new DelegateCommand(
-                        (param) => { SaveAndNewAsyncCommandAction(); },
+                        async (param) =>
+                        {
+                            try
+                            {
+                                await SaveAndNewAsyncCommandAction();
+                            }
+                            catch (Exception exception)
+                            {
+                                await ExceptionHandler.ShowAsync(exception);
+                            }
+                        },
                         (param) => CanSave() && CanUserSaveAndNew
                     );
                 return _saveAndNewAsyncCommand;
