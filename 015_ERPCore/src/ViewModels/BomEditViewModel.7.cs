@@ -144,7 +144,12 @@ namespace ERP.Core.ViewModels
 
             // The BOM is saved before the order is built so that the order is created from the
             // stored state of the BOM.
-            await SaveAsync();
+            bool isSaved = await SaveAsync();
+            if (!isSaved)
+            {
+                _isCreatingOrder = false;
+                return;
+            }
 
             using (var db = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
