@@ -554,14 +554,13 @@ namespace ERP.Core.Models
         /// <returns>The duplicated quality catalog</returns>
         public override QualityCatalog Duplicate(int id, ErpDatabaseContainer dbContext = null)
         {
-            // Without a context one is created here and disposed after the read. AsNoTracking
-            // gives a detached graph that can be added as new rows.
-            bool isInternalContext = dbContext == null;
-            if (isInternalContext)
-                dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+            // Without a context a private one is opened for this read only. AsNoTracking gives a
+            // detached graph that can be added as new rows.
+            if (dbContext == null)
+                using (var ownContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    return Duplicate(id, ownContext);
+
             var dupEntity = dbContext.QualityCatalogs.Where(x => x.Id == id).Include("QualityCatalogFluteDefinitionRows").Include("QualityCatalogPaperTypeRows").Include("QualityCatalogQualityRows").AsNoTracking().First();
-            if (isInternalContext)
-                dbContext.Dispose();
             // Zeroing the ids of the catalog and of every row, and the rows' foreign keys, lets
             // saving the graph insert copies instead of updating the source records. The returned
             // entity is not saved here.

@@ -662,13 +662,12 @@ namespace ERP.Core.Models
         public override SalesCatalogRow Duplicate(int id, ErpDatabaseContainer dbContext = null)
         {
             // This returns an untracked copy with zeroed row and lot ids, so adding it inserts new
-            // rows. Nothing is saved here; without a context one is created for the read and disposed.
-            bool isInternalContext = dbContext == null;
-            if (isInternalContext)
-                dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+            // rows. Nothing is saved here; without a context a private one is opened for this read only.
+            if (dbContext == null)
+                using (var ownContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    return Duplicate(id, ownContext);
+
             var entity = dbContext.SalesCatalogRows.AsNoTracking().Include( "SalesCatalogRowLots").Where(x => x.Id == id).First();
-            if (isInternalContext)
-                dbContext.Dispose();
             entity.Id = 0;
 
             foreach (var salesCatalogRowLot in entity.SalesCatalogRowLots)
