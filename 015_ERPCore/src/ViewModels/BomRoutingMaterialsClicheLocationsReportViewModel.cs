@@ -133,6 +133,7 @@ namespace ERP.Core.ViewModels
                 // Reset before the query, so a failed or partly run load leaves export disabled
                 // and does not offer the previous result.
                 ModelsList = new List<BomRoutingMaterialModel>();
+                try {
                 using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString)) {
                     var clicheProductTypeId = ProductGroupProductTypes.Cliche;
                     // A row qualifies when either its product or its stereo product belongs to the
@@ -156,6 +157,7 @@ namespace ERP.Core.ViewModels
                     // are not translated to SQL.
                     ModelsList = items.OrderBy(x => x.BomRouting.BomComponents.FirstOrDefault().Bom.Code).ToList().Select(x => new BomRoutingMaterialModel(x)).ToList();
                 }
+                } finally {
                 // Grid and command state belong to the UI thread, so the background task hands
                 // these steps back through the dispatcher.
                 Application.Current.Dispatcher.Invoke(() => {
@@ -163,6 +165,7 @@ namespace ERP.Core.ViewModels
                     DynamicList = new BomRoutingMaterialsClicheLocationsReportDynamicList { DataContext = this };
                     ExportExcelCommand.RaiseCanExecuteChanged();
                 });
+                }
             });
         }
 
