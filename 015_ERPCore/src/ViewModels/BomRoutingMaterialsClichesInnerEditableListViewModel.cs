@@ -184,10 +184,10 @@ namespace ERP.Core.ViewModels
                         item.AniloxTypesSearchListViewModel.SelectedModel = null;
                     }
 
-                    // First() requires a non-deleted stereo definition for the chosen product,
-                    // otherwise it throws. Rows are ordered by Sequence so they fill slots in
+                    // Without a non-deleted stereo definition for the chosen product the list is
+                    // empty. Rows are ordered by Sequence so they fill slots in
                     // plate order.
-                    var stereoDefinitionInks = db.StereoDefinitions.Where(x => !x.IsDeleted && x.ProductId == productModel.Entity.Id).Include(x => x.StereoDefinitionInks).First().StereoDefinitionInks.Where(x => !x.IsDeleted && (x.MaterialTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:Color") || x.MaterialTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:Paint"))).OrderBy(x => x.Sequence).ToList();
+                    var stereoDefinitionInks = db.StereoDefinitions.Where(x => !x.IsDeleted && x.ProductId == productModel.Entity.Id).Include(x => x.StereoDefinitionInks).FirstOrDefault()?.StereoDefinitionInks.Where(x => !x.IsDeleted && (x.MaterialTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:Color") || x.MaterialTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:Paint"))).OrderBy(x => x.Sequence).ToList() ?? new List<StereoDefinitionInk>();
 
                     foreach (var stereoDefinitionInkPaint in stereoDefinitionInks)
                     {
@@ -238,14 +238,14 @@ namespace ERP.Core.ViewModels
 
                     // Unlike the flexo query, this one does not filter the definition on
                     // IsDeleted.
-                    var stereoDefinitionInks = db.StereoDefinitions.Where(x => x.ProductId == productModel.Entity.Id).Include(x => x.StereoDefinitionInks).First().StereoDefinitionInks.Where(x => !x.IsDeleted && x.MaterialTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:Color")).OrderBy(x => x.Sequence).ToList();
+                    var stereoDefinitionInks = db.StereoDefinitions.Where(x => x.ProductId == productModel.Entity.Id).Include(x => x.StereoDefinitionInks).FirstOrDefault()?.StereoDefinitionInks.Where(x => !x.IsDeleted && x.MaterialTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:Color")).OrderBy(x => x.Sequence).ToList() ?? new List<StereoDefinitionInk>();
 
                     foreach (var stereoDefinitionInk in stereoDefinitionInks)
                     {
                         setStereoDefinitionInk(stereoDefinitionInk);
                     }
 
-                    var stereoDefinitionPaints = db.StereoDefinitions.Where(x => x.ProductId == productModel.Entity.Id).Include(x => x.StereoDefinitionInks).First().StereoDefinitionInks.Where(x => !x.IsDeleted && x.MaterialTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:Paint")).OrderBy(x => x.Sequence).ToList();
+                    var stereoDefinitionPaints = db.StereoDefinitions.Where(x => x.ProductId == productModel.Entity.Id).Include(x => x.StereoDefinitionInks).FirstOrDefault()?.StereoDefinitionInks.Where(x => !x.IsDeleted && x.MaterialTypeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:Paint")).OrderBy(x => x.Sequence).ToList() ?? new List<StereoDefinitionInk>();
 
                     foreach (var stereoDefinitionPaint in stereoDefinitionPaints)
                     {
