@@ -156,6 +156,8 @@ namespace ERP.Core.ViewModels
                 // This is set on the background thread, so CanExportExcel sees an empty list while
                 // the query runs, and the export stays off until rows arrive.
                 ModelsList = new List<BomRoutingMaterialModel>();
+                try
+                {
                 using (ErpDatabaseContainer context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     var cutterProductTypeId = ProductGroupProductTypes.Cutter;
@@ -193,6 +195,11 @@ namespace ERP.Core.ViewModels
                         .OrderBy(x => x.BomRouting.BomComponents.FirstOrDefault().Bom.Code)
                         .ToList()
                         .Select(x => new BomRoutingMaterialModel(x)).ToList();
+                }
+                }
+                catch (System.Exception ex)
+                {
+                    Application.Current.Dispatcher.Invoke(() => MessageBox.Show(ex.Message));
                 }
                 // StopReport and DynamicList touch the UI, so they run on the dispatcher thread
                 // after the background query ends.
