@@ -59,7 +59,7 @@ namespace ERP.Core.ViewModels
 
         /// <summary>
         /// Handles the other routing sequences one at a time, in ascending order. When a sequence
-        /// has a folding carton finished good component and its first step by Sequence holds a live
+        /// has a folding carton finished good component and its last step by Sequence holds a live
         /// folding carton material, one linked material is added here.
         /// </summary>
         private void PopulateFoldingCartons()
@@ -83,9 +83,9 @@ namespace ERP.Core.ViewModels
 
                 if (componentRow != null)
                 {
-                    // This takes the step with the lowest Sequence in the group.
+                    // This takes the step with the highest Sequence in the group.
                     var lastProcessingRow = bomRoutingEditViewModelGrp
-                        .OrderBy(x => x.Model.Entity.BomRouting.Sequence)
+                        .OrderByDescending(x => x.Model.Entity.BomRouting.Sequence)
                         .FirstOrDefault();
 
                     if (lastProcessingRow != null)
