@@ -190,9 +190,9 @@ namespace ERP.Core.ViewModels.BomScoreTypes
         {
             FatherCollection.Remove(model.Entity);
             HorizontalScores.Remove(model);
-            // An entity added in this session is only in the change tracker, so removing it from
-            // the parent collection is enough; saved rows also need an explicit context remove.
-            if (DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Added)
+            // An entity not attached to the context only needs removing from the parent collection;
+            // the context remove detaches entities added since the last save and deletes saved rows.
+            if (DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Detached)
             {
                 DbContext.BomsScoreTypes.Remove(model.Entity);
             }
