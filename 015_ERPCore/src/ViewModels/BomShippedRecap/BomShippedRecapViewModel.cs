@@ -33,6 +33,7 @@ namespace ERP.Core.ViewModels.BomShippedRecap
 			set
 			{
 				_productId = value;
+				_productTransactionRows = null;
 				// Statistics are rebuilt before the change is notified, so bindings read the new
 				// lists.
 				BuildStatistics();
@@ -96,7 +97,7 @@ namespace ERP.Core.ViewModels.BomShippedRecap
 			{
 				if (_productTransactionRows == null)
 				{
-					// Loaded on first read and cached. Setting ProductId does not clear this
+					// Loaded on first read and cached. Setting ProductId clears this
 					// cache.
 					_productTransactionRows = _getQueryResults();
 				}
