@@ -302,11 +302,9 @@ namespace ERP.Core.ViewModels.Boms.Common
                         supplierCorrugatedRawMaterialRestrictionWrapper.Ect = qualitySupplierSpecification.Ect;
                     }
 
-                    // These restrictions already belong to the bill, so the row's initial state
-                    // follows the restriction's own IsNew flag instead of the out parameter used
-                    // above.
-                    supplierCorrugatedRawMaterialRestrictionWrapper.IsEnabled = supplierCorrugatedRawMaterialRestrictionWrapper
-                        .BomRawMaterialRestriction.IsNew;
+                    // These restrictions already belong to the bill, so the row starts unchecked
+                    // instead of following the out parameter used above.
+                    supplierCorrugatedRawMaterialRestrictionWrapper.IsEnabled = false;
 
                     #endregion
 
