@@ -121,9 +121,9 @@ namespace ERP.Core.ViewModels.Boms
             MultiBomComponentCollectionItemViewModels.Remove(multiBomComponentCollectionItemViewModel);
 
             FatherCollection.Remove(model.Entity);
-            // Only an assembly already stored is marked for deletion; one added since the last
-            // save just leaves the collection.
-            if (DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Added)
+            // Remove marks an assembly already stored for deletion and stops tracking one added
+            // since the last save; an untracked one just leaves the collection.
+            if (DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Detached)
                 DbContext.MultiBomAssemblies.Remove(model.Entity);
         }
 
