@@ -488,13 +488,16 @@ namespace ERP.Core.ViewModels
                             context.Boms.Attach(model.Entity);
 
                             if (NewPalletTypeId != null)
-                                model.Entity.BomComponents
+                            {
+                                var lastRouting = model.Entity.BomComponents
                                     .Where(x => !x.IsDeleted && x.BomRouting != null)
                                     .Select(x => x.BomRouting)
                                     .Where(x => !x.IsDeleted)
                                     .OrderByDescending(x => x.Sequence)
-                                    .FirstOrDefault()
-                                    .PalletTypeId = NewPalletTypeId.Value;
+                                    .FirstOrDefault();
+                                if (lastRouting != null)
+                                    lastRouting.PalletTypeId = NewPalletTypeId.Value;
+                            }
 
 
                             // A customer change also moves the product's customer reference: the
@@ -539,12 +542,10 @@ namespace ERP.Core.ViewModels
                             if (RequestQualityEditId != null)
                                 model.Entity.BomDetail.RequestQualityId = RequestQualityEditId.Value;
 
-                            // This block runs when either the filter certification or the edit
-                            // certification is set. With only the filter set, CertificationEditId
-                            // is null, so the certification is cleared on the BOM detail and on
-                            // every product of its live components. Components with no product (0)
-                            // are skipped.
-                            if (!CertificationId.IsNullOrZero() || !CertificationEditId.IsNullOrZero())
+                            // This block runs when the edit certification is set; it is written to
+                            // the BOM detail and to every product of its live components.
+                            // Components with no product (0) are skipped.
+                            if (!CertificationEditId.IsNullOrZero())
                             {
                                 model.Entity.BomDetail.CertificationId = CertificationEditId;
                                 List<int> tlist = model.Entity.BomComponents.Where(x => !x.IsDeleted)
@@ -561,9 +562,9 @@ namespace ERP.Core.ViewModels
                             }
 
 
-                            // Declaration follows the same rule as certification: a declaration
-                            // filter alone clears it on the BOM and on its component products.
-                            if (!DeclarationId.IsNullOrZero() || !DeclarationEditId.IsNullOrZero())
+                            // Declaration follows the same rule as certification: the edit
+                            // declaration is written to the BOM and to its component products.
+                            if (!DeclarationEditId.IsNullOrZero())
                             {
                                 model.Entity.BomDetail.DeclarationId = DeclarationEditId;
                                 List<int> tlist = model.Entity.BomComponents.Where(x => !x.IsDeleted)
@@ -604,15 +605,14 @@ namespace ERP.Core.ViewModels
                             }
 
 
-                            // For each edited alarm row, the live record matching the same deposit
-                            // and product is updated, or a new one is added for this BOM's
-                            // product. The match also compares alarm.ProductId, so an alarm
-                            // entered under another product always adds a new row.
+                            // For each edited alarm row, the live record of this BOM's product for
+                            // the same deposit is updated, or a new one is added for this BOM's
+                            // product.
                             if (_productDepositAlarmStocks.Any())
                             {
                                 foreach (var alarm in _productDepositAlarmStocks)
                                     if (!model.Entity.Product.ProductDepositAlarmStocks.Any(d =>
-                                            d.DepositId == alarm.DepositId && d.ProductId == alarm.ProductId &&
+                                            d.DepositId == alarm.DepositId &&
                                             !d.IsDeleted))
                                         model.Entity.Product.ProductDepositAlarmStocks.Add(
                                             new ProductDepositAlarmStock
@@ -625,11 +625,11 @@ namespace ERP.Core.ViewModels
                                     else
                                     {
                                         model.Entity.Product.ProductDepositAlarmStocks.FirstOrDefault(d =>
-                                                d.DepositId == alarm.DepositId && d.ProductId == alarm.ProductId &&
+                                                d.DepositId == alarm.DepositId &&
                                                 !d.IsDeleted)
                                             .AlarmStock = alarm.AlarmStock;
                                         model.Entity.Product.ProductDepositAlarmStocks.FirstOrDefault(d =>
-                                                d.DepositId == alarm.DepositId && d.ProductId == alarm.ProductId &&
+                                                d.DepositId == alarm.DepositId &&
                                                 !d.IsDeleted)
                                             .MinimumStock = alarm.MinimumStock;
                                     }
@@ -655,6 +655,8 @@ namespace ERP.Core.ViewModels
                                 .Select(x => x.BomRouting)
                                 .OrderByDescending(x => x.Sequence)
                                 .FirstOrDefault();
+
+                            if (bomRouting == null) continue;
 
                             if (!NewQuantityPerBundle.IsNullOrZero())
                                 bomRouting.QuantityPerBundle = NewQuantityPerBundle;
