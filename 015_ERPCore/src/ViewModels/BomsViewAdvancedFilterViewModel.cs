@@ -32,6 +32,7 @@ namespace ERP.Core.ViewModels
         private ProductsDynaSearchListViewModel _cuttersSearchListViewModel;
         private ProductsDynaSearchListViewModel _stereosSearchListViewModel;
         private ProductsDynaSearchListViewModel _productsSearchListViewModel;
+        private System.Linq.Expressions.Expression<System.Func<Database.DynaSearchs.ProductDynaSearchItem, bool>> _productsCustomerWhereExpression;
         private ProductCategories.ProductCategoriesDynaSearchListViewModel _productCategoriesSearchListViewModel;
         private QualitiesDynaSearchListViewModel _requestQualitiesSearchListViewModel;
         private QualitiesDynaSearchListViewModel _productionQualitiesSearchListViewModel;
@@ -239,7 +240,9 @@ namespace ERP.Core.ViewModels
                         // The old product selection is dropped first so a product from another
                         // customer does not stay selected.
                         ProductsSearchListViewModel.SelectedModel = null;
-                        ProductsSearchListViewModel.DefaultWhereExpressions.Clear();
+                        // Only the customer condition added below is taken off, so the
+                        // finished-goods condition and the user's own restrictions stay.
+                        ProductsSearchListViewModel.DefaultWhereExpressions.Remove(_productsCustomerWhereExpression);
 
                         CustomersDestinationsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Clear();
                         // Clear removes every default condition, so the not-deleted condition has
@@ -252,8 +255,9 @@ namespace ERP.Core.ViewModels
                             // list like ",4,12," finds 12 but not 1 or 2.
                             string customerId = "," + CustomersSearchListViewModel.SelectedModel.Id + ",";
 
+                            _productsCustomerWhereExpression = x => x.CustomerIds.Contains(customerId);
                             ProductsSearchListViewModel
-                                .DefaultWhereExpressions.Add(x => x.CustomerIds.Contains(customerId));
+                                .DefaultWhereExpressions.Add(_productsCustomerWhereExpression);
 
                             // The lambda reads SelectedModel when the query runs, not when the
                             // customer is picked.
