@@ -813,6 +813,14 @@ namespace ERP.Core.ViewModels.BomsViews
             ColorId = default(int?);
             BusinessUnitId = default(int?);
             CustomerStatisticalGroupId = default(int?);
+
+            ProductCategoryId = default(int?);
+            BottlesSchemaId = default(int?);
+            BottleQuantityId = default(int?);
+            ObjectTypeId = default(int?);
+            ProductLineId = default(int?);
+            CertificationId = default(int?);
+            DeclarationId = default(int?);
         }
 
         #region Private Members
