@@ -582,11 +582,16 @@ namespace ERP.Core.ViewModels.BomsViews
                     model.BomStatusId = estimateStatusId;
                 }
 
-                // Only type 2 switches to the bag form here. Every other type opens the box form.
+                // Type 2 switches to the bag form and type 5 to the roll-cut form. Every other type
+                // opens the box form.
                 string addFormType = "BomAdd";
                 if (model.Entity.Type == 2)
                 {
                     addFormType = "BagBomAdd";
+                }
+                if (model.Entity.Type == 5)
+                {
+                    addFormType = "RollCutBomAdd";
                 }
 
                 DynaWindow window = GetAddWindow(addFormType, model);
@@ -646,7 +651,7 @@ namespace ERP.Core.ViewModels.BomsViews
         /// <summary>
         /// This works like duplication but goes through CreateNewVersion. The answer to the
         /// out-of-production question is passed to the add form, which decides what to do with the
-        /// old entry. Unlike duplication, type 5 opens the roll-cut form.
+        /// old entry. As with duplication, type 5 opens the roll-cut form.
         /// </summary>
         public async Task CreateNewVersion(int bomId)
         {
