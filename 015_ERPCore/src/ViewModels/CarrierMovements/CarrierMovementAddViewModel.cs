@@ -188,6 +188,14 @@ namespace ERP.Core.ViewModels.CarrierMovements
                 else
                 {
                     Model.Entity.Trip = null;
+                    // A load still running is cancelled and returns early, so the busy flag is
+                    // cleared here.
+                    if (_currentCancellationToken != CancellationToken.None)
+                    {
+                        CancellationTokenSource.Cancel();
+                        IsLoadingTripoutbounds = false;
+                    }
+                    TripOutbounds.Clear();
                 }
                 // A linked trip locks the location choice, so bindings must recheck it after every
                 // trip change.
@@ -231,6 +239,9 @@ namespace ERP.Core.ViewModels.CarrierMovements
             // ones.
             TripOutbounds.Clear();
 
+            var token = CancellationTokenSource.Token;
+            _currentCancellationToken = token;
+
             Dispatcher.CurrentDispatcher.Invoke(() =>
             {
                 IsLoadingTripoutbounds = true;
@@ -238,7 +249,10 @@ namespace ERP.Core.ViewModels.CarrierMovements
             // Short pause before querying. Quick successive trip changes reach the check above
             // while an earlier call is still waiting here.
             await Task.Delay(200);
-            _currentCancellationToken = CancellationTokenSource.Token;
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
 
             try
             {
@@ -248,11 +262,14 @@ namespace ERP.Core.ViewModels.CarrierMovements
                 var tripOutbounds = await DbContext.ProductTransactions
                     .Include(x => x.Customer)
                     .Where(x => !x.IsDeleted && x.TripId == TripId)
-                    .ToListAsync();
+                    .ToListAsync(token);
 
-                foreach (var transaction in tripOutbounds)
+                if (!token.IsCancellationRequested)
                 {
-                    TripOutbounds.Add(transaction);
+                    foreach (var transaction in tripOutbounds)
+                    {
+                        TripOutbounds.Add(transaction);
+                    }
                 }
             }
             catch (Exception)
@@ -261,6 +278,11 @@ namespace ERP.Core.ViewModels.CarrierMovements
                 {
                     IsLoadingTripoutbounds = false;
                 });
+            }
+
+            if (token.IsCancellationRequested)
+            {
+                return;
             }
 
             // Reset before returning so the next call does not cancel a load that has already
