@@ -182,6 +182,14 @@ namespace ERP.Core.ViewModels.CarrierMovements
                 else
                 {
                     Model.Entity.Trip = null;
+                    // A load still running is cancelled and returns early, so the busy flag is
+                    // cleared here.
+                    if (_currentCancellationToken != CancellationToken.None)
+                    {
+                        CancellationTokenSource.Cancel();
+                        IsLoadingTripoutbounds = false;
+                    }
+                    TripOutbounds.Clear();
                 }
                 // A linked trip locks the location, so bindings must recheck it after every trip
                 // change.
@@ -224,6 +232,9 @@ namespace ERP.Core.ViewModels.CarrierMovements
             // Cleared before the delay so the old trip's rows disappear at once.
             TripOutbounds.Clear();
 
+            var token = CancellationTokenSource.Token;
+            _currentCancellationToken = token;
+
             Dispatcher.CurrentDispatcher.Invoke(() =>
             {
                 IsLoadingTripoutbounds = true;
@@ -231,7 +242,10 @@ namespace ERP.Core.ViewModels.CarrierMovements
             // Short pause before querying. A second trip change during this wait reaches the check
             // above.
             await Task.Delay(200);
-            _currentCancellationToken = CancellationTokenSource.Token;
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
 
             try
             {
@@ -239,11 +253,14 @@ namespace ERP.Core.ViewModels.CarrierMovements
                 var tripOutbounds = await DbContext.ProductTransactions
                     .Include(x => x.Customer)
                     .Where(x => !x.IsDeleted && x.TripId == TripId)
-                    .ToListAsync();
+                    .ToListAsync(token);
 
-                foreach (var transaction in tripOutbounds)
+                if (!token.IsCancellationRequested)
                 {
-                    TripOutbounds.Add(transaction);
+                    foreach (var transaction in tripOutbounds)
+                    {
+                        TripOutbounds.Add(transaction);
+                    }
                 }
             }
             catch (Exception)
@@ -252,6 +269,11 @@ namespace ERP.Core.ViewModels.CarrierMovements
                 {
                     IsLoadingTripoutbounds = false;
                 });
+            }
+
+            if (token.IsCancellationRequested)
+            {
+                return;
             }
 
             // Reset so a later call does not try to cancel a load that has already finished.
