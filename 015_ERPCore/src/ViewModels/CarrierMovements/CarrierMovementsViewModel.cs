@@ -314,16 +314,18 @@ namespace ERP.Core.ViewModels.CarrierMovements
                 _tripCancellationTokenSource = null;
             }
 
+            _currentTripCancellationToken = TripCancellationTokenSource.Token;
+            CancellationToken token = _currentTripCancellationToken;
+
             OutboundProductTransactionRowItems.Clear();
             Dispatcher.CurrentDispatcher.Invoke(() => IsLoadingLastTrip = true);
-            // This short pause lets rapid successive calls replace one another before any query
-            // runs.
-            await Task.Delay(200).ConfigureAwait(true);
-
-            _currentTripCancellationToken = TripCancellationTokenSource.Token;
 
             try
             {
+                // This short pause lets rapid successive calls replace one another before any query
+                // runs.
+                await Task.Delay(200, token).ConfigureAwait(true);
+
                 // The exception is caught below, so with no carrier the row list simply stays
                 // empty.
                 if (SelectedCarrierItem == null)
@@ -332,14 +334,15 @@ namespace ERP.Core.ViewModels.CarrierMovements
                 OutboundProductTransactionItem outboundProductTransactionItem;
                 using (var dbContext = new ViewsDbContext(DatabaseContextManager.ConnectionStringsManager.SelectedViewsConnectionString))
                 {
-                    outboundProductTransactionItem = await dbContext.OutboundProductTransactionsEditableList.Where(x => x.CarrierId == SelectedCarrierItem.Id).OrderByDescending(x => x.TransportDateTime).FirstOrDefaultAsync().ConfigureAwait(true);
+                    outboundProductTransactionItem = await dbContext.OutboundProductTransactionsEditableList.Where(x => x.CarrierId == SelectedCarrierItem.Id).OrderByDescending(x => x.TransportDateTime).FirstOrDefaultAsync(token).ConfigureAwait(true);
 
                     if (outboundProductTransactionItem != null)
                     {
                         // Rows from every document in that trip are listed, ordered by document
                         // number and then by row number.
-                        var outboundProductTransactionRowItems = await dbContext.OutboundProductTransactionRowsEditableList.Where(x => x.OutboundProductTransactionItem.TripId == outboundProductTransactionItem.TripId).Include(x => x.OutboundProductTransactionItem).OrderBy(x => x.OutboundProductTransactionItem.DocumentNumber).ThenBy(x => x.RowNumber).ToListAsync(_currentTripCancellationToken).ConfigureAwait(true);
+                        var outboundProductTransactionRowItems = await dbContext.OutboundProductTransactionRowsEditableList.Where(x => x.OutboundProductTransactionItem.TripId == outboundProductTransactionItem.TripId).Include(x => x.OutboundProductTransactionItem).OrderBy(x => x.OutboundProductTransactionItem.DocumentNumber).ThenBy(x => x.RowNumber).ToListAsync(token).ConfigureAwait(true);
 
+                        token.ThrowIfCancellationRequested();
                         foreach (var item in outboundProductTransactionRowItems)
                             OutboundProductTransactionRowItems.Add(item);
                     }
@@ -350,8 +353,10 @@ namespace ERP.Core.ViewModels.CarrierMovements
                 Dispatcher.CurrentDispatcher.Invoke(() => IsLoadingLastTrip = false);
             }
 
-            // The flag is reset even when this call was superseded. That cannot cancel a newer
-            // load, because the newer load has already replaced its own token.
+            // A superseded call stops here, so it leaves the newer load's token in place.
+            if (token.IsCancellationRequested)
+                return;
+
             _currentTripCancellationToken = CancellationToken.None;
             Dispatcher.CurrentDispatcher.Invoke(() => IsLoadingLastTrip = false);
         }
@@ -365,14 +370,16 @@ namespace ERP.Core.ViewModels.CarrierMovements
                 _cancellationTokenSource = null;
             }
 
+            _currentCancellationToken = CancellationTokenSource.Token;
+            CancellationToken token = _currentCancellationToken;
+
             CarrierMovements.Clear();
             Dispatcher.CurrentDispatcher.Invoke(() => IsLoadingCarrierMovements = true);
-            await Task.Delay(200).ConfigureAwait(true);
-
-            _currentCancellationToken = CancellationTokenSource.Token;
 
             try
             {
+                await Task.Delay(200, token).ConfigureAwait(true);
+
                 using (var dbContext = new ViewsDbContext(DatabaseContextManager.ConnectionStringsManager.SelectedViewsConnectionString))
                 {
                     // A null carrier or a null date each turn into a filter that matches
@@ -381,10 +388,11 @@ namespace ERP.Core.ViewModels.CarrierMovements
                     // Only the date part is compared, so every movement on the selected day
                     // matches regardless of its time.
                     Expression<Func<CarrierMovementItem, bool>> filterDateExpression = !SelectedDate.HasValue ? (Expression<Func<CarrierMovementItem, bool>>)(x => true) : x => DbFunctions.TruncateTime(x.CarrierMovementDate) == DbFunctions.TruncateTime(SelectedDate);
-                    // This query gets no cancellation token, so cancelling only stops a load while
-                    // it is in the 200 ms delay.
-                    var filteredCarrierMovements = await dbContext.CarrierMovementsEditableList.Where(filterExpression).Where(filterDateExpression).OrderByDescending(x => x.CarrierMovementDate).ToListAsync().ConfigureAwait(true);
+                    // A superseded load is cancelled during the delay or the query, and adds no
+                    // rows.
+                    var filteredCarrierMovements = await dbContext.CarrierMovementsEditableList.Where(filterExpression).Where(filterDateExpression).OrderByDescending(x => x.CarrierMovementDate).ToListAsync(token).ConfigureAwait(true);
 
+                    token.ThrowIfCancellationRequested();
                     foreach (var item in filteredCarrierMovements)
                         CarrierMovements.Add(item);
                 }
@@ -393,6 +401,9 @@ namespace ERP.Core.ViewModels.CarrierMovements
             {
                 Dispatcher.CurrentDispatcher.Invoke(() => IsLoadingCarrierMovements = false);
             }
+
+            if (token.IsCancellationRequested)
+                return;
 
             _currentCancellationToken = CancellationToken.None;
             Dispatcher.CurrentDispatcher.Invoke(() => IsLoadingCarrierMovements = false);
