@@ -48,10 +48,21 @@ namespace ERP.Core.ViewModels
                     // state.
                     if (!CanDispose)
                     {
-                        // The execute lambda does not await the Task from TrayAssemblySync, so the
-                        // command returns at the sync's first await while the sync keeps running.
+                        // The execute lambda awaits the Task from TrayAssemblySync, so the command
+                        // returns at the sync's first await while the sync keeps running, and any
+                        // error from the sync is shown to the user rather than lost.
                         _trayAssemblySyncCommand = new Interfaces.DelegateCommand(
-                            param => { TrayAssemblySync(param); },
+                            async param =>
+                            {
+                                try
+                                {
+                                    await TrayAssemblySync(param);
+                                }
+                                catch (Exception ex)
+                                {
+                                    ERP.Domain.Components.NotificationAlert.NotificationAlertManager.Send(string.Empty, ex.Message, global::Notification.Wpf.NotificationType.Error);
+                                }
+                            },
                             param => CanTrayAssemblySync(param)
                         );
                     }
@@ -193,53 +204,59 @@ namespace ERP.Core.ViewModels
             var progressDialog = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty, string.Empty);
             progressDialog.SetIndeterminate();
 
-            // The sync runs in one direction depending on IsTrayAssembly. When true, carriers are
-            // pulled from the connected system and stored locally. When false, local carriers are
-            // pushed to it.
-            if (TrayAssemblyHelper.IsTrayAssembly)
+            try
             {
-                List<ERP.Serialization.MelsaNex.ObjectModels.CarrierObjectModel> objectModels = await Api.TryGetManyCarriers();
-
-                // An empty result skips the database entirely.
-                if (objectModels.Any())
+                // The sync runs in one direction depending on IsTrayAssembly. When true, carriers are
+                // pulled from the connected system and stored locally. When false, local carriers are
+                // pushed to it.
+                if (TrayAssemblyHelper.IsTrayAssembly)
                 {
-                    using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
-                    {
-                        // Lazy loading is turned on for this separate context so that related
-                        // entities can be reached while records are decoded or encoded.
-                        dbContext.Configuration.LazyLoadingEnabled = true;
+                    List<ERP.Serialization.MelsaNex.ObjectModels.CarrierObjectModel> objectModels = await Api.TryGetManyCarriers();
 
-                        foreach (var item in objectModels)
+                    // An empty result skips the database entirely.
+                    if (objectModels.Any())
+                    {
+                        using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
                         {
-                            // Each item is decoded and resolved against this context. The returned
-                            // id is not used here.
-                            ERP.Serialization.MelsaNex.Parsers.CarrierMelsaNexParser.GetId(
-                                ERP.Serialization.MelsaNex.Parsers.CarrierMelsaNexParser.DecodeForAssembly(item), dbContext
-                            );
+                            // Lazy loading is turned on for this separate context so that related
+                            // entities can be reached while records are decoded or encoded.
+                            dbContext.Configuration.LazyLoadingEnabled = true;
+
+                            foreach (var item in objectModels)
+                            {
+                                // Each item is decoded and resolved against this context. The returned
+                                // id is not used here.
+                                ERP.Serialization.MelsaNex.Parsers.CarrierMelsaNexParser.GetId(
+                                    ERP.Serialization.MelsaNex.Parsers.CarrierMelsaNexParser.DecodeForAssembly(item), dbContext
+                                );
+                            }
                         }
                     }
                 }
-            }
 
-            if (!TrayAssemblyHelper.IsTrayAssembly)
-            {
-                using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                if (!TrayAssemblyHelper.IsTrayAssembly)
                 {
-                    dbContext.Configuration.LazyLoadingEnabled = true;
+                    using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                    {
+                        dbContext.Configuration.LazyLoadingEnabled = true;
 
-                    // Soft-deleted carriers are excluded. The query is enumerated by EncodeMany
-                    // while the context is still open, so this step must stay inside the using
-                    // block.
-                    await Api.TryCreateManyCarriers(
-                        ERP.Serialization.MelsaNex.Parsers.CarrierMelsaNexParser.EncodeMany(
-                            dbContext.Carriers.Where(x => !x.IsDeleted)
-                        )
-                    );
+                        // Soft-deleted carriers are excluded. The query is enumerated by EncodeMany
+                        // while the context is still open, so this step must stay inside the using
+                        // block.
+                        await Api.TryCreateManyCarriers(
+                            ERP.Serialization.MelsaNex.Parsers.CarrierMelsaNexParser.EncodeMany(
+                                dbContext.Carriers.Where(x => !x.IsDeleted)
+                            )
+                        );
+                    }
                 }
             }
-
-            // The progress dialog is closed only at the end, after whichever branch ran.
-            await progressDialog.CloseAsync();
+            finally
+            {
+                // The progress dialog is closed at the end, after whichever branch ran, even when
+                // it failed.
+                await progressDialog.CloseAsync();
+            }
         }
 
         #endregion
