@@ -484,6 +484,7 @@ namespace ERP.Core.ViewModels
             set
             {
                 Model.CustomerId = value;
+                _customerPendingOrderRisk = null;
 
                 var salesOrderRowsCount = Model.Entity.SalesOrderRows.Where(x => !x.IsDeleted).Count();
                 var productionOrderRowsCount = Model.Entity.ProductionOrderRows.Where(x => !x.IsDeleted).Count();
@@ -843,7 +844,7 @@ namespace ERP.Core.ViewModels
                     }
 
                     errors = errors || productionOrderRowCollectionItemViewModel.ShippingDateMasterErrors.HasErrors;
-                    shouldPreventSave = productionOrderRowCollectionItemViewModel.ShippingDateMasterErrors.ShouldPreventSave;
+                    shouldPreventSave = shouldPreventSave || productionOrderRowCollectionItemViewModel.ShippingDateMasterErrors.ShouldPreventSave;
                 }
 
                 // On locked orders the sales rows were already checked together with their twins
@@ -854,7 +855,7 @@ namespace ERP.Core.ViewModels
                     {
                         item.ShippingDateMasterErrors = OrderLeadTimeHelper.CheckAndGetErrors(DbContext, Model.Entity, null, item.Model.Entity);
                         errors = errors || item.ShippingDateMasterErrors.HasErrors;
-                        shouldPreventSave = item.ShippingDateMasterErrors.ShouldPreventSave;
+                        shouldPreventSave = shouldPreventSave || item.ShippingDateMasterErrors.ShouldPreventSave;
                     }
                 }
 
@@ -2165,6 +2166,10 @@ namespace ERP.Core.ViewModels
                 var isValidated = await Validate();
                 if (!isValidated)
                 {
+                    ValidatorTimer.Start();
+                    SalesOrderRowsInnerEditableListViewModel.ValidatorTimer.Start();
+                    ProductionOrderRowsInnerEditableListViewModel.ValidatorTimer.Start();
+                    _isExporting = false;
                     return;
                 }
 
@@ -2212,7 +2217,7 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
-        /// Read once from the database without tracking, then kept for the life of the view model.
+        /// Read once from the database without tracking, then kept until the customer changes.
         /// Later changes to the customer's stored risk are not picked up until the screen is
         /// reopened. A null result is read again on the next access.
         /// </summary>
