@@ -231,6 +231,7 @@ namespace ERP.Core.ViewModels.CashRegisterMovements
             get { return _tripId; }
             set
             {
+                _tripId = value;
                 CashRegisterMovementModel.Entity.TripId = value;
 
 
@@ -251,6 +252,7 @@ namespace ERP.Core.ViewModels.CashRegisterMovements
             get { return _productTransactionId; }
             set
             {
+                _productTransactionId = value;
                 CashRegisterMovementModel.Entity.ProductTransactionId = value;
 
                 // Same rule as for trips. Zero or null clears the description, and any other id
@@ -268,6 +270,7 @@ namespace ERP.Core.ViewModels.CashRegisterMovements
             get { return _garbageCollectionId; }
             set
             {
+                _garbageCollectionId = value;
                 CashRegisterMovementModel.Entity.GarbageCollectionId = value;
 
                 // Same rule as for trips. Zero or null clears the description, and any other id
