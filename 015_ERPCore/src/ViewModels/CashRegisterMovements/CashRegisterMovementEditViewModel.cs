@@ -254,7 +254,7 @@ namespace ERP.Core.ViewModels.CashRegisterMovements
 		{
 			get
 			{
-				return this._tripId;
+				return this.CashRegisterMovementModel?.Entity.TripId;
 			}
 			set
 			{
@@ -278,7 +278,7 @@ namespace ERP.Core.ViewModels.CashRegisterMovements
 		{
 			get
 			{
-				return this._productTransactionId;
+				return this.CashRegisterMovementModel?.Entity.ProductTransactionId;
 			}
 			set
 			{
@@ -300,7 +300,7 @@ namespace ERP.Core.ViewModels.CashRegisterMovements
 		{
 			get
 			{
-				return this._garbageCollectionId;
+				return this.CashRegisterMovementModel?.Entity.GarbageCollectionId;
 			}
 			set
 			{
@@ -370,7 +370,15 @@ namespace ERP.Core.ViewModels.CashRegisterMovements
 		/// </summary>
 		public CashRegisterMovementEditViewModel(int cashRegisterMovementId, Action<bool> action) : base(true)
 		{
-			this.Initialize(cashRegisterMovementId);
+			this.Initialize(cashRegisterMovementId).ContinueWith(t =>
+			{
+				var error = t.Exception.GetBaseException();
+				System.Windows.Application.Current.Dispatcher.Invoke(() =>
+				{
+					this.IsLoading = false;
+					ERP.Domain.Components.NotificationAlert.NotificationAlertManager.Send(string.Empty, error.Message, global::Notification.Wpf.NotificationType.Error);
+				});
+			}, TaskContinuationOptions.OnlyOnFaulted);
 
 			this.Action = action;
 		}
