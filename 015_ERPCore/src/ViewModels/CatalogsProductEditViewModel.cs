@@ -190,12 +190,13 @@ namespace ERP.Core.ViewModels
             // below are saved in one SaveChanges.
             using (var dbContext = new ERP.Database.ErpDatabaseContainer(ERP.Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
-                // A supplier with two valid tariffs appears twice here and is costed twice.
+                // A supplier with two valid tariffs appears once here and is costed once.
                 var supplierIds = await dbContext.StereoDefinitionCatalogs
                                                 .Where(x => !x.IsDeleted)
                                                 .Where(x => DbFunctions.TruncateTime(x.EffectiveDate) <= DbFunctions.TruncateTime(DateTime.Today))
                                                 .Where(x => DbFunctions.TruncateTime(x.ExpirationDate) >= DbFunctions.TruncateTime(DateTime.Today))
                                                 .Select(x => x.SupplierId)
+                                                .Distinct()
                                                 .ToListAsync();
                 if (!supplierIds.Any())
                 {
