@@ -217,7 +217,7 @@ namespace ERP.Core.ViewModels.Certifications
 
         public override bool CanCreateReport()
         {
-            return base.CanCreateReport() && !CertificationTypeId.IsNullOrZero() || !CertificationId.IsNullOrZero();
+            return base.CanCreateReport() && !CertificationTypeId.IsNullOrZero();
         }
 
         public override async void CreateReport()
@@ -241,8 +241,10 @@ namespace ERP.Core.ViewModels.Certifications
                     CreditGroups.Add(new CreditGroup(rules, CertificationTypeId.Value, CertificationId, CustomerId, StartDate, EndDate));
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                CreditGroups.Clear();
+                MessageBox.Show(ex.Message);
             }
 
             StopReport();
