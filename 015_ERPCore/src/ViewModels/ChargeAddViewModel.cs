@@ -432,7 +432,7 @@ namespace ERP.Core.ViewModels
             var innerEditableListViewModel = SourceInnerEditableListViewModel as ChargesInnerEditableListViewModel;
             // A linked product, when set, takes the catalogue row instead of the main product. The
             // date is the current time, not the document date.
-            if (Model.Entity.LinkedProductId.HasValue)
+            if (!Model.Entity.LinkedProductId.IsNullOrZero())
             {
                 SalesCatalogRowModel.CreateOrUpdateSalesCatalogRow(innerEditableListViewModel.CustomerId, innerEditableListViewModel.CurrencyId, Window, Model.Entity.LinkedProductId.Value, Model.Entity.Quantity, Model.Entity.Price, DateTime.Now, null);
                 return;
@@ -468,7 +468,7 @@ namespace ERP.Core.ViewModels
         /// <summary>
         /// A catalogue price is only looked up when there is a product or linked product and a
         /// nonzero quantity. Otherwise Price is left as is. The linked product is used when it is
-        /// not null, and the document date is passed as both dates.
+        /// set and not 0, and the document date is passed as both dates.
         /// </summary>
         public void GetPriceFromSalesCatalog()
         {
@@ -479,7 +479,7 @@ namespace ERP.Core.ViewModels
             {
                 if (!Model.Entity.Quantity.IsNullOrZero())
                 {
-                    Model.Entity.Price = Model.Entity.LinkedProductId != null ?
+                    Model.Entity.Price = !Model.Entity.LinkedProductId.IsNullOrZero() ?
                         SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(customerId, null, currencyId, Model.Entity.LinkedProductId.Value, Model.Entity.Quantity, out _, date.GetValueOrDefault(), date.GetValueOrDefault())
                         : SalesCatalogRowHelper.GetSalesCatalogRowLotPrice(customerId, null, currencyId, Model.Entity.ProductId, Model.Entity.Quantity, out _, date.GetValueOrDefault(), date.GetValueOrDefault());
                 }
