@@ -505,9 +505,9 @@ namespace ERP.Core.ViewModels
         {
             ChargesInnerEditableListViewModel viewModel = this.SourceInnerEditableListViewModel as ChargesInnerEditableListViewModel;
 
-            // The linked product is chosen when it has a value, and the row is stamped with the
+            // The linked product is chosen when it is set and not 0, and the row is stamped with the
             // current time, not with the order date used for the price lookup.
-            if (Model.Entity.LinkedProductId.HasValue)
+            if (!Model.Entity.LinkedProductId.IsNullOrZero())
             {
                 SalesCatalogRowModel.CreateOrUpdateSalesCatalogRow(viewModel.CustomerId, viewModel.CurrencyId, this.Window, Model.Entity.LinkedProductId.Value, Model.Entity.Quantity, Model.Entity.Price, DateTime.Now);
             }
@@ -568,7 +568,7 @@ namespace ERP.Core.ViewModels
                     // A linked product takes priority over the main product as the key for the
                     // catalog price. CreateOrUpdateSalesCatalogRow uses the same order, so the
                     // price read here and the price saved there refer to the same product.
-                    if (this.Model.Entity.LinkedProductId != null)
+                    if (!this.Model.Entity.LinkedProductId.IsNullOrZero())
                     {
                         // The charge date is passed as both the start and the end of the validity
                         // range. The lot found for the quantity decides the price, and its other
