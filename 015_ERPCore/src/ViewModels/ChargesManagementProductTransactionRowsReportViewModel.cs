@@ -83,10 +83,10 @@ namespace ERP.Core.ViewModels
             set
             {
                 _selectAll = value;
-                // Iterates over a copy of the list and sets each row's IsSelected flag. This
-                // throws if no report has been created yet, because the collection is still null.
-                if (value == true) ProductTransactionRowModels.ToList().ForEach(s => s.IsSelected = true);
-                else ProductTransactionRowModels.ToList().ForEach(s => s.IsSelected = false);
+                // Iterates over a copy of the list and sets each row's IsSelected flag. Nothing
+                // is changed if no report has been created yet, because the collection is still null.
+                if (value == true) ProductTransactionRowModels?.ToList().ForEach(s => s.IsSelected = true);
+                else ProductTransactionRowModels?.ToList().ForEach(s => s.IsSelected = false);
                 NotifyPropertyChanged("SelectAll");
             }
         }
@@ -152,11 +152,19 @@ namespace ERP.Core.ViewModels
                 // back sorted by holder code, then product code. DocumentDate and ForceDate are
                 // passed in here, so changing either afterwards leaves the loaded rows built on
                 // the old values.
-                this.ProductTransactionRowModels = new ObservableCollection<ProductTransactionRowModel>(ChargeModel.ManageCharges(this.CustomerId, this.StartDate, this.EndDate, this.DocumentDate, this.ForceDate, this.ShowOnlyWithShipment).OrderBy(x=>x.HolderCode).ThenBy(x=>x.ProductCode));
-                StopReport();
-                // The list control is a UI element, so it must be created on the dispatcher
-                // thread; command states are refreshed there too, once the rows exist.
-                System.Windows.Application.Current.Dispatcher.Invoke(new System.Action(() => { this.DynamicList = new ChargesManagementProductTransactionRowsReportDynamicList() { DataContext = this.ProductTransactionRowModels }; this._raiseCommandsCanExecute(); }));
+                try
+                {
+                    this.ProductTransactionRowModels = new ObservableCollection<ProductTransactionRowModel>(ChargeModel.ManageCharges(this.CustomerId, this.StartDate, this.EndDate, this.DocumentDate, this.ForceDate, this.ShowOnlyWithShipment).OrderBy(x=>x.HolderCode).ThenBy(x=>x.ProductCode));
+                    StopReport();
+                    // The list control is a UI element, so it must be created on the dispatcher
+                    // thread; command states are refreshed there too, once the rows exist.
+                    System.Windows.Application.Current.Dispatcher.Invoke(new System.Action(() => { this.DynamicList = new ChargesManagementProductTransactionRowsReportDynamicList() { DataContext = this.ProductTransactionRowModels }; this._raiseCommandsCanExecute(); }));
+                }
+                catch (Exception ex)
+                {
+                    StopReport();
+                    System.Windows.Application.Current.Dispatcher.Invoke(new System.Action(() => NotificationAlertManager.Send(Properties.Resources.Default_Messages_Warning_Label, ex.Message, NotificationType.Error)));
+                }
             });
             // This runs right after Task.Run is queued, not after it finishes, so the wait cursor
             // is cleared while the rows are still loading.
