@@ -23,9 +23,9 @@ namespace ERP.Core.ViewModels
             {
                 if (_checkListRowsInnerEditableListViewModel == null)
                 {
-                    // The rows list gets a copy of the entity's rows along with the same
-                    // DbContext, so rows added there share this save context.
-                    _checkListRowsInnerEditableListViewModel = new CheckListRowsInnerEditableListViewModel(new System.Collections.ObjectModel.ObservableCollection<CheckListRow>(Model.Entity.CheckListRows), DbContext);
+                    // The rows list edits the entity's own rows along with the same DbContext,
+                    // so rows added there belong to the checklist and share this save context.
+                    _checkListRowsInnerEditableListViewModel = new CheckListRowsInnerEditableListViewModel(Model.Entity.CheckListRows, DbContext);
                 }
 
                 return _checkListRowsInnerEditableListViewModel;
