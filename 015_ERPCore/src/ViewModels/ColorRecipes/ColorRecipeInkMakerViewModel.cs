@@ -404,6 +404,7 @@ namespace ERP.Core.ViewModels.ColorRecipes
                 _scannedSscc = value;
                 if (!string.IsNullOrEmpty(_scannedSscc))
                 {
+                    var scannedSscc = _scannedSscc;
                     // The scan is moved onto the dispatcher so the bound text field can be emptied
                     // for the next scan before the pallet lookup runs. A pallet is looked up only
                     // in the row selected with SelectPalletsListCommand.
@@ -412,7 +413,7 @@ namespace ERP.Core.ViewModels.ColorRecipes
                         System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
                             ColorRecipeInkMakerViewModelPalletItem pallet;
-                            var scannedSsccCopy = RawMaterialUsagesViewModel.FormatSSCC(_scannedSscc);
+                            var scannedSsccCopy = RawMaterialUsagesViewModel.FormatSSCC(scannedSscc);
                             _scannedSscc = string.Empty;
                             NotifyPropertyChanged(nameof(ScannedSscc));
 
@@ -544,77 +545,88 @@ namespace ERP.Core.ViewModels.ColorRecipes
         {
             _isSaving = true;
 
-            using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            try
             {
-                // Saving order matters. Parent and each row are saved before pallets are assigned,
-                // pallets are saved before SSCCs are built from their database ids, and the
-                // document number is taken from the counter only after every row is stored. A
-                // temporary placeholder number is kept until then.
-                var productTransaction = await _getProductTransaction(dbContext); //Parent
-
-                dbContext.ProductTransactions.Add(productTransaction);
-
-                var result = 0;
-
-                // The produced row is last in RowsRecap, so ingredient rows and their unloads are
-                // saved before the ink is loaded.
-                foreach (var row in RowsRecap)
+                using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
-                    var productTransactionRow = await _getProductTransactionRow(productTransaction, row.ProductId, row.Quantity, row.ValuePerUnit, dbContext); //Child
-                    result = await dbContext.SaveChangesAsync();
-                    // Pallets are handled only for rows whose transaction type, deposit and
-                    // product group all handle UDCs.
-                    if (result != -1 && row.IsUdcHandled)
+                    // Saving order matters. Parent and each row are saved before pallets are assigned,
+                    // pallets are saved before SSCCs are built from their database ids, and the
+                    // document number is taken from the counter only after every row is stored. A
+                    // temporary placeholder number is kept until then.
+                    var productTransaction = await _getProductTransaction(dbContext); //Parent
+
+                    dbContext.ProductTransactions.Add(productTransaction);
+
+                    var result = 0;
+
+                    // The produced row is last in RowsRecap, so ingredient rows and their unloads are
+                    // saved before the ink is loaded.
+                    foreach (var row in RowsRecap)
                     {
-                        var newPallets = await _assignPallets(productTransactionRow, row.Pallets.ToList(), dbContext);
+                        var productTransactionRow = await _getProductTransactionRow(productTransaction, row.ProductId, row.Quantity, row.ValuePerUnit, dbContext); //Child
                         result = await dbContext.SaveChangesAsync();
-                        if (result != -1 && newPallets.Any())
+                        // Pallets are handled only for rows whose transaction type, deposit and
+                        // product group all handle UDCs.
+                        if (result != -1 && row.IsUdcHandled)
                         {
-                            // Recupero le mie palette aager aver creato con success il nuovo pallet nel database
-                            await BuildSscc(newPallets, dbContext);
+                            var newPallets = await _assignPallets(productTransactionRow, row.Pallets.ToList(), dbContext);
+                            result = await dbContext.SaveChangesAsync();
+                            if (result != -1 && newPallets.Any())
+                            {
+                                // Recupero le mie palette aager aver creato con success il nuovo pallet nel database
+                                await BuildSscc(newPallets, dbContext);
+                            }
                         }
                     }
-                }
-                // Only the result of the last save is checked here, so a -1 from an earlier row is
-                // overwritten by a later one.
-                if (result == -1)
-                {
-                    NotificationAlertManager.Send(Properties.Resources.Default_Messages_Warning_Label, Properties.Resources.Default_Messages_SaveError_Snackbar, NotificationType.Error);
-                    _isSaving = false;
-                    return;
+                    // Only the result of the last save is checked here, so a -1 from an earlier row is
+                    // overwritten by a later one.
+                    if (result == -1)
+                    {
+                        NotificationAlertManager.Send(Properties.Resources.Default_Messages_Warning_Label, Properties.Resources.Default_Messages_SaveError_Snackbar, NotificationType.Error);
+                        _isSaving = false;
+                        return;
+                    }
+
+                    var trasformationTableId = await dbContext.Tables.Where(x => x.EntityName == nameof(ProductTransaction) && !x.IsDeleted).Select(x => x.Id).FirstAsync();
+                    var defaultCounterModel = CountersViewModel.GetCounter(trasformationTableId, SessionHandler.GetUser(), dbContext);
+
+                    var trasformationTransactionType = await dbContext.TransactionTypes.FirstAsync(x => x.Id == TransactionTypeId);
+                    // The counter can come from the transaction type rather than the default user
+                    // counter; with none found the placeholder number stays.
+                    var counterModel = DynaTransformationProductTransactionModel.GetCounterModel(productTransaction, trasformationTransactionType, defaultCounterModel, dbContext);
+                    if (counterModel != null)
+                    {
+                        int counterId;
+                        productTransaction.DocumentNumber = counterModel.GetNextAvailableCodeAndId(out counterId);
+                        productTransaction.DocumentNumberCounterId = counterId;
+                    }
+
+                    await dbContext.SaveChangesAsync();
+                    if (result == -1)
+                    {
+                        NotificationAlertManager.Send(Properties.Resources.Default_Messages_Warning_Label, Properties.Resources.Default_Messages_SaveError_Snackbar, NotificationType.Error);
+                        _isSaving = false;
+                        return;
+                    }
+
+                    NotificationAlertManager.Send(Properties.Resources.Default_Messages_SaveSuccess_Snackbar, Properties.Resources.Entities_ReturnManager_Properties_CreatedDocument_Label + " " + productTransaction.DocumentNumber, NotificationType.Success);
                 }
 
-                var trasformationTableId = await dbContext.Tables.Where(x => x.EntityName == nameof(ProductTransaction) && !x.IsDeleted).Select(x => x.Id).FirstAsync();
-                var defaultCounterModel = CountersViewModel.GetCounter(trasformationTableId, SessionHandler.GetUser(), dbContext);
-
-                var trasformationTransactionType = await dbContext.TransactionTypes.FirstAsync(x => x.Id == TransactionTypeId);
-                // The counter can come from the transaction type rather than the default user
-                // counter; with none found the placeholder number stays.
-                var counterModel = DynaTransformationProductTransactionModel.GetCounterModel(productTransaction, trasformationTransactionType, defaultCounterModel, dbContext);
-                if (counterModel != null)
-                {
-                    int counterId;
-                    productTransaction.DocumentNumber = counterModel.GetNextAvailableCodeAndId(out counterId);
-                    productTransaction.DocumentNumberCounterId = counterId;
-                }
-
-                await dbContext.SaveChangesAsync();
-                if (result == -1)
-                {
-                    NotificationAlertManager.Send(Properties.Resources.Default_Messages_Warning_Label, Properties.Resources.Default_Messages_SaveError_Snackbar, NotificationType.Error);
-                    _isSaving = false;
-                    return;
-                }
-
-                NotificationAlertManager.Send(Properties.Resources.Default_Messages_SaveSuccess_Snackbar, Properties.Resources.Entities_ReturnManager_Properties_CreatedDocument_Label + " " + productTransaction.DocumentNumber, NotificationType.Success);
+                // After saving, the screen is reset for a new ink; the produced item is rebuilt lazily
+                // on next access.
+                ColorRecipesCollectionItemViewModels.Clear();
+                SelectedRow = null;
+                RowsRecap.Clear();
+                _producedItem = null; NotifyPropertyChanged(nameof(ProducedItem));
             }
-
-            // After saving, the screen is reset for a new ink; the produced item is rebuilt lazily
-            // on next access.
-            ColorRecipesCollectionItemViewModels.Clear();
-            SelectedRow = null;
-            RowsRecap.Clear();
-            _producedItem = null; NotifyPropertyChanged(nameof(ProducedItem));
+            catch (Exception)
+            {
+                NotificationAlertManager.Send(Properties.Resources.Default_Messages_Warning_Label, Properties.Resources.Default_Messages_SaveError_Snackbar, NotificationType.Error);
+            }
+            finally
+            {
+                _isSaving = false;
+            }
         }
 
         private async Task<ProductTransaction> _getProductTransaction(ErpDatabaseContainer dbContext)
@@ -894,7 +906,6 @@ namespace ERP.Core.ViewModels.ColorRecipes
                                 UdcNumber = 0;
                                 ColorRecipe.ProductId = value;
                                 ProductIdCallBack.Invoke(value, dbContext);
-                                _sourceViewModel.LoadPallets();
                             }
                             else
                             {
