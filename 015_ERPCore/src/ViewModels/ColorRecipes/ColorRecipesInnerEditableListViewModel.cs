@@ -83,10 +83,10 @@ namespace ERP.Core.ViewModels.ColorRecipes
         {
             FatherCollection.Remove(model.Entity);
 
-            // An entity still in the Added state has no database row, so removing it from the
-            // parent collection is enough; persisted ones are also marked for deletion in the
-            // context.
-            if(DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Added)
+            // An entity the context has not yet detected is detached, so removing it from the
+            // parent collection is enough; tracked ones, added ones included, are also removed
+            // from the context.
+            if(DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Detached)
                 DbContext.ColorRecipes.Remove(model.Entity);
 
             ProductColorRecipesCollectionItemViewModels.Remove(
