@@ -199,11 +199,16 @@ namespace ERP.Core.ViewModels
             // The short delay lets quick successive filter changes cancel this load before its
             // token is captured and the query starts.
             await Task.Delay(200);
-            _currentCancellationToken = CancellationTokenSource.Token;
+            var token = CancellationTokenSource.Token;
+            _currentCancellationToken = token;
 
             try
             {
-                var customers = await _loadCustomers(_currentCancellationToken);
+                var customers = await _loadCustomers(token);
+                if (token.IsCancellationRequested)
+                {
+                    return;
+                }
                 foreach (var customer in customers)
                 {
                     this.Customers.Add(customer);
@@ -218,6 +223,10 @@ namespace ERP.Core.ViewModels
             }
             catch (Exception)
             {
+                if (token.IsCancellationRequested)
+                {
+                    return;
+                }
                 Application.Current?.MainWindow?.Dispatcher.Invoke(() => { IsLoading = false; });
             }
         }
@@ -291,6 +300,7 @@ namespace ERP.Core.ViewModels
             {
                 ProgressDialogController loader = await DialogManager.ShowProgressAsync((MetroWindow)this.Window, string.Empty, string.Empty);
                 loader.SetIndeterminate();
+                Exception saveError = null;
                 await Task.Run(() =>
                 {
                     try
@@ -317,11 +327,16 @@ namespace ERP.Core.ViewModels
                             NewCommercial3Id = null;
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        saveError = ex;
                     }
                 });
                 await loader.CloseAsync();
+                if (saveError != null)
+                {
+                    await DialogManager.ShowMessageAsync((MetroWindow)Window, Properties.Resources.Default_Messages_Warning_Label, saveError.Message);
+                }
                 // The list is reloaded after saving so it shows the new assignments and no longer
                 // shows customers that fall out of the current filter.
                 LoadCustomers();
