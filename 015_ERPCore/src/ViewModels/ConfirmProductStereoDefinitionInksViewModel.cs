@@ -315,7 +315,7 @@ namespace ERP.Core.ViewModels
 
                 if (isCutter)
                 {
-                    ObservableCollection<BomRouting> bomRoutings = new ObservableCollection<BomRouting>(this.DbContext.BomRoutings.Where(x => CheckedModel.Entity.Id == x.BomComponents.FirstOrDefault().BomId && !x.IsDeleted));
+                    ObservableCollection<BomRouting> bomRoutings = new ObservableCollection<BomRouting>(this.DbContext.BomRoutings.Where(x => CheckedModel.Entity.Id == (x.BomComponents.FirstOrDefault().BomId.HasValue ? x.BomComponents.FirstOrDefault().BomId.Value : x.BomComponents.FirstOrDefault().BomAlternativeCycle.BomId) && !x.IsDeleted));
                     // Only the routing with the highest Sequence gets the tool's pallet data.
                     BomRouting bomRouting = bomRoutings.OrderByDescending(x => x.Sequence).FirstOrDefault();
                     // Each pallet field is copied only when the tool has a value, so existing
