@@ -116,7 +116,7 @@ namespace ERP.Core.ViewModels
                             .Where(x => !x.IsDeleted && x.HasBeenDownloaded)
                             .Where(x => x.OutboundProductTransactionRowId != null)
                             .Where(x => x.InboundProductTransactionRow.ProductTransaction.TransactionType.IsFiscalId == DynaTransactionTypeModel.NotFiscalIsFiscalId)
-                            .Where(x => x.OutboundProductTransactionRow.ProductTransaction.TransactionType.IsFiscalId != DynaTransactionTypeModel.NotManagedIsManagementId)
+                            .Where(x => x.OutboundProductTransactionRow.ProductTransaction.TransactionType.IsManagementId != DynaTransactionTypeModel.NotManagedIsManagementId)
                             .Where(x => !x.ProductTransactionRowPallets.Any(y => !y.IsDeleted && y.ProductTransactionRow.ProductTransaction.TransactionType.IsFiscalId == DynaTransactionTypeModel.LoadIsFiscalId));
                         // Date bounds are applied only when set. With both null, every roll
                         // shipped out is listed.
@@ -156,9 +156,9 @@ namespace ERP.Core.ViewModels
             {
                 using (var db = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
-                    // The deposit is taken from the first roll in the list with a non-zero
-                    // outbound deposit, whether or not that roll is checked.
-                    var firstRoll = PaperRolls.FirstOrDefault(x => x.OutboundDepositId != 0);
+                    // The deposit is taken from the first checked roll in the list with a
+                    // non-zero outbound deposit.
+                    var firstRoll = PaperRolls.FirstOrDefault(x => x.IsChecked && x.OutboundDepositId != 0);
                     if (firstRoll != null)
                     {
                         InboundProductTransactionModel.Entity.DepositId = firstRoll.OutboundDepositId;
