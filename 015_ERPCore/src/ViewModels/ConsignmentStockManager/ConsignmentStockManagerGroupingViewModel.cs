@@ -28,10 +28,29 @@ public class ConsignmentStockManagerGroupingViewModel : BaseConsignmentStockMana
 	#region Commands
 
 	private DelegateCommand _generateDocumentsCommand;
+	private bool _isGeneratingDocuments;
 	public DelegateCommand GenerateDocumentsCommand =>
-		_generateDocumentsCommand ?? (_generateDocumentsCommand = new DelegateCommand(param =>
+		_generateDocumentsCommand ?? (_generateDocumentsCommand = new DelegateCommand(async param =>
 		{
-			GenerateDocuments();
+			if (_isGeneratingDocuments)
+			{
+				return;
+			}
+
+			_isGeneratingDocuments = true;
+
+			try
+			{
+				await GenerateDocuments();
+			}
+			catch (Exception ex)
+			{
+				NotificationAlertManager.Send(ex.Message, string.Empty, NotificationType.Error, "");
+			}
+			finally
+			{
+				_isGeneratingDocuments = false;
+			}
 		}));
 
 	#endregion
