@@ -3,7 +3,9 @@ using ERP.Database;
 using ERP.Database.Views;
 using ERP.Domain.Commands;
 using ERP.Domain.Components;
+using ERP.Domain.Components.NotificationAlert;
 using ERP.Domain.Utilities.MathExtensions;
+using Notification.Wpf;
 using System;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
@@ -163,7 +165,7 @@ namespace ERP.Core.ViewModels.ConsignmentStockManager
                         decimal paymentMethodDiscount1 = paymentMethod?.Discount1 ?? 0;
                         decimal paymentMethodDiscount2 = paymentMethod?.Discount2 ?? 0;
                         // First throws when the transaction type does not exist; the catch below
-                        // then stops the whole load with only the rows added so far.
+                        // then stops the whole load and removes the rows added so far.
                         bool isAdvanceInvoice = await dbContext.TransactionTypes
                             .Where(x => x.Id == outboundProductTransactionItem.OutboundProductTransactionItem.TransactionTypeId)
                             .Select(x => x.IsAdvanceInvoiceDocument)
@@ -211,14 +213,18 @@ namespace ERP.Core.ViewModels.ConsignmentStockManager
                 })
                 );
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // On failure the rows added so far stay in the list, but no totals are refreshed
-                // and no error is shown.
+                // On failure the rows added so far are removed from the list, the totals are
+                // refreshed and the error is shown, so no partial set is left to invoice.
                 Dispatcher.CurrentDispatcher.Invoke(
                 new Action(() =>
                 {
                     IsLoading = false;
+                    OutboundProductTransactionItems.Clear();
+                    NotifyPropertyChanged(nameof(OutboundProductTransactionItems));
+                    NotifyTotals();
+                    NotificationAlertManager.Send(ex.Message, string.Empty, NotificationType.Error, "");
                 })
                 );
             }
