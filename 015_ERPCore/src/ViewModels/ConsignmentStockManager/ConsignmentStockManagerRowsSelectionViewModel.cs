@@ -272,9 +272,11 @@ namespace ERP.Core.ViewModels.ConsignmentStockManager
                 {
                     foreach (var documentGroup in temp)
                     {
-                        // The first row of each group stands for the document, and the full group,
-                        // itself included, is kept in TemporaryRows for the next step.
-                        var document = documentGroup.First();
+                        // A copy of the first row of each group stands for the document, and the
+                        // full group is kept in TemporaryRows for the next step.
+                        var firstRow = documentGroup.First();
+                        var document = (ConsignmentStockOutboundProductTransactionRowItem)dbContext.Entry(firstRow).CurrentValues.ToObject();
+                        document.OutboundProductTransactionItem = firstRow.OutboundProductTransactionItem;
                         document.TemporaryRows = documentGroup.ToList();
                         result.Add(document);
                     }
