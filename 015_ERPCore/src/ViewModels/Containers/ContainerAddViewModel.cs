@@ -86,10 +86,10 @@ namespace ERP.Core.ViewModels.Containers
         public override async Task<bool> SaveAsync()
         {
             // When a caller supplies OnSave, it replaces the database save completely. Its task is
-            // not awaited, and the method reports success whatever happens in it.
+            // awaited before the method reports success.
             if (OnSave != null)
             {
-                OnSave(Model, Window);
+                await OnSave(Model, Window);
                 return true;
             }
 
