@@ -44,6 +44,7 @@ namespace ERP.Core.ViewModels.Containers
 		private Dictionary<int, string> _depositsComboItems;
 		private Dictionary<int, string> _parsedDepositsComboItems;
 		private Dictionary<int, string> _transactionTypesComboItems;
+		private Dictionary<ProductTransactionManagementItem, List<int>> _documentsContainerIds = new Dictionary<ProductTransactionManagementItem, List<int>>();
 		private ContainerManagementMode _mode;
 
 		#endregion
@@ -379,7 +380,8 @@ namespace ERP.Core.ViewModels.Containers
 					Containers.Add(new ContainerManagementItem() { Container = containerItem });
 				}
 
-				foreach (ContainerManagementItem containerManagementItem in Containers)
+				// A copy is walked, since the callback below adds to Containers.
+				foreach (ContainerManagementItem containerManagementItem in Containers.ToList())
 				{
 					await containerManagementItem.Parse(
 						_currentCancellationToken,
@@ -457,7 +459,7 @@ namespace ERP.Core.ViewModels.Containers
 							{
 								// Cells are taken by position, so the file's first four columns
 								// must follow the list order. A row with fewer cells throws, and
-								// the whole read then returns null.
+								// the whole read then fails with that error.
 								Cell cell = cells[columns.IndexOf(column)];
 
 								if (!dt.Columns.Contains(column))
@@ -510,7 +512,7 @@ namespace ERP.Core.ViewModels.Containers
 			}
 			catch (Exception ex)
 			{
-				return null;
+				throw;
 			}
 		}
 
@@ -544,6 +546,7 @@ namespace ERP.Core.ViewModels.Containers
 			}
 
 			ProductTransactions.Clear();
+			_documentsContainerIds.Clear();
 
 			IsLoading = true;
 
@@ -561,6 +564,8 @@ namespace ERP.Core.ViewModels.Containers
 
 					if (excelDataTable == null)
 					{
+						_currentCancellationToken = CancellationToken.None;
+						IsLoading = false;
 						return;
 					}
 
@@ -614,7 +619,9 @@ namespace ERP.Core.ViewModels.Containers
 
 					productTransactionManagementItem.ProductTransaction = productTransaction;
 
-					List<ProductTransactionRowManagementItem> productTransactionRowsManagementItems = await _loadProductTransactionRows(_currentCancellationToken, group.Select(x => x.Container.Id).ToList());
+					List<int> containerIds = group.Select(x => x.Container.Id).ToList();
+
+					List<ProductTransactionRowManagementItem> productTransactionRowsManagementItems = await _loadProductTransactionRows(_currentCancellationToken, containerIds);
 
 					foreach (ProductTransactionRowManagementItem productTransactionRowsManagementItem in productTransactionRowsManagementItems)
 					{
@@ -625,6 +632,7 @@ namespace ERP.Core.ViewModels.Containers
 					if (productTransactionRowsManagementItems.Any())
 					{
 						ProductTransactions.Add(productTransactionManagementItem);
+						_documentsContainerIds[productTransactionManagementItem] = containerIds;
 					}
 				}
 
@@ -636,6 +644,8 @@ namespace ERP.Core.ViewModels.Containers
 			{
 				_currentCancellationToken = CancellationToken.None;
 				IsLoading = false;
+
+				await DialogManager.ShowMessageAsync(Window, String.Empty, ex.Message);
 			}
 		}
 
@@ -864,9 +874,9 @@ namespace ERP.Core.ViewModels.Containers
 
 					#region Containers
 
-					// Every listed container is linked to each document being saved, and in Open
-					// mode is marked as not closed.
-					foreach (int containerId in Containers.Select(x => x.Container.Id))
+					// Each document is linked to the manageable containers of the deposit it was
+					// drafted for, and in Open mode those are marked as not closed.
+					foreach (int containerId in _documentsContainerIds[productTransaction])
 					{
 						if (Mode == ContainerManagementMode.Open)
 						{
@@ -966,6 +976,8 @@ namespace ERP.Core.ViewModels.Containers
 			{
 				_currentCancellationToken = CancellationToken.None;
 				IsLoading = false;
+
+				await DialogManager.ShowMessageAsync(Window, String.Empty, ex.Message);
 			}
 		}
 		#endregion
