@@ -346,8 +346,16 @@ namespace ERP.Core.ViewModels.Containers
             switch (await window.ShowMessageAsync("Salvare le modifiche?", string.Empty, MessageDialogStyle.AffirmativeAndNegative, yesNoDialogSettings))
             {
                 case MessageDialogResult.Affirmative:
-                    // Any exception from the save escapes this async void handler.
-                    await containersProductTransactionsViewModel.DbContext.SaveChangesAsync();
+                    // A failed save is reported and the window stays open.
+                    try
+                    {
+                        await containersProductTransactionsViewModel.DbContext.SaveChangesAsync();
+                    }
+                    catch (Exception ex)
+                    {
+                        NotificationAlertManager.Send(ex.Message, "Errore", NotificationType.Error);
+                        return;
+                    }
                     break;
                 case MessageDialogResult.Negative:
                     // Non fa nulla
