@@ -186,6 +186,8 @@ namespace ERP.Core.ViewModels.Contracts
             // null start is always accepted.
             EndDate = null;
             StartDate = null;
+            CustomerId = null;
+            ProductId = null;
         }
         #endregion
         #endregion
