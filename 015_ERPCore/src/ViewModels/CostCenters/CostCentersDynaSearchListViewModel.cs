@@ -80,8 +80,8 @@ namespace ERP.Core.ViewModels.CostCenters
                     HashSet<int> employeeIds = new HashSet<int>(
                         authenticationDbContext.EmployeesCostCenters
                             .Include("Database")
-                            .Where(x => x.EmployeeId == employee.Id && x.Database.CatalogName == datbaseCatalogName)
-                            .Select(x => x.Id));
+                            .Where(x => x.EmployeeId == employee.Id && x.TableId == CostCenterTableId && x.Database.CatalogName == datbaseCatalogName)
+                            .Select(x => x.TableRecordId));
 
                     if (employeeIds.Any())
                     {
