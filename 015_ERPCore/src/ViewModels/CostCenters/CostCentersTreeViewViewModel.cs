@@ -205,9 +205,10 @@ namespace ERP.Core.ViewModels.CostCenters
                 else
                     await _updateList(item);
 
-                // Runs after _updateList too, so an edited root is taken off the root list even
-                // when _updateList just added it.
-                CostCenters.Remove(item);
+                // Runs after _updateList too, so an edited center that now has a father is not
+                // left on the root list.
+                if (item.CostCenterItem != null && item.CostCenterItem.FatherCostCenterId.HasValue)
+                    CostCenters.Remove(item);
             });
         }
 
@@ -293,6 +294,9 @@ namespace ERP.Core.ViewModels.CostCenters
 
             if (item.CostCenterItem.FatherCostCenterId != null)
             {
+                if (item.FatherCostCenterItemWrapper != null && item.FatherCostCenterItemWrapper.CostCenterItem != null && item.FatherCostCenterItemWrapper.CostCenterItem.Id != item.CostCenterItem.FatherCostCenterId.Value)
+                    item.FatherCostCenterItemWrapper.CostCenters.Remove(item);
+
                 // Searches roots first, then each root's subtree, for the new father; only the
                 // first match is reloaded so it shows the moved child.
                 foreach (CostCenterItemWrapper itemInList in CostCenters)
@@ -320,11 +324,13 @@ namespace ERP.Core.ViewModels.CostCenters
             }
             else
             {
-                // An item without a father became a root: it is added to the roots and removed
-                // from its old father's list.
-                CostCenters.Add(item);
+                // An item without a father became a root: it is added to the roots, removed
+                // from its old father's list and unlinked from it, so later edits treat it as a root.
+                if (!CostCenters.Contains(item))
+                    CostCenters.Add(item);
                 if (item.FatherCostCenterItemWrapper != null)
                     item.FatherCostCenterItemWrapper.CostCenters.Remove(item);
+                item.FatherCostCenterItemWrapper = null;
             }
         }
 
