@@ -91,7 +91,7 @@ namespace ERP.Core.ViewModels
                     HashSet<int> employeeIds = new HashSet<int>(authenticationDbContext.EmployeesCostCenters
                         .Include("Database")
                         .Where(x => x.EmployeeId == employee.Id && x.Database.CatalogName == dbCatalog)
-                        .Select(x => x.Id));
+                        .Select(x => x.TableRecordId));
 
                     // An employee with no assignments in this catalog is not restricted by this
                     // filter.
