@@ -259,6 +259,11 @@ namespace ERP.Core.ViewModels.CreditNoteRequests
                 _cancellationTokenSource = null;
             }
 
+            // The token is taken before the delay, so a call that arrives during the delay
+            // cancels this load.
+            var token = CancellationTokenSource.Token;
+            _currentCancellationToken = token;
+
             // Clears the rows before the delay, so the grid is empty while the new query runs.
             CreditNoteRequests.Clear();
 
@@ -271,13 +276,16 @@ namespace ERP.Core.ViewModels.CreditNoteRequests
             // before it. In practice only the last query runs to completion.
             await Task.Delay(200);
 
-            // The token is taken after the delay. A call that arrives during the delay therefore
-            // still sees None and cancels nothing.
-            _currentCancellationToken = CancellationTokenSource.Token;
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
 
             try
             {
-                var creditNoteRequests = await _loadCreditNoteRequests(_currentCancellationToken);
+                var creditNoteRequests = await _loadCreditNoteRequests(token);
+
+                token.ThrowIfCancellationRequested();
 
                 foreach (var item in creditNoteRequests)
                 {
@@ -405,15 +413,28 @@ namespace ERP.Core.ViewModels.CreditNoteRequests
 
             if (result)
             {
-                // A failure in the build or the reload leaves this progress dialog open, because
-                // CloseAsync is then never reached.
+                // A failure in the build or the reload closes this progress dialog and shows the
+                // error message.
                 var loader = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty, string.Empty, false, null);
                 loader.SetIndeterminate();
 
-                await _buildCreditNotes(backInStockIds);
-                await LoadCreditNoteRequests();
+                string errorMessage = null;
+                try
+                {
+                    await _buildCreditNotes(backInStockIds);
+                    await LoadCreditNoteRequests();
+                }
+                catch (Exception ex)
+                {
+                    errorMessage = ex.Message;
+                }
 
                 await loader.CloseAsync();
+
+                if (errorMessage != null)
+                {
+                    await DialogManager.ShowMessageAsync(Application.Current.MainWindow as MetroWindow, string.Empty, errorMessage);
+                }
             }
         }
 
