@@ -68,7 +68,7 @@ namespace ERP.Core.ViewModels.CronJobs
                     _getProductTransactionsCommand = new DelegateCommand((param) =>
                     {
                         // Fire-and-forget; GetProductTransactions catches its own exceptions,
-                        // while Save has no such handler.
+                        // and Save shows its own errors.
                         _ = GetProductTransactions();
 
                     }, param =>
@@ -283,21 +283,31 @@ namespace ERP.Core.ViewModels.CronJobs
 
             // ToList snapshots the selection so the loop is unaffected by collection changes; each
             // rebuild runs synchronously, one after another.
-            foreach (var item in this.ProductTransactions.Where(x => x.IsSelected).ToList())
+            try
             {
-                PalletMovementHelper.Build(item.Entity.Id, this.DbContext);
-            }
-
-            _currentCancellationToken = CancellationToken.None;
-
-            if (Application.Current.MainWindow != null)
-            {
-                Application.Current.MainWindow.Dispatcher.Invoke(() =>
+                foreach (var item in this.ProductTransactions.Where(x => x.IsSelected).ToList())
                 {
-                    IsLoading = false;
+                    PalletMovementHelper.Build(item.Entity.Id, this.DbContext);
+                }
+            }
+            catch (Exception ex)
+            {
+                // A failed rebuild stops the remaining ones, and the error is shown.
+                await DialogManager.ShowMessageAsync((MetroWindow)this.Window, string.Empty, ex.Message);
+            }
+            finally
+            {
+                _currentCancellationToken = CancellationToken.None;
 
-                    NotifyPropertyChanged(nameof(ProductTransactions));
-                });
+                if (Application.Current.MainWindow != null)
+                {
+                    Application.Current.MainWindow.Dispatcher.Invoke(() =>
+                    {
+                        IsLoading = false;
+
+                        NotifyPropertyChanged(nameof(ProductTransactions));
+                    });
+                }
             }
         }
 
