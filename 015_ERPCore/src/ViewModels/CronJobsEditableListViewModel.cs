@@ -220,11 +220,23 @@ namespace ERP.Core.ViewModels
             // The refresh uses its own context on the selected connection string and passes the
             // raw connection string and database name. The list's shared context is left
             // untouched.
-            using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            Exception error = null;
+            try
             {
-                await DatabaseOperations.RefreshDatabase(dbContext.Database.Connection.ConnectionString, dbContext.Database.Connection.Database, CustomizedCode.CompanyCode);
+                using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    await DatabaseOperations.RefreshDatabase(dbContext.Database.Connection.ConnectionString, dbContext.Database.Connection.Database, CustomizedCode.CompanyCode);
+                }
+            }
+            catch (Exception ex)
+            {
+                error = ex;
             }
             await loader.CloseAsync();
+            if (error != null)
+            {
+                await DialogManager.ShowMessageAsync((MetroWindow)CurrentWindow, "Demo Database Configuration", error.Message);
+            }
         }
 
         public bool CanOpenDatabaseDemoRefresh()
@@ -268,8 +280,20 @@ namespace ERP.Core.ViewModels
             ProgressDialogController progressDialog = await DialogManager.ShowProgressAsync((System.Windows.Application.Current.MainWindow as MetroWindow), string.Empty, string.Empty);
             progressDialog.SetIndeterminate();
 
-            await global::DynaConnect.KodakManager.ExportCustomersAsync();
+            Exception error = null;
+            try
+            {
+                await global::DynaConnect.KodakManager.ExportCustomersAsync();
+            }
+            catch (Exception ex)
+            {
+                error = ex;
+            }
             await progressDialog.CloseAsync();
+            if (error != null)
+            {
+                await DialogManager.ShowMessageAsync((System.Windows.Application.Current.MainWindow as MetroWindow), string.Empty, error.Message);
+            }
         }
 
         private async Task CalculateProductionFinals()
@@ -277,19 +301,31 @@ namespace ERP.Core.ViewModels
             ProgressDialogController loader = await DialogManager.ShowProgressAsync((MetroWindow)CurrentWindow, "Demo Database Configuration", "Preparing..");
             loader.SetIndeterminate();
 
-            using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            Exception error = null;
+            try
             {
-                // The rows are only read here, so tracking is off. Order is included because its
-                // CustomerId is read later, after this context is disposed.
-                var productionOrderRows = dbContext.ProductionOrderRows
-                    .Where(x => !x.IsDeleted && x.IsClosed && x.EstimateId != null && (x.Order.DocumentNumber == "99921" || x.Order.DocumentNumber == "137721"))
-                    .Include(x => x.Order)
-                    .AsNoTracking()
-                    .OrderBy(x => x.Id)
-                    .ToList();
+                using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    // The rows are only read here, so tracking is off. Order is included because its
+                    // CustomerId is read later, after this context is disposed.
+                    var productionOrderRows = dbContext.ProductionOrderRows
+                        .Where(x => !x.IsDeleted && x.IsClosed && x.EstimateId != null && (x.Order.DocumentNumber == "99921" || x.Order.DocumentNumber == "137721"))
+                        .Include(x => x.Order)
+                        .AsNoTracking()
+                        .OrderBy(x => x.Id)
+                        .ToList();
 
-                await _calculateProductionFinals(productionOrderRows);
-                await loader.CloseAsync();
+                    await _calculateProductionFinals(productionOrderRows);
+                }
+            }
+            catch (Exception ex)
+            {
+                error = ex;
+            }
+            await loader.CloseAsync();
+            if (error != null)
+            {
+                await DialogManager.ShowMessageAsync((MetroWindow)CurrentWindow, "Demo Database Configuration", error.Message);
             }
         }
 
@@ -352,7 +388,7 @@ namespace ERP.Core.ViewModels
                     // commands while this teardown runs.
                     CanDispose = true;
 
-                    (SetExtraRunCommand as RelayCommand).RemoveAll();
+                    (SetExtraRunCommand as RelayCommand)?.RemoveAll();
                     // Assigning null also raises PropertyChanged, so bound controls drop the old
                     // command.
                     SetExtraRunCommand = null;
