@@ -215,11 +215,15 @@ namespace ERP.Core.ViewModels.CronJobsView
             // Indeterminate mode, since the export reports no progress.
             progressDialog.SetIndeterminate();
 
-            await KodakManager.ExportCustomersAsync();
-
-            // If ExportCustomersAsync throws, this line is never reached and the progress dialog
-            // stays open.
-            await progressDialog.CloseAsync();
+            try
+            {
+                await KodakManager.ExportCustomersAsync();
+            }
+            finally
+            {
+                // The progress dialog is closed even if ExportCustomersAsync throws.
+                await progressDialog.CloseAsync();
+            }
         }
 
         #endregion
@@ -236,9 +240,16 @@ namespace ERP.Core.ViewModels.CronJobsView
 
             // The context is used only to read the connection string and the database name of the
             // selected connection. The refresh itself works from those strings.
-            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            try
             {
-                await DatabaseOperations.RefreshDatabase(dbContext.Database.Connection.ConnectionString, dbContext.Database.Connection.Database, CustomizedCode.CompanyCode);
+                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    await DatabaseOperations.RefreshDatabase(dbContext.Database.Connection.ConnectionString, dbContext.Database.Connection.Database, CustomizedCode.CompanyCode);
+                }
+            }
+            catch (Exception ex)
+            {
+                NotificationAlertManager.Send("", ex.Message, NotificationType.Error);
             }
 
             await loader.CloseAsync();
@@ -291,8 +302,13 @@ namespace ERP.Core.ViewModels.CronJobsView
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 // Deleted jobs are excluded. If the job was deleted meanwhile, cron is null and
-                // the next line throws.
+                // nothing is queued.
                 var cron = dbContext.CronJobs.Where(x => !x.IsDeleted && x.Id == cronId).FirstOrDefault();
+
+                if (cron == null)
+                {
+                    return;
+                }
 
                 // Only one extra run can be pending at a time. A second request is refused with a
                 // warning until ExtraRun is cleared.
