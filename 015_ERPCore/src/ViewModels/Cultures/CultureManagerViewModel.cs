@@ -50,9 +50,9 @@ namespace ERP.Core.ViewModels.Cultures
             {
                 if (_currentCultureModel == null && CurrentCulture != null)
                 {
-                    // First throws if no undeleted culture has a code equal to the current IETF
+                    // Stays null if no undeleted culture has a code equal to the current IETF
                     // tag.
-                    _currentCultureModel = CultureComboItems.Where(x => x.Entity.Code == CurrentCulture.IetfLanguageTag).First();
+                    _currentCultureModel = CultureComboItems.Where(x => x.Entity.Code == CurrentCulture.IetfLanguageTag).FirstOrDefault();
                 }
                 return _currentCultureModel;
             }
