@@ -132,7 +132,7 @@ namespace ERP.Core.ViewModels
 				var customerStatusId = DbContext.Customers.Where(x => x.Id == Model.Entity.Id).AsNoTracking().Select(x => x.CustomerStatusId).FirstOrDefault();
 				// A new customer has no stored row, so the query yields null and any chosen status
 				// counts as a change that asks for a history note.
-				if (customerStatusId != Model.Entity.CustomerStatusId)
+				if (customerStatusId != Model.Entity.CustomerStatusId && Model.Entity.CustomerStatusId.HasValue)
 				{
 					// The note dialog is modal and runs before the base save, so the history row
 					// it adds to this DbContext is saved together with the customer.
@@ -174,15 +174,15 @@ namespace ERP.Core.ViewModels
 							await global::DynaConnect.CDM.Requests.Customers.Helper.TryCreateMany(dynaCustomers);
 						}
 					}
-
-					// The snackbar is marshalled through the window dispatcher because it touches
-					// UI elements after the awaited calls.
-					Window.Dispatcher.Invoke(() => Window.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label")));
-					return true;
 				}
 
-				Window.Dispatcher.Invoke(() => Window.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", "")));
+				// The snackbar is marshalled through the window dispatcher because it touches
+				// UI elements after the awaited calls.
+				Window.Dispatcher.Invoke(() => Window.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label")));
+				return true;
 			}
+
+			Window.Dispatcher.Invoke(() => Window.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", "")));
 			return false;
 		}
 
