@@ -55,14 +55,17 @@ namespace ERP.Core.ViewModels.CustomerPalletizations
 
         }
         /// <summary>
-        /// A row in the Added state has no stored counterpart, so it is only dropped from
-        /// FatherCollection. First throws if no wrapper holds this exact model instance, since the
+        /// A row in the Added state has no stored counterpart, so it is dropped from
+        /// FatherCollection and detached from the context. First throws if no wrapper holds this exact model instance, since the
         /// match is by reference.
         /// </summary>
         public override void Delete(CustomerPalletizationModel model)
         {
             FatherCollection.Remove(model.Entity);
-            if (DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Added)
+            var entry = DbContext.Entry(model.Entity);
+            if (entry.State == System.Data.Entity.EntityState.Added)
+                entry.State = System.Data.Entity.EntityState.Detached;
+            else if (entry.State != System.Data.Entity.EntityState.Detached)
                 DbContext.CustomerPalletizations.Remove(model.Entity);
 
             CustomerPalletizationsCollectionItemViewModels.Remove(CustomerPalletizationsCollectionItemViewModels.First(x => x.Model == model));
