@@ -260,36 +260,49 @@ namespace ERP.Core.ViewModels
 			
 			Task.Run(() =>
 			{ 
-				// A fresh context per run, so the worker never shares a context with the UI
-				// thread.
-				using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+				try
 				{
-					IQueryable<Customer> query = _getQuery(dbContext);
-					
-					// Enumerating the query executes it here, while the context is still open.
-					foreach (Customer customer in query)
+					// A fresh context per run, so the worker never shares a context with the UI
+					// thread.
+					using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 					{
-						CustomerModel model = new CustomerModel(customer);
+						IQueryable<Customer> query = _getQuery(dbContext);
+					
+						// Enumerating the query executes it here, while the context is still open.
+						foreach (Customer customer in query)
+						{
+							CustomerModel model = new CustomerModel(customer);
 
-						customerModels.Add(model);
+							customerModels.Add(model);
+						}
 					}
+
+					CustomerModels = customerModels;
+				
+					StopReport();
+				
+					// The dynamic list is a WPF control and must be created on the UI thread. The
+					// export commands are refreshed here because CustomerModels only now holds data.
+					Application.Current.Dispatcher.Invoke(() =>
+					{
+						DynamicList = new CustomerRisksReportDynamicList() { DataContext = CustomerModels };
+
+						ExportExcelCommand.RaiseCanExecuteChanged();
+						ExportCrystalCommand.RaiseCanExecuteChanged();
+
+						Mouse.OverrideCursor = null;
+					});
 				}
-
-				CustomerModels = customerModels;
-				
-				StopReport();
-				
-				// The dynamic list is a WPF control and must be created on the UI thread. The
-				// export commands are refreshed here because CustomerModels only now holds data.
-				Application.Current.Dispatcher.Invoke(() =>
+				catch (Exception ex)
 				{
-					DynamicList = new CustomerRisksReportDynamicList() { DataContext = CustomerModels };
+					StopReport();
 
-					ExportExcelCommand.RaiseCanExecuteChanged();
-					ExportCrystalCommand.RaiseCanExecuteChanged();
-
-					Mouse.OverrideCursor = null;
-				});
+					Application.Current.Dispatcher.Invoke(() =>
+					{
+						Mouse.OverrideCursor = null;
+						MessageBox.Show(ex.Message);
+					});
+				}
 			});
 			
 		}
