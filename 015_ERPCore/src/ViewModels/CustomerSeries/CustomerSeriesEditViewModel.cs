@@ -167,14 +167,17 @@ namespace ERP.Core.ViewModels.CustomerSeries
         }
 
         /// <summary>
-        /// The row always leaves the parent collection. It is removed from the DbContext only when
-        /// it is not in the Added state, because an Added row has never been stored.
+        /// The row always leaves the parent collection. It is removed from the DbContext when it
+        /// is not in the Added state; an Added row has never been stored, so it is detached instead.
         /// </summary>
         public override void Delete()
         {
             SourceInnerEditableListViewModel.FatherCollection.Remove(Model.Entity);
-            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Added)
+            var entry = SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity);
+            if (entry.State != EntityState.Added)
                 SourceInnerEditableListViewModel.DbContext.CustomerSeries.Remove(Model.Entity);
+            else
+                entry.State = EntityState.Detached;
             SourceInnerEditableListViewModel.NotifyPropertyChanged("ModelsList");
         }
         /// <summary>
