@@ -194,8 +194,8 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
-        /// The user is asked only when a default already exists; if none does, nothing changes, so
-        /// the first default cannot be set here.
+        /// The user is asked only when a default already exists; if none does, the selected row, if
+        /// any, is marked as default directly.
         /// </summary>
         public async void SetDefaultDestination()
         {
@@ -222,6 +222,11 @@ namespace ERP.Core.ViewModels
                     SelectedModel.Entity.IsDefault = true;
                     this.NotifyPropertyChanged("ModelsList");
                 }
+            }
+            else if (SelectedModel != null)
+            {
+                SelectedModel.Entity.IsDefault = true;
+                this.NotifyPropertyChanged("ModelsList");
             }
         }
 
