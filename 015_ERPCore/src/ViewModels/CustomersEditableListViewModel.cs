@@ -223,9 +223,14 @@ namespace ERP.Core.ViewModels
             var progressDialog = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MahApps.Metro.Controls.MetroWindow, string.Empty, string.Empty, false);
             progressDialog.SetIndeterminate();
 
-            await KodakManager.ExportCustomersAsync();
-
-            await progressDialog.CloseAsync();
+            try
+            {
+                await KodakManager.ExportCustomersAsync();
+            }
+            finally
+            {
+                await progressDialog.CloseAsync();
+            }
         }
 
         /// <summary>
@@ -276,7 +281,7 @@ namespace ERP.Core.ViewModels
             }
             catch (Exception exc)
             {
-
+                ERP.Domain.Components.NotificationAlert.NotificationAlertManager.Send(Properties.Resources.Default_Messages_Warning_Label, exc.Message, Notification.Wpf.NotificationType.Error, "");
             }
 
             #endregion
@@ -303,7 +308,7 @@ namespace ERP.Core.ViewModels
             }
             catch (Exception exc)
             {
-
+                ERP.Domain.Components.NotificationAlert.NotificationAlertManager.Send(Properties.Resources.Default_Messages_Warning_Label, exc.Message, Notification.Wpf.NotificationType.Error, "");
             }
 
             #endregion
