@@ -364,8 +364,9 @@ namespace ERP.Core.ViewModels.CustomersProspect
         /// </summary>
         public async System.Threading.Tasks.Task ConvertToRealClient()
         {
-            // The type is changed before the dialog, so it stays changed on the entity even if the
-            // user cancels the code input.
+            // The type is changed before the dialog and put back if the user cancels the code
+            // input.
+            var previousCustomerTypeId = Model.Entity.CustomerTypeId;
             Model.Entity.CustomerTypeId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.CustomerTypes:Effective");
 
             var settings = new MetroDialogSettings()
@@ -387,6 +388,7 @@ namespace ERP.Core.ViewModels.CustomersProspect
                     // A null result means the input dialog was cancelled, so nothing is saved.
                     if (newCode == null)
                     {
+                        Model.Entity.CustomerTypeId = previousCustomerTypeId;
                         return;
                     }
 
