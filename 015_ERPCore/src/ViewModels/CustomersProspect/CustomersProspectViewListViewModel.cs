@@ -183,8 +183,8 @@ namespace ERP.Core.ViewModels.CustomersProspect
 
         public override void Undock(object param)
         {
-            // The undocked window hosts CustomersViewList.
-            WindowsManager.OpenWindow(new Child(ContentPresenterTemplate.BuildContentPresenterTemplate(new CustomersViewList()))
+            // The undocked window hosts CustomersProspectViewList.
+            WindowsManager.OpenWindow(new Child(ContentPresenterTemplate.BuildContentPresenterTemplate(new CustomersProspectViewList()))
             {
                 WindowState = WindowState.Maximized,
                 SizeToContent = SizeToContent.Manual
