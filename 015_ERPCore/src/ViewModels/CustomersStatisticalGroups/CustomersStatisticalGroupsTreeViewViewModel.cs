@@ -160,7 +160,8 @@ namespace ERP.Core.ViewModels.CustomersStatisticalGroups
                 }
                 else
                     await _updateList(item);
-                CustomerStatisticalGroups.Remove(item);
+                if (item.CustomersStatisticalGroupItem?.FatherCustomerStatisticalGroupId != null)
+                    CustomerStatisticalGroups.Remove(item);
             });
         }
 
@@ -263,6 +264,9 @@ namespace ERP.Core.ViewModels.CustomersStatisticalGroups
 
             if (item.CustomersStatisticalGroupItem.FatherCustomerStatisticalGroupId != null)
             {
+                if (item.FatherCustomerStatisticaGroupItemWrapper != null)
+                    item.FatherCustomerStatisticaGroupItemWrapper.CustomerStatisticalGroups.Remove(item);
+
                 // Only the first branch that contains the new parent is reloaded; the search stops
                 // there.
                 foreach (var chQ in this.CustomerStatisticalGroups)
@@ -286,7 +290,8 @@ namespace ERP.Core.ViewModels.CustomersStatisticalGroups
             }
             else
             {
-                this.CustomerStatisticalGroups.Add(item);
+                if (!this.CustomerStatisticalGroups.Contains(item))
+                    this.CustomerStatisticalGroups.Add(item);
 
                 if(item.FatherCustomerStatisticaGroupItemWrapper != null)
                     item.FatherCustomerStatisticaGroupItemWrapper.CustomerStatisticalGroups.Remove(item);
