@@ -122,9 +122,9 @@ namespace ERP.Core.ViewModels.CustomersViews
                 await TrayAssemblySync();
                 await NotTrayAssemblySync();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                ERP.Domain.Components.NotificationAlert.NotificationAlertManager.Send(Properties.Resources.Default_Messages_Warning_Label, ex.Message, Notification.Wpf.NotificationType.Error, "");
             }
             // The dialog is closed even if a sync threw, since the exception is caught above.
             await progressDialog.CloseAsync();
