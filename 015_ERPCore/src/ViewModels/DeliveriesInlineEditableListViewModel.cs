@@ -450,7 +450,7 @@ namespace ERP.Core.ViewModels
         /// </summary>
         private bool CanOpenPdf(DeliveryModel param)
         {
-            return param.LinkedProductTransactionModel != null && CanAdd(null);
+            return param?.LinkedProductTransactionModel != null && CanAdd(null);
         }
 
         private void OpenPdf(DeliveryModel param)
