@@ -41,8 +41,7 @@ namespace ERP.Core.ViewModels
         private int _deliveriesSelectedIndex;
 
         /// <summary>
-        /// Cached once per list, not per delivery: the first model checked decides the answer for
-        /// every later row.
+        /// Holds the answer of the last delivery checked by CanOpenPdf.
         /// </summary>
         private bool? hasAttachment = null;
 
@@ -504,6 +503,7 @@ namespace ERP.Core.ViewModels
             {
                 return false;
             }
+            hasAttachment = null;
             if (hasAttachment == null)
             {
                 if (deliveryModel.LinkedProductTransactionModel is null)
