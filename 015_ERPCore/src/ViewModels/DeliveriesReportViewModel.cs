@@ -428,8 +428,7 @@ namespace ERP.Core.ViewModels
         /// <summary>
         /// The setter never stores null. It subscribes to IsChecked on every item, using the
         /// customer or supplier type, so that ticking a destination re-evaluates
-        /// IsGeographicFilterActive. The item type must match the id that is set, or the foreach
-        /// cast throws.
+        /// IsGeographicFilterActive. Items of the other type are skipped.
         /// </summary>
         public ObservableCollection<object> DestinationModels
         {
@@ -455,14 +454,14 @@ namespace ERP.Core.ViewModels
 
                 if (!CustomerId.IsNullOrZero())
                 {
-                    foreach (CustomerDestinationModel x in DestinationModels)
+                    foreach (CustomerDestinationModel x in DestinationModels.OfType<CustomerDestinationModel>())
                     {
                         x.PropertyChanged += OnDestinationModelPropertyChanged;
                     }
                 }
                 else if (!SupplierId.IsNullOrZero())
                 {
-                    foreach (SupplierPlantModel x in DestinationModels)
+                    foreach (SupplierPlantModel x in DestinationModels.OfType<SupplierPlantModel>())
                     {
                         x.PropertyChanged += OnDestinationModelPropertyChanged;
                     }
@@ -737,7 +736,7 @@ namespace ERP.Core.ViewModels
             StartReport();
             #endregion
 
-            Task.Run(() =>
+            var reportTask = Task.Run(() =>
             {
                 ObservableCollection<DeliveryModel> dataR = new ObservableCollection<DeliveryModel>();
 
@@ -785,6 +784,17 @@ namespace ERP.Core.ViewModels
                 });
 
             });
+
+            try
+            {
+                await reportTask;
+            }
+            catch (Exception ex)
+            {
+                StopReport();
+                Mouse.OverrideCursor = null;
+                ERP.Domain.Components.NotificationAlert.NotificationAlertManager.Send(Resources.Default_Messages_Warning_Label, ex.Message, Notification.Wpf.NotificationType.Error, "");
+            }
         }
 
         public override bool CanExportExcel()
@@ -1184,8 +1194,8 @@ namespace ERP.Core.ViewModels
 
         /// <summary>
         /// Closing handler shared by both editor kinds. It cancels the close whenever there is
-        /// something to show. If the user confirms, it detaches itself before closing again, so
-        /// that Close is not intercepted a second time.
+        /// something to show, and while the tolerance checks run. If the user confirms, it
+        /// detaches itself before closing again, so that Close is not intercepted a second time.
         /// </summary>
         public static async void OnDeliveriesWindowClosing(object sender, CancelEventArgs e)
         {
@@ -1267,6 +1277,8 @@ namespace ERP.Core.ViewModels
                         }
                     }
 
+                    e.Cancel = true;
+
                     // Uses a separate context on the selected connection, so the tolerance checks
                     // read saved data and not the pending edits of the editor.
                     using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
@@ -1305,6 +1317,11 @@ namespace ERP.Core.ViewModels
                             window.Closing -= OnDeliveriesWindowClosing;
                             window.Close();
                         }
+                    }
+                    else
+                    {
+                        window.Closing -= OnDeliveriesWindowClosing;
+                        window.Dispatcher.BeginInvoke(new Action(window.Close));
                     }
                 }
 
@@ -1689,11 +1706,11 @@ namespace ERP.Core.ViewModels
             #endregion
 
             // TruncateTime drops the time of ShippingDate, so a shipping time on EndDate's day
-            // still counts. StartDate and EndDate keep whatever time they carry, such as the
-            // DateTime.Now values set in ClearFilters.
+            // still counts. StartDate is compared by its date alone, while EndDate keeps whatever
+            // time it carries, such as the DateTime.Now value set in ClearFilters.
             if (StartDate != null)
             {
-                where.Add(x => DbFunctions.TruncateTime(x.ShippingDate) >= StartDate);
+                where.Add(x => DbFunctions.TruncateTime(x.ShippingDate) >= DbFunctions.TruncateTime(StartDate));
             }
             if (EndDate != null)
             {

@@ -216,9 +216,9 @@ namespace ERP.Core.ViewModels.DynaReports
             {
                 if (!CustomerId.IsNullOrZero())
                 {
-                    // The cast assumes every item is a CustomerDestinationModel, which holds while
-                    // the list was built by the CustomerId setter.
-                    var anyItemChecked = DestinationModels.Any(x => (x as CustomerDestinationModel).IsChecked);
+                    // Only customer destinations count; the list holds supplier plants instead
+                    // when a supplier was picked after the customer.
+                    var anyItemChecked = DestinationModels.OfType<CustomerDestinationModel>().Any(x => x.IsChecked);
                     if (anyItemChecked)
                     {
                         IsGeographicFilterOpen = false;
@@ -828,10 +828,10 @@ namespace ERP.Core.ViewModels.DynaReports
             {
                 if (!CustomerId.IsNullOrZero())
                 {
-                    var anyItemChecked = DestinationModels.Any(x => (x as CustomerDestinationModel).IsChecked);
+                    var anyItemChecked = DestinationModels.OfType<CustomerDestinationModel>().Any(x => x.IsChecked);
                     if (anyItemChecked)
                     {
-                        IEnumerable<int> customerDestinationsIds = DestinationModels.Where(x => (x as CustomerDestinationModel).IsChecked).Select(x => (x as CustomerDestinationModel).Entity.DestinationId);
+                        IEnumerable<int> customerDestinationsIds = DestinationModels.OfType<CustomerDestinationModel>().Where(x => x.IsChecked).Select(x => x.Entity.DestinationId);
                         string parametros = string.Empty;
                         foreach (var customerDestinationsId in customerDestinationsIds)
                         {
