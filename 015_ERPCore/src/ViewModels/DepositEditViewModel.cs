@@ -76,6 +76,7 @@ namespace ERP.Core.ViewModels
             set
             {
                 _loadedCountryId = value;
+                _regionComboItems = null;
                 NotifyPropertyChanged(nameof(RegionComboItems));
             }
         }
@@ -87,6 +88,7 @@ namespace ERP.Core.ViewModels
             set
             {
                 _loadedRegionId = value;
+                _provinceComboItems = null;
                 NotifyPropertyChanged(nameof(ProvinceComboItems));
             }
         }
@@ -119,6 +121,7 @@ namespace ERP.Core.ViewModels
             set
             {
                 _loadedProvinceId = value;
+                _cityComboItems = null;
                 NotifyPropertyChanged(nameof(CityComboItems));
             }
         }
