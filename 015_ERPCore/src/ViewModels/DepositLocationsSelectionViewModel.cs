@@ -24,8 +24,8 @@ namespace ERP.Core.ViewModels
             // GetDepositIds is called twice, so a delegate that returns different lists on each
             // call can make the filter flag and the id list disagree. A null or empty list means
             // locations from every deposit are listed.
-            bool shouldFilterByDeposit = GetDepositIds != null && GetDepositIds().Any();
-            var depositIds = GetDepositIds != null ? GetDepositIds() : null;
+            bool shouldFilterByDeposit = GetDepositIds != null && GetDepositIds()?.Any() == true;
+            var depositIds = (GetDepositIds != null ? GetDepositIds() : null) ?? new List<int>();
 
             // The conditional sits inside the query so that Entity Framework turns it into SQL.
             // depositIds is read only when the filter flag is set.
