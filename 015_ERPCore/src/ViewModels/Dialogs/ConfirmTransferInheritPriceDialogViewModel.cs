@@ -144,6 +144,7 @@ namespace ERP.Core.ViewModels.Dialogs
                 {
                     _valuePerUnit = value;
                     NotifyPropertyChanged("ValuePerUnit");
+                    NotifyPropertyChanged("DecrementedValuePerUnit");
                 }
             }
             Currency _currency;
@@ -154,6 +155,7 @@ namespace ERP.Core.ViewModels.Dialogs
                 {
                     _currency = value;
                     NotifyPropertyChanged("Currency");
+                    NotifyPropertyChanged("DecrementedValuePerUnit");
                 }
             }
 
