@@ -150,8 +150,10 @@ namespace ERP.Core.ViewModels
                     }
                 });
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Trace.TraceError(ex.ToString());
+                MessageBox.Show(ex.Message);
             }
 
             // This runs after the try as well as after the catch, so the report is always stopped
