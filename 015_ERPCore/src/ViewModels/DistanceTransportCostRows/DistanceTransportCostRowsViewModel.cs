@@ -248,9 +248,11 @@ namespace ERP.Core.ViewModels.DistanceTransportCostRows
         _cancellationTokenSource = null;
       }
 
-      // The new table goes into the field without raising a change. The view is only told through
-      // the DataTable notification at the end, after the table is filled.
-      _dataTable = new DataTable();
+      // The new table is filled in a local and only goes into the field at the end, after it is
+      // filled. The view is told through the DataTable notification at that point.
+      var dataTable = new DataTable();
+      var cancellationToken = CancellationTokenSource.Token;
+      _currentCancellationToken = cancellationToken;
 
       if (Window != null)
         Window.Dispatcher.Invoke(() => IsLoading = true);
@@ -259,31 +261,38 @@ namespace ERP.Core.ViewModels.DistanceTransportCostRows
       // work starts.
       await Task.Delay(200);
 
-      // The token only stops the task from starting. The loop never checks it, so a build that has
-      // already started runs to the end.
-      _currentCancellationToken = CancellationTokenSource.Token;
+      if (cancellationToken.IsCancellationRequested)
+        return;
+
+      // The rows are set up on the calling thread, and the task only reads copies of the lists.
+      // The token stops the task from starting, and the loop checks it so a replaced build stops.
+      _parseSetupAndBuildRows();
+      var distances = ParsedDistances.ToList();
+      var vehicleTypes = ParsedVehicleTypes.ToList();
+      var rows = DistanceTransportCost.DistanceTransportCostRows.Where(x => !x.IsDeleted).ToList();
       await Task.Run(
       () =>
       {
-        _parseSetupAndBuildRows();
-
-        foreach (var distance in ParsedDistances)
+        foreach (var distance in distances)
         {
+          if (cancellationToken.IsCancellationRequested)
+            return;
+
           var rowContent = new List<object>();
 
-          foreach (var vehicleType in ParsedVehicleTypes)
+          foreach (var vehicleType in vehicleTypes)
           {
             // Column names are the vehicle type descriptions. Two types with the same description
             // would share one column, so a row would hold more values than there are columns.
-            if (!_dataTable.Columns.Contains(vehicleType.Description))
+            if (!dataTable.Columns.Contains(vehicleType.Description))
             {
-              _dataTable.Columns.Add(vehicleType.Description, typeof(DistanceTransportCostRow));
+              dataTable.Columns.Add(vehicleType.Description, typeof(DistanceTransportCostRow));
             }
 
             // First() cannot throw here, because _parseSetupAndBuildRows has just made sure every
             // distance and vehicle type pair has a row that is not deleted.
             rowContent.Add(
-              DistanceTransportCost.DistanceTransportCostRows
+              rows
                 .Where(x => !x.IsDeleted
                             && x.Distance == distance
                             && x.VehicleTypeId == vehicleType.Id
@@ -292,13 +301,17 @@ namespace ERP.Core.ViewModels.DistanceTransportCostRows
             );
           }
 
-          _dataTable.Rows.Add(rowContent.ToArray());
+          dataTable.Rows.Add(rowContent.ToArray());
         }
       },
-      _currentCancellationToken);
+      cancellationToken);
 
-      // The token goes back to None even when a newer build has replaced it.
+      // A build replaced by a newer one leaves the token, the table and the loading state to it.
+      if (cancellationToken.IsCancellationRequested)
+        return;
+
       _currentCancellationToken = CancellationToken.None;
+      _dataTable = dataTable;
       if (Window != null)
         Window.Dispatcher.Invoke(
           () =>
@@ -442,8 +455,8 @@ namespace ERP.Core.ViewModels.DistanceTransportCostRows
       {
         if (disposing)
         {
-          // This throws if BuildDataTable never ran, because DataTable is still null.
-          DataTable.Dispose();
+          // DataTable is still null until a build has finished.
+          DataTable?.Dispose();
 
           _dataTable = null;
 
