@@ -329,10 +329,16 @@ namespace ERP.Core.ViewModels.DistanceTransportCosts
 
             Window?.Dispatcher.Invoke(() => IsLoading = true);
 
+            // The token is taken before the delay, so a call arriving during the delay sees it and
+            // cancels this one, which then stops without loading.
+            var cancellationToken = CancellationTokenSource.Token;
+            _currentCancellationToken = cancellationToken;
+
             await Task.Delay(200); // NOTE: Necessario per permettere al task di essere cancellato correttamente.
-            // The token is taken only after the delay, so it comes from the new source and not the
-            // cancelled one.
-            _currentCancellationToken = CancellationTokenSource.Token;
+            if (cancellationToken.IsCancellationRequested)
+            {
+                return;
+            }
 
             try
             {
@@ -476,18 +482,23 @@ namespace ERP.Core.ViewModels.DistanceTransportCosts
 
             // Only selected rows are sent. Unselected rows of the same tariff still go into the
             // copy with their current cost.
-            await _saveDistanceTransportCosts(
-                DistanceTransportCostRows
-                .Where(x => x.IsSelected)
-                .ToList());
-
-            _currentCancellationToken = CancellationToken.None;
-
-            Application.Current.MainWindow?.Dispatcher.Invoke(() =>
+            try
             {
-                IsLoading = false;
-                NotifyPropertyChanged(nameof(DistanceTransportCostRows));
-            }); // NOTE: Dispatcher necessario per eseguire gli eventuali binding sul thread corrente.
+                await _saveDistanceTransportCosts(
+                    DistanceTransportCostRows
+                    .Where(x => x.IsSelected)
+                    .ToList());
+            }
+            finally
+            {
+                _currentCancellationToken = CancellationToken.None;
+
+                Application.Current.MainWindow?.Dispatcher.Invoke(() =>
+                {
+                    IsLoading = false;
+                    NotifyPropertyChanged(nameof(DistanceTransportCostRows));
+                }); // NOTE: Dispatcher necessario per eseguire gli eventuali binding sul thread corrente.
+            }
         }
         public async void SaveAndClose()
         {
