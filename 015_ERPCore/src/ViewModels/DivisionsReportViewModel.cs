@@ -412,32 +412,36 @@ using Application = System.Windows.Application;
             // report rebuild, and it closes only at the end.
             var loader = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty, string.Empty);
             loader.SetIndeterminate();
-
-            await Task.Run(() =>
+            try
             {
-                // The selected IDs are gathered on the worker thread from the live Items
-                // collection. ClearDivisions returns one logger per result, and each logger is
-                // saved separately.
-                var logs = DivisionHelper.ClearDivisions(Items.Where(x => x.IsSelected).Select(x => x.OutboundProductTransactionItem.Id).ToList());
-
-                foreach (var item in logs)
+                await Task.Run(() =>
                 {
-                    _saveToMango(item);
-                }
+                    // The selected IDs are gathered on the worker thread from the live Items
+                    // collection. ClearDivisions returns one logger per result, and each logger is
+                    // saved separately.
+                    var logs = DivisionHelper.ClearDivisions(Items.Where(x => x.IsSelected).Select(x => x.OutboundProductTransactionItem.Id).ToList());
 
-                // An error alert is raised when any log entry contains the text "ERROR". The
-                // comparison is a case-sensitive substring match, and every log has already been
-                // saved before this check.
-                if (logs.Any(x => x.GetAllLogs().Contains("ERROR")))
-                {
-                    NotificationAlertManager.Send(string.Empty, "Check Logs", NotificationType.Error);
-                }
-            });
+                    foreach (var item in logs)
+                    {
+                        _saveToMango(item);
+                    }
 
-            // The report is rebuilt after clearing so the list reflects the cleared divisions.
-            await BuildReport();
+                    // An error alert is raised when any log entry contains the text "ERROR". The
+                    // comparison is a case-sensitive substring match, and every log has already been
+                    // saved before this check.
+                    if (logs.Any(x => x.GetAllLogs().Contains("ERROR")))
+                    {
+                        NotificationAlertManager.Send(string.Empty, "Check Logs", NotificationType.Error);
+                    }
+                });
 
-            await loader.CloseAsync();
+                // The report is rebuilt after clearing so the list reflects the cleared divisions.
+                await BuildReport();
+            }
+            finally
+            {
+                await loader.CloseAsync();
+            }
         }
         /// <summary>
         /// Each call opens a new client and inserts one document with the logger's info as the
