@@ -280,60 +280,69 @@ namespace ERP.Core.ViewModels.DynaConnect.Ezential
 
         /// <summary>
         /// Runs one service call named by the command parameter, with a blocking progress dialog
-        /// shown for the whole call. Only failures of type EzentialExceptions are caught; any other
-        /// exception escapes before the dialog is closed.
+        /// shown for the whole call. Failures of type EzentialExceptions are listed in Exceptions;
+        /// any other exception is shown as an error notification, and the dialog is always closed.
         /// </summary>
         private async Task CallApi(string param)
         {
             var loader = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty, string.Empty);
             loader.SetIndeterminate();
 
-            // Errors from the previous call are cleared first, so the list only ever shows what
-            // the current call reported.
-            Exceptions.Clear();
-
-            // Parameter values not listed here do nothing beyond opening and closing the progress
-            // dialog.
-            switch (param)
+            try
             {
-                case "Authenticate":
-                    {
-                        try
-                        {
-                            var result = await Api.Authenticate(Username, Password);
+                // Errors from the previous call are cleared first, so the list only ever shows what
+                // the current call reported.
+                Exceptions.Clear();
 
-                            // The raw token returned by the service is shown to the user in the
-                            // success notification.
-                            NotificationAlertManager.Send("Your Token", result, NotificationType.Success);
-                        }
-                        catch (EzentialExceptions exceptions)
-                        {
-                            _parseEzentialExceptions(exceptions);
-                        }
-                        break;
-                    }
-                case "ProductTransactions":
-                    {
-                        // A null or zero transaction id is skipped without a call or a message, so
-                        // the dialog just closes.
-                        if (!ProductTransactionId.IsNullOrZero())
+                // Parameter values not listed here do nothing beyond opening and closing the progress
+                // dialog.
+                switch (param)
+                {
+                    case "Authenticate":
                         {
                             try
                             {
-                                var result = await Api.CreateOrUpdateDispatchOrder(ProductTransactionId.Value);
+                                var result = await Api.Authenticate(Username, Password);
 
-                                NotificationAlertManager.Send("Your Guid", result, NotificationType.Success);
+                                // The raw token returned by the service is shown to the user in the
+                                // success notification.
+                                NotificationAlertManager.Send("Your Token", result, NotificationType.Success);
                             }
                             catch (EzentialExceptions exceptions)
                             {
                                 _parseEzentialExceptions(exceptions);
                             }
+                            break;
                         }
-                        break;
-                    }
-            }
+                    case "ProductTransactions":
+                        {
+                            // A null or zero transaction id is skipped without a call or a message, so
+                            // the dialog just closes.
+                            if (!ProductTransactionId.IsNullOrZero())
+                            {
+                                try
+                                {
+                                    var result = await Api.CreateOrUpdateDispatchOrder(ProductTransactionId.Value);
 
-            await loader.CloseAsync();
+                                    NotificationAlertManager.Send("Your Guid", result, NotificationType.Success);
+                                }
+                                catch (EzentialExceptions exceptions)
+                                {
+                                    _parseEzentialExceptions(exceptions);
+                                }
+                            }
+                            break;
+                        }
+                }
+            }
+            catch (Exception ex)
+            {
+                NotificationAlertManager.Send("Error", ex.Message, NotificationType.Error);
+            }
+            finally
+            {
+                await loader.CloseAsync();
+            }
         }
 
         /// <summary>
