@@ -418,273 +418,277 @@ namespace ERP.Core.ViewModels.DynaConnect.Gazella
         /// Runs one request selected by param behind an indeterminate progress dialog. Requests
         /// that need an id are skipped silently when that id is null or zero. Only
         /// GazellaExceptions are caught and moved into Exceptions; any other exception leaves the
-        /// method before the dialog is closed.
+        /// method after the dialog is closed.
         /// </summary>
         private async Task CallApi(string param)
         {
             // Needs the main window to be a MetroWindow, since the dialog is attached to it.
             ProgressDialogController loader = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty, string.Empty);
             loader.SetIndeterminate();
-
-            // Cleared before the switch so the list shows only the errors from this call.
-            Exceptions.Clear();
-            switch (param)
+            try
             {
-                case "Authenticate":
-                    try
-                    {
-                        string guid = await Api.Authenticate(Username, Password);
-                        NotificationAlertManager.Send("Your Token", guid, Notification.Wpf.NotificationType.Success);
-                    }
-                    catch (GazellaExceptions e)
-                    {
-                        _parseGazellaExceptions(e);
-                    }
-                    break;
-                case "Customers":
-                    if (!CustomerId.IsNullOrZero())
-                    {
+                // Cleared before the switch so the list shows only the errors from this call.
+                Exceptions.Clear();
+                switch (param)
+                {
+                    case "Authenticate":
                         try
                         {
-                            string guid = await Api.CreateOrUpdateCustomer(CustomerId.Value);
-                            NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
+                            string guid = await Api.Authenticate(Username, Password);
+                            NotificationAlertManager.Send("Your Token", guid, Notification.Wpf.NotificationType.Success);
                         }
                         catch (GazellaExceptions e)
                         {
                             _parseGazellaExceptions(e);
                         }
-                    }
-                    break;
-                case "CustomerStatus":
-                    if (!CustomerId.IsNullOrZero())
-                    {
+                        break;
+                    case "Customers":
+                        if (!CustomerId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                string guid = await Api.CreateOrUpdateCustomer(CustomerId.Value);
+                                NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    case "CustomerStatus":
+                        if (!CustomerId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                // The notification is Error when status is true and Success when
+                                // false.
+                                bool status = await Api.CreateOrUpdateCustomerStatus(CustomerId.Value);
+                                NotificationAlertManager.Send("Your customer", "", status ? Notification.Wpf.NotificationType.Error : Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    case "Suppliers":
+                        if (!SupplierId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                string guid = await Api.CreateOrUpdateSupplier(SupplierId.Value);
+                                NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    case "Products":
+                        if (!ProductId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                string guid = await Api.CreateOrUpdateProduct(ProductId.Value);
+                                NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    case "PurchaseOrders":
+                        if (!PurchaseOrderId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                string guid = await Api.CreateOrUpdatePurchaseOrder(PurchaseOrderId.Value);
+                                NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    case "ProductionOrderRows":
+                        if (!ProductionOrderRowId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                string guid = await Api.CreateOrUpdateProductionOrderRow(ProductionOrderRowId.Value);
+                                NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    case "ProductTransactions":
+                        if (!ProductTransactionId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                string guid = await Api.CreateOrUpdateDispatchOrder(ProductTransactionId.Value);
+                                NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    // WarehouseTransfer, Scrap, Ingress, Egress, SpecialOrder and ConsumeEgress all
+                    // use the same ProductTransactionId as dispatch orders; the case picks which
+                    // endpoint gets it.
+                    case "WarehouseTransfer":
+                        if (!ProductTransactionId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                string guid = await Api.CreateOrUpdateWarehouseTransfer(ProductTransactionId.Value);
+                                NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    case "Scrap":
+                        if (!ProductTransactionId.IsNullOrZero())
+                            {
+                            try
+                            {
+                                string guid = await Api.CreateOrUpdateScrap(ProductTransactionId.Value);
+                                NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    case "Ingress":
+                        if (!ProductTransactionId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                string guid = await Api.CreateOrUpdateIngress(ProductTransactionId.Value);
+                                NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    case "Egress":
+                        if (!ProductTransactionId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                string guid = await Api.CreateOrUpdateEgress(ProductTransactionId.Value);
+                                NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    case "SpecialOrder":
+                        if (!ProductTransactionId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                string guid = await Api.CreateOrUpdateSpecialOrder(ProductTransactionId.Value);
+                                NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    // Deposit and date are required; group, product, category and production order row
+                    // are optional filters passed through as they are, null included.
+                    case "Stock":
+                        if (!StockDepositId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                string response = await Api.CreateOrUpdateStock(StockDepositId.Value, StockAtDate, StockProductGroupId, StockProductId, StockProductCategoryId, StockProductionOrderRowId);
+                                NotificationAlertManager.Send("Your Guid", response, Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    // Builds the same stock request body without sending it, writes it as indented
+                    // JSON to the temp folder and opens it with the shell's default program for .json.
+                    case "StockJSON":
+                        if (!StockDepositId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                Body request = await Helper.GetBodyObject(StockDepositId.Value, StockAtDate, StockProductGroupId, StockProductId, StockProductCategoryId, StockProductionOrderRowId);
+                                string json = JsonConvert.SerializeObject(request, Newtonsoft.Json.Formatting.Indented);
+                                // The file name depends only on the warehouse code, so a later export
+                                // for the same warehouse overwrites the earlier one.
+                                string jsonPath = Path.Combine(Path.GetTempPath(), "Stock_" + request.warehouseCode + ".json");
+                                File.WriteAllText(jsonPath, json);
+                                System.Diagnostics.Process.Start(jsonPath);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    case "ConsumeEgress":
+                        if (!ProductTransactionId.IsNullOrZero())
+                        {
+                            try
+                            {
+                                string guid = await Api.CreateOrUpdateConsumeEgress(ProductTransactionId.Value);
+                                NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
+                            }
+                            catch (GazellaExceptions e)
+                            {
+                                _parseGazellaExceptions(e);
+                            }
+                        }
+                        break;
+                    // Needs no selected id; the outcome is reported through the returned flag as well
+                    // as through exceptions.
+                    case "ParseDispatchOrderReturns":
                         try
                         {
-                            // The notification is Error when status is true and Success when
-                            // false.
-                            bool status = await Api.CreateOrUpdateCustomerStatus(CustomerId.Value);
-                            NotificationAlertManager.Send("Your customer", "", status ? Notification.Wpf.NotificationType.Error : Notification.Wpf.NotificationType.Success);
+                            bool success = await Api.ParseDispatchOrderReturns();
+                            if (success)
+                                NotificationAlertManager.Send("DispatchOrderReturns", "Successfully done!", Notification.Wpf.NotificationType.Success);
+                            else
+                                NotificationAlertManager.Send("DispatchOrderReturns", "Error!", Notification.Wpf.NotificationType.Error);
                         }
                         catch (GazellaExceptions e)
                         {
                             _parseGazellaExceptions(e);
                         }
-                    }
-                    break;
-                case "Suppliers":
-                    if (!SupplierId.IsNullOrZero())
-                    {
-                        try
-                        {
-                            string guid = await Api.CreateOrUpdateSupplier(SupplierId.Value);
-                            NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
-                        }
-                        catch (GazellaExceptions e)
-                        {
-                            _parseGazellaExceptions(e);
-                        }
-                    }
-                    break;
-                case "Products":
-                    if (!ProductId.IsNullOrZero())
-                    {
-                        try
-                        {
-                            string guid = await Api.CreateOrUpdateProduct(ProductId.Value);
-                            NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
-                        }
-                        catch (GazellaExceptions e)
-                        {
-                            _parseGazellaExceptions(e);
-                        }
-                    }
-                    break;
-                case "PurchaseOrders":
-                    if (!PurchaseOrderId.IsNullOrZero())
-                    {
-                        try
-                        {
-                            string guid = await Api.CreateOrUpdatePurchaseOrder(PurchaseOrderId.Value);
-                            NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
-                        }
-                        catch (GazellaExceptions e)
-                        {
-                            _parseGazellaExceptions(e);
-                        }
-                    }
-                    break;
-                case "ProductionOrderRows":
-                    if (!ProductionOrderRowId.IsNullOrZero())
-                    {
-                        try
-                        {
-                            string guid = await Api.CreateOrUpdateProductionOrderRow(ProductionOrderRowId.Value);
-                            NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
-                        }
-                        catch (GazellaExceptions e)
-                        {
-                            _parseGazellaExceptions(e);
-                        }
-                    }
-                    break;
-                case "ProductTransactions":
-                    if (!ProductTransactionId.IsNullOrZero())
-                    {
-                        try
-                        {
-                            string guid = await Api.CreateOrUpdateDispatchOrder(ProductTransactionId.Value);
-                            NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
-                        }
-                        catch (GazellaExceptions e)
-                        {
-                            _parseGazellaExceptions(e);
-                        }
-                    }
-                    break;
-                // WarehouseTransfer, Scrap, Ingress, Egress, SpecialOrder and ConsumeEgress all
-                // use the same ProductTransactionId as dispatch orders; the case picks which
-                // endpoint gets it.
-                case "WarehouseTransfer":
-                    if (!ProductTransactionId.IsNullOrZero())
-                    {
-                        try
-                        {
-                            string guid = await Api.CreateOrUpdateWarehouseTransfer(ProductTransactionId.Value);
-                            NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
-                        }
-                        catch (GazellaExceptions e)
-                        {
-                            _parseGazellaExceptions(e);
-                        }
-                    }
-                    break;
-                case "Scrap":
-                    if (!ProductTransactionId.IsNullOrZero())
-                        {
-                        try
-                        {
-                            string guid = await Api.CreateOrUpdateScrap(ProductTransactionId.Value);
-                            NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
-                        }
-                        catch (GazellaExceptions e)
-                        {
-                            _parseGazellaExceptions(e);
-                        }
-                    }
-                    break;
-                case "Ingress":
-                    if (!ProductTransactionId.IsNullOrZero())
-                    {
-                        try
-                        {
-                            string guid = await Api.CreateOrUpdateIngress(ProductTransactionId.Value);
-                            NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
-                        }
-                        catch (GazellaExceptions e)
-                        {
-                            _parseGazellaExceptions(e);
-                        }
-                    }
-                    break;
-                case "Egress":
-                    if (!ProductTransactionId.IsNullOrZero())
-                    {
-                        try
-                        {
-                            string guid = await Api.CreateOrUpdateEgress(ProductTransactionId.Value);
-                            NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
-                        }
-                        catch (GazellaExceptions e)
-                        {
-                            _parseGazellaExceptions(e);
-                        }
-                    }
-                    break;
-                case "SpecialOrder":
-                    if (!ProductTransactionId.IsNullOrZero())
-                    {
-                        try
-                        {
-                            string guid = await Api.CreateOrUpdateSpecialOrder(ProductTransactionId.Value);
-                            NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
-                        }
-                        catch (GazellaExceptions e)
-                        {
-                            _parseGazellaExceptions(e);
-                        }
-                    }
-                    break;
-                // Deposit and date are required; group, product, category and production order row
-                // are optional filters passed through as they are, null included.
-                case "Stock":
-                    if (!StockDepositId.IsNullOrZero())
-                    {
-                        try
-                        {
-                            string response = await Api.CreateOrUpdateStock(StockDepositId.Value, StockAtDate, StockProductGroupId, StockProductId, StockProductCategoryId, StockProductionOrderRowId);
-                            NotificationAlertManager.Send("Your Guid", response, Notification.Wpf.NotificationType.Success);
-                        }
-                        catch (GazellaExceptions e)
-                        {
-                            _parseGazellaExceptions(e);
-                        }
-                    }
-                    break;
-                // Builds the same stock request body without sending it, writes it as indented
-                // JSON to the temp folder and opens it with the shell's default program for .json.
-                case "StockJSON":
-                    if (!StockDepositId.IsNullOrZero())
-                    {
-                        try
-                        {
-                            Body request = await Helper.GetBodyObject(StockDepositId.Value, StockAtDate, StockProductGroupId, StockProductId, StockProductCategoryId, StockProductionOrderRowId);
-                            string json = JsonConvert.SerializeObject(request, Newtonsoft.Json.Formatting.Indented);
-                            // The file name depends only on the warehouse code, so a later export
-                            // for the same warehouse overwrites the earlier one.
-                            string jsonPath = Path.Combine(Path.GetTempPath(), "Stock_" + request.warehouseCode + ".json");
-                            File.WriteAllText(jsonPath, json);
-                            System.Diagnostics.Process.Start(jsonPath);
-                        }
-                        catch (GazellaExceptions e)
-                        {
-                            _parseGazellaExceptions(e);
-                        }
-                    }
-                    break;
-                case "ConsumeEgress":
-                    if (!ProductTransactionId.IsNullOrZero())
-                    {
-                        try
-                        {
-                            string guid = await Api.CreateOrUpdateConsumeEgress(ProductTransactionId.Value);
-                            NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
-                        }
-                        catch (GazellaExceptions e)
-                        {
-                            _parseGazellaExceptions(e);
-                        }
-                    }
-                    break;
-                // Needs no selected id; the outcome is reported through the returned flag as well
-                // as through exceptions.
-                case "ParseDispatchOrderReturns":
-                    try
-                    {
-                        bool success = await Api.ParseDispatchOrderReturns();
-                        if (success)
-                            NotificationAlertManager.Send("DispatchOrderReturns", "Successfully done!", Notification.Wpf.NotificationType.Success);
-                        else
-                            NotificationAlertManager.Send("DispatchOrderReturns", "Error!", Notification.Wpf.NotificationType.Error);
-                    }
-                    catch (GazellaExceptions e)
-                    {
-                        _parseGazellaExceptions(e);
-                    }
-                    break;
+                        break;
+                }
             }
-            
-            // Skipped when a non-Gazella exception escapes, which leaves the progress dialog open.
-            await loader.CloseAsync();
+            finally
+            {
+                // Runs even when a non-Gazella exception escapes, so the progress dialog is closed.
+                await loader.CloseAsync();
+            }
         }
 
         /// <summary>
