@@ -106,18 +106,18 @@ namespace ERP.Core.ViewModels
             }
         }
         /// <summary>
-        /// Setting the country only raises a change for the region list; the getter reloads it,
-        /// because a change notification alone does not rebuild the cached dictionary.
+        /// Setting the country clears the cached region list and raises a change for it; the getter
+        /// reloads it, because a change notification alone does not rebuild the cached dictionary.
         /// </summary>
         public int LoadedCountryId
         {
             get { return _loadedCountryId; }
-            set { _loadedCountryId = value; NotifyPropertyChanged(nameof(RegionComboItems)); }
+            set { _loadedCountryId = value; _regionComboItems = null; NotifyPropertyChanged(nameof(RegionComboItems)); }
         }
         public int LoadedRegionId
         {
             get { return _loadedRegionId; }
-            set { _loadedRegionId = value; NotifyPropertyChanged(nameof(ProvinceComboItems)); }
+            set { _loadedRegionId = value; _provinceComboItems = null; NotifyPropertyChanged(nameof(ProvinceComboItems)); }
         }
         public Dictionary<int, string> RegionComboItems
         {
@@ -142,7 +142,7 @@ namespace ERP.Core.ViewModels
         public int LoadedProvinceId
         {
             get { return _loadedProvinceId; }
-            set { _loadedProvinceId = value; NotifyPropertyChanged(nameof(CityComboItems)); }
+            set { _loadedProvinceId = value; _cityComboItems = null; NotifyPropertyChanged(nameof(CityComboItems)); }
         }
         public Dictionary<int, string> ProvinceComboItems
         {
