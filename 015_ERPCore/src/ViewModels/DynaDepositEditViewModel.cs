@@ -405,8 +405,10 @@ namespace ERP.Core.ViewModels
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                NotificationAlert.NotificationAlertManager.Send(Resources.Entities_Default_Properties_Error_Label,
+                    ex.Message, Notification.Wpf.NotificationType.Error);
                 await loader.CloseAsync();
                 return;
             }
