@@ -76,14 +76,15 @@ namespace ERP.Core.ViewModels.DynaDepositLoadingZones
         }
 
         /// <summary>
-        /// Shows the confirmation dialog, then raises FatherCollection so bindings reflect any
-        /// removal made by it.
+        /// Shows the confirmation dialog, then raises FatherCollection and ModelsList so bindings
+        /// reflect any removal made by it.
         /// </summary>
         public override void Delete(DepositLoadingZoneModel depositLoadingZoneModel)
         {
             ShowDialog(new ConfirmDeletionDialog { DataContext = new DynaDepositLoadingZonesDeleteViewModel(depositLoadingZoneModel) }.BuildContentPresenterTemplate(), string.Empty);
 
             NotifyPropertyChanged("FatherCollection");
+            NotifyPropertyChanged("ModelsList");
         }
 
         /// <summary>
