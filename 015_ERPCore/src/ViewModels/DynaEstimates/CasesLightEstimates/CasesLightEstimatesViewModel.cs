@@ -805,8 +805,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.CasesLightEstimates
         public void BuildEstimate()
         {
             // ToDictionary throws if two outputs share a Sequence. _buildOutputList adds one entry
-            // for each cutter material, so a step with two cutter materials produces a duplicate
-            // key.
+            // per step, even when a step has several cutter materials, so keys stay unique.
             var machineOutputs = MachineOutputs.ToDictionary(x => x.Sequence, x => x.Output);
             // The cycle is set before palletization, and both run before the builder is created,
             // so the builder sees a complete BOM.
@@ -866,6 +865,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.CasesLightEstimates
                     if (routingDetailMaterial.Product.ProductGroup.Material.ProductTypeId == ProductGroupProductTypes.Cutter)
                     {
                         MachineOutputs.Add(new MachineOutput{Sequence = routingDetail.Sequence, Machine = routingDetail.Machine, Output = routingDetail.NumberOut});
+                        break;
                     }
                 }
             }
