@@ -97,11 +97,9 @@ public class EstimatePaperCostDetail
                 
                 // Rounds up at every step, because a partial sheet still uses a whole sheet.
                 var value = decimal.Ceiling(
-                    pieces / (
-                        decimal.Divide(
-                            numberOut,
-                            numberIn
-                        )
+                    decimal.Divide(
+                        pieces * numberIn,
+                        numberOut
                     )
                 );
                 
