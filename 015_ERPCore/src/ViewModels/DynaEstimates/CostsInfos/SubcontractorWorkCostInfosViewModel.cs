@@ -33,6 +33,9 @@ public class SubcontractorWorkCostInfosViewModel : BaseCostInfosViewModel<Subcon
             // that step.
             BomComponentModel.IterateBomSubcontractorWorks(DbContext, Cost.Bom, estimateModel.Entity.Quantity, (bomComponent, quantity) =>
             {
+                if (MathExtensions.IsNullOrZero(bomComponent.ProductId.GetValueOrDefault()))
+                    return;
+                
                 // Each First throws when the product, machine or subcontractor work row is
                 // missing.
                 var product = DbContext.Products.AsNoTracking().First(x => x.Id == bomComponent.ProductId);
@@ -42,8 +45,8 @@ public class SubcontractorWorkCostInfosViewModel : BaseCostInfosViewModel<Subcon
                 var catalogCostSupplierId = subcontractorWork.SupplierId;
                 var catalogCostPlantId = subcontractorWork.PlantId;
                 
-                // Calls .Value on ProductId, so a null ProductId throws here instead of skipping
-                // the component.
+                // ProductId is known to be set here, since components without one are skipped
+                // above.
                 if (!MathExtensions.IsNullOrZero(bomComponent.ProductId.Value))
                 {
                     // The price is taken at today's date, not the estimate's date, and uses the
