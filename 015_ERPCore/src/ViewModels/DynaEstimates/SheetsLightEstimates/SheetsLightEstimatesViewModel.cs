@@ -433,10 +433,6 @@ namespace ERP.Core.ViewModels.DynaEstimates.SheetsLightEstimates
                 // A null value is stored as 0, so this getter returns 0 rather than null once it
                 // has been set.
                 _productionQualityId = value ?? 0;
-                // Choosing a production quality also overwrites the requested quality through the
-                // field, with no RequestQualityId notification, so a requested quality must be set
-                // after the production one to survive.
-                _requestQualityId = value ?? 0;
                 // Drops the cached machine list so the next read rebuilds it for the new quality's
                 // flute and picks a default machine.
                 _machinesComboItems = null; NotifyPropertyChanged("MachinesComboItems");
