@@ -333,6 +333,9 @@ namespace ERP.Core.ViewModels
                 // _isSaving is cleared only on failure, so after a successful save the guard
                 // blocks any further save from this instance.
                 _isSaving = false;
+
+                NotificationAlertManager.Send(App.Resources.GetByKey("Entities.Default.Properties.Error.Label"), Resources.Default_Messages_SaveError_Snackbar, NotificationType.Error, "");
+                Window.Close();
             }
             
             Mouse.OverrideCursor = Cursors.Arrow;
