@@ -150,10 +150,10 @@ namespace ERP.Core.ViewModels
             // it by invoiced quantity.
             if (CriterionId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.Criterion:Import"))
             {
-                // This sum only controls whether the loop runs. The actual weights below use value
-                // times quantity.
-                var totalValue = Model.Entity.ProductTransactionRows.Where(x => !x.IsDeleted).Sum(x => x.ValuePerUnit);
-                if (totalValue != default)
+                // This sum only controls whether the loop runs. It matches the value times quantity
+                // total that the weights below use.
+                var totalValue = Model.Entity.ProductTransactionRows.Where(x => !x.IsDeleted).Sum(x => x.ValuePerUnit * x.InvoiceQuantity);
+                if (!totalValue.IsNullOrZero())
                 {
                     foreach (var productTransactionRow in Model.Entity.ProductTransactionRows.Where(x => !x.IsDeleted))
                     {
@@ -165,7 +165,7 @@ namespace ERP.Core.ViewModels
                         // Dividing by quantity turns the row's share into a per-unit share. With
                         // an expense of 100, the rows above get 20 and 60 per unit, which makes
                         // totals of 40 and 60 and adds up to 100.
-                        var proportion = weight / productTransactionRow.InvoiceQuantity;
+                        var proportion = !productTransactionRow.InvoiceQuantity.IsNullOrZero() ? weight / productTransactionRow.InvoiceQuantity : 0;
                         productTransactionRow.ExpensePerUnit = amount * proportion;
                         // Discounts are applied one after the other, each to the already reduced
                         // figure. For example, 10% then 5% on 20 gives 18, then 17.1.
@@ -188,7 +188,7 @@ namespace ERP.Core.ViewModels
                 var totalQuantity = Model.Entity.ProductTransactionRows.Where(x => !x.IsDeleted).Sum(x => x.InvoiceQuantity);
                 // This skips distribution when the total quantity is zero. Otherwise the weight
                 // below would divide by zero.
-                if (totalQuantity != default)
+                if (!totalQuantity.IsNullOrZero())
                 {
                     foreach (var productTransactionRow in Model.Entity.ProductTransactionRows.Where(x => !x.IsDeleted))
                     {
@@ -200,7 +200,7 @@ namespace ERP.Core.ViewModels
                         var rowExpense = amount * weight;
                         // Both rows come to 20 per unit, so the quantity split yields the same
                         // per-unit cost for every row before discounts.
-                        productTransactionRow.ExpensePerUnit = rowExpense / productTransactionRow.InvoiceQuantity;
+                        productTransactionRow.ExpensePerUnit = !productTransactionRow.InvoiceQuantity.IsNullOrZero() ? rowExpense / productTransactionRow.InvoiceQuantity : 0;
                         if (!productTransactionRow.Discount1.IsNullOrZero())
                         {
                             // This uses the same chained percentage reduction as the Import
