@@ -159,9 +159,11 @@ namespace ERP.Core.ViewModels
             {
                 using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
-                    // Each read opens a new context and queries the database. Unlike the quantity
-                    // setters, this has no fallback for a missing product id, so First throws when
-                    // no product matches.
+                    // Each read opens a new context and queries the database. Like the quantity
+                    // setters, a missing product id is handled without a query; First throws when
+                    // a set product id matches no product.
+                    if (MathExtensions.IsNullOrZero(Model.Pallet.ProductId))
+                        return false;
                     var material = dbContext.Products.Include("ProductGroup").Include("ProductGroup.Material").Where(x => x.Id == Model.Pallet.ProductId).AsNoTracking().First().ProductGroup.Material;
                     return material.ProductTypeId == ProductGroupProductTypes.PaperRoll;
                 }
