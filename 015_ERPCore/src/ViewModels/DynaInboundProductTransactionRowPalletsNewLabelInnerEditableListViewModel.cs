@@ -228,7 +228,7 @@ namespace ERP.Core.ViewModels
                 List<decimal> quantities = this.PalletRecapItems.Where(x => x.Quantity != null).Select(x => (decimal)x.Quantity).ToList();
 
                 //Increment the counter
-                this.PalletRecapItems.Where(x => x.Quantity == null).First().Udc = this.ItemViewModels.Count(x => !quantities.Contains(x.Model.Entity.Quantity));
+                this.PalletRecapItems.Where(x => x.Quantity == null).First().Udc = this.ItemViewModels.Count(x => x.Model.Entity.Quantity != Decimal.Zero && !quantities.Contains(x.Model.Entity.Quantity));
             }
         }
 
