@@ -134,6 +134,7 @@ namespace ERP.Core.ViewModels
 
                 if (!string.IsNullOrEmpty(_scannedSscc))
                 {
+                    var scannedSscc = _scannedSscc;
                     // The scan is handled after the setter returns, which lets the bound text box
                     // show the scanned value before it is cleared.
                     Task.Run((async () =>
@@ -142,7 +143,7 @@ namespace ERP.Core.ViewModels
                         {
                             DynaInboundProductTransactionRowPalletReturnModel selectedItem;
 
-                            var formattedSscc = RawMaterialUsagesViewModel.FormatSSCC(_scannedSscc);
+                            var formattedSscc = RawMaterialUsagesViewModel.FormatSSCC(scannedSscc);
                             // Cleared before parsing so the next scan starts from an empty field
                             // even if this one fails.
                             _scannedSscc = string.Empty;
@@ -328,7 +329,7 @@ namespace ERP.Core.ViewModels
             var quantities = PalletRecapItems.Where(x => x.Quantity.HasValue).Select(x => x.Quantity.Value).ToList();
 
             PalletRecapItems.Where(x => !x.Quantity.HasValue).First().SelectedUdc =
-                ItemViewModels.Count(x => x.IsChecked && !quantities.Contains(x.Model.Entity.Quantity));
+                ItemViewModels.Count(x => x.IsChecked && x.Model.Entity.Quantity != decimal.Zero && !quantities.Contains(x.Model.Entity.Quantity));
         }
 
         private ObservableCollection<PalletRecapItem> _getPalletRecapItems()
