@@ -223,9 +223,9 @@ namespace ERP.Core.ViewModels
                 using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     // The getter maps the entity's PlantId back to the SuppliersPlants row for the
-                    // current SupplierId; First() throws when no undeleted link exists for that
-                    // pair, so PlantId must only be set to a plant reachable from this supplier.
-                    return dbContext.SuppliersPlants.AsNoTracking().Where(x => x.SupplierId == SupplierId && x.PlantId == Model.Entity.PlantId && !x.IsDeleted).First().Id;
+                    // current SupplierId; null is returned when no undeleted link exists for that
+                    // pair.
+                    return dbContext.SuppliersPlants.AsNoTracking().Where(x => x.SupplierId == SupplierId && x.PlantId == Model.Entity.PlantId && !x.IsDeleted).FirstOrDefault()?.Id;
                 }
             }
             set
