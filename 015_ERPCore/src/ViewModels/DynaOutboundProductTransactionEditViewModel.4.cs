@@ -23,10 +23,9 @@ namespace ERP.Core.ViewModels
 
                     var rows = new DynaOutboundProductTransactionRowsInnerEditableListViewModel(Model.Entity.ProductTransactionRows, DbContext, Model, null, null).ModelsList;
 
-                    // The pallet section is added only when some row, deleted or not, is a pallet
-                    // movement. If all such rows are deleted, palletRows is empty and First()
-                    // below throws.
-                    if(rows.Any(x => x.IsPalletMovement))
+                    // The pallet section is added only when some row that is not deleted is a
+                    // pallet movement, so palletRows is never empty below.
+                    if(rows.Any(x => x.Entity.IsDeleted == false && x.IsPalletMovement))
                     {
                         var palletRows =
                             rows.Where(x => x.Entity.IsDeleted == false && x.IsPalletMovement == true);
@@ -53,11 +52,10 @@ namespace ERP.Core.ViewModels
                             // First() throws if the id has no matching VAT record.
                             newTotalVatRow.RecapVat = DbContext.Vats.Where(x => x.Id == vatId).First();
 
-                            // Unlike the row list above, this filter does not exclude deleted
-                            // rows.
+                            // Like the row list above, this filter excludes deleted rows.
                             var recapAmountsTotal =
                                 rows
-                                    .Where(x => x.IsPalletMovement == true && x.IsRowTotal == false && x.Entity.VatId == vatId)
+                                    .Where(x => x.Entity.IsDeleted == false && x.IsPalletMovement == true && x.IsRowTotal == false && x.Entity.VatId == vatId)
                                     .Sum(x => x.RowsRecapAmount + x.ConaiAmount);
 
                             // Divides before multiplying: for example 250 / 100 * 22 gives 55.
@@ -176,7 +174,7 @@ namespace ERP.Core.ViewModels
 
                         var recapAmountsTotal =
                             rows
-                                .Where(x => x.IsPalletMovement == false && x.IsRowTotal == false && x.Entity.VatId == vatId)
+                                .Where(x => x.Entity.IsDeleted == false && x.IsPalletMovement == false && x.IsRowTotal == false && x.Entity.VatId == vatId)
                                 .Sum(x => x.RowsRecapAmount + x.ConaiAmount);
 
                         newTotalVatRow.RecapVatAmount = recapAmountsTotal / 100 * newTotalVatRow.RecapVat.Percentage;
