@@ -474,7 +474,7 @@ namespace ERP.Core.ViewModels
 
             // A recalculation is offered only when the total UDC count or the destination differs
             // from the stored document.
-            if ((Model.Entity.ProductTransactionRows.Sum(x => x.UdcNumber) != dbProductTransaction.ProductTransactionRows.Sum(x => x.UdcNumber)) ||
+            if ((Model.Entity.ProductTransactionRows.Where(x => !x.IsDeleted).Sum(x => x.UdcNumber) != dbProductTransaction.ProductTransactionRows.Where(x => !x.IsDeleted).Sum(x => x.UdcNumber)) ||
                  (Model.Entity.DestinationId != dbProductTransaction.DestinationId))
             {
                 var settings = new MetroDialogSettings
