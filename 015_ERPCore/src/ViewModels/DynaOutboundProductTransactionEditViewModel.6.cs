@@ -131,9 +131,6 @@ namespace ERP.Core.ViewModels
                     Model.Save(DbContext);
                 }
 
-                if (!CanSave()) { return; }
-                Model.Save(DbContext);
-
                 // A separate context is opened to load the trip with its carrier, driver and row
                 // details for the template. If no trip matches, the data source is null.
                 using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
