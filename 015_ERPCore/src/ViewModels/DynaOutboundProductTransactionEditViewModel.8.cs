@@ -502,7 +502,14 @@ namespace ERP.Core.ViewModels
 
 		public override async void Send()
 		{
-		  await Send(this.Model, this.DbContext, (MetroWindow) this.Window, (DynaOutboundProductTransactionAddViewModel) null, this);
+		  try
+		  {
+		    await Send(this.Model, this.DbContext, (MetroWindow) this.Window, (DynaOutboundProductTransactionAddViewModel) null, this);
+		  }
+		  catch (System.Exception)
+		  {
+		    global::ERP.Domain.Components.NotificationAlert.NotificationAlertManager.Send("Attenzione", "Errore Invio", Notification.Wpf.NotificationType.Error, "");
+		  }
 		}
 
 		/// <summary>
@@ -518,9 +525,16 @@ namespace ERP.Core.ViewModels
 		  CancelEventHandler cancelEventHandler = null)
 		{
 		  ProgressDialogController loader = await DialogManager.ShowProgressAsync(window, string.Empty, string.Empty);
-		  loader.SetIndeterminate();
-		  List<string> generatedFilePaths = await _getEmailAttachments(model, sourceDbContext, addViewModel, editViewModel);
-		  await loader.CloseAsync();
+		  List<string> generatedFilePaths;
+		  try
+		  {
+		    loader.SetIndeterminate();
+		    generatedFilePaths = await _getEmailAttachments(model, sourceDbContext, addViewModel, editViewModel);
+		  }
+		  finally
+		  {
+		    await loader.CloseAsync();
+		  }
 		  _sendEmail(model, window, generatedFilePaths, cancelEventHandler: cancelEventHandler);
 		}
 		
