@@ -66,7 +66,7 @@ using System;
                     await this.RemoveDeliveryFromTripRow(mySettings, this.DbContext);
                 }
 
-                this.Delete();
+                base.Delete();
                 // A separate context is used for pallet and status work, while link handling below
                 // stays on this.DbContext; the two are saved independently.
                 using (var db = new ErpDatabaseContainer(ERP.Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
@@ -76,14 +76,14 @@ using System;
                     {
                         var lstPallet = new List<Pallet>();
                         // Picks live pallets assigned to this row whose live children all belong
-                        // to this row or to no row, and which have no deleted grandchildren; only
+                        // to this row or to no row, and which have no live grandchildren; only
                         // such pallets can be rebuilt from their split without touching another
                         // row's stock.
                         foreach (var pallet in db
                                                 .Pallets.Include("ChildrenPallets")
                                                 .Where(x =>
                                                     x.OutboundProductTransactionRowId == this.Model.Entity.Id
-                                                    && x.ChildrenPallets.Where(y => !y.IsDeleted).All(y => (y.OutboundProductTransactionRowId == this.Model.Entity.Id || y.OutboundProductTransactionRowId == null) && !y.ChildrenPallets.Any(z => z.IsDeleted))
+                                                    && x.ChildrenPallets.Where(y => !y.IsDeleted).All(y => (y.OutboundProductTransactionRowId == this.Model.Entity.Id || y.OutboundProductTransactionRowId == null) && !y.ChildrenPallets.Any(z => !z.IsDeleted))
                                                     && !x.IsDeleted))
                         {
                             lstPallet.Add(pallet);
