@@ -123,7 +123,8 @@ namespace ERP.Core.ViewModels
                     // Keeps only reasons with no deposit type, or with the same deposit type as
                     // the transaction's holder deposit. The deposit is read once, when the list is
                     // first built, so a later change of holder deposit does not refilter the list.
-                    _productTransactionReasonsDynaSearchListViewModel.DefaultWhereExpressions.Add(x => x.DepositTypeId == null || x.DepositTypeId == dp.DepositTypeId);
+                    int? holderDepositTypeId = dp == null ? (int?)null : dp.DepositTypeId;
+                    _productTransactionReasonsDynaSearchListViewModel.DefaultWhereExpressions.Add(x => x.DepositTypeId == null || x.DepositTypeId == holderDepositTypeId);
                 }
                 return _productTransactionReasonsDynaSearchListViewModel;
             }
