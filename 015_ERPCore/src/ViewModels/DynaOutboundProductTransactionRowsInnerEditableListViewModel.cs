@@ -43,7 +43,7 @@ namespace ERP.Core.ViewModels
             }));
         private bool CanMoveUp()
         {
-            if (SelectedModel == null)
+            if (SelectedModel == null || IsView)
             {
                 return false;
             }
@@ -87,12 +87,14 @@ namespace ERP.Core.ViewModels
             }));
         private bool CanMoveDown()
         {
-            if (SelectedModel == null)
+            if (SelectedModel == null || IsView)
             {
                 return false;
             }
-            // The last row cannot move down.
-            return ModelsList.IndexOf(SelectedModel) < ModelsList.Count - 1;
+            // The last row cannot move down, and a selection that is not in the list gives an
+            // index of -1, which also returns false.
+            var index = ModelsList.IndexOf(SelectedModel);
+            return index >= 0 && index < ModelsList.Count - 1;
         }
         private void MoveDown()
         {
@@ -319,7 +321,7 @@ namespace ERP.Core.ViewModels
                 }
                 // The list and the header are refreshed even when no return was created, because
                 // CreateFastReturn may still have changed the context.
-                OnRowWindowClose();
+                OnRowWindowClose?.Invoke();
                 ReloadModelsList(null);
 
                 // Raising a change on CurrencyId makes header values that depend on the rows
@@ -367,7 +369,7 @@ namespace ERP.Core.ViewModels
                     }
                 }
 
-                OnRowWindowClose();
+                OnRowWindowClose?.Invoke();
                 ReloadModelsList(null);
                 OutboundProductTransactionModel.NotifyPropertyChanged(nameof(OutboundProductTransactionModel.CurrencyId));
             }
@@ -391,7 +393,7 @@ namespace ERP.Core.ViewModels
                     {
                         GhostProductionUtils.DeleteGhostProductions((outboundProductTransactionRowAdd.DataContext as DynaOutboundProductTransactionRowAddViewModel).GhostPalletTransactionRowNewIds);
                     }
-                    OnRowWindowClose();
+                    OnRowWindowClose?.Invoke();
                     // Passing the new row limits the refresh to that row and its linked rows.
                     ReloadModelsList(outboundProductTransactionRowModel.Entity);
                     OutboundProductTransactionModel.NotifyPropertyChanged(nameof(OutboundProductTransactionModel.CurrencyId));
@@ -467,7 +469,7 @@ namespace ERP.Core.ViewModels
             // that the saved values replace local ones.
             editViewModel.Dispose();
             ReloadEntry(productTransactionRow);
-            OnRowWindowClose();
+            OnRowWindowClose?.Invoke();
             ReloadModelsList(productTransactionRow);
         }
         public void ReloadEntry(ProductTransactionRow productTransactionRow)
@@ -599,7 +601,10 @@ namespace ERP.Core.ViewModels
             // Each reference is loaded explicitly so the row's grid columns show current related
             // data. Nested references are loaded only when their foreign key is set.
             DbContext.Entry(productTransactionRow).Reference(x => x.Product).Load();
-            DbContext.Entry(productTransactionRow.Product).Reference(x => x.ProductGroup).Load();
+            if (productTransactionRow.Product != null)
+            {
+                DbContext.Entry(productTransactionRow.Product).Reference(x => x.ProductGroup).Load();
+            }
 
             DbContext.Entry(productTransactionRow).Reference(x => x.ProductCategory).Load();
             DbContext.Entry(productTransactionRow).Reference(x => x.MainMeasureUnit).Load();
@@ -725,7 +730,7 @@ namespace ERP.Core.ViewModels
                 // The list is refreshed only when the bulk add saved something.
                 if (!model.Entity.IsNew)
                 {
-                    OnRowWindowClose();
+                    OnRowWindowClose?.Invoke();
                     ReloadModelsList(null);
                     OutboundProductTransactionModel.NotifyPropertyChanged(nameof(OutboundProductTransactionModel.CurrencyId));
                 }
