@@ -525,7 +525,7 @@ namespace ERP.Core.ViewModels
             else
             {
                 /// Editable
-                if (CustomizedCode.IsPapelera() == true && (model.Entity.StateId == DynaOutboundProductTransactionModel.EditingStateId))
+                if (CustomizedCode.IsPapelera() == true && (model.Entity.StateId != DynaOutboundProductTransactionModel.EditingStateId))
                 {
                     (dynaOutboundProductTransactionEdit.DataContext as DynaOutboundProductTransactionEditViewModel).CanViewSwitchMode = true;
                     window = new ViewWindow(dynaOutboundProductTransactionEdit);
