@@ -506,6 +506,7 @@ namespace ERP.Core.ViewModels
                 var isFirstTrayAssembly = await TrayAssemblyOrderSelectorHelper.CanGetUnlockedSalesOrderRowDescriptiveRow(Model.Entity.DeliveryId, Model.SalesOrderRowId, DbContext);
 
                 int? firstTrayAssemblyMainRowNumber = null;
+                var totalMainQuantity = Model.Entity.MainQuantity;
                 // Pallets without a loaded product are filled in on the screen context before any
                 // tray is built, because the assembled row copies product and original production
                 // order from the first pallet of each tray.
@@ -675,7 +676,7 @@ namespace ERP.Core.ViewModels
                 // and saved on the screen context after all tray rows.
                 if (isFirstTrayAssembly)
                 {
-                    var mainRow = await TrayAssemblyOrderSelectorHelper.GetUnlockedSalesOrderRowDescriptiveRow(Model, Model.Entity.MainQuantity, DbContext);
+                    var mainRow = await TrayAssemblyOrderSelectorHelper.GetUnlockedSalesOrderRowDescriptiveRow(Model, totalMainQuantity, DbContext);
                     var savedRow = mainRow.Save(DbContext);
                     if (savedRow == null)
                     {
@@ -714,6 +715,7 @@ namespace ERP.Core.ViewModels
             }
             catch (Exception)
             {
+                NotificationAlertManager.Send("", App.Resources.GetByKey("Default.Notifications.ErrorSaving.Text"), NotificationType.Error);
             }
             // Cursor and save flag are reset on both success and caught failure.
             Mouse.OverrideCursor = Cursors.Arrow;
@@ -733,10 +735,12 @@ namespace ERP.Core.ViewModels
                 _cancellationTokenSource = null;
             }
             await UpdateIsLoading(true);
-            await Task.Delay(200);
             _cancellationToken = CancellationTokenSource.Token;
+            var cancellationToken = _cancellationToken;
+            await Task.Delay(200);
             try
             {
+                cancellationToken.ThrowIfCancellationRequested();
                 // Items are unchecked before clearing so selection callbacks update totals to
                 // zero.
                 foreach (var item in OutboundProductTransactionRowPalletsInnerEditableListViewModel.OutboundProductTransactionRowPalletCollectionItemViewModels)
@@ -745,18 +749,20 @@ namespace ERP.Core.ViewModels
                 }
                 OutboundProductTransactionRowPalletsInnerEditableListViewModel.OutboundProductTransactionRowPalletCollectionItemViewModels.Clear();
 
-                var pallets = await _loadPallets(_cancellationToken);
+                var pallets = await _loadPallets(cancellationToken);
                 var unpopulatedPallets = await _populatePallets(pallets);
 
 
                 foreach (var pallet in unpopulatedPallets)
                 {
+                    cancellationToken.ThrowIfCancellationRequested();
                     OutboundProductTransactionRowPalletsInnerEditableListViewModel.OutboundProductTransactionRowPalletCollectionItemViewModels.Add(pallet);
                     // The one-millisecond delay yields to the dispatcher so the list fills visibly
                     // instead of blocking the window.
                     await Task.Delay(1);
                 }
-                _cancellationToken = System.Threading.CancellationToken.None;
+                if (_cancellationToken == cancellationToken)
+                    _cancellationToken = System.Threading.CancellationToken.None;
                 await UpdateIsLoading(false);
             }
             catch (Exception ex)
@@ -822,7 +828,7 @@ namespace ERP.Core.ViewModels
                 .Include($"{nameof(Pallet.OriginalProductionOrderRow)}.{nameof(ProductionOrderRow.Order)}.{nameof(Order.InvoiceCustomer)}")
                 .Include($"{nameof(Pallet.Product)}.{nameof(Product.ProductLine)}")
                 .OrderBy(x => x.Sscc);
-            return await pallets.ToListAsync();
+            return await pallets.ToListAsync(cancellationToken);
         }
 
         /// <summary>
