@@ -286,13 +286,13 @@ namespace ERP.Core.ViewModels
         {
             Models.WasteQuantityModel wasteQuantityModel = new Models.WasteQuantityModel(new WasteQuantity() { ProductTransactionRow = Model.Entity })
             {
-                // Nulls count as 0, so a missing maximum caps at 0: with maximum 10, scaled 8 and
-                // waste 3, the result is min(10, 11) = 10.
-                QuantityCallBack = () => AbsoluteMainQuantity = Math.Min(MaxExpectedQuantity.GetValueOrDefault(), ScaledQuantity.GetValueOrDefault() + WasteQuantities.Sum(x => x.Quantity))
+                // A missing scaled quantity counts as 0 and a missing maximum sets no cap: with
+                // maximum 10, scaled 8 and waste 3, the result is min(10, 11) = 10.
+                QuantityCallBack = () => AbsoluteMainQuantity = Math.Min(MaxExpectedQuantity ?? decimal.MaxValue, ScaledQuantity.GetValueOrDefault() + WasteQuantities.Sum(x => x.Quantity))
             };
             WasteQuantities.Add(new WasteQuantityCollectionItemViewModel(wasteQuantityModel, Window, DbContext, WasteQuantities, this)
             {
-                DeleteCallBack = () => AbsoluteMainQuantity = Math.Min(MaxExpectedQuantity.GetValueOrDefault(), ScaledQuantity.GetValueOrDefault() + WasteQuantities.Sum(x => x.Quantity))
+                DeleteCallBack = () => AbsoluteMainQuantity = Math.Min(MaxExpectedQuantity ?? decimal.MaxValue, ScaledQuantity.GetValueOrDefault() + WasteQuantities.Sum(x => x.Quantity))
             });
             // A new entry starts with reason id 0, so the compiled flag has to be re-read.
             NotifyPropertyChanged(nameof(AreWasteResonsCompiled));
