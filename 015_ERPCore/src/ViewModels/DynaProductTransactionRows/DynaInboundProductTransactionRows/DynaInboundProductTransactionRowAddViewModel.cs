@@ -101,9 +101,16 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
         public override UserControl WindowActions => _windowActions ??= new DynaInboundProductTransactionRowWindowActions();
 
         public DelegateCommand AutoMagicCommand =>
-            _autoMagicCommand ??= new DelegateCommand(param =>
+            _autoMagicCommand ??= new DelegateCommand(async param =>
             {
-                _autoMagic();
+                try
+                {
+                    await _autoMagic();
+                }
+                catch (Exception ex)
+                {
+                    NotificationAlert.NotificationAlertManager.Send("", ex.Message, Notification.Wpf.NotificationType.Error);
+                }
             }, param => _canAutoMagic());
 
         /// <summary>
@@ -1757,9 +1764,9 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
                     {
                         var newSystemStatus = DbContext.SystemStatus.Where(x => x.Id == rowModel.Entity.SystemStatusId).FirstOrDefault();
                         var productCode = DbContext.Products.Where(x => x.Id == rowModel.ProductId).Select(x => x.Code).FirstOrDefault();
-                        // newSystemStatus comes from FirstOrDefault; the row's SystemStatusId was
-                        // checked non-zero above, so a matching status is expected here.
-                        if (newSystemStatus.ShouldNotify)
+                        // newSystemStatus comes from FirstOrDefault; it is null when the row has
+                        // no status, and then no mail is offered.
+                        if (newSystemStatus != null && newSystemStatus.ShouldNotify)
                         {
                             using var email = new EmailModel(null, null, null, 0)
                             {
