@@ -64,6 +64,8 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
             set
             {
                 _filterBySupplier = value;
+                _catalogsList = null;
+                NotifyPropertyChanged(nameof(CatalogsList));
                 NotifyPropertyChanged(nameof(FilterBySupplier));
             }
         }
