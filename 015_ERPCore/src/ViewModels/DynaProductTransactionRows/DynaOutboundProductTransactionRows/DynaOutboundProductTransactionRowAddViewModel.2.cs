@@ -41,7 +41,7 @@ public partial class DynaOutboundProductTransactionRowAddViewModel : BaseAddView
                     // below, which go into WhereExpressions.
                     _productionOrderRowDeliveriesSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => (x.TransactionTypeId == null ||
                                                                                                                               (x.TransactionTypeId != null &&
-                                                                                                                                x.TransactionTypeId == Model.Entity.ProductTransaction.TransactionTypeId)) &&
+                                                                                                                                x.TransactionTypeId == (Model.Entity.ProductTransaction != null ? (int?)Model.Entity.ProductTransaction.TransactionTypeId : null))) &&
                                                                                                                              (x.Id == Model.Entity.DeliveryId ||
                                                                                                                               !x.ProductTransactionRows.Any(xx => !xx.IsDeleted)));
                 }
