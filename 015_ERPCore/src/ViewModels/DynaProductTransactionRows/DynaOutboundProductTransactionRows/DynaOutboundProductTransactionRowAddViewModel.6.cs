@@ -316,7 +316,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTran
 
                     var newCode = DbContext.Products.Where(x => x.Id == Model.ProductId).Select(x => x.Code).FirstOrDefault();
 
-                    if (systemStatus.ShouldNotify)
+                    if (systemStatus != null && systemStatus.ShouldNotify)
                     {
                         using (var model = new EmailModel())
                         {
