@@ -135,9 +135,10 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaOutboundProductTran
                     // The deposit is read once, when the lookup is first built. If the holder
                     // deposit changes later, the reason filter keeps the old deposit type.
                     var deposit = DbContext.Deposits.Where(x => x.Id == Model.Entity.ProductTransaction.HolderDepositId).FirstOrDefault();
+                    var depositTypeId = deposit?.DepositTypeId;
                     // A reason with no deposit type applies to every deposit. Otherwise its type
                     // must match the holder deposit's type.
-                    _productTransactionReasonsDynaSearchListViewModel.DefaultWhereExpressions.Add(x => x.DepositTypeId == null || (x.DepositTypeId == deposit.DepositTypeId));
+                    _productTransactionReasonsDynaSearchListViewModel.DefaultWhereExpressions.Add(x => x.DepositTypeId == null || (x.DepositTypeId == depositTypeId));
                 }
                 return _productTransactionReasonsDynaSearchListViewModel;
             }
