@@ -151,15 +151,15 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows
             };
 
             // The parent must have at least one live child, and every live child must be
-            // unassigned with no live row-pallet link. The last child condition checks for deleted
-            // grandchildren and is kept exactly as written.
+            // unassigned with no live row-pallet link. The last child condition requires that the
+            // child has no live grandchildren.
             Expression<Func<Pallet, bool>> where = pallet => !pallet.IsDeleted
                                         && pallet.OutboundProductTransactionRowId != null
                                         && pallet.OutboundProductTransactionRowId == productTransactionRowId
                                         && pallet.ChildrenPallets.Any(x => !x.IsDeleted)
                                         && pallet.ChildrenPallets.Where(x => !x.IsDeleted).All(child => child.OutboundProductTransactionRowId == null
                                                                                                         && !child.ProductTransactionRowPallets.Any(rowPallet => !rowPallet.IsDeleted)
-                                                                                                        && !child.ChildrenPallets.Any(x => x.IsDeleted)
+                                                                                                        && !child.ChildrenPallets.Any(x => !x.IsDeleted)
                                                                                                         );
 
             var pallets = new List<Pallet>();
