@@ -200,7 +200,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                 Model.CustomerId = value;
 
                 // This getter now runs with the new CustomerId. If the stored destination does not
-                // belong to that customer, First throws.
+                // belong to that customer, it returns null.
                 int? destinationId = CustomerDestinationId;
 
                 if (destinationId.IsNullOrZero())
@@ -264,7 +264,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
 
                 using (ErpDatabaseContainer context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
-                    return context.CustomersDestinations.Where(x => x.CustomerId == CustomerId && x.DestinationId == Model.Entity.DestinationId && !x.IsDeleted).AsNoTracking().First().Id;
+                    return context.CustomersDestinations.Where(x => x.CustomerId == CustomerId && x.DestinationId == Model.Entity.DestinationId && !x.IsDeleted).AsNoTracking().FirstOrDefault()?.Id;
                 }
             }
             set
