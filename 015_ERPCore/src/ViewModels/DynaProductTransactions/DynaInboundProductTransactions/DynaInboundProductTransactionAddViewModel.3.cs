@@ -97,8 +97,8 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                         _dynaInboundProductTransactionRowsRecap.Add(new DynaInboundProductTransactionRowModel
                         {
                             IsRowTotal = true,
-                            DefaultRecapParsedPriceDecimalsNumber = totalRows.First().DefaultParsedPriceDecimalsNumber,
-                            RecapParsedPriceDecimalsNumber = totalRows.First().ParsedPriceDecimalsNumber,
+                            DefaultRecapParsedPriceDecimalsNumber = totalRows.First().DefaultRecapParsedPriceDecimalsNumber,
+                            RecapParsedPriceDecimalsNumber = totalRows.First().RecapParsedPriceDecimalsNumber,
                             RecapAmountsTotal = totalRows.Sum(x => x.RecapAmountsTotal),
                             DiscountAmountsTotal = totalRows.Sum(x => x.DiscountAmountsTotal),
                             TotalForeignCurrency = totalRows.First().TotalForeignCurrency,
