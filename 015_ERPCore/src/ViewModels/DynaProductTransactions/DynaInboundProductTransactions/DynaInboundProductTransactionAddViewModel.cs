@@ -358,15 +358,15 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                     _driversSearchListViewModel.isAddEnabled = true;
                     _driversSearchListViewModel.Paginator.QueryBuilder.DefaultIncludes.Add(nameof(Driver.CarrierDrivers));
                     // A driver is listed if they have no carrier link at all, or a live link to
-                    // the current carrier. CarrierId.Value throws when no carrier is set, so a
-                    // carrier must be chosen before this query runs.
-                    _driversSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => !x.CarrierDrivers.Any() || x.CarrierDrivers.Any(y => y.CarrierId == Model.Entity.CarrierId.Value && y.DriverId == x.Id && !y.IsDeleted));
+                    // the current carrier. With no carrier set, only drivers without any carrier
+                    // link are listed.
+                    _driversSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => !x.CarrierDrivers.Any() || x.CarrierDrivers.Any(y => y.CarrierId == Model.Entity.CarrierId && y.DriverId == x.Id && !y.IsDeleted));
                     // A newly added driver is linked at once to the current carrier. The link is
                     // saved through the lookup's own DbContext, so it is stored separately from
                     // the document being edited.
                     _driversSearchListViewModel.AfterAdd = (int insertedId) =>
                     {
-                        if (!((int?)insertedId).IsNullOrZero())
+                        if (!((int?)insertedId).IsNullOrZero() && Model.Entity.CarrierId.HasValue)
                         {
                             var carrierDriver = new CarrierDriver
                             {
