@@ -243,6 +243,10 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                 _cancellationTokenSource = null;
             }
 
+            // The token is taken before the delay, so a call arriving meanwhile cancels this one.
+            CancellationToken cancellationToken = CancellationTokenSource.Token;
+            _currentCancellationToken = cancellationToken;
+
             ParsedProductTransactionObjectModels.Clear();
 
             Dispatcher.CurrentDispatcher.Invoke(delegate
@@ -253,15 +257,22 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
             // Fix for the cancellation token source not showing in the UI
             await Task.Delay(200);
 
-            // The token is taken only after the delay, so it comes from the new source created by
-            // the getter.
-            _currentCancellationToken = CancellationTokenSource.Token;
+            // A newer call has taken over; this one leaves the list and busy state to it.
+            if (cancellationToken.IsCancellationRequested)
+            {
+                return;
+            }
 
             try
             {
                 // Wrappers are built with this view's transaction type id. An empty or null result
                 // leaves the list cleared.
-                var productTransactionObjectModels = await _loadInbounds(_currentCancellationToken);
+                var productTransactionObjectModels = await _loadInbounds(cancellationToken);
+                if (cancellationToken.IsCancellationRequested)
+                {
+                    return;
+                }
+
                 if (productTransactionObjectModels != null)
                 {
                     foreach (var productTransactionObjectModel in productTransactionObjectModels)
@@ -287,6 +298,11 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
             }
             catch (Exception)
             {
+                if (cancellationToken.IsCancellationRequested)
+                {
+                    return;
+                }
+
                 Dispatcher.CurrentDispatcher.Invoke(delegate
                 {
                     IsLoading = false;
