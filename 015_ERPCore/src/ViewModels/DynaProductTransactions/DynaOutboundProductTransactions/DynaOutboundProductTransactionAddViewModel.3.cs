@@ -33,13 +33,13 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                     // the right row.
                     if (!Model.Entity.CustomerId.IsNullOrZero())
                     {
-                        // First() throws when no non-deleted customer destination matches, so a
-                        // DestinationId that is not linked to the customer makes this getter throw
-                        // instead of returning null.
+                        // When no non-deleted customer destination matches, such as a DestinationId
+                        // that is not linked to the customer, this getter returns null.
                         return dbContext.CustomersDestinations
                             .AsNoTracking()
                             .Where(x => x.CustomerId == CustomerId && x.DestinationId == Model.Entity.DestinationId && !x.IsDeleted)
-                            .First().Id;
+                            .Select(x => (int?)x.Id)
+                            .FirstOrDefault();
                     }
 
                     // Without a customer, any non-deleted customer destination with the same
