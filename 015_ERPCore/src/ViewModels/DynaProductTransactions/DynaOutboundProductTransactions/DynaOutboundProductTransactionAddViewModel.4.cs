@@ -46,7 +46,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                             recapRowModel.RecapVat = DbContext.Vats.Where(x => x.Id == vatId).First();
                             // The base is the recap amount plus the packaging fee of every pallet
                             // row with this rate.
-                            var totalVatAmount = listToRecap.Where(x => x.IsPalletMovement && !x.IsRowTotal && x.Entity.VatId == vatId).Sum(x => x.RowsRecapAmount + x.ConaiAmount);
+                            var totalVatAmount = listToRecap.Where(x => !x.Entity.IsDeleted && x.IsPalletMovement && !x.IsRowTotal && x.Entity.VatId == vatId).Sum(x => x.RowsRecapAmount + x.ConaiAmount);
                             // The tax is computed once on the summed base per rate, not row by
                             // row. For example, a base of 250 at a percentage of 22 gives 250 /
                             // 100 * 22 = 55.
@@ -139,9 +139,9 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                         DynaOutboundProductTransactionRowModel recapRowModel = new DynaOutboundProductTransactionRowModel();
                         recapRowModel.IsRowTotal = true;
                         recapRowModel.RecapVat = DbContext.Vats.Where(x => x.Id == vatId).First();
-                        // IsDeleted is not checked here, so deleted rows with this rate also add
+                        // IsDeleted is checked here, so deleted rows with this rate do not add
                         // to the base.
-                        var totalVatAmount = listToRecap.Where(x => !x.IsPalletMovement && !x.IsRowTotal && x.Entity.VatId == vatId).Sum(x => x.RowsRecapAmount + x.ConaiAmount);
+                        var totalVatAmount = listToRecap.Where(x => !x.Entity.IsDeleted && !x.IsPalletMovement && !x.IsRowTotal && x.Entity.VatId == vatId).Sum(x => x.RowsRecapAmount + x.ConaiAmount);
                         recapRowModel.RecapVatAmount = totalVatAmount / 100 * recapRowModel.RecapVat.Percentage;
                         _dynaOutboundProductTransactionRowsRecap.Add(recapRowModel);
                     }
