@@ -260,9 +260,9 @@ public partial class DynaOutboundProductTransactionAddViewModel : BaseAddViewMod
                                                                            linkTypes.Contains(x.LinkType) &&
                                                                            (rowIds.Contains(x.ProductTransactionRowId) ||
                                                                            rowIds.Contains(x.LinkedProductTransactionRowId)));
-        // The result of the link query is assigned directly; every earlier branch returns true
+        // Editing is allowed only when the link query finds no links; every earlier branch returns true
         // before the database is opened.
-        CanAlterPaymentMethodAndDiscounts = blockReferences;
+        CanAlterPaymentMethodAndDiscounts = !blockReferences;
     }
     #endregion
 
