@@ -114,7 +114,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 
         /// <summary>
         /// The list is filled in the background and not awaited, so SelectedItems may still be
-        /// growing when the view first binds to it.
+        /// empty when the view first binds to it.
         /// </summary>
         public DynaOutboundProductTransactionBulkUpdatePaymentMethodViewModel(List<OutboundProductTransactionItem> selecteditems, Action postSaveAction) : base(true)
         {
@@ -125,15 +125,19 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
         private async Task _buildItems(List<OutboundProductTransactionItem> selecteditems)
         {
 
-            await Task.Run(() => {
+            List<BulkUpdatePaymentMethodItem> builtItems = await Task.Run(() => {
+                List<BulkUpdatePaymentMethodItem> items = new List<BulkUpdatePaymentMethodItem>();
 
                 foreach (OutboundProductTransactionItem outboundProductTransaction in selecteditems)
                 {
                     // A null payment method or deadline on the source becomes 0, which Save reads
                     // as "leave unchanged".
-                    SelectedItems.Add(new BulkUpdatePaymentMethodItem() { OutboundItem = outboundProductTransaction, NewPaymentMethodId=outboundProductTransaction.PaymentMethodId.GetValueOrDefault(), NewDeadlineId = outboundProductTransaction.DeadlineId.GetValueOrDefault(), UpdateCommand =() => SaveCommand.RaiseCanExecuteChanged() }) ;
+                    items.Add(new BulkUpdatePaymentMethodItem() { OutboundItem = outboundProductTransaction, NewPaymentMethodId=outboundProductTransaction.PaymentMethodId.GetValueOrDefault(), NewDeadlineId = outboundProductTransaction.DeadlineId.GetValueOrDefault(), UpdateCommand =() => SaveCommand.RaiseCanExecuteChanged() }) ;
                 }
+                return items;
             });
+            SelectedItems = builtItems;
+            SaveCommand.RaiseCanExecuteChanged();
         }
 
         private bool CanSave()
@@ -158,41 +162,48 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
             }
 
             IsSaving = true;
-
-
-            using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
-
-            List<int> ids = SelectedItems.Select(x => x.OutboundItem.Id).ToList();
-
-
-            // Documents are reloaded in a fresh context so only the two id fields are changed on
-            // tracked entities.
-            List<ProductTransaction> dbDocs = dbContext.ProductTransactions.Where(x => ids.Contains(x.Id)).ToList();
-
-
-
-            foreach (ProductTransaction doc in dbDocs)
+            try
             {
-                BulkUpdatePaymentMethodItem outboundBulkUpdatePaymentMethodItem = SelectedItems.Where(x => x.OutboundItem.Id == doc.Id).FirstOrDefault();
-                if (outboundBulkUpdatePaymentMethodItem != null)
+                using ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+
+                List<int> ids = SelectedItems.Select(x => x.OutboundItem.Id).ToList();
+
+
+                // Documents are reloaded in a fresh context so only the two id fields are changed on
+                // tracked entities.
+                List<ProductTransaction> dbDocs = dbContext.ProductTransactions.Where(x => ids.Contains(x.Id)).ToList();
+
+
+
+                foreach (ProductTransaction doc in dbDocs)
                 {
-                    // A 0 id keeps the stored value instead of clearing it.
-                    if (outboundBulkUpdatePaymentMethodItem.NewPaymentMethodId != 0)
+                    BulkUpdatePaymentMethodItem outboundBulkUpdatePaymentMethodItem = SelectedItems.Where(x => x.OutboundItem.Id == doc.Id).FirstOrDefault();
+                    if (outboundBulkUpdatePaymentMethodItem != null)
                     {
-                        doc.PaymentMethodId = outboundBulkUpdatePaymentMethodItem.NewPaymentMethodId;
+                        // A 0 id keeps the stored value instead of clearing it.
+                        if (outboundBulkUpdatePaymentMethodItem.NewPaymentMethodId != 0)
+                        {
+                            doc.PaymentMethodId = outboundBulkUpdatePaymentMethodItem.NewPaymentMethodId;
+                        }
+
+                        if (outboundBulkUpdatePaymentMethodItem.NewDeadlineId != 0)
+                        {
+                            doc.DeadlineId = outboundBulkUpdatePaymentMethodItem.NewDeadlineId;
+                        }
                     }
 
-                    if (outboundBulkUpdatePaymentMethodItem.NewDeadlineId != 0)
-                    {
-                        doc.DeadlineId = outboundBulkUpdatePaymentMethodItem.NewDeadlineId;
-                    }
                 }
-
+                int res = await dbContext.SaveChangesAsync();
+                // Zero affected rows counts as a failure, so choosing the values the documents already
+                // hold shows the save error and keeps the dialog open.
+                if (res < 1)
+                {
+                    NotificationAlertManager.Send("", Properties.Resources.Default_Messages_SaveError_Snackbar, Notification.Wpf.NotificationType.Error, "");
+                    IsSaving = false;
+                    return;
+                }
             }
-            int res = await dbContext.SaveChangesAsync();
-            // Zero affected rows counts as a failure, so choosing the values the documents already
-            // hold shows the save error and keeps the dialog open.
-            if (res < 1)
+            catch (Exception)
             {
                 NotificationAlertManager.Send("", Properties.Resources.Default_Messages_SaveError_Snackbar, Notification.Wpf.NotificationType.Error, "");
                 IsSaving = false;
