@@ -225,6 +225,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
             {
                 return;
             }
+            if (param.IsLoading) { return; }
             if (param.ProductTransactionIds.Any())
             {
                 return;
@@ -437,9 +438,11 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
             }
             catch (Exception ex)
             {
+                _currentCancellationToken = CancellationToken.None;
                 Dispatcher.CurrentDispatcher.Invoke(() =>
                 {
                     IsLoading = false;
+                    System.Windows.MessageBox.Show(ex.Message);
                 });
             }
 
