@@ -55,6 +55,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
         private OrdersRequestsObjectModel _selectedOrderRequest;
 
         private CancellationToken _currentCancellationToken = CancellationToken.None;
+        private string _createdSheetsOrderRequestId;
         #endregion
         #region Commands
 
@@ -393,6 +394,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
             var result = false;
             foreach (var box in SelectedOrderRequest.boxes)
             {
+                if (box.IsDeleted) continue;
 
                 //Wizard importazione                
                 using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
@@ -439,7 +441,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                     {
                         //Accetto l'oredine
                         var response = await AuthenticationHelper.TryAuthenticate(TrayAssemblyHelper.Username, TrayAssemblyHelper.Password,
-                            TrayAssemblyHelper.CompanyCode).ConfigureAwait(false);
+                            TrayAssemblyHelper.CompanyCode);
 
                         // Once one TryAccept call succeeds, later boxes still open their wizard,
                         // but the request is not accepted again. A failed call leaves result
@@ -465,6 +467,13 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
         private async Task<bool> _acceptSheets()
         {
             var result = false;
+            if (_createdSheetsOrderRequestId == SelectedOrderRequest._id)
+            {
+                // The sheets order for this request already exists; only the acceptance is repeated.
+                await AuthenticationHelper.TryAuthenticate(TrayAssemblyHelper.Username, TrayAssemblyHelper.Password,
+                    TrayAssemblyHelper.CompanyCode);
+                return (await OrdersRequestsHelper.TryAccept(SelectedOrderRequest._id)).GetValueOrDefault();
+            }
             var dynaSheetsOrderRowId = await _buildSheetsOrder();
             if (!((int?)dynaSheetsOrderRowId).IsNullOrZero())
             {
@@ -492,6 +501,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 
                 if (!((int?)id).IsNullOrZero())
                 {
+                    _createdSheetsOrderRequestId = SelectedOrderRequest._id;
                     //Accetto l'oredine
                     var response = await AuthenticationHelper.TryAuthenticate(TrayAssemblyHelper.Username, TrayAssemblyHelper.Password,
                         TrayAssemblyHelper.CompanyCode).ConfigureAwait(false);
