@@ -465,9 +465,17 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
             }
             // All new destinations are saved in one call, so the lookups in _generateTransactions
             // can find them.
-            int changes = await dbContext.SaveChangesAsync();
-            // The flag is false only when SaveChangesAsync returns -1. Any other count, including
-            // 0, counts as success.
+            int changes;
+            try
+            {
+                changes = await dbContext.SaveChangesAsync();
+            }
+            catch (Exception)
+            {
+                return (false, 0);
+            }
+            // The flag is false when SaveChangesAsync throws or returns -1. Any other count,
+            // including 0, counts as success.
             if (changes != -1)
             {
                 return (true, createdDestinations);
@@ -507,9 +515,19 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                 };
                 using (DynaOutboundProductTransactionModel productTransactionModel = new DynaOutboundProductTransactionModel(productTransaction, false, false))
                 {
-                    // FirstAsync throws when no match exists. This covers customers reported
-                    // missing earlier and destinations that were not created.
-                    var customerId = await dbContext.Customers.Where(x => x.Code == productTransactionData.CustomerCode && !x.IsDeleted).Select(x => x.Id).FirstAsync();
+                    // Rows whose customer was reported missing earlier, or whose destination was
+                    // not created, are reported and produce no document.
+                    var customerId = await dbContext.Customers.Where(x => x.Code == productTransactionData.CustomerCode && !x.IsDeleted).Select(x => x.Id).FirstOrDefaultAsync();
+                    if (customerId == 0)
+                    {
+                        NotificationAlertManager.Send($"Errore: {productTransactionData.CustomerCode}", "Cliente Mancante", Notification.Wpf.NotificationType.Error);
+                        continue;
+                    }
+                    if (!await dbContext.CustomersDestinations.Where(x => x.Destination.Code == productTransactionData.Sap && x.CustomerId == customerId && !x.IsDeleted).AnyAsync())
+                    {
+                        NotificationAlertManager.Send($"Errore: {productTransactionData.Sap}", "Destino Mancante", Notification.Wpf.NotificationType.Error);
+                        continue;
+                    }
                     productTransactionModel.CustomerId = customerId;
                     var destinationId = await dbContext.CustomersDestinations.Where(x => x.Destination.Code == productTransactionData.Sap && x.CustomerId == customerId && !x.IsDeleted).Select(x => x.DestinationId).FirstAsync();
                     productTransactionModel.Entity.DestinationId = destinationId;
