@@ -51,9 +51,22 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 
         private DelegateCommand _importCommand = null;
 
-        public DelegateCommand ImportCommand => _importCommand ??= new DelegateCommand(param =>
+        public DelegateCommand ImportCommand => _importCommand ??= new DelegateCommand(async param =>
         {
-            Import(param as DynaOrdOrder);
+            var order = param as DynaOrdOrder;
+            try
+            {
+                await Import(order);
+            }
+            catch (Exception e)
+            {
+                if (order != null)
+                {
+                    order.IsLoading = false;
+                }
+
+                NotificationAlertManager.Send(string.Empty, $"{e.Message}, {e.InnerException?.Message}", 10, NotificationType.Error);
+            }
         }, param =>
         {
             return CanImport(param as DynaOrdOrder);
@@ -799,8 +812,9 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                                 $"{Core.Properties.Resources.Default_Messages_SaveError_Snackbar}";
 
                             NotificationAlertManager.Send(Core.Properties.Resources.Entities_Default_Properties_Error_Label, errorMessage, NotificationType.Error);
-                            // A failed row stops the build and returns 0. Rows saved before it
-                            // stay saved.
+                            // A failed row stops the build and returns 0. The partly built order
+                            // is deleted so the document can be imported again.
+                            salesOrderModel.Delete(dbContext);
                             return 0;
                         }
                     }
