@@ -122,28 +122,38 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                     // Starts false so closing the window without saving leaves the request open.
                     bool? result = false;
 
-                    // The result is only read after OpenWindow returns; it changes only if the
-                    // async callback's awaits have completed by then.
+                    // The result is read once the async callback has finished its work.
+                    var resultSource = new TaskCompletionSource<bool?>();
                     WindowsManager.OpenWindow(window, "Orders.OrderAdd.Title.Label", async (sender, e) =>
                     {
-                        Templates.Windows.AddWindow addWindow = sender as Templates.Windows.AddWindow;
-                        CasesOrderAddViewModel viewModel = addWindow.DataContext as CasesOrderAddViewModel;
-
-                        // An entity that is no longer new means the user saved the order; only
-                        // then is the request closed on the portal.
-                        if (viewModel.Model.Entity.IsNew == false)
+                        try
                         {
-                            var authenticationResponse = await
-                                AuthenticationHelper.TryAuthenticate(TrayAssemblyHelper.Username,
-                                    TrayAssemblyHelper.Password,
-                                    TrayAssemblyHelper.CompanyCode).ConfigureAwait(false);
+                            Templates.Windows.AddWindow addWindow = sender as Templates.Windows.AddWindow;
+                            CasesOrderAddViewModel viewModel = addWindow.DataContext as CasesOrderAddViewModel;
 
-                            // isClosed marks acceptance, unlike Refuse, which sets isDeleted, and
-                            // both are sent through TryDelete.
-                            RequestsOrdersObjectModel.isClosed = true;
-                            result = await OrdersRequestsHelper.TryDelete(RequestsOrdersObjectModel);
+                            // An entity that is no longer new means the user saved the order; only
+                            // then is the request closed on the portal.
+                            if (viewModel.Model.Entity.IsNew == false)
+                            {
+                                var authenticationResponse = await
+                                    AuthenticationHelper.TryAuthenticate(TrayAssemblyHelper.Username,
+                                        TrayAssemblyHelper.Password,
+                                        TrayAssemblyHelper.CompanyCode).ConfigureAwait(false);
+
+                                // isClosed marks acceptance, unlike Refuse, which sets isDeleted, and
+                                // both are sent through TryDelete.
+                                RequestsOrdersObjectModel.isClosed = true;
+                                result = await OrdersRequestsHelper.TryDelete(RequestsOrdersObjectModel);
+                            }
+                            resultSource.TrySetResult(result);
+                        }
+                        catch (Exception ex)
+                        {
+                            resultSource.TrySetException(ex);
                         }
                     });
+
+                    result = await resultSource.Task;
 
                     // A null or false result falls through to the shared reset and returns false.
                     if (result.HasValue && result.Value)
