@@ -109,10 +109,12 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 
                     _productionQualitiesSearchListViewModel.DefaultWhereExpressions.Add(x => x.IsProductionQuality);
                     _productionQualitiesSearchListViewModel.DefaultWhereExpressions.Add(x => x.QualityType != 1);
-                    // This filter reads SelectedModel when it is evaluated; a null selection
-                    // throws there.
-                    _productionQualitiesSearchListViewModel.DefaultWhereExpressions.Add(x => x.FluteId == this.RequestQualitiesSearchListViewModel.SelectedModel.FluteId);
-                    _productionQualitiesSearchListViewModel.CompareQualityItem = this.RequestQualitiesSearchListViewModel.SelectedModel;
+                    // The flute filter uses the request selection at build time and applies only
+                    // when there is one.
+                    var requestQualityItem = this.RequestQualitiesSearchListViewModel.SelectedModel;
+                    if (requestQualityItem != null)
+                        _productionQualitiesSearchListViewModel.DefaultWhereExpressions.Add(x => x.FluteId == requestQualityItem.FluteId);
+                    _productionQualitiesSearchListViewModel.CompareQualityItem = requestQualityItem;
                     // Picking a production quality rebuilds the request list's filters. Clear is
                     // required, since otherwise each change would stack more flute filters.
                     _productionQualitiesSearchListViewModel.OnSelectedModelChanged =
