@@ -294,15 +294,19 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductT
                 _cancellationTokenSource = null;
             }
 
+            var token = CancellationTokenSource.Token;
+            _currentCancellationToken = token;
             await UpdateIsLoading(true);
             // Short pause before querying, so that fast successive product changes cancel each
             // other instead of each hitting the database.
             await Task.Delay(500);
-            _currentCancellationToken = CancellationTokenSource.Token;
+            if (token.IsCancellationRequested)
+                return;
 
             try
             {
-                var results = await _getProductProductionOrderRowStocks(_currentCancellationToken, productId, productTransaction);
+                var results = await _getProductProductionOrderRowStocks(token, productId, productTransaction);
+                token.ThrowIfCancellationRequested();
 
                 foreach (var item in results)
                 {
@@ -344,7 +348,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductT
                 {
                     // FirstAsync throws if the order row is not found, which aborts the whole load
                     // in the same way.
-                    var productionOrderRow = await dbContext.ProductionOrderRows.Where(x => x.Id == item.Item.ProductionOrderRowId).Include(x => x.Order).FirstAsync();
+                    var productionOrderRow = await dbContext.ProductionOrderRows.Where(x => x.Id == item.Item.ProductionOrderRowId).Include(x => x.Order).FirstAsync(_currentCancellationToken);
                     item.OrderDate = productionOrderRow.Order.Date;
                     item.IsClosed = productionOrderRow.IsClosed;
                     // Uses the earliest document date among non-deleted transaction rows for this
@@ -354,7 +358,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaTransformationProductT
                     item.OrderProductionDate = await dbContext.ProductTransactionRows
                                    .Where(x => x.ProductionOrderRowId == item.Item.ProductionOrderRowId && x.ProductId == item.Item.ProductId && !x.IsDeleted)
                                    .Select(x => x.ProductTransaction.DocumentDate)
-                                   .MinAsync();
+                                   .MinAsync(_currentCancellationToken);
                 }
                 // Returns the lots already in FIFO order, which is the order the grid shows them
                 // in.
