@@ -105,7 +105,12 @@ namespace ERP.Core.ViewModels.DynaReports.BomRoutingMaterialsReports
                 // BOM status, or null if it has none. A manual BOM status choice therefore has to
                 // come after the system status is picked.
                 if (_systemStatusId.HasValue)
-                    BomStatusId = DbContext.SystemStatus.Where(x => x.Id == value).Select(x => x.BomStatusId).FirstOrDefault();
+                {
+                    using (var systemStatusModel = new SystemStatusModel())
+                    {
+                        BomStatusId = systemStatusModel.GetEntities(x => x.Id == value).Select(x => x.BomStatusId).FirstOrDefault();
+                    }
+                }
                 else
                     BomStatusId = null;
 
