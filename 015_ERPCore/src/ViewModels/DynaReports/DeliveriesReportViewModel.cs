@@ -544,8 +544,14 @@ namespace ERP.Core.ViewModels.DynaReports
                 {
                     foreach (var DestinationModel in DestinationModels)
                     {
-                        var customerDestinationModel = DestinationModel as CustomerDestinationModel;
-                        customerDestinationModel.PropertyChanged += OnDestinationModelPropertyChanged;
+                        if (DestinationModel is CustomerDestinationModel customerDestinationModel)
+                        {
+                            customerDestinationModel.PropertyChanged += OnDestinationModelPropertyChanged;
+                        }
+                        else if (DestinationModel is SupplierPlantModel supplierPlantModel)
+                        {
+                            supplierPlantModel.PropertyChanged += OnDestinationModelPropertyChanged;
+                        }
                     }
                 }
                 else if (!SupplierId.IsNullOrZero())
@@ -812,7 +818,7 @@ namespace ERP.Core.ViewModels.DynaReports
             StringBuilder customQuery = new StringBuilder();
             customQuery.AppendLine(query);
 
-            if (!ShowPlanned)
+            if (ShowPlanned)
             {
                 customQuery.Replace("SET @ShowPlanned = 0", "SET @ShowPlanned = 1");
             }
@@ -959,7 +965,7 @@ namespace ERP.Core.ViewModels.DynaReports
             }
             if (BomTypeTypes != null)
             {
-                customQuery.Replace("SET @BomType = NULL", $"SET @BomType = {BomTypeTypes}");
+                customQuery.Replace("SET @BomType = NULL", $"SET @BomType = {(int)BomTypeTypes.Value}");
             }
             // Ids come straight from the selection view model. Nothing is inserted when the list
             // is empty, so the template default applies.
