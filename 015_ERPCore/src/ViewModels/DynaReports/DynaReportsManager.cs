@@ -221,8 +221,9 @@ namespace ERP.Core.ViewModels.DynaReports
                     return dt;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
                 return null;
             }
         }
@@ -876,7 +877,7 @@ namespace ERP.Core.ViewModels.DynaReports
                         
                         string value = Convert.ToString(dataRow[column.ColumnName]);
                         if (!string.IsNullOrEmpty(value))
-                            value.Replace(",", " ");
+                            value = value.Replace(";", " ").Replace("\r", " ").Replace("\n", " ");
                         
                         
                         if (!string.IsNullOrEmpty(column.Namespace) && column.Namespace == "=")
