@@ -421,9 +421,9 @@ namespace ERP.Core.ViewModels.DynaReports.InboundProductTransactionRowsReport
             if (IssueStartDate != null && (IssueStartDate <= IssueEndDate || IssueEndDate == null))
             {
                 // The filter always uses day-month-year text with SQL style 105 and CONVERT to
-                // datetime, so the bound is midnight of the chosen day. Rows with an issue time
-                // later on the end day fall outside the range, for example 15-03-2024 14:00 is
-                // excluded when the end date is 15-03-2024.
+                // datetime, so the bound is midnight of the chosen day. The end bound is midnight
+                // of the day after the end date, so rows issued at any time on the end day are
+                // included, for example 15-03-2024 14:00 when the end date is 15-03-2024.
                 var sign = "CONVERT(datetime, '" + (IssueStartDate?.ToString("dd-MM-yyyy") ?? DateTime.Today.ToString("dd-MM-yyyy")) + "', 105)";
 
                 clauses.Add("ISNULL(IssueDate, DocumentDate) >= " + sign);
@@ -431,9 +431,9 @@ namespace ERP.Core.ViewModels.DynaReports.InboundProductTransactionRowsReport
 
             if (IssueEndDate != null && (IssueEndDate >= IssueStartDate || IssueStartDate == null))
             {
-                var sign = "CONVERT(datetime, '" + (IssueEndDate?.ToString("dd-MM-yyyy") ?? DateTime.Today.ToString("dd-MM-yyyy")) + "', 105)";
+                var sign = "CONVERT(datetime, '" + (IssueEndDate?.AddDays(1).ToString("dd-MM-yyyy") ?? DateTime.Today.ToString("dd-MM-yyyy")) + "', 105)";
 
-                clauses.Add("ISNULL(IssueDate, DocumentDate) <= " + sign);
+                clauses.Add("ISNULL(IssueDate, DocumentDate) < " + sign);
             }
 
             // A value of zero is treated like null and adds no filter, so a zero id from a combo
