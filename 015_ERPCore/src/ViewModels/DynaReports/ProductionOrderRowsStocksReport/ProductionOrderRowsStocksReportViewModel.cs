@@ -871,7 +871,7 @@ namespace ERP.Core.ViewModels.DynaReports.ProductionOrderRowsStocksReport
 
                     if (ZlpIOHelper.FileExists(DynaAssetsManager.GetClientCrystalTemplatesPath() + "\\ProductionOrderRowsStocksReport\\ProductionOrderRowsStocksByProvinceCrystal.rpt"))
                     {
-                        CrystalTemplate crystalTemplate = new CrystalTemplate(3, "Template 4", ERP.Core.Properties.Resources.Crystals_ProductionOrderRowsStocksByProvince_Description, "ProductionOrderRowsStocksReport\\ProductionOrderRowsStocksByProvinceCrystal.rpt");
+                        CrystalTemplate crystalTemplate = new CrystalTemplate(4, "Template 4", ERP.Core.Properties.Resources.Crystals_ProductionOrderRowsStocksByProvince_Description, "ProductionOrderRowsStocksReport\\ProductionOrderRowsStocksByProvinceCrystal.rpt");
                         _crystalTemplates.Add(crystalTemplate);
                     }
                 }
