@@ -900,12 +900,12 @@ namespace ERP.Core.ViewModels.DynaReports.SalesOrderRowsReport
             {
                 var user = new AuthenticationEntityModel(SessionHandler.GetAuthenticationEntity());
                 // The session entity is cast to Employee. A user whose personal information is not
-                // an Employee fails on the next line.
+                // an Employee falls back to CostModel.CostAId.
                 var employee = (user.PersonalInformationsEntity as Employee);
-                var costId = employee.SilentCostId;
+                var costId = employee?.SilentCostId;
                 if (costId.IsNullOrZero())
                 {
-                    costId = employee.MinCostId;
+                    costId = employee?.MinCostId;
                 }
                 if (costId.IsNullOrZero())
                 {
@@ -1136,11 +1136,12 @@ namespace ERP.Core.ViewModels.DynaReports.SalesOrderRowsReport
         /// </summary>
         public override async void ExportPdf()
         {
+            ProgressDialogController loader = null;
             try
             {
-                var loader = await DialogManager.ShowProgressAsync(System.Windows.Application.Current.MainWindow as MahApps.Metro.Controls.MetroWindow, string.Empty, string.Empty);
+                loader = await DialogManager.ShowProgressAsync(System.Windows.Application.Current.MainWindow as MahApps.Metro.Controls.MetroWindow, string.Empty, string.Empty);
                 // The progress dialog is opened before the database lookup and the export, and
-                // closed only after the file has been launched.
+                // closed when the export ends, whether it succeeds or fails.
                 loader.SetIndeterminate();
 
                 var pdfExporter = new PdfExporter<SalesOrderRow>()
@@ -1161,11 +1162,16 @@ namespace ERP.Core.ViewModels.DynaReports.SalesOrderRowsReport
                 // program through Process.Start.
                 var filePath = await Exporter.ExportTask(pdfExporter, pdfTemplateModel, fileName: null, progress: new Progress<int>());
                 System.Diagnostics.Process.Start(filePath);
-
-                await loader.CloseAsync();
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                if (loader != null)
+                {
+                    await loader.CloseAsync();
+                }
             }
         }
 
