@@ -1165,10 +1165,10 @@ namespace ERP.Core.ViewModels.DynaReports.TurnoverProductTransactionRowsReport
             // "@CustomerId = NULL"; each filter below swaps one exact default for a value, so any
             // change in spacing or casing in the stored query makes the matching Replace a silent
             // no-op and that filter is dropped.
-            if (!App.IsF1)
+            if (App.IsF1)
             {
-                // The replacement runs only when App.IsF1 is false, turning the template's "@IsF1
-                // = 0" into "@IsF1 = 1"; when App.IsF1 is true the template text stays as it was.
+                // The replacement runs only when App.IsF1 is true, turning the template's "@IsF1
+                // = 0" into "@IsF1 = 1"; when App.IsF1 is false the template text stays as it was.
                 rawSQL.Replace("@IsF1 = 0", "@IsF1 = 1");
             }
 
