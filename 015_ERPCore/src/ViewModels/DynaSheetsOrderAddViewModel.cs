@@ -51,6 +51,7 @@ namespace ERP.Core.ViewModels
             set
             {
                 Model.Entity.CustomerId = value;
+                _customerPendingOrderRisk = null;
 
                 // Changing customer re-sends the notes inherited from the model. It also clears
                 // the default destination, because a destination belongs to one customer.
@@ -410,6 +411,8 @@ namespace ERP.Core.ViewModels
                     {
                         foreach (var model in SheetsOrderRowsInnerEditableListViewModel.ModelsList)
                         {
+                            if (model.Entity.Id == (SheetsOrderRowsInnerEditableListViewModel.CurrentSheetsOrderRowModel?.Entity.Id ?? -1))
+                                continue;
                             // Each row's sales row is reloaded, so its quantity and price reflect
                             // the stored values.
                             model.SalesOrderRow = model.GetSalesOrderRow(DbContext);
@@ -545,9 +548,11 @@ namespace ERP.Core.ViewModels
             }
             catch(Exception)
             {
-                // Any failure only clears the busy flag, so export can be tried again. The
-                // validation timer is not restarted on this path.
+                // Any failure clears the busy flag, so export can be tried again. The
+                // validation timer is restarted on this path too.
                 _isExporting = false;
+                ValidatorTimer.Start();
+                Domain.Components.NotificationAlert.NotificationAlertManager.Send("", Properties.Resources.Default_Messages_SaveError_Snackbar, Notification.Wpf.NotificationType.Error, "");
             }
         }
         async private Task _sendEmail(string attachmentPath, string type)
