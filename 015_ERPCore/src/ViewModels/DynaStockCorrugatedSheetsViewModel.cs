@@ -409,9 +409,6 @@ namespace ERP.Core.ViewModels
                     // splittate le mie righe, sia su disponibilità, sia su fabbisogno
                     else
                     {
-                        // Chiudo la Richiesta Origine
-                        RequirementModel.SetRequirementState(OldRequirementModel.Entity.Id, AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:RejectedRequest"), SessionHandler.CurrentSession.UserId);
-
                         // Prepariamo un figlio per aver la disponibilità residua
                         RequirementModel fatherRequirement = new RequirementModel(OldRequirementModel.Duplicate(DbContext));
                         fatherRequirement.Entity.FatherRequirementId = OldRequirementModel.Entity.Id;
@@ -433,11 +430,25 @@ namespace ERP.Core.ViewModels
                         bool done = RequirementModel.CreateReservations(requirementModels, DbContext);
                         if (done)
                         {
+                            // Chiudo la Richiesta Origine
+                            RequirementModel.SetRequirementState(OldRequirementModel.Entity.Id, AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:RejectedRequest"), SessionHandler.CurrentSession.UserId);
+
                             HasSaved = true;
                             // The caller gets the id of the child with the leftover quantity,
                             // which still has to be covered.
                             NewRequirementId = fatherRequirement.Entity.Id;
                             Window.Close();
+                        }
+                        else
+                        {
+                            // The reservation writes through other contexts, so no transaction can
+                            // hold the split: the two children are removed again and the origin
+                            // stays open, so a retry starts from the same state.
+                            using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                            {
+                                dbContext.Requirements.RemoveRange(dbContext.Requirements.Where(x => x.Id == fatherRequirement.Entity.Id || x.Id == requirementModel.Entity.Id));
+                                dbContext.SaveChanges();
+                            }
                         }
                     }
                 }
