@@ -641,36 +641,46 @@ namespace ERP.Core.ViewModels
             var progressTask = DialogManager.ShowProgressAsync(window, string.Empty, string.Empty);
             _currentLoader = await progressTask;
             _currentLoader.SetIndeterminate();
-
-            List<string> generatedFilesPath = new List<string>();
-
-            generatedFilesPath.AddRange(await _export(model, window));
-            // The type template is exported only when PdfTemplateId is set and not zero.
-            if (!model.TransactionTypeModel.Entity.PdfTemplateId.IsNullOrZero())
-                generatedFilesPath.AddRange(await _exportTransactionTypeTemplate(model, sourceDbContext));
-            var palletFiles = await _exportSplittedPallets(model, window);
-            if (palletFiles.Any())
+            try
             {
-                generatedFilesPath.AddRange(palletFiles);
-            }
-            
-            if (CustomizedCode.IsVeltatec())
-            {
-                var traspasoLabelFiles = await _exportTraspasoLabel(model, sourceDbContext);
-                if (traspasoLabelFiles.Any())
+                List<string> generatedFilesPath = new List<string>();
+
+                generatedFilesPath.AddRange(await _export(model, window));
+                // The type template is exported only when PdfTemplateId is set and not zero.
+                if (!model.TransactionTypeModel.Entity.PdfTemplateId.IsNullOrZero())
+                    generatedFilesPath.AddRange(await _exportTransactionTypeTemplate(model, sourceDbContext));
+                var palletFiles = await _exportSplittedPallets(model, window);
+                if (palletFiles.Any())
                 {
-                    generatedFilesPath.AddRange(traspasoLabelFiles);
+                    generatedFilesPath.AddRange(palletFiles);
                 }
-            }
+            
+                if (CustomizedCode.IsVeltatec())
+                {
+                    var traspasoLabelFiles = await _exportTraspasoLabel(model, sourceDbContext);
+                    if (traspasoLabelFiles.Any())
+                    {
+                        generatedFilesPath.AddRange(traspasoLabelFiles);
+                    }
+                }
 
-            var transformationProductTransactionFile = await _exportTransformationProductTransaction(model.Entity.Id);
-            if (transformationProductTransactionFile.Any())
+                var transformationProductTransactionFile = await _exportTransformationProductTransaction(model.Entity.Id);
+                if (transformationProductTransactionFile.Any())
+                {
+                    generatedFilesPath.AddRange(transformationProductTransactionFile);
+                }
+
+                generatedFilesPath.StartAll();
+                await _currentLoader.CloseAsync();
+            }
+            catch (Exception)
             {
-                generatedFilesPath.AddRange(transformationProductTransactionFile);
+                if (_currentLoader != null && _currentLoader.IsOpen)
+                {
+                    await _currentLoader.CloseAsync();
+                }
+                throw;
             }
-
-            generatedFilesPath.StartAll();
-            await _currentLoader.CloseAsync();
         }
 
         public static async System.Threading.Tasks.Task ExportNewLabels(int productTransactionId, MetroWindow window)
