@@ -144,6 +144,8 @@ namespace ERP.Core.ViewModels
                     {
                         // UdcNumber ends as the count of pallets visited, including the one that
                         // gets split.
+                        if (quantity == 0)
+                            break;
                         item.Model.Entity.UdcNumber++;
                         // Pallets are taken whole while the remaining quantity covers them.
                         // Example: a need of 250 against pallets of 100, 100 and 100 takes two
