@@ -154,6 +154,23 @@ namespace ERP.Core.ViewModels
                     this._isChecked = true;
                 }
             }
+            // The alternative quantity starts from the stored main quantity, converted as in Quantity.
+            if (this.Model.Pallet != null)
+            {
+                using (ErpDatabaseContainer dbContextVariant = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    var transactionRow = ((DynaTransformationProductTransactionRowPalletsInnerEditableListViewModel)this.SourceInnerEditableListViewModel).ProductTransactionRow;
+                    var decimalsNumber = !((int?)Model.Pallet.ProductId).IsNullOrZero() ? dbContextVariant.Products.Include(nameof(Product.ProductGroup)).Where(x => x.Id == this.Model.Pallet.ProductId).AsNoTracking().First().ProductGroup.DecimalsNumber : 2;
+                    this._alternativeQuantity = Math.Round(MeasureUnitModel.ConvertTo(Model.Pallet.ProductId,
+                                                                                        transactionRow.MainMeasureUnitId,
+                                                                                        transactionRow.AlternativeMeasureUnitId,
+                                                                                        transactionRow.Dimension1,
+                                                                                        transactionRow.Dimension2,
+                                                                                        transactionRow.Grammage ?? 0,
+                                                                                        this.Model.Entity.Quantity,
+                                                                                        0m), decimalsNumber);
+                }
+            }
         }
     }
 }
