@@ -210,11 +210,12 @@ namespace ERP.Core.ViewModels
 					// The handling is marshalled back onto the UI dispatcher, so the setter
 					// returns before the scan is processed. The field is cleared first so the
 					// input box empties and is ready for the next scan.
+					var scannedValue = _scannedSscc;
 					System.Threading.Tasks.Task.Run(async () =>
 					{
 						System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
 						{
-							var sscc = RawMaterialUsagesViewModel.FormatSSCC(_scannedSscc);
+							var sscc = RawMaterialUsagesViewModel.FormatSSCC(scannedValue);
 							_scannedSscc = string.Empty;
 							NotifyPropertyChanged(nameof(ScannedSscc));
 
