@@ -52,7 +52,7 @@ namespace ERP.Core.ViewModels
 
         private bool CanMoveUp()
         {
-            if (SelectedModel == null)
+            if (SelectedModel == null || IsView)
             {
                 return false;
             }
@@ -110,7 +110,7 @@ namespace ERP.Core.ViewModels
 
         private bool CanMoveDown()
         {
-            if (SelectedModel == null)
+            if (SelectedModel == null || IsView)
             {
                 return false;
             }
