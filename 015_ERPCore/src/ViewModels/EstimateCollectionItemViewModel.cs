@@ -227,6 +227,8 @@ namespace ERP.Core.ViewModels
                                                 && !x.IsDeleted)
                                     .OrderBy(x => x.DistanceKm)
                                     .ToList()
+                                .GroupBy(x => x.SupplierId)
+                                .Select(g => g.First())
                                 .Select(x => new { Key = x.SupplierId, Value = $"{x.Supplier.Name1} - {x.DistanceKm:N2} Km" })
                                 .ToDictionary(x => x.Key, x => x.Value);
                 }
