@@ -92,9 +92,9 @@ namespace ERP.Core.ViewModels
 
             (this.SourceEditableListViewModel as EstimateStructureDetailsEditableListViewModel).NotifyPropertyChanged(nameof(this.SourceEditableListViewModel.ModelsList));
 
-            // Exactly one changed row counts as success; changes to more rows, or none, show the
-            // error message even though they were saved.
-            if (affectedRows == 1)
+            // One or more changed rows count as success; no changed rows show the
+            // error message.
+            if (affectedRows >= 1)
             {
                 Application.Current.Dispatcher.Invoke(() => { MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label")); });
                 return true;
