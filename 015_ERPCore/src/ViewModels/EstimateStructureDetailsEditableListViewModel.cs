@@ -110,9 +110,9 @@ namespace ERP.Core.ViewModels
             // null, so a newly attached child whose Id is not yet set is still treated as a child.
             if (model.Entity.FatherEstimateStructureDetail == null && model.Entity.FatherEstimateStructureDetailId == null)
             {
-                // Siblings at top level come from the template's whole detail collection; a line
+                // Siblings at top level are the template's detail lines without a father; a line
                 // that could move up has at least one sibling with a lower Sequence.
-                var items = EstimateStructure.EstimateStructureDetails.Where(x => x.Sequence < currentIndex).OrderBy(x => x.Sequence).ToList();
+                var items = EstimateStructure.EstimateStructureDetails.Where(x => x.FatherEstimateStructureDetail == null && x.FatherEstimateStructureDetailId == null && x.Sequence < currentIndex).OrderBy(x => x.Sequence).ToList();
 
                 return items.Count > 0;
             }
@@ -134,7 +134,7 @@ namespace ERP.Core.ViewModels
             if (model.Entity.FatherEstimateStructureDetail == null && model.Entity.FatherEstimateStructureDetailId == null)
             {
                 EstimateStructureDetail lastItem = EstimateStructure.EstimateStructureDetails
-                    .Where(x => x.Sequence < currentIndex)
+                    .Where(x => x.FatherEstimateStructureDetail == null && x.FatherEstimateStructureDetailId == null && x.Sequence < currentIndex)
                     .OrderBy(x => x.Sequence)
                     .ToList().Last();
 
@@ -167,7 +167,7 @@ namespace ERP.Core.ViewModels
             int currentIndex = model.Entity.Sequence;
             if (model.Entity.FatherEstimateStructureDetail == null && model.Entity.FatherEstimateStructureDetailId == null)
             {
-                var nextItem = EstimateStructure.EstimateStructureDetails.Where(x => x.Sequence > currentIndex).OrderBy(x => x.Sequence).FirstOrDefault();
+                var nextItem = EstimateStructure.EstimateStructureDetails.Where(x => x.FatherEstimateStructureDetail == null && x.FatherEstimateStructureDetailId == null && x.Sequence > currentIndex).OrderBy(x => x.Sequence).FirstOrDefault();
 
                 return nextItem != null;
             }
@@ -189,7 +189,7 @@ namespace ERP.Core.ViewModels
             if (model.Entity.FatherEstimateStructureDetail == null && model.Entity.FatherEstimateStructureDetailId == null)
             {
                 EstimateStructureDetail nextItem = EstimateStructure.EstimateStructureDetails
-                    .Where(x => x.Sequence > currentIndex)
+                    .Where(x => x.FatherEstimateStructureDetail == null && x.FatherEstimateStructureDetailId == null && x.Sequence > currentIndex)
                     .OrderBy(x => x.Sequence)
                     .First();
 
