@@ -197,15 +197,16 @@ namespace ERP.Core.ViewModels
         {
             get
             {
-                // Cached after the first read. Notifying a change does not rebuild the list, and
-                // it always filters by the estimate's customer.
+                // Cached after the first read. It filters by the estimate's customer only while
+                // ShowCurrentCustomerDocs is set.
                 if (_salesOrderReportRows == null) 
                 {
                     var rows = new List<SalesOrderRowModel>();
                     if(BomModel != null)
                     {
                         var query = SalesOrderRowsReportViewModel._getQuery(DbContext, null,
-                            BomModel.Entity.ProductId, null, null, Model.Entity.CustomerId, null, null, null, null,
+                            BomModel.Entity.ProductId, null, null,
+                            ShowCurrentCustomerDocs ? (int?)Model.Entity.CustomerId : null, null, null, null, null,
                             null, new ObservableCollection<object>(), null, null, null, false, null, null);
                         var rowsFromBom = query.ToList();
                         foreach (var entity in rowsFromBom)
@@ -250,6 +251,7 @@ namespace ERP.Core.ViewModels
                 }
                 else
                 {
+                    _salesOrderReportRows = null;
                     NotifyPropertyChanged(nameof(SalesOrderReportRows));
                 }
                 NotifyPropertyChanged(nameof(EstimatesRecapItemsTopTen));
@@ -296,9 +298,8 @@ namespace ERP.Core.ViewModels
                 estimateModels.Add(Model);
                 foreach (var entity in quoteEstimateIds)
                 {
-                    // Each extra model is disposed at the end of its loop pass, yet it stays in
-                    // the list afterwards.
-                    using var m = new EstimateModel(entity, DbContext, new List<string>
+                    // Each extra model stays in the list afterwards, so it is not disposed here.
+                    var m = new EstimateModel(entity, DbContext, new List<string>
                     {
                         "Customer",
                         "Destination",
@@ -795,12 +796,13 @@ namespace ERP.Core.ViewModels
                     ProcessExtensions.Start(pdfPath);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
             finally
             {
-                // Runs on every path, including when an exception has been swallowed.
+                // Runs on every path, including when the export has thrown.
                 await loader.CloseAsync();
             }
         }
