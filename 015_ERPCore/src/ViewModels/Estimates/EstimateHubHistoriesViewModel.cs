@@ -338,7 +338,7 @@ namespace ERP.Core.ViewModels.Estimates
                 {
                     query = query.Where(x => x.ProductionQualityId == EstimateHub.Bom.BomDetail.ProductionQualityId);
                 }
-                if (EctTollerance != null)
+                if (EctTollerance != null && currentQuality != null)
                 {
                     // The range is a percentage of the current quality's ECT. With ECT 5.0 and
                     // tolerance 10, ectTolerance is 0.5, so qualities from 4.5 to 5.5 match. Only
@@ -351,7 +351,7 @@ namespace ERP.Core.ViewModels.Estimates
                     // must then fall inside both ranges.
                     query = query.Where(x => x.ProductionQualityId.HasValue && ectQualityIds.Contains(x.ProductionQualityId.Value));
                 }
-                if (GrammageTollerance != null)
+                if (GrammageTollerance != null && currentQuality != null)
                 {
                     // Same scheme as ECT. With 600 g total and tolerance 5, qualities from 570 to
                     // 630 g match.
