@@ -152,9 +152,9 @@ namespace ERP.Core.ViewModels.BomScoreTypes
         {
             FatherCollection.Remove(model.Entity);
             VerticalScores.Remove(model);
-            // Entities added this session are only dropped from the collections; saved ones are
-            // also removed from the context.
-            if (DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Added)
+            // Entities not attached to the context are only dropped from the collections; the
+            // context remove detaches entities added since the last save and deletes saved ones.
+            if (DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Detached)
             {
                 DbContext.ProductSheetDetailsScoreTypes.Remove(model.Entity);
             }
