@@ -107,9 +107,9 @@ namespace ERP.Core.ViewModels.Boms
             MultiBomAssemblyRowCollectionItemViewModels.Remove(multiBomComponentCollectionItemViewModel);
 
             FatherCollection.Remove(model.Entity);
-            // An unsaved row is only detached from the collection; a stored row is also marked for
-            // deletion.
-            if (DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Added)
+            // Remove marks a stored row for deletion and stops tracking one added since the last
+            // save; an untracked row just leaves the collection.
+            if (DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Detached)
                 DbContext.MultiBomAssemblyRows.Remove(model.Entity);
         }
 
