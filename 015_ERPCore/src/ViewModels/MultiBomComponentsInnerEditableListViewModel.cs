@@ -42,13 +42,13 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
-        /// A component not saved yet leaves the collection; a saved one is removed from the context
-        /// too, as the multi-BOM's assemblies are.
+        /// A component the context does not track just leaves the collection; a tracked one is
+        /// removed from the context too, as the multi-BOM's assemblies are.
         /// </summary>
         public override void Delete(MultiBomComponentModel model)
         {
             FatherCollection.Remove(model.Entity);
-            if (DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Added)
+            if (DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Detached)
                 DbContext.MultiBomComponents.Remove(model.Entity);
             NotifyPropertyChanged(nameof(ModelsList));
         }
