@@ -314,6 +314,7 @@ namespace ERP.Core.ViewModels.Prototypes
         public override void CleanUpProperties()
         {
             base.CleanUpProperties();
+            CustomerId = null;
         }
     }
 }
