@@ -43,9 +43,9 @@ namespace ERP.Core.ViewModels
         public override void Delete()
         {
             SourceInnerEditableListViewModel.FatherCollection.Remove(Model.Entity);
-            // New rows only leave the collection; stored rows are removed from the context for
-            // deletion on save. No Index is kept for these rows.
-            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion. No Index is kept for these rows.
+            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Detached)
             {
                 SourceInnerEditableListViewModel.DbContext.InterventionRows.Remove(Model.Entity);
             }
