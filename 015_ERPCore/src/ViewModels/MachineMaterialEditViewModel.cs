@@ -97,9 +97,9 @@ namespace ERP.Core.ViewModels
         public override void Delete()
         {
             SourceInnerEditableListViewModel.FatherCollection.Remove(Model.Entity);
-            // A row that was never saved only needs to leave the collection. Rows already in the
-            // database are also marked for removal, so they are deleted when the context is saved.
-            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Detached)
             {
                 SourceInnerEditableListViewModel.DbContext.MachinesMaterials.Remove(Model.Entity);
             }
