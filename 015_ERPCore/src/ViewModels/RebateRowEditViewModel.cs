@@ -73,9 +73,9 @@ namespace ERP.Core.ViewModels
         {
             // Removed from the parent collection first so the grid updates straight away.
             SourceInnerEditableListViewModel.FatherCollection.Remove(Model.Entity);
-            // A row in Added state was never stored and needs nothing more; a stored row is also
-            // marked for deletion in the shared context, applied when the rebate is saved.
-            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Detached)
             {
                 SourceInnerEditableListViewModel.DbContext.RebateRows.Remove(Model.Entity);
             }
