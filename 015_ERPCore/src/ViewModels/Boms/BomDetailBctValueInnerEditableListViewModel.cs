@@ -51,9 +51,9 @@ namespace ERP.Core.ViewModels.Boms
         public override void Delete(BomDetailBctValueModel model)
         {
             FatherCollection.Remove(model.Entity);
-            // A row added since the last save is only dropped from the collection; a row already
-            // stored is also marked for removal from the database.
-            if (DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (DbContext.Entry(model.Entity).State != System.Data.Entity.EntityState.Detached)
                 DbContext.BomDetailBctValues.Remove(model.Entity);
             BomDetailBctValueCollectionItemViewModels.Remove(BomDetailBctValueCollectionItemViewModels.First(x => x.Model == model));
             NotifyPropertyChanged("ModelsList");
