@@ -49,9 +49,9 @@ namespace ERP.Core.ViewModels
         public override void Delete()
         {
             this.SourceInnerEditableListViewModel.FatherCollection.Remove(this.Model.Entity);
-            // Entities still in the Added state only leave the collection. Entities already stored
-            // are also marked for removal from the context.
-            if (this.SourceInnerEditableListViewModel.DbContext.Entry(this.Model.Entity).State != System.Data.Entity.EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (this.SourceInnerEditableListViewModel.DbContext.Entry(this.Model.Entity).State != System.Data.Entity.EntityState.Detached)
             {
                 this.SourceInnerEditableListViewModel.DbContext.VehicleTypeFluteCapacities.Remove(this.Model.Entity);
             }
