@@ -103,11 +103,11 @@ namespace ERP.Core.ViewModels
 
         /// <summary>
         /// Takes the row out of the order and the list; a row already saved is also removed from the
-        /// context.
+        /// context, and an unsaved one detached from it.
         /// </summary>
         public override void Delete(SalesOrderRowModel model)
         {
-            if (DbContext.Entry(model.Entity).State != EntityState.Added)
+            if (DbContext.Entry(model.Entity).State != EntityState.Detached)
                 DbContext.SalesOrderRows.Remove(model.Entity);
             FatherCollection.Remove(model.Entity);
 
