@@ -79,9 +79,9 @@ namespace ERP.Core.ViewModels.StereoDefinitionComponents
         public override void Delete()
         {
             this.SourceInnerEditableListViewModel.FatherCollection.Remove(this.Model.Entity);
-            // An Added entity only needs to leave the collection; stored ones are also removed
-            // from the context so the parent save deletes them.
-            if (this.SourceInnerEditableListViewModel.DbContext.Entry(this.Model.Entity).State != EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (this.SourceInnerEditableListViewModel.DbContext.Entry(this.Model.Entity).State != EntityState.Detached)
                 this.SourceInnerEditableListViewModel.DbContext.StereoDefinitionComponents.Remove(this.Model.Entity);
 
             SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(SourceInnerEditableListViewModel.ModelsList));
