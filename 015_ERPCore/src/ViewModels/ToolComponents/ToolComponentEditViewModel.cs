@@ -68,9 +68,9 @@ namespace ERP.Core.ViewModels.ToolComponents
         {
             // Removed from the parent collection first so the list stops showing it.
             SourceInnerEditableListViewModel.FatherCollection.Remove(Model.Entity);
-            // An Added entity was never stored, so detaching it from the collection is enough; any
-            // other state needs an explicit Remove so the parent save deletes the row.
-            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Detached)
                 SourceInnerEditableListViewModel.DbContext.ToolComponents.Remove(Model.Entity);
 
             SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(SourceInnerEditableListViewModel.ModelsList));
