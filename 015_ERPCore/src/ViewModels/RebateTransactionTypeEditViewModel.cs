@@ -111,10 +111,9 @@ namespace ERP.Core.ViewModels
         {
             // The row is taken out of the parent collection first so the grid drops it at once.
             SourceInnerEditableListViewModel.FatherCollection.Remove(Model.Entity);
-            // An entity still in Added state was never stored, so removing it from the collection
-            // detaches it enough; only a stored row must also be marked for deletion in the shared
-            // context, which takes effect on the rebate save.
-            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Detached)
             {
                 SourceInnerEditableListViewModel.DbContext.RebateTransactionTypes.Remove(Model.Entity);
             }
