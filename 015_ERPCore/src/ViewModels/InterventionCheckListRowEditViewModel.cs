@@ -43,9 +43,9 @@ namespace ERP.Core.ViewModels
         public override void Delete()
         {
             SourceInnerEditableListViewModel.FatherCollection.Remove(Model.Entity);
-            // Rows that were never saved are simply dropped. Stored rows are also removed from the
-            // context.
-            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Detached)
             {
                 SourceInnerEditableListViewModel.DbContext.InterventionCheckListRows.Remove(Model.Entity);
             }
