@@ -28,9 +28,9 @@ namespace ERP.Core.ViewModels
         public override void Delete()
         {
             this.SourceInnerEditableListViewModel.FatherCollection.Remove(this.Model.Entity);
-            // An entity that was added but never saved only needs to leave the collection.
-            // Entities that are already stored are also marked for deletion in the context.
-            if (this.SourceInnerEditableListViewModel.DbContext.Entry(this.Model.Entity).State != System.Data.Entity.EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (this.SourceInnerEditableListViewModel.DbContext.Entry(this.Model.Entity).State != System.Data.Entity.EntityState.Detached)
             {
                 this.SourceInnerEditableListViewModel.DbContext.FluteTransportCostDistances.Remove(this.Model.Entity);
             }
