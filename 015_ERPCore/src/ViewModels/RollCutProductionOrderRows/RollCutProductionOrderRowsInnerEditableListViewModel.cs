@@ -189,17 +189,17 @@ public class RollCutProductionOrderRowsInnerEditableListViewModel : BaseInnerEdi
     }
 
     /// <summary>
-    /// Rows still in the Added state are only detached from the collections, since calling Remove
-    /// on an Added entity would only drop a pending insert. The sales row is also taken out of the
-    /// order so it is not saved as an orphan.
+    /// Remove detaches rows still in the Added state, so they are not inserted on save, and marks
+    /// stored rows for deletion. The sales row is also taken out of the order so it is not saved as
+    /// an orphan.
     /// </summary>
     public override void Delete(RollCutProductionOrderRowModel rollCutProductionOrderRowModel)
     {
-        //Only remove from database if entity already exists
-        if (DbContext.Entry(rollCutProductionOrderRowModel.Entity).State != EntityState.Added)
+        //Remove from the context if the entity is tracked
+        if (DbContext.Entry(rollCutProductionOrderRowModel.Entity).State != EntityState.Detached)
             DbContext.ProductionOrderRows.Remove(rollCutProductionOrderRowModel.Entity);
-        //Only remove from database if entity already exists
-        if (DbContext.Entry(rollCutProductionOrderRowModel.SalesOrderRow).State != EntityState.Added)
+        //Remove from the context if the entity is tracked
+        if (DbContext.Entry(rollCutProductionOrderRowModel.SalesOrderRow).State != EntityState.Detached)
             DbContext.SalesOrderRows.Remove(rollCutProductionOrderRowModel.SalesOrderRow);
         RollCutOrderModel.Entity.SalesOrderRows.Remove(rollCutProductionOrderRowModel.SalesOrderRow);
         FatherCollection.Remove(rollCutProductionOrderRowModel.Entity);
