@@ -119,10 +119,10 @@ namespace ERP.Core.ViewModels.SupplierExtraCosts
         #region Methods
         public override void Delete()
         {
-            // An Added entity only needs to leave the collection; any other state is also removed
-            // from the context so the parent save deletes it.
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
             this.SourceInnerEditableListViewModel.FatherCollection.Remove(this.Model.Entity);
-            if (this.SourceInnerEditableListViewModel.DbContext.Entry(this.Model.Entity).State != EntityState.Added)
+            if (this.SourceInnerEditableListViewModel.DbContext.Entry(this.Model.Entity).State != EntityState.Detached)
                 this.SourceInnerEditableListViewModel.DbContext.SupplierExtraCosts.Remove(this.Model.Entity);
 
             SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(SourceInnerEditableListViewModel.ModelsList));
