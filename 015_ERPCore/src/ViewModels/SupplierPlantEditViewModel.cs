@@ -84,10 +84,9 @@ namespace ERP.Core.ViewModels
         public override void Delete()
         {
             SourceInnerEditableListViewModel.FatherCollection.Remove(Model.Entity);
-            // An entity still in the Added state is only detached by removing it from the
-            // collection; the context Remove is called just for entities that already exist in the
-            // database.
-            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != System.Data.Entity.EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != System.Data.Entity.EntityState.Detached)
             {
                 SourceInnerEditableListViewModel.DbContext.SuppliersPlants.Remove(Model.Entity);
             }
