@@ -47,9 +47,9 @@ namespace ERP.Core.ViewModels
         public override void Delete()
         {
             SourceInnerEditableListViewModel.FatherCollection.Remove(Model.Entity);
-            // Added-state entities are detached only through the collection. Persisted ones are
-            // queued for database deletion.
-            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Detached)
             {
                 SourceInnerEditableListViewModel.DbContext.CheckListRows.Remove(Model.Entity);
             }
