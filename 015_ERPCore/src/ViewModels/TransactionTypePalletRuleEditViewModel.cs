@@ -112,12 +112,11 @@ namespace ERP.Core.ViewModels
         }
 
         public override void Delete() {
-            // The rule leaves the in-memory list first; the context is told to delete it only if
-            // it was loaded from the database.
+            // The rule leaves the in-memory list first, then the context.
             SourceInnerEditableListViewModel.FatherCollection.Remove(Model.Entity);
-            // For a rule still in the Added state, calling Remove on the set would just discard
-            // it, so that call is skipped for new rules.
-            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != System.Data.Entity.EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != System.Data.Entity.EntityState.Detached)
             {
                 SourceInnerEditableListViewModel.DbContext.TransactionTypePalletRules.Remove(Model.Entity);
             }
