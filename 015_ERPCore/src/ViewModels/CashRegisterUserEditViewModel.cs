@@ -75,10 +75,9 @@ namespace ERP.Core.ViewModels
 		public override void Delete()
 		{
 			SourceInnerEditableListViewModel.FatherCollection.Remove(Model.Entity);
-			// An entity still in the Added state was never stored, so removing it from the
-			// collection is enough. Asking the context to remove it as well applies only to rows
-			// that already exist in the database.
-			if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != System.Data.Entity.EntityState.Added)
+			// Remove detaches a row still in the Added state, so an unsaved row is not inserted
+			// on save; a stored row is marked for deletion.
+			if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != System.Data.Entity.EntityState.Detached)
 			{
 				SourceInnerEditableListViewModel.DbContext.CashRegisterUsers.Remove(Model.Entity);
 			}
