@@ -64,10 +64,9 @@ namespace ERP.Core.ViewModels
         public override async Task CancelAsync() { }
         public override void Delete()
         {
-            // An entity still in Added state has never been stored, so removing it from the
-            // collection is enough; removing it from the context as well is only needed for stored
-            // rows.
-            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Detached)
             {
                 SourceInnerEditableListViewModel.DbContext.QualitySupplierSpecifications.Remove(Model.Entity);
             }
