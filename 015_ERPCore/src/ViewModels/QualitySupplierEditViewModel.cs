@@ -107,9 +107,9 @@ namespace ERP.Core.ViewModels
         public override async Task CancelAsync() { }
         public override void Delete()
         {
-            // A supplier still in Added state has no stored row, so it is only taken out of the
-            // parent collection.
-            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Added)
+            // Remove detaches a row still in the Added state, so an unsaved row is not inserted
+            // on save; a stored row is marked for deletion.
+            if (SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).State != EntityState.Detached)
             {
                 SourceInnerEditableListViewModel.DbContext.QualitySuppliers.Remove(Model.Entity);
             }
