@@ -140,11 +140,11 @@ namespace ERP.Core.ViewModels
 
         /// <summary>
         /// Takes the row out of the order and of its job (the job goes when it has no row left); a
-        /// row already saved is also removed from the context.
+        /// row already saved is also removed from the context, and an unsaved one detached from it.
         /// </summary>
         public override void Delete(ProductionOrderRowModel model)
         {
-            if (DbContext.Entry(model.Entity).State != EntityState.Added)
+            if (DbContext.Entry(model.Entity).State != EntityState.Detached)
                 DbContext.ProductionOrderRows.Remove(model.Entity);
             FatherCollection.Remove(model.Entity);
 
