@@ -37,11 +37,12 @@ namespace ERP.Core.ViewModels
         public int LoadedCountryId
         {
             get => _loadedCountryId;
-            // Changing the country only raises the change for the region list, and that getter
-            // decides whether to reload.
+            // Changing the country drops the cached region list and raises its change, so the
+            // getter reloads it.
             set
             {
                 _loadedCountryId = value;
+                _regionComboItems = null;
                 NotifyPropertyChanged(nameof(RegionComboItems));
             }
         }
@@ -53,6 +54,7 @@ namespace ERP.Core.ViewModels
             set
             {
                 _loadedRegionId = value;
+                _provinceComboItems = null;
                 NotifyPropertyChanged(nameof(ProvinceComboItems));
             }
         }
