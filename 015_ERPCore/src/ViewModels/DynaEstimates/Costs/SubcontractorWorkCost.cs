@@ -42,8 +42,8 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs
                 int? supplierId = subcontractorWork.SupplierId;
                 int? plantId = subcontractorWork.PlantId;
 
-                // ProductId.Value throws when ProductId is null; only a zero id is skipped.
-                if (!((int?)bomComponent.ProductId.Value).IsNullOrZero())
+                // A component without a product (null or zero id) is skipped.
+                if (!bomComponent.ProductId.IsNullOrZero())
                 {
                     CatalogHelpers.PurchaseCatalogResult catalogResult = CatalogHelpers.PurchaseCatalogRowHelper.GetCatalogPrice(DateTime.Now.Date, DateTime.Now.Date, supplierId.GetValueOrDefault(), bomComponent.BomRouting.SubcontractorWorkId.GetValueOrDefault(), Bom.ProductId, productQuantity);
 
