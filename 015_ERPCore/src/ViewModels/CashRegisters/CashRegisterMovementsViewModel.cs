@@ -266,6 +266,8 @@ namespace ERP.Core.ViewModels.CashRegisters
                 _cancellationTokenSource = null;
             }
 
+            var token = CancellationTokenSource.Token;
+            _currentCancellationToken = token;
             Movements.Clear();
             // The busy flag is set on the main window's dispatcher. When no main window exists,
             // the flag is not changed.
@@ -273,24 +275,30 @@ namespace ERP.Core.ViewModels.CashRegisters
             {
                 IsLoading = true;
             });
-            // The short delay comes before the cancellation token is taken, so a rapid second call
-            // sees the first token as still None and does not cancel it.
+            // The cancellation token is taken before the short delay, so a rapid second call
+            // cancels this load.
             await Task.Delay(200);
-            _currentCancellationToken = CancellationTokenSource.Token;
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
             try
             {
-                var taskResult = await _loadMovements(_currentCancellationToken);
+                var taskResult = await _loadMovements(token);
+                if (token.IsCancellationRequested)
+                {
+                    return;
+                }
                 if (taskResult.Any())
                 {
                     foreach (var item in taskResult)
                     {
                         Movements.Add(item);
                     }
-                    // Setting zero clears the cached total so the getter recomputes it from the
-                    // closing and the new movements. When no movements are returned the old cached
-                    // total stays.
-                    CurrentCashRegisterCashAmount = 0m;
                 }
+                // Setting zero clears the cached total so the getter recomputes it from the
+                // closing and the new movements.
+                CurrentCashRegisterCashAmount = 0m;
                 // Resetting to None marks that no load is in flight, so the next call skips the
                 // cancel step.
                 _currentCancellationToken = CancellationToken.None;
@@ -419,8 +427,7 @@ namespace ERP.Core.ViewModels.CashRegisters
                 var dialogResult = await DialogManager.ShowMessageAsync(ERP.Domain.Windows.BaseWindow.CurrentWindow, Properties.Resources.Dialogs_ConfirmDeletionDialog_Message_Text, string.Empty, MessageDialogStyle.AffirmativeAndNegative, settings);
                 if (dialogResult == MessageDialogResult.Affirmative)
                 {
-                    // The total is not reset here. LoadMovements resets it only when at least one
-                    // movement remains, so deleting the last one can leave the old total cached.
+                    // The total is not reset here. LoadMovements resets it after reloading.
                     cashRegisterMovementModel.Delete(DbContext);
                     LoadMovements();
                     // This notifies on the register model, not on this view model.
