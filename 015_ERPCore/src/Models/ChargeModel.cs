@@ -323,7 +323,7 @@ namespace ERP.Core.Models
                     // Product descriptions are copied unless the setting says linked-product
                     // descriptions win and a linked product is set. In that case the linked
                     // product's descriptions stay in place.
-                    if ((AppSettings.GetValue<bool>("Charges.IsDefaultLinkedProductDescriptions") && this.LinkedProductId.HasValue == false)
+                    if ((AppSettings.GetValue<bool>("Charges.IsDefaultLinkedProductDescriptions") && this.LinkedProductId.IsNullOrZero())
                         || AppSettings.GetValue<bool>("Charges.IsDefaultLinkedProductDescriptions") == false)
                     {
                         using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
