@@ -191,7 +191,7 @@ namespace ERP.Core.ViewModels
 			}
 
 			var quantities = PalletRecapItems.Where(x => x.Quantity.HasValue).Select(x => x.Quantity.Value).ToList();
-			groupedRow.SelectedUdc = OutboundProductTransactionRowPalletCollectionItemViewModels.Count(x => x.IsChecked && !quantities.Contains(x.Model.Entity.Quantity));
+			groupedRow.SelectedUdc = OutboundProductTransactionRowPalletCollectionItemViewModels.Count(x => x.IsChecked && x.Model.Entity.Quantity != decimal.Zero && !quantities.Contains(x.Model.Entity.Quantity));
 		}
 
 		private ObservableCollection<PalletRecapItem> _getPalletRecapItems()
