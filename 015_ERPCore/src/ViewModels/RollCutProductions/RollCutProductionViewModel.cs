@@ -325,12 +325,13 @@ namespace ERP.Core.ViewModels.RollCutProductions
                 _scannedSscc = value;
                 if (!string.IsNullOrEmpty(_scannedSscc))
                 {
+                    var scannedSscc = _scannedSscc;
                     // The scan is handled on a worker thread so the input clears at once and the
                     // scanner can go on. Changes to the collection are marshalled back to the UI
                     // thread.
                     Task.Run(async () =>
                     {
-                        var newSscc = RawMaterialUsagesViewModel.FormatSSCC(_scannedSscc);
+                        var newSscc = RawMaterialUsagesViewModel.FormatSSCC(scannedSscc);
                         // Clears the backing field before the lookup, so the next scan arrives as
                         // a fresh value.
                         _scannedSscc = string.Empty;
