@@ -358,10 +358,9 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 
                 using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
                 {
-                    // First throws when the current supplier has no undeleted link to the chosen
-                    // plant, so PlantId must stay among the plants offered for that supplier.
-                    // Opens a new context each time the getter is read.
-                    return dbContext.SuppliersPlants.Where(x => x.SupplierId == SupplierId && x.PlantId == Model.Entity.PlantId && !x.IsDeleted).AsNoTracking().First().Id;
+                    // Null is returned when the current supplier has no undeleted link to the
+                    // chosen plant. Opens a new context each time the getter is read.
+                    return dbContext.SuppliersPlants.Where(x => x.SupplierId == SupplierId && x.PlantId == Model.Entity.PlantId && !x.IsDeleted).AsNoTracking().FirstOrDefault()?.Id;
                 }
             }
             set
