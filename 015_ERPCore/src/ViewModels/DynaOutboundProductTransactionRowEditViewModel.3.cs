@@ -144,9 +144,9 @@ namespace ERP.Core.ViewModels
                     {
                         var systemStatus = DbContext.SystemStatus.Where(x => x.Id == Model.Entity.SystemStatusId).FirstOrDefault();
                         var code = DbContext.Products.Where(x => x.Id == Model.ProductId).Select(x => x.Code).FirstOrDefault();
-                        // Throws when the saved status id matches no SystemStatus row, because
-                        // FirstOrDefault returns null.
-                        if (systemStatus.ShouldNotify)
+                        // A saved status id that matches no SystemStatus row (for example a
+                        // cleared status) gives null and offers no mail.
+                        if (systemStatus != null && systemStatus.ShouldNotify)
                         {
                             using (var email = new EmailModel())
                             {
