@@ -1098,7 +1098,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
 
                     // The e-mail is sent only for statuses flagged ShouldNotify. The user can
                     // still edit or cancel it in the mail window.
-                    if (systemStatus.ShouldNotify)
+                    if (systemStatus != null && systemStatus.ShouldNotify)
                     {
                         using (var emailModel = new EmailModel())
                         {
