@@ -635,7 +635,7 @@ namespace ERP.Core.ViewModels
                         // The e-mail window opens only for statuses flagged ShouldNotify, and it
                         // is modal, so saving stops at each notifying row until the user closes
                         // it.
-                        if (systemStatus.ShouldNotify)
+                        if (systemStatus != null && systemStatus.ShouldNotify)
                         {
                             using (EmailModel dynaEmailModel = new EmailModel())
                             {
