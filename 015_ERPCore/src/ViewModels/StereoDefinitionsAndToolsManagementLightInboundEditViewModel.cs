@@ -389,7 +389,7 @@ namespace ERP.Core.ViewModels
                                             .Where(x => x.Id.Equals(rowModel.Entity.ProductId))
                                             .Select(x => x.Code)
                                             .FirstOrDefault();
-                    if (systemStatus.ShouldNotify)
+                    if (systemStatus != null && systemStatus.ShouldNotify)
                     {
                         using (var emailModel = new EmailModel())
                         {
