@@ -445,6 +445,9 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaTransformationProdu
                 materializedRow.AlternativeQuantity = 0;
                 materializedRow.ValuePerUnit = 0;
                 materializedRow.IsGhostProduced = false;
+                // Linked to the ghost inbound row so the lookup above finds it for the next ghost
+                // pallet of the same row.
+                materializedRow.LinkedProductTransactionRowId = ghostPallet.InboundProductTransactionRowId.Value;
 
                 dbContext.ProductTransactionRows.Add(materializedRow);
 
@@ -460,9 +463,9 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaTransformationProdu
             materializedPallet.Sscc = materializedPallet.Sscc.Replace("G0", "1G");
             materializedPallet.Barcode = materializedPallet.Sscc.Replace("G0", "1G");
             // The new pallet's quantity is whatever the ghost's children do not cover. Example:
-            // ghost 100, children 70, so the new pallet holds 30. Deleted children are counted
-            // here too.
-            materializedPallet.Quantity = materializedPallet.Quantity - ghostPallet.GhostChildrenPallets.Sum(x => x.Quantity);
+            // ghost 100, children 70, so the new pallet holds 30. Deleted children are not
+            // counted.
+            materializedPallet.Quantity = materializedPallet.Quantity - ghostPallet.GhostChildrenPallets.Where(k => !k.IsDeleted).Select(x => x.Quantity).DefaultIfEmpty(0).Sum();
 
             materializedPallet.IsGhostProduced = false;
             // These values are overwritten below once the pallet is linked to the ghost.
