@@ -412,10 +412,10 @@ namespace ERP.Core.DynaReports.SalesOrderRowsReport
                 // With no cost chosen, the fallback order is the logged-in employee's
                 // SilentCostId, then MinCostId, then CostModel.CostAId. A null or zero value moves
                 // on to the next choice.
-                int? ownerCostId = (new AuthenticationEntityModel(SessionHandler.GetAuthenticationEntity(null)).PersonalInformationsEntity as Employee).SilentCostId;
+                int? ownerCostId = (new AuthenticationEntityModel(SessionHandler.GetAuthenticationEntity(null)).PersonalInformationsEntity as Employee)?.SilentCostId;
                 if (ownerCostId.IsNullOrZero())
                 {
-                    ownerCostId = (new AuthenticationEntityModel(SessionHandler.GetAuthenticationEntity(null)).PersonalInformationsEntity as Employee).MinCostId;
+                    ownerCostId = (new AuthenticationEntityModel(SessionHandler.GetAuthenticationEntity(null)).PersonalInformationsEntity as Employee)?.MinCostId;
                 }
 
                 if (ownerCostId.IsNullOrZero())
@@ -669,10 +669,10 @@ namespace ERP.Core.DynaReports.SalesOrderRowsReport
             }
             else
             {
-                int? ownerCostId = (new AuthenticationEntityModel(SessionHandler.GetAuthenticationEntity(null)).PersonalInformationsEntity as Employee).SilentCostId;
+                int? ownerCostId = (new AuthenticationEntityModel(SessionHandler.GetAuthenticationEntity(null)).PersonalInformationsEntity as Employee)?.SilentCostId;
                 if (ownerCostId.IsNullOrZero())
                 {
-                    ownerCostId = (new AuthenticationEntityModel(SessionHandler.GetAuthenticationEntity(null)).PersonalInformationsEntity as Employee).MinCostId;
+                    ownerCostId = (new AuthenticationEntityModel(SessionHandler.GetAuthenticationEntity(null)).PersonalInformationsEntity as Employee)?.MinCostId;
                 }
 
                 if (ownerCostId.IsNullOrZero())
