@@ -1508,9 +1508,10 @@ namespace ERP.Core.ViewModels
 
         public override async void ExportPdf()
         {
+            ProgressDialogController loader = null;
             try
             {
-                var loader = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty,
+                loader = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty,
                     string.Empty,
                     false);
                 loader.SetIndeterminate();
@@ -1531,12 +1532,18 @@ namespace ERP.Core.ViewModels
                 
                 var generatedFilePath = await Domain.Components.Exporter.Exporter.ExportTask(pdfTemplateExporter, pdfTemplateModel, null, null, new Progress<int>());
 
-                await loader.CloseAsync();
                 // The generated file is opened with the application associated with its type.
                 Process.Start(generatedFilePath);
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                if (loader != null)
+                {
+                    await loader.CloseAsync();
+                }
             }
         }
 
