@@ -1106,14 +1106,15 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
-        /// Errors are swallowed, and then the progress dialog is not closed. If no PdfTemplate row
+        /// Errors are swallowed; the progress dialog is closed either way. If no PdfTemplate row
         /// matches, a null is passed to PdfTemplateModel.
         /// </summary>
         public override async void ExportPdf()
         {
+            ProgressDialogController loader = null;
             try
             {
-                var loader = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty, string.Empty);
+                loader = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty, string.Empty);
                 loader.SetIndeterminate();
 
                 var exporter = new PdfExporter<SalesOrderRow>
@@ -1131,11 +1132,16 @@ namespace ERP.Core.ViewModels
 
                 string pdfFileName = await ERP.Domain.Components.Exporter.Exporter.ExportTask(exporter, pdfTemplateModel, progress: new Progress<int>());
                 Process.Start(pdfFileName);
-
-                await loader.CloseAsync();
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                if (loader != null)
+                {
+                    await loader.CloseAsync();
+                }
             }
         }
 
