@@ -47,7 +47,7 @@ namespace ERP.Core.ViewModels
         /// </summary>
         private bool CanMoveUp()
         {
-            if (SelectedModel == null)
+            if (SelectedModel == null || IsView)
             {
                 return false;
             }
@@ -105,7 +105,7 @@ namespace ERP.Core.ViewModels
         /// </summary>
         private bool CanMoveDown()
         {
-            if (SelectedModel == null)
+            if (SelectedModel == null || IsView)
             {
                 return false;
             }
