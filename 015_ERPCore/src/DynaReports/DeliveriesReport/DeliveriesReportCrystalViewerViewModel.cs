@@ -107,11 +107,11 @@ namespace ERP.Core.DynaReports.DeliveriesReport
                 {
 
                     RecordSelectionFormula.Add("ISNULL({DeliveriesReport.PlantId})");
-                    // Every item in destinationModels is cast to CustomerDestinationModel here, so
-                    // the collection must hold that type whenever a customer is chosen.
-                    if (destinationModels.Any(x => (x as CustomerDestinationModel).IsChecked))
+                    // Only customer destinations count; the collection holds supplier plants
+                    // instead when a supplier was picked after the customer.
+                    if (destinationModels.OfType<CustomerDestinationModel>().Any(x => x.IsChecked))
                     {
-                        var allDestinations = destinationModels.Where(x => (x as CustomerDestinationModel).IsChecked).Select(x => (x as CustomerDestinationModel).Entity.DestinationId);
+                        var allDestinations = destinationModels.OfType<CustomerDestinationModel>().Where(x => x.IsChecked).Select(x => x.Entity.DestinationId);
                         if (allDestinations.Count() > 0)
                         {
                             RecordSelectionFormula.Add("(" + _getModelsFormula("DestinationId", allDestinations.ToList(), false) + ")");
