@@ -157,11 +157,10 @@ namespace ERP.Core.ViewModels
                     // After save, link the new driver to the selected carrier
                     _driversSearchListViewModel.AfterAdd = insertedId =>
                     {
-                        // A null or zero id means no driver was saved.
-                        if (!insertedId.IsNullOrZero())
+                        // A null or zero id means no driver was saved. Without a carrier the
+                        // driver is saved unlinked.
+                        if (!insertedId.IsNullOrZero() && Model.Entity.CarrierId.HasValue)
                         {
-                            // CarrierId.Value throws if no carrier is picked when a driver is
-                            // added.
                             CarrierDriver carrierDriver = new CarrierDriver
                             {
                                 CarrierId = Model.Entity.CarrierId.Value,
