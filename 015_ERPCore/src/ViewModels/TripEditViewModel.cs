@@ -96,10 +96,10 @@ namespace ERP.Core.ViewModels
                     _driversSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => _driversSearchListViewModel.DbContext.CarriersDrivers.Any(y => y.CarrierId == Model.Entity.CarrierId && !y.IsDeleted && y.DriverId == x.Id));
 
                     // A newly added driver is linked to the current carrier, or the filter above
-                    // would hide it right away. CarrierId.Value throws if no carrier is set.
+                    // would hide it right away. Without a carrier the driver is saved unlinked.
                     _driversSearchListViewModel.AfterAdd = delegate (int insertId)
                     {
-                        if (!MathExtensions.IsNullOrZero(insertId))
+                        if (!MathExtensions.IsNullOrZero(insertId) && Model.Entity.CarrierId.HasValue)
                         {
                             this._driversSearchListViewModel.DbContext.CarriersDrivers.Add(new CarrierDriver
                             {
