@@ -328,7 +328,7 @@ namespace ERP.Core.ViewModels
 
                     _driversSearchListViewModel.AfterAdd = new Action<int>((insertedId) =>
                     {
-                        if (!insertedId.IsNullOrZero())
+                        if (!insertedId.IsNullOrZero() && Model.Entity.CarrierId.HasValue)
                         {
                             // A newly added driver is linked at once to the trip's current
                             // carrier. The link is saved through the search list's own context.
