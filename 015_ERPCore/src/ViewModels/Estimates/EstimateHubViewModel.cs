@@ -715,9 +715,9 @@ public class EstimateHubViewModel : BaseViewModel
 
             UsersCostsComboItems = await EstimateHelper._getAvailableCosts();
 
-            // The cost is always reset to the first available cost, which overwrites any cost
-            // loaded from saved params.
-            if (UsersCostsComboItems.Any())
+            // The first available cost is used only when the params hold no cost among the
+            // available ones, so a cost loaded from saved params is kept.
+            if (UsersCostsComboItems.Any() && !UsersCostsComboItems.Keys.Any(k => k == EstimateParamsWrapper.EstimateParams.CostId))
             {
                 EstimateParamsWrapper.EstimateParams.CostId = UsersCostsComboItems.First().Key;
             }
