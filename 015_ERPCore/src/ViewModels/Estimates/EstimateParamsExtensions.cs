@@ -77,9 +77,12 @@ namespace ERP.Core.ViewModels.Estimates
                     }
                     else
                     {
-                        // Every other writable property is copied by reference, so nested objects
-                        // such as the folding carton and corrugated sheet params end up shared
-                        // with the original.
+                        // Every other writable property is copied by reference, except the folding
+                        // carton and corrugated sheet params, which get their own copy.
+                        if (value != null && (propertyInfo.Name == nameof(estimateParams.EstimateFoldingCartonParam) || propertyInfo.Name == nameof(estimateParams.EstimateCorrugatedSheetParam)))
+                        {
+                            value = _copyProperties(value);
+                        }
                         estimateParams.GetType().GetProperty(propertyInfo.Name).SetValue(estimateParams, value);
                     }
                 }
@@ -87,8 +90,8 @@ namespace ERP.Core.ViewModels.Estimates
                 // GetEstimateParams(est param x) must now be the new estimateparams created with the clone, for the rest of the module to work
                 if (estimateParams.EstimateFoldingCartonParam != null)
                 {
-                    // The callback is replaced so the shared folding carton param resolves to the
-                    // clone; after this the original's param answers with the clone too.
+                    // The callback is replaced so the copied folding carton param resolves to the
+                    // clone.
                     estimateParams.EstimateFoldingCartonParam.GetEstimateParams = () => estimateParams;
                 }
                 if (estimateParams.EstimateCorrugatedSheetParam != null)
@@ -139,6 +142,10 @@ namespace ERP.Core.ViewModels.Estimates
                     else
                     {
                         object value = originalMachineParams.GetType().GetProperty(propertyInfo.Name).GetValue(originalMachineParams);
+                        if (value != null && propertyInfo.Name == nameof(EstimateMachineParam.EstimateFoldingCartonParam))
+                        {
+                            value = _copyProperties(value);
+                        }
                         estimateMachineParam.GetType().GetProperty(propertyInfo.Name).SetValue(estimateMachineParam, value);
                     }
 
@@ -225,6 +232,16 @@ namespace ERP.Core.ViewModels.Estimates
             }
 
             estimateParams.MachineMaterials = estimateMachineMaterialParams;
+        }
+
+        private static object _copyProperties(object original)
+        {
+            object copy = Activator.CreateInstance(original.GetType());
+            foreach (PropertyInfo propertyInfo in original.GetType().GetProperties().Where(x => x.CanWrite && x.CanRead && x.GetIndexParameters().Length == 0))
+            {
+                propertyInfo.SetValue(copy, propertyInfo.GetValue(original));
+            }
+            return copy;
         }
 
         private static void _parseMachineMaterialDetailParams(EstimateMachineMaterialParam estimateMachineMaterialParam,
