@@ -173,12 +173,16 @@ namespace ERP.Core.ViewModels.Finals
 
         #region Methods
         /// <summary>
-        /// Loads the calculation of the chosen production order into its own view. First() throws
-        /// when that order has no final. This lookup does not filter out deleted finals.
+        /// Loads the calculation of the chosen production order into its own view; deleted finals
+        /// are skipped, and an order with no other final leaves the view empty.
         /// </summary>
         public void OnSelectedModelChanged(ProductionOrderRowModel model)
         {
-            var finalId = DbContext.Finals.Where(x => x.ProductionOrderRowId == model.Entity.Id).Select(x => x.Id).First();
+            var finalId = DbContext.Finals.Where(x => x.ProductionOrderRowId == model.Entity.Id && !x.IsDeleted).Select(x => x.Id).FirstOrDefault();
+            if (finalId == 0)
+            {
+                return;
+            }
             var salesFinalEditViewModel = new FinalEditViewModel(finalId);
 
             ProductionFinalView = new FinalViewStructure { DataContext = salesFinalEditViewModel };
