@@ -317,8 +317,8 @@ namespace ERP.Core.ViewModels
             var productTransactionRowModels = new ObservableCollection<ProductTransactionRowModel>();
             // The query runs on a worker thread, so ProductTransactionRowModels is set off the UI
             // thread. Only the DynamicList, the command refresh and the cursor reset are
-            // marshalled back through the dispatcher. An exception inside this task is not
-            // observed, so the wait cursor would stay on.
+            // marshalled back through the dispatcher. An exception inside this task stops the
+            // report, resets the wait cursor and is shown to the user.
             Task.Run(() =>
             {
                 using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
@@ -370,7 +370,15 @@ namespace ERP.Core.ViewModels
                     ExportCrystalCommand.RaiseCanExecuteChanged();
                     Mouse.OverrideCursor = null;
                 });
-            });
+            }).ContinueWith(t =>
+            {
+                base.StopReport();
+                Application.Current.Dispatcher.Invoke(delegate
+                {
+                    Mouse.OverrideCursor = null;
+                    MessageBox.Show(t.Exception.GetBaseException().Message);
+                });
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
         public override Boolean CanExportCrystal()
         {
