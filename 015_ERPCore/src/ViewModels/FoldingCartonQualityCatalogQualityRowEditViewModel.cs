@@ -111,7 +111,7 @@ namespace ERP.Core.ViewModels
         {
             // Reload discards unsaved edits to the row's scalar values by reading them again from
             // the database.
-            await App.DatabaseContext.Entry(this.Model.Entity).ReloadAsync();
+            await this.SourceInnerEditableListViewModel.DbContext.Entry(this.Model.Entity).ReloadAsync();
         }
 
         /// <summary>
