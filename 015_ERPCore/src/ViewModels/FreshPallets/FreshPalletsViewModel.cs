@@ -100,8 +100,7 @@ namespace ERP.Core.ViewModels.FreshPallets
 
 		/// <summary>
 		/// Needs a pallet with a ProductionOrderRowId on the item; First() and Value throw if there
-		/// is none, and only GazellaExceptions are caught, so other errors leave the progress
-		/// dialog open.
+		/// is none; such errors are reported as well and the progress dialog is closed.
 		/// </summary>
 		private async void SyncDynaConnect(MachineOrderItem param)
 		{
@@ -115,6 +114,10 @@ namespace ERP.Core.ViewModels.FreshPallets
                 NotificationAlertManager.Send("Your Guid", guid, Notification.Wpf.NotificationType.Success);
             }
 			catch(GazellaExceptions e)
+			{
+                NotificationAlertManager.Send("Error", e.Message, Notification.Wpf.NotificationType.Error);
+            }
+			catch(Exception e)
 			{
                 NotificationAlertManager.Send("Error", e.Message, Notification.Wpf.NotificationType.Error);
             }
@@ -402,7 +405,7 @@ namespace ERP.Core.ViewModels.FreshPallets
 					}
 				}
 			}
-			ValidatorTimer.Start();
+			ValidatorTimer?.Start();
 		}
 		#endregion
 
