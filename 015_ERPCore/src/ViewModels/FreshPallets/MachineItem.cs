@@ -215,13 +215,22 @@ namespace ERP.Core.ViewModels.FreshPallets
                             machineOrder.OtherPallets.Remove(otherPalletToRemove);
                         }
                         #region Now apply the new status or add as needed
-                        // Other pallets are only added or removed here; a status change on an
-                        // existing one is not copied over.
+                        // Other pallets are added when missing; a changed status is applied by
+                        // swapping in the new item, as for default pallets.
                         foreach (MachinePalletItem pallet in locationOrderItem.OtherPallets)
                         {
                             if (!machineOrder.OtherPallets.Where(x => x.Pallet.DepositLocationId == pallet.Pallet.DepositLocationId).Any(x => x.Pallet.Sscc == pallet.Pallet.Sscc))
                             {
                                 machineOrder.OtherPallets.Add(pallet);
+                            }
+                            else
+                            {
+                                MachinePalletItem palletToUpdate = machineOrder.OtherPallets.Where(x => x.Pallet.DepositLocationId == pallet.Pallet.DepositLocationId).First(x => x.Pallet.Sscc == pallet.Pallet.Sscc);
+                                if (palletToUpdate.Status != pallet.Status)
+                                {
+                                    machineOrder.OtherPallets.Remove(palletToUpdate);
+                                    machineOrder.OtherPallets.Add(pallet);
+                                }
                             }
                         }
                         #endregion
