@@ -50,7 +50,7 @@ namespace ERP.Core.ViewModels.GarbageCollections
                     };
                     dbContext.Trips.Add(trip);
                     // Saved before the inbound is built, because the transaction reads trip.Id,
-                    // which exists only after this call; a later failure leaves this trip stored.
+                    // which exists only after this call; it is removed again if no inbound can be built.
                     dbContext.SaveChanges();
 
                     if (trip != null)
@@ -73,6 +73,11 @@ namespace ERP.Core.ViewModels.GarbageCollections
                                 // Id is filled in by the SaveChanges above.
                                 return productTransaction.Id;
                             }
+                        }
+                        else
+                        {
+                            dbContext.Trips.Remove(trip);
+                            dbContext.SaveChanges();
                         }
                     }
 
