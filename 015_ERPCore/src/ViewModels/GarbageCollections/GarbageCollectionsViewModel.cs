@@ -223,6 +223,8 @@ namespace ERP.Core.ViewModels.GarbageCollections
 
             //Clear the list
             GarbageListItems.Clear();
+            _currentCancellationToken = CancellationTokenSource.Token;
+            var token = _currentCancellationToken;
 
             //UI Thread
             if (Application.Current.MainWindow != null)
@@ -237,14 +239,21 @@ namespace ERP.Core.ViewModels.GarbageCollections
 
             //Delay to improve UX
             await Task.Delay(200);
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
 
             //Process Thread
-            _currentCancellationToken = CancellationTokenSource.Token;
             try
             {
                 // The token only stops Task.Run if cancelled before the query starts; once
                 // started, GetQueryResults runs to completion.
-                var garbage = await _loadGarbage(_currentCancellationToken);
+                var garbage = await _loadGarbage(token);
+                if (token.IsCancellationRequested)
+                {
+                    return;
+                }
                 garbage.ForEach(c => GarbageListItems.Add(c));
                 // Reset to None so the next LoadGarbage sees no load in progress.
                 _currentCancellationToken = CancellationToken.None;
