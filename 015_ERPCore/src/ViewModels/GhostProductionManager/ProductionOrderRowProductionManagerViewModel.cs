@@ -174,17 +174,20 @@ namespace ERP.Core.ViewModels.GhostProductionManager
                 });
             }
 
-            // The token is taken only after this delay, so an operation that starts during the
-            // delay will not cancel this one.
-            await Task.Delay(200);
-
             // Set current cancellation token
             _currentCancellationToken = this.CancellationTokenSource.Token;
+            var token = _currentCancellationToken;
+
+            await Task.Delay(200);
 
             try
             {
                 // Load data in background thread
-                var pallets = await _loadPallets(_currentCancellationToken);
+                var pallets = await _loadPallets(token);
+                if (token.IsCancellationRequested)
+                {
+                    return;
+                }
 
                 // Add results to collections
                 foreach (var pallet in pallets)
@@ -364,7 +367,7 @@ namespace ERP.Core.ViewModels.GhostProductionManager
                     });
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // Handle loading errors
                 if (Application.Current.MainWindow != null)
@@ -374,6 +377,16 @@ namespace ERP.Core.ViewModels.GhostProductionManager
                         IsLoading = false;
                     });
                 }
+
+                // Without a window (rows produced in bulk from the production manager) the error is
+                // not shown here.
+                if (this.Window != null)
+                {
+                    await DialogManager.ShowMessageAsync((MetroWindow)this.Window, ex.Message, string.Empty);
+                }
+
+                // Reload data
+                await LoadPallets();
             }
         }
         #endregion
@@ -444,7 +457,7 @@ namespace ERP.Core.ViewModels.GhostProductionManager
                     });
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // Handle loading errors
                 if (Application.Current.MainWindow != null)
@@ -454,6 +467,8 @@ namespace ERP.Core.ViewModels.GhostProductionManager
                         IsLoading = false;
                     });
                 }
+
+                await DialogManager.ShowMessageAsync((MetroWindow)this.Window, ex.Message, string.Empty);
             }
         }
         #endregion
