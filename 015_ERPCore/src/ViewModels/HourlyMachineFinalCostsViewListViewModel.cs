@@ -239,6 +239,7 @@ namespace ERP.Core.ViewModels
                         if (!viewItem.HourlyMachineFinalCostByYearItems.Any())
                         {
                             viewItems.Remove(viewItem);
+                            continue;
                         }
                     }
 
@@ -263,16 +264,15 @@ namespace ERP.Core.ViewModels
                     // Yields for a millisecond between rows so adding to the collection does not
                     // block the UI, and makes a cancelled rebuild stop with an exception here.
                     await Task.Delay(1, currentCancellationToken);
-                    // Machines removed by the year filter are still added, because removing them
-                    // from viewItems does not affect the copy being iterated.
+                    // Machines removed by the year filter never reach this point, so they are not
+                    // added.
                     ItemsCollection.Add(viewItem);
                 }
 
-                if (year.HasValue || month.HasValue)
+                if ((!year.IsNullOrZero() && yearIsActive) || (!month.IsNullOrZero() && monthIsActive))
                 {
-                    // With a year or month value set, the total becomes the number of rows
-                    // actually shown rather than the count of the unpruned query. This is decided
-                    // by the values alone, whether or not their filters are active.
+                    // With an active year or month filter, the total becomes the number of rows
+                    // actually shown rather than the count of the unpruned query.
                     TotalElements = ItemsCollection.Count;
                 }
 
