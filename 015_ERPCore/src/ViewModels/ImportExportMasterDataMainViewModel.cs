@@ -111,14 +111,14 @@ namespace ERP.Core.ViewModels
                     case EntityImportExport.Employee:
                         EntityDataIntegration = new EmployeeIntegrationManager(UoW, CreateUoW);
                         break;
+                    default:
+                        EntityDataIntegration = null;
+                        break;
                 }
 
-                // With no matching case the field keeps any manager from an earlier run, which is
-                // then reused.
+                // With no matching case no manager is set and nothing is imported.
                 if (EntityDataIntegration != null)
                 {
-                    // Subscribing on every run adds one more handler each time the same manager is
-                    // reused.
                     EntityDataIntegration.MessageReport += MessageReportEventHandler;
                     StatusMessage = "Importando datos...";
 
@@ -148,7 +148,9 @@ namespace ERP.Core.ViewModels
                     case EntityImportExport.Employee:
                         EntityDataIntegration = new EmployeeIntegrationManager(UoW, CreateUoW);
                         break;
-
+                    default:
+                        EntityDataIntegration = null;
+                        break;
                 }
 
                 if (EntityDataIntegration != null)
