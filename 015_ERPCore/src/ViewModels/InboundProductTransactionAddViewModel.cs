@@ -141,9 +141,8 @@ namespace ERP.Core.ViewModels
                     // falls back to 0.
                     if (Model.Entity.Destination is null)
                     { Model.Entity.Destination = App.DatabaseContext.Destinations.Where(x => x.Id == Model.Entity.DestinationId).AsNoTracking().FirstOrDefault(); }
-                    // FirstOrDefault followed by .Id assumes that a loaded destination has at
-                    // least one customer destination.
-                    _customersDestinationsSearchListViewModel = new CustomersDestinationsSearchListViewModel(Model.Entity.Destination?.CustomerDestinations.FirstOrDefault().Id ?? 0, Window);
+                    // A loaded destination with no customer destination also falls back to 0.
+                    _customersDestinationsSearchListViewModel = new CustomersDestinationsSearchListViewModel(Model.Entity.Destination?.CustomerDestinations.FirstOrDefault()?.Id ?? 0, Window);
                     // The lambda reads CustomerId every time the query runs, so the list follows
                     // later customer changes.
                     _customersDestinationsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.CustomerId == Model.Entity.CustomerId);
@@ -663,13 +662,13 @@ namespace ERP.Core.ViewModels
                     App.DatabaseContext.ProductTransactions.Add(Model.Entity);
                 }
 
-                // Only a result of exactly one changed entry counts as success. Any other count,
-                // including 0 or several, goes to the error branch. HasSaved stays true there, so
-                // a retry only calls SaveChangesAsync again.
+                // Any positive number of changed entries counts as success. A count of 0 goes to
+                // the error branch. HasSaved stays true there, so a retry only calls
+                // SaveChangesAsync again.
                 int numberOfChanges = await App.DatabaseContext.SaveChangesAsync();
                 switch (numberOfChanges)
                 {
-                    case 1:
+                    case int n when n > 0:
                         foreach (ProductTransactionRow item in Model.Entity.ProductTransactionRows.Where(x => !x.IsDeleted && !x.IsPalletMovement))
                         {
                             // Order sheets are written only after the database has assigned row
@@ -855,6 +854,7 @@ namespace ERP.Core.ViewModels
                         }
 
                         rowpallet.Entity.Pallet.HasBeenPrinted = true;
+                        dbContext.Pallets.Where(x => x.Id == rowpallet.Entity.PalletId).First().HasBeenPrinted = true;
                     }
                     index++;
                 }
