@@ -416,7 +416,7 @@ namespace ERP.Core.ViewModels
                         // Purchase order rows are limited to the document's supplier, when it has
                         // one.
                         ProductTransaction productTransaction = databaseContext.ProductTransactions.Where(x => x.Id == Model.Entity.ProductTransactionId).AsNoTracking().FirstOrDefault();
-                        if (!productTransaction.SupplierId.IsNullOrZero())
+                        if (productTransaction != null && !productTransaction.SupplierId.IsNullOrZero())
                         {
                             _purchaseOrderRowsSearchListViewModel.Paginator.QueryBuilder.WhereExpressions.Add(x => x.PurchaseOrder.SupplierId == productTransaction.SupplierId);
                         }
@@ -1042,12 +1042,13 @@ namespace ERP.Core.ViewModels
         }
         public override async Task<bool> SaveAsync()
         {
+            bool isNewRow = Model.Entity.IsNew;
             try
             {
                 if (Model.Entity.IsNew)
                 {
                     // The wait cursor and IsSavingRow keep the add command disabled while the new
-                    // row is being saved. Both are reset on the success path.
+                    // row is being saved. Both are reset on success and on error.
                     Mouse.OverrideCursor = Cursors.Wait;
 
                     (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).IsSavingRow = true;
@@ -1153,6 +1154,12 @@ namespace ERP.Core.ViewModels
             catch (Exception e)
             {
                 Console.WriteLine(e);
+                if (isNewRow)
+                {
+                    (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).IsSavingRow = false;
+                    (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).AddCommand.RaiseCanExecuteChanged();
+                    Mouse.OverrideCursor = null;
+                }
                 Application.Current.Dispatcher.Invoke(delegate
                 {
                     MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar"));
