@@ -91,16 +91,17 @@ namespace ERP.Core.ViewModels
         {
             get
             {
-                // Loads once and caches the result. A short-lived context with AsNoTracking keeps
-                // this read out of the shared App context. If the transaction is missing or
-                // deleted, FirstOrDefault gives 0, and First then throws unless a transaction type
-                // with id 0 exists.
+                // Loads until a type is found and caches the result. A short-lived context with
+                // AsNoTracking keeps this read out of the shared App context. If the transaction
+                // is missing or deleted, FirstOrDefault gives 0, and the getter then returns null
+                // unless a transaction type with id 0 exists.
                 if (_transactionTypeModel == null)
                 {
                     using (ErpDatabaseContainer databaseContextPassive = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
                         int transactionTypeId = databaseContextPassive.ProductTransactions.AsNoTracking().Where(x => x.Id == Model.Entity.ProductTransactionId && !x.IsDeleted).Select(x => x.TransactionTypeId).FirstOrDefault();
-                        _transactionTypeModel = new TransactionTypeModel(databaseContextPassive.TransactionTypes.Where(x => x.Id == transactionTypeId).First());
+                        var transactionType = databaseContextPassive.TransactionTypes.Where(x => x.Id == transactionTypeId).FirstOrDefault();
+                        _transactionTypeModel = transactionType != null ? new TransactionTypeModel(transactionType) : null;
                     }
                 }
                 return _transactionTypeModel;
