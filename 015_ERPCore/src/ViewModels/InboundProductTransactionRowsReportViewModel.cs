@@ -614,6 +614,8 @@ namespace ERP.Core.ViewModels
             // touches WPF objects must go through the Dispatcher below.
             Task.Run(() =>
                      {
+                         try
+                         {
                          using (ErpDatabaseContainer db = new ErpDatabaseContainer(
                                DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                          {
@@ -659,6 +661,20 @@ namespace ERP.Core.ViewModels
                                  ObservableCollection<InboundProductTransactionRowReportModel>(
                                  queryable.ToList()
                                     .Select(x => new InboundProductTransactionRowReportModel(x)).ToList());
+                         }
+                         }
+                         catch (Exception ex)
+                         {
+                             StopReport();
+
+                             Application.Current.Dispatcher.Invoke(() =>
+                                                  {
+                                                      Mouse.OverrideCursor = null;
+
+                                                      MessageBox.Show(ex.Message);
+                                                  });
+
+                             return;
                          }
 
                          // StopReport is called off the UI thread, before the list control is
