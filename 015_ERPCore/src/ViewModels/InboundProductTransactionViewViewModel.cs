@@ -307,11 +307,11 @@ namespace ERP.Core.ViewModels
 
         private async Task<List<string>> _exportRecap()
         {
+            ProgressDialogController loader = null;
             try
             {
-                // The progress dialog is closed only on success; the catch branch does not close
-                // it.
-                var loader = await DialogManager.ShowProgressAsync((MetroWindow)Window, string.Empty, string.Empty, false, null);
+                // The progress dialog is closed on success and also in the catch branch.
+                loader = await DialogManager.ShowProgressAsync((MetroWindow)Window, string.Empty, string.Empty, false, null);
                 loader.SetIndeterminate();
                 var files = new List<string>();
 
@@ -329,6 +329,8 @@ namespace ERP.Core.ViewModels
             }
             catch(Exception ex)
             {
+                if (loader != null && loader.IsOpen)
+                    await loader.CloseAsync();
                 MainWindow.Snackbar.MessageQueue.Enqueue("Could not export data");
                 Console.WriteLine(ex.ToString());
                 return new List<string>();
