@@ -115,7 +115,7 @@ namespace ERP.Core.ViewModels
             IsFiltering = false;
             NotifyPropertyChanged("FilterModel");
             NotifyPropertyChanged("BaseFilterModel");
-            _filterModel.OnFilterCallback();
+            _filterModel?.OnFilterCallback();
 
             BaseFilterModel.PropertyChanged += OnPropertyChanged;
         }
