@@ -57,7 +57,7 @@ namespace ERP.Core.ViewModels
 				new FilterableField<ProductTransaction>(productTransaction => (filterModel.DepositId == null || (filterModel.DepositId != null && productTransaction.DepositId == filterModel.DepositId)), App.Resources.GetByKey("Entities.Default.Properties.Deposit.Label"), true, true),
 				new FilterableField<ProductTransaction>(productTransaction => (filterModel.StartDate == null || (filterModel.StartDate != null && productTransaction.DocumentDate >= filterModel.StartDate)), App.Resources.GetByKey("Entities.Default.Properties.From.Label"), false, true),
 				new FilterableField<ProductTransaction>(productTransaction => (filterModel.EndDate == null || (filterModel.EndDate != null && productTransaction.DocumentDate <= filterModel.EndDate)), App.Resources.GetByKey("Entities.Default.Properties.To.Label"), false, true),
-				new FilterableField<ProductTransaction>(productTransaction => TransactionTypeModel.Entity.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.ProductsReport.Properties.TransactionType.Label")),
+				new FilterableField<ProductTransaction>(productTransaction => productTransaction.TransactionType.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.ProductsReport.Properties.TransactionType.Label")),
 				new FilterableField<ProductTransaction>(productTransaction => productTransaction.PaymentMethod.Description.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Customer.Properties.PaymentMethod.Label"))
 			};
 
