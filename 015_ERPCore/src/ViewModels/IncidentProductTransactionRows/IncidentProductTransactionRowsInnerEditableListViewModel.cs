@@ -144,7 +144,7 @@ namespace ERP.Core.ViewModels.IncidentProductTransactionRows
         {
             // Remove from FatherCollection
             IncidentProductTransactionRow productTransactionRow = FatherCollection
-                .Where(x => x.Id == model.Entity.Id)
+                .Where(x => x == model.Entity)
                 .First();
 
             FatherCollection.Remove(productTransactionRow);
