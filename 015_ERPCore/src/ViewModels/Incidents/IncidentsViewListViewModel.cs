@@ -45,7 +45,7 @@ namespace ERP.Core.ViewModels.Incidents
         }
         public IncidentsViewListViewModel()
         {
-            BaseViewExportViewModel = new IncidentsViewExportViewModel(ItemsCollection, _incidentsViewFilterViewModel);
+            BaseViewExportViewModel = new IncidentsViewExportViewModel(ItemsCollection, (IncidentsViewFilterViewModel)FilterViewModel);
             // Fills the list once at construction; after that the list is rebuilt through the
             // filter callback.
             BuildList();
