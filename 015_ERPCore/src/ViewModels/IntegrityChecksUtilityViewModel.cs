@@ -406,7 +406,8 @@ namespace ERP.Core.ViewModels
                 .Select(x => x.IntegrityCheck).ToList())
             {
                 // Checks keep their current DbContext unless a context is passed in. Run passes
-                // none, and Export passes a short-lived context that is disposed when Export ends.
+                // none, and Export passes a short-lived context and restores the previous contexts
+                // when it ends.
                 if (dbContext != null)
                     check.DbContext = dbContext;
 
@@ -501,11 +502,24 @@ namespace ERP.Core.ViewModels
             {
                 using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
-                    // Exporting the information
-                    string fileName = await IntegrityChecks.Export(_getIntegrityChecks(dbContext));
+                    var previousContexts = Checks
+                        .SelectMany(x => x.Items)
+                        .Select(x => new { Check = x.IntegrityCheck, Context = x.IntegrityCheck.DbContext })
+                        .ToList();
 
-                    // Open the file if exist
-                    Process.Start(fileName);
+                    try
+                    {
+                        // Exporting the information
+                        string fileName = await IntegrityChecks.Export(_getIntegrityChecks(dbContext));
+
+                        // Open the file if exist
+                        Process.Start(fileName);
+                    }
+                    finally
+                    {
+                        foreach (var previous in previousContexts)
+                            previous.Check.DbContext = previous.Context;
+                    }
                 }
             }
             catch (Exception)
