@@ -41,7 +41,7 @@ namespace ERP.Core.ViewModels
                 new FilterableField<Intervention>(intervention => filterModel.Entity.MachineSectionId == null || (filterModel.Entity.MachineSectionId != null && intervention.MachineSectionId == filterModel.Entity.MachineSectionId), App.Resources.GetByKey("Entities.Problem.Properties.MachineSection.Label"), false, true),
                 new FilterableField<Intervention>(intervention => intervention.MachineSection.Name.Contains(MixedFilterString), App.Resources.GetByKey("Entities.Problem.Properties.MachineSectionName.Label")),
                 new FilterableField<Intervention>(intervention => intervention.StateIdComboBoxItem.Name.Contains(MixedFilterString), App.Resources.GetByKey("Entities.ProductTransaction.Properties.State.Label")),
-                new FilterableField<Intervention>(intervention => filterModel.Entity.UserId == null || (filterModel.Entity.UserId != null && filterModel.Entity.UserId == intervention.UserId), App.Resources.GetByKey("Entities.Intervention.Properties.Responsible.Label")),
+                new FilterableField<Intervention>(intervention => filterModel.Entity.UserId == null || (filterModel.Entity.UserId != null && filterModel.Entity.UserId == intervention.UserId), App.Resources.GetByKey("Entities.Intervention.Properties.Responsible.Label"), false, true),
             };
             FilterModel = filterModel;
             // The advanced filter is a WPF control, so it is created on the UI thread even if
