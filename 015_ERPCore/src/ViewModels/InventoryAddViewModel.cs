@@ -221,8 +221,8 @@ namespace ERP.Core.ViewModels
         public bool IsFileContentEmpty => FileContent.IsNullOrEmpty();
         /// <summary>
         /// Each read strips carriage returns, writes the result back to FileContent (raising change
-        /// notifications), then splits on "\n" and drops duplicates. A trailing newline yields an
-        /// empty entry, and "A\r\nA\r\n" gives ["A", ""].
+        /// notifications), then splits on "\n" and drops duplicates and empty entries, so
+        /// "A\r\nA\r\n" gives ["A"].
         /// </summary>
         public List<string> ScannedSsccs
         {
@@ -233,7 +233,7 @@ namespace ERP.Core.ViewModels
                     string pattern = "\r";
                     FileContent = FileContent.Replace(pattern, string.Empty);
 
-                    return Regex.Split(FileContent, "\n").OfType<string>().Distinct().ToList();
+                    return Regex.Split(FileContent, "\n").OfType<string>().Where(x => x != string.Empty).Distinct().ToList();
                 }
                 else
                     return new List<string>();
@@ -342,7 +342,21 @@ namespace ERP.Core.ViewModels
                     Log.Clear();
                 });
 
-                Inventory();
+                try
+                {
+                    Inventory();
+                }
+                catch (Exception e)
+                {
+                    Application.Current.Dispatcher.Invoke(() =>
+                    {
+                        MainWindow.Snackbar.MessageQueue.Enqueue(e.Message);
+                    });
+                }
+                finally
+                {
+                    IsRunning = false;
+                }
             });
         }
 
