@@ -499,7 +499,15 @@ namespace ERP.Core.ViewModels
                     // the worker finishes without throwing.
                     Mouse.OverrideCursor = null;
                 });
-            });
+            }).ContinueWith(task =>
+            {
+                StopReport();
+                App.Current.Dispatcher.Invoke(() =>
+                {
+                    Mouse.OverrideCursor = null;
+                    System.Windows.MessageBox.Show(task.Exception.GetBaseException().Message);
+                });
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private bool CanExport()
