@@ -432,6 +432,8 @@ namespace ERP.Core.ViewModels
             // touch WPF objects.
             Task.Run(() =>
             {
+                try
+                {
                 using (var erpDatabase = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager
                            .SelectedConnectionString))
                 {
@@ -492,6 +494,12 @@ namespace ERP.Core.ViewModels
                         productTransactionRowModels.Add(productTransactionRowModel);
                     }
                 }
+                }
+                catch (Exception ex)
+                {
+                    productTransactionRowModels.Clear();
+                    Application.Current.Dispatcher.Invoke(() => MessageBox.Show(ex.Message));
+                }
 
                 // The finished collection is assigned here from the background thread, and only
                 // after every row was added. Binding and CanExportExcel therefore never see a
@@ -501,8 +509,7 @@ namespace ERP.Core.ViewModels
                 StopReport();
 
                 // The wait cursor set at the start of CreateReport is cleared only here. If the
-                // query throws inside Task.Run, this is never reached and the cursor stays on
-                // wait.
+                // query throws inside Task.Run, the error is shown and this is still reached.
                 Application.Current.Dispatcher.Invoke(() =>
                 {
                     DynamicList = new InvoiceCheckProductTransactionRowsReportDynamicList()
