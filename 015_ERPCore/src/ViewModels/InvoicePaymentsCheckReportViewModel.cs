@@ -49,9 +49,17 @@ namespace ERP.Core.ViewModels
             {
                 if (_saveCommand == null)
                 {
-                    _saveCommand = new DelegateCommand((param) =>
+                    _saveCommand = new DelegateCommand(async (param) =>
                     {
-                        _save(param);
+                        try
+                        {
+                            await _save(param);
+                        }
+                        catch (Exception ex)
+                        {
+                            IsLoading = false;
+                            System.Windows.MessageBox.Show(ex.Message, Properties.Resources.Default_Messages_Warning_Label);
+                        }
                     });
                 }
 
