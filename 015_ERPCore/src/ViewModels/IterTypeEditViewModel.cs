@@ -27,9 +27,8 @@ namespace ERP.Core.ViewModels
             var result = await App.DatabaseContext.SaveChangesAsync();
             SourceEditableListViewModel.Filter();
 
-            // Only exactly one changed row counts as success; 0 rows, for example after no edits,
-            // shows the error message.
-            if (result == 1)
+            // Any completed save counts as success, including 0 rows after no edits.
+            if (result >= 0)
             {
                 Application.Current.Dispatcher.Invoke(() =>{ MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label"));});
                 return true;
@@ -43,6 +42,7 @@ namespace ERP.Core.ViewModels
             // Reloads the entity from the database so cancelled edits don't stay in the shared
             // context.
             await App.DatabaseContext.Entry(Model.Entity).ReloadAsync();
+            Application.Current.Dispatcher.Invoke(() => {CloseDialog(); });
         }
 
         public override void Delete()
