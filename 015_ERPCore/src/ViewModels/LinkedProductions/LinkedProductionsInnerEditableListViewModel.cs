@@ -28,7 +28,7 @@ namespace ERP.Core.ViewModels.LinkedProductions
             {
                 // Boms already linked and not deleted are excluded from the search so that the
                 // same bom is not added twice.
-                var selectedRowIds = FatherCollection.Where(x => !x.IsDeleted).Select(x => x.BomId).ToList();
+                var selectedRowIds = FatherCollection.Where(x => !x.IsDeleted).Select(x => x.LinkedBomId).ToList();
                 bomsSearchListViewModel.DefaultWhereExpressions.Add(x => !selectedRowIds.Contains(x.Id));
                 // Only boms of the same customer as this bom, or generic boms, can be selected.
                 bomsSearchListViewModel.DefaultWhereExpressions.Add(x => x.CustomerId == BomModel.Entity.CustomerId || x.IsGeneric);
