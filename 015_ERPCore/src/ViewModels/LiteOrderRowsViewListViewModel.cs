@@ -720,6 +720,7 @@ namespace ERP.Core.ViewModels
 
             if (ToleranceHelper.CanCheckSalesOrderRowDeliveries(salesRowItem!.Model.Entity))
             {
+                e.Cancel = true;
                 using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     decimal? alreadyProduced;
@@ -744,8 +745,7 @@ namespace ERP.Core.ViewModels
             }
 
                 // This prompt also appears when only a tolerance line was added and the validators
-                // passed. In that case e.Cancel has not been set here, so the window may already
-                // be closing.
+                // passed; the close was cancelled before the tolerance queries.
                 if (!string.IsNullOrEmpty(errors))
                 {
                     var options = new MetroDialogSettings()
@@ -761,6 +761,11 @@ namespace ERP.Core.ViewModels
                         window.Closing -= OnDeliveriesWindowClosing;
                         window.Close();
                     }
+                }
+                else if (e.Cancel)
+                {
+                    window.Closing -= OnDeliveriesWindowClosing;
+                    window.Close();
                 }
             }
         }
@@ -1136,8 +1141,7 @@ namespace ERP.Core.ViewModels
                     var generatedFilePath = await Exporter.ExportTask(pdfExporter, pdfTemplateModel);
 
                     // The loader closes before the PDF is opened, so the progress dialog does not
-                    // cover it. An exception after this point closes the loader a second time in
-                    // the catch.
+                    // cover it. After this point the catch leaves the already closed loader alone.
                     await loader.CloseAsync();
                     
                     Process.Start(generatedFilePath);
@@ -1177,7 +1181,8 @@ namespace ERP.Core.ViewModels
             }
             catch
             {
-                await loader.CloseAsync();
+                if (loader.IsOpen)
+                    await loader.CloseAsync();
             }
         }
 
