@@ -69,6 +69,7 @@ namespace ERP.Core.ViewModels.Logs
                 if (character == '\"')
                 {
                     quotes += 1;
+                    formattedJson += character;
                 }
                 else if (quotes % 2 == 0 && character == '{')
                 {
