@@ -438,6 +438,18 @@ namespace ERP.Core.ViewModels
                 // whatever the other filters say.
                 whereExpressions.Add(x=> x.Product.ProductGroup.Code == "CDM");
 
+                if (StartDate != null)
+                {
+	                DateTime startDate = StartDate.Value.Date;
+	                whereExpressions.Add(x => x.Date >= startDate);
+                }
+
+                if (EndDate != null)
+                {
+	                DateTime endDateExclusive = EndDate.Value.Date.AddDays(1);
+	                whereExpressions.Add(x => x.Date < endDateExclusive);
+                }
+
                 // Null and 0 both mean no product filter, which matches the 0 the group/category
                 // delegates hand back for an empty choice.
                 if (!ProductId.IsNullOrZero())
@@ -511,6 +523,8 @@ namespace ERP.Core.ViewModels
                 // returns before the task finishes.
                 Task.Run(() =>
                 {
+                  try
+                  {
 	                MachineReadingModels = machineReadingModels.ToList();
 
 	                this.MachineReadingPerProduct.Clear();
@@ -541,16 +555,27 @@ namespace ERP.Core.ViewModels
 
                     });
 
-
+                  }
+                  catch (Exception ex)
+                  {
+                    this.StopReport();
+                    System.Windows.Application.Current.Dispatcher.Invoke(() =>
+                    {
+                        Mouse.OverrideCursor = null;
+                        System.Windows.MessageBox.Show(ex.Message);
+                    });
+                  }
                 });
 
 
 
 
             }
-			catch (Exception)
+			catch (Exception ex)
 			{
-
+				Mouse.OverrideCursor = null;
+				StopReport();
+				System.Windows.MessageBox.Show(ex.Message);
 			}
         }
 
