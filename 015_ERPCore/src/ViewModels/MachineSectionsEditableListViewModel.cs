@@ -204,11 +204,11 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
-        /// Only sections with no children can be deleted; a null argument throws here.
+        /// Only sections with no children can be deleted; a null argument cannot be deleted.
         /// </summary>
         public bool CanDelete(MachineSection machineSection)
         {
-            return machineSection.ChildrenMachineSections.Count == 0;
+            return machineSection != null && machineSection.ChildrenMachineSections.Count == 0;
         }
 
         public void Delete(MachineSection machineSection)
