@@ -31,9 +31,9 @@ namespace ERP.Core.ViewModels
             int result = await App.DatabaseContext.SaveChangesAsync();
 
             SourceEditableListViewModel.Filter();
-            // Success is counted only when exactly one entity was written; more or none shows the
-            // error notice even though changes may have been stored.
-            if (result == 1)
+            // Success is counted whenever the save completes, whether it wrote none, one or several
+            // entities.
+            if (result >= 0)
             {
                 Application.Current.Dispatcher.Invoke(() => { MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label")); });
                 return true;
