@@ -372,7 +372,7 @@ namespace ERP.Core.ViewModels
         private void Check(ProductionOrderRowModel ProductionOrderRowModel)
         {
             // Adds the model instance that was passed in, with no duplicate check. Uncheck removes
-            // by reference, so it only removes that same instance.
+            // by entity Id, so it removes every instance held for that row.
             CheckedModels.Add(ProductionOrderRowModel);
             NotifyPropertyChanged(nameof(CanClickButtons));
         }
@@ -384,7 +384,10 @@ namespace ERP.Core.ViewModels
 
         private void Uncheck(ProductionOrderRowModel ProductionOrderRowModel)
         {
-            CheckedModels.Remove(ProductionOrderRowModel);
+            foreach (ProductionOrderRowModel model in CheckedModels.Where(p => p.Entity.Id == ProductionOrderRowModel.Entity.Id).ToList())
+            {
+                CheckedModels.Remove(model);
+            }
             NotifyPropertyChanged(nameof(CanClickButtons));
         }
 
