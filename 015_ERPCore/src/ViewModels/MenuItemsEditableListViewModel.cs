@@ -66,9 +66,8 @@ namespace ERP.Core.ViewModels
 
 		private ObservableCollection<MenuItemModel> EvaluateMenusPermissions()
 		{
-			// MenuItemsConditions must be set before loading completes; Where fails on a null
-			// predicate.
-			return new ObservableCollection<MenuItemModel>(this.ModelsListAsync.Result.Where(this.MenuItemsConditions));
+			// When MenuItemsConditions is null every entry is kept.
+			return new ObservableCollection<MenuItemModel>(this.ModelsListAsync.Result.Where(this.MenuItemsConditions ?? (model => true)));
 		}
 
 		public override MenuItemModel ModelBuilder(MenuItem entity)
