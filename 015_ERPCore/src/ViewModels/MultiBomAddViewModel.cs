@@ -1100,10 +1100,16 @@ namespace ERP.Core.ViewModels
             if (!new int?(this.Model.Entity.Id).IsNullOrZero())
             {
                 int prospectId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.CustomerTypes:Prospect");
-                // FirstOrDefault returns null when the customer is missing or deleted, so reading
-                // CustomerTypeId then throws; the command is only enabled once the record has an
+                // FirstOrDefault returns null when the customer is missing or deleted, and ordering
+                // then stays disabled; the command is only enabled once the record has an
                 // Id, and this query runs on every validation tick.
-                int clientId = this.DbContext.Customers.Where(x => !x.IsDeleted && x.Id == this.Model.Entity.CustomerId).FirstOrDefault().CustomerTypeId;
+                var customer = this.DbContext.Customers.Where(x => !x.IsDeleted && x.Id == this.Model.Entity.CustomerId).FirstOrDefault();
+                if (customer == null)
+                {
+                    return false;
+                }
+
+                int clientId = customer.CustomerTypeId;
                 // Prospects cannot receive orders; any other customer type enables the command.
                 return clientId != prospectId;
             }
