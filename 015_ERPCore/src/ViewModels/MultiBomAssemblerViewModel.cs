@@ -176,6 +176,7 @@ namespace ERP.Core.ViewModels
                 // Recomputed after ProductModels is replaced, because the maximum is taken over
                 // these products.
                 MaxMultiBomAvailableQuantity = GetMaxMultiBomAvailableQuantity();
+                ClearRows();
                 NotifyPropertyChanged(nameof(MultiBomId));
             }
         }
@@ -230,6 +231,7 @@ namespace ERP.Core.ViewModels
                 int udcNumberTemp = value != 0 && QuantityPerPallet != 0 ? value / QuantityPerPallet : 0;
                 LastPalletQuantity = value - (QuantityPerPallet * udcNumberTemp);
                 UdcNumber = LastPalletQuantity != 0 ? udcNumberTemp + 1 : udcNumberTemp;
+                ClearRows();
                 NotifyPropertyChanged(nameof(QuantityToProduce));
             }
         }
@@ -292,6 +294,7 @@ namespace ERP.Core.ViewModels
                 // Stock is counted per warehouse, so changing the warehouse changes the maximum
                 // that can be assembled.
                 MaxMultiBomAvailableQuantity = GetMaxMultiBomAvailableQuantity();
+                ClearRows();
                 NotifyPropertyChanged(nameof(DepositId));
             }
         }
@@ -395,7 +398,8 @@ namespace ERP.Core.ViewModels
         /// <summary>
         /// Runs on every validation tick. Rows are generated only when a warehouse is set, at least
         /// one pallet is needed, the quantity is within the maximum, every component has stock, and
-        /// no rows exist yet. After that, they are not rebuilt. Until rows exist, this returns
+        /// no rows exist yet. After that, they are rebuilt only when the recipe, warehouse or
+        /// quantity changes. Until rows exist, this returns
         /// false.
         /// </summary>
         public bool CanAssemblyMultiBom()
@@ -408,7 +412,7 @@ namespace ERP.Core.ViewModels
                 GenerateRows();
             }
 
-            if (MultiBomComponentProductCollectionItemViewModels.Count() != 0)
+            if (baseValidation && MultiBomComponentProductCollectionItemViewModels.Count() != 0)
             {
                 // Each component's available quantity must not exceed that row's total pallet
                 // quantity.
@@ -505,6 +509,12 @@ namespace ERP.Core.ViewModels
         private bool HasNoAvailableStock(ProductModel productModel)
         {
             return ProductModel.GetAvailablePallets(productModel.Entity.Id, DateTime.Now.Date, DepositId, DbContext, MultiBomProductionOrderRowId).Select(x => x.Quantity).DefaultIfEmpty().Sum() <= 0;
+        }
+
+        private void ClearRows()
+        {
+            MultiBomComponentProductCollectionItemViewModels.Clear();
+            NotifyPropertyChanged(nameof(HasRows));
         }
 
         #region State Methods
