@@ -763,8 +763,8 @@ namespace ERP.Core.ViewModels
             if (Model.BomModel != null && Model.ProductionQualityId != null && Model.BomModel.ProductionQuality.Code != "KIT")
             {
                 var oldBom = DbContext.BomDetails.AsNoTracking().FirstOrDefault(x => x.BomId == Model.BomModel.Entity.Id);
-                oldQualityHardensWidth = oldBom.SheetWidth;
-                oldQualityHardensLength = oldBom.SheetLength;
+                oldQualityHardensWidth = oldBom?.SheetWidth;
+                oldQualityHardensLength = oldBom?.SheetLength;
             }
 
             var savedBom = Model.Save(DbContext);
@@ -881,9 +881,9 @@ namespace ERP.Core.ViewModels
             if (!MathExtensions.IsNullOrZero(Model.Entity.Id))
             {
                 var customerTypeProspectId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.CustomerTypes:Prospect");
-                var customerTypeId = DbContext.Customers.Where(x => !x.IsDeleted && x.Id == Model.Entity.CustomerId).FirstOrDefault().CustomerTypeId;
+                var customer = DbContext.Customers.Where(x => !x.IsDeleted && x.Id == Model.Entity.CustomerId).FirstOrDefault();
 
-                return customerTypeId != customerTypeProspectId;
+                return customer != null && customer.CustomerTypeId != customerTypeProspectId;
             }
             return false;
 
@@ -930,6 +930,7 @@ namespace ERP.Core.ViewModels
             var loader = await ((MetroWindow)Window).ShowProgressAsync(string.Empty, string.Empty, false);
             loader.SetIndeterminate();
             sb.AppendLine("Imposto la nuovo codifica alla scheda " + Model.Entity.Code);
+            string errorMessage = null;
             loader.SetMessage(sb.ToString());            
             await Task.Delay(1);
             
@@ -1034,10 +1035,12 @@ namespace ERP.Core.ViewModels
             }
             catch (Exception e)
             {
+                errorMessage = e.Message;
             }
 
             await loader.CloseAsync();
             await Task.Delay(1);
+            if (errorMessage != null) await ((MetroWindow)Window).ShowMessageAsync(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""), errorMessage);
             Window.Close();
         }
 
@@ -1108,6 +1111,7 @@ namespace ERP.Core.ViewModels
             var loader = await ((MetroWindow)Window).ShowProgressAsync(string.Empty, string.Empty, false);
             loader.SetIndeterminate();
             sb.AppendLine("Inizio Duplicazione Scheda Multi Componente " + Model.Entity.Code);
+            string errorMessage = null;
             loader.SetMessage(sb.ToString());
             await Task.Delay(1);
 
@@ -1290,10 +1294,12 @@ namespace ERP.Core.ViewModels
             }
             catch (Exception e)
             {
+                errorMessage = e.Message;
             }
 
             await loader.CloseAsync();
             await Task.Delay(1);
+            if (errorMessage != null) await ((MetroWindow)Window).ShowMessageAsync(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""), errorMessage);
             Window.Close();
         }
 
