@@ -82,28 +82,36 @@ namespace ERP.Core.ViewModels.MultiBoms
          var loader = await DialogManager.ShowProgressAsync(metroWindow, string.Empty, string.Empty);
          loader.SetIndeterminate();
 
-         // Runs against the shared list context on the UI thread, before the work moves to a
-         // background task.
-         var multiBomAssemblies = await DbContext.MultiBomAssemblyRows.Where(x => x.IsDeleted == false &&
-                                                                             x.Product.Boms.Any(y => y.IsDeleted == false) &&
-                                                                             x.Product.MultiBomAssemblyRowProductId == null).ToListAsync();
-
-         await Task.Run(() =>
+         try
          {
-            foreach (var assembly in multiBomAssemblies)
-            {
-               // A new context per assembly keeps each assembly's save separate from the others
-               // and from the shared list context used by the background loop.
-               using (var databaseContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
-               {
-                  MultiBomModel._manageAndSaveAdditionalComponentsProducts(databaseContext, assembly);
-               }
-            }
-         });
+            // Runs against the shared list context on the UI thread, before the work moves to a
+            // background task.
+            var multiBomAssemblies = await DbContext.MultiBomAssemblyRows.Where(x => x.IsDeleted == false &&
+                                                                                x.Product.Boms.Any(y => y.IsDeleted == false) &&
+                                                                                x.Product.MultiBomAssemblyRowProductId == null).ToListAsync();
 
-         // Not reached if the query or any assembly throws, in which case the progress dialog
-         // stays open.
-         await loader.CloseAsync();
+            await Task.Run(() =>
+            {
+               foreach (var assembly in multiBomAssemblies)
+               {
+                  // A new context per assembly keeps each assembly's save separate from the others
+                  // and from the shared list context used by the background loop.
+                  using (var databaseContext = new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                  {
+                     MultiBomModel._manageAndSaveAdditionalComponentsProducts(databaseContext, assembly);
+                  }
+               }
+            });
+         }
+         catch (System.Exception ex)
+         {
+            system.MessageBox.Show(ex.Message);
+         }
+         finally
+         {
+            // Closes the progress dialog whether or not the query or an assembly throws.
+            await loader.CloseAsync();
+         }
       }
 
       public MultiBomsViewFilterViewModel _multiBomsViewFilterViewModel = null;
