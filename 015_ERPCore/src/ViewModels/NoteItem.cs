@@ -53,12 +53,12 @@ namespace ERP.Core.ViewModels
                 var user = await dbContext.Users.Where(x => x.Id == Note.UserId).FirstOrDefaultAsync();
                 // Only links with no DatabaseId are considered. If there is none, the employee id
                 // becomes 0.
-                var employeeId = (await dbContext.AuthenticationEntities.Where(x => x.UserId == user.Id && x.DatabaseId == null).Select(x => x.TableRecordId).DefaultIfEmpty(0).FirstOrDefaultAsync()).GetValueOrDefault();
+                var employeeId = (await dbContext.AuthenticationEntities.Where(x => x.UserId == Note.UserId && x.DatabaseId == null).Select(x => x.TableRecordId).DefaultIfEmpty(0).FirstOrDefaultAsync()).GetValueOrDefault();
 
                 var employee = await dbContext.Employees.Where(x => x.Id == employeeId).FirstOrDefaultAsync();
                 // If no employee is found, the name is a single space.
                 EmployeeName = employee?.Name + " " + employee?.Surname;
-                EmployeeProfilePic = user.ProfilePic;
+                EmployeeProfilePic = user?.ProfilePic;
 
                 // Uses the dispatcher of whichever thread is running this code after the await.
                 Dispatcher.CurrentDispatcher.Invoke(new Action(() =>
