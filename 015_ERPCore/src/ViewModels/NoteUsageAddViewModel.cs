@@ -87,12 +87,12 @@ namespace ERP.Core.ViewModels
             get
             {
                 // Without a session, userId falls back to 0. A row granted by either user or role
-                // passes; when several match, FirstOrDefault takes one with no defined order.
+                // passes; when both match, the user row takes precedence over the role row.
                 int userId = SessionHandler.CurrentSession?.UserId ?? 0;
                 int roleId = SessionHandler.RoleId;
 
                 // This query goes to the database each time the binding reads it.
-                var userSecureField = DbContext.UserSecureFields.Where(x => !x.IsDeleted && (x.UserId == userId || x.RoleId == roleId) && x.SecureField.Name == "CanSetLogNoteUsage").FirstOrDefault();
+                var userSecureField = DbContext.UserSecureFields.Where(x => !x.IsDeleted && (x.UserId == userId || x.RoleId == roleId) && x.SecureField.Name == "CanSetLogNoteUsage").OrderByDescending(x => x.UserId == userId).FirstOrDefault();
                 
                 return userSecureField != null && userSecureField.IsVisible;
             }
