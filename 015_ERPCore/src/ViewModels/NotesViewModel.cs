@@ -143,6 +143,7 @@ namespace ERP.Core.ViewModels
                 // command re-evaluate against the new usage.
                 _selectedNoteUsage = value;
                 AddCommand.RaiseCanExecuteChanged();
+                DeleteCommand.RaiseCanExecuteChanged();
                 NotifyPropertyChanged("SelectedNoteUsage");
                 NotifyPropertyChanged("Notes");
                 NotifyPropertyChanged("IsLinkedSelectedNoteUsage");
@@ -332,7 +333,7 @@ namespace ERP.Core.ViewModels
 
         private Boolean CanDelete(Note note)
         {
-            return true;
+            return !IsLinkedSelectedNoteUsage;
         }
 
         private void Add()
@@ -358,7 +359,7 @@ namespace ERP.Core.ViewModels
 
         private Boolean CanAdd()
         {
-            return SelectedNoteUsage != null;
+            return SelectedNoteUsage != null && !IsLinkedSelectedNoteUsage;
         }
 
         private void Clone(Note note)
