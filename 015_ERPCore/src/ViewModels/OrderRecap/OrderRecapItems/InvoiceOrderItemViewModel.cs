@@ -79,8 +79,7 @@ namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
                 using (var container = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     // Starts from the movement rows delivered against this sales order row, not
-                    // from the movements. A movement with several matching rows can therefore
-                    // appear once per row.
+                    // from the movements. A movement with several matching rows is listed once.
                     return container.ProductTransactionRows
                         .Where(x => !x.IsDeleted &&
                                      (x.Delivery.SalesOrderRowId == Model.Entity.Id))
@@ -91,6 +90,8 @@ namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
                         .Where(x => !string.IsNullOrEmpty(x.InvoiceNumber))
                         .AsNoTracking()
                         .ToList()
+                        .GroupBy(x => x.Id)
+                        .Select(g => g.First())
                         .Select(x => new DynaOutboundProductTransactionModel(x));
                 }
             }
@@ -106,8 +107,7 @@ namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
                 using (var container = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     // Reaches invoices through their rows' linked movement rows and deliveries. An
-                    // invoice with several matching rows may appear more than once, and the count
-                    // reflects that.
+                    // invoice with several matching rows is listed once.
                     return container.InvoiceRows
                         .Where(x => !x.IsDeleted &&
                                      (x.ProductTransactionRow.Delivery.SalesOrderRowId == Model.Entity.Id))
@@ -117,6 +117,8 @@ namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
                         .Include(x => x.InvoiceRows)
                         .AsNoTracking()
                         .ToList()
+                        .GroupBy(x => x.Id)
+                        .Select(g => g.First())
                         .Select(x => new InvoiceModel(x));
                 }
             }
