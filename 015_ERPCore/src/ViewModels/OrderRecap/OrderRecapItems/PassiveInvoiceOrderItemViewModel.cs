@@ -59,6 +59,8 @@ namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
                             .Select(x => x.ProductTransaction)
                             .AsNoTracking()
                             .ToList()
+                            .GroupBy(x => x.Id)
+                            .Select(g => g.First())
                             .Select(x => new ProductTransactionModel(x));
                     }
                 }
