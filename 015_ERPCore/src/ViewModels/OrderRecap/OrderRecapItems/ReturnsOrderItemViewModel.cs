@@ -65,8 +65,8 @@ namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
                         int inbound = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransactionTypeTreatments:Inbound");
 
                         // Rows are materialized before being wrapped in models. Each group then
-                        // runs its own header query, and a deleted header would become a null key.
-                        return dbContext.ProductTransactionRows.Where(x => !x.IsDeleted).Where(x => x.ProductionOrderRowId == Model.Entity.Id).Where(x => x.ProductTransaction.TransactionType.TreatmentId == inbound).Where(x => x.ProductTransaction.TransactionType.IsReturn).Where(x => _userProductGroups.Any() ? _userProductGroups.Contains(x.Product.ProductGroupId) : true)
+                        // runs its own header query; rows of deleted headers are left out.
+                        return dbContext.ProductTransactionRows.Where(x => !x.IsDeleted).Where(x => !x.ProductTransaction.IsDeleted).Where(x => x.ProductionOrderRowId == Model.Entity.Id).Where(x => x.ProductTransaction.TransactionType.TreatmentId == inbound).Where(x => x.ProductTransaction.TransactionType.IsReturn).Where(x => _userProductGroups.Any() ? _userProductGroups.Contains(x.Product.ProductGroupId) : true)
                             .Include(x => x.MainMeasureUnit).Include(x => x.AlternativeMeasureUnit).Include(x => x.InvoiceMeasureUnit).Include(x => x.Product.ProductGroup).AsNoTracking().ToList().Select(x => new ProductTransactionRowModel(x))
                             .GroupBy(x => x.Entity.ProductTransactionId).ToDictionary(x => dbContext.ProductTransactions.Where(y => !y.IsDeleted && y.Id == x.Key).Include("Customer").Include("Deposit").FirstOrDefault(), x => x.ToList());
                     }
