@@ -75,6 +75,7 @@ namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
                     return dbContext.ProductTransactionRows
                         .Where(x => !x.IsDeleted
                                     && x.Delivery.SalesOrderRowId == Model.Entity.Id
+                                    && !x.ProductTransaction.IsDeleted
                                     // If not F1, remove division fixed transactions
                                     && (App.IsF1 || x.ProductTransaction.TransactionTypeId != DivisionHelper.DivisionTransactionTypeId)
                         )
