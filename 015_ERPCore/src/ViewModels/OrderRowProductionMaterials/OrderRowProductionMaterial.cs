@@ -370,8 +370,8 @@ namespace ERP.Core.ViewModels.OrderRowProductionMaterials
                             // Always equals root_pallet. Both sides of the conditional give the
                             // same id.
                             var palletId = palletSalesOrder.Id == root_pallet ? palletSalesOrder.Id : root_pallet;
-                            // First throws if no production movement for this product carries the
-                            // root pallet. The row must exist for every sold pallet.
+                            // A sold pallet whose root pallet has no production movement for this
+                            // product is skipped.
                             var productTransactionRow = dbContext.ProductTransactionRows.Where(x => x.ProductId == ProductId &&
                                                                     x.ProductionOrderRowId != null && x.ProductTransactionRowPallets.Any(y => y.PalletId == palletId && !y.IsDeleted))
                                                                     .Include(x => x.ProductTransactionRowPallets)
@@ -381,7 +381,9 @@ namespace ERP.Core.ViewModels.OrderRowProductionMaterials
                                                                     .Include(x => x.ProductTransaction.Machine)
                                                                     .Include(x => x.ProductTransaction.HolderDeposit)
                                                                     .Include(x => x.ProductTransaction.Deposit)
-                                                                    .Include(x => x.ProductTransaction.TransactionType).First();
+                                                                    .Include(x => x.ProductTransaction.TransactionType).FirstOrDefault();
+                            if (productTransactionRow == null)
+                                continue;
                             // Several sold pallets can trace back to the same production movement,
                             // and their quantities are summed. For example, pallets of 30 and 20
                             // from one root row give 50 for that row.
