@@ -338,7 +338,11 @@ namespace ERP.Core.ViewModels.OrderRowProductionMaterials
                                 }
                             }
                             // If a transaction type has none of the three treatments, window stays
-                            // null and this line throws a NullReferenceException.
+                            // null and nothing opens.
+                            if (window == null)
+                            {
+                                return;
+                            }
                             window.WindowState = WindowState.Maximized;
                             window.SizeToContent = SizeToContent.Manual;
                             WindowsManager.OpenWindow(window, App.Resources.GetByKey("ProductTransactions.View.Title.Label") + " " + transactionTypeModel.Entity.Description);
