@@ -82,17 +82,20 @@ namespace ERP.Core.ViewModels.OrderRowsViews
                 IsLoading = true;
             });
 
-            // The token is taken after the delay, so a call arriving within these 200 ms cannot
+            // The token is taken before the delay, so a call arriving within these 200 ms can
             // cancel this load.
-            await Task.Delay(200); // Delay 200ms to avoid loading indicator flickering
-
             _currentCancellationToken = CancellationTokenSource.Token;
+            var token = _currentCancellationToken;
+
+            await Task.Delay(200); // Delay 200ms to avoid loading indicator flickering
 
             try
             {
                 // The token only stops the task before it starts; the database query itself does
                 // not observe it.
-                var attachments = await Task.Run(() => _loadAttachments(productionOrderRowId), _currentCancellationToken);
+                var attachments = await Task.Run(() => _loadAttachments(productionOrderRowId), token);
+
+                token.ThrowIfCancellationRequested();
 
                 foreach (var attachment in attachments)
                 {
@@ -136,14 +139,11 @@ namespace ERP.Core.ViewModels.OrderRowsViews
             {
                 using (var pOR = new ProductionOrderRowModel(productionOrderRowId, context))
                 {
-                    // With no bill of materials or none of its attachments, the order and row
-                    // attachments are not loaded either.
-                    if (pOR.BomModel == null || !pOR.BomModel.AttachmentModels.Any())
+                    // With no bill of materials, only the order and row attachments are loaded.
+                    if (pOR.BomModel != null)
                     {
-                        return result;
+                        result.AddRange(pOR.BomModel.AttachmentModels);
                     }
-
-                    result.AddRange(pOR.BomModel.AttachmentModels);
 
                     var attachmentsOrder =
                         context.Attachments.Include("AttachmentType").Where(
