@@ -297,9 +297,9 @@ namespace ERP.Core.ViewModels.OrderRowsViews
                 var warningValidationResult = salesOrderRowCollectionItemViewModel.Model.SalesOrderRowDeliveryWarningValidator.Validate(salesOrderRowCollectionItemViewModel.Model);
                 if (warningValidationResult.Errors != null && warningValidationResult.Errors.Any())
                 {
-                    // Cancel is set here, but a tolerance warning found later adds to the text
-                    // without setting Cancel itself. A non-empty text always brings up the dialog,
-                    // and the dialog is the only path that closes.
+                    // Cancel is set here, and the tolerance checks below set it before their
+                    // queries. A non-empty text brings up the dialog; with no text the window is
+                    // closed at the end.
                     e.Cancel = true;
 
                     foreach (var warning in warningValidationResult.Errors)
@@ -316,6 +316,7 @@ namespace ERP.Core.ViewModels.OrderRowsViews
                 // not touch the context the deliveries window is editing.
                 if (ToleranceHelper.CanCheckSalesOrderRowDeliveries(salesOrderRowCollectionItemViewModel.Model.Entity))
                 {
+                    e.Cancel = true;
                     using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
                         if (await ToleranceHelper.HasProductionOrderRowToleranceWarning(salesOrderRowCollectionItemViewModel.Model.Entity, salesOrderRowCollectionItemViewModel.Model.Entity.Quantity, dbContext))
@@ -352,6 +353,11 @@ namespace ERP.Core.ViewModels.OrderRowsViews
                         window.Closing -= OnDeliveriesWindowClosing;
                         window.Close();
                     }
+                }
+                else if (e.Cancel)
+                {
+                    window.Closing -= OnDeliveriesWindowClosing;
+                    window.Close();
                 }
             }
         }
