@@ -596,11 +596,12 @@ namespace ERP.Core.ViewModels.OrderRowsViews
             {
                 query = query.Where(whereExpression);
             }
-            // Entity Framework only accepts Skip on an ordered query, so when skip is positive the
-            // incoming query must already be ordered. The cast fails at run time otherwise.
+            // Entity Framework only accepts Skip on an ordered query, so the query is ordered by
+            // the composite key before paging, and every page follows the same order.
+            query = query.OrderBy(x => x.Id).ThenBy(x => x.Id2).ThenBy(x => x.Id3);
             if (skip > 0)
             {
-                query = ((IOrderedQueryable<OrderRowItem>)query).Skip(skip);
+                query = query.Skip(skip);
             }
             if (take > 0)
             {
