@@ -277,8 +277,7 @@ namespace ERP.Core.ViewModels.OrdersCheck
             }
 
             // bool.Parse accepts only "True" or "False" (any case); the setter stores
-            // value.ToString(), which gives "True", "False" or "" for null, and "" would make this
-            // throw on the next load.
+            // "True" or "False", with null stored as "False".
             _beenValidated = bool.Parse(dbContext.AdditionalFields.Where(x => x.AdditionalFieldDefinition.Name == "IsPDGValid" && x.RecordId == OrderCheckItem.OrderId).Select(x => x.Value).First());
           }
         }
@@ -292,7 +291,7 @@ namespace ERP.Core.ViewModels.OrdersCheck
         using(var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
         {
           AdditionalField statusValue = dbContext.AdditionalFields.Where(x => x.AdditionalFieldDefinition.Name == "IsPDGValid" && x.RecordId == OrderCheckItem.OrderId).First();
-          statusValue.Value = value.ToString();
+          statusValue.Value = value.GetValueOrDefault().ToString();
 
           dbContext.SaveChanges();
         }
