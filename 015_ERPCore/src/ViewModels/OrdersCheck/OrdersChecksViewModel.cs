@@ -483,14 +483,16 @@ namespace ERP.Core.ViewModels.OrdersCheck
 
         public async Task LoadOrdersChecks()
         {
-            // A load still in flight leaves _currentCancellationToken set, so a new load cancels
-            // and drops its source; the getter then builds a fresh one for this run.
-            if (_currentCancellationToken != CancellationToken.None)
+            // Any earlier source is cancelled and dropped so a load still in flight stops; the
+            // getter then builds a fresh one whose token this run takes at once.
+            if (_cancellationTokenSource != null)
             {
                 CancellationTokenSource.Cancel();
                 CancellationTokenSource.Dispose();
                 _cancellationTokenSource = null;
             }
+
+            var token = CancellationTokenSource.Token;
 
             OrdersChecks.Clear();
             AvailableDeposits.Clear();
@@ -501,11 +503,13 @@ namespace ERP.Core.ViewModels.OrdersCheck
             }
 
             // The short pause lets the busy indicator render and gives a cancelled earlier load
-            // time to unwind before the new token is taken.
+            // time to unwind.
             await Task.Delay(200);
-            // The token is taken only after the pause, so it belongs to the source created for
-            // this run rather than the one just cancelled.
-            _currentCancellationToken = CancellationTokenSource.Token;
+            if (token.IsCancellationRequested)
+                return;
+            // The token was taken before the pause, so it belongs to the source created for
+            // this run even if a later load has replaced it since.
+            _currentCancellationToken = token;
 
             try
             {
@@ -525,6 +529,9 @@ namespace ERP.Core.ViewModels.OrdersCheck
                     if (OrdersChecks.Count < 100)
                         await Task.Delay(1);
 
+                    if (token.IsCancellationRequested)
+                        return;
+
                     // Every wrapper receives the same AvailableDeposits collection, so the
                     // deposits must be filled before any wrapper is built.
                     var OrderCheckItemWrapper = new OrderCheckItemWrapper(OrderCheckItem, AvailableDeposits);
@@ -532,8 +539,7 @@ namespace ERP.Core.ViewModels.OrdersCheck
                     OrdersChecks.Add(OrderCheckItemWrapper);
                 }
 
-                // Resetting to None marks that no load is running, so the next call skips the
-                // cancel step.
+                // Resetting to None marks that no load is running.
                 _currentCancellationToken = CancellationToken.None;
 
                 if (Application.Current.MainWindow != null)
@@ -570,8 +576,8 @@ namespace ERP.Core.ViewModels.OrdersCheck
                 // When no custom expression is given, an always-true predicate keeps the chain the
                 // same. TruncateTime compares dates only, so the end date includes the whole day.
                 IQueryable<OrderCheckItem> query = dbContext.OrdersChecksEditableList.Where(customExpression ?? (x => true))
-                                               .Where(x => System.Data.Entity.DbFunctions.TruncateTime(x.DocumentDate) >= System.Data.Entity.DbFunctions.TruncateTime(StartDate)
-                                                        && System.Data.Entity.DbFunctions.TruncateTime(x.DocumentDate) <= System.Data.Entity.DbFunctions.TruncateTime(EndDate))
+                                               .Where(x => (StartDate == null || System.Data.Entity.DbFunctions.TruncateTime(x.DocumentDate) >= System.Data.Entity.DbFunctions.TruncateTime(StartDate))
+                                                        && (EndDate == null || System.Data.Entity.DbFunctions.TruncateTime(x.DocumentDate) <= System.Data.Entity.DbFunctions.TruncateTime(EndDate)))
                                                .Where(x => MixedFilterString != null && MixedFilterString != "" ? x.FormattedDocumentNumber != null && x.FormattedDocumentNumber.Contains(MixedFilterString) : true)
                                                .Where(x => CustomerId != null && CustomerId != 0 ? x.CustomerId != null && x.CustomerId == CustomerId : true)
                                                .Where(x => ProductId != null && ProductId != 0 ? x.ProductId != null && x.ProductId == ProductId : true);
