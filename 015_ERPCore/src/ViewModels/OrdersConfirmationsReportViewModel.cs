@@ -586,6 +586,11 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
+        /// Mail windows of the current id group that are still open.
+        /// </summary>
+        private int _pendingMailWindows;
+
+        /// <summary>
         /// Handles only the id group at position index and then returns. The chain ends when the
         /// close callback passes an index equal to the group count.
         /// </summary>
@@ -633,6 +638,7 @@ namespace ERP.Core.ViewModels
                             var loader = await DialogManager.ShowProgressAsync(System.Windows.Application.Current.MainWindow as MetroWindow
                                 , string.Empty, string.Empty, false, null);
                             loader.SetIndeterminate();
+                            this._pendingMailWindows = 1;
                             await this.BuildConfirmation(ordersToConfirm, dbContext, loader, orderIdsPerCustomerAndDateList, index);
                             break;
 
@@ -644,6 +650,7 @@ namespace ERP.Core.ViewModels
                                 .Select(a => a.DestinationId)
                                 .FirstOrDefault());
 
+                            this._pendingMailWindows = destinationIdGroupedOrders.Count();
                             foreach (var destinationIdGroupedOrder in destinationIdGroupedOrders)
                             {
                                 var loader2 = await DialogManager.ShowProgressAsync(System.Windows.Application.Current.MainWindow as MetroWindow
@@ -656,6 +663,7 @@ namespace ERP.Core.ViewModels
                         case (int)OrderConfirmationGroupTypes.CustomerReference:
                             // Agrupación por cliente y rerefencia
                             var customerReferenceGroupedOrders = ordersToConfirm.GroupBy(x => x.Entity.CustomerReference);
+                            this._pendingMailWindows = customerReferenceGroupedOrders.Count();
                             foreach (var customerReferenceGroupedOrder in customerReferenceGroupedOrders)
                             {
                                 var loader3 = await DialogManager.ShowProgressAsync(System.Windows.Application.Current.MainWindow as MetroWindow
@@ -675,6 +683,12 @@ namespace ERP.Core.ViewModels
         /// </summary>
         private async Task BuildConfirmation(List<OrderModel> ordersToConfirm, ErpDatabaseContainer dbContext, ProgressDialogController loader, List<List<int>> orderIdsPerCustomerAndDateList, int index)
         {
+            if (!ordersToConfirm.Any())
+            {
+                await loader.CloseAsync();
+                await this._printConfirm(orderIdsPerCustomerAndDateList, index + 1);
+                return;
+            }
             var headerOrder = ordersToConfirm.First();
             // The row list is cleared so that rows from a previous build on the same model are not
             // printed twice.
@@ -771,9 +785,14 @@ namespace ERP.Core.ViewModels
                var emailModel = headerOrder.BuildEmail(filename, pdfTemplate.TypeIdComboBoxItem.Name, deliveryIds);
                WindowsManager.OpenWindowDialog(new MailWindow(emailModel), Application.Current.MainWindow, Properties.Resources.Emails_EmailSend_Title_Label, async () =>
                {
-                   // index is captured by value, so each mail window's close callback moves on to
-                   // the next id group. Groups are therefore confirmed strictly one after another,
-                   // each only after the previous email window has closed.
+                   // Only the last mail window of this id group to close moves on to the next id
+                   // group. Groups are therefore confirmed strictly one after another, each only
+                   // after the previous group's email windows have closed.
+                   this._pendingMailWindows--;
+                   if (this._pendingMailWindows > 0)
+                   {
+                       return;
+                   }
                    index++;
                    await this._printConfirm(orderIdsPerCustomerAndDateList, index);
                });
@@ -873,7 +892,7 @@ namespace ERP.Core.ViewModels
             {
                 whereExpression.Add(x => x.CustomerReference == this.CustomerReference);
             }
-            if (!OnlyNotPrinted)
+            if (OnlyNotPrinted)
             {
                 whereExpression.Add(x => !x.IsConfirmationPrinted);
             }
