@@ -935,6 +935,7 @@ namespace ERP.Core.ViewModels
                 // They use their own short-lived context, separate from the edit context.
                 if (ToleranceHelper.CanCheckSalesOrderRowDeliveries(salesOrderRowCollectionItemViewModel.Model.Entity))
                 {
+                    e.Cancel = true;
                     using var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
                     // Compares what production has already made against the ordered quantity. A
                     // null produced quantity counts as 0 when the percentages are computed.
@@ -983,6 +984,11 @@ namespace ERP.Core.ViewModels
                             window.Close();
                             break;
                     }
+                }
+                else if (e.Cancel)
+                {
+                    window.Closing -= OnDeliveriesWindowClosing;
+                    window.Close();
                 }
             }
         }
@@ -1155,42 +1161,42 @@ namespace ERP.Core.ViewModels
                 var loader = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty, string.Empty);
                 loader.SetIndeterminate();
 
-                object dataSource = null;
-                if (model is ProductionOrderRowModel)
-                {
-                    dataSource = model;
-                }
-
-                if (model is OrderModel orderModel)
-                {
-                    dataSource = orderModel.ProductionOrderRowModels;
-                }
-
-                var exporter = new PdfExporter<ProductionOrderRow>
-                               {
-                                   DataSource = dataSource
-                               };
-                var formatModel = new PdfTemplateModel(pdfTemplate);
-                var filePaths = new List<string>(); 
-                var generatedFilePath = await Exporter.ExportTask(exporter, formatModel);
-
-                // Non-empty only for orders that have an "OrderStatusSummary*" template. In that
-                // case the summary comes first and the row status second in the merged PDF.
-                var newfilepath = await GetOrderStatusSummaryPdfsPath(model);
-
-                if(!string.IsNullOrWhiteSpace(newfilepath))
-                {
-                    filePaths.Add(newfilepath);
-                    filePaths.Add(generatedFilePath);
-                    generatedFilePath = PdfUtils.MergeDocuments( filePaths );
-                }
-
-
-                // The loader is closed before Process.Start. The catch closes it again only if it
-                // is still open, which covers failures when opening the file.
-                await loader.CloseAsync();
                 try
                 {
+                    object dataSource = null;
+                    if (model is ProductionOrderRowModel)
+                    {
+                        dataSource = model;
+                    }
+
+                    if (model is OrderModel orderModel)
+                    {
+                        dataSource = orderModel.ProductionOrderRowModels;
+                    }
+
+                    var exporter = new PdfExporter<ProductionOrderRow>
+                                   {
+                                       DataSource = dataSource
+                                   };
+                    var formatModel = new PdfTemplateModel(pdfTemplate);
+                    var filePaths = new List<string>(); 
+                    var generatedFilePath = await Exporter.ExportTask(exporter, formatModel);
+
+                    // Non-empty only for orders that have an "OrderStatusSummary*" template. In that
+                    // case the summary comes first and the row status second in the merged PDF.
+                    var newfilepath = await GetOrderStatusSummaryPdfsPath(model);
+
+                    if(!string.IsNullOrWhiteSpace(newfilepath))
+                    {
+                        filePaths.Add(newfilepath);
+                        filePaths.Add(generatedFilePath);
+                        generatedFilePath = PdfUtils.MergeDocuments( filePaths );
+                    }
+
+
+                    // The loader is closed before Process.Start. The catch closes it again only if it
+                    // is still open, which covers failures during the export or when opening the file.
+                    await loader.CloseAsync();
                     Process.Start(generatedFilePath);
                 }
                 catch (Exception e)
