@@ -205,8 +205,8 @@ namespace ERP.Core.ViewModels
             }
             if (EndDate != null)
             {
-                sb.AppendLine(" AND OrderDate <= CONVERT(datetime, '" +
-                    (EndDate?.ToString("dd-MM-yyyy") ?? DateTime.Today.ToString("dd/MM/yyyy")) + "', 105)");
+                sb.AppendLine(" AND OrderDate < DATEADD(day, 1, CONVERT(datetime, '" +
+                    (EndDate?.ToString("dd-MM-yyyy") ?? DateTime.Today.ToString("dd/MM/yyyy")) + "', 105))");
             }
 
             #endregion Fields
