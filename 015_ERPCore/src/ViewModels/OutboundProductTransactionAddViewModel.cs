@@ -466,7 +466,7 @@ namespace ERP.Core.ViewModels
             
             // The two commands depend on entity fields that do not raise CanExecuteChanged, so
             // they are re-evaluated every 2 seconds.
-            var t = new DispatcherTimer();
+            var t = _canExecuteTimer = new DispatcherTimer();
             t.Interval = TimeSpan.FromSeconds(2);
             t.Tick += (sender, e) =>
             {
@@ -475,6 +475,8 @@ namespace ERP.Core.ViewModels
             };
             t.Start();    
         }
+
+        private DispatcherTimer _canExecuteTimer;
 
         private bool _canSaveTransaction;
         public bool CanSaveTransaction
@@ -522,6 +524,7 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public override async Task CancelAsync()
         {
+            _canExecuteTimer?.Stop();
             var modifiedEntries = App.DatabaseContext.ChangeTracker.Entries().Where(x => x.State != EntityState.Unchanged).ToList();
         
             foreach (var entry in modifiedEntries)
@@ -557,6 +560,7 @@ namespace ERP.Core.ViewModels
         public bool HasSaved { get; set; }
         public override async Task<bool> SaveAsync()
         {
+            ProgressDialogController? loader = null;
             try
             {
                 // Only the first call runs the full flow: numbering, document number, printing and
@@ -572,7 +576,7 @@ namespace ERP.Core.ViewModels
                         CloseDialog();
                     });
 
-                    ProgressDialogController? loader = null;
+                    loader = null;
 
                     //Imposto data e ora trasporto
                     Model.Entity.TransportDateTime = Model.TransportDateTime;
@@ -776,6 +780,7 @@ namespace ERP.Core.ViewModels
                             App.Resources.GetByKey("Default.Messages.SaveSuccess.Snackbar", ""));
                     });
 
+                    _canExecuteTimer?.Stop();
                     DatabaseContextManager.ClearAndBreakEverything(500);
                     SourceEditableListViewModel.Filter();
                     Mouse.OverrideCursor = null;
@@ -783,10 +788,13 @@ namespace ERP.Core.ViewModels
                 }
 
                 await App.DatabaseContext.SaveChangesAsync();
+                _canExecuteTimer?.Stop();
                 return true;
             }
             catch (Exception ex)
             {
+                if (loader is { IsOpen: true })
+                    await loader.CloseAsync();
                 Mouse.OverrideCursor = null;
                 Console.WriteLine(ex);
                 Utility.SaveCrashLogFile(Model.Table, ex);
