@@ -81,9 +81,10 @@ namespace ERP.Core.ViewModels
                     var productTransacitonsFromLinks = rowLinkedItems.Select(x => x.ProductTransactionRow);
 
                     // Linked rows are appended after the original row, so the original always
-                    // comes first when it exists. The same row can appear twice if several links
-                    // point to it.
+                    // comes first when it exists. A row pointed to by several links is listed
+                    // once.
                     foreach (var item in new ObservableCollection<InvoiceRecapItem>(productTransacitonsFromLinks.Select(x => new { x.Id, TransactionType = x.ProductTransaction.TransactionType.Code + " - " + x.ProductTransaction.TransactionType.Description, x.ProductTransaction.DocumentNumber, x.ProductTransaction.DocumentDate, x.ProductTransaction.TransactionType.IsCreditNote })
+               .Distinct()
                .ToList()
                .Select(x => new InvoiceRecapItem(x.Id, x.TransactionType, x.DocumentNumber, x.DocumentDate, x.IsCreditNote)).ToList()))
                     {
