@@ -65,6 +65,8 @@ namespace ERP.Core.ViewModels
 
         private DelegateCommand _openPalletMovementsCommand;
 
+        private DispatcherTimer _canExecuteTimer;
+
         #endregion
 
         #region properties
@@ -551,8 +553,9 @@ namespace ERP.Core.ViewModels
             Model.Entity.PropertyChanged += _onEntityPropertyChanged;
             // The conditions behind these two commands depend on entity fields that do not notify
             // the commands. Polling every 2 seconds keeps the buttons' enabled state current. The
-            // timer is never stopped here.
+            // timer is stopped when save or cancel closes the dialog.
             var timer = new DispatcherTimer();
+            _canExecuteTimer = timer;
             timer.Interval = TimeSpan.FromSeconds(2);
             timer.Tick += (sender, e) =>
             {
@@ -601,6 +604,7 @@ namespace ERP.Core.ViewModels
         public override async Task CancelAsync()
         {
             Application.Current.Dispatcher.Invoke(() => { CloseDialog(); });
+            _canExecuteTimer?.Stop();
 
             var modifiedEntities = App.DatabaseContext.ChangeTracker.Entries().Where(x => x.State != EntityState.Unchanged).ToList();
 
@@ -646,15 +650,16 @@ namespace ERP.Core.ViewModels
 
         public override async Task<bool> SaveAsync()
         {
+            ProgressDialogController loader = null;
             try
             {
                 Mouse.OverrideCursor = Cursors.Wait;
                 Application.Current.Dispatcher.Invoke(() => { CloseDialog(); });
+                _canExecuteTimer?.Stop();
                 // Numbers all visible rows 1, 2, 3… in list order before the loop below. That loop
                 // then fills only rows still at 0.
                 _reorderProductTransactionRows();
 
-                ProgressDialogController loader = null;
                 Model.Entity.TransportDateTime = Model.TransportDateTime;
 
                 // Starts at 0 and counts only non-deleted, non-pallet-movement rows. It only takes
@@ -805,6 +810,11 @@ namespace ERP.Core.ViewModels
             }
             catch (Exception ex)
             {
+                Mouse.OverrideCursor = null;
+                if (loader != null && loader.IsOpen)
+                {
+                    await loader.CloseAsync();
+                }
                 Console.WriteLine(ex);
                 Utility.SaveCrashLogFile(Model.Table, ex);
                 Application.Current.Dispatcher.Invoke(() =>
