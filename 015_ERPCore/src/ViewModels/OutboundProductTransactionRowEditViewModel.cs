@@ -1322,9 +1322,13 @@ namespace ERP.Core.ViewModels
             }
             catch (Exception ex)
             {
-                // On any failure the IsSavingRow flag and the add command are not reset, and the
-                // dialog stays closed.
+                // On any failure the IsSavingRow flag and the add command are reset, the model
+                // events are attached again, and the dialog stays closed.
                 Console.WriteLine(ex);
+                Model.UnsetPropertyChangedEvents();
+                Model.SetPropertyChangedEvents();
+                (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).IsSavingRow = false;
+                (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).AddCommand.RaiseCanExecuteChanged();
                 Application.Current.Dispatcher.Invoke(() =>
                     MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""))
                 );
