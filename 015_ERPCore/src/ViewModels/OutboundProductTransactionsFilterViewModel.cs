@@ -67,7 +67,7 @@ namespace ERP.Core.ViewModels
                 new FilterableField<ProductTransaction>(productTransaction => filterModel.CarrierId == null || (filterModel.CarrierId != null && productTransaction.CarrierId == filterModel.CarrierId),
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.Carrier.Label"), false, true),
 
-                new FilterableField<ProductTransaction>(productTransaction => TransactionTypeModel.Entity.Description.Contains(MixedFilterString),
+                new FilterableField<ProductTransaction>(productTransaction => productTransaction.Carrier.Description.Contains(MixedFilterString),
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.CarrierFilter.Label"), true, false),
 
                 new FilterableField<ProductTransaction>(productTransaction => productTransaction.PaymentMethod.Description.Contains(MixedFilterString),
