@@ -720,31 +720,34 @@ namespace ERP.Core.ViewModels
         {
             int defaultInvoicesCronJobId = AppSettings.GetValue<int>("Advanced.DefaultInvoicesCronJobId");
 
-            CronJob cronjob = DbContext.CronJobs.Where(x => x.Id == defaultInvoicesCronJobId).FirstOrDefault();
-
-            // With no cron job matching the configured id, an extra run cannot be requested.
-            if (cronjob == null)
+            using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
-                return false;
-            }
+                CronJob cronjob = dbContext.CronJobs.Where(x => x.Id == defaultInvoicesCronJobId).FirstOrDefault();
 
-            if (cronjob.ExtraRun != null)
-            {
-                // The extra run counts as due once it is within five seconds of now. At that point
-                // it is cleared and saved, and the row is reloaded, so the command becomes
-                // available again and the scheduler sees no pending request.
-                if (cronjob.ExtraRun < DateTime.Now.AddSeconds(5))
+                // With no cron job matching the configured id, an extra run cannot be requested.
+                if (cronjob == null)
                 {
-                    cronjob.ExtraRun = null;
-                    // With no session, SenderUserId is set to 0.
-                    cronjob.SenderUserId = SessionHandler.CurrentSession?.UserId ?? 0;
-                    DbContext.SaveChanges();
-
-                    DbContext.Entry(cronjob).Reload();
+                    return false;
                 }
-            }
 
-            return cronjob.ExtraRun == null;
+                if (cronjob.ExtraRun != null)
+                {
+                    // The extra run counts as due once it is within five seconds of now. At that point
+                    // it is cleared and saved, and the row is reloaded, so the command becomes
+                    // available again and the scheduler sees no pending request.
+                    if (cronjob.ExtraRun < DateTime.Now.AddSeconds(5))
+                    {
+                        cronjob.ExtraRun = null;
+                        // With no session, SenderUserId is set to 0.
+                        cronjob.SenderUserId = SessionHandler.CurrentSession?.UserId ?? 0;
+                        dbContext.SaveChanges();
+
+                        dbContext.Entry(cronjob).Reload();
+                    }
+                }
+
+                return cronjob.ExtraRun == null;
+            }
         }
 
         private void SetExtraRun()
@@ -753,19 +756,22 @@ namespace ERP.Core.ViewModels
 
             // FirstOrDefault may return null here. The command only runs once CanSetExtraRun has
             // found the row.
-            CronJob cronjob = DbContext.CronJobs.Where(x => x.Id == defaultInvoicesCronJobId).FirstOrDefault();
-            // The extra run is scheduled thirty seconds ahead. The snackbar shows that time as
-            // HH:mm:ss through the resource format string, for example "14:05:30".
-            var newExtraRun = DateTime.Now.AddSeconds(30);
-            cronjob.ExtraRun = newExtraRun;
+            using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            {
+                CronJob cronjob = dbContext.CronJobs.Where(x => x.Id == defaultInvoicesCronJobId).FirstOrDefault();
+                // The extra run is scheduled thirty seconds ahead. The snackbar shows that time as
+                // HH:mm:ss through the resource format string, for example "14:05:30".
+                var newExtraRun = DateTime.Now.AddSeconds(30);
+                cronjob.ExtraRun = newExtraRun;
 
-            var extraRunText = App.Resources.GetByKey("Entities.CronJob.Properties.ExtraRun.Label");
-            MainWindow.Snackbar.MessageQueue.Enqueue(String.Format(extraRunText, newExtraRun.ToString("HH:mm:ss")));
-            DbContext.SaveChanges();
+                var extraRunText = App.Resources.GetByKey("Entities.CronJob.Properties.ExtraRun.Label");
+                MainWindow.Snackbar.MessageQueue.Enqueue(String.Format(extraRunText, newExtraRun.ToString("HH:mm:ss")));
+                dbContext.SaveChanges();
 
-            // The row is reloaded after saving so the tracked cronjob reflects what the database
-            // now holds. CanSetExtraRun reads ExtraRun from that row on every validation tick.
-            DbContext.Entry(cronjob).Reload();
+                // The row is reloaded after saving so the tracked cronjob reflects what the database
+                // now holds. CanSetExtraRun reads ExtraRun from the database on every validation tick.
+                dbContext.Entry(cronjob).Reload();
+            }
 
         }
         #endregion SetExtraRunCommand
@@ -1032,7 +1038,17 @@ namespace ERP.Core.ViewModels
                         ExportExcelCommand.RaiseCanExecuteChanged();
                     }
                 );
-            });
+            }).ContinueWith(t =>
+            {
+                this.StopReport();
+                System.Windows.Application.Current.Dispatcher.Invoke(
+                    delegate
+                    {
+                        System.Windows.Input.Mouse.OverrideCursor = null;
+                        MainWindow.Snackbar.MessageQueue.Enqueue(t.Exception.GetBaseException().Message);
+                    }
+                );
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
         /// <summary>
         /// Export is allowed only after a report has returned at least one row.
