@@ -637,6 +637,10 @@ namespace ERP.Core.ViewModels
 
 					PalletMovementReturnAdd.FocusFirstRow();
 				}
+				else
+				{
+					await SetIsLoading(false);
+				}
 			}
 		}
 
@@ -883,9 +887,9 @@ namespace ERP.Core.ViewModels
 
 				IsSaving = false;
 
-				// Only a single written row counts as success here; any other count from
+				// Any written row counts as success here; a count of zero from
 				// SaveChangesAsync falls through to the error path below.
-				if (id == 1)
+				if (id > 0)
 				{
 					PalletMovementHelper.BuildStockMovement(DbContext, model.Entity.Id);
 
@@ -935,8 +939,8 @@ namespace ERP.Core.ViewModels
 					}
 
 					// When there is a write-off, id now holds the count from saving its rows, so
-					// success requires exactly one row written there too.
-					if (id == 1)
+					// success requires at least one row written there too.
+					if (id > 0)
 					{
 						ClearFields();
 
