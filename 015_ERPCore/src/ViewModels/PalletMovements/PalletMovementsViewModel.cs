@@ -573,11 +573,11 @@ namespace ERP.Core.ViewModels.PalletMovements
 
         private bool _hasClosed;
 
-        public void Close()
+        public async void Close()
         {
-            // CloseLogic is not awaited, so the window can close before saving and the stock
+            // CloseLogic is awaited, so the window closes only after saving and the stock
             // movement build have finished.
-            CloseLogic();
+            await CloseLogic();
             Window.Close();
         }
 
