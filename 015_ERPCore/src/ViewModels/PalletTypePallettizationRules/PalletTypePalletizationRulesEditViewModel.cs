@@ -96,11 +96,15 @@ namespace ERP.Core.ViewModels.PalletTypePallettizationRules
         }
         public override async Task CancelAsync()
         {
-            // Closes the dialog first, then reloads the entity to throw away unsaved edits bound
+            // Closes the dialog first, then reloads a stored entity to throw away unsaved edits bound
             // to it. The reload awaits the database, so the entity is reset only after the dialog
             // has gone.
             Application.Current.Dispatcher.Invoke(() => CloseDialog());
-            await DbContext.Entry(Model.Entity).ReloadAsync();
+            var entry = DbContext.Entry(Model.Entity);
+            if (entry.State != EntityState.Added)
+            {
+                await entry.ReloadAsync();
+            }
         }
 
         /// <summary>
