@@ -88,7 +88,11 @@ namespace ERP.Core.ViewModels.Pallets
                 if (_exportLabelsCommand == null)
                 {
                     _exportLabelsCommand = new DelegateCommand(
-                        (param) => { ExportLabels(); },
+                        async (param) =>
+                        {
+                            try { await ExportLabels(); }
+                            catch (Exception ex) { NotificationAlertManager.Send(ex.Message, string.Empty, Notification.Wpf.NotificationType.Error, ""); }
+                        },
                         (param) => { return CanExportLabels(); });
                 }
 
@@ -173,105 +177,111 @@ namespace ERP.Core.ViewModels.Pallets
             using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
             {
                 var progressLoading = await DialogManager.ShowProgressAsync((MahApps.Metro.Controls.MetroWindow)Window, string.Empty, string.Empty);
-                // Lazy loading must stay on because Product.ProductGroup is read on the loaded
-                // pallets after ToListAsync, without an Include.
-                dbContext.Configuration.LazyLoadingEnabled = true;
-
-                // Matching the deposit as well as the location keeps a location id from another
-                // deposit from returning pallets.
-                var pallets = await dbContext.Pallets.Where(x => x.DepositLocationId == DepositLocationId && x.DepositLocation.DepositId == DepositId && !x.IsDeleted).ToListAsync();
-
-                if (pallets.Any(x => x.Product.ProductGroup.IsExternalLabelPrinting))
+                try
                 {
-                    var drDataTransferClass =
-                            DrDataTransferClass.palletPrint;
+                    // Lazy loading must stay on because Product.ProductGroup is read on the loaded
+                    // pallets after ToListAsync, without an Include.
+                    dbContext.Configuration.LazyLoadingEnabled = true;
 
-                    // Without a window no choice is offered, and palletPrint is kept.
-                    if (Window != null)
+                    // Matching the deposit as well as the location keeps a location id from another
+                    // deposit from returning pallets.
+                    var pallets = await dbContext.Pallets.Where(x => x.DepositLocationId == DepositLocationId && x.DepositLocation.DepositId == DepositId && !x.IsDeleted).ToListAsync();
+
+                    if (pallets.Any(x => x.Product.ProductGroup.IsExternalLabelPrinting))
                     {
-                        var mySettings = new MetroDialogSettings()
+                        var drDataTransferClass =
+                                DrDataTransferClass.palletPrint;
+
+                        // Without a window no choice is offered, and palletPrint is kept.
+                        if (Window != null)
                         {
-                            AffirmativeButtonText = "Pdf",
-                            NegativeButtonText = Core.Properties.Resources.Default_Tooltips_Print_Text
-                        };
-
-                        var result = await DialogManager.ShowMessageAsync(
-                            (MahApps.Metro.Controls.MetroWindow)Window,
-                            Core.Properties.Resources.Entities_BomDetail_Properties_LabelType_Label,
-                            string.Empty,
-                            MessageDialogStyle.AffirmativeAndNegative, mySettings);
-
-                        // The affirmative button, labelled "Pdf", selects palletPrintDirectOrange.
-                        // The negative button, or a dismissed dialog, keeps palletPrint.
-                        if (result == MessageDialogResult.Affirmative)
-                            drDataTransferClass = DrDataTransferClass.palletPrintDirectOrange;
-
-                    }
-                    NotificationAlertManager.Send((string)App.Resources.GetByKey("Entities.Pallet.Properties.PrintRequested.Label"), string.Empty, Notification.Wpf.NotificationType.Success, "");
-
-                    foreach (var pallet in pallets.Where(x => x.Product.ProductGroup.IsExternalLabelPrinting))
-                    {
-                        // WriteNoSave only stages the log rows, so the single SaveChangesAsync
-                        // below commits them together.
-                        SyncDataLog.WriteNoSave(dbContext, drDataTransferClass, pallet.Id);
-                    }
-                    await dbContext.SaveChangesAsync();
-                }
-                if (pallets.Any(x => !x.Product.ProductGroup.IsExternalLabelPrinting))
-                {
-                    // Models are built off the UI thread. Each PalletModel is disposed once its
-                    // row model has been taken.
-                    var palletModels = await Task.Run(() =>
-                    {
-                        var models = new List<Models.DynaInboundProductTransactionRowPalletModel>();
-
-                        foreach (var pallet in pallets.Where(x => !x.Product.ProductGroup.IsExternalLabelPrinting))
-                        {
-                            using (var palletModel = new Models.PalletModel(pallet))
+                            var mySettings = new MetroDialogSettings()
                             {
-                                models.Add(palletModel.ProductTransactionRowPalletModel);
+                                AffirmativeButtonText = "Pdf",
+                                NegativeButtonText = Core.Properties.Resources.Default_Tooltips_Print_Text
+                            };
+
+                            var result = await DialogManager.ShowMessageAsync(
+                                (MahApps.Metro.Controls.MetroWindow)Window,
+                                Core.Properties.Resources.Entities_BomDetail_Properties_LabelType_Label,
+                                string.Empty,
+                                MessageDialogStyle.AffirmativeAndNegative, mySettings);
+
+                            // The affirmative button, labelled "Pdf", selects palletPrintDirectOrange.
+                            // The negative button, or a dismissed dialog, keeps palletPrint.
+                            if (result == MessageDialogResult.Affirmative)
+                                drDataTransferClass = DrDataTransferClass.palletPrintDirectOrange;
+
+                        }
+                        NotificationAlertManager.Send((string)App.Resources.GetByKey("Entities.Pallet.Properties.PrintRequested.Label"), string.Empty, Notification.Wpf.NotificationType.Success, "");
+
+                        foreach (var pallet in pallets.Where(x => x.Product.ProductGroup.IsExternalLabelPrinting))
+                        {
+                            // WriteNoSave only stages the log rows, so the single SaveChangesAsync
+                            // below commits them together.
+                            SyncDataLog.WriteNoSave(dbContext, drDataTransferClass, pallet.Id);
+                        }
+                        await dbContext.SaveChangesAsync();
+                    }
+                    if (pallets.Any(x => !x.Product.ProductGroup.IsExternalLabelPrinting))
+                    {
+                        // Models are built off the UI thread. Each PalletModel is disposed once its
+                        // row model has been taken.
+                        var palletModels = await Task.Run(() =>
+                        {
+                            var models = new List<Models.DynaInboundProductTransactionRowPalletModel>();
+
+                            foreach (var pallet in pallets.Where(x => !x.Product.ProductGroup.IsExternalLabelPrinting))
+                            {
+                                using (var palletModel = new Models.PalletModel(pallet))
+                                {
+                                    models.Add(palletModel.ProductTransactionRowPalletModel);
+                                }
                             }
+
+                            return models;
+                        });
+
+                        var chunkSize = LabelsPerPds;
+
+                        // Zero means no split, so one chunk holds every pallet. For example, 250
+                        // pallets with 100 per file give three files of 100, 100 and 50; with 0 they
+                        // give one file of 250.
+                        if (chunkSize == 0)
+                        {
+                            chunkSize = palletModels.Count;
                         }
 
-                        return models;
-                    });
-
-                    var chunkSize = LabelsPerPds;
-
-                    // Zero means no split, so one chunk holds every pallet. For example, 250
-                    // pallets with 100 per file give three files of 100, 100 and 50; with 0 they
-                    // give one file of 250.
-                    if (chunkSize == 0)
-                    {
-                        chunkSize = palletModels.Count;
-                    }
-
-                    foreach (var chunk in palletModels.ChunkBy(chunkSize))
-                    {
-                        var exporter = new PdfExporter<ProductTransactionRowPallet>();
-                        exporter.DataSource = chunk;
-
-                        var p = new Progress<int>();
-                        var tmpPath = await Exporter.ExportTask(exporter, "ProductTransactionRowPallet", null, null, p, false, true);
-
-                        // Only when the export returns a path is the file opened and the chunk's
-                        // items removed and disposed. Items of a chunk that returned no path stay
-                        // in the list.
-                        if (!String.IsNullOrEmpty(tmpPath))
+                        foreach (var chunk in palletModels.ChunkBy(chunkSize))
                         {
-                            Process.Start((string)tmpPath);
+                            var exporter = new PdfExporter<ProductTransactionRowPallet>();
+                            exporter.DataSource = chunk;
 
-                            foreach (var item in chunk)
+                            var p = new Progress<int>();
+                            var tmpPath = await Exporter.ExportTask(exporter, "ProductTransactionRowPallet", null, null, p, false, true);
+
+                            // Only when the export returns a path is the file opened and the chunk's
+                            // items removed and disposed. Items of a chunk that returned no path stay
+                            // in the list.
+                            if (!String.IsNullOrEmpty(tmpPath))
                             {
-                                palletModels.Remove(item);
-                                item.Dispose();
+                                Process.Start((string)tmpPath);
+
+                                foreach (var item in chunk)
+                                {
+                                    palletModels.Remove(item);
+                                    item.Dispose();
+                                }
                             }
                         }
                     }
-                }
 
-                // The progress dialog is closed only after both branches have finished.
-                await progressLoading.CloseAsync();
+                }
+                finally
+                {
+                    // The progress dialog is closed once both branches have finished or one has failed.
+                    await progressLoading.CloseAsync();
+                }
             }
         }
 
