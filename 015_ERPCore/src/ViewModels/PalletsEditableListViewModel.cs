@@ -171,7 +171,7 @@ namespace ERP.Core.ViewModels
             {
                 new SortableField<Pallet>(key: entity => entity.Sscc, direction: 1),
                 new SortableField<Pallet>(key: entity => entity.ExternalReference),
-                new SortableField<Pallet>(key: entity => entity.Quantity.ToString()),
+                new SortableField<Pallet>(key: entity => entity.Quantity),
                 new SortableField<Pallet>(key: entity => null),
                 new SortableField<Pallet>(key: entity => entity.Product.Description1),
                 new SortableField<Pallet>(key: entity => entity.DepositLocation.Description),
@@ -256,8 +256,8 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public override void ClearFilter(object param)
         {
-            FilterModel = null;
             BaseFilterModel = null;
+            FilterModel = null;
             IsFiltering = false;
 
             NotifyPropertyChanged(nameof(FilterModel));
