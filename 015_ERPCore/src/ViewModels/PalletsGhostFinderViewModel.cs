@@ -224,61 +224,67 @@ namespace ERP.Core.ViewModels
                 var loader = await DialogManager.ShowProgressAsync(Window, string.Empty, string.Empty, false);
                 loader.SetIndeterminate();
 
-                List<GhostPalletExportModel> exportModel = new List<GhostPalletExportModel>();
-                decimal quantity = Model.Quantity; 
-
-                for(int i = 0; i < Model.LabelsNumber; i++)
+                string filename;
+                try
                 {
-                    GhostPalletExportModel newModel = Model.Clone();
-                    // A remainder smaller than one pallet's capacity becomes this label's quantity
-                    // but is not subtracted, so every later label repeats it. Example: Quantity
-                    // 250, QuantityPerPallet 100, LabelsNumber 4 gives 100, 100, 50, 50.
-                    if(quantity < Model.QuantityPerPallet)
-                    {
-                        // Convert.ToInt32 rounds a fractional remainder to the nearest integer,
-                        // with midpoint values going to the even one, so 2.5 becomes 2.
-                        newModel.PalletQuantity = Convert.ToInt32(quantity);
-                    }
-                    else
-                    {
-                        newModel.PalletQuantity = Model.QuantityPerPallet;
-                        quantity -= Model.QuantityPerPallet;
-                    }
-                    // Label numbers are 1-based, in the order the quantity was split.
-                    newModel.CurrentLabelNumber = i + 1;
-                    // The barcode is computed after PalletQuantity and CurrentLabelNumber are set,
-                    // so it can draw on both.
-                    newModel.BarcodeNumber = newModel.GetBarcodeNumber();
+                    List<GhostPalletExportModel> exportModel = new List<GhostPalletExportModel>();
+                    decimal quantity = Model.Quantity; 
 
-                    // The same clone instance is added LabelsPerPallet times, so all copies of one
-                    // pallet share its barcode and label number.
-                    for (int j = 0; j < Model.LabelsPerPallet; j++)
+                    for(int i = 0; i < Model.LabelsNumber; i++)
                     {
-                        exportModel.Add(newModel);
+                        GhostPalletExportModel newModel = Model.Clone();
+                        // A remainder smaller than one pallet's capacity becomes this label's quantity
+                        // but is not subtracted, so every later label repeats it. Example: Quantity
+                        // 250, QuantityPerPallet 100, LabelsNumber 4 gives 100, 100, 50, 50.
+                        if(quantity < Model.QuantityPerPallet)
+                        {
+                            // Convert.ToInt32 rounds a fractional remainder to the nearest integer,
+                            // with midpoint values going to the even one, so 2.5 becomes 2.
+                            newModel.PalletQuantity = Convert.ToInt32(quantity);
+                        }
+                        else
+                        {
+                            newModel.PalletQuantity = Model.QuantityPerPallet;
+                            quantity -= Model.QuantityPerPallet;
+                        }
+                        // Label numbers are 1-based, in the order the quantity was split.
+                        newModel.CurrentLabelNumber = i + 1;
+                        // The barcode is computed after PalletQuantity and CurrentLabelNumber are set,
+                        // so it can draw on both.
+                        newModel.BarcodeNumber = newModel.GetBarcodeNumber();
+
+                        // The same clone instance is added LabelsPerPallet times, so all copies of one
+                        // pallet share its barcode and label number.
+                        for (int j = 0; j < Model.LabelsPerPallet; j++)
+                        {
+                            exportModel.Add(newModel);
+                        }
                     }
+
+                    var mediaFilenames = new List<string>();
+
+                    var pdfExporter = new PdfExporter<ProductTransactionRowPallet>
+                    {
+                        DataSource = exportModel
+                    };
+
+                    // The template is looked up by its type name. With no match, pdfTemplate is null
+                    // and is passed to PdfTemplateModel as is.
+                    var pdfTemplate = dbContext.PdfTemplates.FirstOrDefault(x => x.TypeIdComboBoxItem.Name == "GhostProductTransactionRowPallet");
+                    PdfTemplateModel template = new PdfTemplateModel(pdfTemplate);
+
+                    var progress = new Progress<int>();
+                    // The output folder comes from the "Pallet" attachment type. If there is none, a
+                    // null base path is passed to the exporter.
+                    var folderPath = dbContext.AttachmentTypes.AsNoTracking().Where(x => x.EntityName == "Pallet").FirstOrDefault();
+
+
+                    filename = await Domain.Components.Exporter.Exporter.ExportTask(pdfExporter, template, folderPath?.AbsoluteBasePath, null, progress, false, true);
                 }
-
-                var mediaFilenames = new List<string>();
-
-                var pdfExporter = new PdfExporter<ProductTransactionRowPallet>
+                finally
                 {
-                    DataSource = exportModel
-                };
-
-                // The template is looked up by its type name. With no match, pdfTemplate is null
-                // and is passed to PdfTemplateModel as is.
-                var pdfTemplate = dbContext.PdfTemplates.FirstOrDefault(x => x.TypeIdComboBoxItem.Name == "GhostProductTransactionRowPallet");
-                PdfTemplateModel template = new PdfTemplateModel(pdfTemplate);
-
-                var progress = new Progress<int>();
-                // The output folder comes from the "Pallet" attachment type. If there is none, a
-                // null base path is passed to the exporter.
-                var folderPath = dbContext.AttachmentTypes.AsNoTracking().Where(x => x.EntityName == "Pallet").FirstOrDefault();
-
-
-                var filename = await Domain.Components.Exporter.Exporter.ExportTask(pdfExporter, template, folderPath?.AbsoluteBasePath, null, progress, false, true);
-
-                await loader.CloseAsync();
+                    await loader.CloseAsync();
+                }
                 // The generated PDF opens in the program the shell associates with its file type.
                 Process.Start(filename);
             }
