@@ -364,7 +364,7 @@ namespace ERP.Core.ViewModels.PalletsInventories
                         int ii = 0;
                         for (; ii < partIndex; ii++)
                         {
-                            result += pathParts[ii];
+                            result += (result == "" ? "" : ".") + pathParts[ii];
                         }
 
                         string nextpartialTableEntityName = pathParts[ii];
