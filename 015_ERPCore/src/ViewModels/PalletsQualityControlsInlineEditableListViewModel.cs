@@ -105,7 +105,7 @@ namespace ERP.Core.ViewModels
                 palletModel.Entity.CQControlId = CQControlId;
                 palletModel.NotifyPropertyChanged(nameof(PalletModel.CQControlId));
             }
-            DbContext.SaveChanges();
+            Save(null);
         }
         #endregion
 
