@@ -102,7 +102,7 @@ namespace ERP.Core.ViewModels
         private void OnCustomersSearchListPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Clearing the customer removes every customer reference from the product filter,
-            // while each new selection appends one more reference with an empty Reference.
+            // while each new selection replaces them with one reference with an empty Reference.
             if (e.PropertyName == "SelectedModel")
             {
                 if (CustomersSearchListViewModel.SelectedModel == null)
@@ -111,6 +111,7 @@ namespace ERP.Core.ViewModels
                 }
                 else
                 {
+                    ProductsSearchListViewModel.FilterViewModel.FilterModel.Entity.ProductCustomerReferences.Clear();
                     ProductsSearchListViewModel.FilterViewModel.FilterModel.Entity.ProductCustomerReferences.Add(new ProductCustomerReference() { CustomerId = CustomersSearchListViewModel.SelectedModel.Entity.Id, Reference = string.Empty });
                 }
 
