@@ -248,12 +248,13 @@ namespace ERP.Core.ViewModels.PalletsView
 
         public async Task Manage()
         {
-            // This looks up DepositId.Value, which is only set when a target store was chosen.
-            // Adding to an existing document clears it in the ExistentTransferDocumentId setter.
-            var depositTypeId = DbContext.Deposits.FirstOrDefault(x => x.Id == DepositId.Value).DepositTypeId;
+            // This looks up DepositId, which is only set when a target store was chosen.
+            // Adding to an existing document clears it in the ExistentTransferDocumentId setter, and
+            // then the store check below is skipped.
+            var depositTypeId = DbContext.Deposits.FirstOrDefault(x => x.Id == DepositId)?.DepositTypeId;
             // Unsuitable pallets are expected in a quality store and suitable ones outside it. A
             // mismatch asks the user to confirm, and answering No stops the transfer.
-            if (_isUnsuitable && depositTypeId != DepositModel.QualityDepositTypesId || !_isUnsuitable && depositTypeId == DepositModel.QualityDepositTypesId)
+            if (DepositId.HasValue && (_isUnsuitable && depositTypeId != DepositModel.QualityDepositTypesId || !_isUnsuitable && depositTypeId == DepositModel.QualityDepositTypesId))
             {
                 var message = _isUnsuitable ? Resources.PalletTransfersManagement_TransferingUnsuitablePalletInNotQualityDeposit_Text : Resources.PalletTransfersManagement_TransferingSuitablePalletInQualityDeposit_Text;
                 message = message + "\n\n" + Resources.Entities_ProductTransactionRows_Continue_Label;
@@ -307,6 +308,10 @@ namespace ERP.Core.ViewModels.PalletsView
             catch (Exception ex)
             {
                 Application.Current.MainWindow?.Dispatcher.Invoke(() => IsLoading = false);
+                if (ex is OperationCanceledException)
+                    return;
+                _currentCancellationToken = CancellationToken.None;
+                await DialogManager.ShowMessageAsync(Window, Resources.Default_Messages_Warning_Label + "!", ex.Message);
             }
         }
 
