@@ -164,38 +164,53 @@ namespace ERP.Core.ViewModels.PalletsView
             var loader = await DialogManager.ShowProgressAsync(this.Window, string.Empty, string.Empty, isCancelable: false);
             loader.SetIndeterminate();
 
-            using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            Exception error = null;
+            try
             {
-                // All pallets share one context and one SaveChanges, so nothing is written until
-                // every pallet has been handled.
-                foreach (int palletId in this.PalletToChange)
+                using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
-                    // A missing or deleted pallet yields null and is skipped by the
-                    // null-conditional calls below.
-                    Pallet pallet = await dbContext.Pallets
-                                                   .Where(x => !x.IsDeleted && 
-                                                               x.Id == palletId)
-                                                   .Include(x => x.InboundProductTransactionRow.ProductTransaction.TransactionType)
-                                                   .Include(x => x.Product.ProductGroup.Material)
-                                                   .FirstOrDefaultAsync();
-
-                    // Only a suspended inbound row of a finished good is confirmed; other
-                    // suspended pallets are moved without confirmation.
-                    if (pallet?.InboundProductTransactionRow != null &&
-                        pallet.InboundProductTransactionRow.IsSuspended && 
-                        pallet.Product.ProductGroup.Material.ProductTypeId == Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood)
+                    // All pallets share one context and one SaveChanges, so nothing is written until
+                    // every pallet has been handled.
+                    foreach (int palletId in this.PalletToChange)
                     {
-                        await pallet.ConfirmPallet(dbContext);
+                        // A missing or deleted pallet yields null and is skipped by the
+                        // null-conditional calls below.
+                        Pallet pallet = await dbContext.Pallets
+                                                       .Where(x => !x.IsDeleted && 
+                                                                   x.Id == palletId)
+                                                       .Include(x => x.InboundProductTransactionRow.ProductTransaction.TransactionType)
+                                                       .Include(x => x.Product.ProductGroup.Material)
+                                                       .FirstOrDefaultAsync();
+
+                        // Only a suspended inbound row of a finished good is confirmed; other
+                        // suspended pallets are moved without confirmation.
+                        if (pallet?.InboundProductTransactionRow != null &&
+                            pallet.InboundProductTransactionRow.IsSuspended && 
+                            pallet.Product.ProductGroup.Material.ProductTypeId == Domain.ComboBoxItems.ProductGroupProductTypes.FinishedGood)
+                        {
+                            await pallet.ConfirmPallet(dbContext);
+                        }
+
+                        // Falls back to user id 0 when there is no current session.
+                        pallet?.ChangeLocation(this.SelectedLocationId.Value, SessionHandler.CurrentSession?.UserId ?? 0);
                     }
 
-                    // Falls back to user id 0 when there is no current session.
-                    pallet?.ChangeLocation(this.SelectedLocationId.Value, SessionHandler.CurrentSession?.UserId ?? 0);
+                    dbContext.SaveChanges();
                 }
-
-                dbContext.SaveChanges();
+            }
+            catch (Exception ex)
+            {
+                error = ex;
             }
 
             await loader.CloseAsync();
+
+            if (error != null)
+            {
+                await DialogManager.ShowMessageAsync(this.Window, string.Empty, error.Message);
+                return;
+            }
+
             this.Window.Close();
         }
 
