@@ -303,6 +303,7 @@ namespace ERP.Core.ViewModels.PalletsView
             List<ProductTransaction> productTransactions = new List<ProductTransaction>();
 
             using(ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            using (DbContextTransaction transaction = dbContext.Database.BeginTransaction())
             {
                 List<Pallet> pallets = await dbContext.Pallets
                                                       .Where(x => this.PalletIds.Contains(x.Id))
@@ -372,6 +373,8 @@ namespace ERP.Core.ViewModels.PalletsView
                     // one is taken.
                     await dbContext.SaveChangesAsync();
                 }
+
+                transaction.Commit();
             }
 
             return productTransactions.Select(x => x.Id).ToList();
