@@ -155,7 +155,7 @@ namespace ERP.Core.ViewModels
             var sortableFields = new List<SortableField<Pallet>> {
     new SortableField<Pallet>(entity => entity.Sscc, 1),
     new SortableField<Pallet>(entity => entity.ExternalReference),
-    new SortableField<Pallet>(entity => entity.Quantity.ToString()),
+    new SortableField<Pallet>(entity => entity.Quantity),
     new SortableField<Pallet>(entity => null),
     new SortableField<Pallet>(entity => entity.Product.Description1),
     new SortableField<Pallet>(entity => entity.DepositLocation.Description),
@@ -361,14 +361,15 @@ var sorter = new Sorter<Pallet>(sortableFields);
         {
             // Setting both to null makes the lazy getters build fresh, empty filter models the
             // next time they are read.
-            FilterModel = null;
             BaseFilterModel = null;
+            FilterModel = null;
             IsFiltering = false;
             NotifyPropertyChanged("FilterModel");
             NotifyPropertyChanged("BaseFilterModel");
-            // Reading _filterModel here relies on the getter having run again during the property
-            // change notifications above.
-            _filterModel.OnFilterCallback();
+            // Reading FilterModel here runs the getter again if no binding did so during the
+            // property change notifications above.
+            FilterModel.OnFilterCallback();
+            BaseFilterModel.PropertyChanged -= OnPropertyChanged;
             BaseFilterModel.PropertyChanged += OnPropertyChanged; 
         }
     }
