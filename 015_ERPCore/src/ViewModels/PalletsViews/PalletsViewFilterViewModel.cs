@@ -490,7 +490,7 @@ namespace ERP.Core.ViewModels.PalletsViews
 
         /// <summary>
         /// A reset returns HasBeenDownloaded to its default, not null, so the in-stock filter stays
-        /// on after clearing. SupplierId, DaysInStock and CertificationId are not reset here.
+        /// on after clearing. SupplierId, DaysInStock and CertificationId are reset to null here.
         /// </summary>
         public override void CleanUpProperties()
         {
@@ -512,6 +512,9 @@ namespace ERP.Core.ViewModels.PalletsViews
             QuarantineGroupId = null;
             QuarantineTypeId = null;
             PalletTypeId = null;
+            SupplierId = null;
+            DaysInStock = null;
+            CertificationId = null;
         }
         #endregion
         #endregion
