@@ -196,6 +196,7 @@ namespace ERP.Core.ViewModels
             dbContext.Database.CommandTimeout = 0;
 
             List<GetPaperPerSupplierStockResult> result = await dbContext.GetPaperPerSupplierStockAsync(AtDate, DepositId, DepositTypeId);
+            cancellationToken.ThrowIfCancellationRequested();
 
             // One row per paper type and holder. ToDictionary throws if a pair has two result rows
             // with the same height.
