@@ -552,7 +552,16 @@ namespace ERP.Core.ViewModels
                     ExportExcelCommand.RaiseCanExecuteChanged();
                     Mouse.OverrideCursor = null;
                 }));
-            });
+            }).ContinueWith(t =>
+            {
+                StopReport();
+
+                Application.Current.Dispatcher.Invoke(new Action(delegate
+                {
+                    Mouse.OverrideCursor = null;
+                    MessageBox.Show(t.Exception?.GetBaseException().Message);
+                }));
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         public override bool CanExportExcel()
