@@ -330,9 +330,24 @@ namespace ERP.Core.ViewModels.PaperRollDowngrade
                 && !MathExtensions.IsNullOrZero(ProductId);
         }
 
+        private bool _isConfirming;
+
         public async void ConfirmMovement()
         {
-            var productTransactions = await _confirmMovement();
+            if (_isConfirming)
+            {
+                return;
+            }
+            _isConfirming = true;
+            List<ProductTransaction> productTransactions;
+            try
+            {
+                productTransactions = await _confirmMovement();
+            }
+            finally
+            {
+                _isConfirming = false;
+            }
 
             // The window closes before notifications are sent or documents opened. Any exception
             // in _confirmMovement leaves the window open, and nothing from the failing step onward
@@ -349,7 +364,20 @@ namespace ERP.Core.ViewModels.PaperRollDowngrade
 
         public async void ConfirmMovementAndOpenDocuments()
         {
-            var productTransactions = await _confirmMovement();
+            if (_isConfirming)
+            {
+                return;
+            }
+            _isConfirming = true;
+            List<ProductTransaction> productTransactions;
+            try
+            {
+                productTransactions = await _confirmMovement();
+            }
+            finally
+            {
+                _isConfirming = false;
+            }
 
             Window.Close();
 
