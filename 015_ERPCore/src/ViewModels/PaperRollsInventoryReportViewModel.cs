@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using System.Linq.Expressions;
+using System.Globalization;
 using ERP.Domain.Utilities.MathExtensions;
 using ERP.Core.Components;
 using Resources = ERP.Core.Properties.Resources;
@@ -314,14 +315,14 @@ namespace ERP.Core.ViewModels
             // limit.
             if (!MathExtensions.IsNullOrZero(this.LighterThan))
             {
-                query = query.Replace("SET @LighterThan = NULL", "SET @LighterThan = " + (this.LighterThan.ToString() ?? "NULL"));
+                query = query.Replace("SET @LighterThan = NULL", "SET @LighterThan = " + (this.LighterThan?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
             }
 
             // Follows the same rule as LighterThan. Null, zero or negative input leaves @OlderThan
             // as NULL, so no age limit is applied.
             if (!MathExtensions.IsNullOrZero(this.OlderThan))
             {
-                query = query.Replace("SET @OlderThan = NULL", "SET @OlderThan = " + (this.OlderThan.ToString() ?? "NULL"));
+                query = query.Replace("SET @OlderThan = NULL", "SET @OlderThan = " + (this.OlderThan?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
             }
 
             return query;
