@@ -365,10 +365,10 @@ namespace ERP.Core.ViewModels.PaperTypeCatalogs
             DateTime todayDate = DateTime.Today;
             DateTime OneYearAgoDate = todayDate.AddYears(-1);
 
-            // Picks grades whose catalogue expired within the last 12 months, up to today. A grade
-            // whose catalogue is still valid is not picked up. Example: on 15 June, the window
+            // Picks grades whose catalogue was in effect at some point within the last 12 months,
+            // including catalogues still valid today. Example: on 15 June, the window
             // runs from 15 June of last year to today.
-            List<PaperType> paperTypeList = DbContext.PaperTypeCatalogs.Where(x => x.IsDeleted == false && (x.ExpirationDate >= OneYearAgoDate) && (x.ExpirationDate <= todayDate)).Select(x => x.PaperType).Distinct().ToList();
+            List<PaperType> paperTypeList = DbContext.PaperTypeCatalogs.Where(x => x.IsDeleted == false && (x.ExpirationDate >= OneYearAgoDate) && (x.EffectiveDate <= todayDate)).Select(x => x.PaperType).Distinct().ToList();
 
             foreach (PaperType paperType in paperTypeList)
             {
