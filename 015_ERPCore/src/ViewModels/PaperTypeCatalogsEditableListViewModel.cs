@@ -106,11 +106,12 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public async Task ExportAll()
         {
+            ProgressDialogController loader = null;
             try
             {
-                // The indeterminate progress dialog stays up for the whole export; because closing
-                // it is the last step in the try, an exception skips the close.
-                var loader = await DialogManager.ShowProgressAsync((MetroWindow)CurrentWindow, string.Empty, string.Empty);
+                // The indeterminate progress dialog stays up for the whole export and is closed
+                // on both success and failure.
+                loader = await DialogManager.ShowProgressAsync((MetroWindow)CurrentWindow, string.Empty, string.Empty);
                 loader.SetIndeterminate();
                 var exporter = new PdfExporter<PaperTypeCatalog>
                 {
@@ -127,7 +128,8 @@ namespace ERP.Core.ViewModels
             }
             catch (Exception ex)
             {
-
+                if (loader != null) await loader.CloseAsync();
+                await DialogManager.ShowMessageAsync((MetroWindow)CurrentWindow, string.Empty, ex.Message);
             }
 
         }
@@ -251,6 +253,7 @@ namespace ERP.Core.ViewModels
                         // Massive edit is seeded with the stored dates and cost rate of the chosen
                         // row, reread from a fresh context rather than taken from the model.
                         var entityPaperTypeCatalog = database.PaperTypeCatalogs.Where(x => x.Id == model.Entity.Id).FirstOrDefault();
+                        if (entityPaperTypeCatalog == null) break;
                         var child = new Child(new PaperTypeCatalogMassiveEdit(entityPaperTypeCatalog.EffectiveDate, entityPaperTypeCatalog.ExpirationDate, entityPaperTypeCatalog.CostRate, this));
                         child.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                         child.ResizeMode = ResizeMode.NoResize;
@@ -279,6 +282,7 @@ namespace ERP.Core.ViewModels
                     using (var database = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
                     {
                         var entityPaperTypeCatalog = database.PaperTypeCatalogs.Where(x => x.Id == model.Entity.Id).FirstOrDefault();
+                        if (entityPaperTypeCatalog == null) break;
                         var view = new PaperTypeCatalogMassiveEdit(entityPaperTypeCatalog.EffectiveDate, entityPaperTypeCatalog.ExpirationDate, entityPaperTypeCatalog.CostRate, this);
                         (view.DataContext as PaperTypeCatalogMassiveEditViewModel).IsOpenedInView = true;
                         var child = new Child(view);
