@@ -199,7 +199,7 @@ namespace ERP.Core.ViewModels.PaperTypeHeightStock
         {
             // Grams per square metre scaled by the layer's take-up factor, so a fluted layer
             // weighs more per square metre of sheet than its liner.
-            decimal gramaj = (decimal)dbContext.PaperTypes.Where(x => x.Id == paperTypeId && x.IsDeleted == false).First().ActualGrammage * takeUpFactor;
+            decimal gramaj = (decimal)(dbContext.PaperTypes.Where(x => x.Id == paperTypeId && x.IsDeleted == false).FirstOrDefault()?.ActualGrammage ?? 0) * takeUpFactor;
             // Sheet dimensions are in millimetres; dividing the product by 1,000,000 gives square
             // metres, e.g. 1000 x 1200 mm gives 1.2 m².
             decimal meterSquare = (decimal)sheetWidth * (decimal)sheetLength / 1000000;
