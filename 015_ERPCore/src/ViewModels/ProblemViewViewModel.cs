@@ -91,6 +91,7 @@ namespace ERP.Core.ViewModels
                 // exception, including an empty selection, is swallowed.
                 if ((sender as ProblemsSearchListViewModel).SelectedModel.Entity != Model.Entity.FatherProblem)
                 {
+                    Model.Entity.FatherProblem = this.ProblemsSearchListViewModel.SelectedModel.Entity;
                     Model.Entity.FatherProblemId = this.ProblemsSearchListViewModel.SelectedModel.Entity.Id;
                     Model.Entity.Machine = this.ProblemsSearchListViewModel.SelectedModel.Entity.Machine;
                     Model.Entity.MachineId = this.ProblemsSearchListViewModel.SelectedModel.Entity.MachineId;
