@@ -491,11 +491,17 @@ namespace ERP.Core.ViewModels
             set
             {
                 Model.Entity.ProductCategoryId = value;
-                // Clearing removes every filter on the group list, including the cutter and cliché
-                // exclusion and the link filter added when the list was built. Afterwards only the
-                // not-deleted and category conditions apply.
+                // Clearing removes every filter on the group list, so the cutter and cliché
+                // exclusion and the link filter are added again along with the not-deleted and
+                // category conditions.
                 ProductGroupsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Clear();
                 ProductGroupsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => !x.IsDeleted);
+                int cutterTypeId = ProductGroupProductTypes.Cutter;
+                int clicheTypeId = ProductGroupProductTypes.Cliche;
+                ProductGroupsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => (x.Material.ProductTypeId != cutterTypeId) && (x.Material.ProductTypeId != clicheTypeId));
+                Expression<Func<ProductGroup, bool>> lambda1 = x => ProductCategoryId == null && ProductCategoryId == 0;
+                Expression<Func<ProductGroup, bool>> lambda2 = x => ProductGroupsSearchListViewModel.DbContext.ProductGroupsProductCategories.Any(y => y.ProductCategoryId == ProductCategoryId && !y.IsDeleted) ? ProductGroupsSearchListViewModel.DbContext.ProductGroupsProductCategories.Any(y => y.ProductCategoryId == ProductCategoryId && y.ProductGroupId == x.Id && !y.IsDeleted) : true;
+                ProductGroupsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(lambda1.Or(lambda2));
                 // A null or zero category leaves the group list unfiltered by category.
                 if (!Model.Entity.ProductCategoryId.IsNullOrZero())
                 {
