@@ -374,12 +374,17 @@ namespace ERP.Core.ViewModels
 
                 await OnCompleted();
             }
-            catch (Exception)
+            catch (OperationCanceledException)
+            {
+                // A newer build cancelled this one and now owns the loading state.
+            }
+            catch (Exception ex)
             {
                 Dispatcher.CurrentDispatcher.Invoke(() =>
                 {
                     ExportExcelCommand.RaiseCanExecuteChanged();
                     IsLoading = false;
+                    System.Windows.MessageBox.Show(ex.Message);
                 });
             }
         }
@@ -401,6 +406,8 @@ namespace ERP.Core.ViewModels
                 var result = await dbContext.GetAdvancedStockPerDepositAsync(ProductGroupId, ProductId, ProductCategoryId, statusIds, ProductionOrderRowId, AtDate, depositIds, depositTypeIds,
                                                                              UseMainMeasureUnit, GroupByProduct, false, ShowPurchaseOrderRowsUnevadedQuantity, 
                                                                              ShowProductsWithZeroStock, ProductLineId);
+
+                cancellationToken.ThrowIfCancellationRequested();
 
                 // One item per product and production order row pair. The negative filter keeps a
                 // group only if any single warehouse is below zero, even when the total is
