@@ -203,8 +203,8 @@ namespace ERP.Core.ViewModels
                 productTransactionModel.ProductTransactionRowsEditableListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(entity => false);
                 productTransactionModel.ProductTransactionRowsEditableListViewModel.BuildList(productTransactionModel.ProductTransactionRowsEditableListViewModel.ModelBuilder);
 
-                // One new row is made per source row. Quantities are not copied, so they start at
-                // the new entity's defaults before the sign flip below.
+                // One new row is made per source row. Quantities are copied from the source row
+                // before the sign flip below.
                 foreach (var productTransactionRow in Model.Entity.ProductTransactionRows)
                 {
                     ProductTransactionRowModel productTransactionRowModel = new ProductTransactionRowModel(new ProductTransactionRow());
@@ -291,8 +291,8 @@ namespace ERP.Core.ViewModels
 
                     // When the rule asks for negative quantities, both quantities change sign, for
                     // example 5 becomes -5.
-                    productTransactionRowModel.Entity.MainQuantity *= transactionTypeChildrenRule.UseNegativeQuantity ? -1 : 1;
-                    productTransactionRowModel.Entity.AlternativeQuantity *= transactionTypeChildrenRule.UseNegativeQuantity ? -1 : 1;
+                    productTransactionRowModel.Entity.MainQuantity = productTransactionRow.MainQuantity * (transactionTypeChildrenRule.UseNegativeQuantity ? -1 : 1);
+                    productTransactionRowModel.Entity.AlternativeQuantity = productTransactionRow.AlternativeQuantity * (transactionTypeChildrenRule.UseNegativeQuantity ? -1 : 1);
 
                     #endregion
 
