@@ -196,15 +196,15 @@ namespace ERP.Core.ViewModels
 				foreach (ProductTransactionRowPallet productTransactionRowPallet in productTransactionRow.ProductTransactionRowPallets)
 				{
 					// The history of live links for this pallet is ordered by document date, then
-					// by id as a tie-break. The last entry is the current document, and it is
-					// removed so that Last() returns the previous movement.
+					// by id as a tie-break. The current document's entry is removed so that Last()
+					// returns the latest remaining movement.
 					List<ProductTransactionRowPallet> productTransactionRowPallets =
 						App.DatabaseContext.ProductTransactionRowPallets.Where(x => x.PalletId == productTransactionRowPallet.PalletId && x.IsDeleted == false)
 						.OrderBy(x => x.ProductTransactionRow.ProductTransaction.DocumentDate)
 						.ThenBy(x => x.Id)
 						.ToList();
 
-					productTransactionRowPallets.Remove(productTransactionRowPallets.Last());
+					productTransactionRowPallets.RemoveAll(x => x.Id == productTransactionRowPallet.Id);
 
 					TransactionTypeModel lastTransactionType = new TransactionTypeModel(productTransactionRowPallets.Last().ProductTransactionRow.ProductTransaction.TransactionType);
 
