@@ -443,7 +443,8 @@ namespace ERP.Core.ViewModels
             // Booked headers and headers waiting for accounting take no new rows. This check runs
             // after the header has been saved, so a new header is stored even when no row dialog
             // follows.
-            if (Model.Entity.StateId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductTransactionStates:WaitingForAccounting")
+            if (Model == null
+            || Model.Entity.StateId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductTransactionStates:WaitingForAccounting")
             || Model.Entity.StateId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductTransactionStates:Accounted"))
             {
                 return;
