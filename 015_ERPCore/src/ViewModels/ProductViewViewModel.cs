@@ -59,9 +59,9 @@ namespace ERP.Core.ViewModels
             {
                 if (_color1SearchListViewModel == null)
                 {
-                    // Color1 is dereferenced directly, so the first read throws if the product has
-                    // no first colour. The same holds for Color2 to Color6.
-                    _color1SearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductTechnicalData.Color1.Id, Window);
+                    // Passes 0 when the product has no first colour, so the list opens with nothing
+                    // selected. The same holds for Color2 to Color6.
+                    _color1SearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductTechnicalData.Color1 == null ? 0 : Model.Entity.ProductTechnicalData.Color1.Id, Window);
                 }
                 return _color1SearchListViewModel;
             }
@@ -79,7 +79,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_color2SearchListViewModel == null)
                 {
-                    _color2SearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductTechnicalData.Color2.Id, Window);
+                    _color2SearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductTechnicalData.Color2 == null ? 0 : Model.Entity.ProductTechnicalData.Color2.Id, Window);
                 }
                 return _color2SearchListViewModel;
             }
@@ -97,7 +97,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_color3SearchListViewModel == null)
                 {
-                    _color3SearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductTechnicalData.Color3.Id, Window);
+                    _color3SearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductTechnicalData.Color3 == null ? 0 : Model.Entity.ProductTechnicalData.Color3.Id, Window);
                 }
                 return _color3SearchListViewModel;
             }
@@ -115,7 +115,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_color4SearchListViewModel == null)
                 {
-                    _color4SearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductTechnicalData.Color4.Id, Window);
+                    _color4SearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductTechnicalData.Color4 == null ? 0 : Model.Entity.ProductTechnicalData.Color4.Id, Window);
                 }
                 return _color4SearchListViewModel;
             }
@@ -133,7 +133,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_color5SearchListViewModel == null)
                 {
-                    _color5SearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductTechnicalData.Color5.Id, Window);
+                    _color5SearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductTechnicalData.Color5 == null ? 0 : Model.Entity.ProductTechnicalData.Color5.Id, Window);
                 }
                 return _color5SearchListViewModel;
             }
@@ -151,7 +151,7 @@ namespace ERP.Core.ViewModels
             {
                 if (_color6SearchListViewModel == null)
                 {
-                    _color6SearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductTechnicalData.Color6.Id, Window);
+                    _color6SearchListViewModel = new ProductsSearchListViewModel(Model.Entity.ProductTechnicalData.Color6 == null ? 0 : Model.Entity.ProductTechnicalData.Color6.Id, Window);
                 }
                 return _color6SearchListViewModel;
             }
