@@ -53,12 +53,13 @@ namespace ERP.Core.ViewModels
                     .Where(c => productIds.Contains(c.ProductId));
             }
 
-            // Each join can multiply rows. An order row is repeated once per bill-of-material
-            // detail of its product, and a product with no detail drops out. The grouped sums
+            // Each join can multiply rows. The bill-of-material detail is looked up as at most one
+            // per product, so it neither repeats nor drops rows. The grouped sums
             // below add over these repeats.
+            var billOfMaterialDetails = await BillOfMaterialDetailsReportService.GetAsync();
             var query = onlyProducedOrders
                 .Join(await ProductsReportService.GetAsync(), a => a.ProductId, b => b.Id, (a, b) => new { ProductionOrderRow = a, Product = b })
-                .Join(await BillOfMaterialDetailsReportService.GetAsync(), a => a.ProductionOrderRow.ProductId, b => b.ProductId, (a, b) => new { a.ProductionOrderRow, a.Product, BillOfMaterialDetail = b })
+                .Select(a => new { a.ProductionOrderRow, a.Product, BillOfMaterialDetail = billOfMaterialDetails.FirstOrDefault(b => b.ProductId == a.ProductionOrderRow.ProductId) })
                 .Join(await OrdersReportService.GetAsync(), a => a.ProductionOrderRow.Id, b => b.ProductionOrderId, (a, b) => new { a.ProductionOrderRow, a.Product, a.BillOfMaterialDetail, Order = b })
                 .Join(await CustomersReportService.GetAsync(), a => a.Order.CustomerId, b => b.Id, (a, b) => new { a.ProductionOrderRow, a.Product, a.BillOfMaterialDetail, a.Order, Customer = b })
                 .Select(a => new
