@@ -20,7 +20,7 @@ namespace ERP.Core.ViewModels
                 var orders = ctx.Set<Order>()
                     .Where(x =>
                         x.Date >= from
-                        && x.Date <= DbFunctions.AddDays(to, 1))
+                        && x.Date < DbFunctions.AddDays(to, 1))
                     .Select(x =>
                         new
                         {
@@ -102,7 +102,7 @@ namespace ERP.Core.ViewModels
                                 })
                         };
                     })
-                    .GroupBy(x => x.Product.Id)
+                    .GroupBy(x => new { OrderId = x.Order.Id, ProductId = x.Product.Id })
                     .Select(x =>
                         new ProductionOrderRowCostModel(
                             x.First().Order,
