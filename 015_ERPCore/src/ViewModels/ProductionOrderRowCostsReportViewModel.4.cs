@@ -82,8 +82,7 @@ namespace ERP.Core.ViewModels
                         // ToList. Customer, product and order come from the first row only, so
                         // when several orders match, only the first one's identity is reported,
                         // while producedQty sums across all of them. FirstOrDefault returns null
-                        // when nothing was packaged, and the model construction below then
-                        // dereferences that null.
+                        // when nothing was packaged, and that sheet is then skipped.
                         var query = producedQty
                             .Select(x => new
                         {
@@ -104,13 +103,13 @@ namespace ERP.Core.ViewModels
                             producedQty = x.Sum(y => y.producedQuantity),
                             bomSheetQty = dbContext.BomDetails
                                 .Where(a => a.BomHeadId == dbContext.Products.Where(b => b.Id == x.First().productId).FirstOrDefault().BomHeadId)
-                                .Where(b => b.ItemId == x.First().corrFeeder).FirstOrDefault().Quantity,
+                                .Where(b => b.ItemId == x.First().corrFeeder).FirstOrDefault()?.Quantity ?? decimal.Zero,
                             netAmount = sum,
                             salesPrice = dbContext.Sales.Where(c => c.OrderId == x.First().orderId
                                 && c.ProductId == x.First().productId
                                 && (c.Date == null
                                     || c.Date <= DateTime.Now))
-                                .OrderByDescending(c => c.Id).FirstOrDefault().SalesPrice,
+                                .OrderByDescending(c => c.Id).FirstOrDefault()?.SalesPrice,
                             externalProdAmount = dbContext.ProductionFlowProgresses
                                 .Where(w => w.DocumentTypeId == (int)SystemEnums.DocumentType.ProductionOrder
                                     && w.OperationType == (int)BL.ProductionOperationType.CorrugatedPackagingExternalProduction)
@@ -168,6 +167,8 @@ namespace ERP.Core.ViewModels
                                 .FirstOrDefault()
                         }).FirstOrDefault();
 
+                        if (query == null) continue;
+
                         // The production order row is always null here, so FormattedDocumentNumber
                         // shows only the order number followed by a bare dot. The BomDetail is the
                         // first one for the sheet item across all BOMs, not necessarily the
@@ -186,7 +187,7 @@ namespace ERP.Core.ViewModels
                             query.externalProdAmount.extProdQty
                         );
 
-                        // Each sheet yields exactly one model, in dictionary enumeration order.
+                        // Each packaged sheet yields exactly one model, in dictionary enumeration order.
                         yield return model;
                     }
                 }
