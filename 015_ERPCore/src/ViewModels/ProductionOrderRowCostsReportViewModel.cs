@@ -196,19 +196,31 @@ namespace ERP.Core.ViewModels
             // objects created on the UI thread.
             Task.Run(() =>
             {
-                using (ErpDatabaseContainer context = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                try
                 {
-                    // The context is created inside the task and disposed at the end of the using
-                    // block, so the query results are materialised into the collection before
-                    // disposal.
-                    ProductionOrderRowCostModels = new ObservableCollection<ProductionOrderRowCostModel>(_performQuery(context, expressions));
+                    using (ErpDatabaseContainer context = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                    {
+                        // The context is created inside the task and disposed at the end of the using
+                        // block, so the query results are materialised into the collection before
+                        // disposal.
+                        ProductionOrderRowCostModels = new ObservableCollection<ProductionOrderRowCostModel>(_performQuery(context, expressions));
+                        StopReport();
+                        Application.Current.Dispatcher.Invoke(() =>
+                        {
+                            DynamicList = new ProductionOrderRowCostsReportDynamicList() { DataContext = ProductionOrderRowCostModels };
+                            ExportExcelCommand.RaiseCanExecuteChanged();
+                            ExportPdfCommand.RaiseCanExecuteChanged();
+                            Mouse.OverrideCursor = null;
+                        });
+                    }
+                }
+                catch (Exception ex)
+                {
                     StopReport();
                     Application.Current.Dispatcher.Invoke(() =>
                     {
-                        DynamicList = new ProductionOrderRowCostsReportDynamicList() { DataContext = ProductionOrderRowCostModels };
-                        ExportExcelCommand.RaiseCanExecuteChanged();
-                        ExportPdfCommand.RaiseCanExecuteChanged();
                         Mouse.OverrideCursor = null;
+                        MessageBox.Show(ex.Message);
                     });
                 }
             });
