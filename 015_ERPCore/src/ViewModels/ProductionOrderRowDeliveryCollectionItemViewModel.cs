@@ -75,9 +75,9 @@ namespace ERP.Core.ViewModels
                     {
                         using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
                         {
-                            // First throws when the destination has no matching customer
+                            // FirstOrDefault gives null when the destination has no matching customer
                             // destination row.
-                            customerDestination = dbContext.CustomersDestinations.Where(x => x.DestinationId.Equals(Model.Entity.DestinationId.Value)).First();
+                            customerDestination = dbContext.CustomersDestinations.Where(x => x.DestinationId.Equals(Model.Entity.DestinationId.Value)).FirstOrDefault();
                         }
                     }
                     _customersDestinationsSearchListViewModel = new CustomersDestinationsSearchListViewModel(customerDestination?.Id ?? 0, Window);
