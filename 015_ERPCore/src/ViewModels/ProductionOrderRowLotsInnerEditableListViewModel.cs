@@ -185,9 +185,10 @@ namespace ERP.Core.ViewModels
             foreach (var productionOrderRowLotSplit in productionOrderRowLot.ChildrenProductionOrderRowLots.Where(x => !x.IsDeleted).ToList())
             {
                 FatherCollection.Remove(productionOrderRowLotSplit);
+                productionOrderRowLot.ChildrenProductionOrderRowLots.Remove(productionOrderRowLotSplit);
 
                 // Children created by Split and never saved are still Detached, so they leave only
-                // the collection; already tracked ones are also removed from the context.
+                // the collections; already tracked ones are also removed from the context.
                 if (this.DbContext.Entry(productionOrderRowLotSplit).State != System.Data.Entity.EntityState.Detached)
                 {
                     this.DbContext.ProductionOrderRowLots.Remove(productionOrderRowLotSplit);
