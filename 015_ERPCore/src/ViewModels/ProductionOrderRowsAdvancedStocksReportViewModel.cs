@@ -961,7 +961,15 @@ namespace ERP.Core.ViewModels
                     ExportCrystalCommand.RaiseCanExecuteChanged();
                     Mouse.OverrideCursor = null;
                 });
-            });
+            }).ContinueWith(t =>
+            {
+                StopReport();
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    Mouse.OverrideCursor = null;
+                    MessageBox.Show(t.Exception?.GetBaseException().Message);
+                });
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
