@@ -169,7 +169,17 @@ namespace ERP.Core.ViewModels
 
             // The export awaits the generated file path, which is then opened with the shell's
             // default handler.
-            string generatedFilePath = await Exporter.ExportTask(productionOrderRowPdfExporter, pdfTemplateModel, null, null, new Progress<int>(), false, true);
+            string generatedFilePath;
+            try
+            {
+                generatedFilePath = await Exporter.ExportTask(productionOrderRowPdfExporter, pdfTemplateModel, null, null, new Progress<int>(), false, true);
+            }
+            catch (Exception ex)
+            {
+                await loader.CloseAsync();
+                await DialogManager.ShowMessageAsync(System.Windows.Application.Current.MainWindow as MetroWindow, String.Empty, ex.Message);
+                return;
+            }
 
             // The loader closes before the file opens, so the dialog does not stay over the
             // viewer.
@@ -212,7 +222,7 @@ namespace ERP.Core.ViewModels
 
             if (BaseFilterModel.ProductionTransactionsUntilDate != null)
             {
-                whereExpressions.Add(x => x.Order.Date >= BaseFilterModel.StartDate);
+                whereExpressions.Add(x => x.Order.Date <= BaseFilterModel.ProductionTransactionsUntilDate);
                 IsFiltering = true;
             }
 
