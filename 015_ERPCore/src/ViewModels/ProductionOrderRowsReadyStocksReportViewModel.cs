@@ -692,6 +692,8 @@ namespace ERP.Core.ViewModels
             // command state are touched only inside the dispatcher call below.
             Task.Run(() =>
             {
+                try
+                {
                 using (ErpDatabaseContainer entities = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     // Order, Product and ProductGroup are eager-loaded because the models and the
@@ -755,6 +757,16 @@ namespace ERP.Core.ViewModels
                     ExportCrystalCommand.RaiseCanExecuteChanged();
                     Mouse.OverrideCursor = null;
                 }));
+                }
+                catch (Exception ex)
+                {
+                    StopReport();
+                    Application.Current.Dispatcher.Invoke(new Action(() =>
+                    {
+                        Mouse.OverrideCursor = null;
+                        MessageBox.Show(ex.Message);
+                    }));
+                }
             });
 
         }
