@@ -517,7 +517,7 @@ namespace ERP.Core.ViewModels
                 else if (OrdersFilterId != 0 && OrdersFilterId == Core.Models.OrderFilterModel.OpenSales)
                 {
                     // No sibling row is open, but the row itself is not closed.
-                    expressions.Add(x => !x.Order.ProductionOrderRows.Where(e => !e.IsDeleted && e.RowNumber == x.RowNumber).Any(y => !y.IsClosed) && !x.IsClosed);
+                    expressions.Add(x => !x.Order.ProductionOrderRows.Where(e => !e.IsDeleted && e.RowNumber == x.RowNumber && e.Id != x.Id).Any(y => !y.IsClosed) && !x.IsClosed);
                 }
                 //همه بسته
                 else if (OrdersFilterId != 0 && OrdersFilterId == Core.Models.OrderFilterModel.Closed)
@@ -547,6 +547,8 @@ namespace ERP.Core.ViewModels
             var productionOrderRowModels = new ObservableCollection<Models.ProductionOrderRowModel>();
             Task.Run(() =>
             {
+                try
+                {
                 using (ERP.Database.ErpDatabaseContainer dbContext = new ERP.Database.ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     IQueryable<ERP.Database.ProductionOrderRow> databases = dbContext.ProductionOrderRows
@@ -651,6 +653,16 @@ namespace ERP.Core.ViewModels
                     // reached when the task finishes without an exception.
                     System.Windows.Input.Mouse.OverrideCursor = null;
                 });
+                }
+                catch (Exception ex)
+                {
+                    StopReport();
+                    Application.Current.Dispatcher.Invoke((Action)delegate
+                    {
+                        System.Windows.Input.Mouse.OverrideCursor = null;
+                        Windw.MessageBox.Show(ex.Message);
+                    });
+                }
             });
         }
 
