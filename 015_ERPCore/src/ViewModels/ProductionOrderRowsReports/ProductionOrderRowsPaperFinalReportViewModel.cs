@@ -5,6 +5,7 @@ using ERP.Core.ViewModels.CustomersView;
 using ERP.Core.ViewModels.PaperTypes;
 using ERP.Domain.Utilities.MathExtensions;
 using System.Text;
+using System.Globalization;
 
 namespace ERP.Core.ViewModels.ProductionOrderRowsReports;
 
@@ -210,24 +211,24 @@ public class ProductionOrderRowsPaperFinalReportViewModel : BaseDynaReportViewMo
 
         if (ProductionDateStartDate != null)
         {
-            // The date is written with string.Format, so its text follows the current culture's
-            // default DateTime format, time part included. SQL has to parse that form.
-            modifiedCustomQuery.Replace("SET @EndDateFrom = NULL", string.Format("SET @EndDateFrom = '{0}'", ProductionDateStartDate));
+            // The date is written in invariant ISO 8601 form, time part included, so its text does
+            // not depend on the current culture. SQL has to parse that form.
+            modifiedCustomQuery.Replace("SET @EndDateFrom = NULL", string.Format(CultureInfo.InvariantCulture, "SET @EndDateFrom = '{0:yyyy-MM-ddTHH:mm:ss}'", ProductionDateStartDate));
         }
 
         if (ProductionDateEndDate != null)
         {
-            modifiedCustomQuery.Replace("SET @EndDateTo = NULL", string.Format("SET @EndDateTo = '{0}'", ProductionDateEndDate));
+            modifiedCustomQuery.Replace("SET @EndDateTo = NULL", string.Format(CultureInfo.InvariantCulture, "SET @EndDateTo = '{0:yyyy-MM-ddTHH:mm:ss}'", ProductionDateEndDate));
         }
 
         if (OrderStartDate != null)
         {
-            modifiedCustomQuery.Replace("SET @OrderDateFrom = NULL", string.Format("SET @OrderDateFrom = '{0}'", OrderStartDate));
+            modifiedCustomQuery.Replace("SET @OrderDateFrom = NULL", string.Format(CultureInfo.InvariantCulture, "SET @OrderDateFrom = '{0:yyyy-MM-ddTHH:mm:ss}'", OrderStartDate));
         }
 
         if (OrderEndDate != null)
         {
-            modifiedCustomQuery.Replace("SET @OrderDateTo = NULL", string.Format("SET @OrderDateTo = '{0}'", OrderEndDate));
+            modifiedCustomQuery.Replace("SET @OrderDateTo = NULL", string.Format(CultureInfo.InvariantCulture, "SET @OrderDateTo = '{0:yyyy-MM-ddTHH:mm:ss}'", OrderEndDate));
         }
 
         // Ids are sent as one semicolon-separated string, for example ids 3, 7 and 12 give
