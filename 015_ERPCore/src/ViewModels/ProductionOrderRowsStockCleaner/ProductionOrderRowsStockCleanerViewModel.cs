@@ -327,6 +327,9 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsStockCleaner
                     CancellationTokenSource = null;
                 }
 
+                var token = CancellationTokenSource.Token;
+                _currentCancellationToken = token;
+
                 Items.Clear();
 
                 if (Application.Current.MainWindow != null)
@@ -341,15 +344,16 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsStockCleaner
                 // starts.
                 await Task.Delay(200);
 
-                // The token is taken after the wait, so a load started during the wait cancels
+                // The token is taken before the wait, so a load started during the wait cancels
                 // this one.
-                _currentCancellationToken = CancellationTokenSource.Token;
+                if (token.IsCancellationRequested) return;
 
                 try
                 {
                     // Cancellation only stops the task before it starts. Once it runs, a query
                     // cannot be cancelled and finishes anyway.
-                    var items = await _loadItems(_currentCancellationToken);
+                    var items = await _loadItems(token);
+                    if (token.IsCancellationRequested) return;
                     foreach (var item in items)
                     {
                         Items.Add(item);
