@@ -92,16 +92,16 @@ namespace ERP.Core.ViewModels
             // The total deposits stock and its value columns (on-stock value and decreased value)
             // come from model properties named for the report.
             exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_ProductionOrderRow_Properties_DepositsStock_Label,x => x.StocksReportTotalDepositsStock, 21));
-            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_ProductionOrderRow_Properties_Price_Label,x => x.StocksReportPrice, 21));
-            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_ProductionOrderRow_Properties_OnStockValue_Label,x => x.StocksReportTotalDepositsStockValue, 22));
-            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_ProductionOrderRow_Properties_OnStockValueDecreased_Label,x => x.StocksReportTotalDepositsStockDecreased, 23));
+            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_ProductionOrderRow_Properties_Price_Label,x => x.StocksReportPrice, 22));
+            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_ProductionOrderRow_Properties_OnStockValue_Label,x => x.StocksReportTotalDepositsStockValue, 23));
+            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_ProductionOrderRow_Properties_OnStockValueDecreased_Label,x => x.StocksReportTotalDepositsStockDecreased, 24));
             // IsClosed is read straight from the underlying entity, unlike the neighbouring
             // columns, which are computed on the model.
-            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_Default_Properties_IsClosed_Label,x => x.Entity.IsClosed, 24));
-            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_ProductionOrderRowRoutings_Properties_QuantityPerPallet_Label,x => x.DefaultPalletsQuantityPerPallet, 25));
-            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_Product_Properties_LastPalletQuantity_Label,x => x.LastPalletsQuantityPerPallet, 26));
-            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_ProductTransaction_Properties_UdcNumber_Label, x => x.UdcNumber, 27));
-            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_AgingReport_Properties_DaysInStock_Label, x => x.DaysInStock, 28));
+            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_Default_Properties_IsClosed_Label,x => x.Entity.IsClosed, 25));
+            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_ProductionOrderRowRoutings_Properties_QuantityPerPallet_Label,x => x.DefaultPalletsQuantityPerPallet, 26));
+            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_Product_Properties_LastPalletQuantity_Label,x => x.LastPalletsQuantityPerPallet, 27));
+            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_ProductTransaction_Properties_UdcNumber_Label, x => x.UdcNumber, 28));
+            exportableFields.Add(new DynaExportableField<ProductionOrderRow, ProductionOrderRowModel>(Core.Properties.Resources.Entities_AgingReport_Properties_DaysInStock_Label, x => x.DaysInStock, 29));
 
             // Assigning here replaces the collection as a whole, which is what the export view
             // binds to.
