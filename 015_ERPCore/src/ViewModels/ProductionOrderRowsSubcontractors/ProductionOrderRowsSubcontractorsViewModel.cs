@@ -435,10 +435,10 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsSubcontractors
 
                         dbContext.ProductTransactionRows.Add(productTransactionRowModelTrasformationLoad.Entity);
 
-                        // The loop requires SaveChanges to report exactly 1 before the unload row
-                        // is linked to the new positive row.
+                        // The loop requires SaveChanges to write the new document and its two rows
+                        // before the unload row is linked to the new positive row.
                         resultSave = dbContext.SaveChanges();
-                        if (resultSave != 1) { return false; }
+                        if (resultSave < 3) { return false; }
                         var initialProductTransactionRowUnload = dbContext.ProductTransactionRows.Where(x => x.Id == subcontractorUnloadModel.ProductTransactionRow.Id).FirstOrDefault();
                         initialProductTransactionRowUnload.LinkedProductTransactionRowId =
                             productTransactionRowModelTrasformationLoad.Entity.Id;
@@ -508,10 +508,11 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsSubcontractors
                 }
 
 
-                // Success needs the final SaveChanges to write exactly one row.
+                // The final SaveChanges writes any pending waste entries and load links; it may
+                // write none or several rows.
                 resultSave = dbContext.SaveChanges();
 
-                if (resultSave == 1) { return true; }
+                if (resultSave >= 0) { return true; }
                 else { return false; }
             }
         }
@@ -539,19 +540,23 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsSubcontractors
                 });
             }
 
+            var loadCancellationToken = CancellationTokenSource.Token;
+            _currentCancellationToken = loadCancellationToken;
+
             // The short delay lets a quick series of filter changes cancel each other before a
             // query is sent.
             await System.Threading.Tasks.Task.Delay(200);
-            _currentCancellationToken = CancellationTokenSource.Token;
+            if (loadCancellationToken.IsCancellationRequested) { return; }
 
             try
             {
-                var loadavailableproductionorderrowssubcontractors = await _loadAvailableProductionOrderRowsSubcontractors(_currentCancellationToken);
+                var loadavailableproductionorderrowssubcontractors = await _loadAvailableProductionOrderRowsSubcontractors(loadCancellationToken);
                 foreach (var item in loadavailableproductionorderrowssubcontractors)
                 {
                     // Adding items one at a time with a 1 ms yield keeps the UI responsive while a
                     // long list fills.
                     await System.Threading.Tasks.Task.Delay(1);
+                    if (loadCancellationToken.IsCancellationRequested) { return; }
                     ProductionOrderRowSubcontractorItems.Add(item);
                 }
 
