@@ -108,7 +108,7 @@ namespace ERP.Core.ViewModels
             IsFiltering = false;
             NotifyPropertyChanged("FilterModel");
             NotifyPropertyChanged("BaseFilterModel");
-            _filterModel.OnFilterCallback();
+            Filter();
             BaseFilterModel.PropertyChanged += OnPropertyChanged;
         }
 
