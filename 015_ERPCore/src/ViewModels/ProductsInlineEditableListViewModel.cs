@@ -51,10 +51,10 @@ namespace ERP.Core.ViewModels
                 new SortableField<Product>(entity => entity.MinimumStock, 0 , 0),
                 new SortableField<Product>(entity => entity.OptimalProductionQuantity, 0 , 0),
                 new SortableField<Product>(entity => entity.ConaiCodification.Description, 0 , 0),
-                new SortableField<Product>(entity => entity.ConaiWeight.ToString(), 0 , 0),
+                new SortableField<Product>(entity => entity.ConaiWeight, 0 , 0),
                 new SortableField<Product>(entity => entity.ProductStatus.Description, 0 , 0),
                 new SortableField<Product>(entity => entity.Quality.Code, 0 , 0),
-                new SortableField<Product>(entity => entity.StandardPrice.ToString(), 0 , 0),
+                new SortableField<Product>(entity => entity.StandardPrice, 0 , 0),
             };
             ISorter<Product> sorter = new Sorter<Product>(sortableFields);
             Paginator = new Paginator<Product>(queryBuilder, 15, 7, sorter);
