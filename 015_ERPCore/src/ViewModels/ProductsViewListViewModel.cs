@@ -101,8 +101,9 @@ namespace ERP.Core.ViewModels
             // The notifications above let bindings read FilterModel again and rebuild it, so
             // _filterModel is assumed to be non-null here once the callback is invoked.
             _filterModel.OnFilterCallback();
-            // Adds a handler to the rebuilt base filter, which the FilterModel getter may already
-            // have subscribed.
+            // Adds a handler to the rebuilt base filter. Any handler the FilterModel getter already
+            // attached is removed first, so the base filter holds only one subscription.
+            BaseFilterModel.PropertyChanged -= OnPropertyChanged;
             BaseFilterModel.PropertyChanged += OnPropertyChanged;
         }
 
