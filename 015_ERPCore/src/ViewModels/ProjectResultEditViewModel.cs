@@ -32,9 +32,9 @@ namespace ERP.Core.ViewModels
             // whether or not the save counted as successful.
             SourceEditableListViewModel.Filter();
 
-            // Success means exactly one row written; a save that writes zero or several rows is
-            // reported as an error even though those changes were committed.
-            if (result == 1)
+            // SaveChangesAsync throws when the save fails, so any returned row count, including
+            // zero or several rows, means the changes were committed.
+            if (result >= 0)
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
