@@ -139,9 +139,9 @@ namespace ERP.Core.ViewModels
 
             SourceEditableListViewModel.Filter();
 
-            // Only exactly one written entry counts as success; an edit that also touches related
-            // rows would report an error.
-            if (i == 1)
+            // Any completed save counts as success, including one that writes no entries or also
+            // touches related rows.
+            if (i >= 0)
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
