@@ -151,10 +151,10 @@ namespace ERP.Core.ViewModels.PrototypeValidationRules
             //Para agregar una regla dentro de un grupo.
             else
             {
-                tmp.BomStatusId = this.FatherCollection.Where(x => !x.IsDeleted).Select(x => x.BomStatusId).FirstOrDefault();
                 // The parameter carries the target group's Sequence as text; anything that is not
                 // an integer makes int.Parse throw.
                 tmp.Sequence = int.Parse(param.ToString());
+                tmp.BomStatusId = this.FatherCollection.Where(x => !x.IsDeleted && x.Sequence == tmp.Sequence).Select(x => x.BomStatusId).FirstOrDefault();
             }
 
             #endregion
