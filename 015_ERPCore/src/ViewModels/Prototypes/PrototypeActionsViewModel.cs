@@ -87,6 +87,10 @@ namespace ERP.Core.ViewModels.Prototypes
                 _cancellationTokenSource = null;
             }
 
+            // The token is taken before the delay, so a reload during the wait cancels this load.
+            _currentCancellationToken = CancellationTokenSource.Token;
+            var cancellationToken = _currentCancellationToken;
+
             PrototypeActionItems.Clear();
 
             // With no main window there is no dispatcher to use, so IsLoading is not changed.
@@ -101,12 +105,10 @@ namespace ERP.Core.ViewModels.Prototypes
             // Debounce: Wait for 200ms to see if another search request is made
             await Task.Delay(200);
 
-            // The token is taken after the delay, so the query uses the source that is current
-            // once the wait ends.
-            _currentCancellationToken = CancellationTokenSource.Token;
             try
             {
-                var prototypeActionItems = await _loadPrototypeActionItems(_currentCancellationToken);
+                var prototypeActionItems = await _loadPrototypeActionItems(cancellationToken);
+                cancellationToken.ThrowIfCancellationRequested();
                 foreach (var prototypeActionItem in prototypeActionItems)
                 {
                     PrototypeActionItems.Add(prototypeActionItem);
