@@ -185,7 +185,7 @@ namespace ERP.Core.ViewModels.Prototypes
             }
             set
             {
-                Dispatcher.CurrentDispatcher.Invoke(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                     this._customersSearchListViewModel = value;
 
@@ -222,7 +222,7 @@ namespace ERP.Core.ViewModels.Prototypes
             }
             set
             {
-                Dispatcher.CurrentDispatcher.Invoke(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                     this._customerDestinationsSearchListViewModel = value;
 
@@ -244,7 +244,7 @@ namespace ERP.Core.ViewModels.Prototypes
             }
             set
             {
-                Dispatcher.CurrentDispatcher.Invoke(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                     this._productCategoriesSearchListViewModel = value;
 
@@ -272,7 +272,7 @@ namespace ERP.Core.ViewModels.Prototypes
             }
             set
             {
-                Dispatcher.CurrentDispatcher.Invoke(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                     this._fefcoBoxesSearchListViewModel = value;
 
@@ -290,7 +290,7 @@ namespace ERP.Core.ViewModels.Prototypes
             }
             set
             {
-                Dispatcher.CurrentDispatcher.Invoke(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                     this._requestQualitiesSearchListViewModel = value;
 
@@ -314,7 +314,7 @@ namespace ERP.Core.ViewModels.Prototypes
             }
             set
             {
-                Dispatcher.CurrentDispatcher.Invoke(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                     this._productionQualitiesSearchListViewModel = value;
 
@@ -335,7 +335,7 @@ namespace ERP.Core.ViewModels.Prototypes
             }
             set
             {
-                Dispatcher.CurrentDispatcher.Invoke(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                     this._palletTypesSolmelioSearchListViewModel = value;
 
@@ -656,6 +656,7 @@ namespace ERP.Core.ViewModels.Prototypes
                 using (var _DbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     var prototypeType = _DbContext.PrototypeTypes.Where(x => x.Id == this.PrototypeModel.Entity.PrototypeTypeId).FirstOrDefault();
+                    this.BomModel.PrototypeType = prototypeType ?? new PrototypeType();
 
                     // BomType 2 is shown with the bag layout and anything else with the box
                     // layout, matching Initialize. The type is read through a short-lived context,
@@ -718,13 +719,14 @@ namespace ERP.Core.ViewModels.Prototypes
                     this.FluteDefinitionId = null;
                     this.OuterlinerId = null;
                     this.LastInnerlinerId = null;
+                    this._thickness = DbContext.Qualities.Where(x => x.Id == value && x.FluteId != null).Select(x => x.FluteDefinition.Thickness).FirstOrDefault();
                 }
 
                 this.NotifyPropertyChanged("ProductionQualityId");
 
-                // CalculateBCT runs after the flute fields may have been cleared. The _thickness
-                // set by the FluteDefinitionId setter is not reset here, so it stays as the flute
-                // setter last left it.
+                // CalculateBCT runs after the flute fields may have been cleared. A non-zero
+                // quality loads _thickness from its flute, as Initialize does; otherwise it stays
+                // as the flute setter last left it.
                 this.CalculateBCT();
             }
         }
@@ -1200,7 +1202,7 @@ namespace ERP.Core.ViewModels.Prototypes
         {
             this._onSave = onSave;
 
-            this.Initialize(id);
+            this._initializeAndReport(id);
         }
 
         #endregion Constructor
@@ -1322,7 +1324,7 @@ namespace ERP.Core.ViewModels.Prototypes
             this.CalculateBCT();
 
             // The search list view models are built off the UI thread. Each setter marshals its
-            // assignment through Dispatcher.CurrentDispatcher.
+            // assignment through the application dispatcher.
             await Task.Run(() =>
             {
                 this.CustomersSearchListViewModel = new CustomersSearchListViewModel(prototype.CustomerId);
@@ -1354,6 +1356,22 @@ namespace ERP.Core.ViewModels.Prototypes
             // Resetting the token to None marks the load as finished. A later Initialize or
             // Dispose then does not cancel the source.
             this._currentCancellationToken = CancellationToken.None;
+        }
+
+        private async void _initializeAndReport(int id)
+        {
+            try
+            {
+                await this.Initialize(id);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (Exception ex)
+            {
+                this.IsLoading = false;
+                NotificationAlertManager.Send(Properties.Resources.ResourceManager.GetString("Entities.Default.Properties.Errors.Label"), ex.Message, NotificationType.Error);
+            }
         }
 
         public override async Task OnValidationTickElapsed()
@@ -1635,7 +1653,13 @@ namespace ERP.Core.ViewModels.Prototypes
                     await loader.CloseAsync();
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                if (loader.IsOpen)
+                    await loader.CloseAsync();
+
+                NotificationAlertManager.Send(Properties.Resources.ResourceManager.GetString("Entities.Default.Properties.Errors.Label"), ex.Message, NotificationType.Error);
+            }
         }
 
         /// <summary>
