@@ -56,9 +56,19 @@ namespace ERP.Core.ViewModels.Prototypes
         private CancellationToken _currentCancellationToken = CancellationToken.None;
 
         private DelegateCommand _saveCommand;
-        public DelegateCommand SaveCommand => _saveCommand ?? (_saveCommand = new DelegateCommand(param =>
+        public DelegateCommand SaveCommand => _saveCommand ?? (_saveCommand = new DelegateCommand(async param =>
         {
-            Save(param as string);
+            try
+            {
+                await Save(param as string);
+            }
+            catch (Exception ex)
+            {
+                // A log already written keeps the save blocked, so a retry does not write it twice.
+                IsSaving = PrototypeValidationLog.Id != 0;
+                IsLoading = false;
+                NotificationAlertManager.Send(string.Empty, ex.Message);
+            }
         }));
         private DelegateCommand _cancelCommand;
         public DelegateCommand CancelCommand => _cancelCommand ?? (_cancelCommand = new DelegateCommand(param =>
