@@ -44,6 +44,7 @@ namespace ERP.Core.ViewModels
 			set
 			{
 				_loadedCountryId = value;
+				_regionComboItems = null;
 				NotifyPropertyChanged(nameof(RegionComboItems));
 			}
 		}
