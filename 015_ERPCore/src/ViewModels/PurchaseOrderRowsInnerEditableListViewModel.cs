@@ -350,9 +350,8 @@ namespace ERP.Core.ViewModels
             {
                 return false;
             }
-            // The position is taken over all rows, deleted ones included. The upper bound,
-            // however, counts only undeleted rows.
-            var indexOf = FatherCollection.OrderBy(x => x.RowNumber).ToList().IndexOf(SelectedModel.Entity);
+            // The position and the upper bound both count only undeleted rows.
+            var indexOf = FatherCollection.Where(x => !x.IsDeleted).OrderBy(x => x.RowNumber).ToList().IndexOf(SelectedModel.Entity);
             // The last undeleted position cannot move down.
             var maxCount = FatherCollection.Count(x => !x.IsDeleted) - 1;
             return indexOf < maxCount;
@@ -364,7 +363,7 @@ namespace ERP.Core.ViewModels
             {
                 return false;
             }
-            var indexOf = FatherCollection.OrderBy(x => x.RowNumber).ToList().IndexOf(SelectedModel.Entity);
+            var indexOf = FatherCollection.Where(x => !x.IsDeleted).OrderBy(x => x.RowNumber).ToList().IndexOf(SelectedModel.Entity);
             return indexOf > 0;
         }
 
@@ -385,19 +384,20 @@ namespace ERP.Core.ViewModels
         /// </summary>
         private void MoveDown()
         {
-            // Assumes the next row number exists. If it does not, FirstOrDefault returns null and
-            // reading RowNumber throws. CanMoveDown is relied on to prevent that.
-            var oldRowNumber = FatherCollection.FirstOrDefault(x => x.RowNumber == SelectedModel.Entity.RowNumber)
-                .RowNumber;
-            var oldRowNumber2 = FatherCollection.FirstOrDefault(x => x.RowNumber == SelectedModel.Entity.RowNumber + 1)
-                .RowNumber;
+            // Takes the next undeleted row by row number, so gaps in the numbering are skipped.
+            var oldRowNumber = SelectedModel.Entity.RowNumber;
+            var nextRow = FatherCollection.Where(x => !x.IsDeleted && x.RowNumber > oldRowNumber && x != SelectedModel.Entity)
+                .OrderBy(x => x.RowNumber).FirstOrDefault();
+            if (nextRow == null)
+            {
+                return;
+            }
+            var oldRowNumber2 = nextRow.RowNumber;
 
-            // Swaps the two rows. The selected row takes the following number, and the neighbour,
-            // found by excluding the selected Id, takes the old number.
-            FatherCollection.FirstOrDefault(x => !x.IsDeleted && x.RowNumber == oldRowNumber).RowNumber = oldRowNumber + 1;
-            FatherCollection.FirstOrDefault(x =>
-                    !x.IsDeleted && x.RowNumber == oldRowNumber2 && x.Id != SelectedModel.Entity.Id)
-                .RowNumber = oldRowNumber2 - 1;
+            // Swaps the two rows. The selected row takes the following number, and the neighbour
+            // takes the old number.
+            SelectedModel.Entity.RowNumber = oldRowNumber2;
+            nextRow.RowNumber = oldRowNumber;
             // ModelsList is rebuilt from RowNumber, so raising this change is enough to redraw the
             // new order.
             NotifyPropertyChanged("ModelsList");
@@ -409,17 +409,18 @@ namespace ERP.Core.ViewModels
         /// </summary>
         private void MoveUp()
         {
-            // Mirrors MoveDown. Assumes a row with the previous number exists, which CanMoveUp is
-            // relied on to ensure.
-            var oldRowNumber = FatherCollection.FirstOrDefault(x => x.RowNumber == SelectedModel.Entity.RowNumber)
-                .RowNumber;
-            var oldRowNumber2 = FatherCollection.FirstOrDefault(x => x.RowNumber == SelectedModel.Entity.RowNumber - 1)
-                .RowNumber;
+            // Mirrors MoveDown, taking the previous undeleted row by row number.
+            var oldRowNumber = SelectedModel.Entity.RowNumber;
+            var previousRow = FatherCollection.Where(x => !x.IsDeleted && x.RowNumber < oldRowNumber && x != SelectedModel.Entity)
+                .OrderByDescending(x => x.RowNumber).FirstOrDefault();
+            if (previousRow == null)
+            {
+                return;
+            }
+            var oldRowNumber2 = previousRow.RowNumber;
 
-            FatherCollection.FirstOrDefault(x => !x.IsDeleted && x.RowNumber == oldRowNumber).RowNumber = oldRowNumber - 1;
-            FatherCollection.FirstOrDefault(x =>
-                    !x.IsDeleted && x.RowNumber == oldRowNumber2 && x.Id != SelectedModel.Entity.Id)
-                .RowNumber = oldRowNumber2 + 1;
+            SelectedModel.Entity.RowNumber = oldRowNumber2;
+            previousRow.RowNumber = oldRowNumber;
             NotifyPropertyChanged("ModelsList");
             ReloadCommands();
         }
@@ -640,8 +641,8 @@ namespace ERP.Core.ViewModels
                     // which puts it first.
                     foreach (var purchaseOrderRowModel in
                              ModelsList.OrderBy(x => x.Quality?.Code ?? "")
-                                 .ThenBy(x => x.BomByBomComponentProduct?.BomDetail?.SheetWidth ?? x.Product.Dimension1)
-                                 .ThenBy(x => x.BomByBomComponentProduct?.BomDetail?.SheetLength ?? x.Product.Dimension2).ToList())
+                                 .ThenBy(x => x.BomByBomComponentProduct?.BomDetail?.SheetWidth ?? x.Product?.Dimension1)
+                                 .ThenBy(x => x.BomByBomComponentProduct?.BomDetail?.SheetLength ?? x.Product?.Dimension2).ToList())
                     {
                         PurchaseOrderRow purchaseOrderRow = FatherCollection.FirstOrDefault(x => !x.IsDeleted && x == purchaseOrderRowModel.Entity);
                         int actualIndex = FatherCollection.IndexOf(purchaseOrderRow);
