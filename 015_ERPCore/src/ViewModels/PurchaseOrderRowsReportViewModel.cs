@@ -763,32 +763,45 @@ namespace ERP.Core.ViewModels
             // controls directly.
             Task.Run(() =>
             {
-                using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                try
                 {
-                    var query = _getQuery(dbContext);
-
-                    foreach (var purchaseOrderRow in query)
+                    using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
-                        var purchaseOrderRowModel = new PurchaseOrderRowModel(purchaseOrderRow);
-                        purchaseOrderRowModels.Add(purchaseOrderRowModel);
-                    }
+                        var query = _getQuery(dbContext);
 
-                    // Totals are keyed by product group description, one entry per group found
-                    // among the loaded rows. ToDictionary throws if two groups share a
-                    // description. Units and price decimals are read from the group itself, not
-                    // from the rows.
-                    Totals = purchaseOrderRowModels.GroupBy(x => x.Entity.Product.ProductGroupId)
-                                                   .ToDictionary(x => dbContext.ProductGroups.Find(x.Key).Description,
-                                                                 x => new TotalItem
-                                                                 {
-                                                                     MainQuantity = x.Sum(a => a.Entity.MainQuantity),
-                                                                     DeliveredQuantity = x.Sum(d => d.Delivered),
-                                                                     AlternativeQuantity = x.Sum(e => e.Entity.AlternativeQuantity),
-                                                                     AlternativeDeliveredQuantity = x.Sum(f => f.AlternativeDelivered),
-                                                                     UnitCode = dbContext.ProductGroups.Include(x => x.MainMeasureUnit).FirstOrDefault(y => y.Id == x.Key).MainMeasureUnit.Code,
-                                                                     AlternativeUnitCode = dbContext.ProductGroups.Include(x => x.AlternativeMeasureUnit).FirstOrDefault(y => y.Id == x.Key).AlternativeMeasureUnit.Code,
-                                                                     PriceDecimalsNumber = dbContext.ProductGroups.FirstOrDefault(y => y.Id == x.Key).PriceDecimalsNumber,
-                                                                 });
+                        foreach (var purchaseOrderRow in query)
+                        {
+                            var purchaseOrderRowModel = new PurchaseOrderRowModel(purchaseOrderRow);
+                            purchaseOrderRowModels.Add(purchaseOrderRowModel);
+                        }
+
+                        // Totals are keyed by product group description, one entry per group found
+                        // among the loaded rows. ToDictionary throws if two groups share a
+                        // description. Units and price decimals are read from the group itself, not
+                        // from the rows.
+                        Totals = purchaseOrderRowModels.GroupBy(x => x.Entity.Product.ProductGroupId)
+                                                       .ToDictionary(x => dbContext.ProductGroups.Find(x.Key).Description,
+                                                                     x => new TotalItem
+                                                                     {
+                                                                         MainQuantity = x.Sum(a => a.Entity.MainQuantity),
+                                                                         DeliveredQuantity = x.Sum(d => d.Delivered),
+                                                                         AlternativeQuantity = x.Sum(e => e.Entity.AlternativeQuantity),
+                                                                         AlternativeDeliveredQuantity = x.Sum(f => f.AlternativeDelivered),
+                                                                         UnitCode = dbContext.ProductGroups.Include(x => x.MainMeasureUnit).FirstOrDefault(y => y.Id == x.Key).MainMeasureUnit.Code,
+                                                                         AlternativeUnitCode = dbContext.ProductGroups.Include(x => x.AlternativeMeasureUnit).FirstOrDefault(y => y.Id == x.Key).AlternativeMeasureUnit.Code,
+                                                                         PriceDecimalsNumber = dbContext.ProductGroups.FirstOrDefault(y => y.Id == x.Key).PriceDecimalsNumber,
+                                                                     });
+                    }
+                }
+                catch (Exception ex)
+                {
+                    StopReport();
+                    Application.Current.Dispatcher.Invoke(new Action(() =>
+                    {
+                        Mouse.OverrideCursor = null;
+                        MessageBox.Show(ex.Message);
+                    }));
+                    return;
                 }
 
                 // The collection is filled completely before it is assigned here, so bindings
@@ -855,9 +868,10 @@ namespace ERP.Core.ViewModels
         /// <returns></returns>
         public async Task ExportRemind()
         {
+            ProgressDialogController loader = null;
             try
             {
-                ProgressDialogController loader = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty, string.Empty);
+                loader = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty, string.Empty);
                 loader.SetIndeterminate();
 
                 List<string> generatedFilePaths = new List<string>();
@@ -909,8 +923,14 @@ namespace ERP.Core.ViewModels
                 // closes.
                 generatedFilePaths.StartAll();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                if (loader != null && loader.IsOpen)
+                {
+                    await loader.CloseAsync();
+                }
+
+                await DialogManager.ShowMessageAsync(Application.Current.MainWindow as MetroWindow, string.Empty, ex.Message);
             }
         }
 
