@@ -76,6 +76,8 @@ namespace ERP.Core.ViewModels
             if (string.IsNullOrWhiteSpace(result) == false)
             {
                 this.Model.Entity.Color = result;
+                this._color = default(Color);
+                this.NotifyPropertyChanged("Color");
             }
 
             return;
