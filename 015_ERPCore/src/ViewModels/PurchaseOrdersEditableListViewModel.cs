@@ -99,6 +99,7 @@ namespace ERP.Core.ViewModels
         {
             // Order matters: clearing the filter model and base filter first lets the next read of
             // BaseFilterModel create a fresh instance.
+            var previousFilterModel = _filterModel;
             FilterModel = null;
             BaseFilterModel = null;
             IsFiltering = false;
@@ -106,7 +107,7 @@ namespace ERP.Core.ViewModels
             NotifyPropertyChanged(nameof(BaseFilterModel));
 
             //To refresh the filter if was already open
-            _filterModel.OnFilterCallback();
+            previousFilterModel?.OnFilterCallback();
 
             //Una vez se ha reiniciado lo volvemos a coger, por si se le vuelve a mostrar filtros.
             BaseFilterModel.PropertyChanged += OnPropertyChanged;
