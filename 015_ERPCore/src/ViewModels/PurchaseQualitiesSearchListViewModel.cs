@@ -117,7 +117,12 @@ namespace ERP.Core.ViewModels
         public override void OnModelsListAsyncResult()
         {
             if (!RequestQualityId.IsNullOrZero() && !ProductionQualityId.IsNullOrZero())
-                ModelsList.OrderBy(x => x.DifferenceGrammage).ThenBy(x => x.DifferenceEct).ThenBy(x => x.DifferenceThickness);
+            {
+                var orderedModels = ModelsList.OrderBy(x => x.DifferenceGrammage).ThenBy(x => x.DifferenceEct).ThenBy(x => x.DifferenceThickness).ToList();
+                ModelsList.Clear();
+                foreach (var orderedModel in orderedModels)
+                    ModelsList.Add(orderedModel);
+            }
 
             base.OnModelsListAsyncResult();
         }
