@@ -190,12 +190,17 @@ namespace ERP.Core.ViewModels
                 await DialogManager.ShowProgressAsync(Window, string.Empty, string.Empty);
             loader.SetIndeterminate();
             
-            //PDF
-            PdfTemplateModel pdfTemplateModel2 = new PdfTemplateModel(pdfTemplate);
-            files.AddRange(await _export(pdfTemplateModel2));
-            
-            await loader.CloseAsync();
-            ValidatorTimer.Start();
+            try
+            {
+                //PDF
+                PdfTemplateModel pdfTemplateModel2 = new PdfTemplateModel(pdfTemplate);
+                files.AddRange(await _export(pdfTemplateModel2));
+            }
+            finally
+            {
+                await loader.CloseAsync();
+                ValidatorTimer.Start();
+            }
             
             // Only the first file is attached; First throws if the export produced no file.
             _sendEmail(files.First());
