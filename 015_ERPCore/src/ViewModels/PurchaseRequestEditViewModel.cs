@@ -447,9 +447,11 @@ namespace ERP.Core.ViewModels
                         Model.Entity.CostCenterId = productCostCenters.FirstOrDefault();
                     }
 
-                    // Each product change adds another filter to the same search list, so after
-                    // two products with cost centres the list shows only centres shared by both.
+                    // Each product change rebuilds the search list, so only the current product's
+                    // cost centres are offered.
+                    this._costCentersSearchListViewModel = null;
                     this.CostCentersSearchListViewModel.DefaultWhereExpressions.Add(x => productCostCenters.Contains(x.Id));
+                    this.NotifyPropertyChanged(nameof(this.CostCentersSearchListViewModel));
                 }
 
                 this.NotifyPropertyChanged(nameof(this.ProductId));
