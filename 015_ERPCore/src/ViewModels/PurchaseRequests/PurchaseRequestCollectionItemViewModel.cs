@@ -31,6 +31,8 @@ namespace ERP.Core.ViewModels.PurchaseRequests
 
         private Dictionary<int, string> _measureUnitComboItems;
         private CostCentersDynaSearchListViewModel _costCentersSearchListViewModel;
+        private readonly List<int> _productCostCenterIds = new List<int>();
+        private bool _productCostCenterFilterActive;
 
         private Dictionary<int, string> _certificationComboItems;
         private Dictionary<int, string> _declarationComboItems;
@@ -97,8 +99,8 @@ namespace ERP.Core.ViewModels.PurchaseRequests
         {
             get
             {
-                // Cached on first read and never reset here, so a later product change does not
-                // rebuild this list.
+                // Cached on first read; a product change clears the cache so this list is
+                // rebuilt.
                 if (_measureUnitComboItems is null)
                 {
                     // With no product, every unit that is not deleted is offered, shown as "code -
@@ -143,6 +145,7 @@ namespace ERP.Core.ViewModels.PurchaseRequests
                 {
                     // A null cost center opens the list with 0, meaning no preselection.
                     _costCentersSearchListViewModel = new CostCentersDynaSearchListViewModel(this.Model.Entity.CostCenterId ?? 0, this.Window);
+                    _costCentersSearchListViewModel.DefaultWhereExpressions.Add(x => !_productCostCenterFilterActive || _productCostCenterIds.Contains(x.Id));
                 }
 
                 return _costCentersSearchListViewModel;
@@ -193,6 +196,7 @@ namespace ERP.Core.ViewModels.PurchaseRequests
             set
             {
                 this.Model.Entity.ProductId = value;
+                _measureUnitComboItems = null;
 
                 if (!value.IsNullOrZero())
                 {
@@ -231,6 +235,8 @@ namespace ERP.Core.ViewModels.PurchaseRequests
                         && x.ProductId == this.Model.Entity.ProductId)
                         .Select(x => x.CostCenterId).ToList();
 
+                        _productCostCenterFilterActive = productCostCenters.Count > 1;
+
                         // When the product has no cost centers, the current cost center is kept.
                         if (productCostCenters.Any())
                         {
@@ -243,10 +249,11 @@ namespace ERP.Core.ViewModels.PurchaseRequests
                             }
                             else
                             {
-                                // The filter is added each time the product is set to one with
-                                // several cost centers and is never removed, so filters from
-                                // earlier products stay in force.
-                                this.CostCentersSearchListViewModel.DefaultWhereExpressions.Add(x => productCostCenters.Contains(x.Id));
+                                // The search is limited to this product's cost centers; ids from
+                                // earlier products are replaced.
+                                _productCostCenterIds.Clear();
+                                _productCostCenterIds.AddRange(productCostCenters);
+                                _ = this.CostCentersSearchListViewModel;
                             }
                         }
                     }
@@ -258,6 +265,7 @@ namespace ERP.Core.ViewModels.PurchaseRequests
                 this.NotifyPropertyChanged(nameof(this.OrderProductStock));
                 this.NotifyPropertyChanged(nameof(this.ProductStock));
                 this.NotifyPropertyChanged(nameof(this.ParsedPriceDecimalsNumber));
+                this.NotifyPropertyChanged(nameof(this.MeasureUnitComboItems));
             }
         }
 
