@@ -553,9 +553,9 @@ namespace ERP.Core.ViewModels.PurchaseRequests
             {
                 if (_openProductStockCommand == null)
                 {
-                    // The parameter is cast straight to int. A null or non-int parameter throws
-                    // instead of disabling the command.
-                    _openProductStockCommand = new DelegateCommand(param => OpenProductStock((int)param), param => CanOpenProductStock((int)param));
+                    // The parameter is cast straight to int on execute. A null or non-int parameter
+                    // disables the command.
+                    _openProductStockCommand = new DelegateCommand(param => OpenProductStock((int)param), param => param is int productId && CanOpenProductStock(productId));
                 }
 
                 return _openProductStockCommand;
