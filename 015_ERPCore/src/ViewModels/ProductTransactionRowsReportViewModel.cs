@@ -703,7 +703,8 @@ namespace ERP.Core.ViewModels
                 var newProductTransactionRowModels = new ObservableCollection<ProductTransactionRowModel>();
 
                 // The query and calculations run off the UI thread. The surrounding try only
-                // covers scheduling the task, not errors raised inside it.
+                // covers scheduling the task; errors raised inside it are shown by the
+                // continuation below.
                 Task.Run(() =>
                 {
                     using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
@@ -829,9 +830,9 @@ namespace ERP.Core.ViewModels
                                         // these rules. An outbound transfer whose header warehouse
                                         // equals DepositId ?? 0 counts -1; DepositId is always
                                         // null in this branch, so the compared value is 0. A row
-                                        // whose account type is not a transfer counts +1. A
-                                        // transfer whose header warehouse has the chosen type
-                                        // counts +1. Any other row counts 0.
+                                        // whose account type is not a transfer, or a transfer
+                                        // whose header warehouse has the chosen type, counts -1
+                                        // when outbound and +1 otherwise. Any other row counts 0.
                                         finalStockList = finalStockList.Select(finalStockListItem => new
                                         {
                                             finalStockListItem.productTransactionRow,
@@ -850,7 +851,7 @@ namespace ERP.Core.ViewModels
                                                            transferAccountTypeId
                                                            && xx.ProductTransaction.Deposit.DepositTypeId ==
                                                            (DepositTypeId ?? 0))
-                                                        ? 1
+                                                        ? (xx.ProductTransaction.TransactionType.TreatmentId == outboundId ? -1 : 1)
                                                         : 0)).FirstOrDefault()
                                         }).ToList();
                                     }
@@ -907,10 +908,10 @@ namespace ERP.Core.ViewModels
                                     .OrderBy(x => x.ProductTransaction.DocumentDate).ToList();
 
                                 // The start filter compares the date part of IssueDate and falls
-                                // back to DocumentDate when IssueDate is null. It applies only
-                                // when an end date is set and is not before the start date,
-                                // because a null IssueEndDate makes the comparison false.
-                                if (IssueStartDate != null && (IssueEndDate >= IssueStartDate))
+                                // back to DocumentDate when IssueDate is null. It applies when
+                                // no end date is set or the end date is not before the start
+                                // date.
+                                if (IssueStartDate != null && (IssueEndDate == null || IssueEndDate >= IssueStartDate))
                                 {
                                     rows = rows.Where(x => (x.ProductTransaction.IssueDate != null &&
                                                             (x.ProductTransaction.IssueDate.Value.Date >= IssueStartDate)) || (x.ProductTransaction.IssueDate == null &&
@@ -1386,7 +1387,15 @@ namespace ERP.Core.ViewModels
                             Mouse.OverrideCursor = null;
                         });
                     }
-                });
+                }).ContinueWith(t =>
+                {
+                    StopReport();
+                    Application.Current.Dispatcher.Invoke(() =>
+                    {
+                        Mouse.OverrideCursor = null;
+                        MessageBox.Show(t.Exception?.GetBaseException().Message);
+                    });
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception)
             {
@@ -1535,8 +1544,9 @@ namespace ERP.Core.ViewModels
                 // The generated file is opened with the application associated with its type.
                 Process.Start(generatedFilePath);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
             finally
             {
