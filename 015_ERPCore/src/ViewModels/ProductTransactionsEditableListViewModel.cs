@@ -360,17 +360,18 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public override void ClearFilter(object param)
         {
-            FilterModel = null;
             BaseFilterModel = null;
+            FilterModel = null;
             IsFiltering = false;
 
             NotifyPropertyChanged("FilterModel");
             NotifyPropertyChanged("BaseFilterModel");
-            // Relies on _filterModel having been rebuilt by a getter read; if no binding reads
-            // FilterModel first, this field is still null.
-            _filterModel.OnFilterCallback();
-            // Hooks the new base filter model. The FilterModel getter has already attached the
-            // same handler once if it ran.
+            // Reading FilterModel here runs the getter again if no binding did so during the
+            // property change notifications above.
+            FilterModel.OnFilterCallback();
+            // Hooks the new base filter model once, whether or not the FilterModel getter has
+            // already attached the same handler.
+            BaseFilterModel.PropertyChanged -= OnPropertyChanged;
             BaseFilterModel.PropertyChanged += OnPropertyChanged;
         }
     }
