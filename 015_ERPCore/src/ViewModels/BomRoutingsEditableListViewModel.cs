@@ -95,16 +95,15 @@ namespace ERP.Core.ViewModels
         {
             // Resetting both fields to null makes the getters build a fresh filter model with new
             // handlers on first access.
-            FilterModel = null;
             BaseFilterModel = null;
+            FilterModel = null;
             IsFiltering = false;
             NotifyPropertyChanged(nameof(FilterModel));
             NotifyPropertyChanged(nameof(BaseFilterModel));
-            // Reading FilterModel during the notifications above recreated _filterModel, so this
-            // call runs against the new instance.
-            _filterModel.OnFilterCallback();
-            // Hooks the event a second time on top of the one added by the FilterModel getter, so
-            // one change can filter twice.
+            // Reading FilterModel here runs the getter again if no binding did so during the
+            // property change notifications above.
+            FilterModel.OnFilterCallback();
+            BaseFilterModel.PropertyChanged -= OnPropertyChanged;
             BaseFilterModel.PropertyChanged += OnPropertyChanged;
         }
 
