@@ -92,8 +92,8 @@ namespace ERP.Core.ViewModels
 		/// </summary>
 		public override void ClearFilter(object param)
 		{
-			this.FilterModel = null;
 			this.BaseFilterModel = null;
+			this.FilterModel = null;
 			this.IsFiltering = false;
 
 			this.NotifyPropertyChanged("FilterModel");
@@ -101,6 +101,7 @@ namespace ERP.Core.ViewModels
 
 			this.FilterModel.OnFilterCallback();
 
+			this.BaseFilterModel.PropertyChanged -= this.OnPropertyChanged;
 			this.BaseFilterModel.PropertyChanged += this.OnPropertyChanged;
 		}
 
