@@ -97,17 +97,17 @@ namespace ERP.Core.ViewModels
             // The nulled fields are rebuilt lazily. Reading FilterModel again creates a fresh
             // BaseFilterModel and a fresh inner filter model, and re-attaches the change handlers
             // and the filter callback.
-            FilterModel = null;
             BaseFilterModel = null;
+            FilterModel = null;
             IsFiltering = false;
             NotifyPropertyChanged(nameof(FilterModel));
             NotifyPropertyChanged(nameof(BaseFilterModel));
-            // Reading _filterModel here depends on the NotifyPropertyChanged calls above having
-            // made the getter run again. Otherwise the field is still null when the callback is
-            // invoked.
-            _filterModel.OnFilterCallback.Invoke();
-            // The FilterModel getter may already have attached this handler to the same new
-            // BaseFilterModel. In that case one change raises Filter twice.
+            // Reading FilterModel here runs the getter again if no binding did so during the
+            // property change notifications above.
+            FilterModel.OnFilterCallback.Invoke();
+            // The handler is detached first, so it stays attached once even when the FilterModel
+            // getter has already attached it.
+            BaseFilterModel.PropertyChanged -= OnPropertyChanged;
             BaseFilterModel.PropertyChanged += OnPropertyChanged;
         }
 
