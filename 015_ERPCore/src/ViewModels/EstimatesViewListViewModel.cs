@@ -428,8 +428,7 @@ namespace ERP.Core.ViewModels
                     // then passed to CanCreateQuote.
                     var bomStatus = dbContext.BomDetails.Where(x => x.BomId == estimateItem.BomId).Select(x => x.BomStatusId).FirstOrDefault();
                     // Only estimates whose bom status allows a quote are checked for existing
-                    // quotes or orders; an estimate with any other status is not checked here and
-                    // does not block the command.
+                    // quotes or orders; an estimate with any other status disables the command.
                     if (BomStatusModel.CanCreateQuote(bomStatus))
                     {
                         var existQuote = dbContext.QuoteRows.Any(x => x.EstimateId == estimateItem.Id && !x.IsDeleted);
@@ -439,6 +438,10 @@ namespace ERP.Core.ViewModels
                         {
                             return false;
                         }
+                    }
+                    else
+                    {
+                        return false;
                     }
 
                 }
