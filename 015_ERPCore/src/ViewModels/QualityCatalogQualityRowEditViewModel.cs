@@ -178,8 +178,7 @@ namespace ERP.Core.ViewModels
 
         public override async Task CancelAsync()
         {
-            // Reloads through App.DatabaseContext rather than the list's context.
-            await App.DatabaseContext.Entry(Model.Entity).ReloadAsync();
+            await SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).ReloadAsync();
         }
 
         public override void Delete()
