@@ -78,8 +78,7 @@ namespace ERP.Core.ViewModels
 
         public override async Task CancelAsync()
         {
-            // Reloads through App.DatabaseContext, not the list's own context.
-            await App.DatabaseContext.Entry(Model.Entity).ReloadAsync();
+            await SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).ReloadAsync();
         }
 
         public override void Delete()
