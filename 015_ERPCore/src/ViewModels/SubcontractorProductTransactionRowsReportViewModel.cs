@@ -544,7 +544,15 @@ namespace ERP.Core.ViewModels
                     ExportCrystalCommand.RaiseCanExecuteChanged();
                     Mouse.OverrideCursor = null;
                 });
-            });
+            }).ContinueWith(t =>
+            {
+                StopReport();
+                Application.Current.Dispatcher.Invoke(delegate
+                {
+                    Mouse.OverrideCursor = null;
+                    MessageBox.Show(t.Exception.GetBaseException().Message);
+                });
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
