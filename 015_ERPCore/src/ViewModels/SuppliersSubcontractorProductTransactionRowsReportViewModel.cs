@@ -527,7 +527,15 @@ namespace ERP.Core.ViewModels
 
                     Mouse.OverrideCursor = null;
                 }));
-            });
+            }).ContinueWith(t =>
+            {
+                StopReport();
+                Application.Current.Dispatcher.Invoke((Action)(() =>
+                {
+                    Mouse.OverrideCursor = null;
+                    MessageBox.Show(t.Exception.GetBaseException().Message);
+                }));
+            }, System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
         }
 
         public override bool CanExportCrystal()
