@@ -643,6 +643,7 @@ namespace ERP.Core.ViewModels
             }
 
             // Save pallets movements last
+            rowNumber = -1;
             foreach (ProductTransactionRow row in Model.Entity.ProductTransactionRows.Where(x => !x.IsDeleted && x.IsPalletMovement))
             {
                 row.RowNumber = rowNumber;
@@ -685,10 +686,9 @@ namespace ERP.Core.ViewModels
                 MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label"));
             }));
 
-            // Printing runs when SaveChangesAsync reports any written entry, as the state and
-            // several pallet codes may be written together. Zero skips the exports and ends in the
-            // error snackbar.
-            if (returnStatus >= 1)
+            // Printing runs once SaveChangesAsync has completed, whatever number of written
+            // entries it reports, including zero on a re-save.
+            if (returnStatus >= 0)
             {
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
