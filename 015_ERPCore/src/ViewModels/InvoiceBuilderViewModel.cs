@@ -873,6 +873,8 @@ namespace ERP.Core.ViewModels
 
             _isSaving = true;
 
+            try
+            {
             if (IsViewStateReadOnly)
             {
                 NotificationAlertManager.Send(string.Empty,
@@ -1083,6 +1085,11 @@ namespace ERP.Core.ViewModels
             }
 
             _isSaving = false;
+            }
+            finally
+            {
+                _isSaving = false;
+            }
         }
 
         private void RemoveFromInvoice(InvoiceRowItem param)
