@@ -40,8 +40,9 @@ namespace ERP.Core.ViewModels
             // Reload runs whether or not the save succeeded.
             SourceEditableListViewModel.Filter();
     
-            // Any count other than 1, including 0, is reported as an error.
-            if (result == 1)
+            // Other pending changes in the shared context may be written too; only 0 is reported
+            // as an error.
+            if (result >= 1)
             {
                 Application.Current.Dispatcher.Invoke(() =>{ MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label")); });
                 return true;
