@@ -394,10 +394,10 @@ namespace ERP.Core.ViewModels
 
             foreach (char s in jsonText)
             {
-                // The quote itself is not copied, so every quote is removed from the output.
                 if (s == '"')
                 {
                     TotalCorchetes++;
+                    Formateado += s.ToString();
                 }
                 else if (TotalCorchetes % 2 == 0 && s == '{')
                 {
