@@ -91,11 +91,15 @@ namespace ERP.Core.ViewModels
         {
             using (Stream excelFileOpen = OpenFileAsStream())
             {                
-                // Only the PayrollTransactions option assigns a manager on import; any other keeps
-                // the previous one.
+                // Only the PayrollTransactions option assigns a manager on import; any other
+                // imports nothing.
                 if (EntityImportExportSelected == EntityImportExport.PayrollTransactions)
                 {
                     EntityDataIntegration = new ArticleIntegrationManager(UoW, CreateUoW);
+                }
+                else
+                {
+                    EntityDataIntegration = null;
                 }
 
                 if (EntityDataIntegration != null)
@@ -127,7 +131,9 @@ namespace ERP.Core.ViewModels
                     case EntityImportExport.Employee:
                         EntityDataIntegration = new EmployeeIntegrationManager(UoW, CreateUoW);
                         break;
-
+                    default:
+                        EntityDataIntegration = null;
+                        break;
                 }
 
                 if (EntityDataIntegration != null)
