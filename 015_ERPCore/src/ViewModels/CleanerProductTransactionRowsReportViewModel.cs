@@ -104,6 +104,8 @@ namespace ERP.Core.ViewModels
             StartReport();
             Task.Run(() =>
             {
+                try
+                {
                 using (var edc = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
                 {
                     var rows = ProductTransactionRowModel.WhereCleanerReport(edc.ProductTransactionRows, DocumentNumber, ProductGroupId, ProductId, CustomerId, StartDate, EndDate)
@@ -111,6 +113,20 @@ namespace ERP.Core.ViewModels
                         .OrderBy(x => x.ProductTransaction.DocumentDate).ThenBy(x => x.ProductTransaction.DocumentNumber).ThenBy(x => x.RowNumber)
                         .ToList();
                     this.ProductTransactionRowModels = new ObservableCollection<ProductTransactionRowModel>(rows.Select(x => new ProductTransactionRowModel(x)));
+                }
+                }
+                catch (Exception ex)
+                {
+                    StopReport();
+
+                    System.Windows.Application.Current.Dispatcher.Invoke(() =>
+                    {
+                        Mouse.OverrideCursor = null;
+
+                        System.Windows.MessageBox.Show(ex.Message);
+                    });
+
+                    return;
                 }
                 StopReport();
                 System.Windows.Application.Current.Dispatcher.Invoke(() =>
