@@ -114,12 +114,28 @@ namespace ERP.Core.ViewModels
             var transactionTypeId = TransactionTypeId.Value;
             Task.Run(() =>
             {
+                try
+                {
                 using (var edc = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
                 {
                     var documents = ProductTransactionModel.WhereTransactionTypeChangeReport(edc.ProductTransactions, transactionTypeId, StartDate, EndDate)
                         .OrderBy(x => x.DocumentDate).ThenBy(x => x.DocumentNumber)
                         .ToList();
                     ProductTransactionModels = new ObservableCollection<ProductTransactionModel>(documents.Select(x => new ProductTransactionModel(x)));
+                }
+                }
+                catch (Exception ex)
+                {
+                    StopReport();
+
+                    Application.Current.Dispatcher.Invoke(() =>
+                    {
+                        Mouse.OverrideCursor = null;
+
+                        MessageBox.Show(ex.Message);
+                    });
+
+                    return;
                 }
                 StopReport();
                 Application.Current.Dispatcher.Invoke(() =>
