@@ -119,6 +119,8 @@ namespace ERP.Core.ViewModels
 			// sets the cursor goes through the dispatcher below.
 			Task.Run(() =>
 			{
+				try
+				{
 				using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 				{
 					IQueryable<QuoteRow> query = this._getQuery(dbContext);
@@ -131,6 +133,20 @@ namespace ERP.Core.ViewModels
 						QuoteRowModel model = new QuoteRowModel(entity);
 						quoteRowModels.Add(model);
 					}
+				}
+				}
+				catch (Exception ex)
+				{
+					this.StopReport();
+
+					Application.Current.Dispatcher.Invoke(() =>
+					{
+						Mouse.OverrideCursor = null;
+
+						MessageBox.Show(ex.Message);
+					});
+
+					return;
 				}
 
 				this.QuoteRowModels = quoteRowModels;
