@@ -185,6 +185,8 @@ namespace ERP.Core.ViewModels
 
             Task.Run(() =>
             {
+                try
+                {
                 using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     // The existing list is cleared and refilled in place, so a previous result
@@ -215,9 +217,21 @@ namespace ERP.Core.ViewModels
                     }
 
                 }
+                }
+                catch (Exception ex)
+                {
+                    StopReport();
 
-                // Stopped before the list is rebuilt, so a failure in the query skips this and the
-                // dispatcher step.
+                    Application.Current.Dispatcher.Invoke(() =>
+                    {
+                        MessageBox.Show(ex.Message);
+                    });
+
+                    return;
+                }
+
+                // Stopped before the list is rebuilt. A failure in the query stops the report and
+                // is shown in the catch above.
                 StopReport();
 
                 Application.Current.Dispatcher.Invoke(() =>
