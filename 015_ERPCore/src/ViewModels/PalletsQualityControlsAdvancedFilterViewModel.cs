@@ -91,9 +91,8 @@ namespace ERP.Core.ViewModels
 
         /// <summary>
         /// Keeps the product search filter in step with the chosen customer. Picking a customer
-        /// adds a customer reference with an empty Reference. Clearing the choice removes every
-        /// reference. Picking a second customer adds to the existing ones without removing the
-        /// first.
+        /// replaces the customer references with one with an empty Reference. Clearing the choice
+        /// removes every reference.
         /// </summary>
         private void OnCustomersSearchListPropertyChanged(object sender,PropertyChangedEventArgs e)
         {
@@ -105,6 +104,7 @@ namespace ERP.Core.ViewModels
                 }
                 else
                 {
+                    ProductsSearchListViewModel.FilterViewModel.FilterModel.Entity.ProductCustomerReferences.Clear();
                     ProductsSearchListViewModel.FilterViewModel.FilterModel.Entity.ProductCustomerReferences.Add(new ProductCustomerReference { CustomerId = CustomersSearchListViewModel.SelectedModel.Entity.Id, Reference = string.Empty });
                 }
                 // Raised so bindings on the product search pick up the changed filter entity,
