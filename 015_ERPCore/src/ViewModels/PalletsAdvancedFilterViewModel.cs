@@ -90,9 +90,10 @@ namespace ERP.Core.ViewModels
                 }
                 else
                 {
-                    // Each new selection appends a reference without removing earlier ones, so
-                    // picking several customers in turn leaves all of them in the product filter.
+                    // Each new selection replaces the earlier references, so only the selected
+                    // customer stays in the product filter.
                     // The empty reference leaves the customer id as the only criterion.
+                    this.ProductsSearchListViewModel.FilterViewModel.FilterModel.Entity.ProductCustomerReferences.Clear();
                     this.ProductsSearchListViewModel.FilterViewModel.FilterModel.Entity.ProductCustomerReferences.Add(new ProductCustomerReference()
                     {
                         CustomerId = this.CustomersSearchListViewModel.SelectedModel.Entity.Id,
