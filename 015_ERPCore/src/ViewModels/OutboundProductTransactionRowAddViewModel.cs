@@ -839,6 +839,9 @@ namespace ERP.Core.ViewModels
             catch (Exception e)
             {
                 Console.WriteLine(e);
+                Model.SetPropertyChangedEvents();
+                (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).IsSavingRow = false;
+                (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).AddCommand.RaiseCanExecuteChanged();
                 Application.Current.Dispatcher.Invoke(() =>
                 {
                     MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""));
