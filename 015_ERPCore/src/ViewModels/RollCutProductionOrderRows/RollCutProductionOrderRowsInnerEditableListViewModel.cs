@@ -348,6 +348,7 @@ public class RollCutProductionOrderRowsInnerEditableListViewModel : BaseInnerEdi
         // scheduled quantities do not share the window's DbContext.
         if (ToleranceHelper.CanCheckSalesOrderRowDeliveries(salesOrderRowCollectionItemViewModel.Model.Entity))
         {
+            e.Cancel = true;
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 var hasProductionOrderRowToleranceWarning = await ToleranceHelper.HasProductionOrderRowToleranceWarning(salesOrderRowCollectionItemViewModel.Model.Entity,
@@ -417,6 +418,11 @@ public class RollCutProductionOrderRowsInnerEditableListViewModel : BaseInnerEdi
                 window.Closing -= OnDeliveriesWindowClosing;
                 window.Close();
             }
+        }
+        else if (e.Cancel)
+        {
+            window.Closing -= OnDeliveriesWindowClosing;
+            window.Close();
         }
     }
 
