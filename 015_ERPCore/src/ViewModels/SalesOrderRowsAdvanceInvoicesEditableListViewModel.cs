@@ -328,8 +328,8 @@ namespace ERP.Core.ViewModels {
         /// when the filter model is rebuilt.
         /// </summary>
         public override void ClearFilter(object param) {
-            this.FilterModel = null;
             this.BaseFilterModel = null;
+            this.FilterModel = null;
             this.IsFiltering = false;
             NotifyPropertyChanged("FilterModel");
             NotifyPropertyChanged("BaseFilterModel");
