@@ -80,8 +80,8 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public override void ClearFilter(object param)
         {
-            FilterModel = null;
             BaseFilterModel = null;
+            FilterModel = null;
             IsFiltering = false;
             NotifyPropertyChanged(nameof(FilterModel));
             NotifyPropertyChanged(nameof(BaseFilterModel));
