@@ -111,10 +111,10 @@ namespace ERP.Core.ViewModels
         public override void ClearFilter(object param)
         {
             // set both models to null, so a new instance can be built
-            FilterModel = null;
+            BaseFilterModel = null;
             // Setting both to null makes the next read of either getter build a fresh instance
             // through the lazy initialisers.
-            BaseFilterModel = null;
+            FilterModel = null;
 
             IsFiltering = false;
             // The setters have already raised these notifications; raising them again makes
