@@ -50,8 +50,8 @@ namespace ERP.Core.ViewModels
         {
             // Clearing the backing fields makes the next read of each property build a fresh
             // default filter model.
-            FilterModel = null;
             BaseFilterModel = null;
+            FilterModel = null;
             // These notifications make bindings read the properties again, which rebuilds the
             // filter model and hooks its handlers.
             NotifyPropertyChanged(nameof(FilterModel));
