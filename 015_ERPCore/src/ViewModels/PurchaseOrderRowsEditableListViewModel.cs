@@ -103,8 +103,8 @@ public class PurchaseOrderRowsEditableListViewModel : BaseEditableListViewModel<
   /// </summary>
   public override void ClearFilter(object param)
   {
-    FilterModel = null;
     BaseFilterModel = null;
+    FilterModel = null;
     IsFiltering = false;
 
     NotifyPropertyChanged(nameof(FilterModel));
