@@ -68,8 +68,8 @@ namespace ERP.Core.ViewModels
             {
                 new SortableField<ContractRow>(entity => entity.Contract.Code, 2),
                 new SortableField<ContractRow>(entity => entity.Contract.Date.ToString()),
-                new SortableField<ContractRow>(entity => entity.Price.ToString()),
-                new SortableField<ContractRow>(entity => entity.Quantity.ToString()),
+                new SortableField<ContractRow>(entity => entity.Price),
+                new SortableField<ContractRow>(entity => entity.Quantity),
                 new SortableField<ContractRow>(entity => entity.ExpirationDate.ToString()),
 
             };
