@@ -139,10 +139,10 @@ namespace ERP.Core.ViewModels.ProductStocks
                 new SortableField<Product>(entity => entity.MinimumStock,SortableField<Product>.DefaultSortDirection, 0),
                 new SortableField<Product>(entity => entity.OptimalProductionQuantity,SortableField<Product>.DefaultSortDirection, 0),
                 new SortableField<Product>(entity => entity.ConaiCodification.Description,SortableField<Product>.DefaultSortDirection, 0),
-                new SortableField<Product>(entity => entity.ConaiWeight.ToString(),SortableField<Product>.DefaultSortDirection, 0),
+                new SortableField<Product>(entity => entity.ConaiWeight,SortableField<Product>.DefaultSortDirection, 0),
                 new SortableField<Product>(entity => entity.ProductStatus.Description,SortableField<Product>.DefaultSortDirection, 0),
                 new SortableField<Product>(entity => entity.Quality.Code,SortableField<Product>.DefaultSortDirection,0),
-                new SortableField<Product>(entity => entity.StandardPrice.ToString(),SortableField<Product>.DefaultSortDirection, 0)
+                new SortableField<Product>(entity => entity.StandardPrice,SortableField<Product>.DefaultSortDirection, 0)
 
             };
 
