@@ -71,10 +71,10 @@ namespace ERP.Core.ViewModels.ProductStocks
                     new SortableField<Product>(entity => entity.MinimumStock, 0),
                     new SortableField<Product>(entity => entity.OptimalProductionQuantity, 0),
                     new SortableField<Product>(entity => entity.ConaiCodification.Description, 0),
-                    new SortableField<Product>(entity => entity.ConaiWeight.ToString(), 0),
+                    new SortableField<Product>(entity => entity.ConaiWeight, 0),
                     new SortableField<Product>(entity => entity.ProductStatus.Description, 0),
                     new SortableField<Product>(entity => entity.Quality.Code, 0),
-                    new SortableField<Product>(entity => entity.StandardPrice.ToString(), 0),
+                    new SortableField<Product>(entity => entity.StandardPrice, 0),
                     new SortableField<Product>(entity => entity.ProductGroup.Code, 0),
                     new SortableField<Product>(entity => entity.ProductCategory.Code, 0),
                 };
