@@ -647,7 +647,7 @@ public class PurchaseRequestBulkEditViewModel : BaseViewModel
         {
             if (_openProductStockCommand == null)
             {
-                _openProductStockCommand = new DelegateCommand(param => OpenProductStock((int)param), param => CanOpenProductStock((int)param));
+                _openProductStockCommand = new DelegateCommand(param => OpenProductStock((int)param), param => param is int productId && CanOpenProductStock(productId));
             }
 
             return _openProductStockCommand;
