@@ -60,9 +60,9 @@ namespace ERP.Core.ViewModels
             // Reloads the source list whatever the save result.
             SourceEditableListViewModel.Filter();
 
-            // Success means exactly one written row. If the entity graph adds related rows, the
-            // count is higher and the save is reported as an error even though it was committed.
-            if (result == 1)
+            // Any completed save that wrote rows counts as success, including one that also
+            // writes related rows or other pending changes of the shared context.
+            if (result > 0)
             {
                 Application.Current.Dispatcher.Invoke(new System.Action(() => MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label"))));
                 return true;
