@@ -66,15 +66,15 @@ namespace ERP.Core.ViewModels
             SourceEditableListViewModel.ModelsList.Add(Model);
             (SourceEditableListViewModel as BaseEditableListViewModel<ProjectRowModel, ProjectRow>).NotifyPropertyChanged("ModelsList");
 
-            // Success means exactly one changed entry; a save that also writes related rows
-            // returns more than 1 and is reported as an error.
+            // Any completed save that wrote entries counts as success, including one that also
+            // writes related rows.
             var i = await App.DatabaseContext.SaveChangesAsync();
 
             // Filter runs whatever the outcome, so the list is refreshed even when the save
             // failed.
             SourceEditableListViewModel.Filter();
 
-            if (i == 1)
+            if (i > 0)
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
