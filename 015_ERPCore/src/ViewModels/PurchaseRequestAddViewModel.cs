@@ -579,7 +579,9 @@ namespace ERP.Core.ViewModels
                     {
                         Model.Entity.CostCenterId = productCostCenters.FirstOrDefault();
                     }
+                    _costCentersSearchListViewModel = null;
                     CostCentersSearchListViewModel.DefaultWhereExpressions.Add(x => productCostCenters.Contains(x.Id));
+                    NotifyPropertyChanged(nameof(CostCentersSearchListViewModel));
                 }
                 NotifyPropertyChanged(nameof(ProductId));
                 NotifyPropertyChanged(nameof(OrderProductStock));
