@@ -63,6 +63,7 @@ namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
                         // the database; IsActive and RowsNumber each trigger a full reload.
                         return dbContext.ProductTransactionRows
                         .Where(x => !x.IsDeleted)
+                        .Where(x => !x.ProductTransaction.IsDeleted)
                         .Where(x => x.ProductionOrderRowId == Model.Entity.Id)
                         .Where(x => isInbound ? x.ProductTransaction.TransactionType.TreatmentId == inbound : x.ProductTransaction.TransactionType.TreatmentId == outbound)
                         .Where(x => isSubcontractorWork ? x.ProductTransaction.TransactionType.SubcontractorTreatmentId != null : x.ProductTransaction.TransactionType.SubcontractorTreatmentId == null)
