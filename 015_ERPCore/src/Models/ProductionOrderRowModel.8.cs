@@ -262,8 +262,9 @@ namespace ERP.Core.Models
           }
         }
         result = context.SaveChanges();
-        // This succeeds only if the final SaveChanges affects at least one entry.
-        if (result >= 1)
+        // The final SaveChanges writes any pending waste entries and load links; it may write
+        // none or several entries.
+        if (result >= 0)
         {
           Result = true;
         }
