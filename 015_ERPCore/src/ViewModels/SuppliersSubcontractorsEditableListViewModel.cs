@@ -103,9 +103,9 @@ namespace ERP.Core.ViewModels
 
             NotifyPropertyChanged("BaseFilterModel");
 
-            _filterModel.OnFilterCallback();
+            Filter();
 
-            // The handler goes on the new BaseFilterModel only after the callback above. That way,
+            // The handler goes on the new BaseFilterModel only after the filter above. That way,
             // building the fresh model does not trigger the filter a second time.
             BaseFilterModel.PropertyChanged += OnPropertyChanged;
         }
