@@ -834,7 +834,7 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
-        /// The order matters. Both models are dropped and notified first, and the callback then
+        /// The order matters. Both models are dropped and notified first, and the filter then
         /// runs. BaseFilterModel is read again only afterwards, so the getter creates a fresh empty
         /// model, and that model is subscribed so later edits still trigger filtering.
         /// </summary>
@@ -845,7 +845,7 @@ namespace ERP.Core.ViewModels
             IsFiltering = false;
             NotifyPropertyChanged("FilterModel");
             NotifyPropertyChanged("BaseFilterModel");
-            _filterModel.OnFilterCallback();
+            Filter();
             BaseFilterModel.PropertyChanged += OnPropertyChanged;
         }
 
