@@ -284,7 +284,7 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
-        /// Clears both filter models and notifies the bindings, then runs the callback and
+        /// Clears both filter models and notifies the bindings, then runs the filter and
         /// subscribes again to the BaseFilterModel that the getter recreates.
         /// </summary>
         public override void ClearFilter(object param)
@@ -294,7 +294,7 @@ namespace ERP.Core.ViewModels
             IsFiltering = false;
             NotifyPropertyChanged("FilterModel");
             NotifyPropertyChanged("BaseFilterModel");
-            this._filterModel.OnFilterCallback();
+            Filter();
             BaseFilterModel.PropertyChanged += OnPropertyChanged;
         }
 
