@@ -875,216 +875,216 @@ namespace ERP.Core.ViewModels
 
             try
             {
-            if (IsViewStateReadOnly)
-            {
-                NotificationAlertManager.Send(string.Empty,
-                                                 string.Format(App.Resources.GetByKey($"AlertNotification.ViewReasons.{ProductTransactionHelpers.ViewReasons.StateBlocked}").ToString(),
-                                                                 App.Resources.GetByKey(DbContext.ComboBoxItems.Where(x => x.Id == Model.StateId && !x.IsDeleted).Select(x => x.NameResourceKey).FirstOrDefault())),
-                                               Notification.Wpf.NotificationType.Error);
-                _isSaving = false;
-
-                return;
-            }
-
-            // A new invoice with no rows is quietly not saved; an existing one may be saved empty.
-            if (!InvoiceRowItems.Any() && Model.Entity.IsNew)
-            {
-                _isSaving = false;
-
-                return;
-            }
-
-            if (!Model.Validate())
-            {
-                _isSaving = false;
-
-                Model.NotifyPropertyChanged(nameof(Model.Errors));
-                Model.NotifyPropertyChanged(nameof(Model.HasErrors));
-
-                return;
-            }
-
-            // Checks both the extra fields already stored for this record and those only staged
-            // locally for this entity, since a new invoice has no record id to match yet.
-            if (!Model.ValidateAdditionalFields(DbContext.AdditionalFields.Where(x => x.RecordId == Model.Entity.Id && !x.IsDeleted).ToList().Concat(DbContext.AdditionalFields.Local.ToList().Where(x => x.EntityObject == Model.Entity)).Select(x => new AdditionalFieldModel(x)).ToList()))
-            {
-                _isSaving = false;
-
-                Model.NotifyPropertyChanged(nameof(Model.Errors));
-                Model.NotifyPropertyChanged(nameof(Model.HasErrors));
-
-                return;
-            }
-
-            // The duplicate check runs on a separate short-lived context, so rows staged in
-            // DbContext but not yet saved do not count as billed elsewhere.
-            using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
-            {
-                var messages = new List<string>();
-
-                foreach (var invoiceRowItem in InvoiceRowItems)
+                if (IsViewStateReadOnly)
                 {
-                    var invoiceRow = await context.InvoiceRows.Where(x => x.ProductTransactionRowId == invoiceRowItem.ProductTransactionRowId && !x.IsDeleted && x.InvoiceId != Model.Entity.Id).Select(x => new { x.Invoice.DocumentNumber, x.RowNumber }).FirstOrDefaultAsync();
-
-                    if (invoiceRow != null)
-                    {
-                        var message = string.Format("{0:00}: {1} {2} ({3} {4}.{5:00})", invoiceRowItem.RowNumber, invoiceRowItem.ProductTransactionRow, Infralution.Localization.Wpf.Properties.Resources.Entities_ProductTransaction_Properties_AlreadyUsed_Label, Core.Properties.Resources.Entities_Default_Properties_Invoice_Label, invoiceRow.DocumentNumber, invoiceRow.RowNumber);
-
-                        messages.Add(message);
-                    }
-                }
-
-                if (messages.Any())
-                {
-                    foreach (var message in messages)
-                    {
-                        NotificationAlertManager.Send(Core.Properties.Resources.Default_Messages_Warning_Label, message, Notification.Wpf.NotificationType.Error);
-                    }
-
+                    NotificationAlertManager.Send(string.Empty,
+                                                     string.Format(App.Resources.GetByKey($"AlertNotification.ViewReasons.{ProductTransactionHelpers.ViewReasons.StateBlocked}").ToString(),
+                                                                     App.Resources.GetByKey(DbContext.ComboBoxItems.Where(x => x.Id == Model.StateId && !x.IsDeleted).Select(x => x.NameResourceKey).FirstOrDefault())),
+                                                   Notification.Wpf.NotificationType.Error);
                     _isSaving = false;
 
                     return;
                 }
-            }
 
-            // Staged only after the duplicate check passes. New rows go onto the entity
-            // collection; existing rows only take the row number, so a reorder made with MoveUp or
-            // MoveDown is persisted.
-            foreach (var invoiceRowItem in InvoiceRowItems)
-            {
-                var invoiceRow = invoiceRowItem.GetEntity();
-
-                if (invoiceRow.IsNew)
-                {
-                    Model.Entity.InvoiceRows.Add(invoiceRow);
-                }
-                else
-                {
-                    var localInvoiceRow = DbContext.InvoiceRows.Find(invoiceRow.Id);
-
-                    if (localInvoiceRow != null)
-                    {
-                        localInvoiceRow.RowNumber = invoiceRow.RowNumber;
-                    }
-                }
-            }
-
-            // The number is drawn once, on the first save. The counter is advanced and saved on
-            // its own context before the invoice itself is saved, so a failed invoice save still
-            // consumes the number.
-            if (string.IsNullOrEmpty(Model.Entity.DocumentNumber))
-            {
-                using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
-                {
-                    var counter = CountersViewModel.GetCounter(Model.Table.Id, context);
-
-                    Model.Entity.DocumentNumber = counter.GetNextAvailableCode();
-                    context.SaveChanges();
-                }
-            }
-
-            // A detached entity means this is the first save. The state is set only here, so later
-            // saves keep whatever state the invoice already has.
-            if (DbContext.Entry(Model.Entity).State == EntityState.Detached)
-            {
-                DbContext.Invoices.Add(Model.Entity);
-
-                if (Components.CustomizedCode.IsZaldaren())
-                {
-                    Model.StateId = DynaOutboundProductTransactionModel.WaitingForAccountingStateId;
-                }
-                else
-                {
-                    Model.StateId = DynaOutboundProductTransactionModel.PrintedStateId;
-                }
-            }
-
-            // Success is read as at least one changed entry, since a save may write several
-            // entries, such as new rows together with the header.
-            var saveResult = DbContext.SaveChanges();
-
-            // Existing extra costs of the invoice are soft-deleted first, and then each live row
-            // recalculates its own, so costs are rebuilt rather than added on top of the old ones.
-            if (saveResult >= 1)
-            {
-                var orderExpenses = await DbContext.OrderExpenses.Where(x => x.InvoiceRow.InvoiceId == Model.Entity.Id && !x.IsDeleted).ToListAsync();
-
-                if (orderExpenses.Any())
-                {
-                    foreach (var orderExpense in orderExpenses)
-                    {
-                        orderExpense.IsDeleted = true;
-                    }
-
-                    DbContext.SaveChanges();
-                }
-
-                var invoiceRows = await DbContext.InvoiceRows.Where(x => x.InvoiceId == Model.Entity.Id && !x.IsDeleted).ToListAsync();
-
-                foreach (var invoiceRow in invoiceRows)
-                {
-                    await InvoiceModel.CalculateRowAdditionalExpenses(DbContext, invoiceRow);
-
-                    // Saved only when the recalculation left live costs on the row; rows without
-                    // any skip the round trip.
-                    if (invoiceRow.OrderExpenses.Where(x => !x.IsDeleted).Any())
-                    {
-                        DbContext.SaveChanges();
-                    }
-                }
-              
-
-                // Read-only is worked out again here because the first save may have just moved
-                // the state to one of the locked states.
-                IsViewStateReadOnly = false;
-
-                if (AppSettings.GetValue<bool>("ManufacturingInformations.IsStateIdSentForAccountingViewOnly"))
-                {
-                    IsViewStateReadOnly = Model.StateId == DynaOutboundProductTransactionModel.SentForAccountingStateId || Model.StateId == DynaOutboundProductTransactionModel.WaitingForAccountingStateId || Model.StateId == DynaOutboundProductTransactionModel.AccountedStateId;
-                }
-                else
-                {
-                    IsViewStateReadOnly = Model.StateId == DynaOutboundProductTransactionModel.WaitingForAccountingStateId || Model.StateId == DynaOutboundProductTransactionModel.AccountedStateId;
-                }
-
-                DynaConnectivityHelper.Request(DbContext, SessionHandler.CurrentSession?.UserId ?? 0, "SAP#Invoices", Model.Entity.Id);
-                NotificationAlertManager.Send("", App.Resources.GetByKey("Default.Messages.Save.Label"), Notification.Wpf.NotificationType.Success);
-
-                // The rows are reloaded from the views so the grid shows the saved ids and totals.
-                // A close request is honoured only after that reload.
-                await LoadInvoiceRowItems();
-
-                if (close == "S")
+                // A new invoice with no rows is quietly not saved; an existing one may be saved empty.
+                if (!InvoiceRowItems.Any() && Model.Entity.IsNew)
                 {
                     _isSaving = false;
-                    Window.Close();
+
+                    return;
                 }
-            }
-            else
-            {
-                foreach (var invoiceRow in Model.Entity.InvoiceRows.Where(x => x.IsNew).ToList())
+
+                if (!Model.Validate())
                 {
-                    Model.Entity.InvoiceRows.Remove(invoiceRow);
+                    _isSaving = false;
 
-                    if (DbContext.Entry(invoiceRow).State != EntityState.Detached)
+                    Model.NotifyPropertyChanged(nameof(Model.Errors));
+                    Model.NotifyPropertyChanged(nameof(Model.HasErrors));
+
+                    return;
+                }
+
+                // Checks both the extra fields already stored for this record and those only staged
+                // locally for this entity, since a new invoice has no record id to match yet.
+                if (!Model.ValidateAdditionalFields(DbContext.AdditionalFields.Where(x => x.RecordId == Model.Entity.Id && !x.IsDeleted).ToList().Concat(DbContext.AdditionalFields.Local.ToList().Where(x => x.EntityObject == Model.Entity)).Select(x => new AdditionalFieldModel(x)).ToList()))
+                {
+                    _isSaving = false;
+
+                    Model.NotifyPropertyChanged(nameof(Model.Errors));
+                    Model.NotifyPropertyChanged(nameof(Model.HasErrors));
+
+                    return;
+                }
+
+                // The duplicate check runs on a separate short-lived context, so rows staged in
+                // DbContext but not yet saved do not count as billed elsewhere.
+                using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    var messages = new List<string>();
+
+                    foreach (var invoiceRowItem in InvoiceRowItems)
                     {
-                        try
+                        var invoiceRow = await context.InvoiceRows.Where(x => x.ProductTransactionRowId == invoiceRowItem.ProductTransactionRowId && !x.IsDeleted && x.InvoiceId != Model.Entity.Id).Select(x => new { x.Invoice.DocumentNumber, x.RowNumber }).FirstOrDefaultAsync();
+
+                        if (invoiceRow != null)
                         {
-                            // Removal can throw for entries EF no longer tracks the normal way;
-                            // that is ignored so the remaining rows are still rolled back.
-                            DbContext.InvoiceRows.Remove(invoiceRow);
+                            var message = string.Format("{0:00}: {1} {2} ({3} {4}.{5:00})", invoiceRowItem.RowNumber, invoiceRowItem.ProductTransactionRow, Infralution.Localization.Wpf.Properties.Resources.Entities_ProductTransaction_Properties_AlreadyUsed_Label, Core.Properties.Resources.Entities_Default_Properties_Invoice_Label, invoiceRow.DocumentNumber, invoiceRow.RowNumber);
+
+                            messages.Add(message);
                         }
-                        catch (Exception)
+                    }
+
+                    if (messages.Any())
+                    {
+                        foreach (var message in messages)
                         {
+                            NotificationAlertManager.Send(Core.Properties.Resources.Default_Messages_Warning_Label, message, Notification.Wpf.NotificationType.Error);
                         }
 
+                        _isSaving = false;
+
+                        return;
                     }
                 }
 
-                NotificationAlertManager.Send("", App.Resources.GetByKey("Default.Messages.SaveError.Snackbar"), Notification.Wpf.NotificationType.Error);
-            }
+                // Staged only after the duplicate check passes. New rows go onto the entity
+                // collection; existing rows only take the row number, so a reorder made with MoveUp or
+                // MoveDown is persisted.
+                foreach (var invoiceRowItem in InvoiceRowItems)
+                {
+                    var invoiceRow = invoiceRowItem.GetEntity();
 
-            _isSaving = false;
+                    if (invoiceRow.IsNew)
+                    {
+                        Model.Entity.InvoiceRows.Add(invoiceRow);
+                    }
+                    else
+                    {
+                        var localInvoiceRow = DbContext.InvoiceRows.Find(invoiceRow.Id);
+
+                        if (localInvoiceRow != null)
+                        {
+                            localInvoiceRow.RowNumber = invoiceRow.RowNumber;
+                        }
+                    }
+                }
+
+                // The number is drawn once, on the first save. The counter is advanced and saved on
+                // its own context before the invoice itself is saved, so a failed invoice save still
+                // consumes the number.
+                if (string.IsNullOrEmpty(Model.Entity.DocumentNumber))
+                {
+                    using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                    {
+                        var counter = CountersViewModel.GetCounter(Model.Table.Id, context);
+
+                        Model.Entity.DocumentNumber = counter.GetNextAvailableCode();
+                        context.SaveChanges();
+                    }
+                }
+
+                // A detached entity means this is the first save. The state is set only here, so later
+                // saves keep whatever state the invoice already has.
+                if (DbContext.Entry(Model.Entity).State == EntityState.Detached)
+                {
+                    DbContext.Invoices.Add(Model.Entity);
+
+                    if (Components.CustomizedCode.IsZaldaren())
+                    {
+                        Model.StateId = DynaOutboundProductTransactionModel.WaitingForAccountingStateId;
+                    }
+                    else
+                    {
+                        Model.StateId = DynaOutboundProductTransactionModel.PrintedStateId;
+                    }
+                }
+
+                // Success is read as at least one changed entry, since a save may write several
+                // entries, such as new rows together with the header.
+                var saveResult = DbContext.SaveChanges();
+
+                // Existing extra costs of the invoice are soft-deleted first, and then each live row
+                // recalculates its own, so costs are rebuilt rather than added on top of the old ones.
+                if (saveResult >= 1)
+                {
+                    var orderExpenses = await DbContext.OrderExpenses.Where(x => x.InvoiceRow.InvoiceId == Model.Entity.Id && !x.IsDeleted).ToListAsync();
+
+                    if (orderExpenses.Any())
+                    {
+                        foreach (var orderExpense in orderExpenses)
+                        {
+                            orderExpense.IsDeleted = true;
+                        }
+
+                        DbContext.SaveChanges();
+                    }
+
+                    var invoiceRows = await DbContext.InvoiceRows.Where(x => x.InvoiceId == Model.Entity.Id && !x.IsDeleted).ToListAsync();
+
+                    foreach (var invoiceRow in invoiceRows)
+                    {
+                        await InvoiceModel.CalculateRowAdditionalExpenses(DbContext, invoiceRow);
+
+                        // Saved only when the recalculation left live costs on the row; rows without
+                        // any skip the round trip.
+                        if (invoiceRow.OrderExpenses.Where(x => !x.IsDeleted).Any())
+                        {
+                            DbContext.SaveChanges();
+                        }
+                    }
+              
+
+                    // Read-only is worked out again here because the first save may have just moved
+                    // the state to one of the locked states.
+                    IsViewStateReadOnly = false;
+
+                    if (AppSettings.GetValue<bool>("ManufacturingInformations.IsStateIdSentForAccountingViewOnly"))
+                    {
+                        IsViewStateReadOnly = Model.StateId == DynaOutboundProductTransactionModel.SentForAccountingStateId || Model.StateId == DynaOutboundProductTransactionModel.WaitingForAccountingStateId || Model.StateId == DynaOutboundProductTransactionModel.AccountedStateId;
+                    }
+                    else
+                    {
+                        IsViewStateReadOnly = Model.StateId == DynaOutboundProductTransactionModel.WaitingForAccountingStateId || Model.StateId == DynaOutboundProductTransactionModel.AccountedStateId;
+                    }
+
+                    DynaConnectivityHelper.Request(DbContext, SessionHandler.CurrentSession?.UserId ?? 0, "SAP#Invoices", Model.Entity.Id);
+                    NotificationAlertManager.Send("", App.Resources.GetByKey("Default.Messages.Save.Label"), Notification.Wpf.NotificationType.Success);
+
+                    // The rows are reloaded from the views so the grid shows the saved ids and totals.
+                    // A close request is honoured only after that reload.
+                    await LoadInvoiceRowItems();
+
+                    if (close == "S")
+                    {
+                        _isSaving = false;
+                        Window.Close();
+                    }
+                }
+                else
+                {
+                    foreach (var invoiceRow in Model.Entity.InvoiceRows.Where(x => x.IsNew).ToList())
+                    {
+                        Model.Entity.InvoiceRows.Remove(invoiceRow);
+
+                        if (DbContext.Entry(invoiceRow).State != EntityState.Detached)
+                        {
+                            try
+                            {
+                                // Removal can throw for entries EF no longer tracks the normal way;
+                                // that is ignored so the remaining rows are still rolled back.
+                                DbContext.InvoiceRows.Remove(invoiceRow);
+                            }
+                            catch (Exception)
+                            {
+                            }
+
+                        }
+                    }
+
+                    NotificationAlertManager.Send("", App.Resources.GetByKey("Default.Messages.SaveError.Snackbar"), Notification.Wpf.NotificationType.Error);
+                }
+
+                _isSaving = false;
             }
             finally
             {
