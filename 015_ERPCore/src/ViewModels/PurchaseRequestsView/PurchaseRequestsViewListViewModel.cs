@@ -344,41 +344,41 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
             var purchaseOrdersSearchListViewModel = new PurchaseOrdersSearchListViewModel(Window);
             purchaseOrdersSearchListViewModel.SearchListWindow = purchaseOrdersSearchListViewModel.GetSearchListWindow();
 
-            // Takes the first selected row's values; the CanExecute grouping makes them equal for
-            // all supplier rows. A null value becomes 0, so the order search then matches orders
-            // whose field is 0.
+            // Takes the values of the first selected row that has a supplier; the CanExecute
+            // grouping makes them equal for all supplier rows. A null value becomes 0, so the order
+            // search then matches orders whose field is 0.
             var firstSupplierId = ItemsCollection
-                .Where(x => x.IsSelected)
+                .Where(x => x.IsSelected && x.SupplierId != null)
                 .Select(x => x.SupplierId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
             var firstPaymentMethodId = ItemsCollection
-                .Where(x => x.IsSelected)
+                .Where(x => x.IsSelected && x.SupplierId != null)
                 .Select(x => x.PaymentMethodId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
             var firstTransportTypeId = ItemsCollection
-                .Where(x => (bool)x.IsSelected)
+                .Where(x => (bool)x.IsSelected && x.SupplierId != null)
                 .Select(x => x.TransportTypeId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
             var firstCarriageTypeId = ItemsCollection
-                .Where(x => (bool)x.IsSelected)
+                .Where(x => (bool)x.IsSelected && x.SupplierId != null)
                 .Select(x => x.CarriageTypeId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
             var firstDeadlineId = ItemsCollection
-                .Where(x => (bool)x.IsSelected)
+                .Where(x => (bool)x.IsSelected && x.SupplierId != null)
                 .Select(x => x.DeadlineId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
             var firstCurrencyId = ItemsCollection
-                .Where(x => (bool)x.IsSelected)
+                .Where(x => (bool)x.IsSelected && x.SupplierId != null)
                 .Select(x => x.CurrencyId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
             var firstDepositId = ItemsCollection
-                .Where(x => (bool)x.IsSelected)
+                .Where(x => (bool)x.IsSelected && x.SupplierId != null)
                 .Select(x => x.DepositId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
@@ -1294,7 +1294,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
             var purchaseQuotesSearchListViewModel = new PurchaseQuotesSearchListViewModel(Window);
 
             var firstSupplierId = ItemsCollection
-                .Where(x => (bool)x.IsSelected)
+                .Where(x => (bool)x.IsSelected && x.SupplierId != null)
                 .Select(x => x.SupplierId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
