@@ -220,6 +220,8 @@ namespace ERP.Core.ViewModels.QualitiesView
             Grammage = null;
             GrammageTolerance = null;
             FluteId = null;
+            ExternalColorId = null;
+            InternalColorId = null;
             // Own properties are reset before the base class clears the shared filter state.
             base.CleanUpProperties();
         }
