@@ -63,7 +63,8 @@ namespace ERP.Core.ViewModels
         public override async Task CancelAsync()
         {
             // Discards unsaved edits by reloading the entity's values from the list's context.
-            await DbContext.Entry(Model.Entity).ReloadAsync();
+            // A new row has no stored values to reload from.
+            if (!Model.Entity.IsNew) await SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).ReloadAsync();
         }
 
         public override void Delete()
