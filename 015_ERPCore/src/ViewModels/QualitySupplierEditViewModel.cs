@@ -101,7 +101,7 @@ namespace ERP.Core.ViewModels
         #region Methods
         public override async Task<bool> SaveAsync()
         {
-            SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(SourceInnerEditableListViewModel.ModelsList));
+            SourceInnerEditableListViewModel?.NotifyPropertyChanged(nameof(SourceInnerEditableListViewModel.ModelsList));
             return true;
         }
         public override async Task CancelAsync() { }
