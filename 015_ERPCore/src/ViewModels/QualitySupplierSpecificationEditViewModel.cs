@@ -88,14 +88,15 @@ namespace ERP.Core.ViewModels
             loader.SetIndeterminate();
             // A separate context reads the stored state, so unsaved edits in the dialog are not
             // part of the export.
+            try
+            {
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 // Lazy loading lets the exporter reach related data through navigation properties
                 // while this context is still open.
                 dbContext.Configuration.LazyLoadingEnabled = true;
                 var entity = dbContext.QualitySupplierSpecifications.Where(x => x.Id == Model.Entity.Id).FirstOrDefault();
-                // When the row is not found nothing is exported and the progress dialog stays
-                // open.
+                // When the row is not found nothing is exported.
                 if (entity != null)
                 {
                     using (QualitySupplierSpecificationModel qualitySupplierSpecificationModel = new QualitySupplierSpecificationModel(entity))
@@ -114,6 +115,14 @@ namespace ERP.Core.ViewModels
                         var process = Process.Start(generatedFilePath);
 
                     }
+                }
+            }
+            }
+            finally
+            {
+                if (loader.IsOpen)
+                {
+                    await loader.CloseAsync();
                 }
             }
         }
