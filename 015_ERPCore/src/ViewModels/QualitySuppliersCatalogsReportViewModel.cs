@@ -216,6 +216,7 @@ namespace ERP.Core.ViewModels
                 // and 20 catalogues make 1000 lookups.
                 foreach (var quality in qualities)
                 {
+                    cancellationToken.ThrowIfCancellationRequested();
                     // The price is looked up with fixed arguments (1, null, 1000, 1000000) and
                     // AtDate as both dates. A null result gives a price of 0, so "no price" and
                     // "zero price" look the same.
@@ -255,6 +256,7 @@ namespace ERP.Core.ViewModels
                 }
 
                 // Runs inside Task.Run, so DataItems is filled off the UI thread.
+                cancellationToken.ThrowIfCancellationRequested();
                 await _generateDataTable(items, dbContext);
 
                 return items;
@@ -349,9 +351,13 @@ namespace ERP.Core.ViewModels
 
 
             _currentCancellationToken = CancellationTokenSource.Token;
+            var cancellationToken = _currentCancellationToken;
             try
             {
                 var items = await GetQueryResults(_currentCancellationToken);
+
+                if (cancellationToken.IsCancellationRequested)
+                    return;
 
                 if (DynamicList == null)
                 {
@@ -367,6 +373,8 @@ namespace ERP.Core.ViewModels
                 foreach (var item in items)
                 {
                     await Task.Delay(1);
+                    if (cancellationToken.IsCancellationRequested)
+                        return;
                     Items.Add(item);
                 }
 
@@ -385,12 +393,16 @@ namespace ERP.Core.ViewModels
 
 
             }
-            catch (Exception)
+            catch (Exception) when (cancellationToken.IsCancellationRequested)
+            {
+            }
+            catch (Exception ex)
             {
                 Dispatcher.CurrentDispatcher.Invoke(() =>
                 {
                     ExportExcelCommand.RaiseCanExecuteChanged();
                     IsLoading = false;
+                    System.Windows.MessageBox.Show(ex.Message);
                 });
             }
         }
