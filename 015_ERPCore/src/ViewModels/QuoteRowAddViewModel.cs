@@ -377,10 +377,10 @@ namespace ERP.Core.ViewModels
 
         bool CanCreateSalesCatalog()
         {
-            // Needs a product and a non-zero quantity and price. A product id of 0 still passes
-            // the HasValue check.
+            // Needs a product and a non-zero quantity and price. A product id of 0 counts as no
+            // product.
             if (SourceInnerEditableListViewModel is QuoteRowsInnerEditableListViewModel)
-                if (ProductId.HasValue && !((decimal?)Model.Entity.Quantity).IsNullOrZero() && !((decimal?)Model.Entity.Price).IsNullOrZero())
+                if (!ProductId.IsNullOrZero() && !((decimal?)Model.Entity.Quantity).IsNullOrZero() && !((decimal?)Model.Entity.Price).IsNullOrZero())
                     return true;
 
             return false;
