@@ -47,6 +47,7 @@ namespace ERP.Core.ViewModels
             {
                 _isEditMode = value;
                 NotifyPropertyChanged(nameof(IsEditMode));
+                NotifyPropertyChanged(nameof(CanConvertToOrder));
             }
         }
 
