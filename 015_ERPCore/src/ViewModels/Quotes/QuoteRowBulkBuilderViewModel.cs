@@ -36,6 +36,8 @@ namespace ERP.Core.ViewModels.Quotes
 
 		private CancellationTokenSource _cancellationTokenSource;
 
+		private int _selectionVersion;
+
 		#endregion
 
 		#region Bindable Properties
@@ -117,6 +119,7 @@ namespace ERP.Core.ViewModels.Quotes
 				{
 					// Every non-null selection starts both loads without awaiting them, so the two
 					// lists fill independently.
+					_selectionVersion++;
 					_buildOrderList(_currentCancellationToken);
 					_buildSalesCatalogRowList(_currentCancellationToken);
 				}
@@ -189,15 +192,17 @@ namespace ERP.Core.ViewModels.Quotes
 
 		private async Task BuildQuoteRowBulkBuilderItemList(List<BomItem> items)
 		{
+			var list = new List<QuoteRowBulkBuilderItem>();
 			await Task.Run(() =>
 			{
 				foreach (var item in items)
 				{
-					// Items are filled on a background thread. The constructor does not await
-					// this, so the list may still be growing when the dialog first shows.
-					Items.Add(new QuoteRowBulkBuilderItem(item, Model.Entity.CurrencyId));
+					// Items are built on a background thread and assigned once complete. The
+					// constructor does not await this, so Items may still be empty when the dialog first shows.
+					list.Add(new QuoteRowBulkBuilderItem(item, Model.Entity.CurrencyId));
 				}
 			});
+			Items = list;
 
 		}
 
@@ -282,11 +287,12 @@ namespace ERP.Core.ViewModels.Quotes
 				});
 			}
 
+			var selectionVersion = _selectionVersion;
 			OrderItems.Clear();
 
 			await Task.Delay(200);
 
-			_currentCancellationToken = CancellationTokenSource.Token;
+			this._currentCancellationToken = _currentCancellationToken = CancellationTokenSource.Token;
 
 			try
 			{
@@ -295,6 +301,12 @@ namespace ERP.Core.ViewModels.Quotes
 					return _getOrderList();
 
 				}, _currentCancellationToken);
+				_currentCancellationToken.ThrowIfCancellationRequested();
+				if (selectionVersion != _selectionVersion)
+				{
+					// A newer selection started its own load, so this result is dropped.
+					throw new OperationCanceledException();
+				}
 
 				foreach (var item in list)
 				{
@@ -402,11 +414,12 @@ namespace ERP.Core.ViewModels.Quotes
 				});
 			}
 
+			var selectionVersion = _selectionVersion;
 			SalesCatalogRowItems.Clear();
 
 			await Task.Delay(200);
 
-			_currentCancellationToken = CancellationTokenSource.Token;
+			this._currentCancellationToken = _currentCancellationToken = CancellationTokenSource.Token;
 
 			try
 			{
@@ -414,6 +427,12 @@ namespace ERP.Core.ViewModels.Quotes
 				{
 					return _getSalesCatalogRowList();
 				}, _currentCancellationToken);
+				_currentCancellationToken.ThrowIfCancellationRequested();
+				if (selectionVersion != _selectionVersion)
+				{
+					// A newer selection started its own load, so this result is dropped.
+					throw new OperationCanceledException();
+				}
 
 				foreach (var item in list)
 				{
