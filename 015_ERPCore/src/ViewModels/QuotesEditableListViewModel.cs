@@ -59,20 +59,20 @@ namespace ERP.Core.ViewModels
             // Quotes without a customer are always left out of both the list and the export.
             queryBuilder.DefaultWhereExpressions.Add(entity => entity.CustomerId != null);
 
-            // Dates and discounts are sorted through their string form, so the order is textual
-            // rather than chronological or numeric.
+            // Dates and discounts are sorted by their own values, so the order is chronological
+            // or numeric.
             ISorter<Quote> sorter = new Sorter<Quote>(new List<SortableField<Quote>> {
                 new SortableField<Quote>(entity => entity.DocumentNumber ),
 
-                new SortableField<Quote>(entity => entity.Date.ToString()),
+                new SortableField<Quote>(entity => entity.Date),
                 new SortableField<Quote>(entity => entity.Customer.Name1),
                 new SortableField<Quote>(entity => entity.CustomerReference),
                 new SortableField<Quote>(entity => entity.PaymentMethod.Description),
                 new SortableField<Quote>(entity => entity.CarriageType.Description),
                 new SortableField<Quote>(entity => entity.TransportType.Description),
-                new SortableField<Quote>(entity => entity.Discount1.ToString()),
-                new SortableField<Quote>(entity => entity.NoticeDate.ToString()),
-                new SortableField<Quote>(entity => entity.ExpirationDate.ToString()),
+                new SortableField<Quote>(entity => entity.Discount1),
+                new SortableField<Quote>(entity => entity.NoticeDate),
+                new SortableField<Quote>(entity => entity.ExpirationDate),
                 new SortableField<Quote>(entity => entity.Id, SortDirection.Descending),
             });
 
