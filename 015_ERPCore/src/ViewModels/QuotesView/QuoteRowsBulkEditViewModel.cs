@@ -247,6 +247,7 @@ namespace ERP.Core.ViewModels.QuotesView
         
         public async void Save()
         {
+            Exception error = null;
             ProgressDialogController loader = await DialogManager.ShowProgressAsync(this.Window, string.Empty, string.Empty, false);
             loader.SetIndeterminate();
 
@@ -276,14 +277,21 @@ namespace ERP.Core.ViewModels.QuotesView
                         db.SaveChanges();
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    error = ex;
 
                 }
             });
 
             await loader.CloseAsync();
-            // Reloads so the grid shows what is now stored; any failed save is not reported.
+
+            if (error != null)
+            {
+                await DialogManager.ShowMessageAsync(this.Window, string.Empty, error.Message);
+            }
+
+            // Reloads so the grid shows what is now stored; a failed save is reported above.
             this.LoadQuoteRows();
         }
 
