@@ -303,8 +303,16 @@ namespace ERP.Core.ViewModels.QuotesView
             ProgressDialogController loader = await DialogManager.ShowProgressAsync(window, string.Empty, string.Empty);
             loader.SetIndeterminate();
 
-            string generatedFilePath = await _exportPdfTemplate(quoteId, window, shouldPrintQuality);
-            await loader.CloseAsync();
+            string generatedFilePath;
+            try
+            {
+                generatedFilePath = await _exportPdfTemplate(quoteId, window, shouldPrintQuality);
+            }
+            finally
+            {
+                await loader.CloseAsync();
+            }
+
             return generatedFilePath;
         }
 
