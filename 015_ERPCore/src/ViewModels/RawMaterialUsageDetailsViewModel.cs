@@ -337,7 +337,7 @@ namespace ERP.Core.ViewModels
         /// <param name="dbContext">Database context</param>
         public InnerEditableListScanResult TryParseScan(string sscc, ErpDatabaseContainer dbContext)
         {
-            _ = RawMaterialUsagesViewModel.FormatSSCC(sscc);
+            sscc = RawMaterialUsagesViewModel.FormatSSCC(sscc);
 
             // The code is compared with both the SSCC and the external reference, and only against
             // the pallets already loaded for this usage.
