@@ -274,6 +274,7 @@ namespace ERP.Core.ViewModels.Rebates
             }
         }
         private CancellationToken _currentCancellationToken = CancellationToken.None;
+        private readonly SemaphoreSlim _queryLock = new SemaphoreSlim(1, 1);
 
         private ObservableCollection<RebateModel> _rebates;
         public ObservableCollection<RebateModel> Rebates
@@ -321,15 +322,18 @@ namespace ERP.Core.ViewModels.Rebates
                     IsLoading = true;
                 });
             }
-            await Task.Delay(200);
-            // The token is taken after the 200 ms delay, so a call cancelled during the delay
-            // still shares the same new source.
+            // The token is taken before the 200 ms delay, so a call made during the delay
+            // cancels this one.
             _currentCancellationToken = CancellationTokenSource.Token;
+            var token = _currentCancellationToken;
+            await Task.Delay(200);
 
             try
             {
                 IsRecalculated = false;
-                var resultList = await _loadRebatesModels(_currentCancellationToken);
+                var resultList = await _loadRebatesModels(token);
+                if (token.IsCancellationRequested)
+                    return;
                 foreach (var item in resultList)
                     Rebates.Add(item);
                 // Resetting to None tells the next call there is nothing left to cancel.
@@ -345,7 +349,7 @@ namespace ERP.Core.ViewModels.Rebates
             }
             catch (Exception)
             {
-                if (Application.Current.MainWindow is not null)
+                if (Application.Current.MainWindow is not null && !token.IsCancellationRequested)
                 {
                     Application.Current.MainWindow.Dispatcher.Invoke(() =>
                     {
@@ -358,12 +362,20 @@ namespace ERP.Core.ViewModels.Rebates
 
         private async Task<List<RebateModel>> _loadRebatesModels(CancellationToken _currentCancellationToken)
         {
-            var resultList = await Task.Run(() =>
+            await _queryLock.WaitAsync();
+            try
             {
-                return GetQueryResults();
-            }, _currentCancellationToken);
+                var resultList = await Task.Run(() =>
+                {
+                    return GetQueryResults();
+                }, _currentCancellationToken);
 
-            return resultList;
+                return resultList;
+            }
+            finally
+            {
+                _queryLock.Release();
+            }
         }
 
         public List<RebateModel> GetQueryResults()
@@ -422,9 +434,9 @@ namespace ERP.Core.ViewModels.Rebates
 
             try
             {
-                // Set before the work runs, so CanCreateRebates can return true even if the
-                // recalculation then fails and RecalcRebates still holds older results.
-                IsRecalculated = true;
+                // Cleared before the work runs and set again only once it succeeds, so
+                // CanCreateRebates stays false if the recalculation fails.
+                IsRecalculated = false;
                 var resultList = await _recalculateRebates(_currentCancellationToken);
                 RecalcRebates.Clear();
                 foreach (var item in resultList)
@@ -433,6 +445,7 @@ namespace ERP.Core.ViewModels.Rebates
                     item.IsSelected = true;
                     RecalcRebates.Add(item);
                 }
+                IsRecalculated = true;
                 _currentCancellationToken = CancellationToken.None;
                 if (Application.Current.MainWindow is not null)
                 {
@@ -490,6 +503,8 @@ namespace ERP.Core.ViewModels.Rebates
         {
             var loader = await DialogManager.ShowProgressAsync((MetroWindow)Window, string.Empty, string.Empty, false);
             loader.SetIndeterminate();
+            try
+            {
             await Task.Run(() =>
             {
                 // When nothing is ticked, nothing is saved and no old agreement is expired.
@@ -503,9 +518,10 @@ namespace ERP.Core.ViewModels.Rebates
                         rebate.Save(DbContext);
                     }
 
-                    // Every agreement that was used as a source gets its end date moved, whether
-                    // or not its copy stayed ticked in RecalcRebates.
-                    var rebates = DbContext.Rebates.Where(x => OldRebateIds.Contains(x.Id)).ToList();
+                    // Only agreements whose copy stayed ticked in RecalcRebates get their end date
+                    // moved; copies are in the same order as OldRebateIds.
+                    var sourceIds = OldRebateIds.Where((id, i) => RecalcRebates[i].IsSelected).ToList();
+                    var rebates = DbContext.Rebates.Where(x => sourceIds.Contains(x.Id)).ToList();
                     foreach (var rebate in rebates)
                     {
                         // Old agreements end the day before the new period starts. With
@@ -515,6 +531,13 @@ namespace ERP.Core.ViewModels.Rebates
                     DbContext.SaveChanges();
                 }
             });
+            }
+            catch (Exception ex)
+            {
+                await loader.CloseAsync();
+                await DialogManager.ShowMessageAsync((MetroWindow)Window, string.Empty, ex.Message);
+                return;
+            }
             await loader.CloseAsync();
             // Both grids are emptied after saving, so the user has to search again to see the
             // result.
@@ -583,7 +606,7 @@ namespace ERP.Core.ViewModels.Rebates
 
                         // Rows are filtered on the original RebateId before it is overwritten, so
                         // the check must run ahead of the reassignment inside the loop.
-                        foreach (RebateRow rebateRow in rebate.RebateRows.Where(x => x.RebateId == rebate.Id).ToList())
+                        foreach (RebateRow rebateRow in rebate.RebateRows.Where(x => x.RebateId == rebateId).ToList())
                         {
                             rebateRow.Id = 0;
                             // Entity.Id was set to 0 above, so every copied row points at 0 until
