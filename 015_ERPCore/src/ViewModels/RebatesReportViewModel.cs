@@ -169,6 +169,11 @@ namespace ERP.Core.ViewModels
                                 // for w = 0 and w = 1 and emits two blocks, the second of which
                                 // ends after today.
                                 decimal weeks = (decimal)(DateTime.Today - item.EffectiveDate).Days / new decimal(7);
+                                // A rebate that begins after today keeps its original row.
+                                if (weeks < 0)
+                                {
+                                    break;
+                                }
                                 bool hasPartialWeek = weeks - Math.Floor(weeks) != decimal.Zero;
                                 DateTime firstDay = item.EffectiveDate;
                                 DateTime lastDay = firstDay;
@@ -223,9 +228,9 @@ namespace ERP.Core.ViewModels
                                 // effective date of 15 Nov 2023 and a today of 3 Feb 2024 give 2 -
                                 // 11 + 12 * 1 = 3.
                                 int nmonths = DateTime.Today.Month - new DateTime(item.EffectiveDate.Year, item.EffectiveDate.Month, 1).Month + 12 * (DateTime.Today.Year - new DateTime(item.EffectiveDate.Year, item.EffectiveDate.Month, 1).Year);
-                                // When the rebate began in the current month, the original row is
-                                // kept unsplit and keeps its stored dates.
-                                if (nmonths == 0)
+                                // When the rebate began in the current month or begins in a later
+                                // one, the original row is kept unsplit and keeps its stored dates.
+                                if (nmonths <= 0)
                                 {
                                     break;
                                 }
@@ -251,11 +256,10 @@ namespace ERP.Core.ViewModels
                                         item.RebateRows
                                     });
                                 }
-                                // The condition compares only month numbers, not years. The last
-                                // emitted month ends in the month before today's, so this is true
-                                // except when today is January, whose prior month is December. In
-                                // January the current month gets no row.
-                                if (DateTime.Today.Month > startDate.AddMonths(nmonths).AddDays(-1.0).Month)
+                                // The condition compares full dates, years included. The last
+                                // emitted month ends in the month before today's, so this adds the
+                                // current month as a final period.
+                                if (DateTime.Today > startDate.AddMonths(nmonths).AddDays(-1.0))
                                 {
                                     DateTime startDate2 = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
                                     source.Add(new
@@ -284,7 +288,7 @@ namespace ERP.Core.ViewModels
                                 // in the current year, nyears is 0, the original row is left as
                                 // is, and no periods are added.
                                 int nyears = DateTime.Today.Year - item.EffectiveDate.Year;
-                                if (nyears != 0)
+                                if (nyears > 0)
                                 {
                                     // Yearly periods are calendar years starting on 1 January, not
                                     // anniversaries of EffectiveDate.
