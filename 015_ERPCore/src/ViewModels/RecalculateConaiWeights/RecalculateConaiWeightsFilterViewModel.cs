@@ -76,7 +76,8 @@ namespace ERP.Core.ViewModels.RecalculateConaiWeights
                      || filterModel.FefcoBoxId == null)),
                     Resources.EntityTypes_FefcoBox_Label, false, true, null),
                 new FilterableField<Bom>(bom =>
-                    filterModel.FluteId == bom.BomDetail.ProductionQuality.FluteId && filterModel.FluteId != null,
+                    ((filterModel.FluteId == bom.BomDetail.ProductionQuality.FluteId && filterModel.FluteId != null)
+                     || filterModel.FluteId == null),
                     Resources.Entities_FluteDefinition_Properties_Flute_Label, false, true, null),
             };
 
