@@ -334,9 +334,11 @@ namespace ERP.Core.ViewModels
 
 			//Refill Products list
 			ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Clear();
-			// The list resets to products that are not deleted; the customer condition is added
-			// only while a customer is selected, so clearing the customer shows all products
+			// The list resets to finished-good products that are not deleted; the customer condition is added
+			// only while a customer is selected, so clearing the customer shows all finished-good products
 			// again.
+			Int32 productTypeFinishedGoodId = ProductGroupProductTypes.FinishedGood;
+			ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroup.Material.ProductTypeId == productTypeFinishedGoodId);
 			ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => !x.IsDeleted);
 			if(CustomersSearchListViewModel.SelectedModel != null)
 			{
