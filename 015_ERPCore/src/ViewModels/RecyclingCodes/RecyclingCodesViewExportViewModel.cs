@@ -26,8 +26,8 @@ namespace ERP.Core.ViewModels.RecyclingCodes
             // left to right.
             var fields = new ObservableCollection<BaseViewExportableField<RecyclingCodeItem>>
             {
-                new BaseViewExportableField<RecyclingCodeItem>(Resources.Entities_Default_Properties_Description_Label, item => item.Code, 0),
-                new BaseViewExportableField<RecyclingCodeItem>(Resources.Entities_Default_Properties_Value_Label, item => item.Description, 1),
+                new BaseViewExportableField<RecyclingCodeItem>(Resources.Entities_Default_Properties_Code_Label, item => item.Code, 0),
+                new BaseViewExportableField<RecyclingCodeItem>(Resources.Entities_Default_Properties_Description_Label, item => item.Description, 1),
                 new BaseViewExportableField<RecyclingCodeItem>(Resources.Entities_Certification_Properties_Percentage_Label, item => item.Percentage, 2)
             };
 
