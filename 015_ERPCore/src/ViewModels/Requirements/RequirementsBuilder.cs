@@ -304,9 +304,9 @@ namespace ERP.Core.ViewModels.Requirements
                                 RawMaterialRequirementTypes.CorrugatedSheet, dbContext, true, canBePurchased);
                 }
 
-                // This if/else stands apart from the corrugator check above, so a corrugator BOM
-                // bought as carton can also get paper sheet requirements from the else branch.
-                if (BomModel.Entity.BomComponents.Any(x => x.IsDeleted == false && x.BomRoutingId != null && x.BomRouting.Machine.MachineGroupId == bagsCorrugatorId) &&
+                // This if/else follows the corrugator check above, so a corrugator BOM bought as
+                // carton gets no paper sheet requirements from the else branch.
+                else if (BomModel.Entity.BomComponents.Any(x => x.IsDeleted == false && x.BomRoutingId != null && x.BomRouting.Machine.MachineGroupId == bagsCorrugatorId) &&
                 ProductionOrderRow.ProductionOrderRowRoutingsModeId == ProductionOrderRowRoutingModel.PurchaseCartonId)
                 {
                     buildRawMaterialRequirement(BomComponentModel.IterateBomComponentsAndGetQuantities(dbContext, BomModel.Entity, Quantity, false, null, null),
@@ -425,9 +425,13 @@ namespace ERP.Core.ViewModels.Requirements
             }
             else
             {
-                // A missing unrouted component gives product id 0, which BuildRequirement cannot
-                // load.
+                // A missing unrouted component gives product id 0, so no requirement is built.
                 int productId = BomModel.Entity.BomComponents.Where(x => x.IsDeleted == false && x.BomRoutingId == null).FirstOrDefault()?.ProductId ?? 0;
+
+                if (productId == 0)
+                {
+                    return;
+                }
 
                 Requirement requirement;
 
@@ -643,9 +647,8 @@ namespace ERP.Core.ViewModels.Requirements
 
                     if (bom != null)
                     {
-                        // Subcontractor quantities use the primary row and the total quantity, not
-                        // each row's own quantity.
-                        var subcontractorWorks = RequirementModel.GetBomRoutingSubcontractorWorkQuantity(bom, ProductionOrderRow, Quantity);
+                        // Subcontractor quantities use each row and that row's own quantity.
+                        var subcontractorWorks = RequirementModel.GetBomRoutingSubcontractorWorkQuantity(bom, productionOrderRow, productionOrderRow.RequirementQuantity);
 
                         foreach (var work in subcontractorWorks)
                         {
@@ -735,10 +738,10 @@ namespace ERP.Core.ViewModels.Requirements
                         bool shouldBlockCutterOrClicheRequirements = AppSettings.GetValue<bool>(
                             "ManufacturingInformations.ShouldBlockCutterOrClicheRequirements");
 
-                        // Cutters and cliches may be blocked. Without system status logic, they
-                        // are ordered only when blocking is enabled and exactly one non-deleted
+                        // Cutters and cliches may be blocked. Without system status logic and with
+                        // blocking enabled, they are ordered only when exactly one non-deleted
                         // order row uses a product whose BOM uses the tool; with blocking off they
-                        // are never ordered.
+                        // are always ordered.
                         if (product.ProductGroup.Material.ProductTypeId == cliechedId
                         || product.ProductGroup.Material.ProductTypeId == cuttersId)
                         {
@@ -752,7 +755,7 @@ namespace ERP.Core.ViewModels.Requirements
                                 }
                                 else
                                 {
-                                    canBeOrdered = false;
+                                    canBeOrdered = true;
                                 }
                             }
                             else
@@ -838,9 +841,9 @@ namespace ERP.Core.ViewModels.Requirements
 
             int affectedSaveChanges = dbContext.SaveChanges();
 
-            // Reservations are created only when the save reports exactly one affected row; any
-            // other count returns false without reserving.
-            if (affectedSaveChanges == 1)
+            // Reservations are created only when the save reports at least one affected row; a
+            // count of zero returns false without reserving.
+            if (affectedSaveChanges > 0)
             {
                 RequirementModel.CreateReservations(new System.Collections.ObjectModel.ObservableCollection<RequirementModel>(postRequirements.Select(x => new RequirementModel(x))), dbContext);
                 return true;
