@@ -259,7 +259,7 @@ namespace ERP.Core.ViewModels.Requirements
                                                          similarRequirement.Requirement.ProductId, out string catalogSupplierFullName, true);
                         // Zero means no price has been found yet, so any price replaces it. A
                         // lookup that returns 0 never replaces a real price.
-                        if (catalogPrice < CalculatedCatalogPrice || CalculatedCatalogPrice == 0)
+                        if (catalogPrice != 0 && (catalogPrice < CalculatedCatalogPrice || CalculatedCatalogPrice == 0))
                         {
                             CalculatedCatalogPrice = catalogPrice;
                             CatalogSupplier = catalogSupplierFullName;
@@ -273,7 +273,7 @@ namespace ERP.Core.ViewModels.Requirements
                     // After _resetVars this starts at BaseCatalogPrice. The pooled default price
                     // is therefore only shown when it is lower than the base price, or when the
                     // base price is 0.
-                    if (defCatalogPrice < DefCatalogPrice || DefCatalogPrice == 0)
+                    if (defCatalogPrice != 0 && (defCatalogPrice < DefCatalogPrice || DefCatalogPrice == 0))
                     {
                         DefCatalogPrice = defCatalogPrice;
                          DefCatalogSupplier = defCatalogSupplierFullName;
@@ -345,7 +345,7 @@ namespace ERP.Core.ViewModels.Requirements
                 {
                     var bestPriceResult = CorrugatedSheetQualityCatalogHelper.GetCatalogPrice(dbContext, qualityId, catalogPriceResult.QualityCatalog.SupplierId.GetValueOrDefault(), invoiceQuantity, invoiceMeasureUnitId, dimension1, m2Sheet);
                     decimal price = bestPriceResult?.CurrentPriceM2 ?? 0;
-                    if (price < bestPrice || bestPrice == 0)
+                    if (price != 0 && (price < bestPrice || bestPrice == 0))
                     {
                         bestPrice = price;
                         catalogSupplierFullName = bestPriceResult?.CatalogSupplierFullName ?? string.Empty;
