@@ -222,10 +222,10 @@ namespace ERP.Core.ViewModels.RequirementsViews
             return PredicateBuilder.And<RequirementItem>
                 (
                     (RequirementItem =>
-                        (SheetWidth == default) || (RequirementItem.ProductDimension1 >= SheetWidth - SheetWidth * Tollerance / 100 && RequirementItem.ProductDimension1 <= SheetWidth + SheetWidth * Tollerance / 100)
+                        (SheetWidth == default) || (RequirementItem.ProductDimension1 >= SheetWidth - SheetWidth * (Tollerance ?? 0) / 100 && RequirementItem.ProductDimension1 <= SheetWidth + SheetWidth * (Tollerance ?? 0) / 100)
                     ),
                     (RequirementItem =>
-                        (SheetLength == default) || (RequirementItem.ProductDimension2 >= SheetLength - SheetLength * Tollerance / 100 && RequirementItem.ProductDimension2 <= SheetLength + SheetLength * Tollerance / 100)
+                        (SheetLength == default) || (RequirementItem.ProductDimension2 >= SheetLength - SheetLength * (Tollerance ?? 0) / 100 && RequirementItem.ProductDimension2 <= SheetLength + SheetLength * (Tollerance ?? 0) / 100)
                     )
                 );
         }
