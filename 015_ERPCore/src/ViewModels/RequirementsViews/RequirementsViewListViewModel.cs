@@ -182,7 +182,7 @@ namespace ERP.Core.ViewModels.RequirementsViews
                     
                     using (var requirementModel = new RequirementModel(requirementItem.Id, context))
                     {
-                        using (var viewModel = new StockCorrugatedSheetsViewModel(requirementModel, DbContext))
+                        using (var viewModel = new StockCorrugatedSheetsViewModel(requirementModel, context))
                         {
                             return viewModel.StockProductIds.Count;
                         }
@@ -785,10 +785,9 @@ namespace ERP.Core.ViewModels.RequirementsViews
         {
             var purchaseOrdersSearchListViewModel = new PurchaseOrdersSearchListViewModel(this.Window);
 
-            // The first selected item's supplier drives the order search. A null supplier becomes
-            // 0.
-            var firstSupplierId = ItemsCollection.Where(x => (x.IsSelected)).Select(x => x.SupplierId).DefaultIfEmpty(0).FirstOrDefault().GetValueOrDefault();
-            var subcontractorWorkId = ItemsCollection.Where(x => x.IsSelected).Select(x => x.SubcontractorWorkId).FirstOrDefault();
+            // The first selected item with a supplier drives the order search.
+            var firstSupplierId = ItemsCollection.Where(x => x.IsSelected && x.SupplierId != null).Select(x => x.SupplierId).DefaultIfEmpty(0).FirstOrDefault().GetValueOrDefault();
+            var subcontractorWorkId = ItemsCollection.Where(x => x.IsSelected && x.SupplierId != null).Select(x => x.SubcontractorWorkId).FirstOrDefault();
             // Selected items with a subcontractor work id use the default subcontracting order
             // reason.
             var purchaseOrderReasonId = PurchaseOrderModel.GetDefaultPurchaseOrderReason(!subcontractorWorkId.IsNullOrZero());
@@ -1138,9 +1137,8 @@ namespace ERP.Core.ViewModels.RequirementsViews
         async void QueuePurchaseQuotes()
         {
             var purchaseQuotesSearchListViewModel = new PurchaseQuotesSearchListViewModel(this.Window);
-            // The first selected item's supplier filters the quote search. A null supplier becomes
-            // 0.
-            var firstSupplierId = ItemsCollection.Where(x => (x.IsSelected)).Select(x => x.SupplierId).DefaultIfEmpty(0).FirstOrDefault().GetValueOrDefault();
+            // The first selected item with a supplier filters the quote search.
+            var firstSupplierId = ItemsCollection.Where(x => x.IsSelected && x.SupplierId != null).Select(x => x.SupplierId).DefaultIfEmpty(0).FirstOrDefault().GetValueOrDefault();
             purchaseQuotesSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.SupplierId == firstSupplierId);
 
             var purchaseOrderId = await purchaseQuotesSearchListViewModel.SelectItem();
