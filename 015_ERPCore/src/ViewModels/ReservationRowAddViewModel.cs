@@ -264,6 +264,8 @@ namespace ERP.Core.ViewModels
         {
             // Uses the product picked in the search list, not the line's ProductId.
             var product = ProductGroupsProductCategoriesViewModel.ProductsSearchListViewModel.SelectedModel;
+            if (product == null)
+                return;
             ProductStocksViewListViewModel.OpenViewWindow(product.Id);
         }
 
