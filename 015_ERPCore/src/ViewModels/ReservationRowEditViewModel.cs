@@ -265,6 +265,8 @@ namespace ERP.Core.ViewModels
         private void OpenProductStockView(object param)
         {
             var product = ProductGroupsProductCategoriesViewModel.ProductsSearchListViewModel.SelectedModel;
+            if (product == null)
+                return;
             ProductStocksViewListViewModel.OpenViewWindow(product.Id);
         }
 
