@@ -119,6 +119,8 @@ namespace ERP.Core.ViewModels.Reservations
 
             StartReport();
 
+            try
+            {
             using (var databaseContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 // A null StartDate or EndDate compares DocumentDate with itself, so that side of
@@ -144,12 +146,21 @@ namespace ERP.Core.ViewModels.Reservations
 
                 ModelsList = new ObservableCollection<ReservationRowModel>(results);
             }
-
-            StopReport();
+            }
+            catch (Exception ex)
+            {
+                Mouse.OverrideCursor = null;
+                MessageBox.Show(ex.Message);
+                return;
+            }
+            finally
+            {
+                StopReport();
+            }
 
             // The list control is created through the application dispatcher, so it is built on
-            // the UI thread. The wait cursor set at the start is cleared only here, so an
-            // exception before this point leaves it showing.
+            // the UI thread. On success the wait cursor set at the start is cleared here; a
+            // failed query clears it in the catch block.
             System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
                 DynamicList = new ReservationRowsReportDynamicList() { DataContext = this };
