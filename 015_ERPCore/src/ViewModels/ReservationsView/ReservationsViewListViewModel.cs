@@ -226,12 +226,12 @@ namespace ERP.Core.ViewModels.ReservationsView
             }
             catch (Exception)
             {
-                // On failure only the derived flag is reset, through a blocking Invoke;
-                // base.IsLoading is left true.
+                // On failure both flags are reset, through a blocking Invoke.
                 if (Application.Current.MainWindow != null)
                 {
                     Application.Current.MainWindow.Dispatcher.Invoke(() =>
                     {
+                        base.IsLoading = false;
                         IsLoading = false;
                     });
                 }
