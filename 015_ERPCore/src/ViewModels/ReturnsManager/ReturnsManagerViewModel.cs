@@ -241,16 +241,18 @@ namespace ERP.Core.ViewModels.ReturnsManager
             AvailableReturnItems.Clear();
             Application.Current.MainWindow?.Dispatcher.Invoke(() => IsLoading = true);
 
-            // Waits before reading the token, so that filter changes made in quick succession each
-            // cancel the earlier wait's query rather than all running in full.
-            await Task.Delay(200);
             // Reading CancellationTokenSource here creates a new source if the previous one was
             // disposed above.
-            _currentCancellationToken = CancellationTokenSource.Token;
+            var cancellationToken = CancellationTokenSource.Token;
+            _currentCancellationToken = cancellationToken;
+
+            // Waits after taking the token, so that filter changes made in quick succession each
+            // cancel the earlier wait's query rather than all running in full.
+            await Task.Delay(200);
 
             try
             {
-                var returnItems = await _loadReturnItems(_currentCancellationToken);
+                var returnItems = await _loadReturnItems(cancellationToken);
                 foreach (var returnItem in returnItems)
                     AvailableReturnItems.Add(returnItem);
                 
