@@ -203,7 +203,7 @@ namespace ERP.Core.ViewModels.RollCutOrders
                     _customersSearchListViewModel = null;
 
                     // The field is null when the rows list was never opened.
-                    _rollCutProductionOrderRowsInnerEditableListViewModel.Dispose();
+                    _rollCutProductionOrderRowsInnerEditableListViewModel?.Dispose();
                     _rollCutProductionOrderRowsInnerEditableListViewModel = null;
 
                     _openOrderNotesSummaryCommand = null;
