@@ -218,8 +218,8 @@ namespace ERP.Core.ViewModels.RollCutOrders
                     _customersSearchListViewModel = null;
 
                     // Uses the field directly; it stays null if the rows list was never opened,
-                    // and Dispose is then called on null.
-                    _rollCutProductionOrderRowsInnerEditableListViewModel.Dispose();
+                    // and Dispose is then skipped.
+                    _rollCutProductionOrderRowsInnerEditableListViewModel?.Dispose();
                     _rollCutProductionOrderRowsInnerEditableListViewModel = null;
 
                     _openOrderNotesSummaryCommand = null;
