@@ -29,10 +29,10 @@ namespace ERP.Core.ViewModels.RollCutProductionOrderRows
             myCanvas.Width = 600;
 
             var refDistance = cuts.Sum();
-            // An empty list, or cuts that add up to zero, makes this a decimal division by zero,
-            // which throws. Otherwise the ratio maps the summed cuts onto the 500-unit roll
+            // An empty list, or cuts that add up to zero, gets a ratio of zero, so the roll is
+            // drawn without spread cuts. Otherwise the ratio maps the summed cuts onto the 500-unit roll
             // length. For example, cuts 100, 150 and 250 add up to 500, so the ratio is 1.
-            var myRatio = (decimal)rollLenght/(decimal)refDistance;
+            var myRatio = refDistance == 0 ? 0m : (decimal)rollLenght/(decimal)refDistance;
             var scaledCuts = new List<int>();
             foreach (var stripe in cuts)
             {
@@ -189,6 +189,7 @@ namespace ERP.Core.ViewModels.RollCutProductionOrderRows
                 System.Windows.Media.Imaging.PngBitmapEncoder encoder = new System.Windows.Media.Imaging.PngBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(wbm));
                 encoder.Save(stream);
+                stream.Position = 0;
                 bmImage.BeginInit();
                 // OnLoad reads the whole stream during EndInit, so the image still works after the
                 // using block disposes the stream.
