@@ -63,8 +63,12 @@ namespace ERP.Core.ViewModels.RoutingDetailMaterials.Cliche
                 }
                 else
                 {
-                    // Zero only raises a change notice, so the binding reads the getter again,
-                    // which may fill the group in from the product.
+                    // Zero restores the cliche-type filter and raises a change notice, so the
+                    // binding reads the getter again, which may fill the group in from the product.
+                    int productGroupMaterialType = ProductGroupProductTypes.Cliche;
+                    ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Clear();
+                    ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroup.Material.ProductTypeId == productGroupMaterialType);
+                    ProductsSearchListViewModel.Filter();
                     NotifyPropertyChanged(nameof(ProductGroupId));
                 }
             }
