@@ -261,10 +261,14 @@ namespace ERP.Core.ViewModels.RoutingDetailMaterials.Cliche
                             // step are kept.
                             foreach (var productId in materialProductsIdInRouting)
                             {
-                                // First throws if a material row holds a product id with no
-                                // matching product, for example a row with no product chosen yet.
+                                // A material row whose product id has no matching product, for
+                                // example a row with no product chosen yet, is skipped.
                                 var db = dbContext.Products.Include("ProductGroup").Include("ProductGroup.Material")
-                                    .First(x => x.Id == productId);
+                                    .FirstOrDefault(x => x.Id == productId);
+                                if (db == null)
+                                {
+                                    continue;
+                                }
                                 if (db.ProductGroup.Material.ProductTypeId == ProductGroupProductTypes.Cutter)
                                 {
                                     var routingDetailMaterialSelected =
