@@ -62,8 +62,9 @@ namespace ERP.Core.ViewModels
             : base(shouldPaginate)
         {
             RoutingModel = routingModel;
+            var routingId = routingModel.Entity.Id;
             IQueryBuilder<RoutingDetail> queryBuilder = new QueryBuilder<RoutingDetail>(DbSet);
-            queryBuilder.DefaultWhereExpressions.Add(entity => true);
+            queryBuilder.DefaultWhereExpressions.Add(entity => entity.RoutingId == routingId);
 
             List<SortableField<RoutingDetail>> sortableFields = new List<SortableField<RoutingDetail>>
             {
@@ -166,9 +167,11 @@ namespace ERP.Core.ViewModels
                             post.Entity.Machine = App.DatabaseContext.Machines.Where(x => x.Id == post.Entity.MachineId).First();
                         }
                         // Only the first output of the previous step and the first input of the
-                        // next step are compared. First throws if a machine has no material of
-                        // that kind.
-                        if (pre.Entity.Machine.MachineMaterials.Where(y => y.IsInputMaterial == false).First().MaterialId == post.Entity.Machine.MachineMaterials.Where(y => y.IsInputMaterial == true).First().MaterialId)
+                        // next step are compared. A machine with no material of that kind blocks
+                        // the deletion.
+                        var preOutput = pre.Entity.Machine.MachineMaterials.Where(y => y.IsInputMaterial == false).FirstOrDefault();
+                        var postInput = post.Entity.Machine.MachineMaterials.Where(y => y.IsInputMaterial == true).FirstOrDefault();
+                        if (preOutput != null && postInput != null && preOutput.MaterialId == postInput.MaterialId)
                         {
                             return true;
                         }
