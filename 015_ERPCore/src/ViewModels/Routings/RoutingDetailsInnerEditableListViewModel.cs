@@ -231,7 +231,7 @@ namespace ERP.Core.ViewModels.Routings
                 int productTypeCorrugatedSheet = ProductGroupProductTypes.CorrugatedSheet;
 
                 newRoutingDetailCollectionItem.ProductGroupIdIn = machine.MachineMaterials
-                    .Where(x => x.IsDeleted == false &&  x.IsInputMaterial
+                    .Where(x => x.IsDeleted == false &&  (bool)x.IsInputMaterial
                                 && (x.Material.ProductTypeId == productTypePaperRoll || x.Material.ProductTypeId == productTypeFoldingCarton || x.Material.ProductTypeId == productTypeCorrugatedSheet))
                     .Select(x => x.Material)
                     .First()
