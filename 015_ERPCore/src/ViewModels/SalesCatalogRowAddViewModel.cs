@@ -243,9 +243,8 @@ namespace ERP.Core.ViewModels
         private async Task<bool> _checkAndOverwriteExistingSalesCatalog()
         {
             // Looks for another live entry with the same customer, currency, product and
-            // destination whose date range contains either the new start or the new end date. An
-            // existing range lying wholly inside the new one is not matched, since neither
-            // endpoint falls within it. When editing, the row itself is excluded by Id.
+            // destination whose date range overlaps the new one, including an existing range
+            // lying wholly inside it. When editing, the row itself is excluded by Id.
             var existingSalesCatalogRow = DbContext.SalesCatalogRows
                 .Where(x => !(x.IsDeleted) &&
                     x.CustomerId == Model.Entity.CustomerId &&
@@ -253,11 +252,17 @@ namespace ERP.Core.ViewModels
                     x.ProductId == Model.Entity.ProductId &&
                     x.DestinationId == Model.Entity.DestinationId &&
                     ((Model.Entity.IsNew) || (!Model.Entity.IsNew && x.Id != Model.Entity.Id)) &&
-                    ((Model.Entity.EffectiveDate >= x.EffectiveDate && Model.Entity.EffectiveDate <= x.ExpirationDate) || (Model.Entity.ExpirationDate >= x.EffectiveDate && Model.Entity.ExpirationDate <= x.ExpirationDate)))
+                    (Model.Entity.EffectiveDate <= x.ExpirationDate && Model.Entity.ExpirationDate >= x.EffectiveDate))
                 .FirstOrDefault();
             if (existingSalesCatalogRow == null)
             {
                 return false;
+            }
+            // The existing row can only be shortened when it starts before the new one.
+            if (Model.Entity.EffectiveDate <= existingSalesCatalogRow.EffectiveDate)
+            {
+                Window.Dispatcher.Invoke(() => Window.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", "")));
+                return true;
             }
 
             var dialogSettings = new MetroDialogSettings
