@@ -241,15 +241,26 @@ namespace ERP.Core.ViewModels.SalesCatalogRowUpdates
             // window still sees None and does not cancel the first load.
             await Task.Delay(200);
             this._currentCancellationToken = this.CancellationTokenSource.Token;
+            CancellationToken cancellationToken = this._currentCancellationToken;
 
             try
             {
-                List<SalesCatalogRowUpdateItem> salesCatalogRowUpdateItems = await this._loadSalesCatalogRowUpdateItems(this._currentCancellationToken);
+                List<SalesCatalogRowUpdateItem> salesCatalogRowUpdateItems = await this._loadSalesCatalogRowUpdateItems(cancellationToken);
+                if (cancellationToken.IsCancellationRequested)
+                {
+                    return;
+                }
+
                 foreach (var salesCatalogRowUpdateItem in salesCatalogRowUpdateItems)
                 {
                     // Yielding once per item lets each Add reach the bound list separately instead
                     // of blocking the UI with one large batch.
                     await Task.Delay(1);
+                    if (cancellationToken.IsCancellationRequested)
+                    {
+                        return;
+                    }
+
                     this.SalesCatalogRowUpdateItems.Add(salesCatalogRowUpdateItem);
                 }
 
