@@ -286,11 +286,12 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
             // Every null filter is skipped. Rows are kept when they take effect on or before
             // EffectiveDate and expire on or after ExpirationDate, so a row valid over the whole
             // chosen range matches.
+            var sourceListIds = _sourceListIds ?? new List<int>();
             var query = DbContext.SalesCatalogRows.Include(nameof(SalesCatalogRow.Customer)).Include(nameof(SalesCatalogRow.Product)).Where(x => !x.IsDeleted
                                                                                                    &&
                                                                                                    (!loadSourceListIds ||
                                                                                                    (loadSourceListIds &&
-                                                                                                   _sourceListIds.Contains(x.Id)))
+                                                                                                   sourceListIds.Contains(x.Id)))
                                                                                                    &&
                                                                                                    ((x.CustomerId == CustomerId &&
                                                                                                    CustomerId != null) ||
@@ -332,6 +333,7 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
             ProgressDialogController loader = await DialogManager.ShowProgressAsync((MetroWindow)Window,string.Empty,string.Empty,false,null);
             loader.SetIndeterminate();
 
+            var removedEntities = new List<object>();
             await Task.Run((() =>
             {
                 // The selection is copied to a list first so removals do not change the sequence
@@ -339,17 +341,35 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
                 foreach(var r in SalesCatalogRows.Where(x => x.IsSelected).ToList())
                 {
                     // Lots are included so the context tracks and removes them with their row;
-                    // First throws when a row has already disappeared from the database.
-                    var entity = (DbContext.SalesCatalogRows.Include(x => x.SalesCatalogRowLots).Where(x => x.Id == r.Entity.Id).First());
+                    // a row that has already disappeared from the database is skipped.
+                    var entity = (DbContext.SalesCatalogRows.Include(x => x.SalesCatalogRowLots).Where(x => x.Id == r.Entity.Id).FirstOrDefault());
+                    if (entity == null)
+                    {
+                        continue;
+                    }
+                    removedEntities.AddRange(entity.SalesCatalogRowLots);
+                    removedEntities.Add(entity);
                     DbContext.SalesCatalogRows.Remove(entity);
                 }
             }));
 
             await loader.CloseAsync();
-            // Rows leave the grid before the save runs; if SaveChanges fails, the grid is already
-            // empty while the removals stay pending in the shared context.
+            // Rows leave the grid only after the save succeeds; if SaveChanges fails, the removals
+            // are undone in the shared context and the grid is kept.
+            try
+            {
+                DbContext.SaveChanges();
+            }
+            catch (Exception ex)
+            {
+                foreach (var removed in removedEntities)
+                {
+                    DbContext.Entry(removed).State = EntityState.Unchanged;
+                }
+                await DialogManager.ShowMessageAsync((MetroWindow)Window, Resources.Default_Messages_Warning_Label, ex.Message);
+                return;
+            }
             SalesCatalogRows.Clear();
-            DbContext.SaveChanges();
             SelectAll = false;
         }
 
