@@ -188,10 +188,9 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
 
             try
             {
-                // The async lambda makes Invoke return at its first await, so the code below runs
-                // while items are still being added, and errors thrown after that await are not
-                // caught by this try.
-                Application.Current.Dispatcher.Invoke(async () =>
+                // The task returned by the async lambda is awaited, so the code below runs once
+                // every item has been added, and errors from the loop are caught by this try.
+                await Application.Current.Dispatcher.Invoke(async () =>
                 {
                     foreach (var item in items)
                     {
