@@ -697,6 +697,7 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
         public async Task Save()
         {
             var errors = new List<KeyValuePair<string, string>>();
+            var heldBackEntries = new List<System.Data.Entity.Infrastructure.DbEntityEntry>();
 
             // The header values are re-applied to every row just before validation. This makes
             // header edits made after a row was added reach that row. It relies on CanSave having
@@ -762,6 +763,13 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
                         {
                             errors.Add(new KeyValuePair<string, string>(App.Resources.GetByKey("Views.MainWindow.Menu.Items.SalesCatalogRows.Text", null, null) + $" ({salesCatalogRowMassiveItem.SalesCatalogRow.Product.Code})", error.ErrorMessage));
                         }
+
+                        // The row's edits are kept out of the other rows' saves, but stay on screen.
+                        foreach (var entry in new object[] { salesCatalogRowMassiveItem.SalesCatalogRow }.Concat(salesCatalogRowMassiveItem.SalesCatalogRowLots).Select(x => DbContext.Entry(x)).Where(x => x.State == EntityState.Modified).ToList())
+                        {
+                            entry.State = EntityState.Unchanged;
+                            heldBackEntries.Add(entry);
+                        }
                         
                         continue;
                     }
@@ -795,6 +803,10 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
                     }
                 }
             }
+
+            // Rows that failed validation keep their edits for the next save.
+            foreach (var entry in heldBackEntries)
+                entry.State = EntityState.Modified;
 
             //Show errors
             foreach (var error in errors)
