@@ -183,8 +183,8 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
             {
                 foreach (var group in ImportedSalesCatalogs.GroupBy(x => new
                 {
-                    x.ProductString,
-                    x.CustomerString
+                    ProductId = x.Product.Id,
+                    CustomerId = x.Customer.Id
                 }).ToList())
                 {
                     var salesCatalogRow = new ERP.Database.SalesCatalogRow();
@@ -326,9 +326,9 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
         {
             FileInfo file = new FileInfo(FileName);
             DataTable dataTable = new DataTable();
-            // Only an existing file with the lowercase extension "csv" is read as text. Everything
+            // Only an existing file with the extension "csv", in any case, is read as text. Everything
             // else, including a missing file, goes through the spreadsheet reader.
-            if (file.Exists && file.Extension.Split('.')[1] == "csv")
+            if (file.Exists && string.Equals(file.Extension, ".csv", StringComparison.OrdinalIgnoreCase))
             {
                 dataTable = await ConvertCSVToDataTable(FileName);
             }
@@ -376,11 +376,11 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
                             importedSalesCatalog.Price = price;
                         }
 
-                        // Quantity gets no comma replacement and may stay unset. A blank or
+                        // Quantity gets the same comma replacement and may stay unset. A blank or
                         // unparsable quantity is only rejected later if its group has several
                         // rows.
                         if (!string.IsNullOrWhiteSpace(dataRow.ItemArray[4].ToString())
-                            && decimal.TryParse(dataRow.ItemArray[4].ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out decimal quantity))
+                            && decimal.TryParse(dataRow.ItemArray[4].ToString().Replace(",", "."), NumberStyles.Any, CultureInfo.InvariantCulture, out decimal quantity))
                         {
                             importedSalesCatalog.Quantity = quantity;
                         }
