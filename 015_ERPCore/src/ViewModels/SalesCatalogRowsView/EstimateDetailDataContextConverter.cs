@@ -17,7 +17,7 @@ namespace ERP.Core.ViewModels.SalesCatalogRowsView
         /// </summary>
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            if (values[1] == null || values[1] == DependencyProperty.UnsetValue)
+            if (values[1] == null || values[1] == DependencyProperty.UnsetValue || values[0] == DependencyProperty.UnsetValue)
                 return null;
 
             decimal quantity = System.Convert.ToDecimal(values[0]);
