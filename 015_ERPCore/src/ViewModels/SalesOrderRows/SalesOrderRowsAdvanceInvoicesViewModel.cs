@@ -304,16 +304,21 @@ namespace ERP.Core.ViewModels.SalesOrderRows
 				});
 			}
 
-			await Task.Delay(200);
-
-			// The token is captured only after the delay, so filter changes made in quick
+			// The token is captured before the delay, so filter changes made in quick
 			// succession cancel each other before any query starts.
 			_currentCancellationToken = CancellationTokenSource.Token;
+			var loadCancellationToken = _currentCancellationToken;
+
+			await Task.Delay(200);
+			if (loadCancellationToken.IsCancellationRequested)
+			{
+				return;
+			}
 
 			try
 			{
 				var advanceInvoiceItems = await this
-					._loadAvailableAdvanceInvoiceItems(_currentCancellationToken);
+					._loadAvailableAdvanceInvoiceItems(loadCancellationToken);
 
                 foreach (var advanceInvoiceItem in advanceInvoiceItems)
                 {
@@ -321,6 +326,10 @@ namespace ERP.Core.ViewModels.SalesOrderRows
                     // progressively rather than in one block.
                     await Task.Delay(1);
                     var productStockMovements = await DbContext.GetProductStockMovements(advanceInvoiceItem.SalesOrderRow.ProductId, advanceInvoiceItem.ProductionOrderRow.Id, null, null, false, true, DepositModel.QualityDepositTypesId, null, App.IsF1, false).ToListAsync();
+                    if (loadCancellationToken.IsCancellationRequested)
+                    {
+                        return;
+                    }
                     // The quality-deposit stock is the running balance of the latest movement,
                     // ordered by transport time when that setting is on, then by issue date, then
                     // by document date, with the row id as tie-breaker. For example, movements
@@ -634,6 +643,16 @@ namespace ERP.Core.ViewModels.SalesOrderRows
 				foreach (AdvanceInvoiceItem advanceInvoiceItem in forEachAdvanceInvoiceProductTransactions)
 				{
 					var productTransactionRow = await _buildAdvanceInvoiceProductTransactionRowFromSalesOrderRow(advanceInvoiceProductTransaction, advanceInvoiceItem);
+					if (productTransactionRow == null)
+					{
+						foreach (var addedRow in advanceInvoiceProductTransaction.ProductTransactionRows.ToList())
+						{
+							DbContext.Entry(addedRow).State = EntityState.Detached;
+						}
+						DbContext.Entry(advanceInvoiceProductTransaction).State = EntityState.Detached;
+						NotificationAlertManager.Send(Properties.Resources.Default_Messages_SaveError_Snackbar, "", NotificationType.Error);
+						return false;
+					}
 					advanceInvoiceProductTransaction.ProductTransactionRows.Add(productTransactionRow);
 					// Row numbers are 1-based and follow the order of insertion into the document.
 					productTransactionRow.RowNumber = advanceInvoiceProductTransaction.ProductTransactionRows.IndexOf(productTransactionRow) + 1;
@@ -686,7 +705,7 @@ namespace ERP.Core.ViewModels.SalesOrderRows
 				// invoice.
 				_response = await DbContext.SaveChangesAsync();
 
-				if (_response != 1)
+				if (_response <= 0)
 				{
 					NotificationAlertManager.Send(Properties.Resources.Default_Messages_SaveError_Snackbar, "", NotificationType.Error);
 					return false;
@@ -695,7 +714,7 @@ namespace ERP.Core.ViewModels.SalesOrderRows
 				PalletMovementHelper.Build(advanceInvoiceProductTransaction.Id, DbContext);
 
 				_response = await DbContext.SaveChangesAsync();
-				if (_response != 1)
+				if (_response < 0)
 				{
 					NotificationAlertManager.Send(Properties.Resources.Default_Messages_SaveError_Snackbar, "", NotificationType.Error);
 					return false;
