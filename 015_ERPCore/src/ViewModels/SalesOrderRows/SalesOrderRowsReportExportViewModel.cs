@@ -296,7 +296,7 @@ namespace ERP.Core.ViewModels.SalesOrderRows {
                         Core.Properties.Resources
                             .Entities_Order_Properties_ProductCustomerReference_Label,
                         x =>
-                            x.ProductCustomerReference, 6),
+                            x.ProductCustomerReference, 7),
                     new DynaExportableField<SalesOrderRow, SalesOrderRowModel>(
                         Core.Properties.Resources.Boms_BomNotesSummary_Bom, x => x.BomCode, 8),
                     new DynaExportableField<SalesOrderRow, SalesOrderRowModel>(
