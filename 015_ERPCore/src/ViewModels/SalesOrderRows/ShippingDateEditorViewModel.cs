@@ -510,9 +510,12 @@ namespace ERP.Core.ViewModels.SalesOrderRows
                     this.SalesOrderRowCollectionItemViewModel.ShippingDate = this.ShippingDate;
                 }
 
-                // Production date is pushed through the inner list, which requires the row view
-                // model even when a SalesOrderRow was given.
-                this.SalesOrderRowsInnerEditableListViewModel.UpdateProductionDate(this.SalesOrderRowCollectionItemViewModel, this.ProductionDate, true);
+                // Production date is pushed through the inner list, which only the row view model
+                // mode has.
+                if (this.SalesOrderRowCollectionItemViewModel != null)
+                {
+                    this.SalesOrderRowsInnerEditableListViewModel.UpdateProductionDate(this.SalesOrderRowCollectionItemViewModel, this.ProductionDate, true);
+                }
             }
 
             this.Window.Close();
