@@ -481,7 +481,7 @@ namespace ERP.Core.ViewModels
         public override void CreateReport()
         {
             // The list is cleared and the wait cursor is set before the query starts. The cursor
-            // is reset only in the dispatcher callback at the end of the background task.
+            // is reset in a dispatcher callback when the background task ends or fails.
             DynamicList = null;
             Mouse.OverrideCursor = Cursors.Wait;
             StartReport();
@@ -641,7 +641,15 @@ namespace ERP.Core.ViewModels
                     CalculateVACommand.RaiseCanExecuteChanged();
                     Mouse.OverrideCursor = null;
                 });
-            });
+            }).ContinueWith(task =>
+            {
+                StopReport();
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    Mouse.OverrideCursor = null;
+                    MessageBox.Show(task.Exception.GetBaseException().Message);
+                });
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private bool CanCalculateVA()
@@ -661,9 +669,9 @@ namespace ERP.Core.ViewModels
                 // nothing on it is saved by the SaveChanges call below.
                 var order = DbContext.Orders.Where(x => x.Id == model.Entity.SalesOrderId).AsNoTracking().First();
 
-                // When the product has no bill of materials this is 0, not null, and that 0 is
-                // passed on to the estimate builder as it is.
-                var bomId = (from x in DbContext.Boms where x.ProductId == model.Entity.ProductId select x.Id).FirstOrDefault();
+                // When the product has no bill of materials that is not deleted this is 0, not
+                // null, and that 0 is passed on to the estimate builder as it is.
+                var bomId = (from x in DbContext.Boms where x.ProductId == model.Entity.ProductId && !x.IsDeleted select x.Id).FirstOrDefault();
 
                 bool isPurchaseFinishedGood = false;
                 try
@@ -730,8 +738,23 @@ namespace ERP.Core.ViewModels
                         DbContext.SaveChanges();
                     }
                 }
-                catch (Exception)
-                { }
+                catch (Exception ex)
+                {
+                    foreach (var entry in DbContext.ChangeTracker.Entries().Where(e => e.State != EntityState.Unchanged && e.State != EntityState.Detached).ToList())
+                    {
+                        if (entry.State == EntityState.Added)
+                        {
+                            entry.State = EntityState.Detached;
+                        }
+                        else
+                        {
+                            entry.CurrentValues.SetValues(entry.OriginalValues);
+                            entry.State = EntityState.Unchanged;
+                        }
+                    }
+
+                    MessageBox.Show(ex.Message);
+                }
             }
         }
     }
