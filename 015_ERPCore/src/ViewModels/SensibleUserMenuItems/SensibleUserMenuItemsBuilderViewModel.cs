@@ -484,11 +484,12 @@ namespace ERP.Core.ViewModels.SensibleUserMenuItems
                     dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
                 }
                 
+                using var transaction = dbContext.Database.BeginTransaction();
                 var visibleSensibleUserMenuItems = new List<SensibleUserMenuItem>();
                 var disabledSensibleUserMenuItems = new List<SensibleUserMenuItem>();
                 // Every existing row is deleted, including deleted-flagged and fallback rows. The
-                // first SaveChanges commits these deletes before the new rows are added, in a
-                // separate save.
+                // first SaveChanges sends these deletes inside a transaction that is committed only
+                // after the new rows are saved, in a separate save.
                 if (!UserId.IsNullOrZero())
                 {
                     dbContext.SensibleUserMenuItems.RemoveRange(
@@ -524,6 +525,7 @@ namespace ERP.Core.ViewModels.SensibleUserMenuItems
                 }
 
                 dbContext.SaveChanges();
+                transaction.Commit();
                 dbContext.Dispose();
             });
             await loader.CloseAsync();
