@@ -17,8 +17,8 @@ namespace ERP.Core.ViewModels.Series
                 // instances are returned on every call.
                 if (_filterableFields == null)
                 {
-                    // Matching uses string.Contains, which is case-sensitive and ordinal, and it
-                    // throws if a series has a null code, external code or description.
+                    // Matching uses string.Contains, which is case-sensitive and ordinal, and a
+                    // series with a null code, external code or description does not match that field.
                     _filterableFields = new List<FilterableViewField<SeriesItem>>
                     {
                         new FilterableViewField<SeriesItem>(Series => Series.Code.Contains(MixedFilterString), Resources.Entities_Default_Properties_Code_Label),
