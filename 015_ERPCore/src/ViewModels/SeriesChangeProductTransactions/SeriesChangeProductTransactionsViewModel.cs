@@ -78,9 +78,16 @@ namespace ERP.Core.ViewModels.SeriesChangeProductTransactions
             {
                 if (_generateSeriesChangeProductTransactionsCommand == null)
                 {
-                    _generateSeriesChangeProductTransactionsCommand = new DelegateCommand((param) =>
+                    _generateSeriesChangeProductTransactionsCommand = new DelegateCommand(async (param) =>
                     {
-                        GenerateSeriesChangeProductTransactions();
+                        try
+                        {
+                            await GenerateSeriesChangeProductTransactions();
+                        }
+                        catch (Exception ex)
+                        {
+                            NotificationAlertManager.Send(Resources.Default_Messages_Warning_Label, ex.Message, Notification.Wpf.NotificationType.Error, "");
+                        }
                     }, (param) =>
                     {
                         return CanGenerateSeriesChangeProductTransactions();
@@ -417,15 +424,20 @@ namespace ERP.Core.ViewModels.SeriesChangeProductTransactions
             // change this run.
             List<GetSeriesChangeProductTransactionsResult> selectedItems = Items.Where(x => x.IsSelected && !x.IsLinked).ToList();
 
-            await this._generateSeriesProductTransactions(selectedItems);
-
-            await loader.CloseAsync();
-
-            Dispatcher.CurrentDispatcher.Invoke(() =>
+            try
             {
-                IsLoading = false;
-                GenerateSeriesChangeProductTransactionsCommand.RaiseCanExecuteChanged();
-            });
+                await this._generateSeriesProductTransactions(selectedItems);
+            }
+            finally
+            {
+                await loader.CloseAsync();
+
+                Dispatcher.CurrentDispatcher.Invoke(() =>
+                {
+                    IsLoading = false;
+                    GenerateSeriesChangeProductTransactionsCommand.RaiseCanExecuteChanged();
+                });
+            }
         }
         private async Task _generateSeriesProductTransactions(List<GetSeriesChangeProductTransactionsResult> selectedItems)
         {
@@ -567,7 +579,7 @@ namespace ERP.Core.ViewModels.SeriesChangeProductTransactions
             // require that series to have a supplier.
             if (item.CustomerId != null || item.SupplierId != null)
             {
-                series = await dbContext.Series.Where(x => x.Id == item.SeriesId).FirstAsync();
+                series = await dbContext.Series.Where(x => x.Id == item.SeriesId).FirstOrDefaultAsync();
                 if (series == null)
                 {
                     NotificationAlertManager.Send(Resources.Default_Messages_Warning_Label, "Documento senza sezionale", Notification.Wpf.NotificationType.Warning, "");
