@@ -136,9 +136,12 @@ namespace ERP.Core.ViewModels
         {
             // Unsaved edits are thrown away by reloading every setting of the shown category from
             // the database before moving on.
-            foreach (var setting in this.TreeViewSelectedItem.Settings)
+            if (this.TreeViewSelectedItem != null)
             {
-                App.DatabaseContext.Entry(setting).Reload();
+                foreach (var setting in this.TreeViewSelectedItem.Settings)
+                {
+                    App.DatabaseContext.Entry(setting).Reload();
+                }
             }
 
             // The pending selection is applied and cleared so a later change starts fresh.
