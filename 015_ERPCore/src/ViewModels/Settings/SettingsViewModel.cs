@@ -166,12 +166,17 @@ namespace ERP.Core.ViewModels.Settings
             {
                 this.IsLoadingSettings = true;
             });
+            _currentCancellationToken = CancellationTokenSource.Token;
+            CancellationToken token = _currentCancellationToken;
             // Short pause so the loading flag can show before the query runs.
             await Task.Delay(200);
-            _currentCancellationToken = CancellationTokenSource.Token;
 
             // Paths for the given category; a null id is passed when no category is given.
             List<GetSettingCategoryPathtResult> settingCategoryPaths = await this.DbContext.GetSettingCategoryPathAsync(settingCategoryItem?.SettingCategory?.Id);
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
 
             if (isManualSearch)
             {
@@ -179,8 +184,9 @@ namespace ERP.Core.ViewModels.Settings
                 {
                     List<Setting> fetchedSettings = await Task.Run(async () =>
                     {
-                        return await this.DbContext.Settings.Where(x => !x.IsDeleted).ToListAsync();
+                        return await this.DbContext.Settings.Where(x => !x.IsDeleted).ToListAsync(token);
                     });
+                    token.ThrowIfCancellationRequested();
                     foreach (Setting setting in fetchedSettings)
                     {
                         SettingItem SettingItem = new SettingItem(setting)
@@ -193,6 +199,10 @@ namespace ERP.Core.ViewModels.Settings
                             this.Settings.Add(SettingItem);
                         }
                     }
+                }
+                catch (Exception) when (token.IsCancellationRequested)
+                {
+                    return;
                 }
                 catch (Exception ex)
                 {
@@ -208,7 +218,8 @@ namespace ERP.Core.ViewModels.Settings
                 {
                     // settingCategoryItem must not be null here; a null throws and is caught,
                     // leaving the list empty.
-                    List<Setting> fetchedSettings = await this.DbContext.Settings.Where(x => x.SettingCategoryId == settingCategoryItem.SettingCategory.Id && !x.IsDeleted).ToListAsync();
+                    List<Setting> fetchedSettings = await this.DbContext.Settings.Where(x => x.SettingCategoryId == settingCategoryItem.SettingCategory.Id && !x.IsDeleted).ToListAsync(token);
+                    token.ThrowIfCancellationRequested();
                     foreach (Setting setting in fetchedSettings)
                     {
                         SettingItem SettingItem = new SettingItem(setting)
@@ -217,6 +228,10 @@ namespace ERP.Core.ViewModels.Settings
                         };
                         this.Settings.Add(SettingItem);
                     }
+                }
+                catch (Exception) when (token.IsCancellationRequested)
+                {
+                    return;
                 }
                 catch (Exception ex)
                 {
@@ -245,9 +260,8 @@ namespace ERP.Core.ViewModels.Settings
             {
                 return true;
             }
-            // Throws if the resource lookup returns null; the caller's catch then stops the whole
-            // search.
-            if (ShouldFilterByTraduction && App.Resources.GetByKey(settingItem.Setting.NameResourceKey).ToLower().Contains(toCompare))
+            // A setting without a resource key is treated as an empty string.
+            if (ShouldFilterByTraduction && (App.Resources.GetByKey(settingItem.Setting.NameResourceKey) ?? "").ToLower().Contains(toCompare))
             {
                 return true;
             }
