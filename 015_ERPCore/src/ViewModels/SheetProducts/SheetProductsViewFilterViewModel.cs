@@ -180,11 +180,11 @@ namespace ERP.Core.ViewModels.SheetProducts
         private Expression<Func<SheetProductItem, bool>> _getSheetDimensionsExpression()
         {
             Expression<Func<SheetProductItem, bool>> _sheetWidthExpression =
-                sheetProduct => SheetWidth == null || ((sheetProduct.SheetWidth >= (SheetWidth - (SheetWidth * Tollerance / 100))) &&
-                                     (sheetProduct.SheetWidth <= (SheetWidth + (SheetWidth * Tollerance / 100))));
+                sheetProduct => SheetWidth == null || ((sheetProduct.SheetWidth >= (SheetWidth - (SheetWidth * (Tollerance ?? 0) / 100))) &&
+                                     (sheetProduct.SheetWidth <= (SheetWidth + (SheetWidth * (Tollerance ?? 0) / 100))));
             Expression<Func<SheetProductItem, bool>> _sheetLengthExpression =
-                sheetProduct => SheetLength == null || ((sheetProduct.SheetLength >= (SheetLength - (SheetLength * Tollerance / 100))) &&
-                                     (sheetProduct.SheetLength <= (SheetLength + (SheetLength * Tollerance / 100))));
+                sheetProduct => SheetLength == null || ((sheetProduct.SheetLength >= (SheetLength - (SheetLength * (Tollerance ?? 0) / 100))) &&
+                                     (sheetProduct.SheetLength <= (SheetLength + (SheetLength * (Tollerance ?? 0) / 100))));
 
             return _sheetWidthExpression.And(_sheetLengthExpression);
         }
