@@ -122,10 +122,11 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public async void Export()
         {
+            ProgressDialogController loader = null;
             try
             {
                 var model = new SheetsCatalogExportModel(Models, FooterText, DbContext, IsInternal);
-                ProgressDialogController loader = await DialogManager.ShowProgressAsync((MetroWindow)Window, string.Empty, string.Empty, false, null);
+                loader = await DialogManager.ShowProgressAsync((MetroWindow)Window, string.Empty, string.Empty, false, null);
                 loader.SetIndeterminate();
 
                 // The template is looked up by its type name on each export; when none matches,
@@ -170,12 +171,18 @@ namespace ERP.Core.ViewModels
                     Process.Start(await Exporter.ExportTask(pdfExporter, pdfTemplateModel, null, string.Format("{0} - {1}", modelSettings.Models.FirstOrDefault()?.Customer?.Name1, DateTime.Now), new Progress<int>(), false, true));
                 }
 
-                // Reached only on success; if anything above throws, the catch swallows it and the
-                // progress dialog is not closed here.
+                // Reached only on success; if anything above throws, the catch closes the progress
+                // dialog and reports the error.
                 await loader.CloseAsync();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                if (loader != null && loader.IsOpen)
+                {
+                    await loader.CloseAsync();
+                }
+
+                await DialogManager.ShowMessageAsync((MetroWindow)Window, string.Empty, ex.Message);
             }
         }
 
