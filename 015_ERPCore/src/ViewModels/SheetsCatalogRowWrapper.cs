@@ -153,7 +153,7 @@ namespace ERP.Core.ViewModels
                 && x.SheetsCatalogRow.QualityId == SheetsCatalogRowFormatModel.Entity.SheetsCatalogRow.QualityId
                 && System.Data.Entity.DbFunctions.TruncateTime((x.SheetsCatalogRow.EffectiveDate)) < System.Data.Entity.DbFunctions.TruncateTime((SheetsCatalogRowFormatModel.Entity.SheetsCatalogRow.EffectiveDate))
                 && x.SheetsCatalogRow.SheetsCatalog.QuantityMeasureUnitId == SheetsCatalogRowFormatModel.Entity.SheetsCatalogRow.SheetsCatalog.QuantityMeasureUnitId)
-                .OrderByDescending(x => x.SheetsCatalogRow.SheetsCatalog.ExpirationDate).FirstOrDefault();
+                .OrderByDescending(x => x.SheetsCatalogRow.EffectiveDate).ThenByDescending(x => x.SheetsCatalogRow.SheetsCatalog.ExpirationDate).FirstOrDefault();
 
                 if (oldPrices != null)
                 {
