@@ -1314,7 +1314,7 @@ namespace ERP.Core.ViewModels
                 var (filepath, type) = await OrderConfirmationHelper.ExportOrderConfirmationPDF(Model.Entity.Id, Window, DbContext);
 
                 // The timer restarts before the email window opens. If the export throws, it is
-                // not restarted.
+                // restarted in the catch.
                 ValidatorTimer.Start();
 
                 // An empty pair means the export was not completed. A whitespace path with a type
@@ -1330,8 +1330,10 @@ namespace ERP.Core.ViewModels
                 _isExporting = false;
 
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Domain.Components.NotificationAlert.NotificationAlertManager.Send("", e.Message, Notification.Wpf.NotificationType.Error, "");
+                ValidatorTimer.Start();
                 _isExporting = false;
             }
         }
