@@ -155,6 +155,8 @@ namespace ERP.Core.ViewModels
             // handled back on the dispatcher below.
             Task.Run(() =>
             {
+              try
+              {
                 using (new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     // DbContext is used for the query, not the container created in the using
@@ -187,6 +189,19 @@ namespace ERP.Core.ViewModels
                     ExportCrystalCommand.RaiseCanExecuteChanged();
                     Mouse.OverrideCursor = null;
                 });
+              }
+              catch (Exception ex)
+              {
+                StopReport();
+
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    ExportExcelCommand.RaiseCanExecuteChanged();
+                    ExportCrystalCommand.RaiseCanExecuteChanged();
+                    Mouse.OverrideCursor = null;
+                    MessageBox.Show(ex.Message);
+                });
+              }
             });
         }
 
