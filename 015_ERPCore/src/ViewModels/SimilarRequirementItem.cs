@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using ERP.Database;
 using ERP.Database.Views;
@@ -40,11 +41,11 @@ namespace ERP.Core.ViewModels
           {
             if (Requirement.ProductionOrderRow.Order.IsLocked)
             {
-              // The query has no ordering, and with no delivery the default date is still
-              // formatted and cached.
+              // The query has no ordering, and with no delivery nothing is
+              // formatted or cached.
               this._firstDeliveryDate = erpDatabaseContainer.Deliveries
                 .Where(x => !x.IsDeleted && x.SalesOrderRow.SalesOrderId == Requirement.ProductionOrderRow.ProductionOrderId && x.SalesOrderRow.RowNumber == Requirement.ProductionOrderRow.RowNumber)
-                .Select(x => x.ShippingDate).FirstOrDefault().ToString("dd/MM/yyyy");
+                .Select(x => (DateTime?)x.ShippingDate).FirstOrDefault()?.ToString("dd/MM/yyyy");
             }
           }
         }
