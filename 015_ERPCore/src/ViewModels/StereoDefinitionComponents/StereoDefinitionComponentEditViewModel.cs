@@ -68,11 +68,9 @@ namespace ERP.Core.ViewModels.StereoDefinitionComponents
             // A new entity has no stored row to reload, so its pending changes are kept.
             if (!Model.Entity.IsNew)
             {
-                // Reloads through App.DatabaseContext, not the list's DbContext, and then reloads
-                // the parent stereo definition too, so the entity's own values and its parent's
-                // are back to their stored state.
-                await App.DatabaseContext.Entry(Model.Entity).ReloadAsync();
-                await App.DatabaseContext.Entry(Model.Entity.StereoDefinition).ReloadAsync();
+                // Reloads through the list's DbContext, so the entity's own values are back to
+                // their stored state; the parent's unsaved edits are left alone.
+                await this.SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).ReloadAsync();
             }
         }
 
