@@ -69,6 +69,11 @@ namespace ERP.Core.ViewModels
 
         public async override Task<bool> SaveAsync()
         {
+            if (SourceInnerEditableListViewModel == null)
+            {
+                return Model.Save(DbContext) != null;
+            }
+
             // Edits are applied directly to the tracked entity, so saving only refreshes the
             // parent list.
             SourceInnerEditableListViewModel.NotifyPropertyChanged(nameof(SourceInnerEditableListViewModel.ModelsList));
