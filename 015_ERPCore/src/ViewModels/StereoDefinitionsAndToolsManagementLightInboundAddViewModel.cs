@@ -354,10 +354,10 @@ namespace ERP.Core.ViewModels
         {
             get
             {
-                // The registration date may change while it is empty or falls on or before
+                // The registration date may change while it is empty or falls after
                 // ProductsValues.LastDate.
                 return InboundProductTransactionModel.Entity.IssueDate == null
-                       || InboundProductTransactionModel.Entity.IssueDate < ProductsValues.LastDate.AddDays(1);
+                       || InboundProductTransactionModel.Entity.IssueDate >= ProductsValues.LastDate.AddDays(1);
             }
         }
 
