@@ -105,6 +105,7 @@ public partial class StereoDefinitionsAndToolsManagementViewModel : BaseViewMode
                                       .Where(bomRoutingMaterial => !bomRoutingMaterial.IsDeleted
                                                                    && (bomRoutingMaterial.ProductId == x.ProductId || (bomRoutingMaterial.StereoProductId != null && bomRoutingMaterial.StereoProductId == (int?)x.ProductId)))
                                       .Select(brm => brm.BomRouting.BomComponents.Where(bomComponent => !bomComponent.IsDeleted).FirstOrDefault())
+                                      .Where(bc => bc != null && (bc.BomId.HasValue || bc.BomAlternativeCycle != null))
                                       .Select(bc => bc.BomId.HasValue ? bc.BomId.Value : bc.BomAlternativeCycle.BomId)
                                       .ToList()
                 })
