@@ -323,8 +323,8 @@ namespace ERP.Core.ViewModels
                         var oldProductId = OldRequirementModel.Entity.ProductId;
                         var oldQuantity = OldRequirementModel.Entity.MainQuantity;
 
-                        // The product and quantity are swapped only for the reservation call; if
-                        // reservation fails they stay swapped.
+                        // The product and quantity are swapped only for the reservation call; they
+                        // are put back whether or not reservation succeeds.
                         OldRequirementModel.Entity.ProductId =
                             selectedStockCorrugatedSheetCollectionItemViewModel.Model.Entity.Id;
                         OldRequirementModel.MainQuantity =
@@ -334,13 +334,20 @@ namespace ERP.Core.ViewModels
 
                         oldRequirementModelCollection.Add(OldRequirementModel);
 
-                        bool hasCreated = RequirementModel.CreateReservations(oldRequirementModelCollection,
-                            DbContext);
-
-                        if (hasCreated)
+                        bool hasCreated;
+                        try
+                        {
+                            hasCreated = RequirementModel.CreateReservations(oldRequirementModelCollection,
+                                DbContext);
+                        }
+                        finally
                         {
                             OldRequirementModel.Entity.ProductId = oldProductId;
                             OldRequirementModel.MainQuantity = oldQuantity;
+                        }
+
+                        if (hasCreated)
+                        {
                             HasSaved = true;
 
                             Window.Close();
