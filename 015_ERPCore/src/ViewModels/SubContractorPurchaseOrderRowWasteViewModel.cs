@@ -179,6 +179,7 @@ namespace ERP.Core.ViewModels
         private ErpDatabaseContainer _dbContext { get; set; }
         private ProductTransactionRow _returnProductTransactionRow { get; set; }
         private bool _isClosed;
+        private bool _isSaving;
 
         public bool IsClosed
         {
@@ -245,7 +246,7 @@ namespace ERP.Core.ViewModels
 
         public async Task SkipWastes()
         {
-            if (SelectedItem == null)
+            if (SelectedItem == null || _isSaving)
             {
                 return;
             }
@@ -256,7 +257,16 @@ namespace ERP.Core.ViewModels
             int index = Items.IndexOf(SelectedItem);
             if (index + 1 == Items.Count)
             {
-                await SaveAsync();
+                _isSaving = true;
+                try
+                {
+                    await SaveAsync();
+                }
+                catch
+                {
+                    _isSaving = false;
+                    throw;
+                }
                 return;
             }
 
@@ -265,7 +275,7 @@ namespace ERP.Core.ViewModels
 
         public async Task CreateWastes()
         {
-            if (SelectedItem == null)
+            if (SelectedItem == null || _isSaving)
             {
                 return;
             }
@@ -276,7 +286,16 @@ namespace ERP.Core.ViewModels
             int index = Items.IndexOf(SelectedItem);
             if (index + 1 == Items.Count)
             {
-                await SaveAsync();
+                _isSaving = true;
+                try
+                {
+                    await SaveAsync();
+                }
+                catch
+                {
+                    _isSaving = false;
+                    throw;
+                }
                 return;
             }
 
