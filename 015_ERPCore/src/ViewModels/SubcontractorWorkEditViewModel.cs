@@ -88,7 +88,13 @@ namespace ERP.Core.ViewModels
             get => Model.Entity.SupplierId;
             set
             {
+                if (Model.Entity.SupplierId != value)
+                {
+                    // A plant chosen for the previous supplier does not belong to the new one.
+                    Model.Entity.PlantId = null;
+                }
                 Model.Entity.SupplierId = value;
+                NotifyPropertyChanged(nameof(SupplierPlantId));
                 // Clearing the cache forces PlantsComboItems to reload the plants of the newly
                 // chosen supplier on the next read.
                 _plantsComboItems = null;
