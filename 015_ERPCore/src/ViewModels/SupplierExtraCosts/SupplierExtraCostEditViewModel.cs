@@ -53,12 +53,15 @@ namespace ERP.Core.ViewModels.SupplierExtraCosts
                     _customersSearchListViewModel = new CustomersSearchListViewModel(this.Model.Entity.CustomerId ?? 0, this.Window);
                     _customersSearchListViewModel.OnSelectedModelChanged = (customerModel) =>
                     {
-                        // Unlike the add screen, clearing the customer here only disables the
-                        // destination search and leaves DestinationId untouched.
+                        // Clearing the customer here disables the destination search and
+                        // clears DestinationId.
                         if (customerModel != null)
                             CustomersDestinationsSearchIsEnabled = true;
                         else
+                        {
                             CustomersDestinationsSearchIsEnabled = false;
+                            Model.Entity.DestinationId = null;
+                        }
                     };
                 }
 
