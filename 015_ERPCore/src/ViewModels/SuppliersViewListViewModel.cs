@@ -46,7 +46,7 @@ namespace ERP.Core.ViewModels
                 new SortableField<Supplier>(entity => entity.Discount1, 0,0),
                 new SortableField<Supplier>(entity => entity.Discount2, 0,0),
                 new SortableField<Supplier>(entity => entity.SalesAgent.Description, 0,0),
-                new SortableField<Supplier>(entity => entity.PaymentMethod, 0,0),
+                new SortableField<Supplier>(entity => entity.PaymentMethod.Description, 0,0),
                 new SortableField<Supplier>(entity => entity.TransportType.Description, 0,0),
                 new SortableField<Supplier>(entity => entity.CarriageType.Description, 0,0),
                 new SortableField<Supplier>(entity => entity.Currency.Code, 0,0),
