@@ -33,9 +33,9 @@ namespace ERP.Core.ViewModels {
       int result = task;
       SourceEditableListViewModel.Filter();
 
-      // Any count other than exactly one, including zero when nothing changed, is reported as a
-      // save error.
-      if (result == 1) {
+      // Any count, including zero when nothing changed or more than one from other pending
+      // changes, is reported as a successful save; failures surface as exceptions.
+      if (result >= 0) {
         Application.Current.Dispatcher.Invoke(() => {
           MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label"));
         });
