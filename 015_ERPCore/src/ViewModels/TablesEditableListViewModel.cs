@@ -99,8 +99,8 @@ namespace ERP.Core.ViewModels {
 		public void SetEntityNames() {
 			var queryString = "";
 			foreach (var table in App.DatabaseContext.Tables) {
-				if (table.EntityName is null) {
-					// This throws if the table's Name is not an entity set name in the model.
+				if (table.EntityName is null && EntityNames.ContainsKey(table.Name)) {
+					// Tables whose Name is not an entity set name in the model are skipped.
 					table.EntityName = EntityNames[table.Name];
 					queryString += $"UPDATE Tables SET EntityName = '{EntityNames[table.Name]}' WHERE Name = '{table.Name}'\n";
 				}
