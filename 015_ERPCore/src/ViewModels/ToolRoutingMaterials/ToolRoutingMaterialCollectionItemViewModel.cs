@@ -84,6 +84,7 @@ namespace ERP.Core.ViewModels.ToolRoutingMaterials
                 _productGroupId = value;
                 _productGroupDecimalsNumber = 0;
                 NotifyPropertyChanged( "ProductGroupId" );
+                NotifyPropertyChanged( "ProductGroupDecimalsNumber" );
             }
         }
 
@@ -175,6 +176,8 @@ namespace ERP.Core.ViewModels.ToolRoutingMaterials
             }
             set
             {
+                if( this.Model.Entity.ProductId != value )
+                    this.Model.Entity.MeasureUnitId = null;
                 this.Model.Entity.ProductId = value;
                 NotifyPropertyChanged( "ProductId" );
                 // The unit list depends on the product, so the cache is dropped and MeasureUnitId
