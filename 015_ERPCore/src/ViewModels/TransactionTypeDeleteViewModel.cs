@@ -28,8 +28,10 @@ namespace ERP.Core.ViewModels
             base.Delete();
 
             // The menu entry is matched by text only. If no entry matches, menuItem is null and
-            // the next query dereferences it.
+            // the menu cleanup is skipped.
             var menuItem = App.DatabaseContext.MenuItems.Where(x => x.Name.Equals(Model.Entity.Description)).FirstOrDefault();
+            if (menuItem != null)
+            {
             var functionalityId = App.DatabaseContext.MenuItemsTableApplicationFunctionalities.Where(x => x.MenuItemId == menuItem.Id).FirstOrDefault();
 
             // The link row is removed before the menu item it references, and both removals are
@@ -37,6 +39,7 @@ namespace ERP.Core.ViewModels
             App.DatabaseContext.MenuItemsTableApplicationFunctionalities.Remove(functionalityId);
             App.DatabaseContext.MenuItems.Remove(menuItem);
             App.DatabaseContext.SaveChanges();
+            }
 
             SourceEditableListViewModel.Filter();
         }
