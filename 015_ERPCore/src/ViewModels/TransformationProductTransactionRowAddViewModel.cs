@@ -672,6 +672,8 @@ namespace ERP.Core.ViewModels
                     // The dialog is closed before the save work starts, and the wait cursor and
                     // IsSavingRow block adding another row until it ends.
                     Application.Current.Dispatcher.Invoke((Action)delegate { CloseDialog(); });
+                    Model.PropertyChanged -= _onModelPropertyChanged;
+                    Model.Entity.PropertyChanged -= _onEntityPropertyChanged;
                     if (Model.Entity.ProductionOrderRowId.HasValue)
                     {
                         if (Model.Entity.ProductionOrderRow == null)
@@ -716,6 +718,7 @@ namespace ERP.Core.ViewModels
                             {
                                 MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar"));
                             });
+                            throw;
                         }
                     }
                     else if (Model.TransformationModeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransformationTypes:Unload"))
@@ -774,6 +777,7 @@ namespace ERP.Core.ViewModels
                             {
                                 MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar"));
                             });
+                            throw;
                         }
                     }
 
@@ -831,6 +835,12 @@ namespace ERP.Core.ViewModels
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
+                if (SourceEditableListViewModel is ProductTransactionRowsEditableListViewModel rowsList)
+                {
+                    rowsList.IsSavingRow = false;
+                    rowsList.AddCommand.RaiseCanExecuteChanged();
+                }
+                Mouse.OverrideCursor = null;
                 Application.Current.Dispatcher.Invoke((Action)delegate
                 {
                     MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar"));
