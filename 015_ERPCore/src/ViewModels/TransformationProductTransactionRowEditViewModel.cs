@@ -668,9 +668,10 @@ namespace ERP.Core.ViewModels
                 (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).AddCommand.RaiseCanExecuteChanged();
 
                 // The dialog closes before any database work, so a failure is reported only
-                // through the snackbar. On failure the cursor override and IsSavingRow are left as
-                // they were set above.
+                // through the snackbar. On failure the cursor override and IsSavingRow are reset.
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => { CloseDialog(); }));
+                Model.PropertyChanged -= OnModelOrEntityPropertyChanged;
+                Model.Entity.PropertyChanged -= OnModelOrEntityPropertyChanged;
 
                 if (Model.TransformationModeId == AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.TransformationTypes:Load"))
                 {
@@ -809,6 +810,9 @@ namespace ERP.Core.ViewModels
             {
                 System.Console.WriteLine(e);
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => { MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", "")); }));
+                (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).IsSavingRow = false;
+                (SourceEditableListViewModel as ProductTransactionRowsEditableListViewModel).AddCommand.RaiseCanExecuteChanged();
+                Mouse.OverrideCursor = null;
                 return false;
             }
         }
@@ -825,6 +829,8 @@ namespace ERP.Core.ViewModels
         public async override Task CancelAsync()
         {
             System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => { CloseDialog(); }));
+            Model.PropertyChanged -= OnModelOrEntityPropertyChanged;
+            Model.Entity.PropertyChanged -= OnModelOrEntityPropertyChanged;
             Model.UnsetPropertyChangedEvents();
 
             foreach (ProductTransactionRowPallet productTransactionRowPallet in Model.Entity.ProductTransactionRowPallets)
