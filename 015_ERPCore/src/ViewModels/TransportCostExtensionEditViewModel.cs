@@ -80,7 +80,11 @@ namespace ERP.Core.ViewModels
         public async override Task CancelAsync()
         {
             // REFRESH THE ENTITY SPECIFIED info
-            await App.DatabaseContext.Entry(Model.Entity).ReloadAsync();
+            // An entity not yet stored has nothing in the database to reload from.
+            if (!Model.Entity.IsNew)
+            {
+                await App.DatabaseContext.Entry(Model.Entity).ReloadAsync();
+            }
         }
 
         public override void Delete(){
