@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using ERP.Core.UserControls.ApplicationFunctionalities;
 using ERP.Core.UserControls.Dialogs;
 using ERP.Domain.Components.Paginator;
@@ -21,13 +22,14 @@ namespace ERP.Core.ViewModels
         #region Constructors
 
         /// <summary>
-        /// The paginator pages 15 rows at a time, first sorted by City, over the whole extension
-        /// DbSet.
+        /// The paginator pages 15 rows at a time, first sorted by City, over the extensions of
+        /// this transport cost.
         /// </summary>
         public TransportCostExtensionsEditableListViewModel(TransportCostModel transportCostModel, bool shouldPaginate = true) : base(shouldPaginate)
         {
             TransportCostModel = transportCostModel;
-            QueryBuilder<TransportCostExtension> queryBuilder = new QueryBuilder<TransportCostExtension>(TransportCostExtensionModel.DbSet);
+            int transportCostId = transportCostModel.Entity.Id;
+            QueryBuilder<TransportCostExtension> queryBuilder = new QueryBuilder<TransportCostExtension>(TransportCostExtensionModel.DbSet, new List<Expression<Func<TransportCostExtension, bool>>>() { entity => entity.TransportCostId == transportCostId });
             List<SortableField<TransportCostExtension>> sortableFields = new List<SortableField<TransportCostExtension>>()
             {
                 new SortableField<TransportCostExtension>(entity => entity.City, 1),
