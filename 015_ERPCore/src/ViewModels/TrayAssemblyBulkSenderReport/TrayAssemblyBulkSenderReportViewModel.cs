@@ -672,7 +672,7 @@ namespace ERP.Core.ViewModels.TrayAssemblyBulkSenderReport
                                                                               ? y.ProductionOrderRowOrderDocumentNumber + '.' + (y.ProductionOrderRow.RowNumber + 1).ToString("00")
                                                                               : string.Empty,
                                                       Reference = y.Delivery != null
-                                                                      ? y.Delivery.CustomerReference ?? (y.DeliverySalesOrderRow != null ? y.DeliverySalesOrderRow.CustomerReference : y.DeliveryProductionOrderRow.CustomerReference)
+                                                                      ? y.Delivery.CustomerReference ?? (y.DeliverySalesOrderRow != null ? y.DeliverySalesOrderRow.CustomerReference : y.DeliveryProductionOrderRow?.CustomerReference)
                                                                       : y.ProductionOrderRow != null ? y.ProductionOrderRow.CustomerReference : string.Empty,
                                                   })
                                                   .ToList()
