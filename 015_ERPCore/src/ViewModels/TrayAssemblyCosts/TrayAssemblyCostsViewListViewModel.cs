@@ -125,19 +125,26 @@ namespace ERP.Core.ViewModels.TrayAssemblyCosts
             ProgressDialogController progressDialog = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty, string.Empty);
 
             progressDialog.SetIndeterminate();
-            // Any failure in either direction is swallowed, so the progress dialog always closes
-            // and the user gets no error message.
+            // Any failure in either direction is caught, so the progress dialog always closes
+            // before the error message is shown to the user.
+            Exception syncException = null;
             try
             {
                 await TrayAssemblySync();
 
                 await NotTrayAssemblySync();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                syncException = ex;
             }
 
             await progressDialog.CloseAsync();
+
+            if (syncException != null)
+            {
+                await DialogManager.ShowMessageAsync(Application.Current.MainWindow as MetroWindow, string.Empty, syncException.Message);
+            }
         }
 
         /// <summary>
