@@ -141,22 +141,27 @@ namespace ERP.Core.ViewModels
 
         /// <summary>
         /// Both directions are attempted in order, but each checks IsTrayAssembly, so only one of
-        /// them does any work. Exceptions are swallowed so the progress dialog is always closed.
+        /// them does any work. Exceptions are caught so the progress dialog is always closed, then shown.
         /// </summary>
         private async Task TrayAssemblySync(object param)
         {
             var progressDialog = await DialogManager.ShowProgressAsync(System.Windows.Application.Current.MainWindow as MetroWindow, string.Empty, string.Empty, settings: null);
             progressDialog.SetIndeterminate();
+            Exception syncError = null;
             try
             {
                 await TrayAssemblySync();
                 await NotTrayAssemblySync();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                syncError = ex;
             }
             await progressDialog.CloseAsync();
+            if (syncError != null)
+            {
+                await DialogManager.ShowMessageAsync(System.Windows.Application.Current.MainWindow as MetroWindow, string.Empty, syncError.Message);
+            }
         }
 
         public static async Task TrayAssemblySync()
