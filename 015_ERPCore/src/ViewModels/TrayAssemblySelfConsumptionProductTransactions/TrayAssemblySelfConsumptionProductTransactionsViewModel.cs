@@ -441,7 +441,14 @@ namespace ERP.Core.ViewModels.TrayAssemblySelfConsumptionProductTransactions
                 // reverted twice from this screen.
                 var selecteditems = Items.Where(x => x.IsSelected && !x.IsLinked).ToList();
 
-                await _generateProductTransactions(selecteditems);
+                try
+                {
+                    await _generateProductTransactions(selecteditems);
+                }
+                catch (Exception ex)
+                {
+                    NotificationAlertManager.Send(Resources.Default_Messages_Warning_Label, ex.Message, NotificationType.Error);
+                }
             }
 
             await loader.CloseAsync();
