@@ -332,9 +332,12 @@ namespace ERP.Core.ViewModels
                         {
                             // A newly added driver is linked at once to the trip's current
                             // carrier. The link is saved through the search list's own context.
-                            CarrierDriver result = new CarrierDriver() { CarrierId = Model.Entity.CarrierId.Value, DriverId = insertedId };
-                            _driversSearchListViewModel.DbContext.CarriersDrivers.Add(result);
-                            _driversSearchListViewModel.DbContext.SaveChanges();
+                            if (Model.Entity.CarrierId.HasValue)
+                            {
+                                CarrierDriver result = new CarrierDriver() { CarrierId = Model.Entity.CarrierId.Value, DriverId = insertedId };
+                                _driversSearchListViewModel.DbContext.CarriersDrivers.Add(result);
+                                _driversSearchListViewModel.DbContext.SaveChanges();
+                            }
                         }
                     });
                 }
@@ -437,6 +440,7 @@ namespace ERP.Core.ViewModels
                     {
                         if (productTransactionRows.Contains(tripRow.Model.Entity.DeliveryId))
                         {
+                            tripRow.Model.Entity.IsDeleted = true;
                             TripRowCollectionItemViewModels.Remove(tripRow);
                         }
                     }
@@ -764,7 +768,10 @@ namespace ERP.Core.ViewModels
             _isSaving = true;
 
             var result = Model.Save(DbContext);
-            Window.Close();
+            if (result != null)
+            {
+                Window.Close();
+            }
             _isSaving = false;
 
             return result != null;
