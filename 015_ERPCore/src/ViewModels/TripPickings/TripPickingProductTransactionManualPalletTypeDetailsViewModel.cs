@@ -247,6 +247,11 @@ namespace ERP.Core.ViewModels.TripPickings
                 if (((int?)palletMovementDTO.ProductId).IsNullOrZero()) { ProductTransaction.ManualPalletMovementDTOs.Remove(palletMovementDTO); }
                 else if (((decimal?)palletMovementDTO.Quantity).IsNullOrZero()) { ProductTransaction.ManualPalletMovementDTOs.Remove(palletMovementDTO); }
             }
+
+            if (ProductTransaction.ManualPalletMovementDTOs.Any() == false)
+            {
+                ProductTransaction.ManualPalletMovementDTOs = null;
+            }
         }
     }
 }
