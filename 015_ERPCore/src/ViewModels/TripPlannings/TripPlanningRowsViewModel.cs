@@ -578,9 +578,13 @@ namespace ERP.Core.ViewModels.TripPlannings
             {
                 return false;
             }
-            // First throws if the row no longer exists in the database.
-            var tripRow = DbContext.TripRows.Where(x => x.Id == id).First();
-            var trip = DbContext.TripRows.Where(x => x.Id == id).Select(x => x.Trip).Include(nameof(Trip.ProductTransactions) + "." + nameof(ProductTransaction.ProductTransactionRows)).First();
+            // A row that no longer exists in the database cannot be deleted.
+            var tripRow = DbContext.TripRows.Where(x => x.Id == id).FirstOrDefault();
+            var trip = DbContext.TripRows.Where(x => x.Id == id).Select(x => x.Trip).Include(nameof(Trip.ProductTransactions) + "." + nameof(ProductTransaction.ProductTransactionRows)).FirstOrDefault();
+            if (tripRow == null || trip == null)
+            {
+                return false;
+            }
             // Rows cannot be deleted while the trip is in picking, scheduled or closed status.
             if (trip.StatusId == TripModel.PickingStatusId || trip.StatusId == TripModel.ScheduledStatusId || trip.StatusId == TripModel.ClosedStatusId)
             {
@@ -806,7 +810,7 @@ namespace ERP.Core.ViewModels.TripPlannings
             // added only when none exists. After saving, all rows are refreshed, because several
             // rows can share the same trip.
             var activity = await DbContext.TripActivities
-                    .Where(x => x.TripId == tripId && x.StartedAt == null && x.EndedAt == null && x.DepositLoadingZone.DepositId == depositId)
+                    .Where(x => x.TripId == tripId && x.StartedAt == null && x.EndedAt == null && x.DepositLoadingZone.DepositId == depositId && !x.IsDeleted)
                     .FirstOrDefaultAsync();
             if (activity == null)
             {
