@@ -724,11 +724,10 @@ namespace ERP.Core.ViewModels
             if (item == null || item.NewExtraCost < 0 || item.NewCost < 0)
                 return;
 
-            // Filtering to the item itself always yields a single group for its own trip. Other
-            // loaded rows of the same trip are not in that group, so they keep their old values on
-            // screen until refreshed.
+            // Filtering to the item's trip always yields a single group holding every loaded row
+            // of that trip, so all of them show the new values.
             IEnumerable<IGrouping<int, GetTripProductTransactionRowChecksResult>> filteredTripGroup = Items
-                .Where(x => x == item)
+                .Where(x => x.TripId == item.TripId)
                 .GroupBy(x => x.TripId);
 
             if (filteredTripGroup == null || filteredTripGroup.Any() == false)
@@ -1025,18 +1024,28 @@ namespace ERP.Core.ViewModels
 
             // A returned 0 means nothing was saved. In that case the row keeps no invoice link, so
             // the command can be run again.
-            int invoiceId = await _createInvoice(param);
-            if (!MathExtensions.IsNullOrZero(invoiceId))
+            try
             {
-                param.TripInvoiceProductTransactionRowId = invoiceId;
-                Dispatcher.CurrentDispatcher.Invoke(() =>
+                int invoiceId = await _createInvoice(param);
+                if (!MathExtensions.IsNullOrZero(invoiceId))
                 {
-                    param.NotifyPropertyChanged("TripInvoiceProductTransactionRowId");
-                    param.NotifyPropertyChanged("CanCalculateTransportCost");
-                });
+                    param.TripInvoiceProductTransactionRowId = invoiceId;
+                    Dispatcher.CurrentDispatcher.Invoke(() =>
+                    {
+                        param.NotifyPropertyChanged("TripInvoiceProductTransactionRowId");
+                        param.NotifyPropertyChanged("CanCalculateTransportCost");
+                    });
 
+                }
             }
-            await loader.CloseAsync();
+            catch (Exception ex)
+            {
+                NotificationAlertManager.Send(Resources.Entities_Default_Properties_Error_Label, ex.Message, NotificationType.Error);
+            }
+            finally
+            {
+                await loader.CloseAsync();
+            }
         }
 
         /// <summary>
