@@ -105,13 +105,18 @@ namespace ERP.Core.ViewModels.TripRows
             {
                 IsLoading = true;
             });
-            // Short pause before taking the token, giving a rapid follow-up call the chance to
+            // The token is taken before a short pause, giving a rapid follow-up call the chance to
             // cancel this one first.
+            var token = CancellationTokenSource.Token;
+            _currentCancellationToken = token;
             await Task.Delay(200);
-            _currentCancellationToken = CancellationTokenSource.Token;
             try
             {
-                var pallets = await _loadPallets(deliveryId, productionOrderRowId, depositId, productId, _currentCancellationToken);
+                var pallets = await _loadPallets(deliveryId, productionOrderRowId, depositId, productId, token);
+                if (token.IsCancellationRequested)
+                {
+                    return;
+                }
                 foreach (var group in pallets.GroupBy(x => x.Quantity).OrderByDescending(x => x.Key))
                 {
                     Pallets.Add(new PalletAndQuantity(group, UpdateTotalQuantityAndUdcNumberOnSelectionChange));
