@@ -284,6 +284,7 @@ namespace ERP.Core.ViewModels.TripViews
             CarrierId = null;
             StatusId = null;
             SupplierId = null;
+            DepositId = null;
         }
     }
 }
