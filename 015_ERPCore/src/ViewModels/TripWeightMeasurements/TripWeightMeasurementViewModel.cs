@@ -289,7 +289,7 @@ namespace ERP.Core.ViewModels.TripWeightMeasurements
                     }
                     else
                     {
-                        _endDate = _endDate.Value.AddDays(extraDays + (_endDate.Value - _startDate.Value).Days);
+                        _endDate = _endDate.Value.AddDays(extraDays - (_endDate.Value - _startDate.Value).Days);
                     }
                 }
                 if (EndDate != null && value < EndDate || EndDate == null)
@@ -327,7 +327,7 @@ namespace ERP.Core.ViewModels.TripWeightMeasurements
                     }
                 }
                 // A null end clears only the upper limit of the range.
-                if (StartDate != null && value >= StartDate || StartDate == null)
+                if (value == null || StartDate != null && value >= StartDate || StartDate == null)
                 {
                     _endDate = value;
                 }
@@ -402,13 +402,22 @@ namespace ERP.Core.ViewModels.TripWeightMeasurements
 
             try
             {
-                var items = await _buildList(_currentCancellationToken);
+                var token = _currentCancellationToken;
+                var items = await _buildList(token);
                 foreach (var item in items)
                 {
                     // Adding one item per tick yields to the dispatcher, so the grid fills
                     // gradually instead of freezing on large results.
                     await Task.Delay(1);
+                    if (token.IsCancellationRequested)
+                    {
+                        return;
+                    }
                     Trips.Add(item);
+                }
+                if (token.IsCancellationRequested)
+                {
+                    return;
                 }
 
                 // Reset so the next BuildList knows there is nothing left to cancel.
