@@ -26,8 +26,7 @@ namespace ERP.Core.ViewModels
             var filterModel = new TripFilterModel();
 
             // A null or zero id in a combo field means no selection, and that field then matches
-            // every trip. The origin depot field checks only null, so a zero id there matches only
-            // rows with depot zero.
+            // every trip.
             FilterableFields = new List<FilterableField<Trip>>
             {
                 new FilterableField<Trip>(trip => trip.DocumentNumber.Contains(MixedFilterString), App.Resources.GetByKey("Entities.ProductTransaction.Properties.DocumentNumber.Label")),
@@ -65,15 +64,15 @@ namespace ERP.Core.ViewModels
                     App.Resources.GetByKey("ComboBoxes.SubjectTypes.Items.Carrier"), isAdvanced: true),
 
                 new FilterableField<Trip>(
-                    trip => filterModel.DepositId == null   
-                        || filterModel.DepositId != null &&
+                    trip => filterModel.DepositId == null || filterModel.DepositId == 0
+                        || filterModel.DepositId != null && filterModel.DepositId != 0 &&
                         trip.TripRows.Any(x => x.DepositId == filterModel.DepositId),
                     App.Resources.GetByKey("Entities.ProductTransaction.Properties.OriginDeposit.Label"), isActive: false, isAdvanced: true),
 
                new FilterableField<Trip>(
                    trip => filterModel.SupplierId == null || filterModel.SupplierId == 0
                        || filterModel.SupplierId != null && filterModel.SupplierId != 0 &&
-                        trip.TripRows.Where(x => x.Plant.SupplierPlants.First().SupplierId == filterModel.SupplierId).Any(),
+                        trip.TripRows.Where(x => x.Plant.SupplierPlants.Select(s => s.SupplierId).FirstOrDefault() == filterModel.SupplierId).Any(),
                    App.Resources.GetByKey("Entities.Default.Properties.Supplier.Label"), isActive: false, isAdvanced: true),
 
             };
