@@ -448,7 +448,16 @@ namespace ERP.Core.ViewModels
 
                     Mouse.OverrideCursor = null;
                 });
-            });
+            }).ContinueWith((task) =>
+            {
+                StopReport();
+
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    Mouse.OverrideCursor = null;
+                    MessageBox.Show(task.Exception.GetBaseException().Message);
+                });
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
         /// <summary>
         /// The Crystal command is refreshed on the dispatcher while the PDF command is refreshed on
@@ -511,7 +520,14 @@ namespace ERP.Core.ViewModels
             }
 
             // Saves every pending change tracked by DbContext, not only the cost fields set above.
-            await DbContext.SaveChangesAsync();
+            try
+            {
+                await DbContext.SaveChangesAsync();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
 
             await loader.CloseAsync();
         }
@@ -608,26 +624,42 @@ namespace ERP.Core.ViewModels
                 DataSource = new TripPdfExportModel(TripModels, StartDate, EndDate)
             };
 
-            using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+            Exception error = null;
+
+            try
             {
-                // Looks up the template by its type name; if no row matches, a null template is
-                // passed on to PdfTemplateModel.
-                PdfTemplate pdfTemplate = dbContext.PdfTemplates.FirstOrDefault(x => x.TypeIdComboBoxItem.Name == "TripsReport");
-
-                using (PdfTemplateModel pdfTemplateModel = new PdfTemplateModel(pdfTemplate))
+                using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
                 {
-                    var generatedFilePath = await Domain.Components.Exporter.Exporter.ExportTask(exporter, pdfTemplateModel, null, null, new Progress<int>());
+                    // Looks up the template by its type name; if no row matches, a null template is
+                    // passed on to PdfTemplateModel.
+                    PdfTemplate pdfTemplate = dbContext.PdfTemplates.FirstOrDefault(x => x.TypeIdComboBoxItem.Name == "TripsReport");
 
-                    await loader.CloseAsync();
-
-                    // Any failure opening the generated file is swallowed, so a missing viewer or
-                    // empty path gives no message.
-                    try
+                    using (PdfTemplateModel pdfTemplateModel = new PdfTemplateModel(pdfTemplate))
                     {
-                        Process.Start(generatedFilePath);
+                        var generatedFilePath = await Domain.Components.Exporter.Exporter.ExportTask(exporter, pdfTemplateModel, null, null, new Progress<int>());
+
+                        await loader.CloseAsync();
+
+                        // Any failure opening the generated file is swallowed, so a missing viewer or
+                        // empty path gives no message.
+                        try
+                        {
+                            Process.Start(generatedFilePath);
+                        }
+                        catch { }
                     }
-                    catch { }
                 }
+            }
+            catch (Exception ex)
+            {
+                error = ex;
+            }
+
+            if (error != null)
+            {
+                await loader.CloseAsync();
+
+                MessageBox.Show(error.Message);
             }
         }
 
