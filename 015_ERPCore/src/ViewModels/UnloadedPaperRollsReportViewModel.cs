@@ -300,10 +300,10 @@ namespace ERP.Core.ViewModels
 
             if (EndDate != null)
             {
-                // An end date picked without a time is midnight, so rows later that same day fall
-                // outside the range.
+                // An end date picked without a time is midnight, so the range runs up to the start
+                // of the following day to keep the whole chosen day.
                 var endDate = "CONVERT(datetime, '" + (EndDate?.ToString("dd-MM-yyyy HH:mm") ?? DateTime.Today.ToString("dd/MM/yyyy HH:mm")) + "', 105)";
-                queryStringBuilder.AppendLine("AND FilterDate <= " + endDate);
+                queryStringBuilder.AppendLine(EndDate.Value.TimeOfDay == TimeSpan.Zero ? "AND FilterDate < DATEADD(day, 1, " + endDate + ")" : "AND FilterDate <= " + endDate);
             }
 
             // Null and 0 both mean no filter, so the id 0 can never be filtered on. The ids are
