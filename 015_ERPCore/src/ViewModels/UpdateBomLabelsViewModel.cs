@@ -176,8 +176,10 @@ namespace ERP.Core.ViewModels
             IsLoading = true;
             // The load runs on a thread-pool thread so the window stays responsive; the list
             // fields are replaced whole rather than changed in place.
-            Task.Run(() =>
+            await Task.Run(() =>
             {
+                try
+                {
                 using (var bomModel = new BomModel())
                 {
                     var boms = bomModel.GetEntities(x => !x.IsDeleted && x.CustomerId == CustomerData.Id, _defaultIncludes);
@@ -202,9 +204,8 @@ namespace ERP.Core.ViewModels
                 }
                 if (!string.IsNullOrWhiteSpace(DescToSearch))
                 {
-                    // ProductDesc is read without a null check, so a product with no description
-                    // can break the description search.
-                    _bomList = _bomList.Where<BomItems>(x => x.ProductDesc.ToLower().IndexOf(DescToSearch.ToLower()) != -1).ToList();
+                    // A product with no description does not match the description search.
+                    _bomList = _bomList.Where<BomItems>(x => x.ProductDesc != null && x.ProductDesc.ToLower().IndexOf(DescToSearch.ToLower()) != -1).ToList();
                 }
                 //View set
                 _bomListView = _bomList;
@@ -213,6 +214,11 @@ namespace ERP.Core.ViewModels
                 AreBomsSelected = true; //Set default value
                 IsLoading = false;
                 NotifyPropertyChanged("BomListView");
+                }
+                finally
+                {
+                    IsLoading = false;
+                }
             });
         }
 
@@ -248,9 +254,11 @@ namespace ERP.Core.ViewModels
                 // Lazy query: Count() inside the loop enumerates the list again on every pass, and
                 // rows that change selection during the save change both the items and the total.
                 IEnumerable<BomItems> toSave = BomList.Where(x => x.IsSelected == true);
-                Task.Run(() =>
+                await Task.Run(() =>
                 {
                     var i = 1;
+                    try
+                    {
                     foreach (BomItems item in toSave)
                     {
                         // A fresh context for each bill means each one is committed on its own; a
@@ -278,11 +286,19 @@ namespace ERP.Core.ViewModels
                         LoadingState = Math.Floor((i * 1M / toSave.Count()) * 100);
                         i++;
                     }
+                    }
+                    catch (Exception ex)
+                    {
+                        System.Windows.Application.Current.Dispatcher.Invoke(() => System.Windows.MessageBox.Show(ex.Message));
+                    }
+                    finally
+                    {
                     IsLoadingSaveToDb = false;
                     // The view is cleared so the old list is not shown while LoadData reloads the
                     // updated values.
                     _bomListView = null;
                     LoadData();
+                    }
                 });
             }
         }
