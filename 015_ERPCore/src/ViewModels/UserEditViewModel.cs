@@ -521,9 +521,9 @@ namespace ERP.Core.ViewModels
             // counted, since the linking saves above have already been committed.
             entityKey = databaseContext.SaveChanges();
 
-            // Exactly one written row counts as success. Any other count, including zero when
-            // nothing on the user changed, shows the save-error message and returns false.
-            if (entityKey == 1)
+            // One written row, or zero when nothing on the user changed, counts as success. Any
+            // other count shows the save-error message and returns false.
+            if (entityKey == 0 || entityKey == 1)
             {
                 Application.Current.Dispatcher.Invoke(new System.Action(() =>
                 {
