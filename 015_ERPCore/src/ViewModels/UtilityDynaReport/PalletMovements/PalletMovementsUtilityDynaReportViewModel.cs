@@ -371,11 +371,11 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
                 if (value is null || EndTransportDateTime is null || (value <= EndTransportDateTime.Value.Date && EndTransportDateTime.Value.Date >= value))
                 {
                     _startTransportDateTime = value;
-                    // A value at exactly 00:00:00, as a plain date pick gives, is moved to
-                    // 23:59:59 of the same day. A time the user set explicitly is kept.
+                    // A value at exactly 00:00:00, as a plain date pick gives, is kept at the
+                    // start of that day. A time the user set explicitly is kept.
                     if (_startTransportDateTime.HasValue && _startTransportDateTime.Value.Hour == 0 && _startTransportDateTime.Value.Minute == 0 && _startTransportDateTime.Value.Second == 0)
                     {
-                        _startTransportDateTime = _startTransportDateTime.Value.Date + new TimeSpan(23, 59, 59);
+                        _startTransportDateTime = _startTransportDateTime.Value.Date;
                     }
                 }
                 else
@@ -901,6 +901,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
                                 _isPerformingAction = false;
                                 await _closeLoader();
                                 NotificationAlertManager.Send("", Resources.Entities_ReturnManager_Properties_PrintingLabelsFail_Label, Notification.Wpf.NotificationType.Error);
+                                return;
                             }
                         }
                     }
@@ -1030,7 +1031,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
                     {
                         if (!palletMovementsToRemind.First().PalletMovementId.HasValue)
                         {
-                            _showLoader(string.Empty, string.Empty);
+                            await _showLoader(string.Empty, string.Empty);
                             try
                             {
                                 var destinationsIdsList = await _getDestinationsIds();
@@ -1043,6 +1044,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
                                 await _closeLoader();
                                 NotificationAlertManager.Send("", Resources.Entities_ReturnManager_Properties_PrintingLabelsFail_Label, Notification.Wpf.NotificationType.Error);
                                 _isPerformingAction = false;
+                                return;
                             }
                         }
                     }
@@ -1062,7 +1064,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
                     PdfTemplateModel template = new PdfTemplateModel(dbtemplate);
 
                     await _closeLoader();
-                    _showLoader(string.Empty, Resources.Default_Messages_GeneratingFile_Label);
+                    await _showLoader(string.Empty, Resources.Default_Messages_GeneratingFile_Label);
 
                     try
                     {
@@ -1217,6 +1219,8 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
             }
             _isPerformingAction = true;
 
+            try
+            {
             using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
             {
                 await _showLoader(string.Empty, Resources.Default_Messages_GeneratingConsumptions_Text);
@@ -1336,6 +1340,16 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
                     NotificationAlertManager.Send("", Resources.Default_Messages_SaveError_Snackbar, Notification.Wpf.NotificationType.Error);
                 }
 
+                _isPerformingAction = false;
+            }
+            }
+            catch (Exception)
+            {
+                NotificationAlertManager.Send("", Resources.Default_Messages_SaveError_Snackbar, Notification.Wpf.NotificationType.Error);
+            }
+            finally
+            {
+                await _closeLoader();
                 _isPerformingAction = false;
             }
         }
