@@ -32,6 +32,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PurchaseOrdersCheckStatus
             set
             {
                 _inboundProductTransactionRowItems = value;
+                _inbounQuantity = null;
                 NotifyPropertyChanged(nameof(InboundProductTransactionRowItems));
                 // ClosingPerc depends on the inbound rows, so bindings to it are refreshed too.
                 NotifyPropertyChanged(nameof(ClosingPerc));
