@@ -313,13 +313,20 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PurchaseOrdersCheckStatus
                     purchaseOrderRow.IsClosed = true;
                 }
                 // SaveChanges returns the number of rows written, so zero still counts as saved
-                // here; only -1 is treated as failure.
-                hasSaved = DbContext.SaveChanges() != -1;
+                // here; a save that throws is treated as failure.
+                try
+                {
+                    hasSaved = DbContext.SaveChanges() != -1;
+                }
+                catch (Exception)
+                {
+                    hasSaved = false;
+                }
             });
 
             if (!hasSaved)
             {
-                NotificationAlertManager.Send(Resources.Default_Messages_SaveSuccess_Snackbar, string.Empty, Notification.Wpf.NotificationType.Warning);
+                NotificationAlertManager.Send(Resources.Default_Messages_SaveError_Snackbar, string.Empty, Notification.Wpf.NotificationType.Warning);
                 IsLoading = false;
                 return;
             }
