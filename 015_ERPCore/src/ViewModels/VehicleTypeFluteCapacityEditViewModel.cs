@@ -59,8 +59,8 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
-        /// The dialog closes first. The entity's values are then reloaded from the database so that
-        /// edits made before cancelling are thrown away.
+        /// The dialog closes first. The entity's values are then reloaded from the database, when it is
+        /// already stored, so that edits made before cancelling are thrown away.
         /// </summary>
         public override async Task CancelAsync()
         {
@@ -69,7 +69,12 @@ namespace ERP.Core.ViewModels
                 this.CloseDialog();
             });
 
-            await this.DbContext.Entry(this.Model.Entity).ReloadAsync();
+            // The entity is tracked by the list's context; a row not yet stored there has nothing to reload.
+            var entry = this.SourceInnerEditableListViewModel.DbContext.Entry(this.Model.Entity);
+            if (entry.State != System.Data.Entity.EntityState.Added && entry.State != System.Data.Entity.EntityState.Detached)
+            {
+                await entry.ReloadAsync();
+            }
         }
     }
 }
