@@ -627,6 +627,7 @@ namespace ERP.Core.ViewModels.WMSInventories
 						// Removing the id lets the same unloaded pallet be used only once for
 						// later reads.
 						unloadedPalletIds.Remove(toSwapPallet.Id);
+						toSwapPallets = toSwapPallets.Where(x => x.Id != toSwapPallet.Id);
 					}
 				}
 
@@ -691,6 +692,7 @@ namespace ERP.Core.ViewModels.WMSInventories
 					// of the list.
 					var oldInventoryReadItem = InventoryReadItems.First(x => x.Pallet != null && x.Sscc == toSwapPallet.Sscc);
 					oldInventoryReadItem.Status = (int)InventoryReadStatus.Ok;
+					oldInventoryReadItem.PalletId = toSwapPallet.Id;
 					InventoryReadItems.Remove(oldInventoryReadItem);
 					InventoryReadItems.Add(oldInventoryReadItem);
 
