@@ -126,6 +126,8 @@ namespace ERP.Core.ViewModels.Widgets.Templates
         /// </summary>
         public override async void PopulateData()
         {
+            try
+            {
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 // Everything needed is eagerly included below, so lazy loading is switched off to
@@ -217,6 +219,11 @@ namespace ERP.Core.ViewModels.Widgets.Templates
                 {
                     PieChart.Series = _seriesCollection;
                 });
+            }
+            }
+            catch (Exception)
+            {
+                // A failed load leaves the chart as it was instead of ending the process.
             }
         }
     }
