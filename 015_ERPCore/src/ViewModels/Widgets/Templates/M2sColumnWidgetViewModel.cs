@@ -118,6 +118,7 @@ namespace ERP.Core.ViewModels.Widgets.Templates
 
         public override async void PopulateData()
         {
+            TotalValues = 0;
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 dbContext.Configuration.LazyLoadingEnabled = false;
