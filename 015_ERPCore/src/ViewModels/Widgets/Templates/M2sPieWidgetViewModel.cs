@@ -121,7 +121,7 @@ namespace ERP.Core.ViewModels.Widgets.Templates
                     .Include("Product")
                     .Include("Product.Boms")
                     .Include("Product.Boms.BomDetail")
-                    .Where(x => DbFunctions.TruncateTime(x.Order.Date) >= dayLimit && !x.Order.Customer.ShouldIgnoreOnStatistics && x.IsDeleted == false)
+                    .Where(x => DbFunctions.TruncateTime(x.Order.Date) >= dayLimit && !x.Order.Customer.ShouldIgnoreOnStatistics && x.IsDeleted == false && x.Order.IsDeleted == false)
                     .ToList();
 
                 // Distinct here compares Customer instances; within one context EF returns one
