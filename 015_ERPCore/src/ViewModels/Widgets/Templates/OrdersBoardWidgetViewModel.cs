@@ -41,9 +41,11 @@ namespace ERP.Core.ViewModels.Widgets.Templates
                 using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
                 {
                     dbContext.Configuration.LazyLoadingEnabled = false;
-                    // Compared with equality against midnight, so only orders whose Date has no
-                    // time part are counted.
-                    return dbContext.Orders.Where(x => x.Date == DateTime.Today && !x.IsDeleted).Count();
+                    // Compared against the span from midnight to the next midnight, so orders at
+                    // any time of day are counted.
+                    var today = DateTime.Today;
+                    var tomorrow = today.AddDays(1);
+                    return dbContext.Orders.Where(x => x.Date >= today && x.Date < tomorrow && !x.IsDeleted).Count();
                 }
             }
         }
@@ -56,10 +58,11 @@ namespace ERP.Core.ViewModels.Widgets.Templates
                 {
                     dbContext.Configuration.LazyLoadingEnabled = false;
                     var yesterday = DateTime.Today.AddDays(-1).Date;
-                    // Sum of row prices for orders dated yesterday; rows of deleted orders are not
-                    // filtered out here, only deleted rows.
+                    var today = DateTime.Today;
+                    // Sum of row prices for orders dated yesterday; deleted rows and rows of deleted
+                    // orders are filtered out.
                     var orders = dbContext.SalesOrderRows.Include("Order")
-                        .Where(x => x.Order.Date == yesterday && !x.IsDeleted);
+                        .Where(x => x.Order.Date >= yesterday && x.Order.Date < today && !x.IsDeleted && !x.Order.IsDeleted);
                     // Any is checked first because Sum over an empty set from the database yields
                     // null and would throw for a non-nullable decimal.
                     if (orders.Any())
@@ -78,8 +81,10 @@ namespace ERP.Core.ViewModels.Widgets.Templates
                 using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
                 {
                     dbContext.Configuration.LazyLoadingEnabled = false;
+                    var today = DateTime.Today;
+                    var tomorrow = today.AddDays(1);
                     var orders = dbContext.SalesOrderRows.Include("Order")
-                        .Where(x => x.Order.Date == DateTime.Today && !x.IsDeleted);
+                        .Where(x => x.Order.Date >= today && x.Order.Date < tomorrow && !x.IsDeleted && !x.Order.IsDeleted);
                     if (orders.Any())
                     {
                         return orders.Sum(y => y.Price);
@@ -96,12 +101,13 @@ namespace ERP.Core.ViewModels.Widgets.Templates
                 using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
                 {
                     dbContext.Configuration.LazyLoadingEnabled = false;
-                    // One count query per day, seven in all; dates are matched exactly as in
+                    // One count query per day, seven in all; dates are matched by whole day as in
                     // OrdersAddedToday.
                     var sum = 0;
                     foreach (var date in Last7Days)
                     {
-                        sum += dbContext.Orders.Where(x => x.Date == date && !x.IsDeleted).Count();
+                        var nextDate = date.AddDays(1);
+                        sum += dbContext.Orders.Where(x => x.Date >= date && x.Date < nextDate && !x.IsDeleted).Count();
                     }
                     return sum;
                 }
@@ -139,8 +145,9 @@ namespace ERP.Core.ViewModels.Widgets.Templates
                     {
                         // Orders are loaded day by day and customers counted once across the whole
                         // week.
+                        var nextDate = date.AddDays(1);
                         allOrders.AddRange(dbContext.Orders.Include("Customer")
-                            .Where(x => x.Date == date && !x.IsDeleted).ToList());
+                            .Where(x => x.Date >= date && x.Date < nextDate && !x.IsDeleted).ToList());
                     }
                     return allOrders.Select(x => x.CustomerId).Distinct().Count();
                 }
