@@ -110,6 +110,8 @@ namespace ERP.Core.ViewModels.Widgets.Templates
 		}
 		public override async void PopulateData()
 		{
+			try
+			{
 			using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
 			{
 				// Lazy loading is off, so the Include paths must load every navigation read below
@@ -204,6 +206,11 @@ namespace ERP.Core.ViewModels.Widgets.Templates
 				{
 					PieChart.Series = _seriesCollection;
 				});
+			}
+			}
+			catch (Exception)
+			{
+				IsLoading = false;
 			}
 		}
 
