@@ -132,9 +132,14 @@ namespace ERP.Core.ViewModels.Widgets.Templates
                         var amount = rows.Sum(x => x.Amount);
                         chartValues.Add(Convert.ToDouble(amount));
                     }
-                    // The category description is the dictionary key and the series title. Two
-                    // categories with the same description would make Add throw.
-                    productCategories.Add(dbContext.ProductCategories.Where(x => x.Id == productCategoryId).First().Description, chartValues);
+                    // The category description is the dictionary key and the series title. When two
+                    // categories share a description, the category id is appended to keep keys distinct.
+                    var description = dbContext.ProductCategories.Where(x => x.Id == productCategoryId).First().Description;
+                    if (productCategories.ContainsKey(description))
+                    {
+                        description = description + " (" + productCategoryId + ")";
+                    }
+                    productCategories.Add(description, chartValues);
                 }
 
                 foreach (var day in LastDays.Reverse())
