@@ -148,9 +148,9 @@ namespace ERP.Core.ViewSheetsCatalogItems
                     else
                     {
                         // When no quality has this code directly, a non-deleted supplier link
-                        // whose quality has that code is tried; the quality reached this way is
-                        // not filtered on its own IsDeleted flag.
-                        quality = dbContext.QualitySuppliers.Where(x => !x.IsDeleted && x.Quality.Code == _qualityFullName).Select(x => x.Quality).FirstOrDefault();
+                        // whose quality has that code is tried; the quality reached this way must
+                        // not be deleted either.
+                        quality = dbContext.QualitySuppliers.Where(x => !x.IsDeleted && !x.Quality.IsDeleted && x.Quality.Code == _qualityFullName).Select(x => x.Quality).FirstOrDefault();
                         if (quality != null)
                         {
                             Quality = quality;
