@@ -400,15 +400,19 @@ namespace ERP.Core.ViewSheetsCatalogItems
                     IsLoading = true;
                 });
 
+            // The token is captured before the delay, so a new call arriving during the delay
+            // cancels this load.
+            var token = CancellationTokenSource.Token;
+            _currentCancellationToken = token;
+
             // The short delay lets the UI render the loading state before the query starts.
             await Task.Delay(200);
+            if (token.IsCancellationRequested) return;
 
-            // The token is captured only after the delay, so a new call arriving during the delay
-            // sees None and does not cancel this load.
-            _currentCancellationToken = CancellationTokenSource.Token;
             try
             {
-                var sheetsCatalogQueryResults = await _getSheetsCatalogs(loadCurrentIds, _currentCancellationToken);
+                var sheetsCatalogQueryResults = await _getSheetsCatalogs(loadCurrentIds, token);
+                if (token.IsCancellationRequested) return;
 
                 foreach (var sheetsCatalog in sheetsCatalogQueryResults) SheetsCatalogItems.Add(sheetsCatalog);
 
@@ -524,7 +528,7 @@ namespace ERP.Core.ViewSheetsCatalogItems
             // The file name includes the customer name, the validity range as ddMMyyyy, and the
             // current time. Repeated exports of the same catalogue therefore get distinct names.
             // Example: Acme_01012024-31122024 - <now>.
-            return $"{sheetsCatalogItem.CustomerName1}_{sheetsCatalogItem.EffectiveDate:ddMMyyyy}-{sheetsCatalogItem.ExpirationDate:ddMMyyyy} - {DateTime.Now}";
+            return $"{sheetsCatalogItem.CustomerName1}_{sheetsCatalogItem.EffectiveDate:ddMMyyyy}-{sheetsCatalogItem.ExpirationDate:ddMMyyyy} - {DateTime.Now:yyyyMMddHHmmss}";
         }
 
         public async void OpenAttachment(ExporterFileItem exporterFileItem)
@@ -578,7 +582,7 @@ namespace ERP.Core.ViewSheetsCatalogItems
                 {
                     // A snapshot is iterated because a successful send removes the item from
                     // GeneratedFilePaths.
-                    foreach (var item in GeneratedFilePaths.ToList())
+                    foreach (var item in GeneratedFilePaths.Where(x => x.IsSelected || !anyChecked).ToList())
                     {
                         if (CanSendToCustomer(item))
                         {
