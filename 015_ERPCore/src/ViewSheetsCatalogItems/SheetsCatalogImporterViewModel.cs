@@ -196,17 +196,17 @@ namespace ERP.Core.ViewSheetsCatalogItems
                                 ExpirationDate = sc.ExpirationDate,
                                 QualityId = qualityGroup.Key,
                                 Quantity = qualityGroup.First(x => x.SheetLength.IsNullOrZero()).Quantity,
-                                Price = importedSheetsCatalog.GrossPrice / (int)priceManagement,
-                                Discount = importedSheetsCatalog.Discount / (int)priceManagement,
-                                NetPrice = importedSheetsCatalog.NetPrice / (int)priceManagement,
+                                Price = qualityGroup.First(x => x.SheetLength.IsNullOrZero()).GrossPrice / (int)priceManagement,
+                                Discount = qualityGroup.First(x => x.SheetLength.IsNullOrZero()).Discount / (int)priceManagement,
+                                NetPrice = qualityGroup.First(x => x.SheetLength.IsNullOrZero()).NetPrice / (int)priceManagement,
 
                             };
                             // This runs before the formats are added, so the cost calculation sees
                             // the catalog row without its formats.
-                            Core.Helpers.SheetsCatalogRowHelper.CalculateCosts(DbContext, importedSheetsCatalog.Quality, sheetsCatalogRow, sc.CustomerId, sc.CostId);
+                            Core.Helpers.SheetsCatalogRowHelper.CalculateCosts(DbContext, qualityGroup.First().Quality, sheetsCatalogRow, sc.CustomerId, sc.CostId);
 
                             // Rows with a length become formats of the quality row. Rows without
-                            // one only supply the quantity of the quality row.
+                            // one supply the quantity and prices of the quality row.
                             foreach (var item in qualityGroup.Where(x => !x.SheetLength.IsNullOrZero()))
                             {
                                 var sheetsCatalogRowFormat = new SheetsCatalogRowFormat
@@ -214,17 +214,17 @@ namespace ERP.Core.ViewSheetsCatalogItems
                                     SheetsCatalogRow = sheetsCatalogRow,
                                     SheetWidth = item.SheetWidth.Value,
                                     SheetLength = (int)item.SheetLength,
-                                    Price = importedSheetsCatalog.GrossPrice / (int)priceManagement,
-                                    Discount = importedSheetsCatalog.Discount / (int)priceManagement,
-                                    NetPrice = importedSheetsCatalog.NetPrice / (int)priceManagement,
-                                    RebateCost = Helpers.SheetsCatalogRowHelper.CalculateRebateCost(importedSheetsCatalog.NetPrice, sc.CustomerId, DbContext)
+                                    Price = item.GrossPrice / (int)priceManagement,
+                                    Discount = item.Discount / (int)priceManagement,
+                                    NetPrice = item.NetPrice / (int)priceManagement,
+                                    RebateCost = Helpers.SheetsCatalogRowHelper.CalculateRebateCost(item.NetPrice, sc.CustomerId, DbContext)
                                 };
                                 sheetsCatalogRow.SheetsCatalogRowFormats.Add(sheetsCatalogRowFormat);
                             }
                             sc.SheetsCatalogRows.Add(sheetsCatalogRow);
                         }
                         // Only the first row of each customer, sorted by ascending quantity,
-                        // drives the header, the expiry of old catalogs and the prices. The
+                        // drives the header and the expiry of old catalogs. The
                         // quality groups below already cover all rows of the customer, so the loop
                         // never reaches a second row.
                         break;
@@ -263,9 +263,9 @@ namespace ERP.Core.ViewSheetsCatalogItems
 
             if (!fileInfo.Exists) return;
 
-            // Extension includes the leading dot, so index 1 is the extension without it. The
-            // comparison is case sensitive, so ".CSV" goes to the Excel reader.
-            if (fileInfo.Extension.Split('.')[1] == "csv")
+            // Extension includes the leading dot. The comparison ignores case, so ".CSV" is
+            // also read as CSV.
+            if (string.Equals(fileInfo.Extension, ".csv", StringComparison.OrdinalIgnoreCase))
             {
                 var csv = await ConvertCSVToDataTable(FileName);
                 dt = csv;
