@@ -185,6 +185,10 @@ namespace ERP.Core.WMS
                     {
                         entry.Reload();
                     }
+                    if (DC.Entry(separadoEnLinea).State == EntityState.Added)
+                    {
+                        DC.Entry(separadoEnLinea).State = EntityState.Detached;
+                    }
                     foreach (var entry in DC.ChangeTracker.Entries<separado>().Where(t => t.State == EntityState.Modified).ToList())
                     {
                         if (!ex.Entries.Contains(entry) && entry.Entity == separadoEnLinea)
@@ -342,6 +346,10 @@ namespace ERP.Core.WMS
                     foreach (var entry in ex.Entries)
                     {
                         entry.Reload();
+                    }
+                    if (DC.Entry(separadoEnLinea).State == EntityState.Added)
+                    {
+                        DC.Entry(separadoEnLinea).State = EntityState.Detached;
                     }
                     foreach (var entry in DC.ChangeTracker.Entries<separado>().Where(t => t.State == EntityState.Modified).ToList())
                     {
