@@ -561,8 +561,7 @@ namespace ERP.Core.ViewModels
         /// <summary>
         /// Runs only one export at a time: a second call while _isExporting is set returns at once.
         /// The validation timer is stopped while the PDF is built so validation ticks do not run
-        /// alongside it, and it is started again once generation returns. If generation throws, the
-        /// catch clears the flag but does not start the timer again.
+        /// alongside it, and it is started again once generation returns, or in the catch if it throws.
         /// </summary>
         public override async Task Export()
         {
@@ -597,6 +596,8 @@ namespace ERP.Core.ViewModels
             catch (Exception ex)
             {
                 _isExporting = false;
+                ValidatorTimer.Start();
+                NotificationAlertManager.Send("", ex.Message, NotificationType.Error);
             }
         }
         private async Task _sendEmail(string attachmentPath, string type)
