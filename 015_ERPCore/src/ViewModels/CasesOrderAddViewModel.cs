@@ -2192,9 +2192,13 @@ namespace ERP.Core.ViewModels
 
                 _isExporting = false;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 _isExporting = false;
+                ValidatorTimer.Start();
+                SalesOrderRowsInnerEditableListViewModel.ValidatorTimer.Start();
+                ProductionOrderRowsInnerEditableListViewModel.ValidatorTimer.Start();
+                NotificationAlertManager.Send("", ex.Message, NotificationType.Error);
                 return;
             }
         }
