@@ -178,7 +178,8 @@ namespace ERP.Core.ViewModels
 
         public override async Task CancelAsync()
         {
-            await SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).ReloadAsync();
+            // A new row has no stored values to reload.
+            if (!Model.Entity.IsNew) await SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).ReloadAsync();
         }
 
         public override void Delete()
