@@ -78,7 +78,7 @@ namespace ERP.Core.ViewModels
 
         public override async Task CancelAsync()
         {
-            await SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).ReloadAsync();
+            if (!Model.Entity.IsNew) await SourceInnerEditableListViewModel.DbContext.Entry(Model.Entity).ReloadAsync();
         }
 
         public override void Delete()
