@@ -110,8 +110,9 @@ namespace ERP.Core.ViewModels
         public async override Task CancelAsync()
         {
             // Reload discards unsaved edits to the row's scalar values by reading them again from
-            // the database.
-            await this.SourceInnerEditableListViewModel.DbContext.Entry(this.Model.Entity).ReloadAsync();
+            // the database; a new row has nothing stored to reload.
+            if (!this.Model.Entity.IsNew)
+                await this.SourceInnerEditableListViewModel.DbContext.Entry(this.Model.Entity).ReloadAsync();
         }
 
         /// <summary>
