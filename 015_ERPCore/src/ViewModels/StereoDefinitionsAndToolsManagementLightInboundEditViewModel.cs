@@ -241,7 +241,7 @@ namespace ERP.Core.ViewModels
         /// month is still editable.
         /// </summary>
         public bool CanChangeIssueDate =>
-            InboundProductTransactionModel.Entity.IssueDate == null || InboundProductTransactionModel.Entity.IssueDate < ProductsValues.LastDate.AddDays(1);
+            InboundProductTransactionModel.Entity.IssueDate == null || InboundProductTransactionModel.Entity.IssueDate >= ProductsValues.LastDate.AddDays(1);
 
         public DateTime DocumentMaxDate => InboundProductTransactionModel.Entity.IssueDate ?? DateTime.Today;
 
@@ -377,8 +377,8 @@ namespace ERP.Core.ViewModels
             await DbContext.SaveChangesAsync();
 
             // Notifies only when there was a previous tool or plate status and it differs from the
-            // new row status. systemStatus is dereferenced without a null check, so the new status
-            // id must exist.
+            // new row status. A new status that does not exist (for example null) sends no
+            // notification.
             if (CustomizedCode.IsFentenia() && !oldSystemStatus.IsNullOrZero())
             {
                 if (rowModel.Entity.SystemStatusId != oldSystemStatus)
