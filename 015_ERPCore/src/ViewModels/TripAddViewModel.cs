@@ -392,8 +392,12 @@ namespace ERP.Core.ViewModels
             }
             catch (Exception ex)
             {
-                // Errors are only written to the console, so the user sees no message.
+                // Errors are written to the console and shown to the user.
                 Console.WriteLine(ex);
+                NotificationAlertManager.Send(
+                    Properties.Resources.Default_Messages_Warning_Label,
+                    ex.Message,
+                    NotificationType.Error);
                 return false;
             }
         }
