@@ -417,8 +417,8 @@ namespace ERP.Core.ViewModels
         public override void CreateReport()
         {
             // Clearing the list first keeps old results from showing while a new query runs. The
-            // cursor is restored only inside the dispatcher callback, so it stays on Wait if the
-            // background query throws.
+            // cursor is restored inside the dispatcher callback, or by the fault continuation if
+            // the background query throws.
             DynamicList = null;
             Mouse.OverrideCursor = Cursors.Wait;
             StartReport();
