@@ -97,12 +97,18 @@ namespace ERP.Core.ViewModels
             }
         }
         /// <summary>
-        /// Changing the supplier clears the plant list cache and notifies the view, so the combo
+        /// Changing the supplier clears the plant and the plant list cache and notifies the view, so the combo
         /// narrows to the new supplier's plants.
         /// </summary>
         public int? SupplierId { get => Model.Entity.SupplierId; set
             {
+                if (Model.Entity.SupplierId != value)
+                {
+                    // A plant chosen for the previous supplier does not belong to the new one.
+                    Model.Entity.PlantId = null;
+                }
                 Model.Entity.SupplierId = value;
+                NotifyPropertyChanged("SupplierPlantId");
                 _plantsComboItems = null;
                 NotifyPropertyChanged("PlantsComboItems");
                 NotifyPropertyChanged("SupplierId");
