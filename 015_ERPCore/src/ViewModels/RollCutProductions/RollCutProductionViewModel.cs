@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using ERP.Domain.Utilities.MathExtensions;
@@ -316,6 +317,8 @@ namespace ERP.Core.ViewModels.RollCutProductions
             }
         }
 
+        private readonly SemaphoreSlim _scanLock = new SemaphoreSlim(1, 1);
+
         private string _scannedSscc;
         public string ScannedSscc
         {
@@ -337,21 +340,31 @@ namespace ERP.Core.ViewModels.RollCutProductions
                         _scannedSscc = string.Empty;
                         NotifyPropertyChanged(nameof(ScannedSscc));
 
-                        var scanResult = await _parseScan(newSscc);
-                        Application.Current.Dispatcher.Invoke(() =>
+                        // One scan at a time: the lookup runs on the shared DbContext and must see
+                        // the pallets added by the previous scan.
+                        await _scanLock.WaitAsync();
+                        try
                         {
-                            if (scanResult == null)
-                                return;
-
-                            if (scanResult.Item3 != null)
+                            var scanResult = await _parseScan(newSscc);
+                            Application.Current.Dispatcher.Invoke(() =>
                             {
-                                UnloadPallets.Add(scanResult.Item3);
-                                NotifyPropertyChanged(nameof(UnloadPalletsQuantity));
-                                NotifyPropertyChanged(nameof(UnloadPalletsUdcNumber));
-                            }
+                                if (scanResult == null)
+                                    return;
 
-                            NotificationAlertManager.Send(scanResult.Item3 != null ? App.Resources.GetByKey("Entities.RowMaterialUsage.Properties.SsccFound.Label") : App.Resources.GetByKey("Entities.Default.Properties.Error.Label"), DynaOutboundProductTransactionRowPalletsInnerEditableListViewModel.GetErrorResourceKey(scanResult.Item1), scanResult.Item2, "");
-                        });
+                                if (scanResult.Item3 != null)
+                                {
+                                    UnloadPallets.Add(scanResult.Item3);
+                                    NotifyPropertyChanged(nameof(UnloadPalletsQuantity));
+                                    NotifyPropertyChanged(nameof(UnloadPalletsUdcNumber));
+                                }
+
+                                NotificationAlertManager.Send(scanResult.Item3 != null ? App.Resources.GetByKey("Entities.RowMaterialUsage.Properties.SsccFound.Label") : App.Resources.GetByKey("Entities.Default.Properties.Error.Label"), DynaOutboundProductTransactionRowPalletsInnerEditableListViewModel.GetErrorResourceKey(scanResult.Item1), scanResult.Item2, "");
+                            });
+                        }
+                        finally
+                        {
+                            _scanLock.Release();
+                        }
                     });
                 }
 
@@ -1003,8 +1016,9 @@ namespace ERP.Core.ViewModels.RollCutProductions
             }
 
             // Both halves are found again by quantity; when the waste equals half the source (1000
-            // split into 500 and 500), First returns the same pallet for both lookups.
-            var consumptionPallet = new RollCutPalletViewModel(pallets.Where(x => x.Quantity == sourceQuantity - wasteQuantity).First());
+            // split into 500 and 500), the waste lookup skips the pallet taken for consumption.
+            var consumptionSplitPallet = pallets.Where(x => x.Quantity == sourceQuantity - wasteQuantity).First();
+            var consumptionPallet = new RollCutPalletViewModel(consumptionSplitPallet);
             // The consumption half takes the source pallet's place in UnloadPallets so the totals
             // on screen stay the same after the split.
             UnloadPallets.Add(consumptionPallet);
@@ -1012,7 +1026,7 @@ namespace ERP.Core.ViewModels.RollCutProductions
 
             // With ShouldUnloadWastes off, the waste half is split off but no waste row is booked
             // for it, so it stays a pallet of its own.
-            var wastePallet = ShouldUnloadWastes ? pallets.Where(x => x.Quantity == wasteQuantity).First() : null;
+            var wastePallet = ShouldUnloadWastes ? pallets.Where(x => x.Quantity == wasteQuantity && x != consumptionSplitPallet).First() : null;
             return new Tuple<RollCutPalletViewModel, Pallet>(consumptionPallet, wastePallet);
         }
 
