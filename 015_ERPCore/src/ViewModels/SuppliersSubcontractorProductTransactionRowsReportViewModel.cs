@@ -339,10 +339,10 @@ namespace ERP.Core.ViewModels
 
                 if (!value.IsNullOrZero())
                 {
-                    // This requires a product to be selected in the products search list. Setting
-                    // ProductGroupId then clears that selection again, so the group is read before
-                    // the selection is cleared.
-                    ProductGroupId = ProductsSearchListViewModel.SelectedModel.Entity.ProductGroupId;
+                    // The group is taken from the product selected in the products search list, or
+                    // kept when none is selected. Setting ProductGroupId then clears that selection
+                    // again, so the group is read before the selection is cleared.
+                    ProductGroupId = ProductsSearchListViewModel.SelectedModel?.Entity.ProductGroupId ?? ProductGroupId;
                 }
                 else
                 {
@@ -573,17 +573,24 @@ namespace ERP.Core.ViewModels
             };
 
             PdfTemplateModel pdfTemplateModel;
+            string generatedFilePath;
 
-            using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+            // The progress dialog is closed also when the template lookup or the export throws.
+            try
             {
-                // The template is chosen by its type name and read without change tracking because
-                // it is used only after the context is disposed.
-                pdfTemplateModel = new PdfTemplateModel(dbContext.PdfTemplates.Where(x => x.TypeIdComboBoxItem.Name == "SupplierSubcontractorProductTransactionRowsReport").AsNoTracking().FirstOrDefault());
+                using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
+                {
+                    // The template is chosen by its type name and read without change tracking
+                    // because it is used only after the context is disposed.
+                    pdfTemplateModel = new PdfTemplateModel(dbContext.PdfTemplates.Where(x => x.TypeIdComboBoxItem.Name == "SupplierSubcontractorProductTransactionRowsReport").AsNoTracking().FirstOrDefault());
+                }
+
+                generatedFilePath = await Exporter.ExportTask(pdfExporter, pdfTemplateModel, null, null, new Progress<int>(), false, true);
             }
-
-            string generatedFilePath = await Exporter.ExportTask(pdfExporter, pdfTemplateModel, null, null, new Progress<int>(), false, true);
-
-            await loader.CloseAsync();
+            finally
+            {
+                await loader.CloseAsync();
+            }
 
             // Any failure to open the generated file with its associated program is ignored, and
             // the export still counts as finished.
