@@ -404,16 +404,23 @@ namespace ERP.Core.ViewModels
                 DataSource = this.ProductTransactionRowModels.OrderBy(x => x.Entity.ProductTransaction.DocumentDate),
             };
             PdfTemplateModel template;
-            using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            string generatedFilePath;
+            // The progress dialog is closed also when the template lookup or the export throws.
+            try
             {
-                // If no template with this name exists, templateEntity is null and that null is
-                // passed to PdfTemplateModel.
-                var templateEntity = context.PdfTemplates.Where(x => x.TypeIdComboBoxItem.Name == "FiscalRegisterReport").AsNoTracking().FirstOrDefault();
-                template = new PdfTemplateModel(templateEntity);
+                using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+                {
+                    // If no template with this name exists, templateEntity is null and that null is
+                    // passed to PdfTemplateModel.
+                    var templateEntity = context.PdfTemplates.Where(x => x.TypeIdComboBoxItem.Name == "FiscalRegisterReport").AsNoTracking().FirstOrDefault();
+                    template = new PdfTemplateModel(templateEntity);
+                }
+                generatedFilePath = await Exporter.ExportTask(exporter, template);
             }
-            string generatedFilePath = await Exporter.ExportTask(exporter, template);
-
-            await loader.CloseAsync();
+            finally
+            {
+                await loader.CloseAsync();
+            }
 
             // Failures opening the generated file are swallowed, so the export counts as done even
             // when no viewer starts.
