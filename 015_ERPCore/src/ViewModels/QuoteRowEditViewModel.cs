@@ -711,7 +711,7 @@ public class QuoteRowEditViewModel : BaseEditViewModel<QuoteRowModel, QuoteRow>
 		{
 			// A sales catalog row needs a product and a nonzero quantity and price, and the row
 			// must belong to a quote list so the customer is known.
-			if (ProductId.HasValue && !MathExtensions.IsNullOrZero(Model.Entity.Quantity) && !MathExtensions.IsNullOrZero(Model.Entity.Price))
+			if (!MathExtensions.IsNullOrZero(ProductId) && !MathExtensions.IsNullOrZero(Model.Entity.Quantity) && !MathExtensions.IsNullOrZero(Model.Entity.Price))
 			{
 				return true;
 			}
