@@ -174,7 +174,7 @@ namespace ERP.Core.ViewModels.QualitiesView
         }
 
         /// <summary>
-        /// Beyond the base clean-up, only FluteId is reset here. The colour, Ect and tolerance
+        /// Beyond the base clean-up, FluteId and the colours are reset here. The Ect and tolerance
         /// values are left as they are.
         /// </summary>
         public override void CleanUpProperties() 
@@ -182,6 +182,8 @@ namespace ERP.Core.ViewModels.QualitiesView
             base.CleanUpProperties();
 
             FluteId = null;
+            OuterLinerColorId = null;
+            InnerLinerColorId = null;
         }
 
         public QualitiesViewFilterViewModel(Func<Task> filter) : base(filter) { }
