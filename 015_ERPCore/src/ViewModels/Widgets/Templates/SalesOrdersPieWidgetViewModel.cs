@@ -125,6 +125,8 @@ namespace ERP.Core.ViewModels.Widgets.Templates
         /// </summary>
         public override async void PopulateData()
         {
+            try
+            {
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 dbContext.Configuration.LazyLoadingEnabled = false;
@@ -220,6 +222,11 @@ namespace ERP.Core.ViewModels.Widgets.Templates
                 {
                     PieChart.Series = _seriesCollection;
                 });
+            }
+            }
+            catch (Exception)
+            {
+                IsLoading = false;
             }
         }
     }
