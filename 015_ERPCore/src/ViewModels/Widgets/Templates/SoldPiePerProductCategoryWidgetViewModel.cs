@@ -52,7 +52,7 @@ namespace ERP.Core.ViewModels.Widgets.Templates
 		/// <summary>
 		/// Index 0 is today and the last entry is the oldest day. For example, 7 gives today back
 		/// to six days ago. A count of 0 gives an empty array, and LastDays.Last() in PopulateData
-		/// then throws.
+		/// then throws, which PopulateData catches, leaving the chart as it was.
 		/// </summary>
 		public virtual DateTime[] LastDays => Enumerable.Range(0, LastDaysNumber).Select(i => DateTime.Now.Date.AddDays(-i)).ToArray();
 		private double _totalValues;
@@ -111,6 +111,8 @@ namespace ERP.Core.ViewModels.Widgets.Templates
 		}
 		public override async void PopulateData()
 		{
+			try
+			{
 			using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
 			{
 				// Lazy loading is off, so the Include paths must load every navigation read below
@@ -212,6 +214,11 @@ namespace ERP.Core.ViewModels.Widgets.Templates
 				{
 					PieChart.Series = _seriesCollection;
 				});
+			}
+			}
+			catch (Exception)
+			{
+				IsLoading = false;
 			}
 		}
 
