@@ -48,11 +48,10 @@ namespace ERP.Core.ViewModels
             if (Requirement.ProductionOrderRow.Order.IsLocked)
             {
               // Uses the first non-deleted delivery with no ordering, so "first" is whatever the
-              // database returns first. If none is found, FirstOrDefault gives the default date,
-              // which is formatted as well.
+              // database returns first. If none is found, nothing is formatted or cached.
               this._firstDeliveryDate = erpDatabaseContainer.Deliveries
                 .Where(x => !x.IsDeleted && x.SalesOrderRow.SalesOrderId == Requirement.ProductionOrderRow.ProductionOrderId && x.SalesOrderRow.RowNumber == Requirement.ProductionOrderRow.RowNumber)
-                .Select(x => x.ShippingDate).FirstOrDefault().ToString("dd/MM/yyyy");
+                .Select(x => (System.DateTime?)x.ShippingDate).FirstOrDefault()?.ToString("dd/MM/yyyy");
             }
           }
         }
