@@ -171,8 +171,8 @@ namespace ERP.Core.ViewModels
             get
             {
                 // Null or zero both mean "not chosen", and either one triggers the default lookup.
-                // First() throws when no undeleted type has both the Transformation treatment and
-                // the SubContractorProduction subcontractor treatment.
+                // The value stays null when no undeleted type has both the Transformation treatment
+                // and the SubContractorProduction subcontractor treatment.
                 if (_transactionTypeId.IsNullOrZero())
                 {
                     using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
@@ -184,8 +184,8 @@ namespace ERP.Core.ViewModels
                                                       .Where(x => x.SubcontractorTreatmentId == subContractorProductionId &&
                                                                   x.TreatmentId == transformationId &&
                                                                   x.IsDeleted == false)
-                                                      .First()
-                                                      .Id;
+                                                      .FirstOrDefault()
+                                                      ?.Id;
                     }
 
                 }
