@@ -648,7 +648,7 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsSubcontractors
 
         /// <summary>
         /// If no type is set, it falls back to the first non-deleted transformation type for
-        /// subcontractor production. First() throws if there is none.
+        /// subcontractor production, and stays null if there is none.
         /// </summary>
         public System.Nullable<int> TransactionTypeId
         {
@@ -670,7 +670,7 @@ namespace ERP.Core.ViewModels.ProductionOrderRowsSubcontractors
                         this._transactionTypeId = dbContext.TransactionTypes.Where(x =>
                                 x.SubcontractorTreatmentId == subContractorProductionId &&
                                 x.TreatmentId == transformationId && !x.IsDeleted)
-                            .First().Id;
+                            .FirstOrDefault()?.Id;
                     }
                 }
 
