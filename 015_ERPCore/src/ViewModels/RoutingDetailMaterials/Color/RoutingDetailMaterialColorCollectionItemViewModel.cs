@@ -192,6 +192,11 @@ namespace ERP.Core.ViewModels.RoutingDetailMaterials.Color
                 }
                 else
                 {
+                    // Clearing the group puts the ink-only condition back.
+                    int productGroupMaterialType = ProductGroupProductTypes.Color;
+                    ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Clear();
+                    ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroup.Material.ProductTypeId == productGroupMaterialType && !x.IsDeleted);
+                    ProductsSearchListViewModel.Filter();
                     NotifyPropertyChanged();
                 }
             }
