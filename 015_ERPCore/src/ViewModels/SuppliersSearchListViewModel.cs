@@ -86,7 +86,7 @@ namespace ERP.Core.ViewModels
                 new SortableField<Supplier>(entity => entity.Discount1),
                 new SortableField<Supplier>(entity => entity.Discount2),
                 new SortableField<Supplier>(entity => entity.SalesAgent.Description),
-                new SortableField<Supplier>(entity => entity.PaymentMethod),
+                new SortableField<Supplier>(entity => entity.PaymentMethod.Description),
                 new SortableField<Supplier>(entity => entity.TransportType.Description),
                 new SortableField<Supplier>(entity => entity.CarriageType.Description),
                 new SortableField<Supplier>(entity => entity.Currency.Code)
