@@ -131,6 +131,8 @@ namespace ERP.Core.ViewModels.Widgets.Templates
 
         public override async void PopulateData()
         {
+            try
+            {
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 dbContext.Configuration.LazyLoadingEnabled = false;
@@ -168,6 +170,11 @@ namespace ERP.Core.ViewModels.Widgets.Templates
                 });
 
                 SeriesCollection = _seriesCollection;
+            }
+            }
+            catch (Exception)
+            {
+                // A failed load leaves the chart as it was instead of ending the process.
             }
         }
     }
