@@ -156,6 +156,8 @@ namespace ERP.Core.ViewModels.Widgets.Templates
         /// </summary>
         public override async void PopulateData()
         {
+            try
+            {
             using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 dbContext.Configuration.LazyLoadingEnabled = false;
@@ -203,6 +205,11 @@ namespace ERP.Core.ViewModels.Widgets.Templates
                 });
 
                 SeriesCollection = _seriesCollection;
+            }
+            }
+            catch (Exception)
+            {
+                // A failed load leaves the chart as it was instead of ending the process.
             }
         }
     }
