@@ -878,6 +878,8 @@ namespace ERP.Core.ViewModels
             ObservableCollection<SalesOrderRowModel> salesOrderRowModels = new ObservableCollection<SalesOrderRowModel>();
             Task.Run(() =>
             {
+                try
+                {
                 using (ErpDatabaseContainer erpDb = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     // Enumerating inside the using block matters, because the query runs against
@@ -889,6 +891,12 @@ namespace ERP.Core.ViewModels
                         var model = new SalesOrderRowModel(entity);
                         salesOrderRowModels.Add(model);
                     }
+                }
+                }
+                catch (Exception)
+                {
+                    // A failed query shows an empty list instead of leaving the report running.
+                    salesOrderRowModels.Clear();
                 }
 
 
@@ -1151,9 +1159,8 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
-        /// This builds the query without the business-unit selection, so the Excel export can
-        /// include units that the on-screen list filters out. The query is handed over while erpDb
-        /// is still open.
+        /// This builds the query with the same filters as the on-screen list, business units
+        /// included. The query is handed over while erpDb is still open.
         /// </summary>
         public override async void ExportExcel()
         {
@@ -1176,7 +1183,8 @@ namespace ERP.Core.ViewModels
                     Commercial2Id,
                     HideOrdersWithoutBom,
                     ShippingStartDate,
-                    ShippingEndDate
+                    ShippingEndDate,
+                    BusinessUnitSelectionViewModel.SelectedIds
                     );
 
                 DynaExportWindow window = new DynaExportWindow(new SalesOrderRowsReportExportViewModel(query));
