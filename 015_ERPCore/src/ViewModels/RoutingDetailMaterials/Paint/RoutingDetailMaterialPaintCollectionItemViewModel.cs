@@ -56,7 +56,7 @@ namespace ERP.Core.ViewModels.RoutingDetailMaterials.Paint
             {
                 _productGroupId = value;
                 // A non-zero group narrows the product search to that group and returns without
-                // raising a change notification; only clearing to zero notifies.
+                // raising a change notification; clearing to zero restores the paint filter and notifies.
                 if (_productGroupId != 0)
                 {
                     ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Clear();
@@ -65,6 +65,10 @@ namespace ERP.Core.ViewModels.RoutingDetailMaterials.Paint
                     ProductsSearchListViewModel.Filter();
                     return;
                 }
+                var productGroupMaterialType = ProductGroupProductTypes.Paint;
+                ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Clear();
+                ProductsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.ProductGroup.Material.ProductTypeId == productGroupMaterialType);
+                ProductsSearchListViewModel.Filter();
                 NotifyPropertyChanged(nameof(ProductGroupId));
             }
         }
