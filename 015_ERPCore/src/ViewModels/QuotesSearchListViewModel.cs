@@ -79,7 +79,7 @@ namespace ERP.Core.ViewModels
                 new SortableField<Quote>(entity => entity.PaymentMethod.Description),
                 new SortableField<Quote>(entity => entity.CarriageType.Description),
                 new SortableField<Quote>(entity => entity.TransportType.Description),
-                new SortableField<Quote>(entity => entity.Discount1.ToString()),
+                new SortableField<Quote>(entity => entity.Discount1),
             };
 
             Sorter<Quote> sorter = new Sorter<Quote>(fields);
