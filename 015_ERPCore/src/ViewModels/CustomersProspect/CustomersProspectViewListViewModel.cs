@@ -97,7 +97,7 @@ namespace ERP.Core.ViewModels.CustomersProspect
             ProgressDialogController progressDialog = await DialogManager.ShowProgressAsync(Application.Current.MainWindow as MetroWindow, string.Empty, string.Empty, false, null);
             progressDialog.SetIndeterminate();
 
-            // Any exception is swallowed so the progress dialog is always closed afterwards.
+            // Any exception is caught and shown, so the progress dialog is always closed afterwards.
             try
             {
                 #region Tray Assembly
@@ -146,7 +146,10 @@ namespace ERP.Core.ViewModels.CustomersProspect
 
                 #endregion Tray
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                ERP.Domain.Components.NotificationAlert.NotificationAlertManager.Send(Properties.Resources.Default_Messages_Warning_Label, ex.Message, global::Notification.Wpf.NotificationType.Error, "");
+            }
 
             await progressDialog.CloseAsync();
         }
