@@ -133,6 +133,8 @@ namespace ERP.Core.ViewModels.Widgets.Templates
 
         public override async void PopulateData()
         {
+            try
+            {
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
                 dbContext.Configuration.LazyLoadingEnabled = false;
@@ -232,6 +234,11 @@ namespace ERP.Core.ViewModels.Widgets.Templates
                     _seriesCollection = seriesCollection;
                 });
                 SeriesCollection = _seriesCollection;
+            }
+            }
+            catch (Exception)
+            {
+                IsLoading = false;
             }
         }
     }
