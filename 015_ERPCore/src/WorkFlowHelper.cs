@@ -438,7 +438,7 @@ namespace ERP.Core
         /// </summary>
         public static bool ChangeStatusFactuPrograItart(ERPContext OC, documento doc, itart it, EstadoDocumento estado, string usuario, string observac, DateTime? fechahora = default(DateTime?))
         {
-            if (it.estado == (short)estado)
+            if (it.estadofactuprog == (short)estado)
             {
                 return true;
             }
