@@ -77,7 +77,15 @@ namespace ERP.Sales.Admin.UI.WPF
                 await this.VM.Conectar();
 
                 // Setting DialogResult closes the modal window and makes ShowDialog return true.
-                DialogResult = true;
+                // A window shown with Show cannot take a DialogResult, so it is simply closed.
+                try
+                {
+                    DialogResult = true;
+                }
+                catch (InvalidOperationException)
+                {
+                    Close();
+                }
             }
             catch (Exception ex)
             {
