@@ -15,6 +15,7 @@ namespace ERP.Sales.Admin.UI.WPF
         /// </summary>
         public uscColors()
         {
+            InitializeComponent();
             SubscribeToEvents();
         }
 
