@@ -15,6 +15,7 @@ namespace ERP.Sales.Admin.UI.WPF
     {
         public uscSynchronizationMobileSales()
         {
+            InitializeComponent();
         }
 
         private SynchronizationViewModel VM;
