@@ -13,6 +13,7 @@ namespace ERP.Sales.Admin.UI.WPF
     {
         public uscTest()
         {
+            InitializeComponent();
         }
 
         private void EF_Click(object sender, RoutedEventArgs e)
