@@ -42,6 +42,8 @@ namespace ERP.Sales.Admin.UI.WPF
             var cq = (await SalesAdminApplication.Current.CreateUnitOfWork()).TerceroRepo;
 
             bar.ShowLoading("Cargando clientes..");
+            try
+            {
 
             // Customers are grouped by salesperson, largest group first, so the salesperson with
             // the most customers gets colour index 0.
@@ -91,9 +93,15 @@ namespace ERP.Sales.Admin.UI.WPF
             }
 
             listClientes.ItemsSource = cViewModels;
-
-
-            bar.HideLoading();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                bar.HideLoading();
+            }
         }
 
         private void ppin_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
