@@ -63,10 +63,10 @@ namespace ERP.Domain.Components {
 
         public static ValueType GetValue<ValueType>(string path) {
             // An empty string maps to default for nullable targets; otherwise ChangeType throws on
-            // empty input. ChangeType uses the current culture when parsing, and it fails for
-            // Nullable target types with non-null values.
+            // empty input. ChangeType uses the current culture when parsing, and Nullable
+            // target types are converted through their underlying type.
             if (typeof(ValueType).IsNullableT() && GetValue(path) == "") return default(ValueType);
-            return (ValueType)System.Convert.ChangeType(GetValue(path), typeof(ValueType));
+            return (ValueType)System.Convert.ChangeType(GetValue(path), Nullable.GetUnderlyingType(typeof(ValueType)) ?? typeof(ValueType));
         }
     }
 
