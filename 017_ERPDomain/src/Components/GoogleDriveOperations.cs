@@ -66,9 +66,10 @@ namespace ERP.Domain.Components {
                     request.ResponseReceived += (File obj) => {
                         onResponseReceived?.Invoke();
                     };
-                    // Upload blocks until completion and does not throw on failure. A failed
-                    // upload leaves ResponseBody null.
-                    request.Upload();
+                    // Upload blocks until completion and does not throw on failure, so a failed
+                    // upload throws its exception here.
+                    IUploadProgress progress = request.Upload();
+                    if (progress.Status == UploadStatus.Failed) throw progress.Exception;
                 }
                 return request.ResponseBody;
             }
