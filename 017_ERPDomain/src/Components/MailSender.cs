@@ -100,9 +100,9 @@ namespace ERP.Domain.Components
                 {
                     var response = helper.Authenticate();
                     var oauth2 = new MailKit.Security.SaslMechanismOAuth2(user, response.access_token);
-                    // With OAuth, enabled SSL means STARTTLS only if the server offers it. If the
-                    // server does not offer it, the session goes on unencrypted.
-                    smtpClient.Connect(smptClient, port, enableSsl ? MailKit.Security.SecureSocketOptions.StartTlsWhenAvailable : MailKit.Security.SecureSocketOptions.None);
+                    // With OAuth, enabled SSL requires STARTTLS. If the server does not offer it,
+                    // Connect throws.
+                    smtpClient.Connect(smptClient, port, enableSsl ? MailKit.Security.SecureSocketOptions.StartTls : MailKit.Security.SecureSocketOptions.None);
                     smtpClient.Authenticate(oauth2);
                 }
             }
@@ -135,7 +135,7 @@ namespace ERP.Domain.Components
                     // thread before its first await.
                     var response = helper.Authenticate();
                     var oauth2 = new MailKit.Security.SaslMechanismOAuth2(user, response.access_token);
-                    await smtpClient.ConnectAsync(smptClient, port, enableSsl ? MailKit.Security.SecureSocketOptions.StartTlsWhenAvailable : MailKit.Security.SecureSocketOptions.None);
+                    await smtpClient.ConnectAsync(smptClient, port, enableSsl ? MailKit.Security.SecureSocketOptions.StartTls : MailKit.Security.SecureSocketOptions.None);
                     await smtpClient.AuthenticateAsync(oauth2);
                 }
             }
