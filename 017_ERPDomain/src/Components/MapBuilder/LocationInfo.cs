@@ -65,11 +65,11 @@ namespace ERP.Domain.Components.MapBuilder
         {
             get
             {
-                // Over-full locations report 100 rather than a negative value, but below 100 the
+                // Over-full locations report 0 rather than a negative value, but below 100 the
                 // result is not clamped at zero.
                 if (Percentage <= 100)
                     return (100 - Percentage);
-                else return 100;
+                else return 0;
             }
             set
             {
