@@ -8,12 +8,13 @@ namespace ERP.Domain.Components
     public static class Serializator
     {
         /// <summary>
-        /// Serializes as the base type of the runtime entity. For an Entity Framework proxy, that
-        /// base type is the mapped entity class.
+        /// Serializes as the runtime type of the entity. For an Entity Framework proxy, its
+        /// base type is used, which is the mapped entity class.
         /// </summary>
         public static string GetSerializedEntity(DbEntityEntry dbEntityEntry)
         {
-            Type classType = dbEntityEntry.Entity.GetType().BaseType;
+            Type runtimeType = dbEntityEntry.Entity.GetType();
+            Type classType = runtimeType.Namespace == "System.Data.Entity.DynamicProxies" ? runtimeType.BaseType : runtimeType;
             XmlSerializer serializer = new XmlSerializer(classType);
             var daten = dbEntityEntry.Entity;
 
