@@ -31,9 +31,9 @@ namespace ERP.Domain.Estimates.Classes.Cost
         {
             if (!estimateResultItem.Params.MachineParams.Where(x => x.MachineId == machineId && !x.IsPRODProcessed).Any())
             {
-                // When every entry of this machine is used up, all flags, for every machine, are
+                // When every entry of this machine is used up, the flags of this machine are
                 // reset. The scan then starts over from the first entry.
-                estimateResultItem.Params.MachineParams.ForEach(x => x.IsPRODProcessed = false);
+                estimateResultItem.Params.MachineParams.Where(x => x.MachineId == machineId).ToList().ForEach(x => x.IsPRODProcessed = false);
             }
 
             var machineParams = estimateResultItem.Params.MachineParams.Where(x => x.MachineId == machineId && !x.IsPRODProcessed).FirstOrDefault();
