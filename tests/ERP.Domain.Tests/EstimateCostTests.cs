@@ -95,7 +95,7 @@ public class EstimateCostTests
         Assert.Equal(-10, second.Id);
         Assert.True(first.Ignore);
         Assert.Equal("2.2", copy.Sequence);
-        Assert.Equal(1000004, copy.Id);
+        Assert.Equal(1000000, copy.Id);
         Assert.Equal(5, copy.OriginalId);
         Assert.Empty(copy.DynamicItems);
         Assert.True(EstimateStructureSequencePath.Parse("2.1.2").CompareTo(EstimateStructureSequencePath.Parse("2.2")) < 0);

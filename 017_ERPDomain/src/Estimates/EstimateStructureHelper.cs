@@ -1,5 +1,7 @@
 using ERP.Domain.Estimates.Classes;
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ERP.Domain.Estimates
 {
@@ -13,9 +15,8 @@ namespace ERP.Domain.Estimates
             newItem.Ignore = false;
             newItem.Description = description;
             newItem.CostNameResourceKey = null;
-            // Example: index 0 and source Id 5 give 1000004. Large ids or indexes can overflow
-            // int.
-            newItem.Id = 999999 + ((index + 1) * estimateStructureItem.Id);
+            // Copies get ids above 999999, one past the highest id already in the list.
+            newItem.Id = Math.Max(999999, estimateStructureItems.Select(i => i.Id).DefaultIfEmpty(0).Max()) + 1;
             newItem.OriginalId = estimateStructureItem.Id;
             estimateStructureItems.Add(newItem);
             // IncrementLastLevel(index) moves the copy's position on from the source's own
