@@ -175,7 +175,7 @@ namespace ERP.Domain.Helpers.CatalogHelpers
             // Obtener el input para evaluar los ajustes:
             SubcontractorWorkCatalogParams subcontractorWorkCatalogParams = new SubcontractorWorkCatalogParams()
             {
-                Quantity = quantity,
+                Quantity = quantityPIECE,
                 QuantityM2 = quantityM2,
                 ColorsNumber = quantityColors
             };
