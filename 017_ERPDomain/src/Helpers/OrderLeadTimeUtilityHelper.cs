@@ -27,11 +27,11 @@ namespace ERP.Domain.Helpers
                 {
                     return dbContext
                    .LeadTimeCalendarDates.Where(x => DbFunctions.TruncateTime(x.Date) > DbFunctions.TruncateTime(date) && !x.IsHoliday)
-                   .OrderBy(x => x.Date).FirstOrDefault().Date;
+                   .OrderBy(x => x.Date).Select(x => (DateTime?)x.Date).FirstOrDefault() ?? date;
                 }
                 return dbContext
                     .LeadTimeCalendarDates.Where(x => DbFunctions.TruncateTime(x.Date) < DbFunctions.TruncateTime(date) && !x.IsHoliday)
-                    .OrderByDescending(x => x.Date).FirstOrDefault().Date;
+                    .OrderByDescending(x => x.Date).Select(x => (DateTime?)x.Date).FirstOrDefault() ?? date;
 
 
             }
