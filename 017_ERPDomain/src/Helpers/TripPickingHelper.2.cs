@@ -84,7 +84,7 @@ namespace ERP.Domain.Helpers
 
             var tripRowsWithDelivery = tripRows.Where(x => !x.IsDeleted && 
                                                             !x.Delivery.IsDeleted &&
-                                                            x.Delivery.SalesOrderRowId != 0);
+                                                            !x.Delivery.SalesOrderRowId.IsNullOrZero());
 
             // With no qualifying trip rows the database is not queried and an empty list is
             // returned.
