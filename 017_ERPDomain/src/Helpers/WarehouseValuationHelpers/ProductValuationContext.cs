@@ -68,9 +68,11 @@ namespace ERP.Domain.Helpers.WarehouseValuationHelpers {
 				DepositState state = GetOrCreateState(o.DepositId);
 				state.Quantity += o.Quantity;
 				state.Value += o.Value;
-				// A zero-quantity opening leaves the last unit cost at 0 instead of dividing by
-				// zero.
-				state.LastUnitCost = o.Quantity != 0 ? settings.RoundCost(o.Value / o.Quantity) : 0;
+				// The last unit cost comes from the combined balance; a zero combined quantity
+				// keeps the previous last unit cost instead of dividing by zero.
+				if (state.Quantity != 0) {
+					state.LastUnitCost = settings.RoundCost(state.Value / state.Quantity);
+				}
 				ERP.Database.MonthlyValue ov = new ERP.Database.MonthlyValue {
 					ProductId = productId,
 					DepositId = o.DepositId,
