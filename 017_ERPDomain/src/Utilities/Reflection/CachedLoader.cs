@@ -178,9 +178,10 @@ namespace ERP.Domain.Utilities.Reflection
 		
 		public static MethodInfo LoadMethod(Type type, string methodName, Type[] types = null)
 		{
-			// The cache is checked by name only, so a cached overload is returned even when types
-			// asks for a different signature.
-			if (_tryGetCachedMethod(type, methodName, out MethodInfo cachedMethod))
+			// The cache is checked by name, and a cached overload is returned only when types is
+			// null or matches its parameter types.
+			if (_tryGetCachedMethod(type, methodName, out MethodInfo cachedMethod)
+				&& (types == null || cachedMethod.GetParameters().Select(p => p.ParameterType).SequenceEqual(types)))
 			{
 				return cachedMethod;
 			}
@@ -212,8 +213,8 @@ namespace ERP.Domain.Utilities.Reflection
 				return;
 			}
 			// Key format matches the lookup in _tryGetCachedType; a type with no cached members
-			// that is cached twice makes Add throw on the duplicate key.
-			_typesCache.Add($"{type.FullName}, {type.Assembly.GetName().Name}", type);
+			// that is cached twice overwrites its entry.
+			_typesCache[$"{type.FullName}, {type.Assembly.GetName().Name}"] = type;
 		}
 		public static void Cache<Type>(MemberInfo memberInfo)
 		{
