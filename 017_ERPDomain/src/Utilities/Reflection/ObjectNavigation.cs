@@ -3,14 +3,15 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace ERP.Domain.Utilities.Reflection
 {
 	public static class ObjectNavigation
 	{
 		/// <summary>
-		/// Walks the graph depth-first, tracking visits by hash code, so distinct objects with
-		/// equal hash codes are treated as one and the later ones are skipped.
+		/// Walks the graph depth-first, tracking visits by identity hash code; found objects are
+		/// keyed by hash code, so distinct matches with equal hash codes are kept once.
 		/// </summary>
 		private static void _getDistinctChildrenValues<T>(HashSet<int> alreadyReadObjects, Dictionary<int, T> foundObjects, object obj, int? depth) where T : class
 		{
@@ -25,7 +26,7 @@ namespace ERP.Domain.Utilities.Reflection
 					// Condition: Have we already read this object?.
 					// No: Keep iterating.
 					// Yes: Skip this function.
-					var objHashCode = obj.GetHashCode();
+					var objHashCode = RuntimeHelpers.GetHashCode(obj);
 					// Add returns false for a hash already seen, which also stops cycles from
 					// recursing forever.
 					if (alreadyReadObjects.Add(objHashCode))
