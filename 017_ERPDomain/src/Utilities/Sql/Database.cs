@@ -72,6 +72,7 @@ namespace ERP.Domain.Utilities.Sql
           yield break;
         }
 
+        results.Close();
         foreach (var item in DbCommandExtensions.ReadAsList(command))
         {
           yield return item;
@@ -96,6 +97,7 @@ namespace ERP.Domain.Utilities.Sql
           yield break;
         }
 
+        results.Close();
         foreach (var item in DbCommandExtensions.ReadAsDictionary(command))
         {
           yield return item;
