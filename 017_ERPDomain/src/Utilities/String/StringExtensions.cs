@@ -73,7 +73,7 @@ namespace ERP.Domain.Utilities.String
       while (!ended)
       {
         i = body.IndexOf(start);
-        if (i != -1)
+        if (i != -1 && body.Substring(i).IndexOf(end) != -1)
         {
           j = i + body.Substring(i).IndexOf(end);
           extractions.Add(body.Substring(i + start.Length, (j - i) - start.Length));
