@@ -36,8 +36,8 @@ namespace ERP.Domain.Windows {
                 dialogResult = System.Windows.MessageBox.Show(owner, message, title, button, image);
             }
 
-            // Any result other than OK maps to Cancel, including closing the box.
-            return dialogResult != MessageBoxResult.OK ? DialogResult.Cancel : DialogResult.OK;
+            // OK, Yes and No map to their own results; anything else maps to Cancel, including closing the box.
+            return dialogResult == MessageBoxResult.OK ? DialogResult.OK : dialogResult == MessageBoxResult.Yes ? DialogResult.Yes : dialogResult == MessageBoxResult.No ? DialogResult.No : DialogResult.Cancel;
         }
 
         /// <summary>
