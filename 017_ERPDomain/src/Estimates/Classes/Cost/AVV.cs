@@ -15,7 +15,7 @@ namespace ERP.Domain.Estimates.Classes.Cost
         {
             var machineParams = estimateResultItem.Params.MachineParams;
             if (!machineParams.Any(x => x.MachineId == machineId && !x.IsAVVProcessed))
-                machineParams.ForEach(x => x.IsAVVProcessed = false);
+                machineParams.Where(x => x.MachineId == machineId).ToList().ForEach(x => x.IsAVVProcessed = false);
 
             var machineParam = machineParams.FirstOrDefault(x => x.MachineId == machineId && !x.IsAVVProcessed);
             if (machineParam is null)
