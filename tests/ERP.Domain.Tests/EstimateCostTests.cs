@@ -45,6 +45,19 @@ public class EstimateCostTests
     }
 
     [Fact]
+    public void AMachineStartingOverLeavesTheOtherMachinesTurn()
+    {
+        var once = new EstimateMachineParam { MachineId = 1, Sequence = 1, RunningHours = 3, ProductionVariableCost = 10, SetupHours = 3, SetupVariableCost = 10 };
+        var first = new EstimateMachineParam { MachineId = 2, Sequence = 2, RunningHours = 1, ProductionVariableCost = 10, SetupHours = 1, SetupVariableCost = 10 };
+        var second = new EstimateMachineParam { MachineId = 2, Sequence = 3, RunningHours = 2, ProductionVariableCost = 10, SetupHours = 2, SetupVariableCost = 10 };
+        var result = Result(1, 0, once, first, second);
+
+        // Machine 2, then machine 1 twice (it starts over), then machine 2 takes its second entry.
+        Assert.Equal(new decimal?[] { 10, 30, 30, 20 }, new[] { 2, 1, 1, 2 }.Select(id => PROD.GetAmount(id, CostType.Variable, result, null)));
+        Assert.Equal(new decimal?[] { 10, 30, 30, 20 }, new[] { 2, 1, 1, 2 }.Select(id => AVV.GetAmount(id, CostType.Variable, result, null)));
+    }
+
+    [Fact]
     public void SharedStepsAreChargedInTheProductsShareUpToTheNumberedOutStep()
     {
         var shared = new EstimateMachineParam { MachineId = 1, Sequence = 1, RunningHours = 3, ProductionVariableCost = 50 };

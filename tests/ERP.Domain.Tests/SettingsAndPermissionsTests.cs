@@ -57,6 +57,7 @@ public class SettingsAndPermissionsTests
         Assert.Null(AppSettings.GetValue("Advanced.Missing"));
         // An empty value of a nullable setting means no value.
         Assert.Null(AppSettings.GetValue<int?>("Trips.DefaultCarrierId"));
+        Assert.Equal(2, AppSettings.GetValue<int?>("Advanced.ComboBoxItemsIds.PermissionTypes:Deny"));
         Assert.Equal(new[] { "Allow", "Deny" }, AppSettings.GetValues("Advanced.ComboBoxItemsIds.PermissionTypes").Keys.OrderBy(x => x));
     }
 
