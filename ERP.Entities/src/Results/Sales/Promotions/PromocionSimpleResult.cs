@@ -234,80 +234,80 @@ namespace ERP.Entities.Results.Sales.Promotions
                 actualizarCondiciones = false;
 
                 _Strcondiciones = string.Empty;
-                var r1 = false;
-                var r2 = false;
-                var r3 = false;
+                var hayEmpleados = false;
+                var hayTarjetahabientes = false;
+                var hayCumpleanosCli = false;
 
-                var l1 = new List<string>();
-                var lc = new List<string>();
-                var lgt = new List<string>();
-                var lv = new List<string>();
-                var ltd = new List<string>();
-                var lgru = new List<string>();
-                var lfp = new List<string>();
+                var beneficios = new List<string>();
+                var clientes = new List<string>();
+                var gruposTer = new List<string>();
+                var vendedores = new List<string>();
+                var documentos = new List<string>();
+                var gruposDocs = new List<string>();
+                var formasPago = new List<string>();
                 foreach (var item in CondicionPromoResults)
                 {
                     if (item.empleados)
                     {
-                        r1 = true;
+                        hayEmpleados = true;
                     }
 
                     if (item.tarjetahabientes)
                     {
-                        r2 = true;
+                        hayTarjetahabientes = true;
                     }
 
                     if (item.cumpleanoscli)
                     {
-                        r3 = true;
+                        hayCumpleanosCli = true;
                     }
 
-                    l1.Add(item.vrveneficio.ToString());
+                    beneficios.Add(item.vrveneficio.ToString());
 
                     if (!string.IsNullOrEmpty(item.clienteID))
                     {
-                        lc.Add(item.clienteID);
+                        clientes.Add(item.clienteID);
                     }
 
                     // The entry is chosen by the ID but shows the name, so a null name yields an
                     // empty entry.
                     if (item.grupoterID != null)
                     {
-                        lgt.Add(item.nomgrupoter);
+                        gruposTer.Add(item.nomgrupoter);
                     }
 
                     if (!string.IsNullOrEmpty(item.vendedorID))
                     {
-                        lv.Add(item.vendedorID);
+                        vendedores.Add(item.vendedorID);
                     }
 
                     if (!string.IsNullOrEmpty(item.tipodocID))
                     {
-                        ltd.Add(item.tipodocID);
+                        documentos.Add(item.tipodocID);
                     }
 
                     if (item.tipodocgrupoID != null)
                     {
-                        lgru.Add(item.nomtipodocgrupo);
+                        gruposDocs.Add(item.nomtipodocgrupo);
                     }
 
                     if (item.fpagoID != null)
                     {
-                        lfp.Add(item.nomfpago);
+                        formasPago.Add(item.nomfpago);
                     }
                 }
 
-                if (l1.Any())
+                if (beneficios.Any())
                 {
                     if (!string.IsNullOrEmpty(_Strcondiciones))
                     {
                         _Strcondiciones += ".  ";
                     }
 
-                    _Strcondiciones += "Beneficios{ " + string.Join(",  ", l1) + " }";
+                    _Strcondiciones += "Beneficios{ " + string.Join(",  ", beneficios) + " }";
                 }
 
-                if (r1)
+                if (hayEmpleados)
                 {
                     if (!string.IsNullOrEmpty(_Strcondiciones))
                     {
@@ -317,7 +317,7 @@ namespace ERP.Entities.Results.Sales.Promotions
                     _Strcondiciones += "Empleados";
                 }
 
-                if (r2)
+                if (hayTarjetahabientes)
                 {
                     if (!string.IsNullOrEmpty(_Strcondiciones))
                     {
@@ -327,7 +327,7 @@ namespace ERP.Entities.Results.Sales.Promotions
                     _Strcondiciones += "Tarjetahabientes";
                 }
 
-                if (r3)
+                if (hayCumpleanosCli)
                 {
                     if (!string.IsNullOrEmpty(_Strcondiciones))
                     {
@@ -337,64 +337,64 @@ namespace ERP.Entities.Results.Sales.Promotions
                     _Strcondiciones += "Clientes de cumpleaños";
                 }
 
-                if (lc.Any())
+                if (clientes.Any())
                 {
                     if (!string.IsNullOrEmpty(_Strcondiciones))
                     {
                         _Strcondiciones += ".  ";
                     }
 
-                    _Strcondiciones += "Clientes{ " + string.Join(",  ", lc) + "  }";
+                    _Strcondiciones += "Clientes{ " + string.Join(",  ", clientes) + "  }";
                 }
 
-                if (lgt.Any())
+                if (gruposTer.Any())
                 {
                     if (!string.IsNullOrEmpty(_Strcondiciones))
                     {
                         _Strcondiciones += ".  ";
                     }
 
-                    _Strcondiciones += "Grupo ter{  " + string.Join(",  ", lgt) + "  }";
+                    _Strcondiciones += "Grupo ter{  " + string.Join(",  ", gruposTer) + "  }";
                 }
 
-                if (lv.Any())
+                if (vendedores.Any())
                 {
                     if (!string.IsNullOrEmpty(_Strcondiciones))
                     {
                         _Strcondiciones += ".  ";
                     }
 
-                    _Strcondiciones += "Vendedores{  " + string.Join(",  ", lv) + "  }";
+                    _Strcondiciones += "Vendedores{  " + string.Join(",  ", vendedores) + "  }";
                 }
 
-                if (ltd.Any())
+                if (documentos.Any())
                 {
                     if (!string.IsNullOrEmpty(_Strcondiciones))
                     {
                         _Strcondiciones += ".  ";
                     }
 
-                    _Strcondiciones += "Documentos{  " + string.Join(",  ", ltd) + "  }";
+                    _Strcondiciones += "Documentos{  " + string.Join(",  ", documentos) + "  }";
                 }
 
-                if (lgru.Any())
+                if (gruposDocs.Any())
                 {
                     if (!string.IsNullOrEmpty(_Strcondiciones))
                     {
                         _Strcondiciones += ".  ";
                     }
 
-                    _Strcondiciones += "Grupos de docs{  " + string.Join(",  ", lgru) + "  }";
+                    _Strcondiciones += "Grupos de docs{  " + string.Join(",  ", gruposDocs) + "  }";
                 }
 
-                if (lfp.Any())
+                if (formasPago.Any())
                 {
                     if (!string.IsNullOrEmpty(_Strcondiciones))
                     {
                         _Strcondiciones += ".  ";
                     }
 
-                    _Strcondiciones += "Formas de pago{  " + string.Join(",  ", lfp) + "  }";
+                    _Strcondiciones += "Formas de pago{  " + string.Join(",  ", formasPago) + "  }";
                 }
 
                 // With no conditions loaded the count is shown instead, e.g. "0 condiciones".
@@ -434,120 +434,120 @@ namespace ERP.Entities.Results.Sales.Promotions
                 actualizarArtspromo = false;
 
                 _StrArtspromo = string.Empty;
-                var l1 = new List<string>();
-                var l2 = new List<string>();
-                var l3 = new List<string>();
-                var l4 = new List<string>();
-                var l5 = new List<string>();
-                var l6 = new List<string>();
-                var l7 = new List<string>();
+                var lineas = new List<string>();
+                var grupos = new List<string>();
+                var marcas = new List<string>();
+                var articulos = new List<string>();
+                var proveedores = new List<string>();
+                var bodegas = new List<string>();
+                var listprecios = new List<string>();
 
                 foreach (var item in ArtsPromoResults)
                 {
                     if (item.lineaID != null)
                     {
-                        l1.Add(item.nomlinea);
+                        lineas.Add(item.nomlinea);
                     }
 
                     if (item.grupoID != null)
                     {
-                        l2.Add(item.nomgrupo);
+                        grupos.Add(item.nomgrupo);
                     }
 
                     if (item.marcaID != null)
                     {
-                        l3.Add(item.nommarca);
+                        marcas.Add(item.nommarca);
                     }
 
                     if (!string.IsNullOrEmpty(item.articuloID))
                     {
-                        l4.Add(item.articuloID);
+                        articulos.Add(item.articuloID);
                     }
 
                     if (!string.IsNullOrEmpty(item.proveedorID))
                     {
-                        l5.Add(item.proveedorID);
+                        proveedores.Add(item.proveedorID);
                     }
 
                     if (item.bodegaID != null)
                     {
-                        l6.Add(item.nombodega);
+                        bodegas.Add(item.nombodega);
                     }
 
                     if (item.listprecioID != null)
                     {
-                        l7.Add(item.nomlistprecio);
+                        listprecios.Add(item.nomlistprecio);
                     }
                 }
 
-                if (l1.Any())
+                if (lineas.Any())
                 {
                     if (!string.IsNullOrEmpty(_StrArtspromo))
                     {
                         _StrArtspromo += ".  ";
                     }
 
-                    _StrArtspromo += "Lineas{  " + string.Join(",  ", l1) + "  }";
+                    _StrArtspromo += "Lineas{  " + string.Join(",  ", lineas) + "  }";
                 }
 
-                if (l2.Any())
+                if (grupos.Any())
                 {
                     if (!string.IsNullOrEmpty(_StrArtspromo))
                     {
                         _StrArtspromo += ".  ";
                     }
 
-                    _StrArtspromo += "Grupos{  " + string.Join(",  ", l2) + "  }";
+                    _StrArtspromo += "Grupos{  " + string.Join(",  ", grupos) + "  }";
                 }
 
-                if (l3.Any())
+                if (marcas.Any())
                 {
                     if (!string.IsNullOrEmpty(_StrArtspromo))
                     {
                         _StrArtspromo += ".  ";
                     }
 
-                    _StrArtspromo += "Marcas{  " + string.Join(",  ", l3) + "  }";
+                    _StrArtspromo += "Marcas{  " + string.Join(",  ", marcas) + "  }";
                 }
 
-                if (l4.Any())
+                if (articulos.Any())
                 {
                     if (!string.IsNullOrEmpty(_StrArtspromo))
                     {
                         _StrArtspromo += ".  ";
                     }
 
-                    _StrArtspromo += "Artículos{  " + string.Join(",  ", l4) + "  }";
+                    _StrArtspromo += "Artículos{  " + string.Join(",  ", articulos) + "  }";
                 }
 
-                if (l5.Any())
+                if (proveedores.Any())
                 {
                     if (!string.IsNullOrEmpty(_StrArtspromo))
                     {
                         _StrArtspromo += ".  ";
                     }
 
-                    _StrArtspromo += "Proveedores{  " + string.Join(",  ", l5) + "  }";
+                    _StrArtspromo += "Proveedores{  " + string.Join(",  ", proveedores) + "  }";
                 }
 
-                if (l6.Any())
+                if (bodegas.Any())
                 {
                     if (!string.IsNullOrEmpty(_StrArtspromo))
                     {
                         _StrArtspromo += ".  ";
                     }
 
-                    _StrArtspromo += "Bodegas{  " + string.Join(",  ", l6) + "  }";
+                    _StrArtspromo += "Bodegas{  " + string.Join(",  ", bodegas) + "  }";
                 }
 
-                if (l7.Any())
+                if (listprecios.Any())
                 {
                     if (!string.IsNullOrEmpty(_StrArtspromo))
                     {
                         _StrArtspromo += ".  ";
                     }
 
-                    _StrArtspromo += "Listprecios{  " + string.Join(",  ", l7) + "  }";
+                    _StrArtspromo += "Listprecios{  " + string.Join(",  ", listprecios) + "  }";
                 }
 
                 // With no item groups loaded the count is shown, e.g. "3 arts promos".
