@@ -1,8 +1,0 @@
-
-namespace ERP.Domain.Helpers
-{
-    public static partial class TripPickingHelper
-    {
-        
-    }
-}
