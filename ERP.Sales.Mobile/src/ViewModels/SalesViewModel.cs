@@ -400,7 +400,7 @@ namespace ERP.Sales.Mobile.ViewModels
                     ArticleSearcherViewModel.Messaging.ShowMsgBox("El artículo no se puede vender porque es un producto bonificado", "Validación");
                     return;
                 }
-                ////Actividaad #930 - 31/01/2024 - Valida impoconsumo
+                // Valida impoconsumo
                 var imvalor = DocBuilderSales.ObtenerImpoconsumo(e.SelectedArticuloID);
                 // The department check only runs for items with an excise value above zero; items
                 // without one skip it entirely.
@@ -419,7 +419,6 @@ namespace ERP.Sales.Mobile.ViewModels
                         return;
                     }
                 }
-                ////Fin actividad #930
                 CurremtItartViewModel = CrearNuevoItemVM(e.SelectedArticuloID);
                 ArticleSearcherViewModel.Navigation.Navigate(ApplicationPages.ItartEdit);
             }
