@@ -200,8 +200,7 @@ namespace ERP.Sales.Mobile.ViewModels
                 return;
             }
 
-            var AbonoRealTEMP = SaldoActualFV;
-            VrAbonoReal = AbonoRealTEMP;
+            VrAbonoReal = SaldoActualFV;
         }
 
         public void ResetValue()
