@@ -378,7 +378,6 @@ namespace ERP.DAL.Mobile.Repositories
         /// </returns>
         public virtual IRepositoryBase<TCastedEntity> GetCastedRepository<TCastedEntity>()
         {
-            // ERP: 10538 Desarrollar Mecanismo para ejecutar peticiones orignadas en el cliente.
             Type tBase = typeof(TCastedEntity);
 
             // Finds every registered entity type that is, inherits from, or implements
@@ -630,7 +629,6 @@ namespace ERP.DAL.Mobile.Repositories
         public RepositorySL<categoriaproyecto> categoriaproyectoRep { get; set; }
         public RepositorySL<inventsitio> inventsitioRep { get; set; }
         public RepositorySL<inventalmacen> inventalmacenRep { get; set; }
-        //ERP, 13523 -- Se Crea InventdimRepositorySL
         public InventdimRepositorySL inventdimRep { get; set; }
         public RepositorySL<inventdimcombinacion> inventdimcombinacionRep { get; set; }
         public RepositorySL<docuref> docurefRep { get; set; }

@@ -26,8 +26,6 @@ namespace ERP.DAL.Mobile.Repositories
             this.appStorageService = appStorageService;
         }
 
-        // ERP: 10539 Cambiar la implementación de DAL_de_Contexto_Mobile para acceder a BD de forma dinámica.
-
         public string DefaultDBName { get; set; }
 
         public string DefaultLogDBName { get; set; }
