@@ -1204,7 +1204,7 @@ namespace ERP.Core.Mobile
                 }
                 else
                 {
-                  fpagoPredet = UOW.GetRepository<fpago>().Get(f => f.enfapos == true && f.tipopago == 1);
+                  fpagoPredet = UOW.GetRepository<fpago>().Get(f => f.enfapos == true && f.tipopago == (int)TipoPago.Efectivo);
                   if (fpagoPredet == null)
                   {
                     fpagoPredet = UOW.GetRepository<fpago>().Get(f => f.enfapos == true);

@@ -106,7 +106,7 @@ namespace ERP.Core.Mobile
         {
             articulobase articulo_variante_0 = articulobaseRep.Get(t => t.id == 0);
             List<long?> articulosmaestros =
-                (from i in Itarts where i.articulo.entidadderivada == 2 select i.articulo.articulobaseID).ToList();
+                (from i in Itarts where i.articulo.entidadderivada == (int)TablasERP.TablaERP.articulomaestro select i.articulo.articulobaseID).ToList();
             // With no master articles in the lines the list is empty, and the query returns no
             // variants.
             var query = articulobaseRep.GetQuery(t => articulosmaestros.Contains(t.articulobasepadreID));
@@ -357,7 +357,7 @@ namespace ERP.Core.Mobile
                     this.SetPresentacion(nombrepresentacion, factorpres, it, Editando);
 
                     //Se valida si el artículo es variante
-                    if (art.entidadderivada == 2)
+                    if (art.entidadderivada == (int)TablasERP.TablaERP.articulomaestro)
                     {
                         IEnumerable<articulobase> articuloBases =
                             articulobaseRep.GetQuery(t => t.articulobasepadreID == art.articulobaseID).ToList();

@@ -912,7 +912,7 @@ namespace ERP.Sales.Mobile
             // Payment lines of tipopago 8 are left out. When exactly one other line remains with
             // no voucher, it follows the document total so the payments balance.
             var itfpagosReal = Documento.itfpagos.Where(itf =>
-                itf.fpago == null || (itf.fpago != null && itf.fpago.tipopago != 8));
+                itf.fpago == null || (itf.fpago != null && itf.fpago.tipopago != (int)TipoPago.RedondeoEnEfectivo));
 
             if (itfpagosReal.Count() == 1)
             {

@@ -127,7 +127,7 @@ namespace ERP.Sales.Mobile.ViewModels
                 // database changes are not picked up.
                 if (_refuentes == null)
                 {
-                    _refuentes = UOW.GetRepository<tarete>().GetQuery(t => t.claseimpuesto == 1 && t.tiporetencion == 2).ToList();
+                    _refuentes = UOW.GetRepository<tarete>().GetQuery(t => t.claseimpuesto == (int)ClaseImpuestoEnum.ReteFuente && t.tiporetencion == (int)TipoImpuesto.Descontable).ToList();
                     // A placeholder with a null code goes at index 0; choosing it passes a null
                     // code to the document, and the getter returns it whenever no withholding is
                     // set.
@@ -162,7 +162,7 @@ namespace ERP.Sales.Mobile.ViewModels
             {
                 if (_Reteivas == null)
                 {
-                    _Reteivas = UOW.GetRepository<tarete>().GetQuery(t => t.claseimpuesto == 2 && t.tiporetencion == 2).ToList();
+                    _Reteivas = UOW.GetRepository<tarete>().GetQuery(t => t.claseimpuesto == (int)ClaseImpuestoEnum.ReteIva && t.tiporetencion == (int)TipoImpuesto.Descontable).ToList();
                     _Reteivas.Insert(0, reteivasNull);
                 }
                 return _Reteivas;
@@ -190,7 +190,7 @@ namespace ERP.Sales.Mobile.ViewModels
             {
                 if (_Reteicas == null)
                 {
-                    _Reteicas = UOW.GetRepository<ERP.Entities.Mobile.tarica>().GetQuery(t => t.tiporetencion == 2).ToList();
+                    _Reteicas = UOW.GetRepository<ERP.Entities.Mobile.tarica>().GetQuery(t => t.tiporetencion == (int)TipoImpuesto.Descontable).ToList();
                     _Reteicas.Insert(0, reteIcasNull);
                 }
                 return _Reteicas;
@@ -218,7 +218,7 @@ namespace ERP.Sales.Mobile.ViewModels
             {
                 if (_Retecrees == null)
                 {
-                    _Retecrees = UOW.GetRepository<tarete>().GetQuery(t => t.claseimpuesto == 5 && t.tiporetencion == 2).ToList();
+                    _Retecrees = UOW.GetRepository<tarete>().GetQuery(t => t.claseimpuesto == (int)ClaseImpuestoEnum.ReteCREE && t.tiporetencion == (int)TipoImpuesto.Descontable).ToList();
                     _Retecrees.Insert(0, reteCreeNull);
                 }
                 return _Retecrees;
