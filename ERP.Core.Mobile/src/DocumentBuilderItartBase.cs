@@ -353,7 +353,7 @@ namespace ERP.Core.Mobile
                                 pres.articuloID.Equals(art.codigo) &&
                                 pres.predet);
                     string nombrepresentacion = presenta != null ? presenta.nombrepres : art.nombrepres;
-                    int factorpres = presenta != null ? (int) presenta.factor : 1;
+                    int factorpres = presenta != null ? presenta.factor : 1;
                     this.SetPresentacion(nombrepresentacion, factorpres, it, Editando);
 
                     //Se valida si el artículo es variante

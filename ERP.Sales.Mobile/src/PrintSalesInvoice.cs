@@ -449,7 +449,7 @@ namespace ERP.Sales.Mobile
                         // With prices stored tax-included, the unit value is brought back to its
                         // pre-IVA amount and the per-unit ICO is taken out. Example: vrunit 11900,
                         // piva 19, vricouni 0 gives 10000.
-                        vrUnitSinIva = (it.vrunit / (1 + (decimal)(it.piva / 100))) - it.vricouni;
+                        vrUnitSinIva = (it.vrunit / (1 + (it.piva / 100))) - it.vricouni;
                     }
                 }
                 else
@@ -465,7 +465,7 @@ namespace ERP.Sales.Mobile
                 // the document type stores tax-included prices.
                 if (MostrarVrSubtotal & PreConiva)
                 {
-                    precioSinIva = Math.Round(it.vrprecio / (decimal)(1 + (it.piva / 100)), 2);
+                    precioSinIva = Math.Round(it.vrprecio / (1 + (it.piva / 100)), 2);
                 }
 
                 LsPrecio = precioSinIva.ToString("N0").PadLeft(EncVrPrecioFV.Length);

@@ -354,12 +354,12 @@ namespace ERP.Sales.Mobile
             ValidarNItcontabs();
             ValidarItfpagos();
             ValidarDifVrfpago();
-            if ((bool)CashSett.NumExternoReqReciboCaja.Value)
+            if (CashSett.NumExternoReqReciboCaja.Value)
                 ValidarNumExterno();
             ValidarFpagoYfechaRecaudo();
-            if ((bool)AccountsReceivableSett.ValidarPagoACarteraConMasEdad.Value)
+            if (AccountsReceivableSett.ValidarPagoACarteraConMasEdad.Value)
                 ValidarPagoACarteraConMasEdad(Documento.tipo, Documento.numero, Documento.terceroID1, Itcontabs, Documento.areadatosID);
-            if ((bool) AccountsReceivableSett.JustificaPagoAbonado.Value)
+            if (AccountsReceivableSett.JustificaPagoAbonado.Value)
                 ValidarCancelacionParcialSaldo();
         }
 

@@ -23,7 +23,7 @@ namespace ERP.DAL.Mobile.Extensions
             // Results already in memory, such as those from QueryFromSqlRaw, are listed
             // synchronously and the cancellation token is ignored.
             if ( source is EnumerableQuery )
-                return ((IQueryable<TSource>) source).ToList();
+                return source.ToList();
 
             var list = new List<TSource>();
             // Any other source has to implement IAsyncEnumerable, or AsAsyncEnumerable throws.

@@ -348,13 +348,13 @@ namespace ERP.DAL.Mobile.Repositories
                 }
 
                 UpdatesPerformed = true;
-                count += GetConnectionToPerform().UpdateAll((IEnumerable<TEntity>)GetEntities(RepositoryEntityState.UPDATED), true);
+                count += GetConnectionToPerform().UpdateAll(GetEntities(RepositoryEntityState.UPDATED), true);
 
                 DeletesPerformed = true;
-                count += GetConnectionToPerform().DeleteAll((IEnumerable<TEntity>)GetEntities(RepositoryEntityState.REMOVED));
+                count += GetConnectionToPerform().DeleteAll(GetEntities(RepositoryEntityState.REMOVED));
 
                 InsertsPerformed = true;
-                count += GetConnectionToPerform().InsertAll((IEnumerable<TEntity>)GetEntities(RepositoryEntityState.ADDED), true);
+                count += GetConnectionToPerform().InsertAll(GetEntities(RepositoryEntityState.ADDED), true);
 
                 ConfirmChanges();
 
@@ -385,7 +385,7 @@ namespace ERP.DAL.Mobile.Repositories
 
             UpdatesPerformed = true;
 
-            int count = GetConnectionToPerform().UpdateAll((IEnumerable<TEntity>)GetEntities(RepositoryEntityState.UPDATED), true);
+            int count = GetConnectionToPerform().UpdateAll(GetEntities(RepositoryEntityState.UPDATED), true);
 
             // Runs after the update so that the keys on updated parents are copied onto their
             // children before the child repositories save.
@@ -403,7 +403,7 @@ namespace ERP.DAL.Mobile.Repositories
 
             DeletesPerformed = true;
 
-            return GetConnectionToPerform().DeleteAll((IEnumerable<TEntity>)GetEntities(RepositoryEntityState.REMOVED));
+            return GetConnectionToPerform().DeleteAll(GetEntities(RepositoryEntityState.REMOVED));
 
         }
 
@@ -418,7 +418,7 @@ namespace ERP.DAL.Mobile.Repositories
 
             // The true argument runs the inserts inside a transaction. Generated keys are filled
             // into the entities before the key propagation that follows.
-            int count = GetConnectionToPerform().InsertAll((IEnumerable<TEntity>)GetEntities(RepositoryEntityState.ADDED), true); //Metodo para insertar
+            int count = GetConnectionToPerform().InsertAll(GetEntities(RepositoryEntityState.ADDED), true); //Metodo para insertar
 
             PerformAfterToInsertsAndUpdates(RepositoryEntityState.ADDED); // hacer que se guarden aunque el padre ya se haya guardado
 

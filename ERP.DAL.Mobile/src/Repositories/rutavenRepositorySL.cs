@@ -74,9 +74,8 @@ namespace ERP.DAL.Mobile.Repositories
             _params.Add(numsemana);
             _params.Add(num_semana);
 
-            // Runs raw SQL straight on the connection and casts the result to List, which fails if
-            // Query returns another collection type.
-            List<Rutaven_result> rutasven = (List<Rutaven_result>)UOW.DB.Connection.Query<Rutaven_result>(sql.ToString(), _params.ToArray());
+            // Runs raw SQL straight on the connection.
+            List<Rutaven_result> rutasven = UOW.DB.Connection.Query<Rutaven_result>(sql.ToString(), _params.ToArray());
             int position = 0;
             // Renumbers the order 1, 2, 3… after sorting, closing gaps left by rows filtered out
             // of the stored order.
