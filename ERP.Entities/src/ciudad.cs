@@ -380,9 +380,9 @@ namespace ERP.Entities
 		{
 			get 
 			{
-				// The cast gives a nullable id so a missing empresa can be compared with the
+				// _empresa?.id is a nullable id, so a missing empresa can be compared with the
 				// non-nullable empresaID.
-				if(this.ShoudLoadNavigationProperty((int?) _empresa?.id, empresaID))
+				if(this.ShoudLoadNavigationProperty(_empresa?.id, empresaID))
 		    	{
 		    		return LazyLoader.Load(this, ref _empresa);
 		    	}

@@ -132,7 +132,7 @@ namespace ERP.Entities
 			get 
 			{
 				// The cast lets a missing empresa's id be compared as null against empresaID.
-				if(this.ShoudLoadNavigationProperty((int?) _empresa?.id, empresaID))
+				if(this.ShoudLoadNavigationProperty(_empresa?.id, empresaID))
 		    	{
 		    		return LazyLoader.Load(this, ref _empresa);
 		    	}
@@ -148,7 +148,7 @@ namespace ERP.Entities
 			{
 				// procenegocioID is a non-nullable int, so every classification has a process key
 				// to compare against the cached procenegocio's id.
-				if(this.ShoudLoadNavigationProperty((int?) _procenegocio?.id, procenegocioID))
+				if(this.ShoudLoadNavigationProperty(_procenegocio?.id, procenegocioID))
 		    	{
 		    		return LazyLoader.Load(this, ref _procenegocio);
 		    	}

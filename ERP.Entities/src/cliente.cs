@@ -280,7 +280,7 @@ namespace ERP.Entities
 			{
 				// campanaID is nullable; both sides are cast to int? so a customer with no
 				// campaign compares as null.
-				if(this.ShoudLoadNavigationProperty((int?) _campana?.id, (int?) campanaID))
+				if(this.ShoudLoadNavigationProperty(_campana?.id, campanaID))
 		    	{
 		    		return LazyLoader.Load(this, ref _campana);
 		    	}
@@ -308,7 +308,7 @@ namespace ERP.Entities
 		{
 			get 
 			{
-				if(this.ShoudLoadNavigationProperty((int?) _empresa?.id, empresaID))
+				if(this.ShoudLoadNavigationProperty(_empresa?.id, empresaID))
 		    	{
 		    		return LazyLoader.Load(this, ref _empresa);
 		    	}
@@ -338,7 +338,7 @@ namespace ERP.Entities
 			{
 				// origencontactoID is nullable in the same way, so with no origin the comparison
 				// works on nulls.
-				if(this.ShoudLoadNavigationProperty((int?) _origencontacto?.id, (int?) origencontactoID))
+				if(this.ShoudLoadNavigationProperty(_origencontacto?.id, origencontactoID))
 		    	{
 		    		return LazyLoader.Load(this, ref _origencontacto);
 		    	}

@@ -79,7 +79,7 @@ namespace ERP.Entities
 		{
 			get 
 			{
-				if(this.ShoudLoadNavigationProperty((int?) _empresa?.id, empresaID))
+				if(this.ShoudLoadNavigationProperty(_empresa?.id, empresaID))
 		    	{
 		    		return LazyLoader.Load(this, ref _empresa);
 		    	}

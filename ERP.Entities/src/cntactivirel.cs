@@ -70,7 +70,7 @@ namespace ERP.Entities
 			{
 				// actividadID is non-nullable, so the cached activity's id is cast to int? to
 				// allow comparing with a missing entity.
-				if(this.ShoudLoadNavigationProperty((int?) _actividad?.id, actividadID))
+				if(this.ShoudLoadNavigationProperty(_actividad?.id, actividadID))
 		    	{
 		    		return LazyLoader.Load(this, ref _actividad);
 		    	}
@@ -84,7 +84,7 @@ namespace ERP.Entities
 		{
 			get 
 			{
-				if(this.ShoudLoadNavigationProperty((int?) _empresa?.id, empresaID))
+				if(this.ShoudLoadNavigationProperty(_empresa?.id, empresaID))
 		    	{
 		    		return LazyLoader.Load(this, ref _empresa);
 		    	}
