@@ -292,8 +292,7 @@ namespace ERP.Sales.Mobile.ViewModels
                     // be picked as clients.
                     if (DocBuilderSales.SalesCompanySett.PermitirVenderSoloASucursales.Value)
                     {
-                        List<tercero> xx = _terces.Where(t => t.idpadre != null).ToList();
-                        _terces = xx;
+                        _terces = _terces.Where(t => t.idpadre != null).ToList();
                     }
                 }
                 return _terces;
