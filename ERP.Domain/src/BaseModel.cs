@@ -208,7 +208,7 @@ namespace ERP.Domain
         public virtual EntityClass Duplicate(EntityClass entity, ErpDatabaseContainer dbContext = null) =>
             WithContext(dbContext, context =>
             {
-                var copy = (EntityClass)context.Set<EntityClass>().Create();
+                var copy = context.Set<EntityClass>().Create();
                 context.Entry(copy).CurrentValues.SetValues(entity);
                 copy.Id = 0;
                 copy.CreatedAt = copy.UpdatedAt = DateTime.Now;

@@ -361,7 +361,7 @@ namespace ERP.Domain.Estimates
         }
 
         private static IEnumerable<EstimateDetail> estimateDetailsOf(Estimate estimate) =>
-            (IEnumerable<EstimateDetail>)estimate.EstimateDetails?.Where(x => !x.IsDeleted) ?? Enumerable.Empty<EstimateDetail>();
+            estimate.EstimateDetails?.Where(x => !x.IsDeleted) ?? Enumerable.Empty<EstimateDetail>();
 
         /// <summary>
         /// A saved estimate can be changed unless it is opened to be viewed or a sales or

@@ -422,12 +422,12 @@ namespace ERP.Domain.Helpers.WarehouseValuationHelpers
 
         private static Decimal QuantityOf(MonthlyValue monthlyValue)
         {
-            return (Decimal?)monthlyValue.Quantity ?? Decimal.Zero;
+            return monthlyValue.Quantity ?? Decimal.Zero;
         }
 
         private static Decimal ValueOf(MonthlyValue monthlyValue)
         {
-            return (Decimal?)monthlyValue.Value ?? Decimal.Zero;
+            return monthlyValue.Value ?? Decimal.Zero;
         }
 
         private static Decimal SumQuantity(List<MonthlyValue> records)
