@@ -40,13 +40,13 @@ namespace Fennetix.Common.Desktop.Criptography
                 byte[] key = passwordCipher.GetBytes(32);
                 byte[] iv = passwordCipher.GetBytes(16);
 
-                byte[] plainBytes = EncryptAES(plainText, key, iv);
+                byte[] encryptedBytes = EncryptAES(plainText, key, iv);
 
                 // Salt is stored in clear before the ciphertext so the decryptor can rebuild the
                 // same key and IV.
-                plainBytes = salt.Concat(plainBytes).ToArray();                
+                encryptedBytes = salt.Concat(encryptedBytes).ToArray();                
 
-                return Convert.ToBase64String(plainBytes);
+                return Convert.ToBase64String(encryptedBytes);
             }
 
         }
