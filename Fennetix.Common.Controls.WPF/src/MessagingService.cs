@@ -137,8 +137,7 @@ namespace Fennetix.Common.Controls.WPF {
 
 			// Appends the message of every inner exception, outermost first, separated by spaces.
 			while (ex.InnerException != null) {
-				string tempStr = exMessage + " " + ex.InnerException.Message;
-				exMessage = tempStr;
+				exMessage = exMessage + " " + ex.InnerException.Message;
 				ex = ex.InnerException;
 			}
 			if (!string.IsNullOrEmpty(msg)) {
