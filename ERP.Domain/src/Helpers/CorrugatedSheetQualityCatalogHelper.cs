@@ -61,10 +61,10 @@ namespace ERP.Domain.Helpers
 			var quantityMeasureUnitType = quantityMeasureUnitId.IsNullOrZero() ? 0 : dbContext.MeasureUnits.Where(x => x.Id == quantityMeasureUnitId).Select(x => x.Type).First();
 			// Unit type 0 means quantity counts sheets. Any other type means square metres,
 			// rounded up to whole sheets: 100 m2 at 0.3 m2 per sheet gives 334 sheets.
-			var quantityUnit = quantityMeasureUnitType == 0
+			var quantityUnit = quantityMeasureUnitType == (int)MeasureUnitTypeEnum.Unit
 				? quantity
 				: Math.Ceiling(quantity / m2Sheet);
-			var quantityM2 = quantityMeasureUnitType == 0 ? quantity * m2Sheet : quantity;
+			var quantityM2 = quantityMeasureUnitType == (int)MeasureUnitTypeEnum.Unit ? quantity * m2Sheet : quantity;
 			// Linear metres use the whole sheet count: 334 sheets of length 1500 give 501.
 			var quantityLm = quantityUnit * (sheetLength / 1000);
 			// 0 when the quality has no flute or does not exist; only minimum rows with flute 0
@@ -89,7 +89,7 @@ namespace ERP.Domain.Helpers
 				var parsedQuantityUnit = Math.Ceiling(parsedQuantityM2 / m2Sheet);
 				// Catalog unit type 0 reports quantity and price per sheet; any other type reports
 				// them per square metre.
-				var isMeasureUnitCurrency = qualityCatalog.MeasureUnit.Type == 0;
+				var isMeasureUnitCurrency = qualityCatalog.MeasureUnit.Type == (int)MeasureUnitTypeEnum.Unit;
 				var pricesM2 = _getPriceM2(dbContext, qualityCatalog, qualityId, quantityUnit, quantityM2, firstOrDefault);
 
 				if (pricesM2 != null)
