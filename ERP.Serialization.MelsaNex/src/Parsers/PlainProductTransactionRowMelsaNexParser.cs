@@ -74,7 +74,7 @@ namespace ERP.Serialization.MelsaNex.Parsers
             {
                 // Type 1 picks piece or sheet length; every other type uses the stored per-unit
                 // area.
-                if (bom.Type == 1)
+                if (bom.Type == (int)BomType.SHEET)
                 {
                     // A nonzero piece length means the unit is a piece; otherwise the sheet length
                     // and sheet area apply.

@@ -113,7 +113,7 @@ namespace ERP.Domain.Estimates.Classes
         {
             // Type 1 takes its area from roll width times piece length, or sheet length when piece
             // length is zero; the mm figures are divided by 1000 each, e.g. 1200 × 500 gives 0.6.
-            if (bom.Type == 1)
+            if (bom.Type == (int)BomType.SHEET)
             {
                 if (!bom.BomDetail.PieceLength.IsNullOrZero())
                 {
