@@ -96,10 +96,10 @@ namespace ERP.Domain.Components.Ftp
                 {
                     // CreateAlways truncates any existing local file, so a re-download overwrites
                     // instead of appending.
-                    using (var osf = ZlpIOHelper.CreateFileHandle(localDestinationPath, ZetaLongPaths.Native.CreationDisposition.CreateAlways,
+                    using (var fileHandle = ZlpIOHelper.CreateFileHandle(localDestinationPath, ZetaLongPaths.Native.CreationDisposition.CreateAlways,
                     ZetaLongPaths.Native.FileAccess.GenericAll, ZetaLongPaths.Native.FileShare.Write))
                     {
-                        using (FileStream fileStream = new FileStream(osf, System.IO.FileAccess.Write))
+                        using (FileStream fileStream = new FileStream(fileHandle, System.IO.FileAccess.Write))
                         {
                             byte[] buffer = new byte[10240];
                             int read;
