@@ -24,7 +24,7 @@ namespace Fennetix.Common.Controls.WPF
         /// </summary>
         public static readonly DependencyProperty GlyphProperty =
             DependencyProperty.Register("Glyph", typeof(String), typeof(FontIcon),
-                new PropertyMetadata((String)String.Empty, new PropertyChangedCallback(OnSymbolPropertyChanged)));
+                new PropertyMetadata(String.Empty, new PropertyChangedCallback(OnSymbolPropertyChanged)));
         
         /// <summary>
         /// font family property
@@ -77,7 +77,7 @@ namespace Fennetix.Common.Controls.WPF
             // forces spinning off, and raising it again lets spinning resume.
             UIElement.OpacityProperty.OverrideMetadata(
                   typeof(FontIcon),
-                  new UIPropertyMetadata((Double)1.0, new PropertyChangedCallback(OpacityChanged)));
+                  new UIPropertyMetadata(1.0, new PropertyChangedCallback(OpacityChanged)));
 
         }
 

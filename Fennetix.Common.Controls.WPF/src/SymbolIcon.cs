@@ -90,7 +90,7 @@ namespace Fennetix.Common.Controls.WPF
             // later rise lets it resume.
             UIElement.OpacityProperty.OverrideMetadata(
                   typeof(SymbolIcon),
-                  new UIPropertyMetadata((Double)1.0, new PropertyChangedCallback(OpacityChanged)));
+                  new UIPropertyMetadata(1.0, new PropertyChangedCallback(OpacityChanged)));
 
         }
 
@@ -119,7 +119,7 @@ namespace Fennetix.Common.Controls.WPF
             }
             set
             {
-                SetValue(ForegroundProperty, (Brush)value);
+                SetValue(ForegroundProperty, value);
             }
         }
 
