@@ -5,7 +5,7 @@ using DynaConnect.SAP.Requests;
 namespace DynaConnect.Tests;
 
 /// <summary>
-/// A24: the partner dashboards' calls. A synchronisation goes to the DynaConnect service as a
+/// The partner dashboards' calls. A synchronisation goes to the DynaConnect service as a
 /// queued request only while the partner's connection is switched on; a partner that cannot be
 /// reached answers with the errors the dashboard lists.
 /// </summary>

@@ -9,7 +9,7 @@ using Microsoft.AspNetCore.Builder;
 namespace DynaConnect.Tests;
 
 /// <summary>
-/// A24: the main site pushes a transaction to the tray assembler through the CDM hub (here its
+/// The main site pushes a transaction to the tray assembler through the CDM hub (here its
 /// stand-in), as the MelsaNex object models; the assembler lists and reads it back.
 /// </summary>
 [Collection("Settings")]

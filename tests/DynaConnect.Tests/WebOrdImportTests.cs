@@ -8,7 +8,7 @@ using MimeKit;
 namespace DynaConnect.Tests;
 
 /// <summary>
-/// A24: the web ordering portal mails each document as a JSON attachment; the importer reads
+/// The web ordering portal mails each document as a JSON attachment; the importer reads
 /// customers' orders and suppliers' delivery notes out of the messages.
 /// </summary>
 [Collection("Settings")]

@@ -5,7 +5,7 @@ using ERP.Database;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A11: a prototype's own rules, checked by its edit screen before the prototype and its BOM are
+/// A prototype's own rules, checked by its edit screen before the prototype and its BOM are
 /// saved: a customer, a description of at most 50 characters and a type.
 /// </summary>
 public class PrototypeValidationTests

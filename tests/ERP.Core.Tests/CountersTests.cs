@@ -6,7 +6,7 @@ using static ERP.Core.Tests.Databases;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A4: a counter added from the counters list is stored and numbers documents from its next
+/// A counter added from the counters list is stored and numbers documents from its next
 /// number on; a second counter for the same table, series and conditions is refused.
 /// </summary>
 [Collection(nameof(Databases))]

@@ -4,7 +4,7 @@ using ERP.Database;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A8: the rules of an intervention's check-list rows.
+/// The rules of an intervention's check-list rows.
 /// </summary>
 public class HelpdeskTests
 {

@@ -13,7 +13,7 @@ using static ERP.Core.Tests.Databases;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A18/A19: a pallet type's palletization rules for a sheet, a consigned product's quantity to
+/// A pallet type's palletization rules for a sheet, a consigned product's quantity to
 /// invoice and its document's external number, a consignment pallet's days in stock, a paper roll
 /// downgrade's group of rolls, a corrugated sheet transfer's rows, the stock sheet the production
 /// order rows stock cleaner moves a sheet to, a no-UDC inventory's counts taken from a file, the

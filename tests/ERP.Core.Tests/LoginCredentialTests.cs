@@ -4,7 +4,7 @@ using ERP.Domain.Components;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A2: the sign-in compares the password typed, hashed with the user's salt, with the hash the
+/// The sign-in compares the password typed, hashed with the user's salt, with the hash the
 /// user row stores; the user screens confirm a new password by comparing the two boxes.
 /// </summary>
 public class LoginCredentialTests

@@ -7,7 +7,7 @@ using static ERP.Core.Tests.Databases;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A20/A21: a carrier's transport cost from its area and distance catalogues, a vehicle type's
+/// A carrier's transport cost from its area and distance catalogues, a vehicle type's
 /// capacity for a flute, a trip's transport cost from its cash register movements, an edited trip
 /// keeping the carrier data it was saved with, and a trip's weighing.
 /// </summary>

@@ -4,7 +4,7 @@ using ERP.Database;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A3/A4: the rights a user has on a menu item, as the menus and the screens read them from the
+/// The rights a user has on a menu item, as the menus and the screens read them from the
 /// user's (or role's) rows of SensibleUserMenuItems.
 /// </summary>
 public class MenuRightsTests

@@ -4,7 +4,7 @@ using ERP.Core.ViewModels.IF_PRESSA;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A24: the baling press settings the press interface screen writes; the screen's save is enabled
+/// The baling press settings the press interface screen writes; the screen's save is enabled
 /// only while they pass this check.
 /// </summary>
 public class PressInterfaceTests

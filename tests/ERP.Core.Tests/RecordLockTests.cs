@@ -8,7 +8,7 @@ using static ERP.Core.Tests.Databases;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A4: a screen locks the record it edits in the name of the signed-in session and of this
+/// A screen locks the record it edits in the name of the signed-in session and of this
 /// process; on exit the program releases the record locks this process took. A process that took
 /// none (closed from the login window) opens no database to do so.
 /// </summary>

@@ -9,7 +9,7 @@ using ERP.Domain.Components;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A23: the stock movement reports' rows: what a row loads into and unloads from the deposit the
+/// The stock movement reports' rows: what a row loads into and unloads from the deposit the
 /// report is run for, in the main and in the alternative unit. Run with the database tests, as the
 /// settings these rows read are the process's.
 /// </summary>
@@ -274,7 +274,7 @@ public class ReportListsTests : IDisposable
 }
 
 /// <summary>
-/// A23: a finished good's place in the finished good alarm stocks report, against its alarm and
+/// A finished good's place in the finished good alarm stocks report, against its alarm and
 /// minimum stock levels.
 /// </summary>
 public class FinishedGoodAlarmStocksTests
@@ -304,7 +304,7 @@ public class FinishedGoodAlarmStocksTests
 }
 
 /// <summary>
-/// A23: the tools the tool finder's filter finds.
+/// The tools the tool finder's filter finds.
 /// </summary>
 public class ToolFinderTests
 {

@@ -8,7 +8,7 @@ using ERP.Domain.Components.Exporter;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A23: a Crystal report loads its template and runs its command with the filter's values in
+/// A Crystal report loads its template and runs its command with the filter's values in
 /// place of the command file's "SET @X = NULL" lines. The viewers' view models start a WPF timer
 /// and culture hook in their base constructor, so they are made here without it, with the filter
 /// set as their constructors set it.

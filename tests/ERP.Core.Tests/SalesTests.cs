@@ -6,7 +6,7 @@ using ERP.Domain.Components;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A13: an estimate line's shares of the estimate's totals and its prices per unit, m2 and kg.
+/// An estimate line's shares of the estimate's totals and its prices per unit, m2 and kg.
 /// </summary>
 public class SalesTests
 {
@@ -53,7 +53,7 @@ public class SalesTests
 }
 
 /// <summary>
-/// A15: a sheets order row's sheet against the cutting machine's size limits.
+/// A sheets order row's sheet against the cutting machine's size limits.
 /// </summary>
 public class SheetsOrderRowMeasuresTests
 {

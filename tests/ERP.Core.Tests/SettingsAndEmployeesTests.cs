@@ -4,7 +4,7 @@ using ERP.Database;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A5 and A26: a note usage's linking rule, and a deposit shown on the warehouse terminals only
+/// A note usage's linking rule, and a deposit shown on the warehouse terminals only
 /// while it handles containers, as their edit screens save them.
 /// </summary>
 public class SettingsAndEmployeesTests

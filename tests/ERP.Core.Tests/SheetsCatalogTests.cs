@@ -7,7 +7,7 @@ using static ERP.Core.Tests.Databases;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A11: a sheets catalogue row's price is the sum of its costs, its net price the price less the
+/// A sheets catalogue row's price is the sum of its costs, its net price the price less the
 /// discount, and its rebate cost the net price at the customer's highest rebate.
 /// </summary>
 [Collection(nameof(Databases))]

@@ -10,7 +10,7 @@ using static ERP.Core.Tests.Databases;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A2: the sign-in as the login window runs it (the company database selected, the user
+/// The sign-in as the login window runs it (the company database selected, the user
 /// authenticated against the authentication database, the session opened), the person the user
 /// stands for, and the sign-out.
 /// </summary>

@@ -5,7 +5,7 @@ using ERP.Domain;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A1: the start with the update arguments; a fourth argument "beta" arms the names rule and
+/// The start with the update arguments; a fourth argument "beta" arms the names rule and
 /// marks the installation beta, as App's startup handler does: every database it opens is then
 /// the _Beta shadow, and updates come from the prerelease ring.
 /// </summary>

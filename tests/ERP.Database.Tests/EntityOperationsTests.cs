@@ -1,7 +1,7 @@
 namespace ERP.Database.Tests;
 
 /// <summary>
-/// A18/A19: a pallet put on a transformation row and taken off again, and the routing steps of a
+/// A pallet put on a transformation row and taken off again, and the routing steps of a
 /// BOM walked in order; both work on the loaded entities without reaching a database.
 /// </summary>
 public class EntityOperationsTests

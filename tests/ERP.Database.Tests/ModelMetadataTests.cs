@@ -11,7 +11,7 @@ using ERP.Database.Views;
 namespace ERP.Database.Tests;
 
 /// <summary>
-/// D4: the database-first contexts open on entity connection strings that name their embedded
+/// The database-first contexts open on entity connection strings that name their embedded
 /// model metadata, and queries translate to SQL Server SQL. No server is reached: the store
 /// connection is never opened.
 /// </summary>

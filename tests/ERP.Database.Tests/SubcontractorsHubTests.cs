@@ -3,7 +3,7 @@ using ERP.Database;
 namespace ERP.Database.Tests;
 
 /// <summary>
-/// A24: the multi-BOM assemblies subcontractors hub's rows: what is still to send to the
+/// The multi-BOM assemblies subcontractors hub's rows: what is still to send to the
 /// subcontractor for an assembly order, and how much of it the stock covers.
 /// </summary>
 public class SubcontractorsHubTests

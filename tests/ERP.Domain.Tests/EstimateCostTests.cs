@@ -7,7 +7,7 @@ using ERP.Domain.Helpers.CatalogHelpers;
 namespace ERP.Domain.Tests;
 
 /// <summary>
-/// D5 (A13): the estimate's cost components worked out from its parameters: machine production
+/// The estimate's cost components worked out from its parameters: machine production
 /// and setup, transport, VAT, the total of the cost lines, and the lines the structure generates
 /// per machine.
 /// </summary>

@@ -4,7 +4,7 @@ using ERP.Domain.Helpers;
 namespace ERP.Domain.Tests;
 
 /// <summary>
-/// D5: converting quantities between pieces, weight, area and length from a product's
+/// Converting quantities between pieces, weight, area and length from a product's
 /// dimensions (millimetres) and grammage (g/m2), or from its bill of materials.
 /// </summary>
 public class MeasureUnitsHelpersTests

@@ -4,7 +4,7 @@ using ERP.Domain.Helpers.CatalogHelpers;
 namespace ERP.Domain.Tests;
 
 /// <summary>
-/// D5: document series a customer may number with, and the customer mark-up of a price (the
+/// Document series a customer may number with, and the customer mark-up of a price (the
 /// category's percentage plus that of the quantity lot).
 /// </summary>
 public class NumberingAndMarkUpTests

@@ -6,7 +6,7 @@ using ERP.Domain.Helpers;
 namespace ERP.Domain.Tests;
 
 /// <summary>
-/// D5: pallet labels (SSCC with its GS1 check digit) and the trip picking rules that need no
+/// Pallet labels (SSCC with its GS1 check digit) and the trip picking rules that need no
 /// database: tolerances, partial pallets, empty rows and the grouping of rows into documents.
 /// </summary>
 public class PalletsAndTripsTests

@@ -4,7 +4,7 @@ using ERP.Domain.Helpers;
 namespace ERP.Domain.Tests;
 
 /// <summary>
-/// D5: a corrugated board's figures worked out from its papers (grammage and edge crush, the
+/// A corrugated board's figures worked out from its papers (grammage and edge crush, the
 /// fluting papers counted with the flute's take-up factor) and the box compression a BOM needs
 /// from its content weight, stack and BCT parameters.
 /// </summary>

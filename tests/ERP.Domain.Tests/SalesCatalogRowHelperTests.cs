@@ -4,7 +4,7 @@ using ERP.Domain.Helpers;
 namespace ERP.Domain.Tests;
 
 /// <summary>
-/// D5: which quantity lot of a customer's price-list row prices an ordered quantity.
+/// Which quantity lot of a customer's price-list row prices an ordered quantity.
 /// </summary>
 public class SalesCatalogRowHelperTests
 {

@@ -5,7 +5,7 @@ using ERP.Domain.Helpers;
 namespace ERP.Domain.Tests;
 
 /// <summary>
-/// D5: settings read by their path (the GetSettings rows, as AppSettings caches them) and the
+/// Settings read by their path (the GetSettings rows, as AppSettings caches them) and the
 /// allow and deny permission rules evaluated in priority order.
 /// </summary>
 public class SettingsAndPermissionsTests

@@ -3,7 +3,7 @@ using ERP.Domain.Helpers.WarehouseValuationHelpers;
 namespace ERP.Domain.Tests;
 
 /// <summary>
-/// D5: the weighted-average arithmetic of the warehouse valuation, on movements and opening
+/// The weighted-average arithmetic of the warehouse valuation, on movements and opening
 /// balances given as the database would hand them over.
 /// </summary>
 public class WarehouseValuationTests

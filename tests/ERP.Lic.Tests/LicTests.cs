@@ -3,7 +3,7 @@ using System.Net.Sockets;
 
 namespace ERP.Lic.Tests;
 
-/// <summary>D8: the licence model without its server, and the platform catalogue.</summary>
+/// <summary>The licence model without its server, and the platform catalogue.</summary>
 public class LicTests
 {
     private static string ClosedLocalUrl()

@@ -2,7 +2,7 @@ using Microsoft.Data.SqlClient;
 
 namespace ERP.Sales.Admin.Tests;
 
-/// <summary>B2: login with SQL credentials and licence id, the serial licence check, the update check.</summary>
+/// <summary>Login with SQL credentials and licence id, the serial licence check, the update check.</summary>
 [Collection("sales admin")]
 public class LoginTests
 {

@@ -2,7 +2,7 @@ using ERP.Sales.Mobile.ViewModels;
 
 namespace ERP.Sales.Admin.Tests;
 
-/// <summary>B3: route supervision, sellers and a seller's executed route from the management web API.</summary>
+/// <summary>Route supervision, sellers and a seller's executed route from the management web API.</summary>
 [Collection("sales admin")]
 public class RouteSupervisionTests
 {

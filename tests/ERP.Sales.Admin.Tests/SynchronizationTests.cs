@@ -3,7 +3,7 @@ using ERP.Sales.Mobile.ViewModels;
 
 namespace ERP.Sales.Admin.Tests;
 
-/// <summary>B3: the mobile sales synchronisation screen, over the sales admin's local database and sales service.</summary>
+/// <summary>The mobile sales synchronisation screen, over the sales admin's local database and sales service.</summary>
 [Collection("sales admin")]
 public class SynchronizationTests
 {

@@ -2,7 +2,7 @@ using ERP.Sales.Mobile.ViewModels;
 
 namespace ERP.Sales.Mobile.Tests;
 
-/// <summary>C1: device activation and the activation gate.</summary>
+/// <summary>Device activation and the activation gate.</summary>
 [Collection("sales app")]
 public class ActivationTests
 {

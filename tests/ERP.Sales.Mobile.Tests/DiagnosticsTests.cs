@@ -4,7 +4,7 @@ using SQLite;
 
 namespace ERP.Sales.Mobile.Tests;
 
-/// <summary>C9: the database exported from the diagnostics screen, and the document log.</summary>
+/// <summary>The database exported from the diagnostics screen, and the document log.</summary>
 [Collection("sales app")]
 public class DiagnosticsTests
 {

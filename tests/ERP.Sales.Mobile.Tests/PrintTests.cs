@@ -2,7 +2,7 @@ using ERP.Constants;
 
 namespace ERP.Sales.Mobile.Tests;
 
-/// <summary>C7: a saved invoice printed over a printer connection in each printer language.</summary>
+/// <summary>A saved invoice printed over a printer connection in each printer language.</summary>
 [Collection("sales app")]
 public class PrintTests
 {

@@ -3,7 +3,7 @@ using ERP.Entities.Mobile;
 
 namespace ERP.Sales.Mobile.Tests;
 
-/// <summary>C4: a cash receipt paying part of an open invoice from the customer's portfolio.</summary>
+/// <summary>A cash receipt paying part of an open invoice from the customer's portfolio.</summary>
 [Collection("sales app")]
 public class ReceiptTests
 {

@@ -3,7 +3,7 @@ using ERP.Sales.Mobile.ViewModels;
 
 namespace ERP.Sales.Mobile.Tests;
 
-/// <summary>C3: a sales invoice made and saved through the sales screen's view models.</summary>
+/// <summary>A sales invoice made and saved through the sales screen's view models.</summary>
 [Collection("sales app")]
 public class SalesDocumentTests
 {

@@ -2,7 +2,7 @@ using ERP.Sales.Mobile.ViewModels;
 
 namespace ERP.Sales.Mobile.Tests;
 
-/// <summary>C8: the day's route and a visit report, customer search and article search.</summary>
+/// <summary>The day's route and a visit report, customer search and article search.</summary>
 [Collection("sales app")]
 public class SearchTests
 {

@@ -4,7 +4,7 @@ using ERP.Entities.Mobile.DTO;
 
 namespace ERP.Sales.Mobile.Tests;
 
-/// <summary>C6: documents sent to the server from the document explorer.</summary>
+/// <summary>Documents sent to the server from the document explorer.</summary>
 [Collection("sales app")]
 public class SendDocumentTests
 {

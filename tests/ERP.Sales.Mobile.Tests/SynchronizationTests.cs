@@ -4,7 +4,7 @@ using Fennetix.Common.Synchronization;
 
 namespace ERP.Sales.Mobile.Tests;
 
-/// <summary>C2: masters and catalogue synchronised from the sales API; the local database reset.</summary>
+/// <summary>Masters and catalogue synchronised from the sales API; the local database reset.</summary>
 [Collection("sales app")]
 public class SynchronizationTests
 {

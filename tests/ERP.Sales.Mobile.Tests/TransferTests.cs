@@ -4,7 +4,7 @@ using ERP.Sales.Mobile.ViewModels;
 
 namespace ERP.Sales.Mobile.Tests;
 
-/// <summary>C5: a warehouse transfer loading the device's truck from the main warehouse.</summary>
+/// <summary>A warehouse transfer loading the device's truck from the main warehouse.</summary>
 [Collection("sales app")]
 public class TransferTests
 {

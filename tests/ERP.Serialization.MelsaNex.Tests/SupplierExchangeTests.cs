@@ -6,7 +6,7 @@ using ERP.Serialization.MelsaNex.Parsers;
 namespace ERP.Serialization.MelsaNex.Tests;
 
 /// <summary>
-/// D6: an entity graph goes to the partner as its object models, in JSON, and comes back as
+/// An entity graph goes to the partner as its object models, in JSON, and comes back as
 /// entities.
 /// </summary>
 public class SupplierExchangeTests
