@@ -72,7 +72,7 @@ public static class CdmHub
                 x => x.Key,
                 x => x.Value.SelectMany(v => (v ?? string.Empty).Split(',')).Select(v => v.Trim()).ToList());
             var documents = store.All(collection).Where(document => filters.All(filter => Matches(document, filter.Key, filter.Value)));
-            return Results.Json(new JsonArray(documents.Select(x => (JsonNode)x.DeepClone()).ToArray()));
+            return Results.Json(new JsonArray(documents.Select(x => x.DeepClone()).ToArray()));
         });
 
         return app;
