@@ -145,11 +145,11 @@ namespace ERP.DAL.Core
             // compose further SQL over an EXEC, so adding Where or OrderBy before ToList fails.
             // ToList must run to the end, because SqlClient fills output parameters only once the
             // reader has been read through and closed.
-            var cxc = Set<PedidoConAgotados_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spPedidoConAgotados] @FechaIni, @FechaFin, @articuloID, @bodegaID, @areadatosID, @lineaID, @grupoID, @marcaID, @tarivaID, @proveedorID, @ExcluirNoAprobado, @SoloAgotados, @empresaID" , fechaIniParameter , fechaFinParameter , articuloIDParameter , bodegaIDParameter , areadatosIDParameter , lineaIDParameter , grupoIDParameter , marcaIDParameter , tarivaIDParameter , proveedorIDParameter , excluirNoAprobadoParameter , soloAgotadosParameter , empresaIDParameter , procResultParameter).ToList();
+            var result = Set<PedidoConAgotados_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spPedidoConAgotados] @FechaIni, @FechaFin, @articuloID, @bodegaID, @areadatosID, @lineaID, @grupoID, @marcaID, @tarivaID, @proveedorID, @ExcluirNoAprobado, @SoloAgotados, @empresaID" , fechaIniParameter , fechaFinParameter , articuloIDParameter , bodegaIDParameter , areadatosIDParameter , lineaIDParameter , grupoIDParameter , marcaIDParameter , tarivaIDParameter , proveedorIDParameter , excluirNoAprobadoParameter , soloAgotadosParameter , empresaIDParameter , procResultParameter).ToList();
             // This line is safe only after the full materialization above. Before that, Value is
             // not yet set, and the (int) cast throws.
             procResult = (int) procResultParameter.Value;
-            return cxc;
+            return result;
         }
     
         /// <summary>

@@ -198,8 +198,8 @@ namespace ERP.DAL.Core
             // the procedure's own parameter order. Swapping two of the same SQL type, such as two
             // bit flags, would fail silently. Values travel as SqlParameter objects, never spliced
             // into the SQL text.
-            var ___Result = await this.Set<ERP.Entities.Results.ExogenaDIANmovSaldos_Result>().FromSqlRaw("EXEC [dbo].[spExogenaDIANmovSaldos] @Perini, @Perfin, @tipodocs, @documentos, @cuentas, @NoDian, @NitDIAN, @ExcluirTipoDocs, @ExcluirDocumentos, @CuantiasMenores, @Formato, @terceroID, @ResumenCuentas, @empresaID", parameterperini, parameterperfin, parametertipodocs, parameterdocumentos, parametercuentas, parameterNoDian, parameternitDIAN, parameterexcluirTipoDocs, parameterexcluirDocumentos, parametercuantiasMenores, parameterformato, parameterterceroID, parameterresumenCuentas, parameterempresaID).ToListAsync();
-            return ___Result;
+            var result = await this.Set<ERP.Entities.Results.ExogenaDIANmovSaldos_Result>().FromSqlRaw("EXEC [dbo].[spExogenaDIANmovSaldos] @Perini, @Perfin, @tipodocs, @documentos, @cuentas, @NoDian, @NitDIAN, @ExcluirTipoDocs, @ExcluirDocumentos, @CuantiasMenores, @Formato, @terceroID, @ResumenCuentas, @empresaID", parameterperini, parameterperfin, parametertipodocs, parameterdocumentos, parametercuentas, parameterNoDian, parameternitDIAN, parameterexcluirTipoDocs, parameterexcluirDocumentos, parametercuantiasMenores, parameterformato, parameterterceroID, parameterresumenCuentas, parameterempresaID).ToListAsync();
+            return result;
         }
         /// <summary>
         /// Convenience overload for callers that do not need the return status; the status is read
@@ -283,12 +283,12 @@ namespace ERP.DAL.Core
                 SqlDbType = System.Data.SqlDbType.Int,
                 Direction = System.Data.ParameterDirection.Output,
             };
-            var ___Result = this.Set<ERP.Entities.Results.ExtractoBodega_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spExtractoBodega] @Perini, @Perfin, @bodegaid, @areadatosID, @empresaID", parameterperini, parameterperfin, parameterbodegaid, parameterareadatosID, parameterempresaID, parameterprocResult).ToList();
+            var result = this.Set<ERP.Entities.Results.ExtractoBodega_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spExtractoBodega] @Perini, @Perfin, @bodegaid, @areadatosID, @empresaID", parameterperini, parameterperfin, parameterbodegaid, parameterareadatosID, parameterempresaID, parameterprocResult).ToList();
             // The return status is only copied into the output parameter once every row has been
             // read and the reader closed, so this read must stay after ToList. Moving it earlier,
             // or making the query lazy, leaves Value unset and the int cast throws.
             procResult = (int)parameterprocResult.Value;
-            return ___Result;
+            return result;
         }
         public async System.Threading.Tasks.Task<System.Collections.Generic.List<ERP.Entities.Results.ExtractoBodega_Result>> GetExtractoBodegaAsync(System.DateTime? perini, System.DateTime? perfin, string bodegaid, string areadatosID, string empresaID)
         {
@@ -350,8 +350,8 @@ namespace ERP.DAL.Core
             {
                 parameterempresaID.Value = System.DBNull.Value;
             }
-            var ___Result = await this.Set<ERP.Entities.Results.ExtractoBodega_Result>().FromSqlRaw("EXEC [dbo].[spExtractoBodega] @Perini, @Perfin, @bodegaid, @areadatosID, @empresaID", parameterperini, parameterperfin, parameterbodegaid, parameterareadatosID, parameterempresaID).ToListAsync();
-            return ___Result;
+            var result = await this.Set<ERP.Entities.Results.ExtractoBodega_Result>().FromSqlRaw("EXEC [dbo].[spExtractoBodega] @Perini, @Perfin, @bodegaid, @areadatosID, @empresaID", parameterperini, parameterperfin, parameterbodegaid, parameterareadatosID, parameterempresaID).ToListAsync();
+            return result;
         }
         /// <summary>
         /// Convenience overload for callers that do not need the return status of spFlujodoc.
@@ -392,11 +392,11 @@ namespace ERP.DAL.Core
             // The return-status assignment in the EXEC text is what fills parameterprocResult. It
             // must keep the same name as the output parameter, or the command fails with an
             // undeclared variable.
-            var ___Result = this.Set<ERP.Entities.Results.Flujodoc_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spFlujodoc] @docID", parameterdocID, parameterprocResult).ToList();
+            var result = this.Set<ERP.Entities.Results.Flujodoc_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spFlujodoc] @docID", parameterdocID, parameterprocResult).ToList();
             // Read only after ToList has drained the reader. The status is an integer, so the cast
             // holds once the call has completed.
             procResult = (int)parameterprocResult.Value;
-            return ___Result;
+            return result;
         }
         /// <summary>
         /// Async trail lookup without the return status.
@@ -416,8 +416,8 @@ namespace ERP.DAL.Core
             {
                 parameterdocID.Value = System.DBNull.Value;
             }
-            var ___Result = await this.Set<ERP.Entities.Results.Flujodoc_Result>().FromSqlRaw("EXEC [dbo].[spFlujodoc] @docID", parameterdocID).ToListAsync();
-            return ___Result;
+            var result = await this.Set<ERP.Entities.Results.Flujodoc_Result>().FromSqlRaw("EXEC [dbo].[spFlujodoc] @docID", parameterdocID).ToListAsync();
+            return result;
         }
         /// <summary>
         /// Convenience overload for callers that do not need the return status of spInfCxc.
@@ -668,11 +668,11 @@ namespace ERP.DAL.Core
                 SqlDbType = System.Data.SqlDbType.Int,
                 Direction = System.Data.ParameterDirection.Output,
             };
-            var ___Result = this.Set<ERP.Entities.Results.InfCxc_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spInfCxc] @Perini, @Perfin, @cuentas, @terceros, @ccostos, @ciudades, @documentos, @tipolike, @dias, @vercarterasuc, @vencidas, @novencidas, @vercuota, @areadatosID, @empresaID, @diasp, @diash, @FVenci1D, @FVenci2D", parameterperini, parameterperfin, parametercuentas, parameterterceros, parameterccostos, parameterciudades, parameterdocumentos, parametertipolike, parameterdias, parametervercarterasuc, parametervencidas, parameternovencidas, parametervercuota, parameterareadatosID, parameterempresaID, parameterdiasp, parameterdiash, parameterFVenci1D, parameterFVenci2D, parameterprocResult).ToList();
+            var result = this.Set<ERP.Entities.Results.InfCxc_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spInfCxc] @Perini, @Perfin, @cuentas, @terceros, @ccostos, @ciudades, @documentos, @tipolike, @dias, @vercarterasuc, @vencidas, @novencidas, @vercuota, @areadatosID, @empresaID, @diasp, @diash, @FVenci1D, @FVenci2D", parameterperini, parameterperfin, parametercuentas, parameterterceros, parameterccostos, parameterciudades, parameterdocumentos, parametertipolike, parameterdias, parametervercarterasuc, parametervencidas, parameternovencidas, parametervercuota, parameterareadatosID, parameterempresaID, parameterdiasp, parameterdiash, parameterFVenci1D, parameterFVenci2D, parameterprocResult).ToList();
             // Must follow ToList for the same reason as the other synchronous calls: the output
             // value exists only after all rows are consumed.
             procResult = (int)parameterprocResult.Value;
-            return ___Result;
+            return result;
         }
     }
 }

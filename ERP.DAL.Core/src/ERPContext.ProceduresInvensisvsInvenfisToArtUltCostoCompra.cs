@@ -144,7 +144,7 @@ namespace ERP.DAL.Core
             // Arguments in the text are positional, so their order must match the procedure's
             // parameter list. The parameter objects are matched by name, so their order in this
             // call does not matter.
-            var _ = Set<InvensisvsInvenfis_Result>().FromSqlRaw("EXEC @procResult = [dbo].[InvensisvsInvenfis] @FechaSaldo, @invenfisID, @lineaID, @ultcostocompra, @NoVerAjustados, @empresaID", 
+            var result = Set<InvensisvsInvenfis_Result>().FromSqlRaw("EXEC @procResult = [dbo].[InvensisvsInvenfis] @FechaSaldo, @invenfisID, @lineaID, @ultcostocompra, @NoVerAjustados, @empresaID", 
                 fechaSaldoParam, 
                 invenfisIDParam, 
                 lineaIDParam, 
@@ -158,7 +158,7 @@ namespace ERP.DAL.Core
             // and closed, which ToList above does. If it is read any earlier, Value is still null
             // and this unboxing cast throws.
             procResult = (int) procResultParam.Value;
-            return _;
+            return result;
         }
 
         public async Task<List<InvensisvsInvenfis_Result>> GetInvensisvsInvenfisAsync(DateTime? fechaSaldo, string invenfisID, string lineaID, bool? ultcostocompra, bool? noVerAjustados, string empresaID)
@@ -328,7 +328,7 @@ namespace ERP.DAL.Core
 
             // This has the same positional-order rule as the other EXEC texts, and @procResult is
             // assigned only through the output parameter.
-            var _ = Set<ArtSaldoCant_Result>().FromSqlRaw("EXEC @procResult = [dbo].[sp_ArtSaldoCant] @Fecha, @articuloID, @bodegaID, @areadatosID, @exclucosterror, @empresaID", 
+            var result = Set<ArtSaldoCant_Result>().FromSqlRaw("EXEC @procResult = [dbo].[sp_ArtSaldoCant] @Fecha, @articuloID, @bodegaID, @areadatosID, @exclucosterror, @empresaID", 
                 fechaParam, 
                 articuloIDParam, 
                 bodegaIDParam, 
@@ -341,7 +341,7 @@ namespace ERP.DAL.Core
             // This read must stay after ToList, for the same reason as in the inventory comparison
             // call.
             procResult = (int) procResultParam.Value;
-            return _;
+            return result;
         }
 
         /// <summary>
@@ -497,7 +497,7 @@ namespace ERP.DAL.Core
 
             // The EXEC argument order must match sp_ArtSaldoCosto's parameter list, which has five
             // inputs and no bodega.
-            var _ = Set<ArtSaldoCosto_Result>().FromSqlRaw("EXEC @procResult = [dbo].[sp_ArtSaldoCosto] @Fecha, @articuloID, @areadatosID, @exclucosterror, @empresaID", 
+            var result = Set<ArtSaldoCosto_Result>().FromSqlRaw("EXEC @procResult = [dbo].[sp_ArtSaldoCosto] @Fecha, @articuloID, @areadatosID, @exclucosterror, @empresaID", 
                 fechaParam, 
                 articuloIDParam, 
                 areadatosIDParam, 
@@ -509,7 +509,7 @@ namespace ERP.DAL.Core
             // This read must stay after ToList, because the output value is set only once the
             // reader is closed.
             procResult = (int) procResultParam.Value;
-            return _;
+            return result;
         }
 
         /// <summary>
@@ -656,7 +656,7 @@ namespace ERP.DAL.Core
 
             // The arguments are positional, so @Tipo must stay third, between terceroID and
             // areadatosID.
-            var _ = Set<ArtUltCostoCompra_Result>().FromSqlRaw("EXEC @procResult = [dbo].[sp_ArtUltCostoCompra] @articuloID, @terceroID, @Tipo, @areadatosID, @empresaID", 
+            var result = Set<ArtUltCostoCompra_Result>().FromSqlRaw("EXEC @procResult = [dbo].[sp_ArtUltCostoCompra] @articuloID, @terceroID, @Tipo, @areadatosID, @empresaID", 
                 articuloIDParam, 
                 terceroIDParam, 
                 tipoParam, 
@@ -668,7 +668,7 @@ namespace ERP.DAL.Core
             // As in the other overloads, this cast is safe only after ToList has drained and
             // closed the reader.
             procResult = (int) procResultParam.Value;
-            return _;
+            return result;
         }
     }
 }

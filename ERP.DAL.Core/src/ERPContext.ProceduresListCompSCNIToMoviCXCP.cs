@@ -176,12 +176,12 @@ namespace ERP.DAL.Core
             // ToList() must run before procResultParameter.Value is read, because SQL Server sends
             // output values only after the whole result set has been consumed. EF Core cannot add
             // LINQ operators on top of an EXEC, so nothing may be chained before ToList().
-            var ___result = this.Set<LogPrecio_Result>().FromSqlRaw(@"EXEC @procResult = [dbo].[sp_LogPrecio] @FechaHoraD, @FechaHoraH, @evento, @empresaID", fechaHoraDParameter, fechaHoraHParameter, eventoParameter, empresaIDParameter, procResultParameter).ToList();
+            var result = this.Set<LogPrecio_Result>().FromSqlRaw(@"EXEC @procResult = [dbo].[sp_LogPrecio] @FechaHoraD, @FechaHoraH, @evento, @empresaID", fechaHoraDParameter, fechaHoraHParameter, eventoParameter, empresaIDParameter, procResultParameter).ToList();
             // Reading Value before the rows are read leaves it unset and this cast fails. With the
             // EXEC @procResult = form it holds the procedure's RETURN status, or 0 when the
             // procedure ends without RETURN.
             procResult = (int)procResultParameter.Value;
-            return ___result;
+            return result;
         }
 
         public async System.Threading.Tasks.Task<List<LogPrecio_Result>> GetLogPrecioAsync(Nullable<System.DateTime> fechaHoraD, Nullable<System.DateTime> fechaHoraH, string evento, string empresaID)
@@ -301,9 +301,9 @@ namespace ERP.DAL.Core
                 Direction = ParameterDirection.Output
             };
 
-            var ___result = this.Set<LogPrecioPendiente_Result>().FromSqlRaw(@"EXEC @procResult = [dbo].[sp_LogPrecioPendiente] @terceroID, @tipo, @numero, @tipo2, @numero2, @empresaID", terceroIDParameter, tipoParameter, numeroParameter, tipo2Parameter, numero2Parameter, empresaIDParameter, procResultParameter).ToList();
+            var result = this.Set<LogPrecioPendiente_Result>().FromSqlRaw(@"EXEC @procResult = [dbo].[sp_LogPrecioPendiente] @terceroID, @tipo, @numero, @tipo2, @numero2, @empresaID", terceroIDParameter, tipoParameter, numeroParameter, tipo2Parameter, numero2Parameter, empresaIDParameter, procResultParameter).ToList();
             procResult = (int)procResultParameter.Value;
-            return ___result;
+            return result;
         }
 
         /// <summary>
@@ -436,9 +436,9 @@ namespace ERP.DAL.Core
 
             // Materialize first; procResultParameter.Value is filled only once the result set has
             // been read to the end.
-            var ___result = this.Set<MovArticuloFecha_Result>().FromSqlRaw(@"EXEC @procResult = [dbo].[sp_MovArticuloFecha] @Perini, @Perfin, @articuloID, @areadatosID, @empresaID", periniParameter, perfinParameter, articuloIDParameter, areadatosIDParameter, empresaIDParameter, procResultParameter).ToList();
+            var result = this.Set<MovArticuloFecha_Result>().FromSqlRaw(@"EXEC @procResult = [dbo].[sp_MovArticuloFecha] @Perini, @Perfin, @articuloID, @areadatosID, @empresaID", periniParameter, perfinParameter, articuloIDParameter, areadatosIDParameter, empresaIDParameter, procResultParameter).ToList();
             procResult = (int)procResultParameter.Value;
-            return ___result;
+            return result;
         }
 
         /// <summary>

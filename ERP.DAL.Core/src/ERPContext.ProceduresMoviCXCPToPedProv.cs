@@ -495,14 +495,14 @@ namespace ERP.DAL.Core
 			};
 			// The arguments are positional, as in GetMoviCXCP, so they must keep the procedure's
 			// parameter order.
-			var cxc = Set<NivelaCosto_Result>()
+			var result = Set<NivelaCosto_Result>()
 				.FromSqlRaw("EXEC @procResult = [dbo].[sp_NivelaCosto] @fechasaldo, @Fechaparaproxcosto, @grupoctasID, @bodegaID, @grupoID, @areadatosID, @articuloID, @empresaID", fechasaldoParam, fechaparaproxcostoParam, grupoctasIDParam, bodegaIDParam, grupoIDParam, areadatosIDParam, articuloIDParam, empresaIDParam, procResultParam)
 				.ToList();
 				
 			// This is read after ToList for the same reason: the return status arrives only once
 			// all rows have been read.
 			procResult = (Int32)procResultParam.Value;
-			return cxc;
+			return result;
 		}
 		/// <summary>
 		/// Async form of GetNivelaCosto. The return status is not requested, so it cannot be
@@ -644,13 +644,13 @@ namespace ERP.DAL.Core
 				SqlDbType = System.Data.SqlDbType.Int,
 				Direction = System.Data.ParameterDirection.Output,
 			};
-			var cxc = Set<PCs_Result>()
+			var result = Set<PCs_Result>()
 				.FromSqlRaw("EXEC @procResult = [dbo].[sp_PCs] @empresaID", empresaIDParam, procResultParam)
 				.ToList();
 				
 			// Valid only because ToList has already read the whole result set.
 			procResult = (Int32)procResultParam.Value;
-			return cxc;
+			return result;
 		}
 		/// <summary>
 		/// Async form of GetPCs. It returns only the rows, not the return status.

@@ -83,12 +83,12 @@ namespace ERP.DAL.Core
             // ToList makes EF Core wrap the statement in a subquery, which SQL Server rejects.
             // Arguments bind by position, so their order in this string must match the procedure's
             // declared parameter order.
-            var e = Set<NomiOrdenPago_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spNomiOrdenPago] @contratos, @nominas, @comprobantes, @bancoID, @SoloEfectivo, @areadatosID, @empresaID", contratos0Parameter, nominas1Parameter, comprobantes2Parameter, bancoID3Parameter, soloEfectivo4Parameter, areadatosID5Parameter, empresaID6Parameter, procResultParameter).ToList();
+            var result = Set<NomiOrdenPago_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spNomiOrdenPago] @contratos, @nominas, @comprobantes, @bancoID, @SoloEfectivo, @areadatosID, @empresaID", contratos0Parameter, nominas1Parameter, comprobantes2Parameter, bancoID3Parameter, soloEfectivo4Parameter, areadatosID5Parameter, empresaID6Parameter, procResultParameter).ToList();
             // SqlClient sets output and return values only after the reader has been fully
             // consumed. This read must therefore stay after ToList. Moving it earlier, or
             // replacing ToList with a deferred query, leaves Value unset when the cast runs.
             procResult = (int)procResultParameter.Value;
-            return e;
+            return result;
         }
         public async Task<List<NomiOrdenPago_Result>> GetNomiOrdenPagoAsync(string contratos, string nominas, string comprobantes, string bancoID, bool? soloEfectivo, string areadatosID, string empresaID)
         {
@@ -138,9 +138,9 @@ namespace ERP.DAL.Core
             var procResultParameter = new SqlParameter { ParameterName = "@procResult", SqlDbType = SqlDbType.Int, Direction = ParameterDirection.Output };
             // ToList must run before procResult is read, and the argument order must match
             // spNomiPlanillaResumen's signature.
-            var e = Set<NomiPlanillaResumen_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spNomiPlanillaResumen] @Perini, @Perfin, @comprobantes, @areadatosID, @empresaID", perini0Parameter, perfin1Parameter, comprobantes2Parameter, areadatosID3Parameter, empresaID4Parameter, procResultParameter).ToList();
+            var result = Set<NomiPlanillaResumen_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spNomiPlanillaResumen] @Perini, @Perfin, @comprobantes, @areadatosID, @empresaID", perini0Parameter, perfin1Parameter, comprobantes2Parameter, areadatosID3Parameter, empresaID4Parameter, procResultParameter).ToList();
             procResult = (int)procResultParameter.Value;
-            return e;
+            return result;
         }
         /// <summary>
         /// Same query as the synchronous overload, except that the procedure's return status is not
@@ -199,9 +199,9 @@ namespace ERP.DAL.Core
             var procResultParameter = new SqlParameter { ParameterName = "@procResult", SqlDbType = SqlDbType.Int, Direction = ParameterDirection.Output };
             // The nine arguments bind by position. Reordering them here without changing the
             // procedure swaps values silently whenever the SQL types are compatible.
-            var e = Set<NomiPromediosDetalle_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spNomiPromediosDetalle] @Perini, @Perfin, @contratos, @nominas, @conceptoID, @empresaID, @cesantias, @prima, @vacaciones", perini0Parameter, perfin1Parameter, contratos2Parameter, nominas3Parameter, conceptoID4Parameter, empresaID5Parameter, cesantias6Parameter, prima7Parameter, vacaciones8Parameter, procResultParameter).ToList();
+            var result = Set<NomiPromediosDetalle_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spNomiPromediosDetalle] @Perini, @Perfin, @contratos, @nominas, @conceptoID, @empresaID, @cesantias, @prima, @vacaciones", perini0Parameter, perfin1Parameter, contratos2Parameter, nominas3Parameter, conceptoID4Parameter, empresaID5Parameter, cesantias6Parameter, prima7Parameter, vacaciones8Parameter, procResultParameter).ToList();
             procResult = (int)procResultParameter.Value;
-            return e;
+            return result;
         }
         public async Task<List<NomiPromediosDetalle_Result>> GetNomiPromediosDetalleAsync(DateTime? perini, DateTime? perfin, string contratos, string nominas, string conceptoID, string empresaID, bool? cesantias, bool? prima, bool? vacaciones)
         {

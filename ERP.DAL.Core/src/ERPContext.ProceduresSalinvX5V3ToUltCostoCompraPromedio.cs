@@ -398,7 +398,7 @@ public partial class ERPContext
         // The status is captured through "EXEC @procResult =", which assigns the procedure's
         // RETURN value to the output parameter. All three parameters must be passed so that every
         // placeholder is bound.
-        var ___x = this.Set<TablaCostos_Result>()
+        var result = this.Set<TablaCostos_Result>()
             .FromSqlRaw("EXEC @procResult = [dbo].[spTablaCostos] @fechasaldo, @empresaID", fechasaldo_, empresaID_, procResultParam)
             .ToList();
 
@@ -407,7 +407,7 @@ public partial class ERPContext
         // leave the value unset.
         procResult = (int)procResultParam.Value;
 
-        return ___x;
+        return result;
     }
 
     /// <summary>
@@ -482,7 +482,7 @@ public partial class ERPContext
 
         // The EXEC placeholders @fechaini_ and @fechafin_ name the SqlParameter objects above.
         // Their order must follow the procedure's declaration.
-        var ___x = this.Set<TiempolaboralGeneralPeriodo_Result>()
+        var result = this.Set<TiempolaboralGeneralPeriodo_Result>()
             .FromSqlRaw("EXEC @procResult = [th].[spTiempolaboralGeneralPeriodo] @fechaini_, @fechafin_", fechaini_, fechafin_, procResultParam)
             .ToList();
 
@@ -490,7 +490,7 @@ public partial class ERPContext
         // because ToList has already read the whole result.
         procResult = (int)procResultParam.Value;
 
-        return ___x;
+        return result;
     }
 
     /// <summary>
