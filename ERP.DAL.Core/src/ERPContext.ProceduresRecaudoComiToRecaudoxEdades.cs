@@ -164,12 +164,11 @@ namespace ERP.DAL.Core
             // names in the text by name, not by their order in the argument list. "EXEC
             // @procResult =" stores the procedure's return code in the output parameter.
             var _ret = Set<RecaudoComi_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spRecaudoComi] @Perini, @Perfin, @Parcial, @Real, @calcomoND, @tercomi, @MoraEntrega, @MoraVencimiento, @tipodocs, @fpagosvend, @VendedorID, @grupovendedorID, @terceros, @ccostos, @cuentas, @lineas, @areadatosID, @Metodo, @empresaID", perini_param, perfin_param, parcial_param, real_param, calcomoND_param, tercomi_param, moraEntrega_param, moraVencimiento_param, tipodocs_param, fpagosvend_param, vendedorID_param, grupovendedorID_param, terceros_param, ccostos_param, cuentas_param, lineas_param, areadatosID_param, metodo_param, empresaID_param, procResult_param).ToList();
-            var result = _ret;
             // Output parameters are only filled once the result rows have been read to the end and
             // the reader closed, so this read must stay after ToList. Read any earlier, Value is
             // still null and the int cast throws.
             procResult = (int)procResult_param.Value;
-            return result;
+            return _ret;
         }
         /// <summary>
         /// Asynchronous counterpart of GetRecaudoComi, with the same arguments and the same NULL
@@ -390,11 +389,10 @@ namespace ERP.DAL.Core
             // order declared by spRecaudoxEdades. ToList also closes the reader, which makes the
             // output value readable on the next lines.
             var _ret = Set<RecaudoxEdades_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spRecaudoxEdades] @Perini, @Perfin, @p1, @p2, @p3, @vendedores, @cobradores, @ciudad, @zona, @areadatosID, @empresaID", perini_param, perfin_param, p1_param, p2_param, p3_param, vendedores_param, cobradores_param, ciudad_param, zona_param, areadatosID_param, empresaID_param, procResult_param).ToList();
-            var result = _ret;
             // This must follow ToList for the same reason as in GetRecaudoComi. Before the rows
             // are consumed, the output Value is still null.
             procResult = (int)procResult_param.Value;
-            return result;
+            return _ret;
         }
     }
 }
