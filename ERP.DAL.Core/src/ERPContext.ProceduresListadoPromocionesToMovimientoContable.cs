@@ -146,7 +146,7 @@ namespace ERP.DAL.Core
             // Arguments are passed by position, so the placeholder order must follow the
             // procedure's parameter list. Each placeholder name must also match a ParameterName
             // below. The result type must be part of the model, or Set<T> fails.
-            var procResult = await ((DbSet<ListadoPromociones_Result>)this.Set<ListadoPromociones_Result>()).FromSqlRaw("EXEC [dbo].[spListadoPromociones] @perini, @Perfin, @clienteID, @vendedorID, @articuloID, @proveedorID, @marcaID, @lineaID, @grupoID, @Agrupa, @areadatosID, @empresaID", periniParameter, perfinParameter, clienteIDParameter, vendedorIDParameter, articuloIDParameter, proveedorIDParameter, marcaIDParameter, lineaIDParameter, grupoIDParameter, agrupaParameter, areadatosIDParameter, empresaIDParameter).ToListAsync();
+            var procResult = await this.Set<ListadoPromociones_Result>().FromSqlRaw("EXEC [dbo].[spListadoPromociones] @perini, @Perfin, @clienteID, @vendedorID, @articuloID, @proveedorID, @marcaID, @lineaID, @grupoID, @Agrupa, @areadatosID, @empresaID", periniParameter, perfinParameter, clienteIDParameter, vendedorIDParameter, articuloIDParameter, proveedorIDParameter, marcaIDParameter, lineaIDParameter, grupoIDParameter, agrupaParameter, areadatosIDParameter, empresaIDParameter).ToListAsync();
     
             return procResult;
         }
@@ -299,7 +299,7 @@ namespace ERP.DAL.Core
             // column. The output parameter is bound by its name, so it can sit anywhere in the
             // argument array. The procedure's own arguments are passed by position, so their order
             // must match its declaration.
-            var lTer = ((DbSet<LTer_Result>)this.Set<LTer_Result>()).FromSqlRaw("EXEC @procResult = [dbo].[spLTer] @tercero, @grupoterID, @activos, @clientes, @vendedores, @proveedores, @inactivos, @zonaID, @ciudadID, @empleados, @empresaID, @SoloClientesConVendedorAsignado, @SoloClientesSinVendedorAsignado", terceroParameter, grupoterIDParameter, activosParameter, clientesParameter, vendedoresParameter, proveedoresParameter, inactivosParameter, zonaIDParameter, ciudadIDParameter, empleadosParameter, empresaIDParameter, soloClientesConVendedorAsignadoParameter, soloClientesSinVendedorAsignadoParameter, procResultParameter).ToList();
+            var lTer = this.Set<LTer_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spLTer] @tercero, @grupoterID, @activos, @clientes, @vendedores, @proveedores, @inactivos, @zonaID, @ciudadID, @empleados, @empresaID, @SoloClientesConVendedorAsignado, @SoloClientesSinVendedorAsignado", terceroParameter, grupoterIDParameter, activosParameter, clientesParameter, vendedoresParameter, proveedoresParameter, inactivosParameter, zonaIDParameter, ciudadIDParameter, empleadosParameter, empresaIDParameter, soloClientesConVendedorAsignadoParameter, soloClientesSinVendedorAsignadoParameter, procResultParameter).ToList();
     
             // Output and return values are filled in only after the data reader is closed. This
             // read must stay after ToList, which reads every row and closes the reader. Read any
@@ -423,7 +423,7 @@ namespace ERP.DAL.Core
     
             // Same positional argument list as the synchronous call; keep the two in step when the
             // procedure's parameters change.
-            var lTer = await ((DbSet<LTer_Result>)this.Set<LTer_Result>()).FromSqlRaw("EXEC [dbo].[spLTer] @tercero, @grupoterID, @activos, @clientes, @vendedores, @proveedores, @inactivos, @zonaID, @ciudadID, @empleados, @empresaID, @SoloClientesConVendedorAsignado, @SoloClientesSinVendedorAsignado", terceroParameter, grupoterIDParameter, activosParameter, clientesParameter, vendedoresParameter, proveedoresParameter, inactivosParameter, zonaIDParameter, ciudadIDParameter, empleadosParameter, empresaIDParameter, soloClientesConVendedorAsignadoParameter, soloClientesSinVendedorAsignadoParameter).ToListAsync();
+            var lTer = await this.Set<LTer_Result>().FromSqlRaw("EXEC [dbo].[spLTer] @tercero, @grupoterID, @activos, @clientes, @vendedores, @proveedores, @inactivos, @zonaID, @ciudadID, @empleados, @empresaID, @SoloClientesConVendedorAsignado, @SoloClientesSinVendedorAsignado", terceroParameter, grupoterIDParameter, activosParameter, clientesParameter, vendedoresParameter, proveedoresParameter, inactivosParameter, zonaIDParameter, ciudadIDParameter, empleadosParameter, empresaIDParameter, soloClientesConVendedorAsignadoParameter, soloClientesSinVendedorAsignadoParameter).ToListAsync();
     
             return lTer;
         }
@@ -564,7 +564,7 @@ namespace ERP.DAL.Core
     
             // EXEC @procResult = stores the return status. @procResult is bound by name and the
             // remaining arguments by position.
-            var movimientoContable = ((DbSet<MovimientoContable_Result>)this.Set<MovimientoContable_Result>()).FromSqlRaw("EXEC @procResult = [dbo].[spMovimientoContable] @Perini, @Perfin, @terceroID, @tipoctasexte, @periodoExcluirIds, @areadatosID, @consolidado, @empresaID, @movCuentaID, @OcultarAnulados, @AcumSalAnt, @AcumSaldo", periniParameter, perfinParameter, terceroIDParameter, tipoctasexteParameter, periodoExcluirIdsParameter, areadatosIDParameter, consolidadoParameter, empresaIDParameter, movCuentaIDParameter, ocultarAnuladosParameter, acumSalAntParameter, acumSaldoParameter, procResultParameter).ToList();
+            var movimientoContable = this.Set<MovimientoContable_Result>().FromSqlRaw("EXEC @procResult = [dbo].[spMovimientoContable] @Perini, @Perfin, @terceroID, @tipoctasexte, @periodoExcluirIds, @areadatosID, @consolidado, @empresaID, @movCuentaID, @OcultarAnulados, @AcumSalAnt, @AcumSaldo", periniParameter, perfinParameter, terceroIDParameter, tipoctasexteParameter, periodoExcluirIdsParameter, areadatosIDParameter, consolidadoParameter, empresaIDParameter, movCuentaIDParameter, ocultarAnuladosParameter, acumSalAntParameter, acumSaldoParameter, procResultParameter).ToList();
     
             // Same ordering rule as in GetLTer: read only after ToList has consumed and closed the
             // reader.

@@ -408,12 +408,12 @@ namespace ERP.DAL.Core
         /// <summary>
         /// Usuario del acceso actual al sistema
         /// </summary>
-        public int CurrentUserId => AppDataAccessInfo == null ? 0 : (Int32)AppDataAccessInfo.CurrentUserID.GetValueOrDefault(0);
+        public int CurrentUserId => AppDataAccessInfo == null ? 0 : AppDataAccessInfo.CurrentUserID.GetValueOrDefault(0);
 
         /// <summary>
         /// Rol del usuario del acceso actual al sistema
         /// </summary>
-        public int CurrentUserRoleId => AppDataAccessInfo == null ? 0 : (Int32)AppDataAccessInfo.CurrentUserRoleID.GetValueOrDefault(0);
+        public int CurrentUserRoleId => AppDataAccessInfo == null ? 0 : AppDataAccessInfo.CurrentUserRoleID.GetValueOrDefault(0);
 
         /// <summary>
         /// Rol del usuario actual

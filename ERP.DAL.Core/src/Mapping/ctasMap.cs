@@ -15,7 +15,7 @@ namespace ERP.DAL.Core.Mapping
 			builder.HasKey(x => x.ctasid).HasName("PK_ctas").IsClustered(true);
 
 			// Properties
-            builder.Property(x => x.ctasid).HasColumnName(@"ctasid").HasColumnType("int").IsRequired().ValueGeneratedOnAdd().UseIdentityColumn((int)1L, (int)1);
+            builder.Property(x => x.ctasid).HasColumnName(@"ctasid").HasColumnType("int").IsRequired().ValueGeneratedOnAdd().UseIdentityColumn((int)1L, 1);
             // This is stored as text of up to 40 characters, and SQL Server rejects a longer value
             // on save.
             builder.Property(x => x.tipocuentaEnum).HasColumnName(@"tipocuentaEnum").HasColumnType("nvarchar(40)").IsRequired().HasMaxLength(40);

@@ -15,7 +15,7 @@ namespace ERP.DAL.Core.Mapping
 			builder.HasKey(x => x.id).HasName("PK_ctasconceptonomi").IsClustered(true);
 
 			// Properties
-            builder.Property(x => x.id).HasColumnName(@"id").HasColumnType("int").IsRequired().ValueGeneratedOnAdd().UseIdentityColumn((int)1L, (int)1);
+            builder.Property(x => x.id).HasColumnName(@"id").HasColumnType("int").IsRequired().ValueGeneratedOnAdd().UseIdentityColumn((int)1L, 1);
             builder.Property(x => x.conceptonominaID).HasColumnName(@"conceptonominaID").HasColumnType("nvarchar(3)").IsRequired().HasMaxLength(3);
             builder.Property(x => x.areacostoID).HasColumnName(@"areacostoID").HasColumnType("nvarchar(6)").IsRequired(false).HasMaxLength(6);
             builder.Property(x => x.ctadebitoID).HasColumnName(@"ctadebitoID").HasColumnType("nvarchar(15)").IsRequired(false).HasMaxLength(15);

@@ -15,7 +15,7 @@ namespace ERP.DAL.Core.Mapping
 			builder.HasKey(x => x.id).HasName("PK_ctasingredevIt").IsClustered(true);
 
 			// Properties
-            builder.Property(x => x.id).HasColumnName(@"id").HasColumnType("int").IsRequired().ValueGeneratedOnAdd().UseIdentityColumn((int)1L, (int)1);
+            builder.Property(x => x.id).HasColumnName(@"id").HasColumnType("int").IsRequired().ValueGeneratedOnAdd().UseIdentityColumn((int)1L, 1);
             builder.Property(x => x.grupoctasID).HasColumnName(@"grupoctasID").HasColumnType("nvarchar(6)").IsRequired(false).HasMaxLength(6);
             builder.Property(x => x.tarivaID).HasColumnName(@"tarivaID").HasColumnType("nvarchar(3)").IsRequired(false).HasMaxLength(3);
             // Every row must have both an income account and a sales-return account.
