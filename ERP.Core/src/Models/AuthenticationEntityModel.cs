@@ -191,26 +191,26 @@ namespace ERP.Core.Models
         {
             get
             {
-                string greetingFather;
+                string greeting;
                 if (DateTime.Now.Hour < 6)
                 {
-                    greetingFather = App.Resources.GetByKey("Dialogs.GoodNight.Message.Text");
+                    greeting = App.Resources.GetByKey("Dialogs.GoodNight.Message.Text");
                 }
                 else if (DateTime.Now.Hour < 12)
                 {
-                    greetingFather = App.Resources.GetByKey("Dialogs.GoodMorning.Message.Text");
+                    greeting = App.Resources.GetByKey("Dialogs.GoodMorning.Message.Text");
                 }
                 else if (DateTime.Now.Hour < 18)
                 {
-                    greetingFather = App.Resources.GetByKey("Dialogs.GoodAfternoon.Message.Text");
+                    greeting = App.Resources.GetByKey("Dialogs.GoodAfternoon.Message.Text");
                 }
                 else
                 {
-                    greetingFather = App.Resources.GetByKey("Dialogs.GoodEvening.Message.Text");
+                    greeting = App.Resources.GetByKey("Dialogs.GoodEvening.Message.Text");
                 }
                 // The resource text is used as a format string, with the display fields put in
                 // place of {0}.
-                return string.Format(greetingFather, PersonalInformationsString);
+                return string.Format(greeting, PersonalInformationsString);
 
             }
         }

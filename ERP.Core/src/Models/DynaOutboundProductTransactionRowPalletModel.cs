@@ -67,9 +67,9 @@ namespace ERP.Core.Models
 
 				if (_productionOrderNumber == null)
 				{
-					using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+					using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 					{
-						var productionOrderRow = velrefen.ProductionOrderRows.Where(x => x.Id == Pallet.ProductionOrderRowId).Include(x => x.Order).First();
+						var productionOrderRow = dbContext.ProductionOrderRows.Where(x => x.Id == Pallet.ProductionOrderRowId).Include(x => x.Order).First();
 						// Document number plus a 1-based row number padded to two digits: order
 						// 1234 with RowNumber 0 gives "1234.01".
 						_productionOrderNumber = string.Format("{0}.{1:00}", productionOrderRow.Order.DocumentNumber, productionOrderRow.RowNumber + 1);
@@ -86,10 +86,10 @@ namespace ERP.Core.Models
 			{
 				if (_inboundProductTransactionRow == null)
 				{
-					using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+					using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 					{
 						_inboundProductTransactionRow =
-							velrefen.Pallets.Where(x => x.Id == Pallet.Id)
+							dbContext.Pallets.Where(x => x.Id == Pallet.Id)
 										   .Select(x => x.InboundProductTransactionRow)
 										   .Include("ProductTransaction.TransactionType")
 										   .Include("ProductTransaction.Customer")
@@ -143,20 +143,20 @@ namespace ERP.Core.Models
 			{
 				if (_depositLocation == null)
 				{
-					using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+					using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 					{
 						// A pallet that has not been saved cannot be found in the database, so its
 						// location is looked up by its DepositLocationId.
 						if (Pallet.IsNew)
 						{
-							_depositLocation = velrefen.DepositLocations
+							_depositLocation = dbContext.DepositLocations
 													  .Where(x => x.Id == Pallet.DepositLocationId)
 													  .AsNoTracking()
 													  .FirstOrDefault();
 						}
 						else
 						{
-							_depositLocation = velrefen.Pallets
+							_depositLocation = dbContext.Pallets
 													  .Where(x => x.Id == Pallet.Id)
 													  .Select(x => x.DepositLocation)
 													  .AsNoTracking()
@@ -173,9 +173,9 @@ namespace ERP.Core.Models
 		{
 			get
 			{
-				using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+				using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 				{
-					return PalletModel.GetFirstAncestor(Pallet.Id, velrefen);
+					return PalletModel.GetFirstAncestor(Pallet.Id, dbContext);
 				}
 			}
 		}
@@ -186,11 +186,11 @@ namespace ERP.Core.Models
 			{
 				if (!_isUsedInTrips.HasValue)
 				{
-					using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+					using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 					{
 						// Only trips that are still open count. The result is cached until it is
 						// set from outside.
-						_isUsedInTrips = velrefen.TripRowPallets.Any(x => x.PalletId == Entity.PalletId && x.TripRow.Trip.StatusId != TripModel.ClosedStatusId && !x.IsDeleted);
+						_isUsedInTrips = dbContext.TripRowPallets.Any(x => x.PalletId == Entity.PalletId && x.TripRow.Trip.StatusId != TripModel.ClosedStatusId && !x.IsDeleted);
 					}
 				}
 
@@ -214,9 +214,9 @@ namespace ERP.Core.Models
 			{
 				if (!_hasLaterMovements.HasValue)
 				{
-					using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+					using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 					{
-						_hasLaterMovements = ProductTransactionHelpers.HasLaterMovements(velrefen, Entity);
+						_hasLaterMovements = ProductTransactionHelpers.HasLaterMovements(dbContext, Entity);
 					}
 				}
 
@@ -236,11 +236,11 @@ namespace ERP.Core.Models
 		{
 			get
 			{
-				using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+				using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 				{
 					// Children are only looked for when the pallet was downloaded onto the next
 					// movement.
-					return HasBeenDownloaded && velrefen.Pallets.Any(x => x.FatherPalletId == Entity.PalletId);
+					return HasBeenDownloaded && dbContext.Pallets.Any(x => x.FatherPalletId == Entity.PalletId);
 				}
 			}
 		}
@@ -249,19 +249,19 @@ namespace ERP.Core.Models
 		{
 			get
 			{
-				var nextSng = GetNextProductTransactionRowPalletStep(Entity.Id);
+				var nextStep = GetNextProductTransactionRowPalletStep(Entity.Id);
 
-				if (!nextSng.HasValue)
+				if (!nextStep.HasValue)
 				{
 					return false;
 				}
 
-				using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+				using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 				{
-					var pallet = velrefen.Pallets.Where(x => x.Id == Entity.PalletId).AsNoTracking().First();
+					var pallet = dbContext.Pallets.Where(x => x.Id == Entity.PalletId).AsNoTracking().First();
 					// Downloaded means the next movement after this one is the pallet's outbound
 					// row.
-					return pallet.OutboundProductTransactionRowId == nextSng;
+					return pallet.OutboundProductTransactionRowId == nextStep;
 				}
 			}
 		}
@@ -277,9 +277,9 @@ namespace ERP.Core.Models
 					return false;
 				}
 
-				using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+				using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 				{
-					var nextProductTransactionRow = velrefen.ProductTransactionRows.Include("ProductTransaction")
+					var nextProductTransactionRow = dbContext.ProductTransactionRows.Include("ProductTransaction")
 														  .Include("ProductTransaction.TransactionType")
 														  .Where(x => x.Id == nextProductTransactionRowStep)
 														  .AsNoTracking()
@@ -303,9 +303,9 @@ namespace ERP.Core.Models
 					return false;
 				}
 
-				using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+				using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 				{
-					var hasBeenReturned = velrefen.ProductTransactionRows.Where(x => x.Id == nextProductTransactionRowStep).First().ReturnType;
+					var hasBeenReturned = dbContext.ProductTransactionRows.Where(x => x.Id == nextProductTransactionRowStep).First().ReturnType;
 					return hasBeenReturned == ReturnType.Total;
 				}
 			}
@@ -324,9 +324,9 @@ namespace ERP.Core.Models
 
 				var nextProductTransactionRowId = GetNextProductTransactionRowPalletStep(Entity.Id);
 
-				using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+				using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 				{
-					return velrefen.ProductTransactionRows.Include("ProductTransaction.TransactionType.TreatmentIdComboBoxItem")
+					return dbContext.ProductTransactionRows.Include("ProductTransaction.TransactionType.TreatmentIdComboBoxItem")
 														 .Where(x => x.Id == nextProductTransactionRowId)
 														 .AsNoTracking()
 														 .FirstOrDefault();
@@ -364,9 +364,9 @@ namespace ERP.Core.Models
 
 		public override ProductTransactionRowPallet GetEntity(int id, IEnumerable<string> defaultIncludes = null)
 		{
-			using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+			using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 			{
-				IQueryable<ProductTransactionRowPallet> entities = velrefen.ProductTransactionRowPallets;
+				IQueryable<ProductTransactionRowPallet> entities = dbContext.ProductTransactionRowPallets;
 				if (defaultIncludes != null)
 				{
 					foreach (var include in defaultIncludes)
@@ -383,9 +383,9 @@ namespace ERP.Core.Models
 
 		public override IEnumerable<ProductTransactionRowPallet> GetEntities(Expression<Func<ProductTransactionRowPallet, bool>> predicate, IEnumerable<string> defaultIncludes = null)
 		{
-			using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+			using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 			{
-				IQueryable<ProductTransactionRowPallet> entities = velrefen.ProductTransactionRowPallets;
+				IQueryable<ProductTransactionRowPallet> entities = dbContext.ProductTransactionRowPallets;
 				if (defaultIncludes != null)
 				{
 					foreach (var include in defaultIncludes)
@@ -596,11 +596,11 @@ namespace ERP.Core.Models
 				return null;
 			}
 
-			using (var velrefen = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+			using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 			{
 				// If the row pallet is deleted or not found this is null and the next query
 				// throws.
-				var productTransactionRowPallet = velrefen.ProductTransactionRowPallets.Include("Pallet")
+				var productTransactionRowPallet = dbContext.ProductTransactionRowPallets.Include("Pallet")
 					.Where(x => x.Id == productTransactionRowPalletId && !x.IsDeleted)
 					.AsNoTracking()
 					.FirstOrDefault();
@@ -608,7 +608,7 @@ namespace ERP.Core.Models
 				// Movement rows of the pallet ordered by row pallet id, taken as the order in
 				// which they happened. The inbound row is put first and the outbound row last when
 				// they are not already in the list.
-				var palletProductTransactionRowIds = velrefen.ProductTransactionRowPallets
+				var palletProductTransactionRowIds = dbContext.ProductTransactionRowPallets
 					.Where(x => !x.IsDeleted && x.PalletId == productTransactionRowPallet.PalletId)
 					.OrderBy(x => x.Id)
 					.AsNoTracking()

@@ -1709,25 +1709,25 @@ namespace ERP.Core.ViewModels
         private bool CanPopulatePalletInformationsFromCutter(BomRoutingModel param)
         {
             int cutterProductTypeId = ProductGroupProductTypes.Cutter;
-            int bomRoutingMaterialTypePathologyManagerId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialTypes:Processing");
+            int bomRoutingMaterialTypeProcessingId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialTypes:Processing");
             int bomRoutingMaterialMaterialTypeOtherId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.BomRoutingMaterialMaterialTypes:Other");
 
             // Cutter candidates are processing-type materials with the "other" material type,
             // taken from every live routing.
-            List<BomRoutingMaterial> pathologyManagerBomRoutingMaterials = Model.Entity.BomComponents.Where(
+            List<BomRoutingMaterial> processingBomRoutingMaterials = Model.Entity.BomComponents.Where(
                     x => !x.IsDeleted && x.BomRouting != null)
                 .Select(x => x.BomRouting)
                 .Where(x => x.BomRoutingMaterials.Any(y => !y.IsDeleted))
                 .SelectMany(x => x.BomRoutingMaterials)
                 .Where(
                     x =>
-                    !x.IsDeleted && x.TypeId == bomRoutingMaterialTypePathologyManagerId
+                    !x.IsDeleted && x.TypeId == bomRoutingMaterialTypeProcessingId
                     && x.MaterialTypeId == bomRoutingMaterialMaterialTypeOtherId).ToList();
 
             using (ErpDatabaseContainer dbContext =
                 new ErpDatabaseContainer(Domain.DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             {
-                foreach (BomRoutingMaterial bomRoutingMaterial in pathologyManagerBomRoutingMaterials)
+                foreach (BomRoutingMaterial bomRoutingMaterial in processingBomRoutingMaterials)
                 {
                     // The first candidate whose product is a cutter is cached with its tools for
                     // the populate command and the pallet-type callback. When none is found, the

@@ -349,12 +349,12 @@ namespace ERP.Core.ViewModels
             // All checks run on the UI thread, which also owns the shared context. Each one is
             // evaluated before the results are combined, so Model.NotifyErrors reports every
             // failing area, not just the first.
-            bool teste1 = await Application.Current.Dispatcher.InvokeAsync(() =>
+            bool allValid = await Application.Current.Dispatcher.InvokeAsync(() =>
             {
-                var teste2 = CustomValidation();
-                var teste3 = Model.Validate();
-                var teste4 = true;
-                var teste5 = true;
+                var customValid = CustomValidation();
+                var modelValid = Model.Validate();
+                var additionalFieldsValid = true;
+                var attachmentsValid = true;
                 try
                 {
                     var objectContext = ((IObjectContextAdapter)DbContext).ObjectContext;
@@ -363,17 +363,17 @@ namespace ERP.Core.ViewModels
                     // custom checks decide.
                     if (objectContext.Connection != null)
                     {
-                        teste4 = AdditionalFieldsValidation();
-                        teste5 = AttachmentsValidation();
+                        additionalFieldsValid = AdditionalFieldsValidation();
+                        attachmentsValid = AttachmentsValidation();
                     }
                 }
                 catch (Exception e)
                 {
                 }
                 Model.NotifyErrors();
-                return teste3 && teste4 && teste2 && teste5;
+                return modelValid && additionalFieldsValid && customValid && attachmentsValid;
             });
-            return teste1;
+            return allValid;
         }
 
         public virtual bool AdditionalFieldsValidation()

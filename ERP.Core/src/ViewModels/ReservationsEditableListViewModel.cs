@@ -149,7 +149,7 @@ namespace ERP.Core.ViewModels {
     #endregion
     #endregion
 
-    private void balr() {
+    private void ApplyFilter() {
       Filter();
     }
     #endregion

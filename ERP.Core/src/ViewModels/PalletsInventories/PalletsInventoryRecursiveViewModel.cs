@@ -348,8 +348,8 @@ namespace ERP.Core.ViewModels.PalletsInventories
                 MethodInfo distinctMethod = typeof(System.Linq.Queryable).GetMethods().First(method => method.Name == "Distinct").MakeGenericMethod(returnType);
                 // Select then Distinct turns the pallet query into the distinct set of related
                 // entities along the path, one per child node at this level.
-                var sesso = selectMethod.Invoke(queryUntilNow, new object[] { queryUntilNow, expr });
-                IQueryable<BaseEntity> euuuh = distinctMethod.Invoke(sesso, new object[] { sesso }) as IQueryable<BaseEntity>;
+                var relatedQuery = selectMethod.Invoke(queryUntilNow, new object[] { queryUntilNow, expr });
+                IQueryable<BaseEntity> relatedEntities = distinctMethod.Invoke(relatedQuery, new object[] { relatedQuery }) as IQueryable<BaseEntity>;
 
                 if (pathParts.Count() > 1)
                 {
@@ -416,13 +416,13 @@ namespace ERP.Core.ViewModels.PalletsInventories
 
                         {
                             int? Default = default(int?);
-                            var easd = ExpressionMethods.Parameter(typeof(Pallet));
-                            var bin = ExpressionMethods.NotEquals(easd, result, Default);
-                            LambdaExpression conditionLambda = ExpressionMethods.Lambda(bin, easd);
+                            var palletParameter = ExpressionMethods.Parameter(typeof(Pallet));
+                            var bin = ExpressionMethods.NotEquals(palletParameter, result, Default);
+                            LambdaExpression conditionLambda = ExpressionMethods.Lambda(bin, palletParameter);
 
-                            var dasd = whereMethod.Invoke(queryUntilNow, new object[] { queryUntilNow, conditionLambda });
+                            var filteredQuery = whereMethod.Invoke(queryUntilNow, new object[] { queryUntilNow, conditionLambda });
 
-                            queryUntilNow = dasd as IQueryable<Pallet>;
+                            queryUntilNow = filteredQuery as IQueryable<Pallet>;
                         }
                     }
                 }
@@ -431,15 +431,15 @@ namespace ERP.Core.ViewModels.PalletsInventories
                 // Ordering by Id keeps the child order the same from one build to the next. Null
                 // entries come from pallets without that related entity, and no child is created
                 // for them.
-                foreach (var aa in euuuh.OrderBy(x => x.Id))
+                foreach (var relatedEntity in relatedEntities.OrderBy(x => x.Id))
                 {
-                    if (aa != null)
+                    if (relatedEntity != null)
                     {
-                        object nextModelObject = Activator.CreateInstance(nextModel, aa);
+                        object nextModelObject = Activator.CreateInstance(nextModel, relatedEntity);
 
                         MethodInfo whereMethod = typeof(System.Linq.Queryable).GetMethods().First(method => method.Name == "Where").MakeGenericMethod(typeof(Pallet));
 
-                        int? entityId = ((BaseEntity)aa).GetType().GetProperty("Id").GetValue(aa, null) as int?;
+                        int? entityId = ((BaseEntity)relatedEntity).GetType().GetProperty("Id").GetValue(relatedEntity, null) as int?;
 
                         TableField lastpartialTablenavigationKey = new TableField();
                         string lastpartialTableEntityName = pathParts[pathParts.Count - 1];
@@ -493,27 +493,27 @@ namespace ERP.Core.ViewModels.PalletsInventories
 
                             LambdaExpression conditionLambda = ExpressionMethods.Lambda(binaryExpression, parameter);
 
-                            var sosa = whereMethod.Invoke(queryUntilNow, new object[] { queryUntilNow, conditionLambda });
+                            var filteredQuery = whereMethod.Invoke(queryUntilNow, new object[] { queryUntilNow, conditionLambda });
 
-                            nextQuery = sosa as IQueryable<Pallet>;
+                            nextQuery = filteredQuery as IQueryable<Pallet>;
                         }
                         else
                         {
-                            List<string> aeqw = comboBoxItem.Name.Split('.').ToList();
-                            aeqw.Remove(aeqw.Last());
-                            aeqw.Add(lastpartialTablenavigationKey.Name);
+                            List<string> keyPathParts = comboBoxItem.Name.Split('.').ToList();
+                            keyPathParts.Remove(keyPathParts.Last());
+                            keyPathParts.Add(lastpartialTablenavigationKey.Name);
 
-                            string paath = string.Join(".", aeqw);
-                            int? vish = entityId.GetValueOrDefault();
+                            string keyPath = string.Join(".", keyPathParts);
+                            int? entityIdValue = entityId.GetValueOrDefault();
 
                             var parameter = ExpressionMethods.Parameter(typeof(Pallet));
-                            BinaryExpression binaryExpression = ExpressionMethods.Equals(parameter, paath, vish);
+                            BinaryExpression binaryExpression = ExpressionMethods.Equals(parameter, keyPath, entityIdValue);
 
                             LambdaExpression conditionLambda = ExpressionMethods.Lambda(binaryExpression, parameter);
 
-                            var sosa = whereMethod.Invoke(queryUntilNow, new object[] { queryUntilNow, conditionLambda });
+                            var filteredQuery = whereMethod.Invoke(queryUntilNow, new object[] { queryUntilNow, conditionLambda });
 
-                            nextQuery = sosa as IQueryable<Pallet>;
+                            nextQuery = filteredQuery as IQueryable<Pallet>;
                         }
 
                         // Each level is drawn 60 units narrower than its parent. With a width of

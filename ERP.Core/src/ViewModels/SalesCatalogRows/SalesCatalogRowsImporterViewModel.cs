@@ -477,11 +477,11 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
             try
             {
                 DataTable dataTable = new DataTable();
-                using (var stuffInMemory = new StreamReader(excelFilePath))
+                using (var csvReader = new StreamReader(excelFilePath))
                 {
                     // Blank header cells are dropped. Data cells beyond the count of named columns
                     // are ignored, and columns are matched by position.
-                    string[] columnNamesList = stuffInMemory.ReadLine().Split(';').Where(x => !string.IsNullOrWhiteSpace(x)).ToArray();
+                    string[] columnNamesList = csvReader.ReadLine().Split(';').Where(x => !string.IsNullOrWhiteSpace(x)).ToArray();
                     
 
                     foreach (string columnName in columnNamesList)
@@ -489,9 +489,9 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
                         dataTable.Columns.Add(columnName);
                     }
 
-                    while (!stuffInMemory.EndOfStream)
+                    while (!csvReader.EndOfStream)
                     {
-                        string[] rowValue = stuffInMemory.ReadLine().Split(';');
+                        string[] rowValue = csvReader.ReadLine().Split(';');
 
                         DataRow dataRow = dataTable.NewRow();
                         for (int i = 0; i < columnNamesList.Length; i++)
