@@ -62,7 +62,7 @@ public class CityCRUDHelper : IDisposable
 
 		//Validations
 
-		// ERP-3269 - Validación existencia dpto que se esta insertando desde otra fuente de datos
+		// Validación existencia dpto que se esta insertando desde otra fuente de datos
 
 		var searchDptoIds = cities.Select(t => t.DptoID).ToList();
 		// Only department codes are loaded, so each city's DptoID can be checked against this

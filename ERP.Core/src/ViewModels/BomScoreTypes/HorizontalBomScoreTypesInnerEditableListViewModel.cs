@@ -253,7 +253,7 @@ namespace ERP.Core.ViewModels.BomScoreTypes
                 {
                     // Old and new positions are passed before the overwrite so BomModel can see
                     // whether a line moved.
-                    BomModel.SetIsFefcoBoxForcingRecalc(horizontalScore.VisualValue, value); //#26365
+                    BomModel.SetIsFefcoBoxForcingRecalc(horizontalScore.VisualValue, value);
                 }
 
                 horizontalScore.VisualValue = value;

@@ -84,7 +84,7 @@ namespace ERP.Core.ViewModels.BomScoreTypes
             {
                 // Recomputed on every read; callers raise a change for CurrentString after adding
                 // or deleting a line so bindings pick up the new text.
-                return BomModel.GetScoresString(BomModel, true); // #26209
+                return BomModel.GetScoresString(BomModel, true);
             }
         }
 
@@ -144,7 +144,7 @@ namespace ERP.Core.ViewModels.BomScoreTypes
             set
             {
                 _verticalScores = value;
-                CalculateScoresVisualValue(true); //Fix #26350-23
+                CalculateScoresVisualValue(true);
                 NotifyPropertyChanged(nameof(VerticalScores));
             }
         }
@@ -263,7 +263,7 @@ namespace ERP.Core.ViewModels.BomScoreTypes
 
             // BomModel's score string is derived from these lines, so it is told to refresh after
             // each add.
-            BomModel.NotifyPropertyChanged(nameof(BomModel.VerticalScoresString)); // #26339-16
+            BomModel.NotifyPropertyChanged(nameof(BomModel.VerticalScoresString));
         }
 
         /// <summary>
@@ -351,7 +351,7 @@ namespace ERP.Core.ViewModels.BomScoreTypes
                 {
                     // Passes the old position before overwriting it so BomModel can react to a
                     // moved line.
-                    BomModel.SetIsFefcoBoxForcingRecalc(verticalScore.VisualValue, value); //#26365
+                    BomModel.SetIsFefcoBoxForcingRecalc(verticalScore.VisualValue, value);
                 }
 
                 verticalScore.VisualValue = value;
