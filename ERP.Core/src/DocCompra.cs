@@ -395,8 +395,6 @@ namespace ERP.Core
                     // VAT further down.
                     vricouni = it.vricouni * it.cantidad.Value;
                     vrcostosinimpuestos = it.vrcostototalconiva - vricouni;
-                    var vrIvaTemp = vrcostosinimpuestos;
-
                     var porceTemp = 1 + it.piva.ToPercent();
 
                     // When VAT does not apply to this line, the divisor is 1, so the whole amount
@@ -404,7 +402,7 @@ namespace ERP.Core
                     if (!EsAplicableIva(it))
                         porceTemp = 1;
 
-                    it.vrcostototal = decimal.Round(vrIvaTemp / porceTemp, 2);
+                    it.vrcostototal = decimal.Round(vrcostosinimpuestos / porceTemp, 2);
                     vrTotalIvaDif = vrcostosinimpuestos - it.vrcostototal;
                 }
 

@@ -569,8 +569,7 @@ namespace ERP.Core.Helpers
 						}
 					}
 
-					var db = await Task.Run(() => ProductTransactionMelsaNexParser.Store(inFromTrayAssembly));
-					var productTransaction = db;
+					var productTransaction = await Task.Run(() => ProductTransactionMelsaNexParser.Store(inFromTrayAssembly));
 
 					var savedTransaction = await dbContext.ProductTransactions.Where(x => x.Id == productTransaction.Id).FirstOrDefaultAsync();
 					// The author supplier is copied from the stored supplier in a separate context

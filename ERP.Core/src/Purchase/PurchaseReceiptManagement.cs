@@ -422,10 +422,8 @@ namespace ERP.Core.Purchase
                     if (itordenCompra.OtrosCostos)
                     {
 
-                        var itemOTrosCostos = itordenCompra;
-
                         // Actualizamos el valor de los costos del item a recibir
-                        var itarticuloqueleaplicanloscostos = itsordenCompraCruzados.SingleOrDefault(t => t.It.orden == itemOTrosCostos.It.ordenpadre);
+                        var itarticuloqueleaplicanloscostos = itsordenCompraCruzados.SingleOrDefault(t => t.It.orden == itordenCompra.It.ordenpadre);
 
                         // Other-cost lines are prorated by the share of the parent item received.
                         // Example: cost total 300, parent ordered 10, parent receiving 4, gives

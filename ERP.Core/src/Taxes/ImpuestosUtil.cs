@@ -23,7 +23,6 @@ namespace ERP.Core.Taxes
                 return 0;
             }
             decimal vrRetencion = 0;
-            bool terceretete = terceretetodo;
             decimal pRetencion = 0;
             decimal bMinima = 0;
 
@@ -51,7 +50,7 @@ namespace ERP.Core.Taxes
             }
             // Example: base 900, minimum 1000, no override gives 0; tercerear-all, a zero minimum,
             // a related base at or above the minimum, or NoValidarbase applies the rate.
-            if ((terceretete || bMinima == 0 || (vrBaseDocrela ?? vrBase) >= bMinima) || NoValidarbase)
+            if ((terceretetodo || bMinima == 0 || (vrBaseDocrela ?? vrBase) >= bMinima) || NoValidarbase)
             {
                 vrRetencion = Math.Round(vrBase * pRetencion, 0);
             }

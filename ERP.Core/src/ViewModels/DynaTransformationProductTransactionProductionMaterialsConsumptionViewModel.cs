@@ -529,11 +529,10 @@ namespace ERP.Core.ViewModels
                                                                     : scaledQuantity - consumedQuantity;
 
                                     item.MaxExpectedQuantity = stock;
-                                    var productTransactionItem = item;
                                     var query = dbContext.ProductTransactionRows.Where(x => x.ProductId == product.Id && x.ProductionOrderRowId == productTransactionRowModel.Entity.ProductionOrderRowId && x.MainQuantity < 0 && !x.IsDeleted);
                                     // Evaded is the absolute sum of the negative-quantity rows for
                                     // this product and order row, or 0 when there are none.
-                                    productTransactionItem.Evaded = Math.Abs(query.Select(x => x.MainQuantity).DefaultIfEmpty(0).Sum());
+                                    item.Evaded = Math.Abs(query.Select(x => x.MainQuantity).DefaultIfEmpty(0).Sum());
                                 }
 
                                 var wasteReasonCodes = AppSettings.GetValue<string>("ManufacturingInformations.TransformationRawMaterialConsumptionDefaultWasteReasons");

@@ -52,8 +52,7 @@ namespace ERP.Core.ViewModels
             // Code gets sort index 0 and Description index 1.
             list.Add(new SortableField<ProductTransactionReason>((ProductTransactionReason entity) => entity.Code, 0, 0));
             list.Add(new SortableField<ProductTransactionReason>((ProductTransactionReason entity) => entity.Description, 1, 0));
-            List<SortableField<ProductTransactionReason>> list2 = list;
-            Sorter<ProductTransactionReason> sorter2 = new Sorter<ProductTransactionReason>(list2);
+            Sorter<ProductTransactionReason> sorter2 = new Sorter<ProductTransactionReason>(list);
             // Pages of 15 rows; the 7 is passed through to the paginator as it stands.
             Paginator = new Paginator<ProductTransactionReason>(queryBuilder, 15, 7, sorter2);
             // The returned task is not awaited, so the constructor returns before the list is

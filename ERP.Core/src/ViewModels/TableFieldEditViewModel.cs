@@ -29,8 +29,7 @@ namespace ERP.Core.ViewModels {
         CloseDialog();
       });
       // This saves every pending change in the shared context, not only this field's.
-      var task = await App.DatabaseContext.SaveChangesAsync();
-      int result = task;
+      int result = await App.DatabaseContext.SaveChangesAsync();
       SourceEditableListViewModel.Filter();
 
       // Any count, including zero when nothing changed or more than one from other pending

@@ -120,9 +120,7 @@ namespace ERP.Core.ViewModels.Contracts
                         // The user picks the assembly type in a dialog before the order is built.
                         // Each contract row is handled in turn, so one dialog and one order window
                         // open per row that has a matching multi-BOM.
-                        var type = await multiBomModel.ChooseMultiBomAssemblyType(mainWindow);
-
-                        var multiBomAssemblyType = type;
+                        var multiBomAssemblyType = await multiBomModel.ChooseMultiBomAssemblyType(mainWindow);
 
                         using (var orderModel = new OrderModel(OrderModel.CreateOrderFromMultiBom(multiBomAssemblyType, multiBomModel, remains, contractRowModel.ContractModel.Entity.Customer, contractRowModel.ContractModel.Entity.DestinationId, mainWindow, dbContext)))
                         {

@@ -1646,9 +1646,7 @@ namespace ERP.Core.ViewModels.Prototypes
                 {
                     var path = await Exporter.ExportTask(pdfExporter, pdfTemplateModel, null, null, new Progress<int>(), false, true);
 
-                    string lategu = path;
-
-                    Process.Start(lategu);
+                    Process.Start(path);
 
                     await loader.CloseAsync();
                 }

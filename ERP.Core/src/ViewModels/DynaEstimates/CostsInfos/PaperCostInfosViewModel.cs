@@ -106,9 +106,7 @@ public class EstimatePaperCostDetail
                 quantity = value;
             }
             
-            var netSheetAmount = quantity;
-            
-            return netSheetAmount;
+            return quantity;
         }
     }
     /// <summary>
