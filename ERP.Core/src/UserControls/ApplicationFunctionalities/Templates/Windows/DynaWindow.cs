@@ -81,12 +81,12 @@ namespace ERP.Core.UserControls.ApplicationFunctionalities.Templates.Windows
 
         public void CenterInScreen()
         {
-            double height = ActualWidth;
-            double width = ActualHeight;
+            double width = ActualWidth;
+            double height = ActualHeight;
 
             // Example: work area 1920 wide at Left 0 and window 800 wide gives Left 560.
-            Left = (SystemParameters.WorkArea.Width - height) / 2 + SystemParameters.WorkArea.Left;
-            Top = (SystemParameters.WorkArea.Height - width) / 2 + SystemParameters.WorkArea.Top;
+            Left = (SystemParameters.WorkArea.Width - width) / 2 + SystemParameters.WorkArea.Left;
+            Top = (SystemParameters.WorkArea.Height - height) / 2 + SystemParameters.WorkArea.Top;
         }
 
         public void Enqueue(string message)
