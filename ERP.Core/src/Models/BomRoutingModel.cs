@@ -699,7 +699,7 @@ namespace ERP.Core.Models
         /// <summary>
         /// Bill type 1 carries no pallet pattern and no box pallet type.
         /// </summary>
-        public string ParsedBomTypePalletPattern => Bom.Type != 1
+        public string ParsedBomTypePalletPattern => Bom.Type != (int)BomType.SHEET
                 ? $"{Entity.BundlesPerLayer} X {Entity.LayersPerPallet}"
                 : null;
 
@@ -707,7 +707,7 @@ namespace ERP.Core.Models
         {
             get
             {
-                if (Bom.Type == 1)
+                if (Bom.Type == (int)BomType.SHEET)
                 {
                     return null;
                 }

@@ -1258,7 +1258,7 @@ namespace ERP.Core.Models
             // confirmedBom is null-checked above but used here without a check, so a product with
             // no BOM throws. Type 1 turns the whole order into a sheets order, even if the other
             // rows are not sheets.
-            if (confirmedBom.Type == 1)
+            if (confirmedBom.Type == (int)BomType.SHEET)
             {
               order.Entity.TypeId = OrderModel.SheetsOrderId;
             }

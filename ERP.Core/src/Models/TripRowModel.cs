@@ -1323,7 +1323,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
                             x.ProductId == Entity.Delivery.SalesOrderRow.ProductId).OrderBy(x => x.CreatedAt).FirstOrDefault();
                     if (bom != null)
                     {
-                        return bom.Type == 1;
+                        return bom.Type == (int)BomType.SHEET;
                     }
                 }
                 else if (!TripRow.Delivery.ProductionOrderRowId.IsNullOrZero())
@@ -1334,7 +1334,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
                             x.ProductId == Entity.Delivery.ProductionOrderRow.ProductId).OrderBy(x => x.CreatedAt).FirstOrDefault();
                     if (bom != null)
                     {
-                        return bom.Type == 1;
+                        return bom.Type == (int)BomType.SHEET;
                     }
                 }
 

@@ -1111,7 +1111,7 @@ namespace ERP.Core.ViewModels
                     {
                         // FirstOrDefault on a projected int gives 0 when nothing matches, never
                         // null. HasValue is therefore true and the next query looks for BomId 0.
-                        int? protoBomId = DbContext.Boms.Where(x => !x.IsDeleted && x.Id == Model.Entity.OriginalBomId && x.Type == 4)
+                        int? protoBomId = DbContext.Boms.Where(x => !x.IsDeleted && x.Id == Model.Entity.OriginalBomId && x.Type == (int)BomType.Prototype)
                                                                  .Select(x => x.Id).FirstOrDefault();
                         if (protoBomId.HasValue)
                         {
@@ -1134,7 +1134,7 @@ namespace ERP.Core.ViewModels
             {
                 if (!_hasPrototypepallettization.HasValue)
                 {
-                    int? protoBomId = DbContext.Boms.Where(x => !x.IsDeleted && x.Id == Model.Entity.OriginalBomId && x.Type == 4)
+                    int? protoBomId = DbContext.Boms.Where(x => !x.IsDeleted && x.Id == Model.Entity.OriginalBomId && x.Type == (int)BomType.Prototype)
                                                                  .Select(x => x.Id).FirstOrDefault();
                     if (protoBomId.HasValue)
                     {

@@ -225,7 +225,7 @@ namespace ERP.Core.ViewModels
                     using (var bomsSearchListViewModel = new BomsDynaSearchListViewModel(Window))
                     {
                         // Type 1 boms are excluded from the selection list.
-                        bomsSearchListViewModel.DefaultWhereExpressions.Add(x => x.Type != 1);
+                        bomsSearchListViewModel.DefaultWhereExpressions.Add(x => x.Type != (int)BomType.SHEET);
 
                         var selectedId = await bomsSearchListViewModel.SelectItem();
                         // The user closed the search without a choice, so nothing is opened.

@@ -887,7 +887,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Only rows whose BOM detail needs a CQ, on a BOM whose Type is not 1, go into
                     // the quality document.
-                    if (row.BomDetail is { IsCqNeeded: true } && row.BomDetail.Bom.Type != 1)
+                    if (row.BomDetail is { IsCqNeeded: true } && row.BomDetail.Bom.Type != (int)BomType.SHEET)
                     {
                         rows.Add(row);
                     }

@@ -910,7 +910,7 @@ namespace ERP.Core.ViewModels
                 {
                     // Only rows whose BOM detail requires a certificate are included, and BOMs
                     // with Type 1 are left out. Rows without a BOM detail are skipped.
-                    if(model.BomDetail != null && model.BomDetail.IsCqNeeded && model.BomDetail.Bom.Type != 1)
+                    if(model.BomDetail != null && model.BomDetail.IsCqNeeded && model.BomDetail.Bom.Type != (int)BomType.SHEET)
                     {
                         modelsOperative.Add(model);
                     }

@@ -423,17 +423,17 @@ namespace ERP.Core.ViewModels
                         var productTransactionBom = productTransaction.ProductTransactionRows.First(x => x.Id != 0 && !x.IsDeleted).Product.Boms.FirstOrDefault(xx => !xx.IsDeleted);
                         var handlerProductBom = databaseContext.Products.Include(nameof(Product.Boms)).AsNoTracking().First(x => x.Id == Model.Entity.ProductId).Boms.FirstOrDefault(xx => !xx.IsDeleted);
 
-                        if (productTransactionBom != null && productTransactionBom.Type == 1)
+                        if (productTransactionBom != null && productTransactionBom.Type == (int)BomType.SHEET)
                         {
-                            if (handlerProductBom == null || (handlerProductBom != null && handlerProductBom.Type != 1))
+                            if (handlerProductBom == null || (handlerProductBom != null && handlerProductBom.Type != (int)BomType.SHEET))
                             {
                                 return false;
                             }
                         }
 
-                        if (handlerProductBom != null && handlerProductBom.Type == 1)
+                        if (handlerProductBom != null && handlerProductBom.Type == (int)BomType.SHEET)
                         {
-                            if (productTransactionBom == null || (productTransactionBom != null && productTransactionBom.Type != 1))
+                            if (productTransactionBom == null || (productTransactionBom != null && productTransactionBom.Type != (int)BomType.SHEET))
                             {
                                 return false;
                             }

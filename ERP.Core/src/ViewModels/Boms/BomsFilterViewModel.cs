@@ -107,12 +107,12 @@ namespace ERP.Core.ViewModels.Boms
 				// Integrated factories get one mandatory filter per bill type, all in the
 				// "BomType" group: Type 0 for box bills and Type 1 for sheet bills.
 				FilterableFields.Add(new FilterableField<Bom>(
-					bom => bom.Type == 0,
+					bom => bom.Type == (int)BomType.Box,
 					App.Resources.GetByKey("Entities.Bom.Properties.ShowBoxBoms.Label"),
 					group: "BomType"));
 
 				FilterableFields.Add(new FilterableField<Bom>(
-					bom => bom.Type == 1,
+					bom => bom.Type == (int)BomType.SHEET,
 					App.Resources.GetByKey("Entities.Bom.Properties.ShowSheetsBoms.Label"),
 					group: "BomType"));
 			}
@@ -125,7 +125,7 @@ namespace ERP.Core.ViewModels.Boms
 				if (InstallationUtils.IsBoxFactory() || InstallationUtils.IsIntegratedFactory() || InstallationUtils.IsSheetsFactory() || InstallationUtils.IsFoldingCartonFactory())
 				{
 					FilterableFields.Add(new FilterableField<Bom>(
-					bom => bom.Type == 2,
+					bom => bom.Type == (int)BomType.Bag,
 					App.Resources.GetByKey("Entities.Bom.Properties.ShowBagBoms.Label"),
 					group: "BomType"));
 				}

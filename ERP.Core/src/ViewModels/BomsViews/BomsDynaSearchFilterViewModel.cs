@@ -39,8 +39,8 @@ namespace ERP.Core.ViewModels.BomsViews
                     // group key; only the box one (Type 0) is on by default.
                     if (InstallationUtils.IsIntegratedFactory())
                     {
-                        _filterableFields.Add(new FilterableDynaSearchField<BomDynaSearchItem>(bom => bom.Type == 0, App.Resources.GetByKey("Entities.Bom.Properties.ShowBoxBoms.Label"), isShownByDefault: true, groupedFilterKey: "BomType"));
-                        _filterableFields.Add(new FilterableDynaSearchField<BomDynaSearchItem>(bom => bom.Type == 1, App.Resources.GetByKey("Entities.Bom.Properties.ShowSheetsBoms.Label"), isShownByDefault: false, groupedFilterKey: "BomType"));
+                        _filterableFields.Add(new FilterableDynaSearchField<BomDynaSearchItem>(bom => bom.Type == (int)ERP.Database.BomType.Box, App.Resources.GetByKey("Entities.Bom.Properties.ShowBoxBoms.Label"), isShownByDefault: true, groupedFilterKey: "BomType"));
+                        _filterableFields.Add(new FilterableDynaSearchField<BomDynaSearchItem>(bom => bom.Type == (int)ERP.Database.BomType.SHEET, App.Resources.GetByKey("Entities.Bom.Properties.ShowSheetsBoms.Label"), isShownByDefault: false, groupedFilterKey: "BomType"));
                     }
 
                     // The bag filter (Type 2) is added only when the installation is a bag factory
@@ -50,7 +50,7 @@ namespace ERP.Core.ViewModels.BomsViews
                     {
                         if (InstallationUtils.IsBoxFactory() || InstallationUtils.IsIntegratedFactory() || InstallationUtils.IsSheetsFactory() || InstallationUtils.IsFoldingCartonFactory())
                         {
-                            _filterableFields.Add(new FilterableDynaSearchField<BomDynaSearchItem>(bom => bom.Type == 2, App.Resources.GetByKey("Entities.Bom.Properties.ShowBagBoms.Label"), isShownByDefault: true, groupedFilterKey: "BomType"));
+                            _filterableFields.Add(new FilterableDynaSearchField<BomDynaSearchItem>(bom => bom.Type == (int)ERP.Database.BomType.Bag, App.Resources.GetByKey("Entities.Bom.Properties.ShowBagBoms.Label"), isShownByDefault: true, groupedFilterKey: "BomType"));
                         }
                     }
                 }

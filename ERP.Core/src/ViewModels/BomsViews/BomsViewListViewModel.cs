@@ -268,7 +268,7 @@ namespace ERP.Core.ViewModels.BomsViews
         public BomsViewListViewModel()
         {
             // Entries of type 4 are always left out of this list, whatever filter the user sets.
-            DefaultWhereExpressions.Add(x => x.Type != 4);
+            DefaultWhereExpressions.Add(x => x.Type != (int)BomType.Prototype);
 
             BaseViewExportViewModel = new BomsViewExportViewModel(ItemsCollection, _bomsViewFilterViewModel);
             IsDuplicationEnabled = true;
@@ -585,11 +585,11 @@ namespace ERP.Core.ViewModels.BomsViews
                 // Type 2 switches to the bag form and type 5 to the roll-cut form. Every other type
                 // opens the box form.
                 string addFormType = "BomAdd";
-                if (model.Entity.Type == 2)
+                if (model.Entity.Type == (int)BomType.Bag)
                 {
                     addFormType = "BagBomAdd";
                 }
-                if (model.Entity.Type == 5)
+                if (model.Entity.Type == (int)BomType.RollCut)
                 {
                     addFormType = "RollCutBomAdd";
                 }
@@ -665,11 +665,11 @@ namespace ERP.Core.ViewModels.BomsViews
                     App.Resources.GetByKey("Bom.CreateVersion.ShouldSetOldBomOutOfProduction.Label"));
 
                 string addFormType = "BomAdd";
-                if (model.Entity.Type == 2)
+                if (model.Entity.Type == (int)BomType.Bag)
                 {
                     addFormType = "BagBomAdd";
                 }
-                if (model.Entity.Type == 5)
+                if (model.Entity.Type == (int)BomType.RollCut)
                 {
                     addFormType = "RollCutBomAdd";
                 }
@@ -1086,12 +1086,12 @@ namespace ERP.Core.ViewModels.BomsViews
         /// </summary>
         public static ErpDatabaseContainer GetDbContext(DynaWindow addWindow, BomModel bomModel = null)
         {
-            if (bomModel.Entity != null && bomModel.Entity.Type == 2 ||
+            if (bomModel.Entity != null && bomModel.Entity.Type == (int)BomType.Bag ||
                 InstallationUtils.IsBagsFactory() && bomModel.Entity == null)
             {
                 return (addWindow.DataContext as BagBomAddViewModel).DbContext;
             }
-            if (bomModel.Entity != null && bomModel.Entity.Type == 5)
+            if (bomModel.Entity != null && bomModel.Entity.Type == (int)BomType.RollCut)
             {
                 return (addWindow.DataContext as RollCutBomAddViewModel).DbContext;
             }
