@@ -1584,7 +1584,7 @@ namespace ERP.Core.Models
         using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
         {
           var measureUnit = dbContext.MeasureUnits.Where(x => x.Id == mainMeasureUnitId).AsNoTracking().FirstOrDefault();
-          if (measureUnit != null && measureUnit.Type == 0)
+          if (measureUnit != null && measureUnit.Type == (int)MeasureUnitTypeEnum.Unit)
           {
             var units = BomModel.GetM2UnitFromProduct(productId, dbContext);
             if (units != decimal.Zero)

@@ -202,7 +202,7 @@ namespace ERP.Core.ViewModels
                 MaterialTypeId = _materialTypeFoldingCartonId,
                 ShouldIncreaseConaiWeight = false,
                 CalculationBasisId = _calculationBasisInput,
-                MeasureUnitId = DbContext.MeasureUnits.Where(x => !x.IsDeleted && (x.Type == 0)).Select(x => x.Id).FirstOrDefault(),
+                MeasureUnitId = DbContext.MeasureUnits.Where(x => !x.IsDeleted && (x.Type == (int)ERP.Domain.Helpers.MeasureUnitTypeEnum.Unit)).Select(x => x.Id).FirstOrDefault(),
             };
 
             if (param != null && param is Tuple<int, BomComponent>)
