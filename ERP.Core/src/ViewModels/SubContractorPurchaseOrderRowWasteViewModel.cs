@@ -213,7 +213,7 @@ namespace ERP.Core.ViewModels
             List<GetSubContractorPurchaseOrderRowStatusRowDetailResult> details = await _dbContext.GetSubContractorPurchaseOrderRowStatusRowDetailAsync(Item.PurchaseOrderRowId);
             // Reasons marked as default for this screen are pre-filled as waste lines on every
             // item; see the wrapper constructor.
-            List<int> defaultWasteReasonIds = await _dbContext.WasteReasons.Where(x => x.Type == 5 && x.IsDefault && !x.IsDeleted).Select(x => x.Id).ToListAsync();
+            List<int> defaultWasteReasonIds = await _dbContext.WasteReasons.Where(x => x.Type == (int)Enums.WasteReasonType.SubContractor && x.IsDefault && !x.IsDeleted).Select(x => x.Id).ToListAsync();
 
             // Detail rows are matched to each item by both production order row and product.
             // Details belonging to a different product on the same row therefore stay out of that

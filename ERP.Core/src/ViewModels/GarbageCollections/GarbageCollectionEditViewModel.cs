@@ -228,7 +228,7 @@ namespace ERP.Core.ViewModels.GarbageCollections
             {
                 // Always true unless the status is 2 (closed) and an inbound document already
                 // exists.
-                return Model.Entity.Status != 2 || !Model.HasInboundDocumentBeenCreated;
+                return Model.Entity.Status != (int)GarbageCollectionStatus.Completed || !Model.HasInboundDocumentBeenCreated;
             }
         }
 

@@ -539,7 +539,7 @@ namespace ERP.Core.ViewModels.WMSInventories
 
 			// Same ready state as CanSaveInventory, repeated here.
 			bool isInInventoryParseSuccessfulStatus = !IsRunning && InventoryItem?.IsClosed == false
-				&& InventoryParsedItems.Any() && InventoryReadItems.All(x => x.Status != 0);
+				&& InventoryParsedItems.Any() && InventoryReadItems.All(x => x.Status != (int)InventoryReadStatus.Pending);
 			if (!isInInventoryParseSuccessfulStatus)
 			{
 				return false;
@@ -728,7 +728,7 @@ namespace ERP.Core.ViewModels.WMSInventories
 		public bool CanSaveInventory()
 		{
 			bool isInInventoryParseSuccessfulStatus = !IsRunning && InventoryItem?.IsClosed == false
-				&& InventoryParsedItems.Any() && InventoryReadItems.All(x => x.Status != 0);
+				&& InventoryParsedItems.Any() && InventoryReadItems.All(x => x.Status != (int)InventoryReadStatus.Pending);
 			if (!isInInventoryParseSuccessfulStatus)
 			{
 				return false;
