@@ -260,13 +260,13 @@ namespace ERP.Core.Models
 
             // Extra rules are added only when the customized-code check passes, evaluated per
             // validation.
-            When(customerModel => CustomizedCode.IsZaldaren(), ctmm);
+            When(driverModel => CustomizedCode.IsZaldaren(), AddCodeAndDocumentTypeRules);
         }
-        private void ctmm()
+        private void AddCodeAndDocumentTypeRules()
         {
             // In that case Code becomes required while keeping the 20 character limit.
-            RuleFor(productTransactionModel => productTransactionModel.Entity.Code).MaximumLength(20).NotNull().NotEmpty().WithName(App.Resources.GetByKey("Entities.Default.Properties.Code.Label"));
-            RuleFor(productTransactionModel => productTransactionModel.Entity.DocumentTypeId).NotNull().NotEqual(0).WithName(App.Resources.GetByKey(Properties.Resources.Entities_Default_Properties_DocumentType_Label));
+            RuleFor(driverModel => driverModel.Entity.Code).MaximumLength(20).NotNull().NotEmpty().WithName(App.Resources.GetByKey("Entities.Default.Properties.Code.Label"));
+            RuleFor(driverModel => driverModel.Entity.DocumentTypeId).NotNull().NotEqual(0).WithName(App.Resources.GetByKey(Properties.Resources.Entities_Default_Properties_DocumentType_Label));
         }
     }
 }
