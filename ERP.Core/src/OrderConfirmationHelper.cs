@@ -56,14 +56,14 @@ namespace ERP.Core
                     // OrderConfirmationSheets template type; otherwise the generic
                     // OrderConfirmation type is used.
                     if (ZlpIOHelper.FileExists(Domain.Components.Exporter.DynaAssetsManager.GetClientPdfTemplatesPath() + "\\OrderConfirmationSheets\\Model\\Body.xml"))
-                        pdfTemplate = (PdfTemplate)pdfTemplateModel.GetEntities(x => x.TypeIdComboBoxItem.Name == "OrderConfirmationSheets", new List<string> { "TypeIdComboBoxItem" }).FirstOrDefault();
+                        pdfTemplate = pdfTemplateModel.GetEntities(x => x.TypeIdComboBoxItem.Name == "OrderConfirmationSheets", new List<string> { "TypeIdComboBoxItem" }).FirstOrDefault();
                     else
-                        pdfTemplate = (PdfTemplate)pdfTemplateModel.GetEntities(x => x.TypeIdComboBoxItem.Name == "OrderConfirmation", new List<string> { "TypeIdComboBoxItem" }).FirstOrDefault();
+                        pdfTemplate = pdfTemplateModel.GetEntities(x => x.TypeIdComboBoxItem.Name == "OrderConfirmation", new List<string> { "TypeIdComboBoxItem" }).FirstOrDefault();
                 }
                 if (promptResult == PrintResultType.OrderConfirmationInternal)
-                    pdfTemplate = (PdfTemplate)pdfTemplateModel.GetEntities(x => x.TypeIdComboBoxItem.Name == "OrderConfirmationInternal", new List<string> { "TypeIdComboBoxItem" }).FirstOrDefault();
+                    pdfTemplate = pdfTemplateModel.GetEntities(x => x.TypeIdComboBoxItem.Name == "OrderConfirmationInternal", new List<string> { "TypeIdComboBoxItem" }).FirstOrDefault();
                 if (promptResult == PrintResultType.ProForma)
-                    pdfTemplate = (PdfTemplate)pdfTemplateModel.GetEntities(x => x.TypeIdComboBoxItem.Name == "OrderProFormaInvoice", new List<string> { "TypeIdComboBoxItem" }).FirstOrDefault();
+                    pdfTemplate = pdfTemplateModel.GetEntities(x => x.TypeIdComboBoxItem.Name == "OrderProFormaInvoice", new List<string> { "TypeIdComboBoxItem" }).FirstOrDefault();
             }
 
             // The progress dialog must be closed on both success and failure, or it stays open

@@ -66,7 +66,7 @@ namespace ERP.Core
                 // visits only up to 31 March.
                 var dtEnding = fechaDesde.FechaUltimoDia();
                 if (currentRutaVentDet.fechafin < dtEnding)
-                    dtEnding = (DateTime)currentRutaVentDet.fechafin;
+                    dtEnding = currentRutaVentDet.fechafin;
 
                 var recurrenceParse = Dates.Recurring.Recurs.Starting(dtStarting).Every(currentRutaVentDet.cada);
                 Dates.Recurring.Type.IRecurring recurrence = null;

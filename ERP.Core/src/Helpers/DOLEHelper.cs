@@ -378,7 +378,7 @@ namespace ERP.Core.Helpers
                             var DepositId = dbContext.Deposits.Where(x => !x.IsDeleted &&
                                       (
                                       x.IsTripDeparture ||
-                                      x.DepositLocations.Where(y => !y.IsDeleted && y.LocationTypeIdComboBoxItem.Name == (string)"Prodotto Finito").FirstOrDefault() != null
+                                      x.DepositLocations.Where(y => !y.IsDeleted && y.LocationTypeIdComboBoxItem.Name == "Prodotto Finito").FirstOrDefault() != null
                                       )).Select(x => x.Id).FirstOrDefault();
 
                             rowModel.DepositId = DepositId;
@@ -653,7 +653,7 @@ namespace ERP.Core.Helpers
                             var DepositId = dbContext.Deposits.Where(x => !x.IsDeleted &&
                                      (
                                      x.IsTripDeparture ||
-                                     x.DepositLocations.Where(y => !y.IsDeleted && y.LocationTypeIdComboBoxItem.Name == (string)"Prodotto Finito").FirstOrDefault() != null
+                                     x.DepositLocations.Where(y => !y.IsDeleted && y.LocationTypeIdComboBoxItem.Name == "Prodotto Finito").FirstOrDefault() != null
                                      )).Select(x => x.Id).FirstOrDefault();
 
                             if (MathExtensions.IsNullOrZero(DepositId))

@@ -549,7 +549,7 @@ namespace ERP.Core.Helpers
                 // Each share is rounded separately. For example, three rows of 100 and a divided
                 // quantity of 100 give shares of 33, 33 and 33.
                 var distributedQuantityForInboundProductTransactionRow = Math.Round(inboundProductTransactionRow.MainQuantity / inboundProductTransactionRowQuantity * productTransactionRowQuantity);
-                distributedQuantities.Add(inboundProductTransactionRow.Id, (decimal)inboundProductTransactionRow.MainQuantity - distributedQuantityForInboundProductTransactionRow);
+                distributedQuantities.Add(inboundProductTransactionRow.Id, inboundProductTransactionRow.MainQuantity - distributedQuantityForInboundProductTransactionRow);
 
                 distributedQuantity += distributedQuantityForInboundProductTransactionRow;
             }

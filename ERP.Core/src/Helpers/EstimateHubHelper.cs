@@ -88,7 +88,7 @@ namespace ERP.Core.Helpers
                     await EstimateHelper.SetSalesPricePerUnit(estimate, newEstimate.SalesOrderRow.Price);
                 }
 
-                var estimateDbResult = (Estimate)await EstimateManagementHelper.SaveAsync(newEstimate.EstimateHub.DbContext, estimate);
+                var estimateDbResult = await EstimateManagementHelper.SaveAsync(newEstimate.EstimateHub.DbContext, estimate);
                 if (estimateDbResult != null)
                 {
                     if (newEstimate.SalesOrderRow != null)
@@ -187,7 +187,7 @@ namespace ERP.Core.Helpers
                     await EstimateHelper.SetSalesPricePerUnit(estimate, price);
                 }
 
-                var estimateDbResult = (Estimate)await EstimateManagementHelper.SaveAsync(dbContext, estimate);
+                var estimateDbResult = await EstimateManagementHelper.SaveAsync(dbContext, estimate);
                 if (estimateDbResult == null)
                 {
                     return null;

@@ -118,7 +118,7 @@ namespace ERP.Core.Helpers
                             // first child that matches wins, so order sets priority.
                             var bomMinimumQuantityChildren = dbContext.BomMinimumQuantities.Where(x => x.FatherBomMinimumQuantityId == (int?)bomMinimumQuantity.Id && x.IsDeleted == false).OrderBy(x => x.Sequence).ToList();
                             //attempt to find all subconditions
-                            valueTuple = GetBomOrderQuantityLimit(dbContext, bomMinimumQuantityChildren, bomOrderQuantityCalculationParams, (decimal)bomMinimumQuantity.Value.GetValueOrDefault(0), bomMinimumQuantity.ValueM2.GetValueOrDefault(0), type);
+                            valueTuple = GetBomOrderQuantityLimit(dbContext, bomMinimumQuantityChildren, bomOrderQuantityCalculationParams, bomMinimumQuantity.Value.GetValueOrDefault(0), bomMinimumQuantity.ValueM2.GetValueOrDefault(0), type);
                             // Leaving the property loop here means a node can only match once,
                             // through its first matching property.
                             foundOne = true;
@@ -134,7 +134,7 @@ namespace ERP.Core.Helpers
                         // become the defaults its children may override.
                         var bomMinimumQuantityChildren = dbContext.BomMinimumQuantities.Where(x => x.FatherBomMinimumQuantityId == (int?)bomMinimumQuantity.Id && x.IsDeleted == false).OrderBy(x => x.Sequence).ToList();
                         //attempt to find all subconditions
-                        valueTuple = GetBomOrderQuantityLimit(dbContext, bomMinimumQuantityChildren, bomOrderQuantityCalculationParams, (decimal)bomMinimumQuantity.Value.GetValueOrDefault(0), bomMinimumQuantity.ValueM2.GetValueOrDefault(0), type);
+                        valueTuple = GetBomOrderQuantityLimit(dbContext, bomMinimumQuantityChildren, bomOrderQuantityCalculationParams, bomMinimumQuantity.Value.GetValueOrDefault(0), bomMinimumQuantity.ValueM2.GetValueOrDefault(0), type);
                         foundOne = true;
                         break;
                     }
@@ -194,7 +194,7 @@ namespace ERP.Core.Helpers
                         {
                             var bomMinimumQuantityChildren = dbContext.BomMinimumQuantities.Where(x => x.FatherBomMinimumQuantityId == (int?)bomMinimumQuantity.Id && x.IsDeleted == false).OrderBy(x => x.Sequence).ToList();
                             //attempt to find all subconditions
-                            valueTuple = GetBomOrderQuantityLimit(dbContext, bomMinimumQuantityChildren, bomOrderQuantityCalculationParams, (decimal)bomMinimumQuantity.Value.GetValueOrDefault(0), bomMinimumQuantity.ValueM2.GetValueOrDefault(0), type);
+                            valueTuple = GetBomOrderQuantityLimit(dbContext, bomMinimumQuantityChildren, bomOrderQuantityCalculationParams, bomMinimumQuantity.Value.GetValueOrDefault(0), bomMinimumQuantity.ValueM2.GetValueOrDefault(0), type);
                             foundOne = true;
                             break;
                         }

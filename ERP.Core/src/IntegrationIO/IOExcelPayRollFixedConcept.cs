@@ -66,7 +66,7 @@ namespace ERP.Core.IntegrationIO
                 {
                     ExcelFileIntegrationFieldInfo field = new ExcelFileIntegrationFieldInfo();
                     field.Name = i.Name;
-                    field.PropInfo = (PropertyInfo)i;
+                    field.PropInfo = i;
                     // A property with no custom attributes uses its own name as the header. A
                     // property with attributes but no Description attribute keeps NameDescription
                     // unset.

@@ -549,7 +549,7 @@ namespace ERP.Core.IntegrationIO
                         if (field.PropInfo != null)
                         {
                             var cellnew = CurrentWorksheet.Cell(currentrow, field.Position);
-                            var cellvalue = field.PropInfo.GetValue(((T)regData));
+                            var cellvalue = field.PropInfo.GetValue(regData);
                             // Null values leave the cell blank instead of writing an empty value.
                             if (cellvalue != null)
                             {

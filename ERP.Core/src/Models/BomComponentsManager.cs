@@ -29,7 +29,7 @@ namespace ERP.Core.Models
         /// Sequences are 1-based; the next one follows the highest sequence in use, so gaps left by
         /// removed routings are not reused.
         /// </summary>
-        public int NextSequenceNumber => 1 + BomRoutings.Select(x => (int)x.Sequence).DefaultIfEmpty(0).Max();
+        public int NextSequenceNumber => 1 + BomRoutings.Select(x => x.Sequence).DefaultIfEmpty(0).Max();
 
         /// <summary>
         /// The chain starts at the component with no routing, which holds the input product of the

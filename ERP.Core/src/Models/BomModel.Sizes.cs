@@ -531,7 +531,7 @@ namespace ERP.Core.Models
         /// </summary>
         public decimal InkCoverage
         {
-            get => (decimal)(Entity.BomDetail?.InkCoverage ?? 0);
+            get => Entity.BomDetail?.InkCoverage ?? 0;
             set
             {
                 Entity.BomDetail.InkCoverage = value;

@@ -1482,7 +1482,7 @@ namespace ERP.Core.Models
         // always wins.
         if (Entity.Price.IsNullOrZero() && Entity.SalesOrderRowId.IsNotNullNorZero())
         {
-          return (decimal)SalesOrderRowModel.Entity.Price;
+          return SalesOrderRowModel.Entity.Price;
         }
         if (Entity.Price.IsNullOrZero() && Entity.ProductionOrderRowId.IsNotNullNorZero())
         {
@@ -1490,7 +1490,7 @@ namespace ERP.Core.Models
           // result is 0.
           if (ProductionOrderRowModel.SalesOrderRowModelAsync != null)
           {
-            return (decimal)ProductionOrderRowModel.SalesOrderRowModelAsync.Entity.Price;
+            return ProductionOrderRowModel.SalesOrderRowModelAsync.Entity.Price;
           }
         }
         return Entity.Price.GetValueOrDefault();

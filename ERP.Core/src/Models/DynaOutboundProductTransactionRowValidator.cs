@@ -90,7 +90,7 @@ namespace ERP.Core.Models
                             }
                             // The sales agent is compared with the supplier's agent on the
                             // purchase order, not with a field of the order itself.
-                            if (productTransactionRowModel.Entity.ProductTransaction.SalesAgentId != (int?)purchaseOrderRow.PurchaseOrder.Supplier.SalesAgentId)
+                            if (productTransactionRowModel.Entity.ProductTransaction.SalesAgentId != purchaseOrderRow.PurchaseOrder.Supplier.SalesAgentId)
                             {
                                 context.AddFailure(App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionSalesAgentAlert.Label"));
                             }
@@ -204,7 +204,7 @@ namespace ERP.Core.Models
                             }
                             if (!firstProductTransactionRow.SalesOrderRowId.IsNullOrZero())
                             {
-                                if (productTransactionRowModel.Entity.ProductTransaction.SalesAgentId != (int?)firstProductTransactionRow.SalesOrderRow.SalesAgentId)
+                                if (productTransactionRowModel.Entity.ProductTransaction.SalesAgentId != firstProductTransactionRow.SalesOrderRow.SalesAgentId)
                                 {
                                     context.AddFailure(App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionSalesAgentAlert.Label"));
                                 }
@@ -213,7 +213,7 @@ namespace ERP.Core.Models
                             {
                                 // The second sales agent is compared separately but reuses the
                                 // same sales agent message.
-                                if (productTransactionRowModel.Entity.ProductTransaction.SalesAgent2Id != (int?)firstProductTransactionRow.SalesOrderRow.SalesAgent2Id)
+                                if (productTransactionRowModel.Entity.ProductTransaction.SalesAgent2Id != firstProductTransactionRow.SalesOrderRow.SalesAgent2Id)
                                 {
                                     context.AddFailure(App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionSalesAgentAlert.Label"));
                                 }
@@ -276,11 +276,11 @@ namespace ERP.Core.Models
                             {
                                 // A cases document rejects a non-cases row, and a non-cases
                                 // document rejects a cases row, each with its own message.
-                                if (firstProductBom != null && firstProductBom.Type == (int)BomTypes.Cases && currentProductBom.Type != (int)BomTypes.Cases)
+                                if (firstProductBom != null && firstProductBom.Type == BomTypes.Cases && currentProductBom.Type != BomTypes.Cases)
                                 {
                                     context.AddFailure(App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionOnlySheetOrdersAlert.Label"));
                                 }
-                                if (firstProductBom != null && firstProductBom.Type != (int)BomTypes.Cases && currentProductBom.Type == (int)BomTypes.Cases)
+                                if (firstProductBom != null && firstProductBom.Type != BomTypes.Cases && currentProductBom.Type == BomTypes.Cases)
                                 {
                                     context.AddFailure(App.Resources.GetByKey("Entities.ProductTransactionRow.Properties.TransactionOnlyCasesOrdersAlert.Label"));
                                 }
@@ -820,7 +820,7 @@ namespace ERP.Core.Models
 
                                 if (!delivery.SalesOrderRowId.IsNullOrZero())
                                 {
-                                    quickDeliveryCustomerId = (int)delivery.SalesOrderRow.Order.CustomerId;
+                                    quickDeliveryCustomerId = delivery.SalesOrderRow.Order.CustomerId;
                                 }
 
                                 if (!((int?)quickDeliveryCustomerId).IsNullOrZero() && productTransactionRowModel.Entity is ProductTransactionRow productTransactionRow && productTransactionRowModel.Entity.ProductTransaction is ProductTransaction productTransactionEntity)

@@ -201,9 +201,9 @@ namespace ERP.Core.Models
                 {
                     // Subcontractor loads repeat the same-deposit check for the supplier account
                     // type.
-                    if (((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.SupplierAccountTypeId)
+                    if (productTransactionModel.TransactionTypeModel.Entity?.AccountTypeId == DynaTransactionTypeModel.SupplierAccountTypeId)
                     {
-                        if (((DynaOutboundProductTransactionModel)productTransactionModel).TransactionTypeModel.Entity.SubcontractorTreatmentId == DynaTransactionTypeModel.SubcontractorLoadId)
+                        if (productTransactionModel.TransactionTypeModel.Entity.SubcontractorTreatmentId == DynaTransactionTypeModel.SubcontractorLoadId)
                         {
                             if (productTransactionModel.Entity.DepositId != 0 && productTransactionModel.Entity.HolderDepositId == productTransactionModel.Entity.DepositId)
                             {

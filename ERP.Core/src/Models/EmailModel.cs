@@ -696,7 +696,7 @@ namespace ERP.Core.Models
             {
                 TableId = dbContext.Tables.Where(x => !x.IsDeleted && x.EntityName == mailModel.FromEntityName)
                     .Select(x => x.Id).FirstOrDefault(),
-                TableRecordId = (int)mailModel.FromTableRecordId,
+                TableRecordId = mailModel.FromTableRecordId,
                 PdfTemplate = mailModel.PdfTemplateName,
                 SentDate = DateTime.Now,
                 Recipients = string.Join(";", mailModel.Recipients.Union(mailModel.CcRecipients).Union(mailModel.BccRecipients)),

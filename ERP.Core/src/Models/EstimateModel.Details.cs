@@ -171,7 +171,7 @@ namespace ERP.Core.Models
                     EstimateHelper.SetSalesPricePerUnit(estimate, price.Value).GetAwaiter().GetResult();
                 }
 
-                var saved = (Estimate)EstimateManagementHelper.SaveAsync(dbContext, estimate).GetAwaiter().GetResult();
+                var saved = EstimateManagementHelper.SaveAsync(dbContext, estimate).GetAwaiter().GetResult();
                 if (saved == null)
                 {
                     return null;

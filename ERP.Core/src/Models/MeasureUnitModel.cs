@@ -140,7 +140,7 @@ namespace ERP.Core.Models {
                             // Dimensions are in millimetres, so dividing by 1,000,000 gives square
                             // metres. A 1000 x 500 mm sheet is 0.5 m2.
                             var mq1 = (decimal)prod.Dimension1 * (decimal)prod.Dimension2 / 1000000;
-                            var total = (decimal)mq1 * (decimal)prod.Grammage * qty;
+                            var total = mq1 * (decimal)prod.Grammage * qty;
                             // Grammage is in g/m2, so the gram total is divided by 1000. For
                             // example, 0.5 m2 at 400 g/m2 for 10 pieces is 2000 g, which gives 2
                             // kg.
@@ -193,7 +193,7 @@ namespace ERP.Core.Models {
                             // Kilograms per square metre. At 400 g/m2 that is 0.4, so 2 kg gives 5
                             // m2. Zero grammage throws.
                             var gr_to_m2 = (decimal)prod.Grammage / 1000;
-                            return Math.Round(qty / (decimal)gr_to_m2, 4);
+                            return Math.Round(qty / gr_to_m2, 4);
                     }
                     break;
                 case "L":
@@ -244,7 +244,7 @@ namespace ERP.Core.Models {
                             // Math.Round without digits rounds to a whole number of square metres,
                             // unlike the other 4-decimal results. For example, 1 t at 400 g/m2
                             // gives 2500 m2.
-                            return Math.Round(((qty * 1000) / (decimal)gr_to_m2));
+                            return Math.Round(((qty * 1000) / gr_to_m2));
                     }
 
                     break;

@@ -1046,7 +1046,7 @@ namespace ERP.Core.Models
                 {
                     // The "KIT" quality must exist, because First() throws otherwise. A BOM counts
                     // as paired when its production quality is set and is not KIT.
-                    var kitQualityId = (int)dbContext.Qualities.Where(x => x.Description == "KIT").First().Id;
+                    var kitQualityId = dbContext.Qualities.Where(x => x.Description == "KIT").First().Id;
                     var bomdetail = dbContext.Boms.Where(x => x.ProductId == Entity.ProductId).Select(X => X.BomDetail).First();
                     if (!((int?)bomdetail.ProductionQualityId).IsNullOrZero() && bomdetail.ProductionQualityId != kitQualityId)
                     {
@@ -1074,7 +1074,7 @@ namespace ERP.Core.Models
         {
             BomModel.Entity.Type = ComboBoxItems.BomTypes.MultiBom;
 
-            var kitQualityId = (int)dbContext.Qualities.Where(x => x.Description == "KIT").First().Id;
+            var kitQualityId = dbContext.Qualities.Where(x => x.Description == "KIT").First().Id;
             // A kit (no production quality, or the "KIT" quality) gets both qualities forced to
             // KIT, a fixed 100 x 100 sheet and the "NotManaged" sheet availability. Any other
             // quality is treated as purchased sheet.
@@ -1202,7 +1202,7 @@ namespace ERP.Core.Models
             {
                 // Only assemblies without a BomId get a new group BOM. It is then reloaded with
                 // the edit includes so the later passes see its details.
-                if (((int?)multiBomAssembly.BomId).IsNullOrZero())
+                if (multiBomAssembly.BomId.IsNullOrZero())
                 {
                     _buildGroupBom(multiBomAssembly);
                     var query = dbContext.Boms.AsQueryable();
@@ -1241,7 +1241,7 @@ namespace ERP.Core.Models
             using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
             using (var bomModel = new BomModel(new Bom()))
             {
-                var kitQualityId = (int)dbContext.Qualities.Where(x => x.Description == "KIT").First().Id;
+                var kitQualityId = dbContext.Qualities.Where(x => x.Description == "KIT").First().Id;
                 bomModel.Entity.Type = ComboBoxItems.BomTypes.MultiBomGroup;
                 bomModel.RequestQualityId = kitQualityId;
                 bomModel.ProductionQualityId = kitQualityId;

@@ -748,8 +748,8 @@ namespace ERP.Core.Models
       // pallet with the same father. Level rises by one for each step up.
       if (hierarchicalCallback != null)
       {
-        Database.Pallet currentFather = ((IQueryable<Database.Pallet>) dbContext.Pallets).FirstOrDefault<Database.Pallet>((System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => x.Id == (int?) pallet.FatherPalletId));
-        Database.Pallet entity = ((IQueryable<Database.Pallet>) dbContext.Pallets).FirstOrDefault<Database.Pallet>((System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => x.FatherPalletId == (int?) pallet.FatherPalletId && x.Id != palletId));
+        Database.Pallet currentFather = ((IQueryable<Database.Pallet>) dbContext.Pallets).FirstOrDefault<Database.Pallet>((System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => x.Id == pallet.FatherPalletId));
+        Database.Pallet entity = ((IQueryable<Database.Pallet>) dbContext.Pallets).FirstOrDefault<Database.Pallet>((System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => x.FatherPalletId == pallet.FatherPalletId && x.Id != palletId));
         hierarchicalCallback(currentFather, entity, level + 1);
       }
       return ERP.Core.Models.PalletModel.GetHierarchicalHistory(pallet.FatherPalletId.Value, dbContext, hierarchicalCallback, level + 1);
@@ -1191,7 +1191,7 @@ namespace ERP.Core.Models
       {
         Dictionary<string, string> additionalFields;
         using (ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
-          additionalFields = ((IEnumerable<AdditionalField>) ((IQueryable<AdditionalField>) erpDatabaseContainer.AdditionalFields).Where<AdditionalField>((System.Linq.Expressions.Expression<Func<AdditionalField, bool>>) (x => !x.IsDeleted && (x.AdditionalFieldDefinition.Table.Name == "Boms" && (int) x.RecordId == this.ProductionOrderRowModel.BomModel.Entity.Id || x.AdditionalFieldDefinition.Table.Name == "Pallets" && (int) x.RecordId == this.Entity.Id))).Include<AdditionalField, AdditionalFieldDefinition>((System.Linq.Expressions.Expression<Func<AdditionalField, AdditionalFieldDefinition>>) (x => x.AdditionalFieldDefinition)).ToList<AdditionalField>()).OrderBy<AdditionalField, int>((Func<AdditionalField, int>) (x => x.AdditionalFieldDefinition.Sequence)).ToDictionary<AdditionalField, string, string>((Func<AdditionalField, string>) (x => x.AdditionalFieldDefinition.Name), (Func<AdditionalField, string>) (x => x.Value));
+          additionalFields = ((IEnumerable<AdditionalField>) ((IQueryable<AdditionalField>) erpDatabaseContainer.AdditionalFields).Where<AdditionalField>((System.Linq.Expressions.Expression<Func<AdditionalField, bool>>) (x => !x.IsDeleted && (x.AdditionalFieldDefinition.Table.Name == "Boms" && x.RecordId == this.ProductionOrderRowModel.BomModel.Entity.Id || x.AdditionalFieldDefinition.Table.Name == "Pallets" && x.RecordId == this.Entity.Id))).Include<AdditionalField, AdditionalFieldDefinition>((System.Linq.Expressions.Expression<Func<AdditionalField, AdditionalFieldDefinition>>) (x => x.AdditionalFieldDefinition)).ToList<AdditionalField>()).OrderBy<AdditionalField, int>((Func<AdditionalField, int>) (x => x.AdditionalFieldDefinition.Sequence)).ToDictionary<AdditionalField, string, string>((Func<AdditionalField, string>) (x => x.AdditionalFieldDefinition.Name), (Func<AdditionalField, string>) (x => x.Value));
         // Never returns null. An empty result becomes a new empty dictionary.
         return additionalFields == null || !additionalFields.Any<KeyValuePair<string, string>>() ? new Dictionary<string, string>() : additionalFields;
       }
@@ -1441,11 +1441,11 @@ namespace ERP.Core.Models
     {
       // fatherId is the production order id when isOrderHeader is true, and the production order
       // row id otherwise. Deleted pallets are excluded.
-      System.Linq.Expressions.Expression<Func<Database.Pallet, bool>> predicate = isOrderHeader ? (System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => (int?) x.ProductionOrderRow.ProductionOrderId == (int?) fatherId && !x.IsDeleted) : (System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => (int?) x.ProductionOrderRowId == (int?) fatherId && !x.IsDeleted);
+      System.Linq.Expressions.Expression<Func<Database.Pallet, bool>> predicate = isOrderHeader ? (System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => (int?) x.ProductionOrderRow.ProductionOrderId == (int?) fatherId && !x.IsDeleted) : (System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => x.ProductionOrderRowId == (int?) fatherId && !x.IsDeleted);
       using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
       // Results are materialised before the context is disposed, and each PalletModel wraps an
       // entity with its includes already loaded.
-      return ((IEnumerable<Database.Pallet>) ((IQueryable<Database.Pallet>) ((DbQuery<Database.Pallet>) erpDatabaseContainer.Pallets).Include("ProductionOrderRow.Order").Include("Product").Include("DepositLocation.Deposit").Include("Product.ProductGroup.Material").Include("FatherPallet").Include("InboundProductTransactionRow.ProductTransaction").Include("OutboundProductTransactionRow.ProductTransaction").Where<Database.Pallet>(predicate)).ToList<Database.Pallet>()).Select<Database.Pallet, PalletModel>((Func<Database.Pallet, PalletModel>) (x => new PalletModel(x)));
+      return ((IEnumerable<Database.Pallet>) ((DbQuery<Database.Pallet>) erpDatabaseContainer.Pallets).Include("ProductionOrderRow.Order").Include("Product").Include("DepositLocation.Deposit").Include("Product.ProductGroup.Material").Include("FatherPallet").Include("InboundProductTransactionRow.ProductTransaction").Include("OutboundProductTransactionRow.ProductTransaction").Where<Database.Pallet>(predicate).ToList<Database.Pallet>()).Select<Database.Pallet, PalletModel>((Func<Database.Pallet, PalletModel>) (x => new PalletModel(x)));
     }
 
     public static IEnumerable<PalletModel> GetConsumedPalletModels(
@@ -1470,7 +1470,7 @@ namespace ERP.Core.Models
         string transactionDocumentNumber = order.DocumentNumber + " - ";
         predicate = (System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => x.OutboundProductTransactionRow.ProductTransaction.DocumentNumber.Contains(transactionDocumentNumber) && !x.IsDeleted && x.OutboundProductTransactionRow.ProductTransactionRowPallets.Any<ProductTransactionRowPallet>((Func<ProductTransactionRowPallet, bool>) (xx => xx.PalletId == x.Id && !xx.IsDeleted)));
       }
-      return ((IEnumerable<Database.Pallet>) ((IQueryable<Database.Pallet>) ((DbQuery<Database.Pallet>) erpDatabaseContainer.Pallets).Include("ProductionOrderRow.Order").Include("Product").Include("DepositLocation.Deposit").Include("Product.ProductGroup.Material").Include("FatherPallet").Include("InboundProductTransactionRow.ProductTransaction").Include("OutboundProductTransactionRow.ProductTransaction").Where<Database.Pallet>(predicate)).ToList<Database.Pallet>()).Select<Database.Pallet, PalletModel>((Func<Database.Pallet, PalletModel>) (x => new PalletModel(x)));
+      return ((IEnumerable<Database.Pallet>) ((DbQuery<Database.Pallet>) erpDatabaseContainer.Pallets).Include("ProductionOrderRow.Order").Include("Product").Include("DepositLocation.Deposit").Include("Product.ProductGroup.Material").Include("FatherPallet").Include("InboundProductTransactionRow.ProductTransaction").Include("OutboundProductTransactionRow.ProductTransaction").Where<Database.Pallet>(predicate).ToList<Database.Pallet>()).Select<Database.Pallet, PalletModel>((Func<Database.Pallet, PalletModel>) (x => new PalletModel(x)));
     }
 
     public static IEnumerable<PalletModel> GetAvailablePalletModels(
@@ -1488,10 +1488,10 @@ namespace ERP.Core.Models
       else
       {
         int? productionOrderRowId = new int?(fatherId);
-        predicate = (System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => (int?) x.ProductionOrderRowId == productionOrderRowId && !x.IsDeleted && !x.HasBeenDownloaded && x.OutboundProductTransactionRowId == new int?());
+        predicate = (System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => x.ProductionOrderRowId == productionOrderRowId && !x.IsDeleted && !x.HasBeenDownloaded && x.OutboundProductTransactionRowId == new int?());
       }
       using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
-      return ((IEnumerable<Database.Pallet>) ((IQueryable<Database.Pallet>) ((DbQuery<Database.Pallet>) erpDatabaseContainer.Pallets).Include("ProductionOrderRow").Include("ProductionOrderRow.Order").Include("Product").Include("DepositLocation").Include("DepositLocation.Deposit").Include("Product.ProductGroup").Include("Product.ProductGroup.Material").Include("InboundProductTransactionRow").Include("InboundProductTransactionRow.ProductTransaction").Where<Database.Pallet>(predicate)).ToList<Database.Pallet>()).Select<Database.Pallet, PalletModel>((Func<Database.Pallet, PalletModel>) (x => new PalletModel(x)));
+      return ((IEnumerable<Database.Pallet>) ((DbQuery<Database.Pallet>) erpDatabaseContainer.Pallets).Include("ProductionOrderRow").Include("ProductionOrderRow.Order").Include("Product").Include("DepositLocation").Include("DepositLocation.Deposit").Include("Product.ProductGroup").Include("Product.ProductGroup.Material").Include("InboundProductTransactionRow").Include("InboundProductTransactionRow.ProductTransaction").Where<Database.Pallet>(predicate).ToList<Database.Pallet>()).Select<Database.Pallet, PalletModel>((Func<Database.Pallet, PalletModel>) (x => new PalletModel(x)));
     }
 
     public static decimal GetLinearMetersFromWeight(int productId, decimal weight)
@@ -1524,7 +1524,7 @@ namespace ERP.Core.Models
       {
         using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
         erpDatabaseContainer.Configuration.LazyLoadingEnabled = false;
-        DepositLocation depositLocation = ((IQueryable<DepositLocation>) ((DbQuery<DepositLocation>) erpDatabaseContainer.DepositLocations).Include<DepositLocation, Deposit>((System.Linq.Expressions.Expression<Func<DepositLocation, Deposit>>) (x => x.Deposit))).Where<DepositLocation>((System.Linq.Expressions.Expression<Func<DepositLocation, bool>>) (x => x.Id == this.Entity.DepositLocationId && !x.IsDeleted)).AsNoTracking<DepositLocation>().FirstOrDefault<DepositLocation>();
+        DepositLocation depositLocation = ((DbQuery<DepositLocation>) erpDatabaseContainer.DepositLocations).Include<DepositLocation, Deposit>((System.Linq.Expressions.Expression<Func<DepositLocation, Deposit>>) (x => x.Deposit)).Where<DepositLocation>((System.Linq.Expressions.Expression<Func<DepositLocation, bool>>) (x => x.Id == this.Entity.DepositLocationId && !x.IsDeleted)).AsNoTracking<DepositLocation>().FirstOrDefault<DepositLocation>();
         return depositLocation != null && depositLocation.Deposit != null ? depositLocation.Deposit.Code + " - " + depositLocation.Deposit.Description : string.Empty;
       }
     }
@@ -1578,7 +1578,7 @@ namespace ERP.Core.Models
         // The pallet counts as downloaded at the date when it has an outbound row dated on or
         // before SituationAtDate. The Any matches the opposite case, either no outbound row or a
         // later one, and the result is negated.
-        return !((IQueryable<Database.Pallet>) ((DbQuery<Database.Pallet>) erpDatabaseContainer.Pallets).Include<Database.Pallet, ProductTransactionRow>((System.Linq.Expressions.Expression<Func<Database.Pallet, ProductTransactionRow>>) (x => x.OutboundProductTransactionRow))).Where<Database.Pallet>((System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => x.Id == this.Entity.Id)).AsNoTracking<Database.Pallet>().Any<Database.Pallet>((System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => x.OutboundProductTransactionRowId == new int?() || x.OutboundProductTransactionRowId != new int?() && x.OutboundProductTransactionRow.ProductTransaction.DocumentDate > situationAtDate.Value));
+        return !((DbQuery<Database.Pallet>) erpDatabaseContainer.Pallets).Include<Database.Pallet, ProductTransactionRow>((System.Linq.Expressions.Expression<Func<Database.Pallet, ProductTransactionRow>>) (x => x.OutboundProductTransactionRow)).Where<Database.Pallet>((System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => x.Id == this.Entity.Id)).AsNoTracking<Database.Pallet>().Any<Database.Pallet>((System.Linq.Expressions.Expression<Func<Database.Pallet, bool>>) (x => x.OutboundProductTransactionRowId == new int?() || x.OutboundProductTransactionRowId != new int?() && x.OutboundProductTransactionRow.ProductTransaction.DocumentDate > situationAtDate.Value));
       }
     }
 
@@ -1590,7 +1590,7 @@ namespace ERP.Core.Models
         {
           using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
           erpDatabaseContainer.Configuration.LazyLoadingEnabled = false;
-          List<ProductTransactionRow> list = ((IQueryable<ProductTransactionRowPallet>) ((DbQuery<ProductTransactionRowPallet>) erpDatabaseContainer.ProductTransactionRowPallets).Include<ProductTransactionRowPallet, ProductTransactionRow>((System.Linq.Expressions.Expression<Func<ProductTransactionRowPallet, ProductTransactionRow>>) (x => x.ProductTransactionRow))).Where<ProductTransactionRowPallet>((System.Linq.Expressions.Expression<Func<ProductTransactionRowPallet, bool>>) (x => !x.IsDeleted && x.PalletId == this.Entity.Id)).AsNoTracking<ProductTransactionRowPallet>().Select<ProductTransactionRowPallet, ProductTransactionRow>((System.Linq.Expressions.Expression<Func<ProductTransactionRowPallet, ProductTransactionRow>>) (x => x.ProductTransactionRow)).ToList<ProductTransactionRow>();
+          List<ProductTransactionRow> list = ((DbQuery<ProductTransactionRowPallet>) erpDatabaseContainer.ProductTransactionRowPallets).Include<ProductTransactionRowPallet, ProductTransactionRow>((System.Linq.Expressions.Expression<Func<ProductTransactionRowPallet, ProductTransactionRow>>) (x => x.ProductTransactionRow)).Where<ProductTransactionRowPallet>((System.Linq.Expressions.Expression<Func<ProductTransactionRowPallet, bool>>) (x => !x.IsDeleted && x.PalletId == this.Entity.Id)).AsNoTracking<ProductTransactionRowPallet>().Select<ProductTransactionRowPallet, ProductTransactionRow>((System.Linq.Expressions.Expression<Func<ProductTransactionRowPallet, ProductTransactionRow>>) (x => x.ProductTransactionRow)).ToList<ProductTransactionRow>();
           list.Add(((IQueryable<ProductTransactionRow>) erpDatabaseContainer.ProductTransactionRows).Where<ProductTransactionRow>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, bool>>) (x => x.Id == this.Entity.InboundProductTransactionRowId)).AsNoTracking<ProductTransactionRow>().First<ProductTransactionRow>());
           if (!this.Entity.OutboundProductTransactionRowId.IsNullOrZero())
             list.Add(((IQueryable<ProductTransactionRow>) erpDatabaseContainer.ProductTransactionRows).Where<ProductTransactionRow>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, bool>>) (x => x.Id == this.Entity.OutboundProductTransactionRowId)).AsNoTracking<ProductTransactionRow>().First<ProductTransactionRow>());
@@ -1599,7 +1599,7 @@ namespace ERP.Core.Models
           // rows may also appear as links and a duplicate key would throw.
           foreach (int productTransactionRowId in list.Select<ProductTransactionRow, int>((Func<ProductTransactionRow, int>) (x => x.Id)).Distinct<int>())
           {
-            ProductTransactionRow key = ((IQueryable<ProductTransactionRow>) ((DbQuery<ProductTransactionRow>) erpDatabaseContainer.ProductTransactionRows).Include<ProductTransactionRow, ProductTransaction>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, ProductTransaction>>) (x => x.ProductTransaction))).Where<ProductTransactionRow>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, bool>>) (x => x.Id == productTransactionRowId)).AsNoTracking<ProductTransactionRow>().First<ProductTransactionRow>();
+            ProductTransactionRow key = ((DbQuery<ProductTransactionRow>) erpDatabaseContainer.ProductTransactionRows).Include<ProductTransactionRow, ProductTransaction>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, ProductTransaction>>) (x => x.ProductTransaction)).Where<ProductTransactionRow>((System.Linq.Expressions.Expression<Func<ProductTransactionRow, bool>>) (x => x.Id == productTransactionRowId)).AsNoTracking<ProductTransactionRow>().First<ProductTransactionRow>();
             DateTime documentDate = key.ProductTransaction.IssueDate.HasValue ? key.ProductTransaction.IssueDate.Value : key.ProductTransaction.DocumentDate;
             dictionary.Add(key, documentDate);
           }
@@ -1620,7 +1620,7 @@ namespace ERP.Core.Models
         using (ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
         {
           erpDatabaseContainer.Configuration.LazyLoadingEnabled = false;
-          return new int?(((IQueryable<DepositLocation>) ((DbQuery<DepositLocation>) erpDatabaseContainer.DepositLocations).AsNoTracking<DepositLocation>()).Where<DepositLocation>((System.Linq.Expressions.Expression<Func<DepositLocation, bool>>) (x => x.Id == this.Entity.DepositLocationId)).First<DepositLocation>().DepositId);
+          return new int?(((DbQuery<DepositLocation>) erpDatabaseContainer.DepositLocations).AsNoTracking<DepositLocation>().Where<DepositLocation>((System.Linq.Expressions.Expression<Func<DepositLocation, bool>>) (x => x.Id == this.Entity.DepositLocationId)).First<DepositLocation>().DepositId);
         }
       }
     }
@@ -1652,7 +1652,7 @@ namespace ERP.Core.Models
           return string.Empty;
         using ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
         erpDatabaseContainer.Configuration.LazyLoadingEnabled = false;
-        return ((IQueryable<Database.Product>) ((DbQuery<Database.Product>) erpDatabaseContainer.Products).AsNoTracking<Database.Product>()).Where<Database.Product>((System.Linq.Expressions.Expression<Func<Database.Product, bool>>) (x => x.Id == this.Entity.ProductId)).First<Database.Product>().Code;
+        return ((DbQuery<Database.Product>) erpDatabaseContainer.Products).AsNoTracking<Database.Product>().Where<Database.Product>((System.Linq.Expressions.Expression<Func<Database.Product, bool>>) (x => x.Id == this.Entity.ProductId)).First<Database.Product>().Code;
       }
     }
 

@@ -283,8 +283,8 @@ namespace ERP.Core.Models
                                                                                     && x.Arrivals.Where(xxx => !xxx.IsDeleted).Max(xx => xx.ShippingDate) <  System.DateTime.Today).ToList();
                     // The outstanding quantity is the ordered quantity minus the non-deleted
                     // transaction rows already booked against those order rows.
-                    result += (decimal)(purchaseOrdersRows.Sum(x => x.MainQuantity) - 
-                                purchaseOrdersRows.SelectMany(x => x.ProductTransactionRows).Where(xx => !xx.IsDeleted).Sum(xxx => xxx.MainQuantity));
+                    result += purchaseOrdersRows.Sum(x => x.MainQuantity) - 
+                                purchaseOrdersRows.SelectMany(x => x.ProductTransactionRows).Where(xx => !xx.IsDeleted).Sum(xxx => xxx.MainQuantity);
                 }
                 return result;
             }

@@ -107,12 +107,12 @@ namespace ERP.Core.Models
 
             // For example, a purchased grammage of 450 against a production grammage of 440 gives
             // 10.
-            DifferenceGrammage = (decimal)Entity.Grammage - QualityModel.GetGrammage(productionQualityId, null);
+            DifferenceGrammage = Entity.Grammage - QualityModel.GetGrammage(productionQualityId, null);
             // Ect is nullable; if either value is null the difference becomes 0 instead of null.
             DifferenceEct = ((Entity.Ect) - QualityModel.GetEtc(productionQualityId)).GetValueOrDefault();
             // productionQuality is null when the id is missing or deleted, and this line then
             // throws.
-            DifferenceThickness = (Entity.Thickness - (decimal)productionQuality.FluteDefinition.Thickness).GetValueOrDefault();
+            DifferenceThickness = (Entity.Thickness - productionQuality.FluteDefinition.Thickness).GetValueOrDefault();
         }
 
         public TableModel TableModel

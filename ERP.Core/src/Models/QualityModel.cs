@@ -278,12 +278,12 @@ namespace ERP.Core.Models
                 {
                     // The getter also sets RecycledPerc against the grammage it returns. A stored
                     // grammage of 400 with 100 recycled grams gives 25.
-                    RecycledPerc = (decimal)(Entity.Grammage.Value > 0 ? (RecycledGrams / Entity.Grammage.Value) * 100 : 0);
+                    RecycledPerc = Entity.Grammage.Value > 0 ? (RecycledGrams / Entity.Grammage.Value) * 100 : 0;
                     return Entity.Grammage.Value;
                 }
                 else
                 {
-                    RecycledPerc = (decimal)(CalculatedGrammage > 0 ? (RecycledGrams / CalculatedGrammage) * 100 : 0);
+                    RecycledPerc = CalculatedGrammage > 0 ? (RecycledGrams / CalculatedGrammage) * 100 : 0;
                     return CalculatedGrammage;
                 }
             }
@@ -319,7 +319,7 @@ namespace ERP.Core.Models
                 // Reading this property also sets RecycledPerc, so a binding that reads it also
                 // refreshes the recycled percentage and RecycledGrams. A value of zero gives a
                 // percentage of 0 rather than a division by zero.
-                RecycledPerc = (decimal)(value > 0 ? (RecycledGrams / value) * 100 : 0);
+                RecycledPerc = value > 0 ? (RecycledGrams / value) * 100 : 0;
                 return value;
             }
             set
@@ -535,10 +535,10 @@ namespace ERP.Core.Models
                 if (!Entity.Grammage.IsNullOrZero())
                 {
                     // Same rule as TotalGrammage, but without the side effect on RecycledPerc.
-                    return (decimal)(Entity.Grammage.Value > 0 ? (RecycledGrams / Entity.Grammage.Value) * 100 : 0);
+                    return Entity.Grammage.Value > 0 ? (RecycledGrams / Entity.Grammage.Value) * 100 : 0;
                 }
 
-                return (decimal)(CalculatedGrammage > 0 ? (RecycledGrams / CalculatedGrammage) * 100 : 0);
+                return CalculatedGrammage > 0 ? (RecycledGrams / CalculatedGrammage) * 100 : 0;
             }
         }
 

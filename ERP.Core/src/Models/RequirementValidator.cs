@@ -150,25 +150,25 @@ namespace ERP.Core.Models
                                 // length. A null dimension makes the lifted comparison false, so a
                                 // sheet with no size never fails. Example: limits 500–1500 wide, a
                                 // 1600 x 900 sheet fails on width alone.
-                                if (product.Dimension1 < (decimal?)supplier.MinSheetWidth)
+                                if (product.Dimension1 < supplier.MinSheetWidth)
                                     dimensionsNotRespected = true;
                             }
                             
                             if (supplier.MaxSheetWidth.IsNullOrZero() == false)
                             {
-                                if (product.Dimension1 > (decimal?)supplier.MaxSheetWidth)
+                                if (product.Dimension1 > supplier.MaxSheetWidth)
                                     dimensionsNotRespected = true;
                             }	
                             
                             if (supplier.MinSheetLength.IsNullOrZero() == false)
                             {
-                                if (product.Dimension2 < (decimal?)supplier.MinSheetLength)
+                                if (product.Dimension2 < supplier.MinSheetLength)
                                     dimensionsNotRespected = true;
                             }
                             
                             if (supplier.MaxSheetLength.IsNullOrZero() == false)
                             {
-                                if (product.Dimension2 > (decimal?)supplier.MaxSheetLength)
+                                if (product.Dimension2 > supplier.MaxSheetLength)
                                     dimensionsNotRespected = true;
                             }
 

@@ -195,7 +195,7 @@ namespace ERP.Core.Models
                         // produces no failure here. The NotNull rule above reports it instead. A
                         // roll of 1200 against a sheet width of 1400 fails; 1400 against 1400
                         // passes.
-                        if ((int?)sheetsOrderRowModel.SalesRollSize < sheetsOrderRowModel.SheetWidth)
+                        if (sheetsOrderRowModel.SalesRollSize < sheetsOrderRowModel.SheetWidth)
                         {
                             context.AddFailure(Resources.Validator_ValidationRules_SheetsOrderRow_SalesRollSizeMustBeLessOrEqualToSheetWidth_Text);
                         }

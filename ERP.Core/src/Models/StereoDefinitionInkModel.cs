@@ -107,7 +107,7 @@ namespace ERP.Core.Models
         public decimal? GetCoverage()
         {
             // Returns the stored coverage, or null when none is set.
-            return Entity.Coverage == null ? null : (decimal?)Entity.Coverage;
+            return Entity.Coverage == null ? null : Entity.Coverage;
         }
     }
 }

@@ -72,7 +72,7 @@ namespace ERP.Core.Models
                 }
                 // The list is built inside the using block so the query runs before the context is
                 // disposed.
-                return (IEnumerable<ToolFamily>)queryable.Where<ToolFamily>(predicate).AsNoTracking<ToolFamily>().ToList<ToolFamily>().AsEnumerable<ToolFamily>();
+                return queryable.Where<ToolFamily>(predicate).AsNoTracking<ToolFamily>().ToList<ToolFamily>().AsEnumerable<ToolFamily>();
             }
         }
 

@@ -867,7 +867,7 @@ namespace ERP.Core.Models
                 // The cost is recomputed from tariffs only while the trip has no stored transport
                 // cost, no extra cost and no user override. The calculation also fills
                 // CalculatedExtraCost as a side effect, so read this before the extra cost.
-                if (((decimal?)Entity.TransportCost).IsNullOrZero() && ((decimal?)Entity.ExtraCost).IsNullOrZero() && ((decimal?)_calculatedCost).IsNullOrZero())
+                if (Entity.TransportCost.IsNullOrZero() && Entity.ExtraCost.IsNullOrZero() && ((decimal?)_calculatedCost).IsNullOrZero())
                 {
                     decimal cachedCost;
                     var cost = TransportCostModel.CalculateTripTransportCost(Entity.CarrierId ?? 0, ActualDistance, this, TripProductTransactions, out cachedCost);
@@ -900,7 +900,7 @@ namespace ERP.Core.Models
                 // Until stored costs exist, the extra cost is the value cached by the last
                 // CalculatedCost calculation (or a user edit). Once either stored cost is set, the
                 // stored extra cost is returned.
-                if (((decimal?)Entity.TransportCost).IsNullOrZero() && ((decimal?)Entity.ExtraCost).IsNullOrZero())
+                if (Entity.TransportCost.IsNullOrZero() && Entity.ExtraCost.IsNullOrZero())
                     return _calculatedExtraCost;
                 else
                     return Entity.ExtraCost.GetValueOrDefault();

@@ -516,7 +516,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
                 {
                     return SalesOrderRow.Product.Description1;
                 }
-                else if (!((int?)Entity.ProductId).IsNullOrZero())
+                else if (!Entity.ProductId.IsNullOrZero())
                 {
                     return Product.Code;
                 }
@@ -531,7 +531,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
                 {
                     return ProductionOrderRow.Product.Description1;
                 }
-                else if (!((int?)Entity.ProductId).IsNullOrZero())
+                else if (!Entity.ProductId.IsNullOrZero())
                 {
                     return Product.Code;
                 }
@@ -562,7 +562,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
                 {
                     return string.Format("{0} x {1}", SalesOrderRow.Product.Dimension1.GetValueOrDefault(0), SalesOrderRow.Product.Dimension2.GetValueOrDefault(0));
                 }
-                else if (!((int?)Entity.ProductId).IsNullOrZero())
+                else if (!Entity.ProductId.IsNullOrZero())
                 {
                     return Product.Description1;
                 }
@@ -577,7 +577,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
                 {
                     return string.Format("{0} x {1}", ProductionOrderRow.Product.Dimension1.GetValueOrDefault(0), ProductionOrderRow.Product.Dimension2.GetValueOrDefault(0));
                 }
-                else if (!((int?)Entity.ProductId).IsNullOrZero())
+                else if (!Entity.ProductId.IsNullOrZero())
                 {
                     return Product.Description1;
                 }
@@ -726,7 +726,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
             {
                 return ProductionOrderRowModel.OrderRecapDepositStock(Entity.DepositId);
             }
-            else if (!((int?)Entity.ProductId).IsNullOrZero() && Entity.Delivery.ProductionOrderRowId.IsNullOrZero() && Entity.Delivery.SalesOrderRowId.IsNullOrZero())
+            else if (!Entity.ProductId.IsNullOrZero() && Entity.Delivery.ProductionOrderRowId.IsNullOrZero() && Entity.Delivery.SalesOrderRowId.IsNullOrZero())
             {
                 using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
@@ -1366,7 +1366,7 @@ public class TripRowModel : BaseModel<TripRow, IGenericTable<ITableField>>
     {
         get
         {
-            if (!((int?)Entity.ProductId).IsNullOrZero())
+            if (!Entity.ProductId.IsNullOrZero())
             {
                 return Entity.ProductId.GetValueOrDefault();
             }

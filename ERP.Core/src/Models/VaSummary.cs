@@ -15,7 +15,7 @@ namespace ERP.Core.Models
     {
         public string Name { get; set; }
         decimal _price;
-        public int PriceDecimalsNumber { get { return ((int)ERP.Domain.Components.AppSettings.GetValue<int>("Estimates.PriceDecimalsNumber")); } }
+        public int PriceDecimalsNumber { get { return ERP.Domain.Components.AppSettings.GetValue<int>("Estimates.PriceDecimalsNumber"); } }
         public decimal Price
         {
             get

@@ -139,11 +139,11 @@ namespace ERP.Core.ViewModels
                 if (_productGroupsProductCategoriesViewModel == null)
                 {
                     _productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(productGroupId => { ProductGroupId = productGroupId; },
-                                                                       () => (int?)ProductGroupId ?? default(int),
+                                                                       () => ProductGroupId ?? default(int),
                                                                        productCategoryId => { ProductCategoryId = productCategoryId; },
-                                                                       () => (int?)ProductCategoryId ?? default(int),
+                                                                       () => ProductCategoryId ?? default(int),
                                                                        productId => { ProductId = productId; },
-                                                                       () => (int?)ProductId ?? default(int),
+                                                                       () => ProductId ?? default(int),
                                                                        false, true, true, true);
                 }
                 return _productGroupsProductCategoriesViewModel;

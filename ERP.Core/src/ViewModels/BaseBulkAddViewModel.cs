@@ -320,7 +320,7 @@ namespace ERP.Core.ViewModels
             // notes tooltip text.
             UserControls.ApplicationFunctionalities.WindowsManager.OpenWindowDialog(notesWindow, this.Window,
                 // Notes
-                (string)App.Resources.GetByKey("Default.Tooltips.Notes.Text"));
+                App.Resources.GetByKey("Default.Tooltips.Notes.Text"));
         }
         public virtual void AfterOpenNotes() {
         }

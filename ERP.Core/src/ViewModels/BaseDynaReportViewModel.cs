@@ -572,7 +572,7 @@ namespace ERP.Core.ViewModels
 
             if (!String.IsNullOrEmpty(path))
             {
-                NotificationAlertManager.Send(string.Empty, (string)App.Resources.GetByKey("Default.Messages.FileGenerated.Snackbar"), 10,
+                NotificationAlertManager.Send(string.Empty, App.Resources.GetByKey("Default.Messages.FileGenerated.Snackbar"), 10,
                     Notification.Wpf.NotificationType.Success, "MainWindowArea");
             }
         }

@@ -1293,7 +1293,7 @@ namespace ERP.Core.ViewModels
                     if (Model.Entity.OriginalBomId.HasValue)
                     {
                         // Di solito l'originale è la ricetta, che punta alla prototipazione
-                        int? protoBomId = DbContext.Boms.Where(x => !x.IsDeleted && x.Id == Model.Entity.OriginalBomId && x.Type == (int)BomTypes.PrototypalBom).Select(x => (int?)x.Id).FirstOrDefault();
+                        int? protoBomId = DbContext.Boms.Where(x => !x.IsDeleted && x.Id == Model.Entity.OriginalBomId && x.Type == BomTypes.PrototypalBom).Select(x => (int?)x.Id).FirstOrDefault();
 
                         if (protoBomId.HasValue)
                         {
@@ -1315,7 +1315,7 @@ namespace ERP.Core.ViewModels
                 if (_hasPrototypepallettization == null)
                 {
                     // Anche qui, di solito l'originale è la ricetta, che punta alla prototipazione
-                    int? protoBomId = DbContext.Boms.Where(x => !x.IsDeleted && x.Id == Model.Entity.OriginalBomId && x.Type == (int)BomTypes.PrototypalBom).Select(x => (int?)x.Id).FirstOrDefault();
+                    int? protoBomId = DbContext.Boms.Where(x => !x.IsDeleted && x.Id == Model.Entity.OriginalBomId && x.Type == BomTypes.PrototypalBom).Select(x => (int?)x.Id).FirstOrDefault();
 
                     if (protoBomId.HasValue)
                     {
@@ -1630,7 +1630,7 @@ namespace ERP.Core.ViewModels
         public BomAddViewModel(IEditableListViewModel<BomModel, Bom> editableListViewModel, BomModel entityModel, bool shouldSetOldBomOutOfProduction = false) : base(editableListViewModel, entityModel)
         {
             CheckForPrototype();
-            Model.Entity.Type = (int)BomTypes.StandardBom;
+            Model.Entity.Type = BomTypes.StandardBom;
             Model.Entity.UserId = SessionHandler.CurrentSession?.UserId ?? 0;
             if (TrayAssemblyHelper.IsTrayAssembly)
             {
@@ -1919,7 +1919,7 @@ namespace ERP.Core.ViewModels
                         return true;
                     }
                 }
-                if (!((int?)Model.Entity.CustomerId).IsNullOrZero())
+                if (!Model.Entity.CustomerId.IsNullOrZero())
                 {
                     var customer = container.Customers.Where(x => !x.IsDeleted && x.Id == Model.Entity.CustomerId).FirstOrDefault();
 

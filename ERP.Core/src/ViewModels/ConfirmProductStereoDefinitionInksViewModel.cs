@@ -330,7 +330,7 @@ namespace ERP.Core.ViewModels
                     }
                     if (tool.PalletOverallHeight != null)
                     {
-                        bomRouting.PalletOverallHeight = (int?)tool.PalletOverallHeight;
+                        bomRouting.PalletOverallHeight = tool.PalletOverallHeight;
                     }
                     if (tool.PalletOverallLength != null)
                     {

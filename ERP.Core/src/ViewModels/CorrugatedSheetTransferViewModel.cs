@@ -322,7 +322,7 @@ namespace ERP.Core.ViewModels
             {
                 // The target dimension is cast to decimal? so it compares with this product's
                 // dimension; a null on either side makes the comparison false.
-                return (decimal?)this.SourceViewModel.ViewModel.Product.Dimension1 == this.Product.Dimension1;
+                return this.SourceViewModel.ViewModel.Product.Dimension1 == this.Product.Dimension1;
             }
         }
 
@@ -330,7 +330,7 @@ namespace ERP.Core.ViewModels
         {
             get
             {
-                return (decimal?)this.SourceViewModel.ViewModel.Product.Dimension2 == this.Product.Dimension2;
+                return this.SourceViewModel.ViewModel.Product.Dimension2 == this.Product.Dimension2;
             }
         }
 

@@ -382,7 +382,7 @@ namespace ERP.Core.ViewModels
                         _products = new ObservableCollection<CustomerConsignmentStockModel>(
                             dbContext.Products
                             .Include("ProductGroup")
-                            .Where(x => productTransationRows.Select(xx => xx.ProductId).Distinct().Contains((int)x.Id))
+                            .Where(x => productTransationRows.Select(xx => xx.ProductId).Distinct().Contains(x.Id))
                             .ToList()
                             .Select(x => new CustomerConsignmentStockModel(x, this)
                             {

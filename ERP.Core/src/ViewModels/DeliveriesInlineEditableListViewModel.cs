@@ -188,7 +188,7 @@ namespace ERP.Core.ViewModels
                         // decimal is truncated to int.
                         if (model.LinkedProductTransactionRowModel != null)
                         {
-                            scheduledShippingQuantity += (int)Convert.ToInt32(model.LinkedProductTransactionRowModel.Entity.MainQuantity);
+                            scheduledShippingQuantity += Convert.ToInt32(model.LinkedProductTransactionRowModel.Entity.MainQuantity);
                             continue;
                         }
 

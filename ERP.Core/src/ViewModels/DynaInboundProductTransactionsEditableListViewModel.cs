@@ -253,10 +253,10 @@ namespace ERP.Core.ViewModels
             {
                 var confirmationMessageDialogSettings = new MetroDialogSettings()
                 {
-                    AffirmativeButtonText = (string)App.Resources.GetByKey("Default.Actions.Yes.Button.Text"),
-                    NegativeButtonText = (string)App.Resources.GetByKey("Default.Actions.No.Button.Text")
+                    AffirmativeButtonText = App.Resources.GetByKey("Default.Actions.Yes.Button.Text"),
+                    NegativeButtonText = App.Resources.GetByKey("Default.Actions.No.Button.Text")
                 };
-                MessageDialogResult result = await DialogManager.ShowMessageAsync(window, (string)App.Resources.GetByKey("Default.Messages.CancelAdd.Label"), "", MessageDialogStyle.AffirmativeAndNegative, confirmationMessageDialogSettings);
+                MessageDialogResult result = await DialogManager.ShowMessageAsync(window, App.Resources.GetByKey("Default.Messages.CancelAdd.Label"), "", MessageDialogStyle.AffirmativeAndNegative, confirmationMessageDialogSettings);
                 if (result == MessageDialogResult.Affirmative)
                 {
                     using (new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
@@ -275,11 +275,11 @@ namespace ERP.Core.ViewModels
             {
                 var confirmationMessageDialogSettings2 = new MetroDialogSettings()
                 {
-                    AffirmativeButtonText = (string)App.Resources.GetByKey("Default.Actions.Close.Button.Text"),
+                    AffirmativeButtonText = App.Resources.GetByKey("Default.Actions.Close.Button.Text"),
                 };
                 // The only option is Close. The result is not used, and the window stays open
                 // after the message.
-                MessageDialogResult result2 = await DialogManager.ShowMessageAsync(window, (string)App.Resources.GetByKey("Default.Tooltips.DeleteDisabled.Text"), App.Resources.GetByKey("Default.Tooltips.LaterMovementsFound.Text"), MessageDialogStyle.Affirmative, confirmationMessageDialogSettings2);
+                MessageDialogResult result2 = await DialogManager.ShowMessageAsync(window, App.Resources.GetByKey("Default.Tooltips.DeleteDisabled.Text"), App.Resources.GetByKey("Default.Tooltips.LaterMovementsFound.Text"), MessageDialogStyle.Affirmative, confirmationMessageDialogSettings2);
             }
         }
 
@@ -371,7 +371,7 @@ namespace ERP.Core.ViewModels
 
             // The prefix follows isReadOnly only. A document opened with canEdit false in a view
             // window still gets the "Edit" prefix.
-            string title = !isReadOnly ? (string)App.Resources.GetByKey("Default.Tooltips.Edit.Text") + " " : (string)App.Resources.GetByKey("Default.Tooltips.View.Text") + " ";
+            string title = !isReadOnly ? App.Resources.GetByKey("Default.Tooltips.Edit.Text") + " " : App.Resources.GetByKey("Default.Tooltips.View.Text") + " ";
             using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
             {
                 // The type description is taken through the document's rows. A document with no

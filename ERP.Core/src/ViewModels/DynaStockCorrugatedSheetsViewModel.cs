@@ -372,11 +372,11 @@ namespace ERP.Core.ViewModels
             {
                 MetroDialogSettings dialogSettings = new MetroDialogSettings()
                 {
-                    AffirmativeButtonText = (string)App.Resources.GetByKey("Default.Actions.Yes.Button.Text"),
-                    NegativeButtonText = (string)App.Resources.GetByKey("Default.Actions.No.Button.Text"),
+                    AffirmativeButtonText = App.Resources.GetByKey("Default.Actions.Yes.Button.Text"),
+                    NegativeButtonText = App.Resources.GetByKey("Default.Actions.No.Button.Text"),
                     DialogResultOnCancel = MessageDialogResult.Negative,
                 };
-                var result = await DialogManager.ShowMessageAsync(Window, (string)App.Resources.GetByKey("Dialogs.ConfirmCreationReservationDialog.Message.Text"), string.Empty, MessageDialogStyle.AffirmativeAndNegative, dialogSettings);
+                var result = await DialogManager.ShowMessageAsync(Window, App.Resources.GetByKey("Dialogs.ConfirmCreationReservationDialog.Message.Text"), string.Empty, MessageDialogStyle.AffirmativeAndNegative, dialogSettings);
 
                 if (result == MessageDialogResult.Affirmative)
                 {
@@ -457,7 +457,7 @@ namespace ERP.Core.ViewModels
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    MainWindow.Snackbar.MessageQueue.Enqueue((string)App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""));
+                    MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""));
                 });
             }
         }

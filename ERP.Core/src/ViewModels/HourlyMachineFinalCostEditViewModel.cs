@@ -136,7 +136,7 @@ namespace ERP.Core.ViewModels
         {
             // A machine is required; a null or zero MachineId blocks saving before the base checks
             // are applied.
-            return !((int?)Model.Entity.MachineId).IsNullOrZero() && base.CanSave();
+            return !Model.Entity.MachineId.IsNullOrZero() && base.CanSave();
         }
     }
 }

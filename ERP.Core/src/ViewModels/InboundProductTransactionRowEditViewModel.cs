@@ -776,7 +776,7 @@ namespace ERP.Core.ViewModels
                 Model.Entity.Dimension3 = Model.Entity.Product.Dimension3.GetValueOrDefault();
                 Model.Entity.MainMeasureUnitId = Model.Entity.Product.MainMeasureUnitId;
                 Model.Entity.AlternativeMeasureUnitId = Model.Entity.Product.AlternativeMeasureUnitId;
-                Model.Entity.Grammage = (int)Model.Entity.Product.Grammage.GetValueOrDefault();
+                Model.Entity.Grammage = Model.Entity.Product.Grammage.GetValueOrDefault();
                 Model.Entity.ProductCategory = Model.Entity.Product.ProductCategory;
                 Model.Entity.ProductCategoryId = Model.Entity.Product.ProductCategoryId;
                 Model.Entity.VatId = Model.Entity.Product.VatId;

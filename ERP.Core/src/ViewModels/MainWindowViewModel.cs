@@ -184,7 +184,7 @@ namespace ERP.Core.ViewModels
         if (e.ProfilePic == null)
         {
           userModel.LoadAuthenticationEntityModel();
-          var bitmap = (BitmapImage)userModel.ProfilePic;
+          var bitmap = userModel.ProfilePic;
           e.ProfilePic = Images.ConvertToBase64(bitmap);
           DatabaseContextManager.GetAuthentication().Set<User>().AddOrUpdate(e);
           DatabaseContextManager.GetAuthentication().SaveChanges();

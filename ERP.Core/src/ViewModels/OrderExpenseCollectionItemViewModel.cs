@@ -34,7 +34,7 @@ namespace ERP.Core.ViewModels
                 Product product;
                 // A null or zero product id means no product is chosen, so the getter returns null
                 // without opening a database connection.
-                if (((int?)Model.Entity.ProductId).IsNullOrZero())
+                if (Model.Entity.ProductId.IsNullOrZero())
                 {
                     return null;
                 }

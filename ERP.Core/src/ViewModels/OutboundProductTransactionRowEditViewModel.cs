@@ -734,7 +734,7 @@ namespace ERP.Core.ViewModels
                     Model.Entity.MainQuantity = (decimal)delivery.ShippingQuantity;
                     // The delivery price is used only when it is set and non-zero; otherwise the
                     // sales order row price applies.
-                    Model.Entity.ValuePerUnit = delivery.Price.HasValue && delivery.Price != 0 ? (decimal?)delivery.Price : delivery.SalesOrderRow.Price;
+                    Model.Entity.ValuePerUnit = delivery.Price.HasValue && delivery.Price != 0 ? delivery.Price : delivery.SalesOrderRow.Price;
 
                     // If the order row unit is neither of the line's units, it becomes the
                     // alternative unit. The unit list is then rebuilt, because its filter reads

@@ -72,7 +72,7 @@ namespace ERP.Core.ViewModels
                 
                 this.Window.Dispatcher.Invoke(() =>
                 {
-                    this.Window.Enqueue((string)App.Resources.GetByKey("Default.Messages.Save.Label"));
+                    this.Window.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label"));
                 });
                 return true;
             }
@@ -80,7 +80,7 @@ namespace ERP.Core.ViewModels
             {
                 this.Window.Dispatcher.Invoke(() =>
                 {
-                    this.Window.Enqueue((string)App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""));
+                    this.Window.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", ""));
                 });
                 return false;
             }

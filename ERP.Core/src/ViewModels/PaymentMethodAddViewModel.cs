@@ -43,7 +43,7 @@ namespace ERP.Core.ViewModels
 
                     // ToDictionary throws on duplicate ids; display text comes from the resource
                     // key, so a missing key gives a null label.
-                    _printedCustomerBankInformationsComboItems = comboBoxItems.ToDictionary(x => x.Id, x => (string)App.Resources.GetByKey(x.NameResourceKey));
+                    _printedCustomerBankInformationsComboItems = comboBoxItems.ToDictionary(x => x.Id, x => App.Resources.GetByKey(x.NameResourceKey));
                 }
 
                 return _printedCustomerBankInformationsComboItems;
@@ -62,7 +62,7 @@ namespace ERP.Core.ViewModels
                     // here.
                     var comboBoxItems = comboBoxModels.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "PaymentMethodsPrintedBankInformations" && x.Id != PaymentMethodModel.PrintedBankInformationsCustomerInformations, new List<string>() { "ComboBox" });
 
-                    _printedSupplierBankInformationsComboItems = comboBoxItems.ToDictionary(x => x.Id, x => (string)App.Resources.GetByKey(x.NameResourceKey));
+                    _printedSupplierBankInformationsComboItems = comboBoxItems.ToDictionary(x => x.Id, x => App.Resources.GetByKey(x.NameResourceKey));
                 }
 
                 return _printedSupplierBankInformationsComboItems;

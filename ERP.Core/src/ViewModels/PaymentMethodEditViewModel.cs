@@ -37,7 +37,7 @@ namespace ERP.Core.ViewModels
 
                     var comboBoxItems = comboBoxModels.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "PaymentMethodsPrintedBankInformations" && x.Id != PaymentMethodModel.PrintedBankInformationsSupplierInformations, new List<string>() { "ComboBox" });
 
-                    _printedCustomerBankInformationsComboItems = comboBoxItems.ToDictionary(x => x.Id, x => (string)App.Resources.GetByKey(x.NameResourceKey));
+                    _printedCustomerBankInformationsComboItems = comboBoxItems.ToDictionary(x => x.Id, x => App.Resources.GetByKey(x.NameResourceKey));
                 }
 
                 return _printedCustomerBankInformationsComboItems;
@@ -57,7 +57,7 @@ namespace ERP.Core.ViewModels
 
                     var comboBoxItems = comboBoxModels.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "PaymentMethodsPrintedBankInformations" && x.Id != PaymentMethodModel.PrintedBankInformationsCustomerInformations, new List<string>() { "ComboBox" });
 
-                    _printedSupplierBankInformationsComboItems = comboBoxItems.ToDictionary(x => x.Id, x => (string)App.Resources.GetByKey(x.NameResourceKey));
+                    _printedSupplierBankInformationsComboItems = comboBoxItems.ToDictionary(x => x.Id, x => App.Resources.GetByKey(x.NameResourceKey));
                 }
 
                 return _printedSupplierBankInformationsComboItems;

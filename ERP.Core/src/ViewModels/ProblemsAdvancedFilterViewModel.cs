@@ -47,7 +47,7 @@ namespace ERP.Core.ViewModels
         /// The section combo stays disabled while no machine is chosen, whether the value is null
         /// or 0.
         /// </summary>
-        public bool IsMachineSectionsComboEnabled => !((int?)SearchViewModel.FilterModel.Entity.MachineId).IsNullOrZero();
+        public bool IsMachineSectionsComboEnabled => !SearchViewModel.FilterModel.Entity.MachineId.IsNullOrZero();
 
         private Dictionary<int, string> _machineSectionsComboItems;
         /// <summary>

@@ -29,7 +29,7 @@ namespace ERP.Core.ViewModels
                     _productGroupsSearchListViewModel = new ProductGroupsSearchListViewModel(Model.Entity.ProductGroupId, Window);
 
                     // Set options
-                    var corrugatedSheetTypeId = (int)ProductGroupProductTypes.CorrugatedSheet;
+                    var corrugatedSheetTypeId = ProductGroupProductTypes.CorrugatedSheet;
                     var treatmentId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductGroupTreatments:Stock");
                     _productGroupsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.Material.ProductTypeId == corrugatedSheetTypeId);
                     _productGroupsSearchListViewModel.Paginator.QueryBuilder.DefaultWhereExpressions.Add(x => x.TreatmentId == treatmentId);

@@ -32,7 +32,7 @@ namespace ERP.Core.ViewModels
                     _productGroupsSearchListViewModel = new ProductGroupsSearchListViewModel(Model.Entity.ProductGroupId, Window);
 
                     // Set options
-                    var corrugatedSheetTypeId = (int)ProductGroupProductTypes.CorrugatedSheet;
+                    var corrugatedSheetTypeId = ProductGroupProductTypes.CorrugatedSheet;
                     // The treatment id comes from application settings. A group whose TreatmentId
                     // differs from that configured value is never offered.
                     var treatmentId = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.ProductGroupTreatments:Stock");

@@ -153,8 +153,8 @@ namespace ERP.Core.ViewModels
                     }
 
                     var productTransactionRowPallet = new ProductTransactionRowPallet();
-                    productTransactionRowPallet.Pallet = (Pallet)pallet;
-                    productTransactionRowPallet.Quantity = ((Pallet)pallet).Quantity;
+                    productTransactionRowPallet.Pallet = pallet;
+                    productTransactionRowPallet.Quantity = pallet.Quantity;
                     // The transaction row is loaded only when the navigation is empty and the id
                     // is set; an id of zero means a row not yet saved, so the null navigation is
                     // copied as is.

@@ -57,12 +57,12 @@ namespace ERP.Core.ViewModels
                 // required.
                 SourceEditableListViewModel.Filter();
                 Window.Dispatcher.Invoke(() =>
-                    Window.Enqueue((string)App.Resources.GetByKey("Default.Messages.Save.Label", null, null))
+                    Window.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label", null, null))
                 );
                 return true;
             }
             Window.Dispatcher.Invoke(() =>
-                Window.Enqueue((string)App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", "", null))
+                Window.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", "", null))
                 );
             return false;
         }

@@ -51,12 +51,12 @@ namespace ERP.Core.ViewModels
                 // A source list is required, because it is refreshed without a null check.
                 SourceEditableListViewModel.Filter();
                 Window.Dispatcher.Invoke(() =>
-                    Window.Enqueue((string)App.Resources.GetByKey("Default.Messages.Save.Label", null, null))
+                    Window.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label", null, null))
                 );
                 return true;
             }
             Window.Dispatcher.Invoke(() =>
-                Window.Enqueue((string)App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", "", null))
+                Window.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", "", null))
                 );
             return false;
         }

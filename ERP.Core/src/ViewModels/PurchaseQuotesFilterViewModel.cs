@@ -56,9 +56,9 @@ namespace ERP.Core.ViewModels
             // A null or 0 StatusId means no status filter.
             if (filterModel.StatusId != null && filterModel.StatusId != 0)
             {
-                if (filterModel.StatusId == (int)PurchaseQuoteFilterModel.Open)
+                if (filterModel.StatusId == PurchaseQuoteFilterModel.Open)
                     return x => x.PurchaseQuoteRows.Where(y => !y.IsDeleted).Any(y => !y.IsClosed);
-                if (filterModel.StatusId == (int)PurchaseQuoteFilterModel.Close)
+                if (filterModel.StatusId == PurchaseQuoteFilterModel.Close)
                     return x => x.PurchaseQuoteRows.Where(y => !y.IsDeleted).All(y => y.IsClosed);
             }
             return x => true;

@@ -162,12 +162,12 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public override void View(QualityModel model)
         {
-            WindowsManager.OpenWindow(QualitiesView.QualitiesViewListViewModel.GetViewWindow((QualityType)model.Entity.Type, model.Entity.Id), "Qualities.QualityView.Title.Label");
+            WindowsManager.OpenWindow(QualitiesView.QualitiesViewListViewModel.GetViewWindow(model.Entity.Type, model.Entity.Id), "Qualities.QualityView.Title.Label");
         }
 
         public override void Edit(QualityModel model)
         {
-            WindowsManager.OpenWindow(QualitiesView.QualitiesViewListViewModel.GetEditWindow((QualityType)model.Entity.Type, model.Entity.Id), "Qualities.QualityEdit.Title.Label");
+            WindowsManager.OpenWindow(QualitiesView.QualitiesViewListViewModel.GetEditWindow(model.Entity.Type, model.Entity.Id), "Qualities.QualityEdit.Title.Label");
         }
         #endregion
     }

@@ -90,12 +90,12 @@ namespace ERP.Core.ViewModels
                 // Enqueue runs through the window dispatcher so the message is shown on the UI
                 // thread, even if saving finished on another thread.
                 Window.Dispatcher.Invoke(() =>
-                    Window.Enqueue((string)App.Resources.GetByKey("Default.Messages.Save.Label", null, null))
+                    Window.Enqueue(App.Resources.GetByKey("Default.Messages.Save.Label", null, null))
                 );
                 return true;
             }
             Window.Dispatcher.Invoke(() =>
-            Window.Enqueue((string)App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", "", null))
+            Window.Enqueue(App.Resources.GetByKey("Default.Messages.SaveError.Snackbar", "", null))
         );
             return false;
         }

@@ -381,7 +381,7 @@ namespace ERP.Core.ViewModels
         {
             // The popup gets this view model, so its inputs bind to the same filter model that
             // HasValues and ClearFields use.
-            var popUp = (SalesCatalogRowFinderByDimensions)new SalesCatalogRowFinderByDimensions(this);
+            var popUp = new SalesCatalogRowFinderByDimensions(this);
             window = new Child(popUp); ;
             window.SetStaticDimensions(500, 600);
             // The callback runs when the dialog closes and refreshes HasValues, because the

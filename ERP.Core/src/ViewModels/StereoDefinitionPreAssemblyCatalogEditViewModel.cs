@@ -41,7 +41,7 @@ namespace ERP.Core.ViewModels
                         // deleted. Keys are item ids cast to int, and labels are resource strings
                         // in the current culture. A repeated id would make ToDictionary throw.
                         _stereoDefinitionPreAssemblyTypeItems = _comboBoxItemModel.GetEntities(x => !x.IsDeleted && x.ComboBox.Description == "StereoDefinitionPreAssemblyTypes")
-                                                              .Select(x => new { Key = (int)x.Id, Value = App.Resources.GetByKey(x.NameResourceKey, (string)null, (CultureInfo)null) }).ToDictionary(x => x.Key, x => x.Value);
+                                                              .Select(x => new { Key = x.Id, Value = App.Resources.GetByKey(x.NameResourceKey, (string)null, (CultureInfo)null) }).ToDictionary(x => x.Key, x => x.Value);
                     }
                 }
 

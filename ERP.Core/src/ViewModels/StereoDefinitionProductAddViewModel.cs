@@ -88,7 +88,7 @@ public StereoDefinitionsMachinesInnerEditableListViewModel StereoDefinitionsMach
                 // 2. The int? cast lets Max run on an empty set: DefaultIfEmpty(1) yields 1 when
                 // no machine matches, and ?? 1 covers a null column value. This is queried again
                 // on every read, because nothing is cached here.
-                return DbContext.Machines.Where(x => !x.IsDeleted && x.PrintingMode != 2).Select(x => (int?)x.PrintingUnits).DefaultIfEmpty(1).Max() ?? 1;
+                return DbContext.Machines.Where(x => !x.IsDeleted && x.PrintingMode != 2).Select(x => x.PrintingUnits).DefaultIfEmpty(1).Max() ?? 1;
             }
         }
         public int PaintingUnits
@@ -97,7 +97,7 @@ public StereoDefinitionsMachinesInnerEditableListViewModel StereoDefinitionsMach
             {
                 // Same rule as PrintingUnits but over PaintingUnits. With no matching machine the
                 // result is 1.
-                return DbContext.Machines.Where(x => !x.IsDeleted && x.PrintingMode != 2).Select(x => (int?)x.PaintingUnits).DefaultIfEmpty(1).Max() ?? 1;
+                return DbContext.Machines.Where(x => !x.IsDeleted && x.PrintingMode != 2).Select(x => x.PaintingUnits).DefaultIfEmpty(1).Max() ?? 1;
             }
         }
 
@@ -111,7 +111,7 @@ public StereoDefinitionsMachinesInnerEditableListViewModel StereoDefinitionsMach
                     // Mode-2 machines count printing and painting units together as one set of
                     // slots. For example, a machine with 4 printing and 2 painting units gives 6.
                     // The largest sum wins, and it falls back to 1 when no mode-2 machine exists.
-                    var printingUnits = DbContext.Machines.Where(x => !x.IsDeleted && x.PrintingMode == 2).Select(x => (int?)(x.PaintingUnits + x.PrintingUnits)).DefaultIfEmpty(1).Max() ?? 1;
+                    var printingUnits = DbContext.Machines.Where(x => !x.IsDeleted && x.PrintingMode == 2).Select(x => x.PaintingUnits + x.PrintingUnits).DefaultIfEmpty(1).Max() ?? 1;
                     // This list and the inks list both wrap the same StereoDefinitionInks
                     // collection, so edits through either one land in the same entity set.
                     _stereoDefinitionColorsPaintsInnerEditableListViewModel = new ViewModels.StereoDefinitionInks.StereoDefinitionColorsPaintsInnerEditableListViewModel(Model.StereoDefinitionModel.Entity.StereoDefinitionInks, DbContext, printingUnits, this.Model.StereoDefinitionModel);

@@ -407,7 +407,7 @@ namespace ERP.Core.ViewModels
                 {
                     return false;
                 }
-                if (((int?)wasteQuantity.WasteReasonId).IsNullOrZero())
+                if (wasteQuantity.WasteReasonId.IsNullOrZero())
                 {
                     return false;
                 }
@@ -550,7 +550,7 @@ namespace ERP.Core.ViewModels
                 Detail = detail;
                 // The sign comes from IsLoad, not from MainQuantity. For example, a balance of 10
                 // followed by an unload of -3 or 3 gives 7.
-                Stock = stock + (IsLoad ? 1 : -1) * Math.Abs((decimal)detail.MainQuantity);
+                Stock = stock + (IsLoad ? 1 : -1) * Math.Abs(detail.MainQuantity);
             }
         }
 

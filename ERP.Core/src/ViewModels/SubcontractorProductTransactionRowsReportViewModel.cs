@@ -441,12 +441,12 @@ namespace ERP.Core.ViewModels
             // StartDate at or before EndDate.
             if (StartDate.HasValue)
             {
-                list.Add((ProductTransactionRow x) => x.ProductTransaction.DocumentDate >= (DateTime?)StartDate);
+                list.Add((ProductTransactionRow x) => x.ProductTransaction.DocumentDate >= StartDate);
             }
 
             if (EndDate.HasValue)
             {
-                list.Add((ProductTransactionRow x) => x.ProductTransaction.DocumentDate <= (DateTime?)EndDate);
+                list.Add((ProductTransactionRow x) => x.ProductTransaction.DocumentDate <= EndDate);
             }
 
             // Null and zero both mean "no filter" for the id filters. That is why a ProductId or

@@ -133,7 +133,7 @@ namespace ERP.Core.ViewModels
                         // Deleted vehicle types are excluded; entries are ordered by description,
                         // though a Dictionary does not guarantee that enumeration keeps this
                         // order.
-                        _vehicleTypeComboItems = vehicleTypeModel.GetEntities(x => !x.IsDeleted).Select(x => new { Key = (int)x.Id, Value = x.Description }).OrderBy(x => x.Value)
+                        _vehicleTypeComboItems = vehicleTypeModel.GetEntities(x => !x.IsDeleted).Select(x => new { Key = x.Id, Value = x.Description }).OrderBy(x => x.Value)
                                    .ToDictionary(x => x.Key, x => x.Value);
                     }
                 }

@@ -67,7 +67,7 @@ namespace ERP.Core.ViewModels
     public override void Edit(VehicleTypeModel model)
     {
       // The editor receives only the id and loads its own copy of the entity.
-      WindowsManager.OpenWindow(new EditWindow(new UserControls.VehicleTypes.VehicleTypeEdit(this, ((VehicleType)model.Entity).Id), false), "VehicleTypes.VehicleTypeEdit.Title.Label");
+      WindowsManager.OpenWindow(new EditWindow(new UserControls.VehicleTypes.VehicleTypeEdit(this, model.Entity.Id), false), "VehicleTypes.VehicleTypeEdit.Title.Label");
     }
 
     public override void Delete(VehicleTypeModel model)

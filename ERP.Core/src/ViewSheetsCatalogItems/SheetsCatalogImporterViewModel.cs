@@ -196,9 +196,9 @@ namespace ERP.Core.ViewSheetsCatalogItems
                                 ExpirationDate = sc.ExpirationDate,
                                 QualityId = qualityGroup.Key,
                                 Quantity = qualityGroup.First(x => x.SheetLength.IsNullOrZero()).Quantity,
-                                Price = qualityGroup.First(x => x.SheetLength.IsNullOrZero()).GrossPrice / (int)priceManagement,
-                                Discount = qualityGroup.First(x => x.SheetLength.IsNullOrZero()).Discount / (int)priceManagement,
-                                NetPrice = qualityGroup.First(x => x.SheetLength.IsNullOrZero()).NetPrice / (int)priceManagement,
+                                Price = qualityGroup.First(x => x.SheetLength.IsNullOrZero()).GrossPrice / priceManagement,
+                                Discount = qualityGroup.First(x => x.SheetLength.IsNullOrZero()).Discount / priceManagement,
+                                NetPrice = qualityGroup.First(x => x.SheetLength.IsNullOrZero()).NetPrice / priceManagement,
 
                             };
                             // This runs before the formats are added, so the cost calculation sees
@@ -214,9 +214,9 @@ namespace ERP.Core.ViewSheetsCatalogItems
                                     SheetsCatalogRow = sheetsCatalogRow,
                                     SheetWidth = item.SheetWidth.Value,
                                     SheetLength = (int)item.SheetLength,
-                                    Price = item.GrossPrice / (int)priceManagement,
-                                    Discount = item.Discount / (int)priceManagement,
-                                    NetPrice = item.NetPrice / (int)priceManagement,
+                                    Price = item.GrossPrice / priceManagement,
+                                    Discount = item.Discount / priceManagement,
+                                    NetPrice = item.NetPrice / priceManagement,
                                     RebateCost = Helpers.SheetsCatalogRowHelper.CalculateRebateCost(item.NetPrice, sc.CustomerId, DbContext)
                                 };
                                 sheetsCatalogRow.SheetsCatalogRowFormats.Add(sheetsCatalogRowFormat);

@@ -103,7 +103,7 @@ namespace ERP.Core.DynaReports.CertificationsReport
             {
                 // The null branch here never runs, because the enclosing check already requires a
                 // value.
-                commandtext = commandtext.Replace("SET @ContractEndDate = NULL", "SET @ContractEndDate = CONVERT(datetime, '" + (((DateTime?)ContractEndDate)?.ToString("dd-MM-yyyy") ?? DateTime.Today.ToString("dd/MM/yyyy")) + "', 105)");
+                commandtext = commandtext.Replace("SET @ContractEndDate = NULL", "SET @ContractEndDate = CONVERT(datetime, '" + (ContractEndDate?.ToString("dd-MM-yyyy") ?? DateTime.Today.ToString("dd/MM/yyyy")) + "', 105)");
             }
 
             if (ExpirationStartDate != null)

@@ -1989,7 +1989,7 @@ namespace ERP.Core.Models.DrCorrPartials
 					// the order whose product is in the multi-BOM with a ratio of at least 1 is a
 					// predecessor, needing that ratio. Components not found default to ratio 0 and
 					// are filtered out.
-					if (IsProduction && !Order.MultiBomId.IsNullOrZero() && BomDetail.Bom.Type == (int)BomTypes.Packaging)
+					if (IsProduction && !Order.MultiBomId.IsNullOrZero() && BomDetail.Bom.Type == BomTypes.Packaging)
 					{
 						using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
 						{
@@ -2038,7 +2038,7 @@ namespace ERP.Core.Models.DrCorrPartials
 		public string OrderDrawing {
 			get
 			{
-				if (BomDetail.Bom.Type == (int)BomTypes.Packaging)
+				if (BomDetail.Bom.Type == BomTypes.Packaging)
 				{
 					return $"{Order.DocumentNumber}{1:00}".MakeValidFileName();
 				}

@@ -86,7 +86,7 @@ namespace ERP.Core.Models.Export
             {
                 // A transaction id of zero counts as no document, so new unsaved transactions
                 // print blank.
-                return Entity.IsFromRow && Entity.ProductValueReportInnerItem.ProductTransactionRow is not null && !((int?)Entity.ProductValueReportInnerItem.ProductTransactionRow.ProductTransaction?.Id).IsNullOrZero()
+                return Entity.IsFromRow && Entity.ProductValueReportInnerItem.ProductTransactionRow is not null && !(Entity.ProductValueReportInnerItem.ProductTransactionRow.ProductTransaction?.Id).IsNullOrZero()
                     ? Entity.ProductValueReportInnerItem.ProductTransactionRow.ProductTransaction.DocumentNumber : string.Empty;
             }
         }

@@ -237,7 +237,7 @@ namespace ERP.Core.ViewModels.BomPalletTypes
                             // The backing field is written directly to avoid the clamp and
                             // recompute in the Height setter, so the notifications are raised
                             // here.
-                            _height = (int)(Height - CurrentCompressionTolerance);
+                            _height = Height - CurrentCompressionTolerance;
                             NotifyPropertyChanged("Height");
                             NotifyPropertyChanged("GrossHeight");
                         }

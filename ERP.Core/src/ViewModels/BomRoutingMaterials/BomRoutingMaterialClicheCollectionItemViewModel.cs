@@ -241,10 +241,10 @@ namespace ERP.Core.ViewModels.BomRoutingMaterials
                         // Coverage, inks and paints are prefilled for every installation but one.
                         if (!CustomizedCode.IsLandebex())
                         {
-                            productModel.StereoDefinitionModel.Entity.PaintsNumber = (int)bomModel.Entity.BomDetail.PaintsNumber.GetValueOrDefault();
+                            productModel.StereoDefinitionModel.Entity.PaintsNumber = bomModel.Entity.BomDetail.PaintsNumber.GetValueOrDefault();
                             productModel.StereoDefinitionModel.PaintCoverage = bomModel.PaintCoverage;
                             productModel.StereoDefinitionModel.M2Paint = bomModel.M2Paint;
-                            productModel.StereoDefinitionModel.Entity.InksNumber = (int)bomModel.Entity.BomDetail.InksNumber.GetValueOrDefault();
+                            productModel.StereoDefinitionModel.Entity.InksNumber = bomModel.Entity.BomDetail.InksNumber.GetValueOrDefault();
                             productModel.StereoDefinitionModel.InkCoverage = bomModel.InkCoverage;
                             productModel.StereoDefinitionModel.M2Ink = bomModel.M2Ink;
 

@@ -585,7 +585,7 @@ namespace ERP.Core.ViewModels.BomRoutingMaterials
 			// command runs before executing.
 			NotesViewModel<Product, ProductModel> notesViewModel = new NotesViewModel<Product, ProductModel>(DbContext.NoteUsages, DbContext.Notes, new ProductModel(param.Entity.ProductId, DbContext));
 			var NotesWindow = new NotesWindow(notesViewModel);
-			WindowsManager.OpenWindowDialog(NotesWindow, Window, (string)App.Resources.GetByKey("Default.Tooltips.Notes.Text"));
+			WindowsManager.OpenWindowDialog(NotesWindow, Window, App.Resources.GetByKey("Default.Tooltips.Notes.Text"));
 		}
 
 		#endregion Notes
@@ -615,7 +615,7 @@ namespace ERP.Core.ViewModels.BomRoutingMaterials
 			// so the attachment window works against this screen's context.
 			AttachmentsViewModel<Product, ProductModel> notesViewModel = new AttachmentsViewModel<Product, ProductModel>(DbContext.AttachmentTypes, DbContext.Attachments, new ProductModel(param.Entity.ProductId, DbContext));
 			var NotesWindow = new AttachmentsWindow(notesViewModel);
-			WindowsManager.OpenWindowDialog(NotesWindow, Window, (string)App.Resources.GetByKey("Default.Tooltips.Attachments.Text"));
+			WindowsManager.OpenWindowDialog(NotesWindow, Window, App.Resources.GetByKey("Default.Tooltips.Attachments.Text"));
 		}
 
 		#endregion Attachments

@@ -917,7 +917,7 @@ namespace ERP.Core.ViewModels.BomsViews {
                     // returns null.
                     case OrderRowItem it: {
                             var orderRowItem = it;
-                            var dbOrderRowItem = (OrderRowItem)await viewsDbContext.OrderRowsEditableList.AsNoTracking()
+                            var dbOrderRowItem = await viewsDbContext.OrderRowsEditableList.AsNoTracking()
                                         .FirstAsync(x =>
                                          x.Id == orderRowItem.Id
                                          && x.Id2 == orderRowItem.Id2
@@ -929,7 +929,7 @@ namespace ERP.Core.ViewModels.BomsViews {
 
                     case LiteOrderRowItem lit: {
                             var liteOrderRowItem = lit;
-                            var dbOrderRowItem = (LiteOrderRowItem)await viewsDbContext.LiteOrderRowsEditableList.AsNoTracking()
+                            var dbOrderRowItem = await viewsDbContext.LiteOrderRowsEditableList.AsNoTracking()
                                         .FirstAsync(x =>
                                          x.Id == liteOrderRowItem.Id
                                          && x.Id2 == liteOrderRowItem.Id2

@@ -610,13 +610,13 @@ namespace ERP.Core.ViewModels.BomsViews
                     // model for the entry itself, for each non-deleted component and for each
                     // component's routing. The casts of OldId assume the duplicate filled it in
                     // for every one of them.
-                    BomEditViewModel._duplicateNotesAndAttachments(dbContext, model.Entity, (int)model.Entity.OldId, "Bom");
+                    BomEditViewModel._duplicateNotesAndAttachments(dbContext, model.Entity, model.Entity.OldId, "Bom");
                     foreach (BomComponent item in model.Entity.BomComponents.Where((x) => !x.IsDeleted))
                     {
-                        BomEditViewModel._duplicateNotesAndAttachments(dbContext, item, (int)item.OldId, "BomComponent");
+                        BomEditViewModel._duplicateNotesAndAttachments(dbContext, item, item.OldId, "BomComponent");
                         if (item.BomRouting != null)
                         {
-                            BomEditViewModel._duplicateNotesAndAttachments(dbContext, item.BomRouting, (int)item.BomRouting.OldId, "BomRouting");
+                            BomEditViewModel._duplicateNotesAndAttachments(dbContext, item.BomRouting, item.BomRouting.OldId, "BomRouting");
                         }
                     }
                 }

@@ -408,7 +408,7 @@ namespace ERP.Core.ViewModels.CashRegisterMovements
                 // run off the UI thread.
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    MainWindow.Snackbar.MessageQueue.Enqueue((string)App.Resources.GetByKey(@"Default.Messages.Save.Label"));
+                    MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey(@"Default.Messages.Save.Label"));
                 });
 
                 return true;
@@ -417,7 +417,7 @@ namespace ERP.Core.ViewModels.CashRegisterMovements
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    MainWindow.Snackbar.MessageQueue.Enqueue((string)App.Resources.GetByKey(@"Default.Messages.SaveError.Snackbar"));
+                    MainWindow.Snackbar.MessageQueue.Enqueue(App.Resources.GetByKey(@"Default.Messages.SaveError.Snackbar"));
                 });
 
                 return false;

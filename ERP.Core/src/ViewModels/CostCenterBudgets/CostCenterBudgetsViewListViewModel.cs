@@ -22,7 +22,7 @@ namespace ERP.Core.ViewModels.CostCenterBudgets
         // Created lazily and wired to BuildList, so applying the filter reloads this list.
         if (_CostCenterBudgetsViewFilterViewModel == null)
           _CostCenterBudgetsViewFilterViewModel = new CostCenterBudgetsViewFilterViewModel(BuildList);
-        return (CostCenterBudgetsViewFilterViewModel)_CostCenterBudgetsViewFilterViewModel;
+        return _CostCenterBudgetsViewFilterViewModel;
       }     
     }
     #endregion

@@ -173,7 +173,7 @@ namespace ERP.Core.ViewModels.DynaReports
 				{
 					// Groups and products offered in the pickers are limited to the corrugated
 					// sheet product type, so only those can reach the query parameters.
-					var cartonBody = (int)ProductGroupProductTypes.CorrugatedSheet;
+					var cartonBody = ProductGroupProductTypes.CorrugatedSheet;
 
 					_productGroupsProductCategoriesViewModel = new ProductGroupsProductCategoriesViewModel(value => ProductGroupId = value, () => ProductGroupId,
 						value => ProductCategoryId = value, () => ProductCategoryId, value => ProductId = value, () => ProductId, false, true, true, true);

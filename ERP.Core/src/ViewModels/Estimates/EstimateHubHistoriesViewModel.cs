@@ -374,9 +374,9 @@ namespace ERP.Core.ViewModels.Estimates
                 {
                     // Each side of the sheet gets its own percentage band. With width 1000, length
                     // 2000 and tolerance 5, widths 950–1050 and lengths 1900–2100 match.
-                    decimal sheetWidthTolerance = EstimateHub.Bom.BomDetail.SheetWidth * (int)DimensionsTollerance.Value / 100;
+                    decimal sheetWidthTolerance = EstimateHub.Bom.BomDetail.SheetWidth * DimensionsTollerance.Value / 100;
                     query = query.Where(x => x.SheetWidth >= (EstimateHub.Bom.BomDetail.SheetWidth - sheetWidthTolerance) && x.SheetWidth <= (EstimateHub.Bom.BomDetail.SheetWidth + sheetWidthTolerance));
-                    decimal sheetLengthTolerance = EstimateHub.Bom.BomDetail.SheetLength * (int)DimensionsTollerance.Value / 100;
+                    decimal sheetLengthTolerance = EstimateHub.Bom.BomDetail.SheetLength * DimensionsTollerance.Value / 100;
                     query = query.Where(x => x.SheetLength >= (EstimateHub.Bom.BomDetail.SheetLength - sheetLengthTolerance) && x.SheetLength <= (EstimateHub.Bom.BomDetail.SheetLength + sheetLengthTolerance));
                 }
                 // With similar dimensions on but no tolerance, the sheet size must match exactly.
@@ -423,7 +423,7 @@ namespace ERP.Core.ViewModels.Estimates
                 else
                 {
                     item.EstimateAlternativeAmount = item.Price / item.ExchangeRateValue * item.Quantity;
-                    item.EstimateAlternativePricePerUnit = (decimal)(item.Price / item.ExchangeRateValue);
+                    item.EstimateAlternativePricePerUnit = item.Price / item.ExchangeRateValue;
                 }
 
                 QuoteRows.Add(item);

@@ -312,7 +312,7 @@ namespace ERP.Core.ViewModels.GarbageCollections
                                            .Where(garbage => CustomerId != null ? garbage.CustomerId == CustomerId : true)
                                            .Where(garbage => SupplierId != null ? garbage.SupplierId == SupplierId : true)
                                            .Where(garbage => CarrierId != null ? garbage.CarrierId == CarrierId : true)
-                                           .Where(garbage => (GarbageCollectionStatusValue != null && (int)garbage.Status == (int)GarbageCollectionStatusValue.Value) || GarbageCollectionStatusValue == null)
+                                           .Where(garbage => (GarbageCollectionStatusValue != null && garbage.Status == (int)GarbageCollectionStatusValue.Value) || GarbageCollectionStatusValue == null)
                                            .Where(garbage => DocNumber != null ? garbage.DocumentNumber == DocNumber : true)
                                            .OrderByDescending(order => order.EffectiveDate).ToList();
             }

@@ -39,7 +39,7 @@ namespace ERP.Core.ViewModels.LinkedProductions
                 {
                     var linkedProduction = new LinkedProduction
                     {
-                        LinkedBomId = (int)bomId,
+                        LinkedBomId = bomId,
                         Ratio = 1
                     };
                     FatherCollection.Add(linkedProduction);

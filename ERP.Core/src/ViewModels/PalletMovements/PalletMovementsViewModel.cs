@@ -404,7 +404,7 @@ namespace ERP.Core.ViewModels.PalletMovements
 
         private void _checkForPalletService()
         {
-            var palletService = _getPalletService((int)ProductId.GetValueOrDefault(0));
+            var palletService = _getPalletService(ProductId.GetValueOrDefault(0));
 
             if (!((int?)palletService.Item1).IsNullOrZero())
             {

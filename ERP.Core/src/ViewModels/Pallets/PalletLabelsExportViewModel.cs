@@ -213,7 +213,7 @@ namespace ERP.Core.ViewModels.Pallets
                                 drDataTransferClass = DrDataTransferClass.palletPrintDirectOrange;
 
                         }
-                        NotificationAlertManager.Send((string)App.Resources.GetByKey("Entities.Pallet.Properties.PrintRequested.Label"), string.Empty, Notification.Wpf.NotificationType.Success, "");
+                        NotificationAlertManager.Send(App.Resources.GetByKey("Entities.Pallet.Properties.PrintRequested.Label"), string.Empty, Notification.Wpf.NotificationType.Success, "");
 
                         foreach (var pallet in pallets.Where(x => x.Product.ProductGroup.IsExternalLabelPrinting))
                         {
@@ -265,7 +265,7 @@ namespace ERP.Core.ViewModels.Pallets
                             // in the list.
                             if (!String.IsNullOrEmpty(tmpPath))
                             {
-                                Process.Start((string)tmpPath);
+                                Process.Start(tmpPath);
 
                                 foreach (var item in chunk)
                                 {

@@ -439,7 +439,7 @@ namespace ERP.Core.ViewModels.PalletsInventories
 
                         MethodInfo whereMethod = typeof(System.Linq.Queryable).GetMethods().First(method => method.Name == "Where").MakeGenericMethod(typeof(Pallet));
 
-                        int? entityId = ((BaseEntity)relatedEntity).GetType().GetProperty("Id").GetValue(relatedEntity, null) as int?;
+                        int? entityId = relatedEntity.GetType().GetProperty("Id").GetValue(relatedEntity, null) as int?;
 
                         TableField lastpartialTablenavigationKey = new TableField();
                         string lastpartialTableEntityName = pathParts[pathParts.Count - 1];

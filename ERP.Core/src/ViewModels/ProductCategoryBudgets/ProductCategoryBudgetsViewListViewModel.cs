@@ -22,7 +22,7 @@ namespace ERP.Core.ViewModels.ProductCategoryBudgets
         // Created on first access and given BuildList, so applying the filter rebuilds this list.
         if (_productCategoryBudgetsViewFilterViewModel == null)
           _productCategoryBudgetsViewFilterViewModel = new ProductCategoryBudgetsViewFilterViewModel(BuildList);
-        return (ProductCategoryBudgetsViewFilterViewModel)_productCategoryBudgetsViewFilterViewModel;
+        return _productCategoryBudgetsViewFilterViewModel;
       }     
     }
     #endregion

@@ -22,7 +22,7 @@ namespace ERP.Core.ViewModels.ProductGroupBudgets
         // Created on first access with BuildList as its callback, so filtering reloads this list.
         if (_ProductGroupBudgetsViewFilterViewModel == null)
           _ProductGroupBudgetsViewFilterViewModel = new ProductGroupBudgetsViewFilterViewModel(BuildList);
-        return (ProductGroupBudgetsViewFilterViewModel)_ProductGroupBudgetsViewFilterViewModel;
+        return _ProductGroupBudgetsViewFilterViewModel;
       }     
     }
     #endregion

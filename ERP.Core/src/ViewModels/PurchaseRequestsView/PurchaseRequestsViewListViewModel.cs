@@ -358,27 +358,27 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
             var firstTransportTypeId = ItemsCollection
-                .Where(x => (bool)x.IsSelected && x.SupplierId != null)
+                .Where(x => x.IsSelected && x.SupplierId != null)
                 .Select(x => x.TransportTypeId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
             var firstCarriageTypeId = ItemsCollection
-                .Where(x => (bool)x.IsSelected && x.SupplierId != null)
+                .Where(x => x.IsSelected && x.SupplierId != null)
                 .Select(x => x.CarriageTypeId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
             var firstDeadlineId = ItemsCollection
-                .Where(x => (bool)x.IsSelected && x.SupplierId != null)
+                .Where(x => x.IsSelected && x.SupplierId != null)
                 .Select(x => x.DeadlineId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
             var firstCurrencyId = ItemsCollection
-                .Where(x => (bool)x.IsSelected && x.SupplierId != null)
+                .Where(x => x.IsSelected && x.SupplierId != null)
                 .Select(x => x.CurrencyId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
             var firstDepositId = ItemsCollection
-                .Where(x => (bool)x.IsSelected && x.SupplierId != null)
+                .Where(x => x.IsSelected && x.SupplierId != null)
                 .Select(x => x.DepositId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
@@ -412,7 +412,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                         if (purchaseOrder.PurchaseOrderReason.IsSubcontractorWork)
                         {
                             PurchaseRequestModel.CreateOrQueuePurchaseOrders(
-                          ItemsCollection.Where(x => (bool)x.IsSelected).Select(x => x.Id).ToList(), DbContext,
+                          ItemsCollection.Where(x => x.IsSelected).Select(x => x.Id).ToList(), DbContext,
                           purchaseOrder.Id);
                             // Setting both contexts to null before BuildList makes the reload read
                             // fresh data instead of cached entities; this pattern follows every
@@ -438,7 +438,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                         else
                         {
                             PurchaseRequestModel.CreateOrQueuePurchaseOrders(
-                ItemsCollection.Where(x => (bool)x.IsSelected).Select(x => x.Id).ToList(), DbContext,
+                ItemsCollection.Where(x => x.IsSelected).Select(x => x.Id).ToList(), DbContext,
                 purchaseOrder.Id);
                             DbContext = null;
                             ViewsDbContext = null;
@@ -489,7 +489,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
         {
             // The same validation gate as queuing: create nothing unless every result only needs
             // confirmation.
-            var result = await PurchaseValidationHelper.ManageValidation<PurchaseRequest>(Window, ItemsCollection.Where(x => (bool)x.IsSelected).Select(x => x.Id).ToList());
+            var result = await PurchaseValidationHelper.ManageValidation<PurchaseRequest>(Window, ItemsCollection.Where(x => x.IsSelected).Select(x => x.Id).ToList());
 
             if (!result.All(x => x.RequiredActionType == RequiredActionType.Confirm))
             {
@@ -503,7 +503,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
 
             // Returns the ids of the created orders; an empty result is treated as a failure.
             var purchaseOrderIds = PurchaseRequestModel.CreateOrQueuePurchaseOrders(
-                ItemsCollection.Where(x => (bool)x.IsSelected).Select(x => x.Id).ToList(), DbContext);
+                ItemsCollection.Where(x => x.IsSelected).Select(x => x.Id).ToList(), DbContext);
 
             if (purchaseOrderIds.Any())
             {
@@ -589,12 +589,12 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
 
         private bool CanRejectRequests()
         {
-            if (ItemsCollection.Any(x => (bool)x.IsSelected))
+            if (ItemsCollection.Any(x => x.IsSelected))
             {
                 // Rejection is allowed only when every selected row is still in the status
                 // configured under the RequestMade setting.
                 var flag =
-                    ItemsCollection.Where(x => (bool)x.IsSelected).All(x => x.StatusId ==
+                    ItemsCollection.Where(x => x.IsSelected).All(x => x.StatusId ==
                         ERP.Domain.Components.AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:RequestMade"));
 
                 return flag;
@@ -611,7 +611,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
             // rejected directly.
             if (DbContext.PurchaseRequestClosingCodes.Any(x => x.IsDeleted == false && x.Type == (IsConsume? PurchaseRequestType.ConsumeRequest : PurchaseRequestType.Request)))
             {
-                WindowsManager.OpenWindowDialog(new Child(new UserControls.PurchaseRequests.PurchaseRequestSetRejectionReason(ItemsCollection.Where(x => (bool)x.IsSelected).ToList(), IsConsume, _rejectRequests))
+                WindowsManager.OpenWindowDialog(new Child(new UserControls.PurchaseRequests.PurchaseRequestSetRejectionReason(ItemsCollection.Where(x => x.IsSelected).ToList(), IsConsume, _rejectRequests))
                 {
                     MinWidth = 500,
                     MinHeight = 800
@@ -626,7 +626,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
         private void _rejectRequests()
         {
             if (PurchaseRequestModel.RejectRequests(
-                ItemsCollection.Where(x => (bool)x.IsSelected).Select(x => x.Id).ToList(), DbContext))
+                ItemsCollection.Where(x => x.IsSelected).Select(x => x.Id).ToList(), DbContext))
             {
                 DbContext = null;
                 ViewsDbContext = null;
@@ -644,9 +644,9 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
 
         public bool CanAssignSupplier()
         {
-            if (ItemsCollection.Any(x => (bool)x.IsSelected))
+            if (ItemsCollection.Any(x => x.IsSelected))
             {
-                foreach (var item in ItemsCollection.Where(x => (bool)x.IsSelected))
+                foreach (var item in ItemsCollection.Where(x => x.IsSelected))
                 {
                     var flag = PurchaseRequestModel.IsUnavailable(item.Id);
 
@@ -670,7 +670,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
             if (!MathExtensions.IsNullOrZero(supplierId))
             {
                 if (PurchaseRequestModel.AssignSupplierAndRecalculate(
-                    ItemsCollection.Where(x => (bool)x.IsSelected).Select(x => x.Id).ToList(), supplierId, DbContext))
+                    ItemsCollection.Where(x => x.IsSelected).Select(x => x.Id).ToList(), supplierId, DbContext))
                 {
                     DbContext = null;
                     ViewsDbContext = null;
@@ -691,9 +691,9 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
 
         public bool CanRecalculateSuppliers()
         {
-            if (ItemsCollection.Any(x => (bool)x.IsSelected))
+            if (ItemsCollection.Any(x => x.IsSelected))
             {
-                foreach (var item in ItemsCollection.Where(x => (bool)x.IsSelected))
+                foreach (var item in ItemsCollection.Where(x => x.IsSelected))
                 {
                     var flag = PurchaseRequestModel.IsUnavailable(item.Id);
 
@@ -715,7 +715,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
             // id 0 together with the trailing true flag asks for a recalculation rather than an
             // assignment.
             if (PurchaseRequestModel.AssignSupplierAndRecalculate(
-                ItemsCollection.Where(x => (bool)x.IsSelected && x.SupplierId != null && x.SupplierId != 0).Select(x => x.Id).ToList(), 0, DbContext, true))
+                ItemsCollection.Where(x => x.IsSelected && x.SupplierId != null && x.SupplierId != 0).Select(x => x.Id).ToList(), 0, DbContext, true))
             {
                 DbContext = null;
                 ViewsDbContext = null;
@@ -748,22 +748,22 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
             }
             // A consumption movement needs a single deposit: the selection must form exactly one
             // deposit group. An empty selection gives 0 groups and fails here.
-            if(ItemsCollection.Where(x => (bool)x.IsSelected).GroupBy(x => x.DepositId).Count() != 1)
+            if(ItemsCollection.Where(x => x.IsSelected).GroupBy(x => x.DepositId).Count() != 1)
             {
                 return false;
             }
             // Rows with no deposit, or whose deposit and product group are both UDC-handled,
             // cannot be consumed from this screen.
-            if (ItemsCollection.Where(x => (bool)x.IsSelected).Any(x => x.DepositId == null || (x.DepositIsUdcHandled == true && x.ProductGroupIsUdcHandled)))
+            if (ItemsCollection.Where(x => x.IsSelected).Any(x => x.DepositId == null || (x.DepositIsUdcHandled == true && x.ProductGroupIsUdcHandled)))
             {
                 return false; 
             }
-            if (ItemsCollection.Where(x => (bool)x.IsSelected).Any(x => PurchaseRequestModel.IsUnavailable(x.Id)))
+            if (ItemsCollection.Where(x => x.IsSelected).Any(x => PurchaseRequestModel.IsUnavailable(x.Id)))
             {
                 return false;
             }
 
-            var ids = ItemsCollection.Where(x => (bool)x.IsSelected).Select(x => x.Id).ToList();
+            var ids = ItemsCollection.Where(x => x.IsSelected).Select(x => x.Id).ToList();
             // Requests already linked to a non-deleted transaction row are excluded, so the same
             // request is not consumed twice. A null request id is mapped to 0, which never matches
             // a real id.
@@ -786,7 +786,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                 IsCreatingConsume = true;
             });
 
-            var productTransaction = PurchaseRequestModel.CreateConsumeProductTransaction(ItemsCollection.Where(x => (bool)x.IsSelected).Select(x => x.Id).ToList(), DbContext);
+            var productTransaction = PurchaseRequestModel.CreateConsumeProductTransaction(ItemsCollection.Where(x => x.IsSelected).Select(x => x.Id).ToList(), DbContext);
             if(productTransaction == null)
             {
                 Dispatcher.CurrentDispatcher.Invoke(() =>
@@ -892,7 +892,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
                 int userId = await viewModel.SelectItem();
                 if(!MathExtensions.IsNullOrZero(userId))
                 {
-                    var purchaseRequestIds = ItemsCollection.Where(x => (bool)x.IsSelected).Select(x => x.Id).ToList();
+                    var purchaseRequestIds = ItemsCollection.Where(x => x.IsSelected).Select(x => x.Id).ToList();
                     using (ErpDatabaseContainer dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
                     {
                         var purchaseRequests = await dbContext.PurchaseRequests.Where(x => purchaseRequestIds.Contains(x.Id)).ToListAsync();
@@ -920,9 +920,9 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
         {
             get
             {
-                if (ItemsCollection.All(x => (bool)x.IsSelected))
+                if (ItemsCollection.All(x => x.IsSelected))
                     return true;
-                if (ItemsCollection.All(x => !(bool)x.IsSelected))
+                if (ItemsCollection.All(x => !x.IsSelected))
                     return false;
 
                 return null;
@@ -1275,7 +1275,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
             if (ItemsCollection.Any(x => x.IsSelected) &&
                 ItemsCollection.Where(x => x.SupplierId != null && x.IsSelected).GroupBy(x => x.SupplierId).ToList().Count() == 1)
             {
-                foreach (var item in ItemsCollection.Where(x => (bool)x.IsSelected))
+                foreach (var item in ItemsCollection.Where(x => x.IsSelected))
                 {
                     var flag =
                         PurchaseRequestModel.CanCreatePurchaseQuote(item.Id);
@@ -1294,7 +1294,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
             var purchaseQuotesSearchListViewModel = new PurchaseQuotesSearchListViewModel(Window);
 
             var firstSupplierId = ItemsCollection
-                .Where(x => (bool)x.IsSelected && x.SupplierId != null)
+                .Where(x => x.IsSelected && x.SupplierId != null)
                 .Select(x => x.SupplierId)
                 .DefaultIfEmpty(0)
                 .First() ?? 0;
@@ -1307,7 +1307,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
             if (MathExtensions.IsNullOrZero(purchaseQuoteId)) return;
 
             PurchaseRequestModel.CreateOrQueuePurchaseQuotes(
-                ItemsCollection.Where(x => (bool)x.IsSelected).Select(x => x.Id).ToList(), DbContext,
+                ItemsCollection.Where(x => x.IsSelected).Select(x => x.Id).ToList(), DbContext,
                 purchaseQuoteId);
             DbContext = null;
             ViewsDbContext = null;
@@ -1330,7 +1330,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
 
             if (ItemsCollection.Any(x => x.IsSelected))
             {
-                foreach (var item in ItemsCollection.Where(x => (bool)x.IsSelected))
+                foreach (var item in ItemsCollection.Where(x => x.IsSelected))
                 {
                     var flag =
                         PurchaseRequestModel.CanCreatePurchaseQuote(item.Id);
@@ -1347,7 +1347,7 @@ namespace ERP.Core.ViewModels.PurchaseRequestsView
         private async void CreatePurchaseQuotes()
         {
             var purchaseQuoteIds = PurchaseRequestModel.CreateOrQueuePurchaseQuotes(
-                ItemsCollection.Where(x => (bool)x.IsSelected).Select(x => x.Id).ToList(), DbContext);
+                ItemsCollection.Where(x => x.IsSelected).Select(x => x.Id).ToList(), DbContext);
 
             if (purchaseQuoteIds.Any())
             {

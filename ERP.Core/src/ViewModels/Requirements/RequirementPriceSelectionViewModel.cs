@@ -205,7 +205,7 @@ namespace ERP.Core.ViewModels.Requirements
             // shown.
             if (PurchaseOrderRowModel.InvoiceMeasureUnit != null)
             {
-                if (PurchaseOrderRowModel.InvoiceMeasureUnit.Type == (int)MeasureUnitTypes.Kg)
+                if (PurchaseOrderRowModel.InvoiceMeasureUnit.Type == MeasureUnitTypes.Kg)
                 {
                     QuantityMU = PurchaseOrderRowModel.InvoiceMeasureUnit.Code;
                     Quantity = PurchaseOrderRowModel.InvoiceQuantity;
@@ -234,7 +234,7 @@ namespace ERP.Core.ViewModels.Requirements
 
             if (RequirementModel.InvoiceMeasureUnit != null)
             {
-                if (RequirementModel.InvoiceMeasureUnit.Type == (int)MeasureUnitTypes.Kg)
+                if (RequirementModel.InvoiceMeasureUnit.Type == MeasureUnitTypes.Kg)
                 {
                     QuantityMU = RequirementModel.InvoiceMeasureUnit.Code;
                     Quantity = RequirementModel.InvoiceQuantity;
@@ -501,25 +501,25 @@ namespace ERP.Core.ViewModels.Requirements
             {
                 // Uses the first non-deleted kilogram unit. This throws if none exists, and the
                 // exception is caught by BuildList.
-                int kgMeasure = DbContext.MeasureUnits.Where(x => !x.IsDeleted && x.Type == (int)MeasureUnitTypes.Kg).FirstOrDefault().Id;
+                int kgMeasure = DbContext.MeasureUnits.Where(x => !x.IsDeleted && x.Type == MeasureUnitTypes.Kg).FirstOrDefault().Id;
 
                 // Recorro los registros
                 foreach (ProductTransactionRow inboundProductTransaction in InboundProductTransactionList)
                 {
                     // Si la cantidad alternativa tiene la unidad de medida común de fabricación (Kg)
                     // Uso esos datos para la comparación con la cantidad necesaria del requerimiento
-                    if (inboundProductTransaction.AlternativeMeasureUnit.Type == (int)MeasureUnitTypes.ManufacturingKGConstantValue)
+                    if (inboundProductTransaction.AlternativeMeasureUnit.Type == MeasureUnitTypes.ManufacturingKGConstantValue)
                     {
                         // All three branches take the alternative quantity when any unit is the
                         // manufacturing-kilogram type, even when that type is on the main or
                         // invoice unit. Rows whose conversion fails keep ParsedQuantity unset.
                         inboundProductTransaction.ParsedQuantity = inboundProductTransaction.AlternativeQuantity;
                     }
-                    else if (inboundProductTransaction.MainMeasureUnit.Type == (int)MeasureUnitTypes.ManufacturingKGConstantValue)
+                    else if (inboundProductTransaction.MainMeasureUnit.Type == MeasureUnitTypes.ManufacturingKGConstantValue)
                     {
                         inboundProductTransaction.ParsedQuantity = inboundProductTransaction.AlternativeQuantity;
                     }
-                    else if (inboundProductTransaction.InvoiceMeasureUnit != null && inboundProductTransaction.InvoiceMeasureUnit.Type == (int)MeasureUnitTypes.ManufacturingKGConstantValue)
+                    else if (inboundProductTransaction.InvoiceMeasureUnit != null && inboundProductTransaction.InvoiceMeasureUnit.Type == MeasureUnitTypes.ManufacturingKGConstantValue)
                     {
                         inboundProductTransaction.ParsedQuantity = inboundProductTransaction.AlternativeQuantity;
                     }

@@ -465,8 +465,8 @@ namespace ERP.Core.ViewModels.Requirements
                                 .Select(x => x.ShippingDate).FirstOrDefault();
 
                             // DateTime.MinValue is treated the same as no shipping date.
-                            if (firstDeliveryDate != null && (DateTime)firstDeliveryDate != DateTime.MinValue)
-                                _firstDeliveryDate = ((DateTime)firstDeliveryDate).ToString("dd/MM/yyyy");
+                            if (firstDeliveryDate != null && firstDeliveryDate != DateTime.MinValue)
+                                _firstDeliveryDate = firstDeliveryDate.ToString("dd/MM/yyyy");
                         }
                     }
                 }

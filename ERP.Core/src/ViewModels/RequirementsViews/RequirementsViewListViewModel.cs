@@ -1268,7 +1268,7 @@ namespace ERP.Core.ViewModels.RequirementsViews
             if (!MathExtensions.IsNullOrZero(supplierId))
             {
 
-                if (RequirementModel.AssignSupplierAndRecalculate(ItemsCollection.Where(x => x.IsSelected).Select(x => x.Id).ToList(), (int)supplierId, DbContext))
+                if (RequirementModel.AssignSupplierAndRecalculate(ItemsCollection.Where(x => x.IsSelected).Select(x => x.Id).ToList(), supplierId, DbContext))
                 {
                     DbContext = null;
                     ViewsDbContext = null;

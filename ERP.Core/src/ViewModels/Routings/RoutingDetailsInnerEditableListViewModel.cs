@@ -69,7 +69,7 @@ namespace ERP.Core.ViewModels.Routings
                         .Include(x => x.MachineMaterials)
                         .Include(x => x.MachineMaterials.Select(y => y.Material))
                         .Where(x => x.IsDeleted == false
-                            && x.MachineMaterials.Where(y => (bool)y.IsInputMaterial && y.Material.ProductGroups.Any()).Any()
+                            && x.MachineMaterials.Where(y => y.IsInputMaterial && y.Material.ProductGroups.Any()).Any()
                             && x.MachineMaterials.Where(y => y.IsInputMaterial == false && y.Material.ProductGroups.Any()).Any())
                         .AsNoTracking());
                 }
@@ -167,7 +167,7 @@ namespace ERP.Core.ViewModels.Routings
                 .Include(x => x.MachineMaterials.Select(y => y.Material))
                 .Include(x => x.MachineMaterials.Select(y => y.Material.ProductGroups))
                 .Where(x => x.IsDeleted == false
-                            && x.MachineMaterials.Where(y => y.IsDeleted == false && (bool)y.IsInputMaterial && y.Material.ProductGroups.Any()).Any()
+                            && x.MachineMaterials.Where(y => y.IsDeleted == false && y.IsInputMaterial && y.Material.ProductGroups.Any()).Any()
                             && x.MachineMaterials.Where(y => y.IsDeleted == false && y.IsInputMaterial == false && y.Material.ProductGroups.Any()).Any())
                 .AsNoTracking();
 
@@ -178,7 +178,7 @@ namespace ERP.Core.ViewModels.Routings
                 MachineList = new ObservableCollection<Machine>
                     (machines.Where(x => x.MachineMaterials
                    .Where
-                           (mm => mm.MaterialId == materialIdIn && (bool)mm.IsInputMaterial)
+                           (mm => mm.MaterialId == materialIdIn && mm.IsInputMaterial)
                    .Any()));
 
                 return;
@@ -193,7 +193,7 @@ namespace ERP.Core.ViewModels.Routings
                     (machines.Where(x => x.MachineMaterials
                    .Where
                            (mm => (mm.Material.ProductTypeId == productTypePaperRoll || mm.Material.ProductTypeId == productTypeFoldingCarton || mm.Material.ProductTypeId == productTypeCorrugatedSheet)
-                                    && (bool)mm.IsInputMaterial
+                                    && mm.IsInputMaterial
                            )
                    .Any()));
         }
@@ -231,7 +231,7 @@ namespace ERP.Core.ViewModels.Routings
                 int productTypeCorrugatedSheet = ProductGroupProductTypes.CorrugatedSheet;
 
                 newRoutingDetailCollectionItem.ProductGroupIdIn = machine.MachineMaterials
-                    .Where(x => x.IsDeleted == false &&  (bool)x.IsInputMaterial
+                    .Where(x => x.IsDeleted == false &&  x.IsInputMaterial
                                 && (x.Material.ProductTypeId == productTypePaperRoll || x.Material.ProductTypeId == productTypeFoldingCarton || x.Material.ProductTypeId == productTypeCorrugatedSheet))
                     .Select(x => x.Material)
                     .First()

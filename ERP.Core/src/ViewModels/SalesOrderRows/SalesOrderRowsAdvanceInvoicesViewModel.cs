@@ -869,7 +869,7 @@ namespace ERP.Core.ViewModels.SalesOrderRows
 				// On production, the quantity is what was produced minus what still sits in the
 				// quality deposits. For example, 1200 produced with 200 in quality deposits gives
 				// 1000.
-				quantity = advanceInvoiceItem.ProducedQuantity - (decimal)advanceInvoiceItem.QualityDepositsStockQuantity;
+				quantity = advanceInvoiceItem.ProducedQuantity - advanceInvoiceItem.QualityDepositsStockQuantity;
 				price = advanceInvoiceItem.SalesOrderRow.Price;
 			}
 			else if (advanceInvoiceItem.AdvanceInvoiceTypeId == SalesOrderRowModel.TrayAssemblyAssembledOutboundAdvanceInvoiceTypeId)

@@ -36,7 +36,7 @@ namespace ERP.Core.ViewModels.TripRows
         /// Shown as "selected / expected", e.g. "3 / 5"; the left side counts every row, including
         /// ones flagged deleted.
         /// </summary>
-        public string TotalUdcMatch { get { return ModelsList.Sum(x => (int)x.CurrentUdcNumber).ToString() + " / " + TotalUdc.ToString(); } }
+        public string TotalUdcMatch { get { return ModelsList.Sum(x => x.CurrentUdcNumber).ToString() + " / " + TotalUdc.ToString(); } }
 
         /// <summary>
         /// Destinations and plants are counted separately and added, so a row's destination and

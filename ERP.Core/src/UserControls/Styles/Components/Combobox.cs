@@ -114,7 +114,7 @@ namespace ERP.Core.UserControls.Styles.Components
         /// </summary>
         public object Label
         {
-            get { return (object)GetValue(LabelProperty); }
+            get { return GetValue(LabelProperty); }
             set { SetValue(LabelProperty, value); }
         }
 

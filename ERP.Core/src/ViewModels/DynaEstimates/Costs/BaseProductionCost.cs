@@ -49,7 +49,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.Costs
             decimal currentTotalCost = 0, bool isReversed = false, int? qualityId = null, int? trayAssemblySupplierId = null)
         {
             var productionQualityId = qualityId ?? Bom.BomDetail?.ProductionQualityId;
-            var fluteId = DbContext.Qualities.Where(x => x.Id == productionQualityId).Select(x => (int?)x.FluteId).FirstOrDefault();
+            var fluteId = DbContext.Qualities.Where(x => x.Id == productionQualityId).Select(x => x.FluteId).FirstOrDefault();
             var machinePrices = new List<DynamicPrice>();
             decimal total = 0;
             BomComponentModel.IterateBomComponentsAndGetQuantities(DbContext, Bom, quantity, true, (bomComponent, machine, machineQuantity) =>

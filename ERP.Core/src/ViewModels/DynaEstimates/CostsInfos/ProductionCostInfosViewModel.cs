@@ -83,7 +83,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.CostsInfos
                     // Each machine is inserted at the front, so the list comes out in the reverse
                     // of the order the bill-of-materials walk visits it. The startup time is
                     // passed as null here, so ParsedTime adds nothing for startup.
-                    estimateMachineSpeed.MachineSpeeds.Insert(0, new MachineProductionSpeed(machine, tempSpeed, tempMinimumProductionTime, machineProductionQuantityPerSpeedMeasureUnit, machineQuantity, bomComponent.BomRouting.MachineProcessingId, null, (int?)availableHeight?.CombinationHeight));
+                    estimateMachineSpeed.MachineSpeeds.Insert(0, new MachineProductionSpeed(machine, tempSpeed, tempMinimumProductionTime, machineProductionQuantityPerSpeedMeasureUnit, machineQuantity, bomComponent.BomRouting.MachineProcessingId, null, availableHeight?.CombinationHeight));
                 });
 
                 EstimatesMachineSpeeds.Add(estimateMachineSpeed);

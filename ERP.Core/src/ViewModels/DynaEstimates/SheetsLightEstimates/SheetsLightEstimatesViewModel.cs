@@ -285,7 +285,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.SheetsLightEstimates
                     using (CertificationModel certificationModel = new CertificationModel())
                         _certificationComboItems = certificationModel
                             .GetEntities(x => true == !x.IsDeleted)
-                            .Select(x => new { Key = x.Id, Value = (string)(x.Code + " - " + x.Description) })
+                            .Select(x => new { Key = x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Key, x => x.Value);
                 return _certificationComboItems;
             }
@@ -304,7 +304,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.SheetsLightEstimates
                     using (DeclarationModel declarationModel = new DeclarationModel())
                         _declarationsComboItems = declarationModel
                             .GetEntities(x => true == !x.IsDeleted)
-                            .Select(x => new { Key = x.Id, Value = (string)(x.Code + " - " + x.Description) })
+                            .Select(x => new { Key = x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Key, x => x.Value);
                 return _declarationsComboItems;
             }
@@ -324,7 +324,7 @@ namespace ERP.Core.ViewModels.DynaEstimates.SheetsLightEstimates
                     using (MachineModel machineModel = new MachineModel())
                         _machinesComboItems = machineModel
                             .GetEntities(_buildMachinesExpression())
-                            .Select(x => new { Key = x.Id, Value = (string)(x.Code + " - " + x.Description) })
+                            .Select(x => new { Key = x.Id, Value = x.Code + " - " + x.Description })
                             .ToDictionary(x => x.Key, x => x.Value);
 
                     // Reading the list has the side effect of selecting its first machine,

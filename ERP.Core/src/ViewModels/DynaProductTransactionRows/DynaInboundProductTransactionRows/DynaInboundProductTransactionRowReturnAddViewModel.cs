@@ -1145,7 +1145,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactionRows.DynaInboundProductTrans
             }
             set
             {
-                _newLabelsUdcNumber = (int)value;
+                _newLabelsUdcNumber = value;
                 if (!(ShouldUseQuantityFromBomRouting ? (((int?)QuantityFromBomRouting).IsNullOrZero()) : (QuantityPerPallet.IsNullOrZero()))  && !(((int?)NewLabelsUdcNumber).IsNullOrZero()))
                 {
                     // This is the reverse of the NewLabelsMainQuantity setter: 3 labels at 100 per

@@ -659,7 +659,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 
         private decimal _estimateRowAmount(DynaOrdOrderRow row, int measureUnitType)
         {
-            if (measureUnitType == (int)MeasureUnitTypes.Area)
+            if (measureUnitType == MeasureUnitTypes.Area)
             {
                 // Area units are priced per square metre of sheet. For example, 100 sheets * 2.5
                 // m2 * 0.4 gives 100.

@@ -133,7 +133,7 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
                     _productsDynaSearchListViewModel.Window = Window;
                     _productsDynaSearchListViewModel.CanAddPermission = false;
                     // Restricts the product search to pallet-type products.
-                    _productsDynaSearchListViewModel.DefaultWhereExpressions.Add(x => x.ProductTypeId == (int)ProductGroupProductTypes.Pallet);
+                    _productsDynaSearchListViewModel.DefaultWhereExpressions.Add(x => x.ProductTypeId == ProductGroupProductTypes.Pallet);
                     NotifyPropertyChanged();
                 });
             }
@@ -152,8 +152,8 @@ namespace ERP.Core.ViewModels.UtilityDynaReport.PalletMovements
                     _productGroupsProductCategoriesViewModel.ProductCategoriesSearchListViewModel.CanAddPermission = false;
                     // Groups and products in the combined picker are also limited to the pallet
                     // type. Categories are not.
-                    _productGroupsProductCategoriesViewModel.ProductGroupsSearchListViewModel.DefaultWhereExpressions.Add(x => x.ProductTypeId == (int)ProductGroupProductTypes.Pallet);
-                    _productGroupsProductCategoriesViewModel.ProductsSearchListViewModel.DefaultWhereExpressions.Add(x => x.ProductTypeId == (int)ProductGroupProductTypes.Pallet);
+                    _productGroupsProductCategoriesViewModel.ProductGroupsSearchListViewModel.DefaultWhereExpressions.Add(x => x.ProductTypeId == ProductGroupProductTypes.Pallet);
+                    _productGroupsProductCategoriesViewModel.ProductsSearchListViewModel.DefaultWhereExpressions.Add(x => x.ProductTypeId == ProductGroupProductTypes.Pallet);
                     NotifyPropertyChanged();
                 });
             }

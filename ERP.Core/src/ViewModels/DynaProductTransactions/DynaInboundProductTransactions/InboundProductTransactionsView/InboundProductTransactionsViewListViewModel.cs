@@ -348,11 +348,11 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
             {
                 var metroDialogSettings = new MetroDialogSettings()
                 {
-                    AffirmativeButtonText = (string)App.Resources.GetByKey("Default.Actions.Yes.Button.Text"),
-                    NegativeButtonText = (string)App.Resources.GetByKey("Default.Actions.No.Button.Text")
+                    AffirmativeButtonText = App.Resources.GetByKey("Default.Actions.Yes.Button.Text"),
+                    NegativeButtonText = App.Resources.GetByKey("Default.Actions.No.Button.Text")
                 };
 
-                MessageDialogResult Msgresult = await window.ShowMessageAsync((string)App.Resources.GetByKey("Default.Messages.CancelAdd.Label"),
+                MessageDialogResult Msgresult = await window.ShowMessageAsync(App.Resources.GetByKey("Default.Messages.CancelAdd.Label"),
                     "",
                     MessageDialogStyle.AffirmativeAndNegative,
                     metroDialogSettings
@@ -376,11 +376,11 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
             {
                 var metroDialogSettings = new MetroDialogSettings()
                 {
-                    AffirmativeButtonText = (string)App.Resources.GetByKey("Default.Actions.Close.Button.Text")
+                    AffirmativeButtonText = App.Resources.GetByKey("Default.Actions.Close.Button.Text")
                 };
 
-                var Msgresult = await window.ShowMessageAsync((string)App.Resources.GetByKey("Default.Tooltips.DeleteDisabled.Text"),
-                    (string)App.Resources.GetByKey("Default.Tooltips.LaterMovementsFound.Text"),
+                var Msgresult = await window.ShowMessageAsync(App.Resources.GetByKey("Default.Tooltips.DeleteDisabled.Text"),
+                    App.Resources.GetByKey("Default.Tooltips.LaterMovementsFound.Text"),
                     MessageDialogStyle.Affirmative,
                     metroDialogSettings);
 
