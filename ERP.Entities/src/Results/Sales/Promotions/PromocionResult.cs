@@ -151,7 +151,7 @@ namespace ERP.Entities.Results.Sales.Promotions
                 _Strcondiciones = string.Empty;
                 bool hayempleados = false;
                 bool haytarjethabientes = false;
-                bool hayclitardecumplitardec = false;
+                bool haycumpleanoscli = false;
                 List<string> benefs = new List<string>();
                 List<string> clientess = new List<string>();
                 List<string> grupoterss = new List<string>();
@@ -164,7 +164,7 @@ namespace ERP.Entities.Results.Sales.Promotions
                 {
                     if (cnd.empleados) { hayempleados = true; }
                     if (cnd.tarjetahabientes) { haytarjethabientes = true; }
-                    if (cnd.cumpleanoscli) { hayclitardecumplitardec = true; }
+                    if (cnd.cumpleanoscli) { haycumpleanoscli = true; }
 
                     // Every condition adds its benefit, so the "Beneficios" group appears whenever
                     // there is at least one condition, including excluding ones.
@@ -196,7 +196,7 @@ namespace ERP.Entities.Results.Sales.Promotions
                     _Strcondiciones += "Tarjetahabientes";
                 }
 
-                if (hayclitardecumplitardec)
+                if (haycumpleanoscli)
                 {
                     if (!string.IsNullOrEmpty(_Strcondiciones)) { _Strcondiciones += ".  "; }
                     _Strcondiciones += "Clientes de cumpleaños";
