@@ -33,14 +33,14 @@ namespace ERP.Core.Models
                     var requestEdited = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:RequestEdited");
 
                     var cci = ProductGroupProductTypes.CorrugatedSheet;
-                    var ssi = ProductGroupProductTypes.SemifinishedSheets;
-                    var sipsi = ProductGroupProductTypes.SemifinishedPrintedSheets;
+                    var semifinishedSheetsId = ProductGroupProductTypes.SemifinishedSheets;
+                    var semifinishedPrintedSheetsId = ProductGroupProductTypes.SemifinishedPrintedSheets;
                     var sipi = ProductGroupProductTypes.SemifinishedPieces;
                     var psi = ProductGroupProductTypes.PairedSemifinished;
-                    var fgi = ProductGroupProductTypes.FinishedGood;
+                    var finishedGoodId = ProductGroupProductTypes.FinishedGood;
                     var fci = ProductGroupProductTypes.FoldingCarton;
 
-                    var materialIds = new List<int>() { cci, ssi, sipsi, sipi, psi, fgi, fci };
+                    var materialIds = new List<int>() { cci, semifinishedSheetsId, semifinishedPrintedSheetsId, sipi, psi, finishedGoodId, fci };
 
                     var requirements = dataContext.Requirements.Include("Product")
                                        .Include("Product.ProductGroup")
@@ -110,14 +110,14 @@ namespace ERP.Core.Models
                     var editedRequest = AppSettings.GetValue<int>("Advanced.ComboBoxItemsIds.RequirementsStatus:RequestEdited");
 
                     var cci = ProductGroupProductTypes.CorrugatedSheet;
-                    var ssi = ProductGroupProductTypes.SemifinishedSheets;
-                    var sipsi = ProductGroupProductTypes.SemifinishedPrintedSheets;
+                    var semifinishedSheetsId = ProductGroupProductTypes.SemifinishedSheets;
+                    var semifinishedPrintedSheetsId = ProductGroupProductTypes.SemifinishedPrintedSheets;
                     var sipi = ProductGroupProductTypes.SemifinishedPieces;
                     var psi = ProductGroupProductTypes.PairedSemifinished;
-                    var fgi = ProductGroupProductTypes.FinishedGood;
+                    var finishedGoodId = ProductGroupProductTypes.FinishedGood;
                     var fci = ProductGroupProductTypes.FoldingCarton;
 
-                    var materialIds = new List<int>() { cci, ssi, sipsi, sipi, psi, fgi, fci };
+                    var materialIds = new List<int>() { cci, semifinishedSheetsId, semifinishedPrintedSheetsId, sipi, psi, finishedGoodId, fci };
 
                     var requirements = dataContext.Requirements.Include("Product")
                        .Include("Product.ProductGroup")
