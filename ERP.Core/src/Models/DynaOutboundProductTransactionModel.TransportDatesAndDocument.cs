@@ -384,19 +384,19 @@ namespace ERP.Core.Models
                     Options = {Width = 800, Height = 200, PureBarcode = true}
                 };
                 
-                // urine test è un bitmap type di System.Drawing()
-                var urinetestDrawing = writer.Write(barcodeValue);
+                // barcodeDrawing è un bitmap type di System.Drawing()
+                var barcodeDrawing = writer.Write(barcodeValue);
 
                 // converto e prepare il Drawing.Bitmap > BitmaoImageper poterla visualizzare:
-                IntPtr hBitmap = urinetestDrawing.GetHbitmap();
-                var urineTest = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                IntPtr hBitmap = barcodeDrawing.GetHbitmap();
+                var barcodeImage = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
                 DeleteObject(hBitmap);
-                urinetestDrawing.Dispose();
+                barcodeDrawing.Dispose();
                 // The "base64:" prefix marks the string as inline image data and not a file path,
                 // even though the property name says path.
-                string urineTestFileName = @"base64:" + Images.ConvertToBase64(urineTest);
+                string barcodePath = @"base64:" + Images.ConvertToBase64(barcodeImage);
 
-                return urineTestFileName;
+                return barcodePath;
             }
         }
 
@@ -415,21 +415,21 @@ namespace ERP.Core.Models
                     Options = { Width = 800, Height = 200, PureBarcode = true }
                 };
 
-                // urine test è un bitmap type di System.Drawing()
-                var urinetestDrawing = writer.Write(barcodeValue);
+                // barcodeDrawing è un bitmap type di System.Drawing()
+                var barcodeDrawing = writer.Write(barcodeValue);
 
                 // converto e prepare il Drawing.Bitmap > BitmaoImageper poterla visualizzare:
-                IntPtr hBitmap = urinetestDrawing.GetHbitmap();
-                var urineTest = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                IntPtr hBitmap = barcodeDrawing.GetHbitmap();
+                var barcodeImage = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
                 DeleteObject(hBitmap);
-                urinetestDrawing.Dispose();
+                barcodeDrawing.Dispose();
 
                 // The same 800x200 image turned 90 degrees becomes 200 wide by 800 high, for a
                 // vertical placement on the printout.
-                TransformedBitmap rotatedBarcode = new TransformedBitmap(urineTest, new System.Windows.Media.RotateTransform(90));
-                string urineTestFileName = @"base64:" + Images.ConvertToBase64(rotatedBarcode);
+                TransformedBitmap rotatedBarcode = new TransformedBitmap(barcodeImage, new System.Windows.Media.RotateTransform(90));
+                string barcodePath = @"base64:" + Images.ConvertToBase64(rotatedBarcode);
 
-                return urineTestFileName;
+                return barcodePath;
             }
         }
 
