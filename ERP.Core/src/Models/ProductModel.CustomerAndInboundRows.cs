@@ -67,11 +67,11 @@ namespace ERP.Core.Models
         /// <summary>
         /// These fixed ARGB shades are shared by every instance and are fully opaque.
         /// </summary>
-        private static Color _fefefe = Color.FromArgb(254, 254, 254);
-        private static Color _dedede = Color.FromArgb(222, 222, 222);
-        private static Color _aeaeae = Color.FromArgb(174, 174, 174);
-        private static Color _e06666 = Color.FromArgb(194, 101, 101);
-        private static Color _93c47d = Color.FromArgb(132, 222, 120);
-        private static Color _f5cf38 = Color.FromArgb(245, 207, 56);
+        private static Color _almostWhite = Color.FromArgb(254, 254, 254);
+        private static Color _lightGray = Color.FromArgb(222, 222, 222);
+        private static Color _gray = Color.FromArgb(174, 174, 174);
+        private static Color _red = Color.FromArgb(194, 101, 101);
+        private static Color _green = Color.FromArgb(132, 222, 120);
+        private static Color _yellow = Color.FromArgb(245, 207, 56);
     }
 }

@@ -38,11 +38,11 @@ namespace ERP.Core.Models
             rightBorderStyle.SetRightBorder(DocumentFormat.OpenXml.Spreadsheet.BorderStyleValues.Thin, Color.Black);
             SLStyle leftBorderStyle = new SLStyle();
             leftBorderStyle.SetLeftBorder(DocumentFormat.OpenXml.Spreadsheet.BorderStyleValues.Thin, Color.Black);
-            SLStyle mismatchStyle = _getRowStyle(_e06666, _aeaeae);
-            SLStyle matchStyle = _getRowStyle(_93c47d, _aeaeae);
-            SLStyle notHandledStyle = _getRowStyle(_f5cf38, _aeaeae);
-            SLStyle productionOrderStyle = _getRowStyle(System.Drawing.Color.MediumSeaGreen, _aeaeae);
-            SLStyle shippingOrderStyle = _getRowStyle(System.Drawing.Color.CornflowerBlue, _aeaeae);
+            SLStyle mismatchStyle = _getRowStyle(_red, _gray);
+            SLStyle matchStyle = _getRowStyle(_green, _gray);
+            SLStyle notHandledStyle = _getRowStyle(_yellow, _gray);
+            SLStyle productionOrderStyle = _getRowStyle(System.Drawing.Color.MediumSeaGreen, _gray);
+            SLStyle shippingOrderStyle = _getRowStyle(System.Drawing.Color.CornflowerBlue, _gray);
             int row = 1;
             foreach (int productId in productIds)
             {
