@@ -258,7 +258,7 @@ namespace ERP.Core.Models
                     Quality defaultQuality;
                     string sheetDimension;
 
-                    //see ERP-958: ProductionOrderRow.QualityId
+                    //see ProductionOrderRow.QualityId
                     if(!Entity.QualityId.HasValue)
                     {
                         //scheda del foglio di origine del progetto (presa da bom)
@@ -356,7 +356,7 @@ namespace ERP.Core.Models
         }
         #endregion
 
-        //ERP-936: i kg vengono calcolati mettendo il peso al mq del pezzo completo (peso unità di misura * peso unità di formato)
+        //i kg vengono calcolati mettendo il peso al mq del pezzo completo (peso unità di misura * peso unità di formato)
         //per la quantità in produzione - quelli che ho in magazzino
         public decimal WeightKG => StocksReportInternalDepositsStock.GetValueOrDefault() * SalesOrderRowModelAsync.UnitWeightKG;
 
