@@ -29,9 +29,9 @@ using System;
         /// </summary>
         public override async void Delete()
         {
-            var palletIds = this.Model.Entity.Id;
+            var productTransactionRowId = this.Model.Entity.Id;
             // Rows with strong links cannot be deleted at all; the check receives this row's id.
-            if (ProductTransactionHelpers.StrongLinksCheck(null, palletIds))
+            if (ProductTransactionHelpers.StrongLinksCheck(null, productTransactionRowId))
             {
                 return;
             }
