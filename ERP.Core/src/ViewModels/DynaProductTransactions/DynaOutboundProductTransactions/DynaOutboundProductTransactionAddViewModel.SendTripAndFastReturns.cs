@@ -112,9 +112,8 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
 		private async Task _sendPriceEmail() {
 			// Prices are shown only on this emailed copy.
 			var export = await this._export(sendableCopy: true, true);
-			var generatedFilePath = export;
 
-			var email = this.Model.BuildPriceEmail(generatedFilePath);
+			var email = this.Model.BuildPriceEmail(export);
 			App.MailSender.Send(email.Entity);
 		}
 
