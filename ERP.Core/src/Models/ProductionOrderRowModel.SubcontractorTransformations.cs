@@ -72,7 +72,7 @@ namespace ERP.Core.Models
           }
         }
 
-        return (int)1;
+        return 1;
       }
     }
 

@@ -296,7 +296,7 @@ namespace ERP.Core.Models
                         var measureUnit = ctx.MeasureUnits.Where(x => x.Id == Entity.InvoiceMeasureUnitId).FirstOrDefault();
                         if (measureUnit != null)
                         {
-                            if (measureUnit.Type == (int)MeasureUnit.MeasureUnitTypes.Surface)
+                            if (measureUnit.Type == MeasureUnit.MeasureUnitTypes.Surface)
                             {
                                 return Entity.InvoiceQuantity;
                             }

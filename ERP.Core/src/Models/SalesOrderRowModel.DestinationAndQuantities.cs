@@ -358,8 +358,8 @@ namespace ERP.Core.Models
                         // row or by the linked production order row; a row can satisfy both
                         // conditions and is still summed once.
                         _returnedQuantity = container.ProductTransactionRows
-                            .Where(x => x.ProductTransaction.TransactionType.AccountTypeId == (int)DynaTransactionTypeModel.CustomerAccountTypeId &&
-                                x.ProductTransaction.TransactionType.TreatmentId == (int)DynaTransactionTypeModel.InboundTreatmentId &&
+                            .Where(x => x.ProductTransaction.TransactionType.AccountTypeId == DynaTransactionTypeModel.CustomerAccountTypeId &&
+                                x.ProductTransaction.TransactionType.TreatmentId == DynaTransactionTypeModel.InboundTreatmentId &&
                                 x.ProductTransaction.TransactionType.ThirdPartyTreatmentId == null &&
                                 (
                                     x.DeliveryId != null && x.Delivery.SalesOrderRowId == Entity.Id || x.ProductionOrderRowId == productionOrderRowId
