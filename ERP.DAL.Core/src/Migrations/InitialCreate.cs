@@ -884,7 +884,7 @@ namespace ERP.DAL.Core.Migrations
                         usuarioModificaID = table.Column<string>(type: "nvarchar(25)", nullable: true, maxLength: 25),
                         fechaModificacion = table.Column<DateTime>(type: "datetime", nullable: true),
                         estadoID = table.Column<int>(type: "int", nullable: false),
-                        empresaID = table.Column<long>(type: "bigint", nullable: false),
+                        empresaID = table.Column<int>(type: "int", nullable: false),
                         idioma = table.Column<string>(type: "nvarchar(3)", nullable: true, maxLength: 3),
                         pais = table.Column<string>(type: "nvarchar(3)", nullable: true, maxLength: 3)
                     },
