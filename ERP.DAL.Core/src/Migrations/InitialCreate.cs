@@ -10965,7 +10965,7 @@ migrationBuilder.CreateTable(
                     descri = table.Column<string>(type: "nvarchar(20)", maxLength: 20, nullable: false),
                     empresaID = table.Column<int>(type: "int", nullable: false),
                     contratoID = table.Column<int>(type: "int", nullable: false),
-                    fecha = table.Column<DateTime>(type: "int", nullable: false),
+                    fecha = table.Column<DateTime>(type: "date", nullable: false),
                     terceroID = table.Column<int>(type: "int", nullable: false),
                     documento = table.Column<string>(type: "nvarchar(20)", maxLength: 20, nullable: true),
                     claseconcepto = table.Column<int>(type: "int", nullable: false),
