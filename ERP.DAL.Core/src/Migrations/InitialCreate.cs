@@ -1505,7 +1505,7 @@ namespace ERP.DAL.Core.Migrations
                 zIndex = table.Column<int>(type: "int", nullable: false),
                 zX = table.Column<string>(type: "nvarchar(max)", nullable: true),
                 zY = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                zZ = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                zZ1 = table.Column<string>(type: "nvarchar(max)", nullable: true),
                 КодЕдИзмерения = table.Column<string>(type: "nvarchar(max)", nullable: true)
             });
 
@@ -12447,7 +12447,7 @@ migrationBuilder.CreateTable(
                     claveSistOrigenIm = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     autoreten = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     autorizacion = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    claveSistOrigen = table.Column<string>(type: "nvarchar(max)", nullable: true)
+                    claveSistOrigen1 = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {
