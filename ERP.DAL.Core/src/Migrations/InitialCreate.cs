@@ -785,11 +785,11 @@ namespace ERP.DAL.Core.Migrations
             /// </summary>
             // Every non-nullable column without a default must be supplied on insert. Decimal, bit
             // and int columns such as Latitude, Stopped or LastTagCode reject NULL, so callers
-            // must send zero or false rather than leaving them out. The numeric(15,2) columns keep
-            // two decimal places, so a latitude of 51.5074 is stored rounded to two places, as
-            // 51.51. The nvarchar lengths are enforced by the server, so a five-character
-            // BranchCode or an eleven-character BranchName makes the insert fail instead of being
-            // cut short. RowVersion is a timestamp column that SQL Server rewrites on every
+            // must send zero or false rather than leaving them out. Latitude and Longitude keep
+            // sixteen decimal places, as the postal address coordinates do; the other
+            // numeric(15,2) columns keep two. The nvarchar lengths are enforced by the server, so
+            // a five-character BranchCode or an eleven-character BranchName makes the insert fail
+            // instead of being cut short. RowVersion is a timestamp column that SQL Server rewrites on every
             // update, and Entity Framework Core compares it on save so that a stale edit raises a
             // concurrency exception instead of overwriting a newer one. Columns typed "date" drop
             // the time of day, while the "datetime" columns keep it.
@@ -808,8 +808,8 @@ namespace ERP.DAL.Core.Migrations
                     Country = table.Column<string>(type: "nvarchar(20)", maxLength: 20, nullable: true),
                     Email = table.Column<string>(type: "nvarchar(20)", maxLength: 20, nullable: true),
                     City = table.Column<string>(type: "nvarchar(20)", maxLength: 20, nullable: true),
-                    Latitude = table.Column<decimal>(type: "numeric(15,2)", nullable: false),
-                    Longitude = table.Column<decimal>(type: "numeric(15,2)", nullable: false),
+                    Latitude = table.Column<decimal>(type: "numeric(32,16)", nullable: false),
+                    Longitude = table.Column<decimal>(type: "numeric(32,16)", nullable: false),
                     OpenningDay = table.Column<decimal>(type: "numeric(15,2)", nullable: false),
                     PaidRent = table.Column<decimal>(type: "numeric(15,2)", nullable: false),
                     RentBeg = table.Column<decimal>(type: "numeric(15,2)", nullable: false),
