@@ -168,10 +168,8 @@ namespace ERP.Entities.Mobile
         }
 
         /// <summary>
-        /// NotNull on a nullable decimal makes SQLite-net create a NOT NULL column, so saving this
-        /// line with a null value fails at insert.
+        /// Nullable, without NotNull, so a line with no foreign-currency unit price is saved.
         /// </summary>
-        [NotNull]
         public decimal? vrunitextranjero
         {
             get { return this.m_vrunitextranjero; }
@@ -194,10 +192,8 @@ namespace ERP.Entities.Mobile
         }
 
         /// <summary>
-        /// Same rule as vrunitextranjero: the column is NOT NULL even though the property accepts
-        /// null.
+        /// Same rule as vrunitextranjero: the column takes null, as the property does.
         /// </summary>
-        [NotNull]
         public decimal? vrtotalextranjero
         {
             get { return this.m_vrtotalextranjero; }

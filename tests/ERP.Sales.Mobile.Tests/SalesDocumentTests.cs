@@ -1,5 +1,6 @@
 using ERP.Entities.Mobile;
 using ERP.Sales.Mobile.ViewModels;
+using SQLite;
 
 namespace ERP.Sales.Mobile.Tests;
 
@@ -91,5 +92,17 @@ public class SalesDocumentTests
         Assert.Equal(304m, line.item.vriva);
         Assert.Equal(1904m, sale.Vrtotal);
         f.App.LimpiarDocumento();
+    }
+
+    [Fact]
+    public void A_line_without_foreign_currency_amounts_is_saved_in_a_table_made_from_its_class()
+    {
+        using var db = new SQLiteConnection(":memory:");
+        db.CreateTable<itart>();
+
+        var line = new itart { documentID = 1, orden = 1, articuloID = "A1" };
+        db.Insert(line);
+
+        Assert.Null(db.Get<itart>(line.id).vrunitextranjero);
     }
 }
