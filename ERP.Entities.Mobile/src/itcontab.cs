@@ -74,10 +74,8 @@ namespace ERP.Entities.Mobile
             set { if (this.m_credito != value) { this.m_credito = value; } }
         }
         /// <summary>
-        /// NotNull on a nullable decimal gives a NOT NULL column, so a null valorex fails on
-        /// insert.
+        /// Nullable, without NotNull, so an entry with no foreign-currency value is saved.
         /// </summary>
-        [NotNull]
         public decimal? valorex
         {
             get { return this.m_valorex; }

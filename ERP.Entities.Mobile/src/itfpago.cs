@@ -68,10 +68,8 @@ namespace ERP.Entities.Mobile
             set { this.m_vrfpago = value; this.OnPropertyChanged(nameof(this.vrfpago)); }
         }
         /// <summary>
-        /// NotNull on a nullable decimal yields a NOT NULL column, so a null vrfpagoex fails on
-        /// insert.
+        /// Nullable, without NotNull, so a payment with no foreign-currency amount is saved.
         /// </summary>
-        [NotNull]
         public decimal? vrfpagoex
         {
             get { return this.m_vrfpagoex; }

@@ -105,4 +105,20 @@ public class SalesDocumentTests
 
         Assert.Null(db.Get<itart>(line.id).vrunitextranjero);
     }
+
+    [Fact]
+    public void An_entry_and_a_payment_without_foreign_currency_amounts_are_saved_in_tables_made_from_their_classes()
+    {
+        using var db = new SQLiteConnection(":memory:");
+        db.CreateTable<itcontab>();
+        db.CreateTable<itfpago>();
+
+        var entry = new itcontab { documentID = 1, orden = 1, cuentaID = "130505" };
+        var payment = new itfpago { documentID = 1, orden = 1, num = "1", fpagoID = "EF", vrfpago = 100 };
+        db.Insert(entry);
+        db.Insert(payment);
+
+        Assert.Null(db.Get<itcontab>(entry.id).valorex);
+        Assert.Null(db.Get<itfpago>(payment.id).vrfpagoex);
+    }
 }
