@@ -113,5 +113,25 @@ namespace ERP.DAL.Core.Tests
                 Assert.DoesNotContain(0L, numbers);
             }
         }
+
+        [Fact]
+        public void TwoCompaniesCanEachHaveAPayrollPeriodicityOfTheSameName()
+        {
+            var otraEmpresa = _db.CreateContext();
+            otraEmpresa.SetConfigAppDataAccess(new ConfigAppDataAccess { PrimaryEnterpriseID = 0, CurrentTransactionEnterpriseID = 0, CurrentUser = "tester" });
+            foreach (var context in new[] { _db.CreateContext(), otraEmpresa })
+            {
+                using (context)
+                {
+                    context.periocidadnomina.Add(new periocidadnomina { nombre = "Quincenal", dias = 15, fechainicio = new DateTime(2024, 1, 1), diaspagar = 15, tipo = "Q" });
+                    context.SaveChanges();
+                }
+            }
+
+            using (var context = _db.CreateContext())
+            {
+                Assert.Equal(new[] { 0, 1 }, context.periocidadnomina.Where(p => p.nombre == "Quincenal").Select(p => p.empresaID).OrderBy(e => e).ToList());
+            }
+        }
     }
 }

@@ -35,10 +35,9 @@ namespace ERP.DAL.Core.Mapping
             .OnDelete(DeleteBehavior.ClientSetNull);
 
             // Indexes
-            var index = builder.HasIndex(x => x.nombre)
+            var index = builder.HasIndex(x => new { x.nombre, x.empresaID })
             .HasName("IX_nombre");
-            // Unique on nombre alone, not per empresaID, so no two companies can use the same
-            // name.
+            // Unique on nombre per empresaID, so each company can use the same names.
             index.IsUnique();
         }
     }
