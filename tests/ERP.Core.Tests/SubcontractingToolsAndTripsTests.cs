@@ -7,8 +7,8 @@ namespace ERP.Core.Tests;
 /// <summary>
 /// Subcontracting, tools, stereo definitions, waste reasons, transaction type rules, users and
 /// trips: a catalog deleted by id with its own adjustments, copies, saves and labels made without
-/// the context, tracking or record they may lack, and a trip whose delivery comes from a
-/// production order.
+/// the context, tracking or record they may lack, a tray assembly row's sales price, and a trip
+/// whose delivery comes from a production order.
 /// </summary>
 [Collection(nameof(Databases))]
 public class SubcontractingToolsAndTripsTests
@@ -28,6 +28,14 @@ public class SubcontractingToolsAndTripsTests
         Assert.Equal(new[] { (kept.Id, false), (deleted.Id, true) }, stored.SubcontractorWorkCatalogs.OrderBy(x => x.Id).ToList().Select(x => (x.Id, x.IsDeleted)));
         Assert.Equal(new[] { (kept.Id, false), (deleted.Id, true) },
             stored.SubcontractorWorkCatalogAdjustments.OrderBy(x => x.SubcontractorWorkCatalogId).ToList().Select(x => (x.SubcontractorWorkCatalogId, x.IsDeleted)));
+    }
+
+    [Fact]
+    public void ATrayAssemblyRowTakesItsSalesOrderPrice()
+    {
+        var row = new ProductTransactionRow { DeliveryId = 1, Delivery = new Delivery { SalesOrderRow = new SalesOrderRow { Price = 1.20m, Quantity = 500m } } };
+
+        Assert.Equal(1.20m, ERP.Core.Helpers.TrayAssemblyHelper.GetSalesPrice(null!, row));
     }
 
     [Fact]

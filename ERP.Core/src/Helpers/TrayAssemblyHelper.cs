@@ -923,8 +923,8 @@ namespace ERP.Core.Helpers
 
 		#region COMMON
 		/// <summary>
-		/// This synchronous version returns the catalog price only when the order price is zero,
-		/// and 0 otherwise; it never returns the order price.
+		/// This synchronous version returns the order price, or the catalog price when the order
+		/// price is zero.
 		/// </summary>
 		public static decimal GetSalesPrice(ErpDatabaseContainer dbContext, ProductTransactionRow productTransactionRow)
 		{
@@ -971,7 +971,7 @@ namespace ERP.Core.Helpers
 				);
 			}
 
-			return 0M;
+			return price;
 		}
 
 		public static async Task<decimal> GetSalesPriceAsync(ErpDatabaseContainer dbContext, int productTransactionRowId)
