@@ -1,4 +1,5 @@
 using ERP.Constants;
+using ERP.Core.DatosExtra;
 using ERP.Core.Helpers;
 using ERP.Database;
 using ERP.Domain;
@@ -7,8 +8,8 @@ using ERP.Domain.Components;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// The rounding of amounts, the JSON tree of the masters' components, and the minimum quantity
-/// rules of a BOM.
+/// The rounding of amounts, the JSON tree of the masters' components, extra data kept as JSON, and
+/// the minimum quantity rules of a BOM.
 /// </summary>
 [Collection(nameof(Databases))]
 public class CoreHelpersTests : IDisposable
@@ -33,6 +34,14 @@ public class CoreHelpersTests : IDisposable
         var tree = Components.TreeNode.CreateTree("{\"sizes\":[300,\"A4\",{\"w\":2}]}");
 
         Assert.Equal(new[] { "300", "A4", "{}" }, tree.Children[0].Children.Select(x => x.Value));
+    }
+
+    [Fact]
+    public void AnExtraDataObjectIsAddedToARecordWithNoExtraDataYet()
+    {
+        var text = DatosExtraHelper.AddObjectToCollection(new TerceroFiscales { AgenteRetenedorIca = true }, null);
+
+        Assert.True(DatosExtraHelper.FindObject<TerceroFiscales>(text).AgenteRetenedorIca);
     }
 
     [Fact]

@@ -206,14 +206,13 @@ namespace ERP.Core.DatosExtra
         /// <returns></returns>
         public static string AddObjectToCollection(DatosExtra newOrExistObject, string datosExtraDestino)
         {
-            // Empty or null target text is returned unchanged, so an object is never added to an
-            // empty collection here.
-            if (string.IsNullOrEmpty(datosExtraDestino) || newOrExistObject == null)
+            if (newOrExistObject == null)
             {
                 return datosExtraDestino;
             }
 
-            var datosExtras = GetObjectsFromJSON(datosExtraDestino);
+            // An empty or null target text starts a new collection.
+            var datosExtras = string.IsNullOrEmpty(datosExtraDestino) ? new List<DatosExtra>() : GetObjectsFromJSON(datosExtraDestino);
 
             // At most one record per type is kept: an existing one is replaced, not merged.
             // SingleOrDefault throws if duplicates are already stored.
