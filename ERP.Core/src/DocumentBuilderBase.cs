@@ -3742,7 +3742,7 @@ namespace ERP.Core
         /// </summary>
         /// <param name="valor"></param>
         /// <param name="itt"></param>
-        public void ittran_setVrBase(decimal valor, ittran itt, TaReteSearchDTO taretesearch, TaReteSearchDTO tercerosearch, bool totalizar = true)
+        public void ittran_setVrBase(decimal valor, ittran itt, TaReteSearchDTO taretesearch, TerceroSearchDTO tercerosearch, bool totalizar = true)
         {
             itt.vrbase = valor;
 

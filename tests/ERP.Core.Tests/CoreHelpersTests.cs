@@ -1,15 +1,19 @@
+using System.Runtime.CompilerServices;
 using ERP.Constants;
 using ERP.Core.DatosExtra;
 using ERP.Core.Helpers;
 using ERP.Database;
 using ERP.Domain;
 using ERP.Domain.Components;
+using ERP.Entities;
+using ERP.Entities.DTO.Taxes;
+using ERP.Entities.DTO.ThirdParty;
 
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// The rounding of amounts, the JSON tree of the masters' components, extra data kept as JSON, and
-/// the minimum quantity rules of a BOM.
+/// The rounding of amounts, the JSON tree of the masters' components, extra data kept as JSON, a
+/// retention line's amount, and the minimum quantity rules of a BOM.
 /// </summary>
 [Collection(nameof(Databases))]
 public class CoreHelpersTests : IDisposable
@@ -42,6 +46,19 @@ public class CoreHelpersTests : IDisposable
         var text = DatosExtraHelper.AddObjectToCollection(new TerceroFiscales { AgenteRetenedorIca = true }, null);
 
         Assert.True(DatosExtraHelper.FindObject<TerceroFiscales>(text).AgenteRetenedorIca);
+    }
+
+    [Fact]
+    public void ARetentionBaseReadsTheThirdPartysRetainOnEverythingFlag()
+    {
+        var line = new ittran();
+        var rate = new TaReteSearchDTO { porcentaje = 10m, baseminima = 1000m };
+
+        // 500 is under the minimum base, which a third party that retains on everything ignores.
+        ((DocumentBuilderBase)RuntimeHelpers.GetUninitializedObject(typeof(DocumentBuilderBase)))
+            .ittran_setVrBase(500m, line, rate, new TerceroSearchDTO { retetodo = true }, false);
+
+        Assert.Equal(50m, line.vrcredito);
     }
 
     [Fact]
