@@ -66,8 +66,12 @@ namespace ERP.Core.Helpers
             var dividedDocumentNumber = "*" + sourceProductTransaction.DocumentNumber.Remove(0, 1);
             // A non-deleted division with the same number, customer and date means this source was
             // already split. Returning null keeps repeated calls from creating a second division.
+            // Where divisions take a counter number instead (see below), a division holding a row of
+            // one of the source's deliveries means the same.
+            var isCounterNumbered = CustomizedCode.IsEmbalajes();
+            var sourceDeliveryIds = sourceProductTransaction.ProductTransactionRows.Where(x => !x.IsDeleted && !x.DeliveryId.IsNullOrZero()).Select(x => x.DeliveryId).ToList();
             var During = dbContext.ProductTransactions
-                .Where(x => x.DocumentNumber == dividedDocumentNumber)
+                .Where(x => x.DocumentNumber == dividedDocumentNumber || (isCounterNumbered && x.ProductTransactionRows.Any(r => !r.IsDeleted && sourceDeliveryIds.Contains(r.DeliveryId))))
                 .Where(x => x.TransactionTypeId == DivisionTransactionTypeId)
                 .Where(x => x.CustomerId == sourceProductTransaction.CustomerId)
                 .Where(x => x.DocumentDate == sourceProductTransaction.DocumentDate)
