@@ -53,6 +53,45 @@ namespace ERP.Core.BackOffice.Tests
         }
 
         [Fact]
+        public async Task ASheetTheUserAddedToTheWorkbookIsSkippedAndTheConceptsAreStillRead()
+        {
+            var written = new MemoryStream();
+            WriteContractSheet(written);
+            using var book = new XLWorkbook(new MemoryStream(written.ToArray()));
+            book.Worksheet("PorContrato").Cell(3, 9).Value = "X";
+            book.Worksheets.Add("Hoja1").Cell(1, 1).Value = "Revisado";
+            var filled = new MemoryStream();
+            book.SaveAs(filled);
+            filled.Position = 0;
+
+            var reader = new IOExcelPayRollFixedConcept<NovedadCFijoExcel>(filled, "PorContrato");
+            Assert.True(await reader.Read());
+            Assert.Equal(41, Assert.Single(reader.DataImport).contratoID);
+        }
+
+        [Fact]
+        public async Task ANoveltyWorkbookWithASheetTheUserAddedIsStillReadWithoutErrors()
+        {
+            var book = new XLWorkbook();
+            var sheet = book.Worksheets.Add("NovedadesIngresos");
+            new IOExcelPayRollNovelty<NovedadCFijoExcel>(new MemoryStream(), sheet.Name).Write(new List<NovedadCFijoExcel>
+            {
+                new NovedadCFijoExcel { PeriodoNominaID = 3, ContratoID = 41, NombreEmpleado = "Ana Perez", EmpresaID = 1 },
+            }, Conceptos, book, sheet, false, false);
+            sheet.Cell(3, 9).Value = 120000;
+            book.Worksheets.Add("Hoja1");
+            var filled = new MemoryStream();
+            book.SaveAs(filled);
+            filled.Position = 0;
+
+            var reader = new IOExcelPayRollNovelty<NovedadCFijoExcel>(filled, null) { ContratosVigentesDTO = new() { new() { id = 41, HorasTurnoLaboral = 8 } } };
+            var (valid, errors) = await reader.Read();
+            Assert.Empty(errors);
+            Assert.True(valid);
+            Assert.Equal(120000m, Assert.Single(reader.DataImport).valor);
+        }
+
+        [Fact]
         public async Task AFixedValueThatIsNotANumberStopsTheImportNamingTheConcept()
         {
             var written = new MemoryStream();

@@ -616,6 +616,12 @@ namespace ERP.Core.IntegrationIO
                 {
 
                     IXLRangeRow _row1 = null;
+                    // A sheet without the names Write registers, such as one the user added, holds
+                    // no concept groups and is skipped.
+                    if (_wb.NamedRange(_sheet.Name + "Conceptos") == null)
+                    {
+                        continue;
+                    }
                     IXLCells conceptocell1 = _wb.NamedRange(_sheet.Name + "Conceptos").Ranges.CellsUsed();
                     IXLCells fieldcell1 = _wb.NamedRange(_sheet.Name + "Campos").Ranges.CellsUsed();
                     int count = 0;

@@ -849,6 +849,9 @@ namespace ERP.Core.IntegrationIO
                 {
                     IXLRangeRow headerrow = null;
 
+                    // A sheet without the names Write registers, such as one the user added, holds
+                    // no concepts and is skipped.
+                    if (book.NamedRange(sheet.Name + "Conceptos") == null) { continue; }
                     var conceptos = book.NamedRange(sheet.Name + "Conceptos").Ranges.CellsUsed();
                     var campos = book.NamedRange(sheet.Name + "Campos").Ranges.CellsUsed();
 
@@ -1122,8 +1125,7 @@ namespace ERP.Core.IntegrationIO
                 {
                     string messageex = "Error al importar a Excel " + ec.Message;
                     if (!string.IsNullOrEmpty(debugcell)) { messageex += $" . El error se presentó en la celda {debugcell}"; }
-                    // A sheet-level failure, such as a missing named range, is recorded and the
-                    // other sheets still run.
+                    // A sheet-level failure is recorded and the other sheets still run.
                     ErrorValidationsStr.Add(messageex);
                 }
             }
