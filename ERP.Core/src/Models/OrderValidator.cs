@@ -286,9 +286,9 @@ namespace ERP.Core.Models
                         this.RuleFor(orderModel => orderModel as OrderModel).Custom((orderModel, context) =>
                             {
                                 var productionOrderRows = orderModel.ProductionOrderRowModels;
-                                var productionModelErrorText = string.Empty;
                                 foreach (var productionOrderRowModel in productionOrderRows)
                                 {
+                                    var productionModelErrorText = string.Empty;
                                     var isValid = productionOrderRowModel.Validate();
 
                                     // With the customer flag set, a non-zero quantity must be a
