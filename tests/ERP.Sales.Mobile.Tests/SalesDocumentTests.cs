@@ -1,3 +1,4 @@
+using System.Collections.Specialized;
 using ERP.Entities.Mobile;
 using ERP.Sales.Mobile.ViewModels;
 using SQLite;
@@ -120,5 +121,25 @@ public class SalesDocumentTests
 
         Assert.Null(db.Get<itcontab>(entry.id).valorex);
         Assert.Null(db.Get<itfpago>(payment.id).vrfpagoex);
+    }
+
+    [Fact]
+    public void A_deleted_draft_leaves_the_list_of_drafts_the_screen_shows()
+    {
+        var messages = new RecordingMessaging();
+        var sale = NewSale(f, MasterData.Invoice, messages, new RecordingNavigation());
+        Line(sale, "A1", 1, 0, messages);
+        sale.SaveDocumentTemp();
+
+        var drafts = f.App.GetDocumentTempsViewModel();
+        drafts.Messaging = messages;
+        drafts.Load();
+        var removed = new List<object>();
+        Assert.IsAssignableFrom<INotifyCollectionChanged>(drafts.DocumentsTemps).CollectionChanged += (_, e) => removed.AddRange(e.OldItems.Cast<object>());
+        var draft = drafts.DocumentsTemps.Single(d => d.DocumentTempID == sale.DocBuilderBase.DocumentTempID);
+
+        drafts.RemoveTemp(draft);
+        Assert.Equal(new object[] { draft }, removed);
+        f.App.LimpiarDocumento();
     }
 }

@@ -3,6 +3,7 @@ using ERP.Core.Mobile;
 using ERP.DAL.Mobile.Repositories;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 
 namespace ERP.Sales.Mobile.ViewModels
 {
@@ -14,7 +15,7 @@ namespace ERP.Sales.Mobile.ViewModels
         SalesSettings settings;
         UnitOfWorkSL uow;
 
-        public List<DocumentTempLineViewModel> DocumentsTemps { get; } = new List<DocumentTempLineViewModel>();
+        public ObservableCollection<DocumentTempLineViewModel> DocumentsTemps { get; } = new ObservableCollection<DocumentTempLineViewModel>();
 
         public DocumentTempsViewModel(SalesSettings settings, UnitOfWorkSL uow)
         {
@@ -60,8 +61,7 @@ namespace ERP.Sales.Mobile.ViewModels
 
         public void RemoveTemp(DocumentTempLineViewModel tempVM)
         {
-            // Deletes from storage first and then from the list; the list is a plain List, so the
-            // view is not notified of the removal.
+            // Deletes from storage first and then from the list, which tells the view of the removal.
             SalesApplication.Current.DeleteDocumentTemp(tempVM.DocumentTempID);
 
             DocumentsTemps.Remove(tempVM);
