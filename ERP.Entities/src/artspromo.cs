@@ -479,6 +479,7 @@ public class artspromo: Fennetix.Common.Core.BindableBase
 		if (!EsNull(grupoID) && art.grupoID != grupoID && !this.grupo.GetHijosIds().Contains(art.grupoID)) return false;
 		if (!EsNull(lineaID) && art.lineaID != lineaID) return false;
 		if (!EsNull(marcaID) && art.marcaID != marcaID) return false;
+		if (!EsNull(proveedorID) && !art.provarts.Any(x => x.proveedorID == proveedorID)) return false;
 		if (!EsNull(bodegaID) && bodegaID != it.bodegaID) return false;
 		if (!EsNull(listprecioID) && listprecioID != it.listprecioID) return false;
 		return true;
