@@ -1,5 +1,6 @@
 using ERP.DAL.Core;
 using ERP.Entities;
+using ERP.Entities.Results.Sales.Promotions;
 
 namespace ERP.DAL.Core.Tests
 {
@@ -18,7 +19,7 @@ namespace ERP.DAL.Core.Tests
         }
 
         [Fact]
-        public void AnItemQualifiesOnlyForTheSupplierTheScopeNames()
+        public void AnItemQualifiesOnlyForTheSupplierAndPresentationTheScopeNames()
         {
             using (var context = _db.CreateContext())
             {
@@ -35,6 +36,9 @@ namespace ERP.DAL.Core.Tests
 
                 Assert.True(new artspromo { proveedorID = "900300400" }.Validar(art, it));
                 Assert.False(new artspromo { proveedorID = "800100200" }.Validar(art, it));
+                Assert.True(new ArtsPromoResult { proveedorID = "900300400" }.Validar(art, it));
+                Assert.False(new ArtsPromoResult { proveedorID = "800100200" }.Validar(art, it));
+                Assert.False(new ArtsPromoResult { presentacionID = 5, nombrepres = new List<string> { "CAJA X 12" } }.Validar(art, it));
             }
         }
     }

@@ -156,6 +156,13 @@ namespace ERP.Entities.Results.Sales.Promotions
                     return false;
             }
 
+            // A supplier filter accepts the articles that supplier provides, by their provart rows.
+            if (!EsNull(proveedorID))
+            {
+                if (!art.provarts.Any(x => x.proveedorID == proveedorID))
+                    return false;
+            }
+
             if (!EsNull(bodegaID))
             {
                 if (bodegaID != it.bodegaID)
@@ -165,6 +172,14 @@ namespace ERP.Entities.Results.Sales.Promotions
             if (!EsNull(listprecioID))
             {
                 if (listprecioID != it.listprecioID)
+                    return false;
+            }
+
+            // A presentation filter accepts the item sold in one of the presentations named in
+            // nombrepres, which needs nombrepres to be loaded whenever presentacionID is set.
+            if (presentacionID != null)
+            {
+                if (!nombrepres.Contains(it.presentacion))
                     return false;
             }
 
