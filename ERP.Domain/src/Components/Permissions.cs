@@ -30,21 +30,15 @@ namespace ERP.Domain.Components
 
 
         /// <summary>
-        /// Loaded once on first use and kept for the life of the process, so permissions added or
-        /// deleted afterwards are not seen by GetByUser or GetByRole.
+        /// Read afresh, untracked, on every use, so permissions added, changed or deleted while the
+        /// process runs are seen by GetByUser and GetByRole.
         /// </summary>
         private static IEnumerable<Database.Permission> PermissionsCache { 
             get {
-                if (_permissionsCache == null)
-                {
-                    _permissionsCache = _databaseContext.Permissions.ToList();
-                }
-
-                return _permissionsCache; 
+                return _databaseContext.Permissions.AsNoTracking().ToList();
             }
         
         }
-        private static IEnumerable<Database.Permission> _permissionsCache;
         private static IGenericTable<ITableField> _usersTable;
         private static IGenericTable<ITableField> _rolesTable;
         private static List<DatabaseOperation> _databaseOperations;
@@ -250,7 +244,7 @@ namespace ERP.Domain.Components
 
         /// <summary>
         /// Matches rules aimed at the Users table or at no table, and at this user's id or at no
-        /// record; deleted rules are excluded. The filter runs in memory against the cached list.
+        /// record; deleted rules are excluded. The filter runs in memory against the rules just read.
         /// </summary>
         public static IQueryable<Database.Permission> GetByUser(User user)
         {
