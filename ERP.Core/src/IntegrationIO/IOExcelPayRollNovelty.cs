@@ -643,8 +643,9 @@ namespace ERP.Core.IntegrationIO
                 {
                     IXLRangeRow headerrow = null;
 
-                    // Both named ranges are required. Read needs the "<sheet>Conceptos" and
-                    // "<sheet>Campos" ranges that Write created.
+                    // Read needs the "<sheet>Conceptos" and "<sheet>Campos" ranges that Write
+                    // created; a sheet without them, such as one the user added, is skipped.
+                    if (workbook.NamedRange(ws.Name + "Conceptos") == null) { continue; }
                     var conceptos = workbook.NamedRange(ws.Name + "Conceptos").Ranges.CellsUsed();
                     var campos = workbook.NamedRange(ws.Name + "Campos").Ranges.CellsUsed();
 
