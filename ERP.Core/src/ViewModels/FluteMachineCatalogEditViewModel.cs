@@ -58,8 +58,11 @@ namespace ERP.Core.ViewModels
         /// </returns>
         public override async Task<bool> SaveAsync()
         {
-            // Saving only puts the entity into the parent's collection; the edits themselves are
-            // already on the tracked entity.
+            if (SourceInnerEditableListViewModel == null)
+                return Model.Save(DbContext) != null;
+
+            // From a parent's inner list, saving only puts the entity into the parent's
+            // collection; the edits themselves are already on the tracked entity.
             if (!SourceInnerEditableListViewModel.FatherCollection.Contains(Model.Entity))
                 SourceInnerEditableListViewModel.FatherCollection.Add(Model.Entity);
 
@@ -85,6 +88,12 @@ namespace ERP.Core.ViewModels
         /// </summary>
         public override void Delete()
         {
+            if (SourceInnerEditableListViewModel == null)
+            {
+                base.Delete();
+                return;
+            }
+
             // The row is removed from the UI collection first, whether or not the context is
             // tracking it.
             SourceInnerEditableListViewModel.FatherCollection.Remove(Model.Entity);
