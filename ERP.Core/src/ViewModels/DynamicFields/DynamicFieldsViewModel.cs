@@ -99,15 +99,15 @@ namespace ERP.Core.ViewModels.DynamicFields
                 PropertyInfo boundTo = type.GetProperty(name);
                 // I'm converting the value I get from the view to the property's type
                 Type propertyType = boundTo.PropertyType;
-                // The raw value from the field is handed to the converter unchanged; a null, an
-                // empty or an unparsable value usually makes ConvertFrom throw and drops into the
-                // catch below.
+                // A value already of the property's type is set as it is; any other raw value is
+                // handed to the converter unchanged, and a null, an empty or an unparsable value
+                // usually makes ConvertFrom throw and drops into the catch below.
                 object convertedSourceValue = property.Value;
                 try
                 {
                     //Convert the value through the type converter of the property's type
                     System.ComponentModel.TypeConverter typeConverter = System.ComponentModel.TypeDescriptor.GetConverter(propertyType);
-                    var endValue = typeConverter.ConvertFrom(convertedSourceValue);
+                    var endValue = propertyType.IsInstanceOfType(convertedSourceValue) ? convertedSourceValue : typeConverter.ConvertFrom(convertedSourceValue);
                     // A conversion or assignment failure never leaves the previous value in place:
                     // the catch overwrites it with null or the type's default.
                     boundTo.SetValue(this.Entity, endValue);
