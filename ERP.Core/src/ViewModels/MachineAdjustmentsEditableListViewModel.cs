@@ -72,7 +72,7 @@ namespace ERP.Core.ViewModels
         #endregion
 
         #region Constructor
-        public MachineAdjustmentsEditableListViewModel(Machine machine, bool isProductionAdjustment, bool shouldPaginate = true) : base(shouldPaginate: shouldPaginate)
+        public MachineAdjustmentsEditableListViewModel(Machine machine, bool isProductionAdjustment, bool shouldPaginate = false) : base(shouldPaginate: shouldPaginate)
         {
             this.Machine = machine;
             this.IsProductionAdjustment = isProductionAdjustment;
@@ -83,7 +83,8 @@ namespace ERP.Core.ViewModels
             queryBuilder.DefaultWhereExpressions.Add(entity => entity.FatherMachineAdjustmentId == null 
             && entity.MachineId == this.Machine.Id);
             
-            // Sorted by Id for a stable page order; 15 items per page.
+            // Sorted by Id for a stable page order; 15 items per page. The tree has no pager, so
+            // by default every root is listed and the paginator's page is not applied.
             Paginator = new Paginator<MachineAdjustment>(queryBuilder, pageSize: 15,
                 pagesDisplayLimit: 7, sorter: new Sorter<MachineAdjustment>(new List<SortableField<MachineAdjustment>>() 
                     { new SortableField<MachineAdjustment>(entity => entity.Id) }));
