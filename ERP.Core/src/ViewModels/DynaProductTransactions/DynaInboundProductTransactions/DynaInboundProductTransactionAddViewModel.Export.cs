@@ -238,6 +238,9 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaInboundProductTransact
                         // throws, the save below never runs, and no flags are stored for this
                         // call, including those of rows that were already exported.
                         item.Entity.Pallet.HasBeenPrinted = true;
+                        // The pallet models were read in a context of their own, so the flag is
+                        // stored through this one.
+                        dbContext.Pallets.First(x => x.Id == item.Entity.PalletId).HasBeenPrinted = true;
                     }
 
                     // go to next product transaction row
