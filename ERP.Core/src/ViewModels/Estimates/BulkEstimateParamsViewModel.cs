@@ -139,13 +139,14 @@ namespace ERP.Core.ViewModels.Estimates
             var estimatesLoader = await ((MetroWindow)this.Window).ShowProgressAsync(string.Empty, string.Empty, false);
             estimatesLoader.SetIndeterminate();
 
-            var paramsVM = await param._getEstimateParamsViewModel();
-            Content = new ERP.Core.UserControls.Estimates.EstimateParams(paramsVM);
             // Utilizzo un timeout perchè altrimenti non fa in tempo a visualizzare il progress loader
             await Task.Delay(100);
             // Parameters are built only once per entry; opening the same entry again reuses them.
+            // The view is built after them, so it gets the hub they set up.
             if (param.EstimateParams == null)
                 await param.Inizialize();
+            var paramsVM = await param._getEstimateParamsViewModel();
+            Content = new ERP.Core.UserControls.Estimates.EstimateParams(paramsVM);
             await paramsVM.Initialize(param.EstimateParams);
 
             await estimatesLoader.CloseAsync();
