@@ -123,7 +123,7 @@ namespace ERP.Core.ViewModels
             Fields.Add(new BaseViewExportableField<InvoiceCheckPTRItem>(Properties.Resources.Entities_ProductTransactionRow_Properties_QuantityWarning_Label, x => x.QuantityWarningMessage, ord++));
             Fields.Add(new BaseViewExportableField<InvoiceCheckPTRItem>(Properties.Resources.Entities_ProductTransactionRow_Properties_CustomerDeadlineWarning_Label, x => x.DeadlineWarningMessage, ord++));
             Fields.Add(new BaseViewExportableField<InvoiceCheckPTRItem>(Properties.Resources.Entities_ProductTransactionRow_Properties_CustomerSalesAgentWarning_Label, x => x.SalesAgentWarningMessage, ord++));
-            Fields.Add(new BaseViewExportableField<InvoiceCheckPTRItem>(Properties.Resources.Entities_ProductTransactionRow_Properties_CustomerSalesAgentWarning_Label, x => x.CatalogPriceWarningMessage, ord++));
+            Fields.Add(new BaseViewExportableField<InvoiceCheckPTRItem>(Properties.Resources.Entities_ProductTransactionRow_Properties_CatalogPriceWarningMessage_Label, x => x.CatalogPriceWarningMessage, ord++));
             // Quality code, quality description and series close the list. New columns added after
             // this line get the next positions in order.
             Fields.Add(new BaseViewExportableField<InvoiceCheckPTRItem>(Properties.Resources.Entities_BomDetail_Properties_ProductionQualityCode_Label, x => x.QualityCode, ord++));
