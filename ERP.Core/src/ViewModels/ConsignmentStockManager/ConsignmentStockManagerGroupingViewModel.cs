@@ -213,6 +213,8 @@ public class ConsignmentStockManagerGroupingViewModel : BaseConsignmentStockMana
 				outboundProductTransactionModel.Entity.Discount1 = group.First().OutboundProductTransactionItem.Discount1;
 				outboundProductTransactionModel.Entity.Discount2 = group.First().OutboundProductTransactionItem.Discount2;
 
+				// Rolled back unless the document is saved, so no header is kept without its rows.
+				using var transaction = DbContext.Database.BeginTransaction();
 				DbContext.ProductTransactions.Add(outboundProductTransactionModel.Entity);
 				// Saved first so the header has a database Id before rows reference it through
 				// ProductTransactionId.
@@ -249,6 +251,7 @@ public class ConsignmentStockManagerGroupingViewModel : BaseConsignmentStockMana
 
 				if (productTransaction != null)
 				{
+					transaction.Commit();
 					productTransactions.Add(productTransaction);
 				}
 			}
