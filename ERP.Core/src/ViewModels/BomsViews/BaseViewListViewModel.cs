@@ -629,7 +629,7 @@ namespace ERP.Core.ViewModels.BomsViews {
             // The token is taken after the old source is gone, so it always belongs to the new
             // source. It goes back to CancellationToken.None only when a load or count finishes
             // without throwing.
-            _currentCancellationToken = CancellationTokenSource.Token;
+            CancellationToken cancellationToken = _currentCancellationToken = CancellationTokenSource.Token;
 
             // Delay to prevent super fast double clicks
             // to load both before one gets cancelled by a
@@ -638,8 +638,11 @@ namespace ERP.Core.ViewModels.BomsViews {
             // it takes for the user to select something is minimum
             // around 500ms or more depending on distractions.
             await Task.Delay(200);
+            if (cancellationToken.IsCancellationRequested) {
+                return;
+            }
 
-            await OnBuildListStarted(_currentCancellationToken);
+            await OnBuildListStarted(cancellationToken);
 
             if (clearList) {
                 foreach (ViewItem viewItem in ItemsCollection) {
@@ -664,7 +667,7 @@ namespace ERP.Core.ViewModels.BomsViews {
                 // The query may run for up to 180 seconds before the provider gives up. A timeout
                 // lands in the catch block, which resets the count and the loading flag.
                 ViewsDbContext.Database.CommandTimeout = 180;
-                IQueryable<ViewItem> usedQuery = await Build(_currentCancellationToken, whereExpression, skip, take);
+                IQueryable<ViewItem> usedQuery = await Build(cancellationToken, whereExpression, skip, take);
 
                 CurrentWindow.Dispatcher.Invoke(delegate {
                     // TotalElements holds only the rows loaded on this page, for example 100 with
@@ -674,7 +677,7 @@ namespace ERP.Core.ViewModels.BomsViews {
                     IsLoading = false;
                 });
 
-                await OnBuildListCompleted(usedQuery, _currentCancellationToken);
+                await OnBuildListCompleted(usedQuery, cancellationToken);
 
                 _currentCancellationToken = CancellationToken.None;
             } catch (Exception) {
@@ -723,13 +726,13 @@ namespace ERP.Core.ViewModels.BomsViews {
                 query = query.Take(take);
             }
 
-            var queryResults = await query.ToListAsync(_currentCancellationToken);
+            var queryResults = await query.ToListAsync(currentCancellationToken);
 
             foreach (var queryResult in queryResults) {
                 // The short pause between adds keeps the UI responsive on large pages. It also
                 // checks the token, so a newer load can cancel this one partway through.
                 if (HasDelay) {
-                    await Task.Delay(1, _currentCancellationToken);
+                    await Task.Delay(1, currentCancellationToken);
                 }
 
                 ItemsCollection.Add(queryResult);
