@@ -67,10 +67,10 @@ namespace ERP.Core.ViewModels
             List<SortableField<ContractRow>> sortableFields = new List<SortableField<ContractRow>>
             {
                 new SortableField<ContractRow>(entity => entity.Contract.Code, 2),
-                new SortableField<ContractRow>(entity => entity.Contract.Date.ToString()),
+                new SortableField<ContractRow>(entity => entity.Contract.Date),
                 new SortableField<ContractRow>(entity => entity.Price),
                 new SortableField<ContractRow>(entity => entity.Quantity),
-                new SortableField<ContractRow>(entity => entity.ExpirationDate.ToString()),
+                new SortableField<ContractRow>(entity => entity.ExpirationDate),
 
             };
             ISorter<ContractRow> sorter = new Sorter<ContractRow>(sortableFields);
