@@ -38,6 +38,7 @@ public class InventoryTests : IDisposable
         ["SubjectTypes:Customer"] = CustomerSubject, ["SubjectTypes:Destination"] = 22, ["SubjectTypes:Supplier"] = 23, ["SubjectTypes:Plant"] = 24,
         ["SubjectTypes:Deposit"] = DepositSubject, ["SubjectTypes:Carrier"] = 26, ["ProductGroupProductTypes:Pallet"] = PalletProductType,
         ["PalletRuleProductTypes:Bom"] = ByBom, ["PalletRuleQuantityTypes:Udc"] = ByUdc, ["PalletServices:Invoice"] = 40, ["PalletServices:Loss"] = 41,
+        ["PalletServices:InvoiceEndMonth"] = 42,
     };
 
     public InventoryTests() => Load(Ids);
@@ -348,6 +349,19 @@ public class InventoryTests : IDisposable
         PalletMovementHelper.Build(delivery.Id, erp);
 
         Assert.All(delivery.PalletMovements, x => Assert.True(x.IsDeleted));
+    }
+
+    [Fact]
+    public void ADestinationTakingItsCustomersPalletServiceWithoutALinkedCustomerIsNotBilledAtMonthEndAndHasNoHolder()
+    {
+        using var erp = NewErp();
+        var table = erp.Tables.Add(new Table { Name = "Destinations", EntityName = nameof(Destination) });
+        var destination = erp.Destinations.Add(new Destination { Code = "D1", PalletServiceFallBacksToDefault = true });
+        erp.SaveChanges();
+        var subject = new SubjectModel(new Subject { TableId = table.Id, TableRecordId = destination.Id });
+
+        Assert.False(subject.IsInvoiceEndMonth);
+        Assert.Null(subject.HolderName);
     }
 
     [Fact]

@@ -483,12 +483,11 @@ namespace ERP.Core.Models
                         {
                             if (destination.PalletServiceFallBacksToDefault.Value)
                             {
-                                // First throws when the destination has no customer link. Unlike
-                                // the sales agent lookups, deleted links are not filtered out
-                                // here.
-                                int customerId = destination.CustomerDestinations.First().CustomerId;
-                                Customer customerOfDestination = dbContext.Customers.First(x => x.Id == customerId);
-                                return customerOfDestination.PalletServiceId.HasValue && customerOfDestination.PalletServiceId.Value == invoiceEndMonthId;
+                                // A destination with no customer link gives false. Unlike the
+                                // sales agent lookups, deleted links are not filtered out here.
+                                int customerId = destination.CustomerDestinations.FirstOrDefault()?.CustomerId ?? 0;
+                                Customer customerOfDestination = dbContext.Customers.FirstOrDefault(x => x.Id == customerId);
+                                return customerOfDestination?.PalletServiceId != null && customerOfDestination.PalletServiceId.Value == invoiceEndMonthId;
                             }
                         }
                         return destination.PalletServiceId.HasValue && destination.PalletServiceId.Value == invoiceEndMonthId;
@@ -534,12 +533,12 @@ namespace ERP.Core.Models
                             {
                                 if (destination.PalletServiceFallBacksToDefault.Value)
                                 {
-                                    // When the fallback applies, an unset customer service returns
-                                    // an empty string at once. It does not fall back to the
-                                    // destination's own service.
-                                    int customerId = destination.CustomerDestinations.FirstOrDefault().CustomerId;
+                                    // When the fallback applies, an unset customer service, or no
+                                    // linked customer, returns an empty string at once. It does not
+                                    // fall back to the destination's own service.
+                                    int customerId = destination.CustomerDestinations.FirstOrDefault()?.CustomerId ?? 0;
                                     Customer customerOfDestination = dbContext.Customers.Include(nameof(Customer.PalletServiceIdComboBoxItem)).Where(x => x.Id == customerId).FirstOrDefault();
-                                    if (!customerOfDestination.PalletServiceId.IsNullOrZero())
+                                    if (!(customerOfDestination?.PalletServiceId).IsNullOrZero())
                                     {
                                         return App.Resources.GetByKey(customerOfDestination.PalletServiceIdComboBoxItem.NameResourceKey);
                                     }
@@ -713,9 +712,9 @@ namespace ERP.Core.Models
                                     // Takes the first customer link in whatever order it is
                                     // loaded, without the IsDeleted filter used in the sales agent
                                     // lookups.
-                                    int customerId = destination.CustomerDestinations.FirstOrDefault().CustomerId;
+                                    int customerId = destination.CustomerDestinations.FirstOrDefault()?.CustomerId ?? 0;
                                     Customer customer = dbContext.Customers.Where(x => x.Id == customerId).FirstOrDefault();
-                                    _holderName = customer.Name1;
+                                    _holderName = customer?.Name1;
                                     break;
                                 }
                             case Customer _:
