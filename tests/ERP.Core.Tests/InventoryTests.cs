@@ -365,6 +365,17 @@ public class InventoryTests : IDisposable
     }
 
     [Fact]
+    public void APlantWithoutALinkedSupplierHasNoHolder()
+    {
+        using var erp = NewErp();
+        var table = erp.Tables.Add(new Table { Name = "Plants", EntityName = nameof(Plant) });
+        var plant = erp.Plants.Add(new Plant { Code = "P1" });
+        erp.SaveChanges();
+
+        Assert.Null(new SubjectModel(new Subject { TableId = table.Id, TableRecordId = plant.Id }).HolderName);
+    }
+
+    [Fact]
     public void APalletReturnMovesEachLineFromTheCustomerIntoTheDepositAndItsWriteOffUnloadsTheBrokenPallets()
     {
         using var erp = NewErp();

@@ -727,9 +727,9 @@ namespace ERP.Core.Models
                                 {
                                     Plant plant = dbContext.Plants.Where(x => x.Id == entity.Id).Include(nameof(Plant.SupplierPlants)).FirstOrDefault();
                                     // Takes the first supplier link in the same way.
-                                    int supplierId = plant.SupplierPlants.FirstOrDefault().SupplierId.GetValueOrDefault();
+                                    int supplierId = plant.SupplierPlants.FirstOrDefault()?.SupplierId ?? 0;
                                     Supplier supplier = dbContext.Suppliers.Where(x => x.Id == supplierId).FirstOrDefault();
-                                    _holderName = supplier.Name1;
+                                    _holderName = supplier?.Name1;
                                     break;
                                 }
                             case Supplier _:
