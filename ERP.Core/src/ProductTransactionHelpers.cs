@@ -151,11 +151,11 @@ namespace ERP.Core
                     // If null, send last available routing ( where subcontractorworkid is not null ) and return true
                     if (sequence == null)
                     {
-                        // With no matching step, the lowest-sequence routed component decides,
-                        // even though the comment above speaks of the last one. A null or 0
-                        // subcontractor work means not subcontracted.
-                        var lastSubContractProcessRouting = productionOrderRowBom.BomComponents.Where(x => !x.IsDeleted && x.BomRoutingId != null)
-                                .OrderBy(x => x.BomRouting.Sequence)
+                        // With no matching step, the highest-sequence routed component with a
+                        // subcontractor work decides. A 0 subcontractor work means not
+                        // subcontracted.
+                        var lastSubContractProcessRouting = productionOrderRowBom.BomComponents.Where(x => !x.IsDeleted && x.BomRoutingId != null && x.BomRouting.SubcontractorWorkId != null)
+                                .OrderByDescending(x => x.BomRouting.Sequence)
                                 .FirstOrDefault()?.BomRouting.SubcontractorWorkId;
 
                         return !lastSubContractProcessRouting.IsNullOrZero();

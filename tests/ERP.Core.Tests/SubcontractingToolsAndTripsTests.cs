@@ -89,6 +89,24 @@ public class SubcontractingToolsAndTripsTests
     }
 
     [Fact]
+    public void ASubcontractorRuleTakesARowWhoseProductIsNoStepOfItsBomWhenTheLastSubcontractedRoutingHasAWork()
+    {
+        using var erp = NewErp();
+        var bom = erp.Boms.Add(new Bom { Product = new Product { Code = "BOX" } });
+        var type = erp.TransactionTypes.Add(new TransactionType());
+        erp.SaveChanges();
+        erp.BomComponents.Add(new BomComponent { BomId = bom.Id, BomRouting = new BomRouting { Sequence = 1 } });
+        erp.BomComponents.Add(new BomComponent { BomId = bom.Id, BomRouting = new BomRouting { Sequence = 2, SubcontractorWorkId = 7 } });
+        erp.TransactionTypeChildrenRules.Add(new TransactionTypeChildrenRule { TransactionTypeId = type.Id, GeneratedTransactionTypeId = type.Id, IsForSubcontractor = true });
+        var document = erp.ProductTransactions.Add(new ProductTransaction { TransactionTypeId = type.Id });
+        document.ProductTransactionRows.Add(new ProductTransactionRow { ProductionOrderRow = new ProductionOrderRow { ProductId = bom.ProductId }, ProductId = bom.ProductId });
+        erp.SaveChanges();
+
+        Assert.True(ProductTransactionHelpers.HasTransactionTypeChildrenRules(document.Id, erp, out var rules));
+        Assert.True(rules.Single().Value.Single().Value);
+    }
+
+    [Fact]
     public void AUserWithoutAnAuthenticationEntityIsDeleted()
     {
         var user = NewUser("secret");
