@@ -17,7 +17,7 @@ namespace ERP.Core.UserControls.Drivers
 
         public DriversSearchList(DriverModel driverModel, bool shouldPaginate = true, string dialogHostIdentifier = "SearchList_DialogHost", DynaWindow dynaWindow = null)
         {
-            this.DataContext = new CustomersSearchListViewModel(driverModel.Entity.Id, dynaWindow);
+            this.DataContext = new DriversSearchListViewModel(driverModel.Entity.Id, dynaWindow);
             InitializeComponent();
         }
     }
