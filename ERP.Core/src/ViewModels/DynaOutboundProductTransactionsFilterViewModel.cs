@@ -54,8 +54,8 @@ namespace ERP.Core.ViewModels
             // Every predicate below captures this one instance, so values the advanced panel
             // writes into it are seen when the filter runs again.
             DynaOutboundProductTransactionFilterModel filterModel = new DynaOutboundProductTransactionFilterModel();
-            // Fields passed true as the third argument match against the free text search; the
-            // ones with reloadData use the structured values in filterModel.
+            // The text fields are ORed into the free text search; the advanced ones (true as the
+            // fourth argument) use the structured values in filterModel, each on its own.
             FilterableFields = new List<FilterableField<ProductTransaction>>
             {
                 new FilterableField<ProductTransaction>(productTransaction => productTransaction.DocumentNumber.Contains(this.MixedFilterString),
@@ -63,14 +63,14 @@ namespace ERP.Core.ViewModels
                 new FilterableField<ProductTransaction>(
                     productTransaction => filterModel.StartDate == null || filterModel.StartDate != null &&
                     productTransaction.DocumentDate >= filterModel.StartDate,
-                    ERP.Core.App.Resources.GetByKey("Entities.Default.Properties.From.Label")){},
+                    ERP.Core.App.Resources.GetByKey("Entities.Default.Properties.From.Label"), true, true){},
                 new FilterableField<ProductTransaction>(
                     productTransaction => filterModel.EndDate == null || filterModel.EndDate != null &&
                     productTransaction.DocumentDate <= filterModel.EndDate,
-                    ERP.Core.App.Resources.GetByKey("Entities.Default.Properties.To.Label")){},
+                    ERP.Core.App.Resources.GetByKey("Entities.Default.Properties.To.Label"), true, true){},
                 new FilterableField<ProductTransaction>( productTransaction => filterModel.DepositId == null ||
                     (filterModel.DepositId != null && productTransaction.DepositId == filterModel.DepositId),
-                    ERP.Core.App.Resources.GetByKey("Entities.Default.Properties.Deposit.Label")){},
+                    ERP.Core.App.Resources.GetByKey("Entities.Default.Properties.Deposit.Label"), true, true){},
                  new FilterableField<ProductTransaction>(
                     productTransaction => productTransaction.Deposit.Description.Contains(this.MixedFilterString),
                     ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.DepositFilter.Label"), true){},
@@ -86,7 +86,7 @@ namespace ERP.Core.ViewModels
                 {
                     FilterableFields.Add(new FilterableField<ProductTransaction>(productTransaction => filterModel.CustomerId == null ||
                     (filterModel.CustomerId != null && productTransaction.CustomerId == filterModel.CustomerId),
-                    ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Customer.Label")){});
+                    ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Customer.Label"), true, true){});
 
                     FilterableFields.Add(new FilterableField<ProductTransaction>(
                     productTransaction => productTransaction.Customer.Name1.Contains(this.MixedFilterString),
@@ -97,7 +97,7 @@ namespace ERP.Core.ViewModels
                 {
                     FilterableFields.Add(new FilterableField<ProductTransaction>(productTransaction => filterModel.SupplierId == null ||
                     (filterModel.SupplierId != null && productTransaction.SupplierId == filterModel.SupplierId),
-                    ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Supplier.Label")){});
+                    ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Supplier.Label"), true, true){});
 
                     FilterableFields.Add(new FilterableField<ProductTransaction>(
                     productTransaction => productTransaction.Supplier.Name1.Contains(this.MixedFilterString),
@@ -108,7 +108,7 @@ namespace ERP.Core.ViewModels
                 {
                     FilterableFields.Add(new FilterableField<ProductTransaction>(productTransaction => filterModel.MachineId == null ||
                         (filterModel.MachineId != null && productTransaction.MachineId == filterModel.MachineId),
-                        ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Machine.Label")){});
+                        ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Machine.Label"), true, true){});
 
                     FilterableFields.Add(new FilterableField<ProductTransaction>(
                     productTransaction => productTransaction.Machine.Description.Contains(this.MixedFilterString),
@@ -121,7 +121,7 @@ namespace ERP.Core.ViewModels
                     FilterableFields.Add(new FilterableField<ProductTransaction>(
                         productTransaction => filterModel.HolderDepositId == null || (filterModel.HolderDepositId != null &&
                         productTransaction.HolderDepositId == filterModel.HolderDepositId),
-                        ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.DestinationDeposit.Label")
+                        ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.DestinationDeposit.Label"), true, true
                         ){});
 
                     FilterableFields.Add(new FilterableField<ProductTransaction>(
@@ -135,7 +135,7 @@ namespace ERP.Core.ViewModels
             // Carrier and the fields after it apply whatever the delivery note type is.
             FilterableFields.Add(new FilterableField<ProductTransaction>(productTransaction => filterModel.CarrierId == null ||
                     (filterModel.CarrierId != null && productTransaction.CarrierId == filterModel.CarrierId),
-                    ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Carrier.Label")){});
+                    ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.Carrier.Label"), true, true){});
 
 
             FilterableFields.Add(new FilterableField<ProductTransaction>(
@@ -169,7 +169,7 @@ namespace ERP.Core.ViewModels
             // ignored.
             FilterableFields.Add(new FilterableField<ProductTransaction>(productTransaction => filterModel.ProductId == null ||
             (filterModel.ProductId != null && productTransaction.ProductTransactionRows.Any(x => !x.IsDeleted && x.ProductId == filterModel.ProductId)),
-                    ERP.Core.App.Resources.GetByKey("ComboBoxes.PaperPrevisionsProductsReportFilter.Product.Box")));
+                    ERP.Core.App.Resources.GetByKey("ComboBoxes.PaperPrevisionsProductsReportFilter.Product.Box"), true, true));
 
             // Raised once after all fields are added, rather than on each Add.
             NotifyPropertyChanged("FilterableFields");
