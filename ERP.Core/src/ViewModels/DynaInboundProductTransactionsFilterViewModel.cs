@@ -89,8 +89,7 @@ namespace ERP.Core.ViewModels
                     fieldDisplayName: App.Resources.GetByKey("Entities.ProductTransaction.Properties.DepositFilter.Label")),
             };
 
-            // With no transaction type, only the number, date, warehouse and payment fields exist,
-            // and FilterModel is not assigned here.
+            // With no transaction type, only the number, date, warehouse and payment fields exist.
             if (TransactionTypeModel != null)
             {
                 // These checks are independent, not else-if. A type with several flags gets every
@@ -161,11 +160,11 @@ namespace ERP.Core.ViewModels
                                !x.IsDeleted),
                            fieldDisplayName: App.Resources.GetByKey("Entities.ProductTransaction.Properties.PurchaseOrderFilter.Label")));
                 }
-
-                // This is published only when a transaction type is present, after all captured
-                // fields have been added.
-                FilterModel = filterModel;
             }
+
+            // This is published after all captured fields have been added, with or without a
+            // transaction type.
+            FilterModel = filterModel;
 
             // This is added last and for every transaction type.
             this.FilterableFields.Add(

@@ -76,8 +76,7 @@ namespace ERP.Core.ViewModels
                     ERP.Core.App.Resources.GetByKey("Entities.ProductTransaction.Properties.DepositFilter.Label"), true){},
             };
 
-            // With no delivery note type, only common fields are added and FilterModel is left
-            // unassigned, so the criteria captured in filterModel cannot be set through it.
+            // With no delivery note type, only common fields are added.
             if (TransactionTypeModel != null)
             {
                 // A type can enable more than one account kind; each flag adds its own id field
@@ -128,9 +127,9 @@ namespace ERP.Core.ViewModels
                     productTransaction => productTransaction.HolderDeposit.Description.Contains(this.MixedFilterString),
                     ERP.Core.App.Resources.GetByKey("Entities.Default.Properties.HolderDestinationFilter.Label"), true){});
                 }
-
-                FilterModel = filterModel;
             }
+
+            FilterModel = filterModel;
 
             // Carrier and the fields after it apply whatever the delivery note type is.
             FilterableFields.Add(new FilterableField<ProductTransaction>(productTransaction => filterModel.CarrierId == null ||

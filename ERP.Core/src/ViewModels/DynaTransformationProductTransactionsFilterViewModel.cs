@@ -94,8 +94,7 @@ namespace ERP.Core.ViewModels
 					false),
 			};
 
-			// Without a transaction type only the common fields exist, and FilterModel is never
-			// assigned from this method.
+			// Without a transaction type only the common fields exist.
 			if (this.TransactionTypeModel != null)
 			{
 				// The flags are not exclusive: a type marked for both customer and supplier gets
@@ -171,10 +170,11 @@ namespace ERP.Core.ViewModels
 						false,
 						false));
 				}
-				// FilterModel is assigned only inside this branch, after all captured fields
-				// exist.
-				this.FilterModel = filterModel;
 			}
+
+			// FilterModel is assigned after all captured fields exist, with or without a
+			// transaction type.
+			this.FilterModel = filterModel;
 
 			// Notified once after every conditional field is added, so the view rebinds to the
 			// complete list.
