@@ -8,7 +8,8 @@ namespace ERP.Core.Tests;
 
 /// <summary>
 /// A sheets catalogue row's price is the sum of its costs, its net price the price less the
-/// discount, and its rebate cost the net price at the customer's highest rebate.
+/// discount, and its rebate cost the net price at the customer's highest rebate; a catalogue saved
+/// with nothing changed is still saved.
 /// </summary>
 [Collection(nameof(Databases))]
 public class SheetsCatalogTests
@@ -35,5 +36,15 @@ public class SheetsCatalogTests
         Assert.Equal(13m, row.Price);
         Assert.Equal(12.5m, row.NetPrice);
         Assert.Equal(0.5m, row.RebateCost);
+    }
+
+    [Fact]
+    public void AStoredCatalogSavedAgainWithNothingChangedIsASuccess()
+    {
+        using var erp = NewErp();
+        var model = new SheetsCatalogModel(new SheetsCatalog { CustomerId = 1, CostId = 1 });
+        Assert.NotNull(model.Save(erp));
+
+        Assert.Same(model.Entity, model.Save(erp));
     }
 }

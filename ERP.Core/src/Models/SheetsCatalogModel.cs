@@ -551,8 +551,9 @@ namespace ERP.Core.Models
             }
 
             int recordsAffected = dbContext.SaveChanges();
-            // Any positive count means success: child rows saved with it count too.
-            if (recordsAffected > 0)
+            // SaveChanges throws when it fails, so any count means success: child rows saved with
+            // it count too, and a catalog with nothing left to write is already stored.
+            if (recordsAffected >= 0)
                 return Entity;
 
             return null;
