@@ -8,8 +8,8 @@ namespace ERP.Core.Tests;
 
 /// <summary>
 /// A sheets catalogue row's price is the sum of its costs, its net price the price less the
-/// discount, and its rebate cost the net price at the customer's highest rebate; a catalogue saved
-/// with nothing changed is still saved.
+/// discount, its rebate cost the net price at the customer's highest rebate, and its value added
+/// the net price less all its paper costs; a catalogue saved with nothing changed is still saved.
 /// </summary>
 [Collection(nameof(Databases))]
 public class SheetsCatalogTests
@@ -36,6 +36,15 @@ public class SheetsCatalogTests
         Assert.Equal(13m, row.Price);
         Assert.Equal(12.5m, row.NetPrice);
         Assert.Equal(0.5m, row.RebateCost);
+    }
+
+    [Fact]
+    public void ARowsValueAddedLeavesOutItsOtherPaperCostToo()
+    {
+        var row = new SheetsCatalogRow { NetPrice = 9.25m, PaperCost = 4m, OtherPaperCost = 0.5m };
+
+        Assert.Equal(4.75m, new SheetsCatalogRowModel(row).AmountVa);
+        Assert.Equal(4.75m, new SheetsCatalogRowFormatModel(new SheetsCatalogRowFormat { NetPrice = 9.25m, SheetsCatalogRow = row }).AmountVa);
     }
 
     [Fact]

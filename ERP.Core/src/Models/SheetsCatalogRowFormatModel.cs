@@ -79,11 +79,11 @@ namespace ERP.Core.Models
             }
         }
         /// <summary>
-        /// Value added: net price minus the row's paper cost plus its other paper cost, each
-        /// counted as zero when the row is not loaded. Net 12, paper 5, other 1 gives 8. Price and
+        /// Value added: net price minus the row's paper cost and its other paper cost, each
+        /// counted as zero when the row is not loaded. Net 12, paper 5, other 1 gives 6. Price and
         /// Discount setters change NetPrice without notifying this property.
         /// </summary>
-        public decimal AmountVa => Entity.NetPrice - (Entity.SheetsCatalogRow?.PaperCost ?? decimal.Zero) + (Entity.SheetsCatalogRow?.OtherPaperCost ?? decimal.Zero);
+        public decimal AmountVa => Entity.NetPrice - (Entity.SheetsCatalogRow?.PaperCost ?? decimal.Zero) - (Entity.SheetsCatalogRow?.OtherPaperCost ?? decimal.Zero);
 
         /// <summary>
         /// Queried on every read, not cached; returns 0 when no live finished-good product group

@@ -267,9 +267,9 @@ namespace ERP.Core.Models
 
         public decimal AmountVa
         {
-            // Computed from the entity fields as NetPrice - PaperCost + OtherPaperCost. For
-            // example, 9.25 - 4.00 + 0.50 gives 5.75. This is not NetPrice minus TotalPaperCost.
-            get { return Entity.NetPrice - Entity.PaperCost + Entity.OtherPaperCost; }
+            // Computed from the entity fields as NetPrice - PaperCost - OtherPaperCost, that is
+            // NetPrice minus TotalPaperCost. For example, 9.25 - 4.00 - 0.50 gives 4.75.
+            get { return Entity.NetPrice - Entity.PaperCost - Entity.OtherPaperCost; }
         }
 
         public decimal Grammage
