@@ -6,8 +6,8 @@ using static ERP.Core.Tests.Databases;
 namespace ERP.Core.Tests;
 
 /// <summary>
-/// A quality catalog saved again and duplicated, a quote with a row deleted, and the corrugator
-/// height chosen for a requirement.
+/// A quality catalog saved again and duplicated, a quote with a row deleted, a quote row's variable
+/// costs from its estimate, and the corrugator height chosen for a requirement.
 /// </summary>
 [Collection(nameof(Databases))]
 public class QualityCatalogsQuotesRequirementsTests
@@ -50,6 +50,18 @@ public class QualityCatalogsQuotesRequirementsTests
 
         Assert.True(new QuoteModel().Delete(quote.Id, erp));
         Assert.Equal(quote.Id, erp.DynaConnections.AsNoTracking().Single().TableRecordId);
+    }
+
+    [Fact]
+    public void AQuoteRowsVariableCostIsItsEstimatesVariableCostsNotItsFixedOnes()
+    {
+        using var erp = NewErp();
+        var estimate = erp.Estimates.Add(new Estimate());
+        foreach (var (code, price) in new[] { ("FIXPROD", 5m), ("VARPROD", 2m), ("VARAVV", 1m) })
+            estimate.EstimateDetails.Add(new EstimateDetail { Price = price, EstimateStructureDetail = new EstimateStructureDetail { Cost = new Cost { Code = code } } });
+        erp.SaveChanges();
+
+        Assert.Equal(3m, new QuoteRowModel(new QuoteRow { EstimateId = estimate.Id }).EstimateVariableCost);
     }
 
     [Fact]

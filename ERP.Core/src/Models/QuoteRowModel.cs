@@ -788,8 +788,7 @@ namespace ERP.Core.Models
           using (var dbContext = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
           {
             var estimate = dbContext.Estimates.Include("EstimateDetails.EstimateStructureDetail.Cost").Where(x => x.Id == this.Entity.EstimateId).FirstOrDefault();
-            // This uses the same cost codes as EstimateFixCost, so both return the same total.
-            var variable = new List<string>() { CostsEnum.FIXAVV.ToString(), CostsEnum.FIXPROD.ToString() };
+            var variable = new List<string>() { CostsEnum.VARAVV.ToString(), CostsEnum.VARPROD.ToString() };
             var estimateVariableCost = estimate.EstimateDetails.Where(x => x.IsDeleted == false && x.EstimateStructureDetail.Cost != null && variable.Contains(x.EstimateStructureDetail.Cost.Code)).Select(x => x.Price).DefaultIfEmpty(0.00M).Sum();
 
             return estimateVariableCost;
