@@ -58,7 +58,7 @@ namespace ERP.Core.Models
                     // within the same order. Its first delivery supplies the date.
                     var deliverySA = db.ProductionOrderRows.Include("Order.SalesOrderRows")
                                                             .Where(x => x.Id == Entity.ProductionOrderRowId && !x.IsDeleted)
-                                                            .Select(x => x.Order.SalesOrderRows.Where(y => y.RowNumber == x.RowNumber && !x.IsDeleted).FirstOrDefault())
+                                                            .Select(x => x.Order.SalesOrderRows.Where(y => y.RowNumber == x.RowNumber && !y.IsDeleted).FirstOrDefault())
                                                             .Select(x => x.Deliveries.Where(y => y.SalesOrderRowId == x.Id).FirstOrDefault()).FirstOrDefault();
                     if (deliverySA != null)
                         return deliverySA.ShippingDate.Date.ToString("dd/MM/yyyy");
