@@ -1,6 +1,8 @@
+using System.Runtime.CompilerServices;
 using ClosedXML.Excel;
 using ERP.Core.Models;
 using ERP.Core.ViewModels;
+using ERP.Core.ViewModels.MachineReadings;
 using ERP.Core.ViewModels.UtilityDynaReport.RebatesReport;
 using ERP.Database;
 using ERP.Domain;
@@ -138,6 +140,14 @@ public class ReportListsTests : IDisposable
             Assert.True(sheet.Cell(4, 5).IsEmpty() && sheet.Cell(4, 6).IsEmpty());
             Assert.Equal(("REF-1", "Box 1", "PZ"), (sheet.Cell(2, 2).GetString(), sheet.Cell(2, 3).GetString(), sheet.Cell(2, 4).GetString()));
         }
+    }
+
+    [Fact]
+    public void TheMachineReadingsExportHeadsTheReadingsDateAndValueAsSuch()
+    {
+        var export = (MachineReadingsReportExportViewModel)RuntimeHelpers.GetUninitializedObject(typeof(MachineReadingsReportExportViewModel));
+        export.LoadExportableFields();
+        Assert.Equal(new[] { "Date", "Valor" }, export.ExportableFields.Skip(4).Select(x => x.Translated));
     }
 
     private static RebateGroupItem Rebate(int type, params (decimal Amount, decimal Percentage)[] lots) => new RebateGroupItem

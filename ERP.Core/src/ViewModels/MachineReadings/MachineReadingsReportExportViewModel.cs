@@ -37,17 +37,14 @@ namespace ERP.Core.ViewModels.MachineReadings
 
         public override void LoadExportableFields()
         {
-            // The resource labels do not match the values they head (a sales-status label over a
-            // document number, for example), so column names come from these keys, not from the
-            // selectors.
             var exportableFields = new ObservableCollection<DynaExportableField<MachineReading, MachineReadingModel>>
             {
-                new DynaExportableField<MachineReading, MachineReadingModel>(Core.Properties.Resources.Entities_SalesOrderRow_Properties_ProductionStatus_Label, x => x.Entity.Product.Description1, 0),
-                new DynaExportableField<MachineReading, MachineReadingModel>(Core.Properties.Resources.Entities_SalesOrderRow_Properties_SalesStatus_Label, x => x.LastProductTransactionRowModel.Entity.ProductTransaction.DocumentNumber, 1),
-                new DynaExportableField<MachineReading, MachineReadingModel>(Core.Properties.Resources.Entities_Bom_Properties_CustomerFullName_Label, x => x.LastProductTransactionRowModel.Entity.ProductTransaction.DocumentDate.ToString("dd/MM/yyyy"), 2),
-                new DynaExportableField<MachineReading, MachineReadingModel>(Core.Properties.Resources.Entities_ProductTransaction_Properties_DocumentNumber_Label,x => x.LastProductTransactionRowModel.OutboundProductTransactionModel.HolderNameAsync, 3),
-                new DynaExportableField<MachineReading, MachineReadingModel>(Core.Properties.Resources.Entities_ProductTransaction_Properties_DocumentDate_Label, x => x.Entity.Date, 4),
-                new DynaExportableField<MachineReading, MachineReadingModel>(Core.Properties.Resources.Entities_Order_Properties_CustomerReferences_Label, x => x.Entity.Value, 5),
+                new DynaExportableField<MachineReading, MachineReadingModel>(Core.Properties.Resources.Entities_Product_Properties_ProductDescription_Label, x => x.Entity.Product.Description1, 0),
+                new DynaExportableField<MachineReading, MachineReadingModel>(Core.Properties.Resources.Entities_ProductTransaction_Properties_DocumentNumber_Label, x => x.LastProductTransactionRowModel.Entity.ProductTransaction.DocumentNumber, 1),
+                new DynaExportableField<MachineReading, MachineReadingModel>(Core.Properties.Resources.Entities_ProductTransaction_Properties_DocumentDate_Label, x => x.LastProductTransactionRowModel.Entity.ProductTransaction.DocumentDate.ToString("dd/MM/yyyy"), 2),
+                new DynaExportableField<MachineReading, MachineReadingModel>(Core.Properties.Resources.Entities_ProductStock_Properties_HolderName_Label,x => x.LastProductTransactionRowModel.OutboundProductTransactionModel.HolderNameAsync, 3),
+                new DynaExportableField<MachineReading, MachineReadingModel>(Core.Properties.Resources.Entities_Default_Properties_Date_Label, x => x.Entity.Date, 4),
+                new DynaExportableField<MachineReading, MachineReadingModel>(Core.Properties.Resources.Entities_Default_Properties_Value_Label, x => x.Entity.Value, 5),
             };
             // The list replaces ExportableFields as a whole rather than being merged into the
             // existing one.
