@@ -38,14 +38,14 @@ namespace ERP.Core.ViewModels
                 new Sorter<Entity>(
                     new System.Collections.Generic.List<SortableField<Entity>> {
                         new SortableField<Entity>(entity => entity.EstimateStructureDetail.Description, 1,0),
-                        new SortableField<Entity>(entity => entity.MinMarginPercentA.ToString(), 0,0),
-                        new SortableField<Entity>(entity => entity.MinMarginValueA.ToString(), 0,0),
-                        new SortableField<Entity>(entity => entity.MinMarginPercentB.ToString(), 0,0),
-                        new SortableField<Entity>(entity => entity.MinMarginValueB.ToString(), 0,0),
-                        new SortableField<Entity>(entity => entity.MinMarginPercentC.ToString(), 0,0),
-                        new SortableField<Entity>(entity => entity.MinMarginValueC.ToString(), 0,0),
-                        new SortableField<Entity>(entity => entity.MinMarginPercentD.ToString(), 0,0),
-                        new SortableField<Entity>(entity => entity.MinMarginValueD.ToString(), 0,0),
+                        new SortableField<Entity>(entity => entity.MinMarginPercentA, 0,0),
+                        new SortableField<Entity>(entity => entity.MinMarginValueA, 0,0),
+                        new SortableField<Entity>(entity => entity.MinMarginPercentB, 0,0),
+                        new SortableField<Entity>(entity => entity.MinMarginValueB, 0,0),
+                        new SortableField<Entity>(entity => entity.MinMarginPercentC, 0,0),
+                        new SortableField<Entity>(entity => entity.MinMarginValueC, 0,0),
+                        new SortableField<Entity>(entity => entity.MinMarginPercentD, 0,0),
+                        new SortableField<Entity>(entity => entity.MinMarginValueD, 0,0),
                         new SortableField<Entity>(entity => entity.BusinessUnit.Description, 0,0)
                     })
             );
