@@ -72,7 +72,7 @@ namespace ERP.Core.ViewModels.Prototypes
                         ),
                         new FilterableViewField<PrototypeItem>
                         (
-                            Prototype => Prototype.ValidationStatus.ToString().Contains(MixedFilterString),
+                            Prototype => Prototype.Versions.Contains(MixedFilterString),
                             App.Resources.GetByKey("Entities.Prototype.Properties.Reviews.Label")
                         ),
                         new FilterableViewField<PrototypeItem>
