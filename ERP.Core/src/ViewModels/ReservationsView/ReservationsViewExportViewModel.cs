@@ -34,7 +34,7 @@ namespace ERP.Core.ViewModels.ReservationsView
                 new BaseViewExportableField<ReservationRowItem>
                 (App.Resources.GetByKey("Entities.Product.Properties.ProductGroup.Label"), x => x.ProductGroupDescription, 2),
                 new BaseViewExportableField<ReservationRowItem>
-                (App.Resources.GetByKey("Entities.DepositLocation.Properties.Deposit.Label"), x => x.ProductCode, 3),
+                (App.Resources.GetByKey("Entities.Product.Properties.Code.Label"), x => x.ProductCode, 3),
                 new BaseViewExportableField<ReservationRowItem>
                 (App.Resources.GetByKey("Entities.Product.Properties.Description.Label"), x => x.Description1, 4),
                 new BaseViewExportableField<ReservationRowItem>
