@@ -1,7 +1,9 @@
 using ERP.Core.Models;
+using ERP.Core.ViewModels.PreProductionCosts;
 using ERP.Database;
 using ERP.Domain;
 using System.Data.Entity;
+using System.Runtime.CompilerServices;
 using static ERP.Core.Tests.Databases;
 
 namespace ERP.Core.Tests;
@@ -9,7 +11,8 @@ namespace ERP.Core.Tests;
 /// <summary>
 /// Costs looked up for a calculation: a flute's transport cost for a customer without a cost of
 /// its own, a machine's hourly cost when a deleted cost row is still stored, and the share of an
-/// order expense on an invoice row whose order row was deleted.
+/// order expense on an invoice row whose order row was deleted; and the work types a
+/// pre-production cost's labels stand for on its add and edit screens.
 /// </summary>
 [Collection(nameof(Databases))]
 public class CostsTests
@@ -59,6 +62,15 @@ public class CostsTests
         await InvoiceModel.CalculateRowAdditionalExpenses(erp, invoiceRow);
 
         Assert.Empty(invoiceRow.OrderExpenses);
+    }
+
+    [Fact]
+    public void APreProductionCostsWorkTypeLabelsStandForTheSameWorkTypesOnTheAddAndTheEditScreen()
+    {
+        var add = (PreProductionCostAddViewModel)RuntimeHelpers.GetUninitializedObject(typeof(PreProductionCostAddViewModel));
+        var edit = (PreProductionCostEditViewModel)RuntimeHelpers.GetUninitializedObject(typeof(PreProductionCostEditViewModel));
+
+        Assert.Equal(edit.PreProductionWorkTypeComboItems, add.PreProductionWorkTypeComboItems);
     }
 }
 

@@ -53,10 +53,10 @@ namespace ERP.Core.ViewModels.PreProductionCosts
                 if (_preProductionWorkTypeComboItems == null)
                 {
                     _preProductionWorkTypeComboItems = new Dictionary<PreProductionWorkType, string>();
-                    _preProductionWorkTypeComboItems.Add(PreProductionWorkType.FoamProduction, Properties.Resources.PreProductionCosts_Entities_PreProductionWorkType0_Label);
-                    _preProductionWorkTypeComboItems.Add(PreProductionWorkType.CardboardProduction, Properties.Resources.PreProductionCosts_Entities_PreProductionWorkType1_Label);
-                    _preProductionWorkTypeComboItems.Add(PreProductionWorkType.CardboardProductionDetail, Properties.Resources.PreProductionCosts_Entities_PreProductionWorkType2_Label);
-                    _preProductionWorkTypeComboItems.Add(PreProductionWorkType.ToolProduction, Properties.Resources.PreProductionCosts_Entities_PreProductionWorkType3_Label);
+                    _preProductionWorkTypeComboItems.Add(PreProductionWorkType.Stereotype, Properties.Resources.PreProductionCosts_Entities_PreProductionWorkType0_Label);
+                    _preProductionWorkTypeComboItems.Add(PreProductionWorkType.ToolFinding, Properties.Resources.PreProductionCosts_Entities_PreProductionWorkType1_Label);
+                    _preProductionWorkTypeComboItems.Add(PreProductionWorkType.NewTool, Properties.Resources.PreProductionCosts_Entities_PreProductionWorkType2_Label);
+                    _preProductionWorkTypeComboItems.Add(PreProductionWorkType.ToolRepair, Properties.Resources.PreProductionCosts_Entities_PreProductionWorkType3_Label);
                 }
 
                 return _preProductionWorkTypeComboItems;
