@@ -97,10 +97,9 @@ namespace ERP.Core.ViewModels.PaperRollDowngrade
                 if (_productTransactionRowsSearchListViewModel == null)
                 {
                     _productTransactionRowsSearchListViewModel = new DynaProductTransactionRowsDynaSearchListViewModel(Window);
-                    // This compares TransactionTypeId against InboundTreatmentId, which is a
-                    // different comparison from the treatment-based filter on the document picker
-                    // above.
-                    _productTransactionRowsSearchListViewModel.DefaultWhereExpressions.Add(x => x.TransactionTypeId == DynaTransactionTypeModel.InboundTreatmentId);
+                    // Restricts the row picker to rows whose transaction type treatment is
+                    // inbound, as the document picker above does.
+                    _productTransactionRowsSearchListViewModel.DefaultWhereExpressions.Add(x => x.TreatmentId == DynaTransactionTypeModel.InboundTreatmentId);
                 }
                 return _productTransactionRowsSearchListViewModel;
             }
