@@ -490,9 +490,9 @@ namespace ERP.Core.ViewModels.ProductTransactions.OutboundProductTransactions
                                     // The customer's commission adjustment is added to the agent
                                     // percentage before applying it. For example, price 10,
                                     // commission 3 and adjustment 1 gives 10 × 4 / 100 = 0.4. A
-                                    // null adjustment makes the sum null, which the ?? turns into
-                                    // 0 commission.
-                                    priceCommission = price.Value * (((commission + adjustment?.CommissionAdjustmentPercentage) ?? 0) / 100);
+                                    // null adjustment counts as 0, so the agent commission alone
+                                    // still applies.
+                                    priceCommission = price.Value * ((commission + (adjustment?.CommissionAdjustmentPercentage ?? 0)) / 100);
                                     if (priceManagement == 1000)
                                     {
                                         exportPriceAdjustment.CommissionValue = priceCommission * 1000;
