@@ -515,16 +515,16 @@ namespace ERP.Core.ViewModels.PreProductionCosts
             if (Application.Current.MainWindow != null)
                 Application.Current.MainWindow.Dispatcher.Invoke(() => this.IsLoading = true);
 
+            //Asignem el nou token, abans del delay perquè un Filter que arribi durant el delay també cancel·li aquesta càrrega
+            var cancellationToken = this.CancellationTokenSource.Token;
+            _currentCancellationToken = cancellationToken;
+
             //Fem un Task delay perquè la IU es carregui correctament
             await Task.Delay(200);
 
-
-            //Asignem el nou token
-            _currentCancellationToken = this.CancellationTokenSource.Token;
-
             try
             {
-                var result = await _loadPreProductionBoms(_currentCancellationToken);
+                var result = await _loadPreProductionBoms(cancellationToken);
 
                 //Fem el recorregut fora dels Dispatchers.Invoke perquè sinó la interfície es blocreja
                 foreach (var item in result)
@@ -559,6 +559,8 @@ namespace ERP.Core.ViewModels.PreProductionCosts
             {
                 return GetQueryResults();
             }, _currentCancellationToken);
+            // A load cancelled while its query ran adds no rows.
+            _currentCancellationToken.ThrowIfCancellationRequested();
 
             return results;
         }
