@@ -767,10 +767,10 @@ namespace ERP.Core.ViewModels
             }
 
             // The status is read by the id currently on the model, so a status chosen but not yet
-            // saved is the one compared.
+            // saved is the one compared; an id that matches no status is not the trigger status.
             QuoteStatus quoteStatus = await DbContext.QuoteStatuses.Where(x => x.Id == QuoteStatusId).FirstOrDefaultAsync();
 
-            if (quoteStatus.Code != quoteStatusCode)
+            if (quoteStatus?.Code != quoteStatusCode)
             {
                 return true;
             }
