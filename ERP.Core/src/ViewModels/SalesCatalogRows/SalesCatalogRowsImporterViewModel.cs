@@ -297,7 +297,9 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
                 }
 
                 // Everything is saved in one call, so the expired older rows and the new rows are
-                // committed together. Any failure is reported and leaves the window open.
+                // committed together. Any failure is reported and leaves the window open, with the
+                // rows added and the expiry dates changed by this attempt dropped from the shared
+                // context, so a new attempt does not add them twice.
                 if (DbContext.SaveChanges() != -1)
                 {
                     return true;
@@ -309,6 +311,18 @@ namespace ERP.Core.ViewModels.SalesCatalogRows
             }
             catch (Exception ex)
             {
+                foreach (var entry in DbContext.ChangeTracker.Entries().Where(x => x.Entity is SalesCatalogRow || x.Entity is SalesCatalogRowLot).ToList())
+                {
+                    if (entry.State == System.Data.Entity.EntityState.Added)
+                    {
+                        entry.State = System.Data.Entity.EntityState.Detached;
+                    }
+                    else if (entry.State == System.Data.Entity.EntityState.Modified)
+                    {
+                        entry.CurrentValues.SetValues(entry.OriginalValues);
+                        entry.State = System.Data.Entity.EntityState.Unchanged;
+                    }
+                }
                 NotificationAlertManager.Send("Error", ex.Message, NotificationType.Error);
                 return false;
             }
