@@ -11,11 +11,13 @@ namespace ERP.Core.ViewModels
         }
 
         /// <summary>
-        /// Removes only the model from the list, so the underlying entity and the database context
-        /// are not touched.
+        /// Deletes the stored capacity through this view model's own context, then removes the
+        /// model from the list.
         /// </summary>
         public override void Delete()
         {
+            DbContext.VehicleTypeFluteCapacities.Remove(DbContext.VehicleTypeFluteCapacities.Find(Model.Entity.Id));
+            DbContext.SaveChanges();
             SourceEditableListViewModel.ModelsList.Remove(Model);
 
             CloseDialog(2);
