@@ -289,8 +289,8 @@ namespace ERP.Core
                 };
 
 
-                string sqlInsertWebhook = $"insert into WebhookEventStatus Values({webhookEventStatus.TenantId}, {webhookEventStatus.CreatedAt}, {webhookEventStatus.TableId}, {webhookEventStatus.ChangeOperation}, {webhookEventStatus.ProcessedAt}, {webhookEventStatus.ResponseCode}, {webhookEventStatus.ResponseContent}, {webhookEventStatus.RetryCount})";
-                OC.Database.ExecuteSqlRaw(sqlInsertWebhook);
+                string sqlInsertWebhook = "insert into WebhookEventStatus (TenantId, CreatedAt, TableId, ChangeOperation, WebhookUrl, Status, ProcessedAt, ResponseCode, ResponseContent, RetryCount) Values({0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}, {8}, {9})";
+                OC.Database.ExecuteSqlRaw(sqlInsertWebhook, webhookEventStatus.TenantId, webhookEventStatus.CreatedAt, webhookEventStatus.TableId, webhookEventStatus.ChangeOperation, webhookEventStatus.WebhookUrl, webhookEventStatus.Status, webhookEventStatus.ProcessedAt, webhookEventStatus.ResponseCode, webhookEventStatus.ResponseContent, webhookEventStatus.RetryCount);
 
             }
             return rowsAffect;
