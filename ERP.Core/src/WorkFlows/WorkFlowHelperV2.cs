@@ -480,15 +480,16 @@ namespace ERP.Core.WorkFlows
                 availableOrNewWebhookEvent.ResponseContent = System.Text.Json.JsonSerializer.Serialize(targetDoc.id);
                 availableOrNewWebhookEvent.RetryCount = 0;
 
-                // Values are positional with no column list, so their order must match the table's
-                // column order; any identity column is left to the server.
-                string sqlIspwebhook = "insert into WebhookEventStatus Values({0}, {1}, {2}, {3}, {4}, {5}, {6}, {7})";
+                // Values follow the column list; the identity column is left to the server.
+                string sqlIspwebhook = "insert into WebhookEventStatus (TenantId, CreatedAt, TableId, ChangeOperation, WebhookUrl, Status, ProcessedAt, ResponseCode, ResponseContent, RetryCount) Values({0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}, {8}, {9})";
 
                 OC.Database.ExecuteSqlRaw(sqlIspwebhook,
                     availableOrNewWebhookEvent.TenantId,
                     availableOrNewWebhookEvent.CreatedAt,
                     availableOrNewWebhookEvent.TableId,
                     availableOrNewWebhookEvent.ChangeOperation,
+                    availableOrNewWebhookEvent.WebhookUrl,
+                    availableOrNewWebhookEvent.Status,
                     availableOrNewWebhookEvent.ProcessedAt,
                     availableOrNewWebhookEvent.ResponseCode,
                     availableOrNewWebhookEvent.ResponseContent,
