@@ -329,6 +329,9 @@ namespace ERP.Core.ViewModels.TripPlannings
             // The token is reset to None only when the load completes, which lets the next call
             // tell whether a load is still in flight.
             _currentCancellationToken = CancellationTokenSource.Token;
+            // The totals start again from zero, so a repeated load does not add onto the last one.
+            M2Stocks["All"] = M3Stocks["All"] = TotalTruckPercentage["All"] = decimal.Zero;
+            UdcStocks["All"] = 0;
             try
             {
                 await Task.Delay(1);//always call this, we need to have the work on the other thread.
@@ -336,8 +339,8 @@ namespace ERP.Core.ViewModels.TripPlannings
                 await _loadStocks(_currentCancellationToken, availableDeposits, (deposit, stock) =>
                 {
                     // Area and truck share are accumulated into "All" as each deposit reports. The
-                    // values in "All" only grow during a load; they are never reset here. For
-                    // example, stock 10 at UnitM2 1.5 gives 15 m2.
+                    // values in "All" only grow during a load. For example, stock 10 at UnitM2 1.5
+                    // gives 15 m2.
                     Stocks[deposit.Code] = stock;
                     M2Stocks[deposit.Code] = stock * DeliveryItem.UnitM2;
                     M2Stocks["All"] += M2Stocks[deposit.Code];
@@ -367,7 +370,7 @@ namespace ERP.Core.ViewModels.TripPlannings
                 // summing the deposits, so it can include deposits not in availableDeposits.
                 Stocks["All"] = await _loadAllStock(_currentCancellationToken);
 
-                // Notes are appended to the existing list; a second load adds them again.
+                // Notes replace those of an earlier load.
                 await _loadNotes(_currentCancellationToken);
 
                 if (onLoad != null)
@@ -441,6 +444,7 @@ namespace ERP.Core.ViewModels.TripPlannings
         private async Task _loadNotes(CancellationToken currentCancellationToken)
         {
             var notes = await _getNotes(DeliveryItem, currentCancellationToken);
+            Notes.Clear();
             foreach (var note in notes)
             {
                 Notes.Add(note);
