@@ -1,6 +1,7 @@
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using ERP.Core.ViewModels.TripPlannings;
+using ERP.Core.ViewModels.TripRowPallets;
 using ERP.Core.ViewModels.WMSInventories;
 using ERP.Database;
 using ERP.Database.Views;
@@ -10,7 +11,8 @@ namespace ERP.Core.Tests;
 
 /// <summary>
 /// A warehouse inventory's fix of shipped reads, whose one unloaded pallet takes one label only
-/// and becomes the pallet of the read, and a trip planning row deleted in the database meanwhile.
+/// and becomes the pallet of the read, a trip planning row deleted in the database meanwhile, and
+/// a pallet search on a trip row.
 /// The screens are made without their constructors, which start a WPF timer.
 /// </summary>
 [Collection(nameof(Databases))]
@@ -61,5 +63,15 @@ public class InventoryFixAndTripRowsTests
         screen.DbContext = erp;
 
         Assert.False(screen.DeleteCommand.CanExecute(12345));
+    }
+
+    [Fact]
+    public void APalletSearchBeforeAnythingIsTypedMatchesNothing()
+    {
+        var list = Screen<TripRowPalletsInnerEditableListViewModel>();
+
+        list.SearchPallet();
+
+        Assert.Equal(0, list.MatchingPalletsType);
     }
 }

@@ -419,9 +419,8 @@ namespace ERP.Core.ViewModels.TripRowPallets
         /// </summary>
         public void SearchPallet()
         {
-            // Only an exactly empty string resets the state. A null value reaches the formatting
-            // call below.
-            if (ScannedSscc == "")
+            // Nothing typed yet (null) or an empty string resets the state.
+            if (string.IsNullOrEmpty(ScannedSscc))
             {
                 MatchingPalletsType = 0;
                 return;
