@@ -148,9 +148,8 @@ namespace ERP.Core.ViewModels
                     // dispose managed state (managed objects)
                     if (SourceInnerEditableListViewModel != null)
                     {
-                        // Disposing this item also disposes the shared list it sits in, and the
-                        // reference is cleared so a later call does not repeat it.
-                        SourceInnerEditableListViewModel.Dispose();
+                        // The shared list it sits in belongs to the trip row, which disposes it;
+                        // this item only lets go of it.
                         SourceInnerEditableListViewModel = null;
                     }
                 }
