@@ -46,19 +46,19 @@ namespace ERP.Core.ViewModels.Orders
 
         private void Edit(PalletItem palletItem)
         {
-            // The context is disposed when Edit returns, so the pallet window must be finished
-            // with it by then.
-            using (var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
+            var item = SensibleMenuItemHelper.GetSensibleUserMenuItem("ERP.Core.UserControls.PalletsView.PalletsViewList");
+            // A null menu item means no permission entry exists, and the pallet opens as it
+            // would with permission.
+            if (item == null || item.CanEdit || item.CanView)
             {
-                var item = SensibleMenuItemHelper.GetSensibleUserMenuItem("ERP.Core.UserControls.PalletsView.PalletsViewList");
-                // A null menu item means no permission entry exists, and the pallet opens as it
-                // would with permission.
-                if (item == null || item.CanEdit || item.CanView)
-                    using (var viewModel = new PalletModel(palletItem.Id, dbContext, PalletModel.DefaultIncludes))
-                        WindowsManager.OpenWindow(new ViewWindow(new PalletView(null, viewModel), false),
-                            "Pallets.PalletView.Title.Label");
-                else NotificationAlertManager.Send(Resources.Default_Messages_Warning_Label, Resources.ApplicationFunctionalities_Action_CannotExecute_Text, Notification.Wpf.NotificationType.Error, string.Empty);
+                // The pallet window is not modal, so the pallet model and its context are disposed
+                // when the window closes, not when Edit returns.
+                var dbContext = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString);
+                var viewModel = new PalletModel(palletItem.Id, dbContext, PalletModel.DefaultIncludes);
+                WindowsManager.OpenWindow(new ViewWindow(new PalletView(null, viewModel), false),
+                    "Pallets.PalletView.Title.Label", () => { viewModel.Dispose(); dbContext.Dispose(); });
             }
+            else NotificationAlertManager.Send(Resources.Default_Messages_Warning_Label, Resources.ApplicationFunctionalities_Action_CannotExecute_Text, Notification.Wpf.NotificationType.Error, string.Empty);
         }
 
         private DelegateCommand _exportCommand;
