@@ -32,9 +32,9 @@ namespace ERP.Core.Models
                 isView = false;
                 Reasons = new List<string>();
 
-                // The open is refused only in the NotLocked state, with the "blocked by me"
-                // reason; every other lock state goes on to the read-only checks.
-                if (ProductTransactionHelpers.IsLocked(id, dbContext, out string currentUser) == Domain.Helpers.LockHelpers.LockStates.NotLocked)
+                // The open is refused only when the current user already holds the lock, with the
+                // "blocked by me" reason; every other lock state goes on to the read-only checks.
+                if (ProductTransactionHelpers.IsLocked(id, dbContext, out string currentUser) == Domain.Helpers.LockHelpers.LockStates.LockedByCurrentUser)
                 {
                     Reasons.Add(App.Resources.GetByKey($"AlertNotification.ViewReasons.{ProductTransactionHelpers.ViewReasons.DocumentBlockedByMe}").ToString());
                     return false;
