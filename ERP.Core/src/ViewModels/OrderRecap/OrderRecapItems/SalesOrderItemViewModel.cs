@@ -129,10 +129,13 @@ namespace ERP.Core.ViewModels.OrderRecap.OrderRecapItems
         {
             var isValid = DynaOutboundProductTransactionModel.CanOpen(id.Value, out var isReadOnly, out var messages);
 
-            // A failed check only warns with the first message; it does not stop the method, and
-            // the permission and read-only checks below still decide what opens.
+            // A failed check warns with the first message and opens nothing; otherwise the
+            // permission and read-only checks below decide what opens.
             if (!isValid)
+            {
                 NotificationAlertManager.Send(Properties.Resources.Default_Messages_Warning_Label, messages.First(), NotificationType.Warning);
+                return;
+            }
 
             var userPermissionAddedAtMenu = SensibleMenuItemHelper.GetSensibleUserMenuItem(new List<string>()
             {
