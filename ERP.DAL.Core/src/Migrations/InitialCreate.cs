@@ -7112,10 +7112,10 @@ migrationBuilder.CreateTable(
                 {
                     id = table.Column<long>(type: "bigint", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    articuloID = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
-                    presentacionID = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
-                    listprecioID = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
-                    empresaID = table.Column<Guid>(type: "uniqueidentifier", nullable: true),
+                    articuloID = table.Column<string>(type: "nvarchar(20)", maxLength: 20, nullable: true),
+                    presentacionID = table.Column<int>(type: "int", nullable: true),
+                    listprecioID = table.Column<string>(type: "nvarchar(6)", maxLength: 6, nullable: true),
+                    empresaID = table.Column<int>(type: "int", nullable: true),
                     precio = table.Column<float>(type: "real", nullable: true),
                     precioOriginal = table.Column<float>(type: "real", nullable: true),
                     moneda = table.Column<short>(type: "smallint", nullable: false),
