@@ -6680,7 +6680,7 @@ migrationBuilder.CreateTable(
                     id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     nombre = table.Column<string>(type: "nvarchar(35)", maxLength: 35, nullable: false),
-                    imagen = table.Column<byte[]>(type: "image(2147483647)", maxLength: 2147483647, nullable: true),
+                    imagen = table.Column<byte[]>(type: "image", nullable: true),
                     empresaID = table.Column<int>(type: "int", nullable: false),
                     grupoobjetoservicioID = table.Column<int>(type: "int", nullable: false),
                     articuloID = table.Column<int>(type: "int", nullable: false)
@@ -6730,7 +6730,7 @@ migrationBuilder.CreateTable(
                         .Annotation("SqlServer:Identity", "1, 1"),
                     articuloID = table.Column<int>(type: "int", nullable: false),
                     color = table.Column<string>(type: "nvarchar(35)", maxLength: 35, nullable: false),
-                    imagen = table.Column<byte[]>(type: "image(2147483647)", maxLength: 2147483647, nullable: false),
+                    imagen = table.Column<byte[]>(type: "image", nullable: false),
                     empresaID = table.Column<int>(type: "int", nullable: false)
                 },
                 constraints: table =>
@@ -7966,7 +7966,7 @@ migrationBuilder.CreateTable(
                 columns: table => new
                 {
                     terceroID = table.Column<string>(type: "nvarchar(20)", maxLength: 20, nullable: false),
-                    foto = table.Column<byte[]>(type: "image(2147483647)", maxLength: 2147483647, nullable: false),
+                    foto = table.Column<byte[]>(type: "image", nullable: false),
                     empresaID = table.Column<int>(type: "int", nullable: false)
                 },
                 constraints: table =>
