@@ -8035,7 +8035,7 @@ migrationBuilder.CreateTable(
                     bussinesid = table.Column<string>(type: "varchar(50)", unicode: false, maxLength: 50, nullable: false),
                     ts = table.Column<DateTime>(type: "datetime", nullable: true),
                     xmin = table.Column<int>(type: "int", rowVersion: true, nullable: true),
-                    empresaID = table.Column<string>(type: "varchar(50)", unicode: false, maxLength: 50, nullable: false),
+                    empresaID = table.Column<int>(type: "int", nullable: false),
                     terceroID = table.Column<string>(type: "varchar(50)", unicode: false, maxLength: 50, nullable: true)
                 },
                 constraints: table =>
