@@ -11006,8 +11006,8 @@ migrationBuilder.CreateTable(
                 {
                     id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    empresaID = table.Column<string>(type: "nvarchar(20)", maxLength: 20, nullable: false),
-                    terceroID = table.Column<int>(type: "int", nullable: false),
+                    empresaID = table.Column<int>(type: "int", nullable: false),
+                    terceroID = table.Column<string>(type: "nvarchar(20)", maxLength: 20, nullable: false),
                     actividadID = table.Column<int>(type: "int", nullable: false)
                 },
                 constraints: table =>
