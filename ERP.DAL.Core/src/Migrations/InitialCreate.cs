@@ -10658,7 +10658,7 @@ migrationBuilder.CreateTable(
                     juevesposicion = table.Column<string>(type: "nvarchar(20)", maxLength: 20, nullable: true),
                     viernesposicion = table.Column<string>(type: "nvarchar(8)", maxLength: 8, nullable: true),
                     sabadoposicion = table.Column<string>(type: "nvarchar(6)", maxLength: 6, nullable: true),
-                    domingoposicion = table.Column<int>(type: "int", nullable: false),
+                    domingoposicion = table.Column<string>(type: "nvarchar(35)", maxLength: 35, nullable: true),
                     activo = table.Column<bool>(type: "bit", nullable: true)
                 },
                 constraints: table =>
