@@ -11634,8 +11634,7 @@ migrationBuilder.CreateTable(
                 schema: "dbo",
                 columns: table => new
                 {
-                    id = table.Column<Guid>(type: "uniqueidentifier", nullable: false)
-                        .Annotation("SqlServer:Identity", "1, 1"),
+                    id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     areadatosID = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     divisaID = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     documentID = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
@@ -17770,8 +17769,7 @@ migrationBuilder.CreateTable(
                 {
                     b.Property<Guid>("id")
                         .ValueGeneratedOnAdd()
-                        .HasColumnType("uniqueidentifier")
-                        .HasAnnotation("SqlServer:Identity", "1, 1");
+                        .HasColumnType("uniqueidentifier");
 
                     b.Property<Guid>("areadatosID")
                         .HasColumnType("uniqueidentifier");
