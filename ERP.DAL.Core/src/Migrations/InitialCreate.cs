@@ -12743,7 +12743,8 @@ migrationBuilder.CreateTable(
 				name: "flujodoc",
 				columns: table => new
 				{
-					id = table.Column<byte[]>(type: "varbinary(max)", nullable: false, comment: "ID en INT"),
+					id = table.Column<int>(type: "int", nullable: false, comment: "ID en INT")
+						.Annotation("SqlServer:Identity", "1, 1"),
 					causalestadoID = table.Column<long>(type: "bigint", nullable: true),
 					documentID = table.Column<long>(type: "bigint", nullable: true),
 					empresaID = table.Column<long>(type: "bigint", nullable: true),
