@@ -12745,13 +12745,13 @@ migrationBuilder.CreateTable(
 				{
 					id = table.Column<int>(type: "int", nullable: false, comment: "ID en INT")
 						.Annotation("SqlServer:Identity", "1, 1"),
-					causalestadoID = table.Column<long>(type: "bigint", nullable: true),
-					documentID = table.Column<long>(type: "bigint", nullable: true),
-					empresaID = table.Column<long>(type: "bigint", nullable: true),
-					estadofludocID = table.Column<long>(type: "bigint", nullable: true),
-					itartID = table.Column<long>(type: "bigint", nullable: true),
-					planientregaID = table.Column<long>(type: "bigint", nullable: true),
-					planientregadtID = table.Column<long>(type: "bigint", nullable: true)
+					causalestadoID = table.Column<int>(type: "int", nullable: true),
+					documentID = table.Column<int>(type: "int", nullable: true),
+					empresaID = table.Column<int>(type: "int", nullable: true),
+					estadofludocID = table.Column<int>(type: "int", nullable: true),
+					itartID = table.Column<int>(type: "int", nullable: true),
+					planientregaID = table.Column<int>(type: "int", nullable: true),
+					planientregadtID = table.Column<int>(type: "int", nullable: true)
 				},
 				constraints: table =>
 				{
