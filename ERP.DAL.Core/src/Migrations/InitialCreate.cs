@@ -17377,29 +17377,29 @@ migrationBuilder.CreateTable(
             modelBuilder.Entity("ERP.Entities.Core.Precio", b =>
                 {
                     b.HasOne("ERP.Entities.Core.Articulo", "article")
-                        .WithOne("Precio")
-                        .HasForeignKey("ERP.Entities.Core.Precio", "articuloID")
+                        .WithMany("Precio")
+                        .HasForeignKey("articuloID")
                         .OnDelete(DeleteBehavior.ClientSetNull)
                         .IsRequired()
                         .HasConstraintName("FK_precio_articulo");
 
                     b.HasOne("ERP.Entities.Core.Empresa", "empresa")
-                        .WithOne("Precio")
-                        .HasForeignKey("ERP.Entities.Core.Precio", "empresaID")
+                        .WithMany("Precio")
+                        .HasForeignKey("empresaID")
                         .OnDelete(DeleteBehavior.ClientSetNull)
                         .IsRequired()
                         .HasConstraintName("FK_precio_empresa");
 
                     b.HasOne("ERP.Entities.Core.ListPrecio", "listprecio")
-                        .WithOne("Precio")
-                        .HasForeignKey("ERP.Entities.Core.Precio", "listprecioID")
+                        .WithMany("Precio")
+                        .HasForeignKey("listprecioID")
                         .OnDelete(DeleteBehavior.ClientSetNull)
                         .IsRequired()
                         .HasConstraintName("FK_precio_listprecio");
 
                     b.HasOne("ERP.Entities.Core.Presentacion", "presentacion")
-                        .WithOne("Precio")
-                        .HasForeignKey("ERP.Entities.Core.Precio", "presentacionID")
+                        .WithMany("Precio")
+                        .HasForeignKey("presentacionID")
                         .OnDelete(DeleteBehavior.ClientSetNull)
                         .IsRequired()
                         .HasConstraintName("FK_precio_presentacion");
