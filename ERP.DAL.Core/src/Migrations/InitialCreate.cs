@@ -11605,8 +11605,7 @@ migrationBuilder.CreateTable(
                 schema: "dbo",
                 columns: table => new
                 {
-                    id = table.Column<Guid>(type: "uniqueidentifier", nullable: false)
-                        .Annotation("SqlServer:Identity", "1, 1"),
+                    id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     codigo = table.Column<string>(type: "nvarchar(450)", nullable: false),
                     areadatosID = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     tipoimpuestoID = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
@@ -11681,8 +11680,7 @@ migrationBuilder.CreateTable(
                 schema: "dbo",
                 columns: table => new
                 {
-                    id = table.Column<Guid>(type: "uniqueidentifier", nullable: false)
-                        .Annotation("SqlServer:Identity", "1, 1"),
+                    id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     areadatosID = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     documentID = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     empresaID = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
@@ -17734,8 +17732,7 @@ migrationBuilder.CreateTable(
                 {
                     b.Property<Guid>("id")
                         .ValueGeneratedOnAdd()
-                        .HasColumnType("uniqueidentifier")
-                        .HasAnnotation("SqlServer:Identity", "1, 1");
+                        .HasColumnType("uniqueidentifier");
 
                     b.Property<Guid>("areadatosID")
                         .HasColumnType("uniqueidentifier");
@@ -17813,8 +17810,7 @@ migrationBuilder.CreateTable(
                 {
                     b.Property<Guid>("id")
                         .ValueGeneratedOnAdd()
-                        .HasColumnType("uniqueidentifier")
-                        .HasAnnotation("SqlServer:Identity", "1, 1");
+                        .HasColumnType("uniqueidentifier");
 
                     // The property is declared Guid? but marked IsRequired, so its column is NOT
                     // NULL. Several of these properties also take part in the composite foreign
