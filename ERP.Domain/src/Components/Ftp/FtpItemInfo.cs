@@ -14,12 +14,13 @@ namespace ERP.Domain.Components.Ftp
 
         /// <summary>
         /// Expects a Unix-style listing line. A limit of 9 keeps the name, with its spaces, in the
-        /// last token; a line with fewer than 9 tokens throws.
+        /// last token; a shorter line, such as the listing's leading "total" line, gets an empty
+        /// name, which the download skips.
         /// </summary>
         public FtpItemInfo(string tokensString)
         {
             var tokens = tokensString.Split(new char[] { ' ' }, 9, StringSplitOptions.RemoveEmptyEntries);
-            Name = tokens[8];
+            Name = tokens.Length > 8 ? tokens[8] : string.Empty;
             Permissions = tokens[0];
         }
 
