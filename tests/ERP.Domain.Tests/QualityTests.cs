@@ -6,7 +6,8 @@ namespace ERP.Domain.Tests;
 /// <summary>
 /// A corrugated board's figures worked out from its papers (grammage and edge crush, the
 /// fluting papers counted with the flute's take-up factor) and the box compression a BOM needs
-/// from its content weight, stack and BCT parameters.
+/// from its content weight, stack and BCT parameters, and the supplier price of a quality in a
+/// quality catalog.
 /// </summary>
 public class QualityTests
 {
@@ -82,5 +83,25 @@ public class QualityTests
         Assert.Equal(12m, single.BomDetail.Bct);
         single.BomDetail.BctStacksPerPallet = null;
         Assert.Equal(16m, QualityHelper.GetCalculatedBCTFromParams(null, single, new Prototype { LayersPerPallet = 3 }));
+    }
+
+    [Fact]
+    public void ASupplierRowWithNoTierAboveTheQuantityOffersItsOwnPrice()
+    {
+        var sheets = new MeasureUnit { Type = (int)MeasureUnitTypeEnum.Unit };
+        var tiered = new QualityCatalogQualityRow { QualityId = 7, Price = 0.60m, MeasureUnit = sheets, QualitySupplier = new QualitySupplier { Id = 1 } };
+        tiered.QualityCatalogQualityRowQuantities.Add(new QualityCatalogQualityRowQuantity { QuantityM2 = 5000m, Price = 0.40m, QualityCatalogQualityRow = tiered });
+        var flat = new QualityCatalogQualityRow { QualityId = 7, Price = 0.30m, MeasureUnit = sheets, QualitySupplier = new QualitySupplier { Id = 2 } };
+        flat.QualityCatalogQualityRowQuantities.Add(new QualityCatalogQualityRowQuantity { QuantityM2 = 1000m, Price = 0.50m, QualityCatalogQualityRow = flat });
+        var catalog = new QualityCatalog();
+        catalog.QualityCatalogQualityRows.Add(tiered);
+        catalog.QualityCatalogQualityRows.Add(flat);
+
+        var price = (List<(decimal, QualitySupplier, decimal)>)typeof(CorrugatedSheetQualityCatalogHelper)
+            .GetMethod("_getQualityRowsPriceM2", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!
+            .Invoke(null, new object?[] { catalog, 7, 2000m, 2000m, true, null })!;
+
+        // 2000 sheets: the first supplier's 5000 tier, the second supplier's own price, which is cheaper.
+        Assert.Equal((0.30m, flat.QualitySupplier, 0m), Assert.Single(price));
     }
 }

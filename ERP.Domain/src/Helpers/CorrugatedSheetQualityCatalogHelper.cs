@@ -279,15 +279,15 @@ namespace ERP.Domain.Helpers
 				// Surface, and with the sheet count otherwise. The chosen tier is the smallest
 				// threshold strictly above the quantity, so tiers 1000 and 5000 with 1000 ordered
 				// give the 5000 tier. With no tier above the quantity, the row's own Price applies
-				// and the catalog quantity is 0.
+				// and the catalog quantity is 0, also for one row among others that have such a tier.
 				if (qualityCatalogQualityRows.Any(x => x.QualityCatalogQualityRowQuantities.Any(y => !y.IsDeleted && y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter ? quantityM2 : quantityUnit))))
 				{
 					if (firstOrDefault)
 					{
 						(decimal, QualitySupplier, decimal)? firstResult = null;
 
-						// Keeps the cheapest supplier tier; on equal prices the earlier row stays.
-						foreach (var supplierResult in qualityCatalogQualityRows.Select(x => x.QualityCatalogQualityRowQuantities.OrderBy(y => y.QuantityM2).Where(y => y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter ? quantityM2 : quantityUnit)).First()).Select(x => (x.Price, x.QualityCatalogQualityRow.QualitySupplier, x.QuantityM2)).ToList())
+						// Keeps the cheapest supplier price; on equal prices the earlier row stays.
+						foreach (var supplierResult in qualityCatalogQualityRows.Select(x => x.QualityCatalogQualityRowQuantities.OrderBy(y => y.QuantityM2).Where(y => y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter ? quantityM2 : quantityUnit)).Select(y => (y.Price, y.QualityCatalogQualityRow.QualitySupplier, y.QuantityM2)).DefaultIfEmpty((x.Price, x.QualitySupplier, (decimal)0)).First()).ToList())
 						{
 							if (firstResult == null) firstResult = supplierResult;
 							else if (firstResult.Value.Item1 > supplierResult.Item1) firstResult = supplierResult;
@@ -299,7 +299,7 @@ namespace ERP.Domain.Helpers
 						};
 					}
 					
-					return qualityCatalogQualityRows.Select(x => x.QualityCatalogQualityRowQuantities.OrderBy(y => y.QuantityM2).Where(y => y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter ? quantityM2 : quantityUnit)).First()).Select(x => (x.Price, x.QualityCatalogQualityRow.QualitySupplier, x.QuantityM2)).ToList();
+					return qualityCatalogQualityRows.Select(x => x.QualityCatalogQualityRowQuantities.OrderBy(y => y.QuantityM2).Where(y => y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter ? quantityM2 : quantityUnit)).Select(y => (y.Price, y.QualityCatalogQualityRow.QualitySupplier, y.QuantityM2)).DefaultIfEmpty((x.Price, x.QualitySupplier, (decimal)0)).First()).ToList();
 				}
 
 				if (firstOrDefault)
@@ -331,9 +331,10 @@ namespace ERP.Domain.Helpers
 
 				if (qualityCatalogQualityRows.Any(x => x.QualityCatalogQualityRowQuantities.Any(y => !y.IsDeleted && y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter ? quantityM2 : quantityUnit))))
 				{
-					// With a given supplier only its rows count. The first row's tier is taken, or
-					// the lowest base price when no tier lies above the quantity.
-					var qualityCatalogQualityRow = qualityCatalogQualityRows.Select(x => x.QualityCatalogQualityRowQuantities.OrderBy(y => y.QuantityM2).Where(y => y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter ? quantityM2 : quantityUnit)).First()).FirstOrDefault();
+					// With a given supplier only its rows count. The first row's tier is taken (its
+					// own Price when none of its tiers lies above the quantity), or the lowest base
+					// price when no row has a tier above the quantity.
+					var qualityCatalogQualityRow = qualityCatalogQualityRows.Select(x => x.QualityCatalogQualityRowQuantities.OrderBy(y => y.QuantityM2).Where(y => y.QuantityM2 > (x.MeasureUnit.Type == (int)MeasureUnitTypeEnum.SquareMeter ? quantityM2 : quantityUnit)).DefaultIfEmpty(new QualityCatalogQualityRowQuantity { Price = x.Price }).First()).FirstOrDefault();
 
 					return new List<(decimal, QualitySupplier, decimal)>
 					{
