@@ -112,9 +112,9 @@ namespace ERP.Domain.Helpers
                 // Check if each trip row required pickings.
                 var tripRowChecksTasks = customerIdsData.Select(async customerIdData =>
                 {
-                    // Each check runs concurrently and opens its own context, because one Entity
-                    // Framework context cannot run parallel queries.
-                    using (var dbContextInside = new ErpDatabaseContainer())
+                    // Each check runs concurrently and opens its own context on the selected
+                    // database, because one Entity Framework context cannot run parallel queries.
+                    using (var dbContextInside = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                     {
                         var warnings = await dbContextInside.TripRowProcessRequiredPickingCheckAsync(customerIdData.CustomerId,
                                                                                                customerIdData.TripRowPallets.Select(x => x.ProductId).ToList());
