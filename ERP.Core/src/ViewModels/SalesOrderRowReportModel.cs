@@ -29,7 +29,7 @@ namespace ERP.Core.ViewModels
             {
                 // A new context is opened per read and hits the database once per row, so binding
                 // this property repeatedly costs a query round each time.
-                using (var context = new ErpDatabaseContainer())
+                using (var context = new ErpDatabaseContainer(DatabaseContextManager.ConnectionStringsManager.SelectedConnectionString))
                 {
                     context.Configuration.LazyLoadingEnabled = false;
 
