@@ -130,5 +130,25 @@ namespace ERP.Core.BackOffice.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public async Task ANeighbourhoodImportLeavesItsFileFree()
+        {
+            var path = Path.Combine(Path.GetTempPath(), $"barrios-{Guid.NewGuid():N}.xlsx");
+            try
+            {
+                using (var uow = _db.CreateUnitOfWork())
+                {
+                    await new BarrioIOExcelService(uow).Export(path);
+                    await new BarrioIOExcelService(uow).Import(path, CancellationToken.None);
+                }
+                // The file can be had alone again, as for a second import.
+                Assert.Null(Record.Exception(() => new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose()));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -96,7 +96,7 @@ namespace ERP.Core.ExportImportDataV2
 
         public async Task<(Dictionary<string, string> problems, int recordsProcessed)> Import(string RutaArchivo, CancellationToken cancellationToken)
         {
-            var _excel = new ExcelFileManager(new FileStream(RutaArchivo, FileMode.Open), "Barrios");
+            using var _excel = new ExcelFileManager(new FileStream(RutaArchivo, FileMode.Open), "Barrios");
 
             var problems = new Dictionary<string, string>();
             // The problems dictionary is filled by the read; any entry at all blocks the whole
