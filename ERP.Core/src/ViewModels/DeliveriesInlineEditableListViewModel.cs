@@ -61,6 +61,8 @@ namespace ERP.Core.ViewModels
         private TransactionTypesEditableListViewModel _transactionTypesEditableListViewModel;
         private DeliveryModesEditableListViewModel _deliveryModesEditableListViewModel;
 
+        private DispatcherTimer _refreshAddCommandInterval;
+
         #endregion
         #region Proprietà
 
@@ -282,10 +284,10 @@ namespace ERP.Core.ViewModels
 
             // Every 2 seconds this re-queries CanAdd. CanAdd also raises the quantity warning
             // change, so the indicator refreshes on this timer as well as after edits.
-            var refreshAddCommandInterval = new DispatcherTimer();
-            refreshAddCommandInterval.Interval = TimeSpan.FromSeconds(2);
-            refreshAddCommandInterval.Tick += (sender, e) => { AddCommand.RaiseCanExecuteChanged(); };
-            refreshAddCommandInterval.Start();
+            _refreshAddCommandInterval = new DispatcherTimer();
+            _refreshAddCommandInterval.Interval = TimeSpan.FromSeconds(2);
+            _refreshAddCommandInterval.Tick += (sender, e) => { AddCommand.RaiseCanExecuteChanged(); };
+            _refreshAddCommandInterval.Start();
         }
 
         public override DeliveryModel ModelBuilder(Database.Delivery entity)
@@ -440,6 +442,12 @@ namespace ERP.Core.ViewModels
             BuildListAsync(ModelBuilder);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                _refreshAddCommandInterval.Stop();
+            base.Dispose(disposing);
+        }
 
         #endregion
 
