@@ -91,20 +91,17 @@ namespace ERP.Core.ViewModels
 
             if (savedEntity != null)
             {
-                // A separate context is used so the warehouse is read together with its locations,
-                // and the freshly saved row is counted.
-                using (ErpDatabaseContainer erpDatabaseContainer = new ErpDatabaseContainer(ConnectionStringsManager.SelectedConnectionString))
-                {
-                    // FirstOrDefault gives null when the warehouse is deleted or missing, and the
-                    // next line then dereferences it.
-                    Model.Entity.Deposit = erpDatabaseContainer.Deposits.Include(nameof(Deposit.DepositLocations)).Where(x => x.Id == Model.Entity.DepositId && !x.IsDeleted).FirstOrDefault();
+                // The warehouse is read together with its locations through the context the row was
+                // saved in, so it is tracked there and the freshly saved row is counted.
+                // FirstOrDefault gives null when the warehouse is deleted or missing, and the
+                // next line then dereferences it.
+                Model.Entity.Deposit = DbContext.Deposits.Include(nameof(Deposit.DepositLocations)).Where(x => x.Id == Model.Entity.DepositId && !x.IsDeleted).FirstOrDefault();
 
-                    if (Model.Entity.Deposit.DepositLocations.Where(x => !x.IsDeleted).Count() == 1)
-                    {
-                        // The warehouse instance came from the separate context but is attached to
-                        // this entity, so the change persists through DbContext's save.
-                        Model.Entity.Deposit.DefaultInboundLocationId = Model.Entity.Id;
-                    }
+                if (Model.Entity.Deposit.DepositLocations.Where(x => !x.IsDeleted).Count() == 1)
+                {
+                    // The warehouse is tracked by DbContext, so the change persists through its
+                    // save.
+                    Model.Entity.Deposit.DefaultInboundLocationId = Model.Entity.Id;
                 }
 
                 // Not awaited, so the success message shows before the write completes.
