@@ -104,8 +104,7 @@ namespace ERP.Core.ViewModels
                     Model.Entity.Deposit.DefaultInboundLocationId = Model.Entity.Id;
                 }
 
-                // Not awaited, so the success message shows before the write completes.
-                DbContext.SaveChangesAsync();
+                await DbContext.SaveChangesAsync();
 
                 Window.Dispatcher.Invoke(() =>
                 {
