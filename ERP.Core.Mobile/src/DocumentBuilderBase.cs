@@ -1580,9 +1580,6 @@ namespace ERP.Core.Mobile
           try
           {
             ItcontabRep.Update(itc);
-            // The line is updated in the repository but also removed from the document's
-            // collection before totals are recalculated.
-            Documento.itcontabs.Remove(itc);
             OnDetailChanged(DetailChangeType.Updated, itc);
           }
           catch (Exception ex)

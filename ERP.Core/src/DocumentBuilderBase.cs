@@ -2610,9 +2610,6 @@ namespace ERP.Core
             try
             {
                 this.ItcontabRep.Update(itc);
-                // The line is updated in the repository but taken out of the document collection,
-                // so it no longer counts in the totals recomputed below.
-                Documento.itcontabs.Remove(itc);
                 this.OnDetailChanged(DetailChangeType.Updated, itc);
             }
             catch (Exception ex)

@@ -124,6 +124,20 @@ public class SalesDocumentTests
     }
 
     [Fact]
+    public void An_updated_accounting_entry_stays_in_the_document()
+    {
+        var sale = NewSale(f, MasterData.Invoice, new RecordingMessaging(), new RecordingNavigation());
+        var entry = new itcontab { cuentaID = "130505", debito = 100 };
+        sale.DocBuilderBase.AddItcontab(entry);
+
+        entry.debito = 250;
+        sale.DocBuilderBase.UpdateItcontab(entry);
+
+        Assert.Contains(entry, sale.DocBuilderBase.Itcontabs);
+        f.App.LimpiarDocumento();
+    }
+
+    [Fact]
     public void A_deleted_draft_leaves_the_list_of_drafts_the_screen_shows()
     {
         var messages = new RecordingMessaging();
