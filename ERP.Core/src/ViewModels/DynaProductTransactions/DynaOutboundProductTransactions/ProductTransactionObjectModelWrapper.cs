@@ -168,7 +168,7 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                 }
 
                 // This loop has no null guard of its own; a null id list from the helper throws
-                // here and lands in the catch, which only clears the loading flag.
+                // here and lands in the catch, which clears the loading flag and shows the error.
                 foreach (var item in productTransactionIds)
                 {
                     ProductTransactionIds.Add(item);
@@ -183,11 +183,12 @@ namespace ERP.Core.ViewModels.DynaProductTransactions.DynaOutboundProductTransac
                     IsLoading = false;
                 });
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
                 System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(() =>
                 {
                     IsLoading = false;
+                    System.Windows.MessageBox.Show(ex.Message);
                 });
             }
 
