@@ -410,9 +410,13 @@ namespace ERP.Core.ViewModels
                 // the payment query order.
                 return resultInvoiceCheckPayments.OrderBy(x => x.InvoicePayment.InvoiceDate).ToList();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                // A build cancelled by a newer one ends quietly; any other failure is shown.
+                if (!cancellationToken.IsCancellationRequested)
+                {
+                    System.Windows.Application.Current.Dispatcher.Invoke(() => System.Windows.MessageBox.Show(ex.Message, Properties.Resources.Default_Messages_Warning_Label));
+                }
             }
 
             // Any failure, including cancellation, ends up here and returns null instead of an
